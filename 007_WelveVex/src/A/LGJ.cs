@@ -194,11 +194,11 @@ namespace A
                                 stringBuilder.Append(Convert.ToString(customWobblePattern.Y[k]) + BJJ.A(37538));
                             }
                             stringBuilder.Append(Convert.ToString(customWobblePattern.Y[1023]) + BJJ.A(143902));
-                            // Both frequency arguments in the emitted WobblePattern call are
-                            // CustomWobbleYFrequency. CustomWobbleXFrequency is declared but never
-                            // passed.
+                            // The frequency arguments in the emitted WobblePattern call are
+                            // CustomWobbleXFrequency and CustomWobbleYFrequency, in that
+                            // order.
                             stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, 
-                                "CustomWobbleXFrequency = <{0}>\r\nCustomWobbleYFrequency = <{1}>\r\n\r\nWobblePattern(xPattern, yPattern, CustomWobbleYFrequency, CustomWobbleYFrequency)\r\n", 
+                                "CustomWobbleXFrequency = <{0}>\r\nCustomWobbleYFrequency = <{1}>\r\n\r\nWobblePattern(xPattern, yPattern, CustomWobbleXFrequency, CustomWobbleYFrequency)\r\n", 
                                 customWobblePattern.XFrequency, customWobblePattern.YFrequency));
                             stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, 
                                 "WobblePattern<{0}> = WobblePattern.Custom\r\n", name));
@@ -637,7 +637,7 @@ namespace A
                 String imageName = images[n].Name;
                 String timeName = timePrefix + imageName;
                 stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, 
-                    "            @imageCompletionTime = Marking_Time.{0}.CompletionTime", timeName));
+                    "            @imageCompletionTime = Marking_Time.{0}.CompletionTime\r\n", timeName));
                 imageBuilder.Append(string.Format(CultureInfo.InvariantCulture, 
                     "<Data={0}{0}{0}{0}DAC_{0}_{0}<TimeSpan:<ImageCompletionTime>>\\n>", timeName));
                 // A distance unit other than millimetre or inch adds no unit text.
