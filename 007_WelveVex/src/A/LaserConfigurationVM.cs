@@ -425,12 +425,12 @@ namespace A
             // '\0'.
             target.InitStringDelimiter = CharFromStr(this.InitStrDelim);
             target.InitStringEol = CharFromStr(this.InitStrEol);
-            // Unlike the correction table, Split keeps empty entries here, so "a,b," gives three
-            // strings, the last one empty.
+            // Empty entries are dropped here, so "a,b," gives two strings and an empty field gives
+            // none.
             target.InitStrings = new WelveVex.ScanDevice.EC1000.InitializeStrings(
-                this.InitString.Split(',' ));
+                this.InitString.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
             target.DeinitStrings = new WelveVex.ScanDevice.EC1000.DeinitializeStrings(
-                this.DeInitString.Split(',' ));
+                this.DeInitString.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
         }
 
         /// <summary>
