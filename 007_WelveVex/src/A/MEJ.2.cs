@@ -101,6 +101,14 @@ namespace A
 		{
 			int count = image.ScanCommandSets.Count<ScanCommandSet>();
 			int total = count;
+			foreach (ScanCommandSet set in image.ScanCommandSets)
+			{
+				int splitCount = this.SplitHatchPatterns(set).Count;
+				if (splitCount > 0)
+				{
+					total += splitCount - 1;
+				}
+			}
 			int index = 0;
 			for (int i = 0; i < count; i++)
 			{
@@ -117,7 +125,7 @@ namespace A
 					{
 						ScanCommandSet patternSet = patternSets.ElementAt(j);
 						// Each pattern set is emitted through the same path as an ordinary set.
-						// The index counts emitted sets, and total is the number of sets before
+						// The index counts emitted sets, and total is the number of sets after
 						// splitting.
 						this.AppendCommandSet(image, patternSet, index, total, program, script, streams, variables, messages);
 						index++;
@@ -550,7 +558,7 @@ namespace A
 				// This is the run length as a fraction of the line. For a line of length 10 and a
 				// run of 0.1 the factor is 0.01, so the run-in starts 0.01 × (dx, dy, dz) before
 				// the start point.
-				float factor = runLength / length;
+				float factor = length > 0f ? runLength / length : 0f;
 				bool joined = false;
 				if (this.bqt != null)
 				{
@@ -568,7 +576,7 @@ namespace A
 					{
 						// If the line does not join, the pending line's run-out and settings are
 						// written out before the new line begins.
-						segment.D(markingSpeed);
+						segment.D(this.bqt.D);
 						segment.E(this.bqt.cyv, this.bqt.B, this.bqt.C);
 						segment.B(this.bqt.cyw);
 						segment.D(this.bqt.E);
