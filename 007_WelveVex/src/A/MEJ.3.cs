@@ -572,7 +572,7 @@ namespace A
 						float midRadius = pitch * midTurn;
 						float midX = (float)((double)(pitch * midTurn) * Math.Cos(midAngle));
 						float midY = (float)((double)midRadius * Math.Sin(midAngle));
-						error = B(baseX, baseY, (float)Math.Tan((float)((double)(nextY - baseY) / (double)(nextX - baseX))), midX, midY);
+						error = B(baseX, baseY, (float)Math.Atan((float)((double)(nextY - baseY) / (double)(nextX - baseX))), midX, midY);
 						if (error > (double)tolerance)
 						{
 							// step carries over between points. It shrinks when the error exceeds
