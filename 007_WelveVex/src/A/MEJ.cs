@@ -309,7 +309,7 @@ namespace A
                 // float.MaxValue in the lower-left X marks a bounding box that was never grown.
                 // Such an image gets a line naming it instead of numeric bounds.
                 if (boundingBox.LowerLeftPoint.X < float.MaxValue)
-                    stringBuilder.Append(CHJ.A(154089) + index.ToString() + CHJ.A(154142) + boundingBox.LowerLeftPoint.X.ToString() + CHJ.A(154163) + boundingBox.LowerLeftPoint.Y.ToString() + CHJ.A(154178) + boundingBox.Width.ToString() + CHJ.A(154195) + boundingBox.Height.ToString() + CHJ.A(143820));
+                    stringBuilder.Append(CHJ.A(154089) + index.ToString((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture) + CHJ.A(154142) + boundingBox.LowerLeftPoint.X.ToString((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture) + CHJ.A(154163) + boundingBox.LowerLeftPoint.Y.ToString((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture) + CHJ.A(154178) + boundingBox.Width.ToString((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture) + CHJ.A(154195) + boundingBox.Height.ToString((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture) + CHJ.A(143820));
                 else
                     stringBuilder.Append(CHJ.A(154214) + scanningImage.Name + CHJ.A(154267));
             }
