@@ -142,8 +142,8 @@ namespace A
         {
             lock (this)
             {
-                // A second Start is a no-op that returns 0. started stays true even when socket
-                // creation fails, so a retry does not attach again.
+                // A second Start while running is a no-op that returns 0. started is reset when
+                // socket creation fails, so a retry attaches again.
                 if (!started)
                 {
                     started = true;
@@ -155,6 +155,7 @@ namespace A
                     }
                     else
                     {
+                        started = false;
                         return connectResult;
                     }
                 }
@@ -182,6 +183,11 @@ namespace A
             }
 
             DestroyBroadcastSockets();
+
+            lock (this)
+            {
+                started = false;
+            }
         }
 
         /// <summary>
@@ -347,6 +353,8 @@ namespace A
                 {
                     uint iRet = broadcast.clientDetachBroadcast(handle);
                 }
+                broadcastHandles.Clear();
+                listenIps.Clear();
             }
         }
 
@@ -368,8 +376,15 @@ namespace A
                 // The server list is read only through the first handle, not from each adapter.
                 int iHandle = broadcastHandles[0];
                 uint uiRet = broadcast.getSMCServerList(iHandle, out iCount, out sJsonList);
-                LECList devCollection = (LECList)XmlEntityConverter.ToObject(sJsonList, typeof(LECList));
-                lecDevices = devCollection.Devices;
+                lecDevices = new LEC[0];
+                if (uiRet == 0 && sJsonList != null)
+                {
+                    LECList devCollection = (LECList)XmlEntityConverter.ToObject(sJsonList, typeof(LECList));
+                    if (devCollection != null && devCollection.Devices != null)
+                    {
+                        lecDevices = devCollection.Devices;
+                    }
+                }
             }
             return lecDevices;
         }
