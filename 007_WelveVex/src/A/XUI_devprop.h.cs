@@ -142,7 +142,7 @@ namespace A
                         // Only a root with the expected name whose first attribute carries the
                         // expected value is read; any other top-level node, the declaration
                         // included, is skipped.
-                        if ((current.Name == BJJ.A(3999)) && ((current.Attributes != null) && (current.Attributes[0].InnerText == BJJ.A(32657))))
+                        if ((current.Name == BJJ.A(3999)) && ((current.Attributes != null) && (current.Attributes.Count > 0) && (current.Attributes[0].InnerText == BJJ.A(32657))))
                         {
                             IEnumerator enumerator2 = current.ChildNodes.GetEnumerator();
                             try
