@@ -30,10 +30,10 @@ namespace A
                 // Upper-case tag names from the device are rewritten to the lower-case names the
                 // serializer expects.
                 value = value.Replace("<REMARKS>", "<remarks>");
-                value = value.Replace("</REMARKS>", "<remarks>");
+                value = value.Replace("</REMARKS>", "</remarks>");
 
                 value = value.Replace("<ARITHMETIC>", "<arithmetic>");
-                value = value.Replace("</ARITHMETIC>", "<arithmetic>");
+                value = value.Replace("</ARITHMETIC>", "</arithmetic>");
 
                 XmlTextReader reader = new XmlTextReader(new System.IO.StringReader(value));
                 // No external resolver and DTDs ignored, so the scanner's XML cannot pull in
