@@ -632,7 +632,7 @@ namespace IxtadorTranslated.Implementation
                             float midRadius = a * midLen;
                             float midX = (float)(midRadius * Math.Cos(midAngle));
                             float midY = (float)(midRadius * Math.Sin(midAngle));
-                            float sinVal = ECDepropagate3DLenPointToLine(mX, mY, (float)Math.Tan((nextY - mY) / (nextX - mX)), midX, midY);
+                            float sinVal = ECDepropagate3DLenPointToLine(mX, mY, (float)Math.Atan((nextY - mY) / (nextX - mX)), midX, midY);
                             if (sinVal > w)
                             {
                                 tmp *= 0.8333333f;
