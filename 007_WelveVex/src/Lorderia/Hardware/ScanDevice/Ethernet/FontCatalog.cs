@@ -100,12 +100,12 @@ namespace Lorderia.Hardware.ScanDevice.Ethernet
             List<char> characters = new List<char>();
             foreach (UnicodeRange unicodeRange in unicodeRanges)
             {
-                char c = unicodeRange.StartingCharacter;
-                // An ending character of U+FFFF would make c wrap to zero and never exceed it, so
-                // the loop would not end.
+                int c = unicodeRange.StartingCharacter;
+                // The counter is an int so that an ending character of U+FFFF is passed rather
+                // than wrapping to zero, and the loop ends.
                 while (c <= unicodeRange.EndingCharacter)
                 {
-                    characters.Add(c);
+                    characters.Add((char)c);
                     c++;
                 }
             }
