@@ -448,6 +448,7 @@ namespace WelveVex.ScanDevice.EC1000
             if ((bqg.ModulationFrequency != modulationFrequency) || (bqg.ChannelOneDutyCycle != channelOneDutyCycle))
             {
                 jobFile.SetModulationFrequency(1, modulationFrequency, channelOneDutyCycle);
+                if (bqg.ModulationFrequency != modulationFrequency) bqg.ChannelTwoDutyCycle = float.NaN;   // channel two still holds the old frequency
                 bqg.ModulationFrequency = modulationFrequency;
                 bqg.ChannelOneDutyCycle = channelOneDutyCycle;
             }
