@@ -143,7 +143,7 @@ namespace WelveVex.ScanDevice.EC1000
                         {
                             // Only the first attribute is checked, whatever its name, so the type
                             // attribute must come first. An element with no attributes at all
-                            // throws ArgumentOutOfRangeException, which is caught below as a data
+                            // throws IndexOutOfRangeException, which is caught below as a data
                             // format error.
                             if (node.Attributes[0].InnerText == "AdminConfiguration")
                             {
@@ -205,6 +205,10 @@ namespace WelveVex.ScanDevice.EC1000
                 xmlDataFormatErrorOccurred = true;
             }
             catch (ArgumentException)
+            {
+                xmlDataFormatErrorOccurred = true;
+            }
+            catch (IndexOutOfRangeException)
             {
                 xmlDataFormatErrorOccurred = true;
             }
