@@ -202,7 +202,7 @@ namespace WelveVex.ScanDevice.EC1000.DeviceConfig.SerializationDefaultImplementa
                                 // The array is sized by the child count of the tag element, so
                                 // channel attributes must run from zero to count minus one; a
                                 // larger or negative channel throws IndexOutOfRangeException,
-                                // which none of the catch blocks below handles. A repeated channel
+                                // which is reported as a format error. A repeated channel
                                 // overwrites the earlier entry and leaves another slot null.
                                 motionArray = new MotionSerialization[tagNode.ChildNodes.Count];
                                 foreach (XmlNode axisNode in tagNode.ChildNodes)
@@ -307,6 +307,10 @@ namespace WelveVex.ScanDevice.EC1000.DeviceConfig.SerializationDefaultImplementa
             {
                 formatError = true;
             }
+            catch (IndexOutOfRangeException)
+            {
+                formatError = true;
+            }
 
             // Elements converted before the failure keep their values; the partial result is still
             // returned.
@@ -356,9 +360,13 @@ namespace WelveVex.ScanDevice.EC1000.DeviceConfig.SerializationDefaultImplementa
             XmlNode rootNode = document.AppendChild(rootElement);
                                    
             // Requires motionArray to be filled, by Deserialize or otherwise, and each entry to be
-            // non-null; a null slot left by a gap in channel numbers throws here.
+            // non-null; a null slot left by a gap in channel numbers is skipped.
             foreach (MotionSerialization axis in motionArray)
             {
+                if (axis == null)
+                {
+                    continue;
+                }
                 XmlElement axisElement;
                 axisElement = document.CreateElement(global::A.BJJ.A(173145));
                 axisElement.SetAttribute(global::A.BJJ.A(99216), axis.Channel.ToString(CultureInfo.InvariantCulture));
@@ -369,9 +377,8 @@ namespace WelveVex.ScanDevice.EC1000.DeviceConfig.SerializationDefaultImplementa
                 // element; appending an existing node moves it, so it ends up only under the axis.
                 XmlNode nameNode = document.DocumentElement.AppendChild(nameElement);
                 XmlText nameText;
-                // FriendlyName and MotionType must be non-null; ToString on a null string throws
-                // NullReferenceException.
-                nameText = document.CreateTextNode(axis.FriendlyName.ToString(CultureInfo.InvariantCulture));
+                // A null FriendlyName or MotionType is written as an empty element.
+                nameText = document.CreateTextNode((axis.FriendlyName ?? string.Empty).ToString(CultureInfo.InvariantCulture));
                 XmlNode nameTextNode = nameElement.AppendChild(nameText);
                 axisElement.AppendChild(nameElement);
 
@@ -379,7 +386,7 @@ namespace WelveVex.ScanDevice.EC1000.DeviceConfig.SerializationDefaultImplementa
                 typeElement = document.CreateElement(global::A.BJJ.A(164565));
                 XmlNode typeNode = document.DocumentElement.AppendChild(typeElement);
                 XmlText typeText;
-                typeText = document.CreateTextNode(axis.MotionType.ToString(CultureInfo.InvariantCulture));
+                typeText = document.CreateTextNode((axis.MotionType ?? string.Empty).ToString(CultureInfo.InvariantCulture));
                 typeElement.AppendChild(typeText);
                 XmlNode typeAxisNode = axisElement.AppendChild(typeElement);
 
