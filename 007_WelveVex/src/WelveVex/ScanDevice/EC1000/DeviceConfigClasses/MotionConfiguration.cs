@@ -268,9 +268,13 @@ namespace WelveVex.ScanDevice.EC1000.DeviceConfigClasses
             {
                 bException = true;
             }
+            catch (IndexOutOfRangeException)
+            {
+                bException = true;
+            }
 
-            // Format, cast and argument failures all end here and share one message built from the
-            // last node visited.
+            // Format, cast, argument and index failures all end here and share one message built
+            // from the last node visited.
             if (bException == true)
             {
                 // Parsing error
