@@ -488,8 +488,7 @@ namespace WelveVex.ScanDevice.EC1000
         /// </summary>
         internal override DeviceConfigurationVM Clone()
         {
-            // The optional channel port and in-use flag are not among the copied values. In the
-            // clone they start at 0 and false until InitializeVM runs on it.
+            // The optional channel port and in-use flag are copied along with the other values.
             var clone = new DeviceConfigurationVM3_3(m_AdminConfiguration, m_AdminEditorServices)
             {
                 DataChannelPort = DataChannelPort,
@@ -506,6 +505,8 @@ namespace WelveVex.ScanDevice.EC1000
 
                 AliveChannelPort = AliveChannelPort,
                 AliveChannelLogFile = AliveChannelLogFile,
+                OptionalChannelPort = OptionalChannelPort,
+                OptionalChannelInUse = OptionalChannelInUse,
 
                 BroadcastChannelAddress = BroadcastChannelAddress,
                 BroadcastChannelPort = BroadcastChannelPort,
