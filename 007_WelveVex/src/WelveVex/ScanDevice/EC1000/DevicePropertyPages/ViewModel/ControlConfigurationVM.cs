@@ -706,11 +706,30 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             retConfigVM.ActiveVectorFile = ActiveVectorFile;
             retConfigVM.ActiveSyncMasterFile = ActiveSyncMasterFile;
             retConfigVM.ActivePolygonConfigurationFile = ActivePolygonConfigurationFile;
+            retConfigVM.ActiveMotionConfigurationFile = ActiveMotionConfigurationFile;
             retConfigVM.InitPositionX = InitPositionX;
            retConfigVM.InitPositionY = InitPositionY;
             retConfigVM.InitPositionZ = InitPositionZ;
             retConfigVM.MicroStepMode = MicroStepMode;
             retConfigVM.IsrGenMode = IsrGenMode;
+
+            retConfigVM.SyncMasterEnabled = SyncMasterEnabled;
+            retConfigVM.EnableZCompensation = EnableZCompensation;
+            retConfigVM.PolygonScanningEnabled = PolygonScanningEnabled;
+            retConfigVM.MotionEnabled = MotionEnabled;
+
+            retConfigVM.AuxAbortIsoHigh = AuxAbortIsoHigh;
+            retConfigVM.StartIsoHigh = StartIsoHigh;
+            retConfigVM.AuxStartIsoHigh = AuxStartIsoHigh;
+            retConfigVM.AuxGpiIsoHigh = AuxGpiIsoHigh;
+            retConfigVM.ExtauxinHigh = ExtauxinHigh;
+            retConfigVM.AuxBusyHigh = AuxBusyHigh;
+            retConfigVM.AuxReadyHigh = AuxReadyHigh;
+            retConfigVM.AuxLasingHigh = AuxLasingHigh;
+            retConfigVM.AuxJobActiveHigh = AuxJobActiveHigh;
+            retConfigVM.LaserStatHigh = LaserStatHigh;
+            retConfigVM.AuxGpoHigh = AuxGpoHigh;
+            retConfigVM.ExtauxoutHigh = ExtauxoutHigh;
 
             // This assigns the list reference, so the clone and this instance share one list of
             // pause pins.
@@ -789,6 +808,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             controlConfigData.VectorFile = Path.GetFileNameWithoutExtension(ActiveVectorFile);
             controlConfigData.SyncMasterFile = Path.GetFileNameWithoutExtension(ActiveSyncMasterFile);
             controlConfigData.PolygonFile = Path.GetFileNameWithoutExtension(ActivePolygonConfigurationFile);
+            controlConfigData.MotionFile = Path.GetFileNameWithoutExtension(ActiveMotionConfigurationFile);
             
             controlConfigData.InitPositionX = InitPositionX;
             controlConfigData.InitPositionY = InitPositionY;
