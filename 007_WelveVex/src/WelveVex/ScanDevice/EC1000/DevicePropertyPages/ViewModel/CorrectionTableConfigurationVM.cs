@@ -183,11 +183,12 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
         /// <param name="target">The correction table to fill.</param>
         private void UpdateData(CorrectionTable target)
         {
-            // Only the three axis strings and the three diagonal scale factors come from the view
-            // model; every other field is carried over from the wrapped table. Revision and
-            // ActuatorUnits are editable here but are not written back, so ActuatorUnits always
-            // comes from the source.
+            // The revision, the actuator units, the three axis strings and the three diagonal
+            // scale factors come from the view model; every other field is carried over from the
+            // wrapped table.
             CorrectionTable source = this.correctionTableConfigurationData;
+
+            target.Revision = this.Revision;
 
             target.AxisXCorrectionDataString = this.XAxisData;
             target.AxisYCorrectionDataString = this.YAxisData;
@@ -210,7 +211,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             target.PreserveCalFactors = source.PreserveCalFactors;
             target.CalibrateRectangularField = source.CalibrateRectangularField;
             target.TableDataHasBeenCorrectedFromDesign = source.TableDataHasBeenCorrectedFromDesign;
-            target.ActuatorUnits = source.ActuatorUnits;
+            target.ActuatorUnits = this.ActuatorUnits;
             target.RtcCompatibleFormat = source.RtcCompatibleFormat;
             target.Mirrors = source.Mirrors;
             target.Lens = source.Lens;
