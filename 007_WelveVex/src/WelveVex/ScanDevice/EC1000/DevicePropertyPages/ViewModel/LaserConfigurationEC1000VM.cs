@@ -182,10 +182,10 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             ActiveInterlockFile = laserConfigurationData.Interlock;
             FillLaserModeConfig(laserConfigurationData.LaserModeConfig);
             // FillLaserModeConfig has already set LaserModulatingType from bit 15, so this branch
-            // leaves the value from the mode word in place.
+            // replaces it with the stored modulation type.
             if (!laserConfigurationData.UseConfigDataToGenerateLaserModType)
             {
-                LaserModulatingType = LaserModulatingType;
+                LaserModulatingType = laserConfigurationData.LaserModulatingType;
             }
             LaserTiming = laserConfigurationData.LaserTiming;
             LaserEnableDelay = laserConfigurationData.LaserEnableDelay;
@@ -380,11 +380,11 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             // char, and GetStringValue turns that back into an empty string on load.
             laserConfigData.InitStringDelimiter = GetCharValue(InitStrDelim);
             laserConfigData.InitStringEol = GetCharValue(InitStrEol);
-            // Unlike the correction table, empty entries are kept here. "a,b," splits into "a",
-            // "b" and "", so the trailing comma from StringListToCommaSeperatedString adds an
-            // empty string on each round trip.
-            laserConfigData.InitStrings = new InitializeStrings(InitString.Split(','));
-            laserConfigData.DeinitStrings = new DeinitializeStrings(DeInitString.Split(','));
+            // As with the correction table, empty entries are dropped here. "a,b," splits into "a"
+            // and "b", so the trailing comma from StringListToCommaSeperatedString adds nothing on
+            // a round trip.
+            laserConfigData.InitStrings = new InitializeStrings(InitString.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+            laserConfigData.DeinitStrings = new DeinitializeStrings(DeInitString.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
         }
 
         private static void SaveToDisk(string fileName, EC1000LaserConfiguration savingLaserConfigData)
