@@ -454,7 +454,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             this.FillLaserModeConfig(this.laserConfigurationData.LaserModeConfig);
             if (!this.laserConfigurationData.UseConfigDataToGenerateLaserModType)
             {
-                this.LaserModulatingType = this.LaserModulatingType;
+                this.LaserModulatingType = this.laserConfigurationData.LaserModulatingType;
             }
 
             this.LaserTiming = this.laserConfigurationData.LaserTiming;
@@ -540,10 +540,9 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
         /// <returns> A new view model.</returns>
         internal override DeviceConfigurationVM Clone()
         {
-            // The new view model wraps the same configuration object and the same CorrectionTable2
-            // dictionary as this one, because both are copied by reference. Only the scalar and
-            // string properties become independent values.
-            return new LaserConfigurationSMCVM(this.laserConfigurationData)
+            // The new view model wraps its own configuration object and its own copy of the
+            // CorrectionTable2 dictionary, so edits to it do not reach this one.
+            return new LaserConfigurationSMCVM(new SMCLaserConfiguration())
             {
                 LaserName = this.LaserName,
                 LaserType = this.LaserType,
@@ -596,7 +595,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
                 AnalogPortTwoVal = this.AnalogPortTwoVal,
                 DigitalPortVal = this.DigitalPortVal,
                 CorrectionTableVal = this.CorrectionTableVal,
-                CorrectionTable2 = this.CorrectionTable2,
+                CorrectionTable2 = this.CorrectionTable2 == null ? null : new Dictionary<int, int>(this.CorrectionTable2),
                 InitLaser = this.InitLaser,
                 InitType = this.InitType,
                 LaserModulatingType = this.LaserModulatingType,
