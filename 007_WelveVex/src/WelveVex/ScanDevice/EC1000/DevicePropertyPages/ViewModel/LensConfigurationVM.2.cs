@@ -290,10 +290,11 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
         /// <returns> A new view model.</returns>
         internal override DeviceConfigurationVM Clone()
         {
-            // The clone wraps the same configuration object as this view model. Every copied
-            // property is a value type or a string, so later edits on one view model do not show
-            // on the other until UpdateData() writes them back.
-            return new LensConfigurationVM(this.lensConfigurationData)
+            // The clone wraps its own configuration object filled from this view model, so later
+            // edits on one view model do not show on the other.
+            LensConfiguration clonedLensConfigData = new LensConfiguration();
+            this.UpdateData(clonedLensConfigData);
+            return new LensConfigurationVM(clonedLensConfigData)
             {
                 LensName = this.LensName,
                 CalibrationIndicator = this.CalibrationIndicator,
