@@ -121,6 +121,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
       VariableSpeedEnablePortActiveLevel = polygonConfig.VariableSpeedEnablePortActiveLevel;
       SingleFacetMode = polygonConfig.SingleFacetMode;
       SelectedFacets = polygonConfig.SelectedFacets;
+      JumpSpeed = polygonConfig.JumpSpeed;
       LineInsetInPercentage = polygonConfig.LineInsetInPercentage;
     }
 
