@@ -307,9 +307,8 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
 
     internal override DeviceConfigurationVM Clone()
     {
-      // The clone shares the same ServoConfiguration reference. Only the properties assigned below
-      // are carried over. Every other property on the clone starts at its default until
-      // InitializeVM runs on it.
+      // The clone shares the same ServoConfiguration reference. Every property that UpdateData
+      // writes is carried over below, so the clone can be written back without InitializeVM.
       var clonedInstance = new ServoConfigurationVM(servoConfigurationData);
       clonedInstance.AxisIDX = AxisIDX;
       clonedInstance.CommandGainX = CommandGainX;
@@ -322,6 +321,20 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
       clonedInstance.MaxVelocityX = MaxVelocityX;
       clonedInstance.PositionFFX = PositionFFX;
       clonedInstance.VelocityFFX = VelocityFFX;
+      clonedInstance.DAC_FullScaleVoltsX = DAC_FullScaleVoltsX;
+      clonedInstance.CommandFilterTypeX = CommandFilterTypeX;
+      clonedInstance.CommandFilterFrequencyX = CommandFilterFrequencyX;
+      clonedInstance.CommandFilterDecayX = CommandFilterDecayX;
+      clonedInstance.CurrentLoopPole1X = CurrentLoopPole1X;
+      clonedInstance.CurrentLoopPole2X = CurrentLoopPole2X;
+      clonedInstance.ResPoleX = ResPoleX;
+      clonedInstance.PID_DelayX = PID_DelayX;
+      clonedInstance.ResistanceX = ResistanceX;
+      clonedInstance.InductanceX = InductanceX;
+      clonedInstance.TorqueConnstX = TorqueConnstX;
+      clonedInstance.InertiaX = InertiaX;
+      clonedInstance.LimiterTypeX = LimiterTypeX;
+      clonedInstance.ModelDelayX = ModelDelayX;
       clonedInstance.AxisIDY = AxisIDY;
       clonedInstance.CommandGainY = CommandGainY;
       clonedInstance.AccelFFY = AccelFFY;
@@ -333,6 +346,20 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
       clonedInstance.MaxVelocityY = MaxVelocityY;
       clonedInstance.PositionFFY = PositionFFY;
       clonedInstance.VelocityFFY = VelocityFFY;
+      clonedInstance.DAC_FullScaleVoltsY = DAC_FullScaleVoltsY;
+      clonedInstance.CommandFilterTypeY = CommandFilterTypeY;
+      clonedInstance.CommandFilterFrequencyY = CommandFilterFrequencyY;
+      clonedInstance.CommandFilterDecayY = CommandFilterDecayY;
+      clonedInstance.CurrentLoopPole1Y = CurrentLoopPole1Y;
+      clonedInstance.CurrentLoopPole2Y = CurrentLoopPole2Y;
+      clonedInstance.ResPoleY = ResPoleY;
+      clonedInstance.PID_DelayY = PID_DelayY;
+      clonedInstance.ResistanceY = ResistanceY;
+      clonedInstance.InductanceY = InductanceY;
+      clonedInstance.TorqueConnstY = TorqueConnstY;
+      clonedInstance.InertiaY = InertiaY;
+      clonedInstance.LimiterTypeY = LimiterTypeY;
+      clonedInstance.ModelDelayY = ModelDelayY;
       // Z values are copied only when the shared configuration has Z parameters, which keeps the
       // clone consistent with what UpdateData will write.
       if(IsZAxisDataExist)
@@ -348,6 +375,20 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
         clonedInstance.MaxVelocityZ = MaxVelocityZ;
         clonedInstance.PositionFFZ = PositionFFZ;
         clonedInstance.VelocityFFZ = VelocityFFZ;
+        clonedInstance.DAC_FullScaleVoltsZ = DAC_FullScaleVoltsZ;
+        clonedInstance.CommandFilterTypeZ = CommandFilterTypeZ;
+        clonedInstance.CommandFilterFrequencyZ = CommandFilterFrequencyZ;
+        clonedInstance.CommandFilterDecayZ = CommandFilterDecayZ;
+        clonedInstance.CurrentLoopPole1Z = CurrentLoopPole1Z;
+        clonedInstance.CurrentLoopPole2Z = CurrentLoopPole2Z;
+        clonedInstance.ResPoleZ = ResPoleZ;
+        clonedInstance.PID_DelayZ = PID_DelayZ;
+        clonedInstance.ResistanceZ = ResistanceZ;
+        clonedInstance.InductanceZ = InductanceZ;
+        clonedInstance.TorqueConnstZ = TorqueConnstZ;
+        clonedInstance.InertiaZ = InertiaZ;
+        clonedInstance.LimiterTypeZ = LimiterTypeZ;
+        clonedInstance.ModelDelayZ = ModelDelayZ;
       }
 
       return clonedInstance;
