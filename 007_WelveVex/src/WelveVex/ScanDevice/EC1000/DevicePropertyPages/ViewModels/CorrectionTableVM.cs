@@ -170,9 +170,9 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModels
             correctionTable.PreserveCalFactors = _correctionTable.PreserveCalFactors;
             correctionTable.CalibrateRectangularField = _correctionTable.CalibrateRectangularField;
             correctionTable.TableDataHasBeenCorrectedFromDesign = _correctionTable.TableDataHasBeenCorrectedFromDesign;
-            // ActuatorUnits comes from the wrapped table, not the ActuatorUnits property, so edits
-            // made to that property are never written back.
-            correctionTable.ActuatorUnits = _correctionTable.ActuatorUnits;
+            // ActuatorUnits comes from the ActuatorUnits property, so edits
+            // made to that property are written back.
+            correctionTable.ActuatorUnits = ActuatorUnits;
             correctionTable.RtcCompatibleFormat = _correctionTable.RtcCompatibleFormat;
             correctionTable.Mirrors = _correctionTable.Mirrors;
             correctionTable.Lens = _correctionTable.Lens;
