@@ -255,7 +255,7 @@ namespace WelveVex.ScanDevice.EC1000
 
             if (e.Button == System.Windows.Forms.MouseButtons.None)
             {
-                int pixelsPerBar = 20;
+                int pixelsPerBar = this.pixelsPerBar;
                 int barNumber = e.X / pixelsPerBar;
 
                 if (this.OnBarEditingHotSpot(e.Y, barNumber) == true)
