@@ -114,15 +114,14 @@ public static class IEnumerableExtensions
 			return false;
 		}
 
-		// Counts must match because the search below only checks that every item of the first is
-		// found somewhere in the second.
+		// Counts must match; the searches below check that every item of each is found in the other.
 		if (first.Count() != second.Count())
 		{
 			return false;
 		}
 
 		// One enumerator is shared across all items so each search resumes where the previous one
-		// stopped, wrapping round once through Reset.
+		// stopped, wrapping round once by starting a fresh enumerator.
 		var enumerator = second.GetEnumerator();
 
 		foreach (var a in first)
@@ -138,7 +137,8 @@ public static class IEnumerableExtensions
 					{
 						return false;
 					}
-					enumerator.Reset();
+					enumerator.Dispose();
+					enumerator = second.GetEnumerator();
 					triedReset = true;
 				}
 				else
@@ -151,7 +151,8 @@ public static class IEnumerableExtensions
 			}
 		}
 
-		return true;
+		enumerator.Dispose();
+		return second.All(b => first.Contains(b, comparer));
 	}
 
 	/// <summary>
