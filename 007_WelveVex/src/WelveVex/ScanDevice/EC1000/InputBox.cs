@@ -108,7 +108,15 @@ namespace WelveVex.ScanDevice.EC1000
                         // example "fr" to "fr-FR". A neutral culture and its default specific
                         // culture therefore produce entries with the same specName but different
                         // display texts.
-                        specName = CultureInfo.CreateSpecificCulture(ci.Name).Name;
+                        try
+                        {
+                            specName = CultureInfo.CreateSpecificCulture(ci.Name).Name;
+                        }
+                        catch (ArgumentException)
+                        {
+                            // The name is not supported.
+                            continue;
+                        }
 
                         var input = new BootDownloadingInput(string.Format(CultureInfo.InvariantCulture, "{0} ({1})", ci.DisplayName, specName), specName);
                         bootDownloadingInputs.Add(input);
