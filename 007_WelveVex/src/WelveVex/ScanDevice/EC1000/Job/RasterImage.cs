@@ -186,9 +186,9 @@ namespace WelveVex.ScanDevice.EC1000.Job
                     break;
                 case PixelModulation.LaserOnTime:
                     ushort laserOnTime = (ushort)rasterScanCommand.LaserOnTime;
-                    // The laser-on time is masked to 14 bits. On 4.2.54 firmware, where the mode
-                    // starts at bit 12, bits 12-13 of this value are added onto the mode bits.
-                    setMarkerState += (ushort)(laserOnTime & 0x3FFF);
+                    // The laser-on time is masked to the bits below the mode: 12 bits on 4.2.54
+                    // firmware, where the mode starts at bit 12, otherwise 14 bits.
+                    setMarkerState += (ushort)(laserOnTime & (VersionProvider.IsSupportVersion4_2_54(version) ? 0x0FFF : 0x3FFF));
                     break;
             }
             writer.Write(setMarkerState);
@@ -444,7 +444,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
                 // The span is first widened to the right up to the line's end, then to the left,
                 // to reach a multiple of the alignment. If the line is too short, the span stays
                 // unaligned.
-                while (((pixelRangeList[0].EndIndex - pixelRangeList[0].StartIndex + 1) % pixelSizeInBits) != 0)
+                while (pixelRangeList.Count > 0 && ((pixelRangeList[0].EndIndex - pixelRangeList[0].StartIndex + 1) % pixelSizeInBits) != 0)
                 {
                     if (pixelRangeList[0].EndIndex < rasterLine.Length - 1)
                         pixelRangeList[0].EndIndex++;
@@ -452,7 +452,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
                         break;
                 }
 
-                while (((pixelRangeList[0].EndIndex - pixelRangeList[0].StartIndex + 1) % pixelSizeInBits) != 0)
+                while (pixelRangeList.Count > 0 && ((pixelRangeList[0].EndIndex - pixelRangeList[0].StartIndex + 1) % pixelSizeInBits) != 0)
                 {
                     if (pixelRangeList[0].StartIndex > 0)
                         pixelRangeList[0].StartIndex--;
@@ -603,13 +603,13 @@ namespace WelveVex.ScanDevice.EC1000.Job
                         float speed1 = scanCommandSet.MarkingSpeed;
                         float speed2 = scanCommandSet.JumpSpeed;
                         // Delays are held in microseconds and converted to seconds. The negative
-                        // laser-on delay is added without that conversion.
+                        // laser-on delay is converted the same way.
                         float markDelay = (float)(scanCommandSet.MarkDelay * 0.000001);
                         float jumpDelay = (float)(scanCommandSet.JumpDelay * 0.000001);
 
                         if (scanCommandSet.LaserOnDelay < 0)
                         {
-                            TimeEstimationState.EstimatedTime += -scanCommandSet.LaserOnDelay;
+                            TimeEstimationState.EstimatedTime += (float)(-scanCommandSet.LaserOnDelay * 0.000001);
                         }
 
                         TimeEstimationState.EstimatedTime += jumpDelay + markDelay;
