@@ -355,7 +355,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
 				}
 				else
 				{
-					scriptBuilder.Append("align_3D25B8D50A61.images." + scanningImage.Name + " = {llcX=0, llcY=0, width=0, Height=0}\n");
+					scriptBuilder.Append("align_3D25B8D50A61.images[" + i.ToString() + "] = {llcX=0, llcY=0, width=0, height=0}\n");
 				}
 			}
 
@@ -430,7 +430,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
 			scriptBuilder.Append("laser.PointerDisable()\n");
 			
 			//Reset dryrun mode to :marking
-			scriptBuilder.Append("System.dryrunMode = dryrunMode.marking\n");
+			scriptBuilder.Append("System.dryrunMode = DryRunMode.marking\n");
 			scriptBuilder.Append("laserProcess = marking_3D25B8D50A61\n");
 			scriptBuilder.Append("end\n");
 
