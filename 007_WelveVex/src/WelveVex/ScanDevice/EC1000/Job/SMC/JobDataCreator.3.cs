@@ -135,7 +135,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
         private void AddScanningShapes(ScanningImage scanningImage, JobData jobData, StringBuilder scriptBuilder, Dictionary<int, StreamedVectorImage> streamedImages, IEnumerable<LaserVariable> laserVariables, IList<string> serializationVariableNameList)
         {
             int orginalCommandSetCount = scanningImage.ScanCommandSets.Count();
-            // scanCommandSetCount stays at the original number of sets, while index counts every
+            // scanCommandSetCount grows by the extra sets of each split, while index counts every
             // emitted set, split ones included.
             int scanCommandSetCount = orginalCommandSetCount;
             int index = 0;
@@ -149,6 +149,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                 if (hatchShapeScanCommandSetList.Count > 0)
                 {
                     string repeatCountString = GetRepeatCountString(scanningShapes, laserVariables);
+                    scanCommandSetCount += hatchShapeScanCommandSetList.Count - 1;
                     // The outer loop repeats the whole group of pattern sets. Each pattern set can
                     // also carry its own repeat count, which AddScanningShapesEx turns into an
                     // inner loop. The passes multiply: a source count of 2 and a pattern count of
