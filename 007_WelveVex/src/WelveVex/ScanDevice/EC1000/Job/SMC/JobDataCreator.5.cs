@@ -132,9 +132,9 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                             angle12 = (float)(2 * Math.PI * magicNumber);
                             x12 = pitch * magicNumber * (float)Math.Cos(angle12);
                             y12 = pitch * magicNumber * (float)Math.Sin(angle12);
-                            // The chord direction is passed through Math.Tan of a slope, not Atan.
-                            // Division by zero is possible if x11 equals x00.
-                            d = DistanceToProjection(x00, y00, (float)Math.Tan((y11 - y00) / (x11 - x00)), x12, y12);
+                            // The chord direction is taken as an angle with Math.Atan2, so a
+                            // vertical chord needs no special case.
+                            d = DistanceToProjection(x00, y00, (float)Math.Atan2(y11 - y00, x11 - x00), x12, y12);
                             //// Make sure that the distance to the projection is smaller (double projection, third point error).
                             if (d > maxSegmentL)
                             {
@@ -456,9 +456,8 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
             var y0 = (radius * (float)Math.Sin(startAngle)) + centerY;
             var z = centerZ;
             // A negative sweep, clockwise in this convention, puts the tangent the other way. The
-            // threshold of -1 rad rather than 0 means sweeps between -1 and 0 keep the positive
-            // lead side.
-            if (sweepAngle < -1)
+            // lead side is flipped for every negative sweep.
+            if (sweepAngle < 0)
             {
                 leadLength *= -1;
             }
@@ -486,7 +485,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
         private static void AddLeadOutForCircularArc(float centerX, float centerY, float centerZ, float endAngle, float radius,
             float sweepAngle, float leadLength, BinaryVectorImage vectorImage, float jumpSpeed, int jumpDelay, int markDelay)
         {
-            if (sweepAngle < -1)
+            if (sweepAngle < 0)
             {
                 leadLength *= -1;
             }
