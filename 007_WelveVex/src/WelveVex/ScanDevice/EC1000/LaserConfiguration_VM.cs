@@ -559,7 +559,7 @@ namespace WelveVex.ScanDevice.EC1000
 			PopulateLaserModeConfigurationControls(_data.LaserModeConfig);
             if (!_data.UseConfigDataToGenerateLaserModType)
             {
-                LaserModulatingType = LaserModulatingType;
+                LaserModulatingType = _data.LaserModulatingType;
             }
 
 			// Serial out Laser Laser Modulating Configuration
@@ -775,10 +775,10 @@ namespace WelveVex.ScanDevice.EC1000
 			cfg.LaserModulatingType = LaserModulatingType;
 			cfg.InitStringDelimiter = ConvertToDelimeter(InitStrDelim);
 			cfg.InitStringEol = ConvertToDelimeter(InitStrEol);
-			// Split keeps empty pieces, so text ending in a comma, as PopulateInitStrings
-			// produces, passes an empty last entry to the list.
-			cfg.InitStrings = new InitializeStrings(InitString.Split(','));
-			cfg.DeinitStrings = new DeinitializeStrings(DeInitString.Split(','));
+			// Empty pieces are dropped, so text ending in a comma, as PopulateInitStrings
+			// produces, passes no empty last entry to the list.
+			cfg.InitStrings = new InitializeStrings(InitString.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+			cfg.DeinitStrings = new DeinitializeStrings(DeInitString.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
 
 			// Serial out Laser Sync Configuration
 			cfg.LaserSyncEnabled = LaserSyncEnabled;
