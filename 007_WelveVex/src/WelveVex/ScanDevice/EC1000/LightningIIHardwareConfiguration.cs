@@ -125,6 +125,8 @@ namespace WelveVex.ScanDevice.EC1000
             XmlDocument doc = new XmlDocument();
             XmlNode failedNode = null;
             bool badFormatException = false;
+            DeserializationState sectionState;
+            bool sectionFailed = false;
 
             try
             {
@@ -193,30 +195,34 @@ namespace WelveVex.ScanDevice.EC1000
                                     }
                                 case "PointParameters":
                                     {
-                                        // Each parameter set's Deserialize writes to the same
-                                        // state, so a later section replaces the state left by an
-                                        // earlier one.
-                                        config.PointParams = PointParameters.Deserialize(node, out state);
+                                        // Each parameter set's Deserialize reports its own state;
+                                        // the first failing section's state is kept.
+                                        config.PointParams = PointParameters.Deserialize(node, out sectionState);
+                                        MergeState(ref state, sectionState, ref sectionFailed);
                                         break;
                                     }
                                 case "VectorParameters":
                                     {
-                                        config.VectorParams = VectorParameters.Deserialize(node, out state);
+                                        config.VectorParams = VectorParameters.Deserialize(node, out sectionState);
+                                        MergeState(ref state, sectionState, ref sectionFailed);
                                         break;
                                     }
                                 case "CircleParameters":
                                     {
-                                        config.CircleParams = CircleParameters.Deserialize(node, out state);
+                                        config.CircleParams = CircleParameters.Deserialize(node, out sectionState);
+                                        MergeState(ref state, sectionState, ref sectionFailed);
                                         break;
                                     }
                                 case "SpiralParameters":
                                     {
-                                        config.SpiralParams = SpiralParameters.Deserialize(node, out state);
+                                        config.SpiralParams = SpiralParameters.Deserialize(node, out sectionState);
+                                        MergeState(ref state, sectionState, ref sectionFailed);
                                         break;
                                     }
                                 case "LaserParameters":
                                     {
-                                        config.LaserParameters = LightningIILaserParameters.Deserialize(node, out state);
+                                        config.LaserParameters = LightningIILaserParameters.Deserialize(node, out sectionState);
+                                        MergeState(ref state, sectionState, ref sectionFailed);
                                         break;
                                     }
 
@@ -235,6 +241,10 @@ namespace WelveVex.ScanDevice.EC1000
                 badFormatException = true;
             }
             catch (InvalidCastException)
+            {
+                badFormatException = true;
+            }
+            catch (OverflowException)
             {
                 badFormatException = true;
             }
@@ -264,6 +274,18 @@ namespace WelveVex.ScanDevice.EC1000
             }
 
             return config;
+        }
+
+        private static void MergeState(ref DeserializationState state, DeserializationState sectionState, ref bool sectionFailed)
+        {
+            if (!sectionFailed)
+            {
+                state = sectionState;
+            }
+            if (!sectionState.Success)
+            {
+                sectionFailed = true;
+            }
         }
 
         /// <summary>
