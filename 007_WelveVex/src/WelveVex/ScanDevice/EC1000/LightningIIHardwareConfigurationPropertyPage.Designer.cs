@@ -77,7 +77,7 @@ namespace WelveVex.ScanDevice.EC1000
                 },
                 Validator = delegate (dynamic t, UiControlPropertyManipulator v)
                 {
-                    return TextFieldValidator.ValidateDoubleTextBox(v, txtRevsPerCircle, 0.01, 10000, true, true);
+                    return TextFieldValidator.ValidateUint32TextBox(v, txtRevsPerCircle, 1, 10000, true, true);
                 }
             };
             controlManipulatorMapper.Add(txtRevsPerCircle, revPerSec);
