@@ -112,7 +112,7 @@ namespace WelveVex.ScanDevice.EC1000
                 string sBroadcastStatusInfo = null;
                 uint rc_bc, rc_bs, i;
 
-                // devs is null when no client is attached or the XML was empty, so Length throws
+                // devs is null when no client is attached, so Length throws
                 // if clientIDs could be empty here.
                 for (i = 0; i < devs.Length; ++i)
                 {
@@ -261,10 +261,9 @@ namespace WelveVex.ScanDevice.EC1000
                 string buffer = null;
                 int returnedSize = 0;
                 broadcastReceiver.getSMCServerList(clientId, out returnedSize, out buffer);
-                // Parser returns null for an empty buffer, in which case the Devices access
-                // throws.
+                // Parser returns null for an empty buffer, which yields an empty device list.
                 LECList lecList = (LECList)Parser.GetObject(buffer, typeof(LECList));
-                lecs = lecList.Devices;
+                lecs = (lecList != null) ? lecList.Devices : new LEC[0];
             }
             return lecs;
         }
