@@ -48,11 +48,11 @@ namespace WelveVex.ScanDevice.EC1000
                     switch (child.Name)
                     {
                         case "ToneStatus":                         
-                            // The parsed boolean is inverted on the way in: "true" gives
-                            // ONOFF.False. Convert.ToBoolean throws FormatException on any text
+                            // The parsed boolean maps directly: "true" gives
+                            // ONOFF.True. Convert.ToBoolean throws FormatException on any text
                             // other than true or false.
                             exprativeAdhesiveOnOff = Convert.ToBoolean(child.InnerText, CultureInfo.InvariantCulture) ?
-                                     ONOFF.False : ONOFF.True;
+                                     ONOFF.True : ONOFF.False;
                             break;
                         
                         case "HistogramOption":                      
