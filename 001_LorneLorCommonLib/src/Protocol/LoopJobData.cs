@@ -34,9 +34,8 @@ namespace LorneLor.CommonLib.Protocol
 
         public Byte[] ToBytes()
         {
-            // Returns null, not an empty array, when there is no content. A null JobContent throws
-            // here.
-            if (JobContent.Length == 0)
+            // Returns null, not an empty array, when there is no content.
+            if (JobContent == null || JobContent.Length == 0)
             {
                 return null;
             }
