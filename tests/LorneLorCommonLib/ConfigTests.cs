@@ -52,6 +52,23 @@ namespace Tests.LorneLorCommonLib
         }
 
         [Fact]
+        public void AdminConfigReadsBackTheLogFileItWrote()
+        {
+            var back = new AdminConfigData();
+            back.FromXML(new AdminConfigData { LogFile = "/Disk/SMC/api.log" }.ToXML());
+            Assert.Equal("/Disk/SMC/api.log", back.LogFile);
+        }
+
+        [Fact]
+        public void SyncMasterConfigReadsBackAnEmptyVersionAndAHighPort()
+        {
+            var back = new SyncMasterConfigData();
+            back.FromXML(new SyncMasterConfigData { Port = 40000 }.ToXML());
+            Assert.Equal("", back.VersionNumber);
+            Assert.Equal(40000, back.Port);
+        }
+
+        [Fact]
         public void ReaderRejectsXmlOfAnotherType()
         {
             string lensXml = new LensConfigData().ToXML();
