@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using WelveVex.ScanDevice.Base;
 using Xunit;
+using UnitType = Ixtador.Framework.UnitType;
 
 namespace Tests.Ixtador
 {
@@ -124,6 +125,72 @@ namespace Tests.Ixtador
             Assert.Equal(0.2f, readCircle.CircleRadius);
             Assert.Equal(12, readCircle.DotsPerCircle);
             Assert.Equal(stream.Length, stream.Position);
+        }
+
+        [Fact]
+        public void WobblePatternInARecipeReadsBackInItsUnit()
+        {
+            var wobble = new ConstantOverlapCircularWobblePattern(0.02f, 30f);
+            wobble.SetDistanceUnits(UnitType.Inch);
+            var stream = new MemoryStream();
+            new LaserParameters { WobblePattern = wobble }.Serialize(new BinaryWriter(stream));
+            stream.Position = 0;
+
+            var read = new LaserParameters();
+            read.Deserialize(new BinaryReader(stream));
+            var readWobble = Assert.IsType<ConstantOverlapCircularWobblePattern>(read.WobblePattern);
+            Assert.Equal(0.02f, readWobble.Thickness);
+            Assert.Equal("Inch", readWobble.DistanceUnitName);
+        }
+
+        [Fact]
+        public void CustomWobbleWithoutControlPointsIsWrittenWhole()
+        {
+            var x = new float[1024];
+            x[5] = 0.25f;
+            var stream = new MemoryStream();
+            new LaserParameters { WobblePattern = new CustomWobblePattern(x, new float[1024], 2f, 3f) }.Serialize(new BinaryWriter(stream));
+            stream.Position = 0;
+
+            var read = new LaserParameters();
+            read.Deserialize(new BinaryReader(stream));
+            var readWobble = Assert.IsType<CustomWobblePattern>(read.WobblePattern);
+            Assert.Equal(0.25f, readWobble.X[5]);
+            Assert.Equal(3f, readWobble.YFrequency);
+        }
+
+        [Fact]
+        public void CircularWobbleInCentimetresConvertsToMillimetres()
+        {
+            var wobble = new ConstantFluenceCircularWobblePattern(0.5f, 20f);
+            wobble.SetDistanceUnits(UnitType.Centimeter);
+            wobble.ConvertToUnits(UnitType.Millimeter);
+            Assert.Equal(5f, wobble.Thickness, 4);
+        }
+
+        [Fact]
+        public void ClonedBurstDrillPatternKeepsItsOwnPulses()
+        {
+            var pattern = new PointAndShootDrillShapePattern(new DrillPulse(1f, 2f, 3)) { LaserParameters = new LaserParameters() };
+            var clone = (PointAndShootDrillShapePattern)pattern.Clone();
+            clone.AddDrillPulse(new DrillPulse(4f, 5f, 6));
+
+            Assert.True(clone.UsePulseBurstMode);
+            Assert.Single(pattern.DrillPulseList);
+            Assert.Equal(2, clone.DrillPulseList.Count);
+        }
+
+        [Fact]
+        public void CopiedRasterRecipeKeepsItsOwnPixelModulation()
+        {
+            var source = new RasterParameters();
+            source.PixelModulation.LeadIn = 2f;
+            var copy = new RasterParameters();
+            copy.Copy(source);
+            Assert.Equal(2f, copy.PixelModulation.LeadIn);
+            copy.PixelModulation.LeadIn = 3f;
+
+            Assert.Equal(2f, source.PixelModulation.LeadIn);
         }
     }
 
