@@ -76,8 +76,8 @@ namespace ScanMaster.Data
         {
             get
             {
-                // Writes the enum member name. The setter only accepts "Millimeters" and "Inches",
-                // so a name that matches neither is skipped on reload.
+                // Writes the enum member name, which the setter reads back, as it reads
+                // "Millimeters" and "Inches".
                 return distanceUnit.ToString();
             }
             set
@@ -86,6 +86,7 @@ namespace ScanMaster.Data
                 // file without this key loads as millimetres.
                 if (!string.IsNullOrEmpty(value))
                 {
+                    UnitType unit;
                     if (value.Equals("Millimeters", StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Millimeter;
@@ -93,6 +94,10 @@ namespace ScanMaster.Data
                     else if (value.Equals("Inches", StringComparison.InvariantCultureIgnoreCase))
                     {
                         distanceUnit = UnitType.Inch;
+                    }
+                    else if (Enum.TryParse(value, true, out unit))
+                    {
+                        distanceUnit = unit;
                     }
                 }
             }
