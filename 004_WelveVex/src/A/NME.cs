@@ -25,13 +25,13 @@ namespace A
         }
 
         /// <summary>
-        /// Above the count threshold, all shapes move together by minus the centre of their
-        /// combined box. For example, a box centred at (10,5) shifts every shape by (-10,-5), so
-        /// the group keeps its layout.
+        /// Outside Individual mode and above the count threshold, all shapes move together by minus
+        /// the centre of their combined box. For example, a box centred at (10,5) shifts every shape
+        /// by (-10,-5), so the group keeps its layout.
         /// </summary>
         private void CenterShapes(List<ScanShape> list)
         {
-            if (COH.A(list) > YME.A(23084))
+            if (this.mode != MME.Individual && COH.A(list) > YME.A(23084))
             {
                 BoundingBox boundingBox = LQF.A();
                 if (IJE.A(list, boundingBox))
