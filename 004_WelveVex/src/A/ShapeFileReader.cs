@@ -186,13 +186,15 @@ namespace A
         public static IList<ScanLayer> ReadScanLayers(string fileName, StringBuilder fileReadingLog)
         {
             ShapeFileReader reader = new ShapeFileReader();
-            return ToScanLayers(reader.ReadShapeDocument(fileName, fileReadingLog));
+            ShapeDocument shapeDocument = reader.ReadShapeDocument(fileName, fileReadingLog);
+            return shapeDocument != null ? ToScanLayers(shapeDocument) : null;
         }
 
         public static IList<IxtadorLayer> ReadIxtadorLayers(string fileName, StringBuilder fileReadingLog)
         {
             ShapeFileReader reader = new ShapeFileReader();
-            return XCH.A(reader.ReadShapeDocument(fileName, fileReadingLog));
+            ShapeDocument shapeDocument = reader.ReadShapeDocument(fileName, fileReadingLog);
+            return shapeDocument != null ? XCH.A(shapeDocument) : null;
         }
 
         public static IList<IxtadorLayer> ReadIxtadorLayers(string fileName, StringBuilder fileReadingLog, DistanceUnit unit)
@@ -200,7 +202,7 @@ namespace A
             ShapeFileReader reader = new ShapeFileReader();
             ShapeDocument shapeDocument = reader.ReadShapeDocument(fileName, fileReadingLog);
             ApplyUnit(shapeDocument, unit);
-            return XCH.A(shapeDocument);
+            return shapeDocument != null ? XCH.A(shapeDocument) : null;
         }
 
         private void AttachEventHandlers(FileReader reader)
