@@ -111,9 +111,11 @@ namespace WelveVex.Extension.SMAPI.Rendering
                 else if (YZF.A(item) == ScanShapeType.Dot)
                 {
                     DotShape dotShape = item as DotShape;
-                    // Dots from a broken-up shape are passed on without the render matrix, and
-                    // they keep their own value, not dotValue.
-                    PFH.A(renderer, XZF.A(dotShape), WZF.A(dotShape), VZF.A(dotShape), TZF.A(dotShape));
+                    // Dots from a broken-up shape go through the render matrix like the
+                    // polylines, and they keep their own value, not dotValue.
+                    Point3D dotPoint = NHG.A();
+                    TransformPoint(XZF.A(dotShape), WZF.A(dotShape), dotPoint, matrix);
+                    PFH.A(renderer, ZIF.A(dotPoint), YIF.A(dotPoint), VZF.A(dotShape), TZF.A(dotShape));
                 }
             }
         }
