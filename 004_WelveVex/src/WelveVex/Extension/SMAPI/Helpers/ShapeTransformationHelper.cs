@@ -68,7 +68,7 @@ namespace WelveVex.Extension.SMAPI.Helpers
 						PolylineSubpath polylineSubpathPath = new PolylineSubpath(newNumberSequencePoints);
 						path.Subpaths.Add(polylineSubpathPath);
 
-						for (int i = 0; i < bezierControlpoints.Count - 4; i = i + 4)
+						for (int i = 0; i <= bezierControlpoints.Count - 4; i = i + 4)
 						{
 							IxtadorPoint point1 = bezierControlpoints[i];
 							IxtadorPoint point2 = bezierControlpoints[i + 1];
@@ -84,7 +84,7 @@ namespace WelveVex.Extension.SMAPI.Helpers
 					if (closingOption == ClosingOption.Automatic || closingOption == ClosingOption.OpenPath)
 					{
 						path = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
-						for (int i = 0; i < bezierControlpoints.Count - 4; i = i + 4)
+						for (int i = 0; i <= bezierControlpoints.Count - 4; i = i + 4)
 						{
 							IxtadorPoint point1 = bezierControlpoints[i];
 							IxtadorPoint point2 = bezierControlpoints[i + 1];
@@ -107,7 +107,7 @@ namespace WelveVex.Extension.SMAPI.Helpers
 					else if (closingOption == ClosingOption.ClosedPath)
 					{
 						path = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
-						for (int i = 0; i < bezierControlpoints.Count - 4; i = i + 4)
+						for (int i = 0; i <= bezierControlpoints.Count - 4; i = i + 4)
 						{
 							IxtadorPoint point1 = bezierControlpoints[i];
 							IxtadorPoint point2 = bezierControlpoints[i + 1];
@@ -139,7 +139,7 @@ namespace WelveVex.Extension.SMAPI.Helpers
 						path.StartPoint = ConverterHelper.ConvertToIxtadorPoint(newNumberSequencePoints[0]);
 						PolylineSubpath polylineSubpathPath = new PolylineSubpath(newNumberSequencePoints);
 						path.Subpaths.Add(polylineSubpathPath);
-						for (int i = 0; i < bezierControlpoints.Count - 4; i = i + 4)
+						for (int i = 0; i <= bezierControlpoints.Count - 4; i = i + 4)
 						{
 							IxtadorPoint point1 = bezierControlpoints[i];
 							IxtadorPoint point2 = bezierControlpoints[i + 1];
@@ -161,7 +161,7 @@ namespace WelveVex.Extension.SMAPI.Helpers
 						path.StartPoint = ConverterHelper.ConvertToIxtadorPoint(newNumberSequencePoints[0]);
 						PolylineSubpath polylineSubpathPath = new PolylineSubpath(newNumberSequencePoints);
 						path.Subpaths.Add(polylineSubpathPath);
-						for (int i = 0; i < bezierControlpoints.Count - 4; i = i + 4)
+						for (int i = 0; i <= bezierControlpoints.Count - 4; i = i + 4)
 						{
 							IxtadorPoint point1 = bezierControlpoints[i];
 							IxtadorPoint point2 = bezierControlpoints[i + 1];
@@ -177,7 +177,7 @@ namespace WelveVex.Extension.SMAPI.Helpers
 					if (closingOption == ClosingOption.Automatic || closingOption == ClosingOption.OpenPath)
 					{
 						path = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
-						for (int i = 0; i < bezierControlpoints.Count - 4; i = i + 4)
+						for (int i = 0; i <= bezierControlpoints.Count - 4; i = i + 4)
 						{
 							IxtadorPoint point1 = bezierControlpoints[i];
 							IxtadorPoint point2 = bezierControlpoints[i + 1];
@@ -199,7 +199,7 @@ namespace WelveVex.Extension.SMAPI.Helpers
 					else if (closingOption == ClosingOption.ClosedPath)
 					{
 						path = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
-						for (int i = 0; i < bezierControlpoints.Count - 4; i = i + 4)
+						for (int i = 0; i <= bezierControlpoints.Count - 4; i = i + 4)
 						{
 							IxtadorPoint point1 = bezierControlpoints[i];
 							IxtadorPoint point2 = bezierControlpoints[i + 1];
