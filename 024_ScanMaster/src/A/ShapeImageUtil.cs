@@ -769,9 +769,9 @@ namespace A
             ((IxtadorShape)ixtadorPolyline).Rotate(image.ImageAngle);
             ((IxtadorShape)ixtadorPolyline).Move(image.Location.X, image.Location.Y);
             if ((double)image.ImageWidth < 0.0 && (double)image.ImageHeight > 0.0)
-                return new Point3D((float)ixtadorPolyline.Vertices[0].X, (float)ixtadorPolyline.Vertices[2].Y, (float)image.Location.Z);
+                return new Point3D((float)ixtadorPolyline.Vertices[0].X, (float)ixtadorPolyline.Vertices[0].Y, (float)image.Location.Z);
             if ((double)image.ImageWidth > 0.0 && (double)image.ImageHeight < 0.0)
-                return new Point3D((float)ixtadorPolyline.Vertices[2].X, (float)ixtadorPolyline.Vertices[0].Y, (float)image.Location.Z);
+                return new Point3D((float)ixtadorPolyline.Vertices[2].X, (float)ixtadorPolyline.Vertices[2].Y, (float)image.Location.Z);
             // When neither side is negative, including a zero width or height, the image location
             // is used as it is.
             return (double)image.ImageWidth < 0.0 && (double)image.ImageHeight < 0.0 ? new Point3D((float)ixtadorPolyline.Vertices[1].X, (float)ixtadorPolyline.Vertices[2].Y, (float)image.Location.Z) : new Point3D((float)image.Location.X, (float)image.Location.Y, (float)image.Location.Z);
