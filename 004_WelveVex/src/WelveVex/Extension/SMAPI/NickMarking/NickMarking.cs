@@ -273,7 +273,8 @@ namespace WelveVex.Extension.SMAPI.NickMarking
                 float yMin = NickMarkingConstants.DefaultOuterMinY;
                 float xMax = NickMarkingConstants.DefaultOuterMaxX;
                 float yMax = NickMarkingConstants.DefaultOuterMaxY;
-                // As in the file overload, the indices assume every layer yields a bounding box.
+                // As in the file overload, i counts every layer, so the stored indices match
+                // positions in reorderedLayers.
                 if (layer.TryGetLayerBoundingBox(out xMin, out yMin, out xMax, out yMax))
                 {
                     PolylineShape bbox = new PolylineShape();
@@ -283,9 +284,9 @@ namespace WelveVex.Extension.SMAPI.NickMarking
                     bbox.Points.Add(new Point3D(xMin, yMax, NickMarkingConstants.DefaultXDimension));
                     bbox.IsClosed = true;
                     bbox.PropertyExtenders.Add(NickMarkingPropertyName, new LayerName(i));
-                    i += NickMarkingConstants.ShapeIndexIncrement;
                     bboxShapes.Add(bbox);
                 }
+                i += NickMarkingConstants.ShapeIndexIncrement;
             }
 
             OperationQueue phase5 = new OperationQueue();
