@@ -67,5 +67,36 @@ namespace Tests.ScanMasterPart
                 ShapeFactory.IgnoreDefaultFactory = false;
             }
         }
+
+        /// <summary>
+        /// A mirrored image's raster starts at the corner that is lower left after the mirror,
+        /// since the raster spans its absolute width and height up and right from there.
+        /// </summary>
+        [Fact]
+        public void AMirroredImagesRasterStartsAtItsLowerLeftCorner()
+        {
+            ShapeFactory.AddCustomShapeFactoryInstance(new ExtendedCustomShapeFactory());
+            ShapeFactory.IgnoreDefaultFactory = true;
+            try
+            {
+                var image = (IxtadorImage)ShapeFactory.CreateShape(IxtadorShapeType.Image);
+                image.Location = new IxtadorPoint(10, 20);
+                var unit = new Unit(UnitType.Millimeter);
+
+                image.ImageWidth = -8;
+                image.ImageHeight = 6;
+                var location = A.ShapeImageUtil.GetRasterImageShape(image, new LaserProperties(), 0f, unit, true).Location;
+                Assert.Equal(new[] { 2f, 20f }, new[] { location.X, location.Y });
+
+                image.ImageWidth = 8;
+                image.ImageHeight = -6;
+                location = A.ShapeImageUtil.GetRasterImageShape(image, new LaserProperties(), 0f, unit, true).Location;
+                Assert.Equal(new[] { 10f, 14f }, new[] { location.X, location.Y });
+            }
+            finally
+            {
+                ShapeFactory.IgnoreDefaultFactory = false;
+            }
+        }
     }
 }
