@@ -19,8 +19,8 @@ namespace WelveVex.Extension.SMAPI.Operation {
 
         IList<ScanLayer> inputScanLayerList;
         /// <summary>
-        /// Never cleared, so a second Execute call on the same instance appends to the output of
-        /// the first.
+        /// Replaced on every Execute call, so a second call on the same instance returns only its
+        /// own output.
         /// </summary>
         IList<IxtadorLayer> outputIxtadorLayerList = new List<IxtadorLayer>();
 
@@ -250,6 +250,7 @@ namespace WelveVex.Extension.SMAPI.Operation {
             // Runs before the null check, so the operation is consumed even when there are no
             // layers.
             this.InitializeAfterAddInFeatureMachine();
+            outputIxtadorLayerList = new List<IxtadorLayer>();
 
             if (ixtadorLayerList != null) {
 
