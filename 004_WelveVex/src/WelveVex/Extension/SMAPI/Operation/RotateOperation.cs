@@ -73,6 +73,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> ixtadorLayerList) {
 
             InitializeAfterAddInFeatureMachine();
+            outputIxtadorLayerList = new List<IxtadorLayer>();
 
             if (ixtadorLayerList != null) {
                 IxtadorPoint centerPoint = OperationHelper.GetReferenceIxtadorPoint(referencePositionStyle, ixtadorLayerList, referencePoint);
