@@ -33,8 +33,8 @@ namespace WelveVex.Extension.SMAPI.Operation
         /// <param name="tolerancePercentage">Percentage area for combining shapes</param>
         public DirectionalOptimizeOperation(float tolerancePercentage)
         {
-            // The output list is created once and Execute appends to it, so a second Execute on
-            // the same instance returns the earlier layers as well.
+            // Execute replaces the output list on every run, so a second Execute on the same
+            // instance returns only its own layers.
             _output = new List<IxtadorLayer>();
             this.TolerancePercentage = tolerancePercentage;
             // Complex shapes are exploded unless a constructor overload turns this off;
@@ -213,6 +213,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> layers)
         {
             this.InitializeAfterAddInFeatureMachine();
+            _output = new List<IxtadorLayer>();
             if (layers != null)
             {
                 // The default Unit value is passed on when shape details are built from the
