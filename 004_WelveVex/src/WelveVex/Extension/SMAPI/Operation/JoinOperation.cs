@@ -140,12 +140,13 @@ namespace WelveVex.Extension.SMAPI.Operation
 
         /// <summary>
         /// All shapes from all input layers are merged into one output layer. A null layerList
-        /// returns resultList without adding anything. This method does not clear resultList
-        /// itself.
+        /// returns an empty resultList. resultList is replaced on every call, so it holds only
+        /// this call's layer.
         /// </summary>
         IList<IxtadorLayer> IOperationInternal.Execute(IList<IxtadorLayer> layerList)
         {
             base.InitializeAfterAddInFeatureMachine();
+            this.resultList = new List<IxtadorLayer>();
 
             if (layerList != null)
             {
