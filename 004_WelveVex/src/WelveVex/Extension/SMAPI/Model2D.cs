@@ -486,6 +486,8 @@ namespace WelveVex.Extension.SMAPI
             {
                 float scaleWidth = rectangle.Width / (float)globalSize.Width;
                 float scaleHeight = rectangle.Height / (float)globalSize.Height;
+                if (globalSize.Width == 0) scaleWidth = globalSize.Height == 0 ? 1f : scaleHeight;
+                if (globalSize.Height == 0) scaleHeight = globalSize.Width == 0 ? 1f : scaleWidth;
                 if (maintainAspectRatio)
                 {
                     // The larger ratio is chosen, so the result covers the rectangle in both
