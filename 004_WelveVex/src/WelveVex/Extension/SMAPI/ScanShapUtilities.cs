@@ -1820,8 +1820,8 @@ namespace WelveVex.Extension.SMAPI
             corners[2] = new IxtadorPoint(origin.X, origin.Y, origin.Z);
             corners[3] = new IxtadorPoint(origin.X, origin.Y, origin.Z);
             corners[1].Offset(shape.Width, 0);
-            corners[2].Offset(shape.Width, shape.Height);
-            corners[3].Offset(0, shape.Height);
+            corners[2].Offset(shape.Width, -shape.Height);
+            corners[3].Offset(0, -shape.Height);
             foreach (IxtadorPoint corner in corners)
             {
                 corner.Rotate(shape.Angle, origin);
@@ -2265,8 +2265,8 @@ namespace WelveVex.Extension.SMAPI
             corners[2] = new IxtadorPoint(origin.X, origin.Y, origin.Z);
             corners[3] = new IxtadorPoint(origin.X, origin.Y, origin.Z);
             corners[1].Offset(shape.Width, 0);
-            corners[2].Offset(shape.Width, shape.Height);
-            corners[3].Offset(0, shape.Height);
+            corners[2].Offset(shape.Width, -shape.Height);
+            corners[3].Offset(0, -shape.Height);
             bool isIn = true;
             foreach (IxtadorPoint corner in corners)
             {
