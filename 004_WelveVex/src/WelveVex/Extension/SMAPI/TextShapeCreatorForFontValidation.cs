@@ -99,6 +99,7 @@ namespace WelveVex.Extension.SMAPI
 		public IEnumerable<string> GetMissingFonts(string rtfText)
 		{
 			this.repsFonts = new List<string>();
+			this.tmpFontAdded = null;
 			this.tmpCharacter = new CharacterSetting();
 			var tmpParser = new RtfParser();
 			tmpParser.StateChange += this.RtfParser_StateChange;
