@@ -59,21 +59,21 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
         }
 
         /// <summary>
-        /// Stored as set, read back through LengthUnitConverter in the current unit; JSON output
+        /// Set and read back in the current unit through LengthUnitConverter; JSON output
         /// therefore carries converted lengths.
         /// </summary>
         [JsonProperty(PropertyName = "base_radius")]
         [SmapiCppIncluded]
         public float BaseRadius
         {
-            set { mRadius = value; }
+            set { mRadius = value / LengthUnitConverter.ToTarget(1f, GetUnit()); }
             get { return LengthUnitConverter.ToTarget(mRadius, GetUnit()); }
         }
         [SmapiCppIncluded]
         [JsonProperty(PropertyName = "height")]
         public float Height
         {
-            set { mHeight = value; }
+            set { mHeight = value / LengthUnitConverter.ToTarget(1f, GetUnit()); }
             get { return LengthUnitConverter.ToTarget(mHeight, GetUnit()); }
         }
 
