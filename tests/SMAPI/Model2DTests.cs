@@ -64,5 +64,21 @@ namespace Tests.SMAPI
             Assert.Equal(1f, MathUtil.ConvertToDistanceUnit(DistanceUnit.Millimeters, DistanceUnit.Inches, 25.4f), 5);
             Assert.Equal(10f, MathUtil.ConvertToDistanceUnit(DistanceUnit.Centimeter, DistanceUnit.Millimeters, 1f), 4);
         }
+
+        /// <summary>
+        /// A job with no height (a single straight line) fits a rectangle by its width.
+        /// </summary>
+        [Fact]
+        public void FlatJobFitsARectangleByItsWidth()
+        {
+            var layer = new ScanLayer { LayerName = "Line" };
+            layer.AddToShapeList(new LineShape { StartPoint = new Point3D(0, 0, 0), EndPoint = new Point3D(10, 0, 0) });
+            var queue = new OperationQueue();
+            queue.SetInput(new List<ScanLayer> { layer });
+            var model = new Model2D(queue);
+
+            model.Scale(new RectangleF(0, 0, 40, 20), false);
+            Assert.Equal(new RectangleF(0, 10, 40, 0), model.BoundingRectangle);
+        }
     }
 }
