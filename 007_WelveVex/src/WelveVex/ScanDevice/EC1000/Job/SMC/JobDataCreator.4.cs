@@ -55,8 +55,8 @@ internal partial class JobDataCreator
             float length = (float)Math.Sqrt(deltaX * deltaX + deltaY * deltaY + deltaZ * deltaZ);
             // div is a fraction of the segment's vector, so start minus div times delta lies
             // leadIn units before the start along the line direction. With a length of 10 and a
-            // leadIn of 0.2, div is 0.02. A zero-length segment gives a div of infinity or NaN.
-            float div = leadIn / length;
+            // leadIn of 0.2, div is 0.02. A zero-length segment (a dot) gives a div of 0.
+            float div = length > 0 ? leadIn / length : 0;
             bool lineAddedToLastJump = false;
 
             //Add finish to the last jump
@@ -81,10 +81,10 @@ internal partial class JobDataCreator
                 else
                 {
                     // This finishes the pending lead-out. The jump to the lead-out point runs at
-                    // mark speed so the mirrors keep a constant velocity past the end. After that,
-                    // the stored jump delay, jump speed and mark delay are restored for the jumps
-                    // that follow.
-                    vectorImage.SetJumpSpeed(markSpeed);
+                    // the previous line's own mark speed so the mirrors keep a constant velocity
+                    // past its end. After that, the stored jump delay, jump speed and mark delay
+                    // are restored for the jumps that follow.
+                    vectorImage.SetJumpSpeed(lastSkyJumpState.MarkSpeed);
                     vectorImage.JumpAbs(lastSkyJumpState.LeadOutX, lastSkyJumpState.LeadOutY,
                                         lastSkyJumpState.LeadOutZ);
                     vectorImage.SetJumpDelay(lastSkyJumpState.JumpDelay);
