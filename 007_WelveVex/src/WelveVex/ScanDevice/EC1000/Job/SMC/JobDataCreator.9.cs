@@ -505,7 +505,8 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
 
         /// <summary>
         /// Changing the frequency here also updates the cached frequency used by
-        /// SetLaserPulseChannel2.
+        /// SetLaserPulseChannel2, so the cached channel two duty cycle is cleared to have channel
+        /// two written with the new frequency too.
         /// </summary>
         private void SetLaserPulseChannel1(float modulationFrequency, float channelOneDutyCycle, BinaryVectorImage vectorImage)
         {
@@ -513,6 +514,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                 jobLaserParameters.ChannelOneDutyCycle != channelOneDutyCycle)
             {
                 vectorImage.SetLaserPulse(1, modulationFrequency, channelOneDutyCycle);
+                if (jobLaserParameters.ModulationFrequency != modulationFrequency) jobLaserParameters.ChannelTwoDutyCycle = float.NaN;
                 jobLaserParameters.ModulationFrequency = modulationFrequency;
                 jobLaserParameters.ChannelOneDutyCycle = channelOneDutyCycle;
             }
