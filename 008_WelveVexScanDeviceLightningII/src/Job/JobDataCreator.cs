@@ -2736,8 +2736,9 @@ namespace WelveVex.ScanDevice.LightningII.Job
 		}
 
 		/// <summary>
-		/// Both channels share the modulation frequency; a frequency change found by channel 1
-		/// updates the cache, so channel 2 is only written if its duty cycle changed too.
+		/// Both channels share the cached modulation frequency; a frequency change found by channel 1
+		/// updates the cache and clears the cached channel 2 duty cycle, so channel 2 is written with
+		/// the new frequency too.
 		/// </summary>
 		private void SetLaserPulseChannel1(float modulationFrequency, float channelOneDutyCycle, BinaryVectorImage vectorImage)
 		{
@@ -2745,6 +2746,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 				this.jobLaserParameters.ChannelOneDutyCycle != channelOneDutyCycle)
 			{
 				vectorImage.SetLaserPulse(1, modulationFrequency, channelOneDutyCycle);
+				if (this.jobLaserParameters.ModulationFrequency != modulationFrequency) this.jobLaserParameters.ChannelTwoDutyCycle = float.NaN;
 				this.jobLaserParameters.ModulationFrequency = modulationFrequency;
 				this.jobLaserParameters.ChannelOneDutyCycle = channelOneDutyCycle;
 			}
