@@ -334,15 +334,15 @@ namespace WelveVex.ScanDevice.EC1000.DeviceConfigClasses
 
                 XmlElement frlendlyName = document.CreateElement("FriendlyName");
                 document.DocumentElement.AppendChild(frlendlyName);
-                // FriendlyName and MotionType must be non-null here, which Deserialize only
-                // ensures when those elements had text.
-                XmlText frlendName = document.CreateTextNode(motion.FriendlyName.ToString(CultureInfo.InvariantCulture));
+                // A null FriendlyName or MotionType, which Deserialize leaves for a missing element
+                // or an empty MotionType, is written as an empty element.
+                XmlText frlendName = document.CreateTextNode((motion.FriendlyName ?? string.Empty).ToString(CultureInfo.InvariantCulture));
                 frlendlyName.AppendChild(frlendName);
                 motionElement.AppendChild(frlendlyName);
 
                 XmlElement motionType = document.CreateElement("MotionType");
                 document.DocumentElement.AppendChild(motionType);
-                XmlText motionTyp = document.CreateTextNode(motion.MotionType.ToString(CultureInfo.InvariantCulture));
+                XmlText motionTyp = document.CreateTextNode((motion.MotionType ?? string.Empty).ToString(CultureInfo.InvariantCulture));
                 motionType.AppendChild(motionTyp);
                 motionElement.AppendChild(motionType);
 
