@@ -1,5 +1,7 @@
 using System.IO;
+using LorneLor.CommonLib.Protocol;
 using WelveVex.ScanDevice.EC1000;
+using WelveVex.ScanDevice.EC1000.DeviceConfigClasses;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
 using Xunit;
 
@@ -11,6 +13,9 @@ namespace Tests.ScanDeviceEC1000
             + "<ServoParameters><AxisId>X</AxisId><MaxVelocity>200</MaxVelocity></ServoParameters>"
             + "<ServoParameters><AxisId>Y</AxisId><MaxVelocity>210</MaxVelocity></ServoParameters>"
             + "<ServoParameters><AxisId>Z</AxisId><MaxVelocity>50</MaxVelocity></ServoParameters></ServoParameters></XmlData>";
+
+        private const string MotionXml = "<?xml version=\"1.0\" encoding=\"utf-8\"?><Data type=\"MotionConfigData\" rev=\"1.0\">"
+            + "<MotionAxis Channel=\"{0}\"><FriendlyName>Table</FriendlyName><MotionType>{1}</MotionType><StepResolution>0.5</StepResolution></MotionAxis></Data>";
 
         [Fact]
         public void ServoConfigurationIsEditedOnItsPageAndSavedToItsFile()
@@ -70,6 +75,42 @@ namespace Tests.ScanDeviceEC1000
             adjustment.OffsetUnitType = OffsetUnitType.Bits;
             adjustment.YOffset = 3f;
             Assert.Equal(OffsetUnitType.Bits, PerformanceAdjustment.Deserialize(adjustment.Serialize(), out state).OffsetUnitType);
+        }
+
+        [Fact]
+        public void TheMotionFileChosenOnTheControlPageIsWrittenBack()
+        {
+            DeserializationState state;
+            var page = new ControlConfigurationVM(ControllerConfiguration.Deserialize(new ControlConfigData { MotionFile = "Motion1" }.ToXML(), out state), new SMCConfigurationEditor(null));
+            page.InitializeVM();
+            Assert.Equal("Motion1.xml", page.ActiveMotionConfigurationFile);
+
+            page.ActiveMotionConfigurationFile = "Motion2.xml";
+            page.UpdateData();
+            var saved = new ControlConfigData();
+            saved.FromXML(page.XmlData);
+            Assert.Equal("Motion2", saved.MotionFile);
+        }
+
+        [Fact]
+        public void AMotionFileWhoseChannelsStartAtOneIsReportedThroughItsState()
+        {
+            DeserializationState state;
+            MotionConfiguration.Deserialize(string.Format(MotionXml, 1, "linear"), out state);
+            Assert.False(state.Success);
+        }
+
+        [Fact]
+        public void AMotionAxisWithoutMotionTypeIsSavedWithAnEmptyOne()
+        {
+            DeserializationState state;
+            MotionConfiguration motion = MotionConfiguration.Deserialize(string.Format(MotionXml, 0, ""), out state);
+            Assert.True(state.Success);
+
+            MotionConfiguration saved = MotionConfiguration.Deserialize(motion.Serialize(), out state);
+            Assert.True(state.Success);
+            Assert.Equal("Table", saved.MotionConfigs[0].FriendlyName);
+            Assert.Null(saved.MotionConfigs[0].MotionType);
         }
     }
 }
