@@ -101,6 +101,35 @@ namespace Tests.ScanDeviceEC1000
             }
         }
 
+        // With sky writing a dot (a line whose start is its end) gets its lead-in and lead-out on
+        // the dot itself.
+        [Fact]
+        public void ASkyWrittenDotIsJumpedToAsAPoint()
+        {
+            SMCDevice device = ConnectedDevice();
+            try
+            {
+                while (m_oFixture.Controller.Jobs.TryDequeue(out _)) { }
+                var layer = new ScanLayer { LayerName = "Dot", LaserParameters = new LaserParameters { MarkingSpeed = 100, JumpSpeed = 1000, MarkDelay = 100, RepeatCount = 1 } };
+                layer.AddToShapeList(new LineShape { StartPoint = new Point3D(10, 0, 0), EndPoint = new Point3D(10, 0, 0) });
+                var document = new ScanDocument(device, DistanceUnit.Millimeters);
+                document.CreateVectorImage("Dot", new List<ScanLayer> { layer }, DistanceUnit.Millimeters).SkyWritingEnabled = true;
+                document.StartScanning();
+                byte[] job = null;
+                for (int i = 0; i < 50 && !m_oFixture.Controller.Jobs.TryDequeue(out job); i++)
+                    Thread.Sleep(100);
+
+                byte[] vectorImage = Assert.Single(Segments(job), s => s.Key == 1).Value;
+                Assert.True(HasCommands(vectorImage, 0xB003, 10f, 0f, 0f));
+                Assert.All(Enumerable.Range(0, vectorImage.Length - 15).Where(i => BitConverter.ToInt32(vectorImage, i) == 0xB000),
+                    i => Assert.Equal(10f, BitConverter.ToSingle(vectorImage, i + 4)));
+            }
+            finally
+            {
+                device.Disconnect();
+            }
+        }
+
         // The output pane lists what the document's ScriptMessageReceived gives (QPJ, WPF here).
         [Fact]
         public void AReportOfTheControllersScriptReachesTheStartedDocument()
