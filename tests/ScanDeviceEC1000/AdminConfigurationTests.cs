@@ -46,5 +46,13 @@ namespace Tests.ScanDeviceEC1000
             Assert.False(state.Success);
             Assert.Contains("node:DataChannel", state.ErrorMessage);
         }
+
+        [Fact]
+        public void ADeviceElementWithoutAttributesIsReportedThroughItsState()
+        {
+            DeserializationState state;
+            AdminConfiguration.Deserialize("<Device><Priority><u16Port>5001</u16Port></Priority></Device>", out state);
+            Assert.False(state.Success);
+        }
     }
 }
