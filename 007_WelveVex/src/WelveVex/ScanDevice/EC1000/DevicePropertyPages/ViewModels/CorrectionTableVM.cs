@@ -87,8 +87,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModels
         public override string XmlData => _correctionTable.Serialize();
 
         /// <summary>
-        /// Loads the editable fields from the table and overwrites any pending edits. Revision is
-        /// loaded here but never written back.
+        /// Loads the editable fields from the table and overwrites any pending edits.
         /// </summary>
         public override void InitializeVM()
         {
@@ -153,6 +152,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModels
         /// </summary>
         private void UpdateObject(CorrectionTable correctionTable)
         {
+            correctionTable.Revision = Revision;
             correctionTable.AxisXCorrectionDataString = XAxisData;
             correctionTable.AxisYCorrectionDataString = YAxisData;
             correctionTable.AxisZCorrectionDataString = ZAxisData;
