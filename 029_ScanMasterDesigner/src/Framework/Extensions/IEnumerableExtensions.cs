@@ -182,7 +182,7 @@ namespace ScanMasterDesigner.Framework.Extensions
 
             // One enumerator over second is shared across all elements of first. Each element
             // scans forward from the previous match, and on reaching the end it restarts once
-            // through Reset. A second end without a match returns false.
+            // with a fresh enumerator. A second end without a match returns false.
             var e2 = second.GetEnumerator();
 
             foreach (var element in first)
@@ -205,13 +205,15 @@ namespace ScanMasterDesigner.Framework.Extensions
                             return false;
                         }
 
-                        e2.Reset();
+                        e2.Dispose();
+                        e2 = second.GetEnumerator();
                         found = true;
                     }
                 }
             }
 
-            return true;
+            e2.Dispose();
+            return second.All(b => first.Contains(b, comparer));
         }
 
         /// <summary>
