@@ -690,9 +690,9 @@ namespace WelveVex.ScanDevice.ScanInterface.Svi
             // used for lines. Example: radius 10 gives 5.
             var skyWriteDistance = majorAxisLength / 2f;
 
-            // For SweepAngle below -1 the sign flip swaps the run-up and run-out sides to follow
+            // For a negative SweepAngle the sign flip swaps the run-up and run-out sides to follow
             // the reversed travel direction.
-            if (ellipticalArcScanCommand.SweepAngle < -1)
+            if (ellipticalArcScanCommand.SweepAngle < 0)
             {
                 skyWriteDistance *= -1;
             }
