@@ -275,13 +275,13 @@ namespace WelveVex.ScanDevice.LightningII.Job
                 }
                 // Widen the span to a multiple of 4 pixels, growing toward the line end first. If
                 // the span hits the end, it grows toward the start in the next loop.
-                while (((pixelRanges[0].EndIndex - pixelRanges[0].StartIndex + 1) % 4 != 0) &&
+                while (pixelRanges.Count > 0 && ((pixelRanges[0].EndIndex - pixelRanges[0].StartIndex + 1) % 4 != 0) &&
                        (pixelRanges[0].EndIndex < (rasterLine.Length - 1)))
                 {
                     pixelRanges[0].EndIndex++;
                 }
 
-                while (((pixelRanges[0].EndIndex - pixelRanges[0].StartIndex + 1) % 4 != 0) &&
+                while (pixelRanges.Count > 0 && ((pixelRanges[0].EndIndex - pixelRanges[0].StartIndex + 1) % 4 != 0) &&
                        (pixelRanges[0].StartIndex > 0))
                 {
                     pixelRanges[0].StartIndex--;
