@@ -519,10 +519,11 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
 
         internal override DeviceConfigurationVM Clone()
         {
-            // The copy wraps the same LensConfiguration instance, not a duplicate of it.
-            // UpdateData on either view model therefore writes into one shared model, and the last
-            // call wins. Only the edited values below are separate per copy.
-            return new LensConfigurationVM(lensConfiguration)
+            // The copy wraps its own LensConfiguration filled from this view model, so UpdateData
+            // on the copy does not write into this one's model.
+            LensConfiguration configuration = new LensConfiguration();
+            CopyTo(configuration);
+            return new LensConfigurationVM(configuration)
             {
                 LensName = LensName,
                 CalibrationIndicator = CalibrationIndicator,
