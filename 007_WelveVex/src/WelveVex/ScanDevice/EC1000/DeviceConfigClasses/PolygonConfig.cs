@@ -326,6 +326,10 @@ namespace WelveVex.ScanDevice.EC1000.DeviceConfigClasses
             {
                 parseError = true;
             }
+            catch (OverflowException)
+            {
+                parseError = true;
+            }
             catch (ArgumentException)
             {
                 parseError = true;
