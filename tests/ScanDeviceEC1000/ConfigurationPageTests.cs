@@ -56,6 +56,25 @@ namespace Tests.ScanDeviceEC1000
         }
 
         [Fact]
+        public void LightningIIPageRefusesAFractionalCountOfRevolutionsPerCircle()
+        {
+            var services = new SMCConfigurationEditor(null);
+            services.ViewModels["Servo.xml"] = new ServoConfigurationVM(new ServoConfiguration()) { MaxVelocityX = 10, MaxAccelX = 100000 };
+            services.ActiveFileChanged(ActiveFileType.ActiveServoConfigFile, "Servo.xml");
+            var viewModel = (LightningIIConfigurationVM)ConfigurationPageFactory.CreateViewModel(
+                LightningIIConfigurationTests.HardwareXml, "L2.xml", ConfigurationCategory.LightningIIHardwareConfiguration, services);
+            using (DeviceConfigurationPageBase page = ConfigurationPageFactory.CreatePage(viewModel, services))
+            {
+                var revs = (TextBox)page.Controls.Find("txtRevsPerCircle", true)[0];
+                revs.Text = "2.5";
+                Assert.NotEmpty(UiControlPropertyManipulator.Of(revs).ErrorMessage);
+                Assert.Equal(3, viewModel.CircleParams.RevsPerCircle);
+                revs.Text = "5";
+                Assert.Equal(5, viewModel.CircleParams.RevsPerCircle);
+            }
+        }
+
+        [Fact]
         public void DeviceReadsTheControllersFilesAndWritesTheEditedOnesBack()
         {
             SMCDevice device = new SMCJobTests(m_oFixture).ConnectedDevice();
