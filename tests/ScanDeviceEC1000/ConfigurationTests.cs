@@ -2,6 +2,7 @@ using System.IO;
 using LorneLor.CommonLib.Protocol;
 using WelveVex.ScanDevice.EC1000;
 using WelveVex.ScanDevice.EC1000.DeviceConfigClasses;
+using WelveVex.ScanDevice.EC1000.DevicePropertyPages;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
 using Xunit;
 
@@ -111,6 +112,23 @@ namespace Tests.ScanDeviceEC1000
             Assert.True(state.Success);
             Assert.Equal("Table", saved.MotionConfigs[0].FriendlyName);
             Assert.Null(saved.MotionConfigs[0].MotionType);
+        }
+
+        [Fact]
+        public void PolygonJumpSpeedIsKeptWhenThePageWritesItsSettingsBack()
+        {
+            var polygon = new PolygonConfiguration { JumpSpeed = 5f };
+            var page = new PolygonConfigurationVM(polygon, null);
+            page.InitializeVM();
+            page.UpdateData();
+            Assert.Equal(5f, polygon.JumpSpeed);
+        }
+
+        [Fact]
+        public void OutputToneStatusReadsBackAsItWasWritten()
+        {
+            var settings = new OutputSettingsUI { Contrast = ONOFF.True };
+            Assert.Equal(ONOFF.True, new OutputSettingsUI(settings.SerializeFieldValues()).Contrast);
         }
     }
 }
