@@ -1201,10 +1201,8 @@ namespace WelveVex.Extension.SMAPI.Controls
 
 		public void SetShapeImages(IList<ShapeImageMapper> shapeImageMapList)
 		{
-			// New images are appended after the images already mapped. For each non-built-in entry
-			// the index is Count + i; i still counts the skipped built-in entries, so the map
-			// index matches the appended image only when no built-in types come before it in the
-			// list.
+			// New images are appended after the images already mapped. Each non-built-in entry
+			// takes the next index, the one of the image it appends.
 			int imageIndex = _shapeImageMap.Count;
 			for (int i = 0; i < shapeImageMapList.Count; i++)
 			{
@@ -1226,7 +1224,7 @@ namespace WelveVex.Extension.SMAPI.Controls
 						}
 					default:
 						{
-							this._shapeImageMap[shapeImageMap.Type] = imageIndex + i;
+							this._shapeImageMap[shapeImageMap.Type] = imageIndex++;
 							this.imageList_Shapes.Images.Add(shapeImageMap.Image);
 							break;
 						}
