@@ -683,10 +683,10 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             // Only the first character of the text is stored. Empty or null text becomes '\0'.
             laserConfigData.InitStringDelimiter = GetCharValue(this.InitStrDelim);
             laserConfigData.InitStringEol = GetCharValue(this.InitStrEol);
-            // InitString and DeInitString must not be null here. Every comma-separated piece,
-            // empty ones included, is handed to the constructor as given.
-            laserConfigData.InitStrings = new InitializeStrings(this.InitString.Split(','));
-            laserConfigData.DeinitStrings = new DeinitializeStrings(this.DeInitString.Split(','));
+            // InitString and DeInitString must not be null here. Empty pieces, such as the one
+            // after the trailing comma from StringListToCommaSeperatedString, are dropped.
+            laserConfigData.InitStrings = new InitializeStrings(this.InitString.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+            laserConfigData.DeinitStrings = new DeinitializeStrings(this.DeInitString.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
             laserConfigData.LaserSyncEnabled = this.LaserSyncEnabled;
             laserConfigData.LaserSyncFreqInMHz = this.LaserSyncFreqInMHz;
             laserConfigData.LaserModulationMode = this.LaserModulationMode;
