@@ -454,7 +454,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             this.FillLaserModeConfig(this.laserConfigurationData.LaserModeConfig);
             if (!this.laserConfigurationData.UseConfigDataToGenerateLaserModType)
             {
-                this.LaserModulatingType = this.LaserModulatingType;
+                this.LaserModulatingType = this.laserConfigurationData.LaserModulatingType;
             }
 
             this.LaserTiming = this.laserConfigurationData.LaserTiming;
@@ -540,10 +540,9 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
         /// <returns> A new view model.</returns>
         internal override DeviceConfigurationVM Clone()
         {
-            // The new view model wraps the same configuration object and the same CorrectionTable2
-            // dictionary as this one, because both are copied by reference. Only the scalar and
-            // string properties become independent values.
-            return new LaserConfigurationSMCVM(this.laserConfigurationData)
+            // The new view model wraps its own configuration object and its own copy of the
+            // CorrectionTable2 dictionary, so edits to it do not reach this one.
+            return new LaserConfigurationSMCVM(new SMCLaserConfiguration())
             {
                 LaserName = this.LaserName,
                 LaserType = this.LaserType,
@@ -596,7 +595,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
                 AnalogPortTwoVal = this.AnalogPortTwoVal,
                 DigitalPortVal = this.DigitalPortVal,
                 CorrectionTableVal = this.CorrectionTableVal,
-                CorrectionTable2 = this.CorrectionTable2,
+                CorrectionTable2 = this.CorrectionTable2 == null ? null : new Dictionary<int, int>(this.CorrectionTable2),
                 InitLaser = this.InitLaser,
                 InitType = this.InitType,
                 LaserModulatingType = this.LaserModulatingType,
@@ -684,10 +683,10 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             // Only the first character of the text is stored. Empty or null text becomes '\0'.
             laserConfigData.InitStringDelimiter = GetCharValue(this.InitStrDelim);
             laserConfigData.InitStringEol = GetCharValue(this.InitStrEol);
-            // InitString and DeInitString must not be null here. Every comma-separated piece,
-            // empty ones included, is handed to the constructor as given.
-            laserConfigData.InitStrings = new InitializeStrings(this.InitString.Split(','));
-            laserConfigData.DeinitStrings = new DeinitializeStrings(this.DeInitString.Split(','));
+            // InitString and DeInitString must not be null here. Empty pieces, such as the one
+            // after the trailing comma from StringListToCommaSeperatedString, are dropped.
+            laserConfigData.InitStrings = new InitializeStrings(this.InitString.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+            laserConfigData.DeinitStrings = new DeinitializeStrings(this.DeInitString.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
             laserConfigData.LaserSyncEnabled = this.LaserSyncEnabled;
             laserConfigData.LaserSyncFreqInMHz = this.LaserSyncFreqInMHz;
             laserConfigData.LaserModulationMode = this.LaserModulationMode;

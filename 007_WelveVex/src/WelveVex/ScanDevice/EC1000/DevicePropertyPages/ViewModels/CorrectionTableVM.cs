@@ -87,8 +87,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModels
         public override string XmlData => _correctionTable.Serialize();
 
         /// <summary>
-        /// Loads the editable fields from the table and overwrites any pending edits. Revision is
-        /// loaded here but never written back.
+        /// Loads the editable fields from the table and overwrites any pending edits.
         /// </summary>
         public override void InitializeVM()
         {
@@ -153,6 +152,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModels
         /// </summary>
         private void UpdateObject(CorrectionTable correctionTable)
         {
+            correctionTable.Revision = Revision;
             correctionTable.AxisXCorrectionDataString = XAxisData;
             correctionTable.AxisYCorrectionDataString = YAxisData;
             correctionTable.AxisZCorrectionDataString = ZAxisData;
@@ -170,9 +170,9 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModels
             correctionTable.PreserveCalFactors = _correctionTable.PreserveCalFactors;
             correctionTable.CalibrateRectangularField = _correctionTable.CalibrateRectangularField;
             correctionTable.TableDataHasBeenCorrectedFromDesign = _correctionTable.TableDataHasBeenCorrectedFromDesign;
-            // ActuatorUnits comes from the wrapped table, not the ActuatorUnits property, so edits
-            // made to that property are never written back.
-            correctionTable.ActuatorUnits = _correctionTable.ActuatorUnits;
+            // ActuatorUnits comes from the ActuatorUnits property, so edits
+            // made to that property are written back.
+            correctionTable.ActuatorUnits = ActuatorUnits;
             correctionTable.RtcCompatibleFormat = _correctionTable.RtcCompatibleFormat;
             correctionTable.Mirrors = _correctionTable.Mirrors;
             correctionTable.Lens = _correctionTable.Lens;
