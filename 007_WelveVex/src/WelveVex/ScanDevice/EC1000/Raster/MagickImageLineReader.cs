@@ -137,6 +137,10 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
             var column2 = LineIndex / cellSize + 1;
             var row1 = gridRows - 1;
             var row2 = row1 - 1;
+            if (column2 > gridColumns - 1 && column1 > 0) {
+                column2--;
+                column1--;
+            }
             // Columns whose right-hand grid column would fall outside the grid get no pixels or
             // corrections for this line.
             if (column2 <= gridColumns - 1) {
@@ -222,6 +226,10 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
             var column2 = LineIndex / cellSize + 1;
             var row1 = 0;
             var row2 = 1;
+            if (column2 > gridColumns - 1 && column1 > 0) {
+                column2--;
+                column1--;
+            }
             var row1Pixel = default(int);
             var row2Pixel = default(int);
             var column1Pixel = default(int);
@@ -384,8 +392,12 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
 
             var row1 = LineIndex / cellSize;
             var row2 = LineIndex / cellSize + 1;
-            // Unlike the forward row path, this has no shift back on the last grid row, so that
-            // row gets no corrections here.
+            // As in the forward row path, the pair is moved back one row on the last grid row.
+            if (row2 > gridRows - 1 && row1 > 0) {
+                row2--;
+                row1--;
+            }
+
             if (row2 <= gridRows - 1) {
                 // Starts from the rightmost grid column and walks left. column2 is left of
                 // column1, so the interpolation denominator is negative, but the ratio stays in
