@@ -33,8 +33,12 @@ namespace WelveVex.ScanDevice.EC1000
 			this.unitScale = 0.001f;
 			if (unit == WelveVex.ScanDevice.Base.DistanceUnit.Inches)
 			{
-				// Inches gives 0.001 × 25.4 = 0.0254; every other unit, cm included, keeps 0.001.
+				// Inches gives 0.001 × 25.4 = 0.0254 and cm gives 0.01; every other unit keeps 0.001.
 				this.unitScale = this.unitScale * 25.4f;
+			}
+			else if (unit == WelveVex.ScanDevice.Base.DistanceUnit.cm)
+			{
+				this.unitScale = this.unitScale * 10f;
 			}
 			this.offsetX = 0f;
 			this.offsetY = 0f;
@@ -49,6 +53,10 @@ namespace WelveVex.ScanDevice.EC1000
 			if (unit == WelveVex.ScanDevice.Base.DistanceUnit.Inches)
 			{
 				this.unitScale = this.unitScale * 25.4f;
+			}
+			else if (unit == WelveVex.ScanDevice.Base.DistanceUnit.cm)
+			{
+				this.unitScale = this.unitScale * 10f;
 			}
 			this.offsetX = 0f;
 			this.offsetY = 0f;
@@ -74,6 +82,10 @@ namespace WelveVex.ScanDevice.EC1000
 			if (unit == WelveVex.ScanDevice.Base.DistanceUnit.Inches)
 			{
 				this.unitScale = this.unitScale * 25.4f;
+			}
+			else if (unit == WelveVex.ScanDevice.Base.DistanceUnit.cm)
+			{
+				this.unitScale = this.unitScale * 10f;
 			}
 		}
 
