@@ -293,7 +293,8 @@ namespace WelveVex.ScanDevice.EC1000
                     float[] elements = bc.TransformationMatrix.Elements;
                     script.Append(string.Format(CultureInfo.InvariantCulture, EC1000Strings.DynamicArcText_14,
                         variableName,
-                        "{" + elements[0] + ", " + elements[1] + ", " + elements[2] + ", " + elements[3] + ", " + elements[4] + ", " + elements[5] + "}"));
+                        string.Format(CultureInfo.InvariantCulture, "{{{0}, {1}, {2}, {3}, {4}, {5}}}",
+                            elements[0], elements[1], elements[2], elements[3], elements[4], elements[5])));
                     script.Append(string.Format(CultureInfo.InvariantCulture, EC1000Strings.DynamicArcText_17,
                         variableName,
                         bc.ScaleX));
@@ -386,7 +387,8 @@ namespace WelveVex.ScanDevice.EC1000
                     float[] elements = bc.TransformationMatrix.Elements;
                     script.Append(string.Format(CultureInfo.InvariantCulture, EC1000Strings.DynamicArcText_14,
                         variableName,
-                        "{" + elements[0] + ", " + elements[1] + ", " + elements[2] + ", " + elements[3] + ", " + elements[4] + ", " + elements[5] + "}"));
+                        string.Format(CultureInfo.InvariantCulture, "{{{0}, {1}, {2}, {3}, {4}, {5}}}",
+                            elements[0], elements[1], elements[2], elements[3], elements[4], elements[5])));
                     if (bc.IsPrimitiveLineHatchPatternSet)
                     {
                         GenerateHatchPatternScript(bc.HatchPattern, variableName, script);
