@@ -996,7 +996,11 @@ namespace WelveVex.ScanDevice.LightningII.HardwareConfiguration
             if (File.Exists(filepath))
             {
                 this.CorrectionTableData = new CorrectionTable();
-                string text = new StreamReader(new FileStream(filepath, FileMode.Open, FileAccess.Read)).ReadToEnd();
+                string text;
+                using (var reader = new StreamReader(new FileStream(filepath, FileMode.Open, FileAccess.Read)))
+                {
+                    text = reader.ReadToEnd();
+                }
                 // The text is cut at the first NUL character, so padding after the table content
                 // does not reach Deserialize.
                 int length = text.IndexOf('\0');
