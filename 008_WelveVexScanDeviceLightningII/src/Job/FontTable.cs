@@ -113,9 +113,9 @@ namespace WelveVex.ScanDevice.LightningII.Job
             {
                 // The ranges are inclusive at both ends, so a range from 'A' to 'C' adds three
                 // characters.
-                for (char c = unicodeRange.StartingCharacter; c <= unicodeRange.EndingCharacter; c++)
+                for (int c = unicodeRange.StartingCharacter; c <= unicodeRange.EndingCharacter; c++)
                 {
-                    charIds.Add(c);
+                    charIds.Add((char)c);
                 }
             }
 
