@@ -294,6 +294,11 @@ namespace WelveVex.ScanDevice.LightningII.Job
                             break;
                         case 41: // line
                             isConsecutiveArc = false;
+                            // After an arc the polyline is empty: the line starts at the arc's end.
+                            if (polyline.Vertices.Count == 0)
+                            {
+                                polyline.Vertices.Add(currentCorsur.Clone());
+                            }
                             currentCorsur.X = currentCorsur.X + pointData[index++];
                             currentCorsur.Y = currentCorsur.Y + pointData[index++];
 
@@ -331,8 +336,14 @@ namespace WelveVex.ScanDevice.LightningII.Job
 
                             // CreateArc returns the previous arc extended in place, a new arc, or
                             // null for collinear or coincident points.
-                            arc = CreateArc(currentCorsur, endPoint, centerPoint, arc, isConsecutiveArc);
+                            IxtadorEllipticalArc newArc = CreateArc(currentCorsur, endPoint, centerPoint, arc, isConsecutiveArc);
+                            if (isConsecutiveArc == true && arc != null && newArc != arc)
+                            {
+                                WriteShapeArc(arc);
+                            }
+                            arc = newArc;
 
+                            currentCorsur = endPoint;
 
                             isConsecutiveArc = true;
 
@@ -664,8 +675,8 @@ namespace WelveVex.ScanDevice.LightningII.Job
                                                                    endPoint.X - centerPoint.X, endPoint.Y - centerPoint.Y);
 
             // Merging requires exact float equality of centre and radius with the previous arc.
-            // arc must be non-null whenever consecutiveArc is true.
-            if (consecutiveArc == true)
+            // A null previous arc is never merged.
+            if (consecutiveArc == true && arc != null)
             {
                 if (arc.CenterPoint.X == ixtadorArc.CenterPoint.X &&
                     arc.CenterPoint.Y == ixtadorArc.CenterPoint.Y &&
@@ -686,11 +697,6 @@ namespace WelveVex.ScanDevice.LightningII.Job
                         startAngle += (float)multiplier;
                     }
 
-                    if (modified == true)
-                    {
-                        arc.StartAngle = startAngle;
-                    }
-
                     endAngle = (float)Math.Atan2(endPoint.Y - centerPoint.Y, endPoint.X - centerPoint.X);
                     while (endAngle < startAngle)
                     {
@@ -702,6 +708,10 @@ namespace WelveVex.ScanDevice.LightningII.Job
                     }
 
                     sweepAngle = endAngle - startAngle;
+                    if (modified == true)
+                    {
+                        arc.SweepAngle = arc.SweepAngle + sweepAngle;
+                    }
 
 
                     break;
