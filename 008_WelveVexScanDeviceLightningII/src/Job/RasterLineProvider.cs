@@ -36,7 +36,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
             {
                 // True for the first line of each group of lineCount lines. In progressive mode,
                 // lineCount equals the total, so only the first line qualifies.
-                return scanLineIndex % lineCount == 0;
+                return (lineIncrement == 1 ? scanLineIndex : totalLineCount - 1 - scanLineIndex) % lineCount == 0;
             }
         }
 
@@ -240,10 +240,11 @@ namespace WelveVex.ScanDevice.LightningII.Job
             {
                 this.ScanLineIndex = TotalLineCount - 1;
             }
-            // The spacing is divided over totalLineCount - 1 gaps, so the first and last lines sit
-            // on the edges of the area.
-            this.dx = rasterScanCommand.Width / (totalLineCount - 1);
-            this.dy = rasterScanCommand.Height / (totalLineCount - 1);
+            // The spacing is divided over totalLineCount - 1 gaps (at least one), so the first and
+            // last lines sit on the edges of the area.
+            var gapCount = totalLineCount > 1 ? totalLineCount - 1 : 1;
+            this.dx = rasterScanCommand.Width / gapCount;
+            this.dy = rasterScanCommand.Height / gapCount;
             this.lineCount = rasterScanCommand.EnableNonProgressiveMode ? rasterScanCommand.LineCount : TotalLineCount;
             this.LineData = new ushort[LineLength];
             lastLineIsBackward = false;
