@@ -28,6 +28,10 @@ namespace WelveVex.ScanDevice.LightningII
         private LightningIIDevice lIIDevice;
         private bool isChanged;
         /// <summary>
+        /// Calibration read from the last validated correction table, applied once its path is stored.
+        /// </summary>
+        private CalibrationParamerters pendingCalibrationParams;
+        /// <summary>
         /// π/180 in single precision, used to turn the field angle from degrees to radians in the
         /// radius and radial-error limits; 40° × 0.0174533 ≈ 0.698.
         /// </summary>
@@ -275,6 +279,7 @@ namespace WelveVex.ScanDevice.LightningII
                         // set to match it, so the joined path in IsValueChanged equals it and
                         // importing a table alone does not count as a change.
                         hardwareConfig.CorrectionFilePath = destFile;
+                        hardwareConfig.CalibrationParams = pendingCalibrationParams;
                         txtCorrectionTableFile.Text = filename;
                     }
                     catch(IOException)
@@ -291,6 +296,7 @@ namespace WelveVex.ScanDevice.LightningII
                 // folder only in letter case, the case-sensitive comparison in IsValueChanged
                 // counts it as a change.
                 hardwareConfig.CorrectionFilePath = sourcePath;
+                hardwareConfig.CalibrationParams = pendingCalibrationParams;
                 txtCorrectionTableFile.Text = filename;
             }
         } 
@@ -571,7 +577,7 @@ namespace WelveVex.ScanDevice.LightningII
 
             if (float.TryParse(txtMaxAccelrationRatio.Text, NumberStyles.Any, CultureInfo.CurrentCulture, out actual))
             {
-                if (actual != hardwareConfig.VectorParams.MaxAccelRatio)
+                if (actual != AngleConversion.ToPercent(hardwareConfig.VectorParams.MaxAccelRatio))
                 {
                     this.isChanged = true;
                     return;
@@ -579,6 +585,20 @@ namespace WelveVex.ScanDevice.LightningII
             }
 
             if (cmbVectorAckType.SelectedIndex != (int)hardwareConfig.VectorParams.Acknowledge)
+            {
+                this.isChanged = true;
+                return;
+            }
+
+            if (cmbVectorAckEvent.SelectedIndex == (int)EAcknowledge.Software)
+            {
+                if (hardwareConfig.VectorParams.AckEvent != AcknowledgeEvent.SOFTWARE)
+                {
+                    this.isChanged = true;
+                    return;
+                }
+            }
+            else if ((int)hardwareConfig.VectorParams.AckEvent != cmbVectorAckEvent.SelectedIndex)
             {
                 this.isChanged = true;
                 return;
@@ -648,7 +668,7 @@ namespace WelveVex.ScanDevice.LightningII
 
             if (float.TryParse(txtCircleMaxAccelRatio.Text, NumberStyles.Any, CultureInfo.CurrentCulture, out actual))
             {
-                if (actual != hardwareConfig.CircleParams.MaxAccelRatio)
+                if (actual != AngleConversion.ToPercent(hardwareConfig.CircleParams.MaxAccelRatio))
                 {
                     this.isChanged = true;
                     return;
@@ -657,7 +677,7 @@ namespace WelveVex.ScanDevice.LightningII
 
             if (float.TryParse(txtMaxFrequencyRatio.Text, NumberStyles.Any, CultureInfo.CurrentCulture, out actual))
             {
-                if (actual != hardwareConfig.CircleParams.MaxFreqRatio)
+                if (actual != AngleConversion.ToPercent(hardwareConfig.CircleParams.MaxFreqRatio))
                 {
                     this.isChanged = true;
                     return;
@@ -844,7 +864,7 @@ namespace WelveVex.ScanDevice.LightningII
 
             if (float.TryParse(txtSpiralMaxAccelRatio.Text, NumberStyles.Any, CultureInfo.CurrentCulture, out actual))
             {
-                if (actual != hardwareConfig.SpiralParams.MaxAccelRatio)
+                if (actual != AngleConversion.ToPercent(hardwareConfig.SpiralParams.MaxAccelRatio))
                 {
                     this.isChanged = true;
                     return;
@@ -853,7 +873,7 @@ namespace WelveVex.ScanDevice.LightningII
 
             if (float.TryParse(txtSpiralMaxFrequencyRatio.Text, NumberStyles.Any, CultureInfo.CurrentCulture, out actual))
             {
-                if (actual != hardwareConfig.SpiralParams.MaxFreqRatio)
+                if (actual != AngleConversion.ToPercent(hardwareConfig.SpiralParams.MaxFreqRatio))
                 {
                     this.isChanged = true;
                     return;
@@ -885,6 +905,12 @@ namespace WelveVex.ScanDevice.LightningII
                     this.isChanged = true;
                     return;
                 }
+            }
+
+            if (cmbSpiralAckType.SelectedIndex != (int)hardwareConfig.SpiralParams.Acknowledge)
+            {
+                this.isChanged = true;
+                return;
             }
 
             if (cmbSpiralAckEvent.SelectedIndex == (int)EAcknowledge.Software)
@@ -1932,11 +1958,11 @@ namespace WelveVex.ScanDevice.LightningII
             if (valid)
             {
                 fieldName = grpPulsLaser.Text + " " + lblCount.Text;
-                fieldType = NonLocalizingResources.LightningIIConfigurationDialog_FieldTypeFloat;
+                fieldType = NonLocalizingResources.LightningIIConfigurationDialog_FieldTypeInt;
                 minimum = 1;
                 maximum = 65535;
                 fieldObj = txtCount;
-                valid = LightningIIConfigurationDialog.ValidateFloatValueField(txtCount.Text, minimum, maximum, minimumIncluded, maximumIncluded, fieldValid);
+                valid = LightningIIConfigurationDialog.ValidateIntValueField(txtCount.Text, minimum, maximum, minimumIncluded, maximumIncluded, fieldValid);
             }
 
             if (valid)
@@ -2019,8 +2045,8 @@ namespace WelveVex.ScanDevice.LightningII
         private bool ValidateCorrectionTable(string filename)
         {
             // Returns true only if the file holds a Data element of the correction-table type and
-            // its text deserializes. As a side effect it writes the scale factors, mirror
-            // distances and galvo half angles into hardwareConfig.CalibrationParams.
+            // its text deserializes. As a side effect it keeps the scale factors, mirror
+            // distances and galvo half angles until CopyCorrectionFile applies them.
             bool isValid = false;
             bool blockFound = false;
             try
@@ -2071,10 +2097,9 @@ namespace WelveVex.ScanDevice.LightningII
                                 calibrationParams.XGalvoMechHalfAngleDeg = correctionTable.GalvoMechanicalHalfAngleDegX;
                                 calibrationParams.YGalvoMechHalfAngleDeg = correctionTable.GalvoMechanicalHalfAngleDegY;
 
-                                // CalibrationParams is replaced as soon as the file validates,
-                                // before it is copied and before OK. A declined copy, a failed
-                                // copy or Cancel does not restore the previous calibration.
-                                hardwareConfig.CalibrationParams = calibrationParams;
+                                // Held until CopyCorrectionFile stores the path, so a declined
+                                // or failed copy keeps the previous calibration.
+                                pendingCalibrationParams = calibrationParams;
                             }
                             catch (FormatException)
                             {
