@@ -63,9 +63,14 @@ namespace WelveVex.ScanDevice.LightningII
                     {
                         firstRun = false;
                         minSpeedError = tempSpeedError;
-                        // If even 200 bits per 10 µs (20 bits/µs) falls below the target, the
-                        // search stops at once and returns 1 bit per 10 µs with that negative
-                        // error.
+                        // 200 bits per 10 µs (20 bits/µs) is the best so far when it lies below the
+                        // target or within 20 % above it.
+                        if (minSpeedError <= 0.2f)
+                        {
+                            intBitsPerStep = intTemp;
+                        }
+                        // If even 200 bits per 10 µs falls below the target, the search stops at
+                        // once and returns 200 bits per 10 µs with that negative error.
                         if (minSpeedError < 0.0f)
                         {
                             tolerated = true;
