@@ -83,19 +83,23 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
          float breakAngle = reader.ReadSingle();
 
          // Units are saved for canopus start with version 25.02
+         int distanceUnit = 0;
+         int angleUnit = 0;
+         int timeUnit = 0;
          if (version >= 25.02f)
          {
-            // The stored distance, angle and time units are read only to advance the stream past
-            // their 12 bytes; the returned parameters keep whatever units the constructor gives
-            // them.
-            reader.ReadInt32();
-            reader.ReadInt32();
-            reader.ReadInt32();
+            // The stored distance, angle and time units are read here and applied to the returned
+            // parameters below.
+            distanceUnit = reader.ReadInt32();
+            angleUnit = reader.ReadInt32();
+            timeUnit = reader.ReadInt32();
          }
 
          // All fields are read before the object is built, so a truncated stream throws before any
          // object exists.
-         LaserParameters laserParameters = new LaserParameters();
+         LaserParameters laserParameters = version >= 25.02f
+            ? new LaserParameters((DistanceUnit)distanceUnit, (AngleUnit)angleUnit, (TimeUnit)timeUnit)
+            : new LaserParameters();
          if (laserParameters != null)
          {
             laserParameters.MarkingPowerPercentage = markPower;
@@ -121,8 +125,8 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
             laserParameters.BreakAngle = breakAngle;
          }
 
-         // The units are never assigned from the stream, so a round trip does not preserve
-         // DistanceUnit, AngleUnit or TimeUnit.
+         // The units are assigned from the stream for version 25.02 and later, so a round trip
+         // preserves DistanceUnit, AngleUnit and TimeUnit.
          return laserParameters;
       }
       #endregion
