@@ -242,6 +242,12 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                 var dy = reader.ReadSingle();
                 TransformationMatrix = new Matrix(m11, m12, m21, m22, dx, dy);
             }
+            else
+            {
+                // Older jobs store no matrix; they get the identity, so the job builders that
+                // read its elements do not fail on them.
+                TransformationMatrix = new Matrix();
+            }
             // Replaces the pattern list rather than appending to it, unlike AddPatterns.
             if( version >= 31.04f )
             {
@@ -258,7 +264,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
 
         /// <summary>
         /// Always writes the newest layout, including elevation, the matrix, the pattern list and
-        /// ScaleX. TransformationMatrix must be set first, or accessing its elements throws.
+        /// ScaleX. When TransformationMatrix is not set, the identity matrix is written.
         /// </summary>
         public override void Serialize(BinaryWriter writer)
         {
@@ -320,12 +326,15 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
             }
             writer.Write(IgnoreNewLineCharacter);
 
-            writer.Write(TransformationMatrix.Elements[0]);
-            writer.Write(TransformationMatrix.Elements[1]);
-            writer.Write(TransformationMatrix.Elements[2]);
-            writer.Write(TransformationMatrix.Elements[3]);
-            writer.Write(TransformationMatrix.Elements[4]);
-            writer.Write(TransformationMatrix.Elements[5]);
+            var matrixElements = TransformationMatrix != null
+                ? TransformationMatrix.Elements
+                : new float[] { 1f, 0f, 0f, 1f, 0f, 0f };
+            writer.Write(matrixElements[0]);
+            writer.Write(matrixElements[1]);
+            writer.Write(matrixElements[2]);
+            writer.Write(matrixElements[3]);
+            writer.Write(matrixElements[4]);
+            writer.Write(matrixElements[5]);
 
             ScanCommandUtilities.SerializeHatchPatternList(writer, HatchPatternList);
             writer.Write(scaleX);
