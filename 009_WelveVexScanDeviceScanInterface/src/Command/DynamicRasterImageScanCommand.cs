@@ -371,6 +371,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
 
                 // Deserialize resource bitmap
                 Bitmap bitmapWrapper = null;
+                IntPtr dataPtrStore = IntPtr.Zero;
                 bool hasResource = reader.ReadBoolean();
                 if (hasResource)
                 {
@@ -404,7 +405,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                         throw new InvalidDataException("Incomplete bitmap data.");
                     }
 
-                    IntPtr dataPtrStore = System.Runtime.InteropServices.Marshal.AllocHGlobal(imageArrayLength);
+                    dataPtrStore = System.Runtime.InteropServices.Marshal.AllocHGlobal(imageArrayLength);
                     System.Runtime.InteropServices.Marshal.Copy(imageBytes, 0, dataPtrStore, imageArrayLength);
 
                     bitmapWrapper = new Bitmap(bitmapWidth, bitmapHeight, stridewidth, pixelFormat, dataPtrStore);
@@ -437,7 +438,18 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                     bitmapWrapper = null;
                 }
 
-                MagickImageData = ImageUtil.GetMagickImage(bitmapWrapper);
+                try
+                {
+                    MagickImageData = ImageUtil.GetMagickImage(bitmapWrapper);
+                }
+                finally
+                {
+                    if (dataPtrStore != IntPtr.Zero)
+                    {
+                        bitmapWrapper.Dispose();
+                        System.Runtime.InteropServices.Marshal.FreeHGlobal(dataPtrStore);
+                    }
+                }
             }
 
             int functionNameLength = reader.ReadInt32();
