@@ -502,6 +502,12 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                 elements[5] = reader.ReadSingle();
                 this.TransformationMatrix = new Matrix(elements[0], elements[1], elements[2], elements[3], elements[4], elements[5]);
             }
+            else
+            {
+                // Older jobs store no matrix; they get the identity, so the job builders that
+                // read its elements do not fail on them.
+                this.TransformationMatrix = new Matrix();
+            }
 
             if (version >= 31.04f)
             {
@@ -580,12 +586,13 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
 
             // Matrix.Elements returns a new array on each access, so these six reads each build
             // one. The order must match the constructor call in Deserialize.
-            writer.Write(this.TransformationMatrix.Elements[0]);
-            writer.Write(this.TransformationMatrix.Elements[1]);
-            writer.Write(this.TransformationMatrix.Elements[2]);
-            writer.Write(this.TransformationMatrix.Elements[3]);
-            writer.Write(this.TransformationMatrix.Elements[4]);
-            writer.Write(this.TransformationMatrix.Elements[5]);
+            Matrix matrix = this.TransformationMatrix ?? new Matrix();
+            writer.Write(matrix.Elements[0]);
+            writer.Write(matrix.Elements[1]);
+            writer.Write(matrix.Elements[2]);
+            writer.Write(matrix.Elements[3]);
+            writer.Write(matrix.Elements[4]);
+            writer.Write(matrix.Elements[5]);
 
             // Writes the copy returned by HatchPatternList, in the order it is read back by
             // DeserializeHatchPatternList.
