@@ -500,6 +500,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
             if (version < 31.02f)
             {
                 Bitmap image = null;
+                IntPtr scan0 = IntPtr.Zero;
                 if (reader.ReadBoolean())
                 {
                     int paletteCount = 0;
@@ -538,7 +539,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                     {
                         throw new EndOfStreamException();
                     }
-                    IntPtr scan0 = Marshal.AllocHGlobal(sizeOfData);
+                    scan0 = Marshal.AllocHGlobal(sizeOfData);
                     Marshal.Copy(pixelData, 0, scan0, sizeOfData);
 
                     image = new Bitmap(width, height, stride, pixelFormat, scan0);
@@ -582,6 +583,14 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                 }
 
                 MagickImageData = Ixtador.Framework.Util.ImageUtil.GetMagickImage(image);
+                if (image != null)
+                {
+                    image.Dispose();
+                }
+                if (scan0 != IntPtr.Zero)
+                {
+                    Marshal.FreeHGlobal(scan0);
+                }
             }
 
             // The name length counts bytes of UTF-16 text, two per character: "AB" is stored as 4
