@@ -177,8 +177,8 @@ namespace WelveVex.ScanDevice.ScanInterface
             laserVariable.LaserOffDelay = (int)(laserVariable.LaserOffDelay * scaleFactor);
             laserVariable.MarkDelay = (int)(laserVariable.MarkDelay * scaleFactor);
             laserVariable.PolyDelay = (int)(laserVariable.PolyDelay * scaleFactor);
-            // PipelineDelay is a float but is truncated to a whole number here as well.
-            laserVariable.PipelineDelay = (int)(laserVariable.PipelineDelay * scaleFactor);
+            // PipelineDelay is a float and keeps its fractional part.
+            laserVariable.PipelineDelay = laserVariable.PipelineDelay * scaleFactor;
         }
 
         /// <summary>
