@@ -368,7 +368,7 @@ namespace LorneLor.LxMessageMain
             bytes.AddRange(BitConverter.GetBytes(pMsg.dataLength));
             if ((pMsg.dataLength > 0) && pMsg.data != null && pMsg.data.Length > 0)
             {
-                bytes.AddRange(pMsg.data);
+                bytes.AddRange(pMsg.data.Take((int)pMsg.dataLength));
             }
 
             return bytes.ToArray();
@@ -532,6 +532,14 @@ namespace LorneLor.LxMessageMain
                         Dispose();
                         return 16;
                     }
+                }
+                else
+                {
+                    // The thread left its loop when the old stream closed, so it is started again
+                    // on the new one.
+                    this.m_oLxThread.tcpLxChannel = this.tcpLxChannel;
+                    this.m_oLxThread.tcpLxStream = this.tcpLxStream;
+                    this.m_oLxThread.StartThread();
                 }
 
                 // The endpoint is saved only after a full success, so a later login with empty
@@ -766,6 +774,12 @@ namespace LorneLor.LxMessageMain
                     if (bStatus)
                     {
                         Logging.Instance.Log("LxSession.sendLxData() - Connected.  Re-attempt send.\n");
+                        if (this.m_oLxThread != null)
+                        {
+                            this.m_oLxThread.tcpLxChannel = this.tcpLxChannel;
+                            this.m_oLxThread.tcpLxStream = this.tcpLxStream;
+                            this.m_oLxThread.StartThread();
+                        }
                         uiStatus = sendData(this.tcpLxChannel, this.tcpLxStream, 3, oData.ToBytes(), uiTimeout);
                     }
                     else
