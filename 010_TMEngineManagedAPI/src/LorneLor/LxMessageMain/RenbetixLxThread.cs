@@ -147,9 +147,15 @@ namespace LorneLor.LxMessageMain
 					return true;
 				}//end if
 
-				// A single Read may return fewer bytes than the fixed header size; the header is
-				// parsed from whatever is in the buffer.
-				iBytesRead = tcpLxStream.Read(bTransmitPacketData, 0, bTransmitPacketData.Length);
+				// A single Read may return fewer bytes than the fixed header size, so reads repeat
+				// until the whole header is in the buffer.
+				int iHeaderRead = 0;
+				while (iHeaderRead < bTransmitPacketData.Length)
+				{
+					iBytesRead = tcpLxStream.Read(bTransmitPacketData, iHeaderRead, bTransmitPacketData.Length - iHeaderRead);
+					if (iBytesRead <= 0) return false;
+					iHeaderRead += iBytesRead;
+				}
 				// Logs the buffer length, not iBytesRead.
 				Logging.Instance.Log(Logging.LOG_INFO, "SMCEvent.ExecuteWorkThread() - Read {0} bytes.\n", bTransmitPacketData.Length);
 				TransmitPacket lTransmitPacket = new TransmitPacket(bTransmitPacketData);
