@@ -255,7 +255,7 @@ namespace LorneLor.LxMessageMain
                 uint wr_ptr = error_array[0];
                 // Once the ring has wrapped, wr_ptr % 64 is the oldest slot; before that it only
                 // lists wr_ptr entries. Example: wr_ptr 70 reads slots 6..63 then 0..5.
-                uint rd_ptr = wr_ptr % 64;   //point to oldest entry in circular buffer
+                uint rd_ptr = (wr_ptr < 64) ? 0 : wr_ptr % 64;   //point to oldest entry in circular buffer
                 for (int i = 0; i < Math.Min(wr_ptr, 64); i++)
                 {
                     long index = ((long)rd_ptr + (long)i) % (long)64;
