@@ -448,10 +448,9 @@ namespace TMEngineManagedAPI {
 
     public struct First_pulse_params_type {
         /// <summary>
-        /// With no access modifier this field is private, yet it still takes the first 4 bytes of
-        /// the layout and is marshalled.
+        /// This field takes the first 4 bytes of the layout and is marshalled.
         /// </summary>
-        int Enable;
+        public int Enable;
         public float Delay;
         public float Width;
         public float Reset;
