@@ -153,7 +153,17 @@ namespace LorneLor.SessionMain
 				}
 
 				// read transmit packet.....
-				int size = tcpEventStream.Read(tcpPacketBytes, 0, tcpPacketBytes.Length);
+				int size = 0;
+				int headerRead = 0;
+				while (headerRead < tcpPacketBytes.Length)
+				{
+					size = tcpEventStream.Read(tcpPacketBytes, headerRead, tcpPacketBytes.Length - headerRead);
+					if (size == 0)
+					{
+						return false;
+					}
+					headerRead += size;
+				}
 				Logging.Instance.Log( LogLevel.Trace, "SMCEvent.ExecuteWorkThread() - Read {0} bytes.\n", tcpPacketBytes.Length );
 
 				LorneLor.CommonLib.Protocol.TransmitPacket tcpPacket = new LorneLor.CommonLib.Protocol.TransmitPacket(tcpPacketBytes);
