@@ -205,7 +205,9 @@ namespace LorneLor.SessionMain
 				if ( eState == InvokeState.InvokeFailed )
 				{
 					// Falls back to running on the calling thread when the invoke fails.
-					return (WriteQueuedXmlLogOnError(internalGetFixedDataList(out pstrData, uiTimeout), false));
+					uint uiResult = internalGetFixedDataList(out m_strData, uiTimeout);
+					pstrData = m_strData;
+					return (WriteQueuedXmlLogOnError(uiResult, false));
 				}
 
 				pstrData = m_strData;
