@@ -102,6 +102,8 @@ namespace LorneLor.SessionMain
 					// With no resolver, external entities and DTDs in the file are not fetched
 					// while scanning.
 					oReader.XmlResolver = null;
+					CorrTableReader oXmlTable = oTableData;
+					oTableData = null;
 					while (oReader.Read ()) {
 						if (oReader.NodeType == System.Xml.XmlNodeType.Element) {
 							if (oReader.Name == "Data") {
@@ -121,7 +123,8 @@ namespace LorneLor.SessionMain
 								// test throws; that lands in the outer catch as an unrecognized
 								// format. The type is compared with the Type of a fresh
 								// CorrTableReader.
-								if (0 < attrType.Length && attrType.CompareTo (((BaseConfig)new CorrTableReader ()).Type) == 0 && null != oTableData) {
+								if (0 < attrType.Length && attrType.CompareTo (((BaseConfig)new CorrTableReader ()).Type) == 0 && null != oXmlTable) {
+									oTableData = oXmlTable;
 									((IBaseXmlReader)oTableData).FromXML (strFileXML);
 									if (iRevision>1) {
 										// The low byte of the table ID picks the head whose K
@@ -358,6 +361,8 @@ namespace LorneLor.SessionMain
 					// Set up an xml reader to read desired table params.
 					System.Xml.XmlTextReader oReader = new System.Xml.XmlTextReader (new System.IO.StringReader (strFileXML));
 					oReader.XmlResolver = null;
+					CorrTableReader oXmlTable = oTableData;
+					oTableData = null;
 					while (oReader.Read ()) {
 						if (oReader.NodeType == System.Xml.XmlNodeType.Element) {
 							if (oReader.Name == "Data") {
@@ -369,7 +374,8 @@ namespace LorneLor.SessionMain
 									iRevision = 1;
 								}
 							
-								if (0 < attrType.Length && attrType.CompareTo (((BaseConfig)new CorrTableReader ()).Type) == 0 && null != oTableData) {
+								if (0 < attrType.Length && attrType.CompareTo (((BaseConfig)new CorrTableReader ()).Type) == 0 && null != oXmlTable) {
+									oTableData = oXmlTable;
 									((IBaseXmlReader)oTableData).FromXML (strFileXML);
 									if (iRevision>1) {
 										// This overload has only two factor sets: low bytes 1 and
@@ -558,6 +564,8 @@ namespace LorneLor.SessionMain
 					// Set up an xml reader to read desired table params.
 					System.Xml.XmlTextReader oReader = new System.Xml.XmlTextReader (new System.IO.StringReader (strFileXML));
 					oReader.XmlResolver = null;
+					CorrTableReader oXmlTable = oTableData;
+					oTableData = null;
 					while (oReader.Read ()) {
 						if (oReader.NodeType == System.Xml.XmlNodeType.Element) {
 							if (oReader.Name == "Data") {
@@ -569,7 +577,8 @@ namespace LorneLor.SessionMain
 									iRevision = 1;
 								}
 							
-								if (0 < attrType.Length && attrType.CompareTo (((BaseConfig)new CorrTableReader ()).Type) == 0 && null != oTableData) {
+								if (0 < attrType.Length && attrType.CompareTo (((BaseConfig)new CorrTableReader ()).Type) == 0 && null != oXmlTable) {
+									oTableData = oXmlTable;
 									((IBaseXmlReader)oTableData).FromXML (strFileXML);
 									if (iRevision>1) {
 										uint uiHead = uiTableID & 0x0FF;
