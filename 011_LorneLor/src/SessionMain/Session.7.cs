@@ -26,7 +26,8 @@ namespace LorneLor.SessionMain
     {
         #region private void receiveAck(TcpClient poTcp, NetworkStream poNet)
         /// <summary>
-        /// Reads one 4-byte reply and returns 1 when the stream cannot be read, 2 when the read
+        /// Reads one 4-byte reply and returns 1 when the stream cannot be read or the remote end
+        /// closed before replying, 2 when the read
         /// throws, 3 when either argument is null, otherwise OK. The uiTimeout argument is never
         /// applied, so a silent peer blocks the read for as long as the stream's own ReadTimeout
         /// allows.
@@ -42,7 +43,10 @@ namespace LorneLor.SessionMain
                     if (poNet.CanRead)
                     {
                         // Get the reply from the remote end
-                        poNet.Read(bytData, 0, bytData.Length);
+                        if (poNet.Read(bytData, 0, bytData.Length) == 0)
+                        {
+                            return (1);
+                        }
                     }
                     else
                     {
