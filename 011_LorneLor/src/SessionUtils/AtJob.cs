@@ -2085,6 +2085,7 @@ namespace LorneLor.SessionUtils
 								{
 									// StepTime is not valid, so ignore it.
 									calc_best_step_values(spd, out strParam);
+									stepTime = Convert.ToInt64(strParam[0]);
 								}
 								if (cmd == SMCOpcodes.ecMaxMarkSpeed)
 								{
@@ -2123,10 +2124,10 @@ namespace LorneLor.SessionUtils
 							{
 								// The angle is snapped down to a quadrant. For example, 200
 								// becomes 180 and 89 becomes 0.
-								int iPostWobble = Convert.ToUInt16(strParam[0]);
+								int iPostWobble = Convert.ToInt32(strParam[0]);
 								if (iPostWobble < 0)
 								{
-									iPostWobble = 360 - iPostWobble;
+									iPostWobble = 360 + iPostWobble;
 								}
 								if (iPostWobble >= 270)
 								{
@@ -3058,11 +3059,12 @@ namespace LorneLor.SessionUtils
 									}
 									else
 									{
+										Array.Resize(ref strParam, strParam.Length + 1);
 										strParam[0] = "500";
 									}
 									strParam[1] = Convert.ToInt32(x).ToString();
 									strParam[2] = Convert.ToInt32(y).ToString();
-									if(strParam.Length>2)
+									if(strParam.Length>3)
 									{
 										strParam[3] = Convert.ToInt32(z).ToString();
 									}
@@ -3342,10 +3344,10 @@ namespace LorneLor.SessionUtils
 							}
 							else if (cmd == SMCOpcodes.ecFullJumpDelay)
 							{
-								int iPostWobble = Convert.ToUInt16(strParam[0]);
+								int iPostWobble = Convert.ToInt32(strParam[0]);
 								if (iPostWobble < 0)
 								{
-									iPostWobble = 360 - iPostWobble;
+									iPostWobble = 360 + iPostWobble;
 								}
 								if (iPostWobble >= 270)
 								{
@@ -3585,8 +3587,8 @@ namespace LorneLor.SessionUtils
 							}
 							else if (cmd == SMCOpcodes.ecDynamicStepControl)
 							{
-								double dValue1 = Convert.ToDouble(strParam[2]);
-								double dValue2 = Convert.ToDouble(strParam[3]);
+								double dValue1 = Convert.ToDouble(strParam[2].Replace(',', '.'), usCulture);
+								double dValue2 = Convert.ToDouble(strParam[3].Replace(',', '.'), usCulture);
 								ConvertUnitsToBits(0, ref dValue1, 0, true);
 								ConvertUnitsToBits(0, ref dValue2, 0, true);
 
@@ -3663,7 +3665,7 @@ namespace LorneLor.SessionUtils
 							}
 							else if (cmd == SMCOpcodes.ecStepperDriverStrengthControl && 1 == strParam.Length)
 							{
-								float fStrength = Convert.ToSingle(strParam[0]);
+								float fStrength = Convert.ToSingle(strParam[0].Replace(',', '.'), usCulture);
 								strParam = new string[2];
 								strParam[0] = "0";
 								// Strength is sent as an integer scaled by 1e8.
