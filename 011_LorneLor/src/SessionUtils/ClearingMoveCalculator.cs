@@ -97,10 +97,11 @@ namespace LorneLor.SessionUtils
 
         public float[] CalcClearingMoveProfile(float acceleration, float turnAroundAccelRatio, float startPos, float endPos)
         {
+            float fraction = underShootFraction;
             for (int j = 0; true; ++j)
             {
-                // The fraction scales endPos itself, not the distance from startPos.
-                float scanditePos = endPos * underShootFraction;
+                // The fraction scales the distance from startPos to endPos.
+                float scanditePos = startPos + (endPos - startPos) * fraction;
                 // From d = 0.5 a t^2. For example, startPos 0, endPos 100 and fraction 0.75 give
                 // 75; with acceleration 1000, t = sqrt(0.15), about 0.387 s, which is about 36,300
                 // samples.
@@ -117,8 +118,8 @@ namespace LorneLor.SessionUtils
                 float[] midSegment = CalcPathSegment(scanditePos, accelDist, -acceleration * turnAroundAccelRatio, turnaroundAccSamples);
                 float[] finalSegment = CalcPathSegment(scanditePos, -accelDist, acceleration, accSamples);
 
-                // This needs at least one turnaround sample. An empty midSegment throws here.
-                float maxPos = midSegment[0];
+                // An empty midSegment falls back to the turnaround position.
+                float maxPos = midSegment.Length > 0 ? midSegment[0] : scanditePos;
 
                 for (int i = 1; i < midSegment.Length; ++i)
                 {
@@ -148,8 +149,8 @@ namespace LorneLor.SessionUtils
                     return new float[0];
                 }
 
-                // The field is changed in place, so later calls start from the raised fraction.
-                underShootFraction += underShootFractionIncrement;
+                // Only the local copy is raised, so later calls start from the configured fraction.
+                fraction += underShootFractionIncrement;
             }
 
         }
