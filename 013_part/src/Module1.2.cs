@@ -357,10 +357,11 @@ internal unsafe partial class Module1
             throw;
         }
 
+        WelveVex.ScanDevice.Base.DrillPulse __new = new WelveVex.ScanDevice.Base.DrillPulse();
         // The middle pointer is passed as msclr.cx*, so it must begin with the handle slot. The
-        // handle ends with a null target, and any target far installed is disposed first if it is
-        // IDisposable.
-        ResetDrillPulse((msclr.cx*)*(long*)e, null);
+        // new DrillPulse replaces any target far installed, and that previous target is disposed
+        // first if it is IDisposable.
+        ResetDrillPulse((msclr.cx*)*(long*)e, __new);
         return e;
     }
     internal static RenbetixSMAPICpp.RenbetixDrillPulse* ConstructDrillPulse(RenbetixSMAPICpp.RenbetixDrillPulse* e, float pulseOnTime, float pulseOffTime, int pulseIterations)
