@@ -981,7 +981,7 @@ internal unsafe partial class Module1
 
     internal static unsafe float GetRenbetixHeadParameters_MirrorDistMM(RenbetixHeadParameters* ptr__)
     {
-        return dof(*(RenbetixHeadParametersMiddle**)ptr__).XToYMirrorDistMM;
+        return dof(*(RenbetixHeadParametersMiddle**)ptr__).YMirrorToRefSurfaceDistMM;
     }
 
     internal static unsafe float GetRenbetixHeadParameters_RefSurfaceToWorkSurfaceDistMM(RenbetixHeadParameters* ptr__)
