@@ -200,22 +200,22 @@ internal partial class Module1
     internal unsafe static void SetLaserProfileImageByteString(RenbetixLaserProfileSettings* laserProfileSettings, char* imageByteString)
     {
         string stringS = new string(imageByteString);
-        GetLaserProfileSettings((gk*)*(long*)laserProfileSettings).Description = stringS;
+        GetLaserProfileSettings((gk*)*(long*)laserProfileSettings).ImageByteString = stringS;
     }
     internal unsafe static void SetLaserProfileLaser(RenbetixLaserProfileSettings* laserProfileSettings, char* laser)
     {
         string stringS = new string(laser);
-        GetLaserProfileSettings((gk*)*(long*)laserProfileSettings).Description = stringS;
+        GetLaserProfileSettings((gk*)*(long*)laserProfileSettings).Laser = stringS;
     }
     internal unsafe static void SetLaserProfileLaserProcess(RenbetixLaserProfileSettings* laserProfileSettings, char* laserProcess)
     {
         string stringS = new string(laserProcess);
-        GetLaserProfileSettings((gk*)*(long*)laserProfileSettings).Description = stringS;
+        GetLaserProfileSettings((gk*)*(long*)laserProfileSettings).LaserProcess = stringS;
     }
     internal unsafe static void SetLaserProfileMaterial(RenbetixLaserProfileSettings* laserProfileSettings, char* material)
     {
         string stringS = new string(material);
-        GetLaserProfileSettings((gk*)*(long*)laserProfileSettings).Description = stringS;
+        GetLaserProfileSettings((gk*)*(long*)laserProfileSettings).Material = stringS;
     }
     internal unsafe static void SetLaserProfileVersion(RenbetixLaserProfileSettings* laserProfileSettings, float profileVersion)
     {
