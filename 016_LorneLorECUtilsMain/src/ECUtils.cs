@@ -745,10 +745,10 @@ namespace LorneLor.ECUtilsMain
                     return;
 
                 elementXNL = xmlDoc.GetElementsByTagName(strSearchElement);
-                bool bElementFound = true;
+                bool bElementFound = iElementSkipCount < elementXNL.Count;
                 // Finds the target element again after the insert. If the walk runs past the end,
                 // the loop repeats, adding another element and retrying.
-                while ("" != strSearchParent && elementXNL.Item(iElementSkipCount).ParentNode.Name != strSearchParent)
+                while (bElementFound && "" != strSearchParent && elementXNL.Item(iElementSkipCount).ParentNode.Name != strSearchParent)
                 {
                     iElementSkipCount++;
 
