@@ -1631,6 +1631,10 @@ namespace WelveVex.ScanDevice
             if (shape.ShapeType == ScanShapeType.GroupShape)
             {
                 var groupBoundaryRectangle = new IxtadorRectangle();
+                groupBoundaryRectangle.LowerLeftPoint.X = float.MaxValue;
+                groupBoundaryRectangle.LowerLeftPoint.Y = float.MaxValue;
+                groupBoundaryRectangle.UpperRightPoint.X = float.MinValue;
+                groupBoundaryRectangle.UpperRightPoint.Y = float.MinValue;
                 if (GetGroupBoundary(shape as GroupShape, groupBoundaryRectangle))
                 {
                     shapeBoundary.LowerLeftPoint.X = groupBoundaryRectangle.LowerLeftPoint.X;
