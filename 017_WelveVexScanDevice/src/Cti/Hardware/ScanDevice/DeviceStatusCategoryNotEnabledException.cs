@@ -20,7 +20,7 @@ namespace WelveVex.ScanDevice
         private void SetHResult()
         {
             // The fixed HRESULT that COM clients see for this exception. It is set in every
-            // constructor except the one taking categories, which keeps the inherited value.
+            // constructor.
             this.HResult = -268501001;
         }
         
@@ -47,6 +47,7 @@ namespace WelveVex.ScanDevice
             // constructor, so they come back as their defaults after deserialization.
             this.enabledCategory = enabledCategory;
             this.queriedCategory = queriedCategory;
+            this.SetHResult();
         }
 
         private static string GenerateMessage(DeviceStatusCategories enabledCategory, DeviceStatusCategories queriedCategory)
