@@ -552,6 +552,17 @@ namespace WelveVex.ScanDevice
             this.ScaleX = sourceDynamicText.ScaleX;
             this.ScaleY = sourceDynamicText.ScaleY;
             this.Text = sourceDynamicText.Text;
+            this.EvaluateVariableTags = sourceDynamicText.EvaluateVariableTags;
+            this.TextBoxHeight = sourceDynamicText.TextBoxHeight;
+            this.TextBoxWidth = sourceDynamicText.TextBoxWidth;
+            if (sourceDynamicText.TextBoxLocation != null)
+            {
+                this.TextBoxLocation = new Point3D();
+                this.TextBoxLocation.Copy(sourceDynamicText.TextBoxLocation.X, sourceDynamicText.TextBoxLocation.Y, sourceDynamicText.TextBoxLocation.Z);
+            }
+
+            this.TextHorizontalAlign = sourceDynamicText.TextHorizontalAlign;
+            this.TextVerticalAlign = sourceDynamicText.TextVerticalAlign;
             // The hatch values are copied field by field into this shape's own LineHatchPattern,
             // so the two shapes never share one instance.
             this.HatchPattern.LineSpace = sourceDynamicText.HatchPattern.LineSpace;
