@@ -438,6 +438,7 @@ namespace WelveVex.ScanDevice
             this.Radius = sourcArcTextShape.Radius;
             this.CharacterGap = sourcArcTextShape.CharacterGap;
             this.Clockwise = sourcArcTextShape.Clockwise;
+            this.EvaluateVariableTags = sourcArcTextShape.EvaluateVariableTags;
             this.DotDurationInMicroseconds = sourcArcTextShape.DotDurationInMicroseconds;
             this.Elevation = sourcArcTextShape.Elevation;
             // This goes through the FontName setter, so the source's name is checked again and one
