@@ -181,9 +181,9 @@ namespace WelveVex.ScanDevice
                                   sourceEllipseShape.CenterPoint.Y,
                                   sourceEllipseShape.CenterPoint.Z);
             this.MajorLength = sourceEllipseShape.MajorLength;
-            // This goes through the validating setter, so copying from a source whose ratio was
-            // never set (still 0) throws ArgumentOutOfRangeException.
-            this.RatioMinorMajor = sourceEllipseShape.RatioMinorMajor;
+            // The field is copied directly, so a source whose ratio was never set (still 0)
+            // is copied as it is.
+            this.ratioMinorMajor = sourceEllipseShape.ratioMinorMajor;
             this.MajorAxisAngle = sourceEllipseShape.MajorAxisAngle;
             this.StartAngle = sourceEllipseShape.StartAngle;
 
