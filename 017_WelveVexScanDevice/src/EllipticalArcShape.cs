@@ -166,8 +166,7 @@ namespace WelveVex.ScanDevice
         /// </summary>
         public EllipticalArcShape()
         {
-            // Only the center is given a value here, so RatioMinorMajor starts at 0 and copying
-            // this default shape throws in CopyShape.
+            // Only the center is given a value here, so RatioMinorMajor starts at 0.
             centerPoint = new Point3D();
 
             ((IScanShape)this).ShapeName = "Elliptical Arc";
@@ -203,10 +202,9 @@ namespace WelveVex.ScanDevice
                                   sourceEllipticalArcShape.CenterPoint.Y,
                                   sourceEllipticalArcShape.CenterPoint.Z);
             this.MajorLength = sourceEllipticalArcShape.MajorLength;
-            // This goes through the validating setter, so a source whose ratio is still the
-            // default 0 makes the copy throw at this point. The fields copied after this line are
-            // then never copied.
-            this.RatioMinorMajor = sourceEllipticalArcShape.RatioMinorMajor;
+            // The field is copied directly, so a source whose ratio is still the default 0
+            // is copied without going through the validating setter.
+            this.ratioMinorMajor = sourceEllipticalArcShape.ratioMinorMajor;
             this.MajorAxisAngle = sourceEllipticalArcShape.MajorAxisAngle;
             this.StartAngle = sourceEllipticalArcShape.StartAngle;
             // This reads the source's private field directly. The result is the same as reading
