@@ -669,7 +669,12 @@ namespace WelveVex.ScanDevice
             this.LaserOnTime = sourceRasterImageShape.LaserOnTime;
             this.LaserOffDelay = sourceRasterImageShape.LaserOffDelay;
             this.SettlingTime = sourceRasterImageShape.SettlingTime;
-            this.LaserOffDelay = sourceRasterImageShape.LaserOffDelay;
+            this.PulsePeriod = sourceRasterImageShape.PulsePeriod;
+            this.LeadIn = sourceRasterImageShape.LeadIn;
+            this.LeadOut = sourceRasterImageShape.LeadOut;
+            this.Port = sourceRasterImageShape.Port;
+            this.RasterLineOffsetX = sourceRasterImageShape.RasterLineOffsetX;
+            this.RasterLineOffsetY = sourceRasterImageShape.RasterLineOffsetY;
 
             // The existing collection is cleared and refilled rather than replaced, so a reference
             // taken earlier from SkippingColorRanges stays live. The elements are taken from the
