@@ -120,14 +120,14 @@ namespace WelveVex.ScanDevice
         {
             add
             {
-                // Each add and remove wraps the COM handler in a new lambda, so the remove
-                // accessor unsubscribes a different delegate instance from the one that was added.
-                this.DeviceStatusChanged += (sender, e) => value(sender, e);
+                // Each add and remove wraps the COM handler in a delegate bound to that handler, so
+                // the wrappers compare equal and the remove accessor unsubscribes the added one.
+                this.DeviceStatusChanged += new EventHandler<DeviceStatusChangedEventArgs>(value);
             }
 
             remove
             {
-                this.DeviceStatusChanged -= (sender, e) => value(sender, e);
+                this.DeviceStatusChanged -= new EventHandler<DeviceStatusChangedEventArgs>(value);
             }
         }
 
@@ -144,12 +144,12 @@ namespace WelveVex.ScanDevice
         {
             add
             {
-                this.DeviceInterlockTriggered += (sender, e) => value(sender, e);
+                this.DeviceInterlockTriggered += new EventHandler<DeviceInterlockEventArgs>(value);
             }
 
             remove
             {
-                this.DeviceInterlockTriggered -= (sender, e) => value(sender, e);
+                this.DeviceInterlockTriggered -= new EventHandler<DeviceInterlockEventArgs>(value);
             }
         }
 
@@ -166,12 +166,12 @@ namespace WelveVex.ScanDevice
         {
             add
             {
-                this.ScanDeviceGatewayFailed += (sender, e) => value(sender, e);
+                this.ScanDeviceGatewayFailed += new EventHandler<ScanDeviceGatewayFailedEventArgs>(value);
             }
 
             remove
             {
-                this.ScanDeviceGatewayFailed -= (sender, e) => value(sender, e);
+                this.ScanDeviceGatewayFailed -= new EventHandler<ScanDeviceGatewayFailedEventArgs>(value);
             }
         }
 
