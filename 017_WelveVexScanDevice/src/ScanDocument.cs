@@ -38,8 +38,8 @@ public class ScanDocument : IDisposable, _ScanDocument
     {
         // Wraps the COM delegate in an EventHandler<T>, so COM clients are called from the same
         // raise as .NET subscribers.
-        add { DocumentScanningStatusChanged += delegate(object sender, DocumentScanningStatusEventArgs e) { value(sender, e); }; }
-        remove { DocumentScanningStatusChanged -= delegate(object sender, DocumentScanningStatusEventArgs e) { value(sender, e); }; }
+        add { DocumentScanningStatusChanged += new EventHandler<DocumentScanningStatusEventArgs>(value.Invoke); }
+        remove { DocumentScanningStatusChanged -= new EventHandler<DocumentScanningStatusEventArgs>(value.Invoke); }
     }
 
 
@@ -54,8 +54,8 @@ public class ScanDocument : IDisposable, _ScanDocument
     [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
     public event ScriptMessageReceivedEventHandler ScriptMessageReceivedCom
     {
-        add { ScriptMessageReceived += delegate(object sender, ScriptMessageEventArgs e) { value(sender, e); }; }
-        remove { ScriptMessageReceived -= delegate(object sender, ScriptMessageEventArgs e) { value(sender, e); }; }
+        add { ScriptMessageReceived += new EventHandler<ScriptMessageEventArgs>(value.Invoke); }
+        remove { ScriptMessageReceived -= new EventHandler<ScriptMessageEventArgs>(value.Invoke); }
     }
 
 
@@ -70,8 +70,8 @@ public class ScanDocument : IDisposable, _ScanDocument
     [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
     public event ScriptCommandReceivedEventHandler ScriptCommandReceivedCom
     {
-        add { ScriptCommandReceived += delegate(object sender, ScriptCommandEventArgs e) { value(sender, e); }; }
-        remove { ScriptCommandReceived -= delegate(object sender, ScriptCommandEventArgs e) { value(sender, e); }; }
+        add { ScriptCommandReceived += new EventHandler<ScriptCommandEventArgs>(value.Invoke); }
+        remove { ScriptCommandReceived -= new EventHandler<ScriptCommandEventArgs>(value.Invoke); }
     }
 
 
@@ -89,8 +89,8 @@ public class ScanDocument : IDisposable, _ScanDocument
         // This COM-facing name and delegate type are part of the published interface and differ
         // from CycleTimeEstimationDataReceived. Renaming them would change what COM clients bind
         // to.
-        add { CycleTimeEstimationDataReceived += delegate(object sender, CycleTimeEstimationDataEventArgs e) { value(sender, e); }; }
-        remove { CycleTimeEstimationDataReceived -= delegate(object sender, CycleTimeEstimationDataEventArgs e) { value(sender, e); }; }
+        add { CycleTimeEstimationDataReceived += new EventHandler<CycleTimeEstimationDataEventArgs>(value.Invoke); }
+        remove { CycleTimeEstimationDataReceived -= new EventHandler<CycleTimeEstimationDataEventArgs>(value.Invoke); }
     }
 
     //To store scripts and embedded font list, to be stuffed inside ScanningInformation object when required
@@ -429,8 +429,11 @@ public class ScanDocument : IDisposable, _ScanDocument
 
     private void scanningDevice_ScanningStatusChanged(object sender, ScanInterface.ScanningStatusEventArgs e)
     {
-        // With no subscriber, every status change is dropped, including the delayed release after
-        // NotScanning. Statuses other than the three below are ignored.
+        // With no subscriber, every status change is dropped, but the delayed release after
+        // NotScanning still runs. Statuses other than the three below are ignored. The run's
+        // semaphore is taken before the status goes out, since a start made on that status
+        // replaces it.
+        Semaphore semaphore = this.scriptEventSemaphore;
         if (DocumentScanningStatusChanged != null)
         {
             if (e.ScanningStatus == ScanInterface.DeviceScanningStatus.Scanning)
@@ -440,19 +443,22 @@ public class ScanDocument : IDisposable, _ScanDocument
             else if (e.ScanningStatus == ScanInterface.DeviceScanningStatus.NotScanning)
             {
                 RaiseDocumentScanningStatusChanged(e);
-                // The delayed release runs on its own thread so the device's status callback is
-                // not held for the one-second wait.
-                Thread threadCall = new Thread(WaitAndSendAbortSignalCall);
-                threadCall.Name = TeldenoNonLocalizingResources.ThreadName_ScanDocumet_AbortScriptMessageReceiveThread;
-                threadCall.Start();
             }
             else if (e.ScanningStatus == ScanInterface.DeviceScanningStatus.Paused)
             {
                 RaiseDocumentScanningStatusChanged(e);
             }
         }
+        if (e.ScanningStatus == ScanInterface.DeviceScanningStatus.NotScanning && semaphore != null)
+        {
+            // The delayed release runs on its own thread so the device's status callback is
+            // not held for the one-second wait. A document never started has no worker to end.
+            Thread threadCall = new Thread(() => WaitAndSendAbortSignalCall(semaphore));
+            threadCall.Name = TeldenoNonLocalizingResources.ThreadName_ScanDocumet_AbortScriptMessageReceiveThread;
+            threadCall.Start();
+        }
     }
-    private void WaitAndSendAbortSignalCall()
+    private void WaitAndSendAbortSignalCall(Semaphore semaphore)
     {
         // Dispose may close the semaphore during this one-second wait. Release on a closed
         // semaphore throws ObjectDisposedException, which is caught so this short-lived thread
@@ -460,10 +466,13 @@ public class ScanDocument : IDisposable, _ScanDocument
         Thread.Sleep(1000);
         try
         {
-            // This adds one wake-up with no queued item. It does not set
-            // abortScriptEventProcessingThread, so the worker stops only if that flag is already
-            // true.
-            this.scriptEventSemaphore.Release();
+            // The abort flag is set first, so this wake-up with no queued item ends the worker's
+            // loop, unless a new start made its own semaphore and worker during the wait.
+            if (semaphore == this.scriptEventSemaphore)
+            {
+                this.abortScriptEventProcessingThread = true;
+            }
+            semaphore.Release();
         }
         catch (ObjectDisposedException)
         {
@@ -628,13 +637,19 @@ public class ScanDocument : IDisposable, _ScanDocument
     {
         // The flag is read only at the top of each pass. Setting it must therefore be followed by
         // a Release, otherwise the thread stays blocked in WaitOne.
+        Semaphore semaphore = this.scriptEventSemaphore;
         while (this.abortScriptEventProcessingThread == false)
         {
             EventArgs eventArg = null;
             // Each semaphore count gives one wake-up. Counts released without a queued item leave
             // eventArg null and nothing is raised. Such releases come from the delayed NotScanning
             // release, a failed start or Dispose. After that, the loop tests the abort flag again.
-            this.scriptEventSemaphore.WaitOne();
+            // A worker whose semaphore a later start has replaced leaves the queue to the new one.
+            semaphore.WaitOne();
+            if (semaphore != this.scriptEventSemaphore)
+            {
+                break;
+            }
             lock (((System.Collections.ICollection)this.scriptEvents).SyncRoot)
             {
                 // The count check keeps those empty wake-ups from calling Dequeue on an empty
@@ -839,6 +854,7 @@ public class ScanDocument : IDisposable, _ScanDocument
         ScanInterface.StartScanningStatus startScanningStatus = ScanInterface.StartScanningStatus.Success;
         // This overload starts no worker thread and sends no document data. The device runs the
         // job stored at localJobLocation under localJobName, and the abort flag is left set.
+        this.scriptEvents = new Queue<EventArgs>();
         this.abortScriptEventProcessingThread = true;
         this.scriptEventSemaphore = new Semaphore(0, Int32.MaxValue);
 
