@@ -1159,7 +1159,7 @@ namespace WelveVex.ScanDevice
                     writer.Write((int)imageShape.InterpolationAlgorithm);
                     Ixtador.Framework.Serialize.SerializeHelper.SerializeStringAsBytes(writer, imageShape.RasterImagePath);
 
-                    int?hold = default(int?);
+                    int?hold = imageShape.LeadPixelsColor;
                     imageShape.LeadPixelsColor = hold;
 
                     hold = imageShape.LeadPixelsColor;
