@@ -223,9 +223,9 @@ namespace WelveVex.ScanDevice
 			// Writes the field directly, bypassing the setter check; a source value already passed
 			// that check when it was set.
 			innerRadius = spiralShape.InnerRadius;
-			// Goes through the setter, so copying from a source whose outer radius is still the
-			// default zero throws.
-			OuterRadius = spiralShape.OuterRadius;
+			// Writes the field directly, so a source whose outer radius is still the default zero
+			// copies without the setter check.
+			outerRadius = spiralShape.OuterRadius;
 			InnerRotations = spiralShape.InnerRotations;
 			OuterRotations = spiralShape.OuterRotations;
 			Clockwise = spiralShape.Clockwise;
