@@ -219,7 +219,10 @@ namespace WelveVex.ScanDevice
             {
                 // Clears the old map before it is dropped, so anyone still holding the instance
                 // returned by GetMapCharHatchToLaserParams now sees it empty.
-                this.mapCharHatchToLaserParams.Clear();
+                if (!ReferenceEquals(this.mapCharHatchToLaserParams, mapHatchToLaserParams))
+                {
+                    this.mapCharHatchToLaserParams.Clear();
+                }
                 this.mapCharHatchToLaserParams = mapHatchToLaserParams;
             }
         }
