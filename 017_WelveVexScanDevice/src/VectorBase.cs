@@ -170,7 +170,9 @@ namespace WelveVex.ScanDevice
 
             // The group itself was recorded in the layer just above. Blocking layer recording here
             // keeps each member from being recorded a second time when it is added below. That
-            // keeps a layer replay from drawing the members twice.
+            // keeps a layer replay from drawing the members twice. A group inside a group keeps
+            // the setting of the group around it.
+            bool addingScanShapesDisabled = DisableAddingScanShapes;
             DisableAddingScanShapes = true;
             // A copy of the current setting is kept so it can be restored after the loop, because
             // member shapes switch the setting as they are added.
@@ -194,7 +196,7 @@ namespace WelveVex.ScanDevice
                 AddShapeToVectorImage(individualShape, this);
             }
 
-            DisableAddingScanShapes = false;
+            DisableAddingScanShapes = addingScanShapesDisabled;
             // Cleared again so the next shape after the group does not join the last member's set.
             PropertySameAsPrevious = false;
             SetVectorImageLaserProperties(originalLaserProps);
@@ -3153,7 +3155,13 @@ namespace WelveVex.ScanDevice
                     break;
 
                 default:
-                    // Unknown shape types are skipped without error.
+                    // A recorded group is replayed as a whole. Other unknown shape types are
+                    // skipped without error.
+                    GroupShape groupShape = shape as GroupShape;
+                    if (groupShape != null)
+                    {
+                        vectorImage.AddGroup(groupShape);
+                    }
                     break;
             }
         }
