@@ -928,9 +928,10 @@ namespace WelveVex.ScanDevice
                     }
                 }
 
-                // The recursive call reaches the first branch only if adding the shapes produced
-                // at least one command set. If none was produced, it clones and recurses again.
-                estimatedCycleTime = vectorImage.GetEstimatedCycleTimeOfVectorImage();
+                // The recursive call is made only if adding the shapes produced at least one
+                // command set, so it reaches the first branch. If none was produced, the estimate
+                // stays 0.
+                estimatedCycleTime = vectorImage.ScanCommandSets.Count > 0 ? vectorImage.GetEstimatedCycleTimeOfVectorImage() : 0.0f;
             }
 
             return estimatedCycleTime;
