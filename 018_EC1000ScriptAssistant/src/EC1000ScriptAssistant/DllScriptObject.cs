@@ -215,6 +215,13 @@ namespace EC1000ScriptAssistant
                     methodReturnMessage.AddStringArg("Exception: " + string.Format(CultureInfo.InvariantCulture, e.Message, new object[] { }));
                 }
             }
+            else
+            {
+                methodReturnMessage.AddInt32Arg((int)ErrorCodes.SYSTEM_ERROR);
+                methodReturnMessage.AddStringArg(string.Format(CultureInfo.InvariantCulture,
+                    "Object {0} does not exist",
+                    new object[] { objectId }));
+            }
 
             return methodReturnMessage;
         }
@@ -275,6 +282,13 @@ namespace EC1000ScriptAssistant
                     methodReturnMessage.AddInt32Arg((int)ErrorCodes.SYSTEM_ERROR);
                     methodReturnMessage.AddStringArg("Exception: " + string.Format(CultureInfo.InvariantCulture, e.Message, new object[] { }));
                 }
+            }
+            else
+            {
+                methodReturnMessage.AddInt32Arg((int)ErrorCodes.SYSTEM_ERROR);
+                methodReturnMessage.AddStringArg(string.Format(CultureInfo.InvariantCulture,
+                    "Object {0} does not exist",
+                    new object[] { objectId }));
             }
 
             return methodReturnMessage;
@@ -541,6 +555,13 @@ namespace EC1000ScriptAssistant
                                tie.InnerException.Message,
                                new object[] { }));
                 }
+            }
+            else
+            {
+                ret.AddInt32Arg((int)ErrorCodes.SYSTEM_ERROR);
+                ret.AddStringArg(string.Format(CultureInfo.InvariantCulture,
+                    "Object {0} does not exist",
+                    new object[] { objectId }));
             }
 
             return ret;
