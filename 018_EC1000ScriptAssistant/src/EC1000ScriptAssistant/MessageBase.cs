@@ -9,6 +9,8 @@ namespace EC1000ScriptAssistant
     /// </summary>
     public abstract class MessageBase
     {
+        private static readonly System.Random idRandom = new System.Random();
+
         private int messageId;
 
         public int MessageId { get => messageId; set => messageId = value; }
@@ -25,7 +27,10 @@ namespace EC1000ScriptAssistant
         {
             // Outgoing messages get a pseudo-random id. DeserializeMessage overwrites it with the
             // id read from the stream.
-            this.messageId = new System.Random().Next();
+            lock (idRandom)
+            {
+                this.messageId = idRandom.Next();
+            }
         }
 
         public static MessageBase DeserializeMessage(BinaryReader binaryReader)
