@@ -256,6 +256,7 @@ namespace EC1000ScriptAssistant
                 case "System.DateTime":
                 case "System.Guid":
                     writer.Write((byte)ArgDataType.String);
+                    writer.Write(false);
                     MessageHelper.SerializeString(data.ToString(), writer);
                     break;
                 case "System.Byte":
@@ -294,9 +295,8 @@ namespace EC1000ScriptAssistant
                     break;
                 case "System.Decimal":
                     writer.Write((byte)ArgDataType.Int128);
-                    // A decimal goes out under the Int128 tag as an 8-byte double, so any
-                    // precision beyond a double is lost.
-                    writer.Write((double)((decimal)data));
+                    // A decimal goes out under the Int128 tag in its 16-byte decimal form.
+                    writer.Write((decimal)data);
                     break;
                 case "System.Single":
                     writer.Write((byte)ArgDataType.Single);
@@ -308,6 +308,7 @@ namespace EC1000ScriptAssistant
                     break;
                 case "System.String":
                     writer.Write((byte)ArgDataType.String);
+                    writer.Write(false);
                     MessageHelper.SerializeString((string)data, writer);
                     break;
             }
