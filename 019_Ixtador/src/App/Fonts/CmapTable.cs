@@ -75,7 +75,7 @@ namespace App.Fonts
                     {
                         if (codeRanges[k] == 2) //format 2: mixed 16/32 bit coding. e.g. Japanese
                         {
-                            throw new FileReadingException(MessageStrings.FontMacintosh);
+                            continue;
                         }
                         else if (codeRanges[k] == 4) //Microsoft standard
                         {
@@ -91,8 +91,8 @@ namespace App.Fonts
                         }
                         else
                         {
-                            //unknown cmap format, terminating ...
-                            throw new FileReadingException(MessageStrings.FontMacintosh);
+                            //unknown cmap format, skipping ...
+                            continue;
                         }
                     }
                 }
@@ -155,11 +155,7 @@ namespace App.Fonts
             int glyphOffset = 0;
             for (int i = 0; i < segCount; i++)
             {
-                if (delta[i] == 0)
-                {
-                    glyphOffsets[i] = glyphOffset;
-                    glyphOffset += endCount[i] - startCount[i] + 1;
-                }
+                glyphOffsets[i] = offset[i] / 2 - (segCount - i);
             }
 
             int iii = ttfFile2Reader.GetPosition();
@@ -259,7 +255,7 @@ namespace App.Fonts
                                 break;
                             }
                             int index = glyphIndexArray[glyphOffsets[i] + (intChar - startCount[i])];
-                            gliph = index;
+                            gliph = index == 0 ? 0 : (index + delta[i]) & 0xFFFF;
                             break;
                         }
                     }
@@ -267,7 +263,6 @@ namespace App.Fonts
             }
             if (rangeInd == 6)
             {
-                intChar--;
                 if (intChar >= glyphIndexArray.Length)
                 {
                     gliph = 0;
