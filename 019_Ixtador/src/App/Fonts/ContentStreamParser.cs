@@ -48,6 +48,7 @@ namespace App.Fonts
         private List<TextProperties> m_TextExtractionProperties;
         private float m_TransX;
         private float m_TransY;
+        private Stack<PointF> m_TransStack = new Stack<PointF>();
         private IObjectResolver m_FileConversionProcess;
         private bool m_FixOverlappingShape;
         public ContentStreamParser(IObjectResolver fileConversionProcess, PdfDictionary resource, IList<UnprocessedText> unprocessedText, IList<string> availableFont, IList<string> notAvailableFont, bool fixOverLappingShape)
@@ -212,14 +213,16 @@ namespace App.Fonts
                                 break;
                             case OperatorType.q:
                                 m_GraphicsStateStack.Push(m_GraphicsState);
+                                m_TransStack.Push(new PointF(m_TransX, m_TransY));
                                 m_GraphicsState = m_GraphicsState.Clone();
                                 break;
                             case OperatorType.Q:
                                 if (m_GraphicsStateStack.Count > 0)
                                 {
                                     m_GraphicsState = m_GraphicsStateStack.Pop();
-                                    m_TransX = 0;
-                                    m_TransY = 0;
+                                    PointF savedTrans = m_TransStack.Count > 0 ? m_TransStack.Pop() : PointF.Empty;
+                                    m_TransX = savedTrans.X;
+                                    m_TransY = savedTrans.Y;
                                 }
                                 break;
                             case OperatorType.J:
@@ -462,12 +465,6 @@ namespace App.Fonts
                 }
             }
             string[] stackTags = operands.ToArray();
-            for (int j = stackTags.Length - 1; j >= 0; j--)
-            {
-                strLine = stackTags[j] + " " + strLine;
-            }
-
-            operands.Clear();
             for (int j = stackTags.Length - 1; j >= 0; j--)
             {
                 strLine = stackTags[j] + " " + strLine;
@@ -1219,9 +1216,10 @@ namespace App.Fonts
                         break;
 
                     case "\"":
-                        if (operatorCount >= 2)
+                        if (operatorCount >= 3)
                         {
                             newFileOperator = new PdfOperator(OperatorType.TDoubleQuots);
+                            newFileOperator.OperandList.Add(valueList[operatorCount - 3]);
                             newFileOperator.OperandList.Add(valueList[operatorCount - 2]);
                             newFileOperator.OperandList.Add(valueList[operatorCount - 1]);
                         }
@@ -1553,7 +1551,7 @@ namespace App.Fonts
                             m_TextState.CharSpacing = Convert.ToDouble(fileOperator.OperandList[0], CultureInfo.InvariantCulture.NumberFormat);
                             m_TextState.CharSpace = Convert.ToDouble(fileOperator.OperandList[1], CultureInfo.InvariantCulture.NumberFormat);
                             UpdateLineMatrix();
-                            HandleEmbeddedString(fileOperator.OperandList[0]);
+                            HandleEmbeddedString(fileOperator.OperandList[2]);
                             break;
 
                         case OperatorType.ET:
