@@ -115,6 +115,7 @@ namespace App.Fonts
                             switch (className)
                             {
                                 case "":
+                                case "{":
                                     continue;
 
                                 case "}":
@@ -193,7 +194,8 @@ namespace App.Fonts
                                             }
                                             else
                                             {
-                                                className = string.Empty;
+                                                className = property.Trim();
+                                                property = string.Empty;
                                             }
                                         }
                                     }
@@ -304,7 +306,8 @@ namespace App.Fonts
                     }
                     else
                     {
-                        segment = string.Empty;
+                        segment = remainder.Trim();
+                        remainder = string.Empty;
                     }
                 }
 
@@ -361,7 +364,7 @@ namespace App.Fonts
         /// <returns></returns>
         private static string ReadTrimmedLine(StreamReader reader)
         {
-            var readLineStr = string.Empty;
+            string readLineStr = null;
             try
             {
                 readLineStr = reader.ReadLine();
