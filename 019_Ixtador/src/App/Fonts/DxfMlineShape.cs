@@ -62,13 +62,12 @@ namespace App.Fonts
 		}
 
 		/// <summary>
-		/// The setter stores vertexCount, but the getter returns lineCount, which nothing shown
-		/// assigns.
+		/// The setter and the getter both use vertexCount.
 		/// </summary>
 		public int Segments
 		{
 			set { vertexCount = value; }
-			get { return lineCount; }
+			get { return vertexCount; }
 		}
 
 		/// <summary>
@@ -84,9 +83,9 @@ namespace App.Fonts
 		{
 			get
 			{
-				// Built lazily on first read; an empty result causes a rebuild on every read, and
-				// that rebuild appends to both polylines.
-				if ( shapePolygon.Vertices.Count == 0 )
+				// Built lazily on first read; a rebuild happens only while both polylines are
+				// still empty.
+				if ( shapePolygon.Vertices.Count == 0 && shapePolyLine.Vertices.Count == 0 )
 				{
 					//MLINE to Polygon  -- or rather is two Polyline is built -- one OuterPolyline and InnerPolyline..
 					// The write up in DXF defines them to as not Outer/Inner but as Element for each.
@@ -198,7 +197,7 @@ namespace App.Fonts
 				throw;
 			}
 
-			// Segments reads lineCount, so closure depends on that field being 3.
+			// Segments reads vertexCount, so closure depends on that field being 3.
 			if ( this.Segments == 3 ) //Closed
 			{
 				shapePolygon.Closed = true;
