@@ -32,9 +32,8 @@ namespace App.Fonts
 		{
 			set
 			{
-				// The setter stores the vertex count used by BuildShapes, while the getter returns
-				// numVertices, so reading back does not give the value just set.
-				highBitVertexCounter = value;
+				// The setter stores the closure flag checked by BuildShapes, and the getter returns it.
+				numVertices = value;
 			}
 
 			get
@@ -61,6 +60,7 @@ namespace App.Fonts
 
 			// Runs before the drawn check, so each call rescales the first highBitVertexCounter
 			// vertex points again.
+			highBitVertexCounter = vertices.Count;
 			DiagnoseForAccuracy();
 			// Guards against a second call appending duplicate shapes to the same list.
 			if ( !drawn )
