@@ -86,6 +86,10 @@ namespace App.Fonts
                         if (c == '(')
                         {
                             string item = GetStringWithParenteses(stringContent, ref i);
+                            if (list2.Count < list.Count)
+                            {
+                                list2.Add(0.0);
+                            }
                             list.Add(item);
                         }
                         else
@@ -93,6 +97,10 @@ namespace App.Fonts
                             if (c == '<')
                             {
                                 string item2 = GetStringWithHexValue(stringContent, ref i);
+                                if (list2.Count < list.Count)
+                                {
+                                    list2.Add(0.0);
+                                }
                                 list.Add(item2);
                             }
                             else
@@ -119,9 +127,9 @@ namespace App.Fonts
             while (j < list.Count)
             {
                 string text = list[j];
-                // Items starting with '#' are parsed as literal character codes, and all others as
+                // Items starting with '(' are parsed as literal character codes, and all others as
                 // hex digit groups.
-                if (text.StartsWith("#", StringComparison.Ordinal))
+                if (text.StartsWith("(", StringComparison.Ordinal))
                 {
                     // This drops the opening and closing delimiter. An item shorter than two
                     // characters makes Substring throw.
@@ -179,8 +187,19 @@ namespace App.Fonts
             string text = string.Empty;
             char c = stringContent[startOffset];
             bool flag = false;
-            while (c != ')' || (c == ')' && flag != false))
+            // Unescaped inner parentheses are counted, so a balanced inner pair passes through
+            // and the string ends at the ')' that matches the opening one.
+            int depth = 0;
+            while (c != ')' || flag || depth > 0)
             {
+                if (!flag && c == '(' && text.Length > 0)
+                {
+                    depth++;
+                }
+                else if (!flag && c == ')')
+                {
+                    depth--;
+                }
                 text += c.ToString(CultureInfo.InvariantCulture);
                 if (startOffset + 1 >= stringContent.Length)
                 {
@@ -203,21 +222,6 @@ namespace App.Fonts
                     }
                 }
                 c = stringContent[++startOffset];
-                // An unescaped ')' is taken as part of the text when another ')' follows later and
-                // the text between them has no '#'. This lets an inner pair of parentheses pass
-                // through.
-                if (c == ')')
-                {
-                    int num = stringContent.IndexOf(')', startOffset + 1);
-                    if (num > -1 && num > startOffset + 1)
-                    {
-                        if (!stringContent.Substring(startOffset + 1, num - startOffset).Contains("#"))
-                        {
-                            text += c.ToString(CultureInfo.InvariantCulture);
-                            c = stringContent[++startOffset];
-                        }
-                    }
-                }
             }
             text += c.ToString();
             return text;
