@@ -56,7 +56,7 @@ namespace App.Fonts
                     // Writes a block of bytes to the current memory stream using data read from the buffer source.
                     memoryStream2.Write(buffer, 0, num3);
 
-                } while (num3 >= 100);
+                } while (num3 > 0);
 
                 // Hands the decompressed stream over to the caller
                 memoryStream3 = memoryStream2;
