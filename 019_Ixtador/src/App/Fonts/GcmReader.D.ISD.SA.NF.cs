@@ -46,9 +46,10 @@ namespace App.Fonts
 			else if (shape.ShapeType == IxtadorShapeType.Dot)
 			{
 				IxtadorDot ixtadorDot = (IxtadorDot)shape;
-				// The new dot is only assigned to the local parameter. The shape object passed in
-				// is not changed by this branch.
-				shape = ShapeSkew.SkewDot(ixtadorDot, angle);
+				// The new dot's coordinates are copied onto the shape object passed in.
+				IxtadorDot skewedDot = ShapeSkew.SkewDot(ixtadorDot, angle);
+				ixtadorDot.X = skewedDot.X;
+				ixtadorDot.Y = skewedDot.Y;
 			}
 			else if (shape.ShapeType == IxtadorShapeType.EllipticalArc)
 			{
@@ -58,8 +59,16 @@ namespace App.Fonts
 				// other ellipse throws.
 				if (1 == ixtadorArc.RatioMinorMajor)
 				{
-					// As with dots, the new arc replaces only the local parameter.
-					shape = ShapeSkew.SkewArc(ixtadorArc, angle);
+					// As with dots, the new arc's values are copied onto the shape object passed in.
+					IxtadorEllipticalArc skewedArc = ShapeSkew.SkewArc(ixtadorArc, angle);
+					ixtadorArc.MajorLength = skewedArc.MajorLength;
+					ixtadorArc.RatioMinorMajor = skewedArc.RatioMinorMajor;
+					ixtadorArc.AxisAngle = skewedArc.AxisAngle;
+					ixtadorArc.StartAngle = skewedArc.StartAngle;
+					ixtadorArc.SweepAngle = skewedArc.SweepAngle;
+					ixtadorArc.Manipulator = skewedArc.Manipulator;
+					ixtadorArc.CenterPoint.X = skewedArc.CenterPoint.X;
+					ixtadorArc.CenterPoint.Y = skewedArc.CenterPoint.Y;
 				}
 				else
 				{
@@ -128,6 +137,11 @@ namespace App.Fonts
 
 			// Inclination angle for X-axis
 			double k = System.Math.Tan(angle * System.Math.PI / 180);
+			// No shear leaves the arc as it is; the terms below would divide zero by zero.
+			if (0 == k)
+			{
+				return modifiedArc;
+			}
 
 			// Six decimal places give a limit of 1e-6. Squaring it gives 1e-12, which is compared
 			// with the squared sweep below.
@@ -143,9 +157,9 @@ namespace App.Fonts
 			}
 
 			double A = 1;
-			// The shear terms below use the reciprocal of the tangent. A and B are the quadratic
+			// The shear terms below use the tangent. A and B are the quadratic
 			// coefficients of the sheared circle, and C is minus the squared radius.
-			double inclinAngleK = 1 / k;
+			double inclinAngleK = k;
 
 			double B = 1 + inclinAngleK * inclinAngleK;
 			double C = -modifiedArc.MajorLength * modifiedArc.MajorLength;
@@ -174,13 +188,13 @@ namespace App.Fonts
 			double yVal = modifiedArc.MajorLength * System.Math.Sin(modifiedArc.StartAngle);
 			// Each end point of the arc is sheared, and its polar angle is taken with Atan2, which
 			// returns values in (-pi, pi].
-			double tmpVal = yVal / k;
+			double tmpVal = yVal * k;
 			double xVal = modifiedArc.MajorLength * System.Math.Cos(modifiedArc.StartAngle) + tmpVal;
 			double startAngle = System.Math.Atan2(yVal, xVal);
 
 			// Start and end points after shearing.
 			double endYVal = modifiedArc.MajorLength * System.Math.Sin(modifiedArc.StartAngle + modifiedArc.SweepAngle);
-			tmpVal = endYVal / k;
+			tmpVal = endYVal * k;
 			xVal = modifiedArc.MajorLength * System.Math.Cos(modifiedArc.StartAngle + modifiedArc.SweepAngle) + tmpVal;
 			double endAngle = System.Math.Atan2(endYVal, xVal);
 
@@ -225,7 +239,7 @@ namespace App.Fonts
 			}
 
 			// The new arc was built around the origin, so it is moved onto the sheared centre.
-			newEllipticalArc.Move((float)(arc.CenterPoint.X + arc.CenterPoint.Y / k), arc.CenterPoint.Y);
+			newEllipticalArc.Move((float)(arc.CenterPoint.X + arc.CenterPoint.Y * k), arc.CenterPoint.Y);
 			return newEllipticalArc;
 		}
 
