@@ -111,7 +111,7 @@ namespace App.Fonts
 			}
 			get
 			{
-				return m_bBoundaryLinesConstructed;
+				return bAssociativeHatch;
 			}
 		}
 
@@ -230,7 +230,7 @@ namespace App.Fonts
 			}
 			get
 			{
-				return iPatternLineCount;
+				return iPatternDefinitionLineCount;
 			}
 		}
 
@@ -245,7 +245,7 @@ namespace App.Fonts
 			}
 			get
 			{
-				return patternAngle;
+				return dPatternAngle;
 			}
 		}
 
@@ -260,7 +260,7 @@ namespace App.Fonts
 			}
 			get
 			{
-				return patternScale;
+				return dPatternScale;
 			}
 		}
 
@@ -331,9 +331,8 @@ namespace App.Fonts
 		public object Duplicate()
 		{
 			// Needs the boundary list, seed points and raw pattern lines to be set, because all
-			// three are read here. The copy's seed point and pattern line lists start as null, so
-			// adding to them needs SetSeedPoints and SetRawPatternDefinationLines on the copy
-			// first.
+			// three are read here. The copy gets new seed point and pattern line lists before
+			// they are filled.
 			HatchShape tempHatch = new HatchShape();
 			tempHatch.HatchName = sHatchName;
 			tempHatch.bSolidFill = bSolidFill;
@@ -342,6 +341,7 @@ namespace App.Fonts
 			tempHatch.m_arrHatchBoundaryList = cloneHatchBoundaryArray();
 
 			tempHatch.iPatternType = iPatternType;
+			tempHatch.SetSeedPoints(new List<Ixtador.Framework.Shapes.IxtadorPoint>(SeedPoints.Count));
 			for (int i = 0; i < SeedPoints.Count; i++)
 			{
 				tempHatch.SeedPoints.Add(SeedPoints[i].Clone());
@@ -353,6 +353,7 @@ namespace App.Fonts
 			tempHatch.m_bBoundaryLinesConstructed = m_bBoundaryLinesConstructed;
 			tempHatch.iPatternDefinitionLineCount = iPatternDefinitionLineCount;
 			tempHatch.iPatternLineCount = iPatternLineCount;
+			tempHatch.SetRawPatternDefinationLines(new List<HatchPatternLine2>(RawPatternDefinationLines.Count));
 
 			foreach (HatchPatternLine2 line in RawPatternDefinationLines)
 			{
