@@ -97,7 +97,7 @@ namespace App.Fonts
             }
             get
             {
-                return ((this.opacity));
+                return rotation;
             }
         }
 
