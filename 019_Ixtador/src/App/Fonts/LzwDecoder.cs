@@ -158,6 +158,9 @@ namespace App.Fonts
 
                 // Set the source equal to magicData
                 this.magicData = b;
+                this.BYTE_POSITION = 0;
+                this.BIT_POSITION = 0;
+                this.ClearTable();
 
                 int cCode = CLEAR_SIGNAL;
 
