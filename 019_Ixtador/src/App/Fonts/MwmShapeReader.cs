@@ -67,6 +67,7 @@ namespace App.Fonts
         private const int TextAlignBaseline = 24;
 
         private const int ExtTextOutClipped = 4;
+        private const int ExtTextOutOpaque = 2;
 
         private ShapeDocument mvarTargetShapeDocument = null;                    //!< Class member variable - document where we place the graphics inside mwm file.
         private IxtadorPoint mvarCurPos = new IxtadorPoint();                            //!< Class member variable - current point used to remember the coordinate of current point.
@@ -191,16 +192,16 @@ namespace App.Fonts
                     IxtadorShape aGraphicObject1 = this.InterpretMWMFunctions(aGraphicObject);
                     if (aGraphicObject1 != null)
                     {
-                        // The window and viewport offset is applied before scaling, so it is
+                        if (this.mvarXScale != 1 || this.mvarYScale != 1)
+                        {
+                            aGraphicObject1.Scale(this.mvarXScale, this.mvarYScale);
+                        }
+                        // The window and viewport offset is applied after scaling, since it is
                         // measured in the scaled target units, not in file units.
                         if (this.mvarRelativeXMove != 0 || this.mvarRelativeYMove != 0)
                         {
                             aGraphicObject1.Move(this.mvarRelativeXMove, this.mvarRelativeYMove);
                         }                        
-                        if (this.mvarXScale != 1 || this.mvarYScale != 1)
-                        {
-                            aGraphicObject1.Scale(this.mvarXScale, this.mvarYScale);
-                        }
                         // Thickness is set to 0 after the shape is built, which overrides the pen
                         // width the record handler assigned.
                         aGraphicObject1.Thickness = 0;
@@ -500,6 +501,7 @@ namespace App.Fonts
             if ((aBrushStyle & 1) == 1)
             {
                 this.mvarIsHollowBrush = true;
+                this.mvarFilledPolygon = false;
             }
             else
             {
@@ -1156,8 +1158,8 @@ namespace App.Fonts
             IxtadorText aText = (IxtadorText)aObject;
             int aLengthString = ConvertByteValueToInt(src, 6, 2);
             aLengthOfString = Math.Abs(aLengthString);
-            // The options word decides where the string starts, because a clipped record carries
-            // an extra 8-byte rectangle before it.
+            // The options word decides where the string starts, because a clipped or opaque record
+            // carries an extra 8-byte rectangle before it.
             int aLength1 = ConvertByteValueToInt(src, 8, 2);
             aLengthStringFinalPosition = GetNumberOfCharacters(aLength1);
 
@@ -1619,10 +1621,10 @@ namespace App.Fonts
         private static int GetNumberOfCharacters(int aNumber)
         {
             int aStringWidth;
-            if ((aNumber & ExtTextOutClipped) == ExtTextOutClipped)
+            if ((aNumber & (ExtTextOutClipped | ExtTextOutOpaque)) != 0)
             {
-                // A clipped ExtTextOut carries a rectangle, so the string starts at 18. Otherwise
-                // it starts at 10.
+                // A clipped or opaque ExtTextOut carries a rectangle, so the string starts at 18.
+                // Otherwise it starts at 10.
                 aStringWidth = 18;
             }
             else
@@ -1729,8 +1731,8 @@ namespace App.Fonts
         /// <param name="aCreatePenIndirectAndBNBrushIndirect">the graphic object to be inserted into documents element list.</param>
         private void InsertIntoGraphicObjectList(GraphicObject aCreatePenIndirectAndBNBrushIndirect)
         {
-            // Queued indices past the end of the table are dropped. Inserting at an index equal to
-            // Count is allowed, and it appends.
+            // Queued indices past the end of the table are dropped. An index equal to Count is
+            // allowed, and it appends.
             while (this.mvarObjectIndextobedeleted.Count > 0
                 && (this.mvarObjectIndextobedeleted[0] < 0 || this.mvarObjectIndextobedeleted[0] > this.mvarTargetGraphicObjectList.Count))
             {
@@ -1738,9 +1740,17 @@ namespace App.Fonts
             }
             if (this.mvarObjectIndextobedeleted.Count > 0)
             {
-                // Insert shifts every later slot up by one, so indices that SelectObject reads
-                // later point one place further on.
-                this.mvarTargetGraphicObjectList.Insert(this.mvarObjectIndextobedeleted[0], aCreatePenIndirectAndBNBrushIndirect);
+                // The new object replaces the entry in the freed slot, so later slots keep their
+                // indices.
+                int aSlot = this.mvarObjectIndextobedeleted[0];
+                if (aSlot < this.mvarTargetGraphicObjectList.Count)
+                {
+                    this.mvarTargetGraphicObjectList[aSlot] = aCreatePenIndirectAndBNBrushIndirect;
+                }
+                else
+                {
+                    this.mvarTargetGraphicObjectList.Add(aCreatePenIndirectAndBNBrushIndirect);
+                }
                 this.mvarObjectIndextobedeleted.RemoveAt(0);
             }
             else
