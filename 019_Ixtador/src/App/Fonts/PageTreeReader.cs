@@ -72,6 +72,12 @@ namespace App.Fonts
 
             if (node != null)
             {
+                while (this._pageNodeList.Count > 1)
+                {
+                    this._pageNodeList.RemoveAt(this._pageNodeList.Count - 1);
+                }
+                node.CurrentIndex = 0;
+
                 do
                 {
                     if (page <= node.Count)
@@ -135,8 +141,8 @@ namespace App.Fonts
                             }
                             else
                             {
-                                obj = pgObj;
-                                this._pageNodeList[this._pageNodeList.Count - 1].Type=PdfDictionaryType.Page;
+                                obj = null;
+                                break;
                             }
                         }
                         
