@@ -29,6 +29,8 @@ namespace App.Fonts
             string textValue = string.Empty;
             int ignoreCharIgnoreCount = 0;
             bool hexValue = false;
+            // Callers start after the opening delimiter, so a literal string begins one level deep.
+            int depth = startPos > 0 && nextChars[startPos - 1] == '(' ? 1 : 0;
             for (int currentIndex = startPos; currentIndex < nextChars.Length; currentIndex++)
             {
                 char currentChar = nextChars[currentIndex];
@@ -36,20 +38,36 @@ namespace App.Fonts
                 {
                     case '(':
                         //Marks the beginning of a string value.
-                        continue;
+                        if (depth++ == 0)
+                            continue;
+                        break;
                     case '<':
+                        if (depth > 0)
+                            break;
                         hexValue = true;
                         continue;
                     case '>':
+                        if (depth > 0)
+                            break;
                         //Marks the end of a hexString
                         ignoreCharIgnoreCount = currentIndex-startPos;
                         currentIndex = currentIndex + (nextChars.Length + 10);
                         continue;
                     case ')':
+                        if (--depth > 0)
+                            break;
                         //Marks the end of a string value.
                         ignoreCharIgnoreCount = currentIndex-startPos; 
                         currentIndex = currentIndex + (nextChars.Length + 10);
                         continue;
+                    case '\\':
+                        if (depth > 0 && currentIndex + 1 < nextChars.Length &&
+                            (nextChars[currentIndex + 1] == '(' || nextChars[currentIndex + 1] == ')' || nextChars[currentIndex + 1] == '\\'))
+                        {
+                            currentIndex++;
+                            currentChar = nextChars[currentIndex];
+                        }
+                        break;
                 }
                 
                     textValue = textValue + currentChar;
