@@ -584,7 +584,7 @@ namespace App.Fonts
             // With invalid tokens the current point falls back to the first control point, which
             // is the cloned start.
             currentPoint = bezier.ControlPoints[bezier.ControlPoints.Count - 1];
-            bezier = RemoveDegenerateBezier(bezier);
+            bezier = bezier.ControlPoints.Count == 4 ? RemoveDegenerateBezier(bezier) : null;
             return bezier;
         }
 
@@ -1550,6 +1550,7 @@ namespace App.Fonts
                             // When a font is missing, the run is stored for post-processing and
                             // not laid out here. The flag resets for the next run.
                             text = CreateUnprocessedText(characters, pendingStyles);
+                            startIndex = index;
                             pendingStyles.Clear();
                             characters.Clear();
                             text.Scale(scale, scale);
@@ -1865,7 +1866,7 @@ namespace App.Fonts
             {
                 string remaining;
                 string code;
-                string decoded = string.Empty;
+                string decoded = style.Text.Substring(0, index);
                 int value = 0;
                 remaining = style.Text.Substring(index + 1);
                 while (remaining.Length != 0)
@@ -1879,10 +1880,17 @@ namespace App.Fonts
                     {
                         code = remaining;
                     }
+                    int digits = 0;
+                    while (digits < code.Length && digits < 3 && code[digits] >= '0' && code[digits] <= '7')
+                    {
+                        digits++;
+                    }
+                    string plain = code.Substring(digits);
+                    code = code.Substring(0, digits);
 
                     // Each escaped code is padded with a leading digit to exactly three digits and
                     // decoded as octal. Codes of any other length, and one excluded code, are
-                    // dropped. Text before the first escape is lost.
+                    // dropped. Plain text before the first escape and after each code is kept.
                     if (code.Length == 2)
                     {
                         code = StringTable.A(4301) + code;
@@ -1895,6 +1903,7 @@ namespace App.Fonts
                             decoded += (char)value;
                         }
                     }
+                    decoded += plain;
 
                     if (index == -1)
                     {
@@ -2236,7 +2245,17 @@ namespace App.Fonts
                 // each pass through the loop.
                 Marshal.FreeHGlobal(buffer);
             }
+            DeleteDC(deviceContext);
+            DeleteObject(font);
         }
+
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteDC(IntPtr handle);
+
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr handle);
 
         /// <summary>Fontを設定する</summary>
         private void SetFont(string psName, TextStyle2 style)
