@@ -344,6 +344,24 @@ namespace App.Fonts
         }
 
         /// <summary>
+        /// Deletes a device context.
+        /// </summary>
+        /// <param name="hdc">Device context handle.</param>
+        /// <returns>True when the device context was deleted.</returns>
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteDC(IntPtr hdc);
+
+        /// <summary>
+        /// Deletes a GDI object.
+        /// </summary>
+        /// <param name="hObject">GDI object handle.</param>
+        /// <returns>True when the object was deleted.</returns>
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
+
+        /// <summary>
         /// Parses an integer value.
         /// </summary>
         /// <param name="value">Text to parse.</param>
@@ -946,6 +964,9 @@ namespace App.Fonts
 
                 Marshal.FreeHGlobal(pMemoryBlock);
             }
+
+            DeleteDC(hdc);
+            DeleteObject(hFont);
         }
 
         /// <summary>
@@ -2740,6 +2761,7 @@ namespace App.Fonts
                             // That text is filled in OnAfterPostProcessedData from the saved
                             // characters and styles.
                             text = this.AddUnprocessedText(characters, pendingStyles);
+                            lineStartIndex = i;
                             pendingStyles.Clear();
                             characters.Clear();
                             shapes.Add(text);
