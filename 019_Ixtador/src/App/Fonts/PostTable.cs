@@ -307,7 +307,7 @@ namespace App.Fonts
                 int nGlyf = fontFile2Reader.ReadUInt32();
                 int buffIN = fontFile2Reader.ReadUInt32();
 
-                if (v != 30)
+                if (v == 10)
                 {
                     for (int i = 0; i < 258; i++)
                     {
@@ -326,13 +326,17 @@ namespace App.Fonts
                         {
                             numNewGlyphs++;
                         }
+                        else if (glyphNameIndex[i] < 258 && !postNames.Contains(MacintoshGlyphNames[glyphNameIndex[i]]))
+                        {
+                            postNames.Add(MacintoshGlyphNames[glyphNameIndex[i]], i);
+                        }
                     }
                     string[] newGlyphNames = new string[numberOfGlyphs];
                     for (int i = 0; i < numNewGlyphs; i++)
                     {
                         newGlyphNames[i] = fontFile2Reader.ReadPascalString();
                     }
-                    for (int i = 0; i < numNewGlyphs; i++)
+                    for (int i = 0; i < numberOfGlyphs; i++)
                     {
                         if ((glyphNameIndex[i] > 257 && glyphNameIndex[i] < 32768))
                         {
@@ -343,15 +347,20 @@ namespace App.Fonts
                         }
                     }
                 }
-                else if (v == 25)
+                else if (v == 23)
                 {
+                    //Format 2.5 is stored as 0x00025000, which reads as 2.3125
                     int numGlyphs = fontFile2Reader.ReadUInt16();
                     int[] offsets = new int[numGlyphs];
                     for (int i = 0; i < numGlyphs; i++)
                     {
-                        offsets[i] = fontFile2Reader.ReadSignedByte();
-                        postNames.Add(MacintoshGlyphNames[offsets[i] + i], offsets[i]);
+                        offsets[i] = (sbyte)fontFile2Reader.ReadSignedByte();
+                        postNames.Add(MacintoshGlyphNames[offsets[i] + i], i);
                     }
+                }
+                else if (v == 10)
+                {
+                    //Format 1.0 uses the standard Macintosh glyph order
                 }
                 else if (v == 30)
                 {
