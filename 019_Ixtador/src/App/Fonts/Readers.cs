@@ -100,7 +100,7 @@ namespace App.Fonts
         public int LineWidth
         {
             set { lineWidth = value; }
-            get { return currentLineWidth; }
+            get { return lineWidth; }
         }
 
         public char PlotChar
