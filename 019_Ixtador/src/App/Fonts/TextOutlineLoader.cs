@@ -139,7 +139,7 @@ namespace App.Fonts
             // 
             // Work with the return array.
             // 
-            for (int i = 0; i < len - 4; i += 4)
+            for (int i = 0; i <= len - 4; i += 4)
             {
                 // 
                 // Get the command and x,y offsets.
