@@ -106,13 +106,13 @@ namespace Ixtador.Conversion.Files.Readers
 
                 try
                 {
-                    // The value is true on a normal end and false on cancellation, so this check
-                    // does not change the returned flag.
+                    // The value is true on a normal end and false on cancellation, so a cancelled
+                    // read returns false.
                     readIsCanceled = this.ReadDigFile();
 
                     if (!readIsCanceled)
                     {
-                        flag = true;
+                        flag = false;
                     }
                 }
                 catch (IOException)
