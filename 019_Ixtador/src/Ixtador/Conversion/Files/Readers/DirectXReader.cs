@@ -238,9 +238,8 @@ namespace Ixtador.Conversion.Files.Readers
             float[] pointAxes = new float[3];
 
             commaIndex = pointString.IndexOf(",", StringComparison.OrdinalIgnoreCase);
-            // The leading count is parsed as Int16, so a count above 32767 throws
-            // OverflowException.
-            numberOfPoints = Int16.Parse(pointString.Substring(0, commaIndex), CultureInfo.InvariantCulture);
+            // The leading count is parsed as Int32.
+            numberOfPoints = Int32.Parse(pointString.Substring(0, commaIndex), CultureInfo.InvariantCulture);
 
             beginIndex = commaIndex + 1;
 
@@ -287,7 +286,7 @@ namespace Ixtador.Conversion.Files.Readers
             List<IxtadorPoint> pointsInCurrentLine = new List<IxtadorPoint>();
 
             commaIndex = facesString.IndexOf(",", StringComparison.Ordinal);
-            numberOfFaces = Int16.Parse(facesString.Substring(0, commaIndex), CultureInfo.InvariantCulture.NumberFormat);
+            numberOfFaces = Int32.Parse(facesString.Substring(0, commaIndex), CultureInfo.InvariantCulture.NumberFormat);
             beginIndex = commaIndex + 1;
 
             for (int i = 0; i < numberOfFaces; i++)
@@ -314,7 +313,7 @@ namespace Ixtador.Conversion.Files.Readers
 
                     elementLength = commaIndex - beginIndex;
                     currentFace = facesString.Substring(beginIndex, elementLength);
-                    numberReference = Int16.Parse(currentFace, CultureInfo.InvariantCulture);
+                    numberReference = Int32.Parse(currentFace, CultureInfo.InvariantCulture);
                     pointReferences[j] = numberReference;
                     beginIndex = commaIndex + 1;
                 }
