@@ -72,8 +72,8 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
             Boolean fileReadStatus = false, isThrowException = false;
             if (null != this._objDocument)
             {
-                // A new drill layer is added, but dots are always written to LayerList[0]. They
-                // land on this layer only when the document starts with no layers.
+                // A new drill layer is added at the end of the layer list, and dots are written
+                // to that last layer.
                 IxtadorLayer layer = new IxtadorLayer
                 {
                     LayerName = StringConstants.DRILL_LAYER_NAME
@@ -216,9 +216,9 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                     if (this._lineElements.Length >= 2)
                     {
                         // A comma that survives the split is turned into a point before parsing.
-                        // TryParse still uses the current culture.
-                        valueChanged = Double.TryParse(this._lineElements[0].Replace(',', '.'), out toolNumber);
-                        valueChanged &= Double.TryParse(this._lineElements[1].Replace(',', '.'), out toolDiameter);
+                        // TryParse uses the invariant culture.
+                        valueChanged = Double.TryParse(this._lineElements[0].Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out toolNumber);
+                        valueChanged &= Double.TryParse(this._lineElements[1].Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out toolDiameter);
                     }
                 }
                 // Double.MinValue serves as the "not parsed" marker, so an input exactly equal to
@@ -230,7 +230,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                     // 569.17.
                     dotShape.X = (Single)toolNumber;
                     dotShape.Y = (Single)toolDiameter;
-                    this._objDocument.LayerList[0].ShapeList.Add(dotShape);
+                    this._objDocument.LayerList[this._objDocument.LayerList.Count - 1].ShapeList.Add(dotShape);
                 }
                 else
                 {
