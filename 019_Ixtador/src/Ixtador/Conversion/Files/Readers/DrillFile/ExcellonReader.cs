@@ -1217,6 +1217,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                         }
                         break;
                     default:
+                        indexCounter = indexCounter + 1;
                         break;
                 }
                 return success;
@@ -1356,6 +1357,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                         }
                         break;
                     default:
+                        indexCounter = indexCounter + 1;
                         break;
                 }
                 return success;
