@@ -50,9 +50,17 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
         internal SelectionState InchesMillimeters
         {
             get { return this.inchesModel; }
-            // Setting the units recomputes StandRelatedUnitToMilsConverter, so any value assigned
-            // to that property beforehand is rescaled or overwritten here.
-            set { this.inchesModel = value; this.CheckModifyStandard(); }
+            // Setting the units to or from Unselected recomputes StandRelatedUnitToMilsConverter,
+            // so any value assigned to that property beforehand is rescaled or overwritten here.
+            set
+            {
+                bool wasUnselected = this.inchesModel == SelectionState.Unselected;
+                this.inchesModel = value;
+                if (wasUnselected || value == SelectionState.Unselected)
+                {
+                    this.CheckModifyStandard();
+                }
+            }
         }
 
         internal ClosureState ReadingAbsoluteIncrementalModel
@@ -148,8 +156,8 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
         }
 
         /// <summary>
-        /// Each switch away from Unselected multiplies the current factor again, so setting a
-        /// selected state twice in a row scales it twice.
+        /// Each call while a selected state is set multiplies the current factor; the units setter
+        /// only calls it when leaving or entering Unselected.
         /// </summary>
         private void CheckModifyStandard()
         {
