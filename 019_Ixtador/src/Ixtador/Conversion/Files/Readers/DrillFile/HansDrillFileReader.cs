@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using App.Fonts;
@@ -612,7 +613,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
 
                 // A failed parse leaves 0 in returnValue and raises no error, so malformed numbers
                 // become 0 silently.
-                bool hasValue = float.TryParse(pText.ToString(), out returnValue);
+                bool hasValue = float.TryParse(pText.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out returnValue);
                 //既存コードの方針が例外を出さないため、Try Parse bool値での動作を維持
 
                 if (sFirstM)
