@@ -118,10 +118,10 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                     }
                 }
                 /*A closed polyline is draw from the last vertex to the first vertex*/
-                if (flag == 1 && verticesCount > 0)
+                if ((flag & 1) == 1 && verticesCount > 0)
                 {
                     // The closing segment runs from the last vertex back to the first and uses the
-                    // last vertex's bulge. Only a flag of exactly 1 takes this branch.
+                    // last vertex's bulge. Any flag with the closed bit set takes this branch.
                     DxfGroupValue firstVertex = vertices[verticesCount - 1];
                     DxfGroupValue secondVertex = vertices[0];
                     //if it can be represented as a ixtador polyline
