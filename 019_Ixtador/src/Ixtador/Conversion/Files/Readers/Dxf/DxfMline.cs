@@ -87,7 +87,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                 // The polylines are built on first read while they are still empty. One run fills
                 // the bottom polyline from the first offset pair and the top polyline from every
                 // later pair.
-                if (topPolyline.Vertices.Count == 0)
+                if (topPolyline.Vertices.Count == 0 && bottomPolyline.Vertices.Count == 0)
                 {
                     ProcessMline(this);
                 }
@@ -154,14 +154,14 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                         /*calculate the top layer*/
                         x1 = mline.Vertices[i - 1].BaseX + mline.Vertices[i - 1].Offsets[k] * Math.Cos(miterDirection1);
                         y1 = mline.Vertices[i - 1].BaseY + mline.Vertices[i - 1].Offsets[k] * Math.Sin(miterDirection1);
-                        z1 = mline.Vertices[i - 1].BaseZ + mline.Vertices[i - 1].Offsets[k] * Math.Atan(miterDirection1);
+                        z1 = mline.Vertices[i - 1].BaseZ;
                         p1.X = (float)x1;
                         p1.Y = (float)y1;
                         p1.Z = (float)z1;
 
                         x2 = mline.Vertices[i].BaseX + mline.Vertices[i].Offsets[k] * Math.Cos(miterDirection2);
                         y2 = mline.Vertices[i].BaseY + mline.Vertices[i].Offsets[k] * Math.Sin(miterDirection2);
-                        z2 = mline.Vertices[i].BaseZ + mline.Vertices[i].Offsets[k] * Math.Atan(miterDirection1);
+                        z2 = mline.Vertices[i].BaseZ;
                         p2.X = (float)x2;
                         p2.Y = (float)y2;
                         p2.Z = (float)z2;
@@ -207,10 +207,10 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                 throw;
             }
             //closed
-            if (Flag == 3)
+            if ((Flag & 2) != 0)
             {
-                // This is reached only when Flag is exactly 3, and then both polylines are marked
-                // closed.
+                // This is reached when the closed bit of Flag is set, and then both polylines are
+                // marked closed.
                 topPolyline.Closed = true;
                 bottomPolyline.Closed = true;
             }
