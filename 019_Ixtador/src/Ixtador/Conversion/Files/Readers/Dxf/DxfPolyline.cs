@@ -149,9 +149,9 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                     }
                 }
 
-                // Only an exact Closed flag value adds the closing segment; a Closed flag combined
-                // with other bits does not.
-                if (flag == (int)DxfPolylineFlag.Closed && verticesCount > 0)
+                // A set Closed flag adds the closing segment, whether alone or combined
+                // with other bits.
+                if ((flag & (int)DxfPolylineFlag.Closed) != 0 && verticesCount > 0)
                 {
                     DxfGroupValue lastVertexData = vertices[verticesCount - 1];
                     DxfGroupValue firstVertexData = vertices[0];
