@@ -85,11 +85,11 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
             resultShape.shapeRelativeToOcs = this.shapeRelativeToOcs;
             resultShape.typeField = this.typeField;
             resultShape.thick = this.thick;
-            // Copying through the setters forces PointsRelativeToOcs to true on the clone,
-            // overwriting the value assigned just above.
-            resultShape.SetXExtrusion(this.Extrusion[0]);
-            resultShape.SetYExtrusion(this.Extrusion[1]);
-            resultShape.SetZExtrusion(this.Extrusion[2]);
+            // Copying into the array directly leaves PointsRelativeToOcs on the clone
+            // as assigned just above.
+            resultShape.extrusionField[0] = this.Extrusion[0];
+            resultShape.extrusionField[1] = this.Extrusion[1];
+            resultShape.extrusionField[2] = this.Extrusion[2];
 
             return resultShape;
         }
