@@ -1117,6 +1117,8 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                 this.maxTextHeight = this.firstLineMaxTextHeight;
                 if (count < characters.Count)
                 {
+                    float firstLineAscent = this.maxAscent;
+                    float firstLineDescent = this.maxDescent;
                     for (int j = count; j < characters.Count; j++)
                     {
                         cs = characters[j];
@@ -1127,6 +1129,9 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                             this.SetMaxAscentDescentAndHeight(textHandle, cs, ref maxTextHeight);
                         }
                     }
+
+                    this.maxAscent = firstLineAscent;
+                    this.maxDescent = firstLineDescent;
                 }
 
                 TextNativeMethods.FinishText(textHandle);
