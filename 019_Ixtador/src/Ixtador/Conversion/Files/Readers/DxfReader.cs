@@ -469,12 +469,13 @@ namespace Ixtador.Conversion.Files.Readers
         /// </summary>
         private void ReadTablesLayer()
         {
-            while (this.ReadDxfLine() != StringTable.A(4301))
+            string key;
+            while (((key = this.ReadDxfLine()) != StringTable.A(4301)) && (key != null))
             {
                 this.ReadDxfLine();
             }
 
-            while (this.ReadDxfLine() != StringTable.A(4545))
+            while (((key = this.ReadDxfLine()) != StringTable.A(4545)) && (key != null))
             {
                 this.ReadLayerEntry();
             }
@@ -496,7 +497,7 @@ namespace Ixtador.Conversion.Files.Readers
                 return;
             }
 
-            while ((key = this.ReadDxfLine()) != StringTable.A(4301))
+            while (((key = this.ReadDxfLine()) != StringTable.A(4301)) && (key != null))
             {
                 value = this.ReadDxfLine();
 
@@ -537,12 +538,13 @@ namespace Ixtador.Conversion.Files.Readers
         /// </summary>
         private void ReadTablesTextStyle()
         {
-            while (this.ReadDxfLine() != StringTable.A(4301))
+            string key;
+            while (((key = this.ReadDxfLine()) != StringTable.A(4301)) && (key != null))
             {
                 this.ReadDxfLine();
             }
 
-            while (this.ReadDxfLine() != StringTable.A(4545))
+            while (((key = this.ReadDxfLine()) != StringTable.A(4545)) && (key != null))
             {
                 this.ReadTablesStyleKeyValue();
             }
@@ -566,7 +568,7 @@ namespace Ixtador.Conversion.Files.Readers
                 return;
             }
 
-            while ((key = this.ReadDxfLine()) != StringTable.A(4301))
+            while (((key = this.ReadDxfLine()) != StringTable.A(4301)) && (key != null))
             {
                 value = this.ReadDxfLine();
 
@@ -709,7 +711,7 @@ namespace Ixtador.Conversion.Files.Readers
 
             if (dxfBlock != null)
             {
-                while ((key = this.ReadDxfLine()) != StringTable.A(4301))
+                while (((key = this.ReadDxfLine()) != StringTable.A(4301)) && (key != null))
                 {
                     value = this.ReadDxfLine();
                     if (string.IsNullOrEmpty(value))
@@ -756,7 +758,7 @@ namespace Ixtador.Conversion.Files.Readers
         private void ReadBlockEntities(DxfEntityBuffer block)
         {
             string key = string.Empty;
-            while ((key = this.ReadDxfLine()) != StringTable.A(4615))
+            while (((key = this.ReadDxfLine()) != StringTable.A(4615)) && (key != null))
             {
                 LorderiaDxfShape entity = this.ReadEntity(key);
                 if (entity != null)
@@ -1392,7 +1394,7 @@ namespace Ixtador.Conversion.Files.Readers
             }
 
             // The vertex entities follow the polyline until the sequence end.
-            while ((key = this.ReadDxfLine()) != StringTable.A(5020))
+            while (((key = this.ReadDxfLine()) != StringTable.A(5020)) && (key != null))
             {
                 if (key == StringTable.A(4734))
                 {
