@@ -566,9 +566,11 @@ namespace Ixtador.Conversion.Files.Readers
 
 		public ShapeDocument Read(string filePath)
 		{
-			// A stream left over from an earlier Read on this instance stays set, and together
-			// with this path it makes ReadDocument skip reading.
+			// A stream left over from an earlier Read on this instance is cleared, so that
+			// ReadDocument reads from this path.
 			this._filePath = filePath;
+			this._stream = null;
+			this._readerContext = null;
 			this.ReadDocument();
 			return this._document;
 		}
@@ -576,6 +578,8 @@ namespace Ixtador.Conversion.Files.Readers
 		public ShapeDocument Read(Stream stream)
 		{
 			this._stream = stream;
+			this._filePath = null;
+			this._readerContext = null;
 			this.ReadDocument();
 			return this._document;
 		}
@@ -587,6 +591,7 @@ namespace Ixtador.Conversion.Files.Readers
 		public FileReaderAsyncContext ReadAsync(string filePath)
 		{
 			this._filePath = filePath;
+			this._stream = null;
 			this._readerContext = new FileReaderAsyncContext();
 			this._readerContext.IsBusy = true;
 
@@ -601,6 +606,7 @@ namespace Ixtador.Conversion.Files.Readers
 		public FileReaderAsyncContext ReadAsync(Stream stream)
 		{
 			this._stream = stream;
+			this._filePath = null;
 			this._readerContext = new FileReaderAsyncContext();
 			this._readerContext.IsBusy = true;
 
