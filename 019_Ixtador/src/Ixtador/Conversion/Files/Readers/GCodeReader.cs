@@ -119,7 +119,7 @@ namespace Ixtador.Conversion.Files.Readers
             double returnVal = 0;
             string tempVal = string.Empty;
             int charLength = chars.Length;
-            int tempindex = index;
+            int tempindex = index + 1;
 
             for (int i = index + 1; i < charLength; i++)
             {
@@ -433,7 +433,7 @@ namespace Ixtador.Conversion.Files.Readers
                     case 'r':
                         noRadius = false;
                         value = words[k].Substring(1, words[k].Length - 1);
-                        radius = Convert.ToDouble(value, CultureInfo.InvariantCulture) + this._z;
+                        radius = Convert.ToDouble(value, CultureInfo.InvariantCulture);
                         break;
                 }
             }
@@ -686,8 +686,8 @@ namespace Ixtador.Conversion.Files.Readers
         private void ArcAbsolute(string s)
         {
             string[] splitWords;
-            double x = 0;
-            double y = 0;
+            double x = this._x;
+            double y = this._y;
             double z = 0;
             double i = 0;
             double j = 0;
@@ -709,7 +709,7 @@ namespace Ixtador.Conversion.Files.Readers
             }
 
             // After the arc, the position moves to the end point. Z is left unchanged, and a
-            // missing X or Y word counts as 0 here.
+            // missing X or Y word keeps its current value here.
             this._x = x;
             this._y = y;
         }
@@ -1017,8 +1017,8 @@ namespace Ixtador.Conversion.Files.Readers
                                 int textLength = s.Length;
                                 string ssa1 = ssa.Substring(indexHead, textLength - 3);
                                 s = ssa1;
-                                // The direction is not set here, so the arc turns the same way as
-                                // the last arc command.
+                                // The arc turns counter-clockwise.
+                                this._clockwise = false;
                                 this.ArcTo(s);
                                 break;
                             }
@@ -1420,6 +1420,7 @@ namespace Ixtador.Conversion.Files.Readers
                     continue;
                 }
 
+                string rawBuf = sBuf;
                 sBuf = this.GetProcessedLine(sBuf);
 
                 // A format error stops the read before the line is used, and it also skips the
@@ -1454,7 +1455,7 @@ namespace Ixtador.Conversion.Files.Readers
                         {
                             case '(':
                                 {
-                                    headInfo.Add(sBuf);
+                                    headInfo.Add(rawBuf);
                                     break;
                                 }
 
@@ -1497,6 +1498,10 @@ namespace Ixtador.Conversion.Files.Readers
                                     {
                                         this.MoveAbsolute(sBuf);
                                     }
+                                    else if (this._motionMode == MotionMode.Linear)
+                                    {
+                                        this.LAbsol(sBuf);
+                                    }
 
                                     break;
                                 }
@@ -1507,13 +1512,22 @@ namespace Ixtador.Conversion.Files.Readers
                                     {
                                         this.MoveAbsolute(sBuf);
                                     }
+                                    else if (this._motionMode == MotionMode.Linear)
+                                    {
+                                        this.LAbsol(sBuf);
+                                    }
 
                                     break;
                                 }
 
                             case 'n':
-                                int sInt = sBuf.IndexOf(' ');
-                                sBuf = sBuf.Substring(sInt);
+                                int sInt = sBuf.IndexOf('G');
+                                if (sInt > 0)
+                                {
+                                    sBuf = sBuf.Substring(sInt);
+                                    this.SetNCLine2(sBuf);
+                                }
+
                                 break;
 
                             default:
@@ -1669,6 +1683,7 @@ namespace Ixtador.Conversion.Files.Readers
                         if (FileReaderContext.IsCanceled == true)
                         {
                             readFlag = false;
+                            flgloop = true;
                         }
                     }
 
