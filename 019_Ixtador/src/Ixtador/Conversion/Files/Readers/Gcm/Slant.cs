@@ -25,8 +25,8 @@ namespace Ixtador.Conversion.Files.Readers.Gcm
 
         /// <summary>
         /// Polylines and lines are changed in place. Dots and circular arcs are built as new
-        /// shapes, but those are assigned only to the local parameter, so the caller's shape stays
-        /// as it was. Any other shape type, or a non-circular arc, throws.
+        /// shapes, and their values are then copied back onto the caller's shape. Any other shape
+        /// type, or a non-circular arc, throws.
         /// </summary>
         public static void GetSlantedObject(IxtadorShape shape, float angle)
         {
@@ -42,7 +42,9 @@ namespace Ixtador.Conversion.Files.Readers.Gcm
             }
             else if (shape.ShapeType == IxtadorShapeType.Dot)
             {
-                shape = Slant.GetSlantedDot((IxtadorDot)shape, angle);
+                IxtadorDot slantedDot = Slant.GetSlantedDot((IxtadorDot)shape, angle);
+                ((IxtadorDot)shape).X = slantedDot.X;
+                ((IxtadorDot)shape).Y = slantedDot.Y;
             }
             else if (shape.ShapeType == IxtadorShapeType.EllipticalArc)
             {
@@ -50,7 +52,20 @@ namespace Ixtador.Conversion.Files.Readers.Gcm
                 IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)shape;
                 if (ellipticalArc.RatioMinorMajor == 1.0f)
                 {
-                    shape = Slant.GetSlantedCircularArc(ellipticalArc, angle);
+                    // With no slant the arc stays as it is: the arc's shear 1/tan(0) is not finite.
+                    if (angle == 0f)
+                    {
+                        return;
+                    }
+                    IxtadorEllipticalArc slantedArc = Slant.GetSlantedCircularArc(ellipticalArc, angle);
+                    ellipticalArc.MajorLength = slantedArc.MajorLength;
+                    ellipticalArc.RatioMinorMajor = slantedArc.RatioMinorMajor;
+                    ellipticalArc.AxisAngle = slantedArc.AxisAngle;
+                    ellipticalArc.StartAngle = slantedArc.StartAngle;
+                    ellipticalArc.SweepAngle = slantedArc.SweepAngle;
+                    ellipticalArc.CenterPoint.X = slantedArc.CenterPoint.X;
+                    ellipticalArc.CenterPoint.Y = slantedArc.CenterPoint.Y;
+                    ellipticalArc.Manipulator = slantedArc.Manipulator;
                 }
                 else
                 {
