@@ -311,8 +311,8 @@ namespace Ixtador.Conversion.Files.Readers.Gcm
             if (textMode == GcmTextMode.XMirror ||
               textMode == GcmTextMode.XRingMirror)
             {
-                // For X mirroring the slant is negated, but the slant applied further down uses
-                // gcmText.SlantAngle, not this local value.
+                // For X mirroring the slant is negated, and this local value is the slant applied
+                // further down.
                 slantAngle = -slantAngle;
                 TextNativeMethods.SetModeCharacterBackward(textHandle);
             }
@@ -344,7 +344,7 @@ namespace Ixtador.Conversion.Files.Readers.Gcm
                 else
                 {
                     Ixtador.Conversion.Files.Readers.Gcm.Slant.GetSlantedObject(shapeList, 
-                      gcmText.SlantAngle);
+                      (float)slantAngle);
                 }
                 // Vertical text takes its box from the scaled shapes themselves. Otherwise the
                 // native box is scaled instead.
