@@ -94,7 +94,8 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             {
                 if (FileReaderContext != null && FileReaderContext.IsCanceled)
                     break;
-                this.Reader.Read(bufferCountArray, 0, 8);
+                if (this.Reader.Read(bufferCountArray, 0, 8) == 0)
+                    break;
                 typeFunction = MwmReader.ConvertByteValueToInt(bufferCountArray, 0, 4);
                 length = MwmReader.ConvertByteValueToInt(bufferCountArray, 4, 4);
                 if (length < 8)
@@ -358,29 +359,29 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
         private void ReadScaleViewportExtEx(byte[] buffer)
         {
-            int xDenom = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            int yDenom = MwmReader.ConvertByteValueToInt(buffer, 4, 4);
-            int xNum = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
-            int yNum = MwmReader.ConvertByteValueToInt(buffer, 12, 4);
+            int xNum = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
+            int xDenom = MwmReader.ConvertByteValueToInt(buffer, 4, 4);
+            int yNum = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
+            int yDenom = MwmReader.ConvertByteValueToInt(buffer, 12, 4);
 
-            if (xNum != 0)
-                viewportExt[0] = (viewportExt[0] * yNum) / xNum;
             if (xDenom != 0)
-                viewportExt[1] = (viewportExt[1] * yDenom) / xDenom;
+                viewportExt[0] = (viewportExt[0] * xNum) / xDenom;
+            if (yDenom != 0)
+                viewportExt[1] = (viewportExt[1] * yNum) / yDenom;
             SetUnitConversionFactors();
         }
 
         private void ReadScaleWindowExtEx(byte[] buffer)
         {
-            int xDenom = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            int yDenom = MwmReader.ConvertByteValueToInt(buffer, 4, 4);
-            int xNum = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
-            int yNum = MwmReader.ConvertByteValueToInt(buffer, 12, 4);
+            int xNum = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
+            int xDenom = MwmReader.ConvertByteValueToInt(buffer, 4, 4);
+            int yNum = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
+            int yDenom = MwmReader.ConvertByteValueToInt(buffer, 12, 4);
 
-            if (xNum != 0)
-                windowExt[0] = (windowExt[0] * yNum) / xNum;
             if (xDenom != 0)
-                windowExt[1] = (windowExt[1] * yDenom) / xDenom;
+                windowExt[0] = (windowExt[0] * xNum) / xDenom;
+            if (yDenom != 0)
+                windowExt[1] = (windowExt[1] * yNum) / yDenom;
             SetUnitConversionFactors();
         }
 
@@ -623,8 +624,8 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         private void ReadSetWorldTransform(byte[] buffer)
         {
             xForm.EM11 = BitConverter.ToSingle(buffer, 0);
-            xForm.EM21 = BitConverter.ToSingle(buffer, 4);
-            xForm.EM12 = BitConverter.ToSingle(buffer, 8);
+            xForm.EM12 = BitConverter.ToSingle(buffer, 4);
+            xForm.EM21 = BitConverter.ToSingle(buffer, 8);
             xForm.EM22 = BitConverter.ToSingle(buffer, 12);
             xForm.EDx = BitConverter.ToSingle(buffer, 16);
             xForm.EDy = BitConverter.ToSingle(buffer, 20);
@@ -737,10 +738,10 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             top = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 4, 4));
             right = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
             bottom = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 12, 4));
-            sX = MwmReader.ConvertByteValueToInt(buffer, 16, 2);
-            sY = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 18, 2));
-            eX = MwmReader.ConvertByteValueToInt(buffer, 20, 2);
-            eY = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 22, 2));
+            sX = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            sY = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 20, 4));
+            eX = MwmReader.ConvertByteValueToInt(buffer, 24, 4);
+            eY = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 28, 4));
             if ((right - left) == Math.Abs(bottom - top))
             {
                 ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
@@ -754,7 +755,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 ellipticalArc.StartAngle = angle;
                 angle = (float)Math.Atan2((eY - ellipticalArc.CenterPoint.Y), (eX - ellipticalArc.CenterPoint.X));
                 angle = angle < 0 ? 2 * Pi + angle : angle;
-                ellipticalArc.SweepAngle = (ellipticalArc.StartAngle - angle);
+                ellipticalArc.SweepAngle = (angle - ellipticalArc.StartAngle);
             }
             else
             {
@@ -771,13 +772,14 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 {
                     minorAxis = Math.Abs(right - ellipticalArc.CenterPoint.X);
                     majorAxis = Math.Abs(bottom - ellipticalArc.CenterPoint.Y);
+                    ellipticalArc.AxisAngle = Pi / 2;
                 }
                 ellipticalArc.MajorLength = majorAxis;
                 ellipticalArc.RatioMinorMajor = minorAxis / majorAxis;
-                angle = (float)Math.Atan2((sY - ellipticalArc.CenterPoint.Y), (sX - ellipticalArc.CenterPoint.X));
+                angle = (float)Math.Atan2((sY - ellipticalArc.CenterPoint.Y), (sX - ellipticalArc.CenterPoint.X)) - ellipticalArc.AxisAngle;
                 angle = angle < 0 ? 2 * Pi + angle : angle;
                 ellipticalArc.StartAngle = GetEllipticArcAngle(angle, ellipticalArc.RatioMinorMajor);
-                angle = (float)Math.Atan2((eY - ellipticalArc.CenterPoint.Y), (eX - ellipticalArc.CenterPoint.X));
+                angle = (float)Math.Atan2((eY - ellipticalArc.CenterPoint.Y), (eX - ellipticalArc.CenterPoint.X)) - ellipticalArc.AxisAngle;
                 angle = angle < 0 ? 2 * Pi + angle : angle;
                 var secondArcAngle = GetEllipticArcAngle(angle, ellipticalArc.RatioMinorMajor);
                 ellipticalArc.SweepAngle = secondArcAngle - ellipticalArc.StartAngle;
@@ -803,10 +805,10 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             top = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 4, 4));
             right = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
             bottom = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 12, 4));
-            sX = MwmReader.ConvertByteValueToInt(buffer, 16, 2);
-            sY = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 18, 2));
-            eX = MwmReader.ConvertByteValueToInt(buffer, 20, 2);
-            eY = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 22, 2));
+            sX = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            sY = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 20, 4));
+            eX = MwmReader.ConvertByteValueToInt(buffer, 24, 4);
+            eY = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 28, 4));
             float majorAxis, minorAxis;
 
             if ((right - left) == Math.Abs(bottom - top))
@@ -822,7 +824,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 ellipticalArc.StartAngle = angle;
                 angle = (float)Math.Atan2(eY - ellipticalArc.CenterPoint.Y, eX - ellipticalArc.CenterPoint.X);
                 angle = angle < 0 ? 2 * Pi + angle : angle;
-                ellipticalArc.SweepAngle = (ellipticalArc.StartAngle - angle);
+                ellipticalArc.SweepAngle = (angle - ellipticalArc.StartAngle);
             }
             else
             {
@@ -839,13 +841,14 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 {
                     minorAxis = Math.Abs(right - ellipticalArc.CenterPoint.X);
                     majorAxis = Math.Abs(bottom - ellipticalArc.CenterPoint.Y);
+                    ellipticalArc.AxisAngle = Pi / 2;
                 }
                 ellipticalArc.MajorLength = majorAxis;
                 ellipticalArc.RatioMinorMajor = minorAxis / majorAxis;
-                angle = (float)Math.Atan2((sY - ellipticalArc.CenterPoint.Y), (sX - ellipticalArc.CenterPoint.X));
+                angle = (float)Math.Atan2((sY - ellipticalArc.CenterPoint.Y), (sX - ellipticalArc.CenterPoint.X)) - ellipticalArc.AxisAngle;
                 angle = angle < 0 ? 2 * Pi + angle : angle;
                 ellipticalArc.StartAngle = GetEllipticArcAngle(angle, ellipticalArc.RatioMinorMajor);
-                angle = (float)Math.Atan2(eY - ellipticalArc.CenterPoint.Y, eX - ellipticalArc.CenterPoint.X);
+                angle = (float)Math.Atan2(eY - ellipticalArc.CenterPoint.Y, eX - ellipticalArc.CenterPoint.X) - ellipticalArc.AxisAngle;
                 angle = angle < 0 ? 2 * Pi + angle : angle;
                 var secondArcAngle = GetEllipticArcAngle(angle, ellipticalArc.RatioMinorMajor);
                 ellipticalArc.SweepAngle = secondArcAngle - ellipticalArc.StartAngle;
@@ -895,6 +898,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 {
                     minorAxis = right - ellipticalArc.CenterPoint.X;
                     majorAxis = ellipticalArc.CenterPoint.Y - bottom;
+                    ellipticalArc.AxisAngle = Pi / 2;
                 }
                 ellipticalArc.MajorLength = majorAxis;
                 ellipticalArc.RatioMinorMajor = minorAxis / majorAxis;
@@ -922,10 +926,10 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             IxtadorEllipticalArc elArc = null;
 
             elArc = this.ReadShapeArc(buffer);
-            lineStartPoint.X = MwmReader.ConvertByteValueToInt(buffer, 16, 2);
-            lineStartPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 18, 2));
-            lineEndPoint.X = MwmReader.ConvertByteValueToInt(buffer, 20, 2);
-            lineEndPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 22, 2));
+            lineStartPoint.X = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            lineStartPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 20, 4));
+            lineEndPoint.X = MwmReader.ConvertByteValueToInt(buffer, 24, 4);
+            lineEndPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 28, 4));
             IxtadorPolyline linesec = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             linesec.Vertices.Add(new IxtadorPoint(lineStartPoint.X, lineStartPoint.Y));
             linesec.Vertices.Add(new IxtadorPoint(lineEndPoint.X, lineEndPoint.Y));
@@ -958,10 +962,10 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             top =YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 4, 4));
             right = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
             bottom = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 12, 4));
-            lineStartPoint.X = MwmReader.ConvertByteValueToInt(buffer, 16, 2);
-            lineStartPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 18, 2));
-            lineEndPoint.X = MwmReader.ConvertByteValueToInt(buffer, 20, 2);
-            lineEndPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 22, 2));
+            lineStartPoint.X = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            lineStartPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 20, 4));
+            lineEndPoint.X = MwmReader.ConvertByteValueToInt(buffer, 24, 4);
+            lineEndPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 28, 4));
             IxtadorPolyline lineSection = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             lineSection.Vertices.Add(new IxtadorPoint(lineStartPoint.X, lineStartPoint.Y));
             lineSection.Vertices.Add(new IxtadorPoint(((right + left) / 2), ((top + bottom) / 2)));
@@ -1665,8 +1669,8 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             text.SetLocation(pt);
             if (textOption == 1)
             {
-                text.ScaleX = MwmReader.ConvertByteValueToInt(buffer, 20, 4);
-                text.ScaleY = MwmReader.ConvertByteValueToInt(buffer, 24, 4);
+                text.ScaleX = BitConverter.ToSingle(buffer, 20);
+                text.ScaleY = BitConverter.ToSingle(buffer, 24);
             }
             text.TextBoxHeight = createFontIndirect.Height;
             for (int i = 0; i < (count); i++)
@@ -1721,7 +1725,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             while (i < count)
             {
                 CharacterSetting cs = new CharacterSetting();
-                cs.Character = (char)(buffer[posIdx]);
+                cs.Character = (char)(buffer[posIdx] | (buffer[posIdx + 1] << 8));
                 cs.FontFaceName = createFontIndirect.FontFaceName;
                 cs.TextHeight = createFontIndirect.Height;
                 cs.FontStyle = createFontIndirect.TextFontStyle;
@@ -2156,7 +2160,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                         while (index < connectedShapes.Count && connectedShapes[index].ShapeType == IxtadorShapeType.EllipticalArc)
                         {
                             arc = (IxtadorEllipticalArc)(connectedShapes[index++]);
-                            cloneArc.SweepAngle += arc.StartAngle;
+                            cloneArc.SweepAngle += arc.SweepAngle;
                         }
                         if (cloneArc.SweepAngle >= 2 * Pi)
                         {
