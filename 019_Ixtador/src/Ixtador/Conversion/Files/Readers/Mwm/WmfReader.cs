@@ -749,15 +749,16 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 {
                     minor = System.Math.Abs(xC - arc.CenterPoint.X);
                     major = System.Math.Abs(yC - arc.CenterPoint.Y);
+                    arc.AxisAngle = 0.5f * Pi;
                 }
 
                 arc.MajorLength = major;
                 arc.RatioMinorMajor = minor / major;
-                temp = (float)System.Math.Atan2(startPoint.Y - arc.CenterPoint.Y, startPoint.X - arc.CenterPoint.X);
+                temp = (float)System.Math.Atan2(startPoint.Y - arc.CenterPoint.Y, startPoint.X - arc.CenterPoint.X) - arc.AxisAngle;
                 temp = (temp < 0) ? 2 * Pi + temp : temp;
                 arc.StartAngle = GetEllipticArcAngle(temp, arc.RatioMinorMajor);                                     // Start angle;
 
-                temp = (float)System.Math.Atan2(endPoint.Y - arc.CenterPoint.Y, endPoint.X - arc.CenterPoint.X);
+                temp = (float)System.Math.Atan2(endPoint.Y - arc.CenterPoint.Y, endPoint.X - arc.CenterPoint.X) - arc.AxisAngle;
                 temp = (temp < 0) ? 2 * Pi + temp : temp;
                 arc.SweepAngle = GetEllipticArcAngle(temp, arc.RatioMinorMajor) - arc.StartAngle;                    // Arc extent
                 if (arc.SweepAngle < 0) { arc.SweepAngle = arc.SweepAngle + 2 * Pi; }
@@ -814,6 +815,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 {
                     minor = System.Math.Abs(xDim - ellipse.CenterPoint.X);
                     major = System.Math.Abs(ellipse.CenterPoint.Y - yDim);
+                    ellipse.AxisAngle = 0.5f * Pi;
                 }
                 ellipse.MajorLength = major;
                 ellipse.RatioMinorMajor = minor / major;
@@ -1620,7 +1622,14 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         {
             if (this.indexPool.Count > 0)
             {
-                this.objectTable.Insert(this.indexPool[0], graphicObject);
+                if (this.indexPool[0] < this.objectTable.Count)
+                {
+                    this.objectTable[this.indexPool[0]] = graphicObject;
+                }
+                else
+                {
+                    this.objectTable.Insert(this.indexPool[0], graphicObject);
+                }
                 this.indexPool.RemoveAt(0);
             }
             else
