@@ -1054,9 +1054,9 @@ namespace Ixtador.Conversion.Files.Readers {
         {
             bool isEmf = false;
 
-            // A zero first byte alone is enough to match here, and this check runs before the
-            // others, so such files never reach the later tests.
-            if (judgeBuff[0] == 0)
+            // A memory (type 1) or disk (type 2) header with a nine-word header size matches here,
+            // and this check runs before the others, so such files never reach the later tests.
+            if (judgeBuff[0] == 2 && judgeBuff[2] == 9)
             {
                 isEmf = true;
             }
