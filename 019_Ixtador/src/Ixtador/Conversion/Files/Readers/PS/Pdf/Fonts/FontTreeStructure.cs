@@ -429,14 +429,14 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
                 PdfObject obj1;
                 obj1 = ((PdfDictionaryNode)obj).Object;
 
-                if (obj1.TypeOfPdfObject == PdfObjectType.IndirectReference)
+                if (obj1.TypeOfPdfObject == PdfObjectType.IndirectReference || obj1.TypeOfPdfObject == PdfObjectType.Dictionary)
                 {
-                    PdfObject indirectObj = pdfDataGrabber.GetIndirectObject((PdfIndirectReference)obj1);
-                    if (indirectObj != null && indirectObj.TypeOfPdfObject == PdfObjectType.Undefined)
+                    PdfObject indirectObj = obj1 as PdfDictionary ?? pdfDataGrabber.GetIndirectObject((PdfIndirectReference)obj1);
+                    if (indirectObj != null && (indirectObj == obj1 || indirectObj.TypeOfPdfObject == PdfObjectType.Undefined))
                     {
-                        // An indirect Encoding is a dictionary; its BaseEncoding name, when
-                        // present, replaces obj1 so the named encoding is still parsed below.
-                        PdfDictionary encodingDictionary = (PdfDictionary)((PdfIndirectObject)indirectObj).Object;
+                        // An indirect or inline Encoding is a dictionary; its BaseEncoding name,
+                        // when present, replaces obj1 so the named encoding is still parsed below.
+                        PdfDictionary encodingDictionary = obj1 as PdfDictionary ?? (PdfDictionary)((PdfIndirectObject)indirectObj).Object;
 
                         PdfDictionaryNode objBaseEncoding = (PdfDictionaryNode)encodingDictionary.ObjectList["BaseEncoding"];
                         if (objBaseEncoding != null)
@@ -447,7 +447,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
                         obj = encodingDictionary.ObjectList["Differences"];
                         // Numbers are kept as invariant-culture strings so that start codes like
                         // 32 stay "32" among the glyph names, whatever the thread culture.
-                        IList<PdfObject> objs = ((PdfArray)((PdfDictionaryNode)obj).Object).ObjectList;
+                        IList<PdfObject> objs = obj == null ? new List<PdfObject>() : ((PdfArray)((PdfDictionaryNode)obj).Object).ObjectList;
                         differences = new string[objs.Count];
                         for (int i = 0; i < objs.Count; i++)
                         {
@@ -468,9 +468,9 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
                     }
                 }
 
-                // If obj1 is still a reference, the dictionary had no BaseEncoding and the
-                // encoding stays Undefined.
-                if (obj1 != null && obj1.TypeOfPdfObject != PdfObjectType.IndirectReference)
+                // If obj1 is still a reference or a dictionary, the dictionary had no BaseEncoding
+                // and the encoding stays Undefined.
+                if (obj1 != null && obj1.TypeOfPdfObject != PdfObjectType.IndirectReference && obj1.TypeOfPdfObject != PdfObjectType.Dictionary)
                 {
                     string encodingType = obj1.ToString();
                     // The enum member cannot contain a hyphen, so "Identity-H" is renamed before
@@ -501,10 +501,8 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
                     obj1 = pdfDataGrabber.GetIndirectObject((PdfIndirectReference)obj1);
                     if (obj1 != null && obj1.TypeOfPdfObject == PdfObjectType.Undefined)
                     {
-                        PdfDictionary encodingDictionary = (PdfDictionary)((PdfIndirectObject)obj1).Object;
-                        PdfDictionaryNode objTemp = (PdfDictionaryNode)encodingDictionary.ObjectList["SubType"];
-                        obj1 = objTemp.Object;
-                        string fontSubType = ((PdfName)obj).Name;
+                        obj1 = ((PdfIndirectObject)obj1).Object;
+                        string fontSubType = ((PdfName)obj1).Name;
                         result = (PdfFontSubType)Enum.Parse(typeof(PdfFontSubType), fontSubType);
                     }
                 }
