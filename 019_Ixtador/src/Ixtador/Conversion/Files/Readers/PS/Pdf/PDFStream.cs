@@ -108,9 +108,8 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
 		public byte[] GetDecodedStreamArray()
 		{
 			var stream = GetDecodedStream();
-			// GetBuffer returns the stream's whole internal buffer, so the array can be longer
-			// than the decoded data, with trailing zero bytes past its length.
-			return (stream != null) ? stream.GetBuffer() : byteArray;
+			// ToArray copies only the decoded data, up to the stream's length.
+			return (stream != null) ? stream.ToArray() : byteArray;
 		}
 
 		/// <summary>
@@ -412,8 +411,10 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
 			while (startIndex < endIndex)
 			{
 				var beginIndex = val.IndexOf('<', startIndex) + 1;
-				if (beginIndex == 0)
+				if (beginIndex == 0 || beginIndex > endIndex)
 				{
+					// The caller's next search starts past this block's end.
+					startIndex = System.Math.Max(startIndex, endIndex);
 					break;
 				}
 				int lastIndex = val.IndexOf('>', beginIndex) - 1;
@@ -429,8 +430,8 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
 			for (var loop = 0; loop < arr.Count - 1; loop += 2)
 			{
 				var thisVal = arr[loop + 1];
-				// A four-digit destination is one code point; any other length is passed as its
-				// hex digit characters to the big-endian UTF-16 decoder.
+				// A four-digit destination is one code point; any other length is read as hex
+				// bytes and passed to the big-endian UTF-16 decoder.
 				if (thisVal.Length == 4)
 				{
 					var key = System.Char.ConvertFromUtf32(System.Convert.ToInt32(thisVal, 16));
@@ -438,7 +439,12 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
 				}
 				else
 				{
-					var asc = new ASCIIEncoding().GetBytes(thisVal);
+					var hexVal = thisVal.PadLeft((thisVal.Length + 3) / 4 * 4, '0');
+					var asc = new byte[hexVal.Length / 2];
+					for (var pos = 0; pos < asc.Length; pos++)
+					{
+						asc[pos] = System.Convert.ToByte(hexVal.Substring(pos * 2, 2), 16);
+					}
 					var unicodeChar = Encoding.BigEndianUnicode.GetChars(asc);
 					var key = string.Empty;
 					foreach (char value in unicodeChar)
@@ -486,9 +492,12 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
 						for (var count = 0; count < array.ObjectList.Count; count++)
 						{
 							filter = GetTheFilter(array.ObjectList[count]);
-							// Array entries are added even when the filter name is not recognised,
-							// so a null can reach the decode loop, unlike the single-name case.
-							filterList.Add(filter);
+							// Array entries whose filter name is not recognised are skipped, as in
+							// the single-name case.
+							if (filter != null)
+							{
+								filterList.Add(filter);
+							}
 						}
 						break;
 				}
