@@ -21,28 +21,49 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
 		/// <returns>PdfString.</returns>
 		public static PdfString CreateString(char[] cData, int beginIndex, out int charLength)
 		{
-			// The scan drops every '(' and '<' and stops at the first ')' or '>'. The string is
+			// The scan drops the opening '(' or '<' and stops at the ')' that balances it, or at a
+			// '>' outside parentheses; escaped characters are kept as written. The string is
 			// built from the characters in between, and charLength is the offset of the closing
 			// character from beginIndex.
 			PdfString str = null;
 			var objStr = string.Empty;
 			var length = 0;
 			var counter = beginIndex;
+			var depth = 0;
+			var escaped = false;
 			for (; counter < cData.Length; counter++)
 			{
 				var thisChar = cData[counter];
+				if (escaped)
+				{
+					escaped = false;
+					objStr = objStr + thisChar;
+					continue;
+				}
+				if (depth > 0 && thisChar == '\\')
+				{
+					escaped = true;
+					objStr = objStr + thisChar;
+					continue;
+				}
 				switch(thisChar)
 				{
 					case '(': 
+						depth++;
+						if (depth > 1) break;
 						continue;
 					case '<': 
+						if (depth > 0) break;
 						continue;
 					case '>':
+						if (depth > 0) break;
 						length = counter - beginIndex;
 						// Pushing the counter past the array's end is what ends the for loop.
 						counter += cData.Length + 10;
 						continue;
 					case ')':
+						depth--;
+						if (depth > 0) break;
 						length = counter - beginIndex;
 						counter += cData.Length + 10;
 						continue;
