@@ -148,6 +148,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                         returnObject = kid;
                 }
                 currentNode = treeNodes[treeNodes.Count - 1];
+                workingParent = currentNode;
             }
             while (treeNodes[treeNodes.Count - 1].PageType != PdfDictionaryType.Page);
 
