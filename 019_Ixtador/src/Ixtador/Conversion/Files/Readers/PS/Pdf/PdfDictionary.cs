@@ -63,6 +63,8 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             PdfDictionary dict = new PdfDictionary(PdfDictionaryType.Generic);
             int j = beginIndex;
             PdfDictionaryNode cde = null;
+            // true, false and null give no object, but still stand as the value of the key.
+            bool valueSkipped = false;
 
             
             for (; j < cData.Length; j++)
@@ -87,11 +89,12 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                         {
                             if (cde != null)
                             {
-                                if (cde.Name != null)
+                                if (cde.Name != null && (cde.Object != null || valueSkipped))
                                 {
                                     
                                     dict._dictionaryList.Add(cde.Name.ToString(), cde);
                                     cde = new PdfDictionaryNode();
+                                    valueSkipped = false;
                                 }
                             }
                             else
@@ -108,6 +111,10 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                         {
                             cde.Object = obj;
                         }
+                    }
+                    else if (cde != null)
+                    {
+                        valueSkipped = true;
                     }
                 }
 
