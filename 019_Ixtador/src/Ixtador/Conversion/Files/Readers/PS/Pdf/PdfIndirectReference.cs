@@ -52,7 +52,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                 {
                     if (currChar != ' ')
                     {
-                        value = value + currChar.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                        value = currChar.ToString(System.Globalization.CultureInfo.InvariantCulture) + value;
                     }
                     else if (!string.IsNullOrEmpty(value))
                     {
@@ -82,6 +82,12 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
 
 
             }//for (int i = cData.Length - 1; i >= 0; i-- )
+
+            if (i < 0 && index == 0 && !string.IsNullOrEmpty(value))
+            {
+                objectData[index--] = value;
+                i = 0;
+            }
 
             if (index < 0)
             {
