@@ -116,7 +116,8 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                         char currentCh = cData[i];
 
                         if ((currentCh < '0' || currentCh > '9')
-                            && currentCh != 'R' && currentCh != ' ' && currentCh != '.')
+                            && currentCh != 'R' && currentCh != ' ' && currentCh != '.'
+                            && !(currentCh == '-' && i == beginIndex))
                         {
                             if (spaceCount == 0)
                             {
