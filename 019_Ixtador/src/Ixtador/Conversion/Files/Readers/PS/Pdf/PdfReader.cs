@@ -55,9 +55,9 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             do
             {
                 anyLine = ReadLineBackward();
-                // The trimmed result is discarded, so the comparison uses the line as read.
-                anyLine.TrimEnd(wsChars);
+                // The seek uses the length as read; the comparison uses the line without trailing spaces.
                 length = anyLine.Length;
+                anyLine = anyLine.TrimEnd(wsChars);
                 if (anyLine != "startxref")
                     stream.Seek(-(length + 5), SeekOrigin.Current);
             }
@@ -311,7 +311,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                                 MemoryStream mStream = ((PdfStream)conObject).GetDecodedStream();
                                 // GetBuffer returns the whole internal buffer, which can be longer
                                 // than the written data.
-                                tempStream.Write(mStream.GetBuffer(), 0, mStream.GetBuffer().Length);
+                                tempStream.Write(mStream.GetBuffer(), 0, (int)mStream.Length);
                                 tempStream.Write(endOfLine, 0, 2);
                             }
                         }
