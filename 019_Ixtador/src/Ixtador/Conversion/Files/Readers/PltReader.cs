@@ -622,10 +622,10 @@ namespace Ixtador.Conversion.Files.Readers
             float[] float_data = ReadNumbers();
             if (0 == float_data.Length)
             {
-                inputP1.X = 0.0f;
-                inputP1.Y = 0.0f;
-                inputP2.X = 0.0f;
-                inputP2.Y = 0.0f;
+                inputP1.X = defaultP1.X;
+                inputP1.Y = defaultP1.Y;
+                inputP2.X = defaultP2.X;
+                inputP2.Y = defaultP2.Y;
             }
             else if (2 == float_data.Length)
             {
@@ -1329,11 +1329,12 @@ namespace Ixtador.Conversion.Files.Readers
                 case 58:    // ':'
                 case 186:
                     reader.Read();   // 読み飛ばし
+                    ReadEncodedNumber(state);
                     break;
                 case 62:    // '>'
                 case 190:
                     reader.Read();
-                    ld = reader.Peek();
+                    ld = reader.Read();
                     if (ld == -1)
                     { return 0; }
 
@@ -1417,7 +1418,7 @@ namespace Ixtador.Conversion.Files.Readers
             }
 
             int sign = (bits & 1) == 0 ? 1 : -1;
-            value = (bits >> 1) * sign << state.ScalePower;
+            value = (bits >> 1) * sign / Math.Pow(2, state.ScalePower);
             return value;
         }
 
@@ -1959,7 +1960,7 @@ namespace Ixtador.Conversion.Files.Readers
         private void PolygonMode()
         {
             float[] float_data = ReadNumbers();
-            if (float_data[0] == 0)
+            if (float_data.Length == 0 || float_data[0] == 0)
             {
                 isPolygonMode = true;
                 skipNextSegment = false;
