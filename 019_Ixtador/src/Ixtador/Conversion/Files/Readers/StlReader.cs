@@ -268,6 +268,11 @@ namespace Ixtador.Conversion.Files.Readers
                         }
 
                         this.GetZFromFacet(tempFacet, maxZ, j, xMinInt, xMaxInt, y);
+                        for (int k = xMinInt; k <= xMaxInt; k++)
+                        {
+                            idx = j * mWidth + mWidth - 1 - k;
+                            if (disBuffer[idx] > maxZ) { maxZ = disBuffer[idx]; }
+                        }
                     }
                 }
                 temp = p_far.Y - p_middle.Y;
@@ -460,7 +465,7 @@ namespace Ixtador.Conversion.Files.Readers
                 linestring = stlReader.ReadLine();
                 //去除前后空格
                 linestring = linestring.Trim();
-                if (!linestring.StartsWith("facet", StringComparison.Ordinal))
+                if (linestring.StartsWith("facet", StringComparison.Ordinal))
                 {
                     if (!linestring.StartsWith("facet normal", StringComparison.Ordinal))
                     {
@@ -478,6 +483,7 @@ namespace Ixtador.Conversion.Files.Readers
                         if (linestring.StartsWith("endfacet", StringComparison.Ordinal))
                         {
                             face1List.Add(s3DFace);
+                            values = null;
                             break;
                         }
                         // Strips the first six characters, assuming the line starts with "vertex";
