@@ -123,7 +123,7 @@ namespace Ixtador.Conversion.Files.Readers
 		}
 		void ReadChildElements(SvgElement element)
 		{
-			bool endReached = false;
+			bool endReached = this.xmlReader.IsEmptyElement;
 			this.ReadAttributes(element);
 			// The loop ends on the first end tag whose name matches this tag, or when the reader
 			// runs out. Nested elements of other kinds consume their own end tags inside
