@@ -266,7 +266,7 @@ namespace Ixtador.Conversion.Files.Readers
             ellipticalArc.CenterPoint = new IxtadorPoint(0, Negate(0f));
             ellipticalArc.MajorLength = 0;
 
-            // Unlike the circle reader, attributes the ellipse reader does not recognise are not
+            // As in the circle reader, attributes the ellipse reader does not recognise are
             // collected into the style class.
             foreach (SvgAttribute sattribute in element.Attributes)
             {
@@ -290,6 +290,9 @@ namespace Ixtador.Conversion.Files.Readers
                         case Values.Attribute.Transform:
                             transform = sattribute;
                             isTransform = true;
+                            break;
+                        default:
+                            selected.Properties.Add(sattribute);
                             break;
                     }
                 }
@@ -651,6 +654,21 @@ namespace Ixtador.Conversion.Files.Readers
                     if (command == Values.PathTypes.AbsoluteMove
                         || command == Values.PathTypes.RelativeMove)
                     {
+                        if (pathType != string.Empty
+                            && pathType != Values.PathTypes.AbsoluteMove
+                            && pathType != Values.PathTypes.RelativeMove
+                            && pointList.Count > 0)
+                        {
+                            bezierPath = ConvertPathToCurve(currentpoint, ref shape, pathType, pointList, false);
+
+                            // The flushed curve holds currentpoint, so a copy of its end point
+                            // becomes the current point the move starts from.
+                            if (shape.ControlPoints.Count > 0)
+                            {
+                                currentpoint = shape.ControlPoints[shape.ControlPoints.Count - 1].Clone();
+                            }
+                        }
+                        pointList = new List<float>();
                         pathType = command;
                         j = 0;
                     }
@@ -661,14 +679,18 @@ namespace Ixtador.Conversion.Files.Readers
                     {
                         // Points collected after a move command only set the start of the next
                         // curve and are not emitted. The move's first pair is used, so "M 10 20 C
-                        // ..." starts the curve at (10, -20).
-                        if (pathType == Values.PathTypes.AbsoluteMove
-                            || pathType == Values.PathTypes.RelativeMove)
+                        // ..." starts the curve at (10, -20); "m" adds it to the current point.
+                        if (pathType == Values.PathTypes.AbsoluteMove)
                         {
                             currentpoint.X = pointList[0];
                             // SVG's y axis points down, so y is negated to match the drawing's
                             // coordinate space, as with every y value read in this class.
                             currentpoint.Y = Negate(pointList[1]);
+                            pointList = new List<float>();
+                        }
+                        else if (pathType == Values.PathTypes.RelativeMove)
+                        {
+                            currentpoint = new IxtadorPoint(currentpoint.X + pointList[0], currentpoint.Y + Negate(pointList[1]));
                             pointList = new List<float>();
                         }
                         else
