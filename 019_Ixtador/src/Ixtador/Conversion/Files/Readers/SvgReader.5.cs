@@ -415,7 +415,7 @@ namespace Ixtador.Conversion.Files.Readers
                         {
                             // The returned validity replaces the current value rather than
                             // combining with it, so a later attribute can set the result back.
-                            isValid = ApplyStyleProperties(style, characterSetting, yCoordinate);
+                            isValid = ApplyStyleProperties(style, characterSetting, new List<float>());
                         }
                     }
                 }
@@ -525,12 +525,15 @@ namespace Ixtador.Conversion.Files.Readers
                         {
                             float rotateAngleValue;
 
-                            // An unparsable angle adds no entry, which shifts every later angle
-                            // onto an earlier character, and the lookup below can run past the end
-                            // of the list.
+                            // An unparsable angle adds 0, so every later angle stays on its own
+                            // character.
                             if (float.TryParse(svgAttribute.Values[outerCount].AttributeValue, out rotateAngleValue))
                             {
                                 rotateAngleList.Add(rotateAngleValue);
+                            }
+                            else
+                            {
+                                rotateAngleList.Add(0);
                             }
                         }
                         else
