@@ -241,7 +241,7 @@ namespace Ixtador.Conversion.Files.Readers
 			if (shapeCount > 0)
 			{
 				var lastShapeInList = lstShape[lstShape.Count - 1];
-				path = (IxtadorPath)lastShapeInList;
+				path = lastShapeInList as IxtadorPath;
 			}
 			else
 			{
@@ -259,7 +259,7 @@ namespace Ixtador.Conversion.Files.Readers
 				if (shapeCount > 0)
 				{
 					var lastShapeInList = lstShape[lstShape.Count - 1];
-					path = (IxtadorPath)lastShapeInList;
+					path = lastShapeInList as IxtadorPath;
 				}
 			}
 
