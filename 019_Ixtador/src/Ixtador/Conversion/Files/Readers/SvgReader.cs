@@ -451,7 +451,10 @@ namespace Ixtador.Conversion.Files.Readers
       else if (name == "clipPath" || name == "pattern") ////supports svg clipPath
       {
         this.xmlReader.Read();    ////used to skip the clippath tag and process the children directly
-        this.xmlReader.Read();
+        if (this.xmlReader.NodeType == XmlNodeType.Element)
+        {
+          this.ProcessElementStart(element, this.xmlReader.LineNumber);
+        }
       }
       else if (name == "text" || name == StringTable.A(14704)) ////supports text element
       {
@@ -725,6 +728,7 @@ namespace Ixtador.Conversion.Files.Readers
               if (!hastextchild)
               {
                 if (this.xmlReader.Name == "path"
+                  || this.xmlReader.Name == "defs"
                   || this.xmlReader.Name == "conditional-structure-spec"
                   || this.xmlReader.Name == StringTable.A(14723)
                   || this.xmlReader.Name == StringTable.A(14761)
@@ -802,7 +806,7 @@ namespace Ixtador.Conversion.Files.Readers
 
       if (attribute.Name.IndexOf("transform", StringComparison.Ordinal) != -1 ||
          attribute.Name.IndexOf("style", StringComparison.Ordinal) != -1 ||
-         attribute.Name.IndexOf("d", StringComparison.Ordinal) != -1)
+         attribute.Name == "d")
       {
         attribute.Values.Add(new ValueInfo(attributeValue));
         return;
