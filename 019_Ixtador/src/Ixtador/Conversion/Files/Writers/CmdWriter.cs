@@ -978,8 +978,18 @@ namespace Ixtador.Conversion.Files.Writers
                 }
                 else if (logoData[index] == System.Convert.ToInt32(LogoElement.InjectDotCoordinates))
                 {
-                    // The dot values go straight to the output without scaling or carry.
-                    InjectDotCoordinatesEvent(logoData[index + 1], logoData[index + 2]);
+                    // The dot values are scaled and rounded with the same carry as moves and draws.
+                    float xDotAct = logoData[index + 1] * Scale - _rest;
+                    float yDotAct = logoData[index + 2] * Scale - _offY;
+                    float xDotRound = (float)Math.Round(xDotAct, WritingAccuracy);
+                    float yDotRound = (float)Math.Round(yDotAct, WritingAccuracy);
+                    if (System.Math.Pow(xDotRound, 2) >= SquaredSmallestStep || System.Math.Pow(yDotRound, 2) >= SquaredSmallestStep)
+                    {
+                        InjectDotCoordinatesEvent(xDotRound, yDotRound);
+                    }
+                    _rest = xDotRound - xDotAct;
+                    _offY = yDotRound - yDotAct;
+                    UpdatePosition(logoData[index + 1], logoData[index + 2]);
                     index = index + 3;
                 }
                 else
@@ -1206,9 +1216,9 @@ namespace Ixtador.Conversion.Files.Writers
             // returnShape is not reset inside the loop. Once one piece fits an arc, later pieces
             // with fewer than three points reuse that arc.
             IxtadorShape returnShape = null;
-            // The direction is taken from the arc before the matrix is applied. A mirroring matrix
-            // does not change it here.
-            bool sweepAnglePositive = arc.SweepAngle > 0;
+            // The direction is taken from the arc and reversed when the matrix mirrors, so it
+            // matches the transformed points.
+            bool sweepAnglePositive = (arc.SweepAngle > 0) == (matrix.Elements[0] * matrix.Elements[3] - matrix.Elements[1] * matrix.Elements[2] > 0);
 
             // The GDI+ matrix elements are in the order m11, m12, m21, m22, dx, dy. They are
             // picked out by index so they can be passed to Transform in its own order.
