@@ -648,6 +648,7 @@ namespace Ixtador.Conversion.Files.Writers
         /// </exception>
         public bool Write(ShapeDocument shapeDocument, string filePath, float scale)
         {
+            m_FileWriterContext = null;
             // Scale, document and stream are held in fields for the whole run. One writer instance
             // should therefore run one write at a time.
             m_Scale = scale;
@@ -678,6 +679,7 @@ namespace Ixtador.Conversion.Files.Writers
         /// </exception>
         public bool Write(IEnumerable<IxtadorShape> shapeList, string filePath, Unit unit, float scale)
         {
+            m_FileWriterContext = null;
             m_Scale = scale;
             CreateShapeDocument(shapeList, unit);
             if (!string.IsNullOrEmpty(filePath))
@@ -709,6 +711,7 @@ namespace Ixtador.Conversion.Files.Writers
         /// </exception>
         public bool Write(ShapeDocument shapeDocument, Stream stream, float scale)
         {
+            m_FileWriterContext = null;
             m_Scale = scale;
             m_DocumentOfShapes = shapeDocument;
             if (stream != null)
@@ -735,6 +738,7 @@ namespace Ixtador.Conversion.Files.Writers
         /// </exception>
         public bool Write(IEnumerable<IxtadorShape> shapeList, Stream stream, Unit unit, float scale)
         {
+            m_FileWriterContext = null;
             m_Scale = scale;
             CreateShapeDocument(shapeList, unit);
             if (stream != null)
@@ -775,9 +779,12 @@ namespace Ixtador.Conversion.Files.Writers
                     Thread createSimpleStringThread = new Thread(new ThreadStart(DoWriting));
                     createSimpleStringThread.Start();
                 }
-                catch (IOException)
+                catch (IOException ex)
                 {
                     m_bFileWritingSuccess = false;
+                    m_FileWriterContext.Error = ex;
+                    m_FileWriterContext.FileWritingSuccess = false;
+                    m_FileWriterContext.OnDoWorkingFinished(new EventArgs());
                 }
             }
             return m_FileWriterContext;
@@ -838,9 +845,12 @@ namespace Ixtador.Conversion.Files.Writers
                     Thread createSimpleStringThread = new Thread(new ThreadStart(DoWriting));
                     createSimpleStringThread.Start();
                 }
-                catch (IOException)
+                catch (IOException ex)
                 {
                     m_bFileWritingSuccess = false;
+                    m_FileWriterContext.Error = ex;
+                    m_FileWriterContext.FileWritingSuccess = false;
+                    m_FileWriterContext.OnDoWorkingFinished(new EventArgs());
                 }
             }
             return m_FileWriterContext;
@@ -1033,6 +1043,7 @@ namespace Ixtador.Conversion.Files.Writers
 		protected bool ExportArray(Ixtador.Framework.Shapes.ShapeDocument shapeDocument)
 		{
 			bool bRet = false;
+            CultureInfo stCurrentCulture = CultureInfo.CurrentCulture;
 
 			try
 			{
@@ -1040,7 +1051,6 @@ namespace Ixtador.Conversion.Files.Writers
                 // OnBeforeShapesWriting or OnAfterShapesWritten, does not touch the success flag
                 // and leaves the stream open. It writes into whatever WritingStream is already
                 // set, under the same culture switch as DoWriting.
-                CultureInfo stCurrentCulture = CultureInfo.CurrentCulture;
                 CultureInfo stVBCulture = new CultureInfo(IxtadorConstants.VB_6_CULTURE_NAME);
                 System.Threading.Thread.CurrentThread.CurrentCulture = stVBCulture;
 
@@ -1051,8 +1061,6 @@ namespace Ixtador.Conversion.Files.Writers
                 OnAfterWrittenShapes();
 
                 bRet = true;
-
-                System.Threading.Thread.CurrentThread.CurrentCulture = stCurrentCulture;
             }
 			catch (IOException)
 			{
@@ -1066,6 +1074,10 @@ namespace Ixtador.Conversion.Files.Writers
                 }
                 throw;
             }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = stCurrentCulture;
+            }
 			return bRet;
 		}
 
@@ -1076,14 +1088,14 @@ namespace Ixtador.Conversion.Files.Writers
         /// </summary>
         private void DoWriting()
         {
+            CultureInfo stCurrentCulture = CultureInfo.CurrentCulture;
 			try
 			{
                 // For the whole run the thread culture is the one named by
                 // IxtadorConstants.VB_6_CULTURE_NAME. Culture-dependent number and text formatting
-                // in the derived writers therefore follows that culture, not the caller's. On the
-                // normal path the caller's culture is restored at the end. When started through
+                // in the derived writers therefore follows that culture, not the caller's. The
+                // caller's culture is restored at the end on every path. When started through
                 // WriteAsync, only the worker thread's culture changes.
-                CultureInfo stCurrentCulture = CultureInfo.CurrentCulture;
                 CultureInfo stVBCulture = new CultureInfo(IxtadorConstants.VB_6_CULTURE_NAME);
                 System.Threading.Thread.CurrentThread.CurrentCulture = stVBCulture;
 
@@ -1151,6 +1163,7 @@ namespace Ixtador.Conversion.Files.Writers
                     m_WritingStream = null;
                 }
 
+                m_bFileWritingSuccess = false;
                 if (m_FileWriterContext != null)
                 {
                     m_FileWriterContext.Error = ex;
@@ -1161,8 +1174,21 @@ namespace Ixtador.Conversion.Files.Writers
 			        throw;
                 }
             }
+            catch (Exception ex)
+            {
+                if (m_FileWriterContext == null)
+                {
+                    throw;
+                }
+                m_bFileWritingSuccess = false;
+                m_FileWriterContext.Error = ex;
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = stCurrentCulture;
+            }
 
-            // This is reached both after normal completion and after a caught IOException.
+            // This is reached both after normal completion and after a caught exception.
             // OnDoWorkingFinished is raised on the thread that ran DoWriting, which for WriteAsync
             // is the worker thread, so handlers cannot assume they run on the caller's thread.
             // FileWritingSuccess carries the flag exactly as it stands at this point.
@@ -1291,7 +1317,7 @@ namespace Ixtador.Conversion.Files.Writers
 				double dVertDiameter;
 				double dHeight;
 
-                if (markingHeight > 0)
+                if (markingHeight > 0 && documentBoundingbox.Height > 0)
 				{
                     dHeight = markingHeight;
                     // A positive marking height rescales the box to that height while keeping its
