@@ -323,6 +323,8 @@ namespace Ixtador.Conversion.Files.Writers
                 _usedScaleFactor = this.Scale;
             }
 
+            _floatArrayGenerationMode = false;
+
             // Get the write/move command number format for logo file.
             _numberFormat = RL.Cee + this.WritingAccuracy.ToString(CultureInfo.InvariantCulture);
 
@@ -1089,7 +1091,7 @@ namespace Ixtador.Conversion.Files.Writers
         private void CutWritingStep(ref float xValue, ref float yValue, ref float handlenThisRoundXValue, ref float handlenThisRoundYValue)
         {
             // Cut larger steps.
-            if (Math.Abs(xValue) > _largestWritingStepXDirection)
+            if (Math.Abs(xValue) > _largestWritingStepXDirection && Math.Abs(xValue) * _largestWritingStepYDirection >= Math.Abs(yValue) * _largestWritingStepXDirection)
             {
                 handlenThisRoundXValue = _largestWritingStepXDirection;
 
@@ -1098,7 +1100,7 @@ namespace Ixtador.Conversion.Files.Writers
                     handlenThisRoundXValue = handlenThisRoundXValue * -1;
                 }
 
-                // When x is over its limit, x is cut to exactly the limit and y is cut in the same
+                // When x is over its limit by the larger ratio, x is cut to exactly the limit and y is cut in the same
                 // ratio, so each piece keeps the direction of the whole step. Example: x=250,
                 // y=100, limit 100 gives a piece of (100, 40), leaving (150, 60).
                 handlenThisRoundYValue = handlenThisRoundXValue / xValue * yValue;
@@ -1115,7 +1117,7 @@ namespace Ixtador.Conversion.Files.Writers
                     handlenThisRoundYValue = handlenThisRoundYValue * -1;
                 }
 
-                // When only y is over its limit, the same proportional cut is made with the roles
+                // When y is over its limit by the larger ratio, the same proportional cut is made with the roles
                 // of x and y swapped.
                 handlenThisRoundXValue = handlenThisRoundYValue / yValue * xValue;
 
@@ -1479,9 +1481,9 @@ namespace Ixtador.Conversion.Files.Writers
         {
             List<IxtadorShape> resultShapes = new List<IxtadorShape>();
 
-            // A positive sweep means counter-clockwise. This decides which way the refitted arc's
-            // end angle is wrapped.
-            bool isCounterClockWise = ellipticalArc.SweepAngle > 0;
+            // A positive sweep means counter-clockwise, unless the transform mirrors the arc. This
+            // decides which way the refitted arc's end angle is wrapped.
+            bool isCounterClockWise = (ellipticalArc.SweepAngle > 0) == ((transformMatrix.Elements[0] * transformMatrix.Elements[3]) - (transformMatrix.Elements[1] * transformMatrix.Elements[2]) >= 0);
 
             IxtadorShape shapeOfArc = null;
 
