@@ -83,9 +83,9 @@ namespace Ixtador.Conversion.Files.Writers.Svg
 		/// <returns>The hash code for this ValueInfo struct.</returns>
 		public override int GetHashCode()
 		{
-            // Equal values have equal string lengths, so the hash agrees with Equals. This throws
-            // if the value or unit is null, as in default(ValueInfo).
-            return this.attributeValue.Length ^ this.unit.Length;
+            // Equal values have equal string lengths, so the hash agrees with Equals. A null
+            // value or unit, as in default(ValueInfo), counts as length zero.
+            return (this.attributeValue == null ? 0 : this.attributeValue.Length) ^ (this.unit == null ? 0 : this.unit.Length);
 		}
 
 		/// <summary>
