@@ -126,12 +126,18 @@ internal sealed class BD {
 			points = CPC.A();
 			// Points on the bisector are intersected with a circle of the given distance around
 			// the corner, which gives a quadratic in x.
-			offset = YYD.A(line) + XYD.A(line) * cornerX;
-			quadraticA = XYD.A(line) * XYD.A(line) + ZYD.A(line) * ZYD.A(line);
-			quadraticB = (-2.0) * XYD.A(line) * XYD.A(line) * cornerY + 2.0 * ZYD.A(line) * offset;
+			// A line with a zero x coefficient is solved with the two coordinates exchanged.
+			bool swapAxes = XYD.A(line) == 0.0;
+			double lineU = swapAxes ? ZYD.A(line) : XYD.A(line);
+			double lineV = swapAxes ? XYD.A(line) : ZYD.A(line);
+			double cornerU = swapAxes ? cornerY : cornerX;
+			double cornerV = swapAxes ? cornerX : cornerY;
+			offset = YYD.A(line) + lineU * cornerU;
+			quadraticA = lineU * lineU + lineV * lineV;
+			quadraticB = (-2.0) * lineU * lineU * cornerV + 2.0 * lineV * offset;
 
-			quadraticC = XYD.A(line) * XYD.A(line) * cornerY * cornerY +
-				offset * offset - XYD.A(line) * XYD.A(line) * distance * distance;
+			quadraticC = lineU * lineU * cornerV * cornerV +
+				offset * offset - lineU * lineU * distance * distance;
 
 			double[] coefficients = new double[3] {
 				quadraticA,
@@ -144,10 +150,12 @@ internal sealed class BD {
 				for(int k = 0; k < roots.Length; k++) {
 					if(WJC.A(ref roots[k]) == 0.0) {
 						Ixtador.Framework.Shapes.IxtadorPoint point = OM.A();
-						FS.A(point, (float)VJC.A(ref roots[k]));
-						// y is recovered from the line equation by dividing by its x coefficient,
-						// so a line with that coefficient zero produces infinities here.
-						IS.A(point, (float)((-ZYD.A(line) * VJC.A(ref roots[k]) - YYD.A(line)) / XYD.A(line)));
+						double rootValue = VJC.A(ref roots[k]);
+						double otherValue = (-lineV * rootValue - YYD.A(line)) / lineU;
+						FS.A(point, (float)(swapAxes ? otherValue : rootValue));
+						// The remaining coordinate is recovered from the line equation by dividing
+						// by the coefficient chosen above.
+						IS.A(point, (float)(swapAxes ? rootValue : otherValue));
 						float firstAngle = YKC.A(JS.A(first), GS.A(first));
 						float firstDistance = KZD.A(JS.A(first), firstAngle, point);
 
@@ -816,9 +824,9 @@ internal sealed class BD {
 
 								FS.A(candidate, (float)(firstCenterY + firstRadiusY * WL.A(oppositeAngle)));
 
-								// The sign of the first term differs from the forward check above;
+								// The same inverse rotation as the forward check above is used;
 								// this branch runs only when the direct angle failed to match.
-								projectedV = (secondRadiusX * sinRotation * (centerDx + firstRadiusX * XL.A(oppositeAngle)) +
+								projectedV = (-secondRadiusX * sinRotation * (centerDx + firstRadiusX * XL.A(oppositeAngle)) +
 									secondRadiusX * cosRotation * (centerDy + firstRadiusY * WL.A(oppositeAngle))) /
 									(secondRadiusY * secondRadiusX * (sinRotation * sinRotation + cosRotation * cosRotation));
 
