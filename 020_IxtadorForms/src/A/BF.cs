@@ -279,8 +279,8 @@ namespace A
                     NIF.A(UKC.A(piece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
                 }
                 List<IxtadorPoint> endBridge = CPC.A();
-                APC.A(endBridge, PIF.A(firstEnd, first));
                 APC.A(endBridge, PIF.A(secondEnd, second));
+                APC.A(endBridge, PIF.A(firstEnd, first));
                 NIF.A(UKC.A(piece), XZD.A(endBridge));
                 List<BezierSubpath> trailing = BF.A(firstEnd, !firstForward, first);
                 for (int i = 0; i < MIF.A(trailing); i++)
@@ -333,8 +333,8 @@ namespace A
                     NIF.A(UKC.A(piece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
                 }
                 List<IxtadorPoint> endBridge = CPC.A();
-                APC.A(endBridge, PIF.A(firstEnd, first));
                 APC.A(endBridge, PIF.A(secondEnd, second));
+                APC.A(endBridge, PIF.A(firstEnd, first));
                 NIF.A(UKC.A(piece), XZD.A(endBridge));
                 List<BezierSubpath> trailing = BF.A(firstEnd, !firstForward, first);
                 for (int i = 0; i < MIF.A(trailing); i++)
@@ -572,7 +572,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                List<IxtadorPoint> split = BF.A(segment, (float) LJC.A(ref end), true);
+                List<IxtadorPoint> split = BF.A(segment, (float) LJC.A(ref end), false);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -580,7 +580,7 @@ namespace A
                     VIF.A(segments, subpath);
                     MM.A(startPoint, DKC.A(split, 0));
                 }
-                for (int j = 3; j < YJC.A(samePoints) - 3; j += 3)
+                for (int j = 3; j < YJC.A(samePoints) - 6; j += 3)
                 {
                     BezierSubpath subpath = IAE.A(ZJC.A(samePoints, j), ZJC.A(samePoints, j + 1), ZJC.A(samePoints, j + 2), ZJC.A(samePoints, j + 3));
                     VIF.A(segments, subpath);
@@ -591,7 +591,7 @@ namespace A
                 APC.A(segment, ZJC.A(samePoints, index + 1));
                 APC.A(segment, ZJC.A(samePoints, index + 2));
                 APC.A(segment, ZJC.A(samePoints, index + 3));
-                split = BF.A(segment, (float) LJC.A(ref start), false);
+                split = BF.A(segment, (float) LJC.A(ref start), true);
                 if (ZIC.A(split) == 4)
                 {
                     BezierSubpath subpath = IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3));
@@ -963,7 +963,7 @@ namespace A
                     // This copies whole segments from the start up to the one before first[0]'s
                     // segment. That segment is appended split, so it must not be included here as
                     // well.
-                    for (int k = 0; k < index - 3; k += 3)
+                    for (int k = 0; k < index; k += 3)
                     {
                         NIF.A(UKC.A(piece), IAE.A(ZJC.A(points, k), ZJC.A(points, k + 1), ZJC.A(points, k + 2), ZJC.A(points, k + 3)));
                     }
@@ -1016,7 +1016,7 @@ namespace A
                     CAE.A(startPiece, BPC.A(startPoint));
                     parameter = KLC.A(first, 0);
                     index = NJC.A(ref parameter) * 3;
-                    for (int j = 0; j < index - 3; j += 3)
+                    for (int j = 0; j < index; j += 3)
                     {
                         NIF.A(UKC.A(startPiece), IAE.A(ZJC.A(points, j), ZJC.A(points, j + 1), ZJC.A(points, j + 2), ZJC.A(points, j + 3)));
                     }
@@ -1048,7 +1048,7 @@ namespace A
                 CAE.A(piece, BPC.A(startPoint));
                 parameter = KLC.A(second, 0);
                 int index = NJC.A(ref parameter) * 3;
-                for (int i = 0; i < index - 3; i += 3)
+                for (int i = 0; i < index; i += 3)
                 {
                     NIF.A(UKC.A(piece), IAE.A(ZJC.A(points, i), ZJC.A(points, i + 1), ZJC.A(points, i + 2), ZJC.A(points, i + 3)));
                 }
@@ -1099,9 +1099,8 @@ namespace A
             BezierParameter start = KLC.A(crossings, 0);
             BezierParameter end = KLC.A(crossings, 1);
             // When both crossings are in one segment, the segment is split twice: first at the
-            // start parameter, then again inside the remaining half. The second split reuses the
-            // segment's original local parameter, applied to the already-shortened piece, rather
-            // than recomputing it for the sub-curve.
+            // start parameter, then again inside the remaining half. The second split maps the
+            // end parameter onto that remaining half before splitting it.
             if (NJC.A(ref start) == NJC.A(ref end))
             {
                 int index = NJC.A(ref start) * 3;
@@ -1119,7 +1118,9 @@ namespace A
                     APC.A(segment, DKC.A(split, 1));
                     APC.A(segment, DKC.A(split, 2));
                     APC.A(segment, DKC.A(split, 3));
-                    split = BF.A(segment, (float) LJC.A(ref end), true);
+                    double startT = LJC.A(ref start);
+                    double localEnd = startT < 1.0 ? (LJC.A(ref end) - startT) / (1.0 - startT) : 0.0;
+                    split = BF.A(segment, (float) localEnd, true);
                     if (ZIC.A(split) == 4)
                     {
                         NIF.A(UKC.A(piece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
