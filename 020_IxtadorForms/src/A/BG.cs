@@ -515,8 +515,7 @@ namespace A
                         shapes.Add(cutoutArc);
                     }
                 }
-                // trimmedLine is left null by the zero-radius path of filletSegmentToLine, so this
-                // can add a null entry in that case.
+                // trimmedLine runs from the trim point to the kept end of the line.
                 shapes.Add(trimmedLine);
             }
             return shapes;
@@ -565,6 +564,9 @@ namespace A
                 if (arcRadius == 0f)
                 {
                     segmentEnd = intersectionPoint;
+                    trimmedLine = (IxtadorLine)KS.A(LineType);
+                    JTD.A(trimmedLine, intersectionPoint);
+                    ITD.A(trimmedLine, closestBoundaryPoint);
                     foundIntersection = true;
                 }
                 else
@@ -636,7 +638,7 @@ namespace A
                         if (!FKC.A(inputPolyline))
                         {
                             shapes = trimIxtadorLineToIxtadorPolyline(extraLine, inputPolyline, arcRadius,
-                                initialPoint, (IxtadorLine)guideShape, out foundIntersection);
+                                clickPoint, (IxtadorLine)guideShape, out foundIntersection);
                         }
                         break;
                     }
@@ -1372,15 +1374,14 @@ namespace A
                         IxtadorPolyline outPolyline = (IxtadorPolyline)LKC.A(polyline);
                         if (pointClosestToLine == 0)
                         {
-                            GKC.A(outPolyline).Insert(0, lineStart);
+                            GKC.A(outPolyline)[0] = lineStart;
                         }
                         else if (pointClosestToLine == linePoints.Count - 2)
                         {
-                            // For the last segment the copied point list is reversed first, so the
-                            // insert at 0 still replaces the picked end. The copy still holds the
-                            // old end point, which is left next to the new one.
+                            // For the last segment the copied point list is reversed first, so
+                            // point 0 is still the picked end, which is replaced.
                             IHF.A(GKC.A(outPolyline));
-                            GKC.A(outPolyline).Insert(0, lineStart);
+                            GKC.A(outPolyline)[0] = lineStart;
                         }
                         outShape.Add(outPolyline);
                     }
@@ -2394,7 +2395,7 @@ namespace A
                             {
                                 IS.A(onFirst, (float)(x1 + a1 * Math.Cos(cycleAngle2)));
                                 FS.A(onFirst, (float)(y1 + b1 * Math.Sin(cycleAngle2)));
-                                vertical = (a2 * sinRotation * (dx + a1 * Math.Cos(cycleAngle2))
+                                vertical = (-a2 * sinRotation * (dx + a1 * Math.Cos(cycleAngle2))
                                     + a2 * cosRotation * (dy + b1 * Math.Sin(cycleAngle2))) / denominator;
                                 along = (b2 * cosRotation * (dx + a1 * Math.Cos(cycleAngle2))
                                     + b2 * sinRotation * (dy + b1 * Math.Sin(cycleAngle2))) / denominator;
