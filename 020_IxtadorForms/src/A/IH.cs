@@ -1108,9 +1108,11 @@ namespace A {
             LineEquation objLineEqn = YJF.A(StartPt, EndPt);
             endpt = CZD.A(objLineEqn, edgeEquation);
 
+            if (endpt == null) {
+                return flag;
+            }
             float u = BKC.A(endpt, IntersectPoint, edgeStart);
-            // endpt must not be null here, because BKC.A gets it directly. CZD.A has no null check
-            // on this path.
+            // endpt is checked for null above, because BKC.A gets it directly.
             if (u >= 0 && u <= 1) {
                 flag = true;
                 DistanceFrmIntsecPt = YXC.A(IntersectPoint, StartPt);
