@@ -1088,7 +1088,7 @@ namespace A
             Ixtador.Framework.Shapes.IxtadorPoint cursor, float angleStep, float maxDistance, System.Collections.Generic.List<Track> tracks)
         {
             bool found = false;
-            int steps = (int)(2 * Math.PI / angleStep);
+            int steps = (int)Math.Round(2 * Math.PI / angleStep);
             int i = 0;
             while (i < ZIC.A(origins))
             {
