@@ -424,7 +424,7 @@ namespace Ixtador.Forms.BooleanOps
                 }
                 resultShapes.Add(leftPath);
             }
-            else if (pathParamA.Index == pathsCount && pathParamB.Index == 0)
+            else if (pathParamA.SubpathIndex == pathsCount && pathParamB.SubpathIndex == 0)
             {
                 IxtadorPath rightPath = (IxtadorPath)IxtadorShape.CreateShape(IxtadorShapeType.Path);
                 rightPath.StartPoint = rightStart.Copy();
