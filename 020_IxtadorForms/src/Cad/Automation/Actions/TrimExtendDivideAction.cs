@@ -500,7 +500,7 @@ namespace Ixtador.Forms.Cad.Automation.Actions
         private void ItemSelected_Event(object sender, ActionResultEventArgs e)
         {
             actionReceiver.DeleteAction(shapeGettingAction);
-            if (!e.ActionSucceeded)
+            if (e.ActionSucceeded)
             {
                 //get shape to be trimed
                 IList<IxtadorShape> polylines = GetPolylineShapes(shapeGettingAction.Result);
