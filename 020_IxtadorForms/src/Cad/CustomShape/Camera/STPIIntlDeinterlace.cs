@@ -36,7 +36,7 @@ namespace Ixtador.Forms.Cad.CustomShape.Camera
     public interface IBaseFilter
     {
         [PreserveSig]
-        int GetClassId([Out] Guid classId);
+        int GetClassId(out Guid classId);
         [PreserveSig]
         int Stop();
         [PreserveSig]
@@ -46,6 +46,12 @@ namespace Ixtador.Forms.Cad.CustomShape.Camera
         /// </summary>
         [PreserveSig]
         int Run(long start);
+        [PreserveSig]
+        int GetState(int milliSecsTimeout, out int filterState);
+        [PreserveSig]
+        int SetSyncSource([In] IntPtr clock);
+        [PreserveSig]
+        int GetSyncSource(out IntPtr clock);
         [PreserveSig]
         int EnumPins(out IEnumPins pinEnum);
         [PreserveSig]
@@ -66,9 +72,9 @@ namespace Ixtador.Forms.Cad.CustomShape.Camera
         [PreserveSig]
         int SetFilterGraph([In]IGraphBuilder filterGraph);
         [PreserveSig]
-        int GetFilterGraph([Out]IGraphBuilder filterGraph);
+        int GetFilterGraph(out IGraphBuilder filterGraph);
         [PreserveSig]
-        int SetOutputFileName([In]System.Guid pointerType, [In, MarshalAs(UnmanagedType.LPWStr)] string fileName, [Out]IBaseFilter multiplexerAddress, [Out]IFileSinkFilter fileWriterAddress);
+        int SetOutputFileName([In, MarshalAs(UnmanagedType.LPStruct)] System.Guid pointerType, [In, MarshalAs(UnmanagedType.LPWStr)] string fileName, out IBaseFilter multiplexerAddress, out IFileSinkFilter fileWriterAddress);
         [PreserveSig]
         int FindInterface([In]ref System.Guid pointerCategory, [In]ref System.Guid pointerType, [In]IBaseFilter baseFilter, [In]ref System.Guid interfaceIdentifier, [Out, MarshalAs(UnmanagedType.IUnknown)] out object pointerInterface);
         [PreserveSig]
@@ -185,7 +191,7 @@ namespace Ixtador.Forms.Cad.CustomShape.Camera
 
         // Helpers
         NTSCMask    = 0x00000007,
-        PALMask     = 0x001FFFF0,
-        SECAMMask   = 0x001FF000,
+        PALMask     = 0x00100FF0,
+        SECAMMask   = 0x000FF000,
     }
 }
