@@ -2074,7 +2074,11 @@ namespace WelveVex.ScanDevice.LightningII
                                 // The file is read a second time as plain text because
                                 // CorrectionTable.Deserialize takes the whole document as a
                                 // string, not the reader.
-                                string xmlString = new StreamReader(new FileStream(filename, FileMode.Open, FileAccess.Read)).ReadToEnd();
+                                string xmlString;
+                                using (var reader = new StreamReader(new FileStream(filename, FileMode.Open, FileAccess.Read)))
+                                {
+                                    xmlString = reader.ReadToEnd();
+                                }
                                 // XML does not allow NUL characters, so everything from the first
                                 // one on is cut off before deserializing. A file padded with NULs
                                 // after its last element still loads.
