@@ -29,7 +29,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
             {
                 // True on the first line of each group of lineCount lines; lineCount must be set
                 // by Initialize first, or this divides by zero.
-                return scanLineIndex % lineCount == 0;
+                return (lineIncrement == 1 ? scanLineIndex : totalLineCount - 1 - scanLineIndex) % lineCount == 0;
             }
         }
 
