@@ -402,15 +402,17 @@ namespace WelveVex.ScanDevice.LightningII.Job
                         writer.Write((byte)leadPixelColor);
                     }
 
+                    var startIndex = pixelRange.StartIndex;
                     var endIndex = pixelRange.EndIndex;
-                    // With 3D positions, the pixel bytes run to the last position entry rather
-                    // than to the range end.
+                    // With 3D positions, the pixel bytes run from the first to the last position
+                    // entry rather than over the range.
                     if (pixelLocationLine != null)
                     {
+                        startIndex = 0;
                         endIndex = pixelLocationLine.Length / 3 - 1;
                     }
 
-                    for (var i = pixelRange.StartIndex; i <= endIndex; i++)
+                    for (var i = startIndex; i <= endIndex; i++)
                     {
                         writer.Write((byte)rasterLine[i]);
                     }
