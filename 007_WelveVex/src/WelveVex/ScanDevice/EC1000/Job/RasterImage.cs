@@ -689,16 +689,18 @@ namespace WelveVex.ScanDevice.EC1000.Job
                             }
                         }
 
+                        int startIndex = pixelRange.StartIndex;
                         int endIndex = pixelRange.EndIndex;
-                        // With 3D positions, the end is the last position index, not the range
-                        // end.
+                        // With 3D positions, the pixels run from the first to the last position
+                        // index, not over the range.
                         if (pixelLocationLine != null)
                         {
+                            startIndex = 0;
                             endIndex = pixelLocationLine.Length / 3 - 1;
                         }
 
                         // raster line per index.
-                        for (int i = pixelRange.StartIndex; i <= endIndex; ++i)
+                        for (int i = startIndex; i <= endIndex; ++i)
                         {
                             // The color code is truncated to a byte. Values above 255 wrap around.
                             byte colorCodeOfIndex = (byte)(rasterLine[i]);
