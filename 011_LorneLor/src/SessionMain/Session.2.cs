@@ -1287,7 +1287,8 @@ namespace LorneLor.SessionMain
                 else if (eInvokeReturn == InvokeState.InvokeFailed)
                 {
                     // If the invoke fails, do it directly.
-                    uint ret = internalRequestFixedData(iDataType, strStorageName, out pstrData, uiTimeout);
+                    uint ret = internalRequestFixedData(iDataType, strStorageName, out m_strData, uiTimeout);
+                    pstrData = m_strData;
                     return WriteQueuedXmlLogOnError(ret, false);
                 }
 
