@@ -893,9 +893,12 @@ namespace LorneLor.LxMessageMain
                 {
                     if (poNet.CanRead)
                     {
-                        // Reads up to 4 bytes. Any outcome of the read returns Success; the value
-                        // is used only for logging.
-                        poNet.Read(byteResult, 0, byteResult.Length);
+                        // Reads up to 4 bytes. The value is used only for logging; a remote end
+                        // that closed before replying returns 1.
+                        if (poNet.Read(byteResult, 0, byteResult.Length) == 0)
+                        {
+                            return 1;
+                        }
                     }
                     else
                     {
