@@ -572,10 +572,10 @@ namespace App.Fonts
             {
                 string remainingText;
                 string code;
-                string decodedText = string.Empty;
+                string decodedText = textStyle.Text.Substring(0, escapeIndex);
                 int characterCode = 0;
-                // Decoding starts after the first escape, so any text before it is discarded. Each
-                // escape-separated piece becomes at most one character.
+                // Text before the first escape is kept. Each escape-separated piece becomes at most
+                // one character followed by the plain text after its code.
                 remainingText = textStyle.Text.Substring(escapeIndex + 1);
                 while (remainingText.Length != 0)
                 {
@@ -588,6 +588,13 @@ namespace App.Fonts
                     {
                         code = remainingText;
                     }
+                    int digits = 0;
+                    while (digits < code.Length && digits < 3 && code[digits] >= '0' && code[digits] <= '7')
+                    {
+                        digits++;
+                    }
+                    string plainText = code.Substring(digits);
+                    code = code.Substring(0, digits);
 
                     // A two-digit code is padded with a fixed prefix to three characters. Codes of
                     // any other length are dropped.
@@ -605,6 +612,7 @@ namespace App.Fonts
                             decodedText = string.Concat(decodedText, (char)characterCode);
                         }
                     }
+                    decodedText = string.Concat(decodedText, plainText);
 
                     if (escapeIndex == -1)
                     {
