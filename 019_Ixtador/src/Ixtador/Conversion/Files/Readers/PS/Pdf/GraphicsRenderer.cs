@@ -40,6 +40,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
         IList<UnprocessedText> unprocessedTextList;
         List<TextProperties> textPropertiesList;
         private float currentPointx = 0, currentPointy = 0;
+        private Stack<PointF> currentPointStack = new Stack<PointF>();
         private XRefTable xrefTable;
         private bool applyDefaultFillingToText;
 
@@ -220,16 +221,19 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                                 // The saved object is pushed as is and the current state becomes a
                                 // clone, so later changes do not alter the saved copy.
                                 graphicStateStack.Push(this.currentGraphicState);
+                                currentPointStack.Push(new PointF(currentPointx, currentPointy));
                                 currentGraphicState = currentGraphicState.CloneGraphicState();
                                 break;
                             case OperatorType.Q:
-                                // Restoring a state also clears the path coordinate offset. An
-                                // unmatched Q leaves both unchanged.
+                                // Restoring a state also restores the path coordinate offset saved
+                                // with it (0 when none was saved). An unmatched Q leaves both
+                                // unchanged.
                                 if (graphicStateStack.Count > 0)
                                 {
                                     currentGraphicState = graphicStateStack.Pop();
-                                    currentPointx = 0;
-                                    currentPointy = 0;
+                                    PointF savedPoint = currentPointStack.Count > 0 ? currentPointStack.Pop() : PointF.Empty;
+                                    currentPointx = savedPoint.X;
+                                    currentPointy = savedPoint.Y;
                                 }
                                 break;
                             case OperatorType.J:
@@ -452,14 +456,6 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
             for (int i = residualOperandsArray.Length - 1; i >= 0; i--)
             {    
                 tempOp = 
-                    residualOperandsArray[i] + " " + tempOp;
-
-            }
-            residualOparandsFromLastLine.Clear();
-
-            for (int i = residualOperandsArray.Length - 1; i >= 0; i--)
-            {
-                tempOp =
                     residualOperandsArray[i] + " " + tempOp;
 
             }
@@ -1022,9 +1018,10 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
 
 
                     case "\"":
-                        // As with the single quote, the two operands are re-visited and ignored by
-                        // the default case.
+                        // As with the single quote, the three operands (word spacing, character
+                        // spacing, string) are re-visited and ignored by the default case.
                         objOperator = new PdfOperator(OperatorType.TDoubleQuots);
+                        objOperator.OperandsList.Add(tempOpWithoutBracketList[i - 3]);
                         objOperator.OperandsList.Add(tempOpWithoutBracketList[i - 2]);
                         objOperator.OperandsList.Add(tempOpWithoutBracketList[i - 1]);
                         break;
@@ -1296,7 +1293,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                                 textState.WordSpace = Convert.ToDouble(tempOp.OperandsList[0], CultureInfo.InvariantCulture.NumberFormat);
                                 textState.CharSpace = Convert.ToDouble(tempOp.OperandsList[1], CultureInfo.InvariantCulture.NumberFormat);
                                 TAstrinc();
-                                ReadString(tempOp.OperandsList[0]);
+                                ReadString(tempOp.OperandsList[2]);
                                 break;
                             }
                         case OperatorType.ET:
