@@ -141,8 +141,7 @@ namespace App.Fonts
 							 Math.Cos( alpha1 );
 						y1 = mline.Vertices[indexVertex - 1].OriginY + mline.Vertices[indexVertex - 1].Distances[indexElement] *
 							 Math.Sin( alpha1 );
-						z1 = mline.Vertices[indexVertex - 1].OriginZ + mline.Vertices[indexVertex - 1].Distances[indexElement] *
-							 Math.Atan( alpha1 );
+						z1 = mline.Vertices[indexVertex - 1].OriginZ;
 
 						point1.X = ( float ) x1;
 						point1.Y = ( float ) y1;
@@ -152,8 +151,7 @@ namespace App.Fonts
 							 Math.Cos( alpha2 );
 						y2 = mline.Vertices[indexVertex].OriginY + mline.Vertices[indexVertex].Distances[indexElement] *
 							 Math.Sin( alpha2 );
-						z2 = mline.Vertices[indexVertex].OriginZ + mline.Vertices[indexVertex].Distances[indexElement] *
-							 Math.Atan( alpha1 );
+						z2 = mline.Vertices[indexVertex].OriginZ;
 
 						point2.X = ( float ) x2;
 						point2.Y = ( float ) y2;
