@@ -851,15 +851,16 @@ namespace App.Fonts
                 {
                     aMinorLength = Math.Abs(aRight - aArc.CenterPoint.X);
                     aMajorLength = Math.Abs(aBottom - aArc.CenterPoint.Y);
+                    aArc.AxisAngle = (float)(Math.PI / 2);
                 }
                 aArc.MajorLength = aMajorLength;
                 aArc.RatioMinorMajor = aMinorLength / aMajorLength;
-                float anAngle1 = (float)Math.Atan2(aStartPoint.Y - aArc.CenterPoint.Y, aStartPoint.X - aArc.CenterPoint.X);
+                float anAngle1 = (float)Math.Atan2(aStartPoint.Y - aArc.CenterPoint.Y, aStartPoint.X - aArc.CenterPoint.X) - aArc.AxisAngle;
                 anAngle1 = anAngle1 < 0 ? (float)(2 * Math.PI) + anAngle1 : anAngle1;
                 // Angles on an ellipse are mapped through the axis ratio, so the arc ends still
                 // meet the rays toward the stored points.
                 aArc.StartAngle = AngleMapping(anAngle1, aArc.RatioMinorMajor);
-                float anAngle2 = (float)Math.Atan2(aEndPoint.Y - aArc.CenterPoint.Y, aEndPoint.X - aArc.CenterPoint.X);
+                float anAngle2 = (float)Math.Atan2(aEndPoint.Y - aArc.CenterPoint.Y, aEndPoint.X - aArc.CenterPoint.X) - aArc.AxisAngle;
                 anAngle2 = anAngle2 < 0 ? (float)(2 * Math.PI) + anAngle2 : anAngle2;
                 aArc.SweepAngle = AngleMapping(anAngle2, aArc.RatioMinorMajor) - aArc.StartAngle;
                 if (aArc.SweepAngle < 0)
@@ -915,6 +916,7 @@ namespace App.Fonts
                 {
                     aMinorLength = Math.Abs(aRight - aArc.CenterPoint.X);
                     aMajorLength = Math.Abs(aArc.CenterPoint.Y - aTop);
+                    aArc.AxisAngle = (float)(Math.PI / 2);
                 }
                 aArc.MajorLength = aMajorLength;
                 aArc.RatioMinorMajor = aMinorLength / aMajorLength;
