@@ -130,7 +130,7 @@ namespace A { internal sealed partial class FLE {
                         {
                             pointOnFirst.X = (float)(firstCenterX + e * Math.Cos(otherAngle));
                             pointOnFirst.Y = (float)(firstCenterY + m * Math.Sin(otherAngle));
-                            u = (x * sinRotation * (dx + e * Math.Cos(otherAngle)) + x * cosRotation * (dy + m * Math.Sin(otherAngle))) / (y * x * (sinRotation * sinRotation + cosRotation * cosRotation));
+                            u = (-x * sinRotation * (dx + e * Math.Cos(otherAngle)) + x * cosRotation * (dy + m * Math.Sin(otherAngle))) / (y * x * (sinRotation * sinRotation + cosRotation * cosRotation));
                             v = (y * cosRotation * (dx + e * Math.Cos(otherAngle)) + y * sinRotation * (dy + m * Math.Sin(otherAngle))) / (y * x * (sinRotation * sinRotation + cosRotation * cosRotation));
                             pointOnSecond.X = (float)(secondCenterX + x * cosRotation * v - y * sinRotation * u);
                             pointOnSecond.Y = (float)(secondCenterY + x * sinRotation * v + y * cosRotation * u);
