@@ -1922,7 +1922,7 @@ namespace Ixtador.Forms.Shapes
 				{
 					IS.A(firstPoint, (float)(firstCenterX + firstRadiusX * XL.A(oppositeAngle)));
 					FS.A(firstPoint, (float)(firstCenterY + firstRadiusY * WL.A(oppositeAngle)));
-					localSin = (secondRadiusX * sinRotation * (centerDx + firstRadiusX * XL.A(oppositeAngle)) + secondRadiusX * cosRotation * (centerDy + firstRadiusY * WL.A(oppositeAngle))) / (secondRadiusY * secondRadiusX * (sinRotation * sinRotation + cosRotation * cosRotation));
+					localSin = (-secondRadiusX * sinRotation * (centerDx + firstRadiusX * XL.A(oppositeAngle)) + secondRadiusX * cosRotation * (centerDy + firstRadiusY * WL.A(oppositeAngle))) / (secondRadiusY * secondRadiusX * (sinRotation * sinRotation + cosRotation * cosRotation));
 					localCos = (secondRadiusY * cosRotation * (centerDx + firstRadiusX * XL.A(oppositeAngle)) + secondRadiusY * sinRotation * (centerDy + firstRadiusY * WL.A(oppositeAngle))) / (secondRadiusY * secondRadiusX * (sinRotation * sinRotation + cosRotation * cosRotation));
 					IS.A(secondPoint, (float)(secondCenterX + secondRadiusX * cosRotation * localCos - secondRadiusY * sinRotation * localSin));
 					FS.A(secondPoint, (float)(secondCenterY + secondRadiusX * sinRotation * localCos + secondRadiusY * cosRotation * localSin));
