@@ -345,7 +345,7 @@ namespace A
         /// <summary>
         /// Intersects the circle of radius `opposite` around the corner with the given line
         /// equation. The quadratic is solved in y, and x is recovered from the line as (-ZYD*y -
-        /// YYD)/XYD. Only roots whose WJC value is exactly zero become points. A root is kept only
+        /// YYD)/XYD; with XYD zero, x and y swap roles. Only roots whose WJC value is exactly zero become points. A root is kept only
         /// if its distance to one of the two lines matches the radius within 0.001.
         /// </summary>
         private static List<IxtadorPoint> findTangentCenters(IxtadorLine inputLine, IxtadorLine boundaryLine,
@@ -355,11 +355,17 @@ namespace A
             double y0 = KK.A(intersectionPoint);
             List<IxtadorPoint> centerPoints = new List<IxtadorPoint>();
 
-            double offset = YYD.A(lineEquation) + XYD.A(lineEquation) * x0;
-            double a = XYD.A(lineEquation) * XYD.A(lineEquation) + ZYD.A(lineEquation) * ZYD.A(lineEquation);
-            double b = -2d * XYD.A(lineEquation) * XYD.A(lineEquation) * y0 + 2d * ZYD.A(lineEquation) * offset;
-            double c = XYD.A(lineEquation) * XYD.A(lineEquation) * y0 * y0 + offset * offset
-                - XYD.A(lineEquation) * XYD.A(lineEquation) * opposite * opposite;
+            // A line with a zero x coefficient is solved with the two coordinates exchanged.
+            bool swapAxes = XYD.A(lineEquation) == 0d;
+            double lineU = swapAxes ? ZYD.A(lineEquation) : XYD.A(lineEquation);
+            double lineV = swapAxes ? XYD.A(lineEquation) : ZYD.A(lineEquation);
+            double cornerU = swapAxes ? y0 : x0;
+            double cornerV = swapAxes ? x0 : y0;
+            double offset = YYD.A(lineEquation) + lineU * cornerU;
+            double a = lineU * lineU + lineV * lineV;
+            double b = -2d * lineU * lineU * cornerV + 2d * lineV * offset;
+            double c = lineU * lineU * cornerV * cornerV + offset * offset
+                - lineU * lineU * opposite * opposite;
 
             double[] coef = new double[] { a, b, c };
             // When a and b are both zero there is no quadratic to solve, and the empty list makes
@@ -372,9 +378,10 @@ namespace A
                     if (WJC.A(ref roots[j]) == 0d)
                     {
                         IxtadorPoint center = OM.A();
-                        FS.A(center, (float)VJC.A(ref roots[j]));
-                        IS.A(center, (float)((-ZYD.A(lineEquation) * VJC.A(ref roots[j]) - YYD.A(lineEquation))
-                            / XYD.A(lineEquation)));
+                        double rootValue = VJC.A(ref roots[j]);
+                        double otherValue = (-lineV * rootValue - YYD.A(lineEquation)) / lineU;
+                        FS.A(center, (float)(swapAxes ? otherValue : rootValue));
+                        IS.A(center, (float)(swapAxes ? rootValue : otherValue));
                         float inputAngle = YKC.A(JS.A(inputLine), GS.A(inputLine));
                         float inputDistance = KZD.A(JS.A(inputLine), inputAngle, center);
                         float boundaryAngle = YKC.A(JS.A(boundaryLine), GS.A(boundaryLine));
@@ -2236,11 +2243,17 @@ namespace A
             double y0 = KK.A(intersectionPoint);
             List<IxtadorPoint> centerPoints = new List<IxtadorPoint>();
 
-            double offset = YYD.A(lineEquation) + XYD.A(lineEquation) * x0;
-            double a = XYD.A(lineEquation) * XYD.A(lineEquation) + ZYD.A(lineEquation) * ZYD.A(lineEquation);
-            double b = -2d * XYD.A(lineEquation) * XYD.A(lineEquation) * y0 + 2d * ZYD.A(lineEquation) * offset;
-            double c = XYD.A(lineEquation) * XYD.A(lineEquation) * y0 * y0 + offset * offset
-                - XYD.A(lineEquation) * XYD.A(lineEquation) * opposite * opposite;
+            // A line with a zero x coefficient is solved with the two coordinates exchanged.
+            bool swapAxes = XYD.A(lineEquation) == 0d;
+            double lineU = swapAxes ? ZYD.A(lineEquation) : XYD.A(lineEquation);
+            double lineV = swapAxes ? XYD.A(lineEquation) : ZYD.A(lineEquation);
+            double cornerU = swapAxes ? y0 : x0;
+            double cornerV = swapAxes ? x0 : y0;
+            double offset = YYD.A(lineEquation) + lineU * cornerU;
+            double a = lineU * lineU + lineV * lineV;
+            double b = -2d * lineU * lineU * cornerV + 2d * lineV * offset;
+            double c = lineU * lineU * cornerV * cornerV + offset * offset
+                - lineU * lineU * opposite * opposite;
 
             double[] coef = new double[] { a, b, c };
             if (a != 0d || b != 0d)
@@ -2251,9 +2264,10 @@ namespace A
                     if (WJC.A(ref roots[j]) == 0d)
                     {
                         IxtadorPoint center = OM.A();
-                        FS.A(center, (float)VJC.A(ref roots[j]));
-                        IS.A(center, (float)((-ZYD.A(lineEquation) * VJC.A(ref roots[j]) - YYD.A(lineEquation))
-                            / XYD.A(lineEquation)));
+                        double rootValue = VJC.A(ref roots[j]);
+                        double otherValue = (-lineV * rootValue - YYD.A(lineEquation)) / lineU;
+                        FS.A(center, (float)(swapAxes ? otherValue : rootValue));
+                        IS.A(center, (float)(swapAxes ? rootValue : otherValue));
                         float firstAngle = YKC.A(JS.A(firstSegment), GS.A(firstSegment));
                         float firstDistance = KZD.A(JS.A(firstSegment), firstAngle, center);
                         float secondAngle = YKC.A(JS.A(secondSegment), GS.A(secondSegment));
