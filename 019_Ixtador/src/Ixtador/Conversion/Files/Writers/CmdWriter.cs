@@ -854,10 +854,10 @@ namespace Ixtador.Conversion.Files.Writers
         /// <param name="yDimension">Receives the Y dimension of the step to write</param>
         private void GetXYWhenStepCaped(ref float xDimNext, ref float yDimNext, ref float xDimension, ref float yDimension)
         {
-            // The X limit is checked first. When both axes are too large, the step is cut along X,
-            // and the Y limit is checked again on the next loop pass. The step keeps the direction
-            // of the full distance: y is scaled by the same ratio as x.
-            if (Math.Abs(xDimNext) > this._largestWritingStepXDirection)
+            // The step is cut along the axis that is over its limit by the larger ratio, so the
+            // other axis stays within its own limit. The step keeps the direction of the full
+            // distance: the other axis is scaled by the same ratio.
+            if (Math.Abs(xDimNext) > this._largestWritingStepXDirection && Math.Abs(xDimNext) * this._largestWritingStepYDirection >= Math.Abs(yDimNext) * this._largestWritingStepXDirection)
             {
                 xDimension = this._largestWritingStepXDirection;
                 
