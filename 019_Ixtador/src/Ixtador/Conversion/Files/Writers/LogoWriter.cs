@@ -1813,9 +1813,20 @@ namespace Ixtador.Conversion.Files.Writers
                 }
                 else if (loadedData[i] == 466)
                 {
-                    // The point command is passed straight to the subclass, so it skips scaling,
-                    // rounding carry and pen position updates.
-                    this.WritePointCommand(loadedData[i + 1], loadedData[i + 2]);
+                    // The point is scaled and rounded with the same carry as moves and draws, and
+                    // the pen moves on by it.
+                    float x1 = (loadedData[i + 1] * _usedScaleFactor) - _cbnChangeX;
+                    float y1 = (loadedData[i + 2] * _usedScaleFactor) - _cbnChangeY;
+                    float tmpX = (float)Math.Round(x1, this.WritingAccuracy);
+                    float tmpY = (float)Math.Round(y1, this.WritingAccuracy);
+                    if (((tmpX * tmpX) >= this.SquaredSmallestStep) || ((tmpY * tmpY) >= this.SquaredSmallestStep))
+                    {
+                        this.WritePointCommand(tmpX, tmpY);
+                    }
+
+                    _cbnChangeX = tmpX - x1;
+                    _cbnChangeY = tmpY - y1;
+                    this.UpdateLogoPenPosition(loadedData[i + 1], loadedData[i + 2]);
                     i = i + 3;
                 }
                 else
