@@ -501,14 +501,14 @@ namespace App.Fonts
             int p = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
             int u = MwmReader.ConvertByteValueToInt(readBuffer, 12, 4);
 
-            if (p != 0)
+            if (d != 0)
             {
-                pixelsPerUnit[0] = pixelsPerUnit[0] * u / p;
+                pixelsPerUnit[0] = pixelsPerUnit[0] * n / d;
             }
 
-            if (n != 0)
+            if (u != 0)
             {
-                pixelsPerUnit[1] = pixelsPerUnit[1] * d / n;
+                pixelsPerUnit[1] = pixelsPerUnit[1] * p / u;
             }
 
             CalculateXandYScale();
@@ -522,14 +522,14 @@ namespace App.Fonts
             int p = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
             int u = MwmReader.ConvertByteValueToInt(readBuffer, 12, 4);
 
-            if (p != 0)
+            if (d != 0)
             {
-                lunit[0] = lunit[0] * u / p;
+                lunit[0] = lunit[0] * n / d;
             }
 
-            if (n != 0)
+            if (u != 0)
             {
-                lunit[1] = lunit[1] * d / n;
+                lunit[1] = lunit[1] * p / u;
             }
 
             CalculateXandYScale();
@@ -823,8 +823,8 @@ namespace App.Fonts
         private void SetXForm(byte[] readBuffer)
         {
             graphicMode.EM11 = BitConverter.ToSingle(readBuffer, 0);
-            graphicMode.EM21 = BitConverter.ToSingle(readBuffer, 4);
-            graphicMode.EM12 = BitConverter.ToSingle(readBuffer, 8);
+            graphicMode.EM12 = BitConverter.ToSingle(readBuffer, 4);
+            graphicMode.EM21 = BitConverter.ToSingle(readBuffer, 8);
             graphicMode.EM22 = BitConverter.ToSingle(readBuffer, 12);
             graphicMode.EDx = BitConverter.ToSingle(readBuffer, 16);
             graphicMode.EDy = BitConverter.ToSingle(readBuffer, 20);
@@ -990,10 +990,10 @@ namespace App.Fonts
             arcEllipseTopInPixel = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 4, 4));
             arcEllipseRightInPixel = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
             arcEllipseBottomInPixel = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 12, 4));
-            arcStartXPosition = MwmReader.ConvertByteValueToInt(readBuffer, 16, 2);
-            arcStartYPosition = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 18, 2));
-            arcEndXPosition = MwmReader.ConvertByteValueToInt(readBuffer, 20, 2);
-            arcEndYPosition = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 22, 2));
+            arcStartXPosition = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            arcStartYPosition = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 20, 4));
+            arcEndXPosition = MwmReader.ConvertByteValueToInt(readBuffer, 24, 4);
+            arcEndYPosition = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 28, 4));
 
             if ((arcEllipseRightInPixel - arcEllipseLeftInPixel) == Math.Abs(arcEllipseBottomInPixel - arcEllipseTopInPixel))
             {
@@ -1008,7 +1008,7 @@ namespace App.Fonts
                 createdShape.StartAngle = angle;
                 angle = (float)System.Math.Atan2(arcEndYPosition - createdShape.CenterPoint.Y, arcEndXPosition - createdShape.CenterPoint.X);
                 angle = angle < 0 ? 2 * PI + angle : angle;
-                createdShape.SweepAngle = createdShape.StartAngle - angle;
+                createdShape.SweepAngle = angle - createdShape.StartAngle;
             }
             else
             {
@@ -1025,13 +1025,14 @@ namespace App.Fonts
                 {
                     minorAxis = Math.Abs(arcEllipseRightInPixel - createdShape.CenterPoint.X);
                     majorAxis = Math.Abs(arcEllipseBottomInPixel - createdShape.CenterPoint.Y);
+                    createdShape.AxisAngle = PI / 2;
                 }
                 createdShape.MajorLength = majorAxis;
                 createdShape.RatioMinorMajor = minorAxis / majorAxis;
-                angle = (float)System.Math.Atan2(arcStartYPosition - createdShape.CenterPoint.Y, arcStartXPosition - createdShape.CenterPoint.X);
+                angle = (float)System.Math.Atan2(arcStartYPosition - createdShape.CenterPoint.Y, arcStartXPosition - createdShape.CenterPoint.X) - createdShape.AxisAngle;
                 angle = angle < 0 ? 2 * PI + angle : angle;
                 createdShape.StartAngle = ComputeSweepAngle(angle, createdShape.RatioMinorMajor);
-                angle = (float)System.Math.Atan2(arcEndYPosition - createdShape.CenterPoint.Y, arcEndXPosition - createdShape.CenterPoint.X);
+                angle = (float)System.Math.Atan2(arcEndYPosition - createdShape.CenterPoint.Y, arcEndXPosition - createdShape.CenterPoint.X) - createdShape.AxisAngle;
                 angle = angle < 0 ? 2 * PI + angle : angle;
                 createdShape.SweepAngle = ComputeSweepAngle(angle, createdShape.RatioMinorMajor) - createdShape.StartAngle;
             }
@@ -1063,10 +1064,10 @@ namespace App.Fonts
             float arcEllipseTopInPixel = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 4, 4));
             float arcEllipseRightInPixel = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
             float arcEllipseBottomInPixel = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 12, 4));
-            float arcStartXPosition = MwmReader.ConvertByteValueToInt(readBuffer, 16, 2);
-            float arcStartYPosition = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 18, 2));
-            float arcEndXPosition = MwmReader.ConvertByteValueToInt(readBuffer, 20, 2);
-            float arcEndYPosition = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 22, 2));
+            float arcStartXPosition = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            float arcStartYPosition = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 20, 4));
+            float arcEndXPosition = MwmReader.ConvertByteValueToInt(readBuffer, 24, 4);
+            float arcEndYPosition = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 28, 4));
 
             float angle;
             if ((arcEllipseRightInPixel - arcEllipseLeftInPixel) == Math.Abs(arcEllipseBottomInPixel - arcEllipseTopInPixel))
@@ -1082,7 +1083,7 @@ namespace App.Fonts
                 createdShape.StartAngle = angle;
                 angle = (float)System.Math.Atan2(arcEndYPosition - createdShape.CenterPoint.Y, arcEndXPosition - createdShape.CenterPoint.X);
                 angle = angle < 0 ? 2 * PI + angle : angle;
-                createdShape.SweepAngle = createdShape.StartAngle - angle;
+                createdShape.SweepAngle = angle - createdShape.StartAngle;
             }
             else
             {
@@ -1099,14 +1100,15 @@ namespace App.Fonts
                 {
                     minorAxis = Math.Abs(arcEllipseRightInPixel - createdShape.CenterPoint.X);
                     majorAxis = Math.Abs(arcEllipseBottomInPixel - createdShape.CenterPoint.Y);
+                    createdShape.AxisAngle = PI / 2;
                 }
 
                 createdShape.MajorLength = majorAxis;
                 createdShape.RatioMinorMajor = minorAxis / majorAxis;
-                angle = (float)System.Math.Atan2(arcStartYPosition - createdShape.CenterPoint.Y, arcStartXPosition - createdShape.CenterPoint.X);
+                angle = (float)System.Math.Atan2(arcStartYPosition - createdShape.CenterPoint.Y, arcStartXPosition - createdShape.CenterPoint.X) - createdShape.AxisAngle;
                 angle = angle < 0 ? 2 * PI + angle : angle;
                 createdShape.StartAngle = ComputeSweepAngle(angle, createdShape.RatioMinorMajor);
-                angle = (float)System.Math.Atan2(arcEndYPosition - createdShape.CenterPoint.Y, arcEndXPosition - createdShape.CenterPoint.X);
+                angle = (float)System.Math.Atan2(arcEndYPosition - createdShape.CenterPoint.Y, arcEndXPosition - createdShape.CenterPoint.X) - createdShape.AxisAngle;
                 angle = angle < 0 ? 2 * PI + angle : angle;
                 createdShape.SweepAngle = ComputeSweepAngle(angle, createdShape.RatioMinorMajor) - createdShape.StartAngle;
             }
@@ -1163,6 +1165,7 @@ namespace App.Fonts
                 {
                     minorAxis = ellipseRightInPixel - createdShape.CenterPoint.X;
                     majorAxis = createdShape.CenterPoint.Y - ellipseBottomInPixel;
+                    createdShape.AxisAngle = PI / 2;
                 }
 
                 createdShape.MajorLength = majorAxis;
@@ -1196,10 +1199,10 @@ namespace App.Fonts
             IxtadorEllipticalArc ellipseArcSegment = null;
 
             ellipseArcSegment = ReadArcRecord(readBuffer);
-            segmentStartPoint.X = MwmReader.ConvertByteValueToInt(readBuffer, 16, 2);
-            segmentStartPoint.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 18, 2));
-            segmentEndPoint.X = MwmReader.ConvertByteValueToInt(readBuffer, 20, 2);
-            segmentEndPoint.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 22, 2));
+            segmentStartPoint.X = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            segmentStartPoint.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 20, 4));
+            segmentEndPoint.X = MwmReader.ConvertByteValueToInt(readBuffer, 24, 4);
+            segmentEndPoint.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 28, 4));
 
             IxtadorPolyline lineSegment = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             lineSegment.Vertices.Add(new IxtadorPoint(segmentStartPoint.X, segmentStartPoint.Y));
@@ -1242,10 +1245,10 @@ namespace App.Fonts
             segmentStartY =  YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 4, 4));
             segmentEndX = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
             segmentEndY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 12, 4));
-            segmentStartPoint.X = MwmReader.ConvertByteValueToInt(readBuffer, 16, 2);
-            segmentStartPoint.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 18, 2));
-            segmentEndPoint.X= MwmReader.ConvertByteValueToInt(readBuffer, 20, 2);
-            segmentEndPoint.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 22, 2));
+            segmentStartPoint.X = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            segmentStartPoint.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 20, 4));
+            segmentEndPoint.X= MwmReader.ConvertByteValueToInt(readBuffer, 24, 4);
+            segmentEndPoint.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 28, 4));
 
             IxtadorPolyline lineSegment = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             lineSegment.Vertices.Add(new IxtadorPoint(segmentStartPoint.X, segmentStartPoint.Y));
@@ -2312,7 +2315,7 @@ namespace App.Fonts
             {
                 CharacterSetting record = new CharacterSetting();
 
-                record.Character = (char)readBuffer[counterStart];
+                record.Character = (char)(readBuffer[counterStart] | (readBuffer[counterStart + 1] << 8));
 
                 record.FontFaceName = currentFont.FontFaceName;
                 record.TextHeight = currentFont.Height;
@@ -2920,7 +2923,7 @@ namespace App.Fonts
                         while (currentShapeIndex < shapeListForCombining.Count && shapeListForCombining[currentShapeIndex].ShapeType == IxtadorShapeType.EllipticalArc)
                         {
                             newArc = (IxtadorEllipticalArc)shapeListForCombining[currentShapeIndex++];
-                            combinedArcShapes.SweepAngle = combinedArcShapes.SweepAngle + newArc.StartAngle;
+                            combinedArcShapes.SweepAngle = combinedArcShapes.SweepAngle + newArc.SweepAngle;
                         }
 
                         if (combinedArcShapes.SweepAngle >= 2 * PI)
