@@ -64,7 +64,7 @@ namespace App.Fonts
 		{
 			MemoryStream outStream = Decode();
 			if (outStream!=null)
-                return outStream.GetBuffer();
+                return outStream.ToArray();
 			else
 			    return _edStreamValue;
 		}
@@ -395,7 +395,10 @@ namespace App.Fonts
 						for (int i = 0; i < filterArray.Items.Count; i++)
 						{
 							filter = GetFilter(filterArray.Items[i]);
-							filterList.Add(filter);
+							if (filter != null)
+							{
+								filterList.Add(filter);
+							}
 						}
 						break;
 					case PdfObjectType.Name:
