@@ -66,7 +66,7 @@ namespace App.Fonts
 				lineText = ReadPreviousLine();
 				string lineText2 = lineText.TrimEnd(charsToTrim);
 				result = lineText.Length;
-				if (lineText != "startxref")
+				if (lineText.TrimEnd(' ') != "startxref")
 				{
 					long l=fileStream.Seek(-(result + 5), SeekOrigin.Current);
 				}
@@ -338,7 +338,7 @@ namespace App.Fonts
 							if (currentObject.TypeOfPdfObject == PdfObjectType.Stream)
 							{
 								MemoryStream seperateStream = ((PdfStreamObject)currentObject).Decode();
-								stream.Write(seperateStream.GetBuffer(), 0, seperateStream.GetBuffer().Length);
+								stream.Write(seperateStream.GetBuffer(), 0, (int)seperateStream.Length);
 								stream.Write(terminatorCharacters, 0, 2);
 							}
 						}
