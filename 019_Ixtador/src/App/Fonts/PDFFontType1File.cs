@@ -736,8 +736,7 @@ namespace App.Fonts
                         }
 
                         PdfDictionaryEntry differencesEntry = (PdfDictionaryEntry)encodingDictionary.ObjectList[StringTable.Get(8830)];
-                        PdfArray differencesArray = (PdfArray)differencesEntry.CurrentPdfObject;
-                        IList<Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject> list = differencesArray.Items;
+                        IList<Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject> list = differencesEntry == null ? new List<Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject>() : ((PdfArray)differencesEntry.CurrentPdfObject).Items;
                         differences = new string[list.Count];
                         for (int i = 0; i < list.Count; i++)
                         {
@@ -758,7 +757,7 @@ namespace App.Fonts
                     }
                 }
 
-                if (pdfObject != null && pdfObject.TypeOfPdfObject != PdfObjectType.IndirectReference)
+                if (pdfObject != null && pdfObject.TypeOfPdfObject != PdfObjectType.IndirectReference && pdfObject.TypeOfPdfObject != PdfObjectType.Dictionary)
                 {
                     string text = pdfObject.ToString();
                     if (text == StringTable.Get(8853))
