@@ -251,14 +251,14 @@ namespace WelveVex.ScanDevice.Base
         /// </param>
         private static void ConvertTimeUnits(LaserParameters laserParameters, float scaleFactor)
         {
-            // The delays are truncated to whole numbers after scaling, so microseconds to seconds
-            // makes 250 become 0.
+            // The integer delays are truncated to whole numbers after scaling, so microseconds to
+            // seconds makes 250 become 0; PipelineDelay is a float and keeps its fractional part.
             laserParameters.JumpDelay = (int)(laserParameters.JumpDelay * scaleFactor);
             laserParameters.LaserOnDelay = (int)(laserParameters.LaserOnDelay * scaleFactor);
             laserParameters.LaserOffDelay = (int)(laserParameters.LaserOffDelay * scaleFactor);
             laserParameters.MarkDelay = (int)(laserParameters.MarkDelay * scaleFactor);
             laserParameters.PolyDelay = (int)(laserParameters.PolyDelay * scaleFactor);
-            laserParameters.PipelineDelay = (int)(laserParameters.PipelineDelay * scaleFactor);
+            laserParameters.PipelineDelay = laserParameters.PipelineDelay * scaleFactor;
         }
 #endregion
 
