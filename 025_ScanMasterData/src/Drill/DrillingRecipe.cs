@@ -760,13 +760,14 @@ namespace ScanMaster.Data.Drill
       {
          // Delays are integers, so the cast drops the fraction. Going from microseconds to seconds
          // (factor 0.000001) turns any delay under 1,000,000 us into 0. Switching back then
-         // multiplies 0, so the original value is lost.
+         // multiplies 0, so the original value is lost. PipelineDelay is a float and keeps its
+         // fractional part.
          laserProperties.JumpDelay = (int)(laserProperties.JumpDelay * scaleFactor);
          laserProperties.LaserOnDelay = (int)(laserProperties.LaserOnDelay * scaleFactor);
          laserProperties.LaserOffDelay = (int)(laserProperties.LaserOffDelay * scaleFactor);
          laserProperties.MarkDelay = (int)(laserProperties.MarkDelay * scaleFactor);
          laserProperties.PolyDelay = (int)(laserProperties.PolyDelay * scaleFactor);
-         laserProperties.PipelineDelay = (int)(laserProperties.PipelineDelay * scaleFactor);
+         laserProperties.PipelineDelay = laserProperties.PipelineDelay * scaleFactor;
       }
       #endregion
 
