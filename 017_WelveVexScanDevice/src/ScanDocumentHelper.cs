@@ -154,6 +154,12 @@ namespace WelveVex.ScanDevice
 				((VectorImage)(object)vectorImage).AddArcText(arcTextShape);
 				break;
 			}
+			case ScanShapeType.GroupShape:
+			{
+				GroupShape groupShape = (GroupShape)shape;
+				vectorImage.AddGroup(groupShape);
+				break;
+			}
 			// Delay, I/O, port and dash-line shapes produce no vector command and are skipped
 			// without error.
 			case ScanShapeType.Delay:
