@@ -33,7 +33,8 @@ namespace Tests.Conversion
             var errors = new ErrorInformationEventArgs();
             ShapeDocument document = Read("569.170,-136.076,0.600000\n23.367,-42.464,0.600000\nEND\n", errors);
 
-            IxtadorDot[] dots = document.LayerList[0].ShapeList.OfType<IxtadorDot>().ToArray();
+            // The dots go to the drill layer the reader adds, not to the document's first layer.
+            IxtadorDot[] dots = document.LayerList[document.LayerList.Count - 1].ShapeList.OfType<IxtadorDot>().ToArray();
             Assert.Equal(2, dots.Length);
             Assert.Equal(569.17f, dots[0].X, 3);
             Assert.Equal(-136.076f, dots[0].Y, 3);
@@ -49,7 +50,7 @@ namespace Tests.Conversion
             ShapeDocument document = Read("1.5,2.5\nG01 X3\n4,5\n", errors);
 
             // The dot before the bad line stays; reading ends at it.
-            Assert.Single(document.LayerList[0].ShapeList.OfType<IxtadorDot>());
+            Assert.Single(document.LayerList[document.LayerList.Count - 1].ShapeList.OfType<IxtadorDot>());
             Assert.Equal(new[] { "An invalid format was found." }, errors.ErrorInformation.ToArray());
         }
 

@@ -5,6 +5,7 @@ using System.Text;
 using System.Xml.Linq;
 using Ixtador.Conversion.Files.Writers;
 using Ixtador.Conversion.Files.Writers.GCode;
+using Ixtador.Conversion.Files.Writers.Logo;
 using Ixtador.Framework;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
@@ -61,6 +62,63 @@ namespace Tests.Conversion
             // The full circle starts at angle 0, (10, 5), and ends there; I and J lead to the centre.
             Assert.Contains("G00 X10 Y5", lines);
             Assert.Contains("G03 X10 Y5 I-5 J0", lines);
+        }
+
+        private sealed class FailingStream : MemoryStream
+        {
+            public override void Write(byte[] buffer, int offset, int count) { throw new IOException("disk full"); }
+        }
+
+        // A write that fails hands the caller's thread back with its own culture.
+        [Fact]
+        public void FailedWriteKeepsTheCallersCulture()
+        {
+            System.Globalization.CultureInfo before = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                Assert.Throws<IOException>(() => new GCodeWriter().Write(new IxtadorShape[] { Line(0, 0, 10, 0) }, new FailingStream(), Unit.Millimeters, 1f));
+                Assert.Equal("de-DE", System.Threading.Thread.CurrentThread.CurrentCulture.Name);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = before;
+            }
+        }
+
+        // A file that cannot be opened ends the asynchronous write at once with the error.
+        [Fact]
+        public void AsyncWriteToAMissingFolderCompletesWithTheError()
+        {
+            string path = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N"), "out.nc");
+            FileWriterAsyncContext context = new GCodeWriter().WriteAsync(new IxtadorShape[] { Line(0, 0, 10, 0) }, path, Unit.Millimeters, 1f);
+
+            Assert.False(context.IsBusy);
+            Assert.IsAssignableFrom<IOException>(context.Error);
+            Assert.False(context.FileWritingSuccess);
+        }
+
+        // With a writing limit, every written step stays within both axis limits.
+        [Fact]
+        public void LogoWriterCutsASteepStepWithinBothLimits()
+        {
+            var writer = new LogoCbnWriter();
+            writer.WriterSettingRequesting += (sender, e) =>
+            {
+                var setting = (LogoWriterSetting)e.WriterSettingInstance;
+                setting.EnableWritingLimit = true;
+                setting.LargestWritingStepXDirection = 10;
+                setting.LargestWritingStepYDirection = 10;
+            };
+            float[] cbn = writer.WriteFloatArray(new IxtadorShape[] { Line(0, 0, 11, 100) }, Unit.Millimeters, 1f);
+
+            var draws = new List<float[]>();
+            for (int i = 0; i < cbn.Length; i += cbn[i] == 42 ? 5 : 3)
+                if (cbn[i] == 41)
+                    draws.Add(new[] { cbn[i + 1], cbn[i + 2] });
+            Assert.NotEmpty(draws);
+            Assert.All(draws, step => Assert.True(System.Math.Abs(step[0]) <= 10.001f && System.Math.Abs(step[1]) <= 10.001f, step[0] + "," + step[1]));
+            Assert.Equal(100f, draws.Sum(step => step[1]), 2);
         }
 
         [Fact]

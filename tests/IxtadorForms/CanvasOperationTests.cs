@@ -186,5 +186,41 @@ namespace Tests.IxtadorForms
             Assert.True(A.CG.B(Line(0, 0, 10, 0), Line(0, 5, 10, 5), new IxtadorPoint(5, 0), new IxtadorPoint(5, 5), 1f, pieces));
             Assert.Equal(new[] { "0,5 4,5 4,0 0,0", "10,0 6,0 6,5 10,5" }, pieces.Select(Points));
         }
+
+        [Fact]
+        public void Bridge_StripWithBothCrossingsInOneCurveSegmentEndsAtTheSecondCrossing()
+        {
+            // A straight cubic from (0,0) to (3,0): the parameter t lies at x = 3t.
+            var curve = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
+            for (int x = 0; x <= 3; x++)
+                curve.ControlPoints.Add(new IxtadorPoint(x, 0));
+            var crossings = new List<BezierParameter> { new BezierParameter(0, 0.25), new BezierParameter(0, 0.75) };
+            var pieces = new List<IxtadorShape>();
+            typeof(A.BF).GetMethod("AddCutStrip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .Invoke(null, new object[] { curve, crossings, pieces });
+
+            Subpath strip = ((IxtadorPath)pieces.Single()).SubpathList.Single();
+            Assert.Equal(2.25f, strip.SubpathEndPoint.X, 3);
+        }
+
+        [Fact]
+        public void Bridge_ClosedCurveCrossedInItsLastAndFirstSegmentsRunsForwardBetweenTheCrossings()
+        {
+            // A closed square of four straight cubics: (0,0) (3,0) (3,3) (0,3) and back to (0,0).
+            var curve = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
+            float[] corners = { 0, 0, 3, 0, 3, 3, 0, 3, 0, 0 };
+            curve.ControlPoints.Add(new IxtadorPoint(0, 0));
+            for (int i = 2; i < corners.Length; i += 2)
+                for (int k = 1; k <= 3; k++)
+                    curve.ControlPoints.Add(new IxtadorPoint(corners[i - 2] + (corners[i] - corners[i - 2]) * k / 3, corners[i - 1] + (corners[i + 1] - corners[i - 1]) * k / 3));
+            object[] args = { curve, new BezierParameter(3, 0.5), new BezierParameter(0, 0.5), true, new IxtadorPoint() };
+            var segments = (List<BezierSubpath>)typeof(A.BF).GetMethod("BuildClosedBezierSegments", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .Invoke(null, args);
+
+            // From (1.5,0) round through (3,0), (3,3) and (0,3) down to (0,1.5), with no step back.
+            Assert.Equal(new[] { "3,0", "3,3", "0,3", "0,1.5" }, segments.Select(s => s.SubpathEndPoint.X + "," + s.SubpathEndPoint.Y));
+            var last = (IxtadorBezierPath)segments.Last().GetShape(new IxtadorPoint(0, 3));
+            Assert.All(last.ControlPoints, p => Assert.InRange(p.Y, 1.5f, 3f));
+        }
     }
 }

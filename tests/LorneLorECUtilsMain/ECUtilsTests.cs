@@ -30,6 +30,18 @@ namespace Tests.LorneLorECUtilsMain
         }
 
         [Fact]
+        public void WritesAnAttributeAtASkipIndexPastTheLastElement()
+        {
+            var utils = new ECUtils();
+            string sysInfo = "<Data type=\"SysInfoData\"><AVer>1.2</AVer></Data>";
+
+            string value;
+            utils.WriteToXML(ref sysInfo, 1, "", "Gain", "db", "3");
+            Assert.True(utils.ReadFromXML(sysInfo, 1, "Gain", "db", out value));
+            Assert.Equal("3", value);
+        }
+
+        [Fact]
         public void RemoteControlSendsCommandsAndReadsAcks()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);

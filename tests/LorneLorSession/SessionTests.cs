@@ -1,9 +1,12 @@
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Net;
 using System.Net.Sockets;
+using LorneLor.CommonLib.General;
 using LorneLor.CommonLib.Protocol;
 using LorneLor.SessionMain;
+using LorneLor.SessionUtils;
 using Xunit;
 
 namespace Tests.LorneLorSession
@@ -61,6 +64,30 @@ namespace Tests.LorneLorSession
             oLogout.Join();
             Assert.Equal("", strData);
             Assert.Equal((uint)cmdError.cmdTimedOut, oSession.getPriorityData("<Data type=\"ServiceData\"><Msg id=\"GetRegisters\"/></Data>", out strData, 1));
+        }
+
+        [Fact]
+        public void RefusesACorrectionTableFileWithoutTableData()
+        {
+            Session oSession = new Session();
+            Assert.Equal(0u, oSession.loginSession("", "127.0.0.1", m_oFixture.Controller.SessionPort, "", "", 10));
+            string strFile = Path.ChangeExtension(Path.GetTempFileName(), ".xml");
+            File.WriteAllText(strFile, "<Data type=\"LensConfigData\"/>");
+            Assert.Equal((uint)ErrorMessage.ERR_XML_ERROR, oSession.sendCorrectionData(1, strFile, 1, 0, 0, 1, 0, 0, 1000, false));
+            Assert.Equal(0u, oSession.logoutSession(10));
+        }
+
+        // A start position past the fraction of the end position, and a calculator that failed once.
+        [Fact]
+        public void ClearingMoveRunsFromItsStartAndRepeats()
+        {
+            float[] afMove = new ClearingMoveCalculator().CalcClearingMoveProfile(1000f, 2f, 90f, 100f);
+            Assert.Equal(90f, afMove[0]);
+            Assert.True(afMove.Max() >= 99f);
+
+            ClearingMoveCalculator oCalc = new ClearingMoveCalculator { MaxIterations = 5 };
+            for (int i = 0; i < 4; i++)
+                Assert.Empty(oCalc.CalcClearingMoveProfile(1000f, 10f, 0f, 100f));
         }
 
         [Fact]

@@ -122,6 +122,203 @@ namespace Tests.ScanDevice
             Assert.Equal(0.01f + (float)Math.PI * 0.1f + 0.1f, CycleTime(half), 3);
         }
 
+        private static GroupShape Group(params ScanShape[] shapes)
+        {
+            var group = new GroupShape();
+            foreach (ScanShape shape in shapes)
+                group.AddShape(shape);
+            return group;
+        }
+
+        [Fact]
+        public void AGroupAwayFromTheOriginIsBoundedByItsMembersOnly()
+        {
+            var box = new BoundingBox();
+            Assert.True(BoundaryHelper.Boundary(Group(new LineShape { StartPoint = new Point3D(10, 10, 0), EndPoint = new Point3D(20, 30, 0) }), box));
+            Assert.Equal(new[] { 10f, 10f, 20f, 30f }, new[] { box.LowerLeftPoint.X, box.LowerLeftPoint.Y, box.UpperRightPoint.X, box.UpperRightPoint.Y });
+        }
+
+        [Fact]
+        public void DrillLaserParametersKeepTheirStoredUnits()
+        {
+            var stream = new MemoryStream();
+            var source = new LaserParameters(DistanceUnit.Inches, AngleUnit.Degrees, TimeUnit.Seconds) { MarkingSpeed = 4 };
+            CommnadSerializationHelper.SerializeLaserParameters(source, new BinaryWriter(stream));
+            stream.Position = 0;
+
+            LaserParameters read = CommnadSerializationHelper.DeserializeLaserParameters(new BinaryReader(stream), 40.04f);
+            Assert.Equal(DistanceUnit.Inches, read.DistanceUnit);
+            Assert.Equal(AngleUnit.Degrees, read.AngleUnit);
+            Assert.Equal(TimeUnit.Seconds, read.TimeUnit);
+            Assert.Equal(4f, read.MarkingSpeed);
+            Assert.Equal(stream.Length, stream.Position);
+        }
+
+        [Fact]
+        public void DynamicTextCommandWithNoMatrixSavesTheIdentity()
+        {
+            // A newly built command has no matrix.
+            var command = new DynamicTextScanCommand { Location = new Point3D(1, 2, 0), DefaultText = "A" };
+            var stream = new MemoryStream();
+            command.Serialize(new BinaryWriter(stream));
+            stream.Position = 0;
+
+            var read = new DynamicTextScanCommand();
+            read.Deserialize(new BinaryReader(stream), 40.04f);
+            Assert.True(read.TransformationMatrix.IsIdentity);
+        }
+
+        [Fact]
+        public void DynamicArcTextCommandWithNoMatrixSavesTheIdentity()
+        {
+            // A newly built command has no matrix.
+            var command = new DynamicArcTextScanCommand { Center = new Point3D(1, 2, 0), DefaultText = "A" };
+            var stream = new MemoryStream();
+            command.Serialize(new BinaryWriter(stream));
+            stream.Position = 0;
+
+            var read = new DynamicArcTextScanCommand();
+            read.Deserialize(new BinaryReader(stream), 40.04f);
+            Assert.True(read.TransformationMatrix.IsIdentity);
+        }
+
+        [Fact]
+        public void LaserVariablePipelineDelayKeepsItsFractionInSeconds()
+        {
+            var variable = new LaserVariable(new LaserParameters { PipelineDelay = 250 });
+            variable.SetTimeUnit(TimeUnit.Seconds);
+            Assert.Equal(0.00025f, variable.PipelineDelay, 6);
+        }
+
+        [Fact]
+        public void LaserParametersPipelineDelayKeepsItsFractionInSeconds()
+        {
+            var parameters = new LaserParameters { PipelineDelay = 250 };
+            parameters.SetTimeUnit(TimeUnit.Seconds);
+            Assert.Equal(0.00025f, parameters.PipelineDelay, 6);
+        }
+
+        [Fact]
+        public void ADynamicTextCloneKeepsItsTagEvaluationTextBoxAndAlignment()
+        {
+            var text = new DynamicTextShape { EvaluateVariableTags = true, TextBoxWidth = 30, TextBoxLocation = new Point3D(1, 2, 0), TextVerticalAlign = TextVerticalAlign.Bottom };
+            var clone = (DynamicTextShape)text.Clone();
+            Assert.True(clone.EvaluateVariableTags);
+            Assert.Equal(30f, clone.TextBoxWidth);
+            Assert.Equal(2f, clone.TextBoxLocation.Y);
+            Assert.Equal(TextVerticalAlign.Bottom, clone.TextVerticalAlign);
+        }
+
+        [Fact]
+        public void ADynamicArcTextCloneKeepsItsTagEvaluation()
+        {
+            Assert.True(((DynamicArcTextShape)new DynamicArcTextShape { EvaluateVariableTags = true }.Clone()).EvaluateVariableTags);
+        }
+
+        [Fact]
+        public void AnEllipseClonesBeforeItsRatioIsSet()
+        {
+            Assert.Equal(0f, ((EllipseShape)new EllipseShape().Clone()).RatioMinorMajor);
+        }
+
+        [Fact]
+        public void AnEllipticalArcClonesBeforeItsRatioIsSet()
+        {
+            Assert.Equal(0f, ((EllipticalArcShape)new EllipticalArcShape().Clone()).RatioMinorMajor);
+        }
+
+        [Fact]
+        public void ARasterImageCloneKeepsItsPulsePeriodAndLeads()
+        {
+            var raster = (RasterImageShape)new RasterImageShape { PulsePeriod = 20, LeadIn = 1.5f, LeadOut = 2.5f, RasterLineOffsetX = 0.25f }.Clone();
+            Assert.Equal(new[] { 20f, 1.5f, 2.5f, 0.25f }, new[] { raster.PulsePeriod, raster.LeadIn, raster.LeadOut, raster.RasterLineOffsetX });
+        }
+
+        private static ScanDocument Reloaded(ScanDocument document)
+        {
+            var stream = new MemoryStream();
+            document.StoreScanDocument(stream);
+            byte[] data = stream.ToArray();
+            var holder = ScanDocument.DeserializeScanShapesAndScanInformation(data);
+            ScanDocument reloaded = new ScanDeviceManager().CreateScanDocumentOffline(DistanceUnit.Millimeters, true);
+            var reader = new BinaryReader(new MemoryStream(data));
+            reader.BaseStream.Seek(holder.ScanDocumentDataStartIndex, SeekOrigin.Begin);
+            reloaded.Deserialize(reader);
+            return reloaded;
+        }
+
+        [Fact]
+        public void AStoredRasterImageKeepsItsLeadPixelsColor()
+        {
+            ScanDocument document = new ScanDeviceManager().CreateScanDocumentOffline(DistanceUnit.Millimeters, true);
+            VectorImage image = document.CreateVectorImage("Raster", DistanceUnit.Millimeters);
+            image.SetLaserProperties(new LaserParameters { MarkingSpeed = 100, JumpSpeed = 1000 });
+            var raster = new RasterImageShape { RawImageData = Enumerable.Repeat((byte)128, 8).ToArray(), Width = 2, Height = 2, DotsPerUnitLengthHorizontal = 1, DotsPerUnitLengthVertical = 1, PixelModulation = PixelModulation.JumpAndFire, LeadPixelsColor = 7 };
+            image.AddRasterImage(raster);
+            ScanDocument reloaded = Reloaded(document);
+            Assert.Equal(7, raster.LeadPixelsColor);
+            var stored = (RasterImageShape)Assert.Single(reloaded.GetVectorImages()).LayerList.SelectMany(l => l.ShapeList).Single();
+            Assert.Equal(7, stored.LeadPixelsColor);
+        }
+
+        [Fact]
+        public void ASpiralClonesBeforeItsOuterRadiusIsSet()
+        {
+            Assert.Equal(0f, ((SpiralShape)new SpiralShape().Clone()).OuterRadius);
+        }
+
+        [Fact]
+        public void AHatchMapHandedBackToItsTextShapeIsKept()
+        {
+            var text = new TextShape();
+            text.AddToMapCharHatchToLaserParams(new Dictionary<int, LaserParameters> { { 1, new LaserParameters { MarkingSpeed = 300 } } });
+            text.AddToMapCharHatchToLaserParams(text.GetMapCharHatchToLaserParams());
+            Assert.Equal(300f, text.GetMapCharHatchToLaserParams()[1].MarkingSpeed);
+        }
+
+        [Fact]
+        public void ALayersGroupIsMarkedAndAGroupInsideAGroupIsRecordedOnce()
+        {
+            var layer = new ScanLayer { LaserParameters = new LaserParameters { MarkingSpeed = 100, JumpSpeed = 1000 } };
+            layer.AddToShapeList(Group(new LineShape { StartPoint = new Point3D(0, 0, 0), EndPoint = new Point3D(10, 0, 0) }));
+            ScanDocument document = new ScanDeviceManager().CreateScanDocumentOffline(DistanceUnit.Millimeters, true);
+            VectorImage image = document.CreateVectorImage("Group", new List<ScanLayer> { layer }, DistanceUnit.Millimeters);
+            Assert.Equal(ScanCommandType.Line, Assert.Single(Commands(image.ScanCommandSets)).ScanCommandType);
+
+            VectorImage nested = document.CreateVectorImage("Nested", DistanceUnit.Millimeters);
+            nested.AddGroup(Group(Group(new LineShape { EndPoint = new Point3D(5, 0, 0) }), new LineShape { EndPoint = new Point3D(0, 5, 0) }));
+            Assert.Single(nested.LayerList.SelectMany(l => l.ShapeList));
+            Assert.Equal(2, Commands(nested.ScanCommandSets).Count());
+        }
+
+        [Fact]
+        public void AnEmptyImageHasNoCycleTime()
+        {
+            ScanDocument document = new ScanDeviceManager().CreateScanDocumentOffline(DistanceUnit.Millimeters, true);
+            document.CreateVectorImage("Empty", DistanceUnit.Millimeters);
+            Assert.Equal(0f, document.GetEstimatedCycleTime());
+        }
+
+        [Fact]
+        public void AReloadedDocumentCountsItsGroupsInTheCycleTime()
+        {
+            var cycleTimes = new List<float>();
+            foreach (bool grouped in new[] { false, true })
+            {
+                ScanDocument document = new ScanDeviceManager().CreateScanDocumentOffline(DistanceUnit.Millimeters, true);
+                VectorImage image = document.CreateVectorImage("Line", DistanceUnit.Millimeters);
+                var line = new LineShape { StartPoint = new Point3D(10, 0, 0), EndPoint = new Point3D(20, 0, 0) };
+                if (grouped)
+                    image.AddGroup(Group(line));
+                else
+                    image.AddLine(line);
+                cycleTimes.Add(Reloaded(document).GetEstimatedCycleTime());
+            }
+
+            Assert.True(cycleTimes[0] > 0);
+            Assert.Equal(cycleTimes[0], cycleTimes[1], 4);
+        }
+
         [Fact]
         public void ConfigurationWithNoDeviceEnabledIsRefused()
         {

@@ -51,5 +51,15 @@ namespace Tests.ScanDeviceEC1000
                 File.Delete(file);
             }
         }
+
+        [Theory]
+        [InlineData(25f)]
+        [InlineData(20f)]
+        public void ASpeedOfTwentyBitsAMicrosecondOrMoreGetsTheFastestSteps(float bitsPerMicrosecond)
+        {
+            var speed = WelveVex.ScanDevice.LightningII.SpeedKeyValue.CalculateOptimizedIntegerValuesForSpeed(bitsPerMicrosecond);
+            Assert.Equal(200, speed.BitsPerStep);
+            Assert.Equal(10, speed.TimeStepInMicrosecond);
+        }
     }
 }

@@ -151,6 +151,60 @@ namespace Tests.ScanDeviceEC1000
             }
         }
 
+        // The document stops its script worker a second after a run ends; a start made within
+        // that second keeps its own worker.
+        [Fact]
+        public void ADocumentStartedAgainRightAfterItsRunEndedStillGetsTheControllersReports()
+        {
+            SMCDevice device = ConnectedDevice();
+            try
+            {
+                ScanDocument document = Plate(device);
+                var received = new System.Collections.Concurrent.BlockingCollection<ScriptMessage>();
+                var statuses = new List<DocumentScanningStatus>();
+                document.ScriptMessageReceived += (sender, e) => received.Add(e.ScriptMessage);
+                document.DocumentScanningStatusChanged += (sender, e) => { lock (statuses) statuses.Add(e.ScanningStatus); };
+                document.StartScanning();
+                SMCRequestTests.Until(() => device.ScanningStatus, status => status == DeviceScanningStatus.Scanning);
+                document.StopScanning();
+                SMCRequestTests.Until(() => { lock (statuses) return statuses.LastOrDefault(); }, status => status == DocumentScanningStatus.NotScanning);
+                document.StartScanning();
+                Thread.Sleep(1500);
+                m_oFixture.Controller.Report("Part 8 marked");
+                Assert.True(received.TryTake(out ScriptMessage message, 5000));
+                Assert.Equal("Part 8 marked", Assert.IsType<WelveVex.ScanDevice.Base.ScriptMessaging.ReportMessage>(message).Text);
+                document.StopScanning();
+                SMCRequestTests.Until(() => device.ScanningStatus, status => status == DeviceScanningStatus.NotScanning);
+            }
+            finally
+            {
+                device.Disconnect();
+            }
+        }
+
+        // The script worker is a foreground thread: it ends a second after the run, even with no
+        // status subscriber, or the program could not exit.
+        [Fact]
+        public void ARunEndsItsScriptWorkerWithNoStatusSubscriber()
+        {
+            SMCDevice device = ConnectedDevice();
+            try
+            {
+                ScanDocument document = Plate(device);
+                document.ScriptMessageReceived += (sender, e) => { };
+                document.StartScanning();
+                var worker = (Thread)typeof(ScanDocument).GetField("scriptEventProcessingThread", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(document);
+                SMCRequestTests.Until(() => device.ScanningStatus, status => status == DeviceScanningStatus.Scanning);
+                document.StopScanning();
+                SMCRequestTests.Until(() => device.ScanningStatus, status => status == DeviceScanningStatus.NotScanning);
+                Assert.True(worker.Join(5000));
+            }
+            finally
+            {
+                device.Disconnect();
+            }
+        }
+
         // ImageMagick's native library does not load beside Mono's GDI+ here, so the image is its
         // raw pixels: 8 x 6, grey, one dot a millimetre, scanned row by row.
         [Fact]
@@ -177,6 +231,43 @@ namespace Tests.ScanDeviceEC1000
                 byte[] raster = Assert.Single(Segments(job), s => s.Key == 2).Value;
                 Assert.Equal(0xD005, BitConverter.ToInt32(raster, 0));
                 Assert.Equal(6, Enumerable.Range(0, raster.Length - 3).Count(i => BitConverter.ToInt32(raster, i) == 0xD107));
+            }
+            finally
+            {
+                device.Disconnect();
+            }
+        }
+
+        // The before-line call (0xD006) sits before the same scanned line whichever end the scan
+        // starts from.
+        [Fact]
+        public void ARasterImageScannedBottomToTopCallsTheLineFunctionAsTopToBottomDoes()
+        {
+            SMCDevice device = ConnectedDevice();
+            try
+            {
+                Func<RasterScanningDirection, int> linesBeforeCall = direction =>
+                {
+                    while (m_oFixture.Controller.Jobs.TryDequeue(out _)) { }
+                    var document = new ScanDocument(device, DistanceUnit.Millimeters);
+                    VectorImage image = document.CreateVectorImage("Raster", DistanceUnit.Millimeters);
+                    image.SetLaserProperties(new LaserParameters { MarkingSpeed = 100, JumpSpeed = 1000, RepeatCount = 1 });
+                    image.AddRasterImage(new RasterImageShape
+                    {
+                        RawImageData = Enumerable.Repeat(new byte[] { 128, 0 }, 48).SelectMany(pixel => pixel).ToArray(),
+                        Width = 8, Height = 6, DotsPerUnitLengthHorizontal = 1, DotsPerUnitLengthVertical = 1,
+                        PixelModulation = PixelModulation.JumpAndFire, RasterScanningDirection = direction,
+                    });
+                    document.StartScanning();
+                    byte[] job = null;
+                    for (int i = 0; i < 50 && !m_oFixture.Controller.Jobs.TryDequeue(out job); i++)
+                        Thread.Sleep(100);
+                    byte[] raster = Assert.Single(Segments(job), s => s.Key == 2).Value;
+                    int call = Enumerable.Range(0, raster.Length - 3).First(i => BitConverter.ToInt32(raster, i) == 0xD006);
+                    return Enumerable.Range(0, call).Count(i => BitConverter.ToInt32(raster, i) == 0xD107);
+                };
+
+                Assert.Equal(linesBeforeCall(RasterScanningDirection.TopToBottom), linesBeforeCall(RasterScanningDirection.BottomToTop));
             }
             finally
             {

@@ -164,6 +164,28 @@ namespace Tests.ScriptAssistant
         }
 
         [Fact]
+        public void PropertyOfAnUnknownObjectGetsTheFailureReply()
+        {
+            using (var client = Connect())
+            {
+                int id = (int)Call(client, 0, "NewDllReader")[1];
+                Assert.Equal(new object[] { 2, "Object 99999 does not exist" }, Call(client, id, "GetProperty", 99999, "Length", 6));
+            }
+        }
+
+        [Fact]
+        public void EventArgumentsAreReadBackAsWritten()
+        {
+            var stream = new MemoryStream();
+            var sent = new MethodInvocationMessage { TargetObjectId = 3, MethodName = "changed", Args = new object[] { "text", 2.5m, 4 } };
+            sent.Serialize(new BinaryWriter(stream));
+            stream.Position = 0;
+            var read = new MethodInvocationMessage();
+            read.Deserialize(new BinaryReader(stream));
+            Assert.Equal(new object[] { "text", 2.5m, 4 }, read.Args);
+        }
+
+        [Fact]
         public void UnknownMethodGetsTheFailureReply()
         {
             Assert.Equal(new object[] { 2, "Object 0 has no method Explode" }, Call(0, "Explode"));
