@@ -62,13 +62,12 @@ namespace App.Fonts
 		}
 
 		/// <summary>
-		/// The setter stores vertexCount, but the getter returns lineCount, which nothing shown
-		/// assigns.
+		/// The setter and the getter both use vertexCount.
 		/// </summary>
 		public int Segments
 		{
 			set { vertexCount = value; }
-			get { return lineCount; }
+			get { return vertexCount; }
 		}
 
 		/// <summary>
@@ -84,9 +83,9 @@ namespace App.Fonts
 		{
 			get
 			{
-				// Built lazily on first read; an empty result causes a rebuild on every read, and
-				// that rebuild appends to both polylines.
-				if ( shapePolygon.Vertices.Count == 0 )
+				// Built lazily on first read; a rebuild happens only while both polylines are
+				// still empty.
+				if ( shapePolygon.Vertices.Count == 0 && shapePolyLine.Vertices.Count == 0 )
 				{
 					//MLINE to Polygon  -- or rather is two Polyline is built -- one OuterPolyline and InnerPolyline..
 					// The write up in DXF defines them to as not Outer/Inner but as Element for each.
@@ -142,8 +141,7 @@ namespace App.Fonts
 							 Math.Cos( alpha1 );
 						y1 = mline.Vertices[indexVertex - 1].OriginY + mline.Vertices[indexVertex - 1].Distances[indexElement] *
 							 Math.Sin( alpha1 );
-						z1 = mline.Vertices[indexVertex - 1].OriginZ + mline.Vertices[indexVertex - 1].Distances[indexElement] *
-							 Math.Atan( alpha1 );
+						z1 = mline.Vertices[indexVertex - 1].OriginZ;
 
 						point1.X = ( float ) x1;
 						point1.Y = ( float ) y1;
@@ -153,8 +151,7 @@ namespace App.Fonts
 							 Math.Cos( alpha2 );
 						y2 = mline.Vertices[indexVertex].OriginY + mline.Vertices[indexVertex].Distances[indexElement] *
 							 Math.Sin( alpha2 );
-						z2 = mline.Vertices[indexVertex].OriginZ + mline.Vertices[indexVertex].Distances[indexElement] *
-							 Math.Atan( alpha1 );
+						z2 = mline.Vertices[indexVertex].OriginZ;
 
 						point2.X = ( float ) x2;
 						point2.Y = ( float ) y2;
@@ -198,7 +195,7 @@ namespace App.Fonts
 				throw;
 			}
 
-			// Segments reads lineCount, so closure depends on that field being 3.
+			// Segments reads vertexCount, so closure depends on that field being 3.
 			if ( this.Segments == 3 ) //Closed
 			{
 				shapePolygon.Closed = true;

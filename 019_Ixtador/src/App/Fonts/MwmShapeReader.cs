@@ -67,6 +67,7 @@ namespace App.Fonts
         private const int TextAlignBaseline = 24;
 
         private const int ExtTextOutClipped = 4;
+        private const int ExtTextOutOpaque = 2;
 
         private ShapeDocument mvarTargetShapeDocument = null;                    //!< Class member variable - document where we place the graphics inside mwm file.
         private IxtadorPoint mvarCurPos = new IxtadorPoint();                            //!< Class member variable - current point used to remember the coordinate of current point.
@@ -191,16 +192,16 @@ namespace App.Fonts
                     IxtadorShape aGraphicObject1 = this.InterpretMWMFunctions(aGraphicObject);
                     if (aGraphicObject1 != null)
                     {
-                        // The window and viewport offset is applied before scaling, so it is
+                        if (this.mvarXScale != 1 || this.mvarYScale != 1)
+                        {
+                            aGraphicObject1.Scale(this.mvarXScale, this.mvarYScale);
+                        }
+                        // The window and viewport offset is applied after scaling, since it is
                         // measured in the scaled target units, not in file units.
                         if (this.mvarRelativeXMove != 0 || this.mvarRelativeYMove != 0)
                         {
                             aGraphicObject1.Move(this.mvarRelativeXMove, this.mvarRelativeYMove);
                         }                        
-                        if (this.mvarXScale != 1 || this.mvarYScale != 1)
-                        {
-                            aGraphicObject1.Scale(this.mvarXScale, this.mvarYScale);
-                        }
                         // Thickness is set to 0 after the shape is built, which overrides the pen
                         // width the record handler assigned.
                         aGraphicObject1.Thickness = 0;
@@ -500,6 +501,7 @@ namespace App.Fonts
             if ((aBrushStyle & 1) == 1)
             {
                 this.mvarIsHollowBrush = true;
+                this.mvarFilledPolygon = false;
             }
             else
             {
@@ -849,15 +851,16 @@ namespace App.Fonts
                 {
                     aMinorLength = Math.Abs(aRight - aArc.CenterPoint.X);
                     aMajorLength = Math.Abs(aBottom - aArc.CenterPoint.Y);
+                    aArc.AxisAngle = (float)(Math.PI / 2);
                 }
                 aArc.MajorLength = aMajorLength;
                 aArc.RatioMinorMajor = aMinorLength / aMajorLength;
-                float anAngle1 = (float)Math.Atan2(aStartPoint.Y - aArc.CenterPoint.Y, aStartPoint.X - aArc.CenterPoint.X);
+                float anAngle1 = (float)Math.Atan2(aStartPoint.Y - aArc.CenterPoint.Y, aStartPoint.X - aArc.CenterPoint.X) - aArc.AxisAngle;
                 anAngle1 = anAngle1 < 0 ? (float)(2 * Math.PI) + anAngle1 : anAngle1;
                 // Angles on an ellipse are mapped through the axis ratio, so the arc ends still
                 // meet the rays toward the stored points.
                 aArc.StartAngle = AngleMapping(anAngle1, aArc.RatioMinorMajor);
-                float anAngle2 = (float)Math.Atan2(aEndPoint.Y - aArc.CenterPoint.Y, aEndPoint.X - aArc.CenterPoint.X);
+                float anAngle2 = (float)Math.Atan2(aEndPoint.Y - aArc.CenterPoint.Y, aEndPoint.X - aArc.CenterPoint.X) - aArc.AxisAngle;
                 anAngle2 = anAngle2 < 0 ? (float)(2 * Math.PI) + anAngle2 : anAngle2;
                 aArc.SweepAngle = AngleMapping(anAngle2, aArc.RatioMinorMajor) - aArc.StartAngle;
                 if (aArc.SweepAngle < 0)
@@ -913,6 +916,7 @@ namespace App.Fonts
                 {
                     aMinorLength = Math.Abs(aRight - aArc.CenterPoint.X);
                     aMajorLength = Math.Abs(aArc.CenterPoint.Y - aTop);
+                    aArc.AxisAngle = (float)(Math.PI / 2);
                 }
                 aArc.MajorLength = aMajorLength;
                 aArc.RatioMinorMajor = aMinorLength / aMajorLength;
@@ -1156,8 +1160,8 @@ namespace App.Fonts
             IxtadorText aText = (IxtadorText)aObject;
             int aLengthString = ConvertByteValueToInt(src, 6, 2);
             aLengthOfString = Math.Abs(aLengthString);
-            // The options word decides where the string starts, because a clipped record carries
-            // an extra 8-byte rectangle before it.
+            // The options word decides where the string starts, because a clipped or opaque record
+            // carries an extra 8-byte rectangle before it.
             int aLength1 = ConvertByteValueToInt(src, 8, 2);
             aLengthStringFinalPosition = GetNumberOfCharacters(aLength1);
 
@@ -1619,10 +1623,10 @@ namespace App.Fonts
         private static int GetNumberOfCharacters(int aNumber)
         {
             int aStringWidth;
-            if ((aNumber & ExtTextOutClipped) == ExtTextOutClipped)
+            if ((aNumber & (ExtTextOutClipped | ExtTextOutOpaque)) != 0)
             {
-                // A clipped ExtTextOut carries a rectangle, so the string starts at 18. Otherwise
-                // it starts at 10.
+                // A clipped or opaque ExtTextOut carries a rectangle, so the string starts at 18.
+                // Otherwise it starts at 10.
                 aStringWidth = 18;
             }
             else
@@ -1729,8 +1733,8 @@ namespace App.Fonts
         /// <param name="aCreatePenIndirectAndBNBrushIndirect">the graphic object to be inserted into documents element list.</param>
         private void InsertIntoGraphicObjectList(GraphicObject aCreatePenIndirectAndBNBrushIndirect)
         {
-            // Queued indices past the end of the table are dropped. Inserting at an index equal to
-            // Count is allowed, and it appends.
+            // Queued indices past the end of the table are dropped. An index equal to Count is
+            // allowed, and it appends.
             while (this.mvarObjectIndextobedeleted.Count > 0
                 && (this.mvarObjectIndextobedeleted[0] < 0 || this.mvarObjectIndextobedeleted[0] > this.mvarTargetGraphicObjectList.Count))
             {
@@ -1738,9 +1742,17 @@ namespace App.Fonts
             }
             if (this.mvarObjectIndextobedeleted.Count > 0)
             {
-                // Insert shifts every later slot up by one, so indices that SelectObject reads
-                // later point one place further on.
-                this.mvarTargetGraphicObjectList.Insert(this.mvarObjectIndextobedeleted[0], aCreatePenIndirectAndBNBrushIndirect);
+                // The new object replaces the entry in the freed slot, so later slots keep their
+                // indices.
+                int aSlot = this.mvarObjectIndextobedeleted[0];
+                if (aSlot < this.mvarTargetGraphicObjectList.Count)
+                {
+                    this.mvarTargetGraphicObjectList[aSlot] = aCreatePenIndirectAndBNBrushIndirect;
+                }
+                else
+                {
+                    this.mvarTargetGraphicObjectList.Add(aCreatePenIndirectAndBNBrushIndirect);
+                }
                 this.mvarObjectIndextobedeleted.RemoveAt(0);
             }
             else

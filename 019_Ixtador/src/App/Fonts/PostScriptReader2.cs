@@ -344,6 +344,24 @@ namespace App.Fonts
         }
 
         /// <summary>
+        /// Deletes a device context.
+        /// </summary>
+        /// <param name="hdc">Device context handle.</param>
+        /// <returns>True when the device context was deleted.</returns>
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteDC(IntPtr hdc);
+
+        /// <summary>
+        /// Deletes a GDI object.
+        /// </summary>
+        /// <param name="hObject">GDI object handle.</param>
+        /// <returns>True when the object was deleted.</returns>
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
+
+        /// <summary>
         /// Parses an integer value.
         /// </summary>
         /// <param name="value">Text to parse.</param>
@@ -554,10 +572,10 @@ namespace App.Fonts
             {
                 string remainingText;
                 string code;
-                string decodedText = string.Empty;
+                string decodedText = textStyle.Text.Substring(0, escapeIndex);
                 int characterCode = 0;
-                // Decoding starts after the first escape, so any text before it is discarded. Each
-                // escape-separated piece becomes at most one character.
+                // Text before the first escape is kept. Each escape-separated piece becomes at most
+                // one character followed by the plain text after its code.
                 remainingText = textStyle.Text.Substring(escapeIndex + 1);
                 while (remainingText.Length != 0)
                 {
@@ -570,6 +588,13 @@ namespace App.Fonts
                     {
                         code = remainingText;
                     }
+                    int digits = 0;
+                    while (digits < code.Length && digits < 3 && code[digits] >= '0' && code[digits] <= '7')
+                    {
+                        digits++;
+                    }
+                    string plainText = code.Substring(digits);
+                    code = code.Substring(0, digits);
 
                     // A two-digit code is padded with a fixed prefix to three characters. Codes of
                     // any other length are dropped.
@@ -587,6 +612,7 @@ namespace App.Fonts
                             decodedText = string.Concat(decodedText, (char)characterCode);
                         }
                     }
+                    decodedText = string.Concat(decodedText, plainText);
 
                     if (escapeIndex == -1)
                     {
@@ -946,6 +972,9 @@ namespace App.Fonts
 
                 Marshal.FreeHGlobal(pMemoryBlock);
             }
+
+            DeleteDC(hdc);
+            DeleteObject(hFont);
         }
 
         /// <summary>
@@ -2740,6 +2769,7 @@ namespace App.Fonts
                             // That text is filled in OnAfterPostProcessedData from the saved
                             // characters and styles.
                             text = this.AddUnprocessedText(characters, pendingStyles);
+                            lineStartIndex = i;
                             pendingStyles.Clear();
                             characters.Clear();
                             shapes.Add(text);
