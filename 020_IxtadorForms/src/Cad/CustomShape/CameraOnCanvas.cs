@@ -391,12 +391,16 @@ namespace Ixtador.Forms.Cad.CustomShape
             }
             else
             {
-                // The output buffer is allocated once, from the first frame's size. Later frames
-                // are assumed to have the same Stride and FrameHeight, so a larger frame would
-                // write past the buffer.
-                if (this.FrameData == null)
+                // The output buffer is allocated from the first frame's size, and allocated again
+                // whenever a frame arrives with a different Stride or FrameHeight.
+                if (this.FrameData == null || this.FrameData.Stride != data.Stride || this.FrameData.FrameHeight != data.FrameHeight)
                 {
-                    // First time this method has been run. Fill in all values.
+                    if (this.FrameData != null)
+                    {
+                        Marshal.FreeHGlobal(this.FrameData.Buffer);
+                    }
+
+                    // First frame, or the frame size changed. Fill in all values.
                     this.FrameData = new VideoFrameData();
                     this.FrameData.BitCount = 24;
                     // The output is always 24-bit, 3 bytes per pixel, whatever the source bit
@@ -413,10 +417,10 @@ namespace Ixtador.Forms.Cad.CustomShape
                     // each channel RGB.
                     byte* sourcePointer = (byte*)(data.Buffer.ToPointer());
                     byte* destinationPointer = (byte*)(this.FrameData.Buffer.ToPointer());
-                    // Source row length in bytes. The destination rows are indexed with the same
-                    // row offset, so they get the same spacing even when the source is 32-bit.
+                    // Source row length in bytes. The destination rows are 3 bytes per pixel and
+                    // use their own row offset.
                     int sourceStride = data.Stride * data.BitCount / 8;
-                    for (int strideCount = 0; strideCount < data.FrameHeight * sourceStride; strideCount += sourceStride)
+                    for (int strideCount = 0, destinationRow = 0; strideCount < data.FrameHeight * sourceStride; strideCount += sourceStride, destinationRow += data.Stride * 3)
                     {
                         for (int bitCount = 0, destinationBitCount = 0; bitCount < sourceStride; bitCount += data.BitCount / 8, destinationBitCount += 3)
                         {
@@ -424,9 +428,9 @@ namespace Ixtador.Forms.Cad.CustomShape
                             // the bytes 100, 200, 50 give 30 + 118 + 5.5 = 153.5, which is
                             // truncated to 153.
                             byte avgIntensity = (byte)(0.3f * sourcePointer[strideCount + bitCount] + 0.59f * sourcePointer[strideCount + bitCount + 1] + 0.11f * sourcePointer[strideCount + bitCount + 2]);
-                            destinationPointer[strideCount + destinationBitCount] = avgIntensity;
-                            destinationPointer[strideCount + destinationBitCount + 1] = avgIntensity;
-                            destinationPointer[strideCount + destinationBitCount + 2] = avgIntensity;
+                            destinationPointer[destinationRow + destinationBitCount] = avgIntensity;
+                            destinationPointer[destinationRow + destinationBitCount + 1] = avgIntensity;
+                            destinationPointer[destinationRow + destinationBitCount + 2] = avgIntensity;
                         }
                     }
                 }
@@ -436,15 +440,15 @@ namespace Ixtador.Forms.Cad.CustomShape
                     byte* sourcePointer = (byte*)(data.Buffer.ToPointer());
                     byte* destinationPointer = (byte*)(this.FrameData.Buffer.ToPointer());
                     int sourceStride = data.Stride * data.BitCount / 8;
-                    for (int strideCount = 0; strideCount < data.FrameHeight * sourceStride; strideCount += sourceStride)
+                    for (int strideCount = 0, destinationRow = 0; strideCount < data.FrameHeight * sourceStride; strideCount += sourceStride, destinationRow += data.Stride * 3)
                     {
                         // Copies the first three bytes of each source pixel, dropping the fourth
                         // byte of 32-bit input.
                         for (int bitCount = 0, destinationBitCount = 0; bitCount < sourceStride; bitCount += data.BitCount / 8, destinationBitCount += 3)
                         {
-                            destinationPointer[strideCount + destinationBitCount] = sourcePointer[strideCount + bitCount];
-                            destinationPointer[strideCount + destinationBitCount + 1] = sourcePointer[strideCount + bitCount + 1];
-                            destinationPointer[strideCount + destinationBitCount + 2] = sourcePointer[strideCount + bitCount + 2];
+                            destinationPointer[destinationRow + destinationBitCount] = sourcePointer[strideCount + bitCount];
+                            destinationPointer[destinationRow + destinationBitCount + 1] = sourcePointer[strideCount + bitCount + 1];
+                            destinationPointer[destinationRow + destinationBitCount + 2] = sourcePointer[strideCount + bitCount + 2];
                         }
                     }
                 }
@@ -741,6 +745,11 @@ namespace Ixtador.Forms.Cad.CustomShape
             {
                 var messageBoxOptions = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? System.Windows.Forms.MessageBoxOptions.RtlReading | System.Windows.Forms.MessageBoxOptions.RightAlign : 0;
                 System.Windows.Forms.DialogResult res = System.Windows.Forms.MessageBox.Show((Language.Instance().TeldenoMessage(54624) + ce.Message), Language.Instance().TeldenoMessage(3644), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error, System.Windows.Forms.MessageBoxDefaultButton.Button1, messageBoxOptions);
+            }
+            catch (CameraException ce)
+            {
+                var messageBoxOptions = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? System.Windows.Forms.MessageBoxOptions.RtlReading | System.Windows.Forms.MessageBoxOptions.RightAlign : 0;
+                System.Windows.Forms.DialogResult res = System.Windows.Forms.MessageBox.Show(string.Format(CultureInfo.CurrentCulture, Language.Instance().TeldenoMessage(27661), ce.Message), Language.Instance().TeldenoMessage(3644), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error, System.Windows.Forms.MessageBoxDefaultButton.Button1, messageBoxOptions);
             }
         }
 
