@@ -27,9 +27,9 @@ namespace Ixtador.Forms.Cad.CustomShape
             // 1 and j + 1 lookups inside the array.
             int rowUpperBounds = grid.GetUpperBound(0);
             int columnUpperBounds = grid.GetUpperBound(1);
-            for (int i = 0; i < rowUpperBounds - 1; i++)
+            for (int i = 0; i < rowUpperBounds; i++)
             {
-                for (int j = 0; j < columnUpperBounds - 1; j++)
+                for (int j = 0; j < columnUpperBounds; j++)
                 {
                     p1.X = grid[i, j].X;
                     p1.Y = grid[i, j].Y;
