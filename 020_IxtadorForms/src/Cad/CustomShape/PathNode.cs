@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using Ixtador.Framework.Shapes;
 
 namespace Ixtador.Forms.Cad.CustomShape
@@ -77,9 +78,9 @@ namespace Ixtador.Forms.Cad.CustomShape
         /// <returns>A 32-bit signed integer hash code.</returns>
         public override int GetHashCode()
         {
-            // The hash comes from this object's identity, not from Node. Two PathNodes that Equals
-            // calls equal can therefore hash differently.
-            return base.GetHashCode();
+            // The hash comes from the identity of Node, matching Equals, so two PathNodes that
+            // Equals calls equal hash alike.
+            return RuntimeHelpers.GetHashCode(this.Node);
         }
 
         /// <summary>
