@@ -66,23 +66,23 @@ namespace Ixtador.Forms.Cad.CustomShape
                 HalfEdge pwE = HalfEdge.CreateHalfEdge();
                 HalfEdge selOppE = _selectedEdge.OppositeEdge;
 
-                // Both new half edges start at the new vertex. newE is linked in just before the
-                // selected edge in its face, and pwE just before the opposite edge in the other
+                // Both new half edges start at the new vertex. newE is linked in just after the
+                // selected edge in its face, and pwE just after the opposite edge in the other
                 // face, so each face loop gains one edge.
                 newV.IncidentEdge = newE;
-                HalfEdge hop = _selectedEdge.PrevEdge;
-                hop.NextEdge = newE;
-                newE.PrevEdge = hop;
-                newE.NextEdge = _selectedEdge;
-                _selectedEdge.PrevEdge = newE;
+                HalfEdge hop = _selectedEdge.NextEdge;
+                hop.PrevEdge = newE;
+                newE.NextEdge = hop;
+                newE.PrevEdge = _selectedEdge;
+                _selectedEdge.NextEdge = newE;
                 newE.OppositeEdge = selOppE;
                 newE.OriginVertex = newV;
                 newE.Face = _selectedEdge.Face;
-                hop = selOppE.PrevEdge;
-                hop.NextEdge = pwE;
-                pwE.PrevEdge = hop;
-                pwE.NextEdge = selOppE;
-                selOppE.PrevEdge = pwE;
+                hop = selOppE.NextEdge;
+                hop.PrevEdge = pwE;
+                pwE.NextEdge = hop;
+                pwE.PrevEdge = selOppE;
+                selOppE.NextEdge = pwE;
                 pwE.OppositeEdge = _selectedEdge;
                 pwE.OriginVertex = newV;
                 pwE.Face = selOppE.Face;
@@ -159,8 +159,8 @@ namespace Ixtador.Forms.Cad.CustomShape
                         endHe.NextEdge.PrevEdge = _selectedEdge.PrevEdge;
                         // Each end vertex gets an incident edge that survives, since the old one
                         // may be one of the two removed edges.
-                        _selectedEdge.OriginVertex.IncidentEdge = endHe.PrevEdge;
-                        endHe.OriginVertex.IncidentEdge = _selectedEdge.PrevEdge;
+                        _selectedEdge.OriginVertex.IncidentEdge = endHe.NextEdge;
+                        endHe.OriginVertex.IncidentEdge = _selectedEdge.NextEdge;
 
                         heS.HalfEdges.Remove(_selectedEdge);
                         heS.HalfEdges.Remove(endHe);
@@ -238,7 +238,7 @@ namespace Ixtador.Forms.Cad.CustomShape
             // Face 0 carries the handle for moving the whole shape. DrawFoo draws the handle at
             // this same center.
             var h = GetFaceCenter(_polyMesh.HalfEdgeStructure.Faces[0]);
-            var bounds = new RectangleF(h.X - tolerance, h.X + tolerance, h.Y - tolerance, h.Y + tolerance);
+            var bounds = new RectangleF(h.X - tolerance, h.Y - tolerance, 2 * tolerance, 2 * tolerance);
             if (bounds.Contains(point))
                 return true;
             return false;
@@ -547,22 +547,22 @@ namespace Ixtador.Forms.Cad.CustomShape
                                 hay = he;
                             he = he.NextEdge;
                         } while (he != face.InnerHalfEdge);
-                        // The face keeps hax as its inner edge, so it stays on the hax → newE side
+                        // The face keeps hax as its inner edge, so it stays on the newE → hax side
                         // of the split.
                         face.InnerHalfEdge = hax;
-                        // The successors are saved before hax and hay are relinked. After this the
-                        // face runs hax → newE → old successor of hay, and hay → pwE → old
-                        // successor of hax.
-                        newE.NextEdge = (hay.NextEdge);
-                        pwE.NextEdge = (hax.NextEdge);
+                        // The predecessors are saved before hax and hay are relinked. After this the
+                        // face runs old predecessor of hay → newE → hax, and old predecessor of
+                        // hax → pwE → hay.
+                        newE.PrevEdge = (hay.PrevEdge);
+                        pwE.PrevEdge = (hax.PrevEdge);
                         newE.Face = (hax.Face);
 
-                        hax.NextEdge = newE;
-                        newE.PrevEdge = hax;
-                        hay.NextEdge = pwE;
-                        pwE.PrevEdge = hay;
-                        newE.NextEdge.PrevEdge = newE;
-                        pwE.NextEdge.PrevEdge = pwE;
+                        newE.NextEdge = hax;
+                        pwE.NextEdge = hay;
+                        newE.PrevEdge.NextEdge = newE;
+                        pwE.PrevEdge.NextEdge = pwE;
+                        hax.PrevEdge = newE;
+                        hay.PrevEdge = pwE;
 
                         //new face
                         face = HEFace.CreateHEFace();
@@ -593,8 +593,8 @@ namespace Ixtador.Forms.Cad.CustomShape
         {
             HalfEdgeStructure heS = _polyMesh.HalfEdgeStructure;
 
-            // Every face that holds both vertices is tried. SplitFace does its own crossing check
-            // and stops after one split.
+            // The first face that holds both vertices starts one SplitFace call, which tries
+            // every face with its own crossing check and stops after one split.
             for (int j = 0; j < heS.Faces.Count; j++)
             {
                 var face = heS.Faces[j];
@@ -605,6 +605,7 @@ namespace Ixtador.Forms.Cad.CustomShape
                         var v = _joinP2;
                         SplitFace(_selectedVertex, v);
                         _modef = EditMode.Idle;
+                        break;
                     }
                 }
             }
