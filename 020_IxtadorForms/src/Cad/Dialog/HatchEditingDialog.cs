@@ -433,6 +433,7 @@ namespace Ixtador.Forms.Cad.Dialog
                 {
                     m_hatchList.SelectedNode = m_hatchList.Nodes[m_hatchList.Nodes.Count - 1];
                     m_showingPattern = (HatchPattern)m_hatchList.SelectedNode.Tag;
+                    InitUIPatternParams();
                 }
                 else
                 {
