@@ -527,8 +527,9 @@ namespace Ixtador.Forms.Cad.Dialog
                                                       options);
             }
 
-            // Clearing the OK button's DialogResult keeps the form open after this click; closing
-            // is left to the caller that handles ValuesEntered or to CloseForm.
+            // Clearing the form's and the OK button's DialogResult keeps the form open after this
+            // click; closing is left to the caller that handles ValuesEntered or to CloseForm.
+            this.DialogResult = DialogResult.None;
             this.buttonOk.DialogResult = DialogResult.None; //defalt를 닫는건 client에서 하기로 약속..
         }
 
