@@ -125,6 +125,7 @@ namespace Ixtador.Forms.Cad.Dialog
             set
             {
                 jointolerance = value;
+                m_nudJoinTolerance.Value = value;
             }
         }
 
@@ -182,6 +183,18 @@ namespace Ixtador.Forms.Cad.Dialog
             set
             {
                 m_closingOption = value;
+                if (value == ClosingOption.NUMERIC_ROBUST)
+                {
+                    m_radioButtonNumericalRobust.Checked = true;
+                }
+                else if (value == ClosingOption.GEOMETRIC_ROBUST)
+                {
+                    m_radioButtonGeometricRobust.Checked = true;
+                }
+                else if (value == ClosingOption.NUMERIC_QUICK)
+                {
+                    m_radioButtonNumericalQuick.Checked = true;
+                }
             }
         }
 
