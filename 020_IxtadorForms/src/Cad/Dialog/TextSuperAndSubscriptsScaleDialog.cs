@@ -14,6 +14,8 @@ public partial class TextSuperAndSubscriptsScaleDialog : Form
     float subscriptScaleFactor;
     float superscriptOffset;
     float subscriptOffset;
+    float shownSuperscriptScaleFactor;
+    float shownSubscriptScaleFactor;
     #endregion
 
     #region Construction
@@ -142,8 +144,17 @@ public partial class TextSuperAndSubscriptsScaleDialog : Form
     private void OnCancelButtonClick(object sender, System.EventArgs e)
     {
         // buttonCancel already returns DialogResult.Cancel; Close only ends the dialog.
+        this.SuperscriptScaleFactor = shownSuperscriptScaleFactor;
+        this.SubscriptScaleFactor = shownSubscriptScaleFactor;
         this.Close();
     } // end OnCancelButtonClick()
+
+    protected override void OnLoad(EventArgs e)
+    {
+        shownSuperscriptScaleFactor = this.SuperscriptScaleFactor;
+        shownSubscriptScaleFactor = this.SubscriptScaleFactor;
+        base.OnLoad(e);
+    }
 
     private void OnDimStyleInfo_FieldTextKeyPressPlusDot(object sender, EventArgs e)
     {
