@@ -1487,9 +1487,12 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 throw new ArgumentNullException(StringTable.Get(14097));
             }
-            // Reset on every mouse-down. The idle branch below replaces it with the current end
-            // point, which start-angle edits use.
-            referenceEndPoint = new IxtadorPoint();
+            // Reset on mouse-down unless an angle prompt is active. The idle branch below replaces
+            // it with the current end point, which start-angle edits use.
+            if (state != EditState.StartAngle && state != EditState.EndAngle)
+            {
+                referenceEndPoint = new IxtadorPoint();
+            }
             // While an angle prompt is active, that prompt handles the click. This method only
             // marks the event as handled.
             if (state == EditState.StartAngle || state == EditState.EndAngle)
