@@ -646,8 +646,15 @@ namespace Ixtador.Forms.Cad.Edit
                     * (ptpt.Y - ptrot.Y) + ptvr.X;
             }
 
-            logo.Width  = logo.Width  * ((ptpt.X - ptvr.X)  / (ptrot.X - ptvr.X));
-            logo.Height = logo.Height * ((ptpt.Y - ptrot.Y) / (ptvr.Y  - ptrot.Y));
+            if (logo.Width != 0)
+            {
+                logo.Width  = logo.Width  * ((ptpt.X - ptvr.X)  / (ptrot.X - ptvr.X));
+            }
+
+            if (logo.Height != 0)
+            {
+                logo.Height = logo.Height * ((ptpt.Y - ptrot.Y) / (ptvr.Y  - ptrot.Y));
+            }
 
             ptvr.Y = ptvr.Y + ptpt.Y;
             ptrot.X = ptrot.X + ptpt.X;
@@ -1356,7 +1363,7 @@ namespace Ixtador.Forms.Cad.Edit
                 // its height from the width instead.
                 if (0 != logo.Height)
                 {
-                    if (0 < fRatioX)
+                    if (0 < fRatioX && 0 != fRatioY)
                     {
                         var fWidth = Math.Abs(fRatioX / fRatioY * logo.Height);
                         // Keeps the sign of a mirrored width and changes only its magnitude.
@@ -1371,14 +1378,14 @@ namespace Ixtador.Forms.Cad.Edit
                     }
                     else
                     {
-                        // A non-positive original width collapses the logo to a line rather than
-                        // dividing by it.
+                        // A non-positive original width, or a zero original height, collapses the
+                        // logo to a line rather than dividing by it.
                         logo.Width = 0;
                     }
                 }
                 else if (0 != logo.Width)
                 {
-                    if (0 < fRatioY)
+                    if (0 < fRatioY && 0 != fRatioX)
                     {
                         var fHeight = Math.Abs(fRatioY / fRatioX * logo.Width);
                         if (0 <= logo.Height)
