@@ -840,6 +840,7 @@ namespace Ixtador.Forms.Cad.Edit
 				{
 					// If the release point has no foot on the path, the drag ends without an undo
 					// entry.
+					this.state = EditingState.None;
 					this.InvalidateLayout();
 				}
 			}
@@ -865,6 +866,7 @@ namespace Ixtador.Forms.Cad.Edit
 				}
 				else
 				{
+					this.state = EditingState.None;
 					this.InvalidateLayout();
 				}
 			}
@@ -1027,9 +1029,9 @@ namespace Ixtador.Forms.Cad.Edit
 		{
 			float distance = this.editingPathText.ShortestDistanceFromPoint(new IxtadorPoint(x, y));
 
-			// A distance of exactly 0 counts as off the shape; any positive distance within half
-			// the cursor test size counts as on it.
-			if (distance > 0)
+			// Any non-negative distance within half the cursor test size counts as on the
+			// shape.
+			if (distance >= 0)
 			{
 				return (distance <= this.IActionReceiver.DistanceToReal(this.IActionReceiver.Environment.SelectionPixelDistance) / 2);
 			}
