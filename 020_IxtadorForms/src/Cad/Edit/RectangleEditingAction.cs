@@ -1238,7 +1238,11 @@ namespace Ixtador.Forms.Cad.Edit
                 int currentHotSpot;
                 bool isValid = false;
                 // Working copy of the point list, indexed the same way as Points.
-                List<IxtadorPoint> editingPoints = new List<IxtadorPoint>(editingRectangle.Points);
+                List<IxtadorPoint> editingPoints = new List<IxtadorPoint>();
+                foreach (IxtadorPoint rectanglePoint in editingRectangle.Points)
+                {
+                    editingPoints.Add(rectanglePoint.Clone());
+                }
 
                 for (int i = 0; i < SelectedHotspots.Count; i++)
                 {
@@ -1901,7 +1905,11 @@ namespace Ixtador.Forms.Cad.Edit
                 adjacentPoints[i] = new IxtadorPoint(editingRectangle.Points[i].X, editingRectangle.Points[i].Y);
             }
 
-            List<IxtadorPoint> editingPoints = new List<IxtadorPoint>(editingRectangle.Points);
+            List<IxtadorPoint> editingPoints = new List<IxtadorPoint>();
+            foreach (IxtadorPoint rectanglePoint in editingRectangle.Points)
+            {
+                editingPoints.Add(rectanglePoint.Clone());
+            }
 
             // With nothing selected, only the unmoved outline is drawn.
             if (SelectedHotspots.Count == 0)
@@ -2159,6 +2167,7 @@ namespace Ixtador.Forms.Cad.Edit
             List<IxtadorPoint> polyline = new List<IxtadorPoint>(editingRectangle.Points);
             for (int i = 0; i < polyline.Count; i++)
             {
+                polyline[i] = polyline[i].Clone();
                 polyline[i].Rotate(rotationAngle, rotationRefPoint);
             }
 
