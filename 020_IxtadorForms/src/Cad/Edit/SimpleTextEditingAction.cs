@@ -537,6 +537,9 @@ namespace Ixtador.Forms.Cad.Edit
             p2.Offset(p1.X, p1.Y);
             this.corners[2].CopyFrom(p2);
             this.corners[0].CopyFrom(p0);
+            target.Rotate(angle);
+            target.Offset(p1.X, p1.Y);
+            this.corners[1].CopyFrom(target);
             return true;
         }
 
