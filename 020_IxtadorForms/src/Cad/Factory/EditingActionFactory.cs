@@ -66,7 +66,13 @@ namespace Ixtador.Forms.Cad.Factory
             {
                 // For several shapes a subclass may supply its own action before the generic
                 // multiple editing action is built.
+                this._multipleNoEditing = false;
                 IAction customEditingAction = this.CreateEditingAction(shapeList, shapeEditingStyle);
+
+                if (this._multipleNoEditing)
+                {
+                    return null;
+                }
 
                 if (customEditingAction != null)
                 {
@@ -103,7 +109,10 @@ namespace Ixtador.Forms.Cad.Factory
         {
             bool noEditing = false;
             
-            return this.CreateCustomEditingAction(shapeList, editingStyle, ref noEditing);
+            ShapeEditingAction customEditingAction = this.CreateCustomEditingAction(shapeList, editingStyle, ref noEditing);
+            this._multipleNoEditing = noEditing;
+
+            return noEditing ? null : customEditingAction;
         }
         /// <summary>
         /// Creates a custom editing action for selected multiple shapes.
@@ -315,6 +324,7 @@ namespace Ixtador.Forms.Cad.Factory
         #region Fields
         bool _isBoundaryBoxEditingForced;
         bool _oneClickBoundaryBoxEditingAction;
+        bool _multipleNoEditing;
         #endregion
     }
 }
