@@ -486,8 +486,9 @@ namespace Ixtador.Forms.Cad.Insert
 
         private void SetBezierPath(List<IxtadorPoint> points, float smoothnessValue)
         {
-            // A single point cannot form a segment, so _path keeps its previous value. With zero
+            // A single point cannot form a segment, so _path is cleared and stays unset. With zero
             // points it stays unset.
+            _path = null;
             if (points.Count > 1)
             {
                 // Аппроксимирует кривую по указанному массиву точек. (Используем алгоритм Рамера-Дугласа для кривых)
