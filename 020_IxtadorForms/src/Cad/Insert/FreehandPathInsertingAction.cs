@@ -32,13 +32,13 @@ namespace Ixtador.Forms.Cad.Insert
         private void ExtendSegment(global::Ixtador.Framework.Shapes.IxtadorPoint point)
         {
             float tolerance = 1f;
-            // The end tangent is kept as the slope dy/dx of the last control leg, not as an angle.
-            // A vertical leg divides by zero here.
-            float endTangent = (-3f * global::A.KK.A(currentSegment[2]) + 3f * global::A.KK.A(currentSegment[3])) / (-3f * global::A.LK.A(currentSegment[2]) + 3f * global::A.LK.A(currentSegment[3]));
+            // The end tangent is kept as the angle of the last control leg, in the same unit as the
+            // drag direction.
+            float endTangent = (float)global::A.PJC.A(-3f * global::A.KK.A(currentSegment[2]) + 3f * global::A.KK.A(currentSegment[3]), -3f * global::A.LK.A(currentSegment[2]) + 3f * global::A.LK.A(currentSegment[3]));
             float direction = (float)global::A.PJC.A(global::A.KK.A(currentSegment[3]) - global::A.KK.A(point), global::A.LK.A(currentSegment[3]) - global::A.LK.A(point));
-            // Compares the two directions through tan(a-b) = (ta - tb) / (1 + ta·tb), with the
-            // tolerance in the unit that CLC returns.
-            if (global::A.XKC.A((float)global::A.CLC.A(global::A.TIB.A((endTangent - direction) / (1f - endTangent * direction))), 0f, tolerance))
+            // Compares the two directions through tan(a-b), so opposite directions count as equal,
+            // with the tolerance in the unit that CLC returns.
+            if (global::A.XKC.A((float)global::A.CLC.A(global::A.TIB.A((float)System.Math.Tan(endTangent - direction))), 0f, tolerance))
             {
                 global::Ixtador.Framework.Shapes.IxtadorPoint endControl = global::A.OM.A();
                 // Control points are placed one unit from their anchor along the direction, so the
@@ -285,7 +285,7 @@ namespace Ixtador.Forms.Cad.Insert
                 throw global::A.TQB.A(global::A.VH.A(14097));
             }
             // A path is inserted only when at least one full segment has been committed (4 or more
-            // points). Points and state are not reset afterwards.
+            // points). Points and state are reset afterwards.
             if (state != DrawingState.Idle)
             {
                 state = DrawingState.Extending;
@@ -294,6 +294,9 @@ namespace Ixtador.Forms.Cad.Insert
                     this.InsertPath();
 
                 }
+                state = DrawingState.Idle;
+                points = global::A.CPC.A();
+                connectionModes = global::A.IWD.A();
                 global::A.UQB.A(mouseEventArgs, true);
             }
         }
