@@ -124,7 +124,7 @@ namespace Ixtador.Forms.Cad.Insert
         private static bool IsValidExtension(string filePath)
         {
             var extension = Path.GetExtension(filePath);
-            var validExtensions = new[] { ".bmp", ".gif", ".exif", ".jpg", ".jpeg", ".jpe", ".png", ".tiff", ".tif" };
+            var validExtensions = new[] { ".bmp", ".gif", ".exif", ".jpg", ".jpeg", ".jpe", ".png", ".tiff", ".tif", ".sp" };
 
             bool isValid = false;
             for (int i = 0; i < validExtensions.Length; i++)

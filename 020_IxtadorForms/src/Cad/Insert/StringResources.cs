@@ -15,7 +15,7 @@ namespace Ixtador.Forms.Cad.Insert
         /// <summary>
         /// The extensions IsValidExtension accepts.
         /// </summary>
-        internal const string cst_Action_Insert_Image_Filter = "Image files|*.bmp;*.gif;*.exif;*.jpg;*.jpeg;*.jpe;*.png;*.tiff;*.tif";
+        internal const string cst_Action_Insert_Image_Filter = "Image files|*.bmp;*.gif;*.exif;*.jpg;*.jpeg;*.jpe;*.png;*.tiff;*.tif;*.sp";
 
         internal const string cst_Action_Insert_Image_InvalidFile = "The selected file is not a supported image.";
 
