@@ -984,8 +984,12 @@ namespace Ixtador.Forms.Cad.Insert
         {
             if (keyEventArgs.KeyCode == Keys.Escape)
             {
-                // Escape in GettingDirection stops no sub-action here. Only the state reset and
-                // completion event below apply.
+                // Each state stops its own sub-action here before the state reset and completion
+                // event below apply.
+                if (this.state == ActionState.GettingDirection)
+                {
+                    this.directionGettingAction.Terminate();
+                }
                 if (this.state == ActionState.GettingShape)
                 {
                     this.shapeGettingAction.Terminate();
@@ -1061,6 +1065,10 @@ namespace Ixtador.Forms.Cad.Insert
 
         public void Terminate()
         {
+            if (this.state == ActionState.GettingDirection)
+            {
+                this.directionGettingAction.Terminate();
+            }
             if (this.state == ActionState.GettingShape)
             {
                 this.shapeGettingAction.Terminate();
