@@ -156,6 +156,8 @@ namespace Ixtador.Forms.Cad.Operation
 
 					for (int j = 0; j < pointList2.Count - 3; j += 3)
 					{
+						tmpP.Clear();
+
 						// Tests this cubic of the trimmed curve against every cubic of the
 						// boundary curve.
 						BezierCurveBezierCurveIntersection
@@ -228,7 +230,7 @@ namespace Ixtador.Forms.Cad.Operation
 			float c2 = 3 * k * s * w * w + 3 * k * t * t * w + 2 * l * s * w + l * t * t + m * s
 				+ 8 * u3 * bx1 * h - 64 * u6 * cx1 * cx1 + p * bx1 * w + p * cx1 * t;
 			float c1 = 3 * k * t * w * w + 2 * l * t * w + m * t + 8 * u3 * cx1 * h + p * cx1 * w;
-			float c0 = k * w * w + l * w * w + m * w
+			float c0 = k * w * w * w + l * w * w + m * w
 				+ (v * v * (ax2 * ax2 * v * v * v * v + g * v * v + z * z) - n * n - 2 * v * v * y * n);
 
 			double[] coefficients = new double[] { c9, c8, c7, c6, c5, c4, c3, c2, c1, c0 };
