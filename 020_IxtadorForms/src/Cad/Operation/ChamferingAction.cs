@@ -1917,7 +1917,7 @@ namespace Ixtador.Forms.Cad.Operation
             // removes the boxes and reports the action as cancelled.
             if (keyEventArgs.KeyCode == Keys.Escape)
             {
-                if (mNextDoingFirst == FirstType.NotGotten)
+                if (mNextDoingFirst == FirstType.NotGotten || mNextDoingFirst == FirstType.PolylineGetting)
                 {
                     mFirstGetShapeAction.Terminate();
                 }
@@ -2142,7 +2142,7 @@ namespace Ixtador.Forms.Cad.Operation
         {
             // Terminate follows the Escape path: it cancels a pending pick, removes the boxes, and
             // raises ActionCompleted as cancelled.
-            if (mNextDoingFirst == FirstType.NotGotten)
+            if (mNextDoingFirst == FirstType.NotGotten || mNextDoingFirst == FirstType.PolylineGetting)
             {
                 mFirstGetShapeAction.Terminate();
             }
