@@ -670,6 +670,7 @@ namespace Ixtador.Forms.Cad.Operation
 
         private void OnRadiusEditLeft(object sender, EventArgs e)
         {
+            radius = radiusTextBox.Value;
             PositionRadiusTextBox();
             UpdateRadiusTextBoxVisibility();
             isEditingRadius = false;
