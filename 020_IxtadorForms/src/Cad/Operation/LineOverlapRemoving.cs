@@ -598,7 +598,7 @@ namespace Ixtador.Forms.Cad.Operation
                 {
                     distance = Math.Round(Math.Abs(currentLine.StartPoint.X - nextLine.StartPoint.X), 4);
 
-                    if (distance <= beamWidth)
+                    if (distance <= beamWidth / 2f)
                     {
                         startPoint.SetPoint(currentLine.StartPoint.Clone());
                         endPoint.SetPoint(currentLine.EndPoint.Clone());
@@ -858,7 +858,8 @@ namespace Ixtador.Forms.Cad.Operation
 
             // Angles that match within 0.01, or that differ by π, count as parallel, so opposite
             // directions also match.
-            if (currentAngle.EqualsApximate(nextAngle, 0.01f) || (currentAngle + (float)Math.PI).EqualsApximate(nextAngle, 0.01f))
+            if (currentAngle.EqualsApximate(nextAngle, 0.01f) || (currentAngle + (float)Math.PI).EqualsApximate(nextAngle, 0.01f) ||
+                (currentAngle - (float)Math.PI).EqualsApximate(nextAngle, 0.01f))
             {
                 return true;
             }
@@ -1088,14 +1089,14 @@ namespace Ixtador.Forms.Cad.Operation
         }
 
         /// <summary>
-        /// 라인의 시작점과 끝점이 같은지 검사
+        /// 라인의 시작점과 끝점이 다른지 검사
         /// </summary>
         /// <param name="line"></param>
         /// <returns></returns>
         private static bool isLined(IxtadorLine line)
         {
-            // True only when the start and end points are equal by Equals.
-            return line.StartPoint.Equals(line.EndPoint);
+            // True only when the start and end points are not equal by Equals.
+            return !line.StartPoint.Equals(line.EndPoint);
         }
 
         /// <summary>
