@@ -293,6 +293,7 @@ namespace Ixtador.Forms.Cad.Operation
                     if (global::A.ON.A(m_IxtadorShapes) > 0)
                     {
                         ActionToken aActionToken = global::A.XW.A(global::A.EQB.A(m_ActionReceiver), global::A.GQB.A(m_ActionReceiver), global::A.VH.A(52242));
+                        global::A.HOF.A(m_ActionReceiver, m_Shapes);
                         global::A.TFE.A(m_ActionReceiver, m_IxtadorShapes);
                         if (!m_KeepOriginal)
                         {
