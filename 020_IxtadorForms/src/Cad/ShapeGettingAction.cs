@@ -177,6 +177,7 @@ namespace Ixtador.Forms.Cad
             // The child window action is removed from the receiver before any result is processed,
             // so it no longer takes input even if validation later suppresses completion.
             actionReceiver.RemoveAction(selectionWindowAction);
+            enumAction = EnumAction.None;
             // エラーでなければ
             if (!e.TerminationOccurred)
             {
@@ -507,7 +508,13 @@ namespace Ixtador.Forms.Cad
             List<IxtadorShape> result = new List<IxtadorShape>();
             for (int i = 0; i < shapeDocument.Layers.Count; i++)
             {
-                IList<IxtadorShape> shapes = shapeDocument.Layers[i].Shapes;
+                IxtadorLayer layer = shapeDocument.Layers[i];
+                if ((layer.LayerFlags & IxtadorLayerFlags.Hidden) != 0 ||
+                    (layer.LayerFlags & IxtadorLayerFlags.Locked) != 0)
+                {
+                    continue;
+                }
+                IList<IxtadorShape> shapes = layer.Shapes;
                 for (int j = 0; j < shapes.Count; j++)
                 {
                     IxtadorShape shape = shapes[j];
