@@ -139,8 +139,8 @@ namespace Ixtador.Forms.Cad.TextEditor
 
         private void TextEditor_Load(object sender, EventArgs e)
         {
-			// GL setup only runs when the top-level window has no handle yet.
-			if (this.TopLevelControl == null || !this.TopLevelControl.IsHandleCreated)
+			// GL setup only runs once the top-level window has a handle.
+			if (this.TopLevelControl != null && this.TopLevelControl.IsHandleCreated)
 			{
 				m_statePBuffer = true;
 			}
