@@ -88,9 +88,9 @@ namespace Ixtador.Forms
             Font font = new Font("Microsoft Sans Serif", 8.0f, FontStyle.Bold);
             StringFormat format = new StringFormat();
 
-            // The label is fixed text and does not reflect the current variables. It is drawn at
-            // the graphics origin, not at e.Bounds.
-            e.Graphics.DrawString("Custom", font, textPen.Brush, 0f, 0f, format);
+            // The label is fixed text and does not reflect the current variables. It is drawn
+            // inside e.Bounds.
+            e.Graphics.DrawString("Custom", font, textPen.Brush, e.Bounds, format);
 
             outlinePen.Dispose();
             textPen.Dispose();
