@@ -501,9 +501,9 @@ namespace Ixtador.Forms.DrawingWindow.Snapping.Controller
                         }
                     }
 
-                    // This test is a separate if, not part of the chain above, because its
-                    // conditions concern the second polyline's end rather than its start.
-                    if (firstIndex == 0 && secondIndex == IxtadorPointsListHelper.GetIxtadorPointsListCount(secondPoints) - 2)
+                    // This test continues the chain above; its conditions concern the second
+                    // polyline's end rather than its start.
+                    else if (firstIndex == 0 && secondIndex == IxtadorPointsListHelper.GetIxtadorPointsListCount(secondPoints) - 2)
                     {
                         for (int i = IxtadorPointsListHelper.GetIxtadorPointsListCount(firstPoints) - 1; i > 0; i--)
                         {
