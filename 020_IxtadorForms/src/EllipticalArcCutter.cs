@@ -739,8 +739,8 @@ namespace Ixtador.Forms
 
 		/// <summary>
 		/// A negative sweep is flipped to positive while the crossings are collected. The arc
-		/// passed in is mutated: its sign is restored only when a remaining arc is produced, so a
-		/// call with no cut leaves the sweep positive.
+		/// passed in is mutated during that time, and its sign is restored once the crossings
+		/// are collected.
 		/// </summary>
 		public static void Cut(IxtadorEllipticalArc arc, List<IxtadorShape> cuttingShapes, IxtadorPoint pickPoint, out bool cut, out IxtadorShape result, out IxtadorShape secondResult)
 		{
@@ -798,6 +798,10 @@ namespace Ixtador.Forms
 				}
 				}
 			}
+			if (flag)
+			{
+				arc.SweepAngle = -arc.SweepAngle;
+			}
 			// More than two entries are needed, meaning the start plus at least two crossings.
 			// With fewer, nothing is cut and the outputs stay false and null.
 			list.Sort();
@@ -827,7 +831,6 @@ namespace Ixtador.Forms
 					float sweepAngle = ixtadorEllipticalArc.SweepAngle;
 					ixtadorEllipticalArc.StartAngle = startAngle + sweepAngle;
 					ixtadorEllipticalArc.SweepAngle = -sweepAngle;
-					arc.SweepAngle = -arc.SweepAngle;
 				}
 				cut = flag2;
 				result = ixtadorEllipticalArc;
