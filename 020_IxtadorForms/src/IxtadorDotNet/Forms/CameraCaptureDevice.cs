@@ -859,8 +859,8 @@ namespace IxtadorDotNet.Forms
 			//Get the IAMVideoProcAmp interface of the capture filter object.
 			var videoProcAmp = (IAMVideoProcAmp)Marshal.GetTypedObjectForIUnknown(comObject, typeof(IAMVideoProcAmp));
 			var temp = Marshal.Release(comObject);
-			// The value is sent with the Auto flag.
-			hr = videoProcAmp.Set(videoProcAmpProperty, value, VideoProcAmpFlag.Auto);
+			// The value is sent with the Manual flag.
+			hr = videoProcAmp.Set(videoProcAmpProperty, value, VideoProcAmpFlag.Manual);
 		}
 		#endregion
 
