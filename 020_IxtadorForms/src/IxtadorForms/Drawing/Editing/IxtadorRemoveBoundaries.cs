@@ -629,6 +629,11 @@ namespace IxtadorForms.Drawing.Editing
                 var list = new List<IxtadorPoint>();
 
                 position = ~position;
+                if(position == 0) {
+                    position = 1;
+                } else if(position == iInterpolationValues.Count) {
+                    position = iInterpolationValues.Count - 1;
+                }
                 int end;
                 int iBegin;
 
@@ -929,9 +934,9 @@ namespace IxtadorForms.Drawing.Editing
                     division2 = null;
                 }
             }
-            // The pick is on the first segment before the first real crossing. The start stretch
+            // The pick lies before the first real crossing. The start stretch
             // is dropped.
-            if((interpolationValue.InterpolationValue >= 0 && interpolationValue.Index == 0 && interpolationValue.CompareTo(iInterpolationValues[1]) < 0) && isOpen) {
+            if((interpolationValue.CompareTo(iInterpolationValues[0]) >= 0 && interpolationValue.CompareTo(iInterpolationValues[1]) < 0) && isOpen) {
                 division = (IxtadorPolyline)iPolyline.Clone();
                 int n = iInterpolationValues[1].Index;
                 list.Add(Interpolate(iInterpolationValues[1].InterpolationValue, vect[n], vect[n + 1]));
@@ -945,9 +950,9 @@ namespace IxtadorForms.Drawing.Editing
                 confir = true;
                 isOpen = false;
             }
-            // The pick is on the last segment after the last real crossing. The end stretch is
+            // The pick lies after the last real crossing. The end stretch is
             // dropped.
-            if(interpolationValue.InterpolationValue <= 1 && interpolationValue.Index == vect.Count - 2) {
+            if(interpolationValue.CompareTo(iInterpolationValues[iInterpolationValues.Count - 1]) <= 0) {
                 if(interpolationValue.CompareTo(iInterpolationValues[iInterpolationValues.Count - 2]) > 0 && isOpen) {
                     division = (IxtadorPolyline)iPolyline.Clone();
                     var n = iInterpolationValues[iInterpolationValues.Count - 2].Index;
