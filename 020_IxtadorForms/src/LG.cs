@@ -332,7 +332,7 @@ namespace A {
                 }
 
                 var pm = GetPointsFromParameter(polyEnd, !forceBegin, polyline);
-                var ce = PIF.A(bezierStart, bezier);
+                var ce = PIF.A(bezierEnd, bezier);
                 pm.Insert(0, ce);
 
                 p2.Subpaths.Add(XZD.A(pm));
