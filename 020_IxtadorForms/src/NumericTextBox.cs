@@ -642,9 +642,9 @@ namespace Ixtador.Forms
             switch (keyData & Keys.KeyCode)
             {
                 case Keys.Tab:
-                    // Plain Tab or Shift+Tab count as input keys by default; with Ctrl held, Tab
-                    // is left to the container.
-                    bool defaultReturn = ((keyData & Keys.Control) == 0);
+                    // Plain Tab or Shift+Tab count as input keys unless the default tab order is
+                    // used; with Ctrl held, Tab is left to the container.
+                    bool defaultReturn = ((keyData & Keys.Control) == 0) && !this.UseDefaultTabOrder;
                     // Only a bare Tab with no modifiers runs the value-finish logic. Shift+Tab
                     // goes straight to the default result.
                     if (this.UseDefaultTabOrder && keyData == Keys.Tab)
@@ -1524,11 +1524,12 @@ namespace Ixtador.Forms
         private static int GetDegreeUnderScore(String expression)
         {
             int indexOfDegree = -1;
+            // A "g" format writes a lower-case marker ("1.2e+05"), so the text is searched in
+            // upper case.
+            expression = expression.ToUpperInvariant();
             if (expression.Contains("E+"))
             {
-                // IndexOf with 'e' is case-sensitive, so on text such as "1.2E+05" with no
-                // lower-case 'e' this yields -1.
-                indexOfDegree = expression.IndexOf('e');
+                indexOfDegree = expression.IndexOf('E');
             }
             else if (expression.Contains("E-"))
             {
