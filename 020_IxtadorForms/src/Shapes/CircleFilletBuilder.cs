@@ -1098,16 +1098,17 @@ namespace Ixtador.Forms.Shapes
 					{
 						float radius = TIB.A(TIB.A(YXC.A(center, QJC.A(firstArc))) - SJC.A(firstArc));
 						CreateArcArcFillet(firstArc, secondArc, pickPoint, directions, radius, results, out filletArc);
+						found = filletArc != null;
 					}
 				}
-				// This nulling is inside the locus check, so a locus with fewer than two points is
-				// returned as it is rather than as null. Callers still see filletArc as null.
+				// Without a built fillet the locus is returned as null, including a locus with
+				// fewer than two points. Callers then also see filletArc as null.
 				if (!found)
 				{
 					locus = null;
 				}
 			}
-			return locus;
+			return found ? locus : null;
 		}
 
 		/// <summary>
