@@ -541,7 +541,14 @@ namespace Ixtador.Forms.Tools
             variables.Dialog.DialogBackColor = pickerDialogBackColor.SelectedColor;
             variables.Dialog.DialogTextColor = pickerDialogTextColor.SelectedColor;
             variables.Dialog.DialogBorderColor = pickerDialogBorderColor.SelectedColor;
-            variables.Dialog.DialogFont = (Font)new FontConverter().ConvertFromString(txtDialogFont.Text);
+            try
+            {
+                variables.Dialog.DialogFont = (Font)new FontConverter().ConvertFromString(txtDialogFont.Text);
+            }
+            catch (Exception)
+            {
+                // Text that is not a font description keeps the current dialog font.
+            }
             variables.Dialog.ShowDialogBorder = chkShowDialogBorder.Checked;
             variables.DefaultShapeArrangerHandleSize = nudShapeArrangerHandleSize.Value;
             variables.SelectionBoxGap = nudSelectionBoxGap.Value;
