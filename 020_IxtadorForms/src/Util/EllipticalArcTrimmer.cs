@@ -160,14 +160,15 @@ namespace Ixtador.Forms.Util
                             }
                             else if (!MathEx.IsAngleOnArc((float)num22, arc2.getStartAngle(), arc2.getSweepAngle(), pfEps))
                             {
+                                px = dx + num2 * Math.Cos(num22);
+                                py = dy + num3 * Math.Sin(num22);
+                                sinOther = (-num4 * sin * px + num4 * cos * py) / denom;
+                                cosOther = (num5 * cos * px + num5 * sin * py) / denom;
+                                num23 = Math.Atan2(sinOther, cosOther);
                                 if (MathEx.IsAngleOnArc((float)num23, arc.getStartAngle(), arc.getSweepAngle(), pfEps))
                                 {
                                     point.x = (float)(x1 + num2 * Math.Cos(num22));
                                     point.y = (float)(y1 + num3 * Math.Sin(num22));
-                                    px = dx + num2 * Math.Cos(num22);
-                                    py = dy + num3 * Math.Sin(num22);
-                                    sinOther = (-num4 * sin * px + num4 * cos * py) / denom;
-                                    cosOther = (num5 * cos * px + num5 * sin * py) / denom;
                                     point2.x = (float)(x2 + num4 * cos * cosOther - num5 * sin * sinOther);
                                     point2.y = (float)(y2 + num4 * sin * cosOther + num5 * cos * sinOther);
                                     flag = MathEx.IsAlmostEqual(point.x, point2.x, pfEps);
