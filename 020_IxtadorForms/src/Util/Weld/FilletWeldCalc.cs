@@ -143,7 +143,10 @@ namespace Ixtador.Forms.Util.Weld
                     {
                         // The circle is passed first, because the circle overloads expect the
                         // circle as the first argument.
-                        resultShape = CalculateFilletWeldFromLine((IxtadorEllipticalArc)secondShape, firstShape, clickedPoint, widthList, out weldedElement);
+                        if (((IxtadorEllipticalArc)secondShape).Ratio == 1f)
+                        {
+                            resultShape = CalculateFilletWeldFromLine((IxtadorEllipticalArc)secondShape, firstShape, clickedPoint, widthList, out weldedElement);
+                        }
                         break;
                     }
             }
@@ -1217,16 +1220,16 @@ namespace Ixtador.Forms.Util.Weld
                     isValid = true;
                     isFound = false;
 
-                    // The chord through the first two intersections splits the candidates. Only a
-                    // point on the same side of the chord as the click is taken, so the seam
-                    // follows the gap the user clicked in. A click exactly on the chord selects
+                    // The line through the two circle centres splits the candidates. Only a
+                    // point on the same side of that line as the click is taken, so the seam
+                    // follows the gap the user clicked in. A click exactly on that line selects
                     // nothing.
-                    eqLine = DataCalculations.GetLineEquation(intersecPointArray[0], intersecPointArray[1], DataCalculations.IsCW(intersecPointArray[0], intersecPointArray[1]));
+                    eqLine = DataCalculations.GetLineEquation(firstShape.CenterCoordinate, secondShape.CenterCoordinate, DataCalculations.IsCW(firstShape.CenterCoordinate, secondShape.CenterCoordinate));
 
                     double tetta = DataCalculations.GetSignedDistance(eqLine, clickedPoint);
 
                     // A candidate must lie strictly inside the widthList box and on the clicked
-                    // side of the chord. Only the first one that qualifies is added on each pass.
+                    // side of the centre line. Only the first one that qualifies is added on each pass.
                     for (int i2 = 0; i2 < intersecPointArray.Count; i2++)
                     {
                         if (intersecPointArray[i2].GetX() > widthList[0])
