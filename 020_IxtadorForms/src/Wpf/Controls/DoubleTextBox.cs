@@ -165,7 +165,7 @@ namespace Ixtador.Forms.Wpf.Controls
             // leaves the count at 0.
             if (awIndexOf > 0)
             {
-                aDecimalCount = Convert.ToInt32(NumberFormat.Substring(awIndexOf));
+                aDecimalCount = Convert.ToInt32(NumberFormat.Substring(awIndexOf + 2));
             }
 
             rMaxValue = FloorRound(value, aDecimalCount);
@@ -182,7 +182,7 @@ namespace Ixtador.Forms.Wpf.Controls
 
             if (awIndexOf > 0)
             {
-                aDecimalCount = Convert.ToInt32(NumberFormat.Substring(awIndexOf));
+                aDecimalCount = Convert.ToInt32(NumberFormat.Substring(awIndexOf + 2));
             }
 
             rMinValue = CeilingRound(value, aDecimalCount);
