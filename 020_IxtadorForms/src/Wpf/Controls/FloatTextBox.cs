@@ -158,7 +158,7 @@ namespace Ixtador.Forms.Wpf.Controls
 
             // Counts the integer digits of the value, for example 123.4f gives floor(2.09) + 1 =
             // 3; for 0 Log10 is -Infinity and the int cast of that is not a usable count.
-            int rNumOfDigits = (int)Math.Abs((float)Math.Log10(Math.Abs(decValue))) + 1;
+            int rNumOfDigits = (int)Math.Floor(Math.Log10(Math.Abs(decValue))) + 1;
 
             int rByValue = 0;
 
@@ -212,7 +212,7 @@ namespace Ixtador.Forms.Wpf.Controls
             {
                 // As in DoubleTextBox, the decimal count is read from the text after "#." and must
                 // be readable by Convert.ToInt32.
-                aDecimalCount = Convert.ToInt32(NumberFormat.Substring(awIndexOf));
+                aDecimalCount = Convert.ToInt32(NumberFormat.Substring(awIndexOf + 2));
             }
 
             rMaxValue = GetValueMax(value, aDecimalCount);
@@ -229,7 +229,7 @@ namespace Ixtador.Forms.Wpf.Controls
 
             if (awIndexOf > 0)
             {
-                aDecimalCount = Convert.ToInt32(NumberFormat.Substring(awIndexOf));
+                aDecimalCount = Convert.ToInt32(NumberFormat.Substring(awIndexOf + 2));
             }
 
             rMinValue = GetValueMin(value, aDecimalCount);
