@@ -25,7 +25,7 @@ namespace Ixtador.Forms.Wpf.Controls
     {
         static IntegerTextBox()
         {
-            IncrementProperty.OverrideMetadata(typeof(FloatTextBox), new PropertyMetadata(1));
+            IncrementProperty.OverrideMetadata(typeof(IntegerTextBox), new PropertyMetadata(1));
         }
 
         protected override string FormatedText
@@ -70,7 +70,7 @@ namespace Ixtador.Forms.Wpf.Controls
 
         protected override Int32 GetIncrementedValue(Int32 value, int incrementCount)
         {
-            float temp = value + Increment.Value * incrementCount;
+            double temp = value + Increment.Value * incrementCount;
             return Int32.Parse(temp.ToString(NumericFormat, CultureInfo.CurrentCulture), CultureInfo.CurrentCulture);
         }
     }
