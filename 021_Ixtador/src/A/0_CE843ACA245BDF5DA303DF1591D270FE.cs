@@ -258,11 +258,11 @@ namespace A {
                             // their area is read.
                             if (ICD.A(JCD.A(piece)) > ID.A(23420)) {
                                 pieceArea = piece.Area();
-                                // For an opposite offset the signed piece area must exceed the
-                                // source area. Otherwise its magnitude must shrink. For example, a
+                                // For an opposite offset the piece area's magnitude must exceed the
+                                // source's. Otherwise its magnitude must shrink. For example, a
                                 // source area of 100 keeps a piece of area 64 and rejects one of
                                 // area 120.
-                                if (opposite && SP.A(pieceArea) > area || !opposite && SP.A(pieceArea) < SP.A(area)) {
+                                if (opposite && SP.A(pieceArea) > SP.A(area) || !opposite && SP.A(pieceArea) < SP.A(area)) {
                                     // A negative product means the piece has the opposite sign of
                                     // area to its source, so its points are reversed.
                                     if (area * pieceArea < ID.god(23424)) {
@@ -432,7 +432,7 @@ namespace A {
             OB.CollectSegments(curves, segmentsByLow1);
             List<RB> segmentsByLow2 = XED.A(segmentsByLow1);
             int edgeCount = EED.A(edges), segmentCount = WED.A(segmentsByLow1);
-            if (edgeCount != 0 || segmentCount != 0) {
+            if (edgeCount != 0 && segmentCount != 0) {
                 VED.A(segmentsByLow1, new Comparison<RB>(RB.A));
                 VED.A(segmentsByLow2, new Comparison<RB>(RB.B));
                 LB edge;
