@@ -253,14 +253,15 @@ namespace Ixtador.Framework.Algorithms
                 if (eachSelectedShape.ShapeType == IxtadorShapeType.Polyline)
                 {
                     IxtadorPolyline polyline = eachSelectedShape as IxtadorPolyline;
-                    // A four-point polyline is handled as a triangle. Only the first three points
-                    // are used, as separate straight edges, and the closing edge is added only
-                    // when the polyline is closed.
+                    // A four-point polyline is handled as separate straight edges between
+                    // consecutive points, and the closing edge is added only when the polyline
+                    // is closed and its ends differ.
                     if (polyline.Points.Count == 4)
                     {
                         IxtadorPoint p1 = polyline.Points[0];
                         IxtadorPoint p2 = polyline.Points[1];
                         IxtadorPoint p3 = polyline.Points[2];
+                        IxtadorPoint p4 = polyline.Points[3];
 
                         IxtadorPolyline l1 = new IxtadorPolyline();
                         l1.Points.Add(new IxtadorPoint(p1));
@@ -270,24 +271,34 @@ namespace Ixtador.Framework.Algorithms
                         l2.Points.Add(new IxtadorPoint(p2));
                         l2.Points.Add(new IxtadorPoint(p3));
 
-                        if (polyline.IsClosed)
-                        {
-                            IxtadorPolyline l3 = new IxtadorPolyline();
-                            l3.Points.Add(new IxtadorPoint(p3));
-                            l3.Points.Add(new IxtadorPoint(p1));
+                        IxtadorPolyline l3 = new IxtadorPolyline();
+                        l3.Points.Add(new IxtadorPoint(p3));
+                        l3.Points.Add(new IxtadorPoint(p4));
 
-                            bezierList.Add(GetFittedBeziers(l1, error));
-                            bezierList.Add(GetFittedBeziers(l2, error));
-                            bezierList.Add(GetFittedBeziers(l3, error));
-                        }
-                        else
+                        bezierList.Add(GetFittedBeziers(l1, error));
+                        bezierList.Add(GetFittedBeziers(l2, error));
+                        bezierList.Add(GetFittedBeziers(l3, error));
+
+                        if (polyline.IsClosed && (p4.X != p1.X || p4.Y != p1.Y || p4.Z != p1.Z))
                         {
-                            bezierList.Add(GetFittedBeziers(l1, error));
-                            bezierList.Add(GetFittedBeziers(l2, error));
+                            IxtadorPolyline l4 = new IxtadorPolyline();
+                            l4.Points.Add(new IxtadorPoint(p4));
+                            l4.Points.Add(new IxtadorPoint(p1));
+
+                            bezierList.Add(GetFittedBeziers(l4, error));
                         }
                     }
                     else
                     {
+                        // A closed polyline gets a copy of its first point appended when the ends
+                        // differ, so its closing edge is handled like any other edge.
+                        if (polyline.IsClosed)
+                        {
+                            IxtadorPoint closeStart = polyline.Points[0];
+                            IxtadorPoint closeEnd = polyline.Points[polyline.Points.Count - 1];
+                            if (closeStart.X != closeEnd.X || closeStart.Y != closeEnd.Y || closeStart.Z != closeEnd.Z)
+                                polyline.Points.Add(new IxtadorPoint(closeStart));
+                        }
                         IxtadorPoint prevPoint = polyline.Points[0];
                         bool beziersConverted = false;              // if true the polyline has already been converted, therefore no need to convert
                         for (int i = 1; i < polyline.Points.Count; i++)
@@ -301,7 +312,7 @@ namespace Ixtador.Framework.Algorithms
                                 IxtadorPolyline firstPart = new IxtadorPolyline();
 
                                 // firstPart is points 0..i-1, and lineBetween is i-1..i.
-                                // secondPart starts at i+1, so point i appears only in
+                                // secondPart starts at i, so point i is shared with
                                 // lineBetween.
                                 for (int j = 0; j < i; j++)
                                 {
@@ -313,21 +324,21 @@ namespace Ixtador.Framework.Algorithms
                                 lineBetween.Points.Add(new IxtadorPoint(polyline.Points[i]));
 
                                 IxtadorPolyline secondPart = new IxtadorPolyline();
-                                for (int j = i + 1; j < polyline.Points.Count; j++)
+                                for (int j = i; j < polyline.Points.Count; j++)
                                 {
                                     secondPart.Points.Add(polyline.Points[j]);
                                 }
 
                                 List<IxtadorBezierPath> currentSegmentList = new List<IxtadorBezierPath>();
-                                // Parts of two points or fewer are dropped rather than fitted.
-                                if (firstPart.Points.Count > 2)
+                                // Parts of a single point are dropped rather than fitted.
+                                if (firstPart.Points.Count > 1)
                                 {
                                     currentSegmentList.Add(GetFittedBeziers(firstPart, error));
                                 }
 
                                 currentSegmentList.Add(GetFittedBeziers(lineBetween, error));
 
-                                if (secondPart.Points.Count > 2)
+                                if (secondPart.Points.Count > 1)
                                 {
                                     currentSegmentList.Add(GetFittedBeziers(secondPart, error));
                                 }
