@@ -71,7 +71,7 @@ namespace Ixtador.Framework.Algorithms
                     ixtadorLine.EndPoint = p3;
                     outputShapeList.Add(ixtadorLine);
                 }
-                if (secondArc != null)
+                if (secondArc != null && firstArc.Radius != 0f)
                 {
                     outputShapeList.Add(secondArc);
                 }
