@@ -53,7 +53,7 @@ namespace Ixtador.Framework.Algorithms
             polyline.Reverse();
             // Groups advance by three, so neighbouring Bezier groups share the point at i + 3 as
             // end and next start. With 7 points the groups are 0-3 and 3-6.
-            for (int i = 0; i < polyline.Count - 1; i = i + 3)
+            for (int i = 0; i < polyline.Count - 3; i = i + 3)
             {
               IxtadorPoint p1 = polyline[i];
               IxtadorPoint p2 = polyline[i + 1];
