@@ -255,7 +255,7 @@ namespace Ixtador.Framework.Algorithms
                     {
                         ixtadorPoint = GapCloser.GetPointOnEllipse(arc2, arc2.StartAngle);
                         single = ixtadorPoint11.Distance(ixtadorPoint);
-                        if ((ixtadorPoint11.Distance(endLine.EndPoint) < dist) && (single < dist))
+                        if ((ixtadorPoint11.Distance(endLine.StartPoint) < dist) && (single < dist))
                         {
                             tertapIxtador = (IxtadorPath)IxtadorFactory.Create(IxtadorShapeType.PATH);
                             // For the end modes the last vertex is replaced in place, so the
@@ -317,7 +317,7 @@ namespace Ixtador.Framework.Algorithms
                         ixtadorPoint = GapCloser.GetPointOnEllipse(arc2, (arc2.StartAngle + arc2.SweepAngle));
                         single = ixtadorPoint11.Distance(ixtadorPoint);
 
-                        if ((ixtadorPoint11.Distance(endLine.EndPoint) < dist) && (single < dist))
+                        if ((ixtadorPoint11.Distance(endLine.StartPoint) < dist) && (single < dist))
                         {
                             tertapIxtador = (IxtadorPath)IxtadorFactory.Create(IxtadorShapeType.PATH);
                             Point.RemoveAt(Point.Count - 1);
