@@ -333,10 +333,10 @@ namespace Ixtador.Framework.Algorithms
 																continue;
 														float start2 = GeometryTool.NormalizeAngle(arc2.StartDegree);
 														// For the second arc, the matching parameter must
-														// come before its normalized start in its sweep
+														// come after its normalized start in its sweep
 														// direction.
-														bool onArc2 = (arc2.ArcAngle >= 0f && GeometryTool.NormalizeAngle(tTemp2) < start2) ||
-																(arc2.ArcAngle < 0f && GeometryTool.NormalizeAngle(tTemp2) > start2);
+														bool onArc2 = (arc2.ArcAngle >= 0f && GeometryTool.NormalizeAngle(tTemp2) > start2) ||
+																(arc2.ArcAngle < 0f && GeometryTool.NormalizeAngle(tTemp2) < start2);
 														if (!onArc2)
 																continue;
 														// 生成 两部分椭圆弧
