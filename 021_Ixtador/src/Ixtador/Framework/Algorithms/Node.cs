@@ -145,7 +145,7 @@ namespace Ixtador.Framework.Algorithms
 				visited = value;
 				// Marking a node visited also marks its neighbour; the visited check stops the two
 				// from recursing into each other.
-				if (neighbour != null && !neighbour.Visited)
+				if (value && neighbour != null && !neighbour.Visited)
 				{
 					neighbour.Visited = true;
 				}
