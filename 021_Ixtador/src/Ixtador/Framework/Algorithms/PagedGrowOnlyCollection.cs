@@ -160,11 +160,12 @@ namespace Ixtador.Framework.Algorithms
 
         public bool Contains(T item)
         {
+            int pageIndex = 0;
             foreach (T[] page in pages)
             {
-                // This also scans the unused tail of the last page, so Contains(default(T)) can
-                // return true for items that were never added.
-                if (page.Contains(item))
+                // Only the used part of the last page is scanned.
+                int length = ++pageIndex == pages.Count ? lastPageCount : page.Length;
+                if (Array.IndexOf(page, item, 0, length) >= 0)
                 {
                     return true;
                 }
@@ -204,13 +205,13 @@ namespace Ixtador.Framework.Algorithms
             int num = 0;
             foreach (T[] array in pages)
             {
-                // The search also runs over unused slots of the last page, so looking up
-                // default(T) can return an index at or beyond Count.
+                // The page check also runs over unused slots of the last page, so the inner
+                // loop stops at Count.
                 if (array.Contains(item))
                 {
                     T[] array2 = array;
                     int num2 = 0;
-                    while (num2 < array2.Length)
+                    while (num2 < array2.Length && num < Count)
                     {
                         T s = array2[num2];
                         if (EqualityComparer<T>.Default.Equals(s, item))
