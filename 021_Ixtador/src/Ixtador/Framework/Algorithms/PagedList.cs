@@ -260,8 +260,8 @@ namespace Ixtador.Framework.Algorithms
         }
 
         /// <summary>
-        /// Tries from the cached bucket first, then from the start, so an earlier match is still
-        /// found when the cache points past it. A hit updates the cache for Remove.
+        /// Searches from the first bucket, so the earliest match is always the one
+        /// found. A hit updates the cache for Remove.
         /// </summary>
         private bool _IndexOf(T item_, out int indexOf)
         {
@@ -269,11 +269,7 @@ namespace Ixtador.Framework.Algorithms
 
             indexOf = 0;
 
-            if (_IndexOf(item_, cachedBucket, cachedBucketStart, out indexOf))
-            {
-                found = true;
-            }
-            else if (_IndexOf(item_, 0, 0, out indexOf))
+            if (_IndexOf(item_, 0, 0, out indexOf))
             {
                 found = true;
             }
@@ -302,8 +298,8 @@ namespace Ixtador.Framework.Algorithms
 
                     for (int j = 0; j < bucketSizes[i]; j = j + 1)
                     {
-                        // Calls Equals on the stored item, so a null stored element throws here.
-                        if (items[j].Equals(item_))
+                        // Uses the default comparer, so a null stored element is compared safely.
+                        if (EqualityComparer<T>.Default.Equals(items[j], item_))
                         {
                             found = true;
 
