@@ -87,7 +87,7 @@ namespace Ixtador.Framework.Algorithms
             // Clamps the read to the bytes left before length.
             if (count + position > length)
             {
-                count = length - position;
+                count = Math.Max(0, length - position);
             }
 
             for (int i = 0; i < count;)
@@ -158,8 +158,8 @@ namespace Ixtador.Framework.Algorithms
                     break;
 
                 case SeekOrigin.End:
-                    // Here End is taken as the last byte (length - 1) rather than one past it.
-                    position = length - 1 + (int)offset;
+                    // Here End is taken as one past the last byte (length).
+                    position = length + (int)offset;
                     break;
             }
 
