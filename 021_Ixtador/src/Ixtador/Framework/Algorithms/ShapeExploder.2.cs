@@ -185,9 +185,8 @@ namespace Ixtador.Framework.Algorithms
 
                         pointX = arc.Center.X + arc.RadiusX * Math.Cos(arc.StartAngle);
                         pointY = arc.Center.Y + arc.RadiusX * Math.Sin(arc.StartAngle);
-                        // This first point takes the Z of its two-argument constructor, not pointZ
-                        // as the points after it do.
-                        pointList.Add(new IxtadorPoint((float)pointX, (float)pointY));
+                        // This first point takes pointZ, as the points after it do.
+                        pointList.Add(new IxtadorPoint((float)pointX, (float)pointY, pointZ));
 
                         for (int index = 1; index < Constants.MinifyFactor; index += 1)
                         {
