@@ -92,7 +92,7 @@ namespace Ixtador.Framework.Algorithms
                         // This reads the two values after this record. When both are
                         // PointSign_Positive, the offset is only accumulated and the open figure
                         // is not flushed.
-                        if (graphPath[i + 3] == IxtadorLogo.PointSign_Positive &&
+                        if (i + 4 < graphPath.Length && graphPath[i + 3] == IxtadorLogo.PointSign_Positive &&
                             graphPath[i + 4] == IxtadorLogo.PointSign_Positive)
                         {
                             continue;
