@@ -39,9 +39,8 @@ namespace Ixtador.Framework.Algorithms
             // Dividing the X factor by Aspect makes a larger Aspect narrower. For example, Height
             // 20 with UnitHeight 10 gives a Y factor of 2, and with Aspect 2 an X factor of 1.
             textTransform.Scale(heightScalingFactor / simpletext.Aspect, heightScalingFactor, MatrixOrder.Prepend);
-            // The shear takes the arctangent of the slant tangent, so it receives the slant angle
-            // in radians rather than the tangent itself.
-            textTransform.Shear((float)Math.Atan(simpletext.SlantAngleTangent), 0.0f, MatrixOrder.Prepend);
+            // The shear receives the slant tangent itself as the shear factor.
+            textTransform.Shear((float)simpletext.SlantAngleTangent, 0.0f, MatrixOrder.Prepend);
 
             // The font bakes the matrix into the returned shapes, so the matrix can be disposed
             // straight after this call.
@@ -420,7 +419,7 @@ namespace Ixtador.Framework.Algorithms
             int characterWidth;
             BarcodeData barcodeData = gsibc.ComputePatternBySymbology(out characterWidth);
             IList<float> points = barcodeData.FullTextPoints(gsibc.Settings);
-            return ExplodeBarcodePattern(gsibc.Resolution, barcodeData.Pattern, points, BarcodeFilledDataType.BlackBars, tform, results);
+            return ExplodeBarcodeText(gsibc.Resolution, points, tform, results);
         }
 
         /// <summary>
