@@ -450,7 +450,7 @@ namespace Ixtador.Framework.Algorithms
 					matrix.Translate(logo.Width, 0f, MatrixOrder.Append);
 				}
 				matrix.Shear((float)Math.Tan(logo.Slant), 0f, MatrixOrder.Append);
-				matrix.Rotate(logo.Rotation * 3.1415927f / 180f, MatrixOrder.Append);
+				matrix.Rotate(logo.Rotation * 180f / 3.1415927f, MatrixOrder.Append);
 				matrix.Translate(logo.Position.X, logo.Position.Y, MatrixOrder.Append);
 				// The tolerance is scaled with the matrix because sampling happens in logo space
 				// before the transform.
@@ -477,10 +477,12 @@ namespace Ixtador.Framework.Algorithms
 						{
 							x += data[i + 3];
 							y += data[i + 4];
+							i += 2;
 							continue;
 						}
 						x += data[i + 3];
 						y += data[i + 4];
+						i += 2;
 						AddTransformedPoints(points, matrix, result);
 						points = new List<IxtadorPoint>();
 					}
