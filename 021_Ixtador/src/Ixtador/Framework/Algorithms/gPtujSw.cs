@@ -545,7 +545,7 @@ namespace Ixtador.Framework.Algorithms
             IList<SequenceEditorShape> list = _layerSequenceList[_selectedLayerIndex].ShapeList;
             // The last item cannot move up, and the list is read before this check, so a layer
             // must already be selected.
-            if (_selectedShapeIndex < list.Count - 1)
+            if (_selectedShapeIndex >= Constants.FIRST_ITEM && _selectedShapeIndex < list.Count - 1)
             {
                 SequenceEditorShape selectedShapeItem = list[_selectedShapeIndex];
                 SequenceEditorShape itemAfterSelectedShapeItem = list[_selectedShapeIndex + 1];
@@ -601,7 +601,7 @@ namespace Ixtador.Framework.Algorithms
 
         void OnUpLayerClicked(object sender, EventArgs e)
         {
-            if (_selectedLayerIndex < _layerSequenceList.Count - 1)
+            if (_selectedLayerIndex >= Constants.FIRST_ITEM && _selectedLayerIndex < _layerSequenceList.Count - 1)
             {
                 SequenceEditorLayer selectedLayerItem = _layerSequenceList[_selectedLayerIndex];
                 SequenceEditorLayer itemAfterSelectedLayer =
@@ -628,7 +628,7 @@ namespace Ixtador.Framework.Algorithms
 
             // Reversal depends only on the custom operator; with the placeholder operator a null
             // result leaves the shape unchanged and logs nothing.
-            if (_selectedShapeIndex < list.Count)
+            if (_selectedShapeIndex >= Constants.FIRST_ITEM && _selectedShapeIndex < list.Count)
             {
                 IxtadorShape shape = list[_selectedShapeIndex].Shape;
 
@@ -735,11 +735,11 @@ namespace Ixtador.Framework.Algorithms
             // The new index is stored before it is checked, so a none value still replaces the
             // previous selection.
             _selectedShapeIndex = ((SelectionChangedEventArgs)e).ShapeIndex;
-            IList<SequenceEditorShape> list =
-                _layerSequenceList[_selectedLayerIndex].ShapeList;
+            IList<SequenceEditorShape> list = _selectedLayerIndex != Constants.NONE ?
+                _layerSequenceList[_selectedLayerIndex].ShapeList : null;
 
             IxtadorShape selectedShape = null;
-            if (_selectedShapeIndex != Constants.NONE)
+            if (_selectedShapeIndex != Constants.NONE && list != null)
             {
                 selectedShape = list[_selectedShapeIndex].Shape;
             }
