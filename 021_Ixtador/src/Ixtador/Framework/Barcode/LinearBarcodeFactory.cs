@@ -1198,10 +1198,9 @@ namespace Ixtador.Framework.Barcode
 						// gets a name rather than a path.
 						if (Directory.Exists(Logo.LogoFolderPath))
 						{
-							// The combined path uses the text as given, keeping any whitespace and
-							// adding no extension. For example, a logo named " abc " would be
-							// joined to LogoFolderPath as " abc ".
-							text = Path.Combine(Logo.LogoFolderPath, text);
+							// The combined path uses the file name of the matched standard logo,
+							// extension included, rather than the text as given.
+							text = Path.Combine(Logo.LogoFolderPath, string.Equals(text.RemoveWhiteSpace(), Path.GetFileNameWithoutExtension(Logo.GSOneLogoPath), StringComparison.OrdinalIgnoreCase) ? Path.GetFileName(Logo.GSOneLogoPath) : Path.GetFileName(Logo.TradeShareLogoPath));
 						}
 					}
 				}
