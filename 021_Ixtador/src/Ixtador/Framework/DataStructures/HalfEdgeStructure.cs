@@ -545,10 +545,20 @@ namespace Ixtador.Framework.DataStructures
         {
             float Sx, Sy;
             // Dividing the width by columns gives the spacing. For example, a width of 10 with 4
-            // columns gives 2.5, and the spacing overload then rebuilds 4 cells from it.
+            // columns gives 2.5, and exactly 4 cells are then built from the grid line positions.
             Sx = (upperRightCorner.X - lowerLeftCorner.X) / columns;
             Sy = (upperRightCorner.Y - lowerLeftCorner.Y) / rows;
-            this.GridInitialize(lowerLeftCorner, upperRightCorner, Sx, Sy);
+            float[] xPositions = new float[columns + 1];
+            float[] yPositions = new float[rows + 1];
+            for (int i = 0; i <= columns; i = i + 1)
+            {
+                xPositions[i] = lowerLeftCorner.X + Sx * i;
+            }
+            for (int j = 0; j <= rows; j = j + 1)
+            {
+                yPositions[j] = lowerLeftCorner.Y + Sy * j;
+            }
+            this.GridInitialize(xPositions, yPositions);
         }
         /// <summary>
         /// Initialize a grid, the user provides the two corners of the boundary rectangle, along with the spacing constants 
