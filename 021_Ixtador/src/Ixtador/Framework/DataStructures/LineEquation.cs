@@ -122,8 +122,8 @@ namespace Ixtador.Framework.DataStructures
                 if (A != 0.0f || B != 0.0f)
                 {
                     // A line with A=0 is horizontal, so two points at x=0 and x=1 on y=-C/B are
-                    // used. The B=0 case mirrors this for a vertical line. Otherwise the two axis
-                    // intercepts are used.
+                    // used. The B=0 case mirrors this for a vertical line. Otherwise the points at
+                    // x=0 and x=1 are used.
                     if (A == 0.0f)
                     {
                         rotP1.X = 0.0f;
@@ -142,8 +142,8 @@ namespace Ixtador.Framework.DataStructures
                     {
                         rotP1.X = 0.0f;
                         rotP1.Y = (float)(-C / B);
-                        rotP2.Y = 0.0f;
-                        rotP2.X = (float)(-C / A);
+                        rotP2.X = 1.0f;
+                        rotP2.Y = (float)(-(C + A) / B);
                     }
 
                     rotP1.Rotate(angle);
@@ -177,10 +177,10 @@ namespace Ixtador.Framework.DataStructures
                 isp.Y = (float)(-lineEquation.C / lineEquation.B);
                 isp.X = (float)(-C / A);
             }
-            else if (!(A == lineEquation.A && B == lineEquation.B && A == B && lineEquation.A == lineEquation.B))
+            else if (!(A == lineEquation.A && B == lineEquation.B && A == B && lineEquation.A == lineEquation.B) &&
+                (-lineEquation.A * B + A * lineEquation.B) != 0)
             {
-                // Cramer's rule for y. The divisor is zero for parallel lines with nonzero A and
-                // B, which makes y infinite or NaN.
+                // Cramer's rule for y. Parallel lines, whose divisor is zero, return null below.
                 double y = (lineEquation.A * C - A * lineEquation.C) / (-lineEquation.A * B + A * lineEquation.B);
 
                 isp.Y = (float)y;
