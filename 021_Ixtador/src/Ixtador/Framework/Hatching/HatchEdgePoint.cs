@@ -53,11 +53,11 @@ namespace Ixtador.Framework.Hatching
                     break;
                 case HatchEdgeDirection.NegativeX:
                     value = (0.0 - first.X);
-                    result = utiCheck.CompareWithTolerance(ref value, second.X);
+                    result = utiCheck.CompareWithTolerance(ref value, (0.0 - second.X));
                     break;
                 case HatchEdgeDirection.NegativeY:
                     value = (0.0 - first.Y);
-                    result = utiCheck.CompareWithTolerance(ref value, second.Y);
+                    result = utiCheck.CompareWithTolerance(ref value, (0.0 - second.Y));
                     break;
                 case HatchEdgeDirection.PositiveY:
                     value = first.Y;
