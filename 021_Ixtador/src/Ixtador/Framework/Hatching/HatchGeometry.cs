@@ -320,7 +320,7 @@ namespace Ixtador.Framework.Hatching
                 {
                     return;
                 }
-                keep[last] = false;
+                keep[last] = true;
             }
             SimplifySection(points, first, last, toleranceSquared, keep);
             // Removal runs from high to low index so earlier indices stay valid; index 0 is always
