@@ -110,7 +110,7 @@ namespace Ixtador.Framework.Hatching
                         buffer.Add(yy - currentY);
                     }
 
-                    for (int i = 1; i < ptCount; i += 2)
+                    for (int i = 1; i < ptCount; i += 1)
                     {
                         HatchPoint curPt = pointsCollection[i];
                         double endX = curPt.X - xx;
@@ -134,12 +134,12 @@ namespace Ixtador.Framework.Hatching
                     }
                     else
                     {
-                        currentX = pointsCollection[ptCount - 2].X;
-                        currentY = pointsCollection[ptCount - 2].Y;
+                        currentX = pointsCollection[ptCount - 1].X;
+                        currentY = pointsCollection[ptCount - 1].Y;
 
                     }
                 }
-                pos += 2;
+                pos += 1;
             }
 
             currentPos.X = currentX;
