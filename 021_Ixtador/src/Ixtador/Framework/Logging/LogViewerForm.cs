@@ -146,10 +146,12 @@ namespace Ixtador.Framework.Logging
                 bool updating = false;
                 int index;
 
-                // A filter change, or a shorter list, forces a full rebuild. Log drops the oldest
-                // half once the list exceeds twice the maximum, so old indexes no longer point at
-                // the same entries: with a maximum of 1000, 2001 entries shrink to 1001.
-                if (filterChanged || Listener.Entries.Count < entryCount)
+                // A filter change, a shorter list, or a trimmed list that has regrown (the entry at the
+                // last examined index is no longer the one seen) forces a full rebuild. Log drops the
+                // oldest half once the list exceeds twice the maximum, so old indexes no longer point
+                // at the same entries: with a maximum of 1000, 2001 entries shrink to 1001.
+                if (filterChanged || Listener.Entries.Count < entryCount ||
+                    (entryCount > 0 && !Object.ReferenceEquals(Listener.Entries[entryCount - 1], lastEntry)))
                 {
                     logEntries.Items.Clear();
                     index = 0;
@@ -192,6 +194,7 @@ namespace Ixtador.Framework.Logging
                 // Records how many entries have been examined, whether they passed the filter or
                 // not, so the next tick resumes after them.
                 entryCount = Listener.Entries.Count;
+                lastEntry = entryCount > 0 ? Listener.Entries[entryCount - 1] : null;
             }
         }
 
@@ -216,6 +219,10 @@ namespace Ixtador.Framework.Logging
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && (updateTimer != null))
+            {
+                updateTimer.Dispose();
+            }
             if (disposing && (components != null))
             {
 #pragma warning disable
@@ -460,5 +467,6 @@ namespace Ixtador.Framework.Logging
         private System.Windows.Forms.Timer updateTimer;
         private bool filterChanged;
         private int entryCount;
+        private LogEntry lastEntry;
     }
 }
