@@ -34,6 +34,7 @@ namespace Ixtador.Framework.Logging
             // The viewer runs its own message loop via ShowDialog on a separate thread, so the
             // constructor returns immediately while the window keeps running.
             System.Threading.Thread thread = new System.Threading.Thread(new System.Threading.ThreadStart(this.CreateLogWindow));
+            thread.IsBackground = true;
             thread.Start();
         }
 
