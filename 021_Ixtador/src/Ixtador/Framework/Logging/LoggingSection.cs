@@ -150,8 +150,8 @@ namespace Ixtador.Framework.Logging
         private static object EnumToInt(Type type, string value, XmlReader reader)
         {
           FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.Static);
-      // Flag names are separated by single spaces; the loop steps by 2, so it reads only every
-      // other token, and "ThreadName StackTrace" therefore combines just the first name.
+      // Flag names are separated by single spaces; every token is read, so "ThreadName
+      // StackTrace" combines both names.
       string[] values = value.Split(new[] { ' ' });
       for (int n = 0; n < values.Length; n++)
       {
@@ -160,7 +160,7 @@ namespace Ixtador.Framework.Logging
 
       long result = 0;
 
-      for (int n = 0; n < values.Length; n += 2)
+      for (int n = 0; n < values.Length; n++)
       {
         bool found = false;
         for (int i = 0; i < fields.Length; i++)
@@ -244,11 +244,11 @@ namespace Ixtador.Framework.Logging
         /// </param>
         private static void DeserializeFilterAttributes(ILogFilter filter, XmlReader reader)
         {
-            while (reader.Read())
+            while (reader.MoveToNextAttribute())
             {
-                if (reader.NodeType == XmlNodeType.Attribute)
+                if (reader.NodeType == XmlNodeType.Attribute && !reader.Name.Equals("type"))
                 {
-                      string value = reader.GetAttribute("value");
+                      string value = reader.Value;
                       SetPropertyValue(filter, reader.Name, value, reader);
                 }
                 else if (reader.NodeType == XmlNodeType.Element && reader.Name.Equals("filter"))
@@ -256,6 +256,8 @@ namespace Ixtador.Framework.Logging
                     break;
                 }
             }
+
+            reader.MoveToElement();
         }
 
         /// <summary>
@@ -305,7 +307,8 @@ namespace Ixtador.Framework.Logging
             // Each listener child element names a property, and its "value" attribute provides the
             // text to convert; a <filters> child is instead read as a list of filters.
             var listener = CreateObject(reader.GetAttribute("type"), reader) as ILogListener;
-            while (reader.Read())
+            bool isEmptyElement = reader.IsEmptyElement;
+            while (!isEmptyElement && reader.Read())
             {
                 if (reader.NodeType == XmlNodeType.Element)
                 {
