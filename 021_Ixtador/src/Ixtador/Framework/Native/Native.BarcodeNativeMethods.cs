@@ -59,10 +59,10 @@ namespace Ixtador.Framework.Native
     private static char[] GetValueChars(string value)
     {
       // Pads to at least 96 chars and forces the last one to NUL so the engine always sees a
-      // terminator. "ABC" becomes 3 chars, 92 spaces and a NUL (96 in all). A value of 96 or more
-      // chars keeps its length, and its own last char is replaced by the NUL. A null value throws
+      // terminator. "ABC" becomes 3 chars, 92 spaces and a NUL (96 in all). A value of 95 or more
+      // chars keeps all its chars and is followed by the NUL. A null value throws
       // here.
-      string str = value.PadRight(96);
+      string str = value.PadRight(95) + "\0";
       char[] charArray = str.ToCharArray();
       charArray[str.Length - 1] = char.MinValue;
       return charArray;
@@ -553,7 +553,7 @@ namespace Ixtador.Framework.Native
       errorIndex = -1;
       BarcodeData data = new BarcodeData();
       linearBarcodeDataHolder = new LinearBarcodeData();
-      if (barcodeSettings.BarcodeType == BarcodeType.DataMatrix)
+      if (barcodeSettings.BarcodeType == BarcodeType.DataMatrix || barcodeSettings.BarcodeType == BarcodeType.SEMI_T7_0516)
       {
         DataMatrixSettings dataMatrixSettings = barcodeSettings as DataMatrixSettings;
         IntPtr barcodeHandle = BarcodeNativeMethods.CreateBarcodeHandle();
