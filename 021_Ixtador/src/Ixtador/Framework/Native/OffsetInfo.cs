@@ -69,11 +69,22 @@ namespace Ixtador.Framework.Native
         /// </summary>
         public bool Equals(OffsetInfo offsetInfo)
         {
-            // The matrix is compared by reference. Two instances built separately with equal
-            // numbers are therefore unequal.
+            // The matrix is compared element by element. Two instances built separately with equal
+            // numbers are therefore equal.
             return ((offsetInfo.offset == offset) &&
                 (offsetInfo.characterSize == characterSize) &&
-                (offsetInfo.transformationMatrix == transformationMatrix));
+                MatrixEquals(offsetInfo.transformationMatrix, transformationMatrix));
+        }
+
+        private static bool MatrixEquals(float[] a, float[] b)
+        {
+            if (a == b) { return true; }
+            if (a == null || b == null || a.Length != b.Length) { return false; }
+            for (int i = 0; i < a.Length; i++)
+            {
+                if (!a[i].Equals(b[i])) { return false; }
+            }
+            return true;
         }
 
         /// <summary>
