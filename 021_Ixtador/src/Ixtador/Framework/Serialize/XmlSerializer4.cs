@@ -41,10 +41,10 @@ namespace Ixtador.Framework.Serialize
 
         internal static string GetRoot(Type type)
         {
-            // When an XmlRoot attribute is present, its ElementName is used as given. The type
-            // name is the fallback only when the attribute is absent.
+            // When an XmlRoot attribute sets an ElementName, it is used as given. The type
+            // name is the fallback when the attribute or its ElementName is absent.
             var rootAtt = type.GetCustomAttributes(typeof(XmlRootAttribute), false).FirstOrDefault() as XmlRootAttribute;
-            if (rootAtt == null)
+            if (rootAtt == null || string.IsNullOrEmpty(rootAtt.ElementName))
             {
                 return type.Name;
             }
@@ -296,7 +296,7 @@ namespace Ixtador.Framework.Serialize
 
             else if (type.IsEnum)
             {
-                var serializedValue = value.ToString().Replace(", ", string.Empty);
+                var serializedValue = value.ToString().Replace(", ", "|");
 
                 // The result is discarded. The call only makes serialization throw when Enum.Parse
                 // rejects the string, so no enum text is written that this class could not read
@@ -499,7 +499,7 @@ namespace Ixtador.Framework.Serialize
 
         private static object DeserializeEnum(string str, Type enumType)
         {
-            str = str.Replace(", ", "|");
+            str = str.Replace("|", ", ");
 
             try
             {
