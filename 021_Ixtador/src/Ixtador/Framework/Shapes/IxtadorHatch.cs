@@ -286,9 +286,9 @@ namespace Ixtador.Framework.Shapes
                 this.DeserializePatternList(reader, deserializeVersion);
             }
             #endregion
-            // Loaded data is not part of the stream. GetLoadedData returns the current _loadedData
-            // until InvalidateLoadedData is called.
-            _needUpdateLoadedData = false;
+            // Loaded data is not part of the stream. GetLoadedData regenerates it from the
+            // restored inputs.
+            _needUpdateLoadedData = true;
         }
 
         #endregion
@@ -312,6 +312,10 @@ namespace Ixtador.Framework.Shapes
 
                 foreach (var item in BoundaryShapeList)
                 {
+                    if (item == null)
+                    {
+                        continue;
+                    }
                     float useMinimumSegmentSize = MinimumSegmentSize;
                     if (item.Extender != null)
                     {
