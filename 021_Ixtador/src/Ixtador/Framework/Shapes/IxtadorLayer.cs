@@ -318,7 +318,7 @@ namespace Ixtador.Framework.Shapes
             writer.Write(this.uid);
             writer.Write(this.offsetX);
             writer.Write(this.offsetY);
-            writer.Write(this.lyrName);
+            writer.Write(this.lyrName ?? string.Empty);
             writer.Write(this.color);
             writer.Write(this.thickness);
 
@@ -357,7 +357,7 @@ namespace Ixtador.Framework.Shapes
                 writer.Write(this.uid);
                 writer.Write(this.offsetX);
                 writer.Write(this.offsetY);
-                writer.Write(this.lyrName);
+                writer.Write(this.lyrName ?? string.Empty);
 
                 writer.Write(layerShapes.Count);
                 for (int i = 0; i < layerShapes.Count; i++)
@@ -380,7 +380,7 @@ namespace Ixtador.Framework.Shapes
                 writer.Write(this.uid);
                 writer.Write(this.offsetX);
                 writer.Write(this.offsetY);
-                writer.Write(this.lyrName);
+                writer.Write(this.lyrName ?? string.Empty);
                 writer.Write(this.color);
                 writer.Write(this.thickness);
 
