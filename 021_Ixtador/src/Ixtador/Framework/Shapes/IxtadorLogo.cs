@@ -494,6 +494,7 @@ namespace Ixtador.Framework.Shapes
             // The array is stored as given, not copied, so later changes by the caller to it alter
             // this logo without clearing the cache.
             this.cbnData = cbnData;
+            isImageDataValid = false;
             // The corners are filled in place; if no box can be found both are set to null, and a
             // later call then passes null corners to the same function.
             if(!LogoUtil.Boundary(cbnData, cbnLowerLeftCorner, cbnUpperRightCorner)) {
