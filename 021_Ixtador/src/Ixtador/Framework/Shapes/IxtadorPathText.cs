@@ -779,9 +779,9 @@ namespace Ixtador.Framework.Shapes
         protected override void CopyShape(IxtadorShape sourceShape)
         {
             IxtadorPathText pathText = (IxtadorPathText)sourceShape;
-            // The source must have a path, since Clone is called on it directly. The clone keeps
-            // the two shapes from sharing one path object.
-            this.Path = (IxtadorShape)pathText.Path.Clone();
+            // A missing path stays null. Otherwise the clone keeps the two shapes from sharing
+            // one path object.
+            this.Path = pathText.Path == null ? null : (IxtadorShape)pathText.Path.Clone();
             this.Text = pathText.Text;
             this.TextAngle = pathText.TextAngle;
             this.ScaleX = pathText.ScaleX;
@@ -805,7 +805,7 @@ namespace Ixtador.Framework.Shapes
             this.TransformationMatrix = pathText.TransformationMatrix.Clone();
             // A copy never keeps associativity, whatever the source had.
             this.Associativity = false;
-            this.isLoadedDataDirty = false;
+            this.isLoadedDataDirty = true;
         }
 
         /// <summary>
