@@ -52,9 +52,8 @@ namespace Ixtador.Framework.Shapes
             parts[3] = ixtadorRectangle.P2.Xc.ToString(CultureInfo.InvariantCulture);
             parts[4] = ixtadorRectangle.P2.Yc.ToString(CultureInfo.InvariantCulture);
             parts[5] = ixtadorRectangle.P2.Zc.ToString(CultureInfo.InvariantCulture);
-            // Output is joined with ';' while ConvertFrom splits only on ','. Text from here does
-            // not parse back unchanged.
-            return string.Join(";", parts);
+            // Output is joined with ',' so ConvertFrom can split it back into the same fields.
+            return string.Join(",", parts);
         }
     }
 }
