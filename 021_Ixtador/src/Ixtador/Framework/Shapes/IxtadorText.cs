@@ -664,9 +664,9 @@ namespace Ixtador.Framework.Shapes
             else if (serializeVersion >= SERIALIZE_VERSION5)
             {
                 base.Serialize(writer, serializeVersion);
-                // Written without a presence flag, so a null m_text makes
-                // BinaryWriter.Write(string) throw from version 5 onward.
-                writer.Write(m_text);
+                // Written without a presence flag, so a null m_text is
+                // written as an empty string from version 5 onward.
+                writer.Write(m_text ?? string.Empty);
                 if (m_textLocation == null)
                 {
                     writer.Write(false);
