@@ -205,7 +205,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 float newWidth;
                 float newHeight;
 
-                if (barcode.BarcodeSetting.BarcodeType == LinearBarcodeType.DataMatrix)
+                if (barcode.BarcodeSetting.BarcodeType == LinearBarcodeType.DataMatrix || barcode.BarcodeSetting.BarcodeType == LinearBarcodeType.GS1DataMatrix)
                 {
                     newHeight = (barcode.BarcodeSetting as DataMatrixSettings).Height;
                     newWidth = (barcode.BarcodeSetting as DataMatrixSettings).Width;
@@ -305,7 +305,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // For the two-dimensional and PDF417 types, Width is rescaled by the ratio of new
                 // to old height, which keeps the aspect ratio. Example: Width 30 with Height going
                 // from 20 to 40 becomes 60. An old Height of zero makes the ratio infinite or NaN.
-                if (barcode.BarcodeSetting.BarcodeType == LinearBarcodeType.DataMatrix)
+                if (barcode.BarcodeSetting.BarcodeType == LinearBarcodeType.DataMatrix || barcode.BarcodeSetting.BarcodeType == LinearBarcodeType.GS1DataMatrix)
                 {
                     (barcode.BarcodeSetting as DataMatrixSettings).Width = (barcode.BarcodeSetting as DataMatrixSettings).Width * (newHeight / (barcode.BarcodeSetting as DataMatrixSettings).Height);
                     (barcode.BarcodeSetting as DataMatrixSettings).Height = newHeight;
