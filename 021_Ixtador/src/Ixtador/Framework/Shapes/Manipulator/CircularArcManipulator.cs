@@ -394,11 +394,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float angle = IxtadorEllipticalArcManipulator.RotationAngle(arc);
             float startAngle = IxtadorEllipticalArcManipulator.StartingAngle(arc);
             float sweepAngle = IxtadorEllipticalArcManipulator.SweepAngle(arc);
-            // The x offset from the centre, divided by the minor axis, is used directly as a
-            // parametric angle. Both signs are tried because x alone cannot tell the upper and
-            // lower halves apart. A zero minor axis makes this infinity or NaN.
-            float posAngle = (float)Math.Abs((IxtadorMath.X(point) - x) / MinorAxis);
-            float negAngle = -(float)Math.Abs((IxtadorMath.X(point) - x) / MinorAxis);
+            // The inverse cosine of the x offset from the centre, divided by the minor axis, is
+            // the parametric angle. Both signs are tried because x alone cannot tell the upper and
+            // lower halves apart. A zero minor axis makes this NaN.
+            float posAngle = (float)Math.Acos((IxtadorMath.X(point) - x) / MinorAxis);
+            float negAngle = -(float)Math.Acos((IxtadorMath.X(point) - x) / MinorAxis);
             // The angle is made relative to the arc's own orientation by subtracting RotationAngle
             // before the sweep test.
             if (MathUtil.AngleOnOrInsideRange((posAngle - angle), startAngle, sweepAngle))
@@ -458,10 +458,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float bottom = IxtadorMath.Y(rect.LowerLeft);
             float right = IxtadorMath.X(rect.UpperRight);
             float top = IxtadorMath.Y(rect.UpperRight);
-            // For the left edge the offset divided by the minor axis serves as the angle, with the
-            // positive and negative candidates checked separately.
-            float posAngle = (float)Math.Abs((left - x) / MinorAxis);
-            float negAngle = -(float)Math.Abs((left - x) / MinorAxis);
+            // For the left edge the inverse cosine of the offset divided by the minor axis serves
+            // as the angle, with the positive and negative candidates checked separately.
+            float posAngle = (float)Math.Acos((left - x) / MinorAxis);
+            float negAngle = -(float)Math.Acos((left - x) / MinorAxis);
             if (MathUtil.AngleOnOrInsideRange((posAngle - angle), startAngle, sweepAngle))
             {
                 // PointRectRelationShip decides whether the arc's y at that angle falls within
@@ -478,8 +478,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     return true;
                 }
             }
-            posAngle = (float)Math.Abs((right - x) / MinorAxis);
-            negAngle = -(float)Math.Abs((right - x) / MinorAxis);
+            posAngle = (float)Math.Acos((right - x) / MinorAxis);
+            negAngle = -(float)Math.Acos((right - x) / MinorAxis);
             if (MathUtil.AngleOnOrInsideRange((posAngle - angle), startAngle, sweepAngle))
             {
                 if (IxtadorRectangle.PointRectRelationShip(y + (axisLeap * (float)Math.Sin(posAngle)), bottom, top))
