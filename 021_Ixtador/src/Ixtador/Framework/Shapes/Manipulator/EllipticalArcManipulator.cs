@@ -482,10 +482,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             if (Math.Abs(radar1 - radar2) < IxtadorPoint.GSIPOINT_EPSILON)
             {
-                // For points below the major axis, the angle is shifted by 2π before testing it
-                // against the span.
+                // For points below the major axis, the angle is reflected to 2π minus itself before
+                // testing it against the span.
                 if (Math.Atan2(retPoint.Y, retPoint.X) < 0)
-                    ang += IxtadorMathConstants.TWO_PI;
+                    ang = IxtadorMathConstants.TWO_PI - ang;
 
                 float s = eArc.ArcCenterToStartPoint;
                 // A negative start angle is moved into [0, 2π) so that it can be compared with
@@ -801,9 +801,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 retPoint.Rotate(-eArc.ArcRotation, eArc.Center);
                 retPoint.Move(-eArc.Center.X, -eArc.Center.Y);
 
-                // This starting bound means only a normal foot closer than 2π units can be
-                // accepted.
-                double closestPointToShape = 2 * Math.PI;
+                // The starting bound is unlimited, so any valid normal foot can be accepted.
+                double closestPointToShape = double.MaxValue;
 
                 double aSqrt = a * a;
                 double bSqrt = b * b;
