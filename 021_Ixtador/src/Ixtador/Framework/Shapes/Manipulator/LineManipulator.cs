@@ -132,10 +132,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
             double dyl = line.End.Y - line.Start.Y;
             double dyp = point.Y - line.Start.Y;
 
-            // On a vertical or horizontal line the ratio on the zero axis is forced to 0, so the
-            // other ratio must also be 0. This means only Start itself passes on such lines.
+            // On a vertical or horizontal line the ratios are not compared, since the zero axis
+            // has no ratio. On every line the offset may not exceed the line on either axis.
             if (Math.Sign(dxl) == Math.Sign(dxp) && Math.Sign(dyl) == Math.Sign(dyp) &&
-                ((dxl == 0 ? 0 : dxp / dxl) == (dyl == 0 ? 0 : dyp / dyl)))
+                (dxl == 0 || dyl == 0 || dxp / dxl == dyp / dyl) &&
+                Math.Abs(dxp) <= Math.Abs(dxl) && Math.Abs(dyp) <= Math.Abs(dyl))
             {
                 return true;
             }
