@@ -204,7 +204,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                             // A bezier piece needs at least its first four points to form the
                             // leading curve; with three or fewer it is skipped. Points 0 to 3 are
                             // read directly, so exactly three points never reaches that read.
-                            if (bezierPath.Points.Count <= 2)
+                            if (bezierPath.Points.Count <= 3)
                             {
                                 continue;
                             }
