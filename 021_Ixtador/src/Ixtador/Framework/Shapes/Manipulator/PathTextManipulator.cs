@@ -482,9 +482,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorPathText ixtadorPathText = (IxtadorPathText)shape;
             ixtadorPathText = SimpleCopy(ixtadorPathText);
-            // Both values start at 65535, so with no points at all the method returns 65535 rather
-            // than a distance.
-            float num = 65535f;
+            // The squared minimum starts at 65535 squared and the result at 65535, so with no points
+            // at all the method returns 65535 rather than a distance.
+            float num = 65535f * 65535f;
             float num2 = 65535f;
             Matrix myMatrix = ixtadorPathText.ShapeMatrixTransformWithoutOwner();
             PointF[] points = TextUtil.ConvertTextDataToPoints(ixtadorPathText.GetLoadedData(), myMatrix, out var limbo_points, ixtadorPathText);
