@@ -282,7 +282,7 @@ public class PropertyExtender : IPropertyExtender, IBinarySerializable
 					return false;
 				}
 			}
-			else if (property != property2)
+			else if (!object.Equals(property, property2))
 			{
 				return false;
 			}
