@@ -164,7 +164,7 @@ public class SpiralSettings
 			float num7 = innerRadius / pitch;
 			// Point at t = innerRadius / pitch, which is where GetSpiralPoints begins.
 			float num8 = pitch * num7 * (float)Math.Cos(Math.PI / 2.0 * num7 + num6);
-			float num9 = pitch * num7 * (float)Math.Sin(Math.PI / 2.0 * num7 + num6);
+			float num9 = (isClockwise ? -pitch : pitch) * num7 * (float)Math.Sin(Math.PI / 2.0 * num7 + num6);
 			return new IxtadorPoint(centerPoint.X + num8, centerPoint.Y + num9, centerPoint.Depth);
 		}
 	}
