@@ -485,7 +485,7 @@ namespace Ixtador.Framework.Shapes
                     // The engine's last cursor entry carries an X offset (Match) that is taken off
                     // the final X coordinate, so the stream ends at the last character's cursor
                     // position. If the stream does not already end with XYCode_EOT, three ints are
-                    // appended first: an XY code, a zero placeholder and EOT, so that Length - 3
+                    // appended first: an XY code, a zero placeholder and EOT, so that Length - 2
                     // always points at a value the subtraction can adjust.
                     if (loadedData[loadedData.Length - 1] != XYCode.XYCode_EOT)
                     {
@@ -500,9 +500,9 @@ namespace Ixtador.Framework.Shapes
                         loadedData = moreLoadedData;
                     }
 
-                    // Length - 3 is the slot right after the last XY code in an appended tail. For
+                    // Length - 2 is the slot right after the last XY code in an appended tail. For
                     // example, with Match 12 an appended tail of XY, 0, EOT becomes XY, -12, EOT.
-                    loadedData[loadedData.Length - 3] -= (int)cursorPositions[cursorPositions.Length - 1].Match;
+                    loadedData[loadedData.Length - 2] -= (int)cursorPositions[cursorPositions.Length - 1].Match;
                 }
 
                 TtfFonts.TtfFonts_Reset(ptrTtfFonts);
