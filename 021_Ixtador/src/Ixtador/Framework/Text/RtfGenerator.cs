@@ -41,7 +41,7 @@ namespace Ixtador.Framework.Text
         }
         private void WriteColorTable()
         {
-            this.builder.Append("{\\colortbl ;");
+            this.builder.Append("{\\colortbl ;}");
         }
         private void WriteTabStops()
         {
@@ -97,7 +97,7 @@ namespace Ixtador.Framework.Text
         private void WriteHatchTable()
         {
             this.builder.Append("{\\*\\filetbl");
-            for (int i = 1; i < this.hatchPatterns.Count; i++)
+            for (int i = 0; i < this.hatchPatterns.Count; i++)
             {
                 this.builder.Append("{\\f");
                 this.builder.Append(i);
@@ -108,7 +108,6 @@ namespace Ixtador.Framework.Text
                 {
                     case Ixtador.Framework.Hatch.HatchingStyle.Line:
                         var hpl = (Ixtador.Framework.Hatch.HatchPatternLine)hp;
-                        this.builder.Append("{");
                         this.AppendValue("\\filetype", hpl.HatchLineType);
                         this.AppendValue("\\filename", (int)hpl.PatternFileName);
                         this.AppendValue("\\fileangle", hpl.PatternAngle);
@@ -128,7 +127,6 @@ namespace Ixtador.Framework.Text
                         break;
                     case Ixtador.Framework.Hatch.HatchingStyle.Offset:
                         var hpo = (Ixtador.Framework.Hatch.HatchPatternOffset)hp;
-                        this.builder.Append("{");
                         this.AppendValue("\\fileguid", hpo.ReferenceId);
                         this.AppendValue("\\filestyle", (int)hpo.Style);
                         this.AppendValue("\\filedirection", (int)hpo.OffsetDirection);
@@ -148,7 +146,6 @@ namespace Ixtador.Framework.Text
                         break;
                     case Ixtador.Framework.Hatch.HatchingStyle.OffsetInOut:
                         var hpoio = (Ixtador.Framework.Hatch.HatchPatternOffsetInOut)hp;
-                        this.builder.Append("{");
                         this.AppendValue("\\fileincomingangle", hpoio.IncomingAngle);
                         this.AppendValue("\\fileoutgoingangle", hpoio.OutgoingAngle);
                         this.AppendValue("\\fileanglenoise", hpoio.AngleNoise);
@@ -167,7 +164,6 @@ namespace Ixtador.Framework.Text
                         break;
                     case Ixtador.Framework.Hatch.HatchingStyle.Helix:
                         var hph = (Ixtador.Framework.Hatch.HatchPatternHelix)hp;
-                        this.builder.Append("{");
                         this.AppendValue("\\filedensity", hph.InstanceDensity);
                         this.AppendValue("\\filestrategy", (int)hph.VerticalPlacementStrategy);
                         this.AppendValue("\\fileisflip", (int)hph.IsFlip);
@@ -207,7 +203,7 @@ namespace Ixtador.Framework.Text
                 // place, so without the copy the first input character would be overwritten.
                 CharacterSetting firstSetting = this.characters[0].Clone();
                 WriteSetting(firstSetting);
-                for (int i = 1; i < this.characters.Count; i += 1)
+                for (int i = 0; i < this.characters.Count; i += 1)
                 {
                     bool changed = WriteChanges(firstSetting, this.characters[i]);
                     if (changed)
@@ -226,13 +222,13 @@ namespace Ixtador.Framework.Text
                     }
                     else if(this.characters[i].CharacterCode == (int)SpecialAutocadCharacter.OpeningBracket)
                     {
-                        this.builder.Append("{\\'7d");
-                        this.builder.Append((char)SpecialAutocadCharacter.ClosingBracket);
+                        this.builder.Append("\\");
+                        this.builder.Append((char)SpecialAutocadCharacter.OpeningBracket);
                     }
                     else if (this.characters[i].CharacterCode == (int)SpecialAutocadCharacter.ClosingBracket)
                     {
-                        this.builder.Append("{\\'7b");
-                        this.builder.Append((char)SpecialAutocadCharacter.OpeningBracket);
+                        this.builder.Append("\\");
+                        this.builder.Append((char)SpecialAutocadCharacter.ClosingBracket);
                     }
                     else if(this.characters[i].CharacterCode == (int)RtfSpecialCharacter.BackSlash ||
                         this.characters[i].CharacterCode == (int)RtfSpecialCharacter.OpeningRtfCommand ||
@@ -241,21 +237,21 @@ namespace Ixtador.Framework.Text
                         this.characters[i].CharacterCode == (int)RtfSpecialCharacter.Semicolon)
                     {
                         this.builder.Append("\\");
-                        this.builder.Append(this.characters[i].CharacterCode);
+                        this.builder.Append((char)this.characters[i].CharacterCode);
                     }
                     else
                     {
                         int characterCode = this.characters[i].CharacterCode;
-                        // Codes at or above the StackSeparator value are written with a \' prefix;
-                        // lower codes are appended as their number.
+                        // Codes at or above the StackSeparator value are written with a \' prefix
+                        // and their hex digits; lower codes are appended as the character itself.
                         if (characterCode >= (int)CharacterSetting.StackSeparator)
                         {
-                            var escaped = $"\\\'{characterCode}";
+                            var escaped = "\\\'" + characterCode.ToString("x2", CultureInfo.InvariantCulture);
                             this.builder.Append(escaped);
                         }
                         else
                         {
-                            this.builder.Append(this.characters[i].CharacterCode);
+                            this.builder.Append((char)this.characters[i].CharacterCode);
                         }
                     } 
                 }
@@ -586,7 +582,7 @@ namespace Ixtador.Framework.Text
         }
         private void WriteVerticalOffset(float offset)
         {
-            this.builder.Append("{\\up");
+            this.builder.Append("\\up");
             this.builder.Append((int)((offset * 2 * 12) / 10.0));
             this.builder.Append("\\dn");
             this.builder.Append((int)((offset * 2 * 12) / 10.0));
@@ -594,7 +590,7 @@ namespace Ixtador.Framework.Text
         }
         private void WriteRaisedOffset(float offset)
         {
-            this.builder.Append("{\\up");
+            this.builder.Append("\\up");
             this.builder.Append((int)((offset * 2 * 12) / 10.0));
             this.builder.Append("\\dn0\\xeets");
             this.AppendFloatBytes(offset);
@@ -693,6 +689,7 @@ namespace Ixtador.Framework.Text
             // The input is copied to a list so it can be enumerated several times (font
             // collection, pattern collection, character writing) without re-running a lazy source.
             this.characters = characterList.ToList();
+            this.builder.Clear();
             // The tables must be written after this, because WriteFontTable numbers fonts by their
             // position in this list.
             this.CollectFonts();
@@ -705,10 +702,11 @@ namespace Ixtador.Framework.Text
             this.WriteColorTable();
             this.WriteTabStops();
             StringFormat.ResetProperties();
-            // A second group is opened for the character run. The closing brace below closes only
-            // this group.
+            // A second group is opened for the character run. The closing braces below close this
+            // group and then the outer one.
             this.OpenGroup();
             this.WriteCharacters();
+            this.builder.Append("}");
             this.builder.Append("}");
             return (this.builder.ToString());
         }
