@@ -447,7 +447,9 @@ namespace Ixtador.Framework.Text
                     this.RaiseTextStateChanged(TextStateProperty.LineSpacing, ls / 20f / 240f);
                     break;
                 case Constants.NewParagraph:
-                    this.RaiseTextAppended(Constants.NewLine);
+                    // A break still pending is an empty line, so it is written before this one waits.
+                    if (mAppendNewParagraph)
+                        this.RaiseTextAppended(Constants.NewLine);
                     mAppendNewParagraph = true;
                     break;
                 case Constants.MarkingOrderId:
@@ -921,7 +923,7 @@ namespace Ixtador.Framework.Text
             //extract 2 character pairs
             for (int dex = 0; dex < 4; dex += 1)
             {
-                bool parsed = Int32.TryParse(param.Substring(dex * 2, 2), out dest);
+                bool parsed = Int32.TryParse(param.Substring(dex * 2, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out dest);
                 bytes[dex] = (byte)dest;
             }
 
@@ -1068,6 +1070,7 @@ namespace Ixtador.Framework.Text
                 copy.Characters = this.Characters.Clone();
                 copy.HatchType = HatchType;
                 copy.BitsPerPix = BitsPerPix;
+                copy.SectionType = SectionType;
 
                 return copy;
             }
