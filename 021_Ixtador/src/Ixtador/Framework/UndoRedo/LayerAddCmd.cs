@@ -115,7 +115,7 @@ namespace Ixtador.Framework.UndoRedo
         {
             // When the layer is still present, the live instance is fetched by index so that a
             // later Redo reinserts that same object.
-            if (referenceMappingInvalid)
+            if (referenceMappingInvalid && undoExecuted == false)
             {
                 ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetTargetById(undoRedoTargetId));
                 this.layer = doc.Layers[layerIndex];
