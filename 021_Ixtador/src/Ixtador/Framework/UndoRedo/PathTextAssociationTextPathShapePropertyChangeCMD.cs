@@ -162,15 +162,15 @@ namespace Ixtador.Framework.UndoRedo
             {
                 undoExecuted = true;
 
-                // Selection and parent cell are read from the live shape before the field is
-                // replaced.
+                // Selection and parent cell are read from the live shape before the saved state is
+                // copied into it.
                 bool wasSelected = changedShape.IsSelected;
                 IxtadorShape parentCell = changedShape.ReferenceCell;
+                IxtadorPathText liveShape = (IxtadorPathText)changedShape.Clone();
 
-                changedShape = shapeBeforeState;
-                changedShape.IsSelected = wasSelected;
+                changedShape.Copy(shapeBeforeState);
 
-                AdjustShapeAttributes(changedShape, shapeBeforeState, wasSelected, parentCell);
+                AdjustShapeAttributes(liveShape, changedShape, wasSelected, parentCell);
                 // The linked shape is set back to its length from before the change.
                 pathTextPathAssociationHandler.UpdateDependantShape(dependentShapeBeforeLength);
             }
@@ -210,11 +210,11 @@ namespace Ixtador.Framework.UndoRedo
 
                 bool wasSelected = changedShape.IsSelected;
                 IxtadorShape parentCell = changedShape.ReferenceCell;
+                IxtadorPathText liveShape = (IxtadorPathText)changedShape.Clone();
 
-                changedShape = shapeAfterState;
-                changedShape.IsSelected = wasSelected;
+                changedShape.Copy(shapeAfterState);
 
-                AdjustShapeAttributes(changedShape, shapeAfterState, wasSelected, parentCell);
+                AdjustShapeAttributes(liveShape, changedShape, wasSelected, parentCell);
                 // The linked shape is set to its length from after the change.
                 pathTextPathAssociationHandler.UpdateDependantShape(dependentShapeAfterLength);
             }
