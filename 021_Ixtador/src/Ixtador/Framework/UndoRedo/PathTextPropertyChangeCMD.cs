@@ -104,14 +104,13 @@ namespace Ixtador.Framework.UndoRedo
 			{
 				undoExecuted = true;
 
-                // These are read from the live shape before the field is set to the saved state.
+                // These are read from the live shape before the saved state is copied into it.
                 bool wasSelected = changedShape.IsSelected;
                 IxtadorShape parentCell = changedShape.ReferenceCell;
 
-                changedShape = shapeBeforeState;
+                changedShape.Copy(shapeBeforeState);
 
-                // The old and target arguments are the same object here, so the reference cell is
-                // copied from the saved state itself.
+                // The reference cell is copied from the saved state.
                 AdjustShapeAttributes(shapeBeforeState, changedShape, wasSelected, parentCell);
             }
 
@@ -141,7 +140,7 @@ namespace Ixtador.Framework.UndoRedo
                 bool wasSelected = changedShape.IsSelected;
                 IxtadorShape parentCell = changedShape.ReferenceCell;
 
-                changedShape = shapeAfterState;
+                changedShape.Copy(shapeAfterState);
 
                 AdjustShapeAttributes(shapeAfterState, changedShape, wasSelected, parentCell);
             }
