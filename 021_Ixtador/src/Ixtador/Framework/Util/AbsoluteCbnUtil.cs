@@ -22,15 +22,14 @@ namespace Ixtador.Framework.Util
         ///<include file='DocComments.xml' path='docs/members[@name="AbsoluteCbnUtil"]/ConvertToAbsoluteCbn/*'/>
         public static float[] ConvertToAbsoluteCbn(float[] cbnData, float startX, float startY)
         {
-            // Relative CBN is walked two slots at a time, but Move, PenDown and ArcUp read three
-            // values, so each of them lands on the next command only because the following entry
-            // is read as that command's value.
+            // Relative CBN is walked three slots at a time, matching the three values that Move,
+            // PenDown and ArcUp read.
             List<float> absoluteCbnData = new List<float>();
             float currentX = startX;
             float currentY = startY;
             bool penDown = false;
 
-            for (int i = 0; i < cbnData.Length; i += 2)
+            for (int i = 0; i < cbnData.Length; i += 3)
             {
                 // The command code is stored as a float and truncated to int before matching; an
                 // unknown code falls through the switch and only advances the index.
@@ -70,11 +69,11 @@ namespace Ixtador.Framework.Util
                         penDown = true;
                         break;
 
-                    // ArcUp takes its offset from slots i+3 and i+4, not i+1 and i+2. It writes no
+                    // ArcUp takes its offset from slots i+1 and i+2. It writes no
                     // leading Move here, unlike the int overload.
                     case (int)CbnCommand.ArcUp:
-                        currentX += cbnData[i + 3];
-                        currentY += cbnData[i + 4];
+                        currentX += cbnData[i + 1];
+                        currentY += cbnData[i + 2];
 
                         absoluteCbnData.Add((int)CbnCommand.ArcUp);
                         absoluteCbnData.Add(currentX);
@@ -88,8 +87,8 @@ namespace Ixtador.Framework.Util
                             // arc. It must be computed before currentX and currentY move to the
                             // end point. For example, at (10,0) with end offset (4,4) and middle
                             // offset (2,0), the end is (14,4) and the middle is (12,0).
-                            float middleX = currentX + cbnData[i + 5];
-                            float middleY = currentY + cbnData[i + 6];
+                            float middleX = currentX + cbnData[i + 1];
+                            float middleY = currentY + cbnData[i + 2];
                             currentX += cbnData[i + 3];
                             currentY += cbnData[i + 4];
 
@@ -213,7 +212,7 @@ namespace Ixtador.Framework.Util
 
             // The relative stride and the field layout are the same as in the float overload
             // above.
-            for (int i = 0; i < cbnData.Length; i += 2)
+            for (int i = 0; i < cbnData.Length; i += 3)
             {
                 int cbnCommand = cbnData[i];
 
@@ -261,8 +260,8 @@ namespace Ixtador.Framework.Util
                                 absoluteCbnData.Add(currentY);
                             }
                         }
-                        currentX += cbnData[i + 3];
-                        currentY += cbnData[i + 4];
+                        currentX += cbnData[i + 1];
+                        currentY += cbnData[i + 2];
 
                         absoluteCbnData.Add((int)CbnCommand.ArcUp);
                         absoluteCbnData.Add((int)currentX);
@@ -284,8 +283,8 @@ namespace Ixtador.Framework.Util
                             }
                             // The middle point is computed from the position before the arc, so it
                             // must come before currentX and currentY move to the end point.
-                            int middleX = (int)(currentX + cbnData[i + 5]);
-                            int middleY = (int)(currentY + cbnData[i + 6]);
+                            int middleX = (int)(currentX + cbnData[i + 1]);
+                            int middleY = (int)(currentY + cbnData[i + 2]);
                             currentX += cbnData[i + 3];
                             currentY += cbnData[i + 4];
 
@@ -425,14 +424,13 @@ namespace Ixtador.Framework.Util
                 else if (absoluteCbnData[i] == (int)CbnCommand.ArcDown)
                 {
                     // GetArc receives the end and middle points as offsets from the current point.
-                    // Slots i+5 and i+6 are read as the next position, so the new position is read
-                    // from beyond the five-value ArcDown record.
+                    // The end point in slots i+1 and i+2 becomes the new position.
                     IxtadorEllipticalArc arc = IxtadorEllipticalArc.GetArc(currentX, currentY,
                         absoluteCbnData[i + 1] - currentX, absoluteCbnData[i + 2] - currentY,
                         absoluteCbnData[i + 3] - currentX, absoluteCbnData[i + 4] - currentY);
 
-                    currentX = absoluteCbnData[i + 5];
-                    currentY = absoluteCbnData[i + 6];
+                    currentX = absoluteCbnData[i + 1];
+                    currentY = absoluteCbnData[i + 2];
 
                     if (arc != null)
                     {
@@ -451,10 +449,10 @@ namespace Ixtador.Framework.Util
                             }
                         }
 
-                        // Points are paired (j-1, j) with a step of four, so only every other pair
-                        // of flattened points becomes a segment. This matches the pairwise segment
+                        // Consecutive points are paired (j-1, j), so every pair of flattened
+                        // points becomes a segment. This matches the pairwise segment
                         // layout of cbnAry.
-                        for (int j = 1; j < points.Count; j += 4)
+                        for (int j = 1; j < points.Count; j++)
                         {
                             float x = (points[j - 1].CurrentX * m00) + (points[j - 1].CurrentY * m10) + dx;
                             float y = (points[j - 1].CurrentX * m01) + (points[j - 1].CurrentY * m11) + dy;
@@ -528,8 +526,8 @@ namespace Ixtador.Framework.Util
                     IxtadorEllipticalArc arc = IxtadorEllipticalArc.GetArc(currentX, currentY,
                         absoluteCbnData[i + 1] - currentX, absoluteCbnData[i + 2] - currentY,
                         absoluteCbnData[i + 3] - currentX, absoluteCbnData[i + 4] - currentY);
-                    currentX = absoluteCbnData[i + 5];
-                    currentY = absoluteCbnData[i + 6];
+                    currentX = absoluteCbnData[i + 1];
+                    currentY = absoluteCbnData[i + 2];
 
                     if (arc != null)
                     {
@@ -546,7 +544,7 @@ namespace Ixtador.Framework.Util
                             }
                         }
 
-                        for (int j = 1; j < points.Count; j += 4)
+                        for (int j = 1; j < points.Count; j++)
                         {
                             float x = (points[j - 1].CurrentX * m00) + (points[j - 1].CurrentY * m10) + dx;
                             float y = (points[j - 1].CurrentX * m01) + (points[j - 1].CurrentY * m11) + dy;
@@ -633,8 +631,8 @@ namespace Ixtador.Framework.Util
                                 Compare(arcBoundary.LowerLeft, lowerLeft, upperRight);
                             }
 
-                            currentX = absoluteCbnData[i + 5];
-                            currentY = absoluteCbnData[i + 6];
+                            currentX = absoluteCbnData[i + 1];
+                            currentY = absoluteCbnData[i + 2];
 
                             i += 3; // 配列を３つ進める
                         }
