@@ -189,8 +189,17 @@ namespace Ixtador.Framework.Util
         {
             // Each half's inner control point is the weighted average of an end point and the
             // shared control point, (P + wC) / (1 + w).
-            firstControlPoint.SetXY((float)((startPoint.X + weight * controlPoint.X) / (1.0 + weight)), (float)((startPoint.Y + weight * controlPoint.Y) / (1.0 + weight)));
-            secondControlPoint.SetXY((float)((endPoint.X + weight * controlPoint.X) / (1.0 + weight)), (float)((endPoint.Y + weight * controlPoint.Y) / (1.0 + weight)));
+            if (weight == 0.0)
+            {
+                // With weight 0 the control point is a tangent vector, so it is added to each end point.
+                firstControlPoint.SetXY(startPoint.X + controlPoint.X, startPoint.Y + controlPoint.Y);
+                secondControlPoint.SetXY(endPoint.X + controlPoint.X, endPoint.Y + controlPoint.Y);
+            }
+            else
+            {
+                firstControlPoint.SetXY((float)((startPoint.X + weight * controlPoint.X) / (1.0 + weight)), (float)((startPoint.Y + weight * controlPoint.Y) / (1.0 + weight)));
+                secondControlPoint.SetXY((float)((endPoint.X + weight * controlPoint.X) / (1.0 + weight)), (float)((endPoint.Y + weight * controlPoint.Y) / (1.0 + weight)));
+            }
             // The split point is the midpoint of the two new control points, which is the conic's
             // point at parameter one half.
             splitPoint.SetXY((firstControlPoint.X + secondControlPoint.X) / 2.0f, (firstControlPoint.Y + secondControlPoint.Y) / 2.0f);
@@ -616,20 +625,19 @@ namespace Ixtador.Framework.Util
             EllipseArcToControlPoints(arc, ptVertexTwo, tangentPointOne,
                 tangentPointTwo, iMaxPoints, ptCenter, ref maxPoints, knots, iPoints);
 
-            // The loop stops before maxPoints, which holds lastIndex, so the point at lastIndex is
-            // never copied.
-            for (int cnt = 0; cnt < maxPoints; cnt +=
+            // maxPoints holds lastIndex, so the loop runs through it and the point at lastIndex is
+            // copied as well.
+            for (int cnt = 0; maxPoints > 0 && cnt <= maxPoints; cnt +=
                 1)
             {
                 controlPoints.Add(iPoints[cnt].AsIxtadorPointW);
             }
 
 
-            // Every slot of the knot array is added, including slots past the knots used by this
-            // arc, which remain 0.
-            foreach (double solution in knots)
+            // Only the lastIndex + 4 knots used by this arc are added.
+            for (int cnt = 0; cnt < maxPoints + 4; cnt++)
             {
-                knotVector.Add((float)solution);
+                knotVector.Add((float)knots[cnt]);
             }
         }
 
@@ -953,9 +961,9 @@ namespace Ixtador.Framework.Util
                 // Find the intersection for point one
                 if (IxtadorMath.ParametricAngleIsOnEllipticalArc(intersectionThreeParameter, ellipticalArc.S1, ellipticalArc.S2))
                 {
-                    // Parameter along the line from X + Y sums, so it divides by dx + dy; a line
-                    // with dx = -dy gives division by zero.
-                    parameterOne = (centerX + centerY + majorRadius * Cos(intersectionThreeParameter) + minorRadius * Sin(intersectionThreeParameter) - value10 - value11) / (value14 + value15);
+                    // Parameter along the line from the coordinate with the larger extent, so the
+                    // divisor is nonzero for a line of nonzero length.
+                    parameterOne = Abs(value14) >= Abs(value15) ? (centerX + majorRadius * Cos(intersectionThreeParameter) - value10) / value14 : (centerY + minorRadius * Sin(intersectionThreeParameter) - value11) / value15;
                     // Only crossings inside the segment (parameter within [0, 1] up to the
                     // offsets) are counted.
                     if (IxtadorMath.QuickUnitCheck(parameterOne, Constants.ZeroOffset, Constants.OneOffset))
@@ -967,7 +975,7 @@ namespace Ixtador.Framework.Util
                 // Find the intersection for point two
                 if (IxtadorMath.ParametricAngleIsOnEllipticalArc(intersectionFourParameter, ellipticalArc.S1, ellipticalArc.S2))
                 {
-                    parameterTwo = (centerX + centerY + majorRadius * Cos(intersectionFourParameter) + minorRadius * Sin(intersectionFourParameter) - value10 - value11) / (value14 + value15);
+                    parameterTwo = Abs(value14) >= Abs(value15) ? (centerX + majorRadius * Cos(intersectionFourParameter) - value10) / value14 : (centerY + minorRadius * Sin(intersectionFourParameter) - value11) / value15;
                     if (IxtadorMath.QuickUnitCheck(parameterTwo, Constants.ZeroOffset, Constants.OneOffset))
                     {
                         notdoneTwo = true;
