@@ -225,10 +225,9 @@ namespace Ixtador.Framework.Util
                                 break;
                         }
                     }
-                    // Only blocks longer than one record are copied into the result. A one-record
-                    // block is dropped, but its deltas have already been added to the running
-                    // position.
-                    if (i > 4)
+                    // Every block holding at least one record is copied into the result, so the
+                    // output matches the running position.
+                    if (i >= 4)
                     {
                         float[] destinationArray = new float[i];
                         Array.Copy(lineData, 0, destinationArray, 0, i);
