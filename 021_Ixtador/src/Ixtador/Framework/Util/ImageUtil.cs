@@ -34,7 +34,7 @@ namespace Ixtador.Framework.Util
 
                 if (length1 == length2)
                 {
-                    for (int x = 0; x < length1; x += 4)
+                    for (int x = 0; x < length1; x++)
                     {
                         if (bytes1[x] != bytes2[x])
                         {
