@@ -213,6 +213,7 @@ namespace Ixtador.Framework.Util
 					// endX == startX and endY == startY, so it's a full circle
 					return null;
 				case LogoArcDirection.Error:
+				default:
 					return null;
 			}
 
@@ -304,14 +305,13 @@ namespace Ixtador.Framework.Util
 								{
 									IxtadorPolyline polyline = (IxtadorPolyline)prevShape;
 									// A polyline here always has at least three points, since one
-									// is only created from a line plus one more draw, so index
-									// Count - 2 is valid.
+									// is only created from a line plus one more draw.
 									IxtadorPoint p1 = polyline.Points[0];
-									// The element at Count - 2 is compared because the closing
+									// The last element is compared because the closing
 									// draw has already added the final point. If it equals the
 									// first point, the list is treated as a closed loop and that
 									// duplicate is removed.
-									IxtadorPoint p2 = polyline.Points[polyline.Points.Count - 2];
+									IxtadorPoint p2 = polyline.Points[polyline.Points.Count - 1];
 									if (MathUtil.DoubleEq(p1.X, p2.X, colinearityCriterion))
 									{
 										if (MathUtil.DoubleEq(p1.Y, p2.Y, colinearityCriterion))
@@ -376,7 +376,7 @@ namespace Ixtador.Framework.Util
 									p.Y = currentLocation.Y;
 									polyline.Points.Add(p);
 								}
-								else if (prevShape.ShapeType == IxtadorShapeType.EllipticalArc)
+								else
 								{
 									shapeList.Add(prevShape);
 									// An arc is always flushed before the new line starts, so arcs
@@ -440,7 +440,7 @@ namespace Ixtador.Framework.Util
 				{
 					IxtadorPolyline polyline = (IxtadorPolyline)prevShape;
 					IxtadorPoint p1 = polyline.Points[0];
-					IxtadorPoint p2 = polyline.Points[polyline.Points.Count - 2];
+					IxtadorPoint p2 = polyline.Points[polyline.Points.Count - 1];
 					if (MathUtil.DoubleEq(p1.X, p2.X, colinearityCriterion))
 					{
 						if (MathUtil.DoubleEq(p1.Y, p2.Y, colinearityCriterion))
@@ -601,11 +601,16 @@ namespace Ixtador.Framework.Util
 						CultureInfo invariant = CultureInfo.GetCultureInfo("");
 						// The thread culture is switched to invariant so that the CurrentCulture
 						// parses inside read numbers with "." as the decimal point. It is restored
-						// only on a normal return: a parse exception skips the restore and is not
-						// caught here.
+						// also when a parse exception escapes, which is not caught here.
 						Thread.CurrentThread.CurrentCulture = invariant;
-						ReadLogoFile(inputStream, shapeList);
-						Thread.CurrentThread.CurrentCulture = ci;
+						try
+						{
+							ReadLogoFile(inputStream, shapeList);
+						}
+						finally
+						{
+							Thread.CurrentThread.CurrentCulture = ci;
+						}
 
 						// True means only that the file was opened and read. A transform stopping
 						// the read early does not change this result.
@@ -676,8 +681,14 @@ namespace Ixtador.Framework.Util
 					CultureInfo ci = CultureInfo.CurrentCulture;
 					CultureInfo invariant = CultureInfo.GetCultureInfo("");
 					Thread.CurrentThread.CurrentCulture = invariant;
-					bool transformFound = ReadLogoFile(inputStream, out cbnData, boundary);
-					Thread.CurrentThread.CurrentCulture = ci;
+					try
+					{
+						bool transformFound = ReadLogoFile(inputStream, out cbnData, boundary);
+					}
+					finally
+					{
+						Thread.CurrentThread.CurrentCulture = ci;
+					}
 
 					result = true;
 				}
@@ -1105,27 +1116,27 @@ namespace Ixtador.Framework.Util
 		public static void ConvertCbnToLogo(float[] cbnData, int writingAccuracy, TextWriter textWriter)
 		{
 			// "F" plus the accuracy gives fixed-point output with that many decimals, for example
-			// "F3" turns 1.5 into "1.500". The current culture decides the decimal separator.
+			// "F3" turns 1.5 into "1.500". The invariant culture decides the decimal separator.
 			string writingFormat = "F" + writingAccuracy.ToString(CultureInfo.CurrentCulture);
 			for (int i = 0; i < cbnData.Length; i += 3)
 			{
 				if (cbnData[i] == LogoMove)
 				{
-					textWriter.WriteLine("move " + cbnData[i + 1].ToString(writingFormat, CultureInfo.CurrentCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.CurrentCulture));
+					textWriter.WriteLine("move " + cbnData[i + 1].ToString(writingFormat, CultureInfo.InvariantCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.InvariantCulture));
 				}
 				else if (cbnData[i] == LogoDraw)
 				{
-					textWriter.WriteLine("draw " + cbnData[i + 1].ToString(writingFormat, CultureInfo.CurrentCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.CurrentCulture));
+					textWriter.WriteLine("draw " + cbnData[i + 1].ToString(writingFormat, CultureInfo.InvariantCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.InvariantCulture));
 				}
 				else if (cbnData[i] == LogoPoint)
 				{
-					textWriter.WriteLine("point " + cbnData[i + 1].ToString(writingFormat, CultureInfo.CurrentCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.CurrentCulture));
+					textWriter.WriteLine("point " + cbnData[i + 1].ToString(writingFormat, CultureInfo.InvariantCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.InvariantCulture));
 				}
 				else if (cbnData[i] == LogoArc)
 				{
 					// This writes "draw" rather than "arc" on purpose to flatten arcs for this
 					// output.
-					textWriter.WriteLine("draw " + cbnData[i + 1].ToString(writingFormat, CultureInfo.CurrentCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.CurrentCulture));
+					textWriter.WriteLine("draw " + cbnData[i + 1].ToString(writingFormat, CultureInfo.InvariantCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.InvariantCulture));
 					// The arc is written as a straight draw to its end point, so the pen position
 					// stays correct but the curve and its centre are lost.
 					i += 2;
@@ -1148,19 +1159,19 @@ namespace Ixtador.Framework.Util
 				{
 					// For int data the F format still pads with zeros, so 5 with accuracy 2 is
 					// written as "5.00".
-					textWriter.WriteLine("move " + cbnData[i + 1].ToString(writingFormat, CultureInfo.CurrentCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.CurrentCulture));
+					textWriter.WriteLine("move " + cbnData[i + 1].ToString(writingFormat, CultureInfo.InvariantCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.InvariantCulture));
 				}
 				else if (cbnData[i] == LogoDraw)
 				{
-					textWriter.WriteLine("draw " + cbnData[i + 1].ToString(writingFormat, CultureInfo.CurrentCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.CurrentCulture));
+					textWriter.WriteLine("draw " + cbnData[i + 1].ToString(writingFormat, CultureInfo.InvariantCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.InvariantCulture));
 				}
 				else if (cbnData[i] == LogoPoint)
 				{
-					textWriter.WriteLine("point " + cbnData[i + 1].ToString(writingFormat, CultureInfo.CurrentCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.CurrentCulture));
+					textWriter.WriteLine("point " + cbnData[i + 1].ToString(writingFormat, CultureInfo.InvariantCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.InvariantCulture));
 				}
 				else if (cbnData[i] == LogoArc)
 				{
-					textWriter.WriteLine("draw " + cbnData[i + 1].ToString(writingFormat, CultureInfo.CurrentCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.CurrentCulture));
+					textWriter.WriteLine("draw " + cbnData[i + 1].ToString(writingFormat, CultureInfo.InvariantCulture) + " " + cbnData[i + 2].ToString(writingFormat, CultureInfo.InvariantCulture));
 					i += 2;
 				}
 			}
