@@ -390,7 +390,7 @@ namespace Ixtador.Framework.Util
             for (int perVertexIndex = insertPointSegmentIndex + Constants.ONE; perVertexIndex < ixtadorPolylineVertices.Count; ++perVertexIndex)
             {
                 // Vertices after the location point's segment come first. With 5 vertices and
-                // segment 2 the order is [L, v3, v4, v0, v1, v2].
+                // segment 2 the order is [L, v3, v4, v0, v1, v2, L].
                 vertices.Add(ixtadorPolylineVertices[perVertexIndex].Clone());
             }
 
@@ -400,6 +400,7 @@ namespace Ixtador.Framework.Util
             {
                 vertices.Add(ixtadorPolylineVertices[perVertexIndex].Clone());
             }
+            vertices.Add(locationPointOfTheText.Clone());
 
             // A single vertex describes no direction, so null is returned in that case.
             if (vertices.Count > Constants.ONE)
@@ -554,9 +555,9 @@ namespace Ixtador.Framework.Util
             int segmentWherePointLies = FindProjectedPointSegment(polyline, point);
             float result = Constants.H0_FLOAT_VALUE;
             
-            // When the point falls in segment 0, or the index is out of range, no lengths are
-            // summed and the start value is returned.
-            if (segmentWherePointLies > Constants.ZERO &&
+            // When the index is out of range, no lengths are summed and the start value is
+            // returned.
+            if (segmentWherePointLies >= Constants.ZERO &&
                 segmentWherePointLies < vertices.Count)
             {
                 //calculate total lenght from 0 to the segmentWherePointLies segment
