@@ -558,17 +558,17 @@ namespace Ixtador.Framework.Util
 			float gradientValue = (float)(endPointOfLine.Y - startPointOfLine.Y) / (float)(endPointOfLine.X - startPointOfLine.X);
 
 			float tValue = 0f;
-			// For a gradient between -1 and 1 the line is closer to horizontal, yet t is still
-			// taken from the Y change, which is zero for a horizontal line.
+			// For a gradient between -1 and 1 the line is closer to horizontal, so t is
+			// taken from the X change.
 			if (gradientValue > (float)(-1) && gradientValue < (float)1.0)
 			{
-				tValue = (float)(pointToGetTValue.Y - startPointOfLine.Y) / (endPointOfLine.Y - startPointOfLine.Y);
+				tValue = (float)(pointToGetTValue.X - startPointOfLine.X) / (endPointOfLine.X - startPointOfLine.X);
 			}
 			else
 			{
-				// Otherwise t is the ratio of the X plus Y offsets to the X plus Y span; for (0,0)
-				// to (2,4) and the point (1,2), that is 3/6 = 0.5.
-				tValue = (float)(pointToGetTValue.Y - startPointOfLine.Y + (pointToGetTValue.X - startPointOfLine.X)) / ((endPointOfLine.Y - startPointOfLine.Y) + (endPointOfLine.X - startPointOfLine.X));
+				// Otherwise the line is closer to vertical, so t is taken from the Y change; for
+				// (0,0) to (2,4) and the point (1,2), that is 2/4 = 0.5.
+				tValue = (float)(pointToGetTValue.Y - startPointOfLine.Y) / (endPointOfLine.Y - startPointOfLine.Y);
 			}
 
 			return tValue;
@@ -589,11 +589,11 @@ namespace Ixtador.Framework.Util
 			float tValue = 0f;
 			if (gradientValue > (float)(-1) && gradientValue < (float)1.0)
 			{
-				tValue = (float)(yOfPointToGetTValue - startPointOfLineY) / (endPointOfLineY - startPointOfLineY);
+				tValue = (float)(xOfPointToGetTValue - startPointOfLineX) / (endPointOfLineX - startPointOfLineX);
 			}
 			else
 			{
-				tValue = (float)(yOfPointToGetTValue - startPointOfLineY + (xOfPointToGetTValue - startPointOfLineX)) / ((endPointOfLineY - startPointOfLineY) + (endPointOfLineX - startPointOfLineX));
+				tValue = (float)(yOfPointToGetTValue - startPointOfLineY) / (endPointOfLineY - startPointOfLineY);
 			}
 
 			return tValue;
