@@ -80,11 +80,11 @@ namespace Ixtador.Framework.Util
                 executionLimit = sectionWidth;
             }
             float xPosition = 0.0f;
-            // Rounds the strip count to the nearest whole number. With width 1000 and 30 percent,
-            // each strip is 300 wide and 1000/300 + 0.5 = 3.83 truncates to 3, so three strips of
+            // Truncates the strip count to whole strips. With width 1000 and 30 percent,
+            // each strip is 300 wide and 1000/300 = 3.33 truncates to 3, so three strips of
             // 300 are added and then a last strip of 100 closes the remainder. With 25 percent the
             // count is 4, and the closing strip has zero width.
-            int limit = (int)(sectionWidth / executionLimit + 0.5);
+            int limit = (int)(sectionWidth / executionLimit);
             int index = 0;
             if (sortDirection == SortDirection.LeftToRight)
             {
@@ -98,9 +98,7 @@ namespace Ixtador.Framework.Util
                     index++;
                 }
                 // The closing strip always runs from the last cut to the far edge. It is added
-                // even when the loop has already reached that edge, and when rounding pushes the
-                // cuts past the edge, its lower left corner ends up to the right of its upper
-                // right corner.
+                // even when the loop has already reached that edge.
                 IxtadorRectangle shapeBoundaryLast = new IxtadorRectangle();
                 shapeBoundaryLast.LowerLeftCorner.Set(sectionBoundary.LowerLeftCorner.X + xPosition, sectionBoundary.LowerLeftCorner.Y);
                 shapeBoundaryLast.UpperRightCorner.Set(sectionBoundary.UpperRightCorner.X, sectionBoundary.UpperRightCorner.Y);
@@ -137,10 +135,10 @@ namespace Ixtador.Framework.Util
                 executionLimit = sectionHeigth;
             }
             float yPosition = 0.0f;
-            // Same rounding as the horizontal split. With height 500 and 40 percent the strip
-            // height is 200, 500/200 + 0.5 = 3.0 gives three strips, reaching y + 600, and the
-            // closing strip then has its lower y above its upper y.
-            int limit = (int)(sectionHeigth / executionLimit + 0.5);
+            // Same truncation as the horizontal split. With height 500 and 40 percent the strip
+            // height is 200, 500/200 = 2.5 gives two strips, reaching y + 400, and the
+            // closing strip then covers the remaining 100.
+            int limit = (int)(sectionHeigth / executionLimit);
             int index = 0;
             if (sortDirection == SortDirection.BottomToTop)
             {
@@ -154,7 +152,7 @@ namespace Ixtador.Framework.Util
                     index++;
                 }
                 // The closing strip always reaches the top edge and is added even when its height
-                // is zero or negative.
+                // is zero.
                 IxtadorRectangle shapeBoundaryLast = new IxtadorRectangle();
                 shapeBoundaryLast.LowerLeftCorner.Set(sectionBoundary.LowerLeftCorner.X, sectionBoundary.LowerLeftCorner.Y + yPosition);
                 shapeBoundaryLast.UpperRightCorner.Set(sectionBoundary.UpperRightCorner.X, sectionBoundary.UpperRightCorner.Y);
@@ -343,8 +341,8 @@ namespace Ixtador.Framework.Util
         {
             IList<Subpath> subpathList = path.SubpathList;
             int count = subpathList.Count;
-            // A path with only one subpath is reported as undeterminable, as is an empty path.
-            if (count > 1)
+            // An empty path is reported as undeterminable.
+            if (count > 0)
             {
                 startPoint.CopyFrom(path.StartPoint);
 
