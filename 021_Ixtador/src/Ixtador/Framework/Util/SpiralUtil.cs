@@ -111,7 +111,7 @@ namespace Ixtador.Framework.Util
 		/// <param name="symmetricPolygon">The <c>IxtadorPolyline</c> that contains symmetric polygon.</param>
 		public static IxtadorPoint GetCenterPoint(IxtadorPolyline symmetricPolygon)
 		{
-			// The center is the plain average of every stored point, including the repeated
+			// The center is the plain average of the stored points, leaving out a repeated
 			// closing point. At least one point is required, because Points[0] is read first.
 			IxtadorPoint centerPoint = new IxtadorPoint();
 			float centerPointX = (float)symmetricPolygon.Points[0].X;
@@ -119,15 +119,23 @@ namespace Ixtador.Framework.Util
 			// Z is taken from the first point only; the other points' Z values are ignored.
 			float z = (float)symmetricPolygon.Points[0].Z;
 
-			for (int i=1;i<symmetricPolygon.Points.Count;i++)
+			int pointCount = symmetricPolygon.Points.Count;
+			if (pointCount > 1
+				&& symmetricPolygon.Points[pointCount - 1].X == symmetricPolygon.Points[0].X
+				&& symmetricPolygon.Points[pointCount - 1].Y == symmetricPolygon.Points[0].Y)
+			{
+				pointCount--;
+			}
+
+			for (int i=1;i<pointCount;i++)
 			{
 				centerPointX += (float)symmetricPolygon.Points[i].X;
 				centerPointY += (float)symmetricPolygon.Points[i].Y;
 			}
-			// Sums are kept in float and divided by the full point count. For example, points
-			// (0,0), (2,0), (2,2), (0,2), (0,0) give (1.2, 0.8).
-			double calculatedCenterPointX = centerPointX / symmetricPolygon.Points.Count;
-			double calculatedCenterPointY = centerPointY / symmetricPolygon.Points.Count;
+			// Sums are kept in float and divided by the counted points. For example, points
+			// (0,0), (2,0), (2,2), (0,2), (0,0) give (1, 1).
+			double calculatedCenterPointX = centerPointX / pointCount;
+			double calculatedCenterPointY = centerPointY / pointCount;
 			centerPoint.X = (float)calculatedCenterPointX;
 			centerPoint.Y = (float)calculatedCenterPointY;
 			centerPoint.Z = z;
