@@ -48,9 +48,9 @@ namespace Ixtador.Framework.Util
             // no terminator is required.
             for(int i = 0; i<ansiText.Length && ansiText[i] !=0; i+=1)
             {
-                // A negative sbyte sign-extends when cast to char, e.g. -23 becomes U+FFE9 rather
-                // than 'é'.
-                unicode.Append((char)ansiText[i]);
+                // Casting through byte avoids sign extension, so -23 becomes 'é' rather than
+                // U+FFE9.
+                unicode.Append((char)(byte)ansiText[i]);
             }
 
             return unicode.ToString();
