@@ -189,6 +189,7 @@ namespace Ixtador.Framework.Util
       userScaleY = 1;
 
       hatchPatternDictionary.Clear();
+      indentPositionList.Clear();
     }
 
     private static void SetPropertyValue(IntPtr handle, float userObliqueAngle, float userRotationAngle, float userScaleX, float userScaleY)
@@ -419,6 +420,7 @@ namespace Ixtador.Framework.Util
 
       // Hatch output stays on for every order except OutlineOnly.
       err = PROSetHatchOnlyOutput(textHandle, markingOrder != MarkingOrder.OutlineOnly);
+      TextUtil.markingOrder = markingOrder;
       // writes the text and stores the character's information
 
       RtfParser parser = new RtfParser();
@@ -546,7 +548,7 @@ namespace Ixtador.Framework.Util
         float currentY = boundingRect[3];
         // The advance is appended in world units, so each character is shifted by the sum of all
         // earlier advances.
-        matrix.Translate(currentX / MMF, currentY / MMF, MatrixOrder.Append);
+        matrix.Translate(currentX * 0.0123f / MMF, currentY * 0.0123f / MMF, MatrixOrder.Append);
       }
 
       matrix.Dispose();
@@ -605,8 +607,7 @@ namespace Ixtador.Framework.Util
 
         case TextStateProperty.IndentPosition:
           // Indent positions are kept sorted and the whole list is resent to the engine every
-          // time. The list is not cleared by InitEnvironments, so it persists between calls until
-          // an IndentPositionsClear arrives.
+          // time. The list is cleared by InitEnvironments and when an IndentPositionsClear arrives.
           indentPositionList.Add((float)value);
           indentPositionList.Sort();
 
@@ -1268,7 +1269,7 @@ namespace Ixtador.Framework.Util
           {
             if (scaleY <= 0)
             {
-              correctedStyle = ReferencePositionStyle.LowerLeft;
+              correctedStyle = ReferencePositionStyle.UpperRight;
             }
           }
           break;
@@ -1284,7 +1285,7 @@ namespace Ixtador.Framework.Util
           {
             if (scaleY <= 0)
             {
-              correctedStyle = ReferencePositionStyle.UpperLeft;
+              correctedStyle = ReferencePositionStyle.LowerRight;
             }
           }
           break;
@@ -1564,6 +1565,7 @@ namespace Ixtador.Framework.Util
       List<IxtadorLayer> shapes = ConvertTextDataToShapes(textData, indexArrayData, matrix);
 
       matrix.Dispose();
+      PRODeleteTextObject(textHandle);
     
       return shapes;
     }
@@ -1571,13 +1573,13 @@ namespace Ixtador.Framework.Util
     /// <summary>
     /// Converts one character's block of the index array into records of four ints (type, bundle,
     /// start, end) for ConvertTextDataToShapes. Returns an empty array when the index data is null
-    /// or the position is 2 or less.
+    /// or the position is less than 2.
     /// </summary>
     private static int[] CheckHatchPatternInformation(int arrayIndex, int[] indexArrayData)
     {
       List<int> listHatchPatternInformation = new List<int>();
 
-      if (indexArrayData != null && arrayIndex > 2)
+      if (indexArrayData != null && arrayIndex >= 2)
       {
         // Only positions up to the value at entry 3 hold character blocks.
         if (arrayIndex <= indexArrayData[3])
@@ -1992,9 +1994,9 @@ namespace Ixtador.Framework.Util
 
     private enum HatchPatternInformationType : int
     {
-      Outline = 0,
-      Hatch = 1,
-      Filler = 2,
+      Outline = 1,
+      Hatch = 14,
+      Filler = 15,
     }
   }
 }
