@@ -192,7 +192,7 @@ namespace HelpViewer
             service = new ServiceInstance("HelpView.GetHelpContentTreeView",
                 serviceMethod,
                 this,
-                new Type[] { typeof(string), typeof(string) });
+                new Type[] { typeof(string), typeof(string[]) });
             this.applicationService.ServiceCatalog.AddService(service);
 
             // Initialize ribbon view manager right now
