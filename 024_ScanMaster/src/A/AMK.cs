@@ -1516,7 +1516,7 @@ internal partial class AMK
         if (!string.IsNullOrEmpty(automation.AfterCellFunctionName))
         {
             afterCellAttributes = string.Format(CultureInfo.InvariantCulture, "&{0}->Attributes", automation.AfterCellFunctionName);
-            afterCellAppend = string.Format(CultureInfo.InvariantCulture, "struct_append({0}, SRN_MID, SSTR_SET_S, \"{1}\", empty_string, empty_string, empty_string, empty_string, empty_string, empty_string, empty_string)", automation.AfterCellFunctionName);
+            afterCellAppend = string.Format(CultureInfo.InvariantCulture, "struct_append({0}, SRN_MID, SSTR_SET_S, \"{1}\", empty_string, empty_string, empty_string, empty_string, empty_string, empty_string, empty_string)", automation.VariableName, automation.AfterCellFunctionName);
         }
 
         string xPositionText = xPositionList.ToString();
@@ -2077,7 +2077,8 @@ internal partial class AMK
                     try
                     {
                         // If the device disappears or is taken between acquiring and creating, the
-                        // exception is swallowed. document then stays null and the method returns.
+                        // exception is caught. document then stays null, the device is released,
+                        // an error is shown and the method returns.
                         document = scanningService.CreateScanDocument(device, lockInfo, DistanceUnit.CustomProfile, true);
                     }
                     catch (DeviceNotFoundException)
@@ -2089,6 +2090,8 @@ internal partial class AMK
 
                     if (document == null)
                     {
+                        scanningService.ReleaseDevice(device);
+                        MessageBoxUtil.ShowError("Device is unavailable. Job cannot be completed without this device.");
                         return;
                     }
 
