@@ -1036,7 +1036,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 			// When there are no images, or while a file is loading, nothing is redrawn or reset.
 			if (!IsFileOpening && SurfaceMarkingProcess.SurfaceMarkingModelDataCollection.Count > 0)
 			{
-				bool questionAsked = true;
+				bool questionAsked = false;
 				bool keepApplied = false;
 				ThreeDViewerControl.RedrawModel();
 				foreach (ATJ current in SurfaceMarkingModelDataCollection)
@@ -1052,8 +1052,8 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 							}
 							else
 							{
-								questionAsked = false;
-								keepApplied = true;
+								questionAsked = true;
+								keepApplied = false;
 							}
 						}
 						if (!keepApplied)
@@ -1294,7 +1294,12 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 					wrappingData.AngleStep = ScanProjectServices.TwoDScanProjectService.ProjectTypePreference.SurfaceMarkingPreferences.SurfaceMarkingRotationStep;
 					wrappingData.Associated2DImageId = uSJ.SelectedScanImageVM.ScanImage.Id;
 					string shapeId = null;
-					int[] faces = new int[0];
+					int selectedFaceCount;
+					int edgeCount;
+					int vertexCount;
+					// The engine writes into the buffer, so it is sized for every selected face first.
+					ThreeDViewerControl.GetSelectedFaceEdgeVertexCount(out selectedFaceCount, out edgeCount, out vertexCount);
+					int[] faces = new int[selectedFaceCount];
 					// Wrapping needs faces picked on one shape; with none, nothing is added and
 					// the dialog result is dropped.
 					int faceCount = ThreeDViewerControl.GetSelectedFacesOfOneShape(ref shapeId, faces);
@@ -1517,6 +1522,10 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		alignImage.SetMarkSpeed(VectorDocumentUtil.GetPolygonHeadSpeed(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
 		alignImage.SetRepeatCount(services.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount);
 		IxtadorRectangle bounds = G(scanMode, services);
+		if (bounds == null)
+		{
+			return;
+		}
 		List<Point3D> list = new List<Point3D>();
 		// Five points, with the last one equal to the first, close the rectangle; every corner
 		// uses the lower-left Z, so the outline lies in one plane.
