@@ -350,7 +350,8 @@ namespace A
         {
             Barcode temp = null;
             temp = (Barcode)this.MemberwiseClone();
-            this.Location.CopyTo(temp.Location.ToArray());
+            if (this.Location != null)
+                this.Location.CopyTo(temp.Location.ToArray());
             return temp;
         }
     }
