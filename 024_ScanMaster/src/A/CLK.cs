@@ -443,7 +443,7 @@ namespace A
                     // The first text is the chunk name and the second is its body. Only the {0}
                     // placeholder appears in the name format, so only the first format argument
                     // ends up in it.
-                    scanningScriptChunk = new ScanningScriptChunk(string.Format(CultureInfo.CurrentCulture, "(set-tiling-functions \"tempGetLocation_{0}\"\"tempInitialize_{0}\")", this.TilingAutomationObject.VariableName, text), text3);
+                    scanningScriptChunk = new ScanningScriptChunk(string.Format(CultureInfo.CurrentCulture, "(set-tiling-functions \"tempGetLocation_{0}\"\"tempInitialize_{0}\")", text, this.TilingAutomationObject.VariableName), text3);
                     // The XY-table scripts and the generated chunk run together on the selected
                     // scan device. The tiling state is refreshed afterwards through BF(true).
                     this.WE(this.A.TwoDScanProjectService.ApplicationService.ScanningService, scanningScriptChunk, xYTableProfile);
@@ -499,6 +499,7 @@ namespace A
                         }
                         if (scanDocument == null)
                         {
+                            rKK.epe.ReleaseDevice(rKK.epf);
                             return;
                         }
                         // Handlers are attached before StartScanning, so status changes, commands
