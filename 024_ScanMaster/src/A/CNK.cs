@@ -282,7 +282,7 @@ namespace A
                         // empty Void entry otherwise.
                         if (selectedProperties[i].CanWrite)
                         {
-                            stringBuilder.AppendLineInvariant("new CpropertyMetaData(null, true, false, \"{0}\", \"{1}\",DotNetDataType.{2})", propertyName, selectedProperties[i].PropertyDataType, automationObject.ClassName);
+                            stringBuilder.AppendLineInvariant("new CpropertyMetaData(null, true, false, \"{0}\", \"{1}\",DotNetDataType.{2})", propertyName, selectedProperties[i].PropertyDataType, selectedProperties[i].PropertyDataType);
                         }
                         else
                         {
@@ -347,7 +347,7 @@ namespace A
                         // an empty Void entry, so the row count per property stays at two.
                         if (selectedProperties[i].CanRead)
                         {
-                            stringBuilder.AppendLineInvariant("new CmethodMetaData(null, true, false, \"{0}\", \"{1}\",DotNetDataType.{2})", propertyName, selectedProperties[i].PropertyDataType, automationObject.ClassName);
+                            stringBuilder.AppendLineInvariant("new CmethodMetaData(null, true, false, \"{0}\", \"{1}\",DotNetDataType.{2})", propertyName, selectedProperties[i].PropertyDataType, selectedProperties[i].PropertyDataType);
                         }
                         else
                         {
