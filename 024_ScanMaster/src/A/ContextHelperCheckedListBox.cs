@@ -250,13 +250,12 @@ namespace A
 					foreach (RJJ item in variables)
 					{
 						variable = item;
-						// Matches against the selected item, not the item at index, so the two may
-						// differ. Any variable matching by name, ignoring case, is updated.
-						if (String.Compare(variable.A, listBox.Items[listBox.SelectedIndex].ToString(), StringComparison.InvariantCultureIgnoreCase) == 0)
+						// Matches against the item at index. Any variable matching by name,
+						// ignoring case, is updated.
+						if (String.Compare(variable.A, listBox.Items[index].ToString(), StringComparison.InvariantCultureIgnoreCase) == 0)
 						{
-							// Marks the internal list Indeterminate while the list box shows
-							// Checked.
-							variable.A = CheckState.Indeterminate;
+							// Marks the internal list Checked, as the list box shows.
+							variable.A = CheckState.Checked;
 						}
 					}
 
@@ -267,7 +266,7 @@ namespace A
 						if (listBox.SelectedItem != null)
 						{
 							// Yes, we have a valid selected item.
-							itemStateChanged(this, new CheckedItemChangedEventArgs(listBox.SelectedItem.ToString(), true));
+							itemStateChanged(this, new CheckedItemChangedEventArgs(listBox.Items[index].ToString(), true));
 						}
 					}
 					// All Done. Restore prior state.
