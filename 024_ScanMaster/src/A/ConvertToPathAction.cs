@@ -520,6 +520,7 @@ namespace A
         // 1.5708 plus 0.4292.
         float maxAngle = ( float ) ( Math . PI / 2 );
         float axisAngle = arc . AxisAngle;
+        float chunkStartAngle = arc . StartAngle;
         // A sweep of exactly zero takes the negative branch, whose loop never runs, so the result
         // is a path with no subpaths.
         if ( remainingSweep > 0 )
@@ -532,8 +533,9 @@ namespace A
               {
               sweep = maxAngle;
               }
-            EllipticalArcSubpath subpath = new EllipticalArcSubpath ( arc . StartAngle , sweep , arc . CenterPoint , axisAngle , arc . MajorLength , arc . RatioMinorMajor );
+            EllipticalArcSubpath subpath = new EllipticalArcSubpath ( chunkStartAngle , sweep , arc . CenterPoint , axisAngle , arc . MajorLength , arc . RatioMinorMajor );
             path . SubpathList . Add ( subpath );
+            chunkStartAngle += sweep;
             remainingSweep -= maxAngle;
             }
           }
@@ -548,8 +550,9 @@ namespace A
               {
               sweep = - maxAngle;
               }
-            EllipticalArcSubpath subpath = new EllipticalArcSubpath ( arc . StartAngle , sweep , arc . CenterPoint , axisAngle , arc . MajorLength , arc . RatioMinorMajor );
+            EllipticalArcSubpath subpath = new EllipticalArcSubpath ( chunkStartAngle , sweep , arc . CenterPoint , axisAngle , arc . MajorLength , arc . RatioMinorMajor );
             path . SubpathList . Add ( subpath );
+            chunkStartAngle += sweep;
             remainingSweep += maxAngle;
             }
           }
@@ -574,8 +577,8 @@ namespace A
       return result;
       }
     /// <summary>
-    /// A shape type not listed here is not convertible. Arc is accepted here, but
-    /// ConvertToPathShape has no case for it, so it yields no path.
+    /// A shape type not listed here is not convertible. Arc is not convertible, because
+    /// ConvertToPathShape has no case for it, so it would yield no path.
     /// </summary>
     private bool ConvertableShape ( IxtadorShape shape )
       {
@@ -584,7 +587,6 @@ namespace A
       switch ( shapeType )
         {
         case IxtadorShapeType . Line:
-        case IxtadorShapeType . Arc:
         case IxtadorShapeType . EllipticalArc:
           result = true;
           break;
@@ -603,6 +605,7 @@ namespace A
         case IxtadorShapeType . CubicBezierCurve:
           result = true;
           break;
+        case IxtadorShapeType . Arc:
         case IxtadorShapeType . Ellipse:
           result = false;
           break;
