@@ -341,7 +341,7 @@ namespace A
 				// The int is cast straight to the device enum, so the two numbering schemes must
 				// match. An unknown value passes through without an error.
 				textShape.HorizontalAlign = (TextHorizontalAlign)Horizontal_Align;
-				textShape.ItalicAngle = Italic_Angle * unitScale;
+				textShape.ItalicAngle = Italic_Angle;
 				textShape.LineSpace = source.Line_Space * unitScale;
 				textShape.LineSpaceStyle = Line_Space_Style;
 				// Location needs at least three entries, Scale two and Text_Box two. A shorter
