@@ -256,9 +256,16 @@ namespace A
                     receiver.UndoRedoStack.ReturnToken(actionToken);
                     return;
                 }
-                // Declining the explode prompt discards the token. Any associations already
-                // removed are not added to the undo stack.
-                receiver.UndoRedoStack.DisposeToken(actionToken);
+                // Declining the explode prompt discards the token unless associations were already
+                // removed, in which case the token is kept so that removal can be undone.
+                if (list.Count > 0)
+                {
+                    receiver.UndoRedoStack.ReturnToken(actionToken);
+                }
+                else
+                {
+                    receiver.UndoRedoStack.DisposeToken(actionToken);
+                }
                 receiver.InvalidateView((InvalidateViewLevels)ROK.A(83115));
                 if (ActionCompleted != null)
                 {
