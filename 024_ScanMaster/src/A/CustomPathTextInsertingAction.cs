@@ -858,8 +858,8 @@ namespace A
                     if (!found)
                     {
                         // The loop runs up to and including Count, and the modulo maps the last
-                        // pass back to the first vertex. On the first vertex the back neighbour is
-                        // taken through (i - k) % Count, which becomes negative when i is zero.
+                        // pass back to the first vertex. On the first vertex the back neighbour
+                        // wraps to the last vertex, because Count is added before the modulo.
                         for (i = ROK.A(84023); i <= polyline.Vertices.Count; i += ROK.A(84047))
                         {
                             if (point.EqualXY(polyline.Vertices[i % vertices.Count]))
@@ -868,7 +868,7 @@ namespace A
 
                                 // At a vertex the two candidates point toward the previous and the
                                 // next vertex. The text can then follow either adjacent edge.
-                                angle = point.DirectionAngleTo(vertices[(i - ROK.A(84031)) % vertices.Count]);
+                                angle = point.DirectionAngleTo(vertices[(i - ROK.A(84031) + vertices.Count) % vertices.Count]);
                                 float backX = point.X + (float)(gap * Math.Cos(angle));
                                 y = point.Y + (float)(gap * Math.Sin(angle));
                                 candidate = new VAK(backX, y, angle, (PathTextDirection)ROK.A(84035));
