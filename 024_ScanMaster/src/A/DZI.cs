@@ -338,10 +338,10 @@ namespace A
 							hatchPatternLine = hatchPattern as Ixtador.Framework.Hatch.HatchPatternLine;
 							ixtadorPoint = new Ixtador.Framework.Shapes.IxtadorPoint(hatchPatternLine.BaseX, hatchPatternLine.BaseY);
 							num = hatchPatternLine.Angle + angle;
-							// The base point is rotated by the summed angle, not only by the added
+							// The base point is rotated only by the added angle, not by the summed
 							// angle. With a stored angle of 30 and an added angle of 15, the point
-							// turns by 45.
-							ixtadorPoint.Rotate(num, center);
+							// turns by 15.
+							ixtadorPoint.Rotate(angle, center);
 							hatchPatternLine.Angle = num;
 							hatchPatternLine.BaseX = ixtadorPoint.X;
 							hatchPatternLine.BaseY = ixtadorPoint.Y;
@@ -352,7 +352,7 @@ namespace A
 							hatchPatternRectLine = hatchPattern as Ixtador.Framework.Hatch.HatchPatternRectLine;
 							ixtadorPoint2 = new Ixtador.Framework.Shapes.IxtadorPoint(((Ixtador.Framework.Hatch.HatchPatternLine)hatchPatternRectLine).BaseX, ((Ixtador.Framework.Hatch.HatchPatternLine)hatchPatternRectLine).BaseY);
 							num2 = ((Ixtador.Framework.Hatch.HatchPatternLine)hatchPatternRectLine).Angle + angle;
-							ixtadorPoint2.Rotate(num2, center);
+							ixtadorPoint2.Rotate(angle, center);
 							((Ixtador.Framework.Hatch.HatchPatternLine)hatchPatternRectLine).Angle = num2;
 							((Ixtador.Framework.Hatch.HatchPatternLine)hatchPatternRectLine).BaseX = ixtadorPoint2.X;
 							((Ixtador.Framework.Hatch.HatchPatternLine)hatchPatternRectLine).BaseY = ixtadorPoint2.Y;
