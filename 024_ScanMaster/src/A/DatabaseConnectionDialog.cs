@@ -144,7 +144,7 @@ internal class DatabaseConnectionDialog : Office2007Form
             editor = ConnectionEditorFactory.Create(InvariantProviderName);
             editorPanel.Controls.Clear();
             // The factory returns null for unsupported providers; the panel is then left empty,
-            // and the OK and Test handlers read editor without a null check.
+            // and the OK and Test handlers skip reading editor.
             if (editor != null)
             {
                 editorPanel.Controls.Add((Control)editor.B);
@@ -176,7 +176,10 @@ internal class DatabaseConnectionDialog : Office2007Form
         {
             // Copies the editor's string into ConnectionString before closing, so callers read the
             // final value after the dialog returns.
-            ConnectionString = editor.A;
+            if (editor != null)
+            {
+                ConnectionString = editor.A;
+            }
             base.DialogResult = (DialogResult)ROK.A(164389);
         }
         catch (Exception ex)
@@ -188,7 +191,7 @@ internal class DatabaseConnectionDialog : Office2007Form
 
     /// <summary>
     /// Tries to open a connection with the editor's current string and reports the outcome in a
-    /// message box. Nothing is tested when the editor returns an empty string; the dialog stays
+    /// message box. Nothing is tested when there is no editor or it returns an empty string; the dialog stays
     /// open either way.
     /// </summary>
     private void TestButton_Click(object sender, EventArgs e)
@@ -202,7 +205,7 @@ internal class DatabaseConnectionDialog : Office2007Form
             // mirrored text.
             options = (MessageBoxOptions)(global::System.Globalization.CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? ROK.A(164397) : ROK.A(164393));
             connection = null;
-            if (!string.IsNullOrEmpty(editor.A))
+            if (editor != null && !string.IsNullOrEmpty(editor.A))
             {
                 try
                 {
