@@ -240,6 +240,8 @@ namespace A
         private void BeginResize(Single x, Single y)
         {
             boundary = new IxtadorRectangle();
+            currentScaleX = 1.0f;
+            currentScaleY = 1.0f;
             if (shape.Boundary(boundary))
             {
                 moveStartPoint = new IxtadorPoint(x, y);
@@ -1231,6 +1233,8 @@ namespace A
                 );
                 undoCommand = new ScanMaster.UndoRedo.CompositeImageShapeChangedCmd(editor.UndoRedoTargetDocumentId, imageIndex);
                 shape.Move(mouseEventArgs.X - moveStartPoint.X, mouseEventArgs.Y - moveStartPoint.Y);
+                boundary = new IxtadorRectangle();
+                shape.Boundary(boundary);
                 editor.A(change);
 
                 state = EditState.Completed;
