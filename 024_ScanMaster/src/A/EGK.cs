@@ -191,7 +191,7 @@ internal static class EGK
 		try
 		{
 			row = 0;
-			while (row < tray.ColumnCount)
+			while (row < tray.RowCount)
 			{
 				index = column + row * tray.ColumnCount;
 				tray.CellList[index].Angle = angle;
@@ -236,7 +236,7 @@ internal static class EGK
 		try
 		{
 			row = 0;
-			while (row < tray.ColumnCount)
+			while (row < tray.RowCount)
 			{
 				index = column + row * tray.ColumnCount;
 				tray.CellList[index].Marking = marking;
