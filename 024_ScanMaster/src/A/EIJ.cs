@@ -170,9 +170,9 @@ internal class EIJ
 						result = false;
 						return result;
 					}
-					// Any name containing a backslash stops here. A full path from the dialog
-					// normally contains one, so this check ends the save in that case.
-					if (saveFileDialog.FileName.LastIndexOf('\\') >= 0)
+					// The index of the last backslash is the folder part's length, so a folder
+					// path of 201 or more characters stops here, as in ProjectFileSaver.
+					if (saveFileDialog.FileName.LastIndexOf('\\') >= 201)
 					{
 						System.Windows.Forms.MessageBox.Show(string.Format("ファイル「{0}」の名前が長すぎます。\nファイル名部分を20文字未満にしてください。", saveFileDialog.FileName.LastIndexOf('\\') + 1), MJJ.ScanMasterDesignerApplicationName, System.Windows.Forms.MessageBoxButtons.OK);
 						result = false;
