@@ -259,6 +259,7 @@ namespace A
           // does not fire ActionCompleted a second time.
           actionState = ActionState.Completed;
           cutterCompensationVM.CloseWindow();
+          actionReceiver.ClearMaskedShapes();
           actionReceiver.InvalidateView(InvalidateViewLevels.All);
           if (ActionCompleted != null)
           {
@@ -346,6 +347,7 @@ namespace A
         // Same order as Escape: the state changes before CloseWindow so OnClosed stays silent.
         actionState = ActionState.Completed;
         cutterCompensationVM.CloseWindow();
+        actionReceiver.ClearMaskedShapes();
         actionReceiver.InvalidateView(InvalidateViewLevels.All);
 
         if (ActionCompleted != null)
