@@ -45,6 +45,7 @@ namespace A
             try
             {
                 missingFonts = new List<string>();
+                lastMissingFont = null;
                 try
                 {
                     // Only the side effects of the conversion matter here: it fills missingFonts.
@@ -108,6 +109,7 @@ namespace A
             try
             {
                 missingFonts = new List<string>();
+                lastMissingFont = null;
                 currentSetting = new CharacterSetting();
                 var  b = new RtfParser();
                 b.TextStateChanged += OnTextStateChanged;
