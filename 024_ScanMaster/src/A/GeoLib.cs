@@ -1062,6 +1062,12 @@ namespace A
                                     current = this;
                                     list.Add(current);
                                 }
+                                else
+                                {
+                                    list.Add(this);
+                                    current = other;
+                                    list.Add(current);
+                                }
                             }
                             break;
                         case ClipOperation.Intersection:
@@ -1108,8 +1114,11 @@ namespace A
                             // Duplicate gives a copy with fresh ids rather than the input itself,
                             // unlike the Union and Intersection branches, which return the input
                             // polygons.
-                            current = other.Duplicate();
-                            list.Add(current);
+                            if (!IsOutside(other.head))
+                            {
+                                current = other.Duplicate();
+                                list.Add(current);
+                            }
                             break;
                         default:
                             current = Duplicate();
