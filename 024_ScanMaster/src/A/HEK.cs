@@ -499,7 +499,7 @@ namespace A
             else
             {
                 EnableYScaleFactor = true;
-                yScaleFactor = Height / height;
+                yScaleFactor = ((height == ProtectedConstants.GetSingle(101579)) ? ProtectedConstants.GetSingle(101583) : (Height / height));
             }
             // The properties are written back from the fields so that the view and ScaleX/ScaleY
             // agree before the sizes are recomputed.
@@ -654,6 +654,8 @@ namespace A
             // Both factors start at 1, so the target size initially equals the reference size.
             Width = this.width;
             Height = this.height;
+            xScaleFactor = 1f;
+            yScaleFactor = 1f;
             XScaleFactor = 1f;
             YScaleFactor = 1f;
             RaisePropertyChanged(() => Width);
