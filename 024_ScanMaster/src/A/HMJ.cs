@@ -135,6 +135,8 @@ internal partial class HMJ
 
     private bool syncMasterEnabled;
 
+    private DelegateCommand<object> ribbonCommand;
+
     /// <summary>
     /// The collections are created here so bindings have a non-null target before BuildRibbon fills
     /// them.
@@ -174,7 +176,7 @@ internal partial class HMJ
 
     /// <summary>
     /// Each read creates a new command instance bound to the same handlers. The same holds for the
-    /// other command properties here.
+    /// other command properties here, except RibbonCommand, which is created once.
     /// </summary>
     public DelegateCommand<object> ProjectTypeACommand
     {
@@ -204,7 +206,12 @@ internal partial class HMJ
     {
         get
         {
-            return new DelegateCommand<object>(ExecuteRibbonCommand, CanExecuteRibbonCommand);
+            if (ribbonCommand == null)
+            {
+                ribbonCommand = new DelegateCommand<object>(ExecuteRibbonCommand, CanExecuteRibbonCommand);
+            }
+
+            return ribbonCommand;
         }
     }
 
@@ -2121,9 +2128,15 @@ internal partial class HMJ
         while (!isLoaded)
         {
             // The method and its argument names come from reflection in CheckSyncMaster. A null
-            // MethodInfo or a method that throws surfaces here on the worker thread, outside any
-            // try block.
-            int[] angleValues = method.Invoke(deviceManager, new object[] { deviceName, QOK.A(132724) }) as int[];
+            // MethodInfo or a method that throws counts as an empty result for this attempt.
+            int[] angleValues = null;
+            try
+            {
+                angleValues = method.Invoke(deviceManager, new object[] { deviceName, QOK.A(132724) }) as int[];
+            }
+            catch (Exception)
+            {
+            }
             if (angleValues != null && angleValues.Length != 0)
             {
                 isLoaded = ROK.A(17067) != 0;
