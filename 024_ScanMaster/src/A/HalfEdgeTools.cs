@@ -730,7 +730,7 @@ namespace A
                                                     nextVertex.X = polyline.Vertices[vertexIndex].X;
                                                     nextVertex.Y = polyline.Vertices[vertexIndex].Y;
                                                     nextEdge = new Ixtador.Framework.DataStructures.HalfEdge();
-                                                    innerVertex.Edge = nextEdge;
+                                                    nextVertex.Edge = nextEdge;
                                                     nextEdge.Vertex = nextVertex;
                                                     structure.EdgeList.Add(nextEdge);
                                                 }
