@@ -67,6 +67,11 @@ internal class ImageMoveAction : IAction
 					selectedImages.Add(item);
 				}
 				MoveImages(ixtadorRectangle);
+				if (ActionCompleted != null)
+				{
+					ActionCompleted(this, new ActionResultEventArgs(ROK.A(95807) != 0));
+				}
+				actReceiver.InvalidateView((InvalidateViewLevels)ROK.A(95811));
 			}
 			else
 			{
