@@ -195,11 +195,21 @@ internal class ImageScaleAction : IAction
 				actionToken.AddCommand(compositeImageShapeChangedCmd);
 			}
 			actionReceiver.UndoRedoStack.ReturnToken(actionToken);
+			state = ActionState.Completed;
+			actionReceiver.InvalidateView((InvalidateViewLevels)ROK.A(96039));
+			if (ActionCompleted != null)
+			{
+				ActionCompleted(this, new ActionResultEventArgs(false));
+			}
 		}
 		else
 		{
 			state = (ActionState)ROK.A(96043);
 			actionReceiver.InvalidateView((InvalidateViewLevels)ROK.A(96047));
+			if (ActionCompleted != null)
+			{
+				ActionCompleted(this, new ActionResultEventArgs(false));
+			}
 		}
 	}
 
