@@ -1269,6 +1269,7 @@ namespace A
         WritePendingProperties();
         emptyLine = new ScriptText(string.Empty);
         _items.Add(emptyLine);
+        _allPropertiesWritten = false;
         _powerWritten = false;
         _markingSpeedWritten = false;
         _jumpSpeedWritten = false;
@@ -1312,10 +1313,9 @@ namespace A
     /// <summary>
     /// Central write path for every scanned item, and the order of its steps matters. If nothing
     /// has changed since the last item, only the optional comment and the item are added. Otherwise
-    /// an open repeat block is closed first, but only when the repeat count itself changed. Then
-    /// the changed settings are written, and a new repeat block is opened when the count is above
-    /// zero. The comment and item come last, so they sit inside that block and after their own
-    /// settings.
+    /// an open repeat block is closed first. Then the changed settings are written, and a new
+    /// repeat block is opened when the count is above zero. The comment and item come last, so
+    /// they sit inside that block and after their own settings.
     /// </summary>
     private void AddItem(ScriptItem item, ScriptItem comment)
     {
@@ -1334,7 +1334,7 @@ namespace A
         }
         // The repeat block must be closed before any new settings are written. Otherwise those
         // settings would land inside the previous shape's repeat loop.
-        if (!_repeatCountWritten && _openRepeatCount > 0)
+        if (_openRepeatCount > 0)
         {
           repeatEnd = new ScriptText("#Next repeat script" + System.Environment.NewLine + "$Repeat");
           _items.Add(repeatEnd);
@@ -1343,7 +1343,7 @@ namespace A
         WritePendingProperties();
         // A repeat count of zero or less opens no block. A count of 3, for example, writes the
         // comment line and then "$Repeat 0 3".
-        if (!_repeatCountWritten && _laserProperties.RepeatCount > 0)
+        if (_laserProperties.RepeatCount > 0)
         {
           string content = string.Format(CultureInfo.InvariantCulture, "${0} {1} {2}", "Repeat", 0, _laserProperties.RepeatCount);
           _items.Add(new ScriptText(string.Format(CultureInfo.InvariantCulture, ScriptStrings.DynamicUIData_ImageScript_Comment_RepeatSomeTimes, _laserProperties.RepeatCount)));
@@ -1356,10 +1356,10 @@ namespace A
           _items.Add(comment);
         }
         _items.Add(item);
-        // After any item that caused a settings write, every flag is cleared, including the
-        // overall flag. The next item therefore takes this slow path again and writes the whole
-        // set of settings, not only the ones that differ.
-        SetAllWritten(false);
+        // After any item that caused a settings write, every flag is set, including the overall
+        // flag. The next item therefore takes the fast path unless a Set call changed a setting,
+        // and then writes only the ones that differ.
+        SetAllWritten(true);
       }
       catch (Exception paramException)
       {
