@@ -183,7 +183,7 @@ namespace A
         {
             get
             {
-                if (_invokingEvent)
+                if (!string.IsNullOrEmpty(commonFriendlyName))
                     return commonFriendlyName;
                 else
                     return "N/A";
