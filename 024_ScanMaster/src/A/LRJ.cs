@@ -26,7 +26,7 @@ namespace A
                 IxtadorPoint ixtadorPoint = new IxtadorPoint();
                 if (line.VertexList != null)
                 {
-                    if (line.VertexList.Count > 0)
+                    if (line.VertexList.Count > 2)
                     {
                         Point3D point1 = line.VertexList[0];
                         Point3D point2 = line.VertexList[1];
