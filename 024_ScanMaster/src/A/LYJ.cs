@@ -40,9 +40,9 @@ namespace A
 
         private void CollectDots(IList<IxtadorShape> shapes, List<IxtadorDot> dots, List<IxtadorShape> sourceShapes)
         {
-            // Fewer than two selected shapes means no dot conversion. A single dot array can still
+            // An empty selection means no dot conversion. A single dot array can still
             // qualify, because the count here is of selected shapes and not of dots.
-            if (shapes.Count < 2)
+            if (shapes.Count < 1)
             {
                 return;
             }
@@ -222,7 +222,7 @@ namespace A
 
         private void CollectArcs(IList<IxtadorShape> shapes, List<IxtadorEllipticalArc> arcs, List<IxtadorShape> sourceShapes)
         {
-            // Arc collection needs at least three selected shapes, a stricter limit than the two
+            // Arc collection needs at least three selected shapes, a stricter limit than the one
             // used for dots.
             if (shapes.Count < 3)
             {
