@@ -604,13 +604,10 @@ namespace A
 				}
 				if (defaultPattern.Extender != null)
 				{
-					if (pattern.Extender != null)
-					{
-						defaultPattern.Extender = pattern.Extender.Clone();
-						return;
-					}
+					pattern.Extender = defaultPattern.Extender.Clone();
+					return;
 				}
-				defaultPattern.Extender = null;
+				pattern.Extender = null;
 			}
 		}
 
@@ -745,6 +742,10 @@ namespace A
 				catch (UnauthorizedAccessException)
 				{
 					MessageBoxUtil.ShowError(QOK.A(214687));
+				}
+				catch (ArgumentException)
+				{
+					MessageBoxUtil.ShowError(QOK.A(214632));
 				}
 			}
 		}
