@@ -182,12 +182,17 @@ namespace A
                 {
                     layer = H.Document.LayerList[ROK.A(133514)];
                     index = ROK.A(133518);
-                    // Shape i in the layer is paired with scan image i in the project. The loop
-                    // runs to the shape count, so the layer must never hold more shapes than the
-                    // project has scan images. Otherwise ScanImageList[index] throws.
+                    // Each image shape is paired with the scan image at the position stored in the
+                    // shape. Shapes that are not image shapes are skipped.
                     while (index < layer.ShapeList.Count)
                     {
-                        if (((int)projectContext.ScanProject.ScanImageList[index].ScanImageAttributes & ROK.A(133522)) == ROK.A(133526))
+                        QIK imageShape = layer.ShapeList[index] as QIK;
+                        if (imageShape == null)
+                        {
+                            index += ROK.A(133538);
+                            continue;
+                        }
+                        if (((int)projectContext.ScanProject.ScanImageList[imageShape.ImageIndex].ScanImageAttributes & ROK.A(133522)) == ROK.A(133526))
                         {
                             // The flag is either set or cleared on every pass, so a shape never
                             // keeps a value left from an earlier attribute state.
@@ -1128,7 +1133,7 @@ namespace A
             {
                 defaultUnit = projectContext.ScanProject.ProjectSettings.DefaultUnit;
                 xFactor = projectContext.ScanProject.ProjectSettings.XFactor;
-                yFactor = projectContext.ScanProject.ProjectSettings.XFactor;
+                yFactor = projectContext.ScanProject.ProjectSettings.YFactor;
                 // T() forces the configured grid style and recomputes the grid box limits from the
                 // project settings.
                 H.Environment.GridInfo.GridStyle = (GridStyle)ROK.A(133846);
@@ -1231,8 +1236,8 @@ namespace A
         }
 
         /// <summary>
-        /// Only designer components are disposed here. The event subscriptions made in the
-        /// constructor are not removed in this method.
+        /// Designer components are disposed here, and the preference subscriptions made in the
+        /// constructor are removed.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -1244,6 +1249,8 @@ namespace A
                     {
                         components.Dispose();
                     }
+                    projectContext.TwoDScanProjectService.ProjectTypePreference.ApplicationPreferenceChanged -= OnApplicationPreferenceChanged;
+                    projectContext.TwoDScanProjectService.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged -= OnCanvasPreferenceChanged;
                 }
                 base.Dispose(disposing);
             }
