@@ -1367,7 +1367,7 @@ namespace A
 							(float)points[ROK.A(35319)].Y,
 							(float)points[ROK.A(35323)].Z
 						};
-						HeightOfBoundingBox = Math.Abs(points[ROK.A(35327)].Y - points[ROK.A(35331)].Y);
+						HeightOfBoundingBox = Math.Abs(points[ROK.A(35327)].X - points[ROK.A(35331)].X);
 					}
 				}
 				// The property list follows the geometry block in the archive, so it must be read
