@@ -345,12 +345,12 @@ namespace A
             connectionModesOfNewControlPointsList = new List<BezierConnectionMode>();
 
 
-            // Only on-curve points, every third starting from the clicked one, are collected, and
-            // the last point is excluded because it repeats the first on a closed path. The
-            // handles in between are dropped.
-            for (i = locationOfClickedpoint; i < bezierPath.ControlPoints.Count - 1; i += 3)
+            // All control points from the start of the clicked segment onward are collected, then
+            // those before it, and the last point is excluded because it repeats the first on a
+            // closed path.
+            for (i = indexOfPointOnBezier * 3; i < bezierPath.ControlPoints.Count - 1; i++)
                 newVerticesOrderAsOriginalshapes.Add(bezierPath.ControlPoints[i]);
-            for (i = 0; i < locationOfClickedpoint; i += 3)
+            for (i = 0; i < indexOfPointOnBezier * 3; i++)
                 newVerticesOrderAsOriginalshapes.Add(bezierPath.ControlPoints[i]);
 
             // The first point is appended again to close the rotated loop, matching the
@@ -707,10 +707,9 @@ namespace A
             }
             else if (polyline.Closed == true)
             {
-                // The last vertex of a closed polyline is skipped, and the closing edge from
-                // Count-2 back to vertex 0 is drawn separately below. This implies the stored list
-                // repeats the first vertex at its end.
-                for (index = 0; index < polyline.Vertices.Count - 2; index++)
+                // The closing edge from the last vertex back to vertex 0 is drawn separately
+                // below.
+                for (index = 0; index < polyline.Vertices.Count - 1; index++)
                 {
                     point1 = polyline.Vertices[index].Clone();                                          //라인의 처음점을 확인하고
                     point2 = polyline.Vertices[index + 1].Clone();                                      //라인의 끝점을 확인한 후
@@ -736,7 +735,7 @@ namespace A
                     this.DrawMyShapeos(graphics, pointOnLine, angle);
                 }
 
-                int indexEndLine = polyline.Vertices.Count - 2;
+                int indexEndLine = polyline.Vertices.Count - 1;
                 IxtadorPoint pointEndLine1 = polyline.Vertices[indexEndLine].Clone();                                          //라인의 처음점을 확인하고
                 IxtadorPoint pointEndLine2 = polyline.Vertices[0].Clone();                                      //라인의 끝점을 확인한 후
                 IxtadorPoint pointOnLineEndLine = new IxtadorPoint((pointEndLine1.X + pointEndLine2.X) / 2, (pointEndLine1.Y + pointEndLine2.Y) / 2);
@@ -1716,11 +1715,11 @@ namespace A
                         pointOnShape = polyline.Vertices[polyline.Vertices.Count - 1];
                         if (isTwoPointInLimitedRegion(pointOnShape.X, pointOnShape.Y, pointOfContextMenucall.X, pointOfContextMenucall.Y))
                         {
-                            menuInfoStart.Enabled = false;
+                            menuInfoStart.Enabled = true;
                         }
                         else
                         {
-                            menuInfoStart.Enabled = true;
+                            menuInfoStart.Enabled = false;
                         }
                     }
                 }
@@ -1735,11 +1734,11 @@ namespace A
 
                         if (isTwoPointInLimitedRegion(pointOnShape2.X, pointOnShape2.Y, pointOfContextMenucall.X, pointOfContextMenucall.Y))
                         {
-                            menuInfoStart.Enabled = false;
+                            menuInfoStart.Enabled = true;
                         }
                         else
                         {
-                            menuInfoStart.Enabled = true;
+                            menuInfoStart.Enabled = false;
                         }
                     }
                     else
