@@ -59,9 +59,9 @@ internal class MoveToImageAction : IAction
         List<string> stringList = new List<string>();
         foreach (IxtadorLayer layer in image.ShapeDocument.LayerList)
           stringList.Add(layer.LayerName);
-        // Dictionary.Add throws if two other images share a document name.
-        dictionary1.Add(documentName, stringList);
-        dictionary2.Add(documentName, this.SuggestLayerName(image));
+        // If two other images share a document name, the last one wins, as in FindSelectedImage.
+        dictionary1[documentName] = stringList;
+        dictionary2[documentName] = this.SuggestLayerName(image);
       }
     }
     viewModel.ImageLayerMap = dictionary1;
