@@ -257,7 +257,7 @@ namespace A
 				{
 					return 10f;
 				}
-				return 25.4f;
+				return MaximumWidthMillimeters / MillimetersPerInch;
 			}
 			set
 			{
