@@ -29,10 +29,10 @@ namespace A
                 {
                     var grid = _viewModel.TilingAutomationObject.TilingGrid as MosaicCellTilingGrid;
                     // The setter assumes a non-null value; a null from the editor would throw
-                    // here. Setting the cell marks the grid customized, so the getter returns null
-                    // afterwards.
+                    // here. Setting the cell clears the customized flag, so the getter reports the
+                    // chosen cell afterwards.
                     grid.CellScanInfo.StartingCell = value.Value;
-                    grid.CellScanInfo.IsCustomized = true;
+                    grid.CellScanInfo.IsCustomized = false;
 
                     // The tile order is rebuilt from the new starting cell so it stays consistent
                     // with the cell scan settings.
@@ -76,10 +76,10 @@ namespace A
                 _viewModel.WE(() =>
                 {
                     var grid = _viewModel.TilingAutomationObject.TilingGrid as MosaicCellTilingGrid;
-                    // Assumes a non-null value and marks the grid customized, which makes both
-                    // nullable getters return null.
+                    // Assumes a non-null value and clears the customized flag, so both nullable
+                    // getters report the stored values.
                     grid.CellScanInfo.CellScanDirection = value.Value;
-                    grid.CellScanInfo.IsCustomized = true;
+                    grid.CellScanInfo.IsCustomized = false;
 
                     grid.ResetTileScanningOrder();
                 });
