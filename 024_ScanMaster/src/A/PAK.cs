@@ -246,6 +246,7 @@ namespace A
 			int increase_num = 0;
 
 			List<OAK> list = new List<OAK>(); ;
+			List<List<IxtadorShape>> runShapes = new List<List<IxtadorShape>>();
 
 			// Groups selected shapes whose document indices are consecutive into runs. Each run is
 			// recorded with the first shape of the run as its anchor.
@@ -273,7 +274,10 @@ namespace A
 				else if (index + increase_num != cj1)
 				{
 					if (explodedShapes.Count > 0 && da != null)
+					{
 						list.Add(new OAK(da, explodedShapes));
+						runShapes.Add(explodedShapes);
+					}
 
 					explodedShapes = new List<IxtadorShape>();
 
@@ -300,14 +304,17 @@ namespace A
 
 			// Closes the last open run, which the loop never adds itself.
 			if (explodedShapes.Count > 0)
+			{
 				list.Add(new OAK(da, explodedShapes));
+				runShapes.Add(explodedShapes);
+			}
 
 
 			for (int j = 0; j < list.Count; j++)
 			{
 				OAK pair = list[j];
 
-				actionReceiver.InsertShapes(pair.A, pair.A);
+				actionReceiver.InsertShapes(pair.A, runShapes[j]);
 			}
 		}
 
