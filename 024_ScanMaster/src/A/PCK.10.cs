@@ -43,7 +43,7 @@ namespace A
                     }
                     else
                     {
-                        enumerable = from IxtadorShape a in B where WBK.I(a) where IsRegexTextMatch(text, a) select a;
+                        enumerable = from IxtadorShape a in B where WBK.I(a) where IsTextMatch(text, a, false) select a;
                     }
                 }
 
@@ -56,7 +56,7 @@ namespace A
                         enumerable = from IxtadorShape a in B where WBK.I(a) where IsRegexTextMatch(text, a) == false select a;
                     }
                     else
-                        enumerable = from IxtadorShape a in B where WBK.I(a) where IsRegexTextMatch(text, a) == false select a;
+                        enumerable = from IxtadorShape a in B where WBK.I(a) where IsTextMatch(text, a, false) == false select a;
                 }
 
                 if (A.PropertyName == "Width" && A.SelectedOperatorType == "Equals")
@@ -196,9 +196,8 @@ namespace A
                 {
                     if (A.UseRegEx)
                     {
-                        // The comparison is a case-insensitive substring test, with both sides
-                        // uppercased. For example, "ab" matches a tag value of "xABy".
-                        enumerable = from IxtadorShape a in B where WBK.H(a) where a is IxtadorPath path && path.Closed == false where WBK.G(a.Tags.GetEntryValue("Content")).ToUpper().Contains(text.ToUpper()) select a;
+                        // The tag value is tested against the entered text as a regex pattern.
+                        enumerable = from IxtadorShape a in B where WBK.H(a) where a is IxtadorPath path && path.Closed == false where IsRegexMatch(text, WBK.G(a.Tags.GetEntryValue("Content"))) select a;
                     }
                     else
                     {
@@ -210,7 +209,7 @@ namespace A
                 {
                     if (A.UseRegEx)
                     {
-                        enumerable = from IxtadorShape a in B where WBK.H(a) where a is IxtadorPath path && path.Closed == false where !WBK.G(a.Tags.GetEntryValue("Content")).ToUpper().Contains(text.ToUpper()) select a;
+                        enumerable = from IxtadorShape a in B where WBK.H(a) where a is IxtadorPath path && path.Closed == false where !IsRegexMatch(text, WBK.G(a.Tags.GetEntryValue("Content"))) select a;
                     }
                     else
                         enumerable = from IxtadorShape a in B where WBK.H(a) where a is IxtadorPath path && path.Closed == false where !WBK.G(a.Tags.GetEntryValue("Content")).ToUpper().Contains(text.ToUpper()) select a;
@@ -258,6 +257,7 @@ namespace A
                 // evaluating two queries at the same time would mix up results.
                 RtfParser rtfParser = new RtfParser();  //reader for pathtext and text
                 // The handler must be attached before ParseRtf is called, or no text reaches bpe.
+                bpe = string.Empty;
                 rtfParser.TextAppended += TextAppended;
                 if (shape.ShapeType == IxtadorShapeType.Text)
                 {
@@ -268,9 +268,8 @@ namespace A
                     rtfParser.ParseRtf((shape as IxtadorPathText).Text);
                 }
 
-                // bpe holds the last chunk the parser appended, because each event replaces the
-                // value instead of adding to it. If parsing appends nothing, bpe keeps the text
-                // from the previous shape.
+                // bpe holds all the chunks the parser appended for this shape. If parsing appends
+                // nothing, bpe is empty.
                 if (exact)
                 {
                     if (bpe.ToUpper().Equals(pattern.ToUpper()))
@@ -299,6 +298,7 @@ namespace A
             if (shape.ShapeType == IxtadorShapeType.Text || shape.ShapeType == IxtadorShapeType.PathText)
             {
                 RtfParser rtfParser = new RtfParser();  //reader for pathtext and text
+                bpe = string.Empty;
                 rtfParser.TextAppended += TextAppended;
                 if (shape.ShapeType == IxtadorShapeType.Text)
                 {
@@ -325,11 +325,11 @@ namespace A
         }
 
         /// <summary>
-        /// Only the most recent appended text is kept.
+        /// Each appended chunk is added to the text kept in bpe.
         /// </summary>
         void TextAppended(object sender, TextAppendEventArgs e)
         {
-            bpe = e.Text;
+            bpe += e.Text;
         }
 
         /// <summary>
