@@ -424,16 +424,15 @@ namespace A
 
                     if (selection.PropertyName == "Pass Number" && selection.SelectedOperatorType == "less than")
                     {
-                        // This view compares zero-based and leaves out both a stored 1 (which
-                        // gives 0) and EquipmentConnection shapes. A stored 0 gives -1 and still
-                        // passes "less than" when the entered value is 0 or more.
-                        result = shapes.Where(shape => Int32.Parse(shape.RA) - 1 < enteredValue && Int32.Parse(shape.RA) - 1 != 0 &&
+                        // This view compares zero-based and leaves out both a stored 0 (which
+                        // gives -1) and EquipmentConnection shapes.
+                        result = shapes.Where(shape => Int32.Parse(shape.RA) - 1 < enteredValue && Int32.Parse(shape.RA) - 1 != -1 &&
                                                                  shape.S != IxtadorShapeType.EquipmentConnection);
                     }
 
                     if (selection.PropertyName == "Pass Number" && selection.SelectedOperatorType == "greater than")
                     {
-                        result = shapes.Where(shape => Int32.Parse(shape.RA) - 1 > enteredValue && Int32.Parse(shape.RA) - 1 != 0 &&
+                        result = shapes.Where(shape => Int32.Parse(shape.RA) - 1 > enteredValue && Int32.Parse(shape.RA) - 1 != -1 &&
                                                                  shape.S != IxtadorShapeType.EquipmentConnection);
                     }
 
