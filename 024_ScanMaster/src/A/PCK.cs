@@ -274,7 +274,7 @@ namespace A
                 if (selection.PropertyName == QOK.A(196965) && selection.SelectedOperatorType == QOK.A(213151))
                     result = shapes.Where(shape => shape.AbsStart.Y != value);
                 if (selection.PropertyName == QOK.A(196965) && selection.SelectedOperatorType == QOK.A(213156))
-                    result = shapes.Where(shape => shape.AbsStart.Y <= value);
+                    result = shapes.Where(shape => shape.AbsStart.Y > value);
                 if (selection.PropertyName == QOK.A(196980) && selection.SelectedOperatorType == QOK.A(213140))
                     result = shapes.Where(shape => shape.AbsStart.Z == value);
                 if (selection.PropertyName == QOK.A(196980) && selection.SelectedOperatorType == QOK.A(213143))
@@ -284,7 +284,7 @@ namespace A
                 if (selection.PropertyName == QOK.A(196980) && selection.SelectedOperatorType == QOK.A(213151))
                     result = shapes.Where(shape => shape.AbsStart.Z != value);
                 if (selection.PropertyName == QOK.A(196980) && selection.SelectedOperatorType == QOK.A(213156))
-                    result = shapes.Where(shape => shape.AbsStart.Z <= value);
+                    result = shapes.Where(shape => shape.AbsStart.Z > value);
             }
             else
             {
@@ -307,7 +307,7 @@ namespace A
                 if (selection.PropertyName == QOK.A(196965) && selection.SelectedOperatorType == QOK.A(213151))
                     result = shapes.Where(shape => shape.AbsEnd.Y != value);
                 if (selection.PropertyName == QOK.A(196965) && selection.SelectedOperatorType == QOK.A(213156))
-                    result = shapes.Where(shape => shape.AbsEnd.Y <= value);
+                    result = shapes.Where(shape => shape.AbsEnd.Y > value);
                 if (selection.PropertyName == QOK.A(196980) && selection.SelectedOperatorType == QOK.A(213140))
                     result = shapes.Where(shape => shape.AbsEnd.Z == value);
                 if (selection.PropertyName == QOK.A(196980) && selection.SelectedOperatorType == QOK.A(213143))
@@ -317,7 +317,7 @@ namespace A
                 if (selection.PropertyName == QOK.A(196980) && selection.SelectedOperatorType == QOK.A(213151))
                     result = shapes.Where(shape => shape.AbsEnd.Z != value);
                 if (selection.PropertyName == QOK.A(196980) && selection.SelectedOperatorType == QOK.A(213156))
-                    result = shapes.Where(shape => shape.AbsEnd.Z <= value);
+                    result = shapes.Where(shape => shape.AbsEnd.Z > value);
             }
             return result;
         }
