@@ -293,7 +293,7 @@ namespace A
                 ecLevels.Add(QRCodeErrorCorrectionLevel.L, "Low");
                 ecLevels.Add(QRCodeErrorCorrectionLevel.M, "Medium");
                 ecLevels.Add(QRCodeErrorCorrectionLevel.Q, "Quality");
-                // Only mask patterns 0, 1, 2 and 10–15 are listed. Any other mask value fails the
+                // Mask patterns 0 through 15 are listed. Any other mask value fails the
                 // lookup in Refresh.
                 maskPatterns.Add(QRCodeMaskPattern.Pattern0, "Pattern0");
                 maskPatterns.Add(QRCodeMaskPattern.Pattern1, "Pattern1");
@@ -304,6 +304,13 @@ namespace A
                 maskPatterns.Add(QRCodeMaskPattern.Pattern14, "Pattern14");
                 maskPatterns.Add(QRCodeMaskPattern.Pattern15, "Pattern15");
                 maskPatterns.Add(QRCodeMaskPattern.Pattern2, "Pattern2");
+                maskPatterns.Add(QRCodeMaskPattern.Pattern3, "Pattern3");
+                maskPatterns.Add(QRCodeMaskPattern.Pattern4, "Pattern4");
+                maskPatterns.Add(QRCodeMaskPattern.Pattern5, "Pattern5");
+                maskPatterns.Add(QRCodeMaskPattern.Pattern6, "Pattern6");
+                maskPatterns.Add(QRCodeMaskPattern.Pattern7, "Pattern7");
+                maskPatterns.Add(QRCodeMaskPattern.Pattern8, "Pattern8");
+                maskPatterns.Add(QRCodeMaskPattern.Pattern9, "Pattern9");
                 encodingModes.Add(QRCodeEncodingMode.Alphanumeric, "Alphanumeric");
                 // ECI and Utf8 appear in the script as "Eci" and "UTF8", which differ in case from
                 // the enum member names.
