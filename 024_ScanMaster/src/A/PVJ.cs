@@ -326,6 +326,9 @@ internal class PVJ : PropertyStoreViewModelBase
 				// MarkingSpeed is converted here.
 				PolygonScanningHeadData.MarkingSpeed = Unit.ConvertToUnits(currentUnit, unit, PolygonScanningHeadData.MarkingSpeed);
 				currentUnit = (Unit)e.ChangedProperty;
+				RaisePropertyChanged(() => PolygonScanningHeadData);
+				RaisePropertyChanged("LabelPolygonScanningMarkingSpeed");
+				RaisePropertyChanged("LabelPolygonScanningJumpSpeed");
 			}
 		}
 		catch (Exception ex)
