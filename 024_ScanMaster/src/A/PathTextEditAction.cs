@@ -149,12 +149,12 @@ namespace A
 				this.pathTextTemp = (IxtadorPathText)this.pathText.Clone();
 				this.pathTextLocationShapeLength = PathTextUtil.FindLengthOfShape(this.pathTextLocationShape);
 				// Matrix.Elements is ordered M11, M12, M21, M22, dx, dy. Elements[1] is therefore
-				// stored in mp21 and Elements[2] in mp12, and every Transform call here passes
+				// stored in mp12 and Elements[2] in mp21, and every Transform call here passes
 				// mp11, mp12, mp21, mp22 in that order.
 				transformationMatrix = this.pathText.TransformationMatrix.Clone();
 				this.mp11 = transformationMatrix.Elements[0];
-				this.mp21 = transformationMatrix.Elements[1];
-				this.mp12 = transformationMatrix.Elements[2];
+				this.mp12 = transformationMatrix.Elements[1];
+				this.mp21 = transformationMatrix.Elements[2];
 				this.mp22 = transformationMatrix.Elements[3];
 				this.mdx = transformationMatrix.Elements[4];
 				this.mdy = transformationMatrix.Elements[5];
@@ -243,8 +243,8 @@ namespace A
 			}
 		}
 		/// <summary>
-		/// Direction of the location-shape segment that contains the start point, from its first
-		/// vertex to the next. For clockwise anchor-manipulated arcs the previous vertex is used
+		/// Direction perpendicular to the location-shape segment that contains the start point,
+		/// whose direction runs from its first vertex to the next. For clockwise anchor-manipulated arcs the previous vertex is used
 		/// instead, so the arrow points the other way. The modulo wraps the last segment back to
 		/// vertex 0.
 		/// </summary>
@@ -275,10 +275,10 @@ namespace A
 			}
 
 			ixtadorPoint = vertices[index].Clone();
-			return (float)ixtadorPoint2.DirectionAngleTo(ixtadorPoint) + 0f;
+			return (float)ixtadorPoint2.DirectionAngleTo(ixtadorPoint) + (float)(Math.PI / 2.0);
 		}
 		/// <summary>
-		/// Computes the same segment direction as GetTextHotspotAngle. The two are kept as separate
+		/// Computes the segment direction itself, which GetTextHotspotAngle turns perpendicular. The two are kept as separate
 		/// fields because the text hotspot and the position hotspot are drawn and hit-tested
 		/// separately.
 		/// </summary>
@@ -1121,8 +1121,8 @@ namespace A
 		{
 		}
 		/// <summary>
-		/// A distance of 0 or less counts as a miss, so a point exactly on the text outline is not
-		/// treated as on the shape. Otherwise the tolerance is half the selection pixel distance,
+		/// A negative distance counts as a miss, while a distance of 0 is treated as on the
+		/// shape. Otherwise the tolerance is half the selection pixel distance,
 		/// converted to world units.
 		/// </summary>
 		public override bool OnShape(float x, float y)
@@ -1130,7 +1130,7 @@ namespace A
 			float distance = default(float);
 
 			distance = this.pathText.ShortestDistanceFromPoint(new IxtadorPoint(x, y));
-			if (distance <= 0f)
+			if (distance < 0f)
 			{
 				return Convert.ToBoolean(0);
 			}
