@@ -163,7 +163,7 @@ internal partial class PltOpenDialog : ZVJ
 								result2 = 39370.06f;
 								// An unparsable or empty text keeps the preceding default instead
 								// of failing.
-								if (float.TryParse(text, out result2))
+								if (float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out result2))
 								{
 									result = result2;
 								}
@@ -461,7 +461,7 @@ internal partial class PltOpenDialog : ZVJ
 			if (InvokeRequired)
 			{
 				object[] args = new object[1] { generator };
-				IAsyncResult asyncResult = BeginInvoke(new Action<GWJ>(ShowPreview), args);
+				IAsyncResult asyncResult = BeginInvoke(new Action<BWJ>(ShowPreview), args);
 				return;
 			}
 			previewPictureBox.Image = generator.A;
