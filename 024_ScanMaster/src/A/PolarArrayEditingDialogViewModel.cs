@@ -100,7 +100,7 @@ namespace A
 					// is split into N equal gaps so the last copy does not land on the first (360
 					// over 6 gives 60), while a partial sweep has N-1 gaps so both ends are filled
 					// (90 over 4 gives 30).
-					if (this.PolarArrayVM.LockState != PolarArrayItemState.LockAngleBetweenItems)
+					if (this.PolarArrayVM.LockState == PolarArrayItemState.LockAngleBetweenItems)
 					{
 						polarArrayAngleBetweenItem = this.PolarArrayVM.PolarArrayAngleBetweenItems * 1f;
 					}
