@@ -59,16 +59,19 @@ namespace A
             }
             set
             {
-                // Only stored here; this value is not pushed to the post-process data and no edit
-                // is signalled.
-                SetToStore(() => this.AutoGenerateTilingNCellFunctions, value);
+                // Written to the model only when the store reports an actual change.
+                if (SetToStore(() => this.AutoGenerateTilingNCellFunctions, value))
+                {
+                    _modellingViewModel.TilingAutomationObject.TilingPostProcessData.AutoGenerateTilingNCellFunctions = AutoGenerateTilingNCellFunctions;
+                    NotifyEditsMade();
+                }
 
             }
         }
 
         /// <summary>
-        /// The script paths are plain fields with no change notification and no write-back to the
-        /// model.
+        /// The script paths are plain fields that are written back to the model and raise change
+        /// notification when set.
         /// </summary>
         public string PreTileScriptFilePath 
         { 
@@ -79,6 +82,9 @@ namespace A
             set
             {
                 this._preTileScriptFilePath = value;
+                _modellingViewModel.TilingAutomationObject.TilingPostProcessData.PreTileScriptFilePath = value;
+                RaisePropertyChanged(() => PreTileScriptFilePath);
+                NotifyEditsMade();
             }
         }
 
@@ -91,6 +97,9 @@ namespace A
             set
             {
                 this._postTileScriptFilePath = value;
+                _modellingViewModel.TilingAutomationObject.TilingPostProcessData.PostTileScriptFilePath = value;
+                RaisePropertyChanged(() => PostTileScriptFilePath);
+                NotifyEditsMade();
             }
         }
 
@@ -103,6 +112,9 @@ namespace A
             set
             {
                 this._preCellScriptFilePath = value;
+                _modellingViewModel.TilingAutomationObject.TilingPostProcessData.PreCellScriptFilePath = value;
+                RaisePropertyChanged(() => PreCellScriptFilePath);
+                NotifyEditsMade();
             }
         }
 
@@ -115,6 +127,9 @@ namespace A
             set
             {
                 this._postCellScriptFilePath = value;
+                _modellingViewModel.TilingAutomationObject.TilingPostProcessData.PostCellScriptFilePath = value;
+                RaisePropertyChanged(() => PostCellScriptFilePath);
+                NotifyEditsMade();
             }
         }
 
