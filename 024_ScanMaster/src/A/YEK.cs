@@ -407,8 +407,7 @@ namespace A
         }
 
         /// <summary>
-        /// The setter only stores the value. It does not update the text box, so what is shown can
-        /// differ until the box's text changes.
+        /// The setter stores the value and shows it in the text box.
         /// </summary>
         public float JoiningTolerance
         {
@@ -429,6 +428,7 @@ namespace A
                 try
                 {
                     joiningTolerance = value;
+                    toleranceTextBox.TextBoxValue = value;
                 }
                 catch (Exception _)
                 {
@@ -526,7 +526,7 @@ namespace A
         }
 
         /// <summary>
-        /// Like JoiningTolerance, the setter does not update the check boxes.
+        /// The setter stores the value and checks its check box.
         /// </summary>
         public ClosingOption ClosingOption
         {
@@ -546,6 +546,9 @@ namespace A
             {
                 try
                 {
+                    firstOptionCheckBox.Checked = value == (ClosingOption)ROK.A(118346);
+                    secondOptionCheckBox.Checked = value == (ClosingOption)ROK.A(118350);
+                    thirdOptionCheckBox.Checked = value == (ClosingOption)ROK.A(118354);
                     closingOption = value;
                 }
                 catch (Exception _)
