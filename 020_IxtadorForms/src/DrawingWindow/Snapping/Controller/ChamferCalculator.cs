@@ -1169,9 +1169,9 @@ namespace Ixtador.Forms.DrawingWindow.Snapping.Controller
                         }
                     }
 
-                    // This is a separate if because it tests the second polyline's last segment
-                    // rather than its first.
-                    if (firstIndex == 0 && secondIndex == IxtadorPointsListHelper.GetIxtadorPointsListCount(secondPoints) - 2)
+                    // This test continues the chain above; it tests the second polyline's last
+                    // segment rather than its first.
+                    else if (firstIndex == 0 && secondIndex == IxtadorPointsListHelper.GetIxtadorPointsListCount(secondPoints) - 2)
                     {
                         for (int i = IxtadorPointsListHelper.GetIxtadorPointsListCount(firstPoints) - 1; i > 0; i--)
                         {
@@ -1885,8 +1885,8 @@ namespace Ixtador.Forms.DrawingWindow.Snapping.Controller
                         }
                     }
 
-                    // This is a separate if because it tests the second polyline's last segment.
-                    if (firstIndex == 0 && secondIndex == IxtadorPointsListHelper.GetIxtadorPointsListCount(secondPoints) - 2)
+                    // This test continues the chain above; it tests the second polyline's last segment.
+                    else if (firstIndex == 0 && secondIndex == IxtadorPointsListHelper.GetIxtadorPointsListCount(secondPoints) - 2)
                     {
                         for (int i = IxtadorPointsListHelper.GetIxtadorPointsListCount(firstPoints) - 1; i > 0; i--)
                         {
