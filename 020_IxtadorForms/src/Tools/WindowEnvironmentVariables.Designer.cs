@@ -910,7 +910,14 @@ namespace Ixtador.Forms.Tools
         private void DialogFontButton_Click(object sender, EventArgs e)
         {
             FontDialog fontDialog = new FontDialog();
-            fontDialog.Font = (Font)new FontConverter().ConvertFromString(txtDialogFont.Text);
+            try
+            {
+                fontDialog.Font = (Font)new FontConverter().ConvertFromString(txtDialogFont.Text);
+            }
+            catch (Exception)
+            {
+                // Text that is not a font description leaves the dialog on its default font.
+            }
             if (fontDialog.ShowDialog(this) == DialogResult.OK)
             {
                 txtDialogFont.Text = new FontConverter().ConvertToString(fontDialog.Font);
