@@ -2522,18 +2522,19 @@ namespace Ixtador.Forms.Cad
                             // The first root is not on both arcs, so the second root is checked.
                             else if (IxtadorMath.EqualsFloat((float)root2, trimArc.StartAngle, trimArc.SweepAngle, tol))
                             {
+                                boundarySin = (-boundaryRadiusA * sinRotation * (deltaX + trimRadiusA * Math.Cos(root2))
+                                    + boundaryRadiusA * cosRotation * (deltaY + trimRadiusB * Math.Sin(root2)))
+                                    / (boundaryRadiusB * boundaryRadiusA * (sinRotation * sinRotation + cosRotation * cosRotation));
+
+                                boundaryCos = (boundaryRadiusB * cosRotation * (deltaX + trimRadiusA * Math.Cos(root2))
+                                    + boundaryRadiusB * sinRotation * (deltaY + trimRadiusB * Math.Sin(root2)))
+                                    / (boundaryRadiusB * boundaryRadiusA * (sinRotation * sinRotation + cosRotation * cosRotation));
+
+                                boundaryTheta = IxtadorMath.StandardizeAngle(boundarySin, boundaryCos);
                                 if (IxtadorMath.EqualsFloat((float)boundaryTheta, boundaryArc.StartAngle, boundaryArc.SweepAngle, tol))
                                 {
                                     trimPoint.X = (float)(trimCenterX + trimRadiusA * Math.Cos(root2));
                                     trimPoint.Y = (float)(trimCenterY + trimRadiusB * Math.Sin(root2));
-
-                                    boundarySin = (-boundaryRadiusA * sinRotation * (deltaX + trimRadiusA * Math.Cos(root2))
-                                        + boundaryRadiusA * cosRotation * (deltaY + trimRadiusB * Math.Sin(root2)))
-                                        / (boundaryRadiusB * boundaryRadiusA * (sinRotation * sinRotation + cosRotation * cosRotation));
-
-                                    boundaryCos = (boundaryRadiusB * cosRotation * (deltaX + trimRadiusA * Math.Cos(root2))
-                                        + boundaryRadiusB * sinRotation * (deltaY + trimRadiusB * Math.Sin(root2)))
-                                        / (boundaryRadiusB * boundaryRadiusA * (sinRotation * sinRotation + cosRotation * cosRotation));
 
                                     boundaryPoint.X = (float)(boundaryCenterX + boundaryRadiusA * cosRotation * boundaryCos
                                         - boundaryRadiusB * sinRotation * boundarySin);
