@@ -1530,16 +1530,17 @@ namespace A
                             }
                             else if (OJC.A((float)opposite, FJC.A(first), CHC.A(first), angleTolerance))
                             {
+                                localX = (-radiusX2 * sine * (centerDx + radiusX1 * XL.A(opposite)) +
+                                          radiusX2 * cosine * (centerDy + radiusY1 * WL.A(opposite))) /
+                                         (radiusY2 * radiusX2 * (sine * sine + cosine * cosine));
+                                localY = (radiusY2 * cosine * (centerDx + radiusX1 * XL.A(opposite)) +
+                                          radiusY2 * sine * (centerDy + radiusY1 * WL.A(opposite))) /
+                                         (radiusY2 * radiusX2 * (sine * sine + cosine * cosine));
+                                otherAngle = PJC.A(localX, localY);
                                 if (OJC.A((float)otherAngle, FJC.A(second), CHC.A(second), angleTolerance))
                                 {
                                     IS.A(pointOnFirst, (float)(centerX1 + radiusX1 * XL.A(opposite)));
                                     FS.A(pointOnFirst, (float)(centerY1 + radiusY1 * WL.A(opposite)));
-                                    localX = (radiusX2 * sine * (centerDx + radiusX1 * XL.A(opposite)) +
-                                              radiusX2 * cosine * (centerDy + radiusY1 * WL.A(opposite))) /
-                                             (radiusY2 * radiusX2 * (sine * sine + cosine * cosine));
-                                    localY = (radiusY2 * cosine * (centerDx + radiusX1 * XL.A(opposite)) +
-                                              radiusY2 * sine * (centerDy + radiusY1 * WL.A(opposite))) /
-                                             (radiusY2 * radiusX2 * (sine * sine + cosine * cosine));
                                     IS.A(pointOnSecond,
                                         (float)(centerX2 + radiusX2 * cosine * localY - radiusY2 * sine * localX));
                                     FS.A(pointOnSecond,
