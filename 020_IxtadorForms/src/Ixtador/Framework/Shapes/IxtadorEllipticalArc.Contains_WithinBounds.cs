@@ -132,15 +132,15 @@ namespace Ixtador.Framework.Shapes
                             }
                             else if (MathUtil.AngleOnOrInsideRange((float)oppositeAngle, thisArc.StartAngle, thisArc.SweepAngle, tolerance))
                             {
+                                // The other-arc angle is derived again from the opposite candidate
+                                // before it is tested.
+                                sinOther = (-otherRadiusX * sin * (deltaX + radiusX * Math.Cos(oppositeAngle)) + otherRadiusX * cos * (deltaY + radiusY * Math.Sin(oppositeAngle))) / (otherRadiusY * otherRadiusX * (sin * sin + cos * cos));
+                                cosOther = (otherRadiusY * cos * (deltaX + radiusX * Math.Cos(oppositeAngle)) + otherRadiusY * sin * (deltaY + radiusY * Math.Sin(oppositeAngle))) / (otherRadiusY * otherRadiusX * (sin * sin + cos * cos));
+                                otherAngle = Math.Atan2(sinOther, cosOther);
                                 if (MathUtil.AngleOnOrInsideRange((float)otherAngle, otherArc.StartAngle, otherArc.SweepAngle, tolerance))
                                 {
-                                    // The other-arc angle tested above was derived from the first
-                                    // candidate, not from the opposite one. The point is
-                                    // recomputed here before the final match.
                                     pointOnArc.SetX((float)(centerX + radiusX * Math.Cos(oppositeAngle)));
                                     pointOnArc.SetY((float)(centerY + radiusY * Math.Sin(oppositeAngle)));
-                                    sinOther = (-otherRadiusX * sin * (deltaX + radiusX * Math.Cos(oppositeAngle)) + otherRadiusX * cos * (deltaY + radiusY * Math.Sin(oppositeAngle))) / (otherRadiusY * otherRadiusX * (sin * sin + cos * cos));
-                                    cosOther = (otherRadiusY * cos * (deltaX + radiusX * Math.Cos(oppositeAngle)) + otherRadiusY * sin * (deltaY + radiusY * Math.Sin(oppositeAngle))) / (otherRadiusY * otherRadiusX * (sin * sin + cos * cos));
                                     pointOnOther.SetX((float)(otherCenterX + otherRadiusX * cos * cosOther - otherRadiusY * sin * sinOther));
                                     pointOnOther.SetY((float)(otherCenterY + otherRadiusX * sin * cosOther + otherRadiusY * cos * sinOther));
                                     sameX = MathUtil.FloatEq(pointOnArc.X, pointOnOther.X, tolerance);
