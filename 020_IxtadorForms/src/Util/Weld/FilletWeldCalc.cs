@@ -599,7 +599,10 @@ namespace Ixtador.Forms.Util.Weld
                     {
                         // The circle is passed first, and the polyline edge nearest firstPoint
                         // becomes the straight leg.
-                        resultShape = CalculateFilletWeldFromPolyline((IxtadorEllipticalArc)secondShape, firstShape, firstPoint, clickedPoint, widthList, out weldedElement);
+                        if (((IxtadorEllipticalArc)secondShape).Ratio == 1f)
+                        {
+                            resultShape = CalculateFilletWeldFromPolyline((IxtadorEllipticalArc)secondShape, firstShape, firstPoint, clickedPoint, widthList, out weldedElement);
+                        }
                         break;
                     }
             }
