@@ -704,7 +704,7 @@ namespace Ixtador.Forms.Wpf.Controls
             bool cast = IsUpperCastNeed(currentValue);
             // Counts the digits before the point; for 0 the logarithm is negative infinity, so the
             // cast result cannot be relied on.
-            int intLen = (int) Math.Log10(Math.Abs(currentValue)) + 1;
+            int intLen = (int) Math.Floor(Math.Log10(Math.Abs(currentValue))) + 1;
 
             int precision = 0;
             double castPart = currentValue;
