@@ -131,7 +131,7 @@ namespace Ixtador.Framework.UndoRedo
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
             //need to find the layer here since the document could be saved and retrieved after undo.
-            if (referenceMappingInvalid)
+            if (referenceMappingInvalid && undoExecuted == true)
             {
                 ShapeDocument doc = (ShapeDocument)(undoRedoInfoProvider.GetTargetById(undoRedoTargetId));
                 this.layer = doc.Layers[layerIndex];
