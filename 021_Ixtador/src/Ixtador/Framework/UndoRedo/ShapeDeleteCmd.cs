@@ -85,7 +85,7 @@ namespace Ixtador.Framework.UndoRedo
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
             // we need to update the shape references, because the associated document instance might differ from that on which the command was originally executed
-            if (referenceMappingInvalid)
+            if (referenceMappingInvalid && undoExecuted)
             {
                 var targetDocument = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 layer = targetDocument.Layers[layerIndex];
