@@ -90,7 +90,7 @@ namespace Ixtador.Framework.UndoRedo
         public void Undo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
             // we need to update the shape references, because the provided document instance might differ from the one on which the command was originally executed
-            if (referenceMappingInvalid)
+            if (referenceMappingInvalid && !undoExecuted)
             {
                 var targetDocument = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 layer = targetDocument.Layers[layerIndex];
