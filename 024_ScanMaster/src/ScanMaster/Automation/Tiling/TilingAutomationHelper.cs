@@ -2360,8 +2360,9 @@ namespace ScanMaster.Automation.Tiling
 						}
 						if (scanDocument == null)
 						{
-							// When no document could be made the lock is kept and the method
+							// When no document could be made the lock is released and the method
 							// returns.
+							scanningService.ReleaseDevice(device);
 							return;
 						}
 						scanDocument.DocumentScanningStatusChanged += delegate(object sender, DocumentScanningStatusEventArgs e)
