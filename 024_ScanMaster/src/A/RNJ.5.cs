@@ -417,9 +417,9 @@ namespace A
                             line = pattern as HatchPatternLine;
                             lineBase = new IxtadorPoint(line.BaseX, line.BaseY);
                             lineAngle = line.Angle + angle;
-                            // The base point is rotated by the new total pattern angle (old angle
-                            // plus the given angle) around the center.
-                            lineBase.Rotate(lineAngle, center);
+                            // The base point is rotated only by the given angle around the
+                            // center; the pattern angle takes the new total.
+                            lineBase.Rotate(angle, center);
                             line.Angle = lineAngle;
                             line.BaseX = lineBase.X;
                             line.BaseY = lineBase.Y;
@@ -432,7 +432,7 @@ namespace A
                             rectLine = pattern as HatchPatternRectLine;
                             rectLineBase = new IxtadorPoint(((HatchPatternLine)rectLine).BaseX, ((HatchPatternLine)rectLine).BaseY);
                             rectLineAngle = ((HatchPatternLine)rectLine).Angle + angle;
-                            rectLineBase.Rotate(rectLineAngle, center);
+                            rectLineBase.Rotate(angle, center);
                             ((HatchPatternLine)rectLine).Angle = rectLineAngle;
                             ((HatchPatternLine)rectLine).BaseX = rectLineBase.X;
                             ((HatchPatternLine)rectLine).BaseY = rectLineBase.Y;
