@@ -136,8 +136,8 @@ namespace WinMarkProConverter.Shapes
             // Align values are cast directly, so entity codes must match the TextHorizontalAlign
             // and TextVerticalAlign enum values.
             textShape.HorizontalAlign = (TextHorizontalAlign)this.Horizontal_Align; 
-            // Italic angle is multiplied by 25.4 like a length, not converted from degrees.
-            textShape.ItalicAngle = Italic_Angle * inchTommConvFactor; 
+            // Italic angle is an angle, so the length factor does not apply.
+            textShape.ItalicAngle = Italic_Angle; 
             textShape.LineSpace = textE.Line_Space * inchTommConvFactor;
             textShape.LineSpaceStyle = this.Line_Space_Style; 
             textShape.Location = new Point3D(this.Location[0] * inchTommConvFactor, this.Location[1] * inchTommConvFactor, this.Location[2] * inchTommConvFactor);
