@@ -227,7 +227,7 @@ namespace WinMarkProConverter
                     {
                         Width = (float)System.Math.Abs(listPoint3D[1].Y - listPoint3D[2].Y);
                         Location = new List<float>() { listPoint3D[1].X, listPoint3D[1].Y, listPoint3D[1].Z };
-                        HeightOfBoundingBox = (float)System.Math.Abs(listPoint3D[0].Y - listPoint3D[1].Y);
+                        HeightOfBoundingBox = (float)System.Math.Abs(listPoint3D[0].X - listPoint3D[1].X);
                     }
                     break;
                 default: break;
