@@ -121,7 +121,7 @@ namespace ScanMaster.GUI.Window.DesignerViews.Canvas
 
             drawingUnit = trayMarkViewer.ScanProject.ProjectSettings.DefaultUnit;
             x = trayMarkViewer.ScanProject.ProjectSettings.XFactor;
-            y = trayMarkViewer.ScanProject.ProjectSettings.XFactor;
+            y = trayMarkViewer.ScanProject.ProjectSettings.YFactor;
 
             gridStyle = trayMarkViewer.TwoDScanProjectService.ViewPreferences.GridStyle;
 
