@@ -58,6 +58,8 @@ namespace A
         {
             try
             {
+                this.pv.TwoDScanProjectService.ProjectTypePreference.ApplicationPreferenceChanged -= OnApplicationPreferenceChanged;
+                this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged -= OnCanvasPreferenceChanged;
                 if (this.py != null)
                 {
                     // Items are cleared before the container itself is disposed.
