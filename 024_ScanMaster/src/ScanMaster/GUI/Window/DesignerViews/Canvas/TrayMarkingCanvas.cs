@@ -375,6 +375,8 @@ namespace ScanMaster.GUI.Window.DesignerViews.Canvas
                 { 
                     this.components.Dispose();
                 }
+                this.trayMarkViewer.TwoDScanProjectService.ViewPreferences.ApplicationPreferenceChanged -= this.OnApplicationPreferenceChanged;
+                this.trayMarkViewer.TwoDScanProjectService.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged -= this.OnPreferenceChanged;
             }
 
             base.Dispose(disposing);
