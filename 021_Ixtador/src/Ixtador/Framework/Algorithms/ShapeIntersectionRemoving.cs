@@ -2711,8 +2711,9 @@ namespace Ixtador.Framework.Algorithms
                         {
                             ellipsePoint.X = (float)(ellipseX + radiusX * Math.Cos(oppositeAngle));
                             ellipsePoint.Y = (float)(ellipseY + radiusY * Math.Sin(oppositeAngle));
-                            circleSin = (float)(radius * sine * (dx + radiusX * Math.Cos(oppositeAngle)) + radius * cosine * (dy + radiusY * Math.Sin(oppositeAngle))) / (radius * radius * (sine * sine + cosine * cosine));
+                            circleSin = (float)(-radius * sine * (dx + radiusX * Math.Cos(oppositeAngle)) + radius * cosine * (dy + radiusY * Math.Sin(oppositeAngle))) / (radius * radius * (sine * sine + cosine * cosine));
                             circleCos = (float)(radius * cosine * (dx + radiusX * Math.Cos(oppositeAngle)) + radius * sine * (dy + radiusY * Math.Sin(oppositeAngle))) / (radius * radius * (sine * sine + cosine * cosine));
+                            circleAngle = (float)Math.Atan2(circleSin, circleCos);
                             circlePoint.X = circleX + radius * cosine * circleCos - radius * sine * circleSin;
                             circlePoint.Y = circleY + radius * sine * circleCos + radius * cosine * circleSin;
                             xIsEqual = MathUtil.FloatEq(ellipsePoint.X, circlePoint.X, equalTolerance);
