@@ -551,6 +551,7 @@ namespace Ixtador.Forms.Cad.Dialog
                     // the deleted pattern's kind and can cancel the change.
                     treeView_HatchTable.SelectedNode = treeView_HatchTable.Nodes[treeView_HatchTable.Nodes.Count - 1];
                     mhHatchPattern = (HatchPattern)treeView_HatchTable.SelectedNode.Tag;
+                    ManagingControl();
                 }
                 else
                 {
