@@ -4,6 +4,7 @@ using System.Linq;
 using Ixtador.Framework.Algorithm;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.Factory;
+using Ixtador.Framework.Hatching;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Util;
 using ScanMaster.Customize;
@@ -179,6 +180,22 @@ namespace Tests.Ixtador
             Assert.Equal(0.7, EllipseUtil.FindAngleForArcLength(length, 0f, (float)Math.PI, 20f, 10f), 3);
         }
 
+        // A straight Bezier becomes one line, with no arc of zero radius beside it.
+        [Fact]
+        public void StraightBezierBecomesALineOnly()
+        {
+            var bezier = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
+            foreach (float x in new[] { 0f, 1f, 2f, 3f })
+            {
+                bezier.ControlPoints.Add(new IxtadorPoint(x, 0));
+            }
+            var output = new List<IxtadorShape>();
+
+            BezierToArcConverter.ConvertToArcs(new List<IxtadorShape> { bezier }, output, 0.01f);
+
+            Assert.Equal("0,0 3,0", Text(output.Single()));
+        }
+
         [Fact]
         public void RemoveIntersectionCutsOverlapsAndKeepsCrossings()
         {
@@ -192,6 +209,58 @@ namespace Tests.Ixtador
             Assert.Equal(14.95, overlapping.Cast<IxtadorLine>().Sum(line => line.StartPoint.Distance(line.EndPoint)), 2);
             Assert.Equal(5.05, overlaps.Cast<IxtadorLine>().Single().StartPoint.Distance(((IxtadorLine)overlaps[0]).EndPoint), 2);
             Assert.Equal(new[] { "0,0 10,0", "5,-5 5,5" }, crossing.Select(Text).OrderBy(s => s));
+        }
+    }
+
+    public class PagedContainerTests
+    {
+        // The earliest copy is found even after a later bucket was read, past a null; unused
+        // slots hold no items; seeking to the end appends and a read past it reads nothing.
+        [Fact]
+        public void PagedContainersHoldOnlyWhatWasAddedInOrder()
+        {
+            var list = new PagedList<string>(Enumerable.Range(0, 1200).Select(i => i == 0 ? null : i == 5 || i == 1100 ? "x" : i.ToString()));
+            var collection = new PagedGrowOnlyCollection<int> { 1 };
+            var stream = new PagedMemoryStream();
+            stream.Write(new byte[] { 1, 2, 3 }, 0, 3);
+
+            Assert.Equal("x", list[1100]);
+            Assert.Equal(5, list.IndexOf("x"));
+            Assert.False(collection.Contains(0));
+            Assert.Equal(-1, collection.IndexOf(0));
+            stream.Seek(0, System.IO.SeekOrigin.End);
+            stream.WriteByte(4);
+            Assert.Equal(4, stream.Length);
+            stream.Position = 10;
+            Assert.Equal(0, stream.Read(new byte[2], 0, 2));
+        }
+    }
+
+    public class HatchExportTests
+    {
+        private static HatchResultShape Polyline(params double[] xy)
+        {
+            Type type = typeof(HatchResultShape).Assembly.GetType("Ixtador.Framework.Hatching.HatchContour");
+            var contour = (HatchResultShape)Activator.CreateInstance(type, true);
+            type.GetProperty("IsClosed").SetValue(contour, false);
+            var vertices = (List<HatchPoint>)type.GetProperty("Vertices").GetValue(contour);
+            for (int i = 0; i < xy.Length; i += 2)
+            {
+                vertices.Add(new HatchPoint(xy[i], xy[i + 1]));
+            }
+            return contour;
+        }
+
+        // Two open polylines of a hatch result: every vertex is drawn, and the second polyline
+        // starts with a move from the first one's last point (codes 1 draw, 2 move; relative x, y).
+        [Fact]
+        public void EachPolylineOfAHatchResultIsExportedFromTheLastDrawnPoint()
+        {
+            var buffer = new List<double>();
+            HatchingCbnHelper.ExportHatchResultToBuffer(buffer,
+                new List<HatchResultShape> { Polyline(0, 0, 1, 0, 2, 0), Polyline(5, 0, 6, 0) }, new HatchPoint(0, 0));
+
+            Assert.Equal(new double[] { 1, 1, 0, 1, 1, 0, 2, 3, 0, 1, 1, 0 }, buffer);
         }
     }
 }

@@ -249,6 +249,34 @@ namespace Tests.Ixtador
             var error = Assert.Throws<ConfigurationErrorsException>(() => LogManager.LoadConfiguration("<LoggingSection><listeners/></LoggingSection>"));
             Assert.Contains("instead of <listeners>", error.Message);
         }
+
+        // Every flag of a space-separated list is set, and a filter's attributes set its
+        // properties, leaving the next filter in the list in place.
+        [Fact]
+        public void ConfigurationReadsEveryFlagAndTheFilterAttributes()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".log");
+            LogManager.LoadConfiguration(
+                "<LoggingSection><listener type=\"Ixtador.Framework.Logging.FileLogListener\">" +
+                "<FileName value=\"" + path + "\"/><FlushImmediately value=\"true\"/><FieldsToUpdate value=\"StackTrace ThreadName\"/>" +
+                "<filters><filter type=\"Ixtador.Framework.Logging.MatchFilter\" MatchMessage=\"true\" StringToMatch=\"secret\" AcceptOnMatch=\"false\"/>" +
+                "<filter type=\"Ixtador.Framework.Logging.AcceptAllFilter\"/></filters>" +
+                "</listener></LoggingSection>");
+            try
+            {
+                LogManager.GetLogger("Config").Log("Warn", "the secret key");
+                LogManager.GetLogger("Config").Log("Warn", "laser ready");
+            }
+            finally
+            {
+                LogManager.Shutdown();
+            }
+
+            string text = File.ReadAllText(path);
+            Assert.Contains("laser ready", text);
+            Assert.Contains("Thread:", text);
+            Assert.DoesNotContain("secret", text);
+        }
     }
 
     public class LicenceCheckTests

@@ -83,5 +83,34 @@ namespace Tests.Ixtador
                 ShapeFactory.IgnoreDefaultFactory = false;
             }
         }
+
+        // A layer just added, holding a text just inserted, is saved before either is named or
+        // given text.
+        [Fact]
+        public void ANewLayerWithANewTextIsSavedAndReopened()
+        {
+            PropertyFactory.AddCustomPropertyFactoryInstance(new ExtendedPropertyFactory());
+            var layer = new IxtadorLayer();
+            layer.AddShapes(ShapeFactory.CreateShape(IxtadorShapeType.Text));
+            var stream = new MemoryStream();
+            layer.Serialize(new BinaryWriter(stream), FileHeader.Version);
+            var reopened = new IxtadorLayer();
+            reopened.Deserialize(new BinaryReader(new MemoryStream(stream.ToArray())), FileHeader.Version);
+
+            Assert.IsType<IxtadorText>(reopened.ShapeList.Single());
+        }
+
+        [Fact]
+        public void ARectangleShownAsTextReadsBack()
+        {
+            var rectangle = new IxtadorRectangle();
+            rectangle.P2.Xc = 10.5f;
+            rectangle.P2.Yc = 4f;
+            var converter = System.ComponentModel.TypeDescriptor.GetConverter(typeof(IxtadorRectangle));
+
+            var read = (IxtadorRectangle)converter.ConvertFrom(converter.ConvertTo(rectangle, typeof(string)));
+
+            Assert.Equal(new[] { 10.5f, 4f }, new[] { read.P2.Xc, read.P2.Yc });
+        }
     }
 }

@@ -62,6 +62,20 @@ namespace Tests.Ixtador
             Assert.Equal(0, arc.AxisAngle, 3);
         }
 
+        [Fact]
+        public void LineHitTestTakesInnerPointsOfAnAxisLineAndNoPointPastItsEnd()
+        {
+            Assert.True(Line(0, 0, 4, 0).IsPointOnTheShape(new IxtadorPoint(2, 0)));
+            Assert.False(Line(0, 0, 4, 2).IsPointOnTheShape(new IxtadorPoint(8, 4)));
+        }
+
+        [Fact]
+        public void PointOnAHorizontalOrDescendingDiagonalLineGetsItsFractionOfTheLine()
+        {
+            Assert.Equal(0.25f, global::Ixtador.Framework.Util.PointUtil.FindParametricTOfAPointOnLine(new IxtadorPoint(1, 3), new IxtadorPoint(0, 3), new IxtadorPoint(4, 3)), 4);
+            Assert.Equal(0.25f, global::Ixtador.Framework.Util.PointUtil.FindParametricTOfAPointOnLine(1, -1, 0, 0, 4, -4), 4);
+        }
+
         [Theory]
         [InlineData(10, 5, 20, 9)]
         [InlineData(-8, -3, -2, -1)]

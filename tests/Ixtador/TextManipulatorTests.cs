@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
 using Ixtador.Framework;
 using Ixtador.Framework.Barcode;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Text;
 using Ixtador.Framework.UndoRedo;
 using Xunit;
 
@@ -125,6 +127,46 @@ namespace Tests.Ixtador
             command.Redo(null);
             Assert.NotSame(after, pathText.Path);
             Assert.Equal(10, ((IxtadorLine)pathText.Path).EndPoint.Y, 3);
+        }
+        [Fact]
+        public void PathTextPropertyChangeIsUndoneAndRedoneOnTheDocumentsShape()
+        {
+            var pathText = (IxtadorPathText)ShapeFactory.CreateShape(IxtadorShapeType.PathText);
+            pathText.Path = Line(0, 0, 10, 0);
+            var before = (IxtadorPathText)pathText.Clone();
+            pathText.StartOffset = 5;
+            var command = new PathTextPropertyChangeCmd(1, pathText, before, 0, 0);
+
+            command.Undo(null);
+            Assert.Equal(0, pathText.StartOffset, 3);
+
+            command.Redo(null);
+            Assert.Equal(5, pathText.StartOffset, 3);
+        }
+
+        [Fact]
+        public void GeneratedRtfKeepsEveryCharacterAndClosesItsGroups()
+        {
+            var characters = "AB".Select(c => new CharacterSetting { Character = c }).ToList();
+            var generator = new RtfGenerator();
+
+            string rtf = generator.GenerateRtf(characters);
+
+            Assert.EndsWith("AB}}", rtf);
+            Assert.Equal(rtf.Count(c => c == '{'), rtf.Count(c => c == '}'));
+            Assert.Equal(rtf, generator.GenerateRtf(characters));
+        }
+
+        [Fact]
+        public void ParsedRtfKeepsAnEmptyLineAndWritesEachBreakOnce()
+        {
+            var text = new System.Text.StringBuilder();
+            var parser = new RtfParser();
+            parser.TextAppended += (sender, e) => text.Append(e.Text);
+
+            parser.ParseRtf("{\\rtf1 a\\par\r\n\\par\r\nb\\par\r\nc\\par\r\n}");
+
+            Assert.Equal("a\n\nb\nc", text.ToString());
         }
     }
 }

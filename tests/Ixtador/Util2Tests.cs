@@ -48,6 +48,18 @@ namespace Tests.Ixtador
             Assert.Equal(0, points[2].Y, 4);
         }
 
+        // A slanted line through the origin stays a line when turned; parallel slanted lines
+        // have no crossing.
+        [Fact]
+        public void SlantedLineEquationsTurnAndMissTheirParallels()
+        {
+            LineEquation turned = new LineEquation(1, -1, 0).Rotate((float)(Math.PI / 2));
+
+            Assert.Equal(0, turned.SubstitutePoint(new IxtadorPoint(1, -1)), 4);
+            Assert.NotEqual(0, turned.SubstitutePoint(new IxtadorPoint(1, 1)), 4);
+            Assert.Null(new LineEquation(1, 2, 0).Intersection(new LineEquation(1, 2, 5)));
+        }
+
         // Both crossings of a line through a circle, by the crossing of a line equation and by
         // EllipseUtil's angles on the arc.
         [Theory]

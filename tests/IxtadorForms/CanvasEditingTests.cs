@@ -118,6 +118,25 @@ namespace Tests.IxtadorForms
             Assert.Equal(-30f, canvas.ViewOriginX, 3);
         }
 
+        [Fact]
+        public void AClickInsideAShapeOnAHiddenLayerPicksNothing()
+        {
+            Canvas canvas = NewCanvas();
+            var square = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            foreach (var p in new[] { new IxtadorPoint(-20, -20), new IxtadorPoint(20, -20), new IxtadorPoint(20, 20), new IxtadorPoint(-20, 20) })
+                square.Vertices.Add(p);
+            square.Closed = true;
+            canvas.AddNewShapes(square);
+            ShapeGettingAction picking = canvas.CreateShapeGettingAction();
+            picking.Initialize(canvas, SelectionMethods.ClickInsideTheShape);
+            picking.MouseDown(new CanvasMouseEventArgs(MouseButtons.Left, 1, 0, new IxtadorPoint(0, 0), Keys.None));
+            Assert.Equal(new IxtadorShape[] { square }, picking.AcquiredShapes);
+
+            canvas.Document.Layers.Single(layer => layer.ShapeList.Contains(square)).LayerFlag = IxtadorLayerFlags.Hidden;
+            picking.MouseDown(new CanvasMouseEventArgs(MouseButtons.Left, 1, 0, new IxtadorPoint(0, 0), Keys.None));
+            Assert.Empty(picking.AcquiredShapes);
+        }
+
         // A picked rectangular array of a line (0, 0)-(2, 1), 2 rows 10 apart along X and 4 columns
         // 5 apart down (copies to x = 12, y = -15), its hotspots a unit round: the outline starts at
         // the line's box's upper left (0, 1), the X spacing handle one X spacing along X from there,
@@ -251,6 +270,25 @@ namespace Tests.IxtadorForms
 
             var hatch = Shapes(canvas).OfType<IxtadorHatch>().Single();
             Assert.Equal(new IxtadorShape[] { rectangle }, hatch.BoundaryShapeList);
+        }
+
+        [Fact]
+        public void ARectanglesRotationPreviewLeavesItsCornersWhereTheyAre()
+        {
+            var rectangle = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            rectangle.Vertices.AddRange(new[] { new IxtadorPoint(0, 0), new IxtadorPoint(20, 0), new IxtadorPoint(20, 10), new IxtadorPoint(0, 10) });
+            rectangle.Closed = true;
+            var action = new RectangleEditingAction(rectangle);
+            Canvas canvas = NewCanvas();
+            action.Initialize(canvas);
+            using (var bitmap = new System.Drawing.Bitmap(40, 40))
+            using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                // Two frames of the preview of a quarter turn about the origin.
+                action.DrawRotation(new CanvasGraphics(canvas, graphics), (float)(Math.PI / 2), new IxtadorPoint(0, 0));
+                action.DrawRotation(new CanvasGraphics(canvas, graphics), (float)(Math.PI / 2), new IxtadorPoint(0, 0));
+            }
+            Assert.Equal("0,0 20,0 20,10 0,10", string.Join(" ", rectangle.Points.Select(p => Math.Round(p.X, 3) + "," + Math.Round(p.Y, 3))));
         }
     }
 }

@@ -77,6 +77,39 @@ namespace Tests.IxtadorForms
         }
 
         [Fact]
+        public void Trim_PolylinePickedBeforeItsFirstCrossingLosesOnlyTheStretchUpToIt()
+        {
+            // The split step of the polyline trim (the trim's own search for the picked segment
+            // needs a line with a manipulator): crossings at x = 22 and x = 26 on the third
+            // segment between the start and end marks, and the pick at x = 15 on the second.
+            var type = typeof(global::IxtadorForms.Drawing.Editing.IxtadorRemoveBoundaries);
+            var valueType = type.GetNestedType("SegmentInterpolationValue", System.Reflection.BindingFlags.NonPublic);
+            Func<int, float, object> at = (index, value) =>
+            {
+                object v = Activator.CreateInstance(valueType);
+                valueType.GetField("Index").SetValue(v, index);
+                valueType.GetField("InterpolationValue").SetValue(v, value);
+                return v;
+            };
+            var values = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(valueType));
+            foreach (object v in new[] { at(0, 0), at(2, 0.2f), at(2, 0.6f), at(2, 1) })
+                values.Add(v);
+            object[] args = { Polyline(false, 0, 0, 10, 0, 20, 0, 30, 0), values, at(1, 0.5f), null, null };
+            Assert.True((bool)type.GetMethod("TrySplit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, args));
+            Assert.Equal("22,0 30,0", Points((IxtadorShape)args[3]));
+            Assert.Null(args[4]);
+        }
+
+        [Fact]
+        public void Trim_ACircleDrawnClockwiseThatIsNotCutKeepsItsDirection()
+        {
+            var circle = Circle(5, 0, (float)(-2 * Math.PI));
+            global::Ixtador.Forms.EllipticalArcCutter.Cut(circle, new List<IxtadorShape> { Line(-10, 10, 10, 10) }, new IxtadorPoint(5, 0), out bool cut, out IxtadorShape piece, out IxtadorShape secondPiece);
+            Assert.False(cut);
+            Assert.Equal(-2 * Math.PI, circle.SweepAngle, 4);
+        }
+
+        [Fact]
         public void Extend_ReachesTheBoundaryFromThePickedEnd()
         {
             var boundaries = new List<IxtadorShape> { Line(5, -5, 5, 5) };

@@ -120,5 +120,24 @@ namespace Tests.ScanMasterPart
                 Assert.StartsWith("function Polish(" + parts[1] + ")", string.Format(CultureInfo.InvariantCulture, ZFK.A("ScanMaster.Scan3D.Resources", parts[0] + ".txt"), "Polish"));
             }
         }
+
+        // The image's code view script (ImageScriptBuilder): a setting is written again only when
+        // it changed since the item before. (The builder's shape items read hidden strings, so the
+        // items here are plain script texts, added through its item step.)
+        [Fact]
+        public void TheImageScriptWritesASettingAgainOnlyWhenItChanged()
+        {
+            var builder = new ImageScriptBuilder();
+            MethodInfo addItem = typeof(ImageScriptBuilder).GetMethod("AddItem", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(XUJ) }, null);
+            builder.SetPower(50);
+            addItem.Invoke(builder, new object[] { new JUJ("first") });
+            addItem.Invoke(builder, new object[] { new JUJ("second") });
+            builder.SetPower(60);
+            addItem.Invoke(builder, new object[] { new JUJ("third") });
+
+            var lines = builder.Script.Split('\n').Select(line => line.Trim()).ToList();
+
+            Assert.Equal(new[] { "$Power 50", "first", "second", "$Power 60", "third" }, lines.Where(line => line.Length > 0));
+        }
     }
 }

@@ -231,6 +231,40 @@ namespace Tests.ScanMasterPart
             Assert.Empty(((Canvas)panel.Canvas).UndoRedoStack.UndoHistory);
         }
 
+        // The tiling's post-process view (A.PJK) passes a script path and the auto-generate
+        // option set in it on to its tiling; the edit's signal after that reads a hidden constant
+        // (ROK) and stops there.
+        [Fact]
+        public void ThePostProcessViewsSettingsReachTheTiling()
+        {
+            ProjectServices services;
+            CLK panel = SettingsPanel(Grid(), Project(), out services);
+            var view = new PJK(panel);
+
+            Assert.Contains("ROK", Assert.ThrowsAny<Exception>(() => view.PreCellScriptFilePath = "BeforeCell.py").StackTrace);
+            Assert.Contains("ROK", Assert.ThrowsAny<Exception>(() => view.AutoGenerateTilingNCellFunctions = true).StackTrace);
+
+            Assert.Equal("BeforeCell.py", panel.TilingAutomationObject.TilingPostProcessData.PreCellScriptFilePath);
+            Assert.True(panel.TilingAutomationObject.TilingPostProcessData.AutoGenerateTilingNCellFunctions);
+        }
+
+        // The mosaic grid's scan settings in the tiling panel (A.OJK) read back as chosen; the
+        // scan order's rebuild after that reads a hidden constant (ROK) and stops there.
+        [Fact]
+        public void TheMosaicGridsChosenScanSettingsReadBack()
+        {
+            var mosaic = new MosaicCellTilingGrid();
+            mosaic.HalfEdgeStructure.GridInitialize(new[] { 0f, 10f, 20f }, new[] { 0f, 4f });
+            ProjectServices services;
+            var grid = new OJK(SettingsPanel(mosaic, Project(), out services));
+
+            Assert.Contains("ROK", Assert.ThrowsAny<Exception>(() => grid.StartingCell = StartingCell.UpperRight).ToString());
+            Assert.Contains("ROK", Assert.ThrowsAny<Exception>(() => grid.CellScanDirection = CellScanDirection.HorizontalSerpentine).ToString());
+
+            Assert.Equal(StartingCell.UpperRight, grid.StartingCell);
+            Assert.Equal(CellScanDirection.HorizontalSerpentine, grid.CellScanDirection);
+        }
+
         /// <summary>The project's services: its project and canvas limit, and whether it was marked changed.</summary>
         private class ProjectServices : RealProxy
         {

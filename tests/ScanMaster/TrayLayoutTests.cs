@@ -32,5 +32,20 @@ namespace Tests.ScanMasterPart
             var corners = outline.Vertices.Select(v => (Math.Round(v.X, 3), Math.Round(v.Y, 3)));
             Assert.Equal(new[] { (100.0, 50.0), (100.0, 88.0), (60.0, 88.0), (60.0, 50.0) }, corners);
         }
+
+        // A column's angle reaches every row of a tray with more rows than columns.
+        [Fact]
+        public void AColumnsAngleReachesEveryRowOfATallTray()
+        {
+            var tray = new Tray { RowCount = 5, ColumnCount = 3 };
+            for (int i = 0; i < 15; i++)
+            {
+                tray.CellList.Add(new RectangularCell { Width = 10, Height = 4 });
+            }
+
+            EGK.B(tray, 1, 30f);
+
+            Assert.Equal(new[] { 0f, 30f, 0f, 0f, 30f, 0f, 0f, 30f, 0f, 0f, 30f, 0f, 0f, 30f, 0f }, tray.CellList.Select(cell => cell.Angle));
+        }
     }
 }
