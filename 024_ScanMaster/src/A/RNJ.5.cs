@@ -58,6 +58,8 @@ namespace A
         {
             try
             {
+                this.pv.TwoDScanProjectService.ProjectTypePreference.ApplicationPreferenceChanged -= OnApplicationPreferenceChanged;
+                this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged -= OnCanvasPreferenceChanged;
                 if (this.py != null)
                 {
                     // Items are cleared before the container itself is disposed.
@@ -417,9 +419,9 @@ namespace A
                             line = pattern as HatchPatternLine;
                             lineBase = new IxtadorPoint(line.BaseX, line.BaseY);
                             lineAngle = line.Angle + angle;
-                            // The base point is rotated by the new total pattern angle (old angle
-                            // plus the given angle) around the center.
-                            lineBase.Rotate(lineAngle, center);
+                            // The base point is rotated only by the given angle around the
+                            // center; the pattern angle takes the new total.
+                            lineBase.Rotate(angle, center);
                             line.Angle = lineAngle;
                             line.BaseX = lineBase.X;
                             line.BaseY = lineBase.Y;
@@ -432,7 +434,7 @@ namespace A
                             rectLine = pattern as HatchPatternRectLine;
                             rectLineBase = new IxtadorPoint(((HatchPatternLine)rectLine).BaseX, ((HatchPatternLine)rectLine).BaseY);
                             rectLineAngle = ((HatchPatternLine)rectLine).Angle + angle;
-                            rectLineBase.Rotate(rectLineAngle, center);
+                            rectLineBase.Rotate(angle, center);
                             ((HatchPatternLine)rectLine).Angle = rectLineAngle;
                             ((HatchPatternLine)rectLine).BaseX = rectLineBase.X;
                             ((HatchPatternLine)rectLine).BaseY = rectLineBase.Y;

@@ -121,7 +121,7 @@ namespace ScanMaster.GUI.Window.DesignerViews.Canvas
 
             drawingUnit = trayMarkViewer.ScanProject.ProjectSettings.DefaultUnit;
             x = trayMarkViewer.ScanProject.ProjectSettings.XFactor;
-            y = trayMarkViewer.ScanProject.ProjectSettings.XFactor;
+            y = trayMarkViewer.ScanProject.ProjectSettings.YFactor;
 
             gridStyle = trayMarkViewer.TwoDScanProjectService.ViewPreferences.GridStyle;
 
@@ -375,6 +375,8 @@ namespace ScanMaster.GUI.Window.DesignerViews.Canvas
                 { 
                     this.components.Dispose();
                 }
+                this.trayMarkViewer.TwoDScanProjectService.ViewPreferences.ApplicationPreferenceChanged -= this.OnApplicationPreferenceChanged;
+                this.trayMarkViewer.TwoDScanProjectService.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged -= this.OnPreferenceChanged;
             }
 
             base.Dispose(disposing);
