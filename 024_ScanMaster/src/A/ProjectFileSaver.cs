@@ -305,9 +305,9 @@ namespace A
                             return false;
                         }
                     }
-                    // A file that couldn't be prepared counts as success in interactive mode
+                    // A file that couldn't be prepared counts as failure in interactive mode
                     // because the user was already told, and leads to SaveAs otherwise.
-                    return interactive ? true : SaveAs(path);
+                    return interactive ? false : SaveAs(path);
                 }
                 return SaveAs(path);
             }
