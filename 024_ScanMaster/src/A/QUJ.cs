@@ -95,16 +95,16 @@ namespace A
                 // The boolean is lowered with the invariant culture, so the script always reads
                 // "true" or "false".
                 this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.EvaluateVariableTags = {1}", m_Variable, evtags.ToString(CultureInfo.InvariantCulture).ToLower(CultureInfo.InvariantCulture))));
-                // FontName and Text are wrapped in double quotes, but inner quotes are not
-                // escaped. A value containing '"' ends the script string early.
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.FontName = {1}{2}{1}", m_Variable, "\"", m_TextProperties.FontName)));
+                // FontName and Text are wrapped in double quotes, and inner quotes are
+                // escaped with a backslash so the script string stays whole.
+                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.FontName = {1}{2}{1}", m_Variable, "\"", m_TextProperties.FontName?.Replace("\"", "\\\""))));
                 number = m_TextProperties.TextHeight;
                 this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.TextHeight = {1}", m_Variable, number.ToString(CultureInfo.InvariantCulture))));
                 this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.MaxFontSize = {1}", m_Variable, this.m_MaxFontSize.ToString(CultureInfo.InvariantCulture))));
                 this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.MinFontSize = {1}", m_Variable, this.m_MinFontSize.ToString(CultureInfo.InvariantCulture))));
                 this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.TextOpacity = {1}", m_Variable, this.m_TextOpacity.ToString(CultureInfo.InvariantCulture))));
                 this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.OutlineOpacity = {1}", m_Variable, this.m_OutlineOpacity.ToString(CultureInfo.InvariantCulture))));
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.Text = {1}{2}{1}", m_Variable, "\"", m_TextProperties.Text)));
+                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.Text = {1}{2}{1}", m_Variable, "\"", m_TextProperties.Text?.Replace("\"", "\\\""))));
                 // Hatch lines are appended through the Lines property. Lines returns this same
                 // m_Lines, so they land after the Text line and before AddText.
                 DUJ.A(m_TextProperties.HatchPatternList, m_TextProperties.VariableName, this.Lines);
