@@ -45,9 +45,9 @@ namespace A
             {
                 lines = new List<YUJ>();
                 item = new YUJ();
-                // The value is formatted with float.ToString() and no culture given, so the
-                // current culture decides the decimal separator.
-                item.A = string.Format(QOK.A(194475), value.ToString());
+                // The value is formatted with float.ToString() and the invariant culture, so the
+                // decimal separator is always a dot.
+                item.A = string.Format(QOK.A(194475), value.ToString(CultureInfo.InvariantCulture));
                 lines.Add(item);
             }
             catch (System.Exception ex)
@@ -153,7 +153,7 @@ namespace A
                 item = new YUJ();
                 // The pin and trigger are written by name, followed by the two values in this
                 // order.
-                item.A = string.Format(QOK.A(194508), pin.PinName, trigger.TriggerName, firstValue.ToString(), secondValue.ToString());
+                item.A = string.Format(QOK.A(194508), pin.PinName, trigger.TriggerName, firstValue.ToString(CultureInfo.InvariantCulture), secondValue.ToString(CultureInfo.InvariantCulture));
                 lines.Add(item);
             }
             catch (System.Exception ex)
