@@ -381,7 +381,7 @@ namespace A
 			{
 				// Only user typing reaches this branch. A manual edit drops the generated flag and
 				// the red error colour.
-				if (!syncFlag)
+				if (syncFlag)
 				{
 					errorProviderQuery.Clear();
 					textBoxQueryString.ForeColor = Color.Black;
