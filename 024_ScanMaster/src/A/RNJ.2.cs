@@ -336,11 +336,14 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
             shapeProperties = shape.Extender.GetProperty<LaserProperties>(LaserProperties.LaserPropertiesPropertyName);
             if (!string.IsNullOrEmpty(shapeProperties.VariableName))
             {
-              // The indexer is used without ContainsKey here, so a shape whose own properties name
-              // a variable missing from the project throws and is logged.
-              variable = pv.ScanProject.LaserVariables[shapeProperties.VariableName];
-              color = variable.Color;
-              shape.Color = IxtadorColor.FromRgb(color.R, color.G, color.B);
+              // A shape whose own properties name a variable missing from the project keeps the
+              // black colour.
+              if (pv.ScanProject.LaserVariables.ContainsKey(shapeProperties.VariableName))
+              {
+                variable = pv.ScanProject.LaserVariables[shapeProperties.VariableName];
+                color = variable.Color;
+                shape.Color = IxtadorColor.FromRgb(color.R, color.G, color.B);
+              }
             }
             else
             {
