@@ -434,7 +434,7 @@ namespace A
                     }
                     if (path.Extender.IsPropertyRegistered(ScanMaster.Data.LILO.LILOProperties.LILOPropertyName))
                     {
-                        isMof = ScaleLeadInOut(path.Extender.GetProperty<ScanMaster.Data.LILO.LILOProperties>(ScanMaster.Data.LILO.LILOProperties.LILOPropertyName), factor);
+                        isMof |= ScaleLeadInOut(path.Extender.GetProperty<ScanMaster.Data.LILO.LILOProperties>(ScanMaster.Data.LILO.LILOProperties.LILOPropertyName), factor);
                     }
                 }
             }
@@ -529,7 +529,7 @@ namespace A
                     }
                     if (polyline.Extender.IsPropertyRegistered(ScanMaster.Data.LILO.LILOProperties.LILOPropertyName))
                     {
-                        isMof = ScaleLeadInOut(polyline.Extender.GetProperty<ScanMaster.Data.LILO.LILOProperties>(ScanMaster.Data.LILO.LILOProperties.LILOPropertyName), factor);
+                        isMof |= ScaleLeadInOut(polyline.Extender.GetProperty<ScanMaster.Data.LILO.LILOProperties>(ScanMaster.Data.LILO.LILOProperties.LILOPropertyName), factor);
                     }
                 }
             }
