@@ -124,7 +124,7 @@ namespace A
                         smallestSide = Math.Min(bounds.Width, bounds.Height) * scale;
                         // A short side below the threshold raises the minimum DPI so that side
                         // still spans enough pixels; the ceiling keeps it a whole number.
-                        if (smallestSide < FYJ.egw(6456))
+                        if (smallestSide > 0f && smallestSide < FYJ.egw(6456))
                         {
                             minimumDpi = (float)Math.Ceiling((double)(FYJ.egw(6460) / smallestSide));
                         }
