@@ -1009,7 +1009,10 @@ namespace A
                 this.state = ScalingState.WaitMouseOnControlPoint;
 
                 //Undo/Redo処理
-                this.ExecuteScaleWithUndo(this.currentScaleX, this.currentScaleY);
+                if (this.scaleBasePoint != null)
+                {
+                    this.ExecuteScaleWithUndo(this.currentScaleX, this.currentScaleY);
+                }
 
                 this.currentScaleX = 1.0f;
 
@@ -1030,6 +1033,9 @@ namespace A
             // One token covers every shape's command, and it is returned only after the loop, so
             // the whole resize undoes as a single step.
             ActionToken transaction = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId, MJJ.DynamicUIData_ScanImageEditor_ImageScaleCmd);
+
+            //変更前の外接矩形
+            IxtadorRectangle rectBefore = GetBoundary(this.targetShapes);
 
             //ユーザの1操作ごとのアンドゥリドゥコマンドに
             //編集対象シェイプの数だけ追加し、最後に別トランザクションでスタックに積む
@@ -1060,9 +1066,6 @@ namespace A
                 ShapeChangedArgs.ReferencePoint = this.scaleBasePoint.Clone();
 
                 //----- 移動コマンド設定 -----
-
-                //変更前の外接矩形
-                IxtadorRectangle rectBefore = GetBoundary(this.targetShapes);
 
                 //編集対象シェイプスケール実行
                 // The scale is applied to the original shape with the factor and fixed corner
