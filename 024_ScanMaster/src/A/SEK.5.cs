@@ -527,7 +527,7 @@ namespace A
                         }
                     }
                 }
-                else if (data.OutlineData != null)
+                else if (data.OutlineData != null && data.OutlineData.Length != 0)
                 {
                     WE(barOutlinePoints, adjustTransform, matrix);
                     if (barOutlineArray.Length != 0)
