@@ -54,11 +54,11 @@ namespace A
 
       /// <summary>
       /// 0.0001f and 0.0002f are sentinels, not lengths: they clear the box, leave it editable and
-      /// show the "varies" or "undefined" watermark. Any other value is shown and the box becomes
-      /// read-only. isUpdating is raised for the whole call so the TextChanged this causes does not
+      /// show the "varies" or "undefined" watermark. Any other value is shown and the box stays
+      /// editable. isUpdating is raised for the whole call so the TextChanged this causes does not
       /// raise ValueChanged. If a setter throws, the flag stays true until IsUpdating is reset.
       /// </summary>
-      public  void SetValue(float value){try { this.isUpdating = true; if (value == 0.0001f) { this.ntbNumericTextBox.ReadOnly = false; this.ntbNumericTextBox.Text = string.Empty; this.ntbNumericTextBox.WatermarkText = string.Empty; this.ntbNumericTextBox.WatermarkText = MJJ.DynamicUIData_General_Varies; }else if (value == 0.0002f) { this.ntbNumericTextBox.Text = string.Empty; this.ntbNumericTextBox.ReadOnly = false; this.ntbNumericTextBox.WatermarkText = string.Empty; this.ntbNumericTextBox.WatermarkText = MJJ.DynamicUIData_General_Undefined; }else { this.ntbNumericTextBox.TextBoxValue = value; this.ntbNumericTextBox.ReadOnly = true; }this.ntbNumericTextBox.Refresh(); this.isUpdating = false;}catch (Exception ex) { QPK.D(ex,this,value); throw; }}
+      public  void SetValue(float value){try { this.isUpdating = true; if (value == 0.0001f) { this.ntbNumericTextBox.ReadOnly = false; this.ntbNumericTextBox.Text = string.Empty; this.ntbNumericTextBox.WatermarkText = string.Empty; this.ntbNumericTextBox.WatermarkText = MJJ.DynamicUIData_General_Varies; }else if (value == 0.0002f) { this.ntbNumericTextBox.Text = string.Empty; this.ntbNumericTextBox.ReadOnly = false; this.ntbNumericTextBox.WatermarkText = string.Empty; this.ntbNumericTextBox.WatermarkText = MJJ.DynamicUIData_General_Undefined; }else { this.ntbNumericTextBox.TextBoxValue = value; this.ntbNumericTextBox.ReadOnly = false; }this.ntbNumericTextBox.Refresh(); this.isUpdating = false;}catch (Exception ex) { QPK.D(ex,this,value); throw; }}
         public  float Value{get{try { return this.ntbNumericTextBox.TextBoxValue; }catch (Exception ex) { QPK.A(ex,this); throw; }}}
       /// <summary>
       /// The count is formatted with the current culture into the localized message template.
