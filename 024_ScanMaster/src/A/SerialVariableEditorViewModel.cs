@@ -193,7 +193,7 @@ internal class SerialVariableEditorViewModel : PropertyStoreViewModelBase
 		FlowDocument document = new FlowDocument();
 		// The separator is still appended for item types not matched below, so each item always
 		// adds exactly one spacer.
-		string separator = "<Paragraph xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\"> </Paragraph>";
+		string separator = "<FlowDocument xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\"><Paragraph> </Paragraph></FlowDocument>";
 		foreach (SerialItemData item in items)
 		{
 			if (item is TextSerialItemData textItem)
