@@ -607,6 +607,7 @@ namespace A
 			// row opens or closes.
 			dotBtn.HorizontalButtonVisibilityChanged += OnHorizontalButtonVisibilityChanged;
 			lineBtn.HorizontalButtonVisibilityChanged += OnHorizontalButtonVisibilityChanged;
+			dashedLineBtn.HorizontalButtonVisibilityChanged += OnHorizontalButtonVisibilityChanged;
 			circleByBtn.HorizontalButtonVisibilityChanged += OnHorizontalButtonVisibilityChanged;
 			arcBtn.HorizontalButtonVisibilityChanged += OnHorizontalButtonVisibilityChanged;
 			polylineBtn.HorizontalButtonVisibilityChanged += OnHorizontalButtonVisibilityChanged;
@@ -690,7 +691,7 @@ namespace A
 		/// </summary>
 		public void UpdateCanvasToolBarButtons()
 		{
-			// Refreshes every main button, including ones not subscribed to visibility changes.
+			// Refreshes every main button.
 			// Call this only after the constructor has run, since the array is filled there.
 			for (int i = 0; i < ShapeInsertingButtons.Length; i++)
 			{
