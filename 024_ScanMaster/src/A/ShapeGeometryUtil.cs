@@ -653,11 +653,11 @@ namespace A
 			{
 				result = ROK.A(74787) != 0;
 				explosionDistance = GetMaxExplosionDistance(shape);
-				// Explosion repeats while the shape is not markable and no markable piece has been
-				// produced yet. result is overwritten by each child in turn, so it reports only
+				// Explosion runs once when the shape is not markable. result is overwritten by
+				// each child in turn, so it reports only
 				// the last child's outcome. Children that are themselves not markable recurse with
 				// their own explosion distance.
-				while (!result && !IsMarkableType(shape.ShapeType))
+				if (!result && !IsMarkableType(shape.ShapeType))
 				{
 					shapeExplodeResult = ShapeExploder.ExplodeShapes(shape, (ExplodeOption)ROK.A(74791), ROK.A(74795) != 0, explosionDistance);
 					// Laser properties and the dot duration of the parent are pushed to both
