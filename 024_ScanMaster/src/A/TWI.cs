@@ -663,11 +663,11 @@ namespace A
                         deviceDrillShape = new WelveVex.ScanDevice.DrillShape(jumpAndFirePatterns);
                         foreach (DrillPoint drillPoint in drillShape.DrillPointList)
                         {
-                            // The transform is applied by hand here. Note that m12 multiplies Y in
-                            // the x row, which differs from System.Drawing's row-vector
+                            // The transform is applied by hand here. Note that m21 multiplies Y in
+                            // the x row, which follows System.Drawing's row-vector
                             // convention.
-                            float x = m11 * drillPoint.X + m12 * drillPoint.Y + offsetX;
-                            float y = m21 * drillPoint.X + m22 * drillPoint.Y + offsetY;
+                            float x = m11 * drillPoint.X + m21 * drillPoint.Y + offsetX;
+                            float y = m12 * drillPoint.X + m22 * drillPoint.Y + offsetY;
                             deviceDrillShape.AddJumpAndFirePoint(x, y, drillPoint.Z + zOffset);
                         }
                         target.AddDrill(deviceDrillShape);
@@ -693,8 +693,8 @@ namespace A
                     {
                         foreach (DrillPoint drillPoint in drillShape.DrillPointList)
                         {
-                            float x = m11 * drillPoint.X + m12 * drillPoint.Y + offsetX;
-                            float y = m21 * drillPoint.X + m22 * drillPoint.Y + offsetY;
+                            float x = m11 * drillPoint.X + m21 * drillPoint.Y + offsetX;
+                            float y = m12 * drillPoint.X + m22 * drillPoint.Y + offsetY;
                             deviceDrillShape.AddCirclePoint(x, y, drillPoint.Z + zOffset, drillPoint.Radius);
                         }
                     }
@@ -702,8 +702,8 @@ namespace A
                     {
                         foreach (DrillPoint drillPoint in drillShape.DrillPointList)
                         {
-                            float x = m11 * drillPoint.X + m12 * drillPoint.Y + offsetX;
-                            float y = m21 * drillPoint.X + m22 * drillPoint.Y + offsetY;
+                            float x = m11 * drillPoint.X + m21 * drillPoint.Y + offsetX;
+                            float y = m12 * drillPoint.X + m22 * drillPoint.Y + offsetY;
                             deviceDrillShape.AddCirclePoint(x, y, drillPoint.Z + zOffset, circleDrillPattern.MaxRadius);
                         }
                     }
@@ -714,8 +714,8 @@ namespace A
                     deviceDrillShape = new WelveVex.ScanDevice.DrillShape(controlledPatterns, executeMode);
                     foreach (DrillPoint drillPoint in drillShape.DrillPointList)
                     {
-                        float x = m11 * drillPoint.X + m12 * drillPoint.Y + offsetX;
-                        float y = m21 * drillPoint.X + m22 * drillPoint.Y + offsetY;
+                        float x = m11 * drillPoint.X + m21 * drillPoint.Y + offsetX;
+                        float y = m12 * drillPoint.X + m22 * drillPoint.Y + offsetY;
                         deviceDrillShape.AddPointAndShootPoint(x, y, drillPoint.Z + zOffset);
                     }
                 }
@@ -731,8 +731,8 @@ namespace A
                     deviceDrillShape = new WelveVex.ScanDevice.DrillShape(controlledPatterns, executeMode);
                     foreach (DrillPoint drillPoint in drillShape.DrillPointList)
                     {
-                        float x = m11 * drillPoint.X + m12 * drillPoint.Y + offsetX;
-                        float y = m21 * drillPoint.X + m22 * drillPoint.Y + offsetY;
+                        float x = m11 * drillPoint.X + m21 * drillPoint.Y + offsetX;
+                        float y = m12 * drillPoint.X + m22 * drillPoint.Y + offsetY;
                         deviceDrillShape.AddSpiralPoint(x, y, drillPoint.Z + zOffset);
                     }
                 }
