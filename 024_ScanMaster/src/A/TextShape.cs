@@ -127,8 +127,8 @@ internal class TextShape : ScanMaster.ViewModel.WinMarkProConverter.IShape
       {
         try
         {
-          // Bold is tested first and italic second, so the result is one of three fixed styles;
-          // when bold is off, the italic setting is never checked here.
+          // Bold is tested first and italic second; when bold is off, italic alone is checked
+          // through TextItalic.
           if (this._text.TextBold != ROK.A(39503))
           {
             if (this._text.TextItalics != ROK.A(39507))
@@ -139,6 +139,8 @@ internal class TextShape : ScanMaster.ViewModel.WinMarkProConverter.IShape
             return (FontStyle) ROK.A(39515);
           }
 
+          if (this.TextItalic)
+            return FontStyle.Italic;
           return (FontStyle) ROK.A(39519);
         }
         catch (Exception ex)
