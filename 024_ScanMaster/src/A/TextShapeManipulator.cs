@@ -841,25 +841,26 @@ namespace A
                     toPointX = point.X - startX;
                     toPointY = point.Y - startY;
                     projection = segmentX * toPointX + segmentY * toPointY;
-                    // Only a projection strictly between 0 and |segment|^2 counts, so ratio stays
-                    // inside (0, 1). A point whose foot falls beyond an end is not measured
-                    // against that segment.
+                    // The ratio is kept inside [0, 1]. A point whose foot falls beyond an end is
+                    // measured against that end point.
+                    ratio = 0f;
                     if (projection > ROK.esw(88911))
                     {
                         lengthSquared = segmentX * segmentX + segmentY * segmentY;
+                        ratio = 1f;
                         if (lengthSquared > projection)
                         {
                             // For example, a segment from (0,0) to (4,0) and the point (1,3) give
                             // projection 4, length squared 16 and ratio 0.25. The foot is (1,0),
                             // the squared distance is 9, and the distance is 3.
                             ratio = projection / lengthSquared;
-                            segmentDistanceSquared = (ratio * segmentX + startX - point.X) * (ratio * segmentX + startX - point.X) +
-                                                     (ratio * segmentY + startY - point.Y) * (ratio * segmentY + startY - point.Y);
-                            if (minimumSquared > segmentDistanceSquared)
-                            {
-                                minimumSquared = segmentDistanceSquared;
-                            }
                         }
+                    }
+                    segmentDistanceSquared = (ratio * segmentX + startX - point.X) * (ratio * segmentX + startX - point.X) +
+                                             (ratio * segmentY + startY - point.Y) * (ratio * segmentY + startY - point.Y);
+                    if (minimumSquared > segmentDistanceSquared)
+                    {
+                        minimumSquared = segmentDistanceSquared;
                     }
                 }
                 // Isolated points have no segment, so they are measured directly.
