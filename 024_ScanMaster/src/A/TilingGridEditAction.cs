@@ -1211,10 +1211,10 @@ namespace A
 
                 // The pair side is relinked the same way so both loops skip the removed half
                 // edges.
-                baseEdge.Pair.Previous = removedEdge.Next.Pair;
+                baseEdge.Pair.Previous = removedEdge.Pair.Previous;
                 removedEdge.Next.Previous = baseEdge;
 
-                removedEdge.Next.Pair.Next = baseEdge.Pair;
+                removedEdge.Pair.Previous.Next = baseEdge.Pair;
 
                 structure.VertexList.Remove(selectedVertex);
                 structure.EdgeList.Remove(removedEdge);
