@@ -672,12 +672,14 @@ namespace A
 			{
 				// Outside the matching mode, the cells the current mode affects are copied into
 				// the set first. A later toggle then starts from what the user already sees
-				// selected. Cells are not de-duplicated, so a cell can appear twice.
+				// selected. Cells already in the set are not added again.
 				if ((int)this.SelectedMode != ROK.A(130614))
 				{
 					this.SelectedCellIndexes.AddRange(this.TrayMarkingObject.MarkingTray.CellList
 						.Where(cell => this.IsCellAffected(cell))
-						.Select(cell => OHK.A(this.TrayMarkingObject, cell)));
+						.Select(cell => OHK.A(this.TrayMarkingObject, cell))
+						.Where(added => !this.SelectedCellIndexes.Any(selected => selected.RowIndex == added.RowIndex && selected.ColumnIndex == added.ColumnIndex))
+						.ToList());
 				}
 				// Matching compares row and column values, not object identity, so a separately
 				// built CellIndex still matches.
