@@ -390,9 +390,11 @@ namespace A
 			float height = default(float);
 			try
 			{
-				// The unboxing cast succeeds only when the size is a SizeF. A float or null result
-				// throws here.
-				size = (SizeF)GetCellSize(tray, tray.MarkingCellType);
+				// The size is applied to a cell of the tray's own type, so a float size is read
+				// back as that cell's extent.
+				CellBase sizedCell = CellBase.CreateCell(tray.MarkingCellType);
+				GeometryUtility.SetCellSize(sizedCell, GetCellSize(tray, tray.MarkingCellType));
+				size = GeometryUtility.GetCellSizeAsSizeF(sizedCell);
 				float width = size.Width * tray.ColumnCount;
 				height = size.Height * tray.RowCount;
 				return new IxtadorPoint(-width / ROK.esw(130106), -height / ROK.esw(130110));
@@ -589,7 +591,7 @@ namespace A
 					case CellScanDirection.Horizontal:
 						return columnCount * (rowCount - row - ROK.A(130250)) + (columnCount - column - ROK.A(130254));
 					case CellScanDirection.HorizontalSerpentine:
-						if (row % ROK.A(130258) == 0)
+						if ((rowCount - row - ROK.A(130262)) % ROK.A(130258) == 0)
 						{
 							return columnCount * (rowCount - row - ROK.A(130262)) + (columnCount - column - ROK.A(130266));
 						}
