@@ -858,6 +858,7 @@ namespace A
 								#region Move to the origin, scale and move to the target point.
 								#region Scale she shapes.
 								this.InsertDocument(this.imageDocument, scale, scale, scale, null, 0.0f, 0.0f, true);
+								skipsCompletion = true;
 								#endregion
 								#endregion
 							}
@@ -897,7 +898,7 @@ namespace A
 
 				this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Insertion);
 
-				if (this.ActionCompleted != null)
+				if ((this.ActionCompleted != null) && (this.state == UBK.InsertionState.None))
 				{
 					this.ActionCompleted(this, new ActionResultEventArgs(false, false));
 				}
