@@ -517,6 +517,9 @@ namespace A
             {
                 characterSetting.CharacterScaleY = num8;
             }
+            ixtadorPathText.Text = rtfGenerator.GenerateRtf(characters);
+            ixtadorRectangle2 = new IxtadorRectangle();
+            flag2 = ixtadorPathText.Boundary(ixtadorRectangle2);
             // Center on the box, then rotate back about the box center, in this order.
             float num10 = ixtadorRectangle.Center.X - ixtadorRectangle2.Center.X;
             float num11 = ixtadorRectangle.Center.Y - ixtadorRectangle2.Center.Y;
