@@ -573,7 +573,8 @@ namespace A
 		/// <summary>
 		/// OK succeeds only when the visible values validate and at least one pattern exists. The
 		/// last edits are written back before ValuesEntered is raised, so listeners see the final
-		/// list. Every other path ends with DialogResult set to Cancel.
+		/// list. A validation failure keeps the dialog open. An empty list ends with DialogResult
+		/// set to Cancel.
 		/// </summary>
 		private void btnOk_Click(object sender, System.EventArgs e)
 		{
@@ -588,6 +589,11 @@ namespace A
                     this.DialogResult = DialogResult.OK;
                     return;
                 }
+            }
+            else
+            {
+                this.DialogResult = DialogResult.None;
+                return;
             }
 
             if (this.PatternList.Count == 0)
