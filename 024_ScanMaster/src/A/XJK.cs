@@ -160,9 +160,9 @@ namespace A
             {
                 try
                 {
-                    // The lower limit is 18 percent of the on-screen maximum, e.g. 18 when the
-                    // maximum is 100.
-                    return 0.18f * this.RectangularGridVM.TilingAutomationObjectVM.Canvas.Environment.OnscreenValueBoxesMaxValue;
+                    // The lower limit is the negative on-screen maximum, e.g. -100 when the
+                    // maximum is 100, as the grid is centred on the origin.
+                    return -this.RectangularGridVM.TilingAutomationObjectVM.Canvas.Environment.OnscreenValueBoxesMaxValue;
                 }
                 catch (Exception ex)
                 {
@@ -204,7 +204,7 @@ namespace A
                 try
                 {
                     // Both bounds are exclusive: with a maximum of 100, only values strictly
-                    // between 18 and 100 are passed on to the grid.
+                    // between -100 and 100 are passed on to the grid.
                     if (value > CanvasMinimumValue && value < CanvasMaximumValue)
                     {
                         // Skips the grid update when the position is unchanged, so the grid is not
