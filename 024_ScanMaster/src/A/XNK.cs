@@ -274,7 +274,7 @@ namespace A
 
             // An unselected table leaves the grid empty. Unselecting a table therefore clears any
             // rows shown earlier.
-            if (selectedTableData.Selected)
+            if (selectedTableData != null && selectedTableData.Selected)
             {
                 BindingSource source = new BindingSource();
                 foreach (Column column in selectedTableData.Columns)
@@ -301,7 +301,7 @@ namespace A
 
             // The update tab has two grids. The first lists only the checked columns with their
             // values; the second lists every column with operator, condition and combine option.
-            if (selectedTableData.Selected)
+            if (selectedTableData != null && selectedTableData.Selected)
             {
                 BindingSource source = new BindingSource();
                 foreach (Column column in selectedTableData.Columns)
@@ -326,7 +326,7 @@ namespace A
             m_allColumnGrid.Columns.Clear();
             m_allColumnGrid.Refresh();
 
-            if (selectedTableData.Selected)
+            if (selectedTableData != null && selectedTableData.Selected)
             {
                 var source = new BindingSource();
                 foreach (var column in selectedTableData.Columns)
@@ -351,7 +351,7 @@ namespace A
             m_dgvInsert.Columns.Clear();
             m_dgvInsert.Refresh();
 
-            if (selectedTableData.Selected)
+            if (selectedTableData != null && selectedTableData.Selected)
             {
                 BindingSource source = new BindingSource();
                 foreach (Column column in selectedTableData.Columns)
