@@ -306,6 +306,9 @@ namespace A
 			}
 			if (((LaserPropertyBase)properties).VelocityCompensationMode != ((LaserPropertyBase)currentLaserProperties).VelocityCompensationMode || ((LaserPropertyBase)properties).VelocityCompensationLimit != ((LaserPropertyBase)currentLaserProperties).VelocityCompensationLimit || ((LaserPropertyBase)properties).VelocityCompensationAggressiveness != ((LaserPropertyBase)currentLaserProperties).VelocityCompensationAggressiveness)
 			{
+				((LaserPropertyBase)currentLaserProperties).VelocityCompensationMode = ((LaserPropertyBase)properties).VelocityCompensationMode;
+				((LaserPropertyBase)currentLaserProperties).VelocityCompensationLimit = ((LaserPropertyBase)properties).VelocityCompensationLimit;
+				((LaserPropertyBase)currentLaserProperties).VelocityCompensationAggressiveness = ((LaserPropertyBase)properties).VelocityCompensationAggressiveness;
 				writer.Write(143);
 				writer.Write((int)((LaserPropertyBase)properties).VelocityCompensationMode);
 				writer.Write(((LaserPropertyBase)properties).VelocityCompensationLimit);
