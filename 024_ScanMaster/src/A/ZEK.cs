@@ -30,9 +30,9 @@ namespace A
 		public ZEK()
 		{
 			InitializeComponent();
-			// Stays None until the user picks: the designer checks verticalOriginRadio before its
+			// Matches the designer default: verticalOriginRadio is checked before its
 			// CheckedChanged handler is attached, so no event fires for that default.
-			mirrorType = MirroringType.None;
+			mirrorType = MirroringType.VerticalOrigin;
 		}
 		private void okButton_Click(object sender, EventArgs e)
 		{
@@ -49,11 +49,15 @@ namespace A
 			}
 		}
 		/// <summary>
-		/// CheckedChanged fires both when a radio becomes checked and when it is cleared, so any
-		/// Checked change on this radio sets mirrorType and requests a preview.
+		/// CheckedChanged fires both when a radio becomes checked and when it is cleared, so only
+		/// the radio that becomes checked sets mirrorType and requests a preview.
 		/// </summary>
 		private void horizontalOriginRadio_CheckedChanged(object sender, EventArgs e)
 		{
+			if(!horizontalOriginRadio.Checked)
+			{
+				return;
+			}
 			mirrorType = MirroringType.HorizontalOrigin;
 			// Assigning the checkbox's own value back leaves Checked unchanged; the copy flag
 			// always lives in copyCheckBox.
@@ -65,6 +69,10 @@ namespace A
 		}
 		private void horizontalCentroidRadio_CheckedChanged(object sender, EventArgs e)
 		{
+			if(!horizontalCentroidRadio.Checked)
+			{
+				return;
+			}
 			mirrorType = MirroringType.HorizontalCentroid;
 			MirrorWithACopy = copyCheckBox.Checked;
 			if(PreviewRequested != null)
@@ -74,6 +82,10 @@ namespace A
 		}
 		private void verticalCentroidRadio_CheckedChanged(object sender, EventArgs e)
 		{
+			if(!verticalCentroidRadio.Checked)
+			{
+				return;
+			}
 			mirrorType = MirroringType.VerticalCentroid;
 			MirrorWithACopy = copyCheckBox.Checked;
 			if(PreviewRequested != null)
@@ -83,6 +95,10 @@ namespace A
 		}
 		private void customLineRadio_CheckedChanged(object sender, EventArgs e)
 		{
+			if(!customLineRadio.Checked)
+			{
+				return;
+			}
 			mirrorType = MirroringType.CustomLine;
 			MirrorWithACopy = copyCheckBox.Checked;
 			if(PreviewRequested != null)
@@ -92,6 +108,10 @@ namespace A
 		}
 		private void verticalOriginRadio_CheckedChanged(object sender, EventArgs e)
 		{
+			if(!verticalOriginRadio.Checked)
+			{
+				return;
+			}
 			mirrorType = MirroringType.VerticalOrigin;
 			MirrorWithACopy = copyCheckBox.Checked;
 			if(PreviewRequested != null)
@@ -101,6 +121,10 @@ namespace A
 		}
 		private void customDirectionRadio_CheckedChanged(object sender, EventArgs e)
 		{
+			if(!customDirectionRadio.Checked)
+			{
+				return;
+			}
 			mirrorType = MirroringType.CustomDirection;
 			MirrorWithACopy = copyCheckBox.Checked;
 			if(PreviewRequested != null)
