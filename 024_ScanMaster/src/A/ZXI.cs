@@ -91,6 +91,8 @@ namespace A
         {
             this._errorFontList = new List<string>();
 
+            this._previousSizeErroredFontName = null;
+
             _currentCharSetting = new CharacterSetting();
 
             RtfParser parser = new RtfParser();
