@@ -1286,8 +1286,8 @@ namespace A
 			try
 			{
 				result = new IxtadorPoint(0f, 0f);
-				bool firstSide = AreOnOppositeSides(vertex1, vertex2, vertex3, point);
-				secondSide = AreOnOppositeSides(vertex2, vertex3, vertex1, point);
+				bool firstSide = AreOnSameSide(vertex1, vertex2, vertex3, point);
+				secondSide = AreOnSameSide(vertex2, vertex3, vertex1, point);
 				sideCase = GetSideCase(firstSide, secondSide);
 				if (IsSquareBarcode(barcode.BarcodeSettings.BarcodeType))
 				{
@@ -1354,8 +1354,8 @@ namespace A
 			try
 			{
 				result = new IxtadorPoint(0f, 0f);
-				bool firstSide = AreOnOppositeSides(vertex0, vertex1, vertex2, point);
-				secondSide = AreOnOppositeSides(vertex1, vertex2, vertex0, point);
+				bool firstSide = AreOnSameSide(vertex0, vertex1, vertex2, point);
+				secondSide = AreOnSameSide(vertex1, vertex2, vertex0, point);
 				sideCase = GetSideCase(firstSide, secondSide);
 				if (IsSquareBarcode(barcode.BarcodeSettings.BarcodeType))
 				{
@@ -1417,8 +1417,8 @@ namespace A
 			try
 			{
 				result = new IxtadorPoint(0f, 0f);
-				bool firstSide = AreOnOppositeSides(vertex0, vertex3, vertex1, point);
-				secondSide = AreOnOppositeSides(vertex0, vertex1, vertex3, point);
+				bool firstSide = AreOnSameSide(vertex0, vertex3, vertex1, point);
+				secondSide = AreOnSameSide(vertex0, vertex1, vertex3, point);
 				sideCase = GetSideCase(firstSide, secondSide);
 				if (IsSquareBarcode(barcode.BarcodeSettings.BarcodeType))
 				{
@@ -1480,8 +1480,8 @@ namespace A
 			try
 			{
 				result = new IxtadorPoint(0f, 0f);
-				bool firstSide = AreOnOppositeSides(vertex3, vertex2, vertex0, point);
-				secondSide = AreOnOppositeSides(vertex0, vertex3, vertex2, point);
+				bool firstSide = AreOnSameSide(vertex3, vertex2, vertex0, point);
+				secondSide = AreOnSameSide(vertex0, vertex3, vertex2, point);
 				sideCase = GetSideCase(firstSide, secondSide);
 				if (IsSquareBarcode(barcode.BarcodeSettings.BarcodeType))
 				{
@@ -1530,8 +1530,8 @@ namespace A
 		}
 
 		/// <summary>
-		/// New Location for a drag of edge 3-0. If the pointer is on the opposite side of edge 1-2
-		/// from vertex 3, the location is where a line through the pointer, parallel to edge 1-2,
+		/// New Location for a drag of edge 3-0. If the pointer is on the same side of edge 1-2
+		/// as vertex 3, the location is where a line through the pointer, parallel to edge 1-2,
 		/// meets the line through vertices 0 and 1. Otherwise the location snaps to vertex 1.
 		/// </summary>
 		private static IxtadorPoint GetEdge3Location(IxtadorPoint point, IxtadorPoint vertex0, IxtadorPoint vertex1, IxtadorPoint vertex2, IxtadorPoint vertex3)
@@ -1546,7 +1546,7 @@ namespace A
 			try
 			{
 				result = new IxtadorPoint(0f, 0f);
-				if (AreOnOppositeSides(vertex1, vertex2, vertex3, point))
+				if (AreOnSameSide(vertex1, vertex2, vertex3, point))
 				{
 					// A vertical line is encoded with factor 0 instead of a slope. This avoids
 					// dividing by a zero X difference, and IntersectLines handles both encodings.
@@ -1590,7 +1590,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// New Location for a drag of edge 1-2. If the pointer has crossed edge 0-3, the location
+		/// New Location for a drag of edge 1-2. If the pointer has not crossed edge 0-3, the location
 		/// stays vertex 0. Otherwise it is where a line through the pointer, parallel to edge 0-3,
 		/// meets line 0-1.
 		/// </summary>
@@ -1606,7 +1606,7 @@ namespace A
 			try
 			{
 				result = new IxtadorPoint(0f, 0f);
-				if (AreOnOppositeSides(vertex0, vertex3, vertex2, point))
+				if (AreOnSameSide(vertex0, vertex3, vertex2, point))
 				{
 					result = vertex0;
 				}
@@ -1648,7 +1648,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// New Location for a drag of edge 2-3. If the pointer has crossed edge 0-1, the location
+		/// New Location for a drag of edge 2-3. If the pointer has not crossed edge 0-1, the location
 		/// stays vertex 0. Otherwise it is where a line through the pointer, parallel to edge 0-1,
 		/// meets line 0-3.
 		/// </summary>
@@ -1664,7 +1664,7 @@ namespace A
 			try
 			{
 				result = new IxtadorPoint(0f, 0f);
-				if (AreOnOppositeSides(vertex0, vertex1, vertex2, point))
+				if (AreOnSameSide(vertex0, vertex1, vertex2, point))
 				{
 					result = vertex0;
 				}
@@ -1706,7 +1706,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// New Location for a drag of edge 0-1. If the pointer is across edge 2-3 from vertex 1,
+		/// New Location for a drag of edge 0-1. If the pointer is on vertex 1's side of edge 2-3,
 		/// the location is where a line through the pointer, parallel to edge 2-3, meets line 0-3.
 		/// Otherwise it is vertex 3.
 		/// </summary>
@@ -1722,7 +1722,7 @@ namespace A
 			try
 			{
 				result = new IxtadorPoint(0f, 0f);
-				if (AreOnOppositeSides(vertex2, vertex3, vertex1, point))
+				if (AreOnSameSide(vertex2, vertex3, vertex1, point))
 				{
 					if (vertex3.X - vertex2.X == 0f)
 					{
@@ -2066,12 +2066,12 @@ namespace A
 		}
 
 		/// <summary>
-		/// Tests whether first and second lie strictly on opposite sides of the line, using the
+		/// Tests whether first and second lie strictly on the same side of the line, using the
 		/// sign of the line equation at each point. A point exactly on the line makes the product 0
 		/// and gives false. Example: for the line y = 0 and the points (0,1) and (0,-1), the
-		/// product is -1 and the result is true.
+		/// product is -1 and the result is false.
 		/// </summary>
-		private static bool AreOnOppositeSides(IxtadorPoint lineStart, IxtadorPoint lineEnd, IxtadorPoint first, IxtadorPoint second)
+		private static bool AreOnSameSide(IxtadorPoint lineStart, IxtadorPoint lineEnd, IxtadorPoint first, IxtadorPoint second)
 		{
 			float product = default(float);
 			float slope = default(float);
@@ -2090,7 +2090,7 @@ namespace A
 					intercept = slope * lineStart.X - lineStart.Y;
 					product = (slope * first.X - first.Y - intercept) * (slope * second.X - second.Y - intercept);
 				}
-				return product < 0f;
+				return product > 0f;
 			}
 			catch (Exception ex)
 			{
@@ -2752,6 +2752,7 @@ namespace A
 							if (HasValidSize())
 							{
 								editState = EditState.Rotating;
+								previousRotationAngle = 0f;
 								previewBarcode = (IxtadorBarcode)barcode.Clone();
 								mouseEventArgs.Handled = true;
 							}
@@ -3267,14 +3268,14 @@ namespace A
 
 		/// <summary>
 		/// Branches on the edited barcode's type, not on the argument's, so the settings passed in
-		/// must belong to that barcode. MaximaQRCode has no branch and falls through to the linear
-		/// cast.
+		/// must belong to that barcode. MaximaQRCode settings are read as DataMatrixSettings, as in
+		/// GetOutline.
 		/// </summary>
 		private float GetHeight(BarcodeSettings settings)
 		{
 			try
 			{
-				if (barcode.BarcodeSettings.BarcodeType == BarcodeType.DataMatrix)
+				if (barcode.BarcodeSettings.BarcodeType == BarcodeType.DataMatrix || barcode.BarcodeSettings.BarcodeType == BarcodeType.MaximaQRCode)
 				{
 					return (settings as DataMatrixSettings).Height;
 				}
@@ -3307,7 +3308,7 @@ namespace A
 		{
 			try
 			{
-				if (barcode.BarcodeSettings.BarcodeType == BarcodeType.DataMatrix)
+				if (barcode.BarcodeSettings.BarcodeType == BarcodeType.DataMatrix || barcode.BarcodeSettings.BarcodeType == BarcodeType.MaximaQRCode)
 				{
 					return (settings as DataMatrixSettings).Width;
 				}
