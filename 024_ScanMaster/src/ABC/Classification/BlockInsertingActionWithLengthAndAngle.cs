@@ -129,9 +129,9 @@ namespace ABC.Classification
                             this.ActionCompleted(this, new ActionResultEventArgs());
                         }
                         this.actReceiver.InvalidateView(InvalidateViewLevels.Overlay);
-                        // The state returns to ReqOrigin, not End, so a later Terminate calls
-                        // pointGettingAct.Terminate.
-                        this.state = State.ReqOrigin;
+                        // The state moves to End, so a later Terminate calls no sub-action
+                        // Terminate.
+                        this.state = State.End;
                         keyEventArgs.Handled = true;
                         break;
                 }
