@@ -45,7 +45,7 @@ namespace IO.Format
             this.ShapeList.Clear();
             for (int i = 0; i < ixtadorShapeGroup.ShapeList.Count; i++)
             {
-                IxtadorShape shape = ixtadorShapeGroup.ShapeList[i].Clone();
+                IxtadorShape shape = ixtadorShapeGroup.ShapeList[i] == null ? null : ixtadorShapeGroup.ShapeList[i].Clone();
                 this.ShapeList.Add(shape);
             }
 
