@@ -390,9 +390,9 @@ namespace IO.Format
         }
 
         /// <summary>
-        /// The pattern angle is advanced by the rotation and the base point is rotated by that new
-        /// total angle about refPoint. For example, angle 30 on a pattern at 15 stores 45 and turns
-        /// the base point by 45.
+        /// The pattern angle is advanced by the rotation and the base point is rotated by the
+        /// rotation angle about refPoint. For example, angle 30 on a pattern at 15 stores 45 and turns
+        /// the base point by 30.
         /// </summary>
         private static void AdjustSiHatchPatternAfterRotation(IxtadorShape shapeToRotate, float angle, IxtadorPoint refPoint)
         {
@@ -415,7 +415,7 @@ namespace IO.Format
                         bp.X = shl.BaseX;
                         bp.Y = shl.BaseY;
                         ang = shl.Angle + angle;
-                        bp.Rotate(ang, refPoint);
+                        bp.Rotate(angle, refPoint);
                         shl.Angle = ang;
                         shl.BaseX = bp.X;
                         shl.BaseY = bp.Y;
@@ -425,7 +425,7 @@ namespace IO.Format
                         slp.X = shrl.BaseX;
                         slp.Y = shrl.BaseY;
                         ang1 = shrl.Angle + angle;
-                        slp.Rotate(ang1, refPoint);
+                        slp.Rotate(angle, refPoint);
                         shrl.Angle = ang1;
                         shrl.BaseX = slp.X;
                         shrl.BaseY = slp.Y;
