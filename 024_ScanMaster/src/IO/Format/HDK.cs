@@ -37,8 +37,9 @@ namespace IO.Format
         {
             if (shapeList != null)
             {
-                // Only the first shape's type is checked, yet every shape is cast to FDK below, so
-                // a mixed list throws. An empty list fails on this index.
+                // Only the first shape's type is checked here; a list holding any other shape
+                // returns null below, so the generic multiple editing action edits every shape.
+                // An empty list fails on this index.
                 if(shapeList[0].ShapeType == (IxtadorShapeType)1206)
                 {
                     noEditing = false;
@@ -46,7 +47,12 @@ namespace IO.Format
                     List<FDK> lcl = new List<FDK>();
                     foreach (IxtadorShape sh in shapeList)
                     {
-                        lcl.Add((FDK)sh);
+                        FDK f = sh as FDK;
+                        if (f == null)
+                        {
+                            return null;
+                        }
+                        lcl.Add(f);
                     }
                     if(lcl.Count > 0)
                     {
