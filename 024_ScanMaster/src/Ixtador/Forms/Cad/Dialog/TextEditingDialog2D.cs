@@ -674,7 +674,7 @@ namespace Ixtador.Forms.Cad.Dialog
 			float tmpTextHeight = 0;
 			try {
 				this.comboBoxTextHeight.Items.Clear();
-				tmpFloat  = null;
+				tmpFloat  = new float[0];
 				unitType = unit.UnitType;
 
 				if (unitType == UnitType.Millimeters) {
@@ -815,8 +815,8 @@ namespace Ixtador.Forms.Cad.Dialog
 
 				// Sets the letter height of the text to 1 mm by default.
 				f2DDefaultTextHeight = 1.00F * unitScaleFactor;
-				// The default height is written with the invariant culture.
-				this.textBoxControlCharSize.Text = f2DDefaultTextHeight.ToString(CultureInfo.InvariantCulture);
+				// The default height is written with the current culture.
+				this.textBoxControlCharSize.Text = f2DDefaultTextHeight.ToString(CultureInfo.CurrentCulture);
 
 				// Initial string height settings
 				this.characterShapeEditor.SetTextHeight(f2DDefaultTextHeight);
