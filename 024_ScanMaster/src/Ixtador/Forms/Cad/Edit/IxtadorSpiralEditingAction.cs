@@ -182,6 +182,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 m_editingMode = EditingModes.CenterPoint;
                 isPointGettable = true;
+                isLengthGettable = false;
                 selectedPoint = m_spiral.CenterPoint.Clone();
             }
 
@@ -390,7 +391,7 @@ namespace Ixtador.Forms.Cad.Edit
                 m_newSpiral.Pitch *= Math.Abs(lineParam);
                 IxtadorPoint centerPoint = m_newSpiral.CenterPoint;
                 // The center is scaled about vertex 0, the lower-left corner, which stays fixed
-                // whichever corner handle is dragged.
+                // for every corner handle except the lower-left one.
                 m_newSpiral.CenterPoint = new IxtadorPoint((centerPoint.X - end.X) * lineParam + end.X,
                     (centerPoint.Y - end.Y) * lineParam + end.Y,
                     (centerPoint.Z - end.Z) * lineParam + end.Z);
@@ -415,8 +416,9 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPoint end = vertices[0];
             //计算线性比例
             float lineParam = 1;
-            // The four corner handles share the same math. All of them scale about vertex 0 and
-            // use the diagonal from vertex 0 to vertex 2, whichever corner was grabbed.
+            // The four corner handles share the same math. All of them use the diagonal between
+            // vertex 0 and vertex 2 and scale about vertex 0, except the lower-left handle,
+            // which scales about vertex 2.
             float slopeTmp1 = (endPointMoving.Y - end.Y) / (endPointMoving.X - end.X);
             float slopeTmp2 = (start.Y - end.Y) / (start.X - end.X);
             if (Math.Abs(slopeTmp1) > Math.Abs(slopeTmp2))
@@ -455,8 +457,8 @@ namespace Ixtador.Forms.Cad.Edit
         private void DrawSpiralMovingLowerLeftCorner(IShapeDraw shapeDraw, IxtadorPoint pitchPointMoving)
         {
             IxtadorPoint[] vertices = GetRectangle(m_spiral).Vertices.ToArray();
-            IxtadorPoint start = vertices[2];
-            IxtadorPoint end = vertices[0];
+            IxtadorPoint start = vertices[0];
+            IxtadorPoint end = vertices[2];
             //计算线性比例
             float lineParam = 1;
             float slopeTmp1 = (pitchPointMoving.Y - end.Y) / (pitchPointMoving.X - end.X);
@@ -632,8 +634,8 @@ namespace Ixtador.Forms.Cad.Edit
         private bool ChangeLowerLeftCornerOf(IxtadorPoint point)
         {
             IxtadorPoint[] vertices = GetRectangle(m_spiral).Vertices.ToArray();
-            IxtadorPoint start = vertices[2];
-            IxtadorPoint end = vertices[0];
+            IxtadorPoint start = vertices[0];
+            IxtadorPoint end = vertices[2];
             //计算线性比例
             float lineParam = 1;
             float slopeTmp1 = (point.Y - end.Y) / (point.X - end.X);
@@ -1077,6 +1079,8 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorShape beforeShapeChanged = m_spiral.Clone();
 
             m_spiral.Rotate(rotationAngle, RotationRefPoint);
+            m_newSpiral = (IxtadorSpiral)m_spiral.Clone();
+            m_rotationAngle = 0f;
 
             IActionReceiver.InvalidateView(InvalidateViewLevels.InvalidateView);
             PerformActionCompleted();
@@ -1404,11 +1408,10 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorPoint end = SpiralUtil.GetEndPoint(m_spiral);
             IxtadorPoint startPointWithOffset = start.Clone();
             float hotspotDistance = IActionReceiver.DistanceToReal(IActionReceiver.Environment.HotspotPixelSize);
-            // The hit test here offsets the start handle by ten hotspot sizes, while drawing and
-            // AddSpiralHotspots use one. So this check and the handle actually drawn are at
-            // different places.
-            double spiralStartXOffset = 10 * Math.Cos(center.DirectionAngleTo(start)) * hotspotDistance;
-            double spiralStartYOffset = 10 * Math.Sin(center.DirectionAngleTo(start)) * hotspotDistance;
+            // The hit test here offsets the start handle by one hotspot size, as drawing and
+            // AddSpiralHotspots do.
+            double spiralStartXOffset = Math.Cos(center.DirectionAngleTo(start)) * hotspotDistance;
+            double spiralStartYOffset = Math.Sin(center.DirectionAngleTo(start)) * hotspotDistance;
             startPointWithOffset.Move((float)spiralStartXOffset, (float)spiralStartYOffset);
 
             if (OnHotspot(x, y, startPointWithOffset))
