@@ -188,7 +188,7 @@ namespace Ixtador.Framework.BYD {
                 Single scaleX = (Single)(bitmap.Width / size),
                     scaleY = (Single)(bitmap.Height / size) * -1;
                 graphics.ScaleTransform(scaleX, scaleY);
-                graphics.TranslateTransform((Single)size / 2.0f, (Single)size / -4.0f);
+                graphics.TranslateTransform((Single)size / 2.0f, (Single)size / -2.0f);
 
                 // The pen width and the dot size are divided by the scale, so strokes stay roughly
                 // 1.5 pixels and dots 2 pixels whatever the document size.
@@ -222,7 +222,7 @@ namespace Ixtador.Framework.BYD {
                         var polyline = shape as IxtadorPolyline;
                         var points = new List<PointF>();
                         foreach(var vertex in polyline.Vertices) {
-                            points.Add(ToPointF(vertex.X, vertex.Y, offset));
+                            points.Add(ToPointF((Single)vertex.X, (Single)vertex.Y, offset));
                         }
 
                         if(polyline.Closed) {
