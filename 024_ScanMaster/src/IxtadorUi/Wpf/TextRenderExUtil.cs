@@ -139,7 +139,7 @@ namespace IxtadorUi.Wpf
                         lineUnit.BorderGapDirection = line.BorderGapDirection;
                         lineUnit.CornerStyle = line.CornerStyle;
                         lineUnit.LineStyle = line.LineStyle;
-                        lineUnit.Spacing = line.Spacing * lineUnit.Spacing;
+                        lineUnit.Spacing = line.Spacing;
                         lineUnit.WithOffset = line.WithOffset;
                         lineUnit.OffsetAlgorithm = line.OffsetAlgorithm;
                         // Smoothing and repeat count are read from the base pattern and not from
