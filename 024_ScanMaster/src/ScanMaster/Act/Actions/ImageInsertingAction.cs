@@ -153,7 +153,8 @@ namespace ScanMaster.Act.Actions
       string errMsg = string.Empty;
       this.currentStep = EaglobalStep.Start;
 
-      if(MyDialogResult.Ok == dlg.ShowDialog())
+      var dialogResult = dlg.ShowDialog();
+      if(MyDialogResult.Ok == dialogResult)
       {
         string filePath = dlg.FileName;
         if(IsSupportedImageFile(filePath))
@@ -314,8 +315,8 @@ namespace ScanMaster.Act.Actions
       }
 
       dlg.Dispose();
-      // Reports failure only when nothing was inserted, yet the step has moved away from Start.
-      if(canance && this.currentStep != EaglobalStep.Start)
+      // Reports failure when the dialog was cancelled, so nothing was inserted.
+      if(canance && MyDialogResult.Ok != dialogResult)
       {
         this.actReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Normal);
         if(this.actionCompeted != null)
