@@ -49,8 +49,8 @@ namespace ScanMaster.Actions
             if (selectedShapes.Count > 0)
             {
                 // The token is issued before the new shape is added, so the add is recorded under
-                // it. It is returned only after the shape is added, once completion has been
-                // raised.
+                // it. It is returned once completion has been raised, or disposed when no shape
+                // was added.
                 ActionToken actionToken = receiver.UndoRedoStack.IssueNewToken(receiver.CanvasId, "RectArray");
                 actionToken.AddCommand(list);
                 IxtadorRectangle ixtadorRectangle = new IxtadorRectangle();
@@ -80,9 +80,14 @@ namespace ScanMaster.Actions
 
                     receiver.UndoRedoStack.ReturnToken(actionToken);
                 }
-                else if (this.ActionCompleted != null)
+                else
                 {
-                    this.ActionCompleted(this, new ActionResultEventArgs());
+                    if (this.ActionCompleted != null)
+                    {
+                        this.ActionCompleted(this, new ActionResultEventArgs());
+                    }
+
+                    receiver.UndoRedoStack.DisposeToken(actionToken);
                 }
             }
             else if (this.ActionCompleted != null)
