@@ -401,11 +401,11 @@ namespace ScanMaster.App.Canvas.Actions
         private bool _CanSaveHumanReadableText(IxtadorShape shape)
         {
             // Only barcodes whose settings are LinearBarcodeSettings showing human readable text
-            // qualify; the cast throws for other settings types.
+            // qualify; other settings types do not.
             var flag = false;
             if (shape.ShapeType == ShapeType.IxtadorBarcode)
             {
-                var barcodeSetting = (LinearBarcodeSettings)((IxtadorBarcode)shape).BarcodeSettings;
+                var barcodeSetting = ((IxtadorBarcode)shape).BarcodeSettings as LinearBarcodeSettings;
                 if (barcodeSetting != null)
                 {
                     if (barcodeSetting.HumanReadableTextData != null)
@@ -515,23 +515,23 @@ namespace ScanMaster.App.Canvas.Actions
                                 var char3DVM = new PianoPolylines();
                                 char3DVM.ExtrudeAsSingleUnit = false;
 
-                                _PrepareExtrudeGroup(shapeLocal, char3DVM, ref bNonSupportedShapeFound);
+                                var barNonSupported = false;
+                                _PrepareExtrudeGroup(shapeLocal, char3DVM, ref barNonSupported);
 
                                 //a closed polylines ?
-                                if (bNonSupportedShapeFound == false)
+                                if (barNonSupported == false)
                                 {
                                     shapes.Add(char3DVM);
                                 }
                                 else
                                 {
-                                    //set it back
-                                    bNonSupportedShapeFound = false;
+                                    //keep it for the warning
+                                    bNonSupportedShapeFound = true;
                                 }
                             }
                             else
                             {
-                                // A non-polyline bar sets the flag, and no later closed polyline
-                                // clears it, so all remaining bars are dropped.
+                                // A non-polyline bar sets the flag so the warning is shown.
                                 bNonSupportedShapeFound = true;
                             }
                             
@@ -579,7 +579,7 @@ namespace ScanMaster.App.Canvas.Actions
                     }
                 }
                 //got something
-                if (els.Count > 1)
+                if (els.Count > 0)
                 {
                     closedPolylinesList.Add(els);
                     i += (els.Count - 1);
