@@ -406,8 +406,8 @@ namespace ScanMaster.AppObject {
 					// The matrix elements are read once here and reused for every drill point
 					// below.
 					float m11 = transformMatrix.Elements[0];
-					float m12 = transformMatrix.Elements[1];
-					float m21 = transformMatrix.Elements[2];
+					float m12 = transformMatrix.Elements[2];
+					float m21 = transformMatrix.Elements[1];
 					float m22 = transformMatrix.Elements[3];
 					float offsetX = transformMatrix.OffsetX;
 					float offsetY = transformMatrix.OffsetY;
@@ -940,7 +940,7 @@ namespace ScanMaster.AppObject {
                         if (tempProperties == null)
                             tempProperties = tempGroupProperties;
                         VectorDocumentUtil.SetCurrentLaserSettings(laserSettings, tempProperties, vectorDocument);
-                        bool ret = ProcessMarkingAShape(shape, laserSettings, tempGroupProperties, serializationVariableSettings, drawingZ, vectorDocument,
+                        bool ret = ProcessMarkingAShape(shape, laserSettings, tempProperties, serializationVariableSettings, drawingZ, vectorDocument,
                                                         projectSettings, stageViewUnit, isDryRun);
                     }
                     return;
