@@ -74,8 +74,9 @@ namespace ScanMaster
 
                     var_StartOffset = var_IxtadorDrawingToolPathText.StartOffset;
 
-                    // Converts the arc-length offset into an angle by dividing by the radius. For
-                    // example, an offset of 5 on a radius of 10 gives 0.5.
+                    // Converts the arc-length offset into an angle in radians, as the arc's own
+                    // angles are, by dividing by the radius. For example, an offset of 5 on a
+                    // radius of 10 gives 0.5.
                     var_StartAngle = var_StartOffset / ixtadorEllipticalArc1.MajorLength;
                     // The start angle and direction depend on the arc's winding and the text side.
                     // For a counter-clockwise arc, the angle is based on the arc's start angle
@@ -101,8 +102,8 @@ namespace ScanMaster
                         if (var_IxtadorDrawingToolPathText.TextDirection == PathTextDirection.Outside)
                         {
                             // Outside text on a clockwise arc is mirrored around the full circle.
-                            // For example, an offset angle of 30 becomes 330.
-                            var_StartAngle = 360 - var_StartAngle;
+                            // For example, an offset angle of 0.5 becomes 2π - 0.5.
+                            var_StartAngle = (float)(2 * Math.PI) - var_StartAngle;
                         }
                         else ///PathTextDirection.Inside
                         {
