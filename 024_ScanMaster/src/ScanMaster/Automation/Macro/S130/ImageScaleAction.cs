@@ -391,6 +391,8 @@ namespace ScanMaster.Automation.Macro.S130
             {
                 pLastPickedPoint = new IxtadorPoint(mouseX, mouseY);
                 pImageShapeForScaling = pImageShape.Clone() as QImage;
+                pScaleX = 1.0f;
+                pScaleY = 1.0f;
                 pPoint = IActionReceiver.CreatePointGettingAction();
                 IActionReceiver.PushAction(pPoint);
                 // Subscribed after PushAction and before Initialize, so a completion raised during
@@ -577,7 +579,7 @@ namespace ScanMaster.Automation.Macro.S130
 
         /// <summary>
         /// Scales from the first selected hotspot, offset by (dx, dy), and records it as a macro
-        /// step. Unlike the interactive path, no undo command is added to undoCommands.
+        /// step. An undo command holding the state from before the scale is added to undoCommands.
         /// </summary>
         public override void MoveSelectedHotspots(float dx, float dy,
                                         IList<ICommand> undoCommands)
@@ -590,6 +592,7 @@ namespace ScanMaster.Automation.Macro.S130
 
             int id;
             QMacroData macroData;
+            CellEditorChangedCmd command;
 
             lastPoint = new IxtadorPoint();
             refPoint = new IxtadorPoint();
@@ -655,12 +658,14 @@ namespace ScanMaster.Automation.Macro.S130
                     macroData.ScaleY = pScaleY;
                     macroData.ReferencePoint = refPoint.Clone();
 
+                    command = new CellEditorChangedCmd(pMacroImageShape.Shape, id);
                     pMacroImageShape.AddCommand(macroData);
                     pScaleX = 1.0f;
                     pScaleY = 1.0f;
                     // Replays the scale on the real image from identity, as in the interactive
                     // commit.
                     DefineScaleDirection(pImageShape, lastPoint, selectedHotspot);
+                    undoCommands.Add(command);
 
                     IActionReceiver.InvalidateView(InvalidateViewLevels.LevelShapeList);
                 }
@@ -1064,11 +1069,10 @@ namespace ScanMaster.Automation.Macro.S130
                     }
 
                     // Hotspot picks are matched in corner order. When the upper-left corner
-                    // (LowerRight) is picked, pScaleDirection is changed to Backward, so that drag
-                    // is previewed and committed as if the upper-right corner had been grabbed.
+                    // (LowerRight) is picked, the event is marked handled and the direction is
+                    // kept, so the drag is previewed and committed about the lower-right corner.
                     if (pScaleDirection == ScaleDirection.LowerRight)
                     {
-                        pScaleDirection = ScaleDirection.Backward;
                         mouseEventArgs.Handled = true;
                     }
                 }
