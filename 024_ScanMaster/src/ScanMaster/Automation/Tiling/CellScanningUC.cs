@@ -28,8 +28,8 @@ namespace ScanMaster.Automation.Tiling
             {
                 var aspectRatio = rectangle.Height / rectangle.Width;
                 var columnCount = Math.Sqrt(numberOfLinearCells / aspectRatio);
-                var numberOfColumnsF = 1.0;
-                if (columnCount > numberOfColumnsF)
+                var numberOfColumnsF = (double)numberOfLinearCells;
+                if (columnCount > 1.0)
                     numberOfColumnsF = numberOfLinearCells / columnCount;
                 numberOfRows = (int)Math.Ceiling(numberOfColumnsF);
                 numberOfColumns = (int)Math.Ceiling(columnCount);
