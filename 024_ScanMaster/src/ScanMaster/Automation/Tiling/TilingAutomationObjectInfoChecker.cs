@@ -178,7 +178,7 @@ namespace ScanMaster.Automation.Tiling
         {
             foreach (IxtadorShape shape in this.m_shapes_to_draw)
             {
-                if (((int)shape.ShapeFlag & (int)IxtadorShapeFlags.Visibility) <= (int)IxtadorShapeFlags.Visibility)
+                if (((int)shape.ShapeFlag & (int)IxtadorShapeFlags.Visibility) == (int)IxtadorShapeFlags.Visibility)
                 {
                     // Drill shapes are drawn by DrillShapeUtil rather than the generic shape
                     // colour drawing.
