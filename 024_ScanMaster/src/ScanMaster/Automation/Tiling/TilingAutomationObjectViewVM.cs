@@ -91,21 +91,23 @@ namespace ScanMaster.Automation.Tiling
 
 					// The scale is the bounding-box width over the horizontal distance between the
 					// object centroid and the tile rectangle centroid. If both centroids share the
-					// same X, this divides by zero.
-					scale = (screenTileRect1.UpperRightPoint.X - screenTileRect1.LowerLeftPoint.X) /
-							(screenCentroid1.X - tileRectCentroid1.X);
+					// same X, the scaling is skipped.
+					if (screenCentroid1.X != tileRectCentroid1.X)
+					{
+						scale = (screenTileRect1.UpperRightPoint.X - screenTileRect1.LowerLeftPoint.X) /
+								(screenCentroid1.X - tileRectCentroid1.X);
 
-					grid.Scale(scale);
+						grid.Scale(scale);
+					}
 
 					// Both centroids are read again because grid.Scale changed the tile geometry,
 					// and the move below must use the positions after scaling.
 					tileRectCentroid1 = GetTileRectCentroid();
 					screenCentroid1 = GetObjectCentroid();
 
-					// Shifts the grid so its tile centroid lands on the lower-left corner of the
-					// bounding box.
-					dx = screenTileRect1.LowerLeftPoint.X - tileRectCentroid1.X;
-					dy = screenTileRect1.LowerLeftPoint.Y - tileRectCentroid1.Y;
+					// Shifts the grid so its tile centroid lands on the object centroid.
+					dx = screenCentroid1.X - tileRectCentroid1.X;
+					dy = screenCentroid1.Y - tileRectCentroid1.Y;
 
 					grid.Move(dx, dy);
 					this.InvalidateVisual();
