@@ -204,7 +204,7 @@ namespace ScanMaster.Automation.Tiling {
                         // In a linear grid only one axis can be changed. A vertical strip offers
                         // row commands and a horizontal strip offers column commands.
                         var linearCellGrid = grid as LinearCellTilingGrid;
-                        if (!linearCellGrid.IsHorizontal) {
+                        if (linearCellGrid == null || !linearCellGrid.IsHorizontal) {
                             menus.Add(cellAddRow);
                             menus.Add(cellDeleteRow);
                         }
@@ -220,7 +220,7 @@ namespace ScanMaster.Automation.Tiling {
                         menus.Add(new ContextMenuItemInfo(Strings.TilingUnchanged, "-"));
                         menus.Add(moveXYTable);
                         menus.Add(tilingConvertToMosaicMenuItem);
-                        if (area.PointIsInside(this.contextMenuPos)) {
+                        if (linearCellGrid != null && area.PointIsInside(this.contextMenuPos)) {
                             GenerateScanningDirectionMenuItems(linearCellGrid, scanningDir);
                         }
                     }
@@ -491,6 +491,11 @@ namespace ScanMaster.Automation.Tiling {
                         this.lastMousePos.X = mouseEventArgs.X;
                         this.lastMousePos.Y = mouseEventArgs.Y;
                     }
+                }
+                else if (this.mouseMode == Canvas2DMouseMode.ModifyTileHotspotLine) {
+                    this.environment.InvalidateView(InvalidateViewLevels.Content, false);
+                    this.lastMousePos.X = mouseEventArgs.X;
+                    this.lastMousePos.Y = mouseEventArgs.Y;
                 }
                 else if (this.IsMouseHit(new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y))) {
                     // Hover only sets the cursor, in the same precedence order as MouseDown. When
@@ -1321,8 +1326,8 @@ namespace ScanMaster.Automation.Tiling {
         }
 
         private void CornerMenu_Click(object sender, EventArgs e) {
-            this.cellGrid.CellScanInfo.StartingCell = (StartingCell)(sender as ContextMenuItemInfo).Tag;
             TilingAutomationObject before = (TilingAutomationObject)this.automation.Clone();
+            this.cellGrid.CellScanInfo.StartingCell = (StartingCell)(sender as ContextMenuItemInfo).Tag;
             TilingGridHelper.UpdateScanningOrder(this.cellGrid);
 
             this.CreateUndoInformation(before, UndoRedoStrings.UndoRedoToken_TillingMarkingDirectionChange);
@@ -1332,8 +1337,8 @@ namespace ScanMaster.Automation.Tiling {
         }
 
         private void DirectionMenu_Click(object sender, EventArgs e) {
-            this.cellGrid.CellScanInfo.CellScanDirection = (CellScanDirection)(sender as ContextMenuItemInfo).Tag;
             TilingAutomationObject before = (TilingAutomationObject)this.automation.Clone();
+            this.cellGrid.CellScanInfo.CellScanDirection = (CellScanDirection)(sender as ContextMenuItemInfo).Tag;
             TilingGridHelper.UpdateScanningOrder(this.cellGrid);
 
             this.CreateUndoInformation(before, UndoRedoStrings.UndoRedoToken_TillingMarkingDirectionChange);
