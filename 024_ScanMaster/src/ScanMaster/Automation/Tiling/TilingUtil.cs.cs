@@ -35,8 +35,8 @@ namespace ScanMaster.Automation.Tiling
 
         /// <summary>
         /// Reorders the drill points of a DrillShape in place. Any other shape type is left
-        /// untouched. Points are sorted in their transformed position but stored back in that
-        /// position, so after this call the DrillPointList holds transformed coordinates.
+        /// untouched. Points are sorted in their transformed position and stored back in the
+        /// shape's untransformed coordinates.
         /// </summary>
         private static void SortDrillShapePointsDirectional(IxtadorShape shape, float sortTolerance, SortDirection direction)
         {
@@ -71,6 +71,14 @@ namespace ScanMaster.Automation.Tiling
                     DirectionalOptimizer.Sort(detailList, sortTolerance, direction, new Func<IxtadorShape, IxtadorShape>(ReverseShape));
                     // The list is cleared only after sorting has finished, so an exception thrown
                     // inside Sort leaves the original points in place.
+                    if (matrix.IsInvertible)
+                    {
+                        matrix.Invert();
+                    }
+                    else
+                    {
+                        matrix.Reset();
+                    }
                     drillShape.DrillPointList.Clear();
                     using (detailEnumerator = detailList.GetEnumerator())
                     {
@@ -81,7 +89,9 @@ namespace ScanMaster.Automation.Tiling
                             // a point.
                             if (sortedDot != null)
                             {
-                                drillShape.AddPoint(new IxtadorPoint(sortedDot.X, sortedDot.Y, sortedDot.Z));
+                                System.Drawing.PointF[] rawPoint = new System.Drawing.PointF[] { new System.Drawing.PointF((float)sortedDot.X, (float)sortedDot.Y) };
+                                matrix.TransformPoints(rawPoint);
+                                drillShape.AddPoint(new IxtadorPoint(rawPoint[0].X, rawPoint[0].Y, sortedDot.Z));
                             }
                         }
                     }
