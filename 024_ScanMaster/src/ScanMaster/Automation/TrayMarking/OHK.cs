@@ -364,9 +364,9 @@ namespace ScanMaster.Automation.TrayMarking
 
                 var id = global::A.TrayLayout.GetScanOrder(tray, index.RowIndex, index.ColumnIndex);
 
-                // Unlike the circular cell text, the starting sequence index is shown as returned,
-                // with no offset.
-                rectArguments.Text = id.ToString(System.Globalization.CultureInfo.CurrentCulture);
+                // As for the circular cell text, the starting sequence index is shown plus one,
+                // formatted with the current culture.
+                rectArguments.Text = (id + 1).ToString(System.Globalization.CultureInfo.CurrentCulture);
                 rectArguments.TextRadians = radians;
             }
             else
