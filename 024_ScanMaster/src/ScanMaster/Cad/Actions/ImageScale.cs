@@ -894,6 +894,13 @@ namespace ScanMaster.Cad.Actions
 
                 currentReceiver.InvalidateView(InvalidateViewLevels.ActionOverlay);
             }
+            else
+            {
+                imageScaleState = ImageScaleActionEnum.TerminationOccurred;
+                selectedPointXDistanceRatio = 1;
+                selectedPointYDistanceRatio = 1;
+                currentReceiver.InvalidateView(InvalidateViewLevels.ActionOverlay);
+            }
         }
         /// <summary>
         /// This applies one ratio pair and anchor to every selected image. It groups one command
