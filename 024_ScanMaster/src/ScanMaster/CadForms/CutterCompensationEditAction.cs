@@ -386,10 +386,11 @@ namespace ScanMaster.CadForms
             try
             {
                 base.IActionReceiver.RemoveAction(rotationAction);
+                editingStep = EditingStep.None;
                 if (e.TerminationOccurred == false)
                 {
                     // A terminated rotation leaves the shape untouched, and this action keeps
-                    // running in its current step.
+                    // running with no step in progress.
                     ApplyRotation(rotationAction.RotationAngle);
                 }
             }
@@ -645,11 +646,11 @@ namespace ScanMaster.CadForms
             ICommand command = default;
             try
             {
-                // The window closes first and the step is reset before validation. The action
+                // The step is reset and the window closes before validation. The action
                 // therefore ends even when a value is missing or invalid; in that case only a
                 // warning is shown and nothing goes onto the undo stack.
-                cutterCompensationDialog.CloseWindow();
                 editingStep = EditingStep.None;
+                cutterCompensationDialog.CloseWindow();
                 width = cutterCompensationDialog.CutterCompensationWidth;
                 // Any null width, direction or extension style silently skips the apply. No
                 // warning is shown on that path.
