@@ -191,7 +191,7 @@ namespace ScanMaster.CadForms.DirectionalOptimization
                         // children are sorted separately inside each group.
                         if (!this.isComplexShapeExplode)
                         {
-                            this.SortComplexShape(shapeList, sortDirection, optimizeSettingContext.TolerancePercentage / 100.0f);
+                            this.SortComplexShape(shapeList, sortDirection, optimizeSettingContext.TolerancePercentage);
                         }
 
                         this.FinalProcess(shapeList, nonoptShapeList, lockedLayerList);
@@ -617,6 +617,11 @@ namespace ScanMaster.CadForms.DirectionalOptimization
             foreach (var detail in underShapeList)
             {
                 group.ShapeList.Add(detail.Shape);
+            }
+
+            foreach (var shape in underOnlyShapeList)
+            {
+                group.ShapeList.Add(shape);
             }
         }
     }
