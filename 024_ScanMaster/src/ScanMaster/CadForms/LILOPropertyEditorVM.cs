@@ -419,10 +419,9 @@ namespace ScanMaster.CadForms
             var result = WindowHelper.ShowDialog(this.window);
             if (result.Value)
             {
-                // OK requires the start angle, start length and clip distance to be non-null. In
-                // arc mode the angles are set to 0 on load, so they still pass this check when the
-                // dialog is opened from existing data.
-                if ((StartLILOAngle!=null) && (StartLILOLength!=null) && LILOClipDistance != null)
+                // OK requires the start length and clip distance to be non-null, and the start
+                // angle as well unless arc mode is selected, where angles are not used.
+                if ((IsArcModeSelected || StartLILOAngle!=null) && (StartLILOLength!=null) && LILOClipDistance != null)
                     return System.Windows.Forms.DialogResult.OK;
                 return System.Windows.Forms.DialogResult.Cancel;
             }
@@ -499,8 +498,7 @@ namespace ScanMaster.CadForms
                     EndLILOLength = leadInfo.EndLILOLength;
                     StartRadius = leadInfo.StartArcRadius;
                     EndRadius = leadInfo.EndArcRadius;
-                    // The angles are set to 0 in arc mode so that the angle check in ShowFormModal
-                    // still passes.
+                    // The angles are unused in arc mode but are set to 0 rather than left stale.
                     StartLILOAngle = 0.0f;
                     EndLILOAngle = 0.0f;
                     return;
@@ -546,9 +544,10 @@ namespace ScanMaster.CadForms
                         // this after CanCommit is true. A null LILOMode or direction mode skips
                         // the whole update and returns m_info unchanged.
                         m_info.ClipDistance = (float)LILOClipDistance.Value;
-                        // The overlap distance is read even when IsPreservePoints is true,
-                        // although CanCommit does not require it in that case.
-                        m_info.OverlapDistance = (float)LILOOverlapDistance.Value;
+                        // The overlap distance is only written when it has a value, since
+                        // CanCommit does not require it when IsPreservePoints is true.
+                        if (LILOOverlapDistance.HasValue)
+                            m_info.OverlapDistance = (float)LILOOverlapDistance.Value;
                         m_info.PreservePoints = IsPreservePoints;                        
                         
                         m_info.LeadInOutDirectionMode = dirMode.Value;                        
