@@ -289,7 +289,7 @@ namespace ScanMaster.CadForms
                         // if entered image name is not a duplicate of previous entered image name
                         if (ImageLayerMap != null)
                         {
-                            if (ImageLayerMap.Count > 1)
+                            if (ImageLayerMap.Count > 0)
                             {
                                 foreach (string key in ImageLayerMap.Keys)
                                 {
