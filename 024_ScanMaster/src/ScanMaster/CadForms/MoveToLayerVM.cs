@@ -116,7 +116,7 @@ namespace ScanMaster.CadForms
         {
             string newWaveLengthName = string.Empty;
             string layerName = "Layer_";
-            Regex regexObj = new Regex(layerName);
+            Regex regexObj = new Regex("^" + layerName + "[0-9]+$");
             List<IxtadorLayer> matchedLayerList;
             string tempWavelengthNumber;
             int newWavelengthNum;
@@ -124,7 +124,7 @@ namespace ScanMaster.CadForms
             //Use LINQ to pick the layers in the document whose names match the layer name prefix.
             var matchedLayerNameList = from IxtadorLayer ixtadorLayer in iActiveRoi.Document.LayerList
                                        where regexObj.IsMatch(ixtadorLayer.LayerName)
-                                       orderby ixtadorLayer.LayerName
+                                       orderby int.Parse(ixtadorLayer.LayerName.Substring(layerName.Length))
                                        select ixtadorLayer;
 
             //Convert the linq query result into a list
@@ -133,8 +133,8 @@ namespace ScanMaster.CadForms
             //If matches have been found create a new layer name with the number after the underscore in the last matched layer name incremented by one.
             if (matchedLayerList != null && matchedLayerList.Count > 0)
             {
-                // Substring(6) drops the six-character "Layer_" prefix; int.Parse throws if the
-                // rest is not all digits, such as for a name like "Layer_A" or "MyLayer_2".
+                // Substring(6) drops the six-character "Layer_" prefix; the match above ensures
+                // the rest is all digits.
                 tempWavelengthNumber = matchedLayerList[matchedLayerList.Count - 1].LayerName.Substring(6);
                 newWavelengthNum = int.Parse(tempWavelengthNumber) + 1;
                 newWaveLengthName = layerName + newWavelengthNum.ToString();
