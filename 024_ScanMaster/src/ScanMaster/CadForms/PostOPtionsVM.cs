@@ -265,15 +265,14 @@ namespace ScanMaster.CadForms
                     if (layerlist.Count > 0)
                     {
                         string strNum = layerlist[layerlist.Count - 1].LayerName.Substring(1);
-                        // Appends the next number to a leading "L0", keeping the 9-character
-                        // L-plus-eight-digits shape only while the incremented value has seven
-                        // digits. For example, L00000041 gives 41 + 1 = 42 and the result "L042".
-                        // A value with eight digits gives a longer name, and a top layer of
-                        // L99999999 overflows nothing but yields "L0100000000".
-                        outputstr = "L0" + ((int.Parse(strNum)) + 1).ToString();
+                        // Appends the next number, padded to eight digits, to a leading "L",
+                        // keeping the 9-character L-plus-eight-digits shape. For example,
+                        // L00000041 gives 41 + 1 = 42 and the result "L00000042".
+                        // A top layer of L99999999 overflows nothing but yields "L100000000".
+                        outputstr = "L" + ((int.Parse(strNum)) + 1).ToString("D8");
                     }
                     else
-                        outputstr = "L0000001";
+                        outputstr = "L00000001";
                 }
                 return outputstr;
             }
