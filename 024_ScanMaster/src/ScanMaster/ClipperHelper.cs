@@ -121,9 +121,11 @@ namespace ScanMaster
         {
             try
             {
-                // With a single region the loop never runs and the returned list holds this empty
-                // RegionData, not the input region. An empty input list throws on the index below.
-                RegionData intersection = new RegionData(null);
+                // With a single region the loop never runs and the returned list holds the input
+                // region. An empty input list has no common area and gives null.
+                if (regionsData.Count == 0)
+                    return null;
+                RegionData intersection = regionsData[0];
                 RegionData current = regionsData[0];
                 List<RegionData> result = new List<RegionData>();
                 for (int i = 1; i < regionsData.Count; ++i)
@@ -175,33 +177,26 @@ namespace ScanMaster
                         return firstRegions;
                     for (int i = 0; i < firstRegions.Count; ++i)
                     {
+                        // Each first region is cut by every second region in turn; every piece
+                        // left by a cut is cut again by the later second regions.
+                        List<RegionData> pieces = new List<RegionData>();
+                        pieces.Add(firstRegions[i]);
                         for (int j = 0; j < secondRegions.Count; ++j)
                         {
-                            // Each first region is cut by every second region in turn;
-                            // firstRegions[i] is overwritten so later cuts apply to what remains.
-                            clipped = firstRegions[i].Clip(secondRegions[j], ClipOperation.Difference);
-                            if (clipped != null)
+                            List<RegionData> remaining = new List<RegionData>();
+                            for (int k = 0; k < pieces.Count; ++k)
                             {
-                                if (clipped.Count == 1)
-                                {
-                                    firstRegions[i] = clipped[0];
-                                }
-                                else if (clipped.Count == 2)
-                                {
-                                    firstRegions[i] = clipped[0];
-                                    // When a cut splits the region in two, the second piece is
-                                    // moved straight to the result and only the first piece keeps
-                                    // being cut.
-                                    result.Add(clipped[1]);
-                                }
+                                clipped = pieces[k].Clip(secondRegions[j], ClipOperation.Difference);
+                                if (clipped != null)
+                                    remaining.AddRange(clipped);
+                                else
+                                    remaining.Add(pieces[k]);
                             }
+                            pieces = remaining;
                         }
-                        // Clipped still holds the result of the last cut of this region, so its
-                        // first piece is the final remainder added to the result. An empty second
-                        // list leaves clipped as the empty list created above, so clipped[0]
-                        // throws.
-                        if (clipped != null)
-                            result.Add(clipped[0]);
+                        // The pieces left after the last cut are the final remainder of this
+                        // region; a fully covered region leaves none.
+                        result.AddRange(pieces);
                     }
                 }
                 return result;
