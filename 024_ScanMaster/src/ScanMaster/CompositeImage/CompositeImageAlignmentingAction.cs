@@ -244,6 +244,10 @@ public void Initialize(Ixtador.Forms.Cad.IActionReceiver actReceiver) {
 		if (0 < shapes.Count) {
 			this.Arrange();
 			actionReceiver.InvalidateView((InvalidateViewLevels)A.ROK.A(95359));
+			EventHandler<ActionResultEventArgs> completedHandler = actionCompleted;
+			if (completedHandler != null) {
+				completedHandler(this, new ActionResultEventArgs(false, true));
+			}
 			return;
 		}
 		// The handler is copied to a local first so that an unsubscribe on another thread cannot
