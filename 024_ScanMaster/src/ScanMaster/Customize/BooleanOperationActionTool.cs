@@ -611,7 +611,7 @@ namespace ScanMaster.Customize
 										// Each break leaves only the inner loop, so scanning goes
 										// on with the next boundary or the next shape in the
 										// layer.
-										if (checkTargetShape(shape) == false)
+										if (checkTargetShape(shape))
 										{
 											break;
 										}
@@ -650,7 +650,7 @@ namespace ScanMaster.Customize
 								// 図形単位判断
 								if (pathText.Path == path)
 								{
-									if (checkTargetShape(path) == false)
+									if (checkTargetShape(path))
 									{
 										break;
 									}
