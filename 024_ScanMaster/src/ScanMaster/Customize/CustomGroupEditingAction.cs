@@ -592,7 +592,7 @@ namespace ScanMaster.Customize
             {
                 // Only the resize modes own a pending point action. Body move and rotation have
                 // none to end.
-                if (this.resizeDir != ResizeDirections.None && this.resizeDir != ResizeDirections.LowerLeftDirection)
+                if (this.resizeDir != ResizeDirections.None && this.resizeDir != ResizeDirections.LowerLeftDirection && this.resizeDir != ResizeDirections.UpperLeftDirection)
                 {
                     this.pointGettingAction.Terminate();
                 }
@@ -1012,25 +1012,25 @@ namespace ScanMaster.Customize
                                 this.resizeDir = ResizeDirections.UpperLeftDirection;
                                 mouseEventArgs.Handled = true;
                             }
-                            else if (this.CanScaleVertically() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, (boundable.LowerLeftPoint.X + boundable.UpperRightPoint.X) / 2, boundable.LowerLeftPoint.Y))
+                            else if (!this.AlwaysMaintainAspectRatio && this.CanScaleVertically() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, (boundable.LowerLeftPoint.X + boundable.UpperRightPoint.X) / 2, boundable.LowerLeftPoint.Y))
                             {
                                 this.resizeDir = ResizeDirections.UpperRightYAxis;
                                 this.GetPoint();
                                 mouseEventArgs.Handled = true;
                             }
-                            else if (this.CanScaleVertically() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, (boundable.LowerLeftPoint.X + boundable.UpperRightPoint.X) / 2, boundable.UpperRightPoint.Y))
+                            else if (!this.AlwaysMaintainAspectRatio && this.CanScaleVertically() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, (boundable.LowerLeftPoint.X + boundable.UpperRightPoint.X) / 2, boundable.UpperRightPoint.Y))
                             {
                                 this.resizeDir = ResizeDirections.LowerLeftYAxis2;
                                 this.GetPoint();
                                 mouseEventArgs.Handled = true;
                             }
-                            else if (this.CanScaleHorizontally() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, boundable.UpperRightPoint.X, (boundable.LowerLeftPoint.Y + boundable.UpperRightPoint.Y) / 2))
+                            else if (!this.AlwaysMaintainAspectRatio && this.CanScaleHorizontally() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, boundable.UpperRightPoint.X, (boundable.LowerLeftPoint.Y + boundable.UpperRightPoint.Y) / 2))
                             {
                                 this.resizeDir = ResizeDirections.LowerLeftYAxis;
                                 this.GetPoint();
                                 mouseEventArgs.Handled = true;
                             }
-                            else if (this.CanScaleHorizontally() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, boundable.LowerLeftPoint.X, (boundable.LowerLeftPoint.Y + boundable.UpperRightPoint.Y) / 2))
+                            else if (!this.AlwaysMaintainAspectRatio && this.CanScaleHorizontally() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, boundable.LowerLeftPoint.X, (boundable.LowerLeftPoint.Y + boundable.UpperRightPoint.Y) / 2))
                             {
                                 this.resizeDir = ResizeDirections.LowerRightYAxis;
                                 this.GetPoint();
