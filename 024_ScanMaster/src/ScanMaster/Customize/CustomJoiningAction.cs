@@ -258,7 +258,7 @@ namespace ScanMaster.Customize
                 float? elevation = m_Dialog.ZValue;
                 if(elevation != null)
                 {
-                    m_ShapeJoinResolutionInfo.ElevationInfo.OverrideElevation = false;
+                    m_ShapeJoinResolutionInfo.ElevationInfo.OverrideElevation = true;
                     m_ShapeJoinResolutionInfo.ElevationInfo.Elevation = (float)m_Dialog.ZValue;
                 }
 
