@@ -437,13 +437,13 @@ namespace ScanMaster.Customize
             // adds the height.
             IxtadorPoint[] rtn = new IxtadorPoint[4];
 
-            // Location and angle are prepended and the shear is appended, so points are sheared
+            // Shear, angle and location are appended in that order, so points are sheared
             // first, then rotated, then translated. Shear uses the tangent of the italic angle.
             // Rotate expects degrees, so the radians are converted, for example pi/2 becomes 90.
             Matrix m = new Matrix();
             m.Shear((float)Math.Tan(d.ItalicAngle), 0, MatrixOrder.Append);
-            m.Rotate(d.DrillShapeAngle * 360 / (2 * (float)Math.PI), MatrixOrder.Prepend);
-            m.Translate(d.Location.X, d.Location.Y, MatrixOrder.Prepend);
+            m.Rotate(d.DrillShapeAngle * 360 / (2 * (float)Math.PI), MatrixOrder.Append);
+            m.Translate(d.Location.X, d.Location.Y, MatrixOrder.Append);
 
             rtn[0] = new IxtadorPoint(0, 0);
             rtn[1] = new IxtadorPoint(d.Width, 0);
@@ -1100,10 +1100,17 @@ namespace ScanMaster.Customize
                 delta.X = -(t3.X - t1.X) / (t3.Y - t1.Y) * (delta.Y - t1.Y) + t3.X;
             }
 
-            // The scale factors are applied in every branch, so a line's zero side stays zero
-            // after it is multiplied.
-            this.editingDrillShape.Width *= (delta.X - t3.X) / (t1.X - t3.X);
-            this.editingDrillShape.Height *= (delta.Y - t1.Y) / (t3.Y - t1.Y);
+            // The scale factors are applied only to nonzero sides, so a line's zero side stays
+            // zero.
+            if (this.editingDrillShape.Width != 0F)
+            {
+                this.editingDrillShape.Width *= (delta.X - t3.X) / (t1.X - t3.X);
+            }
+
+            if (this.editingDrillShape.Height != 0F)
+            {
+                this.editingDrillShape.Height *= (delta.Y - t1.Y) / (t3.Y - t1.Y);
+            }
 
             t3.Y += delta.Y;
             t1.X += delta.X;
