@@ -493,25 +493,26 @@ namespace ScanMaster.Customize
 			{
 				float param1 = orderedVLineList[0].Parameter;
 				float param2 = orderedVLineList[orderedVLineList.Count - 1].Parameter;
-				// Unlike the horizontal case, LowerRight causes no reversal here, and only Auto
-				// and LowerLeft scan upward within a row.
-				if (positionStyle == PercPositionStyle.UpperLeft || positionStyle == PercPositionStyle.UpperRight)
+				// Rows are reversed so the first row is the leftmost for left corners and Auto,
+				// and the rightmost for right corners; Auto and lower corners scan upward within
+				// a row.
+				if (positionStyle == PercPositionStyle.LowerRight || positionStyle == PercPositionStyle.UpperRight)
 				{
 					if (param1 < param2)
 					{
 						orderedVLineList.Reverse();
 					}
 				}
-				else if ((positionStyle == PercPositionStyle.Auto || positionStyle == PercPositionStyle.LowerLeft) && param1 > param2)
+				else if ((positionStyle == PercPositionStyle.Auto || positionStyle == PercPositionStyle.LowerLeft || positionStyle == PercPositionStyle.UpperLeft) && param1 > param2)
 				{
 					orderedVLineList.Reverse();
 				}
 				PercOptimizeAction.ScanLineOrganizer lineOrg = null;
-				if (positionStyle == PercPositionStyle.Auto || positionStyle == PercPositionStyle.LowerLeft)
+				if (positionStyle == PercPositionStyle.Auto || positionStyle == PercPositionStyle.LowerLeft || positionStyle == PercPositionStyle.LowerRight)
 				{
 					lineOrg = new PercOptimizeAction.VerticalScanLineOrganizer(true);
 				}
-				else if (positionStyle == PercPositionStyle.LowerRight || positionStyle == PercPositionStyle.UpperRight || positionStyle == PercPositionStyle.UpperLeft)
+				else if (positionStyle == PercPositionStyle.UpperRight || positionStyle == PercPositionStyle.UpperLeft)
 				{
 					lineOrg = new PercOptimizeAction.VerticalScanLineOrganizer(false);
 				}
