@@ -74,9 +74,9 @@ namespace ScanMaster.Customize
             //this where all of the magic takes place
             IList<PathOptimizerShapeDetail> reorderedShapes = PathOptimizer.FindClosestPath(shapeDetailList, WholeExtentPercentage, sortDirection, startPoint);
 
-            // Sized by reorderedShapes rather than shapeList, since segmenting can change how many
-            // entries the optimizer returns.
-            List<IxtadorShape> optimizedShapes = new List<IxtadorShape>();
+            // The shapes left out of the optimization come first, so they are cut before the
+            // optimized ones.
+            List<IxtadorShape> optimizedShapes = new List<IxtadorShape>(doNotOptimize);
 
             //the reorderedShapes list could contain reversed paths which may have an adverse affect on the cutting order
             //this loop reverses each shape whose path was reversed by the optimizer
