@@ -39,16 +39,15 @@ namespace ScanMaster.Customize.ShapeSelection
         #region Shape Type Checkings
 
         /// <summary>
-        /// Returns true only for geometry shapes whose manipulator is the arc manipulator. The cast
-        /// to IxtadorEllipticalArc is made before the manipulator is checked, so a geometry shape of
-        /// another class throws instead of returning false. A null shape throws at once.
+        /// Returns true only for geometry shapes whose manipulator is the arc manipulator. A geometry
+        /// shape of another class returns false. A null shape throws at once.
         /// </summary>
         public static bool IsShapeArc(IxtadorShape shape)
         {
             bool bRV = false;
             if (shape.ShapeType == IxtadorEnums.ShapesType.Geometry)
             {
-                if (((IxtadorEnums.IBase_6Values)((IxtadorEllipticalArc)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorArcManipulator)
+                if (shape is IxtadorEllipticalArc && ((IxtadorEnums.IBase_6Values)((IxtadorEllipticalArc)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorArcManipulator)
                 {
                     bRV = true;
                 }
@@ -56,15 +55,15 @@ namespace ScanMaster.Customize.ShapeSelection
             return bRV;
         }
         /// <summary>
-        /// Barcode and dot share one manipulator value, so this test cannot tell them apart. The
-        /// shape is cast to IxtadorPolyline before the check.
+        /// Barcode and dot share one manipulator value, so this test cannot tell them apart. A
+        /// geometry shape of another class returns false.
         /// </summary>
         public static bool IsShapeBarcodeOrDot(IxtadorShape shape)
         {
             bool bRV = false;
             if (shape.ShapeType == IxtadorEnums.ShapesType.Geometry)
             {
-                if (((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorBarcodeManipulator)
+                if (shape is IxtadorPolyline && ((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorBarcodeManipulator)
                 {
                     bRV = true;
                 }
@@ -76,7 +75,7 @@ namespace ScanMaster.Customize.ShapeSelection
             bool bRV = false;
             if (shape.ShapeType == IxtadorEnums.ShapesType.Geometry)
             {
-                if (((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorBezierManipulator)
+                if (shape is IxtadorPolyline && ((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorBezierManipulator)
                 {
                     bRV = true;
                 }
@@ -88,7 +87,7 @@ namespace ScanMaster.Customize.ShapeSelection
             bool bRV = false;
             if (shape.ShapeType == IxtadorEnums.ShapesType.Geometry)
             {
-                if (((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorEllipseManipulator)
+                if (shape is IxtadorPolyline && ((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorEllipseManipulator)
                 {
                     bRV = true;
                 }
@@ -100,7 +99,7 @@ namespace ScanMaster.Customize.ShapeSelection
             bool bRV = false;
             if (shape.ShapeType == IxtadorEnums.ShapesType.Geometry)
             {
-                if (((IxtadorEnums.IBase_6Values)((IxtadorEllipticalArc)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorEllipticalArcManipulator)
+                if (shape is IxtadorEllipticalArc && ((IxtadorEnums.IBase_6Values)((IxtadorEllipticalArc)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorEllipticalArcManipulator)
                 {
                     bRV = true;
                 }
@@ -112,7 +111,7 @@ namespace ScanMaster.Customize.ShapeSelection
             bool bRV = false;
             if (shape.ShapeType == IxtadorEnums.ShapesType.Geometry)
             {
-                if (((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorPolylineManipulator)
+                if (shape is IxtadorPolyline && ((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorPolylineManipulator)
                 {
                     bRV = true;
                 }
@@ -124,7 +123,7 @@ namespace ScanMaster.Customize.ShapeSelection
             bool bRV = false;
             if (shape.ShapeType == IxtadorEnums.ShapesType.Geometry)
             {
-                if (((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorRectManipulator)
+                if (shape is IxtadorPolyline && ((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorRectManipulator)
                 {
                     bRV = true;
                 }
@@ -213,7 +212,7 @@ namespace ScanMaster.Customize.ShapeSelection
 
             if (shape.ShapeType == IxtadorEnums.ShapesType.Geometry)
             {
-                if (((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorLineManipulator)
+                if (shape is IxtadorPolyline && ((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorLineManipulator)
                 {
                     if (PolylineUtil.IsReverse((IxtadorPolyline)shape) == false)
                     {
@@ -237,7 +236,7 @@ namespace ScanMaster.Customize.ShapeSelection
             float angle = 0;
             if (shape.ShapeType == IxtadorEnums.ShapesType.Geometry)
             {
-                if (((IxtadorEnums.IBase_6Values)((IxtadorEllipticalArc)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorEllipticalArcManipulator)
+                if (shape is IxtadorEllipticalArc && ((IxtadorEnums.IBase_6Values)((IxtadorEllipticalArc)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorEllipticalArcManipulator)
                 {
                     angle = ((IxtadorEllipticalArc)shape).RatioMinorMajor * ((IxtadorEllipticalArc)shape).MajorLength;
                 }
@@ -259,7 +258,7 @@ namespace ScanMaster.Customize.ShapeSelection
             bool bRV = false;
             if (shape.ShapeType == IxtadorEnums.ShapesType.Geometry)
             {
-                if (((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorLineManipulator)
+                if (shape is IxtadorPolyline && ((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorLineManipulator)
                 {
                     float propertyTypeValue = 0f;
 
@@ -272,18 +271,18 @@ namespace ScanMaster.Customize.ShapeSelection
                             propertyTypeValue = ((IxtadorPolyline)shape).Vertices[0].Y;
                             break;
                         case ShapeSelectionConstants.PropertyTypeWidth:
-                            // Computed as the root of the squared X coordinates of vertices 0 and
-                            // 1, not from their difference. For X values 3 and 4 it gives 5.
-                            propertyTypeValue = Convert.ToSingle(Math.Sqrt(Math.Pow(((IxtadorPolyline)shape).Vertices[0].X, 2) + Math.Pow(((IxtadorPolyline)shape).Vertices[1].X, 2)));
+                            // Computed from the difference of the X coordinates of vertices 0 and
+                            // 1. For X values 3 and 4 it gives 1.
+                            propertyTypeValue = Convert.ToSingle(Math.Abs(((IxtadorPolyline)shape).Vertices[1].X - ((IxtadorPolyline)shape).Vertices[0].X));
                             break;
                         case ShapeSelectionConstants.PropertyTypeHeight:
-                            propertyTypeValue = Convert.ToSingle(Math.Sqrt(Math.Pow(((IxtadorPolyline)shape).Vertices[0].Y, 2) + Math.Pow(((IxtadorPolyline)shape).Vertices[1].Y, 2)));
+                            propertyTypeValue = Convert.ToSingle(Math.Abs(((IxtadorPolyline)shape).Vertices[1].Y - ((IxtadorPolyline)shape).Vertices[0].Y));
                             break;
                         case ShapeSelectionConstants.PropertyTypeLength:
-                            // This case takes the value from ShapeAngle and turns the compared
-                            // value from millimetres into inches. Both sides of the comparison
-                            // change here.
-                            propertyTypeValue = ShapeAngle(shape);
+                            // This case takes the distance between vertices 0 and 1 and turns the
+                            // compared value from millimetres into inches. Both sides of the
+                            // comparison change here.
+                            propertyTypeValue = Convert.ToSingle(Math.Sqrt(Math.Pow(((IxtadorPolyline)shape).Vertices[1].X - ((IxtadorPolyline)shape).Vertices[0].X, 2) + Math.Pow(((IxtadorPolyline)shape).Vertices[1].Y - ((IxtadorPolyline)shape).Vertices[0].Y, 2)));
                             actualValue = ConvertMMToInch(actualValue);
                             break;
                     }
@@ -330,20 +329,19 @@ namespace ScanMaster.Customize.ShapeSelection
 
         /// <summary>
         /// Same comparisons for barcode or dot shapes. The first three vertices are read before the
-        /// switch, so any shape with fewer than three vertices throws, even when only the vertex
-        /// count is asked for.
+        /// switch only when the shape has at least three vertices.
         /// </summary>
         public static bool ShapePropertyMatchValueBarcode(IxtadorShape shape, string propertyType, float actuelValue, string operatorType, float epsilon)
         {
             bool bRV = false;
             if (shape.ShapeType == IxtadorEnums.ShapesType.Geometry)
             {
-                if (((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorBarcodeManipulator)
+                if (shape is IxtadorPolyline && ((IxtadorEnums.IBase_6Values)((IxtadorPolyline)shape).Manipulator.ManipulatorType) == IxtadorEnums.IBase_6Values.IIxtadorBarcodeManipulator)
                 {
                     float propertyTypeValue = 0;
-                    IxtadorPoint sPointA = ((IxtadorPolyline)shape).Vertices[0];
-                    IxtadorPoint sPointB = ((IxtadorPolyline)shape).Vertices[1];
-                    IxtadorPoint sPointC = ((IxtadorPolyline)shape).Vertices[2];
+                    IxtadorPoint sPointA = ((IxtadorPolyline)shape).Vertices.Count > 2 ? ((IxtadorPolyline)shape).Vertices[0] : default(IxtadorPoint);
+                    IxtadorPoint sPointB = ((IxtadorPolyline)shape).Vertices.Count > 2 ? ((IxtadorPolyline)shape).Vertices[1] : default(IxtadorPoint);
+                    IxtadorPoint sPointC = ((IxtadorPolyline)shape).Vertices.Count > 2 ? ((IxtadorPolyline)shape).Vertices[2] : default(IxtadorPoint);
                     switch (propertyType)
                     {
                         case ShapeSelectionConstants.PropertyTypeCenterX:
