@@ -480,7 +480,7 @@ namespace ScanMaster.Customize
                         Ixtador.Framework.Shapes.IxtadorLine refLine = skipShapes[indx].ToLine();
                         // Only pairs with a gap between them are tested for co-linearity. Touching
                         // segments pass whatever their direction.
-                        if (DistanceTest(origRefLine, refLine, ROK.esw(76347)))
+                        if ((origRefLine != null) && (refLine != null) && DistanceTest(origRefLine, refLine, ROK.esw(76347)))
                         {
                             if (!(IsCoLinear(origRefLine, refLine, ROK.esw(76351))))
                             {
@@ -587,7 +587,7 @@ namespace ScanMaster.Customize
                 // Without optimization, the selection order is kept as it is.
                 foreach (Ixtador.Framework.Shapes.IxtadorShape shape in _selectedShapes)
                 {
-                    skipShapes.Add((shape as Ixtador.Framework.Shapes.IxtadorLine));
+                    skipShapes.Add(shape);
                 }
             }
             #endregion
