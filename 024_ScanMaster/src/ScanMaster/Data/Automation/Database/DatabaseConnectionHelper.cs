@@ -372,9 +372,9 @@ namespace ScanMaster.Data.Automation.Database
             }
 
             // Table names containing special characters are surrounded.
-            char[] tableCharacters = new char[] { '[', ']' };
-            // Only names that already contain a square bracket are wrapped with the surround
-            // format; spaces or other characters alone do not trigger it.
+            char[] tableCharacters = new char[] { '[', ']', ' ', '-' };
+            // Names that contain a square bracket, a space or a hyphen are wrapped with the
+            // surround format.
             if (tableName.IndexOfAny(tableCharacters) >= 0)
             {
                 return string.Format(
