@@ -85,9 +85,8 @@ namespace ScanMaster
 						laserProps = defaultLaserProperties;
 					}
 				}
-				// ret is the same object as laserProps, not a copy, so CopyBaseProperties below
-				// writes into whatever laserProps points at, which may be the layer's or the
-				// default settings object.
+				// ret starts as the same object as laserProps and is replaced by a copy before a
+				// variable's values are written, so the layer's or default settings stay as they are.
 				ret = laserProps;
 				if (laserProps != null)
 				{
@@ -98,6 +97,7 @@ namespace ScanMaster
 						if (laserVariableDictionary.ContainsKey(laserProps.VariableName))
 						{
 							variable = laserVariableDictionary[laserProps.VariableName];
+							ret = laserProps.Clone();
 							ret.CopyBaseProperties(variable.LaserProperties);
 							color = variable.Color;
 							// Only R, G and B are carried over; the alpha of the variable colour
