@@ -410,11 +410,11 @@ namespace ScanMaster.Design.Views
 					pathTextObject.PathTextSpace = 0F;
 				}
 
-				// The marking order comes from the text selector button. When its Tag is null, the
+				// The marking order comes from the path text selector button. When its Tag is null, the
 				// shape keeps its existing order.
-				if( btnTextMarkingOrderSelector.Tag != null )
+				if( btnPathTextMarkingOrderSelector.Tag != null )
 				{
-					pathTextObject.MarkingOrder = ( MarkingOrder )btnTextMarkingOrderSelector.Tag;
+					pathTextObject.MarkingOrder = ( MarkingOrder )btnPathTextMarkingOrderSelector.Tag;
 				}
 
 				// This runs last so the shape reloads with all the values assigned above.
