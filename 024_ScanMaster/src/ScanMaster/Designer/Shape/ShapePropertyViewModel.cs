@@ -75,8 +75,7 @@ namespace ScanMaster.Designer.Shape
             set
             {
                 // On failure a message box is shown and all three values stay as they were. On
-                // success only the count and the angle between items are written back; the total
-                // angle field is left unchanged here.
+                // success all three values are written back.
                 ValidateNumberOfItems(value);
                 // Both related properties are raised even when validation failed, so bound
                 // controls re-read the possibly recalculated values.
@@ -94,8 +93,7 @@ namespace ScanMaster.Designer.Shape
             }
             set
             {
-                // Same rule as the count setter: the count and the angle between items are written
-                // back, but the total angle field is not.
+                // Same rule as the count setter: all three values are written back on success.
                 ValidateAngleBetweenItems(value);
                 RaisePropertyChanged(() => PolarArrayNumberOfItems);
                 RaisePropertyChanged(() => PolarArrayTotlaAngleToFill);
@@ -111,8 +109,7 @@ namespace ScanMaster.Designer.Shape
             }
             set
             {
-                // This is the only one of the three setters that writes back all three values on
-                // success.
+                // Like the other two setters, this writes back all three values on success.
                 ValidateTotlaAngleToFill(value);
                 RaisePropertyChanged(() => PolarArrayNumberOfItems);
                 RaisePropertyChanged(() => PolarArrayAngleBetweenItems);  
@@ -303,6 +300,7 @@ namespace ScanMaster.Designer.Shape
             }
             currnetNumberOfItems = currentNumberOfItems;
             currntAngleBetweenItems = currentAngleBetweenItems;
+            currnetTotlaAngleToFill = currentTotalAngleToFill;
         }
         private void ValidateAngleBetweenItems(float angleBetweenItems)
         {
@@ -317,6 +315,7 @@ namespace ScanMaster.Designer.Shape
             }
             currnetNumberOfItems = currentNumberOfItems;
             currntAngleBetweenItems = currentAngleBetweenItems;
+            currnetTotlaAngleToFill = currentTotalAngleToFill;
         }
         private void ValidateTotlaAngleToFill(float totlaAngleToFill)
         {
