@@ -323,14 +323,14 @@ namespace ScanMaster.Forms.Canvas.Action
                                             lNewShapeList_.Add(liloShape_);
                                         }
                                     }
-                                    else if (shape.ShapeType == IxtadorShapeType.Ellipse || shape.ShapeType == IxtadorShapeType.Circle)
+                                    else if (shape is IxtadorPolyline || shape is IxtadorPath)
                                     {
                                         boolean2_ = CreateLILO(shape, lilo_data_, out lilo_prop_);
                                         if (boolean2_ == true)
                                         {
                                             boolean1_ = true;
 
-                                            // A circle or ellipse is not changed in place: a new
+                                            // A polyline or path is not changed in place: a new
                                             // lead-in/lead-out shape wraps a clone of it, and the
                                             // original is deleted further down.
                                             LeadInLeadOutShape liloShape_ = (LeadInLeadOutShape)ShapeFactory.CreateShape(IxtadorShapeType.LeadInOutShape);
@@ -341,7 +341,7 @@ namespace ScanMaster.Forms.Canvas.Action
 
                                             lApplyList_.Add(shape);
                                         }
-                                        // Any circle or ellipse that fails clears the overall
+                                        // Any polyline or path that fails clears the overall
                                         // success flag, even when an earlier shape succeeded; a
                                         // later success sets it again, so the outcome depends on
                                         // the order of shapes in the list.
