@@ -403,7 +403,7 @@ namespace ScanMaster.GUI.Actions.Shapes
             // of 4 and a handle of 2 model units, the ring radius is 8. Hit tests use this value,
             // so they depend on Draw having run at the current zoom.
             _handleRadious = SelectionConstant.Margine * handleSize;
-            if (_state == ActionState.Moving)
+            if (_state == ActionState.Moving || _state == ActionState.Rotating)
             {
                 DrawShapes(graphics, _copiedSelectedShapes); //移動中はコピーした図形を描く
             }
