@@ -69,7 +69,7 @@ namespace ScanMaster
         {
             try
             {
-                if (!value)
+                if (value)
                 {
                     return "ON";
                 }
@@ -213,7 +213,7 @@ namespace ScanMaster
                     if (chainOpen)
                     {
                         items.Add(
-                            new JsonPatternItem(string.Format(CultureInfo.InvariantCulture, "end-hatch-chain {0}", name, lastChainName))
+                            new JsonPatternItem(string.Format(CultureInfo.InvariantCulture, "end-hatch-chain {0}", lastChainName))
                         );
                         counter++;
                         chainOpen = false;
