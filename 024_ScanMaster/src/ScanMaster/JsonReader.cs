@@ -2711,9 +2711,9 @@ namespace ScanMaster
                     if (propertyObjectList.Count > 2)
                     {
                         IxtadorPoint point = new IxtadorPoint();
-                        point.X = (float)propertyObjectList[0];
-                        point.Y = (float)propertyObjectList[1];
-                        point.Z = (float)propertyObjectList[2];
+                        point.X = Convert.ToSingle(propertyObjectList[0]);
+                        point.Y = Convert.ToSingle(propertyObjectList[1]);
+                        point.Z = Convert.ToSingle(propertyObjectList[2]);
                         ixtadorPointList.Add(point);
                     }
                 }
