@@ -177,7 +177,7 @@ namespace ScanMaster
                 {
                     // The status is set before the move so that a redraw fired by the calls below
                     // does not read _pointgetting as still active.
-                    _editingstatus = EDITINGSTATUS.MOVING_SHAPE;
+                    _editingstatus = EDITINGSTATUS.NONE;
 
                     //Calculate translation distances
                     dx = _pointgetting.AcquiredPoint.X - _startpt.X;
@@ -237,9 +237,9 @@ namespace ScanMaster
             //Return value
             bool redraw = false;
 
-            // The value is forced to true, so every branch below returns true, and so does a call
-            // from any other status.
-            redraw = true;
+            // The value stays false unless a branch below cancels an active child action or a
+            // hotspot wait.
+            redraw = false;
 
             //Send exiting message
             if (_editingstatus == EDITINGSTATUS.POINT_GETTING)
@@ -263,8 +263,7 @@ namespace ScanMaster
                 _multipleediting.Terminate();
             }
 
-            // Because this is always true, Escape in KeyDown always takes the "some actions were
-            // cancelled" path.
+            // When this is true, Escape in KeyDown takes the "some actions were cancelled" path.
             return redraw;
         }
 
@@ -750,10 +749,8 @@ namespace ScanMaster
 
 
             orguserinputdata = GetDefaultLILOUserInputInfo();
-            // The properties are cloned before the null check, so a shape without
-            // LeadInOutProperties cannot reach the default branch. The defaults only remain when
-            // Clone returns null.
-            org_lilo_props = (LILOProperties)_editingshape.LeadInOutProperties.Clone();
+            // A shape without LeadInOutProperties keeps the default settings.
+            org_lilo_props = _editingshape.LeadInOutProperties == null ? null : (LILOProperties)_editingshape.LeadInOutProperties.Clone();
             if (org_lilo_props != null)
             {
                 orguserinputdata = org_lilo_props.UserInputData;
@@ -1469,8 +1466,7 @@ namespace ScanMaster
             //add copy LILO shape
             LeadInOutShapeDrawUtil.DrawLeadInOutShape(_orgleadinleadoutshape, graphics, base.IActionReceiver);
 
-            // In this status only the normal shape and the snapshot are drawn here. The selected
-            // hotspots are drawn by the block further down.
+            // In this status the shape hotspots and the selected hotspots are drawn here as well.
             if (_editingstatus == EDITINGSTATUS.MULTIPLE_EDITION)
             {
                 //Set drawing color with editing color
@@ -1482,6 +1478,13 @@ namespace ScanMaster
                     if (_orgleadinleadoutshape.ResultedLeadOutShape != null)
                     {
                     }
+                }
+
+                //Draw hotspots and selected hotspots
+                if (_multipleediting != null)
+                {
+                    _multipleediting.Draw(graphics);
+                    _multipleediting.DrawMultipleSelectedHotspots(graphics);
                 }
             }
             else
@@ -1663,9 +1666,9 @@ namespace ScanMaster
             //Check pressed key
             switch (keyEventArgs.KeyCode)
             {
-                // Escape stops any active child action. Since ProceedThisAction always returns
-                // true, this always completes with the "cancelled" result and keeps the shape
-                // selection.
+                // Escape stops any active child action. When one was cancelled, this completes
+                // with the "cancelled" result and keeps the shape selection; otherwise it
+                // terminates and clears the selection.
                 case Keys.Escape:
 
                     //Update the status of multiple editing action.
