@@ -616,7 +616,7 @@ namespace ScanMaster.Misc
 				PointVisitor visitor = delegate(float x, float y)
 				{
 					inside = rect.PointIsInside(x, y);
-					return inside;
+					return !inside;
 				};
 				DrillShapeManipulator.ForEachTransformedPoint(drillShape, visitor);
 			}
