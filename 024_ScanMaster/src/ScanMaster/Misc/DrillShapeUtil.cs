@@ -46,8 +46,8 @@ namespace ScanMaster.Misc
 						// The matrix entries are read once before the loop rather than per point,
 						// because Matrix.Elements returns a fresh array on every access.
 						float elements = transformationMatrix.Elements[0];
-						float elements2 = transformationMatrix.Elements[2];
-						float elements3 = transformationMatrix.Elements[1];
+						float elements2 = transformationMatrix.Elements[1];
+						float elements3 = transformationMatrix.Elements[2];
 						float elements4 = transformationMatrix.Elements[3];
 						float offsetX = transformationMatrix.OffsetX;
 						float offsetY = transformationMatrix.OffsetY;
@@ -76,8 +76,8 @@ namespace ScanMaster.Misc
 					{
 						flag = false;
 						float elements5 = transformationMatrix.Elements[0];
-						float elements6 = transformationMatrix.Elements[2];
-						float elements7 = transformationMatrix.Elements[1];
+						float elements6 = transformationMatrix.Elements[1];
+						float elements7 = transformationMatrix.Elements[2];
 						float elements8 = transformationMatrix.Elements[3];
 						float offsetX2 = transformationMatrix.OffsetX;
 						float offsetY2 = transformationMatrix.OffsetY;
@@ -155,8 +155,8 @@ namespace ScanMaster.Misc
 				if (drillPattern is CircleDrillPattern circleDrillPattern && ApplicationPreference.Instance.ShowCircleDrillPatternFullContent)
 				{
 					float elements = transformationMatrix.Elements[0];
-					float elements2 = transformationMatrix.Elements[2];
-					float elements3 = transformationMatrix.Elements[1];
+					float elements2 = transformationMatrix.Elements[1];
+					float elements3 = transformationMatrix.Elements[2];
 					float elements4 = transformationMatrix.Elements[3];
 					float offsetX = transformationMatrix.OffsetX;
 					float offsetY = transformationMatrix.OffsetY;
