@@ -5,6 +5,7 @@ using ScanMaster.ViewModel.WinMarkProConverter;
 using ScanMaster.ViewModel.WinMarkProConverter.Variables;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using HatchPattern = WinMarkProConverter.Tools.LinePattern;
 
@@ -906,11 +907,11 @@ namespace ScanMaster.Model.Entity.TargetDLL
                             {
                                 return;
                             }
-                            // float.Parse and int.Parse use the current culture and throw
-                            // FormatException on empty or malformed text, or OverflowException
-                            // when the value is out of range. The exception is reported and
-                            // rethrown, and the field keeps its old value.
-                            PolylineOutlinePower = float.Parse(strValue);
+                            // float.Parse reads with the invariant culture and int.Parse with the
+                            // current culture. Both throw FormatException on empty or malformed
+                            // text, or OverflowException when the value is out of range. The
+                            // exception is reported and rethrown, and the field keeps its old value.
+                            PolylineOutlinePower = float.Parse(strValue, CultureInfo.InvariantCulture);
                         }
                         else if (hash == (uint)ConstantPool.GetInt(31783))
                         {
@@ -918,7 +919,7 @@ namespace ScanMaster.Model.Entity.TargetDLL
                             {
                                 return;
                             }
-                            HatchOffset = float.Parse(strValue);
+                            HatchOffset = float.Parse(strValue, CultureInfo.InvariantCulture);
                         }
                         return;
                     }
@@ -926,12 +927,12 @@ namespace ScanMaster.Model.Entity.TargetDLL
                     {
                         if (strProp == StringPool.Get(175434))
                         {
-                            HatchStepAngle = float.Parse(strValue);
+                            HatchStepAngle = float.Parse(strValue, CultureInfo.InvariantCulture);
                         }
                     }
                     else if (hash == (uint)ConstantPool.GetInt(31791) && strProp == StringPool.Get(175328))
                     {
-                        HatchBaseAngle = float.Parse(strValue);
+                        HatchBaseAngle = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                 }
                 else if (hash <= (uint)ConstantPool.GetInt(31795))
@@ -973,7 +974,7 @@ namespace ScanMaster.Model.Entity.TargetDLL
                 {
                     if (strProp == StringPool.Get(175357))
                     {
-                        HatchSeparation = float.Parse(strValue);
+                        HatchSeparation = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                 }
                 else if (hash == (uint)ConstantPool.GetInt(31815))
@@ -1456,7 +1457,7 @@ namespace ScanMaster.Model.Entity.TargetDLL
                 // ignored. A malformed value throws from float.Parse and is rethrown.
                 if (strProp == StringPool.Get(175543))
                 {
-                    Duration = float.Parse(strValue) * ConstantPool.GetFloat(31947);
+                    Duration = float.Parse(strValue, CultureInfo.InvariantCulture) * ConstantPool.GetFloat(31947);
                 }
             }
             catch (Exception exception)
