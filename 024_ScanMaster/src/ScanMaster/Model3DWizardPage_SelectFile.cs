@@ -359,8 +359,9 @@ namespace ScanMaster
 
 
             // The flag is set so these three assignments copy the measured sizes without
-            // recomputing the scale. lastScalingValue keeps its previous value here, so a new file
-            // does not reset it to 1.
+            // recomputing the scale. lastScalingValue is reset to 1 here, so a new file
+            // starts unscaled.
+            this.lastScalingValue = 1;
             this.isRaiseCycle = true;
             this.NewWidth = this.CurrentWidth;
             this.NewLength = this.CurrentLength;
