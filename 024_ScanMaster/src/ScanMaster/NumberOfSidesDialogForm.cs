@@ -93,6 +93,7 @@ namespace ScanMaster {
                 // false. The NumberOfSides getter accepts only 3 through 6.
                 this.numberOfSidesTextBox.MinimumAllowed = 2;
                 this.numberOfSidesTextBox.MaximumAllowed = 6;
+                this.numberOfSidesTextBox.AllowEqualToMaximumLimit = true;
             }
             catch (Exception exception) {
                 Logger.Log(exception, this);
