@@ -219,16 +219,15 @@ namespace ScanMaster.Presentation.Addin.Cad
       try
       {
         DevComponents.DotNetBar.PanelControl panelControl = this.linePanel;
-        // The line panel is hidden when nothing is selected, while the other three panels are
-        // shown in that case, so a null pattern shows the offset, in/out and helix panels
-        // together.
+        // All four panels are hidden when nothing is selected, so a null pattern shows an empty
+        // layout.
         panelControl.Visible = hatchPattern != null && hatchPattern.Style == HatchStyle.Line;
         System.Windows.Forms.Panel panel1 = this.offsetPanel;
-        panel1.Visible = hatchPattern == null || hatchPattern.Style == HatchStyle.Offset;
+        panel1.Visible = hatchPattern != null && hatchPattern.Style == HatchStyle.Offset;
         System.Windows.Forms.Panel panel2 = this.offsetInOutPanel;
-        panel2.Visible = hatchPattern == null || hatchPattern.Style == HatchStyle.OffsetInOut;
+        panel2.Visible = hatchPattern != null && hatchPattern.Style == HatchStyle.OffsetInOut;
         System.Windows.Forms.Panel panel3 = this.helixPanel;
-        panel3.Visible = hatchPattern == null || hatchPattern.Style == HatchStyle.Helix;
+        panel3.Visible = hatchPattern != null && hatchPattern.Style == HatchStyle.Helix;
       }
       catch (Exception ex)
       {
