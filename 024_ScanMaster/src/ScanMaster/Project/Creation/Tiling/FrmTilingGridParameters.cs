@@ -206,7 +206,18 @@ namespace ScanMaster.Project.Creation.Tiling
         /// </summary>
         private void m_cbIsHead_CheckedChanged(object sender, EventArgs e)
         {
+            var horizontalStep = m_textBoxHorizontalStepSize.TextBoxValue;
+            var verticalStep = m_textBoxVerticalStepSize.TextBoxValue;
+            var width = m_textBoxWidth.TextBoxValue;
+            var height = m_textBoxHeight.TextBoxValue;
             SynchronizeSteps();
+            var previousSynchronizing = m_synchronizing;
+            m_synchronizing = true;
+            m_textBoxHorizontalStepSize.TextBoxValue = horizontalStep;
+            m_textBoxVerticalStepSize.TextBoxValue = verticalStep;
+            m_textBoxWidth.TextBoxValue = width;
+            m_textBoxHeight.TextBoxValue = height;
+            m_synchronizing = previousSynchronizing;
         }
 
         /// <summary>
