@@ -125,7 +125,7 @@ namespace ScanMaster.Project.Filters
                 {
                     if (shape.ShapeType == eiu)
                     {
-                        return (!(((IxtadorBarcode)shape).Location.X <= eiv) ? 1 : 0) == ConstantPool.Get(168037);
+                        return (!(((IxtadorBarcode)shape).Location.X >= eiv) ? 1 : 0) == ConstantPool.Get(168037);
                     }
                     return ConstantPool.Get(168045) != 0;
                 }
@@ -162,7 +162,7 @@ namespace ScanMaster.Project.Filters
                         // This uses > tolerance, while the equal checks use < tolerance. A
                         // difference exactly equal to the tolerance therefore satisfies neither
                         // the equal form nor this one.
-                        return ((IxtadorBarcode)shape).Location.X - eiv > eiw.tolerance;
+                        return Math.Abs(((IxtadorBarcode)shape).Location.X - eiv) > eiw.tolerance;
                     }
                     return ConstantPool.Get(168061) != 0;
                 }
@@ -823,7 +823,7 @@ namespace ScanMaster.Project.Filters
                 {
                     if (shape.ShapeType == shapeType)
                     {
-                        return (!(((IxtadorText)shape).Location.X <= value) ? 1 : 0) == ConstantPool.Get(168361);
+                        return (!(((IxtadorText)shape).Location.X >= value) ? 1 : 0) == ConstantPool.Get(168361);
                     }
                     return ConstantPool.Get(168369) != 0;
                 }
@@ -857,9 +857,9 @@ namespace ScanMaster.Project.Filters
                 {
                     if (shape.ShapeType == shapeType)
                     {
-                        // This is a signed difference. When X is below the threshold, the
-                        // difference is negative and never exceeds a positive tolerance.
-                        return ((IxtadorText)shape).Location.X - value > filter.tolerance;
+                        // This is an absolute difference, so X below the threshold is treated the
+                        // same as X the same distance above it.
+                        return Math.Abs(((IxtadorText)shape).Location.X - value) > filter.tolerance;
                     }
                     return ConstantPool.Get(168385) != 0;
                 }
