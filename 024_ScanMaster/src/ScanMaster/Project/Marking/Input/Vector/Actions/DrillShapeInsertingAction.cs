@@ -584,15 +584,15 @@ namespace ScanMaster.Project.Marking.Input.Vector.Actions
 			IxtadorLayer ixtadorLayer = null;
 			foreach (IxtadorLayer ixtadorLayer2 in shapeDoc.LayerList)
 			{
+				ixtadorLayer = null;
 				string text = ixtadorLayer2.LayerName;
 				string[] array = ixtadorLayer2.LayerName.Split(new char[] { '\u001d' });
 				if (array.Length > 1)
 				{
 					text = array[array.Length - 1];
 					string layerNameWithoutPrefix = array[array.Length - 2];
-					// ixtadorLayer is reassigned only when a delimiter is present. A layer without one
-					// is passed whatever group the previous delimited layer found, or null before
-					// any.
+					// ixtadorLayer is cleared for every layer and set only when a delimiter is
+					// present. A layer without one is passed null.
 					ixtadorLayer = list.Find((IxtadorLayer l) => l.LayerName == layerNameWithoutPrefix);
 					if (ixtadorLayer == null)
 					{
