@@ -915,12 +915,13 @@ namespace ScanMaster
             {
                 if (resultShape != null)
                 {
-                    // Ellipse and RotatableRectangle manipulators are recentred on the arc's
-                    // CenterPoint. Every other shape is recentred on the middle of its bounding
+                    // Elliptical arcs with Ellipse or RotatableRectangle manipulators are recentred
+                    // on the arc's CenterPoint. Every other shape is recentred on the middle of its bounding
                     // box. Either way the shape moves by the negated centre, so a centre at (12,
                     // 5) moves by (-12, -5) and ends on the origin.
-                    if (resultShape.Manipulator.ManipulatorType == ManipulatorType.Ellipse ||
-                        resultShape.Manipulator.ManipulatorType == ManipulatorType.RotatableRectangle)
+                    if ((resultShape.Manipulator.ManipulatorType == ManipulatorType.Ellipse ||
+                        resultShape.Manipulator.ManipulatorType == ManipulatorType.RotatableRectangle) &&
+                        resultShape is Ixtador.Framework.Shapes.IxtadorEllipticalArc)
                     {
                         result = true;
                         centerPoint = ((Ixtador.Framework.Shapes.IxtadorEllipticalArc) resultShape).CenterPoint;
