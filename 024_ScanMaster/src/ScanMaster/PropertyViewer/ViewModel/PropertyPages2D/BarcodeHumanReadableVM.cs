@@ -1499,9 +1499,9 @@ internal class BarcodeHumanReadableVM : PropertyStoreViewModelBase
 					.LeftMargin = LeftMargin;
 			lbs.HumanReadableTextData.TextMargin
 					.RightMargin = RightMargin;
-			// Throws when no font is selected, because SelectedFont is read without a null check.
+			// When no font is selected, the name already held in the settings is kept.
 			fontName = GetFontFileName(
-					SelectedFont.FontName);
+					SelectedFont?.FontName ?? lbs.HumanReadableTextData.HumanReadableFontName);
 			lbs.HumanReadableTextData
 					.HumanReadableFontName = 
 					fontName;
