@@ -397,7 +397,7 @@ namespace ScanMaster.PropertyViewer.Views.ShapeProperties.Barcode2D
         {
             // Serialization text is not rebuilt while the shape's settings are being loaded.
             // Initialize clears isUserInput for that time.
-            if (!this.isUserInput)
+            if (this.isUserInput)
             {
                 if (IsSerializationEnabled)
                 {
