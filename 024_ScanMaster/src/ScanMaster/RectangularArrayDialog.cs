@@ -117,8 +117,8 @@ namespace ScanMaster
             string decimalFormatTobeUsed = null;
             try
             {
-                //Angle ( IN DEGREES ) ranges between 0.00 & 360.00 Degrees, say 0.01 to 359.99 degrees, as inclusive values are not allowed
-                this.txtbxArrayAngle.MinimumAllowed = 0.01f; 
+                //Angle ( IN DEGREES ) ranges between 0.00 & 360.00 Degrees, say 0.00 to 359.99 degrees, as 360 is the same turn as 0
+                this.txtbxArrayAngle.MinimumAllowed = 0f; 
                 this.txtbxArrayAngle.MaximumAllowed = 359.99f;
 
                 //This doesn't matter as our current array arrangements are 2*2 and the limitation of FSC 0.0 -> 1.0 applies. 
