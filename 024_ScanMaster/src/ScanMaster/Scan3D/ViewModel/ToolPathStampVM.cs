@@ -198,9 +198,9 @@ namespace ScanMaster.Scan3D.ViewModel
 			{
 				try
 				{
-					// First throws rather than returning null when nothing matches, so the null
-					// check in ThreeDViewerControl never sees a null here.
-					return ScanProjectServices.S.Model3DVMCollection.First(isSelected);
+					// FirstOrDefault returns null when nothing matches, so the null check in
+					// ThreeDViewerControl can skip building the viewer.
+					return ScanProjectServices.S.Model3DVMCollection.FirstOrDefault(isSelected);
 				}
 				catch (Exception ex)
 				{
@@ -600,8 +600,8 @@ namespace ScanMaster.Scan3D.ViewModel
 			try
 			{
 				var splitter = ProcessFactory3D.CreateProcess(Process3DType.Splitter);
-				// Associated3DModel uses First, so this throws when no model carries this
-				// process's IdModel3D; the constructor calls this method, so a matching model must
+				// Associated3DModel is null when no model carries this process's IdModel3D, so
+				// this throws then; the constructor calls this method, so a matching model must
 				// already exist when the view model is built.
 				splitter.DataModel = Associated3DModel.DataModel;
 				// The native tool path holder is fetched once and reused, so every later split
