@@ -276,6 +276,7 @@ namespace ScanMaster
                             // keeps its current settings.
                             if (barcodeSetting.GetBarcodeData(out testingBarcodeLength).FilledData.Length == 0)
                             {
+                                Canvas.UndoRedoStack.DisposeToken(ActionToken);
                                 break;
                             }
 
