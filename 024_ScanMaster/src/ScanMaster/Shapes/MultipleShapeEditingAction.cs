@@ -238,7 +238,7 @@ namespace ScanMaster.Shapes
                 deltaY = pointGettingAction.AcquiredPoint.Y - mouseDownPoint.Y;
                 // The preview is drawn only when one of the deltas exceeds the epsilon. With a
                 // delta of zero, or within the epsilon, nothing is drawn for this state.
-                if (deltaX > Constants.PixelsOverCoordinateSpaceOverall_Epsilon || deltaY > Constants.PixelsOverCoordinateSpaceOverall_Epsilon)
+                if (Math.Abs(deltaX) > Constants.PixelsOverCoordinateSpaceOverall_Epsilon || Math.Abs(deltaY) > Constants.PixelsOverCoordinateSpaceOverall_Epsilon)
                 {
                     // The rectangle is cloned from the one stored at Initialize, so repeated draws
                     // do not accumulate offsets. For example, Org at (0,0)-(10,10) with a delta of
@@ -295,7 +295,7 @@ namespace ScanMaster.Shapes
             {
                 throw new ArgumentNullException(DynamicUIData.General_MouseEventArgs);
             }
-            // Only MouseDown checks for locked shapes and layers. A lock blocks starting any drag
+            // MouseDown and the arrow-key nudge check for locked shapes and layers. A lock blocks starting any drag
             // with either mouse button.
             if (ShapesEditable() == false)
             {
@@ -502,7 +502,10 @@ namespace ScanMaster.Shapes
             {
                 // Arrow keys nudge regardless of the drag state, and the nudge resets the state to
                 // Idle.
-                NudgeShapeByKey(keyEventArgs);
+                if (ShapesEditable() == true)
+                {
+                    NudgeShapeByKey(keyEventArgs);
+                }
             }
         }
 
