@@ -603,9 +603,9 @@ namespace ScanMaster.Sheets.UserInterface.Actions
 
             if (keyEventArgs.KeyCode == Keys.Escape)
             {
-                // The dialog is closed only in a brush mode; in Idle state, Escape just reports
-                // completion with default result arguments.
-                if (this._state == ActionState.SelectingVertices || this._state == ActionState.DeselectingVertices)
+                // The dialog is closed whenever it exists, then Escape reports completion with
+                // default result arguments.
+                if (this._simplifyPolyDlg != null)
                 {
                     this._simplifyPolyDlg.CloseForm();
                 }
@@ -714,9 +714,9 @@ namespace ScanMaster.Sheets.UserInterface.Actions
         /// </summary>        
         public void Terminate()
         {
-            // This follows the same order as Escape: close the dialog if a brush mode is active,
+            // This follows the same order as Escape: close the dialog if it exists,
             // reset the state, report completion, then redraw.
-            if (this._state == ActionState.SelectingVertices || this._state == ActionState.DeselectingVertices)
+            if (this._simplifyPolyDlg != null)
             {
                 this._simplifyPolyDlg.CloseForm();
             }
