@@ -355,8 +355,8 @@ namespace ScanMaster
             int headerLength = default(int);
             try
             {
-                // The mask starts at the field's current value, which is zero on the first call,
-                // so the first block prefix is read unmasked.
+                // The mask starts at zero for each file, so the first block prefix is read unmasked.
+                this.xorMask = 0;
                 stream = new AdvanceFileStream(fileName, FileMode.Open, FileAccess.Read, this.xorMask);
                 this.reader = new BinaryReader(stream);
                 endPosition = this.reader.BaseStream.Length - ROK.A(44995);
