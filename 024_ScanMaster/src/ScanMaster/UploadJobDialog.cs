@@ -587,11 +587,13 @@ namespace ScanMaster
                     sFileNameOld = System.IO.Path.ChangeExtension(sFileNameOld, PMJKeys.DynamicUIData_UploadJobDialog_DestinationFileExt);
 
                     // If the selected marker does not already sit directly before the extension,
-                    // it is inserted in front of the first occurrence of the extension text.
+                    // it is inserted in front of the final dot and extension of the name.
                     // Repeated calls therefore do not stack markers.
-                    if (sFileNameOld.IndexOf(sCurTypeWithExt + "." + PMJKeys.DynamicUIData_UploadJobDialog_DestinationFileExt, StringComparison.Ordinal) < 0)
+                    if (sFileNameOld.EndsWith("." + PMJKeys.DynamicUIData_UploadJobDialog_DestinationFileExt, StringComparison.Ordinal)
+                        && false == sFileNameOld.EndsWith(sCurTypeWithExt + "." + PMJKeys.DynamicUIData_UploadJobDialog_DestinationFileExt, StringComparison.Ordinal))
                     {
-                        sFileNameOld = UploadJobDialog.ReplaceFirst(sFileNameOld, PMJKeys.DynamicUIData_UploadJobDialog_DestinationFileExt, sCurTypeWithExt + "." + PMJKeys.DynamicUIData_UploadJobDialog_DestinationFileExt);
+                        sFileNameOld = sFileNameOld.Substring(0, sFileNameOld.Length - PMJKeys.DynamicUIData_UploadJobDialog_DestinationFileExt.Length - 1)
+                            + sCurTypeWithExt + "." + PMJKeys.DynamicUIData_UploadJobDialog_DestinationFileExt;
                     }
                 }
                 else
