@@ -914,7 +914,7 @@ namespace ScanMaster.View
 
         /// <summary>
         /// Builds one vector image for each selected shape's scan image. Several selected shapes
-        /// from one image produce that image several times.
+        /// from one image produce that image once.
         /// </summary>
         public override void CreateComboShapeVectorData(ScanDocument scanDocument, ValidateAction validateAction, ProjectService projectService)
         {
@@ -932,13 +932,14 @@ namespace ScanMaster.View
                     if (Canvas.SelectedShapes.Count > 0)
                     {
                         enumerator = Canvas.SelectedShapes.GetEnumerator();
+                        HashSet<int> builtDocumentIds = new HashSet<int>();
                         while (enumerator.MoveNext())
                         {
                             documentShape = enumerator.Current as IDocumentShape;
                             // The selected shape has to implement IDocumentShape, and its
                             // DocumentID has to be a valid index into ScanImageList.
                             scanImage = projectService.ScanProject.ScanImageList[documentShape.DocumentID];
-                            if( ((int)scanImage.ScanImageAttributes & (int)ScanImage.ScanImageAttribute.NoMarking) == 0)
+                            if( ((int)scanImage.ScanImageAttributes & (int)ScanImage.ScanImageAttribute.NoMarking) == 0 && builtDocumentIds.Add(documentShape.DocumentID))
                             {
                                 unit = scanImage.ShapeDocument.Units;
                                 distUnit = UnitUtility.ConvertUnitToDistanceUnit(unit.UnitType);
@@ -978,8 +979,10 @@ namespace ScanMaster.View
             try
             {
 
-                // This is null when nothing is selected, and then the Width access below throws.
+                // This is null when nothing is selected, and then no frame is built.
                 boundaryBox = ComputeComboShapeWorldExtents(validateAction, projectService);
+                if (boundaryBox == null)
+                    return;
                 world = GetVirtualWorld(validateAction, projectService);
 
                 distanceUnit = UnitUtility.ConvertUnitToDistanceUnit(world.UnitType);
