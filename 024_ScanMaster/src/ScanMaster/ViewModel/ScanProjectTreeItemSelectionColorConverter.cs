@@ -129,25 +129,24 @@ namespace ScanMaster.ViewModel
 								(ScanProjectViewModel)dataEditorViewModel;
 							if (scanProjectViewModel.ScanImageVMCollection.Count > 0)
 							{
-								// If the first image is selected, the result is INDETERMINATE
-								// without scanning the rest. So even a group with every child
-								// selected reports INDETERMINATE, never an active mode.
+								// The first image sets the starting mode: ACTIVE_SELECTION if it
+								// is selected, INACTIVE_SELECTION if not. The rest are then
+								// scanned, so only a group with every child selected is active.
 								flag = scanProjectViewModel.ScanImageVMCollection[0].IsSelected;
 								scanProjectTreeItemSelectionMode =
 									flag ?
-									ScanProjectTreeItemSelectionMode.INDETERMINATE : ScanProjectTreeItemSelectionMode.INACTIVE_SELECTION;
-								if (!flag)
+									ScanProjectTreeItemSelectionMode.ACTIVE_SELECTION : ScanProjectTreeItemSelectionMode.INACTIVE_SELECTION;
+								if (scanProjectViewModel.ScanImageVMCollection.Count > 1)
 								{
-									// Reached only when the first child is unselected. Since flag
-									// is false here, the XOR is just IsSelected, so any selected
-									// child turns the group INDETERMINATE. For example, [false,
-									// true, false] gives INDETERMINATE and [false, false] gives
-									// INACTIVE_SELECTION.
+									// Any child whose selection differs from the first turns the
+									// group INDETERMINATE. For example, [false, true, false] gives
+									// INDETERMINATE, [false, false] gives INACTIVE_SELECTION and
+									// [true, true] gives ACTIVE_SELECTION.
 									foreach (ScanImageViewModel scanImageViewModel in
 										scanProjectViewModel.ScanImageVMCollection)
 									{
 										// The loop revisits index 0, which is harmless because
-										// that child is already known to be unselected.
+										// that child always matches itself.
 										if (flag ^ scanImageViewModel.IsSelected)
 										{
 											scanProjectTreeItemSelectionMode =
@@ -178,8 +177,8 @@ namespace ScanMaster.ViewModel
 						hardwareProfileIdentityCollectionViewModel =
 							dOMViewModel as 
 							HardwareProfileIdentityCollectionViewModel;
-						// Each collection branch repeats the rule used for scan images: first
-						// child selected gives INDETERMINATE, any later selected child gives
+						// Each collection branch repeats the rule used for scan images: all
+						// children selected gives ACTIVE_SELECTION, a mix gives
 						// INDETERMINATE, none selected gives INACTIVE_SELECTION.
 						if (scriptEditorCollectionViewModel != null)
 						{
@@ -190,8 +189,8 @@ namespace ScanMaster.ViewModel
 									IsSelected;
 								scanProjectTreeItemSelectionMode =
 									flag2 ?
-									ScanProjectTreeItemSelectionMode.INDETERMINATE : ScanProjectTreeItemSelectionMode.INACTIVE_SELECTION;
-								if (!flag2)
+									ScanProjectTreeItemSelectionMode.ACTIVE_SELECTION : ScanProjectTreeItemSelectionMode.INACTIVE_SELECTION;
+								if (scriptEditorCollectionViewModel.ScriptEditorVMCollection.Count > 1)
 								{
 									foreach (ScriptEditorViewModel scriptEditorViewModel in
 										scriptEditorCollectionViewModel.ScriptEditorVMCollection)
@@ -213,8 +212,8 @@ namespace ScanMaster.ViewModel
 								flag3 = model3DCollectionViewModel.Model3DVMCollection[0].IsSelected;
 								scanProjectTreeItemSelectionMode =
 									flag3 ?
-									ScanProjectTreeItemSelectionMode.INDETERMINATE : ScanProjectTreeItemSelectionMode.INACTIVE_SELECTION;
-								if (!flag3)
+									ScanProjectTreeItemSelectionMode.ACTIVE_SELECTION : ScanProjectTreeItemSelectionMode.INACTIVE_SELECTION;
+								if (model3DCollectionViewModel.Model3DVMCollection.Count > 1)
 								{
 									foreach (Model3DViewModel model3DViewModel in model3DCollectionViewModel.Model3DVMCollection)
 									{
@@ -237,8 +236,9 @@ namespace ScanMaster.ViewModel
 									AutomationObjectEditorVMCollection[0].IsSelected;
 								scanProjectTreeItemSelectionMode =
 									flag4 ?
-									ScanProjectTreeItemSelectionMode.INDETERMINATE : ScanProjectTreeItemSelectionMode.INACTIVE_SELECTION;
-								if (!flag4)
+									ScanProjectTreeItemSelectionMode.ACTIVE_SELECTION : ScanProjectTreeItemSelectionMode.INACTIVE_SELECTION;
+								if (automationObjectEditorCollectionViewModel.
+									AutomationObjectEditorVMCollection.Count > 1)
 								{
 									foreach (AutomationObjectEditorViewModel
 										automationObjectEditorViewModel in
@@ -264,8 +264,9 @@ namespace ScanMaster.ViewModel
 									MarkingProcessVMCollection[0].IsSelected;
 								scanProjectTreeItemSelectionMode =
 									flag5 ?
-									ScanProjectTreeItemSelectionMode.INDETERMINATE : ScanProjectTreeItemSelectionMode.INACTIVE_SELECTION;
-								if (!flag5)
+									ScanProjectTreeItemSelectionMode.ACTIVE_SELECTION : ScanProjectTreeItemSelectionMode.INACTIVE_SELECTION;
+								if (markingProcessCollectionViewModel.
+									MarkingProcessVMCollection.Count > 1)
 								{
 									foreach (MarkingProcessViewModel markingProcessViewModel in
 										markingProcessCollectionViewModel.MarkingProcessVMCollection)
@@ -289,8 +290,9 @@ namespace ScanMaster.ViewModel
 							{
 								flag6 = hardwareProfileIdentityCollectionViewModel.
 									HardwareProfileIdentityVMCollection[0].IsSelected;
-								scanProjectTreeItemSelectionMode = flag6 ? ScanProjectTreeItemSelectionMode.INDETERMINATE : ScanProjectTreeItemSelectionMode.INACTIVE_SELECTION;
-								if (!flag6)
+								scanProjectTreeItemSelectionMode = flag6 ? ScanProjectTreeItemSelectionMode.ACTIVE_SELECTION : ScanProjectTreeItemSelectionMode.INACTIVE_SELECTION;
+								if (hardwareProfileIdentityCollectionViewModel.
+									HardwareProfileIdentityVMCollection.Count > 1)
 								{
 									foreach (HardwareProfileIdentityViewModel
 										hardwareProfileIdentityViewModel in
