@@ -145,12 +145,11 @@ namespace ScanMaster.ViewModel
         }
 
         /// <summary>
-        /// Stores the anchor and raises the flag. The next read may then replace it with the
-        /// container of a non-null InitialSelectedItem.
+        /// Stores the anchor and clears the flag, so the next read returns this anchor as stored.
         /// </summary>
         private void SetTreeViewItemFromDataItem(TreeView parentTreeView, TreeViewItem treeviewItem)
         {
-            treeViewItemSelectionStartItemSet = true;
+            treeViewItemSelectionStartItemSet = false;
             treeViewItemSelectionStartItem = treeviewItem;
         }
 
