@@ -2,6 +2,7 @@ using Archive = WinMarkProConverter.Archive;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using A;
 using WelveVex.ScanDevice.Base;
 using ScanMaster.ViewModel.WinMarkProConverter.Variables;
@@ -288,7 +289,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                 // whatever the point order. For example, dy = 1 and dx = 1 give 0.7854, which
                 // converts to 45.
                 this.majorAxisAngle = (float)Math.Atan(dy / dx);
-                this.axisAngleDegrees = this.majorAxisAngle * 57.29578f / 3.141593f;
+                this.axisAngleDegrees = this.majorAxisAngle * 57.29578f;
                 this.majorAxisAngle = this.axisAngleDegrees;
             }
         }
@@ -443,18 +444,18 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             switch (strProp)
             {
                 case "ArcRadius":
-                    // float.Parse uses the current culture, so the decimal separator depends on
-                    // machine settings.
-                    this.ArcRadius = float.Parse(strValue);
+                    // float.Parse uses the invariant culture, so the decimal separator does not
+                    // depend on machine settings.
+                    this.ArcRadius = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case "ArcMinorRadius":
-                    this.ArcMinorRadius = float.Parse(strValue);
+                    this.ArcMinorRadius = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case "ArcStart":
-                    this.ArcStart = float.Parse(strValue);
+                    this.ArcStart = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case "ArcEnd":
-                    this.ArcEnd = float.Parse(strValue);
+                    this.ArcEnd = float.Parse(strValue, CultureInfo.InvariantCulture);
                     // Only values below 360 go through %=, which leaves them unchanged apart from
                     // sign. A value of 360 or more is kept as it is.
                     if (this.ArcEnd >= 360.0f)
