@@ -593,10 +593,10 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                 {
                     if (WaitAfterPiece != null)
                     {
-                        for (int i = 0; i < WaitB4Piece.Length; i++)
+                        for (int i = 0; i < WaitAfterPiece.Length; i++)
                         {
                             string stateName = string.Format("State{0:00}", i);
-                            if (WaitB4Piece[i] != 0)
+                            if (WaitAfterPiece[i] != 0)
                             {
                                 commonProp.AddIShape(new InportPortion(stateName, "ON", 1, 1));
                             }
