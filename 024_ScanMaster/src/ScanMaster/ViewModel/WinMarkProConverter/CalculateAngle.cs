@@ -215,7 +215,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                 m1 = (y2 - y1) / (x2 - x1);
                 m2 = (y3 - y2) / (x3 - x2);
 
-                float x5 = 1 / m1;
+                float x5 = -1 / m1;
                 float y5 = 1 / m2;
 
                 newX = (float)Math.Round((m1 * m2 * (y1 - y3) + m2 * (x1 + x2) - m1 * (x2 + x3)) / (2 * (m2 - m1)), 3);
@@ -227,7 +227,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                 offset = Math.Abs(textRadius) - radius + (textHeight / 2);
                 newY = textRadius > 0 ? newY - offset : newY + offset;
 
-                List<float> centerMatrix = CalculateMatrixFloat(newX, newY, (float)(angle * 360 / 2 / Math.PI));
+                List<float> centerMatrix = CalculateMatrixFloat(newX, newY, (float)(angle * 2 * Math.PI / 360));
                 centerMatrix[0] = centerMatrix[0] + centerX;
                 centerMatrix[1] = centerMatrix[1] + centerY;
 
