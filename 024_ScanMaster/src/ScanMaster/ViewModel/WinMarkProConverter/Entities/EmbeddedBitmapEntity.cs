@@ -237,6 +237,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter.Entities
 					{
 						ar.Read(out x);
 						ar.Read(out y);
+						points.Add(new Point3D(x, -y, ConstantPool.Float(35415)));
 					}
 				}
 				else if ((uint)(subVersion - ConstantPool.Int(35391)) <= (uint)ConstantPool.Int(35395))
@@ -411,7 +412,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter.Entities
 			try
 			{
 				clone = (EmbeddedBitmapEntity)MemberwiseClone();
-				Location.CopyTo(clone.Location.ToArray());
+				clone.Location = new List<float>(Location);
 				return clone;
 			}
 			catch (Exception ex)
