@@ -242,15 +242,20 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                     FullFileName = Path.GetFileNameWithoutExtension(openFileMKHDialog.FileName);
                     MKHPathName = openFileMKHDialog.FileName;
                     // The text folder is taken from the path up to the first "Mark" when it is
-                    // present, otherwise up to the first "mkh", with "Text\" appended. For
-                    // example, C:\Jobs\Mark.mkh gives C:\Jobs\Text\.
+                    // present, otherwise up to the first "mkh" (or "mk16" when there is no "mkh"),
+                    // with "Text\" appended. For example, C:\Jobs\Mark.mkh gives C:\Jobs\Text\.
                     if (MKHPathName.IndexOf("Mark") != -1)
                     {
                         TextPathName = MKHPathName.Substring(0, MKHPathName.IndexOf("Mark")) + @"Text\";
                     }
                     else
                     {
-                        TextPathName = MKHPathName.Substring(0, MKHPathName.IndexOf("mkh")) + @"Text\";
+                        int extIndex = MKHPathName.IndexOf("mkh");
+                        if (extIndex == -1)
+                        {
+                            extIndex = MKHPathName.IndexOf("mk16");
+                        }
+                        TextPathName = MKHPathName.Substring(0, extIndex) + @"Text\";
                     }
                 }
 
@@ -505,14 +510,14 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
         {
             int ret;
 
-            // Rule: 0 maps to 1, a positive value is returned unchanged, and a negative value is
-            // raised by one. For example, 0 gives 1, 3 gives 3 and -3 gives -2.
-            ret = n_Value + 1;
+            // Rule: 0 maps to 7, 1 to 7 are lowered by one, and a value above 7 is returned
+            // unchanged. For example, 0 gives 7, 3 gives 2 and 9 gives 9.
+            ret = n_Value - 1;
             if (n_Value == 0)
             {
-                ret = 1;
+                ret = 7;
             }
-            else if (n_Value > 0)
+            else if (n_Value > 7)
             {
                 ret = n_Value;
             }
@@ -1131,9 +1136,9 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                     line.BaseY = y;
                     line.BorderGap = item.Border_Gap;
                     line.Spacing = item.Line_Gap;
-                    // Unlike the rectangle hatch, the text hatch angle is passed on without
-                    // conversion from degrees, and only some of the fields are copied.
-                    line.Angle = item.Line_Angle;
+                    // Unlike the rectangle hatch, only some of the fields are copied. The angle
+                    // is converted from degrees to radians.
+                    line.Angle = item.Line_Angle * (float)Math.PI / 180f;
                     line.ApplySmoothing = item.Is_Apply_Smoothing;
                     patterns.Add(line);
                 }
