@@ -166,7 +166,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                     // The path is stored in a static on the base class, so it is shared by every
                     // mark entity and reflects the file most recently loaded.
                     BaseMarkEntity.MKHFullFillName = this.MKHPathName;
-                    fileStream = File.Open(this.MKHPathName, FileMode.Open);
+                    fileStream = File.Open(this.MKHPathName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                     archive = new Archive(fileStream, global::WinMarkProConverter.ArchiveOp.load);
                     // The first sub-version decides the header layout; every accepted value reads
                     // the version next, and only the time-delay version reads an extra length
