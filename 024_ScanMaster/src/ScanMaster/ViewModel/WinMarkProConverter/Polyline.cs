@@ -3,6 +3,7 @@ using ScanMaster.ViewModel.WinMarkProConverter;
 using ScanMaster.ViewModel.WinMarkProConverter.Variables;
 using WelveVex.ScanDevice.Base;
 using System.Collections.Generic;
+using System.Globalization;
 using A;
 
 namespace ScanMaster.ViewModel.WinMarkProConverter
@@ -159,8 +160,8 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             }
         }
         /// <summary>
-        /// Float values like this come from float.Parse with the current culture, so a file written
-        /// with '.' decimals parses differently under a ',' culture.
+        /// Float values like this come from float.Parse with the invariant culture, so '.' is the
+        /// decimal separator whatever the current culture.
         /// </summary>
         public float HatchBaseAngle
         {
@@ -1091,18 +1092,18 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                     }
                     else if (strProp == QOK.A(182064))
                     {
-                        // float.Parse accepts exponent notation and culture-specific separators. A
+                        // float.Parse accepts exponent notation and invariant-culture separators. A
                         // value too large for float becomes infinity on .NET Framework rather than
                         // throwing.
-                        HatchBaseAngle = float.Parse(strValue);
+                        HatchBaseAngle = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                     else if (strProp == QOK.A(182093))
                     {
-                        HatchSeparation = float.Parse(strValue);
+                        HatchSeparation = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                     else if (strProp == QOK.A(182124))
                     {
-                        HatchOffset = float.Parse(strValue);
+                        HatchOffset = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                     else if (strProp == QOK.A(182147))
                     {
@@ -1110,7 +1111,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                     }
                     else if (strProp == QOK.A(182170))
                     {
-                        HatchStepAngle = float.Parse(strValue);
+                        HatchStepAngle = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                     else if (strProp == QOK.A(182199))
                     {
@@ -1118,7 +1119,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                     }
                     else if (strProp == QOK.A(182238))
                     {
-                        PolylineOutlinePower = float.Parse(strValue);
+                        PolylineOutlinePower = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                     else if (strProp == QOK.A(180410))
                     {
@@ -1126,11 +1127,11 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                     }
                     else if (strProp == QOK.A(180431))
                     {
-                        OffVectorResolution = float.Parse(strValue);
+                        OffVectorResolution = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                     else if (strProp == QOK.A(180470))
                     {
-                        Resolution = float.Parse(strValue);
+                        Resolution = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                     else if (strProp == QOK.A(180491))
                     {
@@ -1142,19 +1143,19 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                     }
                     else if (strProp == QOK.A(182279))
                     {
-                        ObjectLeftPos = float.Parse(strValue);
+                        ObjectLeftPos = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                     else if (strProp == QOK.A(182306))
                     {
-                        ObjectRightPos = float.Parse(strValue);
+                        ObjectRightPos = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                     else if (strProp == QOK.A(182335))
                     {
-                        ObjectTopPos = float.Parse(strValue);
+                        ObjectTopPos = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                     else if (strProp == QOK.A(182360))
                     {
-                        ObjectBottomPos = float.Parse(strValue);
+                        ObjectBottomPos = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                     else if (strProp == QOK.A(180708))
                     {
@@ -1162,11 +1163,11 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                     }
                     else if (strProp == QOK.A(180741))
                     {
-                        SpotMarkDuration = float.Parse(strValue);
+                        SpotMarkDuration = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                     else if (strProp == QOK.A(180774))
                     {
-                        LensSpotSize = float.Parse(strValue);
+                        LensSpotSize = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                     else if (strProp == QOK.A(180557))
                     {
@@ -1178,11 +1179,11 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                     }
                     else if (strProp == QOK.A(180601))
                     {
-                        ColumnSpacing = float.Parse(strValue);
+                        ColumnSpacing = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                     else if (strProp == QOK.A(180628))
                     {
-                        RowSpacing = float.Parse(strValue);
+                        RowSpacing = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                     else if (strProp == QOK.A(180649))
                     {
@@ -1197,7 +1198,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                     }
                     else if (strProp == QOK.A(180687))
                     {
-                        ArrayAngle = float.Parse(strValue);
+                        ArrayAngle = float.Parse(strValue, CultureInfo.InvariantCulture);
                     }
                 }
             }
