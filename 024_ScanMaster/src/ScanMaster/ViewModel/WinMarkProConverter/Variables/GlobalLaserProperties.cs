@@ -90,41 +90,41 @@ namespace ScanMaster.ViewModel.WinMarkProConverter.Variables
         /// <summary>
         /// Matches the property name against known keys and writes the parsed value either to the
         /// pen settings or to the array command; unknown names are ignored. Parsing throws on
-        /// malformed text and uses the current culture.
+        /// malformed text, and decimal values are read with the invariant culture.
         /// </summary>
         public void SaveProperties(string strProp, string strValue, ICommand iCommand, LaserProperties laserProp)
         {
             if (strProp == EncryptedStrings.Get(177678))
             {
-                laserProp.Power_Percentage = float.Parse(strValue);
+                laserProp.Power_Percentage = float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (strProp == EncryptedStrings.Get(177689))
             {
-                laserProp.Marking_Speed = float.Parse(strValue);
+                laserProp.Marking_Speed = float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (strProp == EncryptedStrings.Get(177706))
             {
-                laserProp.Modulation_Frequency = float.Parse(strValue);
+                laserProp.Modulation_Frequency = float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (strProp == EncryptedStrings.Get(177733))
             {
-                laserProp.Laser_On_Delay = float.Parse(strValue);
+                laserProp.Laser_On_Delay = float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (strProp == EncryptedStrings.Get(177764))
             {
-                laserProp.Mark_Delay = float.Parse(strValue);
+                laserProp.Mark_Delay = float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (strProp == EncryptedStrings.Get(177791))
             {
-                laserProp.Poly_Delay = float.Parse(strValue);
+                laserProp.Poly_Delay = float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (strProp == EncryptedStrings.Get(177818))
             {
-                laserProp.Jump_Delay = float.Parse(strValue);
+                laserProp.Jump_Delay = float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (strProp == EncryptedStrings.Get(177919))
             {
-                laserProp.Repeat_Count = float.Parse(strValue);
+                laserProp.Repeat_Count = float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (strProp == EncryptedStrings.Get(177967))
             {
@@ -136,17 +136,17 @@ namespace ScanMaster.ViewModel.WinMarkProConverter.Variables
             {
                 // Thickness keeps the file value only when wobble was switched on earlier;
                 // otherwise a fixed value replaces it.
-                laserProp.Wobble.Thickness = this.isWobbleOn ? float.Parse(strValue) : EncryptedNumbers.GetFloat(37931);
+                laserProp.Wobble.Thickness = this.isWobbleOn ? float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture) : EncryptedNumbers.GetFloat(37931);
             }
             else if (strProp == EncryptedStrings.Get(177884))
             {
-                laserProp.Jump_Speed = float.Parse(strValue);
+                laserProp.Jump_Speed = float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (strProp == EncryptedStrings.Get(177847))
             {
                 // The parsed angle is scaled by the ratio of two fixed numbers before it is stored
                 // as a float.
-                laserProp.Break_Angle = (float)(float.Parse(strValue) * EncryptedNumbers.GetDouble(37935) / EncryptedNumbers.GetDouble(37943));
+                laserProp.Break_Angle = (float)(float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture) * EncryptedNumbers.GetDouble(37935) / EncryptedNumbers.GetDouble(37943));
             }
             else if (strProp == EncryptedStrings.Get(180557))
             {
@@ -158,11 +158,11 @@ namespace ScanMaster.ViewModel.WinMarkProConverter.Variables
             }
             else if (strProp == EncryptedStrings.Get(180601))
             {
-                iCommand.ColumnSpacing = float.Parse(strValue);
+                iCommand.ColumnSpacing = float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (strProp == EncryptedStrings.Get(180628))
             {
-                iCommand.RowSpacing = float.Parse(strValue);
+                iCommand.RowSpacing = float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (strProp == EncryptedStrings.Get(180649))
             {
@@ -175,7 +175,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter.Variables
             }
             else if (strProp == EncryptedStrings.Get(180687))
             {
-                iCommand.ArrayAngle = float.Parse(strValue);
+                iCommand.ArrayAngle = float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture);
             }
         }
     }
