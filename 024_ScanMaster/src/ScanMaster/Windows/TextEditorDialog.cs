@@ -711,10 +711,10 @@ namespace ScanMaster.Windows
       // The first selected character sets the reference extension. The result is true when any
       // later selected character differs from it, and false for a selection of zero or one
       // character.
-      string fontExt = Path.GetExtension(charSettingList[selStart].FontFaceName);
-
       if (selEnd > selStart)
       {
+        string fontExt = Path.GetExtension(charSettingList[selStart].FontFaceName);
+
         for (int cnt = selStart + 1; cnt < selEnd; ++cnt)
         {
           if (Path.GetExtension(charSettingList[cnt].FontFaceName) != fontExt)
