@@ -82,9 +82,8 @@ namespace ScanMasterDesigner.Actions.GraphAction
                     else
                     {
                         // When the dialog is not accepted, ActionCompleted is raised without the
-                        // termination flag, unless the state has gone back to
-                        // AcquiringFirstCorner.
-                        if (this.state != InsertState.AcquiringFirstCorner)
+                        // termination flag, only while the state is still EditingText.
+                        if (this.state == InsertState.EditingText)
                         {
                             this.state = InsertState.Idle;
                             if (this.actionCompleted != null)
