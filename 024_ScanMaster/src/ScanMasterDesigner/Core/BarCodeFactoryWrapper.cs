@@ -86,8 +86,8 @@ namespace ScanMasterDesigner.Core
                 if (rectangularArray != null)
                 {
                     barCodeCollection.Add(rectangularArray);
-                    // Laser settings go on the array itself. In the single-shape branch nothing
-                    // here attaches them to the barcode.
+                    // Laser settings go on the array itself. In the single-shape branch they are
+                    // attached to the barcode.
                     this.SetShapeProperties(scanRuntime, laserProperties, rectangularArray);
                 }
                 else
@@ -98,6 +98,7 @@ namespace ScanMasterDesigner.Core
                     // does not parse, barcodeSettings is null and the call fails.
                     this.AssignLinearCodeDimensions(barcode, (LinearBarcodeSettings)barcodeSettings);
                     barCodeCollection.Add(barcode);
+                    this.SetShapeProperties(scanRuntime, laserProperties, barcode);
                 }
 
                 return barCodeCollection;
