@@ -145,9 +145,15 @@ namespace WinmarkProConvert.WM_Shape {
                         float firstDirectionAngle = MathUtil.GetAngleInZeroTo2PI(ixtadorPoints[0].DirectionAngleTo(ixtadorPoints[1]));
                         float rightAngle = MathUtil.GetAngleInZeroTo2PI(ixtadorPoints[2].DirectionAngleTo(ixtadorPoints[3]));
                         float gap = MathUtil.AngleDifferenceCCW(firstDirectionAngle, rightAngle);//first - right
+                        float secondDirectionAngle = MathUtil.GetAngleInZeroTo2PI(ixtadorPoints[1].DirectionAngleTo(ixtadorPoints[2]));
+                        float fourthDirectionAngle = MathUtil.GetAngleInZeroTo2PI(ixtadorPoints[3].DirectionAngleTo(ixtadorPoints[0]));
+                        float sideGap = MathUtil.AngleDifferenceCCW(secondDirectionAngle, fourthDirectionAngle);
+                        float cornerGap = MathUtil.AngleDifferenceCCW(firstDirectionAngle, secondDirectionAngle);
                         float eps = 0.01f;
                         if (MathUtil.AngleEq(gap, (float)Math.PI, eps)
-                            || MathUtil.AngleEq(gap, (float)(Math.PI * 0.5), eps)) {
+                            && MathUtil.AngleEq(sideGap, (float)Math.PI, eps)
+                            && (MathUtil.AngleEq(cornerGap, (float)(Math.PI * 0.5), eps)
+                                || MathUtil.AngleEq(cornerGap, (float)(Math.PI * 1.5), eps))) {
                             isRectangularShape = true;
                         }
                     }
