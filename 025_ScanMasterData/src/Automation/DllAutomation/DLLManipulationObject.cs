@@ -91,8 +91,8 @@ namespace ScanMaster.Data.Automation.DllAutomation
             }
         }
         /// <summary>
-        /// Path and variable name are copied; NamespaceList is assigned by reference, so the clone
-        /// shares the same collection.
+        /// Path and variable name are copied; NamespaceList is copied namespace by namespace, so the
+        /// clone has its own collection.
         /// </summary>
         public override AutomationBase Clone()
         {
@@ -100,8 +100,31 @@ namespace ScanMaster.Data.Automation.DllAutomation
             {
                 FilePath = this.FilePath,
                 variableName = this.variableName,
-                NamespaceList = this.NamespaceList
+                NamespaceList = CopyNamespaceList(this.NamespaceList)
             };
+        }
+
+        private static Collection<ClassNamespace> CopyNamespaceList(Collection<ClassNamespace> source)
+        {
+            var copy = new Collection<ClassNamespace>();
+            using (var stream = new MemoryStream())
+            {
+                var writer = new BinaryWriter(stream);
+                foreach (var nsp in source)
+                {
+                    nsp.Serialize(writer);
+                }
+                writer.Flush();
+                stream.Position = 0;
+                var reader = new BinaryReader(stream);
+                for (int i = 0; i < source.Count; i++)
+                {
+                    var nsp = new ClassNamespace();
+                    nsp.Deserialize(reader);
+                    copy.Add(nsp);
+                }
+            }
+            return copy;
         }
         #endregion Public Methods
     }
