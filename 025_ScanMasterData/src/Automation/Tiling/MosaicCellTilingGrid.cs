@@ -135,8 +135,12 @@ namespace ScanMaster.Data.Automation.Tiling
             MosaicCellTilingGrid src = source as MosaicCellTilingGrid;
             this.HalfEdgeStructure = src.HalfEdgeStructure.Clone();
             this.CellScanInfo = src.CellScanInfo.Clone();
-            // Uses the scanningOrder field, so this fails if it was set to null when a file was
+            // Uses the scanningOrder field, which is recreated if it was set to null when a file was
             // loaded.
+            if (this.scanningOrder == null)
+            {
+                this.scanningOrder = new Collection<int>();
+            }
             this.scanningOrder.Clear();
             if (src.ScanningOrder != null)
             {
@@ -208,7 +212,7 @@ namespace ScanMaster.Data.Automation.Tiling
         {
             base.Serialize(writer, serializeVersion);
             HalfEdgeStructure.Serialize(writer, serializeVersion);
-            if (ScanningOrder == null)
+            if (ScanningOrder == null || ScanningOrder.Count != HalfEdgeStructure.FaceList.Count - 1)
             {
                 writer.Write(false);
             }
