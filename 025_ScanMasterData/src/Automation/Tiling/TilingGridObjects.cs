@@ -271,15 +271,22 @@ namespace ScanMaster.Data.Automation.Tiling
                 this.MarkingHeadSelectedFaceNumberList.Add(tilingGridInfo.MarkingHeadSelectedFaceNumberList[i]);
             }
             this.IsSynchronizedWithScanImages = tilingGridInfo.IsSynchronizedWithScanImages;
-            // Cells are copied only up to this grid's existing count. Extra source cells are
-            // ignored, and extra cells already here keep their content, because the list is never
-            // cleared or resized here.
+            // Existing cells are copied in place. Extra source cells are cloned and added, and
+            // extra cells already here are removed, so the list matches the source.
             for (int i = 0; i < tilingGridInfo.TilingGridCellList.Count; i++)
             {
                 if (i < this.TilingGridCellList.Count)
                 {
                     TilingSupportiveFunctions.CopyShapeDocument(this.TilingGridCellList[i], tilingGridInfo.TilingGridCellList[i]);
                 }
+                else
+                {
+                    this.TilingGridCellList.Add(TilingSupportiveFunctions.CloneShapeDocument(tilingGridInfo.TilingGridCellList[i]));
+                }
+            }
+            while (this.TilingGridCellList.Count > tilingGridInfo.TilingGridCellList.Count)
+            {
+                this.TilingGridCellList.RemoveAt(this.TilingGridCellList.Count - 1);
             }
         }
 
@@ -853,6 +860,7 @@ namespace ScanMaster.Data.Automation.Tiling
             this.BeforeTilingFunctionName = sourceTilingAutomationObject.BeforeTilingFunctionName;
             this.AfterTilingFunctionName = sourceTilingAutomationObject.AfterTilingFunctionName;
             this.TotalPartSize = sourceTilingAutomationObject.TotalPartSize;
+            this.PartGap = sourceTilingAutomationObject.PartGap;
             this.RecalculateTilingGridNeed = sourceTilingAutomationObject.RecalculateTilingGridNeed;
             this.UpgradeGridOption = sourceTilingAutomationObject.UpgradeGridOption;
             this.IsDirectionalOptimizationApplied = sourceTilingAutomationObject.IsDirectionalOptimizationApplied;
