@@ -58,18 +58,20 @@ namespace ScanMaster.Data.LILO
                 IxtadorPoint leadInStartPoint = null;
                 IxtadorPoint leadOutStartPoint = null;
                 PathParameter leadExtentIndexPoint = PathUtil.FindParameterOfPointOnPath(leadExtentPoint, path);
+                float leadExtentParameterValue = (float)leadExtentIndexPoint.Value;
+                FindCorrectParametricValue(path, leadExtentIndexPoint.SubpathIndex, ref leadExtentParameterValue);
                 if (extentPointIsLeadInStartPoint)
                 {
                     leadInStartPoint = leadExtentPoint.Clone();
                     // The picked point is the lead-in start, so the lead-out is found the full
                     // overlap distance further along the path.
-                    result = CalculateLeadOutPoint(path, shapeLILOProperties, leadExtentPoint, overlapDistance, leadExtentIndexPoint.SubpathIndex, leadExtentIndexPoint.Segment, (float)leadExtentIndexPoint.Value, leadExtentIndexPoint.PositiveSweep, out leadOutStartPoint);
+                    result = CalculateLeadOutPoint(path, shapeLILOProperties, leadExtentPoint, overlapDistance, leadExtentIndexPoint.SubpathIndex, leadExtentIndexPoint.Segment, leadExtentParameterValue, leadExtentIndexPoint.PositiveSweep, out leadOutStartPoint);
 
                 }
                 else
                 {
                     leadOutStartPoint = leadExtentPoint.Clone();
-                    result = CalculateLeadInPoint(path, shapeLILOProperties, leadExtentPoint, overlapDistance, leadExtentIndexPoint.SubpathIndex, leadExtentIndexPoint.Segment, (float)leadExtentIndexPoint.Value, leadExtentIndexPoint.PositiveSweep, out leadInStartPoint);
+                    result = CalculateLeadInPoint(path, shapeLILOProperties, leadExtentPoint, overlapDistance, leadExtentIndexPoint.SubpathIndex, leadExtentIndexPoint.Segment, leadExtentParameterValue, leadExtentIndexPoint.PositiveSweep, out leadInStartPoint);
                 }
 
                 //find correct lead in/out
@@ -393,9 +395,10 @@ namespace ScanMaster.Data.LILO
                 //now Lead In and Lead Out start/end points are calculated
                 if (leadInEnd != null && leadOutEnd != null)
                 {
-                    result = true;
+                    var previousResultData = shapeLILOProperties.ResultLeadInOutData;
                     //to find lilo info on cut-away
                     ApplyLILOAfterTrim(path, shapeLILOProperties, shapeDocumentShapes, leadInEnd, leadOutEnd, exterior);
+                    result = !object.ReferenceEquals(previousResultData, shapeLILOProperties.ResultLeadInOutData);
                 }
             }
             else if (shapeLILOProperties.UserInputData.LeadInOutData.ShapeType == LILOType.Arc)
@@ -481,7 +484,6 @@ namespace ScanMaster.Data.LILO
                 // otherwise always meet it there. Intersections at t≈1 are also ignored, so an end
                 // that just touches the curve is kept.
                 const float EPSILON = (float)0.0001;
-                minimumDistance = 1.0f;
                 if (distance >= EPSILON && distance <= 1.0f - EPSILON)
                 {
                     if (distance < minimumDistance)
