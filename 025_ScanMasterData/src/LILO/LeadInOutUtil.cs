@@ -511,10 +511,10 @@ namespace ScanMaster.Data.LILO
                 IxtadorPolyline polyline = (IxtadorPolyline)shape;
                 PolylineParameter polylineParameter = PolylineUtil.FindPolylineParameterOfProjectedPointOnPolyline( polyline, leadExtentPoint );
                 // These are provisional values. The overlap branch of the callee overwrites them
-                // with exact parameters. The 0.5 stays only when there is no overlap.
-                shapeLILOProperties.StartParameter.ParameterValue = 0.5f;
+                // with exact parameters. They stay only when there is no overlap.
+                shapeLILOProperties.StartParameter.ParameterValue = (float)polylineParameter.T;
                 shapeLILOProperties.StartParameter.SegmentIndex = polylineParameter.Segment;
-                shapeLILOProperties.EndParameter.ParameterValue = 0.5f;
+                shapeLILOProperties.EndParameter.ParameterValue = (float)polylineParameter.T;
                 shapeLILOProperties.EndParameter.SegmentIndex = polylineParameter.Segment;
                 leadInOutCalculated = CalculateLeadInOutOfPolyline( polyline, shapeLILOProperties, leadExtentPoint, overlapDistance, extentPointIsLeadInStartPoint, polylineParameter.Segment, shapeDocumentShapes, exterior );
             }
@@ -1173,8 +1173,13 @@ namespace ScanMaster.Data.LILO
                     if ( isLineCalculated )
                     {
                         // The existing result is updated in place, so its other end stays as it
-                        // was. The cast assumes the stored result is already line info.
-                        LILOLineInfo linfo = (LILOLineInfo)shapeLILOProperties.ResultLeadInOutData;
+                        // was. A missing or non-line result is replaced by fresh line info.
+                        LILOLineInfo linfo = shapeLILOProperties.ResultLeadInOutData as LILOLineInfo;
+                        if ( linfo == null )
+                        {
+                            linfo = new LILOLineInfo();
+                            shapeLILOProperties.ResultLeadInOutData = linfo;
+                        }
                         linfo.StartLILOLength = leadOne.DistanceTo( leadInStart );
                         int tmp = leadInIndex + 1;
                         if ( tmp == polyline.Vertices.Count ) tmp = 0;
@@ -1233,7 +1238,12 @@ namespace ScanMaster.Data.LILO
                     }
                     if ( isLineCalculated )
                     {
-                        LILOLineInfo linfo = (LILOLineInfo)shapeLILOProperties.ResultLeadInOutData;
+                        LILOLineInfo linfo = shapeLILOProperties.ResultLeadInOutData as LILOLineInfo;
+                        if ( linfo == null )
+                        {
+                            linfo = new LILOLineInfo();
+                            shapeLILOProperties.ResultLeadInOutData = linfo;
+                        }
                         linfo.EndLILOLength = leadTwo.DistanceTo( leadOutStart );
                         // The same vertex is read again uncloned. Only its position matters for
                         // the angle.
@@ -1941,7 +1951,7 @@ namespace ScanMaster.Data.LILO
         {
             List<IxtadorShape> createdShapeList = new List<IxtadorShape>();
             IxtadorPolyline shapePolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
-            if (polylineLILOProperties != null && polyline.Closed)
+            if (polylineLILOProperties != null && polyline.Closed && polylineLILOProperties.ResultLeadInOutData != null)
             {
                 List<IxtadorPoint> polylineVertexts = polyline.Vertices;
 
