@@ -505,7 +505,7 @@ namespace ScanMaster.Data.Laser
             bool isValidFileType = false;
 
             //read first line and check if it fits xml format
-            var xmlFirstLine = File.ReadLines(fileName).First();
+            var xmlFirstLine = File.ReadLines(fileName).FirstOrDefault();
             if (!string.IsNullOrEmpty(xmlFirstLine))
             {
                 //trim out empty characters from start of line
@@ -692,7 +692,7 @@ namespace ScanMaster.Data.Laser
 
                 // Write the attribute.
                 profileWriter.WriteStartAttribute("Version");
-                profileWriter.WriteValue(Version.ToString("f3", CultureInfo.InvariantCulture));
+                profileWriter.WriteValue(LatestVersion.ToString("f3", CultureInfo.InvariantCulture));
                 profileWriter.WriteEndAttribute();
 
                 profileWriter.WriteElementString(nameof(DistanceUnitName), DistanceUnitName);
