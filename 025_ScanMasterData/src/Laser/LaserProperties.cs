@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -683,8 +684,8 @@ namespace ScanMaster.Data.Laser
             this.laserVariableService = source.laserVariableService;
             this.laserVariable = source.laserVariable;
             this.variableName = source.variableName;
-            // The unresolved flag is copied only when variableName is empty.
-            if (source.laserVariableReferenceNotUpdated && string.IsNullOrEmpty(variableName))
+            // The unresolved flag is copied only when variableName is not empty.
+            if (source.laserVariableReferenceNotUpdated && !string.IsNullOrEmpty(variableName))
             {
                 this.laserVariableReferenceNotUpdated = true;
             }
@@ -993,9 +994,8 @@ namespace ScanMaster.Data.Laser
                                 writer.WriteValue(circularWobblePattern.Thickness);
                             }
                             writer.WriteEndElement();
-                            // Period is written under its own element name. XmlDeserialize only
-                            // reads "OverlapPercentage" inside a circular pattern, so the period
-                            // does not come back on load.
+                            // Period is written under its own element name, which
+                            // XmlDeserialize reads back for constant-period patterns.
                             writer.WriteStartElement("Period");
                             {
                                 writer.WriteValue(((ConstantPeriodCircularWobblePattern)circularWobblePattern).Period);
@@ -1080,28 +1080,28 @@ namespace ScanMaster.Data.Laser
                         writer.WriteEndElement();
                         writer.WriteStartElement("XBuffer");
                         {
-                            // The arrays are written as comma-joined text using the current
-                            // culture. XmlDeserialize splits on commas, so values formatted with a
-                            // comma decimal separator would split incorrectly.
-                            var stringValues = string.Join(",", customWobblePattern.X);
+                            // The arrays are written as comma-joined text using the invariant
+                            // culture. XmlDeserialize splits on commas and parses with the same
+                            // culture.
+                            var stringValues = string.Join(",", customWobblePattern.X.Select(v => v.ToString(CultureInfo.InvariantCulture)));
                             writer.WriteValue(stringValues);
                         }
                         writer.WriteEndElement();
                         writer.WriteStartElement("YBuffer");
                         {
-                            var stringValues = string.Join(",", customWobblePattern.Y);
+                            var stringValues = string.Join(",", customWobblePattern.Y.Select(v => v.ToString(CultureInfo.InvariantCulture)));
                             writer.WriteValue(stringValues);
                         }
                         writer.WriteEndElement();
                         writer.WriteStartElement("CPointXVals");
                         {
-                            var stringValues = string.Join(",", customWobblePattern.CPointXVals);
+                            var stringValues = string.Join(",", customWobblePattern.CPointXVals.Select(v => v.ToString(CultureInfo.InvariantCulture)));
                             writer.WriteValue(stringValues);
                         }
                         writer.WriteEndElement();
                         writer.WriteStartElement("CPointYVals");
                         {
-                            var stringValues = string.Join(",", customWobblePattern.CPointYVals);
+                            var stringValues = string.Join(",", customWobblePattern.CPointYVals.Select(v => v.ToString(CultureInfo.InvariantCulture)));
                             writer.WriteValue(stringValues);
                         }
                         writer.WriteEndElement();
@@ -1328,9 +1328,9 @@ namespace ScanMaster.Data.Laser
             {
                 if (reader.NodeType == System.Xml.XmlNodeType.Element && reader.Name == "LaserProperties")
                 {
-                    while (reader.Read())
+                    while (!reader.EOF && !(reader.NodeType == System.Xml.XmlNodeType.EndElement && reader.Name == "LaserProperties"))
                     {
-                        switch (reader.Name)
+                        switch (reader.NodeType == System.Xml.XmlNodeType.Element ? reader.Name : string.Empty)
                         {
                             // Only a "Version" element is matched here. XmlSerialize writes the
                             // version as an attribute, so this case does not pick it up.
@@ -1453,15 +1453,16 @@ namespace ScanMaster.Data.Laser
                                     string wobbleType = string.Empty;
                                     float thickness = 0.0f;
                                     float overlapPercentage = 0.0f;
+                                    float period = 0.0f;
                                     // distanceUnitName is reset for each pattern, so one pattern's
                                     // unit does not carry over to the next.
                                     distanceUnitName = string.Empty;
-                                    // This inner loop reads until the reader reaches the end of
-                                    // the input. Any elements that come after the pattern are
-                                    // consumed here and not seen by the outer switch.
-                                    while (reader.Read())
+                                    // This inner loop reads until the end of the pattern element,
+                                    // so elements that come after the pattern are left for the
+                                    // outer switch.
+                                    while (!reader.EOF && !(reader.NodeType == System.Xml.XmlNodeType.EndElement && reader.Name == "CircularWobblePatern"))
                                     {
-                                        switch (reader.Name)
+                                        switch (reader.NodeType == System.Xml.XmlNodeType.Element ? reader.Name : string.Empty)
                                         {
                                             case "Type":
                                                 wobbleType = reader.ReadElementContentAsString();
@@ -1477,6 +1478,14 @@ namespace ScanMaster.Data.Laser
 
                                             case "DistanceUnitName":
                                                 distanceUnitName = reader.ReadElementContentAsString();
+                                                break;
+
+                                            case "Period":
+                                                period = reader.ReadElementContentAsFloat();
+                                                break;
+
+                                            default:
+                                                reader.Read();
                                                 break;
                                         }
                                     }
@@ -1502,10 +1511,9 @@ namespace ScanMaster.Data.Laser
                                     }
                                     else if (wobbleType == "constantperiod")
                                     {
-                                        // The overlap value is passed to the constant-period
-                                        // constructor in the position where a period would be
-                                        // expected.
-                                        WobblePattern = new ConstantPeriodCircularWobblePattern(thickness, overlapPercentage);
+                                        // The period is passed to the constant-period
+                                        // constructor as its second argument.
+                                        WobblePattern = new ConstantPeriodCircularWobblePattern(thickness, period);
                                         if (distanceUnitName != string.Empty)
                                         {
                                             ((ConstantPeriodCircularWobblePattern)WobblePattern).DistanceUnitName = distanceUnitName;
@@ -1522,9 +1530,9 @@ namespace ScanMaster.Data.Laser
                                     float yFreq = 0.0f;
                                     float xPhase = 0.0f;
                                     distanceUnitName = string.Empty;
-                                    while (reader.Read())
+                                    while (!reader.EOF && !(reader.NodeType == System.Xml.XmlNodeType.EndElement && reader.Name == "LissajousWobblePatern"))
                                     {
-                                        switch (reader.Name)
+                                        switch (reader.NodeType == System.Xml.XmlNodeType.Element ? reader.Name : string.Empty)
                                         {
                                             case "XWidth":
                                                 xWidth = reader.ReadElementContentAsFloat();
@@ -1546,6 +1554,10 @@ namespace ScanMaster.Data.Laser
                                                 break;
                                             case "DistanceUnitName":
                                                 distanceUnitName = reader.ReadElementContentAsString();
+                                                break;
+
+                                            default:
+                                                reader.Read();
                                                 break;
                                         }
                                     }
@@ -1570,9 +1582,9 @@ namespace ScanMaster.Data.Laser
                                     // are missing, as they are in XML written before they existed.
                                     double[] cPointXVals = new double[2];
                                     double[] cPointYVals = new double[2];
-                                    while (reader.Read())
+                                    while (!reader.EOF && !(reader.NodeType == System.Xml.XmlNodeType.EndElement && reader.Name == "CustomWobblePattern"))
                                     {
-                                        switch (reader.Name)
+                                        switch (reader.NodeType == System.Xml.XmlNodeType.Element ? reader.Name : string.Empty)
                                         {
                                             case "XFrequency":
                                                 xFreq = reader.ReadElementContentAsFloat();
@@ -1583,21 +1595,25 @@ namespace ScanMaster.Data.Laser
                                                 break;
 
                                             case "XBuffer":
-                                                // Convert.ToSingle uses the current culture. An
+                                                // Convert.ToSingle uses the invariant culture. An
                                                 // empty element would throw a FormatException.
-                                                xBuffer = reader.ReadElementContentAsString().Split(',').Select(r => Convert.ToSingle(r)).ToArray();
+                                                xBuffer = reader.ReadElementContentAsString().Split(',').Select(r => Convert.ToSingle(r, CultureInfo.InvariantCulture)).ToArray();
                                                 break;
 
                                             case "YBuffer":
-                                                yBuffer = reader.ReadElementContentAsString().Split(',').Select(r => Convert.ToSingle(r)).ToArray();
+                                                yBuffer = reader.ReadElementContentAsString().Split(',').Select(r => Convert.ToSingle(r, CultureInfo.InvariantCulture)).ToArray();
                                                 break;
 
                                             case "CPointXVals":
-                                                cPointXVals = reader.ReadElementContentAsString().Split(',').Select(r => Convert.ToDouble(r)).ToArray();
+                                                cPointXVals = reader.ReadElementContentAsString().Split(',').Select(r => Convert.ToDouble(r, CultureInfo.InvariantCulture)).ToArray();
                                                 break;
 
                                             case "CPointYVals":
-                                                cPointYVals = reader.ReadElementContentAsString().Split(',').Select(r => Convert.ToDouble(r)).ToArray();
+                                                cPointYVals = reader.ReadElementContentAsString().Split(',').Select(r => Convert.ToDouble(r, CultureInfo.InvariantCulture)).ToArray();
+                                                break;
+
+                                            default:
+                                                reader.Read();
                                                 break;
                                         }
                                     }
@@ -1611,8 +1627,13 @@ namespace ScanMaster.Data.Laser
                                     customWobblePattern.CPointYVals = cPointYVals;
                                 }
                                 break;
+
+                            default:
+                                reader.Read();
+                                break;
                         }
                     }
+                    return;
                 }
             }
         }
