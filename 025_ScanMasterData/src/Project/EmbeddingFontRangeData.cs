@@ -516,18 +516,20 @@ namespace ScanMaster.Data.Project
                         //Locate the appropriate range.
                         for (int j = 0; j < embeddingUnicodeSubRangeList.Count; j++)
                         {
-                            // Standard entries are matched by their stored name, not by position,
-                            // so a saved entry restores only the entry whose name compares equal.
+                            // Standard entries are matched by their stored name or by their bounds,
+                            // not by position, so a saved entry restores only the entry it matches.
                             // Its start and end overwrite that entry's bounds, so a loaded project
                             // can widen or narrow a standard block.
-                            if (embeddingUnicodeSubRangeList[j].UnicodeSubRangeName == tempRange.UnicodeSubRangeName)
+                            if (embeddingUnicodeSubRangeList[j].UnicodeSubRangeName == tempRange.UnicodeSubRangeName ||
+                                (!embeddingUnicodeSubRangeList[j].CustomRange &&
+                                 embeddingUnicodeSubRangeList[j].ValueIsMySet(tempRange.UnicodeRange.StartingCharacter, tempRange.UnicodeRange.EndingCharacter)))
                             {
                                 //we found the range, set it's range information
                                 embeddingUnicodeSubRangeList[j].UnicodeRange.StartingCharacter = tempRange.UnicodeRange.StartingCharacter;
                                 embeddingUnicodeSubRangeList[j].UnicodeRange.EndingCharacter = tempRange.UnicodeRange.EndingCharacter;
                                 //Set the selection to on for this element.
                                 embeddingUnicodeSubRangeList[j].Selected = true;
-                                // Only the first entry with a matching name is updated.
+                                // Only the first matching entry is updated.
                                 break;
                             }
                         }
