@@ -98,8 +98,7 @@ namespace ScanMaster.Data.Shapes
 		/// <summary>
 		/// Rebuilds the offset and clipped lists lazily, only after InvalidateResultedData. The
 		/// flag is cleared first, so a throw part-way leaves stale results that are not retried.
-		/// OriginalShape must be non-null here: unlike the offset step, the original is cloned
-		/// unconditionally.
+		/// Without an OriginalShape, both result lists are left empty.
 		/// </summary>
 		private void UpdateResultedData()
 		{
@@ -171,12 +170,15 @@ namespace ScanMaster.Data.Shapes
 				resultedCutterShapeList.AddRange(updatedResultedCutterShape);
 
 				resultedOriginalShapeList.Clear();
-				resultedOriginalShapeList.Add(originalShape.Clone());
+				if (originalShape != null)
+				{
+					resultedOriginalShapeList.Add(originalShape.Clone());
+				}
 
 
 				// With no boundary points, the results are the unclipped offset and a clone of the
 				// original. Otherwise both are replaced by their parts inside the rectangle.
-				if (clippingBoundaryPointList.Count > 0)
+				if (clippingBoundaryPointList.Count > 0 && originalShape != null)
 				{
 					List<IxtadorShape> updatedResultedOriginalShape = FindIntersection(originalShape, clippingBoundaryPointList);
 
@@ -282,9 +284,8 @@ namespace ScanMaster.Data.Shapes
 			IntersectionUtil.FindLineIntersectionsWithPolyline(lineEquation, polyline, false, tempIntersectionList);
 			AddIntersectionsIfInRange(polyline, tempIntersectionList, intersectionList, clippingRect[2], clippingRect[0]);
 
-			// Orders hits by segment index. Within a segment, the order of two hits is left to how
-			// the comparer treats equal segments; T is not compared.
-			intersectionList.Sort((PolylineParameter a, PolylineParameter b) => (a.Segment < b.Segment) ? -1 : (a.Segment != b.Segment ? (1) : ((!MathUtil.DoubleEq(a.Segment, b.Segment, tolerance)) ? (1) : (-1))));
+			// Orders hits by segment index. Within a segment, hits are ordered by T.
+			intersectionList.Sort((PolylineParameter a, PolylineParameter b) => (a.Segment < b.Segment) ? -1 : (a.Segment > b.Segment ? 1 : a.T.CompareTo(b.T)));
 
 			int indexOfIntersectionListToStart = 0;
 
@@ -1332,6 +1333,7 @@ namespace ScanMaster.Data.Shapes
 		public void RemoveClippingBoundary()
 		{
 			clippingBoundaryPointList.Clear();
+			InvalidateResultedData();
 		}
 
 		private static float tolerance;
