@@ -161,8 +161,10 @@ namespace ScanMaster.Data.Shapes
             cbnLowerLeft = new IxtadorPoint();
             cbnUpperRight = new IxtadorPoint();
 
-            cbnLowerLeft.Copy(drill.CbnLowerLeftCorner.ToIxtadorPoint());
-            cbnUpperRight.Copy(drill.CbnUpperRightCorner.ToIxtadorPoint());
+            if (drill.cbnLowerLeft != null)
+                cbnLowerLeft.Copy(drill.CbnLowerLeftCorner.ToIxtadorPoint());
+            if (drill.cbnUpperRight != null)
+                cbnUpperRight.Copy(drill.CbnUpperRightCorner.ToIxtadorPoint());
             SetLocation(drill.Location);
 
             FlippedHorizontally = drill.FlippedHorizontally;
@@ -175,8 +177,8 @@ namespace ScanMaster.Data.Shapes
             this.UsePassRecipesOfDrllRecipe = drill.UsePassRecipesOfDrllRecipe;
 
             //保存drill recipe
-            this.DrillRecipeOfUseRecipeMode = drill.DrillRecipeOfUseRecipeMode.Clone();
-            this.DrillRecipeOfManualMode = drill.DrillRecipeOfManualMode.Clone();
+            this.DrillRecipeOfUseRecipeMode = drill.DrillRecipeOfUseRecipeMode == null ? null : drill.DrillRecipeOfUseRecipeMode.Clone();
+            this.DrillRecipeOfManualMode = drill.DrillRecipeOfManualMode == null ? null : drill.DrillRecipeOfManualMode.Clone();
         }
 
         public void AddPoint(IxtadorPoint point)
