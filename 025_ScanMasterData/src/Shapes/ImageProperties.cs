@@ -513,10 +513,10 @@ namespace ScanMaster.Data.Shapes {
 			OutputImageColorDepth = source.OutputImageColorDepth;
 			AdjustPercPixelAlignment = source.AdjustPercPixelAlignment;
 
-			// The profile is attached last, because passing null calls RemoveRasterProfile. That
-			// first applies the current profile to the values just copied and then clears
-			// RasterProfileName.
-			SetRasterProfile(source.rasterParameters);
+			// The profile reference and its name are taken from the source as they are, so the
+			// values just copied are kept and no profile of this object is applied over them.
+			rasterParameters		= source.rasterParameters;
+			RasterProfileName		= source.RasterProfileName;
 		} // Copy
 
 		object ICloneable.Clone() {
