@@ -161,8 +161,10 @@ namespace ScanMaster.Data.Shapes {
     /// </summary>
     public override void RenewShapeId() {
 			base.RenewShapeId();
-			// This throws when OriginalShape is null.
-			originalShape.RenewShapeId();
+			// Nothing more to renew when OriginalShape is null.
+			if (null != originalShape) {
+				originalShape.RenewShapeId();
+			}
 		}
 
     /// <summary>
@@ -194,10 +196,11 @@ namespace ScanMaster.Data.Shapes {
 				leadInOutProperties.Copy(sourceLILO.LeadInOutProperties);
 			}
 			
-			// The source getters regenerate the results first. This throws if the source has no
-			// OriginalShape and a result is null.
-			resultedLeadInShape = sourceLILO.ResultedLeadInShape.Clone();
-			resultedLeadOutShape = sourceLILO.ResultedLeadOutShape.Clone();
+			// The source getters regenerate the results first. A null result is copied as null.
+			IxtadorShape sourceLeadIn = sourceLILO.ResultedLeadInShape;
+			IxtadorShape sourceLeadOut = sourceLILO.ResultedLeadOutShape;
+			resultedLeadInShape = (null != sourceLeadIn) ? sourceLeadIn.Clone() : null;
+			resultedLeadOutShape = (null != sourceLeadOut) ? sourceLeadOut.Clone() : null;
 		} // CopyShape
 
     /// <summary>
