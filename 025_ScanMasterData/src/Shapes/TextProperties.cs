@@ -318,11 +318,11 @@ namespace ScanMaster.Data.Shapes
             FontName = SerializeHelper.DeserializeStringAsBytes(reader);
             HorizontalCharacterGap = reader.ReadSingle();
             Embed = reader.ReadBoolean();
-            // Items are read only when Embed is true. With Embed false and a nonzero count, those
-            // ints stay in the stream and every later field would be misread.
+            // Items are read whenever the count is nonzero, whatever Embed holds, so that every
+            // later field stays aligned with what the writer stored.
             embedList = null;
             int num = reader.ReadInt32();
-            if (Embed && num > 0)
+            if (num > 0)
             {
                 embedList = new int[num];
                 for (int i = 0; i < num; i++)
