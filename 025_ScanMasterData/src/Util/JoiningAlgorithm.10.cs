@@ -245,9 +245,9 @@ namespace ScanMaster.Data.Util
                                 point.Y = (float)(y1 + minorLength1 * Math.Sin(theta2));
 
 
-                                // The sign of the first term differs from the matching expression
-                                // used for theta above.
-                                cosP = ((majorLength2 * sinOfAxisAngle2 * (k + majorLength1 * Math.Cos(theta2))) + (majorLength2 * cosOfAxisAngle2 * (l + minorLength1 * Math.Sin(theta2)))) / (minorLength2 * majorLength2 * (Math.Pow(sinOfAxisAngle2, 2) + Math.Pow(cosOfAxisAngle2, 2)));
+                                // The same expressions as used for theta above, evaluated
+                                // at theta2.
+                                cosP = ((-majorLength2 * sinOfAxisAngle2 * (k + majorLength1 * Math.Cos(theta2))) + (majorLength2 * cosOfAxisAngle2 * (l + minorLength1 * Math.Sin(theta2)))) / (minorLength2 * majorLength2 * (Math.Pow(sinOfAxisAngle2, 2) + Math.Pow(cosOfAxisAngle2, 2)));
                                 sinQ = ((minorLength2 * cosOfAxisAngle2 * (k + majorLength1 * Math.Cos(theta2))) + (minorLength2 * sinOfAxisAngle2 * (l + minorLength1 * Math.Sin(theta2)))) / (minorLength2 * majorLength2 * (Math.Pow(sinOfAxisAngle2, 2) + Math.Pow(cosOfAxisAngle2, 2)));
 
                                 compare.X = (float)(x2 + majorLength2 * cosOfAxisAngle2 * sinQ - minorLength2 * sinOfAxisAngle2 * cosP);
