@@ -87,9 +87,9 @@ namespace ScanMaster.Data.Util
                     // now starts where the path ends and the gap is closed.
                     bezierPath.ControlPoints[0].Copy(point);
                     newPath.SubpathList[0].SetShape(bezierPath);
-                    // No Closed flag is set in this branch. Only the start point moves to match
-                    // the shifted control point.
+                    // The start point moves to match the shifted control point.
                     newPath.StartPointOfPath = point.Clone();
+                    newPath.Closed = true;
                 }
             }
             else if (subPathList[subPathList.Count - 1].SubpathType == SubpathType.BezierPath)
@@ -103,6 +103,7 @@ namespace ScanMaster.Data.Util
                     // gap from the tail end.
                     bezierPath.ControlPoints[bezierPath.ControlPoints.Count - 1].Copy(path.StartPointOfPath);
                     newPath.SubpathList[newPath.SubpathList.Count - 1].SetShape(bezierPath);
+                    newPath.Closed = true;
                 }
             }
 
