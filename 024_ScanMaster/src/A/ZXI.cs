@@ -45,6 +45,8 @@ namespace A
 
             this._errorFontList = new List<string>();
 
+            this._previousSizeErroredFontName = null;
+
             try
             {
                 var textShape = this.makeTextShape(text);
