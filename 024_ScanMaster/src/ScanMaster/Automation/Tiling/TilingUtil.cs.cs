@@ -138,6 +138,14 @@ namespace ScanMaster.Automation.Tiling
                     // The sorted list holds clones, so the points read back below are copies of
                     // the transformed dots.
                     IList<IxtadorShape> sortedShapes = SortShapesByClosestPath(dotShapes, preserveGroups);
+                    if (matrix.IsInvertible)
+                    {
+                        matrix.Invert();
+                    }
+                    else
+                    {
+                        matrix.Reset();
+                    }
                     drillShape.DrillPointList.Clear();
                     using (sortedEnumerator = sortedShapes.GetEnumerator())
                     {
@@ -146,7 +154,9 @@ namespace ScanMaster.Automation.Tiling
                             sortedDot = (IxtadorDot)sortedEnumerator.Current;
                             if (sortedDot != null)
                             {
-                                drillShape.AddPoint(new IxtadorPoint(sortedDot.X, sortedDot.Y, sortedDot.Z));
+                                System.Drawing.PointF[] rawPoint = new System.Drawing.PointF[] { new System.Drawing.PointF((float)sortedDot.X, (float)sortedDot.Y) };
+                                matrix.TransformPoints(rawPoint);
+                                drillShape.AddPoint(new IxtadorPoint(rawPoint[0].X, rawPoint[0].Y, sortedDot.Z));
                             }
                         }
                     }
