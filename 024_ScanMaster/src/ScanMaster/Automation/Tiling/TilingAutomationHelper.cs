@@ -1545,12 +1545,17 @@ namespace ScanMaster.Automation.Tiling
 		private static SectionResult SectionShapeKeepingStartVertex(IxtadorShape shape, LaserProperties laserProperties, float overlappingLength, SectionGenerator generator, HalfEdgeStructure halfEdgeStructure, float scale)
 		{
 			string startVertexPropertyName = StringTable.Get(81823);
-			int startVertex = shape.Extender.GetProperty<int>(startVertexPropertyName);
+			bool hasStartVertex = shape.Extender != null && shape.Extender.IsPropertyRegistered(startVertexPropertyName);
+			int startVertex = 0;
+			if (hasStartVertex)
+			{
+				startVertex = shape.Extender.GetProperty<int>(startVertexPropertyName);
+			}
 			shape = ScaleShape(shape, scale);
 			SectionResult sectionResult = generator.Section(halfEdgeStructure, shape, overlappingLength);
 			foreach (IxtadorShape ixtadorShape in CollectSectionShapes(sectionResult))
 			{
-				if (ixtadorShape.ShapeType == IxtadorShapeType.Polyline)
+				if (hasStartVertex && ixtadorShape.ShapeType == IxtadorShapeType.Polyline)
 				{
 					PropertiesUtil.AddOrReplaceProperty(ixtadorShape, startVertexPropertyName, startVertex);
 				}
@@ -2352,11 +2357,13 @@ namespace ScanMaster.Automation.Tiling
 						{
 							scanDocument = scanningService.CreateScanDocument(device, deviceLockInfo, DistanceUnit.Centimeter, false);
 						}
-						catch (DeviceNotFoundException)
+						catch (DeviceNotFoundException ex0)
 						{
+							Console.WriteLine("Device Not Found: " + ex0.Message);
 						}
-						catch (DeviceAlreadyInUseException)
+						catch (DeviceAlreadyInUseException ex1)
 						{
+							Console.WriteLine("Device Already In Use: " + ex1.Message);
 						}
 						if (scanDocument == null)
 						{
