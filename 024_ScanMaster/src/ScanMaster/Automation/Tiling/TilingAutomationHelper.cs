@@ -216,8 +216,8 @@ namespace ScanMaster.Automation.Tiling
 			foreach (DrillPoint drillPoint in list)
 			{
 				IxtadorDot ixtadorDot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
-				float x = m11 * drillPoint.X + m12 * drillPoint.Y + offsetX;
-				float y = m21 * drillPoint.X + m22 * drillPoint.Y + offsetY;
+				float x = m11 * drillPoint.X + m21 * drillPoint.Y + offsetX;
+				float y = m12 * drillPoint.X + m22 * drillPoint.Y + offsetY;
 				ixtadorDot.X = x;
 				ixtadorDot.Y = y;
 				ixtadorDot.Z = drillPoint.Z;
@@ -244,8 +244,8 @@ namespace ScanMaster.Automation.Tiling
 			foreach (DrillPoint drillPoint in list)
 			{
 				IxtadorDot ixtadorDot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
-				float x = m11 * drillPoint.X + m12 * drillPoint.Y + offsetX;
-				float y = m21 * drillPoint.X + m22 * drillPoint.Y + offsetY;
+				float x = m11 * drillPoint.X + m21 * drillPoint.Y + offsetX;
+				float y = m12 * drillPoint.X + m22 * drillPoint.Y + offsetY;
 				ixtadorDot.X = x;
 				ixtadorDot.Y = y;
 				ixtadorDot.Z = drillPoint.Z;
