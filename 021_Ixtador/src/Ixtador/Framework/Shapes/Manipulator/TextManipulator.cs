@@ -621,8 +621,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 		public float ShortestDistanceFromPoint(IxtadorShape shape, IxtadorPoint point)
 		{
 			IxtadorText thisText = (IxtadorText)shape;
-			// Starts at LargeValue, so a point with no projection onto any segment and no box
-			// points gives the square root of LargeValue.
+			// Starts at LargeValue; the first segment or box point measured below replaces it.
 			float minSQDst = Constants.LargeValue;
 			float minDst = Constants.DefaultDifferenceFromZero;
 			Matrix transform = TextTransform(thisText);
@@ -641,22 +640,24 @@ namespace Ixtador.Framework.Shapes.Manipulator
 					float x0 = point.X - x1;
 					float y0 = point.Y - y1;
 					float temp = x2 * x0 + y2 * y0;
-					// Only a point whose projection lands strictly between the segment ends
-					// counts; near the ends, the box points below cover the distance.
+					// u is kept inside [0, 1]; a point whose projection falls beyond an end is
+					// measured against that end point.
+					float u = 0.0f;
 					if (temp > 0.0f)
 					{
 						float squareLength = x2 * x2 + y2 * y2;
+						u = 1.0f;
 						if (squareLength > temp)
 						{
 							// u is the fraction along the segment; for example, temp 3 over
 							// squared length 12 gives 0.25.
-							float u = (float)(temp / squareLength);
-							float length = (u * x2 + x1 - point.X) * (u * x2 + x1 - point.X) + (u * y2 + y1 - point.Y) * (u * y2 + y1 - point.Y);
-							if (minSQDst > length)
-							{
-								minSQDst = length;
-							}
+							u = (float)(temp / squareLength);
 						}
+					}
+					float length = (u * x2 + x1 - point.X) * (u * x2 + x1 - point.X) + (u * y2 + y1 - point.Y) * (u * y2 + y1 - point.Y);
+					if (minSQDst > length)
+					{
+						minSQDst = length;
 					}
 				}
 				CommonOperation.ScopeLock();
