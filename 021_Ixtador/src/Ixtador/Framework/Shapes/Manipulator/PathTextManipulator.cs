@@ -500,29 +500,31 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     float num7 = point.X - num3;
                     float num8 = point.Y - num4;
                     // The dot product of the segment direction with the vector to the point gives
-                    // where the point projects onto the segment. Only projections strictly between
-                    // the two ends are kept; points that project before the start or past the end
-                    // are skipped rather than measured to an end point.
+                    // where the point projects onto the segment. The ratio is kept inside [0, 1],
+                    // so points that project before the start or past the end are measured to
+                    // that end point.
                     float num9 = num5 * num7 + num6 * num8;
+                    float num11 = 0f;
                     if (num9 > 0f)
                     {
                         float num10 = num5 * num5 + num6 * num6;
+                        num11 = 1f;
                         if (num10 > num9)
                         {
                             // The ratio places the foot of the perpendicular along the segment.
                             // For a segment from (0,0) to (4,0) and point (1,3), the dot product
                             // is 4 and the squared length 16, so the ratio is 0.25, the foot is
                             // (1,0) and the squared distance 9.
-                            float num11 = num9 / num10;
-                            // Squared distances are compared throughout and the square root is
-                            // taken once at the end, which keeps the order the same and saves a
-                            // root per segment.
-                            float num12 = (num11 * num5 + num3 - point.X) * (num11 * num5 + num3 - point.X) + (num11 * num6 + num4 - point.Y) * (num11 * num6 + num4 - point.Y);
-                            if (num > num12)
-                            {
-                                num = num12;
-                            }
+                            num11 = num9 / num10;
                         }
+                    }
+                    // Squared distances are compared throughout and the square root is
+                    // taken once at the end, which keeps the order the same and saves a
+                    // root per segment.
+                    float num12 = (num11 * num5 + num3 - point.X) * (num11 * num5 + num3 - point.X) + (num11 * num6 + num4 - point.Y) * (num11 * num6 + num4 - point.Y);
+                    if (num > num12)
+                    {
+                        num = num12;
                     }
                 }
                 for (int j = 0; j < limbo_points.Length; j++)
@@ -535,8 +537,6 @@ namespace Ixtador.Framework.Shapes.Manipulator
                         num = num13;
                     }
                 }
-                // If no segment projects inside and there are no limbo points, the minimum is
-                // still 65535 squared, so this returns 65535.
                 num2 = (float)System.Math.Sqrt(num);
             }
             return num2;
