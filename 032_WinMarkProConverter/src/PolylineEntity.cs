@@ -4,6 +4,7 @@ using System.Windows;
 using WinMarkProConverter.Tools;
 using WinMarkProConverter.Variables;
 using WelveVex.ScanDevice.Base;
+using System.Globalization;
 
 namespace WinMarkProConverter
 {
@@ -152,19 +153,19 @@ namespace WinMarkProConverter
                         linePatternList.Add(new LinePattern());
                     }
                     break;
-                case "HatchBaseAngle": HatchBaseAngle = float.Parse(strValue);
+                case "HatchBaseAngle": HatchBaseAngle = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;   
-                case "HatchSeparation": HatchSeparation = float.Parse(strValue);
+                case "HatchSeparation": HatchSeparation = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
-                case "HatchOffset": HatchOffset = float.Parse(strValue);
+                case "HatchOffset": HatchOffset = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case "HatchNumber": HatchNumber = int.Parse(strValue);
                     break;
-                case "HatchStepAngle": HatchStepAngle = float.Parse(strValue);
+                case "HatchStepAngle": HatchStepAngle = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case "PolylineMarkOutline": PolylineMarkOutline = int.Parse(strValue);
                     break;
-                case "PolylineOutlinePower": PolylineOutlinePower = float.Parse(strValue);
+                case "PolylineOutlinePower": PolylineOutlinePower = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
             }
         }
