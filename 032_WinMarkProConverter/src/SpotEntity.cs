@@ -1,6 +1,7 @@
 using WelveVex.ScanDevice.Base;
 using System.Collections.Generic;
 using WinMarkProConverter.Variables;
+using System.Globalization;
 
 namespace WinMarkProConverter
 {
@@ -96,7 +97,7 @@ namespace WinMarkProConverter
             {
                 case "SpotLaseDuration":
                     // The value is multiplied by 1000, so for example 0.5 in the file becomes 500.
-                    Duration = float.Parse(strValue) * 1000; //turn to ms
+                    Duration = float.Parse(strValue, CultureInfo.InvariantCulture) * 1000; //turn to ms
                     break;
             }
         }
