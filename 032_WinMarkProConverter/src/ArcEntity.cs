@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using WelveVex.ScanDevice.Base;
 using WinMarkProConverter.Variables;
 using WinMarkProConverter.Tools;
+using System.Globalization;
 
 namespace WinMarkProConverter
 {
@@ -193,16 +194,16 @@ namespace WinMarkProConverter
             switch (strProp)
             {
                 case "ArcRadius":
-                    ArcRadius = float.Parse(strValue);
+                    ArcRadius = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case "ArcMinorRadius":
-                    ArcMinorRadius = float.Parse(strValue);
+                    ArcMinorRadius = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case "ArcStart":
-                    ArcStart = float.Parse(strValue);
+                    ArcStart = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case "ArcEnd":
-                    ArcEnd = float.Parse(strValue);
+                    ArcEnd = float.Parse(strValue, CultureInfo.InvariantCulture);
                     // Only negative ends are wrapped, and % keeps the sign, so -450 becomes -90.
                     // Sweep_Angle then adds 360.
                     if (ArcEnd < 0)
