@@ -10,6 +10,7 @@ using WelveVex.Extension.SMAPI.Util;
 using WinMarkProConverter;
 using WinMarkProConverter.Variables;
 using WinMarkProConverter.Tools;
+using System.Globalization;
 
 namespace WinMarkProConverter
 {
@@ -610,7 +611,7 @@ namespace WinMarkProConverter
                     break;
 
                 case "TextWidth":
-                    textWidth = float.Parse(strValue);
+                    textWidth = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
 
                 case "TextBold":
@@ -646,23 +647,23 @@ namespace WinMarkProConverter
                     break;
                     
                 case "TextHeight":
-                    textHeight = float.Parse(strValue);
-                    this.Height = float.Parse(strValue);
+                    textHeight = float.Parse(strValue, CultureInfo.InvariantCulture);
+                    this.Height = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
 
                 case "LineSpacing":
-                    lineSpacing = float.Parse(strValue);
+                    lineSpacing = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
 
                 case "ExtraCharSpacing":
-                    extraSpacing = float.Parse(strValue);
+                    extraSpacing = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
 
                 case "TextCurveDetail":
                     break;
 
                 case "TextRadius":
-                    textRadius = float.Parse(strValue);
+                    textRadius = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
 
                 case "TrueTypeScaleFactor":
