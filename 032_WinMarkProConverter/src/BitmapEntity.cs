@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using WinMarkProConverter.Tools;
 using WinMarkProConverter.Variables;
+using System.Globalization;
 
 namespace WinMarkProConverter
 {
@@ -238,7 +239,7 @@ namespace WinMarkProConverter
                 case "StepCommandOutput": break;
                 case "BitmapTimeout": break;
                 // The same resolution is used for both axes, so DPI holds two equal values.
-                case "Resolution": float DPIResolution = float.Parse(strValue);
+                case "Resolution": float DPIResolution = float.Parse(strValue, CultureInfo.InvariantCulture);
                     DPI = new List<float>() { DPIResolution, DPIResolution };
                     break;
                 case "Randomize": break;
