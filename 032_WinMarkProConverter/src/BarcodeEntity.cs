@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using WinMarkProConverter.BarcodeHatchPattern;
 using WinMarkProConverter.Tools;
 using WinMarkProConverter.Variables;
+using System.Globalization;
 
 namespace WinMarkProConverter
 {
@@ -126,7 +127,7 @@ namespace WinMarkProConverter
                     BarcodeStyle = (LinearBarcodeWMType)Convert.ToInt16(strValue);
                     break;
                 case "BarcodeHeight":
-                    Height = float.Parse(strValue);
+                    Height = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case "BarcodeTextWhere":
                     whereTestIs = Convert.ToInt16(strValue);
@@ -155,13 +156,13 @@ namespace WinMarkProConverter
                     if (humanText != null)
                     {
                         // The stored size is scaled to 67 percent. Example: 12 becomes 8.04.
-                        humanText.Height = (float.Parse(strValue)) * (67f/100);
+                        humanText.Height = (float.Parse(strValue, CultureInfo.InvariantCulture)) * (67f/100);
                     }
                     break;
                 case "BarcodeResolution":
                     // The two 25.4 factors cancel, so Line_Gap = 1 / value. Example: 10 gives a
                     // gap of 0.1.
-                    float temp = float.Parse(strValue) / 25.4f;
+                    float temp = float.Parse(strValue, CultureInfo.InvariantCulture) / 25.4f;
                     barcodeLineHatchPattern.Line_Gap = 1 / (temp * 25.4f);
                     break;
                 case "BarcodeInverted":
