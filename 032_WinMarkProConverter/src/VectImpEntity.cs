@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using WinMarkProConverter.Variables;
 using WelveVex.ScanDevice.Base;
+using System.Globalization;
 
 namespace WinMarkProConverter
 {
@@ -210,11 +211,11 @@ namespace WinMarkProConverter
                     break;
 
                 case "ColumnSpacing":
-                    this.ColumnSpacing = float.Parse(strValue);
+                    this.ColumnSpacing = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
 
                 case "RowSpacing":
-                    this.RowSpacing = float.Parse(strValue);
+                    this.RowSpacing = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
 
                 case "MarkArray":
@@ -226,7 +227,7 @@ namespace WinMarkProConverter
                     break;
 
                 case "ArrayAngle":
-                    this.ArrayAngle = float.Parse(strValue);
+                    this.ArrayAngle = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
 
                 case "VectorImportScale":
