@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using System.Windows.Forms;
 using System.IO.Ports;
+using System.Globalization;
 
 namespace WinMarkProConverter.Variables
 {
@@ -113,38 +114,38 @@ namespace WinMarkProConverter.Variables
 
         /// <summary>
         /// Maps one named job setting onto the laser properties or the array command. Names with no
-        /// case here go to the command's own SaveProperties. float.Parse and Int32.Parse use the
-        /// current culture and throw on empty or malformed text.
+        /// case here go to the command's own SaveProperties. float.Parse reads with the invariant
+        /// culture and Int32.Parse with the current culture; both throw on empty or malformed text.
         /// </summary>
         public void SaveProperties(string strProp, string strValue, ICommand iCommand, LaserProperties laserProp)
         {
             switch (strProp)
             {
                 case PowerProp:
-                    laserProp.Power_Percentage = float.Parse(strValue); 
+                    laserProp.Power_Percentage = float.Parse(strValue, CultureInfo.InvariantCulture); 
                     break;
                 case Velocity:
-                    laserProp.Marking_Speed = float.Parse(strValue);
+                    laserProp.Marking_Speed = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case PWMFrequency:
-                    laserProp.Modulation_Frequency = float.Parse(strValue);
+                    laserProp.Modulation_Frequency = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case ScaleFactor:
                     break;
                 case PlineStartDelay:
-                    laserProp.Laser_On_Delay = float.Parse(strValue);
+                    laserProp.Laser_On_Delay = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case PlineEndDelay:
-                    laserProp.Mark_Delay = float.Parse(strValue);
+                    laserProp.Mark_Delay = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case IntersegDelay:
-                    laserProp.Poly_Delay = float.Parse(strValue);
+                    laserProp.Poly_Delay = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case OffVectorDelay:
-                    laserProp.Jump_Delay = float.Parse(strValue);
+                    laserProp.Jump_Delay = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case MarkPasses:
-                    laserProp.Repeat_Count = float.Parse(strValue);
+                    laserProp.Repeat_Count = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case WobbleOn:
                     // The value is parsed as a 16-bit integer, so "0" is false and any other
@@ -154,7 +155,7 @@ namespace WinMarkProConverter.Variables
                 case WobbleThicknessProp:
                     // Depends on WobbleOn having been read earlier in the same stream. If the
                     // thickness arrives first, or wobble is off, it is stored as 0.
-                    laserProp.Wobble.Thickness = isWobbleEnable ? float.Parse(strValue) : 0;
+                    laserProp.Wobble.Thickness = isWobbleEnable ? float.Parse(strValue, CultureInfo.InvariantCulture) : 0;
                     break;
                 case ObjectLeftPos:
                     break;
@@ -167,11 +168,11 @@ namespace WinMarkProConverter.Variables
                 case ObjectNameProp:
                     break;
                 case OffVectorVelocity:
-                    laserProp.Jump_Speed = float.Parse(strValue); 
+                    laserProp.Jump_Speed = float.Parse(strValue, CultureInfo.InvariantCulture); 
                     break;
                 case IntersegBreakAngle:
                     // Degrees to radians. For example, 90 gives 90·π/180 ≈ 1.5708.
-                    laserProp.Break_Angle =(float) ((float.Parse(strValue) * Math.PI) / 180);
+                    laserProp.Break_Angle =(float) ((float.Parse(strValue, CultureInfo.InvariantCulture) * Math.PI) / 180);
                     break;
                 case "ArrayRows":
                     iCommand.ArrayRows = Int32.Parse(strValue);
@@ -180,10 +181,10 @@ namespace WinMarkProConverter.Variables
                     iCommand.ArrayColumns = Int32.Parse(strValue);
                     break;
                 case "ColumnSpacing":
-                    iCommand.ColumnSpacing = float.Parse(strValue);
+                    iCommand.ColumnSpacing = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case "RowSpacing":
-                    iCommand.RowSpacing = float.Parse(strValue);
+                    iCommand.RowSpacing = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
                 case "MarkArray":
                     // Any nonzero integer turns array marking on. Only "0" turns it off.
@@ -193,7 +194,7 @@ namespace WinMarkProConverter.Variables
                     iCommand.ShowArray = Convert.ToBoolean(Int32.Parse(strValue));
                     break;
                 case "ArrayAngle":
-                    iCommand.ArrayAngle = float.Parse(strValue);
+                    iCommand.ArrayAngle = float.Parse(strValue, CultureInfo.InvariantCulture);
                     break;
 
                 default:
