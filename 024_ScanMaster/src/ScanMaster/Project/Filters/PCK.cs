@@ -247,7 +247,7 @@ namespace ScanMaster.Project.Filters
                 {
                     if (shape.ShapeType == eiu)
                     {
-                        return ((IxtadorBarcode)shape).Location.Y - eiv > eiw.tolerance;
+                        return Math.Abs(((IxtadorBarcode)shape).Location.Y - eiv) > eiw.tolerance;
                     }
                     return ConstantPool.Get(168109) != 0;
                 }
@@ -944,7 +944,7 @@ namespace ScanMaster.Project.Filters
                 {
                     if (shape.ShapeType == shapeType)
                     {
-                        return ((IxtadorText)shape).Location.Y - value > filter.tolerance;
+                        return Math.Abs(((IxtadorText)shape).Location.Y - value) > filter.tolerance;
                     }
                     return ConstantPool.Get(168433) != 0;
                 }
