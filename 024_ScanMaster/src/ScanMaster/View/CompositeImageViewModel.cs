@@ -1021,6 +1021,8 @@ namespace ScanMaster.View
             {
 
                 boundaryBox = ComputeComboShapeWorldExtents(validateAction, projectService, shapeFlagEx);
+                if (boundaryBox == null)
+                    return;
                 world = GetVirtualWorld(validateAction, projectService);
 
                 distanceUnit = UnitUtility.ConvertUnitToDistanceUnit(world.UnitType);
