@@ -172,6 +172,7 @@ namespace ScanMasterDesigner.Core
                 else
                 {
                     barCodeCollection.Add(barcode);
+                    this.SetShapeProperties(scanRuntime, laserProperties, barcode);
                 }
 
                 return barCodeCollection;
@@ -242,6 +243,7 @@ namespace ScanMasterDesigner.Core
                 else
                 {
                     barCodeCollection.Add(barcode);
+                    this.SetShapeProperties(scanRuntime, laserProperties, barcode);
                 }
 
                 return barCodeCollection;
@@ -312,6 +314,7 @@ namespace ScanMasterDesigner.Core
                 else
                 {
                     barCodeCollection.Add(barcode);
+                    this.SetShapeProperties(scanRuntime, laserProperties, barcode);
                 }
 
                 return barCodeCollection;
