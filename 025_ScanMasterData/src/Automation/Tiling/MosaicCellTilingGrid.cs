@@ -127,8 +127,8 @@ namespace ScanMaster.Data.Automation.Tiling
         }
 
         /// <summary>
-        /// Assumes source is a MosaicCellTilingGrid. Cell shapes are copied only for indexes both
-        /// lists have, and the cell count of this grid does not change.
+        /// Assumes source is a MosaicCellTilingGrid. Cell shapes are copied in place, extra source
+        /// cells are cloned and added and extra cells here removed, so the cell count matches.
         /// </summary>
         public override void Copy(TilingGridBase source)
         {
@@ -171,6 +171,12 @@ namespace ScanMaster.Data.Automation.Tiling
             {
                 if (i < TilingGridCellList.Count)
                     TilingSupportiveFunctions.CopyShapeDocument(this.TilingGridCellList[i], src.TilingGridCellList[i]);
+                else
+                    this.TilingGridCellList.Add(TilingSupportiveFunctions.CloneShapeDocument(src.TilingGridCellList[i]));
+            }
+            while (this.TilingGridCellList.Count > src.TilingGridCellList.Count)
+            {
+                this.TilingGridCellList.RemoveAt(this.TilingGridCellList.Count - 1);
             }
         }
         #endregion
