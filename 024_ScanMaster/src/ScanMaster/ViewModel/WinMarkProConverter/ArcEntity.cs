@@ -1,6 +1,7 @@
 using Archive = WinMarkProConverter.Archive;
 using WelveVex.ScanDevice.Base;
 using System.Collections.Generic;
+using System.Globalization;
 using ScanMaster.ViewModel.WinMarkProConverter;
 using ScanMaster.ViewModel.WinMarkProConverter.Variables;
 using System;
@@ -523,18 +524,18 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
 			switch (strProp)
 			{
 				case StrConst.ARC_RADIUS:
-					// float.Parse uses the current culture, so the decimal separator in strValue
-					// must match it.
-					ArcRadius = float.Parse(strValue);
+					// float.Parse uses the invariant culture, so the decimal separator in strValue
+					// is '.' whatever the machine settings.
+					ArcRadius = float.Parse(strValue, CultureInfo.InvariantCulture);
 					break;
 				case StrConst.ARC_MINOR_RADIUS: //Ellipse Minor radius
-					ArcMinorRadius = float.Parse(strValue);
+					ArcMinorRadius = float.Parse(strValue, CultureInfo.InvariantCulture);
 					break;
 				case StrConst.ARC_START:
-					ArcStart = float.Parse(strValue);
+					ArcStart = float.Parse(strValue, CultureInfo.InvariantCulture);
 					break;
 				case StrConst.ARC_END:
-					ArcEnd = float.Parse(strValue);
+					ArcEnd = float.Parse(strValue, CultureInfo.InvariantCulture);
 					// % keeps the sign here, so a negative end only has its full turns removed.
 					// For example, -450 becomes -90, and that still feeds into Sweep_Angle.
 					if (ArcEnd < 0) ArcEnd = ArcEnd % 360;
