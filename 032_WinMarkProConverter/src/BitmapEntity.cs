@@ -90,12 +90,11 @@ namespace WinMarkProConverter
                         // Number of Points
                         ar.Read(out nPointsCount);
 
-                        // Version 1 points are read only to advance the stream, so listPoints
-                        // stays empty and the corner lookup below throws.
                         for (i = 0; i < nPointsCount; i++)
                         {
                             ar.Read(out X);
                             ar.Read(out Y); //-Y
+                            listPoints.Add(new Point3D(X, -Y, 0));
                         }
                    
                     break;
