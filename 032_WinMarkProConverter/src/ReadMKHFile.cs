@@ -241,7 +241,7 @@ namespace WinMarkProConverter
             // folder, so it must be set before any entity is read.
             MKHFullFillName = MKHPathName;
 
-            FileStream fs = File.Open(MKHPathName, FileMode.Open);
+            FileStream fs = File.Open(MKHPathName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
             try
             {
