@@ -378,6 +378,7 @@ namespace ScanMaster.Data
                 profileA.Laser == profileB.Laser &&
                 profileA.Color == profileB.Color)
             {
+                return true;
             }
             return false;
         }
