@@ -521,7 +521,6 @@ namespace ScanMaster.Data.LILO
                 // The same window as the Bezier trim: crossings at the lead's own start point and
                 // at its end are skipped.
                 const float EPSILON = (float)0.0001;
-                minimumDistance = 1.0f;
                 if (distance >= EPSILON && distance <= 1.0f - EPSILON)
                 {
                     if (distance < minimumDistance)
