@@ -122,7 +122,11 @@ namespace ScanMaster.Data.LILO
                     // The line lead is rebuilt from StartParameter, which was just set above when
                     // the picked point was found on the path.
                     IxtadorPoint leadInEnd = CalculateCorrectLeadIn(path, shapeLILOProperties, maxSubpathIndex, leadInStart, leadInSegmentIndex, leadInLineParameter, exterior);
-                    LILOLineInfo lineInfo = (LILOLineInfo)shapeLILOProperties.ResultLeadInOutData;
+                    LILOLineInfo lineInfo = shapeLILOProperties.ResultLeadInOutData as LILOLineInfo;
+                    if (lineInfo == null)
+                    {
+                        lineInfo = new LILOLineInfo();
+                    }
                     float lineLILOLength = lineInfo.StartLILOLength;
                     float linePointAngle = lineInfo.StartPointAngle;
                     LILOParameter leadParameter = shapeLILOProperties.StartParameter;
@@ -187,7 +191,11 @@ namespace ScanMaster.Data.LILO
                 {
                     result = true;
                     IxtadorPoint leadOutEnd = CalculateCorrectLeadOut(path, shapeLILOProperties, maxSubpathIndex, leadOutStart, leadOutSegmentIndex, leadOutLineParameter, exterior);
-                    LILOLineInfo lineInfo = (LILOLineInfo)shapeLILOProperties.ResultLeadInOutData;
+                    LILOLineInfo lineInfo = shapeLILOProperties.ResultLeadInOutData as LILOLineInfo;
+                    if (lineInfo == null)
+                    {
+                        lineInfo = new LILOLineInfo();
+                    }
                     float lineLILOLength = lineInfo.EndLILOLength;
                     float linePointAngle = lineInfo.EndPointAngle;
                     LILOParameter leadParameter = shapeLILOProperties.EndParameter;
