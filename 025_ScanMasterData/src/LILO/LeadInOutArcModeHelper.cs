@@ -86,8 +86,8 @@ namespace ScanMaster.Data.LILO
         {
            
             bool result = false;
-            // The passed length and radius are replaced by the user-input values, and the casts
-            // require both data objects to be LILOArcInfo.
+            // The passed length and radius are replaced by the user-input values, and the cast
+            // requires the user-input data to be LILOArcInfo.
             LILOArcInfo userInputInfo = (LILOArcInfo)shapeLILOProperties.UserInputData.LeadInOutData;
 
             leadInRadius = userInputInfo.StartArcRadius;
@@ -102,7 +102,12 @@ namespace ScanMaster.Data.LILO
                 {
                     // The result data is updated only on success; on failure it keeps its previous
                     // values.
-                    LILOArcInfo info = (LILOArcInfo)shapeLILOProperties.ResultLeadInOutData;
+                    LILOArcInfo info = shapeLILOProperties.ResultLeadInOutData as LILOArcInfo;
+                    if (info == null)
+                    {
+                        info = new LILOArcInfo();
+                        shapeLILOProperties.ResultLeadInOutData = info;
+                    }
 
                     if (exterior == true)
                     {
@@ -152,7 +157,12 @@ namespace ScanMaster.Data.LILO
 
                 if (result == true)
                 {
-                    LILOArcInfo info = (LILOArcInfo)shapeLILOProperties.ResultLeadInOutData;
+                    LILOArcInfo info = shapeLILOProperties.ResultLeadInOutData as LILOArcInfo;
+                    if (info == null)
+                    {
+                        info = new LILOArcInfo();
+                        shapeLILOProperties.ResultLeadInOutData = info;
+                    }
 
                     if (exterior == true)
                     {
