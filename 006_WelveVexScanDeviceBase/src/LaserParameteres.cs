@@ -754,6 +754,7 @@ namespace WelveVex.ScanDevice.Base
         {
             float thickness = 0;
             float overlap = 0;
+            float period = 0;
             string type = string.Empty;
             foreach (XmlNode childNode in node.ChildNodes)
             {
@@ -772,7 +773,7 @@ namespace WelveVex.ScanDevice.Base
                         break;
 
                     case "Period":
-                        float period = System.Xml.XmlConvert.ToSingle(childNode.InnerText);
+                        period = System.Xml.XmlConvert.ToSingle(childNode.InnerText);
                         break;
 
                     default:
@@ -791,7 +792,7 @@ namespace WelveVex.ScanDevice.Base
             }
             else if (type == "constantperiod")
             {
-                laserParameters.WobblePattern = new ConstantPeriodCircularWobblePattern(thickness, overlap);
+                laserParameters.WobblePattern = new ConstantPeriodCircularWobblePattern(thickness, period);
             }
         }
 
