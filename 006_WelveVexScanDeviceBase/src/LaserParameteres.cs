@@ -57,9 +57,8 @@ namespace WelveVex.ScanDevice.Base
                 {
                     // The format is chosen by sniffing. A first line starting with "<" (after
                     // leading whitespace) is read as XML. Otherwise the first non-empty line must
-                    // start with "{" for JSON. A file matching neither returns null without an
-                    // exception, and an empty file makes First() in IsValidFileType throw
-                    // InvalidOperationException.
+                    // start with "{" for JSON. A file matching neither, or an empty file, returns
+                    // null without an exception.
                     if (LaserParameters.IsValidFileType(path, "<"))
                     {
                         // The error text from either reader is discarded here.
@@ -876,7 +875,7 @@ namespace WelveVex.ScanDevice.Base
         private static bool IsValidFileType(string fileName, string fileStartText)
         {
             bool isFileTypeMatch = false;
-            string text = System.IO.File.ReadLines(fileName).First();
+            string text = System.IO.File.ReadLines(fileName).FirstOrDefault();
             if (!String.IsNullOrEmpty(text))
             {
                 // Only the first line is examined and leading whitespace is ignored, so XML with a
