@@ -1327,7 +1327,10 @@ namespace ScanMaster.Data.Shapes
 		{
 			base.RenewShapeId();
 
-			originalShape.RenewShapeId();
+			if (originalShape != null)
+			{
+				originalShape.RenewShapeId();
+			}
 		}
 
 		public void RemoveClippingBoundary()
