@@ -188,8 +188,8 @@ namespace ScanMaster.Automation.Tiling
         }
 
         /// <summary>
-        /// Applies the affine part of the matrix to every drill point: x' = m11*x + m12*y + offsetX
-        /// and y' = m21*x + m22*y + offsetY, with Z copied unchanged. Example: with m11 = m22 = 1,
+        /// Applies the affine part of the matrix to every drill point: x' = m11*x + m21*y + offsetX
+        /// and y' = m12*x + m22*y + offsetY, with Z copied unchanged. Example: with m11 = m22 = 1,
         /// m12 = m21 = 0 and an offset of (5, -2), the point (10, 3) becomes (15, 1).
         /// </summary>
         private static IList<IxtadorDot> GetTransformedDrillDots(DrillShape drillShape, Matrix matrix)
@@ -226,8 +226,8 @@ namespace ScanMaster.Automation.Tiling
                     {
                         current = enumerator.Current;
                         ixtadorDot = (IxtadorDot)ShapeFactory.CreateShape((IxtadorShapeType)EncodedValues.A(157734));
-                        transformedX = m11 * current.X + m12 * current.Y + offsetX;
-                        transformedY = m21 * current.X + m22 * current.Y + offsetY;
+                        transformedX = m11 * current.X + m21 * current.Y + offsetX;
+                        transformedY = m12 * current.X + m22 * current.Y + offsetY;
                         ixtadorDot.X = transformedX;
                         ixtadorDot.Y = transformedY;
                         ixtadorDot.Z = current.Z;
