@@ -423,8 +423,8 @@ internal partial class AMK
         {
             IxtadorDot dot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
 
-            dot.X = element0 * point.X + element1 * point.Y + offsetX;
-            dot.Y = element2 * point.X + element3 * point.Y + offsetY;
+            dot.X = element0 * point.X + element2 * point.Y + offsetX;
+            dot.Y = element1 * point.X + element3 * point.Y + offsetY;
             dot.Z = point.Z;
 
             dots.Add(dot);
@@ -455,8 +455,8 @@ internal partial class AMK
         {
             IxtadorDot dot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
 
-            dot.X = element0 * point.X + element1 * point.Y + offsetX;
-            dot.Y = element2 * point.X + element3 * point.Y + offsetY;
+            dot.X = element0 * point.X + element2 * point.Y + offsetX;
+            dot.Y = element1 * point.X + element3 * point.Y + offsetY;
             dot.Z = point.Z;
             float angle = point.Radius;
 
