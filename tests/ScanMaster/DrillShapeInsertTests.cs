@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using Ixtador.Conversion.Files.EventArguments;
@@ -90,6 +91,28 @@ namespace Tests.ScanMasterPart
             Assert.Single(drill.DrillRecipeOfManualMode.PassRecipeList);
         }
 
+        // The marking (VectorDocumentUtil) writes a turned drill shape's points where they lie on
+        // the canvas: a quarter turn takes the box's lower right hole above its lower left.
+        [Fact]
+        public void ATurnedDrillShapeIsMarkedWithItsHolesTurned()
+        {
+            ShapeDocument file = ReadCsv("10,20,0.6\n30,20,0.6\n30,30,0.6\nEND\n");
+            DrillShapeInsertingAction action = ActionFor(CustomInsertingType.DrillShape, file);
+            List<DrillShape> shapes = Shapes(action, file);
+            Call(action, "PrepareDrillShape", shapes, 100f, 50f, 140f, 70f, string.Empty);
+            DrillShape drill = Assert.Single(shapes);
+            drill.DrillShapeAngle = (float)System.Math.PI / 2;
+
+            var project = new ScanMaster.Data.Project.ScanProject();
+            Unit unit = project.ProjectSettings.DefaultUnit;
+            var document = new WelveVex.ScanDevice.ScanDeviceManager().CreateScanDocumentOffline(ScanMaster.AppObject.VectorDocumentUtil.ConvertSourceUnitType(unit.UnitType), true);
+            var image = document.CreateVectorImage("Plate", ScanMaster.AppObject.VectorDocumentUtil.ConvertSourceUnitType(unit.UnitType));
+            ScanMaster.AppObject.VectorDocumentUtil.UpdateScanImageVectorDocument(new ScanMaster.Data.Laser.LaserSettings(), drill, null, project, image, unit, true);
+
+            var command = image.ScanCommandSets.SelectMany(set => set.ScanCommands).OfType<WelveVex.ScanDevice.ScanInterface.Command.DrillShapeScanCommand>().Single();
+            Assert.Equal(new[] { 100f, 90f }, new[] { command.DrillPoints[1].X, command.DrillPoints[1].Y }.Select(v => (float)System.Math.Round(v, 3)));
+        }
+
         [Fact]
         public void TheUnscaledKindKeepsTheFilesMillimetresInTheDocumentsUnit()
         {
@@ -106,6 +129,29 @@ namespace Tests.ScanMasterPart
             Assert.Equal(2f, drill.Location.Y, 3);
             Assert.Equal(2f, drill.Width, 3);
             Assert.Equal(2f, drill.Height, 3);
+        }
+
+        // With a layer for each drill shape, a layer named "group\u001dname" puts its drill shape
+        // in that group's layer; a later layer with no group stays out of it.
+        [Fact]
+        public void ALayerWithoutAGroupStaysOutOfThePreviousLayersGroup()
+        {
+            var file = new ShapeDocument();
+            file.LayerList.Clear();
+            foreach (string name in new[] { "G\u001dA", "B" })
+            {
+                var layer = new IxtadorLayer { LayerName = name };
+                layer.ShapeList.Add(new IxtadorDot { X = 1f, Y = 2f });
+                file.LayerList.Add(layer);
+            }
+            var shapes = new List<DrillShape>();
+
+            var groups = (IList<IxtadorLayer>)Call(null, "GenerateAndGetSplitedLayerList", file, true, shapes);
+
+            Assert.Equal(2, shapes.Count);
+            IxtadorLayer group = Assert.Single(groups);
+            Assert.Equal("G", group.LayerName);
+            Assert.Same(shapes[0], Assert.Single(group.ShapeList));
         }
 
         // Job 5 (import): a drill file imported through FileReaderHelper gets 019's DrillFileReader

@@ -75,6 +75,23 @@ namespace Tests.ScanMasterPart
             Assert.Equal(Math.PI / 6, commands[1].AxisAngle, 5);
         }
 
+        // A polyline whose vertices are written as whole numbers (JSON integers) is read with
+        // those coordinates; the reader took each coordinate as a boxed float and threw.
+        [Fact]
+        public void APolylineWithWholeNumberVerticesIsRead()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".json");
+            File.WriteAllText(path, "{\"Unit\":\"mm\",\"LayerList\":[{\"Name\":\"Plate\",\"Shapes\":["
+                + "{\"ShapeType\":\"IxtadorPolyline\",\"Vertices\":[[0,0,0],[10,0,0],[10,5,0]],\"Closed\":true}]}]}");
+            var laserProperties = new LaserProperties();
+            ShapeDocument drawing = new JsonReader().Read(path, new Unit(UnitType.Pixel), ref laserProperties);
+            File.Delete(path);
+
+            var polyline = (IxtadorPolyline)drawing.LayerList[0].ShapeList[0];
+            Assert.Equal(new[] { 0f, 10f, 10f, 0f, 0f, 5f }, polyline.Vertices.Select(v => v.X).Concat(polyline.Vertices.Select(v => v.Y)).ToArray());
+            Assert.True(polyline.Closed);
+        }
+
         // The project editor (QPJ.ImportNewDrawingData) hands the reader the image's defaults of
         // the project's laser type (LaserPropertyUtil.GetLaserProperties) and gives the new image
         // what the reader leaves in them: the drawing's image laser properties (its wobble) over

@@ -80,6 +80,17 @@ namespace Tests.ScanMasterPart
         }
 
         [Fact]
+        public void FromTheUpperLeftVerticalRowsRunDownwardFromTheLeftmostRow()
+        {
+            List<PercOptimizeAction.PercScanLine> rows = Rows("OrderVerticalScanLineStartPosition", PercPositionStyle.UpperLeft, false, false,
+                Line(0, 0, 0, 8), Line(4, 0, 4, 3), Line(1, 2, 1, 6), Line(4, 5, 4, 8));
+
+            Assert.Equal(new[] { 0f, 1f, 4f }, rows.Select(r => r.Parameter).ToArray());
+            Assert.All(rows, r => Assert.False(r.IsAscending));
+            Assert.Equal(new[] { 8f, 3f }, Starts(rows[2], false));
+        }
+
+        [Fact]
         public void ACircleBecomesShortLinesOnItAndALineStaysAsItIs()
         {
             var circle = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);

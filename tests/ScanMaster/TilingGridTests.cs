@@ -209,6 +209,28 @@ namespace Tests.ScanMasterPart
             Assert.Equal(2f, panel.OverlappingLength);
         }
 
+        // A tiling's undo step kept on disk (the stack writes older steps out) reads back the
+        // states it wrote: the before and after tiling with their settings.
+        [Fact]
+        public void ATilingUndoStepWrittenOutReadsBackItsStates()
+        {
+            var before = new TilingAutomationObject(Project()) { TilingGrid = Grid(), OverlappingLength = 1f, PartGap = 3f };
+            var after = new TilingAutomationObject(Project()) { TilingGrid = Grid(), OverlappingLength = 2f, PartGap = 4f };
+            var stream = new System.IO.MemoryStream();
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            formatter.Serialize(stream, new ScanMaster.UndoRedo.TilingObjectPropertyChangedCommand(0, after, before));
+            stream.Position = 0;
+
+            object read = formatter.Deserialize(stream);
+
+            var readBefore = (TilingAutomationObject)read.GetType().GetField("tilingBeforeState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(read);
+            var readAfter = (TilingAutomationObject)read.GetType().GetField("tilingAfterState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(read);
+            Assert.Equal(1f, readBefore.OverlappingLength);
+            Assert.Equal(3f, readBefore.PartGap);
+            Assert.Equal(2f, readAfter.OverlappingLength);
+            Assert.Equal(4f, readAfter.PartGap);
+        }
+
         // A tiling without a grid takes its settings as they are edited, with no undo step (the
         // step restores the tiling through its grid); the grid's own values read as none and are
         // not taken.
@@ -263,6 +285,24 @@ namespace Tests.ScanMasterPart
 
             Assert.Equal(StartingCell.UpperRight, grid.StartingCell);
             Assert.Equal(CellScanDirection.HorizontalSerpentine, grid.CellScanDirection);
+        }
+
+        // A mosaic grid whose scan order was reset (left empty) is saved, and what follows the
+        // order in the file reads back.
+        [Fact]
+        public void AMosaicGridWithAResetScanOrderIsSavedAndReadBack()
+        {
+            var mosaic = new MosaicCellTilingGrid { InitialRowCount = 3 };
+            mosaic.HalfEdgeStructure.GridInitialize(new[] { 0f, 10f, 20f }, new[] { 0f, 4f });
+            mosaic.CellFriendlyNames.Add("Left");
+            var stream = new System.IO.MemoryStream();
+            mosaic.Serialize(new System.IO.BinaryWriter(stream), 41.01f);
+
+            stream.Position = 0;
+            var read = new MosaicCellTilingGrid();
+            read.Deserialize(new System.IO.BinaryReader(stream), 41.01f);
+            Assert.Equal(3, read.InitialRowCount);
+            Assert.Equal(new[] { "Left" }, read.CellFriendlyNames);
         }
 
         /// <summary>The project's services: its project and canvas limit, and whether it was marked changed.</summary>

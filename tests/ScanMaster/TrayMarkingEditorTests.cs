@@ -252,7 +252,7 @@ namespace Tests.ScanMasterPart
             Assert.False(editor.RedrawRequired);
             var outlines = drawing.Args("DrawShapes", 0).OfType<IxtadorPolyline>().ToList();
             Assert.Equal(new[] { -5f, 7f, 19f, -5f, 7f, 19f }, outlines.Take(6).Select(outline => outline.Vertices[0].X));
-            Assert.Equal(new object[] { "0", "1", "2", "3", "4", "5" }, drawing.Args("DrawText", 6));
+            Assert.Equal(new object[] { "1", "2", "3", "4", "5", "6" }, drawing.Args("DrawText", 6));
             var marked = drawing.Args("DrawShapes", 0).OfType<IEnumerable<IxtadorShape>>().Take(6).Select(shapes => shapes.OfType<IxtadorLine>().Single()).ToList();
             Assert.Equal(new[] { 0f, 12f, 24f, 0f, 12f, 24f }, marked.Select(cellLine => cellLine.StartPoint.X));
 

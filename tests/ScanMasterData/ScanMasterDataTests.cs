@@ -97,6 +97,23 @@ namespace Tests.ScanMasterData
         }
 
         [Fact]
+        public void ALineLeadInIsPlacedOnAClosedPolylineThatHasNoLeadsYet()
+        {
+            var polyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
+            polyline.Vertices.AddRange(new[] { new IxtadorPoint(0, 0), new IxtadorPoint(20, 0), new IxtadorPoint(20, 10), new IxtadorPoint(0, 10) });
+            polyline.Closed = true;
+            var properties = new LILOProperties();
+            properties.UserInputData.LeadInOutDirectionMode = LILODirectionMode.Outer;
+            var lead = (LILOLineInfo)properties.UserInputData.LeadInOutData;
+            lead.StartLILOLength = lead.EndLILOLength = 2;
+            lead.StartPointAngle = lead.EndPointAngle = (float)(Math.PI / 3);
+
+            Assert.True(LeadInOutUtil.CreateLeadIn(polyline, properties, new IxtadorPoint(10, 0), new List<ShapeOffsetHolder>()));
+
+            Assert.Equal(2f, ((LILOLineInfo)properties.ResultLeadInOutData).StartLILOLength, 3);
+        }
+
+        [Fact]
         public void SerialNumberWithDateCodeAndCounterKeepsItsAdvancedCountInTheSavedProject()
         {
             var serial = new SerialNumberVariableSettings { VariableName = "lot" };
@@ -193,6 +210,39 @@ namespace Tests.ScanMasterData
             Assert.Equal("1,2 3,4 5,2", Points(readPolyline.Vertices));
             Assert.False(readPolyline.Closed);
             Assert.Equal("0,0 10,0", Points(new[] { ((IxtadorLine)shapes[1]).StartPoint, ((IxtadorLine)shapes[1]).EndPoint }));
+        }
+
+        [Fact]
+        public void ConstantPeriodWobbleOfLaserPropertiesKeepsItsPeriodThroughXml()
+        {
+            var properties = new ScanMaster.Data.Laser.LaserProperties { Power = 42, WobblePattern = new ConstantPeriodCircularWobblePattern(0.5f, 0.25f) };
+            var text = new StringWriter();
+            using (var writer = System.Xml.XmlWriter.Create(text))
+            {
+                properties.XmlSerialize(writer);
+            }
+
+            var read = new ScanMaster.Data.Laser.LaserProperties();
+            read.XmlDeserialize(System.Xml.XmlReader.Create(new StringReader(text.ToString())));
+
+            Assert.Equal(42f, read.Power);
+            Assert.Equal(0.25f, Assert.IsType<ConstantPeriodCircularWobblePattern>(read.WobblePattern).Period);
+        }
+
+        [Fact]
+        public void TextPropertiesWithAnEmbedListButEmbedOffAreReadBackAsSaved()
+        {
+            var properties = new TextProperties { Text = "AB", Embed = false, Elevation = 2.5f };
+            properties.SetEmbedList(new[] { 1, 2 });
+            var stream = new MemoryStream();
+            properties.Serialize(new BinaryWriter(stream), global::Ixtador.Framework.IxtadorVersion.LatestVersion);
+            stream.Position = 0;
+
+            var read = new TextProperties();
+            read.Deserialize(new BinaryReader(stream), global::Ixtador.Framework.IxtadorVersion.LatestVersion);
+
+            Assert.Equal("AB", read.Text);
+            Assert.Equal(2.5f, read.Elevation);
         }
 
         [Fact]

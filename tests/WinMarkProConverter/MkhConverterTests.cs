@@ -113,6 +113,21 @@ namespace Tests.WinMarkProConverter
             Assert.Equal(BarcodeType.Code128, ((LinearBarcodeShape)preview[2]).BarcodeType);
         }
 
+        // On a machine whose culture writes decimals with a comma, the drawing's "0.5" is still
+        // half an inch.
+        [Fact]
+        public void ADrawingReadUnderACommaCultureKeepsItsDecimals()
+        {
+            string path = Drawing("comma", 5);
+            var reader = new ReadMKHFile();
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { reader.ReadDrawing(path); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+
+            Assert.Equal(12.7f, ((ArcShape)reader.ListOfShapeBase.ElementAt(1)).Radius, 3);
+        }
+
         // Run as the README runs it, from the drawing's folder by its bare name: the bitmap's bytes
         // go to "WinMark To SMD/Resources" beside the drawing, and the JSON names that file.
         [Fact]
@@ -139,6 +154,30 @@ namespace Tests.WinMarkProConverter
             Assert.Equal(pixels, File.ReadAllBytes(bitmap));
             JToken raster = JObject.Parse(File.ReadAllText(Path.Combine(dir, "WinMark To SMD", "picture.json")))["LayerList"][0]["Shapes"][0];
             Assert.Equal(Path.GetFullPath(bitmap), (string)raster["Path"]);
+        }
+
+        // A bitmap of the first format version, whose corners come without a Z, is read too.
+        [Fact]
+        public void ABitmapOfTheFirstVersionIsRead()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "mkh-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            string path = Path.Combine(dir, "old.mkh");
+            byte[] pixels = { 0x42, 0x4D, 1, 2 };
+            using (var w = new BinaryWriter(File.Create(path)))
+            {
+                w.Write(0); w.Write(5); w.Write(1); Props(w);
+                w.Write(0); w.Write(1); w.Write(1);
+                Text(w, "BitmapEntity");
+                w.Write(0); w.Write(1);
+                Props(w, "ArrayRows", "1", "ArrayColumns", "1", "Resolution", "100");
+                w.Write(pixels.Length); w.Write(pixels); // the image's bytes
+                Points(w, 0f, 0f, 1f, 0f, 1f, 1f, 0f, 1f);
+            }
+            Assert.Null(Warning(() => new ReadMKHFile().ReadDrawing(path)));
+
+            JToken raster = JObject.Parse(File.ReadAllText(Path.Combine(dir, "WinMark To SMD", "old.json")))["LayerList"][0]["Shapes"][0];
+            Assert.Equal(pixels, File.ReadAllBytes((string)raster["Path"]));
         }
 
         // The converter reports a failed read only in its "Warning" box: close it and give its
