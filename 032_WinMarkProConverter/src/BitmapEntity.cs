@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using WinMarkProConverter.Tools;
 using WinMarkProConverter.Variables;
+using System.Globalization;
 
 namespace WinMarkProConverter
 {
@@ -89,12 +90,11 @@ namespace WinMarkProConverter
                         // Number of Points
                         ar.Read(out nPointsCount);
 
-                        // Version 1 points are read only to advance the stream, so listPoints
-                        // stays empty and the corner lookup below throws.
                         for (i = 0; i < nPointsCount; i++)
                         {
                             ar.Read(out X);
                             ar.Read(out Y); //-Y
+                            listPoints.Add(new Point3D(X, -Y, 0));
                         }
                    
                     break;
@@ -238,7 +238,7 @@ namespace WinMarkProConverter
                 case "StepCommandOutput": break;
                 case "BitmapTimeout": break;
                 // The same resolution is used for both axes, so DPI holds two equal values.
-                case "Resolution": float DPIResolution = float.Parse(strValue);
+                case "Resolution": float DPIResolution = float.Parse(strValue, CultureInfo.InvariantCulture);
                     DPI = new List<float>() { DPIResolution, DPIResolution };
                     break;
                 case "Randomize": break;

@@ -45,6 +45,8 @@ namespace A
 
             this._errorFontList = new List<string>();
 
+            this._previousSizeErroredFontName = null;
+
             try
             {
                 var textShape = this.makeTextShape(text);
@@ -90,6 +92,8 @@ namespace A
         public IEnumerable<string> Check(string rtfText)
         {
             this._errorFontList = new List<string>();
+
+            this._previousSizeErroredFontName = null;
 
             _currentCharSetting = new CharacterSetting();
 

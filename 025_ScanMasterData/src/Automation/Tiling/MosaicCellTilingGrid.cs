@@ -127,16 +127,20 @@ namespace ScanMaster.Data.Automation.Tiling
         }
 
         /// <summary>
-        /// Assumes source is a MosaicCellTilingGrid. Cell shapes are copied only for indexes both
-        /// lists have, and the cell count of this grid does not change.
+        /// Assumes source is a MosaicCellTilingGrid. Cell shapes are copied in place, extra source
+        /// cells are cloned and added and extra cells here removed, so the cell count matches.
         /// </summary>
         public override void Copy(TilingGridBase source)
         {
             MosaicCellTilingGrid src = source as MosaicCellTilingGrid;
             this.HalfEdgeStructure = src.HalfEdgeStructure.Clone();
             this.CellScanInfo = src.CellScanInfo.Clone();
-            // Uses the scanningOrder field, so this fails if it was set to null when a file was
+            // Uses the scanningOrder field, which is recreated if it was set to null when a file was
             // loaded.
+            if (this.scanningOrder == null)
+            {
+                this.scanningOrder = new Collection<int>();
+            }
             this.scanningOrder.Clear();
             if (src.ScanningOrder != null)
             {
@@ -167,6 +171,12 @@ namespace ScanMaster.Data.Automation.Tiling
             {
                 if (i < TilingGridCellList.Count)
                     TilingSupportiveFunctions.CopyShapeDocument(this.TilingGridCellList[i], src.TilingGridCellList[i]);
+                else
+                    this.TilingGridCellList.Add(TilingSupportiveFunctions.CloneShapeDocument(src.TilingGridCellList[i]));
+            }
+            while (this.TilingGridCellList.Count > src.TilingGridCellList.Count)
+            {
+                this.TilingGridCellList.RemoveAt(this.TilingGridCellList.Count - 1);
             }
         }
         #endregion
@@ -208,7 +218,7 @@ namespace ScanMaster.Data.Automation.Tiling
         {
             base.Serialize(writer, serializeVersion);
             HalfEdgeStructure.Serialize(writer, serializeVersion);
-            if (ScanningOrder == null)
+            if (ScanningOrder == null || ScanningOrder.Count != HalfEdgeStructure.FaceList.Count - 1)
             {
                 writer.Write(false);
             }

@@ -35,8 +35,8 @@ namespace ScanMaster.Automation.Tiling
 
         /// <summary>
         /// Reorders the drill points of a DrillShape in place. Any other shape type is left
-        /// untouched. Points are sorted in their transformed position but stored back in that
-        /// position, so after this call the DrillPointList holds transformed coordinates.
+        /// untouched. Points are sorted in their transformed position and stored back in the
+        /// shape's untransformed coordinates.
         /// </summary>
         private static void SortDrillShapePointsDirectional(IxtadorShape shape, float sortTolerance, SortDirection direction)
         {
@@ -71,6 +71,14 @@ namespace ScanMaster.Automation.Tiling
                     DirectionalOptimizer.Sort(detailList, sortTolerance, direction, new Func<IxtadorShape, IxtadorShape>(ReverseShape));
                     // The list is cleared only after sorting has finished, so an exception thrown
                     // inside Sort leaves the original points in place.
+                    if (matrix.IsInvertible)
+                    {
+                        matrix.Invert();
+                    }
+                    else
+                    {
+                        matrix.Reset();
+                    }
                     drillShape.DrillPointList.Clear();
                     using (detailEnumerator = detailList.GetEnumerator())
                     {
@@ -81,7 +89,9 @@ namespace ScanMaster.Automation.Tiling
                             // a point.
                             if (sortedDot != null)
                             {
-                                drillShape.AddPoint(new IxtadorPoint(sortedDot.X, sortedDot.Y, sortedDot.Z));
+                                System.Drawing.PointF[] rawPoint = new System.Drawing.PointF[] { new System.Drawing.PointF((float)sortedDot.X, (float)sortedDot.Y) };
+                                matrix.TransformPoints(rawPoint);
+                                drillShape.AddPoint(new IxtadorPoint(rawPoint[0].X, rawPoint[0].Y, sortedDot.Z));
                             }
                         }
                     }
@@ -128,6 +138,14 @@ namespace ScanMaster.Automation.Tiling
                     // The sorted list holds clones, so the points read back below are copies of
                     // the transformed dots.
                     IList<IxtadorShape> sortedShapes = SortShapesByClosestPath(dotShapes, preserveGroups);
+                    if (matrix.IsInvertible)
+                    {
+                        matrix.Invert();
+                    }
+                    else
+                    {
+                        matrix.Reset();
+                    }
                     drillShape.DrillPointList.Clear();
                     using (sortedEnumerator = sortedShapes.GetEnumerator())
                     {
@@ -136,7 +154,9 @@ namespace ScanMaster.Automation.Tiling
                             sortedDot = (IxtadorDot)sortedEnumerator.Current;
                             if (sortedDot != null)
                             {
-                                drillShape.AddPoint(new IxtadorPoint(sortedDot.X, sortedDot.Y, sortedDot.Z));
+                                System.Drawing.PointF[] rawPoint = new System.Drawing.PointF[] { new System.Drawing.PointF((float)sortedDot.X, (float)sortedDot.Y) };
+                                matrix.TransformPoints(rawPoint);
+                                drillShape.AddPoint(new IxtadorPoint(rawPoint[0].X, rawPoint[0].Y, sortedDot.Z));
                             }
                         }
                     }
@@ -168,8 +188,8 @@ namespace ScanMaster.Automation.Tiling
         }
 
         /// <summary>
-        /// Applies the affine part of the matrix to every drill point: x' = m11*x + m12*y + offsetX
-        /// and y' = m21*x + m22*y + offsetY, with Z copied unchanged. Example: with m11 = m22 = 1,
+        /// Applies the affine part of the matrix to every drill point: x' = m11*x + m21*y + offsetX
+        /// and y' = m12*x + m22*y + offsetY, with Z copied unchanged. Example: with m11 = m22 = 1,
         /// m12 = m21 = 0 and an offset of (5, -2), the point (10, 3) becomes (15, 1).
         /// </summary>
         private static IList<IxtadorDot> GetTransformedDrillDots(DrillShape drillShape, Matrix matrix)
@@ -206,8 +226,8 @@ namespace ScanMaster.Automation.Tiling
                     {
                         current = enumerator.Current;
                         ixtadorDot = (IxtadorDot)ShapeFactory.CreateShape((IxtadorShapeType)EncodedValues.A(157734));
-                        transformedX = m11 * current.X + m12 * current.Y + offsetX;
-                        transformedY = m21 * current.X + m22 * current.Y + offsetY;
+                        transformedX = m11 * current.X + m21 * current.Y + offsetX;
+                        transformedY = m12 * current.X + m22 * current.Y + offsetY;
                         ixtadorDot.X = transformedX;
                         ixtadorDot.Y = transformedY;
                         ixtadorDot.Z = current.Z;
