@@ -60,6 +60,9 @@ namespace ControllerStandIn
         private volatile bool m_bRunning;
         /// <summary>The event channel of the session last opened (null when it closed).</summary>
         internal volatile NetworkStream EventStream;
+        /// <summary>The data channels accepted and the event channels opened, each in the order the sessions opened them.</summary>
+        private int m_iDataChannels, m_iEventChannels;
+        private readonly object m_oEventLock = new object();
         /// <summary>The session channels open now.</summary>
         internal readonly List<TcpClient> SessionClients = new List<TcpClient>();
 
@@ -147,6 +150,30 @@ namespace ControllerStandIn
             return strFull == strRoot || strFull.StartsWith(strRoot.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar) ? strFull : null;
         }
 
+        /// <summary>A session's event channel opened: the sessions' events go to it.</summary>
+        internal void EventOpened(NetworkStream oStream)
+        {
+            lock (m_oEventLock)
+            {
+                EventStream = oStream;
+                m_iEventChannels++;
+                Monitor.PulseAll(m_oEventLock);
+            }
+        }
+
+        /// <summary>
+        /// The event channel of the session last opened, once each session that opened its data
+        /// channel has its event channel open too (waiting 5 s at most): the thread that serves a
+        /// channel may start after its session has sent on the others.
+        /// </summary>
+        internal NetworkStream SessionEvents()
+        {
+            lock (m_oEventLock)
+                for (DateTime oEnd = DateTime.Now.AddSeconds(5); m_iEventChannels < m_iDataChannels && DateTime.Now < oEnd; )
+                    Monitor.Wait(m_oEventLock, 100);
+            return EventStream;
+        }
+
         internal void Log(string strText)
         {
             Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + strText);
@@ -164,6 +191,8 @@ namespace ControllerStandIn
                     TcpClient oClient;
                     try { oClient = oListener.AcceptTcpClient(); }
                     catch (Exception) { return; }
+                    if (iPort == SessionPort)
+                        Interlocked.Increment(ref m_iDataChannels);
                     StartThread(() =>
                     {
                         try { oServe(oClient); }

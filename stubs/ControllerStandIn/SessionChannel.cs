@@ -72,7 +72,7 @@ namespace ControllerStandIn
             if (m_eKind == ChannelKind.Event)
             {
                 // The session only listens here: keep the stream for events until it closes.
-                m_oController.EventStream = oStream;
+                m_oController.EventOpened(oStream);
                 while (oStream.Read(new byte[1], 0, 1) > 0) { }
                 if (m_oController.EventStream == oStream)
                     m_oController.EventStream = null;
@@ -191,7 +191,7 @@ namespace ControllerStandIn
         /// <summary>Sends one data event: its ID (the argument in its high 16 bits), the count its kind gives, then the data.</summary>
         internal static void SendData(Controller oController, uint uiId, uint uiCount, byte[] arData)
         {
-            NetworkStream oEvents = oController.EventStream;
+            NetworkStream oEvents = oController.SessionEvents();
             if (oEvents == null)
                 return;
             MemoryStream oPacket = new MemoryStream();
@@ -215,7 +215,7 @@ namespace ControllerStandIn
         /// </summary>
         internal static void SendEvent(Controller oController, uint uiOpcode, uint uiPayloadHigh, uint uiPayloadLow)
         {
-            NetworkStream oEvents = oController.EventStream;
+            NetworkStream oEvents = oController.SessionEvents();
             if (oEvents == null)
                 return;
             MemoryStream oPacket = new MemoryStream();
