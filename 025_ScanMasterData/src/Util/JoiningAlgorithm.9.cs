@@ -474,8 +474,8 @@ namespace ScanMaster.Data.Util
                         && ellipticalArc1.SweepAngle*ellipticalArc2.SweepAngle<0)
                     {
                         intersecionPoints = (IxtadorEllipticalArc)ellipticalArc1.Clone();
-                        intersecionPoints.StartAngle = startAngleQuater;
-                        // The merged arc begins at arc2's start and covers both sweeps. Because
+                        intersecionPoints.StartAngle = startAngleQuater + ellipticalArc2.SweepAngle;
+                        // The merged arc begins at arc2's end and covers both sweeps. Because
                         // the signs are opposite, the subtraction adds their sizes in arc1's
                         // direction. Example: sweeps 1.0 and -0.5 give 1.5.
                         intersecionPoints.SweepAngle = ellipticalArc1.SweepAngle - ellipticalArc2.SweepAngle;
