@@ -590,7 +590,7 @@ namespace A
 						// The index taken before the dialog is brought back into range, because
 						// the list is rebuilt after the edit and may now be shorter or longer, so
 						// the old position might not exist anymore.
-						num = ((num <= SerializationVariableList.Count) ? ((num >= AWK.A(12260)) ? num : AWK.A(12264)) : (SerializationVariableList.Count - AWK.A(12256)));
+						num = ((num < SerializationVariableList.Count) ? ((num >= AWK.A(12260)) ? num : AWK.A(12264)) : (SerializationVariableList.Count - AWK.A(12256)));
 						// ElementAt throws if the adjusted index is still outside the rebuilt
 						// list, so the clamp above must keep it within the list's bounds.
 						SelectedSerializationVariable = SerializationVariableList.ElementAt(num);
