@@ -180,9 +180,9 @@ namespace A
         {
             IxtadorBarcode barcodeShape = shape as IxtadorBarcode;
             // The size is read before any change because the error text depends on whether the
-            // mode is allowed for that size; this assumes a size is selected, otherwise Value
-            // throws.
-            MicroQRCodeSize currentQRCodeSize = this.SelectedQRCodeSize.Value;
+            // mode is allowed for that size; it is taken from this shape so it is known even
+            // when the selected shapes have different sizes.
+            MicroQRCodeSize currentQRCodeSize = this.GetFromIxtadorQRCodeSize(shape);
             bool isloadDataSuccessful = true;
             if (barcodeShape.BarcodeSettings is MicroQRCodeSettings)
             {
