@@ -483,7 +483,7 @@ namespace A
                 // four vertices.
                 if(false == IsPolylineClockwise(polyline))
                 {
-                    width = Math.Abs(polyline.Vertices[0].DistanceTo(polyline.Vertices[3]));                    
+                    width = Math.Abs(polyline.Vertices[0].DistanceTo(polyline.Vertices[1]));                    
                 }
                 else
                 {
@@ -536,7 +536,7 @@ namespace A
                 // four vertices.
                 if (false == IsPolylineClockwise(polyline))
                 {
-                    height = Math.Abs(polyline.Vertices[0].DistanceTo(polyline.Vertices[1]));
+                    height = Math.Abs(polyline.Vertices[0].DistanceTo(polyline.Vertices[3]));
                 }
                 else
                 {
