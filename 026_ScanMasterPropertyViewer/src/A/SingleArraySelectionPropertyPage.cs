@@ -523,12 +523,11 @@ namespace A
                             selectedArrayScanDirection = RectangularArrayScanningDirection.Direction_180;
                             selectedCellScanDirection = RectangularArrayCellScanningDirection.Direction_270;
                             break;
-                        // UpperLeft Vertical maps to the same pair as LowerLeft Vertical
-                        // (Direction_90, Direction_90). Reading that pair back gives LowerLeft, so
-                        // UpperLeft does not survive a set followed by a get.
+                        // UpperLeft Vertical maps to (Direction_270, Direction_0), which reads
+                        // back as UpperLeft Vertical.
                         case ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.CellScanDirection.Vertical:
-                            selectedArrayScanDirection = RectangularArrayScanningDirection.Direction_90;
-                            selectedCellScanDirection = RectangularArrayCellScanningDirection.Direction_90;
+                            selectedArrayScanDirection = RectangularArrayScanningDirection.Direction_270;
+                            selectedCellScanDirection = RectangularArrayCellScanningDirection.Direction_0;
                             break;
                         case ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.CellScanDirection.VerticalSerpentine:
                             selectedArrayScanDirection = RectangularArrayScanningDirection.Direction_90;
