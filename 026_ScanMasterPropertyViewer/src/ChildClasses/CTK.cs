@@ -118,10 +118,10 @@ namespace ScanMaster.PropertyViewer.ChildClasses
         /// </summary>
         public bool IsVerticalScanDirectionEnabled
         {
-            // The && short-circuits, so HatchPatternVertical.Value is only read once
-            // IsScanDirectionEnabled is true.
+            // The && short-circuits, so HatchPatternVertical is only compared once
+            // IsScanDirectionEnabled is true; a flag without a value counts as not vertical.
             get { return IsScanDirectionEnabled 
-                && this.HatchPatternVertical.Value; 
+                && this.HatchPatternVertical == true; 
             }
         }
 
@@ -130,9 +130,9 @@ namespace ScanMaster.PropertyViewer.ChildClasses
         /// </summary>
         public bool IsHorizontalScanDirectionEnabled
         {
-            // Exactly one of the vertical or horizontal direction groups is enabled at a time,
+            // At most one of the vertical or horizontal direction groups is enabled at a time,
             // decided by the same HatchPatternVertical flag.
-            get { return IsScanDirectionEnabled && this.HatchPatternVertical.Value == false; }
+            get { return IsScanDirectionEnabled && this.HatchPatternVertical == false; }
         }
 
         /// <summary>
