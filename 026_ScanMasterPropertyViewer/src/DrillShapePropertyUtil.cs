@@ -710,6 +710,7 @@ namespace ScanMaster.PropertyViewer
                 string[] fileFullNameList = GetAllDrillingRecipeFileNames();
 
                 IList<string> savedDrillRecipeNameList = new List<string>();
+                var isAllSaved = true;
 
                 for (int i = 0; i < fileFullNameList.Length; i++)
                 {
@@ -723,6 +724,10 @@ namespace ScanMaster.PropertyViewer
                     if (drillRecipe != null)
                     {
                         var errMsg = drillRecipe.SaveDrillRecipe(currentRecipeFileFullName);
+                        if (!string.IsNullOrEmpty(errMsg))
+                        {
+                            isAllSaved = false;
+                        }
                         savedDrillRecipeNameList.Add(currentDrillRecipeName);
                     }
                     else
@@ -750,7 +755,7 @@ namespace ScanMaster.PropertyViewer
                     File.Delete(fileFullName);
                 }
 
-                return true;
+                return isAllSaved;
             }
             catch (Exception err)
             {
