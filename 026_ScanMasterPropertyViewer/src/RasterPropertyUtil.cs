@@ -335,7 +335,16 @@ namespace ScanMaster.PropertyViewer {
 								throw;
 							}
 						}) == null) {
+							// On a case-insensitive file system a name differing only in letter case
+							// writes to the same file as an existing one, which must then be kept.
+							string newPath = Path.Combine(Path.Combine(ApplicationFolders.ProfileFolder, ZVK.A(33751)), profile.Name + Resources.ImageShape_ProfileFileExtension);
+							bool sharesFile = File.Exists(newPath);
 							SaveNewRasterProfile(profile);
+							if (sharesFile) {
+								filesToDelete.RemoveAll(delegate (string pendingFile) {
+									return string.Equals(Path.GetFileNameWithoutExtension(pendingFile), profile.Name, StringComparison.OrdinalIgnoreCase);
+								});
+							}
 						}
 					}
 				} finally {
