@@ -512,9 +512,9 @@ namespace ScanMaster.GUI.PropertyViewer
                 // Create axes.
                 using (Pen axes = new Pen(Color.FromArgb(96, 96, 96)))
                 {
-                    // A scale of 1,1 leaves the drawing unchanged. Only the translation affects
-                    // where things are drawn.
-                    graphics.ScaleTransform(1, 1);
+                    // The scale flips Y and the translation moves the drawing back into the
+                    // bitmap, so y = 0 is the bottom edge.
+                    graphics.ScaleTransform(1, -1);
                     graphics.TranslateTransform(0, -image.Height);
 
                     IxtadorPoint leftBottomPoint = new IxtadorPoint(0, 0);
@@ -554,7 +554,7 @@ namespace ScanMaster.GUI.PropertyViewer
                         if (energyProfile.EnergyProfile.Count < i + 4) break;
 
                         // Profile points are in 0..1, so they are multiplied by the bitmap size.
-                        // No Y flip is applied here.
+                        // The Y flip set above still applies here.
                         graphics.DrawBezier(curvePen,
                             energyProfile.EnergyProfile[i].X * backgroundImageWidth,
                             energyProfile.EnergyProfile[i].Y * backgroundImageHeight,
@@ -1117,9 +1117,9 @@ namespace ScanMaster.GUI.PropertyViewer
                     else
                     {
                         // Prevent overlapping with my previous point.
-                        float minPixelX = _energyProfile.EnergyProfile[indexX - 1].X + (_energyProfile.EnergyProfile[indexX].X - _energyProfile.EnergyProfile[indexX - 3].X);
+                        float minPixelX = _energyProfile.EnergyProfile[indexX - 3].X + (_energyProfile.EnergyProfile[indexX].X - _energyProfile.EnergyProfile[indexX - 1].X);
                         // Prevent overlapping with my next point.
-                        float maxPixelX = _energyProfile.EnergyProfile[indexX + 1].X - (_energyProfile.EnergyProfile[indexX + 2].X - _energyProfile.EnergyProfile[indexX].X);
+                        float maxPixelX = _energyProfile.EnergyProfile[indexX + 3].X - (_energyProfile.EnergyProfile[indexX + 1].X - _energyProfile.EnergyProfile[indexX].X);
 
                         if (pixelX < minPixelX)
                             pixelX = minPixelX;
