@@ -99,13 +99,14 @@ namespace ScanMaster.PropertyViewer.ShapeTree
                 // re-evaluate whenever selection changes.
                 OnPropertyChanged(() => TreeItemVM);
 
-                // Parent and MultiSelectTreeFunction are dereferenced without a null check, so
-                // both must be assigned before IsSelected is set. Bulk selection can set
-                // SuppressParentPropertyUpdate to skip refreshing every ancestor on each change.
+                // MultiSelectTreeFunction is dereferenced without a null check, so it must be
+                // assigned before IsSelected is set; a top node without a Parent refreshes no
+                // ancestor. Bulk selection can set SuppressParentPropertyUpdate to skip refreshing
+                // every ancestor on each change.
                 if (!MultiSelectTreeFunction.SuppressParentPropertyUpdate)
                 {
                     //Refresh all parents upstream.
-                    Parent.RefreshTreeItemVM();
+                    Parent?.RefreshTreeItemVM();
                 }
             }
         }
@@ -267,8 +268,8 @@ namespace ScanMaster.PropertyViewer.ShapeTree
         /// they are null, and the first use throws.
         /// </summary>
         private static readonly PropertyInfo ItemsHostProperty = typeof(ItemsControl).GetProperty("ItemsHost", BindingFlags.NonPublic | BindingFlags.Instance);
-        private static readonly MethodInfo GenerateItem = typeof(Panel).GetMethod("GenerateItem", BindingFlags.Instance | BindingFlags.NonPublic);
-        private static readonly MethodInfo CleanupItem = typeof(VirtualizingPanel).GetMethod("CleanUpItems", BindingFlags.Instance | BindingFlags.NonPublic);
+        private static readonly MethodInfo GenerateItem = typeof(Panel).GetMethod("EnsureGenerator", BindingFlags.Instance | BindingFlags.NonPublic);
+        private static readonly MethodInfo CleanupItem = typeof(VirtualizingPanel).GetMethod("BringIndexIntoView", BindingFlags.Instance | BindingFlags.NonPublic);
 
         public TreeViewItemSelectionBehavior()
         {
