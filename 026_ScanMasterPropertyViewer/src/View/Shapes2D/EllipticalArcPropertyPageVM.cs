@@ -154,9 +154,8 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
                             (float)value,
                             retainProfile: true))
                         {
-                            // The entered minor length is stored under the RatioMinorMajor key,
-                            // not MinorLength.
-                            SetToStore(() => RatioMinorMajor, value);
+                            // The entered minor length is stored under the MinorLength key.
+                            SetToStore(() => MinorLength, value);
                             UpdateReferencePositionUI();
                         }
                     }
@@ -175,11 +174,10 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
             {
                 if (value != null)
                 {
-                    // The ratio path reuses SetMinorLength, so the entered value is divided by the
-                    // major length rather than used as a ratio directly, and no range validation
-                    // is applied.
+                    // The ratio path reuses SetMinorLength, so the entered ratio is first scaled by
+                    // the major length, and no range validation is applied.
                     if (SetFloatPropertyValue(
-                        (g, d) => SetMinorLength(g, d),
+                        (g, d) => SetMinorLength(g, d * GetMajorLength(g)),
                         (float)value,
                         retainProfile: true))
                     {
@@ -715,6 +713,10 @@ namespace ScanMaster.PropertyViewer.View.Shapes2D
             // start with the sign matching the direction.
             var cursorRelative = GetXChangeForGivenY(arc.RatioMinorMajor, absEndEllipParameter);
             arc.SweepAngle = ComputeAngularDifference(cursorRelative, arc.StartAngle, isClockwise);
+            if (Math.Abs(d) >= AbsoluteSweepAngleMaximumValue)
+            {
+                arc.SweepAngle = (float)(isClockwise ? -2 * Math.PI : 2 * Math.PI);
+            }
         }
 
         private void SetIsClockwise(IxtadorShape g, bool d)
