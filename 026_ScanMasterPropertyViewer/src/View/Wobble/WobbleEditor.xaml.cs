@@ -203,9 +203,9 @@ namespace ScanMaster.PropertyViewer.View.Wobble
                         for (var _i = 0; _i < (_numberofphasecontrolpoints * _devicesamplerate); _i = _i + 1)
                         {
                             // For circular patterns xd has only 8 entries, not 1000, so this index
-                            // is valid only while the skip keeps the wrapped index below 8.
-                            _xvals[_i] = (_i * _xstep) + xd[_xd_i % _devicesamplerate];
-                            _yvals[_i] = yd[_xd_i % _devicesamplerate];
+                            // wraps at the pattern length.
+                            _xvals[_i] = (_i * _xstep) + xd[_xd_i % xd.Length];
+                            _yvals[_i] = yd[_xd_i % yd.Length];
                             _xd_i = _xd_i + _skip;
                         }
                     }
@@ -668,7 +668,7 @@ namespace ScanMaster.PropertyViewer.View.Wobble
                 //Remove all those plots other than normal plot one.
                 while (GraphView.Plot.GetPlottables().Count() > 1)
                 {
-                    GraphView.Plot.RemoveAt(0);
+                    GraphView.Plot.RemoveAt(GraphView.Plot.GetPlottables().Count() - 1);
                 }
 
                 _finalPlottable = GraphView.Plot.AddScatter(_xFinalValues, _yFinalValues, Color.Orange, lineWidth: 2, markerSize: 0);
@@ -933,9 +933,9 @@ namespace ScanMaster.PropertyViewer.View.Wobble
 
             var indexPos = 0;
 
-            // The last pair of control points is never tested. A click beyond the second-to-last
-            // point, or before the first, falls back to inserting at index 0.
-            for (var i = 0; i < _totalControlPoints - 2; i++)
+            // A click beyond the last point, or before the first, falls back to inserting at
+            // index 0.
+            for (var i = 0; i < _totalControlPoints - 1; i++)
             {
                 if (distance[i] < pointIndex && distance[i + 1] > pointIndex)
                 {
