@@ -408,6 +408,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.MaterialLibr
                     }
                     catch (System.Security.SecurityException e3)
                     { ShowMoveNotAllowdMsg(); }
+                    catch (System.UnauthorizedAccessException)
+                    { ShowMoveNotAllowdMsg(); }
             }
             catch (Exception ex)
             {
