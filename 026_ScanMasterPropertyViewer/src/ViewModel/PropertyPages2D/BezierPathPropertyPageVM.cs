@@ -123,10 +123,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 							}
 							else
 							{
-								// Index 2 and a stride of 3 list one entry per segment, taking the
-								// anchor that ends each segment. With 7 control points the indices
-								// are 2 and 5.
-								for (index = 2; index < bezierPath.ControlPoints.Count; index += 3)
+								// Index 0 and a stride of 3 list one entry per anchor. With 7
+								// control points the indices are 0, 3 and 6.
+								for (index = 0; index < bezierPath.ControlPoints.Count; index += 3)
 								{
 									point = bezierPath.ControlPoints[index];
 									points.Add(new Polyline2DVertex2DPropertyPageVM
@@ -383,11 +382,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 					points = bezierPath.ControlPoints;
 					firstHandle = new IxtadorPoint();
 					lastHandle = new IxtadorPoint();
-					// The new handle after the first anchor takes the length of segment 1–2 and
-					// the direction from point 2 to point 3, measured from point 3.
-					distance = points[1].DistanceTo(points[2]);
-					angle = points[2].DirectionAngleTo(points[3]);
-					firstPoint = points[3].Clone();
+					// The new handle before the first anchor takes the length of segment 0–1 and
+					// the direction from point 1 to point 0, measured from point 0.
+					distance = points[0].DistanceTo(points[1]);
+					angle = points[1].DirectionAngleTo(points[0]);
+					firstPoint = points[0].Clone();
 					firstHandle.X = (float)(firstPoint.X + distance * Math.Cos(angle));
 					firstHandle.Y = (float)(firstPoint.Y + distance * Math.Sin(angle));
 					// The closing handle near the end takes its length from points Count-4 and
@@ -399,7 +398,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 					lastHandle.X = (float)(lastPoint.X + distance * Math.Cos(angle));
 					lastHandle.Y = (float)(lastPoint.Y + distance * Math.Sin(angle));
 					// The three appended points are the end handle, the start handle and a copy of
-					// point 3. A path with 7 points grows to 10 points. Only X and Y are set on
+					// point 0. A path with 7 points grows to 10 points. Only X and Y are set on
 					// the handles, so their Z stays at the value of a new IxtadorPoint.
 					bezierPath.ControlPoints.Add(lastHandle.Clone());
 					bezierPath.ControlPoints.Add(firstHandle.Clone());
