@@ -62,9 +62,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 			{
 				try
 				{
-					// MinRadius is checked with ValidateAngleProperty, not ValidateLengthProperty.
+					// MinRadius is checked with ValidateLengthProperty.
 					// A null entry is ignored.
-					if (value != null && ValidateAngleProperty((float)value))
+					if (value != null && ValidateLengthProperty((float)value))
 					{
 						if (this.SetFloatPropertyValue((dp, val) => ((CircleDrillPattern)dp).MinRadius = val, (float)value))
 						{
