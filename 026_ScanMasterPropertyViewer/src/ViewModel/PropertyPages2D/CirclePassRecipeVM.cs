@@ -61,10 +61,10 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
         private void SetUseShapeLaserProperties(IxtadorShape shape, bool useShapeLaserProperties)
         {
-            // Uses First, so a selected shape whose manual-mode recipe has no pass with this name
-            // throws here instead of being skipped; the null check below never sees null.
+            // Uses FirstOrDefault, so a selected shape whose manual-mode recipe has no pass with this
+            // name is skipped by the null check below.
             var passRecipe = ((shape as DrillShape).DrillRecipeOfManualMode.PassRecipeList
-                .First(item => item.PassName == this.PassRecipe.PassName));
+                .FirstOrDefault(item => item.PassName == this.PassRecipe.PassName));
 
             if (passRecipe != null)
             {
