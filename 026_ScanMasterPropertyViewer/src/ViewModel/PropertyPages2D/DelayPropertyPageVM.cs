@@ -44,8 +44,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             }
             set
             {
-                // Throws if value is null because .Value is read unguarded, unlike the other
-                // setters here. Shown 2.5 becomes 2500 before it reaches the shapes.
+                // Null is ignored, like the other setters here. Shown 2.5 becomes 2500 before
+                // it reaches the shapes.
+                if (value == null)
+                    return;
+
                 float convertedNanoSeconds = (float)value.Value * 1.0E3f;
 
                 // When the shape update reports failure, nothing is written to the store.
