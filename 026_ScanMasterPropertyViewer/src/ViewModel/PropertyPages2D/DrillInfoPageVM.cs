@@ -506,11 +506,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 showWindowFlag = true;
                 tempFlag = this.UsePassRecipes;
                 // When the recipe's passes are in use, the manual pass list is replaced with
-                // clones of the recipe's passes. The list is then not redrawn here; otherwise it
-                // is redrawn below.
+                // clones of the recipe's passes. The list is redrawn below in either case.
                 if (tempFlag == true)
                 {
-                    showWindowFlag = false;
                     defaultDrillingRecipe.ClearPassRecipeList();                    
                     foreach (var drillPassRecipe in shape.DrillRecipeOfUseRecipeMode.PassRecipeList)
                     {
@@ -518,9 +516,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     }
                 }
 
-                // The flag is set to true on every path, so after leaving recipe mode the shape
-                // always starts out using the recipe's passes.
-                shape.UsePassRecipesOfDrllRecipe = true;
+                // The flag is set to false on every path, so after leaving recipe mode the shape
+                // always starts out using its manual passes.
+                shape.UsePassRecipesOfDrllRecipe = false;
                 shape.DrillRecipeOfManualMode = defaultDrillingRecipe;
 
                 if (showWindowFlag)
@@ -1072,10 +1070,10 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     drillShape.DrillRecipeOfManualMode.DrillPattern = newDrillPatternVM.Pattern;
                 }
 
-                // Passing true makes the handler copy a clone of the recipe-mode pattern into
-                // manual mode at the end. After any pattern change, manual mode then holds its own
-                // copy and does not share the recipe's object.
-                HandlingDrillRecipeWhenUsePassRecipesChanged(manualDrllingType, useRecipeDrillingType, true);
+                // In recipe mode, passing true makes the handler copy a clone of the recipe-mode
+                // pattern into manual mode at the end. Manual mode then holds its own copy and
+                // does not share the recipe's object.
+                HandlingDrillRecipeWhenUsePassRecipesChanged(manualDrllingType, useRecipeDrillingType, drillShape.UseDrillingRecipe && this.DrillRecipe != null);
                 NotifyPropertyChange();
             }
             catch (Exception ex)
@@ -1254,11 +1252,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // recipe's own passes are edited through the recipe dialogs.
                     if (!_CurrentShape.UsePassRecipesOfDrllRecipe)
                     {
+                        var selectedPassRecipe = PassRecipe;
                         var status = _DrillShapePropertyPageVM.ApplyOnEachShape((shape) =>
                         {
                             try
                             {
-                                var deleteSuccess = DeletePassRecipeFromDrillRecipe(_CurrentShape.DrillRecipeOfManualMode, PassRecipe);
+                                var deleteSuccess = DeletePassRecipeFromDrillRecipe((shape as DrillShape).DrillRecipeOfManualMode, selectedPassRecipe);
                                 if (deleteSuccess)
                                 {
                                     ShowDrillPassRecipes(_CurrentShape);
@@ -1293,7 +1292,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         {
                             try
                             {
-                                if (DrillShapePropertyUtil.AddPassRecipeToDrillRecipe(_CurrentShape.DrillRecipeOfManualMode))
+                                if (DrillShapePropertyUtil.AddPassRecipeToDrillRecipe((shape as DrillShape).DrillRecipeOfManualMode))
                                 {
                                     ShowDrillPassRecipes(_CurrentShape);
                                     // The newly added pass, the last one in the list, becomes the
