@@ -640,11 +640,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 				}
 				if (source.Extender != null && target.Extender != null)
 				{
-					source.Extender = target.Extender.Clone();
+					target.Extender = source.Extender.Clone();
 				}
 				else
 				{
-					source.Extender = null;
+					target.Extender = null;
 				}
 			}
 		}
@@ -825,7 +825,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 				this.HatchProfile.HatchPatternList.Remove(this.ActiveHatchPatternVM.Pattern);
 				this.HatchPatterns.Remove(this.ActiveHatchPatternVM);
 				this.OnHatchProfilePropertyChanged();
-				if (num < this.HatchPatterns.Count)
+				if (num >= 0 && num < this.HatchPatterns.Count)
 				{
 					this.ActiveHatchPatternVM = this.HatchPatterns[num];
 				}
