@@ -254,9 +254,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             return;
                         }
                     }
-                    // Reached only when there is no extender or no registered gap properties; any
-                    // existing extender object is replaced by a new one.
-                    p.Extender = new Ixtador.Framework.Shapes.PropertyExtender();
+                    // Reached only when there is no extender or no registered gap properties; an
+                    // extender is created only when none exists yet.
+                    if (p.Extender == null) p.Extender = new Ixtador.Framework.Shapes.PropertyExtender();
                     var newGapProp = p.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
                     newGapProp.GapMode = (HatchGapMode)q;
                     // The percentage is seeded from the current HelixGap, so the first mode switch
