@@ -58,8 +58,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             get { return GetFromStore<bool>(() => Disabled); }
             set 
             {
-                // This tests the old Disabled value, before the store is updated.
-                if (Disabled)
+                // This tests the new Disabled value, before the store is updated.
+                if (value)
                 {
                     this.IsSelected = false;
                 }
