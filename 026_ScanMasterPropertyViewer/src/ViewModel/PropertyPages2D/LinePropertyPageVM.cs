@@ -278,7 +278,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 if (value != null)
                 {
-                    if (ValidateLocationProperty((float)value))
+                    if ((float)value >= DashLineDistanceMinimumValue && (float)value <= DashLineDistanceMaximumValue)
                     {
                         if (SetFloatPropertyValue((IxtadorShape Shape, float Distance) =>
                         {
@@ -319,7 +319,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 if (value != null)
                 {
-                    if (ValidateLocationProperty((float)value))
+                    if ((float)value >= DashLineDistanceMinimumValue && (float)value <= DashLineDistanceMaximumValue)
                     {
                         if (SetFloatPropertyValue((IxtadorShape Shape, float Distance) =>
                         {
