@@ -165,7 +165,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         {
                             // The number of sides passes the range check first, so only 3 to 100
                             // reaches the selected shapes.
-                            SetToStore(() => OuterRadius, value);
+                            SetToStore(() => NoOfSides, value);
                             UpdateReferencePositionUI();
                         }
                     }
