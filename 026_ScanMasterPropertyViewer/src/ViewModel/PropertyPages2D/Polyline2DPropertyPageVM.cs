@@ -378,10 +378,10 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 }
                 else
                 {
-                    // For a closed polyline the last vertex pairs with index One, not index 0.
-                    // Example with 4 points: index 3 gives end index 1. With a single vertex this
-                    // index is out of range and throws.
-                    endIndex = aPointIndex == aPointCount - One ? One : aPointIndex + One;
+                    // For a closed polyline the last vertex pairs with index 0.
+                    // Example with 4 points: index 3 gives end index 0. With a single vertex the
+                    // vertex pairs with itself, so the length is 0.
+                    endIndex = aPointIndex == aPointCount - One ? Zero : aPointIndex + One;
                 }
                 index = endIndex;
 
