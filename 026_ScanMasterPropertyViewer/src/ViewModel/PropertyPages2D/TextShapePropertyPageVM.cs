@@ -39,12 +39,14 @@ internal class TextShapePropertyPageVM : TwoDShapePropertyPageVM
 				{
 					IxtadorText text = (IxtadorText)s;
 					IxtadorPointReadOnly location = text.Location;
-					IxtadorPoint point = new IxtadorPoint(v, location.Y, location.Z);
-					// The edited X is mapped back through the inverse matrix so the stored
-					// location matches the value the user typed in transformed space; only the X
-					// result is kept and stored Y and Z are preserved.
+					IxtadorPoint current = new IxtadorPoint(location.X, location.Y);
+					current.Transform(text.TransformationMatrix);
+					IxtadorPoint point = new IxtadorPoint(v, current.Y);
+					// The edited X is paired with the current transformed Y and mapped back through
+					// the inverse matrix so the stored location matches the value the user typed in
+					// transformed space; stored Z is preserved.
 					point.Transform(text.InverseTransformationMatrix);
-					text.SetLocation(new IxtadorPoint(point.X, location.Y, location.Z));
+					text.SetLocation(new IxtadorPoint(point.X, point.Y, location.Z));
 				}, value.Value))
 				{
 					SetToStore(() => LocationX, value);
@@ -74,11 +76,13 @@ internal class TextShapePropertyPageVM : TwoDShapePropertyPageVM
 				{
 					IxtadorText text = (IxtadorText)s;
 					IxtadorPointReadOnly location = text.Location;
-					IxtadorPoint point = new IxtadorPoint(location.X, v, location.Z);
-					// Mirrors LocationX: only the inverse-transformed Y is kept, leaving stored X
-					// and Z untouched.
+					IxtadorPoint current = new IxtadorPoint(location.X, location.Y);
+					current.Transform(text.TransformationMatrix);
+					IxtadorPoint point = new IxtadorPoint(current.X, v);
+					// Mirrors LocationX: the edited Y is paired with the current transformed X and
+					// mapped back through the inverse matrix; stored Z is preserved.
 					point.Transform(text.InverseTransformationMatrix);
-					text.SetLocation(new IxtadorPoint(location.X, point.Y, location.Z));
+					text.SetLocation(new IxtadorPoint(point.X, point.Y, location.Z));
 				}, value.Value))
 				{
 					SetToStore(() => LocationY, value);
