@@ -237,7 +237,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
             // The file is opened from the application fonts folder, so fontName is a file name
             // relative to that folder.
-            aBinaryReader = new BinaryReader(File.OpenRead(Path.Combine(ApplicationFolders.Fonts, fontName)), Encoding.Unicode);
+            using (aBinaryReader = new BinaryReader(File.OpenRead(Path.Combine(ApplicationFolders.Fonts, fontName)), Encoding.Unicode))
+            {
             // The last four bytes hold the offset of a sub-header; the character count is the int
             // just before that offset.
             aBinaryReader.BaseStream.Position = aBinaryReader.BaseStream.Length - 4;
@@ -286,6 +287,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 // The last record always closes the final run so it ends at the last code read.
                 if (i == characterCount - 1)
                 {
+                    if (isContinuous)
+                    {
+                        UnicodeRanges.Add(new FontRange(startIndex, endIndex));
+                        startIndex = unicodeRange;
+                    }
                     endIndex = unicodeRange;
                     isContinuous = true;
                 }
@@ -301,6 +307,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 endIndex = unicodeRange;
             }         
             return UnicodeRanges;
+            }
         }
 
         private static List<FontRange> GetHersheyFontUniCodeRanges(string fontName)
