@@ -680,13 +680,15 @@ namespace ScanMaster.PropertyViewer.ViewModel
                 {
                     if (layerPropertySetVM.IsPropertyChanged)
                     {
+                        List<Layer2DVM> matchedLayers = layerPropertySetVM.LayerPropertySet.Select(property => Layers.Where(layer => string.Compare(layer.Layer.LayerName, property.OriginalName, (StringComparison)AWK.A(30556)) == AWK.A(30560)).FirstOrDefault()).ToList();
+                        int propertyIndex = 0;
                         propertyEnumerator = layerPropertySetVM.LayerPropertySet.GetEnumerator();
                         try
                         {
                             while (propertyEnumerator.MoveNext())
                             {
                                 LayerPropertyVM layerPropertyVM = propertyEnumerator.Current;
-                                changedLayer2DVM = Layers.Where(layer => string.Compare(layer.Layer.LayerName, layerPropertyVM.OriginalName, (StringComparison)AWK.A(30556)) == AWK.A(30560)).FirstOrDefault();
+                                changedLayer2DVM = matchedLayers[propertyIndex++];
 
                                 if (changedLayer2DVM != null)
                                 {
@@ -1233,7 +1235,9 @@ namespace ScanMaster.PropertyViewer.ViewModel
                                 if (layer2DVM.Shapes[shapeIndex] == shape2DVM)
                                 {
                                     dstLayer2DVM = layer2DVM;
-                                    insertIndex = data.IsAbove ? shapeIndex : (shapeIndex == layer2DVM.Shapes.Count - AWK.A(4360)) ? shapeIndex : shapeIndex + AWK.A(4364);
+                                    insertIndex = data.IsAbove ? shapeIndex : shapeIndex + AWK.A(4364);
+                                    if (sourceLayer2DVM == layer2DVM && (layer2DVM.Shapes[shapeIndex] != draggedShape2DVM || !data.IsAbove))
+                                        insertIndex -= 1;
                                 }
 
                                 if (sourceLayer2DVM != null && dstLayer2DVM != null)
@@ -1671,6 +1675,7 @@ namespace ScanMaster.PropertyViewer.ViewModel
                             while (shapeEnumerator.MoveNext())
                             {
                                 ixtadorShape = shapeEnumerator.Current;
+                                endIndex = lastIndex;
 
                                 // Needed because we work on the ObservableCollection. 
                                 // We delete a element while bringing back the iterator behind by one so as to make it out of the list at the next iteration.
