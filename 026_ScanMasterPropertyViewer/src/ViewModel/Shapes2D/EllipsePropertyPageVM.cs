@@ -139,7 +139,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
 
                 if (SetFloatPropertyValue(SetMinorLength, (float)value, true))
                 {
-                    SetToStore(() => RatioMinorMajor, value);
+                    SetToStore(() => MinorLength, value);
                     UpdateReferencePositionUI();
                 }
             }
@@ -159,7 +159,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
             {
                 if (value == null) return;
 
-                if (SetFloatPropertyValue(SetMinorLength, (float)value, true))
+                if (SetFloatPropertyValue(SetRatioMinorMajor, (float)value, true))
                 {
                     SetToStore(() => RatioMinorMajor, value);
                     UpdateReferencePositionUI();
@@ -316,6 +316,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
         private float GetRatioMinorMajor(IxtadorShape _eA)
         {
             return (_eA as IxtadorEllipticalArc).RatioMinorMajor;
+        }
+
+        // Set the RatioMinorMajor value for EllipticalArc
+        private void SetRatioMinorMajor(IxtadorShape _eA, float _val)
+        {
+            (_eA as IxtadorEllipticalArc).RatioMinorMajor = _val;
         }
 
         // Set the AxisAngle value for EllipticalArc
