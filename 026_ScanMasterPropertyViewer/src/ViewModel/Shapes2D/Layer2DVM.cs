@@ -131,7 +131,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
 
                     // Paging starts only above MaxShapesPerNode. At exactly 5000 shapes the flat
                     // list is used, and every shape is parented directly to the layer.
-                    if (this.Layer.ShapeList.Count > MaxShapesPerNode)
+                    if (this.Shapes.Count > MaxShapesPerNode)
                     {
                         // 一个层中有5000个以上的shape的情况
                         int beginIndex = 0;
@@ -182,9 +182,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
                             listShapeVM.Add(shapeVmTemp);
 
                             // Closes the last page when the final shape is reached; it tests
-                            // against Layer.ShapeList.Count, so it only fires when Shapes holds
-                            // one view model per layer shape.
-                            if (iShape == this.Layer.ShapeList.Count - 1)
+                            // against Shapes.Count, so it fires even when some layer shapes have
+                            // no view model.
+                            if (iShape == this.Shapes.Count - 1)
                             {
                                 shapeListNode.ShapeList = new System.Collections.ObjectModel.ObservableCollection<Shape2DViewModel>(listShapeVM);
 
