@@ -864,9 +864,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
             IxtadorBarcode ixtadorBarcode = shape as IxtadorBarcode;
             LinearBarcodeSettings linearBarcodeSettings = ixtadorBarcode.BarcodeSettings as LinearBarcodeSettings;
             linearBarcodeSettings.Width = val;
-            // Only the height scale is folded here. The width was just written as an absolute
-            // value, while WidthRatio is left as it is, so the displayed width, Width times
-            // WidthRatio, still includes that ratio.
+            linearBarcodeSettings.WidthRatio = 1;
+            // The width was just written as an absolute value, so its ratio is reset to 1 and
+            // only the height scale is folded here.
             float cachedValue = ((BarcodeSettings)linearBarcodeSettings).Height;
             float cachedScale = linearBarcodeSettings.HeightRatio;
             double tmpVal = cachedValue * cachedScale;
@@ -1230,11 +1230,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.Shapes2D
                                             // empty string gives an empty array.
                                             char[] customChars = this.SelectedFontVM.CustomRangeText.ToCharArray();
                                             // When other ranges or custom characters remain, the
-                                            // uncheck is not written to the barcode at all, so its
-                                            // stored embed list still holds the unchecked range.
+                                            // uncheck is written to the barcode, so its stored
+                                            // embed list drops the unchecked range.
                                             if ((tmpSubRangeVMList.Count > 0) || (customChars.Length > 0))
                                             {
-                                                canUpdate = false;
+                                                canUpdate = true;
                                             }
                                             else
                                             {
