@@ -95,8 +95,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
             {
                 bool bIsMatched = false;
 
-                // A null or empty name leaves EnableOkButton as it was, so an emptied name keeps
-                // an earlier enabled state.
+                // A null or empty name disables OK.
+                EnableOkButton = false;
                 if (WobbleName != null)
                 {
                     if (WobbleName.Length > 0)
