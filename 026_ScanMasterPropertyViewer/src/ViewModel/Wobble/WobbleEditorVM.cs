@@ -802,17 +802,16 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
                                     {
                                         x = 0;
                                         y = 0;
-                                        // Periods are replaced with commas before parsing, so the
-                                        // parse depends on the current culture's decimal
-                                        // separator.
-                                        x = Convert.ToSingle(double.Parse(pair[0].ToString().Replace('.', ','), System.Globalization.NumberStyles.Float));
+                                        // Values are parsed with the invariant culture, so a
+                                        // period is always the decimal separator.
+                                        x = Convert.ToSingle(double.Parse(pair[0].ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture));
 
                                         int index = 1;
                                         while (index < pair.Length)
                                         {
                                             if (pair[index] != null && pair[index].Length > 1)
                                             {
-                                                y = Convert.ToSingle(double.Parse(pair[index].ToString().Replace(";", "").Replace('.', ','), System.Globalization.NumberStyles.Float));
+                                                y = Convert.ToSingle(double.Parse(pair[index].ToString().Replace(";", ""), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture));
                                                 lineCount++;
                                                 break;
                                             }
@@ -856,11 +855,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
                             { break; }
                         }
                     }
-                    // With fewer than 49 pairs, the list is padded with 2000.0 in steps of 3 up to
+                    // With fewer than 50 pairs, the list is padded with 2000.0 in steps of 3 up to
                     // 50, and lineCount is forced to 50. For example, from 20 read pairs, 10
-                    // padding pairs are added. The replace prompt below runs only when the count
-                    // is exactly 50; any other count changes nothing and shows no message.
-                    if (lineCount < 49)
+                    // padding pairs are added. The replace prompt below runs for any count of
+                    // 50 or more.
+                    if (lineCount < 50)
                     {
                         int rowsToBeAdded = lineCount;
                         for (int i = rowsToBeAdded; i < 50; i = i + 3)
@@ -870,7 +869,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
                         }
                         lineCount = 50;
                     }
-                    if (lineCount == 50)
+                    if (lineCount >= 50)
                     {
                         string message = "X and Y values will be overwritten. Are you Sure?";
                         System.Windows.MessageBoxResult result = System.Windows.MessageBox.Show(message, "Replace CSV File Data?",
@@ -1243,7 +1242,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
         //Input values
         public CircularWobbleSubType CircularWobbleSubType { get { return GetFromStore(() => CircularWobbleSubType); } 
             // Changing the subtype replaces the pattern with a new object of the matching class,
-            // built from the current thickness and overlap values. The subtype is first set on the
+            // built from the current thickness and overlap or period values. The subtype is first set on the
             // old object, which is then discarded.
             set 
             {
@@ -1276,9 +1275,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.Wobble
                                 }
                             case CircularWobbleSubType.ConstantPeriod:
                                 {
-                                    // The period pattern is built from CircularOverlapPct, not
-                                    // from CircularPeriod.
-                                    SelectedWPatternItem.CircularWobblePattern = new ConstantPeriodCircularWobblePattern(CircularThickness, CircularOverlapPct);
+                                    // The period pattern is built from CircularPeriod.
+                                    SelectedWPatternItem.CircularWobblePattern = new ConstantPeriodCircularWobblePattern(CircularThickness, CircularPeriod);
                                     SelectedWPatternItem.CircularWobblePattern.SetDistanceUnits(this.WobbleDistyanceUnit);
                                     CircularOverlapVisbility = AppDialogInfo.AddWobbleVisibility;
                                     CircularPeriodVisibility = AppDialogInfo.AddWobbleVisible;
