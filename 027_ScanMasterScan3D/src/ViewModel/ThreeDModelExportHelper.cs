@@ -29,7 +29,7 @@ namespace ScanMaster.Scan3D.ViewModel
         }
 
         /// <summary>
-        /// Returns false only when an existing file cannot have its attributes changed. A file that
+        /// Returns false only when an existing file is read-only or cannot have its attributes changed. A file that
         /// does not exist counts as writable. This also resets the hidden flag for the current
         /// save.
         /// </summary>
@@ -42,6 +42,11 @@ namespace ScanMaster.Scan3D.ViewModel
             {
                 try
                 {
+                    if ((File.GetAttributes(fileName) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
+                    {
+                        return false;
+                    }
+
                     if ((File.GetAttributes(fileName) & FileAttributes.Hidden) == FileAttributes.Hidden)
                     {
                         // Clears only the Hidden bit and keeps the other attributes.
@@ -53,9 +58,9 @@ namespace ScanMaster.Scan3D.ViewModel
                 }
                 catch (System.UnauthorizedAccessException)
                 {
-                    // This UnauthorizedAccessException occurs when attempting to set file attributes 
-                    // to files which are read only. All exceptions are consumed here and app attempts 
-                    // to save file to new location discarding this file with read-only attribute. 
+                    // This UnauthorizedAccessException occurs when the file attributes cannot be read or
+                    // changed. All exceptions are consumed here and app attempts 
+                    // to save file to new location discarding this file. 
                     // Not showing message to the user in such a case as it may appear as a repetition of same
                     // message for each .s3m file in the folder.
                 }
@@ -93,10 +98,17 @@ namespace ScanMaster.Scan3D.ViewModel
             if (saveFileDialog.ShowDialog() == DialogResult.OK)
             {
                 // A missing or different extension is replaced, so "part.txt" becomes "part.s3m".
-                // The overwrite prompt ran on the name before this correction, so the corrected
-                // name may point to a file that was never confirmed.
+                // When the corrected name points to an existing file that was never confirmed,
+                // the dialog is shown again with that name so the overwrite prompt applies.
                 string fileName = GetExtensionCorrectedFileName(saveFileDialog.FileName);
-                exportModelToS3mFormat = this.Export(fileName);
+                if (fileName != saveFileDialog.FileName && File.Exists(fileName))
+                {
+                    exportModelToS3mFormat = this.Export3DModelAs(fileName);
+                }
+                else
+                {
+                    exportModelToS3mFormat = this.Export(fileName);
+                }
             }
 
             return exportModelToS3mFormat;
