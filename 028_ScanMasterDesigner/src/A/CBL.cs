@@ -547,11 +547,19 @@ namespace A
 
 		private static void AppdminAndShutdown()
 		{
-			// Steps run in order: WPF shutdown, then Windows Forms exit, then process exit. The
-			// later two run only if Application.Current.Shutdown returns without throwing.
+			// Steps run in order: WPF shutdown, then Windows Forms exit, then process exit. Each
+			// step has its own guard, so one failing (no WPF application object, or a call from a
+			// thread other than the WPF one) does not skip the next.
 			try
 			{
-				System.Windows.Application.Current.Shutdown();
+				try
+				{
+					if (System.Windows.Application.Current != null)
+						System.Windows.Application.Current.Shutdown();
+				}
+				catch
+				{
+				}
 
 				try
 				{
