@@ -555,17 +555,45 @@ namespace A
         }
 
         /// <summary>
-        /// LoadDefaults resets the shared preferences object directly, before any CommitValues.
-        /// Only the colours are then read back into the store, so the grid spacing, nudge and zoom
-        /// values in the editor stay as they were. A later CommitValues writes those values over
-        /// the defaults.
+        /// LoadDefaults resets the shared preferences object only long enough to read the defaults;
+        /// its earlier values are then put back, so nothing changes there before CommitValues.
+        /// Only the colours are read into the store, so the grid spacing, nudge and zoom
+        /// values in the editor stay as they were. A later CommitValues writes those values
+        /// together with the default colours.
         /// </summary>
         private void RestoreDefaults()
         {
             try
             {
-                this.applicationService.ApplicationPreference.TwoDCanvasPreferences.LoadDefaults();
-                this.LoadColors();
+                var prefs = this.applicationService.ApplicationPreference.TwoDCanvasPreferences;
+                var background = prefs.CanvasBackgroundColor;
+                var gridLine = prefs.GridLineColor;
+                var gridAxis = prefs.GridAxisColor;
+                var rulerBackground = prefs.RulerBackgroundColor;
+                var rulerText = prefs.RulerTextColor;
+                var nudgeMode = prefs.NudgeMode;
+                var nudgeInch = prefs.NudgeDistanceInInchMode;
+                var nudgeMM = prefs.NudgeDistanceInMMMode;
+                var nudgePixels = prefs.NudgeDistanceInPixels;
+                var zoomDirection = prefs.CanvasZoomDirection;
+                try
+                {
+                    prefs.LoadDefaults();
+                    this.LoadColors();
+                }
+                finally
+                {
+                    prefs.CanvasBackgroundColor = background;
+                    prefs.GridLineColor = gridLine;
+                    prefs.GridAxisColor = gridAxis;
+                    prefs.RulerBackgroundColor = rulerBackground;
+                    prefs.RulerTextColor = rulerText;
+                    prefs.NudgeMode = nudgeMode;
+                    prefs.NudgeDistanceInInchMode = nudgeInch;
+                    prefs.NudgeDistanceInMMMode = nudgeMM;
+                    prefs.NudgeDistanceInPixels = nudgePixels;
+                    prefs.CanvasZoomDirection = zoomDirection;
+                }
             }
             catch (Exception exception)
             {
