@@ -624,12 +624,14 @@ namespace A
 		{
 			try
 			{
-				// The flag makes repeated disposal a no-op. Only the timer is released here.
+				// The flag makes repeated disposal a no-op. The timer and the device service handlers are released here.
 				if (!disposed)
 				{
 					if (disposing)
 					{
 						refreshTimer?.Dispose();
+						deviceService.DeviceStatusChanged -= OnDeviceStatusChanged;
+						deviceService.A -= OnDeviceCheck;
 					}
 					disposed = true;
 				}
