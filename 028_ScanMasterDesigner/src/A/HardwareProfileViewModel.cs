@@ -339,14 +339,14 @@ namespace A
                 HardwareProfile.Name = Name;
                 // The list is cleared and refilled rather than updated in place, so it ends up
                 // holding exactly one entry per view model.
-                HardwareProfile.Parameters.Clear();
+                HardwareProfile.Parameters?.Clear();
                 enumerator = ParameterVMCollection.GetEnumerator();
                 try
                 {
                     while (enumerator.MoveNext())
                     {
                         item = enumerator.Current;
-                        HardwareProfile.Parameters.Add(new Parameter
+                        HardwareProfile.Parameters?.Add(new Parameter
                         {
                             Name = item.Name,
                             Value = item.Value,
