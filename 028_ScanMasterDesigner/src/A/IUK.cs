@@ -267,8 +267,8 @@ namespace A
             {
                 try
                 {
-                    // Every pin type other than KUK.Output counts as enabled.
-                    return PinType != KUK.Output;
+                    // Only KUK.Output counts as enabled.
+                    return PinType == KUK.Output;
                 }
                 catch (Exception exception)
                 {
