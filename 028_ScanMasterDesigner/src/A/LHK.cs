@@ -217,7 +217,9 @@ namespace A
 					{
 						// The Tag holds the entry that LoadFileList attached to the selected row.
 						entry = (StoredScanDocumentEntry)fileListView.SelectedItems[0].Tag;
-						bool flag4 = System.Windows.Forms.MessageBox.Show(LocalizingResources.ErrorMsg_ManageJobDialog_DeleteFileConfirm, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options) == DialogResult.OK;
+						// No is the default button, as in FormManageJobData, so pressing Enter does
+						// not delete.
+						bool flag4 = System.Windows.Forms.MessageBox.Show(LocalizingResources.ErrorMsg_ManageJobDialog_DeleteFileConfirm, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, options) == DialogResult.Yes;
 						if (flag4)
 						{
 							try
