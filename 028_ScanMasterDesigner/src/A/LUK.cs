@@ -298,6 +298,8 @@ namespace A{
 				refreshTimer.Start();
 				deviceService.DeviceStatusChanged += OnDeviceStatusChanged;
 				deviceService.A += OnDeviceConnectionChanged;
+				// Closing the window ends this view model, so the timer and handlers are released.
+				view.Closed += (sender, e) => Dispose();
 				ShowView();
 
 			}catch(Exception ex){
@@ -497,12 +499,15 @@ namespace A{
 
 		protected virtual void Dispose(bool disposing){
 			try{
-				// Once the flag is set, later calls do nothing. Only the timer is released.
+				// Once the flag is set, later calls do nothing. The timer is released and the
+				// service handlers are removed.
 				if(!disposed){
 					if(disposing){
 						if(refreshTimer != null){
 							refreshTimer.Dispose();
 						}
+						deviceService.DeviceStatusChanged -= OnDeviceStatusChanged;
+						deviceService.A -= OnDeviceConnectionChanged;
 					}
 					disposed = IXK.A(300) != 0;
 				}
