@@ -61,8 +61,7 @@ namespace A
             this.applicationService = service;
             this.detectedDevices = new List<ScanningDevice>();
             this.deviceLocks = new Hashtable();
-            // Initialize also calls StartAutoConnect.
-            this.StartAutoConnect();
+            // Auto-connect needs the device manager, so only Initialize calls StartAutoConnect.
         }
 
         /// <summary>Initializes the <see cref="ScanDeviceManager" />.</summary>
@@ -1594,6 +1593,7 @@ namespace A
             bool flag3 = false;
             List<ScanningDevice>.Enumerator enumerator2 = default(List<ScanningDevice>.Enumerator);
             ScanningDevice current = null;
+            bool listLocked = false;
             try
             {
                 // deviceExplorer must already exist, so CreateDeviceExplorerView has to run first.
@@ -1605,6 +1605,10 @@ namespace A
                 flag = false;
                 try
                 {
+                    // The detectedDevices lock is taken before the deviceLocks lock, the same
+                    // order UpdateDeviceList uses.
+                    list2 = ((ICollection)this.detectedDevices).SyncRoot;
+                    Monitor.Enter(list2, ref listLocked);
                     Monitor.Enter(no, ref flag);
                     enumerator = this.deviceLocks.GetEnumerator();
                     flag2 = true;
@@ -1617,8 +1621,8 @@ namespace A
                     {
                         if ((enumerator.Value as DeviceLockInfo).Owner == projectEditor)
                         {
-                            // The detectedDevices lock is taken while the deviceLocks lock is
-                            // held.
+                            // The detectedDevices lock, already held from above, is re-entered
+                            // here.
                             list2 = ((ICollection)this.detectedDevices).SyncRoot;
                             flag3 = false;
                             try
@@ -1668,6 +1672,10 @@ namespace A
                     if (flag)
                     {
                         Monitor.Exit(no);
+                    }
+                    if (listLocked)
+                    {
+                        Monitor.Exit(list2);
                     }
                 }
             }
