@@ -378,9 +378,15 @@ namespace A
 		{
 			try
 			{
-				// Shuts down WPF, then Windows Forms, then forces the process to end; the last two
-				// have their own guards so one failing does not skip the next.
-				System.Windows.Application.Current.Shutdown();
+				// Shuts down WPF, then Windows Forms, then forces the process to end; each step
+				// has its own guard so one failing does not skip the next.
+				try
+				{
+					System.Windows.Application.Current.Shutdown();
+				}
+				catch
+				{
+				}
 				try
 				{
 					System.Windows.Forms.Application.Exit();
