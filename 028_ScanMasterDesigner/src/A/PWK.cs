@@ -197,12 +197,12 @@ namespace A
                     // SelectCellItems.
                     this.RemoveExcessData();
                     this.UpdateCellSelectionList();
-                    this.LoadFromController();
                     // The indices are reset under suspension, so no second refresh runs.
                     this.suspendTrigger = true;
                     this.SelectedRowIndex = 0;
                     this.SelectedColumnIndex = 0;
                     this.suspendTrigger = false;
+                    this.LoadFromController();
                 }
             }
         }
@@ -221,11 +221,11 @@ namespace A
                     // Same reshaping sequence as in ColumnCount.
                     this.RemoveExcessData();
                     this.UpdateCellSelectionList();
-                    this.LoadFromController();
                     this.suspendTrigger = true;
                     this.SelectedRowIndex = 0;
                     this.SelectedColumnIndex = 0;
                     this.suspendTrigger = false;
+                    this.LoadFromController();
                 }
             }
         }
@@ -455,7 +455,11 @@ namespace A
 
                     case CellSelectionMode.Single:
                         valueAvailable = true;
-                        commonName = this.friendlyNames[this.SelectedRowIndex][this.SelectedColumnIndex];
+                        if (this.friendlyNames.Count > 0 && this.friendlyNames[0].Count > 0)
+                        {
+                            commonName = this.friendlyNames[this.SelectedRowIndex][this.SelectedColumnIndex];
+                        }
+
                         break;
                 }
 
@@ -535,7 +539,10 @@ namespace A
 
                         // Maps the data row back to its reversed list position before selecting
                         // the one cell.
-                        this.SelectItems(this.CellSelectionList[this.RowCount - (this.SelectedRowIndex + 1)].CellList[this.SelectedColumnIndex], true);
+                        if (this.RowCount > 0 && this.ColumnCount > 0)
+                        {
+                            this.SelectItems(this.CellSelectionList[this.RowCount - (this.SelectedRowIndex + 1)].CellList[this.SelectedColumnIndex], true);
+                        }
                         break;
                     case CellSelectionMode.Multiple:
                         foreach (FriendlyRowItem row in this.CellSelectionList)
