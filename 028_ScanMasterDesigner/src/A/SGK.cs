@@ -388,6 +388,9 @@ namespace A
 				this.refreshTimer.Start();
 				this.deviceManager.DeviceStatusChanged += this.OnDeviceStatusChanged;
 				this.deviceManager.DeviceListChanged += this.OnDevicesChanged;
+				// Closing the window is the end of this view model: the timer and the handlers
+				// above are released then.
+				this.view.Closed += (sender, e) => this.Dispose();
 				this.ShowView();
 			}
 			catch (Exception ex)
@@ -648,8 +651,8 @@ namespace A
 		}
 
 		/// <summary>
-		/// The disposed flag makes repeat calls do nothing; the timer is released only when
-		/// disposing is true.
+		/// The disposed flag makes repeat calls do nothing; the timer and the device manager
+		/// handlers are released only when disposing is true.
 		/// </summary>
 		protected virtual void Dispose(bool disposing)
 		{
@@ -664,6 +667,8 @@ namespace A
 					flag2 = disposing;
 					if (flag2)
 					{
+						this.deviceManager.DeviceStatusChanged -= this.OnDeviceStatusChanged;
+						this.deviceManager.DeviceListChanged -= this.OnDevicesChanged;
 						flag3 = this.refreshTimer != null;
 						if (flag3)
 						{
