@@ -50,6 +50,7 @@ namespace A
         private bool _isDiagnosticUnlimited;
         private Thread _laserOnBeepingThread;
         private bool _isDevicePermanentlyInvalid;
+        private bool _isDeviceLossHandled;
         private IContainer components = null;
         private NumericTextBox txtDiagnosticTime;
         private LabelX lblModulationFrequencyUnit;
@@ -550,10 +551,16 @@ namespace A
 
                 if (this._isDevicePermanentlyInvalid)
                 {
-                    // Runs once: the start button is disabled inside the block, and the handler
+                    // Runs once: a flag is set inside the block, and the handler
                     // unsubscribes itself.
-                    if (this._startStopButton.Enabled)
+                    if (!this._isDeviceLossHandled)
                     {
+                        this._isDeviceLossHandled = true;
+                        if (this._isLaserOn)
+                        {
+                            this._StopScanning();
+                        }
+
                         this._startStopButton.Enabled = false;
                         this._laserManualControlPanel.Enabled = false;
                         this._startStopButtonPanel.Enabled = false;
@@ -561,17 +568,13 @@ namespace A
                         this._scanningService.DeviceStatusChanged -= this._OnScanningService_DeviceStatusChanged;
 
                         // Queued so the message box does not block this handler. The laser is
-                        // stopped below before the box can appear.
+                        // stopped above before the box can appear.
                         var asyncResult = this.BeginInvoke(new Action(() =>
                         {
                             var result = MessageBoxUtil.ShowInfo(
                                 LocalizingResources.ErrorMsg_ScanProjectEditor_DeviceNotConnected);
                         }));
                         Thread.Sleep(50);
-                        if (this._isLaserOn)
-                        {
-                            this._StopScanning();
-                        }
                     }
                 }
             }
