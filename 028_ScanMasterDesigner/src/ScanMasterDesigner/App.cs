@@ -63,7 +63,10 @@ namespace ScanMasterDesigner
                 {
                     startupException = exc;
                     if (!ExceptionUtility.RethrowExceptions)
+                    {
                         ExceptionUtility.Log(applicationViewModel, startupException);
+                        Shutdown();
+                    }
                     else
                         throw;
                 }
