@@ -80,8 +80,16 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls
 
 		public bool IsDefaultDevice
 		{
-			// This property is write-only. With no device selected the value is ignored. Otherwise
+			// A read reports whether the selected device is the default. With no device selected the value is ignored. Otherwise
 			// it writes the default to the preferences at once, without waiting for CommitValues.
+			get
+			{
+				if (m_selectedDevice != null && m_defaultDevice != null)
+				{
+					return m_defaultDevice.UniqueName == m_selectedDevice.DeviceInfo.UniqueName;
+				}
+				return false;
+			}
 			set
 			{
 				if (m_selectedDevice != null)
