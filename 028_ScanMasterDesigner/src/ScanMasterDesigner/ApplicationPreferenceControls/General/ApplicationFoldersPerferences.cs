@@ -35,10 +35,10 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.General
         {
             // Update the GUI with current values
             // General
-            m_txtCrashReportContainer.Text = WelveVex.ScanDevice.Base.ApplicationFolders.MaterialLibrary;
+            m_txtCrashReportContainer.Text = WelveVex.ScanDevice.Base.ApplicationFolders.CrashReportContainerFolder;
             m_txtAutoSaveDataFolder.Text = WelveVex.ScanDevice.Base.ApplicationFolders.AutoSavedFiles;
             m_txtProductInformation.Text = WelveVex.ScanDevice.Base.ApplicationFolders.LaserInfo;
-            m_txtMaterialLibraryFile.Text = WelveVex.ScanDevice.Base.ApplicationFolders.CrashReportContainerFolder;
+            m_txtMaterialLibraryFile.Text = WelveVex.ScanDevice.Base.ApplicationFolders.MaterialLibrary;
             m_txtAppDirectory.Text = WelveVex.ScanDevice.Base.ApplicationFolders.PrePostscriptFolder;
         }
 
