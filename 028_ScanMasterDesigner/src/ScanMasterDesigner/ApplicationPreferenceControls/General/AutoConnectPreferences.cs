@@ -51,7 +51,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.General
                 var treeNode = new TreeNode();
                 treeNode.Tag = autoConnectInfo;
                 treeNode.Text = autoConnectInfo.FriendlyName;
-                treeNode.Checked = false;
+                treeNode.Checked = true;
                 m_treeDetectedDevices.Nodes.Add(treeNode);
             }
 
