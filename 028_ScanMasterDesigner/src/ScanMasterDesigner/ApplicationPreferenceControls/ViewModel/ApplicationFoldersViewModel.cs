@@ -234,10 +234,10 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                 DialogResult result = MessageBox.Show(LocalizingResources.ApplicationFolders_MoveContentsToNewLocation, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, msgBoxStyle);
                 if (result == DialogResult.Yes)
                 {
-                    if (LaserInformationSavingPath != ApplicationFolders.LaserInfo)
+                    if (LaserInformationSavingPath != ApplicationFolders.LaserInfo && Directory.Exists(ApplicationFolders.LaserInfo))
                     {
-                        // Only top-level *.li files are copied and subfolders are ignored. The old
-                        // folder must still exist, or GetFiles throws.
+                        // Only top-level *.li files are copied and subfolders are ignored. Nothing
+                        // is copied when the old folder no longer exists.
                         string[] laser_information_files = Directory.GetFiles(ApplicationFolders.LaserInfo, "*.li");
                         foreach (string file in laser_information_files)
                         {
@@ -250,7 +250,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                     // Every subfolder is recreated, but only *.mm.zip and *.sm.zip files are
                     // copied. For example, old C:\A\Steel\x.mm.zip and C:\A\Steel\notes.txt give
                     // D:\B\Steel\x.mm.zip only, while an empty C:\A\Empty still gives D:\B\Empty.
-                    if (MaterialLibrarySavingPath != ApplicationFolders.MaterialLibrary)
+                    if (MaterialLibrarySavingPath != ApplicationFolders.MaterialLibrary && Directory.Exists(ApplicationFolders.MaterialLibrary))
                     {
                         string[] sub_directories = Directory.GetDirectories(ApplicationFolders.MaterialLibrary);
                         string[] destination_mark_marking_zip_files = Directory.GetFiles(ApplicationFolders.MaterialLibrary, "*.mm.zip");
