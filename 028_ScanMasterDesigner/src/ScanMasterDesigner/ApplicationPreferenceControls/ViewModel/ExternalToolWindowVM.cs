@@ -538,7 +538,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                         // Reading this runs ValidateCommand, which also rewrites CommandError.
                         // Every UpdateUI therefore refreshes the command message for the selected
                         // tool.
-                        result = this.ValidateCommand(this.selectedExternalTool.Command);
+                        result = !this.ValidateCommand(this.selectedExternalTool.Command);
                     }
                     return result;
                 }
@@ -560,7 +560,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                     {
                         // Reading this runs ValidateTitle, which also rewrites TitleError for the
                         // selected tool.
-                        result = this.ValidateTitle(this.selectedExternalTool.Title);
+                        result = !this.ValidateTitle(this.selectedExternalTool.Title);
                     }
                     return result;
                 }
@@ -582,7 +582,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                     {
                         // Reading this runs ValidateWorkingDir, which also rewrites
                         // WorkingDirError for the selected tool.
-                        result = this.ValidateWorkingDir(this.selectedExternalTool.WorkingDir);
+                        result = !this.ValidateWorkingDir(this.selectedExternalTool.WorkingDir);
                     }
                     return result;
                 }
