@@ -1233,7 +1233,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             this.ApplicationServices.ApplicationPreference.MarkingProcessBreakLength = this.MarkingProcessBreakLength;
             this.ApplicationServices.ApplicationPreference.DashLineDashDistance = this.DashLineDashDistance;
             this.ApplicationServices.ApplicationPreference.DashLineSpaceDistance = this.DashLineSpaceDistance;
-            this.ApplicationServices.ApplicationPreference.DefaultFontName = this.DefaultFont.FontName;
+            this.ApplicationServices.ApplicationPreference.DefaultFontName = this.DefaultFont != null ? this.DefaultFont.FontName : this.ApplicationServices.ApplicationPreference.DefaultFontName;
             this.ApplicationServices.ApplicationPreference.ShowInitializeHatchWindow = this.ShowHatchInitializeWindow;
             this.ApplicationServices.ApplicationPreference.DefaultHatchPatternProperties = this.DefaultHatchProperties;
             this.ApplicationServices.ApplicationPreference.ApplyDefaultFillToTextWhenImportingFiles = this.ApplyDefaultFillingToTextsOfImportingFiles;
