@@ -388,7 +388,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             this._isSettingValue = true;
             this.ApplicationUnit = this.applicationServices.ApplicationPreference.ApplicationDefaultUnit;
             this._isSettingValue = false;
-            const int aM = 65536;
+            const int aM = 655360;
 
             baseFieldWidthMM = aM / this.applicationServices.ApplicationPreference.XFactor;
             baseFieldLengthMM = aM / this.applicationServices.ApplicationPreference.YFactor;
