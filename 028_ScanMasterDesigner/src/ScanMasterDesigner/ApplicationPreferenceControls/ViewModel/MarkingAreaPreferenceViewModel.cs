@@ -64,7 +64,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel {
                     this.SetTopAndBottom();
                     this.preferenceEditingService.OnApplicationPreferenceChanged(
                         "MarkingArea.OpticalScanningSurfaceWidthMM",
-                        1 / (Unit.ConvertToUnits(this.ApplicationUnit, new Unit(UnitType.Millimeter), value)));
+                        Unit.ConvertToUnits(this.ApplicationUnit, new Unit(UnitType.Millimeter), value));
                 }
             }
         }
@@ -83,7 +83,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel {
                     this.SetTopAndBottom();
                     this.preferenceEditingService.OnApplicationPreferenceChanged(
                         "MarkingArea.OpticalScanningSurfaceLengthMM",
-                        1 / (Unit.ConvertToUnits(this.ApplicationUnit, new Unit(UnitType.Millimeter), value)));
+                        Unit.ConvertToUnits(this.ApplicationUnit, new Unit(UnitType.Millimeter), value));
                 }
             }
         }
