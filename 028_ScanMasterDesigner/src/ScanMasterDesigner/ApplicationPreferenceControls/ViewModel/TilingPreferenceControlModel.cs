@@ -159,7 +159,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
             set
             {
                 // Names are resized before the tiles are rebuilt. The indices are then reset to 0
-                // while muted, so no second refresh runs.
+                // while muted, and the selection is refreshed once for that cell.
                 SetToStore(() => this.ColumnCount, value);
                 if (!mMuteNotification)
                 {
@@ -170,6 +170,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                     this.SelectedRowIndex = 0;
                     this.SelectedColumnIndex = 0;
                     mMuteNotification = false;
+                    UpdateCellSelection();
                 }
             }
         }
@@ -189,6 +190,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                     this.SelectedRowIndex = 0;
                     this.SelectedColumnIndex = 0;
                     mMuteNotification = false;
+                    UpdateCellSelection();
                 }
 
             }
@@ -267,12 +269,14 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         {
             // ideally call this when load
             CellGridInfo cgi = mApplicationService.ApplicationPreference.TilingPreferences.TilingGrid.CellGridInfo;
-            int rowCount = mApplicationService.ApplicationPreference.TilingPreferences.RowFriendlyNames.Count;
+            int rowCount = mApplicationService.ApplicationPreference.TilingPreferences.RowFriendlyNames.Count > 0 ?
+                mApplicationService.ApplicationPreference.TilingPreferences.RowFriendlyNames.Count :
+                RowCount;
             // The column count comes from the first saved row only. Shorter saved rows keep
-            // default names for the missing cells. No saved rows gives a 0 by 0 grid.
+            // default names for the missing cells. No saved rows keeps the initial grid size.
             int columnCount = mApplicationService.ApplicationPreference.TilingPreferences.RowFriendlyNames.Count > 0 ?
                 mApplicationService.ApplicationPreference.TilingPreferences.RowFriendlyNames[0].Count :
-                0;
+                ColumnCount;
 
             // The counts must be set before the lists and names are built, since those read
             // RowCount and ColumnCount. The setters are still muted here, so nothing is rebuilt
