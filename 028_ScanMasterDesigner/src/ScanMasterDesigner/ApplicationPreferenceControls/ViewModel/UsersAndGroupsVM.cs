@@ -269,7 +269,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         {
             try
             {
-                logOnSucceeded.Invoke(sender, e);
+                logOnSucceeded?.Invoke(sender, e);
             }
             catch (Exception ex)
             {
@@ -284,7 +284,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         {
             try
             {
-                userRoleDataChanged.Invoke(sender, e);
+                userRoleDataChanged?.Invoke(sender, e);
             }
             catch (Exception ex)
             {
