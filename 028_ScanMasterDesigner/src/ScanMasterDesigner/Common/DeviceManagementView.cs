@@ -778,7 +778,7 @@ namespace ScanMasterDesigner.Common
 		{
 			try
 			{
-				return CanRescanDevices();
+				return !CanRescanDevices();
 			}
 			catch (Exception ex)
 			{
