@@ -66,6 +66,8 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
                 // UpdateCamera call throws.
                 _inUse = false;
 
+                ((IDisposable)prferences).Dispose();
+
                 foreach (IProjectTypeManager typeManager in applicationService.ProjectTypeManagers)
                 {
                     typeManager.UpdateCamera();
@@ -494,9 +496,9 @@ namespace ScanMasterDesigner.Forms.ProjectTypePreference
         /// <param name="propertyValue"></param>
         public void OnApplicationPreferenceChanged(string changedPropertyName, object propertyValue)
         {
-            // Ordinal, case-sensitive match, so the literal must equal the preference name
-            // exactly. The value must be a boxed int or the cast throws InvalidCastException. The
-            // format is applied at once, before any commit.
+            // Ordinal, case-sensitive match, so the literal must equal exactly the name the
+            // general page sends (NumericTextBoxDecimalPlaces). The value must be a boxed int or the
+            // cast throws InvalidCastException. The format is applied at once, before any commit.
             if (string.Compare(changedPropertyName, "NumericTextBoxDecimalPlaces", StringComparison.Ordinal) == 0)
             {
                 UpdateDecimalFormat((int)propertyValue);
