@@ -331,7 +331,7 @@ namespace ScanMasterDesigner.Framework
     /// </summary>
     private void AutoConnectDevice()
     {
-      if (m_ApplicationService.ApplicationPreference.AutoConnectDeviceList != null)
+      if (m_ScanningManager != null && m_ApplicationService.ApplicationPreference.AutoConnectDeviceList != null)
       {
         foreach (ScanningDeviceAutoConnectInfo autoConnectDevice in m_ApplicationService.ApplicationPreference.AutoConnectDeviceList)
         {
@@ -737,6 +737,7 @@ namespace ScanMasterDesigner.Framework
 
       m_SelectedDevice = m_DeviceExplorerViewModel.SelectedDevice;
 
+      lock (((ICollection)m_DevicesDetected).SyncRoot)
       lock (m_AcquiredDevices.SyncRoot)
       {
         IDictionaryEnumerator dictionaryEnumerator = m_AcquiredDevices.GetEnumerator();
