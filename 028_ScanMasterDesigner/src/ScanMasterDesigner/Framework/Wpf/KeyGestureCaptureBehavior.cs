@@ -87,7 +87,7 @@ namespace ScanMasterDesigner.Framework.Wpf
             else
             {
                 bool containsLetters = ( key >= Key.A && key <= Key.Z ||  // Alphabet class keys
-                                      key == Key.D0 || key == Key.D1 || // Digit class keys
+                                      key >= Key.D0 && key <= Key.D9 || // Digit class keys
                                       key >= Key.F1 && key <= Key.F24 || // F1 to F24 keys
                                       key >= Key.NumPad0 && key <= Key.NumPad9 || // Numpad 0 - 9 keys
                                       key >= Key.Left && key <= Key.Down || // Cursor keys
@@ -116,7 +116,8 @@ namespace ScanMasterDesigner.Framework.Wpf
                 // The property is set before the command runs, so the bound value is already
                 // current when the command executes.
                 this.SelectedKeyGesture = selectedGesture;
-                this.SelectedKeyGestureChangedCommand.Execute(selectedGesture);
+                if( this.SelectedKeyGestureChangedCommand != null )
+                    this.SelectedKeyGestureChangedCommand.Execute(selectedGesture);
             }
 
             e.Handled = true;
