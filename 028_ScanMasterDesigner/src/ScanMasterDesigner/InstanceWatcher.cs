@@ -73,9 +73,21 @@ namespace ScanMasterDesigner
                 }
                 catch (WaitHandleCannotBeOpenedException)
                 {
-                    // No copy has created the mutex yet. It is created already owned, so this copy
-                    // holds it until the release below.
-                    mutex = new Mutex(true, Constants.GLOBAL_MUTEX_NAME);
+                    // No copy had created the mutex yet. It is created already owned, so this copy
+                    // holds it until the release below. If another copy created it in the meantime,
+                    // this copy waits for it like any later copy.
+                    bool createdNew;
+                    mutex = new Mutex(true, Constants.GLOBAL_MUTEX_NAME, out createdNew);
+                    if (!createdNew)
+                    {
+                        try
+                        {
+                            mutex.WaitOne();
+                        }
+                        catch (AbandonedMutexException)
+                        {
+                        }
+                    }
                 }
 
                 // An argument made of Constants.DEVICE followed by a process id gives that process
