@@ -157,6 +157,7 @@ namespace ScanMasterDesigner.Laser
                     return;
                 }
                 ModulationFrequency = newVal;
+                RaisePropertyChanged(() => OKButtonCommand);
             }
             
         }
