@@ -661,9 +661,8 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
       if (Directory.Exists(ApplicationFolders.ProfileFolder))
         this.MigrateLaserProfileLibrary();
     }
-    // The flags are reset to "false" only when all five are true. A config with just some flags
-    // set is never rewritten, so those migrations run again on every start.
-    bool hasToWriteCorrectValues = convertDrillRecipes && convertLaserProfiles && convertLaserTypes && convertRasterData && convertProfileLibrary;
+    // The flags are reset to "false" when any of them is true, so each migration runs only once.
+    bool hasToWriteCorrectValues = convertDrillRecipes || convertLaserProfiles || convertLaserTypes || convertRasterData || convertProfileLibrary;
     if (!hasToWriteCorrectValues)
       return;
     // A read-only section is left unsaved, so the same migrations run again on the next start.
@@ -1069,7 +1068,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
 
   public bool CanAcquireHardwareProfile(HardwareProfile profile)
   {
-    return this.acquiredHardwareProfiles.Contains(profile);
+    return !this.acquiredHardwareProfiles.Contains(profile);
   }
 
   public void ReleaseHardwareProfile(HardwareProfile profile)
