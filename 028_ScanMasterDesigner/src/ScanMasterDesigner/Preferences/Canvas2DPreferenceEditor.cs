@@ -549,13 +549,40 @@ namespace ScanMasterDesigner.Preferences
 		{
 			try
 			{
-				// This resets the shared TwoDCanvasPreferences object itself, not only this
-				// editor's store, so the defaults are in place there even if the page is never
-				// committed.
-				applicationService.ApplicationPreference.TwoDCanvasPreferences.LoadDefaults();
-				// Only the colours are reread into the editor. Grid spacing, nudge and zoom values
-				// keep whatever the store already holds.
-				LoadColors();
+				// The shared TwoDCanvasPreferences object is reset only long enough to read the
+				// defaults, then its previous values are put back, so nothing changes there until
+				// the page is committed.
+				var prefs = applicationService.ApplicationPreference.TwoDCanvasPreferences;
+				Color savedCanvasBackgroundColor = prefs.CanvasBackgroundColor;
+				Color savedGridLineColor = prefs.GridLineColor;
+				Color savedGridAxisColor = prefs.GridAxisColor;
+				Color savedRulerBackgroundColor = prefs.RulerBackgroundColor;
+				Color savedRulerTextColor = prefs.RulerTextColor;
+				NudgeMode savedNudgeMode = prefs.NudgeMode;
+				float savedNudgeDistanceInInchMode = prefs.NudgeDistanceInInchMode;
+				float savedNudgeDistanceInMMMode = prefs.NudgeDistanceInMMMode;
+				float savedNudgeDistanceInPixels = prefs.NudgeDistanceInPixels;
+				bool savedCanvasZoomDirection = prefs.CanvasZoomDirection;
+				prefs.LoadDefaults();
+				try
+				{
+					// Only the colours are reread into the editor. Grid spacing, nudge and zoom values
+					// keep whatever the store already holds.
+					LoadColors();
+				}
+				finally
+				{
+					prefs.CanvasBackgroundColor = savedCanvasBackgroundColor;
+					prefs.GridLineColor = savedGridLineColor;
+					prefs.GridAxisColor = savedGridAxisColor;
+					prefs.RulerBackgroundColor = savedRulerBackgroundColor;
+					prefs.RulerTextColor = savedRulerTextColor;
+					prefs.NudgeMode = savedNudgeMode;
+					prefs.NudgeDistanceInInchMode = savedNudgeDistanceInInchMode;
+					prefs.NudgeDistanceInMMMode = savedNudgeDistanceInMMMode;
+					prefs.NudgeDistanceInPixels = savedNudgeDistanceInPixels;
+					prefs.CanvasZoomDirection = savedCanvasZoomDirection;
+				}
 			}
 			catch (Exception ex)
 			{
