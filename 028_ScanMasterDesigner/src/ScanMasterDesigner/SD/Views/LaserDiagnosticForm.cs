@@ -95,6 +95,11 @@ namespace ScanMasterDesigner.SD.Views
 						_isSimulationEnabled = false;
 						_markingLimitSeconds = this._scanTimeBox.TextBoxValue;
 						PrepareDiagnostic();
+						if (!_isEnabled)
+						{
+							this._diagnosticMarkingButton.Enabled = true;
+							this._diagnosticTabControl.Enabled = true;
+						}
 					}
 					// _isEnabled turns true only once StartScanning has returned without a device
 					// exception, so the countdown, blinking and beep start only when marking
@@ -150,9 +155,9 @@ namespace ScanMasterDesigner.SD.Views
 			int num3;
 			try
 			{
-				// The budget in milliseconds is _markingLimitSeconds * 1000 minus the time elapsed
-				// since _startTime.
-				double num2 = (double)this._markingLimitSeconds * 1000.0;
+				// The budget in milliseconds is _markingLimitSeconds, which holds the time box value
+				// in milliseconds, minus the time elapsed since _startTime.
+				double num2 = (double)this._markingLimitSeconds;
 				timeSpan = DateTime.Now - _startTime;
 				num = (int)(num2 - timeSpan.TotalMilliseconds);
 				// Rounded up so a second stays on screen until it is fully spent: 1999 ms or 1001
@@ -173,7 +178,7 @@ namespace ScanMasterDesigner.SD.Views
 						num4 = 250;
 					}
 					Thread.Sleep(num4);
-					double num5 = (double)this._markingLimitSeconds * 1000.0;
+					double num5 = (double)this._markingLimitSeconds;
 					timeSpan = DateTime.Now - _startTime;
 					num = (int)(num5 - timeSpan.TotalMilliseconds);
 					num3 = (int)Math.Ceiling((double)((float)num / 1000f));
@@ -386,6 +391,8 @@ namespace ScanMasterDesigner.SD.Views
 					{
 					case ConnectionStatus.Connected:
 						this._diagnosticTabControl.Enabled = true;
+						this._diagnosticMarkingButton.Enabled = !_isScanning;
+						this._laserOnPanel.Enabled = true;
 						break;
 					case ConnectionStatus.Disconnected:
 						this._diagnosticMarkingButton.Enabled = false;
@@ -403,28 +410,29 @@ namespace ScanMasterDesigner.SD.Views
 				else if (!this._isDeviceConnected)
 				{
 					// A null snapshot sets _isDeviceConnected, and that flag together with an
-					// enabled start button triggers the not-connected handling below.
+					// enabled start button or active marking triggers the not-connected handling below.
 					this._isDeviceConnected = true;
 				}
-				if (this._isDeviceConnected && this._diagnosticMarkingButton.Enabled)
+				if (this._isDeviceConnected && (this._diagnosticMarkingButton.Enabled || _isEnabled))
 				{
+					// Stopped first: the stop re-enables the start button and options, which are
+					// then locked below.
+					if (_isEnabled)
+					{
+						StopDiagnostic();
+					}
 					this._diagnosticMarkingButton.Enabled = false;
 					this._diagnosticTabControl.Enabled = false;
 					this._laserOnPanel.Enabled = false;
 					// Unsubscribed here so a burst of status events shows the message only once,
 					// and the form stays locked afterwards.
 					this._scanningService.DeviceStatusChanged -= _scanningService_DeviceStatusChanged;
-					// Queued with BeginInvoke so the message box does not block this handler
-					// before the stop below.
+					// Queued with BeginInvoke so the message box does not block this handler.
 					this.BeginInvoke(new Action(() =>
 					{
 						Framework.Extensions.MessageBoxUtil.ShowInfo(LocalizingResources.ErrorMsg_ScanProjectEditor_DeviceNotConnected);
 					}));
 					Thread.Sleep(500);
-					if (_isEnabled)
-					{
-						StopDiagnostic();
-					}
 				}
 			}
 			catch
@@ -514,7 +522,7 @@ namespace ScanMasterDesigner.SD.Views
 						this._dutyCycleBox.Text,
 						this._markingLimitSeconds * 0.001f
 					};
-					empty = string.Format(CultureInfo.CurrentCulture, format, args);
+					empty = string.Format(CultureInfo.InvariantCulture, format, args);
 				}
 				else if (a == "sc-500")
 				{
@@ -527,7 +535,7 @@ namespace ScanMasterDesigner.SD.Views
 						this._modulationFrequencyBox.Text,
 						this._dutyCycleBox.Text
 					};
-					empty = string.Format(CultureInfo.CurrentCulture, format2, args2);
+					empty = string.Format(CultureInfo.InvariantCulture, format2, args2);
 					// Appended with InvariantCulture so decimals use '.' whatever the UI culture.
 					// {0}, {1} and {2} take spot-to-spot, vector speed and the time box * 0.001,
 					// so 2000 gives 2.
@@ -549,7 +557,7 @@ namespace ScanMasterDesigner.SD.Views
 						this._modulationFrequencyBox.Text,
 						this._dutyCycleBox.Text
 					};
-					empty = string.Format(CultureInfo.CurrentCulture, format3, args3);
+					empty = string.Format(CultureInfo.InvariantCulture, format3, args3);
 					empty += string.Format(CultureInfo.InvariantCulture, "$MarkDelay={0}; $jump_delay={1}; $jump_speed=5; $mark_delay=2; $poly_delay=1; $poly_goto_delay=3; $laser_mode=2; $nprecision= 1;$DutycyclePercent={2};", new object[]
 					{
 						this._watermarkTextBox_spotToSpot.TextBoxValue,
