@@ -99,9 +99,11 @@ namespace ScanMasterDesigner.View {
                     (System.Drawing.Color)new System.Drawing.ColorConverter()
                         .ConvertFromString(new BrushConverter().ConvertToString(this.ribbon.Background)));
 
-                System.Drawing.Graphics.FromHwnd(new System.Windows.Interop.WindowInteropHelper(this).Handle).FillRectangle(
-                    solidBrush, 
-                    new System.Drawing.Rectangle(DAL.A(5284), DAL.A(5288), screenSize.Width, screenSize.Height));
+                using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromHwnd(new System.Windows.Interop.WindowInteropHelper(this).Handle)) {
+                    graphics.FillRectangle(
+                        solidBrush, 
+                        new System.Drawing.Rectangle(DAL.A(5284), DAL.A(5288), screenSize.Width, screenSize.Height));
+                }
             } catch (Exception ex) {
                 CBL.B(ex, this, screenSize, solidBrush);
                 throw;
