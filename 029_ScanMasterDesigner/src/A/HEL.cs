@@ -585,7 +585,7 @@ namespace A
 		{
 			try
 			{
-				System.Windows.Application.Current.Shutdown();
+				System.Windows.Application.Current?.Shutdown();
 				try
 				{
 					System.Windows.Forms.Application.Exit();
