@@ -158,11 +158,16 @@ internal class RecentItemList : ICollection<RecentItem>
                 // The new item always goes to the end, so the list runs from oldest to newest.
                 this.recentItemsList.Add(item);
             }
-            else if (numberOfPinnedSites > IDL.A(3648) && this.recentItemsList.Count == this.maximumSize)
+            else if (numberOfPinnedSites > IDL.A(3648) && this.recentItemsList.Count >= this.maximumSize)
             {
                 // delete the top unpinned element and add the latest item
                 this.recentItemsList.RemoveAt(firstUnpinnedItemIndex);
-                // At capacity the oldest unpinned entry makes room. When every slot is pinned,
+                while (this.recentItemsList.Count >= this.maximumSize)
+                {
+                    this.recentItemsList.RemoveAt(this.recentItemsList.FindIndex(r => !r.Pinned));
+                }
+
+                // At or above capacity the oldest unpinned entries make room. When every slot is pinned,
                 // neither branch runs and the item is not added.
                 this.recentItemsList.Add(item);
             }
