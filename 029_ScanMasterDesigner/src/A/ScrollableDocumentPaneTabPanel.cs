@@ -194,10 +194,13 @@ using System.Windows.Interop;
                         // to the tab element placed in this panel. MakeVisible then scrolls to it.
                         visual = (VisualTreeHelper.GetParent(parent) as ItemsControl).ItemContainerGenerator.ContainerFromItem(e.NewValue) as Visual;
                         element = visual as UIElement;
-                        // The bounds come from the element's render size passed through its own
-                        // render transform, so they are in the element's transformed space.
-                        rect = element.RenderTransform.TransformBounds(new Rect(element.RenderSize));
-                        (dependencyObject as ScrollableDocumentPaneTabPanel).MakeVisible(visual, rect);
+                        if (element != null)
+                        {
+                            // The bounds come from the element's render size passed through its own
+                            // render transform, so they are in the element's transformed space.
+                            rect = element.RenderTransform.TransformBounds(new Rect(element.RenderSize));
+                            (dependencyObject as ScrollableDocumentPaneTabPanel).MakeVisible(visual, rect);
+                        }
 
                     }
                 }
