@@ -189,7 +189,7 @@ namespace ScanMasterDesigner.Framework
                 }
                 catch (System.IO.IOException)
                 {
-
+                    MessageBoxUtil.ShowError(Resources.ErrorMsg_ApplicationPreference_CouldNotBeSaved, Resources.FileName_ApplicationPreferences);
                 }
                 catch (UnauthorizedAccessException)
                 {
@@ -250,7 +250,7 @@ namespace ScanMasterDesigner.Framework
                     }
                     catch (System.IO.IOException)
                     {
-
+                        MessageBoxUtil.ShowError(Resources.ErrorMsg_OperatorUserPreference_CouldNotBeSaved, Resources.FileName_OperatorUserPreferences);
                     }
                     catch (UnauthorizedAccessException)
                     {
