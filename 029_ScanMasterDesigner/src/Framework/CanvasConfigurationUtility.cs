@@ -169,9 +169,9 @@ namespace ScanMasterDesigner.Framework
                 {
                     return Limit.MAX_BEAM_X_IN_INCH / minFactor;
                 }
-                // Converts from inches using Limit.CM_PER_INCH; the formula in the summary names
+                // Converts from inches to millimetres; the formula in the summary names
                 // 25.4 for millimetre mode.
-                return (Limit.MAX_BEAM_X_IN_INCH / minFactor) * Limit.CM_PER_INCH;
+                return (Limit.MAX_BEAM_X_IN_INCH / minFactor) * 25.4F;
             }
             catch (Exception ex)
             {
