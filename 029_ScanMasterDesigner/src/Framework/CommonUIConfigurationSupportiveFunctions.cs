@@ -47,9 +47,9 @@ namespace ScanMasterDesigner.Framework
                     currentQatLayout = "<QatLayout>";
                 }
 
-                // A duplicate entry is not appended twice. The check is a substring match, so an
-                // existing entry that begins with the same text also counts as present.
-                if (!currentQatLayout.Contains(";" + entryName))
+                // A duplicate entry is not appended twice. Only an entry whose whole name matches
+                // counts as present; a longer entry that begins with the same text does not.
+                if (!currentQatLayout.Split(';').Skip(1).Contains(entryName))
                 {
                     currentQatLayout = currentQatLayout + ";" + entryName;
                 }
@@ -92,9 +92,9 @@ namespace ScanMasterDesigner.Framework
                 // A null layout throws here, unlike the add path, which accepts null.
                 if (currentQatLayout.Contains(";" + entryName))
                 {
-                    // Replace removes every occurrence, and also removes any prefix of a longer
-                    // entry that begins with the same text.
-                    currentQatLayout = currentQatLayout.Replace(";" + entryName, string.Empty);
+                    // Every entry whose whole name matches is removed; a longer entry that begins
+                    // with the same text is kept.
+                    currentQatLayout = string.Join(";", currentQatLayout.Split(';').Where((part, index) => index == 0 || part != entryName));
                 }
                 return currentQatLayout;
             }
