@@ -109,7 +109,7 @@ namespace ScanMasterDesigner.Framework.Extensions
             {
                 var child = VisualTreeHelper.GetChild(element, position) as FrameworkElement;
 
-                if (child.Name == name)
+                if (child != null && child.Name == name)
                 {
                     // A name match of a different type returns null here instead of searching
                     // further.
@@ -119,7 +119,7 @@ namespace ScanMasterDesigner.Framework.Extensions
 
             for (int position = 0; position < childCount; position++)
             {
-                var child = FindVisualChild<T>(VisualTreeHelper.GetChild(element, position) as FrameworkElement, name);
+                var child = FindVisualChild<T>(VisualTreeHelper.GetChild(element, position), name);
 
                 if (child != null)
                 {
