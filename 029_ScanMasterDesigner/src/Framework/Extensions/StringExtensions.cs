@@ -28,8 +28,7 @@ namespace ScanMasterDesigner.Framework.Extensions
             string format = string.Empty;
 
             // A negative count yields an empty format; zero yields "#,0" with no decimals. For
-            // example, 3 gives "#,0000", since the zeros are appended right after "#,0" with no
-            // decimal point.
+            // example, 3 gives "#,0.000".
             if ( decimalPlacesToShow >= 0 )
             {
                 string decimals = string.Empty;
@@ -37,7 +36,7 @@ namespace ScanMasterDesigner.Framework.Extensions
                 for ( int ctr = 1; ctr <= decimalPlacesToShow; ctr += 1 )
                     decimals += "0";
 
-                format = "#,0" + decimals;
+                format = "#,0" + ( decimals.Length > 0 ? "." + decimals : decimals );
             }
 
             return format;
