@@ -72,7 +72,14 @@ namespace ScanMasterDesigner.Framework.Extensions
                             }
                             break;
 
-                        // Replace is not handled and lands here, so replacing a source item
+                        case NotifyCollectionChangedAction.Replace:
+                            for ( int index = 0; index < args.NewItems.Count; index++ )
+                            {
+                                this[args.NewStartingIndex + index] = Converter( ( TSource ) args.NewItems[index] );
+                            }
+                            break;
+
+                        // Any other action lands here and
                         // throws.
                         default:
                             throw new InvalidOperationException( "Argument CollectionChanged type is invalid" );
