@@ -416,12 +416,11 @@ namespace ScanMasterDesigner.Framework.Laser
                             // with empty laser and hatch recipe names.
                             AddLayerTabVM(_layerNameList);
                             IsDirty = true;
-                            // Index 0 is read without a count check. It succeeds only while the
-                            // list still holds at least one row, for example the kept "#" row or a
-                            // row added for a layer. A drawing with no named layers, where the
-                            // list was pruned and held no "#" row, leaves the list empty and this
-                            // line throws.
-                            SelectedMappingData = LaserFileMappingDataList[0];
+                            // The first row is selected, for example the kept "#" row or a row
+                            // added for a layer. A drawing with no named layers, where the list
+                            // was pruned and held no "#" row, leaves the list empty and the
+                            // selection becomes null.
+                            SelectedMappingData = LaserFileMappingDataList.FirstOrDefault();
                             this.RaisePropertyChanged(() => this.LaserFileMappingDataList);
                             this.RaisePropertyChanged(() => this.SelectedMappingData);
 
