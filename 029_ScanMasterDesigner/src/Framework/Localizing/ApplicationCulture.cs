@@ -120,6 +120,12 @@ namespace ScanMasterDesigner.Framework.Localizing
                 catch (IOException)
                 {
                 }
+                catch (XmlException)
+                {
+                }
+                catch (UnauthorizedAccessException)
+                {
+                }
             }
 
             // Reached when the file is missing, unreadable or has no culture entry.
