@@ -50,5 +50,6 @@ public interface IEnumStatsTG
 	/// On successful return, contains a pointer to the new object that is created.
 	/// </param>
 	/// <returns>Return value.</returns>
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	int Clone(out IEnumStatsTG newEnum);
 }
