@@ -89,9 +89,10 @@ namespace ScanMasterDesigner.Framework.Scanning
                     if (_scanningStarted)
                     {
 #pragma warning disable 618
-                        // None and Scanning both count as "still running", so a finish time is
-                        // shown only once the device reports some other status.
-                        if (ScanningStatus != DocumentScanningStatus.None && ScanningStatus != DocumentScanningStatus.Scanning)
+                        // While a device is held, None and Scanning both count as "still running",
+                        // so a finish time is shown once the device is released or reports some
+                        // other status.
+                        if (_selectedDevice == null || (ScanningStatus != DocumentScanningStatus.None && ScanningStatus != DocumentScanningStatus.Scanning))
 #pragma warning restore 618
                         {
                             return _finishedTime.ToString(DateTimeFormatInfo.CurrentInfo.LongTimePattern,
@@ -125,7 +126,7 @@ namespace ScanMasterDesigner.Framework.Scanning
                         // While the job is running the elapsed time is measured against now, so it
                         // grows on each timer tick; once it stops, the fixed finish minus start is
                         // used.
-                        if (ScanningStatus != DocumentScanningStatus.None && ScanningStatus != DocumentScanningStatus.Scanning)
+                        if (_selectedDevice == null || (ScanningStatus != DocumentScanningStatus.None && ScanningStatus != DocumentScanningStatus.Scanning))
 #pragma warning restore 618
                         {
                             return Format(_finishedTime - _startTime);
