@@ -314,9 +314,9 @@ namespace ScanMasterDesigner.Framework.Scanning
                 }
 
                 // If the device goes back to Idle while the dialog is open, the dialog is
-                // cancelled so it does not wait on a finished job. The handler is never removed,
-                // so it stays attached to the document after this call returns.
-                scanDocument.DocumentScanningStatusChanged += (sender, eventArgs) =>
+                // cancelled so it does not wait on a finished job. The handler is removed again
+                // once the dialog has closed.
+                EventHandler<DocumentScanningStatusEventArgs> cancelOnIdle = (sender, eventArgs) =>
                 {
                     try
                     {
@@ -334,6 +334,7 @@ namespace ScanMasterDesigner.Framework.Scanning
                         throw;
                     }
                 };
+                scanDocument.DocumentScanningStatusChanged += cancelOnIdle;
 
                 outputResult = new List<string>();
                 result = dialog.ShowDialog();
@@ -361,6 +362,7 @@ namespace ScanMasterDesigner.Framework.Scanning
                     scanDocument.SendCommand(UserInputCommand.CommandResult, outputResult.ToArray());
                 }
 
+                scanDocument.DocumentScanningStatusChanged -= cancelOnIdle;
                 dialog.Dispose();
             }
             catch (Exception ex)
