@@ -120,7 +120,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     this.mPswdErrorProvider.SetError(this.mTxtCurrentPassword, Properties.Resources.DynamicUiData_ChangePasswordDialog_TheProvidedPasswordIsInvalid);
                     blnIsValidate = false;
                 }
-                else if (string.Compare(this.mTxtPassword.Text, this.mTxtConfirmPassword.Text, StringComparison.OrdinalIgnoreCase) != 0)
+                else if (string.Compare(this.mTxtPassword.Text, this.mTxtConfirmPassword.Text, StringComparison.Ordinal) != 0)
                 {
                     this.mPswdErrorProvider.SetError(this.mTxtConfirmPassword, Properties.Resources.DynamicUiData_ChangePasswordDialog_PasswordsDoesNotMatch);
                     blnIsValidate = false;
