@@ -421,7 +421,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             this.buttonAddFile.Size = new Size(24, 24);
             this.buttonAddFile.TabIndex = 4;
             this.buttonAddFile.Tooltip = "Add File...";
-            this.buttonAddFile.Click += this.RemoveFileEventHandler;
+            this.buttonAddFile.Click += this.AddFileClickHandler;
 
             // 
             // buttonRemoveFile
@@ -434,7 +434,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             this.buttonRemoveFile.Size = new Size(24, 24);
             this.buttonRemoveFile.TabIndex = 5;
             this.buttonRemoveFile.Tooltip = "Remove File...";
-            this.buttonRemoveFile.Click += this.AddFileClickHandler;
+            this.buttonRemoveFile.Click += this.RemoveFileEventHandler;
 
             // 
             // labelUsers
