@@ -366,7 +366,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                 this.buttonRoleRename.AccessibleRole = AccessibleRole.PushButton;
                 this.buttonRoleRename.ColorTable = DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
                 this.buttonRoleRename.Image = (System.Drawing.Image) manager.GetObject(HDL.A(50011));
-                this.buttonRoleRename.Location = new System.Drawing.Point(0x35, 0x147);
+                this.buttonRoleRename.Location = new System.Drawing.Point(0x68, 0x147);
                 this.buttonRoleRename.Name = HDL.A(50050);
                 this.buttonRoleRename.Size = new System.Drawing.Size(0x27, 0x27);
                 this.buttonRoleRename.TabIndex = 8;
@@ -437,7 +437,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                 this.buttonRoleDelete.AccessibleRole = AccessibleRole.PushButton;
                 this.buttonRoleDelete.ColorTable = DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
                 this.buttonRoleDelete.Image = (System.Drawing.Image) manager.GetObject(HDL.A(50371));
-                this.buttonRoleDelete.Location = new System.Drawing.Point(2, 0x147);
+                this.buttonRoleDelete.Location = new System.Drawing.Point(0x35, 0x147);
                 this.buttonRoleDelete.Name = HDL.A(50410);
                 this.buttonRoleDelete.Size = new System.Drawing.Size(0x27, 0x27);
                 this.buttonRoleDelete.TabIndex = 7;
@@ -446,7 +446,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                 this.buttonRoleAdd.AccessibleRole = AccessibleRole.PushButton;
                 this.buttonRoleAdd.ColorTable = DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
                 this.buttonRoleAdd.Image = (System.Drawing.Image) manager.GetObject(HDL.A(50460));
-                this.buttonRoleAdd.Location = new System.Drawing.Point(0x1a, 0x147);
+                this.buttonRoleAdd.Location = new System.Drawing.Point(2, 0x147);
                 this.buttonRoleAdd.Name = HDL.A(50495);
                 this.buttonRoleAdd.Size = new System.Drawing.Size(0x27, 0x27);
                 this.buttonRoleAdd.TabIndex = 6;
