@@ -48,7 +48,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
 
 		static AutoScrollToBottomBehavior()
 		{
-			AutoScrollToBottomBehavior.SuppressBehaviorProperty = DependencyProperty.Register(A.HDL.A(61988), typeof(bool), typeof(AutoScrollToBottomBehavior), new UIPropertyMetadata(null));
+			AutoScrollToBottomBehavior.SuppressBehaviorProperty = DependencyProperty.Register(A.HDL.A(61988), typeof(bool), typeof(AutoScrollToBottomBehavior), new UIPropertyMetadata(false));
 		}
 
 		public AutoScrollToBottomBehavior()
