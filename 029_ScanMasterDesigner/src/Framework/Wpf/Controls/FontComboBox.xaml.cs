@@ -67,7 +67,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
       HersheyFonts = this.CreateFontEntryCollection( hersheyFonts, FontEntryType.Hershey );
 
       // The recent list starts empty for each new control.
-      RecentFonts.Clear();
+      RecentFonts = new ObservableCollection<FontEntry>();
     }
 
 
@@ -339,9 +339,9 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
       // is cleared after one search.
       if( _updateFromTextBox )
       {
-        // Closing the drop-down first commits DropDownSelectedFont into SelectedFont, and only
-        // then are the lists searched.
-        IsDropDownOpen = false;
+        // The drop-down is opened first so the search result is shown, and only then are the
+        // lists searched.
+        IsDropDownOpen = true;
         this.UpdateListBoxesFromText( e.NewValue as string );
         _updateFromTextBox = false;
       }
@@ -669,10 +669,9 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
           break;
       }
 
-      // From the first recent entry, down moves into the active font list at its index plus one.
-      // Selecting a recent entry clears that list, so this is usually index 0. With a single
-      // recent entry this branch wins over the next one.
-      if( RecentItemsListBox.SelectedIndex == 0 )
+      // With no recent entry selected, down moves to the next font in the active font list; from
+      // no selection that is index 0.
+      if( RecentItemsListBox.SelectedIndex < 0 )
       {
         SelectListBoxItemAt( listBox, listBox.SelectedIndex + 1 );
       }
