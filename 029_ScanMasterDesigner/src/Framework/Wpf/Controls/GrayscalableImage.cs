@@ -114,16 +114,18 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
                 else
                 {
                     this.RenderImageSource = new BitmapImage(this.BitmapUri);
+                    this.OpacityMask = null;
                 }
             }
         }
 
         private static WriteableBitmap ConvertToGrayScale(BitmapImage source)
         {
-            // With no DestinationFormat set, the converter keeps the source's pixel format.
+            // The converter yields 32-bit BGRA pixels, four bytes each with alpha last.
             var format = new FormatConvertedBitmap();
             format.BeginInit();
             format.Source = source;
+            format.DestinationFormat = PixelFormats.Bgra32;
             format.EndInit();
 
             var bmp = new WriteableBitmap(format);
