@@ -31,7 +31,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
         public InputBoxStringDataItem AddInputBoxDataItem(string labelName, string initialValue, Func<string, string> validationHandler)
         {
             InputBoxStringDataItem inputBoxStringDataItem = null;
-            inputBoxStringDataItem = new InputBoxStringDataItem() { LabelName = labelName, Value = initialValue, ValidationHandler = validationHandler };
+            inputBoxStringDataItem = new InputBoxStringDataItem() { LabelName = labelName, ValidationHandler = validationHandler, Value = initialValue };
             // Any change to the item, including its Error, must re-raise CanCommit so bindings
             // re-evaluate it.
             inputBoxStringDataItem.PropertyChanged += inputBoxStringDataItem_PropertyChanged;
