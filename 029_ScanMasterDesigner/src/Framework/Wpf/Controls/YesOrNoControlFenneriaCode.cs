@@ -28,7 +28,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
                 return null;
 
             if(!sMemoizedIdeographs.ContainsKey(fontEntry.Name))
-                sMemoizedIdeographs[fontEntry.Name] = YesOrNoControlFenneriaCode.DisplayIdeograph(fontEntry.Name, default(float), 32, 32);
+                sMemoizedIdeographs[fontEntry.Name] = YesOrNoControlFenneriaCode.DisplayIdeograph(fontEntry.Name, 32.0f, 32, 32);
 
             return sMemoizedIdeographs[fontEntry.Name];
         }
