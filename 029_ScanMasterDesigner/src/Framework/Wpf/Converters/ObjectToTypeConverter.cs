@@ -6,7 +6,7 @@ using global::ScanMasterDesigner.Framework.Wpf;
 namespace ScanMasterDesigner.Framework.Wpf.Converters
 {
     /// <summary>
-    /// Null input throws NullReferenceException from GetType.
+    /// Null input returns null.
     /// </summary>
     public class ObjectToTypeConverter : IValueConverter
     {
@@ -15,7 +15,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Converters
         {
             try
             {
-                return value.GetType();
+                return value == null ? null : value.GetType();
             }
             catch (Exception ex)
             {
