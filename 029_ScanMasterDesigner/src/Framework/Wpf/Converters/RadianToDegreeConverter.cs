@@ -48,11 +48,11 @@ namespace ScanMasterDesigner.Framework.Wpf.Converters
                 try
                 {
                     if (value == null) return null;
-                    // The wrap is applied to the incoming value before scaling, and only boxed
+                    // The wrap is applied to the degree result after scaling, and only boxed
                     // doubles and floats count; any other type yields 0.0.
-                    if (value.GetType() == typeof(double)) return CorrectTo360((double)value) * 180.0 / Math.PI;
+                    if (value.GetType() == typeof(double)) return CorrectTo360((double)value * 180.0 / Math.PI);
                     // Dividing by Math.PI makes this result a double even for float input.
-                    if (value.GetType() == typeof(float)) return (float)CorrectTo3600((float)value) * 180f / Math.PI;
+                    if (value.GetType() == typeof(float)) return CorrectTo360((float)value * 180f / Math.PI);
                     return default(double);
                 }
             catch (System.Exception ex)
