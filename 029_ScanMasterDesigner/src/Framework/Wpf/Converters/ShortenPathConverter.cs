@@ -86,7 +86,8 @@ namespace ScanMasterDesigner.Framework.Wpf.Converters
         {
             try
             {
-                // Fixed 40-character limit; null value throws.
+                // Fixed 40-character limit; null value gives empty text.
+                if (value == null) return string.Empty;
                 return ShortenPath(value.ToString(), 40);
             }
             catch (Exception ex)
