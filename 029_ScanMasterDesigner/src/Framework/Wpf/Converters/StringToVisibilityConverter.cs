@@ -28,8 +28,8 @@ namespace ScanMasterDesigner.Framework.Wpf.Converters
             {
 
                 valueString = value as string;
-                // GetExtension returns null for null input, so a parameter with null value throws
-                // on Equals below.
+                // GetExtension returns null for null input, which then never matches a parameter
+                // below.
                 extension = Path.GetExtension(valueString);
 
                 if (parameter != null)
@@ -38,11 +38,11 @@ namespace ScanMasterDesigner.Framework.Wpf.Converters
                     {
                         // Equals compares with the parameter object, so a non-string parameter
                         // never matches; matching is case-sensitive.
-                        return extension.Equals(parameter) ? Visibility.Visible : Visibility.Collapsed;
+                        return Equals(extension, parameter) ? Visibility.Visible : Visibility.Collapsed;
                     }
                     else
                     {
-                        return extension.Equals(parameter) ? Visibility.Collapsed : Visibility.Visible;
+                        return Equals(extension, parameter) ? Visibility.Collapsed : Visibility.Visible;
                     }
                 }
 
