@@ -68,7 +68,7 @@ namespace ScanMasterDesigner.Framework.Wpf {
             if (_canExecutePredicate != null) {
                 // The parameter is cast straight to T here, so a value of the wrong type throws,
                 // unlike in Execute, which converts it first.
-                return _canExecutePredicate((T)parameter);
+                return _canExecutePredicate(parameter == null && typeof(T).IsValueType ? default(T) : (T)parameter);
             }
             return true;
         }
