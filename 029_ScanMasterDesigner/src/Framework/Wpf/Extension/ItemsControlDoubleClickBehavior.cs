@@ -22,9 +22,9 @@ namespace ScanMasterDesigner.Framework.Wpf.Extension {
         }
 
         private void AssociatedObject_PreviewMouseDoubleClick(object sender, MouseButtonEventArgs e) {
-            // Casts the event source to TreeView, so the behavior expects to be attached to a
+            // Casts the associated control to TreeView, so the behavior expects to be attached to a
             // TreeView.
-            var item = ((TreeView)e.Source).SelectedItem;
+            var item = ((TreeView)AssociatedObject).SelectedItem;
             if (item != null) {
                 this.SelectionChangedCommand.Execute(item);
             }
