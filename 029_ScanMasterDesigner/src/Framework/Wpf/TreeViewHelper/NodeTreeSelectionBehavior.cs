@@ -141,7 +141,7 @@ namespace ScanMasterDesigner.Framework.Wpf.TreeViewHelper
                     {
                         itemsControl.UpdateLayout();
                     }
-                    VirtualizingPanel itemsHost = NodeTreeSelectionBehavior.GetItemsHost(itemsControl) as VirtualizingPanel;
+                    Panel itemsHost = NodeTreeSelectionBehavior.GetItemsHost(itemsControl);
                     NodeTreeSelectionBehavior.EnsureGenerator(itemsHost);
                     // An item absent from this level's Items means the node's Parent chain does
                     // not match the tree's items.
@@ -152,7 +152,10 @@ namespace ScanMasterDesigner.Framework.Wpf.TreeViewHelper
                     }
                     // Scrolling the index into view makes the virtualizing panel realize the
                     // container synchronously, so ContainerFromIndex can return it just below.
-                    NodeTreeSelectionBehavior.BringIndexIntoView(itemsHost, num);
+                    if (itemsHost is VirtualizingPanel virtualizingPanel)
+                    {
+                        NodeTreeSelectionBehavior.BringIndexIntoView(virtualizingPanel, num);
+                    }
                     // A layout pass is queued at Loaded priority so the panel settles after the
                     // forced realization.
                     DispatcherOperation dispatcherOperation = Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
