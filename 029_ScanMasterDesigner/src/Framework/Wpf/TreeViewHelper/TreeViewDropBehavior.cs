@@ -38,11 +38,11 @@ namespace ScanMasterDesigner.Framework.Wpf.TreeViewHelper
 
 
         /// <summary>
-        /// Panel.UpdateLayout is looked up as non-public here; if the lookup finds nothing,
+        /// Panel.UpdateLayout is looked up as public here; if the lookup finds nothing,
         /// UpdateLayout below throws on Invoke.
         /// </summary>
         private static readonly MethodInfo _updateLayoutMethod =
-            typeof(Panel).GetMethod("UpdateLayout", BindingFlags.Instance | BindingFlags.NonPublic);
+            typeof(Panel).GetMethod("UpdateLayout", BindingFlags.Instance | BindingFlags.Public);
 
         public ICommand DropCommand
         {
@@ -250,7 +250,7 @@ namespace ScanMasterDesigner.Framework.Wpf.TreeViewHelper
                                                     item.UpdateLayout();
                                                 }
 
-                                                var itemsHost = GetItemsHost(item) as VirtualizingPanel;
+                                                var itemsHost = GetItemsHost(item);
                                                 UpdateLayout(itemsHost);
 
 
