@@ -47,9 +47,10 @@ namespace ScriptEditor.Intellisense
         /// <returns>The deep copy.</returns>
         public Description DeepCopy()
         {
-            // String.Copy throws on null, so a Description with a missing Language or Text
-            // attribute cannot be deep-copied.
-            return new Description(String.Copy(this.Language), String.Copy(this.Text));
+            // String.Copy throws on null, so a missing Language or Text
+            // attribute is copied as null.
+            return new Description(this.Language == null ? null : String.Copy(this.Language),
+                this.Text == null ? null : String.Copy(this.Text));
         }
     }
 }
