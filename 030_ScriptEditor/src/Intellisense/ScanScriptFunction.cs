@@ -18,8 +18,7 @@ namespace ScriptEditor.Intellisense
         public ScanScriptFunction()
             : base()
 		{
-			// Both collections start empty, though GetCompletionData still assumes at least one
-			// overload.
+			// Both collections start empty.
 			this.functionOverloads = new Collection<ScanScriptFunctionOverload>();
             this.descriptions = new Collection<Description>();
 		}
@@ -284,9 +283,14 @@ namespace ScriptEditor.Intellisense
         public override IEnumerable<CodeCompletionData> GetCompletionData(object args, Collection<IntellisenseDataBlock> parentDataBlockSet)
         {
             // With a single overload or no arguments, overload 0 and its first return type are
-            // used; this throws if there are no overloads or no return types.
+            // used; with no overloads or no return types the list is empty.
             if (this.functionOverloads.Count == 1 || args == null)
             {
+                if (this.functionOverloads.Count == 0 || this.functionOverloads[0].ReturnTypes.Count == 0)
+                {
+                    return new Collection<CodeCompletionData>();
+                }
+
                 return GetCompletionDataForReturnType(this.functionOverloads[0].ReturnTypes[0], parentDataBlockSet);
             }
             else
@@ -300,7 +304,7 @@ namespace ScriptEditor.Intellisense
                     // wins; types are not compared.
                     if (overload.ParameterList.Count == parameters.Length)
                     {
-                        return GetCompletionDataForReturnType(overload.ReturnTypes[0], parentDataBlockSet);
+                        return overload.ReturnTypes.Count > 0 ? GetCompletionDataForReturnType(overload.ReturnTypes[0], parentDataBlockSet) : new Collection<CodeCompletionData>();
                     }
                 }
             }
