@@ -159,14 +159,14 @@ namespace ScriptEditor.Intellisense
         /// <returns>The deep copy</returns>
         public ScanScriptProperty DeepCopy()
         {
-            // Name is shared, not copied. String.Copy throws if PropertyType or HelpLink is null,
-            // so both must be set before copying.
+            // Name is shared, not copied. PropertyType and HelpLink are copied when set,
+            // and stay null otherwise.
             var property = new ScanScriptProperty()
             {
                 Name = this.Name,
                 ImageKey = this.imageKey,
-                PropertyType = String.Copy(this.propertyType),
-                HelpLink = String.Copy(this.helpLink)
+                PropertyType = this.propertyType == null ? null : String.Copy(this.propertyType),
+                HelpLink = this.helpLink == null ? null : String.Copy(this.helpLink)
             };
 
             foreach (var description in this.Descriptions)
