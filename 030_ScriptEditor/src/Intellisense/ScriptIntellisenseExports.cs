@@ -66,7 +66,7 @@ namespace ScriptEditor.Intellisense
 
             try
             {
-                // An IOException is swallowed. A failure partway through can leave a truncated
+                // An IOException reaches the caller. A failure partway through can leave a truncated
                 // file behind, because the target is overwritten before serializing.
                 writer = new XmlTextWriter(xmlPath, Encoding.UTF8);
                 // Output is indented one tab per nesting level.
@@ -78,7 +78,7 @@ namespace ScriptEditor.Intellisense
             }
             catch (IOException)
             {
-                return;
+                throw;
             }
             finally
             {
