@@ -662,7 +662,7 @@ namespace ScriptEditor.Intellisense
                     parenthesisCounter -= 1;
                 else if (tempChar == '(')
                     parenthesisCounter += 1;
-                else if (tempChar == ',')
+                else if (tempChar == ',' && parenthesisCounter == 0)
                     argCount += 1;
 
                 // The first unmatched '(' to the left is the call being typed. If there is none,
