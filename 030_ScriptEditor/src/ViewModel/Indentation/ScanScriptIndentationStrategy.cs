@@ -45,9 +45,9 @@ namespace ScriptEditor.ViewModel.Indentation
         public override void IndentLine(TextDocument document, DocumentLine line)
         {
             int lineNumber = line.LineNumber;
-            // Covers lines from the start of the document to this line, so the level is rebuilt
-            // from the top each time.
-            TextDocumentAccessor iDoc = new TextDocumentAccessor(document, 0, lineNumber);
+            // Reads lines from the start of the document, so the level is rebuilt from the top
+            // each time, but only this line is rewritten.
+            TextDocumentAccessor iDoc = new TextDocumentAccessor(document, lineNumber, lineNumber);
             int newOffset = Indent(iDoc, false);
 
                 // Places the caret right after the indent. This assumes one character per level,
