@@ -383,7 +383,11 @@ namespace ScriptEditor.ViewModel
                     this.editor.SelectionStart = selectionStart;
                 }
 
-                this.editor.SelectionLength = selectionLength;
+                if (selectionStart + selectionLength <= this.editor.Text.Length)
+                {
+                    this.editor.SelectionLength = selectionLength;
+                }
+
                 ((IScrollInfo)this.editor.TextArea).SetVerticalOffset(verticalScrollOffset);
             };
 
@@ -590,7 +594,7 @@ namespace ScriptEditor.ViewModel
         /// <param name="numberOfLevels">The number of operations to undo</param>
         public void UndoMultiple(int numberOfLevels)
         {
-            for (int i = 0; i <= numberOfLevels; i++)
+            for (int i = 0; i < numberOfLevels; i++)
             {
                 this.TextDocument.UndoStack.Undo();
             }
@@ -602,7 +606,7 @@ namespace ScriptEditor.ViewModel
         /// <param name="numberOfLevels">The number of operations to redo</param>
         public void RedoMultiple(int numberOfLevels)
         {
-            for (int i = 0; i <= numberOfLevels; i++)
+            for (int i = 0; i < numberOfLevels; i++)
             {
                 this.TextDocument.UndoStack.Redo();
             }
