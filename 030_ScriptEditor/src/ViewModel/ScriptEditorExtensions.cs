@@ -22,7 +22,7 @@ namespace ScriptEditor.ViewModel
             if (textEditor.SelectionLength > 0)
             {
                 int startLine = textEditor.Document.GetLineByOffset(textEditor.SelectionStart).LineNumber;
-                int endLine = textEditor.Document.GetLineByOffset(textEditor.SelectionStart + textEditor.SelectionLength).LineNumber;
+                int endLine = textEditor.Document.GetLineByOffset(textEditor.SelectionStart + textEditor.SelectionLength - 1).LineNumber;
                 for (int cnt = startLine; cnt <= endLine; cnt++)
                 {
                     selectedLines.Add(textEditor.Document.GetLineByNumber(cnt));
