@@ -96,7 +96,11 @@ namespace ScriptEditor.ViewModel
 
         private void AssociatedObject_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            (AssociatedObject.DataContext as ScriptEditorControlVM).UpdateAssociateTextEditor(AssociatedObject);
+            ScriptEditorControlVM vm = AssociatedObject.DataContext as ScriptEditorControlVM;
+            if (vm != null)
+            {
+                vm.UpdateAssociateTextEditor(AssociatedObject);
+            }
         }
         /// <summary>
         /// Shortcuts apply only when editable and only with Control alone; Control+Shift+F and
@@ -185,10 +189,18 @@ namespace ScriptEditor.ViewModel
 
                             if (dataItems != null)
                             {
+                                if (insightWindow != null)
+                                {
+                                    insightWindow.Close();
+                                }
                                 insightWindow = new Insight.ScanScriptInsightWindow(textEditor.TextArea);
+                                Insight.ScanScriptInsightWindow openedInsight = insightWindow;
                                 insightWindow.Closed += (object k, EventArgs v) =>
                                 {
-                                    insightWindow = null;
+                                    if (insightWindow == openedInsight)
+                                    {
+                                        insightWindow = null;
+                                    }
                                 };
                                 foreach (Intellisense.CodeCompletionItemInsightData code in dataItems)
                                 {
@@ -242,7 +254,13 @@ namespace ScriptEditor.ViewModel
                 insightWindow.Close();
             }
 
+            if (completionWindow != null)
+            {
+                completionWindow.Close();
+            }
+
             completionWindow = new CodeCompletion.ScanScriptCompletionWindow(textArea, preSelectionString);
+            CodeCompletion.ScanScriptCompletionWindow openedCompletion = completionWindow;
             // The window covers the typed prefix, so picking an item replaces it. With prefix
             // "pri" and the caret at 10, the range is 7 to 10.
             completionWindow.StartOffset = textArea.Caret.Offset - preSelectionString.Length;
@@ -261,7 +279,10 @@ namespace ScriptEditor.ViewModel
             // window.
             completionWindow.Closed += (object sender, EventArgs e) =>
             {
-                completionWindow = null;
+                if (completionWindow == openedCompletion)
+                {
+                    completionWindow = null;
+                }
             };
         }
     }
