@@ -210,10 +210,11 @@ namespace ScriptEditor.ViewModel.Utilities
         /// </summary>
         private void CloseWindow()
         {
-            TextDocumentColorizer.ClearHighlightSegments();
             FindStarted = false;
             ReplaceStarted = false;
             RaisePropertyChanged(() => ActionStarted);
+            TextDocumentColorizer.ClearHighlightSegments();
+            Editor.TextArea.TextView.Redraw();
             IsFocused = false;
          }
 
@@ -277,8 +278,7 @@ namespace ScriptEditor.ViewModel.Utilities
 
             string editorText = Editor.TextArea.Document.Text;
             // Searches only from the caret to the end, so the first match found is the next one
-            // after the caret.
-            editorText = editorText.Substring(currentCaretPosition, editorText.Length - currentCaretPosition);
+            // after the caret; text before the caret still counts for word boundaries.
 
             bool elementFound = false;
             int elementIndex = -1;
@@ -291,23 +291,25 @@ namespace ScriptEditor.ViewModel.Utilities
 
             if (MatchCase)
             {
-                if (Regex.IsMatch(editorText, regex_pattern))
+                Match nextMatch = new Regex(regex_pattern).Match(editorText, currentCaretPosition);
+                if (nextMatch.Success)
                 {
-                    elementIndex = Regex.Match(editorText, regex_pattern).Index;
+                    elementIndex = nextMatch.Index - currentCaretPosition;
                 }
                 
             }
             else
             {
-                if(Regex.IsMatch(editorText, regex_pattern, RegexOptions.IgnoreCase))
+                Match nextMatch = new Regex(regex_pattern, RegexOptions.IgnoreCase).Match(editorText, currentCaretPosition);
+                if (nextMatch.Success)
                 {
-                    elementIndex = Regex.Match(editorText, regex_pattern, RegexOptions.IgnoreCase).Index;
+                    elementIndex = nextMatch.Index - currentCaretPosition;
                 }
             }
 
             if (elementIndex >= 0)
             {
-                // The match index is relative to the substring, so the caret offset is added back
+                // The match index is relative to the caret, so the caret offset is added back
                 // to give a document offset.
                 elementIndex = elementIndex + currentCaretPosition;
 
@@ -347,9 +349,8 @@ namespace ScriptEditor.ViewModel.Utilities
             var currentCaretPosition = Editor.TextArea.Caret.Offset;
 
             string editorText = Editor.TextArea.Document.Text;
-            // Searches only the text before the caret; the last match in it is the previous
+            // Searches only matches that end before the caret; the last one is the previous
             // occurrence.
-            editorText = editorText.Substring(0, currentCaretPosition);
 
             bool elementFound = false;
             int elementIndex = -1;
@@ -360,21 +361,19 @@ namespace ScriptEditor.ViewModel.Utilities
             }
             if (MatchCase)
             {
-                if (Regex.IsMatch(editorText, regex_pattern))
+                Match lastMatch = Regex.Matches(editorText, regex_pattern).Cast<Match>().LastOrDefault(m => m.Index + m.Length <= currentCaretPosition);
+                if (lastMatch != null)
                 {
-                    MatchCollection matches = Regex.Matches(editorText, regex_pattern);
-
-                    elementIndex = matches[matches.Count - 1].Index;
+                    elementIndex = lastMatch.Index;
                 }
 
             }
             else
             {
-                if (Regex.IsMatch(editorText, regex_pattern, RegexOptions.IgnoreCase))
+                Match lastMatch = Regex.Matches(editorText, regex_pattern, RegexOptions.IgnoreCase).Cast<Match>().LastOrDefault(m => m.Index + m.Length <= currentCaretPosition);
+                if (lastMatch != null)
                 {
-                    MatchCollection matches = Regex.Matches(editorText, regex_pattern, RegexOptions.IgnoreCase);
-
-                    elementIndex = matches[matches.Count - 1].Index;
+                    elementIndex = lastMatch.Index;
                 }
             }
 
@@ -398,7 +397,7 @@ namespace ScriptEditor.ViewModel.Utilities
                 int length = Editor.TextArea.Document.GetLineByNumber(lineCount).TotalLength;
                 // Wraps once to the end of the last line, so the retry searches the whole
                 // document.
-                editor.TextArea.Caret.Position = new TextViewPosition(lineCount, length);
+                editor.TextArea.Caret.Position = new TextViewPosition(lineCount, length + 1);
                 elementFound = TryToSelectPreviousString(true);
                 if (!elementFound)
                 {
