@@ -102,6 +102,7 @@ namespace ThreeDCore
                 {
                     // Create takes Length before Width.
                     ShapeId = ThreeDCoreMain.CreateBox(Name, dataModel, LocationX, LocationY, LocationZ, Length, Width, Height);
+                    DataModel = dataModel;
                     if (transformationMatrix != null)
                     {
 							ThreeDCoreMain.ApplyShapeTransformation(dataModel, ShapeId, transformationMatrix,true);
