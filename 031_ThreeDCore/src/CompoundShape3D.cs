@@ -53,8 +53,8 @@ namespace ThreeDCore
         public override void Serialize(BinaryWriter writer)
         {
             CommonSerialize(writer);
-            // With no model attached, no length or buffer is written, yet Deserialize always reads
-            // a length.
+            // With no model attached, the buffer read by Deserialize is written back as it was,
+            // so a length is always written.
             if (DataModel != IntPtr.Zero)
             {
                 int size;
@@ -65,6 +65,12 @@ namespace ThreeDCore
                 writer.Write(shapeBuffer.Length);
                 writer.Write(shapeBuffer);
                 ThreeDCoreMain.FreeArrayMemory(buffer);
+            }
+            else
+            {
+                byte[] data = shapeBuffer ?? new byte[0];
+                writer.Write(data.Length);
+                writer.Write(data);
             }
         }
 
