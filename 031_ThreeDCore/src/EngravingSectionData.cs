@@ -316,6 +316,7 @@ namespace ThreeDCore
             this.colorG = source.colorG;
             this.colorB = source.colorB;
             this.engravingLayerOrder = source.engravingLayerOrder;
+            this.hatchPatternList.Clear();
             foreach (var item in source.hatchPatternList)
             {
                 this.HatchPatternList.Add(item.Clone());
