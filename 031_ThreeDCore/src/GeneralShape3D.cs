@@ -52,7 +52,7 @@ namespace ThreeDCore
         public override void Serialize(BinaryWriter writer)
         {
             CommonSerialize(writer);
-            // With no model attached, nothing after the common fields is written, but Deserialize
+            // With no model attached, the buffer kept from loading is written instead, since Deserialize
             // always reads a length.
             if (DataModel != IntPtr.Zero)
             {
@@ -64,6 +64,12 @@ namespace ThreeDCore
                 writer.Write(shapeBuffer.Length);
                 writer.Write(shapeBuffer);
                 ThreeDCoreMain.FreeArrayMemory(buffer);
+            }
+            else
+            {
+                byte[] data = shapeBuffer ?? new byte[0];
+                writer.Write(data.Length);
+                writer.Write(data);
             }
         }
 
