@@ -73,8 +73,8 @@ namespace ThreeDCore
         public override void Serialize(BinaryWriter writer)
         {
             this.CommonSerialize(writer);
-            // With no model bound, only the common part is written and no buffer length follows.
-            // Deserialize always expects a length, so such a stream cannot be read back as a mesh.
+            // With no model bound, the loaded buffer (or an empty one) is written instead.
+            // Deserialize always expects a length, so one is written in both cases.
             if (this.DataModel != IntPtr.Zero)
             {
                 int meshLength;
@@ -90,6 +90,15 @@ namespace ThreeDCore
                 }
 
                 ThreeDCoreMain.FreeArrayMemory(meshBufferPointer);
+            }
+            else
+            {
+                int length = this.meshBuffer == null ? 0 : this.meshBuffer.Length;
+                writer.Write(length);
+                for (int i = 0; i < length; i++)
+                {
+                    writer.Write(this.meshBuffer[i]);
+                }
             }
         }
 
@@ -122,7 +131,7 @@ namespace ThreeDCore
             // A zero flag in slot 1 means visible.
             this.Visibility = resultPropertyList[1] == 0;
             // Loading values from the model must not queue movement, so events stay suppressed
-            // until the bounding box is read.
+            // until the location is final.
             this.SuppressEvents = true;
             this.Name = GetNameOfShape(dataModel, this.ShapeId);
             this.numberOfFaces = (int)resultPropertyList[2];
@@ -131,9 +140,8 @@ namespace ThreeDCore
             this.LocationY = resultPropertyList[5];
             this.LocationZ = resultPropertyList[6];
             GetBoundingBox(dataModel);
-            // Events are enabled again before the location is reset to the bounding box centre.
-            // These assignments therefore record Movement deltas relative to the values just read.
-            this.SuppressEvents = false;
+            // Events are enabled again after the location is reset to the bounding box centre.
+            // These assignments therefore record no Movement deltas.
             double boundingVolumeorgXCoordinate = 0;
             double boundingVolumeorgYCoordinate = 0;
             double boundingVolumeorgZCoordinate = 0;
@@ -147,6 +155,7 @@ namespace ThreeDCore
             this.LocationX = (boundingVolumeorgXCoordinate + boundingBoxMaxX) / 2;
             this.LocationY = (boundingVolumeorgYCoordinate + boundingBoxMaxY) / 2;
             this.LocationZ = (boundingVolumeorgZCoordinate + boundingBoxMaxZ) / 2;
+            this.SuppressEvents = false;
             this.SetPropertyList(resultPropertyList, propertyListSize);
         }
 
