@@ -141,11 +141,13 @@ namespace ThreeDCore
                 this.Name = string.Empty;
             }
 
-            // These go through the Location setters, so unless SuppressEvents is set they also
-            // record Movement deltas.
+            // The loaded location is where the shape is built, not a move, so no Movement delta
+            // is recorded for it.
+            this.SuppressEvents = true;
             this.LocationX = reader.ReadDouble();
             this.LocationY = reader.ReadDouble();
             this.LocationZ = reader.ReadDouble();
+            this.SuppressEvents = false;
             this.Visibility = reader.ReadBoolean();
         }
 
@@ -275,6 +277,8 @@ namespace ThreeDCore
             {
                 ShapePropertyChanged();
             }
+
+            ThreeDCoreMain.FreeOperationDataHolder(scaleDataHolder);
         }
 
         /// <summary>
@@ -307,7 +311,7 @@ namespace ThreeDCore
                 this.PropertyList.Clear();
             }
 
-            for (int i = 0; i < propertyListArray.Length; i++)
+            for (int i = 0; i < listSize; i++)
             {
                 this.PropertyList.Add(propertyListArray[i]);
             }
@@ -403,14 +407,14 @@ namespace ThreeDCore
             {
                 // The setter records the change relative to the old value, not the new absolute
                 // value. For example, going from 2 to 5 sets MovementX to 3. A second set before
-                // Move overwrites the first: 2 to 5 to 7 leaves 2.
+                // Move adds to the first: 2 to 5 to 7 leaves 5.
                 double movedist = value - this.locationX;
                 this.locationX = value;
                 // While SuppressEvents is true (during FillProperties), the stored location
                 // changes but no movement is queued for Move.
                 if (!this.SuppressEvents)
                 {
-                    this.MovementX = movedist;
+                    this.MovementX += movedist;
                 }
             }
         }
@@ -427,7 +431,7 @@ namespace ThreeDCore
                 this.locationY = value;
                 if (!this.SuppressEvents)
                 {
-                    this.MovementY = movedist;
+                    this.MovementY += movedist;
                 }
             }
         }
@@ -444,7 +448,7 @@ namespace ThreeDCore
                 this.locationZ = value;
                 if (!this.SuppressEvents)
                 {
-                    this.MovementZ = movedist;
+                    this.MovementZ += movedist;
                 }
 
                 // For box, cylinder and cone, the location is the base, so Z extends upward by
