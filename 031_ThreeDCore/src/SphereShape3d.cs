@@ -77,10 +77,10 @@ namespace ThreeDCore
             if (string.IsNullOrEmpty(this.ShapeId))
             {
                 this.ShapeId = ThreeDCoreMain.CreateSphere(this.Name, dataModel, this.LocationX, this.LocationY, this.LocationZ, this.Radius);
-                if (this.transformationMatrix != null)
+                if (this.transformationMatrix != null && this.transformationMatrix.Length > 0)
                 {
                     // Reapplies the transformation saved by Serialize. It is null for shapes that
-                    // were not deserialized.
+                    // were not deserialized, and empty when none was saved.
                     ThreeDCoreMain.ApplyShapeTransformation(dataModel, this.ShapeId, this.transformationMatrix, true);
                 }
             }
@@ -101,10 +101,11 @@ namespace ThreeDCore
                 ThreeDCoreMain.GetShapeTransformation(this.DataModel, this.ShapeId, transformationMatrix);
             }
 
-            writer.Write(this.transformationMatrix.Length);
-            for (int i = 0; i < this.transformationMatrix.Length; i++)
+            double[] matrix = this.transformationMatrix ?? new double[0];
+            writer.Write(matrix.Length);
+            for (int i = 0; i < matrix.Length; i++)
             {
-                writer.Write(this.transformationMatrix[i]);
+                writer.Write(matrix[i]);
             }
 
             writer.Write(this.radius);
