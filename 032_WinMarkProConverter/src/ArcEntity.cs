@@ -79,7 +79,7 @@ namespace WinMarkProConverter
         /// </summary>
         public float Sweep_Angle
         {
-            get { return Is_Clockwise ? ((ArcEnd - ArcStart + 360) % 360) - 360 : (ArcEnd - ArcStart + 360) % 360; }
+            get { return Is_Clockwise ? (((ArcEnd - ArcStart) % 360 + 360) % 360) - 360 : ((ArcEnd - ArcStart) % 360 + 360) % 360; }
         }
         public LaserProperties Laser_Properties
         {
