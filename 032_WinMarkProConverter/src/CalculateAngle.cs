@@ -13,8 +13,8 @@ namespace WinMarkProConverter
     public abstract class CalculateAngle
     {
         /// <summary>
-        /// Indices into the point list, not coordinates; they start at 0 and are never reset, so a
-        /// later list shorter than an earlier one can leave them out of range.
+        /// Indices into the point list, not coordinates; FindMinMax resets them to 0 before each
+        /// scan.
         /// </summary>
         int maxX = 0, minX = 0, maxY = 0, minY = 0, lowestPoint = 0;
         float xCenter, yCenter;
@@ -66,8 +66,9 @@ namespace WinMarkProConverter
         /// </summary>
         void FindMinMax(List<Point3D> listPoint3D)
         {
-            // Starts at 1 because each index begins at its earlier value; an empty list does
+            // Starts at 1 because each index begins at point 0; an empty list does
             // nothing here, and the later index reads then throw.
+            maxX = 0; minX = 0; maxY = 0; minY = 0; lowestPoint = 0;
             for (int i = 1; i < listPoint3D.Count; i++)
             {
                 if (listPoint3D[maxX].X < listPoint3D[i].X)
@@ -86,10 +87,9 @@ namespace WinMarkProConverter
                 {
                     minY = i;
                 }
-                // Moves only when a point is lower and further left at once, so on a rotated box
-                // it can stay on an earlier index.
+                // Moves when a point is lower, or equally low and further left.
                 if (listPoint3D[lowestPoint].Y > listPoint3D[i].Y
-            && listPoint3D[lowestPoint].X > listPoint3D[i].X)
+            || (listPoint3D[lowestPoint].Y == listPoint3D[i].Y && listPoint3D[lowestPoint].X > listPoint3D[i].X))
                 {
                     lowestPoint = i;
                 }
