@@ -82,12 +82,12 @@ namespace RALVELIO
         public Custom3DCursors()
         {
             extrusionCursor = new Cursor(Resources.ExtrusionCursor.ToBitmap().GetHicon());
-            rotationCursor = new Cursor(Resources.RotateCursor.Handle);
+            rotationCursor = new Cursor(Resources.RotateCursor.ToBitmap().GetHicon());
             vertexSelectionCursor = new Cursor(Resources.VertexSelection.GetHicon());
             edgeSelectionCursor = new Cursor(Resources.EdgeSelection.GetHicon());
             faceSelectionCursor = new Cursor(Resources.FaceSelection.GetHicon());
             openHandCursor = new Cursor(Resources.panCurRelease.ToBitmap().GetHicon());
-            closedHandCursor = new Cursor(Resources.panCurDrag.Handle);
+            closedHandCursor = new Cursor(Resources.panCurDrag.ToBitmap().GetHicon());
         }
 
         /// <summary>
