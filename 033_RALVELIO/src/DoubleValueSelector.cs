@@ -35,11 +35,20 @@ namespace RALVELIO
             SuppressEvents = false;
         }
 
+        private bool TryParseText()
+        {
+            double parsed;
+            if (!double.TryParse(txtValue.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out parsed))
+                return false;
+            doubleValue = parsed;
+            return true;
+        }
+
         private void txtValue_KeyUp(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return && !SuppressEvents)
             {
-                if (double.TryParse(txtValue.Text, out doubleValue) && ValueEntered != null)
+                if (TryParseText() && ValueEntered != null)
                 {
                     ValueEntered(this, EventArgs.Empty);
                 }
@@ -52,7 +61,7 @@ namespace RALVELIO
         private void txtValue_Leave(object sender, EventArgs e)
         {
             if (!SuppressEvents)
-                if (double.TryParse(txtValue.Text, out doubleValue) && ValueEntered != null)
+                if (TryParseText() && ValueEntered != null)
                 {
                     ValueEntered(this, EventArgs.Empty);
                 }
