@@ -437,6 +437,7 @@ namespace RALVELIO
         /// <param name="config">Configurations</param>
         public ThreeDViewer(IntPtr project3D, IntPtr dataModel, ViewerConfigurations config)
         {
+            this.viewConfig = config;
             this.InitializeComponent();
             NativeMethods.InitWithModelAndConfig(project3D, Handle, dataModel, ref config);
             this.BindEvents();
@@ -743,9 +744,11 @@ namespace RALVELIO
         /// <param name="multipleSelection">true if selection is multiple and false if new selection is to be done</param>
         public void SelectObjects(Collection<string> list, bool multipleSelection)
         {
+            bool addToSelection = multipleSelection;
             foreach (string objectId in list)
             {
-                NativeMethods.OnSelect(Handle, objectId, multipleSelection);
+                NativeMethods.OnSelect(Handle, objectId, addToSelection);
+                addToSelection = true;
             }
         }
 
@@ -1337,12 +1340,12 @@ namespace RALVELIO
         }
 
         /// <summary>
-        /// The button's right edge is placed 2 pixels inside Bounds.Right. With Right = 704 and an
+        /// The button's right edge is placed 2 pixels inside ClientRectangle.Right. With Right = 704 and an
         /// 80-pixel-wide button, it sits at x = 622.
         /// </summary>
         public void RefreshApply2DImageButtonLocation()
         {
-            Point buttonLocation = new Point(this.Bounds.Right - apply2DImageCanvasButton.Width - 2, this.Bounds.Top);
+            Point buttonLocation = new Point(this.ClientRectangle.Right - apply2DImageCanvasButton.Width - 2, this.ClientRectangle.Top);
             apply2DImageCanvasButton.Location = buttonLocation;
         }
 
