@@ -63,6 +63,15 @@ namespace RALVELIO
             SuppressEvents = false;
         }
 
+        private static bool TryParseText(Control box, ref double value)
+        {
+            double parsed;
+            if (!double.TryParse(box.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out parsed))
+                return false;
+            value = parsed;
+            return true;
+        }
+
         /// <summary>
         /// Both leaving the box and pressing Enter commit. Enter followed by a tab therefore raises
         /// the event twice for the same text.
@@ -70,7 +79,7 @@ namespace RALVELIO
         private void txtX_Leave(object sender, EventArgs e)
         {
             if(!SuppressEvents)
-            if (double.TryParse(txtX.Text, out x) && XCoordinateChanged != null)
+            if (TryParseText(txtX, ref x) && XCoordinateChanged != null)
             {
                 XCoordinateChanged(this, EventArgs.Empty);
             }
@@ -79,7 +88,7 @@ namespace RALVELIO
         private void txtY_Leave(object sender, EventArgs e)
         {
             if(!SuppressEvents)
-            if (double.TryParse(txtY.Text, out y) && YCoordinateChanged != null)
+            if (TryParseText(txtY, ref y) && YCoordinateChanged != null)
             {
                 YCoordinateChanged(this, EventArgs.Empty);
             }
@@ -88,7 +97,7 @@ namespace RALVELIO
         private void txtZ_Leave(object sender, EventArgs e)
         {
             if(!SuppressEvents)
-            if (double.TryParse(txtZ.Text, out z) && ZCoordinateChanged != null)
+            if (TryParseText(txtZ, ref z) && ZCoordinateChanged != null)
             {
                 ZCoordinateChanged(this, EventArgs.Empty);
             }
@@ -99,7 +108,7 @@ namespace RALVELIO
             // KeyUp fires once per release, so holding Enter commits only once.
             if (e.KeyCode == Keys.Return && !SuppressEvents)
             {
-                if (double.TryParse(txtX.Text, out x) && XCoordinateChanged != null)
+                if (TryParseText(txtX, ref x) && XCoordinateChanged != null)
                 {
                     XCoordinateChanged(this, EventArgs.Empty);
                 }
@@ -110,7 +119,7 @@ namespace RALVELIO
         {
             if (e.KeyCode == Keys.Return && !SuppressEvents)
             {
-                if (double.TryParse(txtY.Text, out y) && YCoordinateChanged != null)
+                if (TryParseText(txtY, ref y) && YCoordinateChanged != null)
                 {
                     YCoordinateChanged(this, EventArgs.Empty);
                 }
@@ -121,7 +130,7 @@ namespace RALVELIO
         {
             if (e.KeyCode == Keys.Return && !SuppressEvents)
             {
-                if (double.TryParse(txtZ.Text, out z) && ZCoordinateChanged != null)
+                if (TryParseText(txtZ, ref z) && ZCoordinateChanged != null)
                 {
                     ZCoordinateChanged(this, EventArgs.Empty);
                 }
