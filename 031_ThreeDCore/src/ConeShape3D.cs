@@ -110,6 +110,7 @@ namespace ThreeDCore
                 if (string.IsNullOrEmpty(ShapeId))
                 {
                     ShapeId = ThreeDCoreMain.CreateCone(Name, dataModel, LocationX, LocationY, LocationZ, BaseRadius, TopRadius, Height);
+                    DataModel = dataModel;
                     // The cone is created at its stored location first, and the saved 12-value
                     // transform is then applied to restore its pose.
                     if (transformationMatrix != null)
