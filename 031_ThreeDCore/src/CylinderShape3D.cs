@@ -88,6 +88,7 @@ namespace ThreeDCore
                 if (string.IsNullOrEmpty(ShapeId))
                 {
                     ShapeId = ThreeDCoreMain.CreateCylinder(Name, dataModel, LocationX, LocationY, LocationZ, Radius, Height);
+                    DataModel = dataModel;
                     // The saved transform restores the pose after the cylinder is created at its
                     // stored location.
                     if (transformationMatrix != null)
