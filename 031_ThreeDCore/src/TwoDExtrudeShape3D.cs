@@ -82,6 +82,7 @@ namespace ThreeDCore
         {
             if (string.IsNullOrEmpty(this.ShapeId))
             {
+                this.DataModel = dataModel;
                 // Exactly one polyline takes the flat-buffer path. Zero or several take
                 // CreateExtrudeForCharacter.
                 if (this.basePolylineList.Count == 1)
