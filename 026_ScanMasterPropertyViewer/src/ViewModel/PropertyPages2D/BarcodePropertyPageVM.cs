@@ -1240,9 +1240,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             if (!result)
                 return;
             SerializationUtil.UpdateSerializationNameList(SerializationVariableList, this.Shape2DPropertyPageService.SerialNumberServices);
-            // Keeps the old position after the list is refreshed. An index equal to Count is not
-            // clamped, so ElementAt would throw if the list shrank by exactly that entry.
-            index = index > SerializationVariableList.Count ? SerializationVariableList.Count - 1 : index < 0 ? 0 : index;
+            // Keeps the old position after the list is refreshed, brought back into the list if
+            // it shrank.
+            index = index >= SerializationVariableList.Count ? SerializationVariableList.Count - 1 : index < 0 ? 0 : index;
             SelectedSerializationVariable = SerializationVariableList.ElementAt(index);
             RaisePropertyChanged(() => SerializationVariableList);
             RaisePropertyChanged(() => SelectedSerializationVariable);
