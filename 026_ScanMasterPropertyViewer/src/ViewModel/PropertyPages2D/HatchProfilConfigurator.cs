@@ -313,6 +313,10 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                         {
                             OperationFailedImpossible();
                         }
+                        catch (System.UnauthorizedAccessException)
+                        {
+                            OperationFailedImpossible();
+                        }
                     }
                     else
                     {
@@ -333,6 +337,10 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             OperationFailedImpossible();
                         }
                         catch (System.Security.SecurityException)
+                        {
+                            OperationFailedImpossible();
+                        }
+                        catch (System.UnauthorizedAccessException)
                         {
                             OperationFailedImpossible();
                         }
