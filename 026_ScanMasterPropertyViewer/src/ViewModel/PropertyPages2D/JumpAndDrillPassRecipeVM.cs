@@ -285,9 +285,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
         void SetPulseWidth1(Ixtador.Framework.Shapes.IxtadorShape shape, float value)
         {
-            // First throws when no pass has a matching name, so the null check never applies; the
-            // value is written to this pass, not to the matched pass on the shape.
-            if ((shape as DrillShape).DrillRecipeOfManualMode.PassRecipeList.First(PassRecipeNameEqual) != null)
+            // Uses FirstOrDefault, so a shape with no pass of this name is skipped; the value is
+            // written to this pass, not to the matched pass on the shape.
+            if ((shape as DrillShape).DrillRecipeOfManualMode.PassRecipeList.FirstOrDefault(PassRecipeNameEqual) != null)
             {
                 (this.PassRecipe as JumpAndDrillPassRecipe).PulseWidth1 = value;
             }
@@ -295,7 +295,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
 
         void SetPulseWidth2(Ixtador.Framework.Shapes.IxtadorShape shape, float value)
         {
-            if ((shape as DrillShape).DrillRecipeOfManualMode.PassRecipeList.First(PassRecipeNameSame) != null)
+            if ((shape as DrillShape).DrillRecipeOfManualMode.PassRecipeList.FirstOrDefault(PassRecipeNameSame) != null)
             {
                 (this.PassRecipe as JumpAndDrillPassRecipe).PulseWidth2 = value;
             }
