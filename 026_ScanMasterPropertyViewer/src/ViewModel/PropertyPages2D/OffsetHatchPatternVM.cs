@@ -414,11 +414,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             }
 
             // This point is reached when there is no extender or the gap properties are not
-            // registered on it, and in both cases any existing extender is replaced by a new one,
-            // so other properties held on the old extender are lost.
-            hatchPattern.Extender = new PropertyExtender();
+            // registered on it; an extender is created only when none exists yet, so other
+            // properties held on an existing extender are kept.
+            if (hatchPattern.Extender == null) hatchPattern.Extender = new PropertyExtender();
 
-            // The gap properties come from the new extender before they are registered, and only
+            // The gap properties come from the extender before they are registered, and only
             // their overlap percentage is set here, taken from the current absolute offset gap.
             HatchPatternGapProperties gp = hatchPattern.Extender.GetProperty<HatchPatternGapProperties>(ExtendedPropertyNames.HatchPatternGap);
             gp.BeamOverlapPercentage = HatchSupportiveFunctions.GetPercentageGap(HatchPropertyHelper.BeamWidth, hatchPattern.OffsetGap);
