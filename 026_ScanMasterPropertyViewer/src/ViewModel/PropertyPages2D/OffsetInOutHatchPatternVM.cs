@@ -378,10 +378,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                 }
                                 else
                                 {
-                                    // A fresh extender is assigned here, and the record is then
+                                    // The existing extender is kept, and the record is then
                                     // added with RegisterProperty rather than SetProperty, because
                                     // the key is not registered on it.
-                                    hatchPattern.Extender = new PropertyExtender();
                                     HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(ExtendedPropertyNames.HatchPatternGap);
                                     // The pattern has no stored gap settings yet, so the
                                     // percentage is always taken from the current absolute gap
@@ -573,7 +572,6 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                 }
                                 else
                                 {
-                                    hatchPattern.Extender = new PropertyExtender();
                                     HatchPatternOffsetInOutProperties property = hatchPattern.Extender.GetProperty<HatchPatternOffsetInOutProperties>(ExtendedPropertyNames.HatchPatternGap);
                                     // The pattern has no stored record, so the percentage always
                                     // starts from the current outside gap.
