@@ -58,9 +58,9 @@ public class UnicodeSubRangeVM : PropertyStoreViewModelBase
         }
         set
         {
-            // This reads the stored value before the new one is written, so selection is cleared
-            // only when the subrange was already disabled.
-            if (Disabled)
+            // This tests the new value, before the store is updated, so disabling a subrange
+            // clears its selection.
+            if (value)
             {
                 IsSelected = false;
             }
