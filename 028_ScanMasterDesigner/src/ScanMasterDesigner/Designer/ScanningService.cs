@@ -557,8 +557,9 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 	}
 
 	/// <summary>
-	/// Starts one background thread per auto-connect entry. If the preference list is null, nothing
-	/// starts. Because the threads are background threads, they do not keep the process alive.
+	/// Starts one background thread per auto-connect entry. If the device manager is not created
+	/// yet or the preference list is null, nothing starts. Because the threads are background
+	/// threads, they do not keep the process alive.
 	/// </summary>
 	private void StartAutoConnect()
 	{
@@ -566,7 +567,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		ScanningDeviceAutoConnectInfo current = null;
 		try
 		{
-			if (_applicationService.ApplicationPreference.AutoConnectDeviceList != null)
+			if (_deviceManager != null && _applicationService.ApplicationPreference.AutoConnectDeviceList != null)
 			{
 				enumerator = _applicationService.ApplicationPreference.AutoConnectDeviceList.GetEnumerator();
 				try
@@ -1592,13 +1593,14 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			_selectedDevice = _deviceExplorerView.SelectedDevice;
 			syncRoot = _acquiredDevices.SyncRoot;
 			lockTaken = false;
+			lock (((ICollection)_detectedDevices).SyncRoot)
 			try
 			{
 				Monitor.Enter(syncRoot, ref lockTaken);
 				enumerator2 = _acquiredDevices.GetEnumerator();
 				flag = true;
-				// Locks _acquiredDevices first and then the detected list, and holds both while it
-				// raises DeviceSelectionChanged.
+				// Locks the detected list first and then _acquiredDevices, the order the device
+				// list update takes them in, and holds both while it raises DeviceSelectionChanged.
 				while (enumerator2.MoveNext() && flag)
 				{
 					if ((enumerator2.Value as DeviceLockInfo).Owner != projectEditor)
