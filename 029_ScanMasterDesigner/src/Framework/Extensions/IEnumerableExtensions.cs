@@ -182,8 +182,11 @@ namespace ScanMasterDesigner.Framework.Extensions
 
             // One enumerator over second is shared across all elements of first. Each element
             // scans forward from the previous match, and on reaching the end it restarts once
-            // with a fresh enumerator. A second end without a match returns false.
+            // with a fresh enumerator. An element of second matches only once. A second end
+            // without a match returns false.
             var e2 = second.GetEnumerator();
+            var used = new HashSet<int>();
+            var index = -1;
 
             foreach (var element in first)
             {
@@ -193,8 +196,11 @@ namespace ScanMasterDesigner.Framework.Extensions
                 {
                     if (e2.MoveNext())
                     {
-                        if (comparer.Equals(element, e2.Current))
+                        index += 1;
+
+                        if (!used.Contains(index) && comparer.Equals(element, e2.Current))
                         {
+                            used.Add(index);
                             break;
                         }
                     }
@@ -207,6 +213,7 @@ namespace ScanMasterDesigner.Framework.Extensions
 
                         e2.Dispose();
                         e2 = second.GetEnumerator();
+                        index = -1;
                         found = true;
                     }
                 }
