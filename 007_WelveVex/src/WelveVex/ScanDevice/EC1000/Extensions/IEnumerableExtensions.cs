@@ -121,8 +121,11 @@ public static class IEnumerableExtensions
 		}
 
 		// One enumerator is shared across all items so each search resumes where the previous one
-		// stopped, wrapping round once by starting a fresh enumerator.
+		// stopped, wrapping round once by starting a fresh enumerator. An item of the second
+		// sequence matches only once.
 		var enumerator = second.GetEnumerator();
+		var used = new HashSet<int>();
+		var index = -1;
 
 		foreach (var a in first)
 		{
@@ -139,12 +142,15 @@ public static class IEnumerableExtensions
 					}
 					enumerator.Dispose();
 					enumerator = second.GetEnumerator();
+					index = -1;
 					triedReset = true;
 				}
 				else
 				{
-					if (comparer.Equals(a, enumerator.Current))
+					index += 1;
+					if (!used.Contains(index) && comparer.Equals(a, enumerator.Current))
 					{
+						used.Add(index);
 						break;
 					}
 				}
