@@ -42,7 +42,7 @@ namespace A
 
 		static TreeViewAutoScrollToSelectedItemBehavior()
 		{
-			TreeViewAutoScrollToSelectedItemBehavior.SuppressBehaviorProperty = DependencyProperty.Register(HDL.A(61988), typeof(bool), typeof(TreeViewAutoScrollToSelectedItemBehavior), new UIPropertyMetadata(null));
+			TreeViewAutoScrollToSelectedItemBehavior.SuppressBehaviorProperty = DependencyProperty.Register(HDL.A(61988), typeof(bool), typeof(TreeViewAutoScrollToSelectedItemBehavior), new UIPropertyMetadata(false));
 		}
 
 		public TreeViewAutoScrollToSelectedItemBehavior()
