@@ -384,6 +384,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
 				FormatConvertedBitmap formatConvertedBitmap = new FormatConvertedBitmap();
 				formatConvertedBitmap.BeginInit();
 				formatConvertedBitmap.Source = source;
+				formatConvertedBitmap.DestinationFormat = PixelFormats.Bgra32;
 				formatConvertedBitmap.EndInit();
 				writeableBitmap = new WriteableBitmap(formatConvertedBitmap);
 				pixelFormat = writeableBitmap.Format;
