@@ -48,8 +48,8 @@ namespace ScanMasterDesigner.Framework.Wpf.Converters
             try
             {
                 // A direct type test, so an int or a float is not scaled and yields the boxed
-                // integer 0; null throws when GetType is called.
-                if (value.GetType() == typeof(double)) return (double)value * Factor;
+                // integer 0, and so does null.
+                if (value is double) return (double)value * Factor;
                 return (object)0;
             }
             catch (System.Exception ex)
@@ -64,7 +64,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Converters
             try
             {
                 // Dividing by a Factor of zero gives infinity or NaN rather than an exception.
-                if (value.GetType() == typeof(double)) return (double)value / Factor;
+                if (value is double) return (double)value / Factor;
                 return null;
             }
             catch (System.Exception ex)
