@@ -119,9 +119,10 @@ namespace WinMarkProConverter
             // SaveProperties during this call.
             ReadPropertyList(ar, _iCommand, laserProp, ref commonProp);
 
-            // Needs at least two nodes; a single-node polyline throws here.
-            Start = Points[0];
-            End = Points[1];
+            // Start and End fall back to empty lists when fewer than two nodes were read.
+            List<List<float>> points = Points;
+            Start = points.Count > 0 ? points[0] : new List<float>();
+            End = points.Count > 1 ? points[1] : new List<float>();
             #endregion
 
             #region Find 4 Node Angle
