@@ -309,7 +309,8 @@ namespace WinMarkProConverter
                 System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(message, "Warning", System.Windows.Forms.MessageBoxButtons.YesNo);
                 if (result == System.Windows.Forms.DialogResult.Yes)
                 {
-                    textShape.AddText(text, "Arial", this.Font_Style, this.Height, this.Character_Gap);
+                    this.Font_Name = "Arial";
+                    textShape.AddText(text, this.Font_Name, this.Font_Style, this.Height, this.Character_Gap);
                 }
                 else throw ex;
             }
@@ -337,7 +338,7 @@ namespace WinMarkProConverter
                 this.widthRatio = Text_Box[0] / aabox.Width;
                 // For straight text the measured height covers one line, so it is multiplied by
                 // the line count to compare with the box of the whole block.
-                this.heightRatio = Text_Box[1] / (aabox.Height * this.LineCount);
+                this.heightRatio = Text_Box[1] / (aabox.Height * Math.Max(this.LineCount, 1));
             }
             else
             {
@@ -421,7 +422,7 @@ namespace WinMarkProConverter
             Horizontal_Align = textJustfication;
             Text = textCaption;
             Font_Name = (fontType == 1) ? ovfFontName : trueTypeFont;
-            this.Font_Style = (textBold) ? System.Drawing.FontStyle.Bold : (textItalic) ? System.Drawing.FontStyle.Italic : System.Drawing.FontStyle.Regular;
+            this.Font_Style = ((textBold) ? System.Drawing.FontStyle.Bold : System.Drawing.FontStyle.Regular) | ((textItalic) ? System.Drawing.FontStyle.Italic : System.Drawing.FontStyle.Regular);
             Height = textHeight;
             Angle = angle;
             Scale = new List<float>() { widthRatio, heightRatio };
@@ -476,6 +477,8 @@ namespace WinMarkProConverter
                         ar.Read(out Y);
                         this.point3Dlist.Add(new Point3D(X, -Y, 0));
                     }
+                    originalX = (float)this.point3Dlist[0].X;
+                    originalY = (float)this.point3Dlist[0].Y;
                     break;
                 case 2:
                 case 3:
