@@ -340,10 +340,9 @@ namespace ScanMaster.PropertyViewer.ShapeTree
                     }
 
                     // The items host is reached through the non-public ItemsHost property read by
-                    // reflection. If the template has no virtualizing panel this is null, and the
-                    // reflective calls below then fail.
-                    VirtualizingPanel virtualizingPanel = GetItemsHost(items) as VirtualizingPanel;
-                    CallEnsureGenerator(virtualizingPanel);
+                    // reflection; only a virtualizing panel is driven by index below.
+                    Panel itemsHost = GetItemsHost(items);
+                    CallEnsureGenerator(itemsHost);
                     // The child must be among this level's items. A negative index means the
                     // Parent chain does not match the bound collections, and the walk stops with
                     // an exception instead of selecting the wrong node.
@@ -357,15 +356,18 @@ namespace ScanMaster.PropertyViewer.ShapeTree
                     // With virtualization the container for an off-screen item does not exist yet,
                     // so the panel is driven by index to realize it. Any other way of finding the
                     // child would miss items that are scrolled out of view.
-                    CallBringIntoView(virtualizingPanel, index);
+                    if (itemsHost is VirtualizingPanel virtualizingPanel)
+                    {
+                        CallBringIntoView(virtualizingPanel, index);
+                    }
 
                     // Deferred so the panel re-arranges and re-measures only once input and layout
                     // are idle, after the container for this level is generated; running it
                     // immediately would repeat layout while the walk is still in progress.
                     Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
                                                              {
-                                                                 virtualizingPanel.InvalidateArrange();
-                                                                 virtualizingPanel.InvalidateMeasure();
+                                                                 itemsHost.InvalidateArrange();
+                                                                 itemsHost.InvalidateMeasure();
                                                              }), DispatcherPriority.ContextIdle);
 
                     container = items.ItemContainerGenerator.ContainerFromIndex(index) as TreeViewItem;
