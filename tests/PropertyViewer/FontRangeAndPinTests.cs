@@ -48,6 +48,34 @@ namespace Tests.PropertyViewer
         }
 
         [Fact]
+        public void AVectorFontsLastCodeAfterAGapIsARunOfItsOwn()
+        {
+            string name = "t" + Guid.NewGuid().ToString("N");
+            string ovf = Path.Combine(ApplicationFolders.Fonts, name + ".ovf");
+            try
+            {
+                using (var writer = new BinaryWriter(File.Create(ovf)))
+                {
+                    int[] codes = { 0x41, 0x42, 0x43, 0x50 };
+                    writer.Write(codes.Length);
+                    foreach (int code in codes)
+                    {
+                        writer.Write(code);
+                        writer.Write(0L);
+                    }
+                    writer.Write(4);
+                }
+                var ranges = UnicodeRangeUtilityFunctions.GetUnicodeRanges(name + ".ovf");
+                Assert.Equal(new[] { "65-67", "80-80" }, ranges.Select(r => r.Low + "-" + r.High));
+                Assert.False(UnicodeRangeUtilityFunctions.FontHasUnicodeRange(name + ".ovf", 0x44, 0x4F));
+            }
+            finally
+            {
+                File.Delete(ovf);
+            }
+        }
+
+        [Fact]
         public void APinsNewStatusIsReportedWithItsPin()
         {
             // WPF registers the pack: scheme of the status images when it loads; it does not run here.

@@ -117,6 +117,48 @@ namespace Tests.PropertyViewer
             Assert.Equal(7f, pass.PulseWidth1);
         }
 
+        [Fact]
+        public void APassEditSkipsASelectedShapeWithoutAPassOfThatName()
+        {
+            // Bounding box editing: the drill stand-in's manipulator gives no bounds to keep.
+            var service = new RecordingService { EditingMode = ShapeEditingStyle.BoundingBoxEditing };
+            var withCircle = Drill();
+            var circlePass = new CirclePassRecipe { PassName = "P1" };
+            withCircle.DrillRecipeOfManualMode.AddPassRecipe(circlePass);
+            var page = new DrillShapePropertyPageVM(new ObservableCollection<Shape2DViewModel> { Shape2DViewModel.Create(withCircle, service), Shape2DViewModel.Create(Drill(), service) }, service);
+
+            new CirclePassRecipeVM(page, circlePass).UseShapeLaserProperties = false;
+            Assert.False(circlePass.UseShapeLaserProperties);
+        }
+
+        [Fact]
+        public void APulseWidthEditSkipsASelectedShapeWithoutAPassOfThatName()
+        {
+            var service = new RecordingService();
+            var withJump = Drill();
+            var jumpPass = new JumpAndDrillPassRecipe { PassName = "P1" };
+            withJump.DrillRecipeOfManualMode.AddPassRecipe(jumpPass);
+            var page = new DrillShapePropertyPageVM(new ObservableCollection<Shape2DViewModel> { Shape2DViewModel.Create(withJump, service), Shape2DViewModel.Create(Drill(), service) }, service);
+
+            new JumpAndDrillPassRecipeVM(page, jumpPass).PulseWidth1 = 7f;
+            Assert.Equal(7f, jumpPass.PulseWidth1);
+        }
+
+        [Fact]
+        public void BarcodesOfHorizontalLinesAndOfCirclesEnableNeitherScanDirectionGroup()
+        {
+            var service = new RecordingService();
+            var lines = Barcode(new DataMatrixSettings());
+            var circles = Barcode(new DataMatrixSettings());
+            ((LineBarcodeHatchPattern)lines.BarcodeSettings.HatchPattern).Vertical = false;
+            circles.BarcodeSettings.HatchPattern = new CircleBarcodeHatchPattern();
+            var page = new ScanMaster.PropertyViewer.ChildClasses.CTK(new ObservableCollection<Shape2DViewModel> { Shape2DViewModel.Create(lines, service), Shape2DViewModel.Create(circles, service) }, service);
+
+            Assert.Null(page.HatchPatternVertical);
+            Assert.False(page.IsVerticalScanDirectionEnabled);
+            Assert.False(page.IsHorizontalScanDirectionEnabled);
+        }
+
         private class BeamOf : IHatchPatternHelper
         {
             public float BeamWidth { get; set; }

@@ -78,9 +78,9 @@ namespace Tests.PropertyViewer
             Assert.False(addWobble.EnableOkButton);
             addWobble.WobbleName = "spiral";
             Assert.True(addWobble.EnableOkButton);
-            // An emptied name leaves the button as it was.
+            // An emptied name disables the button.
             addWobble.WobbleName = string.Empty;
-            Assert.True(addWobble.EnableOkButton);
+            Assert.False(addWobble.EnableOkButton);
         }
 
         [Fact]

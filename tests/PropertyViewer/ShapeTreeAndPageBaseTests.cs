@@ -119,6 +119,18 @@ namespace Tests.PropertyViewer
         }
 
         [Fact]
+        public void ALayerOf5000ShapesTheTreeShowsAndOneItDoesNotIsShownFlat()
+        {
+            var shapes = new IxtadorShape[5001];
+            for (int i = 0; i < 5000; i++)
+                shapes[i] = Line(0, 1);
+            shapes[5000] = new IxtadorHeightMap();
+            var layerVM = LayerOf(new RecordingService(), shapes);
+
+            Assert.Equal(5000, layerVM.ShapeNodes.Count);
+        }
+
+        [Fact]
         public void MakingALayerUnmarkableMarksItAndItsShapesNotMarkableAndBack()
         {
             var service = new RecordingService();

@@ -46,6 +46,29 @@ namespace Tests.RALVELIO
         }
 
         [Fact]
+        public void ValueSelectorKeepsItsValueInACommaCultureAndOnBadText()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var selector = new DoubleValueSelector();
+                Control box = selector.Controls[0];
+                selector.Value = 2.5;
+                Raise(box, "OnLeave", EventArgs.Empty);
+                Assert.Equal(2.5, selector.Value);
+
+                box.Text = "abc";
+                Raise(box, "OnLeave", EventArgs.Empty);
+                Assert.Equal(2.5, selector.Value);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void CoordinateSelectorTakesEachAxisFromItsOwnBox()
         {
             var selector = new CoordinateSelector();

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using EC1000ScriptAssistant.Logging;
@@ -166,6 +168,50 @@ namespace Tests.ScanMasterDesigner
             Assert.Equal("Close", Field("btnClose").Text);
             Assert.Equal("Duty cycle:", Field("lblDutyCycleM").Text);
             Assert.Equal(new Rectangle(272, 8, 70, 20), Field("txtPulsePeriod").Bounds);
+            dialog.Dispose();
+        }
+
+        /// <summary>Answers every call with its type's default and keeps the calls' names.</summary>
+        private class Recorder : RealProxy
+        {
+            public readonly List<string> Calls = new List<string>();
+            public Recorder(Type type) : base(type) { }
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                Calls.Add(call.MethodName);
+                Type result = ((MethodInfo)call.MethodBase).ReturnType;
+                return new ReturnMessage(result.IsValueType && result != typeof(void) ? Activator.CreateInstance(result) : null, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        // Job 9: the device is lost (no status snapshot) while the test fire runs, when the start
+        // button is disabled: the dialog stops the scan on the device.
+        [Fact]
+        public void TheTestFireDialogStopsTheLaserWhenTheDeviceIsLostWhileFiring()
+        {
+            Type type = Assembly.Load("ScanMasterDesigner").GetType("A.UXK");
+            var dialog = (Form)FormatterServices.GetUninitializedObject(type);
+            type.BaseType.GetConstructor(Type.EmptyTypes).Invoke(dialog, null);
+            Assert.Throws<TargetInvocationException>(() => type.GetMethod("InitializeComponent", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, null));
+            void Set(string name, object value) => type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, value);
+            var device = new Recorder(typeof(WelveVex.ScanDevice.ScanInterface.IScanDevice));
+            var document = (ScanDocument)FormatterServices.GetUninitializedObject(typeof(ScanDocument));
+            typeof(ScanDocument).GetField("scanningDevice", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(document, device.GetTransparentProxy());
+            Set("_scanningService", new Recorder(typeof(global::ScanMasterDesigner.Framework.IScanningService)).GetTransparentProxy());
+            Set("_buttonBlinkTimer", new Timer());
+            Set("_scanDocument", document);
+            Set("_isLaserOn", true);
+            ((Control)type.GetField("_startStopButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Enabled = false;
+            // The handler queues its message on the dialog's window (run off below, before the
+            // dialog goes).
+            IntPtr handle = dialog.Handle;
+
+            type.GetMethod("_OnScanningService_DeviceStatusChanged", BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null).Invoke(dialog, null);
+
+            Application.DoEvents();
+            Assert.Contains("StopScanning", device.Calls);
+            Assert.False((bool)type.GetField("_isLaserOn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog));
             dialog.Dispose();
         }
 

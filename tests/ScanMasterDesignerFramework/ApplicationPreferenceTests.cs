@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using Ixtador.Forms.Cad;
 using Ixtador.Framework;
 using ScanMasterDesigner.Framework;
+using StringExtensions = ScanMasterDesigner.Framework.Extensions.StringExtensions;
 using ApplicationFolders = WelveVex.ScanDevice.Base.ApplicationFolders;
 using Xunit;
 
@@ -113,6 +117,40 @@ namespace Tests.ScanMasterDesignerFramework
             Assert.Throws<FormatException>(() => preference.Load());
             Assert.Equal("Fiber", preference.PreferredLaserType);
             Assert.Equal(string.Empty, preference.LoggedUserName);
+        }
+
+        // The number boxes show the preference's count of decimal places after a decimal point.
+        [Fact]
+        public void TheNumberBoxFormatShowsTheDecimalPlaces()
+        {
+            Assert.Equal("#,0", StringExtensions.GenerateNumericTextBoxTextFormat(0));
+            Assert.Equal("#,0.000", StringExtensions.GenerateNumericTextBoxTextFormat(3));
+        }
+
+        // The beam reaches 32768 bits from the centre: at 100 bits per millimetre that is 327.68 mm,
+        // stored times 1000 as the value boxes' maximum, the same length as in inch mode.
+        [Fact]
+        public void TheValueBoxesMaximumInMillimetresIsTheBeamReach()
+        {
+            // (Its constructor makes WPF colours, which Mono does not load.)
+            var environment = (CanvasEnvironmentVariables)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(CanvasEnvironmentVariables));
+            var canvas = (ICanvas)new CanvasOf(environment).GetTransparentProxy();
+            CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(canvas, 100f, 100f, new Unit(UnitType.Millimeter));
+            Assert.InRange(environment.OnscreenValueBoxesMaxValue, 327670f, 327690f);
+            CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(canvas, 100f, 100f, new Unit(UnitType.Inch));
+            Assert.InRange(environment.OnscreenValueBoxesMaxValue, 327670f / 25.4f, 327690f / 25.4f);
+        }
+
+        /// <summary>A canvas as the utility reads it: its environment.</summary>
+        private class CanvasOf : RealProxy
+        {
+            private readonly CanvasEnvironmentVariables environment;
+            public CanvasOf(CanvasEnvironmentVariables environment) : base(typeof(ICanvas)) { this.environment = environment; }
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                return new ReturnMessage(call.MethodName == "get_Environment" ? environment : null, null, 0, call.LogicalCallContext, call);
+            }
         }
     }
 }

@@ -145,6 +145,37 @@ namespace Tests.ScanMasterDesignerFramework
             }
         }
 
+        // The job files a user may open (UserJobFileEditor): the remove button takes the selected
+        // file out of the user's list. The user is put in the list as PopulateComboBox puts one
+        // (its permission check reads hidden strings), the buttons enabled as it leaves them; a
+        // file dialog the click opens is cancelled.
+        [Fact]
+        public void TheRemoveButtonRemovesTheSelectedJobFile()
+        {
+            var anna = new User("anna", "secret");
+            anna.FileSet.Add("a.jsf");
+            using (var editor = new UserJobFileEditor(new UserAndRoleData()))
+            using (var form = new Form { Controls = { editor } })
+            using (var cancel = new Timer { Interval = 500 })
+            {
+                T Field<T>(string name) => (T)typeof(UserJobFileEditor).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor);
+                var users = Field<ComboBox>("comboBoxEx");
+                users.Items.Add(new DevComponents.DotNetBar.ComboBoxItem { Text = "anna", Tag = anna });
+                users.SelectedIndex = 0;
+                Field<Button>("buttonAddFile").Enabled = Field<Button>("buttonRemoveFile").Enabled = true;
+                form.Show();
+                var files = Field<TreeView>("treeView");
+                files.SelectedNode = files.Nodes[0];
+                cancel.Tick += (s, e) => { foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList()) open.Close(); };
+                cancel.Start();
+
+                Field<Button>("buttonRemoveFile").PerformClick();
+
+                Assert.Empty(anna.FileSet);
+                Assert.Equal(0, files.Nodes.Count);
+            }
+        }
+
         // Importing users and groups into this computer's data: a user or group of a name that is
         // already here stays as it is, a new user joins the groups of the same names here.
         [Fact]

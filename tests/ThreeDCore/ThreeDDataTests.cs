@@ -67,6 +67,38 @@ namespace Tests.ThreeDCore
         }
 
         [Fact]
+        public void TwoLocationEditsBeforeAMoveQueueTheWholeDistance()
+        {
+            Shape3D box = Load(SavedBox("Box1", 12));
+            box.LocationX = 5.0;
+            box.LocationX = 7.0;
+            Assert.Equal(6.0, box.MovementX);
+        }
+
+        [Fact]
+        public void LoadedGeneralShapeSavesItsGeometryBeforeItIsBuilt()
+        {
+            var stream = new MemoryStream();
+            var writer = new BinaryWriter(stream);
+            writer.Write((int)ShapeType.GeneralShape);
+            writer.Write(0f);
+            byte[] nameBytes = Encoding.Unicode.GetBytes("Part");
+            writer.Write(nameBytes.Length);
+            writer.Write(nameBytes);
+            writer.Write(1.0);
+            writer.Write(2.0);
+            writer.Write(3.0);
+            writer.Write(true);
+            writer.Write(3);
+            writer.Write(new byte[] { 7, 8, 9 });
+            byte[] saved = stream.ToArray();
+
+            var again = new MemoryStream();
+            Load(saved).Serialize(new BinaryWriter(again));
+            Assert.Equal(saved, again.ToArray());
+        }
+
+        [Fact]
         public void CorruptShapeStreamsAreRefused()
         {
             Assert.Throws<InvalidDataException>(() => Load(SavedBox("Box1", 11)));

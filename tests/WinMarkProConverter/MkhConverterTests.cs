@@ -180,6 +180,29 @@ namespace Tests.WinMarkProConverter
             Assert.Equal(pixels, File.ReadAllBytes((string)raster["Path"]));
         }
 
+        // A polyline of a single node (a dot drawn with the polyline tool) is converted with the
+        // rest of the drawing.
+        [Fact]
+        public void APolylineOfOneNodeIsConverted()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "mkh-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            string path = Path.Combine(dir, "dot.mkh");
+            using (var w = new BinaryWriter(File.Create(path)))
+            {
+                w.Write(0); w.Write(5); w.Write(1); Props(w);
+                w.Write(0); w.Write(1); w.Write(1);
+                Text(w, "PolylineEntity");
+                w.Write(0); w.Write(1);
+                Points(w, 1f, 0.5f);
+                Props(w, "ArrayRows", "1", "ArrayColumns", "1");
+            }
+            Assert.Null(Warning(() => new ReadMKHFile().ReadDrawing(path)));
+
+            JToken polyline = JObject.Parse(File.ReadAllText(Path.Combine(dir, "WinMark To SMD", "dot.json")))["LayerList"][0]["Shapes"][0];
+            Assert.Equal(new[] { 1f, -0.5f }, polyline["Vertices"][0].Take(2).Select(v => (float)v));
+        }
+
         // The converter reports a failed read only in its "Warning" box: close it and give its
         // message (Mono's message box keeps the text in msgbox_text). It is closed until the read
         // returns: a close before the box's modal loop runs is lost, and the list of open forms may
