@@ -9,7 +9,7 @@ namespace A
     /// View model for the servo tuning of the X, Y and optional Z axes. It mirrors a
     /// ServoConfiguration as flat per-axis properties.
     /// </summary>
-    internal class EIJ : DeviceConfigurationVM
+    internal class ServoTuningVM : DeviceConfigurationVM
     {
         /// <summary>
         /// The servo configuration.
@@ -392,12 +392,12 @@ namespace A
         private double modelDelayZ;
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="EIJ"/> class.
+        /// Initializes a new instance of the <see cref="ServoTuningVM"/> class.
         /// </summary>
         /// <param name="servoConfiguration">
         /// The servo configuration.
         /// </param>
-        public EIJ(ServoConfiguration servoConfiguration)
+        public ServoTuningVM(ServoConfiguration servoConfiguration)
         {
             // The configuration is stored by reference and not copied. Every later read, write and
             // save goes through this shared instance.
@@ -1791,7 +1791,7 @@ namespace A
             // The copy is built on the same ServoConfiguration instance as this one, not a
             // separate copy. Calling UpdateData on either object therefore writes into the same
             // underlying configuration.
-            var item = new EIJ(this.servoConfiguration)
+            var item = new ServoTuningVM(this.servoConfiguration)
                             {
                                 AxisIDX = this.AxisIDX,
                                 CommandGainX = this.CommandGainX,
