@@ -8,7 +8,7 @@ namespace A
     /// Editor view model for the synchronised stage and encoder settings. Edits stay in its own
     /// fields until UpdateData or a save copies them into a QIJ.
     /// </summary>
-    internal class GIJ : DeviceConfigurationVM
+    internal class SyncMasterSettingsVM : DeviceConfigurationVM
     {
         /// <summary>
         /// Shared configuration object that InitializeVM reads from and UpdateData writes to;
@@ -66,7 +66,7 @@ namespace A
         private uint _vectorSizeInPercentageOfFOV;
         private ONOFF _loggingEnabled = ONOFF.False;
         private float _rollOverSizeInMB;
-        public GIJ(QIJ configuration, IDevicePropertyPageEditorServices editorServices)
+        public SyncMasterSettingsVM(QIJ configuration, IDevicePropertyPageEditorServices editorServices)
         {
             _configuration = configuration;
             _editorServices = editorServices;
@@ -600,7 +600,7 @@ namespace A
         internal override DeviceConfigurationVM C()
         {
             // Every editable field, including both home offsets, is copied by this initialiser.
-            return new GIJ(_configuration, _editorServices)
+            return new SyncMasterSettingsVM(_configuration, _editorServices)
             {
                 VendorName = VendorName,
                 ModelName = ModelName,
