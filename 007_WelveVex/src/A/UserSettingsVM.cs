@@ -7,7 +7,7 @@ namespace A
     /// Editor view model for user offsets, gains, rotation and six free-text variables. Edits stay
     /// local until UpdateData or a save.
     /// </summary>
-    internal class HIJ : DeviceConfigurationVM
+    internal class UserSettingsVM : DeviceConfigurationVM
     {
         /// <summary>
         /// Shared configuration that InitializeVM reads from and UpdateData writes to; copies made
@@ -31,7 +31,7 @@ namespace A
         private string _userVar4;
         private string _userVar5;
         private string _userVar6;
-        public HIJ(UserConfiguration configuration)
+        public UserSettingsVM(UserConfiguration configuration)
         {
             _configuration = configuration;
         }
@@ -242,7 +242,7 @@ namespace A
         /// </summary>
         internal override DeviceConfigurationVM C()
         {
-            return new HIJ(_configuration)
+            return new UserSettingsVM(_configuration)
             {
                 XOffset = XOffset,
                 YOffset = YOffset,
