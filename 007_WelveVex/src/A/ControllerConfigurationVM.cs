@@ -20,7 +20,7 @@ using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
     /// properties hold the configuration's values. UpdateData, or the save methods, turn them back
     /// into a configuration.
     /// </summary>
-    internal class SHJ : DeviceConfigurationVM
+    internal class ControllerConfigurationVM : DeviceConfigurationVM
     {
         private ControllerConfiguration configuration;
         private IDevicePropertyPageEditorServices editorServices;
@@ -106,7 +106,7 @@ using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
         /// The empty list keeps ExternalPauseControlledPins non-null until InitializeVM replaces it
         /// with the configuration's own list.
         /// </summary>
-        public SHJ(ControllerConfiguration configuration, IDevicePropertyPageEditorServices editorServices)
+        public ControllerConfigurationVM(ControllerConfiguration configuration, IDevicePropertyPageEditorServices editorServices)
         {
             this.configuration = configuration;
             this.editorServices = editorServices;
@@ -608,7 +608,7 @@ using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
         /// </summary>
         internal override DeviceConfigurationVM C()
         {
-            SHJ copy = new SHJ(this.configuration, this.editorServices);
+            ControllerConfigurationVM copy = new ControllerConfigurationVM(this.configuration, this.editorServices);
             copy.ActiveCorrectionFile1 = this.ActiveCorrectionFile1;
             copy.ActiveCorrectionFile2 = this.ActiveCorrectionFile2;
             copy.ActiveCorrectionFile3 = this.ActiveCorrectionFile3;
