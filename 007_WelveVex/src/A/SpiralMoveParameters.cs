@@ -4,7 +4,7 @@ namespace A
     /// Plain holder of spiral-move parameters; no setter validates or clamps anything, so ranges
     /// and units are left to whoever fills or reads it.
     /// </summary>
-    internal class FIJ
+    internal class SpiralMoveParameters
     {
         /// <summary>
         /// Nothing here keeps MinRadius at or below MaxRadius; a reversed pair is stored as given.
@@ -37,7 +37,7 @@ namespace A
         /// <summary>
         /// All numeric fields start at zero and enum fields at their zero value until set.
         /// </summary>
-        public FIJ()
+        public SpiralMoveParameters()
         {
         }
         public KHJ Mode
