@@ -4,7 +4,7 @@ namespace A
     /// Plain holder of vector-move parameters; no setter validates, so ranges and units are the
     /// caller's concern.
     /// </summary>
-    internal class IIJ
+    internal class VectorMoveParameters
     {
         private IHJ _mode;
         /// <summary>
@@ -34,7 +34,7 @@ namespace A
         /// <summary>
         /// All fields start at zero or the enum's zero value until set.
         /// </summary>
-        public IIJ()
+        public VectorMoveParameters()
         {
         }
         public IHJ Mode
