@@ -10,7 +10,7 @@ using System.Text;
 
 namespace A
 {
-	internal partial class LGJ
+	internal partial class MainScriptBuilder
 	{
 		private void AppendDynamicRasterImages(ScanCommandSet scanCommandSet, StringBuilder markScriptBuilder, RFJ markTableCommand, UFJ dynamicRasterImageWrapperList, IEnumerable<LaserVariable> laserVariableList, bool isGraphImageProcessedImage)
 		{
@@ -27,7 +27,7 @@ namespace A
 					// When the condition holds, the image line is wrapped in an If block. The
 					// condition is evaluated a second time below to close the block, so both
 					// evaluations must agree or the script gets an unbalanced "End If".
-					if (LGJ.A(scanCommandSet, laserVariableList))
+					if (MainScriptBuilder.A(scanCommandSet, laserVariableList))
 					{
 						markScriptBuilder.Append(string.Format(CultureInfo.InvariantCulture, "\\{0}\\", new object[]
 						{
@@ -42,7 +42,7 @@ namespace A
 					{
 						dynamicRasterImageWrapper.A
 					}));
-					if (LGJ.A(scanCommandSet, laserVariableList))
+					if (MainScriptBuilder.A(scanCommandSet, laserVariableList))
 					{
 						markScriptBuilder.Append(string.Format(CultureInfo.InvariantCulture, "End If\n", new object[0]));
 					}
@@ -67,11 +67,11 @@ namespace A
 				{
 				case ScanCommandType.Polyline:
 					result = this.A(scanningImage, scanCommandSet, laserVariableList, isCoordinateSchemeLightBurn);
-					LGJ.A(scanCommandSet, markScriptBuilder, result, laserVariableList, unusedLaserVariableList, scanningImage.IsProcessedImage);
+					MainScriptBuilder.A(scanCommandSet, markScriptBuilder, result, laserVariableList, unusedLaserVariableList, scanningImage.IsProcessedImage);
 					break;
 				case ScanCommandType.Polygon:
 					result = this.A(scanningImage, scanCommandSet, laserVariableList, isCoordinateSchemeLightBurn);
-					LGJ.B(scanCommandSet, markScriptBuilder, result, laserVariableList, unusedLaserVariableList, scanningImage.IsProcessedImage);
+					MainScriptBuilder.B(scanCommandSet, markScriptBuilder, result, laserVariableList, unusedLaserVariableList, scanningImage.IsProcessedImage);
 					break;
 				case ScanCommandType.Aperture:
 				case ScanCommandType.Hatching:
@@ -80,7 +80,7 @@ namespace A
 				case ScanCommandType.Ellipse:
 				case ScanCommandType.SciBarcodeHatching:
 					result = this.A(scanningImage, scanCommandSet, laserVariableList, isCoordinateSchemeLightBurn);
-					LGJ.C(scanCommandSet, markScriptBuilder, result, laserVariableList, unusedLaserVariableList, scanningImage.IsProcessedImage);
+					MainScriptBuilder.C(scanCommandSet, markScriptBuilder, result, laserVariableList, unusedLaserVariableList, scanningImage.IsProcessedImage);
 					break;
 				case ScanCommandType.DynamicRasterImage:
 					result = this.A(scanningImage, scanCommandSet, laserVariableList, isCoordinateSchemeLightBurn);
@@ -417,7 +417,7 @@ namespace A
 			case PixelModulation.Skywriting:
 				arg = string.Format(CultureInfo.InvariantCulture, "Call ActivateMOPA(\"{0}\",{1},{2},{3},{4},{5})\n", new object[]
 				{
-					LGJ.GetPowerChannelSetting(dynamicRasterImageScanCommand.Port),
+					MainScriptBuilder.GetPowerChannelSetting(dynamicRasterImageScanCommand.Port),
 					dynamicRasterImageScanCommand.PulsePeriod,
 					dynamicRasterImageScanCommand.LeadIn,
 					dynamicRasterImageScanCommand.LeadOut,
@@ -434,7 +434,7 @@ namespace A
 			case PixelModulation.StaticRate:
 				arg = string.Format(CultureInfo.InvariantCulture, "Call ActivateStaticRate(\"{0}\")\n", new object[]
 				{
-					LGJ.GetPowerChannelSetting(dynamicRasterImageScanCommand.Port)
+					MainScriptBuilder.GetPowerChannelSetting(dynamicRasterImageScanCommand.Port)
 				});
 				break;
 			case PixelModulation.ContinuousWave:
@@ -482,9 +482,9 @@ namespace A
 		/// </summary>
 		private static void AddHatchShape(RFJ markTableCommand, HatchShapeScanCommand hatchShapeScanCommand)
 		{
-			if (LGJ.CanGenerateHatchInScanDevice(hatchShapeScanCommand))
+			if (MainScriptBuilder.CanGenerateHatchInScanDevice(hatchShapeScanCommand))
 			{
-				LGJ.AddHatchShapeToScanDevice(markTableCommand, hatchShapeScanCommand);
+				MainScriptBuilder.AddHatchShapeToScanDevice(markTableCommand, hatchShapeScanCommand);
 				return;
 			}
 			LFJ.A(markTableCommand, hatchShapeScanCommand);

@@ -9,7 +9,7 @@ using System.Text;
 
 namespace A
 {
-    internal partial class LGJ
+    internal partial class MainScriptBuilder
     {
         /// <summary>
         /// Builds the main job script from the images, transform, laser variables, serial numbers
@@ -61,7 +61,7 @@ namespace A
                 stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, 
                     BJJ.A(151455), 
                     name, this.dey(laserVariable.DistanceUnit), 
-                    LGJ.A(laserVariable.AngleUnit), LGJ.A(laserVariable.TimeUnit)));
+                    MainScriptBuilder.A(laserVariable.AngleUnit), MainScriptBuilder.A(laserVariable.TimeUnit)));
                 stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, "MarkingMode<{0}, {1}> = <0>\r\n", name, 
                     laserVariable.VelocityCompensationMode.ToString()));
                 stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, "VelocityCompensationLimit<{0}> = <{1}>\r\n", name
@@ -104,7 +104,7 @@ namespace A
                 // variable, so every laser variable gets the same value.
                 stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, 
                     "VariablePolyDelayEnabled<{0}> = <{1}>\r\n", name,
-                    LGJ.A(variablePolyDelayEnabled)));
+                    MainScriptBuilder.A(variablePolyDelayEnabled)));
                 stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, 
                     "MaxRadialErrorPercentage<{0}> = <{1}>\r\n", name, laserVariable.MaxRadialError));
                 stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, 
@@ -500,7 +500,7 @@ namespace A
                 }
             }
             this.A(images, stringBuilder);
-            LGJ.A(ufj, fonts);
+            MainScriptBuilder.A(ufj, fonts);
             stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, "\r\n", new Object[0]));
             stringBuilder.Append(BJJ.A(154892));
             stringBuilder.Append(BJJ.A(154945));
