@@ -9,7 +9,7 @@ using System.Text;
 
 namespace A
 {
-	internal partial class ASI
+	internal partial class JobScriptBuilder
 	{
 		/// <summary>
 		/// Emits the script block for a dynamic arc-text command. If DefaultText is null or empty,
@@ -29,7 +29,7 @@ namespace A
 				// emitted.
 				if (string.IsNullOrEmpty(dynamicArcTextScanCommand.SerialNumberVariableName))
 				{
-					builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(144909), variableName, ASI.B(dynamicArcTextScanCommand.DefaultText)));
+					builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(144909), variableName, JobScriptBuilder.B(dynamicArcTextScanCommand.DefaultText)));
 				}
 				else
 				{
@@ -39,8 +39,8 @@ namespace A
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(144967), variableName, dynamicArcTextScanCommand.Center.X));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145000), variableName, dynamicArcTextScanCommand.Center.Y));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145033), variableName, dynamicArcTextScanCommand.Elevation));
-				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145070), variableName, ASI.A(dynamicArcTextScanCommand.Clockwise)));
-				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145107), variableName, ASI.A(dynamicArcTextScanCommand.EvaluateVariableTags)));
+				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145070), variableName, JobScriptBuilder.A(dynamicArcTextScanCommand.Clockwise)));
+				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145107), variableName, JobScriptBuilder.A(dynamicArcTextScanCommand.EvaluateVariableTags)));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145166), variableName, dynamicArcTextScanCommand.InterCharacterGap));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145209), variableName, dynamicArcTextScanCommand.Radius));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145240), variableName, ScriptFieldAttribute.GetName(dynamicArcTextScanCommand.TextAlign)));
@@ -48,7 +48,7 @@ namespace A
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145269), variableName, dynamicArcTextScanCommand.StartAngle * 180f / 3.1415927f));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145308), variableName, dynamicArcTextScanCommand.TextHeight));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145339), variableName, dynamicArcTextScanCommand.DotDurationInMicroseconds));
-				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(144216), variableName, ASI.A(dynamicArcTextScanCommand.MarkingOrder)));
+				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(144216), variableName, JobScriptBuilder.A(dynamicArcTextScanCommand.MarkingOrder)));
 				// Matrix.Elements gives the six affine values in order m11, m12, m21, m22, dx, dy.
 				// All six are joined into one list value. Each element is formatted with the
 				// invariant culture, the same culture passed to Format.
@@ -83,7 +83,7 @@ namespace A
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145380), dynamicTextScanCommand.VariableName));
 				if (string.IsNullOrEmpty(dynamicTextScanCommand.SerialNumberVariableName))
 				{
-					builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(144909), variableName, ASI.B(dynamicTextScanCommand.DefaultText)));
+					builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(144909), variableName, JobScriptBuilder.B(dynamicTextScanCommand.DefaultText)));
 				}
 				else
 				{
@@ -96,13 +96,13 @@ namespace A
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145033), variableName, dynamicTextScanCommand.Location.Z));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145467), variableName, dynamicTextScanCommand.ScaleX));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145498), variableName, dynamicTextScanCommand.ScaleY));
-				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145107), variableName, ASI.A(dynamicTextScanCommand.EvaluateVariableTags)));
+				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145107), variableName, JobScriptBuilder.A(dynamicTextScanCommand.EvaluateVariableTags)));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145166), variableName, dynamicTextScanCommand.InterCharacterGap));
 				// RotationAngle is converted from radians to degrees, e.g. 0.7853982 becomes 45.
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145529), variableName, dynamicTextScanCommand.RotationAngle * 180f / 3.1415927f));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145308), variableName, dynamicTextScanCommand.TextHeight));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(145339), variableName, dynamicTextScanCommand.DotDurationInMicroseconds));
-				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(144216), variableName, ASI.A(dynamicTextScanCommand.MarkingOrder)));
+				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(144216), variableName, JobScriptBuilder.A(dynamicTextScanCommand.MarkingOrder)));
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156645), variableName, ScriptFieldAttribute.GetName(dynamicTextScanCommand.ReferencePosition)));
 				float[] elements = dynamicTextScanCommand.TransformationMatrix.Elements;
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156541), variableName, QUI.A(156604) + elements[0].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[1].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[2].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[3].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[4].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[5].ToString(CultureInfo.InvariantCulture) + QUI.A(156607)));
@@ -142,8 +142,8 @@ namespace A
 			// The remaining raster properties are appended by helper writers in this fixed order.
 			// Reordering these calls changes the order of lines in the script.
 			C(builder, dynamicRasterImageScanCommand);
-			ASI.B(builder, dynamicRasterImageScanCommand);
-			ASI.A(builder, dynamicRasterImageScanCommand);
+			JobScriptBuilder.B(builder, dynamicRasterImageScanCommand);
+			JobScriptBuilder.A(builder, dynamicRasterImageScanCommand);
 			D(builder, dynamicRasterImageScanCommand);
 			E(builder, dynamicRasterImageScanCommand);
 		}
@@ -259,7 +259,7 @@ namespace A
 							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157094), patternName, hatchPatternLine.BorderGap));
 							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157135), patternName, hatchPatternLine.BorderGapDirection.ToString()));
 							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157232), patternName, hatchPatternLine.CornerStyle.ToString()));
-							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157301), patternName, ASI.A(hatchPatternLine.WithOffset)));
+							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157301), patternName, JobScriptBuilder.A(hatchPatternLine.WithOffset)));
 							// Angles are held in radians and written in degrees. For example,
 							// 1.5707964 rad becomes 90 degrees. The float value of pi used here
 							// gives results that can differ from an exact conversion in the last
@@ -280,7 +280,7 @@ namespace A
 							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157094), patternName, hatchPatternLine.BorderGap));
 							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157135), patternName, hatchPatternLine.BorderGapDirection.ToString()));
 							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157232), patternName, hatchPatternLine.CornerStyle.ToString()));
-							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157301), patternName, ASI.A(hatchPatternLine.WithOffset)));
+							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157301), patternName, JobScriptBuilder.A(hatchPatternLine.WithOffset)));
 							// Both incremental angles are converted from radians to degrees the
 							// same way as the fixed angle.
 							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157478), patternName, hatchPatternLine.IncrementalStartAngle * 180f / 3.1415927f));

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 
 namespace A {
-	internal partial class ASI {
+	internal partial class JobScriptBuilder {
 		/// <summary>
 		/// Builds the complete device script from the images, laser parameter sets, serial numbers,
 		/// fonts, transform and start and finish settings, and returns it in a KRI holding a single
@@ -61,8 +61,8 @@ namespace A {
 				stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(148742), new object[] {
 					name,
 					this.deo(laserVariable.DistanceUnit),
-					ASI.A(laserVariable.AngleUnit),
-					ASI.A(laserVariable.TimeUnit)
+					JobScriptBuilder.A(laserVariable.AngleUnit),
+					JobScriptBuilder.A(laserVariable.TimeUnit)
 				}));
 				stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(141253), new object[] {
 					name,
@@ -136,7 +136,7 @@ namespace A {
 				// variable gets the same value.
 				stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(142039), new object[] {
 					name,
-					ASI.A(polyDelayEnabled)
+					JobScriptBuilder.A(polyDelayEnabled)
 				}));
 				stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(142092), new object[] {
 					name,
@@ -484,7 +484,7 @@ namespace A {
 				}
 			}
 			this.A(A, stringBuilder);
-			ASI.A(result, F);
+			JobScriptBuilder.A(result, F);
 			stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(3751), new object[0]));
 			stringBuilder.Append(QUI.A(151254));
 			stringBuilder.Append(QUI.A(151307));
