@@ -16,7 +16,7 @@ namespace A
 		/// nothing at all is written, not even the leading line. The command is cast with "as", so
 		/// passing any other command type fails at the first member access.
 		/// </summary>
-		private void G(ScanCommand command, StringBuilder builder)
+		private void AppendDynamicArcText(ScanCommand command, StringBuilder builder)
 		{
 			DynamicArcTextScanCommand dynamicArcTextScanCommand = command as DynamicArcTextScanCommand;
 			if (!string.IsNullOrEmpty(dynamicArcTextScanCommand.DefaultText))
@@ -73,7 +73,7 @@ namespace A
 		/// arc-text writer: nothing is written for empty DefaultText, and the command is cast with
 		/// "as".
 		/// </summary>
-		private void H(ScanCommand command, StringBuilder builder)
+		private void AppendDynamicText(ScanCommand command, StringBuilder builder)
 		{
 			DynamicTextScanCommand dynamicTextScanCommand = command as DynamicTextScanCommand;
 			if (!string.IsNullOrEmpty(dynamicTextScanCommand.DefaultText))
@@ -122,7 +122,7 @@ namespace A
 		/// emptiness check, so the block is always written. The Angle on this command is written as
 		/// is, without the radians-to-degrees conversion.
 		/// </summary>
-		private void I(ScanCommand command, StringBuilder builder)
+		private void AppendDynamicRasterImage(ScanCommand command, StringBuilder builder)
 		{
 			DynamicRasterImageScanCommand dynamicRasterImageScanCommand = command as DynamicRasterImageScanCommand;
 			builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(3751), new object[0]));
