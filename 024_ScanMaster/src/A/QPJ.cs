@@ -23,7 +23,7 @@ namespace A
         }
 
         /// <summary>
-        /// Builds the project's editors (QPJ.2.cs).
+        /// Builds the project's editors (QPJ.ProjectEditor.cs).
         /// </summary>
         partial void InitializeEditors(bool isNewProject);
 
