@@ -770,7 +770,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
     ICommand command = default(ICommand);
     ImageContrastVM contrastViewModel = default(ImageContrastVM);
     ImageBrightnessVM brightnessViewModel = default(ImageBrightnessVM);
-    UDK diffusionViewModel = default(UDK);
+    ImageErrorDiffusionVM diffusionViewModel = default(ImageErrorDiffusionVM);
     ImageResolutionView resolutionView = default(ImageResolutionView);
     List<IxtadorImage> images = default(List<IxtadorImage>);
     ImageResizeViewModel resolutionViewModel = default(ImageResizeViewModel);
@@ -900,7 +900,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
           case 2:
           {
             ImageErrorDiffusionView diffusionView = new ImageErrorDiffusionView();
-            diffusionViewModel = new UDK();
+            diffusionViewModel = new ImageErrorDiffusionVM();
             diffusionView.DataContext = diffusionViewModel;
             dialogResult = WindowHelper.ShowDialog((Window)diffusionView);
             if (!dialogResult.Value)

@@ -5,7 +5,7 @@ namespace A
     /// <summary>
     /// The number of gray levels the image error diffusion dialog dithers the selected images to.
     /// </summary>
-    internal class UDK : PropertyStoreViewModelBase
+    internal class ImageErrorDiffusionVM : PropertyStoreViewModelBase
     {
         public int DiffusionValue
         {
