@@ -10,7 +10,7 @@ namespace A
 			InitializeComponent();
 		}
 
-		public ValueInputWindow(WFK viewModel)
+		public ValueInputWindow(ValueInputVM viewModel)
 		{
 			InitializeComponent();
 			// Bindings in the XAML resolve against this view model; without it they stay empty.
