@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // The convert-to-raster action's renderer (PXJ) and the DLL editor's library reader (OMK).
+    // The convert-to-raster action's renderer (PXJ) and the DLL editor's library reader (DllLibraryReader).
     public class RasterAndLibraryTests
     {
         [Fact]
@@ -36,7 +36,7 @@ namespace Tests.ScanMasterPart
         [Fact]
         public void ALibraryIsListedByNamespaceWithItsMembers()
         {
-            var reader = new OMK();
+            var reader = new DllLibraryReader();
 
             Assert.True(reader.A(typeof(global::DLLReader.ConversionUtil).Assembly.Location));
             var library = reader.A().Single(item => item.Name == "DLLReader");

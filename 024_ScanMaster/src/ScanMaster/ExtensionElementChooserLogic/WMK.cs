@@ -19,7 +19,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
     internal class WMK : PropertyStoreViewModelBase
     {
         private ZMK setup;
-        private OMK dllReader;
+        private DllLibraryReader dllReader;
         private string reference;
         private string dllName;
 
@@ -29,7 +29,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
         /// </summary>
         public WMK(string reference, ZMK setup)
         {
-            this.dllReader = new OMK();
+            this.dllReader = new DllLibraryReader();
             this.setup = setup;
             this.Title = setup.Name;
             this.reference = reference;

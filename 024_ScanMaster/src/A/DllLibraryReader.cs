@@ -14,7 +14,7 @@ namespace A
     /// its namespaces with their public classes and each class's public constructors, properties
     /// and methods.
     /// </summary>
-    internal class OMK
+    internal class DllLibraryReader
     {
         private Assembly assembly;
 
