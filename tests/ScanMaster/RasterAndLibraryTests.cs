@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // The convert-to-raster action's renderer (PXJ) and the DLL editor's library reader (DllLibraryReader).
+    // The convert-to-raster action's renderer (ShapeRasterRenderer) and the DLL editor's library reader (DllLibraryReader).
     public class RasterAndLibraryTests
     {
         [Fact]
@@ -25,7 +25,7 @@ namespace Tests.ScanMasterPart
             string error = null;
 
             // 25.4 dots per inch in millimetres: one pixel a millimetre.
-            Bitmap bitmap = PXJ.A(new List<IxtadorShape> { square }.GetEnumerator(), bounds, new Unit(UnitType.Millimeter), 0.01f, 25.4f, true, 1, ref error);
+            Bitmap bitmap = ShapeRasterRenderer.A(new List<IxtadorShape> { square }.GetEnumerator(), bounds, new Unit(UnitType.Millimeter), 0.01f, 25.4f, true, 1, ref error);
 
             Assert.Null(error);
             Assert.Equal(10, bitmap.Width);

@@ -12,7 +12,7 @@ namespace A
     /// Draws shapes into a bitmap for the convert-to-raster action (RasterImageAction): black on
     /// white, the shapes made into polylines and dots within the segmentation error.
     /// </summary>
-    internal static class PXJ
+    internal static class ShapeRasterRenderer
     {
         /// <summary>
         /// The largest side of a bitmap drawn here, in pixels.
