@@ -473,7 +473,7 @@ namespace A
         /// </summary>
         internal void WE(IScanningService scanningService, ScanningScriptChunk scriptChunk, XYTableProfile profile)
         {
-            RKK rKK = new RKK();
+            TilingDeviceReleaser rKK = new TilingDeviceReleaser();
             rKK.epe = scanningService;
             rKK.epf = rKK.epe.SelectedDevice;
             ScanDocument scanDocument = null;

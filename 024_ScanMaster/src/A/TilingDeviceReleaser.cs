@@ -7,7 +7,7 @@ namespace A
     /// The device the tiling panel runs its XY table script on (CLK acquires it before the run),
     /// released when the run's scan document stops scanning.
     /// </summary>
-    internal sealed class RKK
+    internal sealed class TilingDeviceReleaser
     {
         internal IScanningService epe;
 
