@@ -815,11 +815,11 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
               command = CreateImageWithRasterChangeCommand(image);
               if ((int)imageAction == ROK.A(19495))
               {
-                SJJ.A(image);
+                ImageRasterUtil.A(image);
               }
               else if ((int)imageAction == ROK.A(19499))
               {
-                SJJ.B(image);
+                ImageRasterUtil.B(image);
               }
               AddImageCommand(image, actionToken, command, changedShapes);
             }
@@ -854,7 +854,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
               {
                 contrastImage = (IxtadorImage)enumerator.Current;
                 contrastCommand = CreateImageWithRasterChangeCommand(contrastImage);
-                SJJ.B(contrastImage, contrastViewModel.ContrastValue);
+                ImageRasterUtil.B(contrastImage, contrastViewModel.ContrastValue);
                 AddImageCommand(contrastImage, actionToken, contrastCommand, changedShapes);
               }
             }
@@ -884,7 +884,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
               {
                 brightnessImage = (IxtadorImage)enumerator.Current;
                 brightnessCommand = CreateImageWithRasterChangeCommand(brightnessImage);
-                SJJ.A(brightnessImage, brightnessViewModel.BrightnessValue);
+                ImageRasterUtil.A(brightnessImage, brightnessViewModel.BrightnessValue);
                 AddImageCommand(brightnessImage, actionToken, brightnessCommand, changedShapes);
               }
             }
@@ -914,7 +914,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
               {
                 diffusionImage = (IxtadorImage)enumerator.Current;
                 diffusionCommand = CreateImageWithRasterChangeCommand(diffusionImage);
-                SJJ.C(diffusionImage, diffusionViewModel.DiffusionValue);
+                ImageRasterUtil.C(diffusionImage, diffusionViewModel.DiffusionValue);
                 AddImageCommand(diffusionImage, actionToken, diffusionCommand, changedShapes);
               }
             }
@@ -991,7 +991,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
                   if (horizontalPixels.HasValue && horizontalPixels.Value != resizedImage.ImageMagickImageData.Width || verticalPixels.HasValue && verticalPixels.Value != resizedImage.ImageMagickImageData.Height)
                   {
                     resizeCommand = CreateImageWithRasterChangeCommand(resizedImage);
-                    SJJ.A(resizedImage, resolutionViewModel.HorizontalDpi, resolutionViewModel.VerticalDpi, resolutionViewModel.InterpolationMethod, Canvas.Document.Units);
+                    ImageRasterUtil.A(resizedImage, resolutionViewModel.HorizontalDpi, resolutionViewModel.VerticalDpi, resolutionViewModel.InterpolationMethod, Canvas.Document.Units);
                     AddImageCommand(resizedImage, actionToken, resizeCommand, changedShapes);
                   }
                 }

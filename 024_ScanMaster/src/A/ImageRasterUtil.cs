@@ -14,7 +14,7 @@ namespace A {
   /// data as changed. On failure the inputs are passed to QPK and the exception is rethrown
   /// unchanged.
   /// </summary>
-  internal static class SJJ {
+  internal static class ImageRasterUtil {
     /// <summary>
     /// Converts the image to the gray colour space in place.
     /// </summary>
@@ -218,7 +218,7 @@ namespace A {
       int num = 0;
       MagickImage magickImage = default(MagickImage);
       try {
-        array = SJJ.CreateGrayPalette(levels);
+        array = ImageRasterUtil.CreateGrayPalette(levels);
         quantizeSettings = new QuantizeSettings
         {
           DitherMethod = DitherMethod.FloydSteinberg
