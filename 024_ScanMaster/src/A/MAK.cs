@@ -103,7 +103,7 @@ namespace A
                         targetShapes);
                     // The cut runs before the token is issued, so anything it adds to the document
                     // is not part of the undo step below.
-                    YJJ.A(roatetedshapes, actionReceiver.Document, this.laserProperties, controller.ScanProject.LaserVariables);
+                    Shape3DClipboard.A(roatetedshapes, actionReceiver.Document, this.laserProperties, controller.ScanProject.LaserVariables);
 
                     // Delete the original shapes.
                     var act = this.actionReceiver.UndoRedoStack.IssueNewToken(this.actionReceiver.CanvasId,

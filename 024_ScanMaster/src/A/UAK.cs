@@ -77,7 +77,7 @@ namespace A
 			pastedShapes       = new List<IxtadorShape>();
 			// The source units are read from the pasted shapes before PrepareShapes converts them
 			// to the document's units.
-			sourceUnits        = YJJ.A(pastedShapes);
+			sourceUnits        = Shape3DClipboard.A(pastedShapes);
 			PrepareShapes();
 			// If no boundary can be computed from the shapes, nothing can be placed, so the action
 			// ends at once without starting point acquisition.

@@ -9,7 +9,7 @@ namespace A
     /// The 3D shapes copied to the clipboard: the model's unit, then each shape's type and its
     /// own stored form, as one block under the 3D shape's format.
     /// </summary>
-    internal static class YJJ
+    internal static class Shape3DClipboard
     {
         private static readonly string Shape3DFormat = DataFormats.GetFormat(typeof(Shape3D).FullName).Name;
 
