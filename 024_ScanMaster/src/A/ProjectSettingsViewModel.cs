@@ -32,7 +32,7 @@ namespace A
         {
             ProjectSettings = projectContext.ScanProject.ProjectSettings;
             UpdateProjectSettingsCommand = new DelegateCommand(OnUpdateProjectSettings);
-            TraceAlignProjectSettingsVM = new UVJ(ProjectSettings, this, applicationService);
+            TraceAlignProjectSettingsVM = new TraceAlignProjectSettingsVM(ProjectSettings, this, applicationService);
             TransformationProjectSettingsVM = new VVJ(ProjectSettings, this);
             MarkingAreaProjectSettingsVM = new OVJ(ProjectSettings, this, applicationService);
             LaserProjectSettingsVM = new NVJ(ProjectSettings, this, applicationService);
@@ -63,7 +63,7 @@ namespace A
             get => base.GetFromStore(() => LaserProjectSettingsVM);
             set => base.SetToStore(() => LaserProjectSettingsVM, value);
         }
-        public UVJ TraceAlignProjectSettingsVM
+        public TraceAlignProjectSettingsVM TraceAlignProjectSettingsVM
         {
             get => base.GetFromStore(() => TraceAlignProjectSettingsVM);
             set => base.SetToStore(() => TraceAlignProjectSettingsVM, value);

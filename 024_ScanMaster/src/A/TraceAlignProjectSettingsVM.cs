@@ -10,7 +10,7 @@ namespace A
 	/// View model for the trace alignment settings. It copies the job's values into its property
 	/// store and listens to the scan tool so it can convert values when the length unit changes.
 	/// </summary>
-	internal class UVJ : PropertyStoreViewModelBase
+	internal class TraceAlignProjectSettingsVM : PropertyStoreViewModelBase
 	{
 		private MVJ scanTool;
 		private ScanMaster.Data.Project.ProjectSettings projectSettings;
@@ -18,7 +18,7 @@ namespace A
 		private bool enableTextBoxes;
 		private IApplicationService applicationService;
 
-		public UVJ(ScanMaster.Data.Project.ProjectSettings project, MVJ scanTool, IApplicationService a_appService)
+		public TraceAlignProjectSettingsVM(ScanMaster.Data.Project.ProjectSettings project, MVJ scanTool, IApplicationService a_appService)
 		{
 			projectSettings = project;
 			ApplicationServices = a_appService;
