@@ -36,7 +36,7 @@ namespace A
             TransformationProjectSettingsVM = new VVJ(ProjectSettings, this);
             MarkingAreaProjectSettingsVM = new OVJ(ProjectSettings, this, applicationService);
             LaserProjectSettingsVM = new NVJ(ProjectSettings, this, applicationService);
-            ScriptingProjectSettingsVM = new RVJ(ProjectSettings);
+            ScriptingProjectSettingsVM = new ScriptingProjectSettingsVM(ProjectSettings);
             TextEmbedProjectSettingsVM = new TVJ(projectContext);
             GeneralProjectSettingsVM = new LVJ(projectContext, ProjectSettings, this, applicationService);
             PolygonScanningHeadSettingsVM = new PVJ(projectContext, ProjectSettings, this, applicationService);
@@ -68,7 +68,7 @@ namespace A
             get => base.GetFromStore(() => TraceAlignProjectSettingsVM);
             set => base.SetToStore(() => TraceAlignProjectSettingsVM, value);
         }
-        public RVJ ScriptingProjectSettingsVM
+        public ScriptingProjectSettingsVM ScriptingProjectSettingsVM
         {
             get => base.GetFromStore(() => ScriptingProjectSettingsVM);
             set => base.SetToStore(() => ScriptingProjectSettingsVM, value);

@@ -16,7 +16,7 @@ namespace A;
 /// View model for the project's pre- and post-run scripts; the values are copied in at construction
 /// and written back only by WE.
 /// </summary>
-internal class RVJ : PropertyStoreViewModelBase
+internal class ScriptingProjectSettingsVM : PropertyStoreViewModelBase
 {
 	private ProjectSettings projectSettings;
 
@@ -208,7 +208,7 @@ internal class RVJ : PropertyStoreViewModelBase
 		}
 	}
 
-	public RVJ(ProjectSettings projectSettings)
+	public ScriptingProjectSettingsVM(ProjectSettings projectSettings)
 	{
 		this.projectSettings = projectSettings;
 		LoadScripts();
