@@ -39,7 +39,7 @@ namespace A
             ScriptingProjectSettingsVM = new ScriptingProjectSettingsVM(ProjectSettings);
             TextEmbedProjectSettingsVM = new TVJ(projectContext);
             GeneralProjectSettingsVM = new LVJ(projectContext, ProjectSettings, this, applicationService);
-            PolygonScanningHeadSettingsVM = new PVJ(projectContext, ProjectSettings, this, applicationService);
+            PolygonScanningHeadSettingsVM = new PolygonScanningHeadSettingsVM(projectContext, ProjectSettings, this, applicationService);
         }
 
         public DelegateCommand UpdateProjectSettingsCommand
@@ -83,7 +83,7 @@ namespace A
             get => base.GetFromStore(() => TextEmbedProjectSettingsVM);
             set => base.SetToStore(() => TextEmbedProjectSettingsVM, value);
         }
-        public PVJ PolygonScanningHeadSettingsVM
+        public PolygonScanningHeadSettingsVM PolygonScanningHeadSettingsVM
         {
             get => base.GetFromStore(() => PolygonScanningHeadSettingsVM);
             set => base.SetToStore(() => PolygonScanningHeadSettingsVM, value);

@@ -18,7 +18,7 @@ namespace A;
 /// View model for the polygon scanning head settings; edits a clone of the project's data so
 /// nothing reaches the project until XE copies it back.
 /// </summary>
-internal class PVJ : PropertyStoreViewModelBase
+internal class PolygonScanningHeadSettingsVM : PropertyStoreViewModelBase
 {
 	private ProjectSettings projectSettings;
 
@@ -282,7 +282,7 @@ internal class PVJ : PropertyStoreViewModelBase
 		}
 	}
 
-	public PVJ(QPJ project, ProjectSettings settings, MVJ settingsViewModel, IApplicationService applicationService)
+	public PolygonScanningHeadSettingsVM(QPJ project, ProjectSettings settings, MVJ settingsViewModel, IApplicationService applicationService)
 	{
 		projectViewModel = project;
 		projectSettings = settings;
