@@ -22,7 +22,7 @@ namespace ScanMaster.Customize
 
         private CutterCompensatedShapeManipulator cutterCompensatedShapeManipulator = new CutterCompensatedShapeManipulator();
 
-        private A.UIK trayCellImageManipulator = new A.UIK();
+        private A.TrayCellImageManipulator trayCellImageManipulator = new A.TrayCellImageManipulator();
 
         public void InitializeGetSelectedShape(Func<IEnumerator<IxtadorShape>> getSelectedShape)
         {

@@ -10,7 +10,7 @@ using System;
 /// Manipulator for composite shape type 1255: each operation is applied to every child in Shapes in
 /// order, and the whole shape counts as hit if any child is hit.
 /// </summary>
-internal class UIK : IShapeManipulator
+internal class TrayCellImageManipulator : IShapeManipulator
 {
 	public const IxtadorManipulatorType A = (IxtadorManipulatorType)1255;
 
