@@ -120,7 +120,7 @@ namespace A
             H.ShapePropertyChanged += new EventHandler<ShapeEventArgs>(OnShapePropertyChanged);
             H.ContextMenuRequested += P;
             H.ViewportChanged += OnViewportChanged;
-            H.SetEditingActionFactory(new TIK(this));
+            H.SetEditingActionFactory(new TrayCellEditingActionFactory(this));
             H.SetDrawHandler(new YAK());
             Dock = (DockStyle)ROK.A(134210);
             rotateMenuItem = new ContextMenuItemInfo(string.Empty, MJJ.DynamicUIData_ScanImageEditor_MnuItemRotate, OnOperationMenuItemClick);

@@ -11,7 +11,7 @@ using ScanMaster.Service.ControllersAndCommands;
 namespace A
 {
     /// <summary>
-    /// Editing of a scan image (QIK) on the tray cell editor's canvas (TIK makes it): the image is
+    /// Editing of a scan image (QIK) on the tray cell editor's canvas (TrayCellEditingActionFactory makes it): the image is
     /// moved by dragging it, and each move is handed to its image in the project (AJK.L) with an
     /// undo step that undoes it there; it has no hotspots.
     /// </summary>

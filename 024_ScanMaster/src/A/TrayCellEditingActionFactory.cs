@@ -9,11 +9,11 @@ using System;
 /// Editing-action factory for the composite shape type 1255; every other shape type falls through
 /// to the base factory.
 /// </summary>
-internal class TIK : EditingActionFactory
+internal class TrayCellEditingActionFactory : EditingActionFactory
 {
 	private AJK host;
 
-	public TIK(AJK host)
+	public TrayCellEditingActionFactory(AJK host)
 	{
 		this.host = host;
 	}
