@@ -121,7 +121,7 @@ namespace A
             H.ContextMenuRequested += P;
             H.ViewportChanged += OnViewportChanged;
             H.SetEditingActionFactory(new TrayCellEditingActionFactory(this));
-            H.SetDrawHandler(new YAK());
+            H.SetDrawHandler(new TrayCellImageDrawHandler());
             Dock = (DockStyle)ROK.A(134210);
             rotateMenuItem = new ContextMenuItemInfo(string.Empty, MJJ.DynamicUIData_ScanImageEditor_MnuItemRotate, OnOperationMenuItemClick);
             scaleMenuItem = new ContextMenuItemInfo(string.Empty, MJJ.DynamicUIData_ScanImageEditor_MnuItemScale, OnOperationMenuItemClick);

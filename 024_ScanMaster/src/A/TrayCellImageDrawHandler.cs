@@ -9,7 +9,7 @@ namespace A
     /// Draws the scan images (QIK) of the tray cell editor's canvas as their shapes; the canvas
     /// draws every other shape itself.
     /// </summary>
-    internal class YAK : IShapeDrawCustom
+    internal class TrayCellImageDrawHandler : IShapeDrawCustom
     {
         public bool CustomDrawSupported(IxtadorShape shape)
         {
