@@ -22,11 +22,11 @@ internal class TrayCellEditingActionFactory : EditingActionFactory
 	{
 		try
 		{
-			// Only shape type 1255 gets a custom action, which edits that shape through SIK.
+			// Only shape type 1255 gets a custom action, which edits that shape through TrayCellImageEditingAction.
 			if ((int)shape.ShapeType == 1255)
 			{
 				noEditing = true;
-				return new SIK(host)
+				return new TrayCellImageEditingAction(host)
 				{
 					A = shape as QIK
 				};

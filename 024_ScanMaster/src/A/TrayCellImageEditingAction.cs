@@ -15,11 +15,11 @@ namespace A
     /// moved by dragging it, and each move is handed to its image in the project (AJK.L) with an
     /// undo step that undoes it there; it has no hotspots.
     /// </summary>
-    internal class SIK : ShapeEditingAction
+    internal class TrayCellImageEditingAction : ShapeEditingAction
     {
         private AJK host;
 
-        public SIK(AJK host)
+        public TrayCellImageEditingAction(AJK host)
         {
             this.host = host;
         }
