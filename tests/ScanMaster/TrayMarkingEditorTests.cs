@@ -26,7 +26,7 @@ namespace Tests.ScanMasterPart
 {
     // Job 4, tray automation: the editor the project makes for a tray object (TrayMarkingEditorVM)
     // lays the tray out for its view, selects its cells and undoes the changes recorded against
-    // it. Its canvas (MIK) and cell editor (TrayCellEditorViewModel) read hidden constants as they
+    // it. Its canvas (TrayCellEditorControl) and cell editor (TrayCellEditorViewModel) read hidden constants as they
     // are made, so they are not made here; the tray starts at its upper left and is scanned row by
     // row, the one scan order that reads none.
     public class TrayMarkingEditorTests

@@ -3,7 +3,7 @@ namespace A
     using ScanMaster.Service;
 
     /// <summary>
-    /// The tray cell editor (MIK) as its canvas actions see it: K is the id of its undo/redo
+    /// The tray cell editor (TrayCellEditorControl) as its canvas actions see it: K is the id of its undo/redo
     /// target document, L takes an image change, M tells that the cells changed.
     /// </summary>
     internal interface AJK

@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// The tray cell editor's canvas (MIK) as the tray editor drives it: its canvas (H), the tray
+    /// The tray cell editor's canvas (TrayCellEditorControl) as the tray editor drives it: its canvas (H), the tray
     /// fitted into view (D), the zoom typed into the status bar (I) and the ribbon's zoom following
     /// the canvas's (J).
     /// </summary>

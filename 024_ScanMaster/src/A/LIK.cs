@@ -5,7 +5,7 @@ using Ixtador.Forms.Cad.Factory;
 namespace A
 {
     /// <summary>
-    /// The tray cell editor's (MIK) canvas operations: scaling scales its selected scan images
+    /// The tray cell editor's (TrayCellEditorControl) canvas operations: scaling scales its selected scan images
     /// (WIK) and hands each scale to its image; the other operations are the canvas's own.
     /// </summary>
     internal class LIK : CanvasOperationActionFactory

@@ -4,7 +4,7 @@ using Ixtador.Framework.Shapes;
 namespace A
 {
     /// <summary>
-    /// A scan image as the tray cell editor (MIK) shows it: the image's shapes grouped under its
+    /// A scan image as the tray cell editor (TrayCellEditorControl) shows it: the image's shapes grouped under its
     /// index in the project's image list, a shape of type 1255, which the cell editor's
     /// manipulator (TrayCellImageManipulator), editing factory (TrayCellEditingActionFactory) and draw handler (TrayCellImageDrawHandler) take.
     /// </summary>

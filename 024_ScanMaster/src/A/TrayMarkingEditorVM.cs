@@ -15,7 +15,7 @@ namespace A
     /// <summary>
     /// The editor of a tray marking object of the project: the project tree selects it, its view
     /// shows the tray's layout values, its cells laid out, the selected cells' content (the cell
-    /// editor TrayCellEditorViewModel) and the tray cell editor's canvas (MIK, with the cell's
+    /// editor TrayCellEditorViewModel) and the tray cell editor's canvas (TrayCellEditorControl, with the cell's
     /// outline TrayMarkingOverlayShape and the tray's scan images); it is the services the cell
     /// editor and the canvas ask (ITrayMarkingEditorServices), its undo stack holds their changes.
     /// The marking reads its object (the tray step writes the tray script), and deleting it removes
@@ -30,7 +30,7 @@ namespace A
 
         private readonly List<int> selectedCells = new List<int>();
 
-        private MIK trayCanvas;
+        private TrayCellEditorControl trayCanvas;
 
         private Ixtador.Forms.Canvas trayLayoutCanvas;
 
@@ -68,7 +68,7 @@ namespace A
         /// <summary>
         /// The tray cell editor's canvas, made when the view first shows it.
         /// </summary>
-        public MIK TrayCanvas
+        public TrayCellEditorControl TrayCanvas
         {
             get
             {
@@ -76,7 +76,7 @@ namespace A
                 {
                     if (trayCanvas == null)
                     {
-                        trayCanvas = new MIK(ScanProjectServices, TrayMarkingObject, this);
+                        trayCanvas = new TrayCellEditorControl(ScanProjectServices, TrayMarkingObject, this);
                         trayCanvas.P(new TrayMarkingOverlayShape(TrayMarkingObject));
                         trayCanvas.P(TrayMarkingObject.ScanImageIds);
                     }

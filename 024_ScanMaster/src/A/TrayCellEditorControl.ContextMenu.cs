@@ -4,7 +4,7 @@ using Ixtador.Forms.Cad;
 
 namespace A
 {
-    internal partial class MIK
+    internal partial class TrayCellEditorControl
     {
         /// <summary>
         /// The canvas's context menu: with scan images selected, their rotate and scale items (each

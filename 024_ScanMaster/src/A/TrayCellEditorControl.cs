@@ -19,7 +19,7 @@ using ScanMaster.Service.ControllersAndCommands;
 
 namespace A
 {
-    internal partial class MIK : UserControl, AJK, FGK
+    internal partial class TrayCellEditorControl : UserControl, AJK, FGK
     {
         /// <summary>
         /// Each member below wraps its body in try/catch, passes the exception and the current
@@ -92,7 +92,7 @@ namespace A
             }
         }
 
-        public MIK(HKJ project, TrayMarkingAutomationObject trayMarkingObject, ITrayMarkingEditorServices editorHost)
+        public TrayCellEditorControl(HKJ project, TrayMarkingAutomationObject trayMarkingObject, ITrayMarkingEditorServices editorHost)
         {
             // Fields are assigned before InitializeComponent because the event handlers and
             // helpers called later in this constructor read projectContext, trayMarking and host.
@@ -1484,7 +1484,7 @@ namespace A
         {
             try
             {
-                ComponentResourceManager resources = new ComponentResourceManager(typeof(MIK));
+                ComponentResourceManager resources = new ComponentResourceManager(typeof(TrayCellEditorControl));
                 canvas = new Ixtador.Forms.Canvas();
                 SuspendLayout();
                 resources.ApplyResources(canvas, QOK.A(242507));
