@@ -44,7 +44,7 @@ namespace A
 
 		private IxtadorHatch editedHatch;
 
-		private ODK form;
+		private ModelessHatchConfiguratorWindow form;
 
 		private IxtadorPolyline rectangleBoundaryShape;
 
@@ -774,7 +774,7 @@ namespace A
 
 		public void ShowForm()
 		{
-			form = new ODK(this);
+			form = new ModelessHatchConfiguratorWindow(this);
 			form.Show();
 		}
 

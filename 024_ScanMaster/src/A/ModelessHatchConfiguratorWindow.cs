@@ -5,9 +5,9 @@ namespace A
     /// close through MDK while they listen to MDK's values and termination themselves: NDK's view,
     /// not shown as a dialog.
     /// </summary>
-    internal sealed class ODK : NDK
+    internal sealed class ModelessHatchConfiguratorWindow : NDK
     {
-        public ODK(MDK configurator)
+        public ModelessHatchConfiguratorWindow(MDK configurator)
             : base(configurator)
         {
         }
