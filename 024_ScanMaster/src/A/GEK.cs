@@ -16,13 +16,13 @@ namespace A
     {
         
         private HKJ _kbase;
-        private TDK _ucsc;
+        private ICommittableArrayDialog _ucsc;
 
         /// <summary>
         /// The error handler reads _ucsc. No error-container change should arrive before _ucsc is
         /// assigned below, or the handler fails on a null reference.
         /// </summary>
-        public GEK(HKJ p_kbase, bool p_isSourceRemovedTHKBarVisible, TDK p_ucsc)
+        public GEK(HKJ p_kbase, bool p_isSourceRemovedTHKBarVisible, ICommittableArrayDialog p_ucsc)
         {
             this._kbase = p_kbase;
 

@@ -12,7 +12,7 @@ using System.Windows.Forms;
 
 namespace A
 {
-	internal class PolarArrayEditingDialogViewModel : PropertyStoreViewModelBase, IPolarArrayEditingDialog, ICanvasDialog, TDK
+	internal class PolarArrayEditingDialogViewModel : PropertyStoreViewModelBase, IPolarArrayEditingDialog, ICanvasDialog, ICommittableArrayDialog
 	{
 		private IList<IxtadorShape> shapeList;
 

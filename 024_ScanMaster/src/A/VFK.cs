@@ -14,7 +14,7 @@ namespace A;
 /// GEK child and exposed read-only here, and the edited values are read back through those getters
 /// once the dialog closes.
 /// </summary>
-internal class VFK : PropertyStoreViewModelBase, IRectangularArrayEditingDialog, ICanvasDialog, TDK
+internal class VFK : PropertyStoreViewModelBase, IRectangularArrayEditingDialog, ICanvasDialog, ICommittableArrayDialog
 {
 	private FEK A;
 

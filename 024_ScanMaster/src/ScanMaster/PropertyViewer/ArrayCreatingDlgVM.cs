@@ -15,7 +15,7 @@ namespace ScanMaster.PropertyViewer
     /// sub-view-model, exposes the values of whichever is active to the canvas through
     /// IArrayCreatingDialog, and reports accept, cancel and close through events.
     /// </summary>
-    class ArrayCreatingDlgVM : PropertyStoreViewModelBase, IArrayCreatingDialog, ICanvasDialog, TDK
+    class ArrayCreatingDlgVM : PropertyStoreViewModelBase, IArrayCreatingDialog, ICanvasDialog, ICommittableArrayDialog
     {
         private IDK _dialog;
         private IxtadorRectangle _boundary;

@@ -4,7 +4,7 @@ namespace A
     /// An array dialog whose OK is allowed or refused by the array view model it hosts (GEK/CEK):
     /// the view model sets CanCommitChanges from its error state.
     /// </summary>
-    internal interface TDK
+    internal interface ICommittableArrayDialog
     {
         bool CanCommitChanges { get; set; }
     }
