@@ -22,7 +22,7 @@ namespace A
 	{
 		private QueryObject queryObject;
 
-		private QNK ownerForm;
+		private IQueryEditorOwner ownerForm;
 
 		private string connectionString;
 
@@ -97,7 +97,7 @@ namespace A
 			}
 		}
 
-		public QueryEditorForm(QNK ownerForm)
+		public QueryEditorForm(IQueryEditorOwner ownerForm)
 		{
 			originalQueryName = string.Empty;
 			generatedQuery = string.Empty;
@@ -117,7 +117,7 @@ namespace A
 			}
 		}
 
-		public QueryEditorForm(QNK ownerForm, QueryObject queryObject)
+		public QueryEditorForm(IQueryEditorOwner ownerForm, QueryObject queryObject)
 		{
 			originalQueryName = string.Empty;
 			generatedQuery = string.Empty;

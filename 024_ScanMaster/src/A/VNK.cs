@@ -15,7 +15,7 @@ namespace A
     internal class VNK : DevComponents.DotNetBar.Office2007Form
     {
         private QueryObject queryObject;
-        private QNK databaseEditorServices;
+        private IQueryEditorOwner databaseEditorServices;
         /// <summary>
         /// Set only by the query editor button; stays false after OK or Cancel.
         /// </summary>
@@ -69,9 +69,9 @@ namespace A
         }
 
         /// <summary>
-        /// Gets or sets the <see cref="QNK"/> instance
+        /// Gets or sets the <see cref="IQueryEditorOwner"/> instance
         /// </summary>
-        public QNK DatabaseEditorServices
+        public IQueryEditorOwner DatabaseEditorServices
         {
             get
             {

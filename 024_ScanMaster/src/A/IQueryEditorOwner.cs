@@ -4,7 +4,7 @@ namespace A
     /// The owner of the query editors: it gives the next free query name (IQueryNameProvider) and
     /// PE tells whether a query of that name already exists.
     /// </summary>
-    internal interface QNK : IQueryNameProvider
+    internal interface IQueryEditorOwner : IQueryNameProvider
     {
         bool PE(string name);
     }
