@@ -12,7 +12,7 @@ namespace A
     /// <summary>
     /// Dialog that edits the name and text of a query object.
     /// </summary>
-    internal class VNK : DevComponents.DotNetBar.Office2007Form
+    internal class QueryObjectEditDialog : DevComponents.DotNetBar.Office2007Form
     {
         private QueryObject queryObject;
         private IQueryEditorOwner databaseEditorServices;
@@ -32,9 +32,9 @@ namespace A
 
 
         /// <summary>
-        /// initializes an instance of <see cref="VNK"/> type
+        /// initializes an instance of <see cref="QueryObjectEditDialog"/> type
         /// </summary>
-        public VNK()
+        public QueryObjectEditDialog()
         {
             this.InitializeComponent();
         }
