@@ -14,7 +14,7 @@ namespace A
     /// Divide dialog for the canvas: it keeps its own copy of the subpart count and break choice,
     /// and the canvas reads those through the properties after each event.
     /// </summary>
-    class WEK : Office2007Form, Ixtador.Forms.Cad.Dialog.IDivideDialog, Ixtador.Forms.Cad.ICanvasDialog
+    class CanvasDivideDialog : Office2007Form, Ixtador.Forms.Cad.Dialog.IDivideDialog, Ixtador.Forms.Cad.ICanvasDialog
     {
         private int numberOfSubparts;
         private bool breakOriginalShapes;
@@ -28,7 +28,7 @@ namespace A
         private CheckBoxX breakShapesCheckBox;
         private PanelEx mainPanel;
 
-        public WEK()
+        public CanvasDivideDialog()
         {
             InitializeComponent();
             // Seeds the stored values from the designer defaults so the properties are valid
@@ -317,7 +317,7 @@ namespace A
         {
             try
             {
-                ComponentResourceManager resources = new ComponentResourceManager(typeof(WEK));
+                ComponentResourceManager resources = new ComponentResourceManager(typeof(CanvasDivideDialog));
                 okButton = new ButtonX();
                 cancelButton = new ButtonX();
                 subpartsLabel = new LabelX();
