@@ -20,7 +20,7 @@ namespace A
     /// option and reports through four events: preview, values entered, terminated and window
     /// closed.
     /// </summary>
-    internal class YEK : Office2007Form, IJoiningToleranceDialog, ICanvasDialog
+    internal class CanvasJoiningToleranceDialog : Office2007Form, IJoiningToleranceDialog, ICanvasDialog
     {
         float joiningTolerance;
 
@@ -58,7 +58,7 @@ namespace A
 
         DevComponents.DotNetBar.PanelEx mainPanel;
 
-        public YEK()
+        public CanvasJoiningToleranceDialog()
         {
             InitializeComponent();
             // Leaving the tolerance box moves focus to the first option rather than following tab
@@ -674,7 +674,7 @@ namespace A
         {
             try
             {
-                ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(YEK));
+                ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(CanvasJoiningToleranceDialog));
                 cancelButton = new ButtonX();
                 okButton = new ButtonX();
                 groupBox = new GroupBox();
