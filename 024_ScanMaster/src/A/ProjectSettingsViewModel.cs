@@ -32,14 +32,14 @@ namespace A
         {
             ProjectSettings = projectContext.ScanProject.ProjectSettings;
             UpdateProjectSettingsCommand = new DelegateCommand(OnUpdateProjectSettings);
-            TraceAlignProjectSettingsVM = new UVJ(ProjectSettings, this, applicationService);
+            TraceAlignProjectSettingsVM = new TraceAlignProjectSettingsVM(ProjectSettings, this, applicationService);
             TransformationProjectSettingsVM = new VVJ(ProjectSettings, this);
             MarkingAreaProjectSettingsVM = new OVJ(ProjectSettings, this, applicationService);
             LaserProjectSettingsVM = new NVJ(ProjectSettings, this, applicationService);
-            ScriptingProjectSettingsVM = new RVJ(ProjectSettings);
+            ScriptingProjectSettingsVM = new ScriptingProjectSettingsVM(ProjectSettings);
             TextEmbedProjectSettingsVM = new TVJ(projectContext);
             GeneralProjectSettingsVM = new LVJ(projectContext, ProjectSettings, this, applicationService);
-            PolygonScanningHeadSettingsVM = new PVJ(projectContext, ProjectSettings, this, applicationService);
+            PolygonScanningHeadSettingsVM = new PolygonScanningHeadSettingsVM(projectContext, ProjectSettings, this, applicationService);
         }
 
         public DelegateCommand UpdateProjectSettingsCommand
@@ -63,12 +63,12 @@ namespace A
             get => base.GetFromStore(() => LaserProjectSettingsVM);
             set => base.SetToStore(() => LaserProjectSettingsVM, value);
         }
-        public UVJ TraceAlignProjectSettingsVM
+        public TraceAlignProjectSettingsVM TraceAlignProjectSettingsVM
         {
             get => base.GetFromStore(() => TraceAlignProjectSettingsVM);
             set => base.SetToStore(() => TraceAlignProjectSettingsVM, value);
         }
-        public RVJ ScriptingProjectSettingsVM
+        public ScriptingProjectSettingsVM ScriptingProjectSettingsVM
         {
             get => base.GetFromStore(() => ScriptingProjectSettingsVM);
             set => base.SetToStore(() => ScriptingProjectSettingsVM, value);
@@ -83,7 +83,7 @@ namespace A
             get => base.GetFromStore(() => TextEmbedProjectSettingsVM);
             set => base.SetToStore(() => TextEmbedProjectSettingsVM, value);
         }
-        public PVJ PolygonScanningHeadSettingsVM
+        public PolygonScanningHeadSettingsVM PolygonScanningHeadSettingsVM
         {
             get => base.GetFromStore(() => PolygonScanningHeadSettingsVM);
             set => base.SetToStore(() => PolygonScanningHeadSettingsVM, value);

@@ -9,11 +9,11 @@ using System;
 /// Editing-action factory for the composite shape type 1255; every other shape type falls through
 /// to the base factory.
 /// </summary>
-internal class TIK : EditingActionFactory
+internal class TrayCellEditingActionFactory : EditingActionFactory
 {
 	private AJK host;
 
-	public TIK(AJK host)
+	public TrayCellEditingActionFactory(AJK host)
 	{
 		this.host = host;
 	}
@@ -22,11 +22,11 @@ internal class TIK : EditingActionFactory
 	{
 		try
 		{
-			// Only shape type 1255 gets a custom action, which edits that shape through SIK.
+			// Only shape type 1255 gets a custom action, which edits that shape through TrayCellImageEditingAction.
 			if ((int)shape.ShapeType == 1255)
 			{
 				noEditing = true;
-				return new SIK(host)
+				return new TrayCellImageEditingAction(host)
 				{
 					A = shape as QIK
 				};

@@ -12,10 +12,10 @@ namespace A
     /// <summary>
     /// Dialog that edits the name and text of a query object.
     /// </summary>
-    internal class VNK : DevComponents.DotNetBar.Office2007Form
+    internal class QueryObjectEditDialog : DevComponents.DotNetBar.Office2007Form
     {
         private QueryObject queryObject;
-        private QNK databaseEditorServices;
+        private IQueryEditorOwner databaseEditorServices;
         /// <summary>
         /// Set only by the query editor button; stays false after OK or Cancel.
         /// </summary>
@@ -32,9 +32,9 @@ namespace A
 
 
         /// <summary>
-        /// initializes an instance of <see cref="VNK"/> type
+        /// initializes an instance of <see cref="QueryObjectEditDialog"/> type
         /// </summary>
-        public VNK()
+        public QueryObjectEditDialog()
         {
             this.InitializeComponent();
         }
@@ -69,9 +69,9 @@ namespace A
         }
 
         /// <summary>
-        /// Gets or sets the <see cref="QNK"/> instance
+        /// Gets or sets the <see cref="IQueryEditorOwner"/> instance
         /// </summary>
-        public QNK DatabaseEditorServices
+        public IQueryEditorOwner DatabaseEditorServices
         {
             get
             {
