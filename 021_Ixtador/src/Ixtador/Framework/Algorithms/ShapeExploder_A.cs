@@ -19,7 +19,7 @@ namespace Ixtador.Framework.Algorithms
 
 	public sealed partial class ShapeExploder
 	{
-#if DUPLICATE_MEMBER // declared in ShapeExploder.5.cs
+#if DUPLICATE_MEMBER // declared in ShapeExploder.TextAndBarcodes.cs
 		private static bool ExplodeText(IxtadorText text, ShapeExplodeResult result)
 		{
 			// Glyph outlines come back flat, so every piece is given the text's Z here.
@@ -62,7 +62,7 @@ namespace Ixtador.Framework.Algorithms
 		/// Works like ExplodeText, but every glyph piece gets a fixed Z rather than one taken from
 		/// the text.
 		/// </summary>
-#if DUPLICATE_MEMBER // declared in ShapeExploder.5.cs
+#if DUPLICATE_MEMBER // declared in ShapeExploder.TextAndBarcodes.cs
 		private static bool ExplodePathText(IxtadorPathText text, ShapeExplodeResult result)
 		{
 			float z = 0.025f;
@@ -159,7 +159,7 @@ namespace Ixtador.Framework.Algorithms
 		/// <summary>
 		/// Simple shapes are cloned, so the result never shares instances with the source drawing.
 		/// </summary>
-#if DUPLICATE_MEMBER // declared in ShapeExploder.3.cs
+#if DUPLICATE_MEMBER // declared in ShapeExploder.BarcodesAndSpirals.cs
 		private static bool ExplodeShape(IxtadorShape shape, ShapeExplodeResult result, float tolerance, bool keepUnexploded)
 		{
 			switch (shape.ShapeType)
@@ -280,7 +280,7 @@ namespace Ixtador.Framework.Algorithms
 		}
 #endif
 
-#if DUPLICATE_MEMBER // declared in ShapeExploder.2.cs
+#if DUPLICATE_MEMBER // declared in ShapeExploder.ByTolerance.cs
 		private static bool ExplodeHatch(IxtadorHatch hatch, ShapeExplodeResult result, float tolerance)
 		{
 			ExplodeHatchData(hatch.PathData, result.Shapes, tolerance);
@@ -411,7 +411,7 @@ namespace Ixtador.Framework.Algorithms
 			}
 		}
 
-#if DUPLICATE_MEMBER // declared in ShapeExploder.2.cs
+#if DUPLICATE_MEMBER // declared in ShapeExploder.ByTolerance.cs
 		private static bool ExplodeLogo(IxtadorLogo logo, ShapeExplodeResult result, float tolerance)
 		{
 			// Without bounds the logo cannot be scaled to its size, so it is reported as not
@@ -644,7 +644,7 @@ namespace Ixtador.Framework.Algorithms
 			}
 		}
 
-#if DUPLICATE_MEMBER // declared in ShapeExploder.2.cs
+#if DUPLICATE_MEMBER // declared in ShapeExploder.ByTolerance.cs
 		private static bool ExplodePath(IxtadorPath path, ShapeExplodeResult result, float tolerance, bool keepUnexploded)
 		{
 			bool flag = false;

@@ -173,7 +173,7 @@ namespace Ixtador.Framework.Algorithms
         /// Emits the barcode pattern, then the human-readable text, both in the order set by their
         /// marking plans. The result is the AND of every step that ran.
         /// </summary>
-#if DUPLICATE_MEMBER // declared in ShapeExploder.2.cs
+#if DUPLICATE_MEMBER // declared in ShapeExploder.ByTolerance.cs
         private static bool ExplodeBarcode(IxtadorBarcode gsibc, ShapeExplodeResult results)
         {
             bool explodedOK = true;
@@ -576,7 +576,7 @@ namespace Ixtador.Framework.Algorithms
             return true;
         }
 
-#if DUPLICATE_MEMBER // declared in ShapeExploder.2.cs
+#if DUPLICATE_MEMBER // declared in ShapeExploder.ByTolerance.cs
         private static bool ExplodeHatch(IxtadorHatch hatch, ShapeExplodeResult results, float resolution)
         {
             // Only the hatch boundaries are exploded, and they are exploded as a single shape.
