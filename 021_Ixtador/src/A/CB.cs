@@ -18,7 +18,7 @@ namespace A
     }
 
     /// <summary>
-    /// Direction of an offset edge (LB) between its start and end point.
+    /// Direction of an offset edge (OffsetEdge) between its start and end point.
     /// </summary>
     internal enum FB
     {

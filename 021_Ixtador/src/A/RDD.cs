@@ -6,12 +6,12 @@ namespace A
 {
     internal sealed class RDD
     {
-        internal static void A(LB edge, FB value)
+        internal static void A(OffsetEdge edge, FB value)
         {
             edge.EdgeDirection = value;
         }
 
-        internal static void B(LB edge, FB value)
+        internal static void B(OffsetEdge edge, FB value)
         {
             edge.EdgeDirection = value;
         }
@@ -19,7 +19,7 @@ namespace A
 
     internal sealed class VBD
     {
-        internal static FB B(LB edge)
+        internal static FB B(OffsetEdge edge)
         {
             return edge.EdgeDirection;
         }
@@ -27,12 +27,12 @@ namespace A
 
     internal sealed class QDD
     {
-        internal static void A(LB edge, HatchPoint value)
+        internal static void A(OffsetEdge edge, HatchPoint value)
         {
             edge.StartPoint = value;
         }
 
-        internal static void B(LB edge, HatchPoint value)
+        internal static void B(OffsetEdge edge, HatchPoint value)
         {
             edge.StartPoint = value;
         }
@@ -40,12 +40,12 @@ namespace A
 
     internal sealed class PDD
     {
-        internal static void A(LB edge, HatchPoint value)
+        internal static void A(OffsetEdge edge, HatchPoint value)
         {
             edge.EndPoint = value;
         }
 
-        internal static void B(LB edge, HatchPoint value)
+        internal static void B(OffsetEdge edge, HatchPoint value)
         {
             edge.EndPoint = value;
         }
@@ -53,12 +53,12 @@ namespace A
 
     internal sealed class TDD
     {
-        internal static HatchPoint A(LB edge)
+        internal static HatchPoint A(OffsetEdge edge)
         {
             return edge.StartPoint;
         }
 
-        internal static HatchPoint B(LB edge)
+        internal static HatchPoint B(OffsetEdge edge)
         {
             return edge.StartPoint;
         }
@@ -66,12 +66,12 @@ namespace A
 
     internal sealed class SDD
     {
-        internal static HatchPoint A(LB edge)
+        internal static HatchPoint A(OffsetEdge edge)
         {
             return edge.EndPoint;
         }
 
-        internal static HatchPoint B(LB edge)
+        internal static HatchPoint B(OffsetEdge edge)
         {
             return edge.EndPoint;
         }
@@ -79,7 +79,7 @@ namespace A
 
     internal sealed class ODD
     {
-        internal static void A(LB edge, double value)
+        internal static void A(OffsetEdge edge, double value)
         {
             edge.MinX = value;
         }
@@ -87,7 +87,7 @@ namespace A
 
     internal sealed class NDD
     {
-        internal static void A(LB edge, double value)
+        internal static void A(OffsetEdge edge, double value)
         {
             edge.MaxX = value;
         }
@@ -95,7 +95,7 @@ namespace A
 
     internal sealed class MDD
     {
-        internal static void A(LB edge, double value)
+        internal static void A(OffsetEdge edge, double value)
         {
             edge.MinY = value;
         }
@@ -103,7 +103,7 @@ namespace A
 
     internal sealed class LDD
     {
-        internal static void A(LB edge, double value)
+        internal static void A(OffsetEdge edge, double value)
         {
             edge.MaxY = value;
         }
@@ -111,12 +111,12 @@ namespace A
 
     internal sealed class UDD
     {
-        internal static double A(LB edge)
+        internal static double A(OffsetEdge edge)
         {
             return edge.MinX;
         }
 
-        internal static double B(LB edge)
+        internal static double B(OffsetEdge edge)
         {
             return edge.MinX;
         }
@@ -124,7 +124,7 @@ namespace A
 
     internal sealed class TED
     {
-        internal static double A(LB edge)
+        internal static double A(OffsetEdge edge)
         {
             return edge.MaxX;
         }
@@ -132,7 +132,7 @@ namespace A
 
     internal sealed class VDD
     {
-        internal static double A(LB edge)
+        internal static double A(OffsetEdge edge)
         {
             return edge.MinY;
         }
@@ -140,7 +140,7 @@ namespace A
 
     internal sealed class UED
     {
-        internal static double A(LB edge)
+        internal static double A(OffsetEdge edge)
         {
             return edge.MaxY;
         }
@@ -148,7 +148,7 @@ namespace A
 
     internal sealed class YDD
     {
-        internal static void A(LB edge, NB value)
+        internal static void A(OffsetEdge edge, NB value)
         {
             edge.Loop = value;
         }
@@ -156,12 +156,12 @@ namespace A
 
     internal sealed class ZDD
     {
-        internal static NB A(LB edge)
+        internal static NB A(OffsetEdge edge)
         {
             return edge.Loop;
         }
 
-        internal static NB B(LB edge)
+        internal static NB B(OffsetEdge edge)
         {
             return edge.Loop;
         }
@@ -169,7 +169,7 @@ namespace A
 
     internal sealed class WDD
     {
-        internal static void A(LB edge, LB value)
+        internal static void A(OffsetEdge edge, OffsetEdge value)
         {
             edge.NextEdge = value;
         }
@@ -177,12 +177,12 @@ namespace A
 
     internal sealed class XDD
     {
-        internal static LB A(LB edge)
+        internal static OffsetEdge A(OffsetEdge edge)
         {
             return edge.NextEdge;
         }
 
-        internal static LB B(LB edge)
+        internal static OffsetEdge B(OffsetEdge edge)
         {
             return edge.NextEdge;
         }
@@ -190,7 +190,7 @@ namespace A
 
     internal sealed class CED
     {
-        internal static void A(NB loop, List<LB> value)
+        internal static void A(NB loop, List<OffsetEdge> value)
         {
             loop.OffsetEdges = value;
         }
@@ -198,12 +198,12 @@ namespace A
 
     internal sealed class HED
     {
-        internal static List<LB> A(NB loop)
+        internal static List<OffsetEdge> A(NB loop)
         {
             return loop.OffsetEdges;
         }
 
-        internal static List<LB> B(NB loop)
+        internal static List<OffsetEdge> B(NB loop)
         {
             return loop.OffsetEdges;
         }
@@ -437,15 +437,15 @@ namespace A
 
     internal sealed class IED
     {
-        internal static List<LB> A()
+        internal static List<OffsetEdge> A()
         {
-            return new List<LB>();
+            return new List<OffsetEdge>();
         }
     }
 
     internal sealed class EED
     {
-        internal static int A(List<LB> edges)
+        internal static int A(List<OffsetEdge> edges)
         {
             return edges.Count;
         }
@@ -453,7 +453,7 @@ namespace A
 
     internal sealed class DED
     {
-        internal static LB A(List<LB> edges, int index)
+        internal static OffsetEdge A(List<OffsetEdge> edges, int index)
         {
             return edges[index];
         }
@@ -461,7 +461,7 @@ namespace A
 
     internal sealed class GED
     {
-        internal static void A(List<LB> edges, LB edge)
+        internal static void A(List<OffsetEdge> edges, OffsetEdge edge)
         {
             edges.Add(edge);
         }
@@ -469,7 +469,7 @@ namespace A
 
     internal sealed class FED
     {
-        internal static void A(List<LB> edges, Comparison<LB> comparison)
+        internal static void A(List<OffsetEdge> edges, Comparison<OffsetEdge> comparison)
         {
             edges.Sort(comparison);
         }

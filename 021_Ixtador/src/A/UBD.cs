@@ -337,7 +337,7 @@ namespace A
             CurveStrategy.MergeContours(contours, result);
         }
 
-        internal static bool A(IList<HatchContour> contours, List<LB> edges)
+        internal static bool A(IList<HatchContour> contours, List<OffsetEdge> edges)
         {
             return CurveStrategy.FindIntersections(contours, edges);
         }

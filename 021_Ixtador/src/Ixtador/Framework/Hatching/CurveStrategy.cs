@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System;
 using Ixtador.Framework.Hatching;
 using Contour = Ixtador.Framework.Hatching.HatchContour;
-using SweepEdge = A.LB;
+using SweepEdge = A.OffsetEdge;
 using EdgeDirection = A.FB;
 using EdgeChain = A.NB;
 

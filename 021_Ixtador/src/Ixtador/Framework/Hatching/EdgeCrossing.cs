@@ -1,4 +1,4 @@
-using SweepEdge = A.LB;
+using SweepEdge = A.OffsetEdge;
 
 namespace Ixtador.Framework.Hatching
 {

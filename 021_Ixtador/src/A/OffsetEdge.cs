@@ -7,18 +7,18 @@ namespace A {
     /// A directed edge of an offset loop. Its bounds are cached in fields, so after StartPoint or
     /// EndPoint changes, A() must be called to refresh them.
     /// </summary>
-    internal class LB {
+    internal class OffsetEdge {
         private HatchPoint startPoint;
         private HatchPoint endPoint;
         private NB loop;
-        private LB nextEdge;
+        private OffsetEdge nextEdge;
         private FB edgeDirection;
         private double minX;
         private double maxX;
         private double minY;
         private double maxY;
-        public LB() { }
-        public LB(double x1, double y1, double x2, double y2, FB direction) {
+        public OffsetEdge() { }
+        public OffsetEdge(double x1, double y1, double x2, double y2, FB direction) {
             RDD.A(this, direction);
             QDD.A(this, new HatchPoint(x1, y1));
             PDD.A(this, new HatchPoint(x2, y2));
@@ -59,7 +59,7 @@ namespace A {
             get { return this.loop; }
             set { this.loop = value; }
         }
-        public LB NextEdge {
+        public OffsetEdge NextEdge {
             get { return this.nextEdge; }
             set { this.nextEdge = value; }
         }
@@ -87,10 +87,10 @@ namespace A {
         public HatchPoint Start => this.StartPoint;
         public HatchPoint End => this.EndPoint;
         public FB Direction => this.EdgeDirection;
-        public LB Next { get => this.NextEdge; set => this.NextEdge = value; }
+        public OffsetEdge Next { get => this.NextEdge; set => this.NextEdge = value; }
         public NB Chain { get => this.Loop; set => this.Loop = value; }
         public void UpdateBounds() => this.A();
-        public static int Compare(LB first, LB second) => A(first, second);
+        public static int Compare(OffsetEdge first, OffsetEdge second) => A(first, second);
         /// <summary>
         /// Recomputes the cached bounds from the current endpoints. As in the constructor, the X
         /// order follows EdgeDirection, while the Y bounds come from an actual comparison.
@@ -116,7 +116,7 @@ namespace A {
         /// <summary>
         /// Compares two edges and returns an indication as to which is
         /// less than, equal to, or greater than the other. This comparison is suitable
-        /// for passing to the List(Of LB).Sort() method. Edges are ordered by their
+        /// for passing to the List(Of OffsetEdge).Sort() method. Edges are ordered by their
         /// smallest X value, then by their largest X value, then by their smallest
         /// and largest Y values.
         /// </summary>
@@ -128,7 +128,7 @@ namespace A {
         /// Zero: A is equal to B
         /// Greater than zero: A is greater than B
         /// </returns>
-        public static int A(LB first, LB second) {
+        public static int A(OffsetEdge first, OffsetEdge second) {
             double firstStartX = UBD.A(TDD.B(first));
             double firstEndX = UBD.A(SDD.B(first));
             double secondStartX = UBD.A(TDD.B(second));
@@ -157,11 +157,11 @@ namespace A {
             }
             return result;
         }
-        public static int B(LB first, LB second) {
+        public static int B(OffsetEdge first, OffsetEdge second) {
             double value = UDD.A(first);
             return ON.A(ref value, UDD.A(second));
         }
-        public static int C(LB first, LB second) {
+        public static int C(OffsetEdge first, OffsetEdge second) {
             double value = VDD.A(first);
             return ON.A(ref value, VDD.A(second));
         }
@@ -169,8 +169,8 @@ namespace A {
         /// 複製Edge
         /// </summary>
         /// <returns>複製的Edge</returns>
-        internal LB gpb() {
-            LB copy = new LB();
+        internal OffsetEdge gpb() {
+            OffsetEdge copy = new OffsetEdge();
             QDD.B(copy, TDD.A(this).Clone());
             PDD.B(copy, SDD.A(this).Clone());
             RDD.B(copy, VBD.B(this));
@@ -298,16 +298,16 @@ namespace A {
         }
     }
     internal class NB {
-        private System.Collections.Generic.List<LB> offsetEdges;
+        private System.Collections.Generic.List<OffsetEdge> offsetEdges;
         private KB loopState;
         public NB() {
-            CED.A(this, new List<LB>());
+            CED.A(this, new List<OffsetEdge>());
             BED.A(this, (KB)ID.A(23520));
         }
         /// <summary>
         /// 偏移后的兩條曲線的集合
         /// </summary>
-        public List<LB> OffsetEdges {
+        public List<OffsetEdge> OffsetEdges {
             get { return this.offsetEdges; }
             set { this.offsetEdges = value; }
         }
@@ -324,8 +324,8 @@ namespace A {
             bool scanInner = ID.A(23456) != 0;
             bool scanOuter = ID.A(23460) != 0;
             bool intersects = ID.A(23464) != 0;
-            LB edge, other;
-            List<LB> edges = IED.A();
+            OffsetEdge edge, other;
+            List<OffsetEdge> edges = IED.A();
             double minX;
             double maxX;
             double otherMinX;
@@ -339,7 +339,7 @@ namespace A {
                 edge = DED.A(HED.A(this), index);
                 GED.A(edges, edge.gpb());
             }
-            FED.A(edges, new Comparison<LB>(LB.A));
+            FED.A(edges, new Comparison<OffsetEdge>(OffsetEdge.A));
             int sortedCount = EED.A(edges);
             index = ID.A(23476);
             for (; index < sortedCount & scanOuter; index += ID.A(23516)) {
@@ -392,7 +392,7 @@ namespace A {
             List<HatchPoint> points;
             double minArea = tolerance * tolerance;
             {
-                List<LB> edges;
+                List<OffsetEdge> edges;
                 int edgeCount;
                 for (; loopIndex < loopCount; loopIndex += ID.A(23616)) {
                     loop = KED.A(loops, loopIndex);
@@ -423,7 +423,7 @@ namespace A {
         /// whose lower bound reaches the edge's upper window bound, because every later segment
         /// starts further out.
         /// </summary>
-        private static void MarkEdgesNearCurves(List<LB> edges, List<JB> curves, double tolerance) {
+        private static void MarkEdgesNearCurves(List<OffsetEdge> edges, List<JB> curves, double tolerance) {
             // The tolerance is made positive and scaled before use, so the squared value below
             // matches the scaled distance.
             tolerance = SP.A(tolerance) * ID.god(23620);
@@ -435,7 +435,7 @@ namespace A {
             if (edgeCount != 0 && segmentCount != 0) {
                 VED.A(segmentsByLow1, new Comparison<RB>(RB.A));
                 VED.A(segmentsByLow2, new Comparison<RB>(RB.B));
-                LB edge;
+                OffsetEdge edge;
                 RB segment;
                 int segmentIndex;
                 double low1, high1, high2, low2;
@@ -591,10 +591,10 @@ namespace A {
         /// chain that ends in null is still added as a loop, holding the edges reached before the
         /// null.
         /// </summary>
-        private static void BuildLoops(List<LB> edges, List<NB> loops) {
+        private static void BuildLoops(List<OffsetEdge> edges, List<NB> loops) {
             {
-                LB first, current;
-                List<LB> loopEdges;
+                OffsetEdge first, current;
+                List<OffsetEdge> loopEdges;
                 int edgeCount = EED.A(edges);
                 NB loop;
                 int index = ID.A(23736);
@@ -624,7 +624,7 @@ namespace A {
         /// is still the default.
         /// </summary>
         public static List<JB> A(List<JB> result, List<JB> curves, List<JB> boundaries, double tolerance) {
-            List<LB> edges = IED.A();
+            List<OffsetEdge> edges = IED.A();
             List<NB> loops = BFD.A();
             bool found = SB.A(curves, edges);
             OB.BuildLoops(edges, loops);
