@@ -23,7 +23,7 @@ namespace A
         /// </summary>
         protected internal static readonly AFD aue;
 
-        internal static void A(System.Collections.Generic.List<NB> loops, NB loop)
+        internal static void A(System.Collections.Generic.List<OffsetLoop> loops, OffsetLoop loop)
         {
             loops.Add(loop);
         }

@@ -23,9 +23,9 @@ namespace A
         /// </summary>
         internal static readonly BFD bad;
 
-        internal static System.Collections.Generic.List<NB> A()
+        internal static System.Collections.Generic.List<OffsetLoop> A()
         {
-            return new System.Collections.Generic.List<NB>();
+            return new System.Collections.Generic.List<OffsetLoop>();
         }
     }
 

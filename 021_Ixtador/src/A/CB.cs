@@ -29,7 +29,7 @@ namespace A
     }
 
     /// <summary>
-    /// State of an offset loop (NB). The default value marks a loop that no boundary segment came
+    /// State of an offset loop (OffsetLoop). The default value marks a loop that no boundary segment came
     /// near; the marked state is a hidden constant.
     /// </summary>
     internal enum KB

@@ -10,7 +10,7 @@ namespace A {
     internal class OffsetEdge {
         private HatchPoint startPoint;
         private HatchPoint endPoint;
-        private NB loop;
+        private OffsetLoop loop;
         private OffsetEdge nextEdge;
         private FB edgeDirection;
         private double minX;
@@ -55,7 +55,7 @@ namespace A {
             get { return this.endPoint; }
             set { this.endPoint = value; }
         }
-        public NB Loop {
+        public OffsetLoop Loop {
             get { return this.loop; }
             set { this.loop = value; }
         }
@@ -88,7 +88,7 @@ namespace A {
         public HatchPoint End => this.EndPoint;
         public FB Direction => this.EdgeDirection;
         public OffsetEdge Next { get => this.NextEdge; set => this.NextEdge = value; }
-        public NB Chain { get => this.Loop; set => this.Loop = value; }
+        public OffsetLoop Chain { get => this.Loop; set => this.Loop = value; }
         public void UpdateBounds() => this.A();
         public static int Compare(OffsetEdge first, OffsetEdge second) => A(first, second);
         /// <summary>
@@ -297,10 +297,10 @@ namespace A {
             KCD.A(curve, wasClosed);
         }
     }
-    internal class NB {
+    internal class OffsetLoop {
         private System.Collections.Generic.List<OffsetEdge> offsetEdges;
         private KB loopState;
-        public NB() {
+        public OffsetLoop() {
             CED.A(this, new List<OffsetEdge>());
             BED.A(this, (KB)ID.A(23520));
         }
@@ -385,9 +385,9 @@ namespace A {
         /// point of each edge in order. Loops whose absolute area is at or below tolerance squared
         /// are dropped. For example, a tolerance of 0.1 drops loops of area 0.01 or less.
         /// </summary>
-        private static void AddLoopCurves(List<NB> loops, List<JB> result, double tolerance) {
+        private static void AddLoopCurves(List<OffsetLoop> loops, List<JB> result, double tolerance) {
             int loopCount = LED.A(loops), loopIndex = ID.A(23596);
-            NB loop;
+            OffsetLoop loop;
             JB curve;
             List<HatchPoint> points;
             double minArea = tolerance * tolerance;
@@ -591,17 +591,17 @@ namespace A {
         /// chain that ends in null is still added as a loop, holding the edges reached before the
         /// null.
         /// </summary>
-        private static void BuildLoops(List<OffsetEdge> edges, List<NB> loops) {
+        private static void BuildLoops(List<OffsetEdge> edges, List<OffsetLoop> loops) {
             {
                 OffsetEdge first, current;
                 List<OffsetEdge> loopEdges;
                 int edgeCount = EED.A(edges);
-                NB loop;
+                OffsetLoop loop;
                 int index = ID.A(23736);
                 for (; index < edgeCount; index += ID.A(23740)) {
                     first = DED.A(edges, index);
                     if (ZDD.B(first) == null) {
-                        loop = new NB();
+                        loop = new OffsetLoop();
                         loopEdges = HED.B(loop);
                         current = first;
                         do {
@@ -625,7 +625,7 @@ namespace A {
         /// </summary>
         public static List<JB> A(List<JB> result, List<JB> curves, List<JB> boundaries, double tolerance) {
             List<OffsetEdge> edges = IED.A();
-            List<NB> loops = BFD.A();
+            List<OffsetLoop> loops = BFD.A();
             bool found = SB.A(curves, edges);
             OB.BuildLoops(edges, loops);
             OB.MarkEdgesNearCurves(edges, boundaries, tolerance);

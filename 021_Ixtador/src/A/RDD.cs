@@ -148,7 +148,7 @@ namespace A
 
     internal sealed class YDD
     {
-        internal static void A(OffsetEdge edge, NB value)
+        internal static void A(OffsetEdge edge, OffsetLoop value)
         {
             edge.Loop = value;
         }
@@ -156,12 +156,12 @@ namespace A
 
     internal sealed class ZDD
     {
-        internal static NB A(OffsetEdge edge)
+        internal static OffsetLoop A(OffsetEdge edge)
         {
             return edge.Loop;
         }
 
-        internal static NB B(OffsetEdge edge)
+        internal static OffsetLoop B(OffsetEdge edge)
         {
             return edge.Loop;
         }
@@ -190,7 +190,7 @@ namespace A
 
     internal sealed class CED
     {
-        internal static void A(NB loop, List<OffsetEdge> value)
+        internal static void A(OffsetLoop loop, List<OffsetEdge> value)
         {
             loop.OffsetEdges = value;
         }
@@ -198,12 +198,12 @@ namespace A
 
     internal sealed class HED
     {
-        internal static List<OffsetEdge> A(NB loop)
+        internal static List<OffsetEdge> A(OffsetLoop loop)
         {
             return loop.OffsetEdges;
         }
 
-        internal static List<OffsetEdge> B(NB loop)
+        internal static List<OffsetEdge> B(OffsetLoop loop)
         {
             return loop.OffsetEdges;
         }
@@ -211,7 +211,7 @@ namespace A
 
     internal sealed class JED
     {
-        internal static KB A(NB loop)
+        internal static KB A(OffsetLoop loop)
         {
             return loop.LoopState;
         }
@@ -477,7 +477,7 @@ namespace A
 
     internal sealed class LED
     {
-        internal static int A(List<NB> loops)
+        internal static int A(List<OffsetLoop> loops)
         {
             return loops.Count;
         }
@@ -485,7 +485,7 @@ namespace A
 
     internal sealed class KED
     {
-        internal static NB A(List<NB> loops, int index)
+        internal static OffsetLoop A(List<OffsetLoop> loops, int index)
         {
             return loops[index];
         }

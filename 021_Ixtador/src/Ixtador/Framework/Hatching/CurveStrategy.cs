@@ -4,7 +4,7 @@ using Ixtador.Framework.Hatching;
 using Contour = Ixtador.Framework.Hatching.HatchContour;
 using SweepEdge = A.OffsetEdge;
 using EdgeDirection = A.FB;
-using EdgeChain = A.NB;
+using EdgeChain = A.OffsetLoop;
 
 namespace Ixtador.Framework.Hatching
 {
