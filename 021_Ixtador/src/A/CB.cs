@@ -20,7 +20,7 @@ namespace A
     /// <summary>
     /// Direction of an offset edge (OffsetEdge) between its start and end point.
     /// </summary>
-    internal enum FB
+    internal enum OffsetEdgeDirection
     {
         Forward,
         Backward,

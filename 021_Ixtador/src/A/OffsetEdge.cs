@@ -12,13 +12,13 @@ namespace A {
         private HatchPoint endPoint;
         private OffsetLoop loop;
         private OffsetEdge nextEdge;
-        private FB edgeDirection;
+        private OffsetEdgeDirection edgeDirection;
         private double minX;
         private double maxX;
         private double minY;
         private double maxY;
         public OffsetEdge() { }
-        public OffsetEdge(double x1, double y1, double x2, double y2, FB direction) {
+        public OffsetEdge(double x1, double y1, double x2, double y2, OffsetEdgeDirection direction) {
             RDD.A(this, direction);
             QDD.A(this, new HatchPoint(x1, y1));
             PDD.A(this, new HatchPoint(x2, y2));
@@ -63,7 +63,7 @@ namespace A {
             get { return this.nextEdge; }
             set { this.nextEdge = value; }
         }
-        public FB EdgeDirection {
+        public OffsetEdgeDirection EdgeDirection {
             get { return this.edgeDirection; }
             set { this.edgeDirection = value; }
         }
@@ -86,7 +86,7 @@ namespace A {
         // The names CurveStrategy reads this edge by (there as SweepEdge).
         public HatchPoint Start => this.StartPoint;
         public HatchPoint End => this.EndPoint;
-        public FB Direction => this.EdgeDirection;
+        public OffsetEdgeDirection Direction => this.EdgeDirection;
         public OffsetEdge Next { get => this.NextEdge; set => this.NextEdge = value; }
         public OffsetLoop Chain { get => this.Loop; set => this.Loop = value; }
         public void UpdateBounds() => this.A();

@@ -6,12 +6,12 @@ namespace A
 {
     internal sealed class RDD
     {
-        internal static void A(OffsetEdge edge, FB value)
+        internal static void A(OffsetEdge edge, OffsetEdgeDirection value)
         {
             edge.EdgeDirection = value;
         }
 
-        internal static void B(OffsetEdge edge, FB value)
+        internal static void B(OffsetEdge edge, OffsetEdgeDirection value)
         {
             edge.EdgeDirection = value;
         }
@@ -19,7 +19,7 @@ namespace A
 
     internal sealed class VBD
     {
-        internal static FB B(OffsetEdge edge)
+        internal static OffsetEdgeDirection B(OffsetEdge edge)
         {
             return edge.EdgeDirection;
         }

@@ -3,7 +3,7 @@ using System;
 using Ixtador.Framework.Hatching;
 using Contour = Ixtador.Framework.Hatching.HatchContour;
 using SweepEdge = A.OffsetEdge;
-using EdgeDirection = A.FB;
+using EdgeDirection = A.OffsetEdgeDirection;
 using EdgeChain = A.OffsetLoop;
 
 namespace Ixtador.Framework.Hatching
