@@ -24,12 +24,12 @@ namespace A
         internal static readonly BED azw;
         protected internal static readonly BED azx;
 
-        internal static void A(OffsetLoop loop, KB value)
+        internal static void A(OffsetLoop loop, OffsetLoopState value)
         {
             loop.LoopState = value;
         }
 
-        internal static void B(OffsetLoop loop, KB value)
+        internal static void B(OffsetLoop loop, OffsetLoopState value)
         {
             loop.LoopState = value;
         }

@@ -32,7 +32,7 @@ namespace A
     /// State of an offset loop (OffsetLoop). The default value marks a loop that no boundary segment came
     /// near; the marked state is a hidden constant.
     /// </summary>
-    internal enum KB
+    internal enum OffsetLoopState
     {
     }
 }

@@ -299,10 +299,10 @@ namespace A {
     }
     internal class OffsetLoop {
         private System.Collections.Generic.List<OffsetEdge> offsetEdges;
-        private KB loopState;
+        private OffsetLoopState loopState;
         public OffsetLoop() {
             CED.A(this, new List<OffsetEdge>());
-            BED.A(this, (KB)ID.A(23520));
+            BED.A(this, (OffsetLoopState)ID.A(23520));
         }
         /// <summary>
         /// 偏移后的兩條曲線的集合
@@ -311,7 +311,7 @@ namespace A {
             get { return this.offsetEdges; }
             set { this.offsetEdges = value; }
         }
-        public KB LoopState {
+        public OffsetLoopState LoopState {
             get { return this.loopState; }
             set { this.loopState = value; }
         }
@@ -396,7 +396,7 @@ namespace A {
                 int edgeCount;
                 for (; loopIndex < loopCount; loopIndex += ID.A(23616)) {
                     loop = KED.A(loops, loopIndex);
-                    if (JED.A(loop) == default(KB)) {
+                    if (JED.A(loop) == default(OffsetLoopState)) {
                         curve = new JB();
                         KCD.A(curve, ID.A(23600) != 0);
                         points = JCD.A(curve);
@@ -444,7 +444,7 @@ namespace A {
                 for (int edgeIndex = ID.A(23636); edgeIndex < edgeCount; edgeIndex += ID.A(23664)) {
                     edge = DED.A(edges, edgeIndex);
                     // Edges of a loop that is already marked are not tested again.
-                    if (JED.A(ZDD.B(edge)) == default(KB)) {
+                    if (JED.A(ZDD.B(edge)) == default(OffsetLoopState)) {
                         low2 = VDD.A(edge) - tolerance;
                         high2 = UED.A(edge) + tolerance;
                         low1 = UDD.A(edge) - tolerance;
@@ -460,7 +460,7 @@ namespace A {
                                     if (QED.A(segment) < high2) {
                                         if (RED.A(segment) > low2) {
                                             if (OB.SegmentsAreClose(UBD.A(TDD.B(edge)), TBD.A(TDD.B(edge)), UBD.A(SDD.B(edge)), TBD.A(SDD.B(edge)), UBD.A(NED.A(segment)), TBD.A(NED.A(segment)), UBD.A(MED.A(segment)), TBD.A(MED.A(segment)), tolerance, toleranceSquared)) {
-                                                BED.B(ZDD.B(edge), (KB)ID.A(23644));
+                                                BED.B(ZDD.B(edge), (OffsetLoopState)ID.A(23644));
                                                 break;
                                             }
                                         }
@@ -479,7 +479,7 @@ namespace A {
                                     if (PED.A(segment) < high1) {
                                         if (OED.A(segment) > low1) {
                                             if (OB.SegmentsAreClose(UBD.A(TDD.B(edge)), TBD.A(TDD.B(edge)), UBD.A(SDD.B(edge)), TBD.A(SDD.B(edge)), UBD.A(NED.A(segment)), TBD.A(NED.A(segment)), UBD.A(MED.A(segment)), TBD.A(MED.A(segment)), tolerance, toleranceSquared)) {
-                                                BED.B(ZDD.B(edge), (KB)ID.A(23656));
+                                                BED.B(ZDD.B(edge), (OffsetLoopState)ID.A(23656));
                                                 break;
                                             }
                                         }

@@ -211,7 +211,7 @@ namespace A
 
     internal sealed class JED
     {
-        internal static KB A(OffsetLoop loop)
+        internal static OffsetLoopState A(OffsetLoop loop)
         {
             return loop.LoopState;
         }
