@@ -183,8 +183,8 @@ namespace A {
             return DH.A(ref value);
         }
     }
-    internal class MB {
-        public MB() { }
+    internal class CurveOffsetter {
+        public CurveOffsetter() { }
         /// <summary>
         /// Splits a curve into pieces and appends them to result. A curve the flag check marks is
         /// copied whole instead of being split, and the loop then starts at a different index.
@@ -287,10 +287,10 @@ namespace A {
             JB part;
             bool wasClosed = HCD.A(curve);
             KCD.A(curve, ID.A(23440) != 0);
-            MB.SplitCurve(curve, parts, keepOrientation, distance);
+            CurveOffsetter.SplitCurve(curve, parts, keepOrientation, distance);
             for (int count = UCD.A(parts), index = ID.A(23444); index < count; index += ID.A(23452)) {
                 part = XCD.A(parts, index);
-                MB.OffsetCurve(distance, result, part, ID.A(23448) != 0, cornerStyle);
+                CurveOffsetter.OffsetCurve(distance, result, part, ID.A(23448) != 0, cornerStyle);
             }
             // This must run after every piece has been offset, because SplitCurve and OffsetCurve
             // read the forced flag.

@@ -34,7 +34,7 @@ namespace Ixtador.Framework.Hatching
 				int index;
 				for (index = 0; index < count; index += 1)
 				{
-					MB.B(step, XCD.A(current, index), offsets, IM.A(offset), true);
+					CurveOffsetter.B(step, XCD.A(current, index), offsets, IM.A(offset), true);
 				}
 				OB.A(next, offsets, current, step);
 				int shapeIndex = 0;
