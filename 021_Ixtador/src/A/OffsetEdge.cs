@@ -378,8 +378,8 @@ namespace A {
             return intersects;
         }
     }
-    internal class OB {
-        public OB() { }
+    internal class OffsetLoopBuilder {
+        public OffsetLoopBuilder() { }
         /// <summary>
         /// Emits a closed curve for each loop still in the default state, built from the start
         /// point of each edge in order. Loops whose absolute area is at or below tolerance squared
@@ -429,7 +429,7 @@ namespace A {
             tolerance = SP.A(tolerance) * ID.god(23620);
             double toleranceSquared = tolerance * tolerance;
             List<RB> segmentsByLow1 = YED.A();
-            OB.CollectSegments(curves, segmentsByLow1);
+            OffsetLoopBuilder.CollectSegments(curves, segmentsByLow1);
             List<RB> segmentsByLow2 = XED.A(segmentsByLow1);
             int edgeCount = EED.A(edges), segmentCount = WED.A(segmentsByLow1);
             if (edgeCount != 0 && segmentCount != 0) {
@@ -459,7 +459,7 @@ namespace A {
                                     }
                                     if (QED.A(segment) < high2) {
                                         if (RED.A(segment) > low2) {
-                                            if (OB.SegmentsAreClose(UBD.A(TDD.B(edge)), TBD.A(TDD.B(edge)), UBD.A(SDD.B(edge)), TBD.A(SDD.B(edge)), UBD.A(NED.A(segment)), TBD.A(NED.A(segment)), UBD.A(MED.A(segment)), TBD.A(MED.A(segment)), tolerance, toleranceSquared)) {
+                                            if (OffsetLoopBuilder.SegmentsAreClose(UBD.A(TDD.B(edge)), TBD.A(TDD.B(edge)), UBD.A(SDD.B(edge)), TBD.A(SDD.B(edge)), UBD.A(NED.A(segment)), TBD.A(NED.A(segment)), UBD.A(MED.A(segment)), TBD.A(MED.A(segment)), tolerance, toleranceSquared)) {
                                                 BED.B(ZDD.B(edge), (OffsetLoopState)ID.A(23644));
                                                 break;
                                             }
@@ -478,7 +478,7 @@ namespace A {
                                     }
                                     if (PED.A(segment) < high1) {
                                         if (OED.A(segment) > low1) {
-                                            if (OB.SegmentsAreClose(UBD.A(TDD.B(edge)), TBD.A(TDD.B(edge)), UBD.A(SDD.B(edge)), TBD.A(SDD.B(edge)), UBD.A(NED.A(segment)), TBD.A(NED.A(segment)), UBD.A(MED.A(segment)), TBD.A(MED.A(segment)), tolerance, toleranceSquared)) {
+                                            if (OffsetLoopBuilder.SegmentsAreClose(UBD.A(TDD.B(edge)), TBD.A(TDD.B(edge)), UBD.A(SDD.B(edge)), TBD.A(SDD.B(edge)), UBD.A(NED.A(segment)), TBD.A(NED.A(segment)), UBD.A(MED.A(segment)), TBD.A(MED.A(segment)), tolerance, toleranceSquared)) {
                                                 BED.B(ZDD.B(edge), (OffsetLoopState)ID.A(23656));
                                                 break;
                                             }
@@ -523,12 +523,12 @@ namespace A {
         /// cross. The end points are covered only through the crossing test.
         /// </summary>
         private static bool SegmentsAreClose(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, double tolerance, double toleranceSquared) {
-            bool close = OB.IsPointNearSegment(x1, y1, x2, y2, x3, y3, tolerance, toleranceSquared);
+            bool close = OffsetLoopBuilder.IsPointNearSegment(x1, y1, x2, y2, x3, y3, tolerance, toleranceSquared);
             if (!close) {
-                close = OB.IsPointNearSegment(x3, y3, x4, y4, x1, y1, tolerance, toleranceSquared);
+                close = OffsetLoopBuilder.IsPointNearSegment(x3, y3, x4, y4, x1, y1, tolerance, toleranceSquared);
             }
             if (!close) {
-                close = OB.SegmentsCross(x1, y1, x2, y2, x3, y3, x4, y4);
+                close = OffsetLoopBuilder.SegmentsCross(x1, y1, x2, y2, x3, y3, x4, y4);
             }
             return close;
         }
@@ -627,9 +627,9 @@ namespace A {
             List<OffsetEdge> edges = IED.A();
             List<OffsetLoop> loops = BFD.A();
             bool found = SB.A(curves, edges);
-            OB.BuildLoops(edges, loops);
-            OB.MarkEdgesNearCurves(edges, boundaries, tolerance);
-            OB.AddLoopCurves(loops, result, tolerance);
+            OffsetLoopBuilder.BuildLoops(edges, loops);
+            OffsetLoopBuilder.MarkEdgesNearCurves(edges, boundaries, tolerance);
+            OffsetLoopBuilder.AddLoopCurves(loops, result, tolerance);
             return result;
         }
     }
