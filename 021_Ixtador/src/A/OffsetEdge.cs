@@ -428,15 +428,15 @@ namespace A {
             // matches the scaled distance.
             tolerance = SP.A(tolerance) * ID.god(23620);
             double toleranceSquared = tolerance * tolerance;
-            List<RB> segmentsByLow1 = YED.A();
+            List<BoundarySegment> segmentsByLow1 = YED.A();
             OffsetLoopBuilder.CollectSegments(curves, segmentsByLow1);
-            List<RB> segmentsByLow2 = XED.A(segmentsByLow1);
+            List<BoundarySegment> segmentsByLow2 = XED.A(segmentsByLow1);
             int edgeCount = EED.A(edges), segmentCount = WED.A(segmentsByLow1);
             if (edgeCount != 0 && segmentCount != 0) {
-                VED.A(segmentsByLow1, new Comparison<RB>(RB.A));
-                VED.A(segmentsByLow2, new Comparison<RB>(RB.B));
+                VED.A(segmentsByLow1, new Comparison<BoundarySegment>(BoundarySegment.A));
+                VED.A(segmentsByLow2, new Comparison<BoundarySegment>(BoundarySegment.B));
                 OffsetEdge edge;
-                RB segment;
+                BoundarySegment segment;
                 int segmentIndex;
                 double low1, high1, high2, low2;
                 double firstLow1 = PED.A(SED.A(segmentsByLow1, ID.A(23628)));
@@ -496,7 +496,7 @@ namespace A {
         /// first point for closed curves. Curves at or below the point-count threshold contribute
         /// nothing.
         /// </summary>
-        private static void CollectSegments(List<JB> curves, List<RB> segments) {
+        private static void CollectSegments(List<JB> curves, List<BoundarySegment> segments) {
             JB curve;
             List<HatchPoint> points;
             HatchPoint previous, current = null;
@@ -508,11 +508,11 @@ namespace A {
                     previous = GCD.A(points, ID.A(23676));
                     for (int pointIndex = ID.A(23680); pointIndex < pointCount; pointIndex += ID.A(23684)) {
                         current = GCD.A(points, pointIndex);
-                        ZED.A(segments, new RB(previous, current));
+                        ZED.A(segments, new BoundarySegment(previous, current));
                         previous = current;
                     }
                     if (HCD.A(curve)) {
-                        ZED.A(segments, new RB(current, GCD.A(points, ID.A(23688))));
+                        ZED.A(segments, new BoundarySegment(current, GCD.A(points, ID.A(23688))));
                     }
                 }
             }
@@ -745,7 +745,7 @@ namespace A {
             return result;
         }
     }
-    internal class RB {
+    internal class BoundarySegment {
         private HatchPoint startPoint;
         private HatchPoint endPoint;
         private double xMin;
@@ -756,7 +756,7 @@ namespace A {
         /// The bounds are taken from the endpoints at construction, and the sort comparers A and B
         /// read only those cached minimums.
         /// </summary>
-        public RB(HatchPoint start, HatchPoint end) {
+        public BoundarySegment(HatchPoint start, HatchPoint end) {
             VFD.A(this, start);
             UFD.A(this, end);
             if (UBD.A(start) > UBD.A(end)) {
@@ -800,11 +800,11 @@ namespace A {
             get { return this.yMax; }
             set { this.yMax = value; }
         }
-        public static int A(RB first, RB second) {
+        public static int A(BoundarySegment first, BoundarySegment second) {
             double value = PED.A(first);
             return ON.A(ref value, PED.A(second));
         }
-        public static int B(RB first, RB second) {
+        public static int B(BoundarySegment first, BoundarySegment second) {
             double value = QED.A(first);
             return ON.A(ref value, QED.A(second));
         }

@@ -341,7 +341,7 @@ namespace A
 
     internal sealed class VFD
     {
-        internal static void A(RB segment, HatchPoint value)
+        internal static void A(BoundarySegment segment, HatchPoint value)
         {
             segment.StartPoint = value;
         }
@@ -349,7 +349,7 @@ namespace A
 
     internal sealed class UFD
     {
-        internal static void A(RB segment, HatchPoint value)
+        internal static void A(BoundarySegment segment, HatchPoint value)
         {
             segment.EndPoint = value;
         }
@@ -357,7 +357,7 @@ namespace A
 
     internal sealed class TFD
     {
-        internal static void A(RB segment, double value)
+        internal static void A(BoundarySegment segment, double value)
         {
             segment.XMin = value;
         }
@@ -365,7 +365,7 @@ namespace A
 
     internal sealed class SFD
     {
-        internal static void A(RB segment, double value)
+        internal static void A(BoundarySegment segment, double value)
         {
             segment.XMax = value;
         }
@@ -373,7 +373,7 @@ namespace A
 
     internal sealed class RFD
     {
-        internal static void A(RB segment, double value)
+        internal static void A(BoundarySegment segment, double value)
         {
             segment.YMin = value;
         }
@@ -381,7 +381,7 @@ namespace A
 
     internal sealed class QFD
     {
-        internal static void A(RB segment, double value)
+        internal static void A(BoundarySegment segment, double value)
         {
             segment.YMax = value;
         }
@@ -389,7 +389,7 @@ namespace A
 
     internal sealed class PED
     {
-        internal static double A(RB segment)
+        internal static double A(BoundarySegment segment)
         {
             return segment.XMin;
         }
@@ -397,7 +397,7 @@ namespace A
 
     internal sealed class OED
     {
-        internal static double A(RB segment)
+        internal static double A(BoundarySegment segment)
         {
             return segment.XMax;
         }
@@ -405,7 +405,7 @@ namespace A
 
     internal sealed class QED
     {
-        internal static double A(RB segment)
+        internal static double A(BoundarySegment segment)
         {
             return segment.YMin;
         }
@@ -413,7 +413,7 @@ namespace A
 
     internal sealed class RED
     {
-        internal static double A(RB segment)
+        internal static double A(BoundarySegment segment)
         {
             return segment.YMax;
         }
@@ -421,7 +421,7 @@ namespace A
 
     internal sealed class NED
     {
-        internal static HatchPoint A(RB segment)
+        internal static HatchPoint A(BoundarySegment segment)
         {
             return segment.StartPoint;
         }
@@ -429,7 +429,7 @@ namespace A
 
     internal sealed class MED
     {
-        internal static HatchPoint A(RB segment)
+        internal static HatchPoint A(BoundarySegment segment)
         {
             return segment.EndPoint;
         }
@@ -493,23 +493,23 @@ namespace A
 
     internal sealed class YED
     {
-        internal static List<RB> A()
+        internal static List<BoundarySegment> A()
         {
-            return new List<RB>();
+            return new List<BoundarySegment>();
         }
     }
 
     internal sealed class XED
     {
-        internal static List<RB> A(IEnumerable<RB> collection)
+        internal static List<BoundarySegment> A(IEnumerable<BoundarySegment> collection)
         {
-            return new List<RB>(collection);
+            return new List<BoundarySegment>(collection);
         }
     }
 
     internal sealed class WED
     {
-        internal static int A(List<RB> segments)
+        internal static int A(List<BoundarySegment> segments)
         {
             return segments.Count;
         }
@@ -517,7 +517,7 @@ namespace A
 
     internal sealed class VED
     {
-        internal static void A(List<RB> segments, Comparison<RB> comparison)
+        internal static void A(List<BoundarySegment> segments, Comparison<BoundarySegment> comparison)
         {
             segments.Sort(comparison);
         }
@@ -525,7 +525,7 @@ namespace A
 
     internal sealed class SED
     {
-        internal static RB A(List<RB> segments, int index)
+        internal static BoundarySegment A(List<BoundarySegment> segments, int index)
         {
             return segments[index];
         }
@@ -533,7 +533,7 @@ namespace A
 
     internal sealed class ZED
     {
-        internal static void A(List<RB> segments, RB segment)
+        internal static void A(List<BoundarySegment> segments, BoundarySegment segment)
         {
             segments.Add(segment);
         }
