@@ -633,12 +633,12 @@ namespace A {
             return result;
         }
     }
-    internal class PB {
+    internal class PolyCurveEdge {
         private int startIndex;
         private HatchPoint startPoint;
         private HatchPoint endPoint;
         private double minX;
-        public PB(HatchPoint start, HatchPoint end, int index) {
+        public PolyCurveEdge(HatchPoint start, HatchPoint end, int index) {
             GFD.A(this, start);
             FFD.A(this, end);
             EFD.A(this, index);
@@ -662,24 +662,24 @@ namespace A {
             get { return this.endPoint; }
             set { this.endPoint = value; }
         }
-        public static int A(PB first, PB second) {
+        public static int A(PolyCurveEdge first, PolyCurveEdge second) {
             return ON.A(ref first.minX, second.minX);
         }
     }
     internal class QB {
         private int index;
-        private PB polyEdge;
+        private PolyCurveEdge polyEdge;
         private double x;
         private double y;
         private bool isExists;
-        public QB(double x, double y, int index, PB edge) {
+        public QB(double x, double y, int index, PolyCurveEdge edge) {
             LFD.A(this, x);
             KFD.A(this, y);
             JFD.A(this, index);
             IFD.A(this, edge);
             HFD.A(this, ID.A(23752) != 0);
         }
-        public QB(int index, PB edge) {
+        public QB(int index, PolyCurveEdge edge) {
             LFD.A(this, ID.god(23756));
             KFD.A(this, ID.god(23764));
             JFD.A(this, index);
@@ -693,7 +693,7 @@ namespace A {
             get { return this.index; }
             set { this.index = value; }
         }
-        public PB PolyEdge {
+        public PolyCurveEdge PolyEdge {
             get { return this.polyEdge; }
             set { this.polyEdge = value; }
         }
@@ -721,7 +721,7 @@ namespace A {
             int firstIndex = PFD.A(first);
             result = NN.A(ref firstIndex, PFD.A(second));
             if (result == 0) {
-                PB edge = OFD.A(first);
+                PolyCurveEdge edge = OFD.A(first);
                 double value;
                 if (JV.A(UBD.A(DFD.B(edge)), UBD.A(CFD.B(edge)), tolerance)) {
                     if (TBD.A(DFD.B(edge)) > TBD.A(CFD.B(edge))) {

@@ -219,7 +219,7 @@ namespace A
 
     internal sealed class GFD
     {
-        internal static void A(PB edge, HatchPoint value)
+        internal static void A(PolyCurveEdge edge, HatchPoint value)
         {
             edge.StartPoint = value;
         }
@@ -227,7 +227,7 @@ namespace A
 
     internal sealed class FFD
     {
-        internal static void A(PB edge, HatchPoint value)
+        internal static void A(PolyCurveEdge edge, HatchPoint value)
         {
             edge.EndPoint = value;
         }
@@ -235,7 +235,7 @@ namespace A
 
     internal sealed class EFD
     {
-        internal static void A(PB edge, int value)
+        internal static void A(PolyCurveEdge edge, int value)
         {
             edge.StartIndex = value;
         }
@@ -243,12 +243,12 @@ namespace A
 
     internal sealed class DFD
     {
-        internal static HatchPoint A(PB edge)
+        internal static HatchPoint A(PolyCurveEdge edge)
         {
             return edge.StartPoint;
         }
 
-        internal static HatchPoint B(PB edge)
+        internal static HatchPoint B(PolyCurveEdge edge)
         {
             return edge.StartPoint;
         }
@@ -256,12 +256,12 @@ namespace A
 
     internal sealed class CFD
     {
-        internal static HatchPoint A(PB edge)
+        internal static HatchPoint A(PolyCurveEdge edge)
         {
             return edge.EndPoint;
         }
 
-        internal static HatchPoint B(PB edge)
+        internal static HatchPoint B(PolyCurveEdge edge)
         {
             return edge.EndPoint;
         }
@@ -293,7 +293,7 @@ namespace A
 
     internal sealed class IFD
     {
-        internal static void A(QB crossing, PB value)
+        internal static void A(QB crossing, PolyCurveEdge value)
         {
             crossing.PolyEdge = value;
         }
@@ -317,7 +317,7 @@ namespace A
 
     internal sealed class OFD
     {
-        internal static PB A(QB crossing)
+        internal static PolyCurveEdge A(QB crossing)
         {
             return crossing.PolyEdge;
         }
