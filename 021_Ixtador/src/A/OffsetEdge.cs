@@ -666,20 +666,20 @@ namespace A {
             return ON.A(ref first.minX, second.minX);
         }
     }
-    internal class QB {
+    internal class EdgeIntersection {
         private int index;
         private PolyCurveEdge polyEdge;
         private double x;
         private double y;
         private bool isExists;
-        public QB(double x, double y, int index, PolyCurveEdge edge) {
+        public EdgeIntersection(double x, double y, int index, PolyCurveEdge edge) {
             LFD.A(this, x);
             KFD.A(this, y);
             JFD.A(this, index);
             IFD.A(this, edge);
             HFD.A(this, ID.A(23752) != 0);
         }
-        public QB(int index, PolyCurveEdge edge) {
+        public EdgeIntersection(int index, PolyCurveEdge edge) {
             LFD.A(this, ID.god(23756));
             KFD.A(this, ID.god(23764));
             JFD.A(this, index);
@@ -715,7 +715,7 @@ namespace A {
         /// descending when the edge's start lies above or to the right of its end, so points always
         /// run from start to end.
         /// </summary>
-        public static int A(QB first, QB second) {
+        public static int A(EdgeIntersection first, EdgeIntersection second) {
             double tolerance = ID.god(23744);
             int result;
             int firstIndex = PFD.A(first);

@@ -269,7 +269,7 @@ namespace A
 
     internal sealed class LFD
     {
-        internal static void A(QB crossing, double value)
+        internal static void A(EdgeIntersection crossing, double value)
         {
             crossing.X = value;
         }
@@ -277,7 +277,7 @@ namespace A
 
     internal sealed class KFD
     {
-        internal static void A(QB crossing, double value)
+        internal static void A(EdgeIntersection crossing, double value)
         {
             crossing.Y = value;
         }
@@ -285,7 +285,7 @@ namespace A
 
     internal sealed class JFD
     {
-        internal static void A(QB crossing, int value)
+        internal static void A(EdgeIntersection crossing, int value)
         {
             crossing.Index = value;
         }
@@ -293,7 +293,7 @@ namespace A
 
     internal sealed class IFD
     {
-        internal static void A(QB crossing, PolyCurveEdge value)
+        internal static void A(EdgeIntersection crossing, PolyCurveEdge value)
         {
             crossing.PolyEdge = value;
         }
@@ -301,7 +301,7 @@ namespace A
 
     internal sealed class HFD
     {
-        internal static void A(QB crossing, bool value)
+        internal static void A(EdgeIntersection crossing, bool value)
         {
             crossing.IsExists = value;
         }
@@ -309,7 +309,7 @@ namespace A
 
     internal sealed class PFD
     {
-        internal static int A(QB crossing)
+        internal static int A(EdgeIntersection crossing)
         {
             return crossing.Index;
         }
@@ -317,7 +317,7 @@ namespace A
 
     internal sealed class OFD
     {
-        internal static PolyCurveEdge A(QB crossing)
+        internal static PolyCurveEdge A(EdgeIntersection crossing)
         {
             return crossing.PolyEdge;
         }
@@ -325,7 +325,7 @@ namespace A
 
     internal sealed class NFD
     {
-        internal static double A(QB crossing)
+        internal static double A(EdgeIntersection crossing)
         {
             return crossing.Y;
         }
@@ -333,7 +333,7 @@ namespace A
 
     internal sealed class MFD
     {
-        internal static double A(QB crossing)
+        internal static double A(EdgeIntersection crossing)
         {
             return crossing.X;
         }
