@@ -363,7 +363,7 @@ namespace A
             HatchGeometry.SimplifyPolyline(points, tolerance, closed);
         }
 
-        internal static CB A(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, out double intersectionX, out double intersectionY)
+        internal static SegmentIntersectionResult A(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, out double intersectionX, out double intersectionY)
         {
             return HatchGeometry.IntersectSegments(x1, y1, x2, y2, x3, y3, x4, y4, out intersectionX, out intersectionY);
         }

@@ -144,9 +144,9 @@ namespace Ixtador.Framework.Hatching
         /// Exact comparisons with 0 and 1 separate interior crossings from hits on endpoints, so
         /// the result is sensitive to rounding.
         /// </summary>
-        public static CB IntersectSegments(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, out double intersectionX, out double intersectionY)
+        public static SegmentIntersectionResult IntersectSegments(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, out double intersectionX, out double intersectionY)
         {
-            CB result = (CB)ID.A(22452);
+            SegmentIntersectionResult result = (SegmentIntersectionResult)ID.A(22452);
             double dx43, dy43;
             double dy13 = y1 - y3;
             double dx13 = x1 - x3;
@@ -164,7 +164,7 @@ namespace Ixtador.Framework.Hatching
             {
                 if (numeratorA == 0.0 && numeratorB == 0.0)
                 {
-                    result = (CB)ID.A(22480);
+                    result = (SegmentIntersectionResult)ID.A(22480);
                 }
                 intersectionX = 0.0;
                 intersectionY = 0.0;
@@ -177,25 +177,25 @@ namespace Ixtador.Framework.Hatching
                 {
                     intersectionX = x1 + ua * dx21;
                     intersectionY = y1 + ua * dy21;
-                    result = (CB)ID.A(22532);
+                    result = (SegmentIntersectionResult)ID.A(22532);
                 }
                 else if ((ub == 0.0 || ub == 1.0) && (ua == 0.0 || ua == 1.0))
                 {
                     intersectionX = x1 + ua * dx21;
                     intersectionY = y1 + ua * dy21;
-                    result = (CB)ID.A(22568);
+                    result = (SegmentIntersectionResult)ID.A(22568);
                 }
                 else if ((ua == 0.0 || ua == 1.0) && ub > 0.0 && ub < 1.0)
                 {
                     intersectionX = x1 + ua * dx21;
                     intersectionY = y1 + ua * dy21;
-                    result = (CB)ID.A(22604);
+                    result = (SegmentIntersectionResult)ID.A(22604);
                 }
                 else if ((ub == 0.0 || ub == 1.0) && ua > 0.0 && ua < 1.0)
                 {
                     intersectionX = x1 + ua * dx21;
                     intersectionY = y1 + ua * dy21;
-                    result = (CB)ID.A(22640);
+                    result = (SegmentIntersectionResult)ID.A(22640);
                 }
                 else
                 {
@@ -203,7 +203,7 @@ namespace Ixtador.Framework.Hatching
                     // outside either segment.
                     intersectionX = x1 + ua * dx21;
                     intersectionY = y1 + ua * dy21;
-                    result = (CB)ID.A(22644);
+                    result = (SegmentIntersectionResult)ID.A(22644);
                 }
             }
             return result;

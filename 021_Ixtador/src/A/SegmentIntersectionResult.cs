@@ -4,7 +4,7 @@ namespace A
     /// Result of HatchGeometry.IntersectSegments. Every value is a hidden constant the method
     /// casts in.
     /// </summary>
-    internal enum CB
+    internal enum SegmentIntersectionResult
     {
     }
 
