@@ -13,7 +13,7 @@ namespace A
     /// segment, combined with a bitwise OR. The flag values are hidden constants.
     /// </summary>
     [System.Flags]
-    internal enum DB
+    internal enum CrossingPosition
     {
     }
 

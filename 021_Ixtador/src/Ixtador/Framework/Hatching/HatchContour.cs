@@ -155,7 +155,7 @@ namespace Ixtador.Framework.Hatching
 			double crossX, crossY, startAngle, endAngle, hitX, hitY, cornerX, cornerY, x1, y1, x2, y2, x3, y3, x4, y4, deltaY;
 			double roundLimit = SP.A(distance) * ID.god(22996);
 			roundLimit *= roundLimit;
-			DB crossing, hit;
+			CrossingPosition crossing, hit;
 			bool rounded = ID.A(23004) != 0;
 			// The loop starts just before the end and wraps with modulo, so the seam corner is
 			// handled with its true neighbours.

@@ -214,9 +214,9 @@ namespace Ixtador.Framework.Hatching
         /// inside, at the end, past) as flags combined with a bitwise OR. Callers test the combined
         /// value or mask it.
         /// </summary>
-        public static DB ClassifyIntersection(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, out double intersectionX, out double intersectionY)
+        public static CrossingPosition ClassifyIntersection(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, out double intersectionX, out double intersectionY)
         {
-            DB result = (DB)ID.A(22648);
+            CrossingPosition result = (CrossingPosition)ID.A(22648);
             double dx43, dy43;
             double dy13 = y1 - y3;
             double dx13 = x1 - x3;
@@ -241,44 +241,44 @@ namespace Ixtador.Framework.Hatching
                 intersectionY = y1 + ua * dy21;
                 if (ua < ID.god(22676))
                 {
-                    result = (DB)ID.A(22684);
+                    result = (CrossingPosition)ID.A(22684);
                 }
                 else if (ua == ID.god(22688))
                 {
-                    result = (DB)ID.A(22696);
+                    result = (CrossingPosition)ID.A(22696);
                 }
                 else if (ua > ID.god(22700) && ua < ID.god(22708))
                 {
-                    result = (DB)ID.A(22716);
+                    result = (CrossingPosition)ID.A(22716);
                 }
                 else if (ua == ID.god(22720))
                 {
-                    result = (DB)ID.A(22728);
+                    result = (CrossingPosition)ID.A(22728);
                 }
                 else if (ua > ID.god(22732))
                 {
-                    result = (DB)ID.A(22740);
+                    result = (CrossingPosition)ID.A(22740);
                 }
                 // The ub flags are ORed onto the ua flag, so one value describes both segments.
                 if (ub < ID.god(22744))
                 {
-                    result = (DB)((int)result | ID.A(22752));
+                    result = (CrossingPosition)((int)result | ID.A(22752));
                 }
                 else if (ub == ID.god(22756))
                 {
-                    result = (DB)((int)result | ID.A(22764));
+                    result = (CrossingPosition)((int)result | ID.A(22764));
                 }
                 else if (ub > ID.god(22768) && ub < ID.god(22776))
                 {
-                    result = (DB)((int)result | ID.A(22784));
+                    result = (CrossingPosition)((int)result | ID.A(22784));
                 }
                 else if (ub == ID.god(22788))
                 {
-                    result = (DB)((int)result | ID.A(22796));
+                    result = (CrossingPosition)((int)result | ID.A(22796));
                 }
                 else if (ub > ID.god(22800))
                 {
-                    result = (DB)((int)result | ID.A(22808));
+                    result = (CrossingPosition)((int)result | ID.A(22808));
                 }
             }
             return result;
