@@ -6,9 +6,9 @@ namespace A
     /// Root finder for the polynomials of degree four and up that MathUtil.SolvePolynomial hands
     /// on; the quadratic and cubic cases are solved there in closed form.
     /// </summary>
-    internal sealed class B
+    internal sealed class PolynomialRootFinder
     {
-        private B()
+        private PolynomialRootFinder()
         {
         }
 
