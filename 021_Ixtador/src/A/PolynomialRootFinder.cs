@@ -17,7 +17,7 @@ namespace A
         /// Durand-Kerner iteration. A root whose imaginary part is negligible against its size is
         /// returned as real, with an imaginary part of exactly zero.
         /// </summary>
-        public static void A(double[] coefficients, int degree, out double[] realParts, out double[] imaginaryParts)
+        public static void FindRoots(double[] coefficients, int degree, out double[] realParts, out double[] imaginaryParts)
         {
             realParts = new double[degree];
             imaginaryParts = new double[degree];

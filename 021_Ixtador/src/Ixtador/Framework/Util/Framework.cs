@@ -396,7 +396,7 @@ namespace Ixtador.Framework.Util
 			}
 			if(degree <= ID.A(8032))
 			{
-				global::A.PolynomialRootFinder.A(coefficients, degree, out realParts, out imaginaryParts);
+				global::A.PolynomialRootFinder.FindRoots(coefficients, degree, out realParts, out imaginaryParts);
 			}
 		}
 
