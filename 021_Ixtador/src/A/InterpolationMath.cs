@@ -2,8 +2,8 @@ namespace A {
     /// <summary>
     /// Provides the math needed for interpolation.
     /// </summary>
-    internal sealed class DD {
-        private DD() {
+    internal sealed class InterpolationMath {
+        private InterpolationMath() {
         }
 
         /// <summary>
@@ -113,8 +113,8 @@ namespace A {
 
             // The original matrix is consumed by the x solve and the copy by the y solve; swapping
             // them gives the same result.
-            double[] first = DD.A(basisPolynomialsMatrix, xs);
-            double[] second = DD.A(matrixCopy, ys);
+            double[] first = InterpolationMath.A(basisPolynomialsMatrix, xs);
+            double[] second = InterpolationMath.A(matrixCopy, ys);
 
             Ixtador.Framework.Shapes.IxtadorPoint[] result = new Ixtador.Framework.Shapes.IxtadorPoint[first.Length];
 
