@@ -12,7 +12,7 @@ namespace A {
         /// <param name="matrix">Matrix of coefficients of a system of linear equations.</param>
         /// <param name="freeCoefs">Vector of free coefficients of a system of linear equations on the right-hand side.</param>
         /// <returns>A array of doubles contains solves of a system of linear equations.</returns>
-        private static double[] A(double[][] matrix, double[] freeCoefs) {
+        private static double[] SolveLinearSystem(double[][] matrix, double[] freeCoefs) {
             // Both the row and column counts are taken from the length of one row, so the matrix
             // is treated as square.
             int rows = matrix[ID.A(68124)].Length;
@@ -113,8 +113,8 @@ namespace A {
 
             // The original matrix is consumed by the x solve and the copy by the y solve; swapping
             // them gives the same result.
-            double[] first = InterpolationMath.A(basisPolynomialsMatrix, xs);
-            double[] second = InterpolationMath.A(matrixCopy, ys);
+            double[] first = InterpolationMath.SolveLinearSystem(basisPolynomialsMatrix, xs);
+            double[] second = InterpolationMath.SolveLinearSystem(matrixCopy, ys);
 
             Ixtador.Framework.Shapes.IxtadorPoint[] result = new Ixtador.Framework.Shapes.IxtadorPoint[first.Length];
 
