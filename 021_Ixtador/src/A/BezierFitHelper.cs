@@ -4,8 +4,8 @@ namespace A {
     /// <summary>
     /// Provides cubic Bezier curve helpers used for fitting curves to polylines.
     /// </summary>
-    internal sealed class CD {
-        private CD() {
+    internal sealed class BezierFitHelper {
+        private BezierFitHelper() {
         }
 
         /// <summary>
@@ -54,10 +54,10 @@ namespace A {
             }
             // The four basis weights add up to one for any t, so a result outside the control
             // points' hull points to t leaving the curve range.
-            float b0 = CD.A(t);
-            float b1 = CD.B(t);
-            float b2 = CD.C(t);
-            float b3 = CD.D(t);
+            float b0 = BezierFitHelper.A(t);
+            float b1 = BezierFitHelper.B(t);
+            float b2 = BezierFitHelper.C(t);
+            float b3 = BezierFitHelper.D(t);
             float x = b0 * FI.A(EI.A(JI.A(polyline), ID.A(67604))) + b1 * FI.A(EI.A(JI.A(polyline), ID.A(67608))) + b2 * FI.A(EI.A(JI.A(polyline), ID.A(67612))) + b3 * FI.A(EI.A(JI.A(polyline), ID.A(67616)));
             float y = b0 * DI.A(EI.A(JI.A(polyline), ID.A(67620))) + b1 * DI.A(EI.A(JI.A(polyline), ID.A(67624))) + b2 * DI.A(EI.A(JI.A(polyline), ID.A(67628))) + b3 * DI.A(EI.A(JI.A(polyline), ID.A(67632)));
             return XP.A(x, y);
@@ -115,9 +115,9 @@ namespace A {
         private static float A(Ixtador.Framework.Shapes.IxtadorPolyline polyline, Ixtador.Framework.Shapes.IxtadorPoint point, float t) {
             // Newton step on the dot product of (curve - point) and the tangent, whose root is the
             // parameter of the nearest curve point.
-            Ixtador.Framework.Shapes.IxtadorPoint onCurve = CD.B(polyline, t);
-            Ixtador.Framework.Shapes.IxtadorPoint firstDerivative = CD.C(polyline, t);
-            Ixtador.Framework.Shapes.IxtadorPoint secondDerivative = CD.D(polyline, t);
+            Ixtador.Framework.Shapes.IxtadorPoint onCurve = BezierFitHelper.B(polyline, t);
+            Ixtador.Framework.Shapes.IxtadorPoint firstDerivative = BezierFitHelper.C(polyline, t);
+            Ixtador.Framework.Shapes.IxtadorPoint secondDerivative = BezierFitHelper.D(polyline, t);
             float numerator = (FI.A(onCurve) - FI.A(point)) * FI.A(firstDerivative) + (DI.A(onCurve) - DI.A(point)) * DI.A(firstDerivative);
             float denominator = FI.A(secondDerivative) * (FI.A(onCurve) - FI.A(point)) + FI.A(firstDerivative) * FI.A(firstDerivative) + DI.A(secondDerivative) * (DI.A(onCurve) - DI.A(point)) + DI.A(firstDerivative) * DI.A(firstDerivative);
             // A zero denominator leaves t unchanged rather than dividing by zero; the result is
@@ -209,7 +209,7 @@ namespace A {
             if (first + ID.A(67948) <= last) {
                 if (first >= ID.A(67952)) {
                     for (int i = first + ID.A(67956); i <= last; i += ID.A(67964)) {
-                        total += CD.A(EI.A(JI.A(polyline), i - ID.A(67960)), EI.A(JI.A(polyline), i));
+                        total += BezierFitHelper.A(EI.A(JI.A(polyline), i - ID.A(67960)), EI.A(JI.A(polyline), i));
                     }
                 }
             }
@@ -218,7 +218,7 @@ namespace A {
             float length = ID.goc(67972);
 
             for (int i = first + ID.A(67976); i < last; i += ID.A(67992)) {
-                length += CD.A(EI.A(JI.A(polyline), i - ID.A(67980)), EI.A(JI.A(polyline), i));
+                length += BezierFitHelper.A(EI.A(JI.A(polyline), i - ID.A(67980)), EI.A(JI.A(polyline), i));
 
                 // With zero total length, as when all points coincide, a fixed value is stored
                 // instead of dividing by zero.
@@ -241,7 +241,7 @@ namespace A {
         public static Ixtador.Framework.Shapes.IxtadorPolyline E(Ixtador.Framework.Shapes.IxtadorPolyline polyline) {
             // The direction is divided by this distance, so the two points used must differ or the
             // handles become NaN.
-            float distance = CD.A(EI.A(JI.A(polyline), ID.A(68000)), EI.A(JI.A(polyline), ID.A(68004)));
+            float distance = BezierFitHelper.A(EI.A(JI.A(polyline), ID.A(68000)), EI.A(JI.A(polyline), ID.A(68004)));
             Ixtador.Framework.Shapes.IxtadorPolyline result = IFC.A();
             Ixtador.Framework.Shapes.IxtadorPoint direction = XP.A((FI.A(EI.A(JI.A(polyline), ID.A(68008))) - FI.A(EI.A(JI.A(polyline), ID.A(68012)))) / distance, (DI.A(EI.A(JI.A(polyline), ID.A(68016))) - DI.A(EI.A(JI.A(polyline), ID.A(68020)))) / distance);
 
@@ -274,8 +274,8 @@ namespace A {
             if (first >= ID.A(68068)) {
                 if (first + ID.A(68072) <= last) {
                     for (int i = first + ID.A(68076); i < last; i += ID.A(68080)) {
-                        Ixtador.Framework.Shapes.IxtadorPoint onCurve = CD.A(QU.A(parameters, i - first), curve);
-                        float distance = CD.A(EI.A(JI.A(polyline), i), onCurve);
+                        Ixtador.Framework.Shapes.IxtadorPoint onCurve = BezierFitHelper.A(QU.A(parameters, i - first), curve);
+                        float distance = BezierFitHelper.A(EI.A(JI.A(polyline), i), onCurve);
 
                         // Using <= makes the last of several equally distant points win.
                         if (maxDistance <= distance) {
@@ -308,7 +308,7 @@ namespace A {
             // The parameters list is read at i - first, so it must hold at least last - first + 1
             // entries.
             for (int i = first; i <= last; i += ID.A(68120)) {
-                float parameter = CD.A(curve, EI.A(JI.A(polyline), i), QU.A(parameters, i - first));
+                float parameter = BezierFitHelper.A(curve, EI.A(JI.A(polyline), i), QU.A(parameters, i - first));
 
                 // Newton steps can leave the curve range; these clamps keep every parameter inside
                 // it.
