@@ -1,5 +1,5 @@
 namespace A {
-    internal sealed class FD {
+    internal sealed class StringHashHelper {
         /// <summary>
         /// Computes a 32-bit XOR-and-multiply hash of the provided string.
         /// </summary>
