@@ -9,7 +9,7 @@ namespace Ixtador.Framework.DataStructures
         /// True when the two lines have the same two end points, in either direction, within the
         /// tolerance.
         /// </summary>
-        private static bool checkQInside(IxtadorLine line, IxtadorLine other, float epsilon)
+        private static bool IsSameLine(IxtadorLine line, IxtadorLine other, float epsilon)
         {
             return (IsSamePoint(line.StartPoint, other.StartPoint, epsilon) && IsSamePoint(line.EndPoint, other.EndPoint, epsilon)) ||
                    (IsSamePoint(line.StartPoint, other.EndPoint, epsilon) && IsSamePoint(line.EndPoint, other.StartPoint, epsilon));

@@ -76,9 +76,9 @@ namespace Ixtador.Framework.DataStructures
                 for (iy = 0; iy < ifx; iy = iy + 1)
                 {
                     gsl2 = gslList[iy];
-                    // A line is dropped when checkQInside matches it against any earlier line,
+                    // A line is dropped when IsSameLine matches it against any earlier line,
                     // compared with the same tolerance used for vertex merging.
-                    if (checkQInside(gsl1, gsl2, epsilon))
+                    if (IsSameLine(gsl1, gsl2, epsilon))
                     {
                         isQInside = true;
                         break;
