@@ -169,7 +169,7 @@ namespace A {
         /// 複製Edge
         /// </summary>
         /// <returns>複製的Edge</returns>
-        internal OffsetEdge gpb() {
+        internal OffsetEdge CloneEdge() {
             OffsetEdge copy = new OffsetEdge();
             QDD.B(copy, TDD.A(this).Clone());
             PDD.B(copy, SDD.A(this).Clone());
@@ -316,7 +316,7 @@ namespace A {
             set { this.loopState = value; }
         }
         /// <summary>
-        /// Reports whether any two edges of this loop cross. The edges are copied with gpb and
+        /// Reports whether any two edges of this loop cross. The edges are copied with CloneEdge and
         /// sorted by smallest X, so the loop's own edge list is never reordered. The outer loop
         /// stops at the first crossing found.
         /// </summary>
@@ -337,7 +337,7 @@ namespace A {
             int index = ID.A(23468);
             for (; index < count; index += ID.A(23472)) {
                 edge = DED.A(HED.A(this), index);
-                GED.A(edges, edge.gpb());
+                GED.A(edges, edge.CloneEdge());
             }
             FED.A(edges, new Comparison<OffsetEdge>(OffsetEdge.A));
             int sortedCount = EED.A(edges);
