@@ -282,7 +282,7 @@ namespace A {
         /// offset, and the original flag is restored at the end. The curve's own flag is therefore
         /// only changed for the duration of this call.
         /// </summary>
-        public static void B(double distance, JB curve, System.Collections.Generic.List<JB> result, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle, bool keepOrientation) {
+        public static void OffsetCurveByPieces(double distance, JB curve, System.Collections.Generic.List<JB> result, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle, bool keepOrientation) {
             System.Collections.Generic.List<JB> parts = SCD.A();
             JB part;
             bool wasClosed = HCD.A(curve);

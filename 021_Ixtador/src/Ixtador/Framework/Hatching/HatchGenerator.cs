@@ -34,7 +34,7 @@ namespace Ixtador.Framework.Hatching
 				int index;
 				for (index = 0; index < count; index += 1)
 				{
-					CurveOffsetter.B(step, XCD.A(current, index), offsets, IM.A(offset), true);
+					CurveOffsetter.OffsetCurveByPieces(step, XCD.A(current, index), offsets, IM.A(offset), true);
 				}
 				OffsetLoopBuilder.A(next, offsets, current, step);
 				int shapeIndex = 0;
