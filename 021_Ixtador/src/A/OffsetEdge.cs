@@ -623,7 +623,7 @@ namespace A {
         /// edge's Loop. Marking must run before AddLoopCurves, which emits only loops whose state
         /// is still the default.
         /// </summary>
-        public static List<JB> A(List<JB> result, List<JB> curves, List<JB> boundaries, double tolerance) {
+        public static List<JB> BuildLoopCurves(List<JB> result, List<JB> curves, List<JB> boundaries, double tolerance) {
             List<OffsetEdge> edges = IED.A();
             List<OffsetLoop> loops = BFD.A();
             bool found = SB.A(curves, edges);

@@ -36,7 +36,7 @@ namespace Ixtador.Framework.Hatching
 				{
 					CurveOffsetter.OffsetCurveByPieces(step, XCD.A(current, index), offsets, IM.A(offset), true);
 				}
-				OffsetLoopBuilder.A(next, offsets, current, step);
+				OffsetLoopBuilder.BuildLoopCurves(next, offsets, current, step);
 				int shapeIndex = 0;
 				while (shapeIndex < UCD.A(next))
 				{
