@@ -5,7 +5,7 @@ namespace A {
         /// </summary>
         /// <param name="text">String to hash</param>
         /// <returns>The 32-bit hash of the provided string</returns>
-        internal static uint A(string text) {
+        internal static uint ComputeHash(string text) {
             // Null text hashes to the default value, so null cannot be told apart from any text
             // that also hashes to it.
             uint hash = default;
