@@ -6,12 +6,12 @@ namespace A
 {
     internal sealed class RDD
     {
-        internal static void A(LB edge, FB value)
+        internal static void A(OffsetEdge edge, OffsetEdgeDirection value)
         {
             edge.EdgeDirection = value;
         }
 
-        internal static void B(LB edge, FB value)
+        internal static void B(OffsetEdge edge, OffsetEdgeDirection value)
         {
             edge.EdgeDirection = value;
         }
@@ -19,7 +19,7 @@ namespace A
 
     internal sealed class VBD
     {
-        internal static FB B(LB edge)
+        internal static OffsetEdgeDirection B(OffsetEdge edge)
         {
             return edge.EdgeDirection;
         }
@@ -27,12 +27,12 @@ namespace A
 
     internal sealed class QDD
     {
-        internal static void A(LB edge, HatchPoint value)
+        internal static void A(OffsetEdge edge, HatchPoint value)
         {
             edge.StartPoint = value;
         }
 
-        internal static void B(LB edge, HatchPoint value)
+        internal static void B(OffsetEdge edge, HatchPoint value)
         {
             edge.StartPoint = value;
         }
@@ -40,12 +40,12 @@ namespace A
 
     internal sealed class PDD
     {
-        internal static void A(LB edge, HatchPoint value)
+        internal static void A(OffsetEdge edge, HatchPoint value)
         {
             edge.EndPoint = value;
         }
 
-        internal static void B(LB edge, HatchPoint value)
+        internal static void B(OffsetEdge edge, HatchPoint value)
         {
             edge.EndPoint = value;
         }
@@ -53,12 +53,12 @@ namespace A
 
     internal sealed class TDD
     {
-        internal static HatchPoint A(LB edge)
+        internal static HatchPoint A(OffsetEdge edge)
         {
             return edge.StartPoint;
         }
 
-        internal static HatchPoint B(LB edge)
+        internal static HatchPoint B(OffsetEdge edge)
         {
             return edge.StartPoint;
         }
@@ -66,12 +66,12 @@ namespace A
 
     internal sealed class SDD
     {
-        internal static HatchPoint A(LB edge)
+        internal static HatchPoint A(OffsetEdge edge)
         {
             return edge.EndPoint;
         }
 
-        internal static HatchPoint B(LB edge)
+        internal static HatchPoint B(OffsetEdge edge)
         {
             return edge.EndPoint;
         }
@@ -79,7 +79,7 @@ namespace A
 
     internal sealed class ODD
     {
-        internal static void A(LB edge, double value)
+        internal static void A(OffsetEdge edge, double value)
         {
             edge.MinX = value;
         }
@@ -87,7 +87,7 @@ namespace A
 
     internal sealed class NDD
     {
-        internal static void A(LB edge, double value)
+        internal static void A(OffsetEdge edge, double value)
         {
             edge.MaxX = value;
         }
@@ -95,7 +95,7 @@ namespace A
 
     internal sealed class MDD
     {
-        internal static void A(LB edge, double value)
+        internal static void A(OffsetEdge edge, double value)
         {
             edge.MinY = value;
         }
@@ -103,7 +103,7 @@ namespace A
 
     internal sealed class LDD
     {
-        internal static void A(LB edge, double value)
+        internal static void A(OffsetEdge edge, double value)
         {
             edge.MaxY = value;
         }
@@ -111,12 +111,12 @@ namespace A
 
     internal sealed class UDD
     {
-        internal static double A(LB edge)
+        internal static double A(OffsetEdge edge)
         {
             return edge.MinX;
         }
 
-        internal static double B(LB edge)
+        internal static double B(OffsetEdge edge)
         {
             return edge.MinX;
         }
@@ -124,7 +124,7 @@ namespace A
 
     internal sealed class TED
     {
-        internal static double A(LB edge)
+        internal static double A(OffsetEdge edge)
         {
             return edge.MaxX;
         }
@@ -132,7 +132,7 @@ namespace A
 
     internal sealed class VDD
     {
-        internal static double A(LB edge)
+        internal static double A(OffsetEdge edge)
         {
             return edge.MinY;
         }
@@ -140,7 +140,7 @@ namespace A
 
     internal sealed class UED
     {
-        internal static double A(LB edge)
+        internal static double A(OffsetEdge edge)
         {
             return edge.MaxY;
         }
@@ -148,7 +148,7 @@ namespace A
 
     internal sealed class YDD
     {
-        internal static void A(LB edge, NB value)
+        internal static void A(OffsetEdge edge, OffsetLoop value)
         {
             edge.Loop = value;
         }
@@ -156,12 +156,12 @@ namespace A
 
     internal sealed class ZDD
     {
-        internal static NB A(LB edge)
+        internal static OffsetLoop A(OffsetEdge edge)
         {
             return edge.Loop;
         }
 
-        internal static NB B(LB edge)
+        internal static OffsetLoop B(OffsetEdge edge)
         {
             return edge.Loop;
         }
@@ -169,7 +169,7 @@ namespace A
 
     internal sealed class WDD
     {
-        internal static void A(LB edge, LB value)
+        internal static void A(OffsetEdge edge, OffsetEdge value)
         {
             edge.NextEdge = value;
         }
@@ -177,12 +177,12 @@ namespace A
 
     internal sealed class XDD
     {
-        internal static LB A(LB edge)
+        internal static OffsetEdge A(OffsetEdge edge)
         {
             return edge.NextEdge;
         }
 
-        internal static LB B(LB edge)
+        internal static OffsetEdge B(OffsetEdge edge)
         {
             return edge.NextEdge;
         }
@@ -190,7 +190,7 @@ namespace A
 
     internal sealed class CED
     {
-        internal static void A(NB loop, List<LB> value)
+        internal static void A(OffsetLoop loop, List<OffsetEdge> value)
         {
             loop.OffsetEdges = value;
         }
@@ -198,12 +198,12 @@ namespace A
 
     internal sealed class HED
     {
-        internal static List<LB> A(NB loop)
+        internal static List<OffsetEdge> A(OffsetLoop loop)
         {
             return loop.OffsetEdges;
         }
 
-        internal static List<LB> B(NB loop)
+        internal static List<OffsetEdge> B(OffsetLoop loop)
         {
             return loop.OffsetEdges;
         }
@@ -211,7 +211,7 @@ namespace A
 
     internal sealed class JED
     {
-        internal static KB A(NB loop)
+        internal static OffsetLoopState A(OffsetLoop loop)
         {
             return loop.LoopState;
         }
@@ -219,7 +219,7 @@ namespace A
 
     internal sealed class GFD
     {
-        internal static void A(PB edge, HatchPoint value)
+        internal static void A(PolyCurveEdge edge, HatchPoint value)
         {
             edge.StartPoint = value;
         }
@@ -227,7 +227,7 @@ namespace A
 
     internal sealed class FFD
     {
-        internal static void A(PB edge, HatchPoint value)
+        internal static void A(PolyCurveEdge edge, HatchPoint value)
         {
             edge.EndPoint = value;
         }
@@ -235,7 +235,7 @@ namespace A
 
     internal sealed class EFD
     {
-        internal static void A(PB edge, int value)
+        internal static void A(PolyCurveEdge edge, int value)
         {
             edge.StartIndex = value;
         }
@@ -243,12 +243,12 @@ namespace A
 
     internal sealed class DFD
     {
-        internal static HatchPoint A(PB edge)
+        internal static HatchPoint A(PolyCurveEdge edge)
         {
             return edge.StartPoint;
         }
 
-        internal static HatchPoint B(PB edge)
+        internal static HatchPoint B(PolyCurveEdge edge)
         {
             return edge.StartPoint;
         }
@@ -256,12 +256,12 @@ namespace A
 
     internal sealed class CFD
     {
-        internal static HatchPoint A(PB edge)
+        internal static HatchPoint A(PolyCurveEdge edge)
         {
             return edge.EndPoint;
         }
 
-        internal static HatchPoint B(PB edge)
+        internal static HatchPoint B(PolyCurveEdge edge)
         {
             return edge.EndPoint;
         }
@@ -269,7 +269,7 @@ namespace A
 
     internal sealed class LFD
     {
-        internal static void A(QB crossing, double value)
+        internal static void A(EdgeIntersection crossing, double value)
         {
             crossing.X = value;
         }
@@ -277,7 +277,7 @@ namespace A
 
     internal sealed class KFD
     {
-        internal static void A(QB crossing, double value)
+        internal static void A(EdgeIntersection crossing, double value)
         {
             crossing.Y = value;
         }
@@ -285,7 +285,7 @@ namespace A
 
     internal sealed class JFD
     {
-        internal static void A(QB crossing, int value)
+        internal static void A(EdgeIntersection crossing, int value)
         {
             crossing.Index = value;
         }
@@ -293,7 +293,7 @@ namespace A
 
     internal sealed class IFD
     {
-        internal static void A(QB crossing, PB value)
+        internal static void A(EdgeIntersection crossing, PolyCurveEdge value)
         {
             crossing.PolyEdge = value;
         }
@@ -301,7 +301,7 @@ namespace A
 
     internal sealed class HFD
     {
-        internal static void A(QB crossing, bool value)
+        internal static void A(EdgeIntersection crossing, bool value)
         {
             crossing.IsExists = value;
         }
@@ -309,7 +309,7 @@ namespace A
 
     internal sealed class PFD
     {
-        internal static int A(QB crossing)
+        internal static int A(EdgeIntersection crossing)
         {
             return crossing.Index;
         }
@@ -317,7 +317,7 @@ namespace A
 
     internal sealed class OFD
     {
-        internal static PB A(QB crossing)
+        internal static PolyCurveEdge A(EdgeIntersection crossing)
         {
             return crossing.PolyEdge;
         }
@@ -325,7 +325,7 @@ namespace A
 
     internal sealed class NFD
     {
-        internal static double A(QB crossing)
+        internal static double A(EdgeIntersection crossing)
         {
             return crossing.Y;
         }
@@ -333,7 +333,7 @@ namespace A
 
     internal sealed class MFD
     {
-        internal static double A(QB crossing)
+        internal static double A(EdgeIntersection crossing)
         {
             return crossing.X;
         }
@@ -341,7 +341,7 @@ namespace A
 
     internal sealed class VFD
     {
-        internal static void A(RB segment, HatchPoint value)
+        internal static void A(BoundarySegment segment, HatchPoint value)
         {
             segment.StartPoint = value;
         }
@@ -349,7 +349,7 @@ namespace A
 
     internal sealed class UFD
     {
-        internal static void A(RB segment, HatchPoint value)
+        internal static void A(BoundarySegment segment, HatchPoint value)
         {
             segment.EndPoint = value;
         }
@@ -357,7 +357,7 @@ namespace A
 
     internal sealed class TFD
     {
-        internal static void A(RB segment, double value)
+        internal static void A(BoundarySegment segment, double value)
         {
             segment.XMin = value;
         }
@@ -365,7 +365,7 @@ namespace A
 
     internal sealed class SFD
     {
-        internal static void A(RB segment, double value)
+        internal static void A(BoundarySegment segment, double value)
         {
             segment.XMax = value;
         }
@@ -373,7 +373,7 @@ namespace A
 
     internal sealed class RFD
     {
-        internal static void A(RB segment, double value)
+        internal static void A(BoundarySegment segment, double value)
         {
             segment.YMin = value;
         }
@@ -381,7 +381,7 @@ namespace A
 
     internal sealed class QFD
     {
-        internal static void A(RB segment, double value)
+        internal static void A(BoundarySegment segment, double value)
         {
             segment.YMax = value;
         }
@@ -389,7 +389,7 @@ namespace A
 
     internal sealed class PED
     {
-        internal static double A(RB segment)
+        internal static double A(BoundarySegment segment)
         {
             return segment.XMin;
         }
@@ -397,7 +397,7 @@ namespace A
 
     internal sealed class OED
     {
-        internal static double A(RB segment)
+        internal static double A(BoundarySegment segment)
         {
             return segment.XMax;
         }
@@ -405,7 +405,7 @@ namespace A
 
     internal sealed class QED
     {
-        internal static double A(RB segment)
+        internal static double A(BoundarySegment segment)
         {
             return segment.YMin;
         }
@@ -413,7 +413,7 @@ namespace A
 
     internal sealed class RED
     {
-        internal static double A(RB segment)
+        internal static double A(BoundarySegment segment)
         {
             return segment.YMax;
         }
@@ -421,7 +421,7 @@ namespace A
 
     internal sealed class NED
     {
-        internal static HatchPoint A(RB segment)
+        internal static HatchPoint A(BoundarySegment segment)
         {
             return segment.StartPoint;
         }
@@ -429,7 +429,7 @@ namespace A
 
     internal sealed class MED
     {
-        internal static HatchPoint A(RB segment)
+        internal static HatchPoint A(BoundarySegment segment)
         {
             return segment.EndPoint;
         }
@@ -437,15 +437,15 @@ namespace A
 
     internal sealed class IED
     {
-        internal static List<LB> A()
+        internal static List<OffsetEdge> A()
         {
-            return new List<LB>();
+            return new List<OffsetEdge>();
         }
     }
 
     internal sealed class EED
     {
-        internal static int A(List<LB> edges)
+        internal static int A(List<OffsetEdge> edges)
         {
             return edges.Count;
         }
@@ -453,7 +453,7 @@ namespace A
 
     internal sealed class DED
     {
-        internal static LB A(List<LB> edges, int index)
+        internal static OffsetEdge A(List<OffsetEdge> edges, int index)
         {
             return edges[index];
         }
@@ -461,7 +461,7 @@ namespace A
 
     internal sealed class GED
     {
-        internal static void A(List<LB> edges, LB edge)
+        internal static void A(List<OffsetEdge> edges, OffsetEdge edge)
         {
             edges.Add(edge);
         }
@@ -469,7 +469,7 @@ namespace A
 
     internal sealed class FED
     {
-        internal static void A(List<LB> edges, Comparison<LB> comparison)
+        internal static void A(List<OffsetEdge> edges, Comparison<OffsetEdge> comparison)
         {
             edges.Sort(comparison);
         }
@@ -477,7 +477,7 @@ namespace A
 
     internal sealed class LED
     {
-        internal static int A(List<NB> loops)
+        internal static int A(List<OffsetLoop> loops)
         {
             return loops.Count;
         }
@@ -485,7 +485,7 @@ namespace A
 
     internal sealed class KED
     {
-        internal static NB A(List<NB> loops, int index)
+        internal static OffsetLoop A(List<OffsetLoop> loops, int index)
         {
             return loops[index];
         }
@@ -493,23 +493,23 @@ namespace A
 
     internal sealed class YED
     {
-        internal static List<RB> A()
+        internal static List<BoundarySegment> A()
         {
-            return new List<RB>();
+            return new List<BoundarySegment>();
         }
     }
 
     internal sealed class XED
     {
-        internal static List<RB> A(IEnumerable<RB> collection)
+        internal static List<BoundarySegment> A(IEnumerable<BoundarySegment> collection)
         {
-            return new List<RB>(collection);
+            return new List<BoundarySegment>(collection);
         }
     }
 
     internal sealed class WED
     {
-        internal static int A(List<RB> segments)
+        internal static int A(List<BoundarySegment> segments)
         {
             return segments.Count;
         }
@@ -517,7 +517,7 @@ namespace A
 
     internal sealed class VED
     {
-        internal static void A(List<RB> segments, Comparison<RB> comparison)
+        internal static void A(List<BoundarySegment> segments, Comparison<BoundarySegment> comparison)
         {
             segments.Sort(comparison);
         }
@@ -525,7 +525,7 @@ namespace A
 
     internal sealed class SED
     {
-        internal static RB A(List<RB> segments, int index)
+        internal static BoundarySegment A(List<BoundarySegment> segments, int index)
         {
             return segments[index];
         }
@@ -533,7 +533,7 @@ namespace A
 
     internal sealed class ZED
     {
-        internal static void A(List<RB> segments, RB segment)
+        internal static void A(List<BoundarySegment> segments, BoundarySegment segment)
         {
             segments.Add(segment);
         }

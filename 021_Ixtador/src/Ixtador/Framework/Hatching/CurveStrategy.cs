@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using System;
 using Ixtador.Framework.Hatching;
 using Contour = Ixtador.Framework.Hatching.HatchContour;
-using SweepEdge = A.LB;
-using EdgeDirection = A.FB;
-using EdgeChain = A.NB;
+using SweepEdge = A.OffsetEdge;
+using EdgeDirection = A.OffsetEdgeDirection;
+using EdgeChain = A.OffsetLoop;
 
 namespace Ixtador.Framework.Hatching
 {

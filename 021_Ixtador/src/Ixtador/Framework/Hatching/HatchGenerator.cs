@@ -34,9 +34,9 @@ namespace Ixtador.Framework.Hatching
 				int index;
 				for (index = 0; index < count; index += 1)
 				{
-					MB.B(step, XCD.A(current, index), offsets, IM.A(offset), true);
+					CurveOffsetter.OffsetCurveByPieces(step, XCD.A(current, index), offsets, IM.A(offset), true);
 				}
-				OB.A(next, offsets, current, step);
+				OffsetLoopBuilder.BuildLoopCurves(next, offsets, current, step);
 				int shapeIndex = 0;
 				while (shapeIndex < UCD.A(next))
 				{

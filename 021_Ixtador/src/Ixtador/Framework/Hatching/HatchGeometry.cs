@@ -144,9 +144,9 @@ namespace Ixtador.Framework.Hatching
         /// Exact comparisons with 0 and 1 separate interior crossings from hits on endpoints, so
         /// the result is sensitive to rounding.
         /// </summary>
-        public static CB IntersectSegments(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, out double intersectionX, out double intersectionY)
+        public static SegmentIntersectionResult IntersectSegments(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, out double intersectionX, out double intersectionY)
         {
-            CB result = (CB)ID.A(22452);
+            SegmentIntersectionResult result = (SegmentIntersectionResult)ID.A(22452);
             double dx43, dy43;
             double dy13 = y1 - y3;
             double dx13 = x1 - x3;
@@ -164,7 +164,7 @@ namespace Ixtador.Framework.Hatching
             {
                 if (numeratorA == 0.0 && numeratorB == 0.0)
                 {
-                    result = (CB)ID.A(22480);
+                    result = (SegmentIntersectionResult)ID.A(22480);
                 }
                 intersectionX = 0.0;
                 intersectionY = 0.0;
@@ -177,25 +177,25 @@ namespace Ixtador.Framework.Hatching
                 {
                     intersectionX = x1 + ua * dx21;
                     intersectionY = y1 + ua * dy21;
-                    result = (CB)ID.A(22532);
+                    result = (SegmentIntersectionResult)ID.A(22532);
                 }
                 else if ((ub == 0.0 || ub == 1.0) && (ua == 0.0 || ua == 1.0))
                 {
                     intersectionX = x1 + ua * dx21;
                     intersectionY = y1 + ua * dy21;
-                    result = (CB)ID.A(22568);
+                    result = (SegmentIntersectionResult)ID.A(22568);
                 }
                 else if ((ua == 0.0 || ua == 1.0) && ub > 0.0 && ub < 1.0)
                 {
                     intersectionX = x1 + ua * dx21;
                     intersectionY = y1 + ua * dy21;
-                    result = (CB)ID.A(22604);
+                    result = (SegmentIntersectionResult)ID.A(22604);
                 }
                 else if ((ub == 0.0 || ub == 1.0) && ua > 0.0 && ua < 1.0)
                 {
                     intersectionX = x1 + ua * dx21;
                     intersectionY = y1 + ua * dy21;
-                    result = (CB)ID.A(22640);
+                    result = (SegmentIntersectionResult)ID.A(22640);
                 }
                 else
                 {
@@ -203,7 +203,7 @@ namespace Ixtador.Framework.Hatching
                     // outside either segment.
                     intersectionX = x1 + ua * dx21;
                     intersectionY = y1 + ua * dy21;
-                    result = (CB)ID.A(22644);
+                    result = (SegmentIntersectionResult)ID.A(22644);
                 }
             }
             return result;
@@ -214,9 +214,9 @@ namespace Ixtador.Framework.Hatching
         /// inside, at the end, past) as flags combined with a bitwise OR. Callers test the combined
         /// value or mask it.
         /// </summary>
-        public static DB ClassifyIntersection(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, out double intersectionX, out double intersectionY)
+        public static CrossingPosition ClassifyIntersection(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, out double intersectionX, out double intersectionY)
         {
-            DB result = (DB)ID.A(22648);
+            CrossingPosition result = (CrossingPosition)ID.A(22648);
             double dx43, dy43;
             double dy13 = y1 - y3;
             double dx13 = x1 - x3;
@@ -241,44 +241,44 @@ namespace Ixtador.Framework.Hatching
                 intersectionY = y1 + ua * dy21;
                 if (ua < ID.god(22676))
                 {
-                    result = (DB)ID.A(22684);
+                    result = (CrossingPosition)ID.A(22684);
                 }
                 else if (ua == ID.god(22688))
                 {
-                    result = (DB)ID.A(22696);
+                    result = (CrossingPosition)ID.A(22696);
                 }
                 else if (ua > ID.god(22700) && ua < ID.god(22708))
                 {
-                    result = (DB)ID.A(22716);
+                    result = (CrossingPosition)ID.A(22716);
                 }
                 else if (ua == ID.god(22720))
                 {
-                    result = (DB)ID.A(22728);
+                    result = (CrossingPosition)ID.A(22728);
                 }
                 else if (ua > ID.god(22732))
                 {
-                    result = (DB)ID.A(22740);
+                    result = (CrossingPosition)ID.A(22740);
                 }
                 // The ub flags are ORed onto the ua flag, so one value describes both segments.
                 if (ub < ID.god(22744))
                 {
-                    result = (DB)((int)result | ID.A(22752));
+                    result = (CrossingPosition)((int)result | ID.A(22752));
                 }
                 else if (ub == ID.god(22756))
                 {
-                    result = (DB)((int)result | ID.A(22764));
+                    result = (CrossingPosition)((int)result | ID.A(22764));
                 }
                 else if (ub > ID.god(22768) && ub < ID.god(22776))
                 {
-                    result = (DB)((int)result | ID.A(22784));
+                    result = (CrossingPosition)((int)result | ID.A(22784));
                 }
                 else if (ub == ID.god(22788))
                 {
-                    result = (DB)((int)result | ID.A(22796));
+                    result = (CrossingPosition)((int)result | ID.A(22796));
                 }
                 else if (ub > ID.god(22800))
                 {
-                    result = (DB)((int)result | ID.A(22808));
+                    result = (CrossingPosition)((int)result | ID.A(22808));
                 }
             }
             return result;

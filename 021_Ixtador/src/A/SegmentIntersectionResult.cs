@@ -4,7 +4,7 @@ namespace A
     /// Result of HatchGeometry.IntersectSegments. Every value is a hidden constant the method
     /// casts in.
     /// </summary>
-    internal enum CB
+    internal enum SegmentIntersectionResult
     {
     }
 
@@ -13,14 +13,14 @@ namespace A
     /// segment, combined with a bitwise OR. The flag values are hidden constants.
     /// </summary>
     [System.Flags]
-    internal enum DB
+    internal enum CrossingPosition
     {
     }
 
     /// <summary>
-    /// Direction of an offset edge (LB) between its start and end point.
+    /// Direction of an offset edge (OffsetEdge) between its start and end point.
     /// </summary>
-    internal enum FB
+    internal enum OffsetEdgeDirection
     {
         Forward,
         Backward,
@@ -29,10 +29,10 @@ namespace A
     }
 
     /// <summary>
-    /// State of an offset loop (NB). The default value marks a loop that no boundary segment came
+    /// State of an offset loop (OffsetLoop). The default value marks a loop that no boundary segment came
     /// near; the marked state is a hidden constant.
     /// </summary>
-    internal enum KB
+    internal enum OffsetLoopState
     {
     }
 }

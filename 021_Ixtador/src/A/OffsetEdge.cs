@@ -7,18 +7,18 @@ namespace A {
     /// A directed edge of an offset loop. Its bounds are cached in fields, so after StartPoint or
     /// EndPoint changes, A() must be called to refresh them.
     /// </summary>
-    internal class LB {
+    internal class OffsetEdge {
         private HatchPoint startPoint;
         private HatchPoint endPoint;
-        private NB loop;
-        private LB nextEdge;
-        private FB edgeDirection;
+        private OffsetLoop loop;
+        private OffsetEdge nextEdge;
+        private OffsetEdgeDirection edgeDirection;
         private double minX;
         private double maxX;
         private double minY;
         private double maxY;
-        public LB() { }
-        public LB(double x1, double y1, double x2, double y2, FB direction) {
+        public OffsetEdge() { }
+        public OffsetEdge(double x1, double y1, double x2, double y2, OffsetEdgeDirection direction) {
             RDD.A(this, direction);
             QDD.A(this, new HatchPoint(x1, y1));
             PDD.A(this, new HatchPoint(x2, y2));
@@ -55,15 +55,15 @@ namespace A {
             get { return this.endPoint; }
             set { this.endPoint = value; }
         }
-        public NB Loop {
+        public OffsetLoop Loop {
             get { return this.loop; }
             set { this.loop = value; }
         }
-        public LB NextEdge {
+        public OffsetEdge NextEdge {
             get { return this.nextEdge; }
             set { this.nextEdge = value; }
         }
-        public FB EdgeDirection {
+        public OffsetEdgeDirection EdgeDirection {
             get { return this.edgeDirection; }
             set { this.edgeDirection = value; }
         }
@@ -86,11 +86,11 @@ namespace A {
         // The names CurveStrategy reads this edge by (there as SweepEdge).
         public HatchPoint Start => this.StartPoint;
         public HatchPoint End => this.EndPoint;
-        public FB Direction => this.EdgeDirection;
-        public LB Next { get => this.NextEdge; set => this.NextEdge = value; }
-        public NB Chain { get => this.Loop; set => this.Loop = value; }
+        public OffsetEdgeDirection Direction => this.EdgeDirection;
+        public OffsetEdge Next { get => this.NextEdge; set => this.NextEdge = value; }
+        public OffsetLoop Chain { get => this.Loop; set => this.Loop = value; }
         public void UpdateBounds() => this.A();
-        public static int Compare(LB first, LB second) => A(first, second);
+        public static int Compare(OffsetEdge first, OffsetEdge second) => A(first, second);
         /// <summary>
         /// Recomputes the cached bounds from the current endpoints. As in the constructor, the X
         /// order follows EdgeDirection, while the Y bounds come from an actual comparison.
@@ -116,7 +116,7 @@ namespace A {
         /// <summary>
         /// Compares two edges and returns an indication as to which is
         /// less than, equal to, or greater than the other. This comparison is suitable
-        /// for passing to the List(Of LB).Sort() method. Edges are ordered by their
+        /// for passing to the List(Of OffsetEdge).Sort() method. Edges are ordered by their
         /// smallest X value, then by their largest X value, then by their smallest
         /// and largest Y values.
         /// </summary>
@@ -128,7 +128,7 @@ namespace A {
         /// Zero: A is equal to B
         /// Greater than zero: A is greater than B
         /// </returns>
-        public static int A(LB first, LB second) {
+        public static int A(OffsetEdge first, OffsetEdge second) {
             double firstStartX = UBD.A(TDD.B(first));
             double firstEndX = UBD.A(SDD.B(first));
             double secondStartX = UBD.A(TDD.B(second));
@@ -157,11 +157,11 @@ namespace A {
             }
             return result;
         }
-        public static int B(LB first, LB second) {
+        public static int B(OffsetEdge first, OffsetEdge second) {
             double value = UDD.A(first);
             return ON.A(ref value, UDD.A(second));
         }
-        public static int C(LB first, LB second) {
+        public static int C(OffsetEdge first, OffsetEdge second) {
             double value = VDD.A(first);
             return ON.A(ref value, VDD.A(second));
         }
@@ -169,8 +169,8 @@ namespace A {
         /// 複製Edge
         /// </summary>
         /// <returns>複製的Edge</returns>
-        internal LB gpb() {
-            LB copy = new LB();
+        internal OffsetEdge CloneEdge() {
+            OffsetEdge copy = new OffsetEdge();
             QDD.B(copy, TDD.A(this).Clone());
             PDD.B(copy, SDD.A(this).Clone());
             RDD.B(copy, VBD.B(this));
@@ -183,8 +183,8 @@ namespace A {
             return DH.A(ref value);
         }
     }
-    internal class MB {
-        public MB() { }
+    internal class CurveOffsetter {
+        public CurveOffsetter() { }
         /// <summary>
         /// Splits a curve into pieces and appends them to result. A curve the flag check marks is
         /// copied whole instead of being split, and the loop then starts at a different index.
@@ -282,41 +282,41 @@ namespace A {
         /// offset, and the original flag is restored at the end. The curve's own flag is therefore
         /// only changed for the duration of this call.
         /// </summary>
-        public static void B(double distance, JB curve, System.Collections.Generic.List<JB> result, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle, bool keepOrientation) {
+        public static void OffsetCurveByPieces(double distance, JB curve, System.Collections.Generic.List<JB> result, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle, bool keepOrientation) {
             System.Collections.Generic.List<JB> parts = SCD.A();
             JB part;
             bool wasClosed = HCD.A(curve);
             KCD.A(curve, ID.A(23440) != 0);
-            MB.SplitCurve(curve, parts, keepOrientation, distance);
+            CurveOffsetter.SplitCurve(curve, parts, keepOrientation, distance);
             for (int count = UCD.A(parts), index = ID.A(23444); index < count; index += ID.A(23452)) {
                 part = XCD.A(parts, index);
-                MB.OffsetCurve(distance, result, part, ID.A(23448) != 0, cornerStyle);
+                CurveOffsetter.OffsetCurve(distance, result, part, ID.A(23448) != 0, cornerStyle);
             }
             // This must run after every piece has been offset, because SplitCurve and OffsetCurve
             // read the forced flag.
             KCD.A(curve, wasClosed);
         }
     }
-    internal class NB {
-        private System.Collections.Generic.List<LB> offsetEdges;
-        private KB loopState;
-        public NB() {
-            CED.A(this, new List<LB>());
-            BED.A(this, (KB)ID.A(23520));
+    internal class OffsetLoop {
+        private System.Collections.Generic.List<OffsetEdge> offsetEdges;
+        private OffsetLoopState loopState;
+        public OffsetLoop() {
+            CED.A(this, new List<OffsetEdge>());
+            BED.A(this, (OffsetLoopState)ID.A(23520));
         }
         /// <summary>
         /// 偏移后的兩條曲線的集合
         /// </summary>
-        public List<LB> OffsetEdges {
+        public List<OffsetEdge> OffsetEdges {
             get { return this.offsetEdges; }
             set { this.offsetEdges = value; }
         }
-        public KB LoopState {
+        public OffsetLoopState LoopState {
             get { return this.loopState; }
             set { this.loopState = value; }
         }
         /// <summary>
-        /// Reports whether any two edges of this loop cross. The edges are copied with gpb and
+        /// Reports whether any two edges of this loop cross. The edges are copied with CloneEdge and
         /// sorted by smallest X, so the loop's own edge list is never reordered. The outer loop
         /// stops at the first crossing found.
         /// </summary>
@@ -324,8 +324,8 @@ namespace A {
             bool scanInner = ID.A(23456) != 0;
             bool scanOuter = ID.A(23460) != 0;
             bool intersects = ID.A(23464) != 0;
-            LB edge, other;
-            List<LB> edges = IED.A();
+            OffsetEdge edge, other;
+            List<OffsetEdge> edges = IED.A();
             double minX;
             double maxX;
             double otherMinX;
@@ -337,9 +337,9 @@ namespace A {
             int index = ID.A(23468);
             for (; index < count; index += ID.A(23472)) {
                 edge = DED.A(HED.A(this), index);
-                GED.A(edges, edge.gpb());
+                GED.A(edges, edge.CloneEdge());
             }
-            FED.A(edges, new Comparison<LB>(LB.A));
+            FED.A(edges, new Comparison<OffsetEdge>(OffsetEdge.A));
             int sortedCount = EED.A(edges);
             index = ID.A(23476);
             for (; index < sortedCount & scanOuter; index += ID.A(23516)) {
@@ -378,25 +378,25 @@ namespace A {
             return intersects;
         }
     }
-    internal class OB {
-        public OB() { }
+    internal class OffsetLoopBuilder {
+        public OffsetLoopBuilder() { }
         /// <summary>
         /// Emits a closed curve for each loop still in the default state, built from the start
         /// point of each edge in order. Loops whose absolute area is at or below tolerance squared
         /// are dropped. For example, a tolerance of 0.1 drops loops of area 0.01 or less.
         /// </summary>
-        private static void AddLoopCurves(List<NB> loops, List<JB> result, double tolerance) {
+        private static void AddLoopCurves(List<OffsetLoop> loops, List<JB> result, double tolerance) {
             int loopCount = LED.A(loops), loopIndex = ID.A(23596);
-            NB loop;
+            OffsetLoop loop;
             JB curve;
             List<HatchPoint> points;
             double minArea = tolerance * tolerance;
             {
-                List<LB> edges;
+                List<OffsetEdge> edges;
                 int edgeCount;
                 for (; loopIndex < loopCount; loopIndex += ID.A(23616)) {
                     loop = KED.A(loops, loopIndex);
-                    if (JED.A(loop) == default(KB)) {
+                    if (JED.A(loop) == default(OffsetLoopState)) {
                         curve = new JB();
                         KCD.A(curve, ID.A(23600) != 0);
                         points = JCD.A(curve);
@@ -423,20 +423,20 @@ namespace A {
         /// whose lower bound reaches the edge's upper window bound, because every later segment
         /// starts further out.
         /// </summary>
-        private static void MarkEdgesNearCurves(List<LB> edges, List<JB> curves, double tolerance) {
+        private static void MarkEdgesNearCurves(List<OffsetEdge> edges, List<JB> curves, double tolerance) {
             // The tolerance is made positive and scaled before use, so the squared value below
             // matches the scaled distance.
             tolerance = SP.A(tolerance) * ID.god(23620);
             double toleranceSquared = tolerance * tolerance;
-            List<RB> segmentsByLow1 = YED.A();
-            OB.CollectSegments(curves, segmentsByLow1);
-            List<RB> segmentsByLow2 = XED.A(segmentsByLow1);
+            List<BoundarySegment> segmentsByLow1 = YED.A();
+            OffsetLoopBuilder.CollectSegments(curves, segmentsByLow1);
+            List<BoundarySegment> segmentsByLow2 = XED.A(segmentsByLow1);
             int edgeCount = EED.A(edges), segmentCount = WED.A(segmentsByLow1);
             if (edgeCount != 0 && segmentCount != 0) {
-                VED.A(segmentsByLow1, new Comparison<RB>(RB.A));
-                VED.A(segmentsByLow2, new Comparison<RB>(RB.B));
-                LB edge;
-                RB segment;
+                VED.A(segmentsByLow1, new Comparison<BoundarySegment>(BoundarySegment.A));
+                VED.A(segmentsByLow2, new Comparison<BoundarySegment>(BoundarySegment.B));
+                OffsetEdge edge;
+                BoundarySegment segment;
                 int segmentIndex;
                 double low1, high1, high2, low2;
                 double firstLow1 = PED.A(SED.A(segmentsByLow1, ID.A(23628)));
@@ -444,7 +444,7 @@ namespace A {
                 for (int edgeIndex = ID.A(23636); edgeIndex < edgeCount; edgeIndex += ID.A(23664)) {
                     edge = DED.A(edges, edgeIndex);
                     // Edges of a loop that is already marked are not tested again.
-                    if (JED.A(ZDD.B(edge)) == default(KB)) {
+                    if (JED.A(ZDD.B(edge)) == default(OffsetLoopState)) {
                         low2 = VDD.A(edge) - tolerance;
                         high2 = UED.A(edge) + tolerance;
                         low1 = UDD.A(edge) - tolerance;
@@ -459,8 +459,8 @@ namespace A {
                                     }
                                     if (QED.A(segment) < high2) {
                                         if (RED.A(segment) > low2) {
-                                            if (OB.SegmentsAreClose(UBD.A(TDD.B(edge)), TBD.A(TDD.B(edge)), UBD.A(SDD.B(edge)), TBD.A(SDD.B(edge)), UBD.A(NED.A(segment)), TBD.A(NED.A(segment)), UBD.A(MED.A(segment)), TBD.A(MED.A(segment)), tolerance, toleranceSquared)) {
-                                                BED.B(ZDD.B(edge), (KB)ID.A(23644));
+                                            if (OffsetLoopBuilder.SegmentsAreClose(UBD.A(TDD.B(edge)), TBD.A(TDD.B(edge)), UBD.A(SDD.B(edge)), TBD.A(SDD.B(edge)), UBD.A(NED.A(segment)), TBD.A(NED.A(segment)), UBD.A(MED.A(segment)), TBD.A(MED.A(segment)), tolerance, toleranceSquared)) {
+                                                BED.B(ZDD.B(edge), (OffsetLoopState)ID.A(23644));
                                                 break;
                                             }
                                         }
@@ -478,8 +478,8 @@ namespace A {
                                     }
                                     if (PED.A(segment) < high1) {
                                         if (OED.A(segment) > low1) {
-                                            if (OB.SegmentsAreClose(UBD.A(TDD.B(edge)), TBD.A(TDD.B(edge)), UBD.A(SDD.B(edge)), TBD.A(SDD.B(edge)), UBD.A(NED.A(segment)), TBD.A(NED.A(segment)), UBD.A(MED.A(segment)), TBD.A(MED.A(segment)), tolerance, toleranceSquared)) {
-                                                BED.B(ZDD.B(edge), (KB)ID.A(23656));
+                                            if (OffsetLoopBuilder.SegmentsAreClose(UBD.A(TDD.B(edge)), TBD.A(TDD.B(edge)), UBD.A(SDD.B(edge)), TBD.A(SDD.B(edge)), UBD.A(NED.A(segment)), TBD.A(NED.A(segment)), UBD.A(MED.A(segment)), TBD.A(MED.A(segment)), tolerance, toleranceSquared)) {
+                                                BED.B(ZDD.B(edge), (OffsetLoopState)ID.A(23656));
                                                 break;
                                             }
                                         }
@@ -496,7 +496,7 @@ namespace A {
         /// first point for closed curves. Curves at or below the point-count threshold contribute
         /// nothing.
         /// </summary>
-        private static void CollectSegments(List<JB> curves, List<RB> segments) {
+        private static void CollectSegments(List<JB> curves, List<BoundarySegment> segments) {
             JB curve;
             List<HatchPoint> points;
             HatchPoint previous, current = null;
@@ -508,11 +508,11 @@ namespace A {
                     previous = GCD.A(points, ID.A(23676));
                     for (int pointIndex = ID.A(23680); pointIndex < pointCount; pointIndex += ID.A(23684)) {
                         current = GCD.A(points, pointIndex);
-                        ZED.A(segments, new RB(previous, current));
+                        ZED.A(segments, new BoundarySegment(previous, current));
                         previous = current;
                     }
                     if (HCD.A(curve)) {
-                        ZED.A(segments, new RB(current, GCD.A(points, ID.A(23688))));
+                        ZED.A(segments, new BoundarySegment(current, GCD.A(points, ID.A(23688))));
                     }
                 }
             }
@@ -523,12 +523,12 @@ namespace A {
         /// cross. The end points are covered only through the crossing test.
         /// </summary>
         private static bool SegmentsAreClose(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, double tolerance, double toleranceSquared) {
-            bool close = OB.IsPointNearSegment(x1, y1, x2, y2, x3, y3, tolerance, toleranceSquared);
+            bool close = OffsetLoopBuilder.IsPointNearSegment(x1, y1, x2, y2, x3, y3, tolerance, toleranceSquared);
             if (!close) {
-                close = OB.IsPointNearSegment(x3, y3, x4, y4, x1, y1, tolerance, toleranceSquared);
+                close = OffsetLoopBuilder.IsPointNearSegment(x3, y3, x4, y4, x1, y1, tolerance, toleranceSquared);
             }
             if (!close) {
-                close = OB.SegmentsCross(x1, y1, x2, y2, x3, y3, x4, y4);
+                close = OffsetLoopBuilder.SegmentsCross(x1, y1, x2, y2, x3, y3, x4, y4);
             }
             return close;
         }
@@ -591,17 +591,17 @@ namespace A {
         /// chain that ends in null is still added as a loop, holding the edges reached before the
         /// null.
         /// </summary>
-        private static void BuildLoops(List<LB> edges, List<NB> loops) {
+        private static void BuildLoops(List<OffsetEdge> edges, List<OffsetLoop> loops) {
             {
-                LB first, current;
-                List<LB> loopEdges;
+                OffsetEdge first, current;
+                List<OffsetEdge> loopEdges;
                 int edgeCount = EED.A(edges);
-                NB loop;
+                OffsetLoop loop;
                 int index = ID.A(23736);
                 for (; index < edgeCount; index += ID.A(23740)) {
                     first = DED.A(edges, index);
                     if (ZDD.B(first) == null) {
-                        loop = new NB();
+                        loop = new OffsetLoop();
                         loopEdges = HED.B(loop);
                         current = first;
                         do {
@@ -623,22 +623,22 @@ namespace A {
         /// edge's Loop. Marking must run before AddLoopCurves, which emits only loops whose state
         /// is still the default.
         /// </summary>
-        public static List<JB> A(List<JB> result, List<JB> curves, List<JB> boundaries, double tolerance) {
-            List<LB> edges = IED.A();
-            List<NB> loops = BFD.A();
+        public static List<JB> BuildLoopCurves(List<JB> result, List<JB> curves, List<JB> boundaries, double tolerance) {
+            List<OffsetEdge> edges = IED.A();
+            List<OffsetLoop> loops = BFD.A();
             bool found = SB.A(curves, edges);
-            OB.BuildLoops(edges, loops);
-            OB.MarkEdgesNearCurves(edges, boundaries, tolerance);
-            OB.AddLoopCurves(loops, result, tolerance);
+            OffsetLoopBuilder.BuildLoops(edges, loops);
+            OffsetLoopBuilder.MarkEdgesNearCurves(edges, boundaries, tolerance);
+            OffsetLoopBuilder.AddLoopCurves(loops, result, tolerance);
             return result;
         }
     }
-    internal class PB {
+    internal class PolyCurveEdge {
         private int startIndex;
         private HatchPoint startPoint;
         private HatchPoint endPoint;
         private double minX;
-        public PB(HatchPoint start, HatchPoint end, int index) {
+        public PolyCurveEdge(HatchPoint start, HatchPoint end, int index) {
             GFD.A(this, start);
             FFD.A(this, end);
             EFD.A(this, index);
@@ -662,24 +662,24 @@ namespace A {
             get { return this.endPoint; }
             set { this.endPoint = value; }
         }
-        public static int A(PB first, PB second) {
+        public static int A(PolyCurveEdge first, PolyCurveEdge second) {
             return ON.A(ref first.minX, second.minX);
         }
     }
-    internal class QB {
+    internal class EdgeIntersection {
         private int index;
-        private PB polyEdge;
+        private PolyCurveEdge polyEdge;
         private double x;
         private double y;
         private bool isExists;
-        public QB(double x, double y, int index, PB edge) {
+        public EdgeIntersection(double x, double y, int index, PolyCurveEdge edge) {
             LFD.A(this, x);
             KFD.A(this, y);
             JFD.A(this, index);
             IFD.A(this, edge);
             HFD.A(this, ID.A(23752) != 0);
         }
-        public QB(int index, PB edge) {
+        public EdgeIntersection(int index, PolyCurveEdge edge) {
             LFD.A(this, ID.god(23756));
             KFD.A(this, ID.god(23764));
             JFD.A(this, index);
@@ -693,7 +693,7 @@ namespace A {
             get { return this.index; }
             set { this.index = value; }
         }
-        public PB PolyEdge {
+        public PolyCurveEdge PolyEdge {
             get { return this.polyEdge; }
             set { this.polyEdge = value; }
         }
@@ -715,13 +715,13 @@ namespace A {
         /// descending when the edge's start lies above or to the right of its end, so points always
         /// run from start to end.
         /// </summary>
-        public static int A(QB first, QB second) {
+        public static int A(EdgeIntersection first, EdgeIntersection second) {
             double tolerance = ID.god(23744);
             int result;
             int firstIndex = PFD.A(first);
             result = NN.A(ref firstIndex, PFD.A(second));
             if (result == 0) {
-                PB edge = OFD.A(first);
+                PolyCurveEdge edge = OFD.A(first);
                 double value;
                 if (JV.A(UBD.A(DFD.B(edge)), UBD.A(CFD.B(edge)), tolerance)) {
                     if (TBD.A(DFD.B(edge)) > TBD.A(CFD.B(edge))) {
@@ -745,7 +745,7 @@ namespace A {
             return result;
         }
     }
-    internal class RB {
+    internal class BoundarySegment {
         private HatchPoint startPoint;
         private HatchPoint endPoint;
         private double xMin;
@@ -756,7 +756,7 @@ namespace A {
         /// The bounds are taken from the endpoints at construction, and the sort comparers A and B
         /// read only those cached minimums.
         /// </summary>
-        public RB(HatchPoint start, HatchPoint end) {
+        public BoundarySegment(HatchPoint start, HatchPoint end) {
             VFD.A(this, start);
             UFD.A(this, end);
             if (UBD.A(start) > UBD.A(end)) {
@@ -800,11 +800,11 @@ namespace A {
             get { return this.yMax; }
             set { this.yMax = value; }
         }
-        public static int A(RB first, RB second) {
+        public static int A(BoundarySegment first, BoundarySegment second) {
             double value = PED.A(first);
             return ON.A(ref value, PED.A(second));
         }
-        public static int B(RB first, RB second) {
+        public static int B(BoundarySegment first, BoundarySegment second) {
             double value = QED.A(first);
             return ON.A(ref value, QED.A(second));
         }

@@ -6,9 +6,9 @@ namespace A
     /// Root finder for the polynomials of degree four and up that MathUtil.SolvePolynomial hands
     /// on; the quadratic and cubic cases are solved there in closed form.
     /// </summary>
-    internal sealed class B
+    internal sealed class PolynomialRootFinder
     {
-        private B()
+        private PolynomialRootFinder()
         {
         }
 
@@ -17,7 +17,7 @@ namespace A
         /// Durand-Kerner iteration. A root whose imaginary part is negligible against its size is
         /// returned as real, with an imaginary part of exactly zero.
         /// </summary>
-        public static void A(double[] coefficients, int degree, out double[] realParts, out double[] imaginaryParts)
+        public static void FindRoots(double[] coefficients, int degree, out double[] realParts, out double[] imaginaryParts)
         {
             realParts = new double[degree];
             imaginaryParts = new double[degree];
