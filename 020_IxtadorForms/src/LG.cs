@@ -48,8 +48,8 @@ namespace A {
 
                 switch (XR.A(target)) {
                     case IxtadorShapeType.Line:
-                        if (CG.A((IxtadorLine)target, pLineI, pLineL, out rangeStartI, out rangeEndI) == false) break;
-                        modified = CG.A((IxtadorLine)target, polyline, rangeStartI, rangeEndI, selStart, selEnd, copiedShapes);
+                        if (LineBridge.A((IxtadorLine)target, pLineI, pLineL, out rangeStartI, out rangeEndI) == false) break;
+                        modified = LineBridge.A((IxtadorLine)target, polyline, rangeStartI, rangeEndI, selStart, selEnd, copiedShapes);
                         break;
 
                     case IxtadorShapeType.Polyline:

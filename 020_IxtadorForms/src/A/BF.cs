@@ -49,9 +49,9 @@ namespace A
                     IxtadorLine line = (IxtadorLine) otherShape;
                     float lineStart;
                     float lineEnd;
-                    if (CG.A(line, leftParallel, rightParallel, out lineStart, out lineEnd))
+                    if (LineBridge.A(line, leftParallel, rightParallel, out lineStart, out lineEnd))
                     {
-                        cut = CG.B(line, bezierPath, lineStart, lineEnd, leftCrossing, rightCrossing, result);
+                        cut = LineBridge.B(line, bezierPath, lineStart, lineEnd, leftCrossing, rightCrossing, result);
                     }
                 }
                 else if (XR.A(otherShape) == IxtadorShapeType.Polyline)

@@ -32,8 +32,8 @@ namespace A {
                 switch (XR.A(shape)) {
                     case IxtadorShapeType.Line: {
                         var line = (IxtadorLine)shape;
-                        if (CG.A(line, lineEquation, lineEquation2, out var t, out var t2)) {
-                            flag = CG.A(line, arc, t, t2, start, end, results);
+                        if (LineBridge.A(line, lineEquation, lineEquation2, out var t, out var t2)) {
+                            flag = LineBridge.A(line, arc, t, t2, start, end, results);
                         }
 
                         break;

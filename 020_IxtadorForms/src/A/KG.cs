@@ -53,9 +53,9 @@ namespace A
                 {
                     case IxtadorShapeType.Line:
                         IxtadorLine line = (IxtadorLine)(st);
-                        if (CG.A(line, startLe, endLe, out float lineStart, out float lineEnd))
+                        if (LineBridge.A(line, startLe, endLe, out float lineStart, out float lineEnd))
                         {
-                            result = CG.B(line, inPath, lineStart, lineEnd, start, end, creationList);
+                            result = LineBridge.B(line, inPath, lineStart, lineEnd, start, end, creationList);
                         }
                         break;
 

@@ -1096,7 +1096,7 @@ namespace Ixtador.Forms.Cad.Operation
                 switch (A.ShapeType)
                 {
                     case IxtadorShapeType.Line:
-                        returnFlag = global::A.CG.B((IxtadorLine)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.LineBridge.B((IxtadorLine)A, B, CO, DT, E, shapes);
                         break;
                     case IxtadorShapeType.Polyline:
                         returnFlag = global::A.LG.B((IxtadorPolyline)A, B, CO, DT, E, shapes);

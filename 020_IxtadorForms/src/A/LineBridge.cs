@@ -10,9 +10,9 @@ namespace A
     /// The line's part of the bridge. A line is bridged as the one-segment polyline between its
     /// end points, so its crossing values are the 0 to 1 values of segment 0 of that polyline.
     /// </summary>
-    internal sealed class CG
+    internal sealed class LineBridge
     {
-        private CG()
+        private LineBridge()
         {
         }
 
