@@ -59,9 +59,9 @@ namespace A
                     IxtadorPolyline polyline = (IxtadorPolyline) otherShape;
                     PolylineParameter polylineStart;
                     PolylineParameter polylineEnd;
-                    if (LG.A(polyline, endPoint, leftParallel, rightParallel, out polylineStart, out polylineEnd))
+                    if (PolylineBridge.A(polyline, endPoint, leftParallel, rightParallel, out polylineStart, out polylineEnd))
                     {
-                        cut = LG.B(polyline, bezierPath, polylineStart, polylineEnd, leftCrossing, rightCrossing, result);
+                        cut = PolylineBridge.B(polyline, bezierPath, polylineStart, polylineEnd, leftCrossing, rightCrossing, result);
                     }
                 }
                 else if (XR.A(otherShape) == IxtadorShapeType.EllipticalArc)

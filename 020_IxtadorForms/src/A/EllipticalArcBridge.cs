@@ -40,8 +40,8 @@ namespace A {
                     }
                     case IxtadorShapeType.Polyline: {
                         var polyline = (IxtadorPolyline)shape;
-                        if (LG.A(polyline, secondPoint, lineEquation, lineEquation2, out var start2, out var end2)) {
-                            flag = LG.A(polyline, arc, start2, end2, start, end, results);
+                        if (PolylineBridge.A(polyline, secondPoint, lineEquation, lineEquation2, out var start2, out var end2)) {
+                            flag = PolylineBridge.A(polyline, arc, start2, end2, start, end, results);
                         }
 
                         break;

@@ -61,9 +61,9 @@ namespace A
 
                     case IxtadorShapeType.Polyline:
                         IxtadorPolyline polyline = (IxtadorPolyline)(st);
-                        if (LG.A(polyline, endPoint, startLe, endLe, out PolylineParameter polylineStart, out PolylineParameter polylineEnd))
+                        if (PolylineBridge.A(polyline, endPoint, startLe, endLe, out PolylineParameter polylineStart, out PolylineParameter polylineEnd))
                         {
-                            result = LG.A(polyline, inPath, polylineStart, polylineEnd, start, end, creationList);
+                            result = PolylineBridge.A(polyline, inPath, polylineStart, polylineEnd, start, end, creationList);
                         }
                         break;
 

@@ -23,7 +23,7 @@ namespace A
         public static bool B(IxtadorLine line, IxtadorShape other, IxtadorPoint fromPoint, IxtadorPoint toPoint, float offset, List<IxtadorShape> copiedShapes)
         {
             IxtadorPolyline polyline = ToPolyline(line);
-            return LG.B(polyline, object.ReferenceEquals(other, line) ? polyline : other, fromPoint, toPoint, offset, copiedShapes);
+            return PolylineBridge.B(polyline, object.ReferenceEquals(other, line) ? polyline : other, fromPoint, toPoint, offset, copiedShapes);
         }
 
         /// <summary>
@@ -43,22 +43,22 @@ namespace A
 
         public static bool A(IxtadorLine line, IxtadorEllipticalArc arc, float lineStart, float lineEnd, float arcStart, float arcEnd, List<IxtadorShape> copiedShapes)
         {
-            return LG.A(ToPolyline(line), arc, OnLine(lineStart), OnLine(lineEnd), arcStart, arcEnd, copiedShapes);
+            return PolylineBridge.A(ToPolyline(line), arc, OnLine(lineStart), OnLine(lineEnd), arcStart, arcEnd, copiedShapes);
         }
 
         public static bool A(IxtadorLine line, IxtadorPolyline polyline, float lineStart, float lineEnd, PolylineParameter polyStart, PolylineParameter polyEnd, List<IxtadorShape> copiedShapes)
         {
-            return LG.CopyWithPolyline(ToPolyline(line), polyline, OnLine(lineStart), OnLine(lineEnd), polyStart, polyEnd, copiedShapes);
+            return PolylineBridge.CopyWithPolyline(ToPolyline(line), polyline, OnLine(lineStart), OnLine(lineEnd), polyStart, polyEnd, copiedShapes);
         }
 
         public static bool B(IxtadorLine line, IxtadorBezierPath bezierPath, float lineStart, float lineEnd, BezierParameter bezierStart, BezierParameter bezierEnd, List<IxtadorShape> copiedShapes)
         {
-            return LG.B(ToPolyline(line), bezierPath, OnLine(lineStart), OnLine(lineEnd), bezierStart, bezierEnd, copiedShapes);
+            return PolylineBridge.B(ToPolyline(line), bezierPath, OnLine(lineStart), OnLine(lineEnd), bezierStart, bezierEnd, copiedShapes);
         }
 
         public static bool B(IxtadorLine line, IxtadorPath path, float lineStart, float lineEnd, PathParameter pathStart, PathParameter pathEnd, List<IxtadorShape> copiedShapes)
         {
-            return LG.A(ToPolyline(line), path, OnLine(lineStart), OnLine(lineEnd), pathStart, pathEnd, copiedShapes);
+            return PolylineBridge.A(ToPolyline(line), path, OnLine(lineStart), OnLine(lineEnd), pathStart, pathEnd, copiedShapes);
         }
 
         private static IxtadorPolyline ToPolyline(IxtadorLine line)

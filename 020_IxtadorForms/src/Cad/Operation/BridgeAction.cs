@@ -1099,7 +1099,7 @@ namespace Ixtador.Forms.Cad.Operation
                         returnFlag = global::A.LineBridge.B((IxtadorLine)A, B, CO, DT, E, shapes);
                         break;
                     case IxtadorShapeType.Polyline:
-                        returnFlag = global::A.LG.B((IxtadorPolyline)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.PolylineBridge.B((IxtadorPolyline)A, B, CO, DT, E, shapes);
                         break;
                     case IxtadorShapeType.EllipticalArc:
                         returnFlag = global::A.EllipticalArcBridge.CreateBridge((IxtadorEllipticalArc)A, B, CO, DT, E, shapes);

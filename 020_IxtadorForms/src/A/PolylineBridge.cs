@@ -12,14 +12,14 @@ namespace A {
     /// bounded by two lines parallel to the stroke from fromPoint to toPoint, joining them into new
     /// outlines added to copiedShapes.
     /// </summary>
-    sealed class LG {
+    sealed class PolylineBridge {
         private const float Pi = (float)Math.PI;
         private const float TwoPi = (float)(Math.PI * 2);
 
         /// <summary>
         /// Private constructor so the class is only used through its static members.
         /// </summary>
-        private LG() { }
+        private PolylineBridge() { }
 
         #region Copy Functions
 
@@ -41,7 +41,7 @@ namespace A {
             PolylineParameter selStart, selEnd;
             // The polyline is clipped around fromPoint while every target below is clipped around
             // toPoint, so each shape is cut where the stroke meets it.
-            if (LG.A(polyline, fromPoint, pLineI, pLineL, out selStart, out selEnd)) {
+            if (PolylineBridge.A(polyline, fromPoint, pLineI, pLineL, out selStart, out selEnd)) {
                 // Determine how the other shapes will be clipped
                 float rangeStartI, rangeEndI;
                 float rangeStartL, rangeEndL;
@@ -56,26 +56,26 @@ namespace A {
                         PolylineParameter polyStart, polyEnd;
                         // A polyline target reuses the same clipping routine as the selected
                         // polyline, located at toPoint.
-                        if (LG.A((IxtadorPolyline)target, toPoint, pLineI, pLineL, out polyStart, out polyEnd) == false) break;
+                        if (PolylineBridge.A((IxtadorPolyline)target, toPoint, pLineI, pLineL, out polyStart, out polyEnd) == false) break;
                         modified = CopyWithPolyline(polyline, (IxtadorPolyline)target, selStart, selEnd, polyStart, polyEnd, copiedShapes);
                         break;
 
                     case IxtadorShapeType.EllipticalArc:
                         if (EllipticalArcBridge.TryGetBridgeAngles((IxtadorEllipticalArc)target, toPoint, pLineI, pLineL, out rangeStartL, out rangeEndL) == false) break;
-                        modified = LG.A(polyline, (IxtadorEllipticalArc)target, selStart, selEnd, rangeStartL, rangeEndL, copiedShapes);
+                        modified = PolylineBridge.A(polyline, (IxtadorEllipticalArc)target, selStart, selEnd, rangeStartL, rangeEndL, copiedShapes);
                         break;
 
                     case IxtadorShapeType.BezierPath:
                         BezierParameter bezierStart, bezierEnd;
                         if (BF.A((IxtadorBezierPath)target, toPoint, pLineI, pLineL, out bezierStart, out bezierEnd) == false) break;
-                        modified = LG.B(polyline, (IxtadorBezierPath)target, selStart, selEnd, bezierStart, bezierEnd, copiedShapes);
+                        modified = PolylineBridge.B(polyline, (IxtadorBezierPath)target, selStart, selEnd, bezierStart, bezierEnd, copiedShapes);
                         break;
 
                     case IxtadorShapeType.Path:
                         var path = ((IxtadorPath)target);
                         PathParameter rangeStart, rangeEnd;
                         if (KG.A(path, toPoint, pLineI, pLineL, out rangeStart, out rangeEnd)) {
-                            modified = LG.A(polyline, path, selStart, selEnd, rangeStart, rangeEnd, copiedShapes);
+                            modified = PolylineBridge.A(polyline, path, selStart, selEnd, rangeStart, rangeEnd, copiedShapes);
                         }
                         break;
                 }
@@ -651,9 +651,9 @@ namespace A {
 
             // Clip against selected shape
             PolylineParameter iprStart, iprEnd;
-            if (LG.A(polyline, fromPoint, pLineI, pLineL, out iprStart, out iprEnd)) {
+            if (PolylineBridge.A(polyline, fromPoint, pLineI, pLineL, out iprStart, out iprEnd)) {
                 PolylineParameter cpStart, cpEnd;
-                if (LG.A(polyline, toPoint, pLineI, pLineL, out cpStart, out cpEnd)) {
+                if (PolylineBridge.A(polyline, toPoint, pLineI, pLineL, out cpStart, out cpEnd)) {
                     var forwardPointsList = new List<PolylineParameter>();
                     var backwardPointsList = new List<PolylineParameter>();
                     if (FindSelfIntersections(polyline,
