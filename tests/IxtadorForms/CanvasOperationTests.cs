@@ -229,7 +229,7 @@ namespace Tests.IxtadorForms
                 curve.ControlPoints.Add(new IxtadorPoint(x, 0));
             var crossings = new List<BezierParameter> { new BezierParameter(0, 0.25), new BezierParameter(0, 0.75) };
             var pieces = new List<IxtadorShape>();
-            typeof(A.BF).GetMethod("AddCutStrip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+            typeof(A.BezierPathBridge).GetMethod("AddCutStrip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
                 .Invoke(null, new object[] { curve, crossings, pieces });
 
             Subpath strip = ((IxtadorPath)pieces.Single()).SubpathList.Single();
@@ -247,7 +247,7 @@ namespace Tests.IxtadorForms
                 for (int k = 1; k <= 3; k++)
                     curve.ControlPoints.Add(new IxtadorPoint(corners[i - 2] + (corners[i] - corners[i - 2]) * k / 3, corners[i - 1] + (corners[i + 1] - corners[i - 1]) * k / 3));
             object[] args = { curve, new BezierParameter(3, 0.5), new BezierParameter(0, 0.5), true, new IxtadorPoint() };
-            var segments = (List<BezierSubpath>)typeof(A.BF).GetMethod("BuildClosedBezierSegments", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+            var segments = (List<BezierSubpath>)typeof(A.BezierPathBridge).GetMethod("BuildClosedBezierSegments", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
                 .Invoke(null, args);
 
             // From (1.5,0) round through (3,0), (3,3) and (0,3) down to (0,1.5), with no step back.

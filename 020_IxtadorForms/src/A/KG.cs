@@ -77,9 +77,9 @@ namespace A
 
                     case IxtadorShapeType.BezierPath:
                         IxtadorBezierPath bezier = (IxtadorBezierPath)(st);
-                        if (BF.A(bezier, endPoint, startLe, endLe, out BezierParameter bezierStart, out BezierParameter bezierEnd))
+                        if (BezierPathBridge.A(bezier, endPoint, startLe, endLe, out BezierParameter bezierStart, out BezierParameter bezierEnd))
                         {
-                            result = BF.A(bezier, inPath, bezierStart, bezierEnd, start, end, creationList);
+                            result = BezierPathBridge.A(bezier, inPath, bezierStart, bezierEnd, start, end, creationList);
                         }
                         break;
 
@@ -614,7 +614,7 @@ namespace A
                             // The Bezier is split at end's parameter and the part after it is
                             // kept. That remaining part is then cut again where the route crosses
                             // it.
-                            DUD.A(rem, BF.A((float)startPara, ZJC.A(pcp, 0), ZJC.A(pcp, 1), ZJC.A(pcp, 2), ZJC.A(pcp, 3), false));
+                            DUD.A(rem, BezierPathBridge.A((float)startPara, ZJC.A(pcp, 0), ZJC.A(pcp, 1), ZJC.A(pcp, 2), ZJC.A(pcp, 3), false));
                             if (ZIC.A(rem) == 4)
                             {
                                 // bezier of the remaining part
@@ -669,7 +669,7 @@ namespace A
                                     List<IxtadorPoint> part = CPC.A();
                                     // The second split keeps the part before the crossing. The
                                     // resulting curve runs from end up to the route.
-                                    DUD.A(part, BF.A(endPara, DKC.A(rem, 0), DKC.A(rem, 1), DKC.A(rem, 2), DKC.A(rem, 3), true));
+                                    DUD.A(part, BezierPathBridge.A(endPara, DKC.A(rem, 0), DKC.A(rem, 1), DKC.A(rem, 2), DKC.A(rem, 3), true));
                                     BezierSubpath bse = IAE.A(DKC.A(part, 0), DKC.A(part, 1), DKC.A(part, 2), DKC.A(part, 3));
                                     TZD.A(newShape, bse);
                                     MM.A(shapeEnd, DKC.A(part, 0));
@@ -996,7 +996,7 @@ namespace A
                         if (YJC.A(pts) > 3)
                         {
                             List<IxtadorPoint> temp = CPC.A();
-                            DUD.A(temp, BF.A((float)a, ZJC.A(pts, 0), ZJC.A(pts, 1), ZJC.A(pts, 2), ZJC.A(pts, 3), toParameter));
+                            DUD.A(temp, BezierPathBridge.A((float)a, ZJC.A(pts, 0), ZJC.A(pts, 1), ZJC.A(pts, 2), ZJC.A(pts, 3), toParameter));
                             if (ZIC.A(temp) == 4)
                             {
                                 BezierSubpath bs = IAE.A(DKC.A(temp, 0), DKC.A(temp, 1), DKC.A(temp, 2), DKC.A(temp, 3));

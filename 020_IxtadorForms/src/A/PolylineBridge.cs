@@ -67,7 +67,7 @@ namespace A {
 
                     case IxtadorShapeType.BezierPath:
                         BezierParameter bezierStart, bezierEnd;
-                        if (BF.A((IxtadorBezierPath)target, toPoint, pLineI, pLineL, out bezierStart, out bezierEnd) == false) break;
+                        if (BezierPathBridge.A((IxtadorBezierPath)target, toPoint, pLineI, pLineL, out bezierStart, out bezierEnd) == false) break;
                         modified = PolylineBridge.B(polyline, (IxtadorBezierPath)target, selStart, selEnd, bezierStart, bezierEnd, copiedShapes);
                         break;
 
@@ -214,7 +214,7 @@ namespace A {
                 knots.Add(rawPoints[rawIndex + 2]);
                 knots.Add(rawPoints[rawIndex + 3]);
 
-                var pbps = BF.A(knots, (float)bezierStart.Proportion, false);
+                var pbps = BezierPathBridge.A(knots, (float)bezierStart.Proportion, false);
 
                 // A split result is only used when it yields a full cubic segment of four points.
                 if (pbps.Count == 4) {
@@ -238,7 +238,7 @@ namespace A {
                 knots.Add(rawPoints[rawIndex + 2]);
                 knots.Add(rawPoints[rawIndex + 3]);
 
-                pbps = BF.A(knots, (float)bezierEnd.Proportion, true);
+                pbps = BezierPathBridge.A(knots, (float)bezierEnd.Proportion, true);
 
                 if (pbps.Count == 4) {
                     var sub = IAE.A(pbps[0], pbps[1], pbps[2], pbps[3]);
@@ -270,7 +270,7 @@ namespace A {
                 knots.Add(rawPoints[rawIndex + 2]);
                 knots.Add(rawPoints[rawIndex + 3]);
 
-                var pbps = BF.A(knots, (float)bezierStart.Proportion, true);
+                var pbps = BezierPathBridge.A(knots, (float)bezierStart.Proportion, true);
 
                 if (pbps.Count == 4) {
                     IHF.A(pbps);
@@ -293,7 +293,7 @@ namespace A {
                 knots.Add(rawPoints[rawIndex + 2]);
                 knots.Add(rawPoints[rawIndex + 3]);
 
-                pbps = BF.A(knots, (float)bezierEnd.Proportion, false);
+                pbps = BezierPathBridge.A(knots, (float)bezierEnd.Proportion, false);
 
                 if (pbps.Count == 4) {
                     var sub = IAE.A(pbps[0], pbps[1], pbps[2], pbps[3]);
@@ -309,8 +309,8 @@ namespace A {
 
             } else {
 
-                // The crossings do not span the seam, so the curve pieces come from the BF.A and
-                // BF.B split helpers with opposite direction flags.
+                // The crossings do not span the seam, so the curve pieces come from the BezierPathBridge.A and
+                // BezierPathBridge.B split helpers with opposite direction flags.
                 IxtadorPath p2;
                 var ps = GetPointsToParameter(polyStart, forceBegin, polyline);
                 var q1 = PIF.A(bezierStart, bezier);
@@ -321,12 +321,12 @@ namespace A {
 
                 p2.Subpaths.Add(XZD.A(ps));
 
-                var firstSubpaths = BF.A(bezierStart, forceEnd, bezier);
+                var firstSubpaths = BezierPathBridge.A(bezierStart, forceEnd, bezier);
                 for (int i = 0; i < firstSubpaths.Count; i++) {
                     p2.Subpaths.Add(firstSubpaths[i]);
                 }
 
-                var secondSubpaths = BF.B(bezierEnd, !forceEnd, bezier);
+                var secondSubpaths = BezierPathBridge.B(bezierEnd, !forceEnd, bezier);
                 for (int i = 0; i < secondSubpaths.Count; i++) {
                     p2.Subpaths.Add(secondSubpaths[i]);
                 }
@@ -1021,7 +1021,7 @@ namespace A {
                 IxtadorPath newPath = (IxtadorPath)KS.A(IxtadorShapeType.Path);
 
                 IxtadorPoint firstPoint = null;
-                // The start point is taken from whichever Bézier end the BF.B piece begins at,
+                // The start point is taken from whichever Bézier end the BezierPathBridge.B piece begins at,
                 // decided by the Bézier crossing order.
                 if (forceEnding) {
                     firstPoint = BPC.A(bezier.Points[0]);
@@ -1031,7 +1031,7 @@ namespace A {
 
                 newPath.StartPoint = firstPoint;
 
-                var subpaths = BF.B(bezierStart, forceEnding, bezier);
+                var subpaths = BezierPathBridge.B(bezierStart, forceEnding, bezier);
                 for (int i = 0; i < subpaths.Count; i++) {
                     newPath.Subpaths.Add(subpaths[i]);
                 }
@@ -1089,7 +1089,7 @@ namespace A {
 
                     newPath.Subpaths.Add(KMF.A(part1));
                 }
-                var subpaths2 = BF.A(bezierEnd, !forceEnding, bezier);
+                var subpaths2 = BezierPathBridge.A(bezierEnd, !forceEnding, bezier);
                 for (int i = 0; i < subpaths2.Count; i++) {
                     newPath.Subpaths.Add(subpaths2[i]);
                 }
@@ -1118,7 +1118,7 @@ namespace A {
                 part1.Add(lastPointBezier);
                 newPath.Subpaths.Add(XZD.A(part1));
 
-                var subpaths = BF.A(bezierStart, forceEnding, bezier);
+                var subpaths = BezierPathBridge.A(bezierStart, forceEnding, bezier);
                 for (int i = 0; i < subpaths.Count; i++) {
                     newPath.Subpaths.Add(subpaths[i]);
                 }
@@ -1134,7 +1134,7 @@ namespace A {
                 }
                 myNewPath.StartPoint = BPC.A(firstPoint);
 
-                var subpaths2 = BF.B(bezierEnd, !forceEnding, bezier);
+                var subpaths2 = BezierPathBridge.B(bezierEnd, !forceEnding, bezier);
                 for (int i = 0; i < subpaths2.Count; i++) {
                     myNewPath.Subpaths.Add(subpaths2[i]);
                 }

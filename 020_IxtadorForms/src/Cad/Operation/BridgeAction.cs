@@ -1105,7 +1105,7 @@ namespace Ixtador.Forms.Cad.Operation
                         returnFlag = global::A.EllipticalArcBridge.CreateBridge((IxtadorEllipticalArc)A, B, CO, DT, E, shapes);
                         break;
                     case IxtadorShapeType.BezierPath:
-                        returnFlag = global::A.BF.B((IxtadorBezierPath)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.BezierPathBridge.B((IxtadorBezierPath)A, B, CO, DT, E, shapes);
                         break;
                     case IxtadorShapeType.Path:
                         returnFlag = global::A.KG.B((IxtadorPath)A, B, CO, DT, E, shapes);

@@ -5,9 +5,9 @@ using System.Collections.Generic;
 
 namespace A
 {
-    internal sealed class BF
+    internal sealed class BezierPathBridge
     {
-        private BF()
+        private BezierPathBridge()
         {
         }
 
@@ -21,11 +21,11 @@ namespace A
             bool cut = false;
             if (bezierPath == otherShape)
             {
-                cut = BF.CutSingleBezierPath(bezierPath, startPoint, endPoint, offset, result);
+                cut = BezierPathBridge.CutSingleBezierPath(bezierPath, startPoint, endPoint, offset, result);
             }
             else
             {
-                cut = BF.CutAcrossShapes(bezierPath, otherShape, startPoint, endPoint, offset, result);
+                cut = BezierPathBridge.CutAcrossShapes(bezierPath, otherShape, startPoint, endPoint, offset, result);
             }
             return cut;
         }
@@ -42,7 +42,7 @@ namespace A
             LineEquation rightParallel = LIF.A(startPoint, endPoint, -offset);
             BezierParameter leftCrossing;
             BezierParameter rightCrossing;
-            if (BF.A(bezierPath, startPoint, leftParallel, rightParallel, out leftCrossing, out rightCrossing))
+            if (BezierPathBridge.A(bezierPath, startPoint, leftParallel, rightParallel, out leftCrossing, out rightCrossing))
             {
                 if (XR.A(otherShape) == IxtadorShapeType.Line)
                 {
@@ -79,9 +79,9 @@ namespace A
                     IxtadorBezierPath otherBezierPath = (IxtadorBezierPath) otherShape;
                     BezierParameter otherStart;
                     BezierParameter otherEnd;
-                    if (BF.A(otherBezierPath, endPoint, leftParallel, rightParallel, out otherStart, out otherEnd))
+                    if (BezierPathBridge.A(otherBezierPath, endPoint, leftParallel, rightParallel, out otherStart, out otherEnd))
                     {
-                        cut = BF.CutAcrossBezierPaths(bezierPath, otherBezierPath, leftCrossing, rightCrossing, otherStart, otherEnd, result);
+                        cut = BezierPathBridge.CutAcrossBezierPaths(bezierPath, otherBezierPath, leftCrossing, rightCrossing, otherStart, otherEnd, result);
                     }
                 }
                 else if (XR.A(otherShape) == IxtadorShapeType.Path)
@@ -91,7 +91,7 @@ namespace A
                     PathParameter pathEnd;
                     if (KG.A(path, endPoint, leftParallel, rightParallel, out pathStart, out pathEnd))
                     {
-                        cut = BF.A(bezierPath, path, leftCrossing, rightCrossing, pathStart, pathEnd, result);
+                        cut = BezierPathBridge.A(bezierPath, path, leftCrossing, rightCrossing, pathStart, pathEnd, result);
                     }
                 }
             }
@@ -120,7 +120,7 @@ namespace A
             // is marked closed so the loop stays closed.
             if (DSD.A(first) && DSD.A(second))
             {
-                cut = BF.CutAcrossClosedBezierPath(first, second, firstStart, firstEnd, secondStart, secondEnd, result);
+                cut = BezierPathBridge.CutAcrossClosedBezierPath(first, second, firstStart, firstEnd, secondStart, secondEnd, result);
                 if (ON.A(result) == 1)
                 {
                     if (XR.A(MN.A(result, 0)) == IxtadorShapeType.Path)
@@ -131,11 +131,11 @@ namespace A
             }
             else if (DSD.A(first))
             {
-                cut = BF.CutAcrossClosedBezierPath(second, first, secondStart, secondEnd, firstStart, firstEnd, result);
+                cut = BezierPathBridge.CutAcrossClosedBezierPath(second, first, secondStart, secondEnd, firstStart, firstEnd, result);
             }
             else if (DSD.A(second))
             {
-                cut = BF.CutAcrossClosedBezierPath(first, second, firstStart, firstEnd, secondStart, secondEnd, result);
+                cut = BezierPathBridge.CutAcrossClosedBezierPath(first, second, firstStart, firstEnd, secondStart, secondEnd, result);
             }
             else
             {
@@ -151,7 +151,7 @@ namespace A
                     startPoint = BPC.A(ZJC.A(AKC.A(first), YJC.A(AKC.A(first)) - 1));
                 }
                 CAE.A(firstPiece, BPC.A(startPoint));
-                List<BezierSubpath> firstLeading = BF.B(firstStart, firstForward, first);
+                List<BezierSubpath> firstLeading = BezierPathBridge.B(firstStart, firstForward, first);
                 for (int i = 0; i < MIF.A(firstLeading); i++)
                 {
                     NIF.A(UKC.A(firstPiece), OIF.A(firstLeading, i));
@@ -162,7 +162,7 @@ namespace A
                 IxtadorPoint secondStartPoint = PIF.A(secondStart, second);
                 APC.A(startBridge, secondStartPoint);
                 NIF.A(UKC.A(firstPiece), XZD.A(startBridge));
-                List<BezierSubpath> secondLeading = BF.A(secondStart, secondForward, second);
+                List<BezierSubpath> secondLeading = BezierPathBridge.A(secondStart, secondForward, second);
                 for (int i = 0; i < MIF.A(secondLeading); i++)
                 {
                     NIF.A(UKC.A(firstPiece), OIF.A(secondLeading, i));
@@ -179,7 +179,7 @@ namespace A
                     startPoint = BPC.A(ZJC.A(AKC.A(second), YJC.A(AKC.A(second)) - 1));
                 }
                 CAE.A(secondPiece, BPC.A(startPoint));
-                List<BezierSubpath> secondTrailing = BF.B(secondEnd, !secondForward, second);
+                List<BezierSubpath> secondTrailing = BezierPathBridge.B(secondEnd, !secondForward, second);
                 for (int i = 0; i < MIF.A(secondTrailing); i++)
                 {
                     NIF.A(UKC.A(secondPiece), OIF.A(secondTrailing, i));
@@ -190,7 +190,7 @@ namespace A
                 IxtadorPoint firstEndPoint = PIF.A(firstEnd, first);
                 APC.A(endBridge, firstEndPoint);
                 NIF.A(UKC.A(secondPiece), XZD.A(endBridge));
-                List<BezierSubpath> firstTrailing = BF.A(firstEnd, !firstForward, first);
+                List<BezierSubpath> firstTrailing = BezierPathBridge.A(firstEnd, !firstForward, first);
                 for (int i = 0; i < MIF.A(firstTrailing); i++)
                 {
                     NIF.A(UKC.A(secondPiece), OIF.A(firstTrailing, i));
@@ -239,7 +239,7 @@ namespace A
             {
                 IxtadorPath piece = (IxtadorPath) KS.A(IxtadorShapeType.Path);
                 CAE.A(piece, BPC.A(startPoint));
-                List<BezierSubpath> leading = BF.B(firstStart, firstForward, first);
+                List<BezierSubpath> leading = BezierPathBridge.B(firstStart, firstForward, first);
                 for (int i = 0; i < MIF.A(leading); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(leading, i));
@@ -254,7 +254,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                List<IxtadorPoint> split = BF.A(segment, (float) LJC.A(ref secondStart), false);
+                List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref secondStart), false);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -273,7 +273,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                split = BF.A(segment, (float) LJC.A(ref secondEnd), true);
+                split = BezierPathBridge.A(segment, (float) LJC.A(ref secondEnd), true);
                 if (ZIC.A(split) == 4)
                 {
                     NIF.A(UKC.A(piece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
@@ -282,7 +282,7 @@ namespace A
                 APC.A(endBridge, PIF.A(secondEnd, second));
                 APC.A(endBridge, PIF.A(firstEnd, first));
                 NIF.A(UKC.A(piece), XZD.A(endBridge));
-                List<BezierSubpath> trailing = BF.A(firstEnd, !firstForward, first);
+                List<BezierSubpath> trailing = BezierPathBridge.A(firstEnd, !firstForward, first);
                 for (int i = 0; i < MIF.A(trailing); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(trailing, i));
@@ -293,7 +293,7 @@ namespace A
             {
                 IxtadorPath piece = (IxtadorPath) KS.A(IxtadorShapeType.Path);
                 CAE.A(piece, BPC.A(startPoint));
-                List<BezierSubpath> leading = BF.B(firstStart, firstForward, first);
+                List<BezierSubpath> leading = BezierPathBridge.B(firstStart, firstForward, first);
                 for (int i = 0; i < MIF.A(leading); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(leading, i));
@@ -308,7 +308,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                List<IxtadorPoint> split = BF.A(segment, (float) LJC.A(ref secondStart), true);
+                List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref secondStart), true);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -327,7 +327,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                split = BF.A(segment, (float) LJC.A(ref secondEnd), false);
+                split = BezierPathBridge.A(segment, (float) LJC.A(ref secondEnd), false);
                 if (ZIC.A(split) == 4)
                 {
                     NIF.A(UKC.A(piece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
@@ -336,7 +336,7 @@ namespace A
                 APC.A(endBridge, PIF.A(secondEnd, second));
                 APC.A(endBridge, PIF.A(firstEnd, first));
                 NIF.A(UKC.A(piece), XZD.A(endBridge));
-                List<BezierSubpath> trailing = BF.A(firstEnd, !firstForward, first);
+                List<BezierSubpath> trailing = BezierPathBridge.A(firstEnd, !firstForward, first);
                 for (int i = 0; i < MIF.A(trailing); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(trailing, i));
@@ -347,7 +347,7 @@ namespace A
             {
                 IxtadorPath piece = (IxtadorPath) KS.A(IxtadorShapeType.Path);
                 CAE.A(piece, BPC.A(startPoint));
-                List<BezierSubpath> leading = BF.B(firstStart, firstForward, first);
+                List<BezierSubpath> leading = BezierPathBridge.B(firstStart, firstForward, first);
                 for (int i = 0; i < MIF.A(leading); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(leading, i));
@@ -356,12 +356,12 @@ namespace A
                 APC.A(startBridge, PIF.A(firstStart, first));
                 APC.A(startBridge, PIF.A(secondStart, second));
                 NIF.A(UKC.A(piece), XZD.A(startBridge));
-                List<BezierSubpath> around = BF.A(secondStart, secondForward, second);
+                List<BezierSubpath> around = BezierPathBridge.A(secondStart, secondForward, second);
                 for (int i = 0; i < MIF.A(around); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(around, i));
                 }
-                List<BezierSubpath> back = BF.B(secondEnd, !secondForward, second);
+                List<BezierSubpath> back = BezierPathBridge.B(secondEnd, !secondForward, second);
                 for (int i = 0; i < MIF.A(back); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(back, i));
@@ -370,7 +370,7 @@ namespace A
                 APC.A(endBridge, PIF.A(secondEnd, second));
                 APC.A(endBridge, PIF.A(firstEnd, first));
                 NIF.A(UKC.A(piece), XZD.A(endBridge));
-                List<BezierSubpath> trailing = BF.A(firstEnd, !firstForward, first);
+                List<BezierSubpath> trailing = BezierPathBridge.A(firstEnd, !firstForward, first);
                 for (int i = 0; i < MIF.A(trailing); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(trailing, i));
@@ -394,7 +394,7 @@ namespace A
                 IxtadorPoint currentPoint = OM.A();
                 IxtadorPoint startPoint = OM.A();
                 List<Subpath> subpaths = GAE.A();
-                RIF.A(subpaths, BF.CollectClosedBezierSubpaths(bezierPath, bezierStart, bezierEnd, forward, ref currentPoint));
+                RIF.A(subpaths, BezierPathBridge.CollectClosedBezierSubpaths(bezierPath, bezierStart, bezierEnd, forward, ref currentPoint));
                 MM.A(startPoint, currentPoint);
                 List<IxtadorPoint> endBridge = CPC.A();
                 APC.A(endBridge, PIF.A(bezierEnd, bezierPath));
@@ -435,7 +435,7 @@ namespace A
                 {
                     startPoint = BPC.A(ZJC.A(AKC.A(bezierPath), 0));
                 }
-                RIF.A(subpaths, BF.B(bezierEnd, !forward, bezierPath));
+                RIF.A(subpaths, BezierPathBridge.B(bezierEnd, !forward, bezierPath));
                 List<IxtadorPoint> endBridge = CPC.A();
                 APC.A(endBridge, PIF.A(bezierEnd, bezierPath));
                 APC.A(endBridge, SIF.A(path, pathEnd));
@@ -448,7 +448,7 @@ namespace A
                 APC.A(startBridge, SIF.A(path, pathStart));
                 APC.A(startBridge, PIF.A(bezierStart, bezierPath));
                 TZD.A(subpaths, XZD.A(startBridge));
-                RIF.A(subpaths, BF.A(bezierStart, forward, bezierPath));
+                RIF.A(subpaths, BezierPathBridge.A(bezierStart, forward, bezierPath));
                 if (WZD.A(subpaths) > 0 && startPoint != null)
                 {
                     IxtadorPath piece = (IxtadorPath) LKC.A(path);
@@ -482,7 +482,7 @@ namespace A
             APC.A(startBridge, SIF.A(path, pathStart));
             APC.A(startBridge, PIF.A(bezierStart, bezierPath));
             TZD.A(subpaths, XZD.A(startBridge));
-            RIF.A(subpaths, BF.CollectClosedBezierSubpaths(bezierPath, bezierStart, bezierEnd, forward, ref currentPoint));
+            RIF.A(subpaths, BezierPathBridge.CollectClosedBezierSubpaths(bezierPath, bezierStart, bezierEnd, forward, ref currentPoint));
             List<IxtadorPoint> endBridge = CPC.A();
             APC.A(endBridge, PIF.A(bezierEnd, bezierPath));
             APC.A(endBridge, SIF.A(path, pathEnd));
@@ -512,7 +512,7 @@ namespace A
         {
             IxtadorPoint endPoint = OM.A();
             List<Subpath> subpaths = GAE.A();
-            RIF.A(subpaths, BF.BuildClosedBezierSegments(bezierPath, start, end, forward, ref startPoint));
+            RIF.A(subpaths, BezierPathBridge.BuildClosedBezierSegments(bezierPath, start, end, forward, ref startPoint));
             IList<Subpath> joined = UIF.A(subpaths, startPoint, ref endPoint);
             MM.A(startPoint, endPoint);
             return joined;
@@ -538,7 +538,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                List<IxtadorPoint> split = BF.A(segment, (float) LJC.A(ref end), true);
+                List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref end), true);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -557,7 +557,7 @@ namespace A
                 APC.A(segment, ZJC.A(samePoints, index + 1));
                 APC.A(segment, ZJC.A(samePoints, index + 2));
                 APC.A(segment, ZJC.A(samePoints, index + 3));
-                split = BF.A(segment, (float) LJC.A(ref start), false);
+                split = BezierPathBridge.A(segment, (float) LJC.A(ref start), false);
                 if (ZIC.A(split) == 4)
                 {
                     BezierSubpath subpath = IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3));
@@ -572,7 +572,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                List<IxtadorPoint> split = BF.A(segment, (float) LJC.A(ref end), false);
+                List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref end), false);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -591,7 +591,7 @@ namespace A
                 APC.A(segment, ZJC.A(samePoints, index + 1));
                 APC.A(segment, ZJC.A(samePoints, index + 2));
                 APC.A(segment, ZJC.A(samePoints, index + 3));
-                split = BF.A(segment, (float) LJC.A(ref start), true);
+                split = BezierPathBridge.A(segment, (float) LJC.A(ref start), true);
                 if (ZIC.A(split) == 4)
                 {
                     BezierSubpath subpath = IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3));
@@ -606,7 +606,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                List<IxtadorPoint> split = BF.A(segment, (float) LJC.A(ref end), false);
+                List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref end), false);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -633,7 +633,7 @@ namespace A
                 APC.A(segment, ZJC.A(samePoints, index + 1));
                 APC.A(segment, ZJC.A(samePoints, index + 2));
                 APC.A(segment, ZJC.A(samePoints, index + 3));
-                split = BF.A(segment, (float) LJC.A(ref start), true);
+                split = BezierPathBridge.A(segment, (float) LJC.A(ref start), true);
                 if (ZIC.A(split) == 4)
                 {
                     BezierSubpath subpath = IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3));
@@ -648,7 +648,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                List<IxtadorPoint> split = BF.A(segment, (float) LJC.A(ref end), true);
+                List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref end), true);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -674,7 +674,7 @@ namespace A
                 APC.A(segment, ZJC.A(samePoints, index + 1));
                 APC.A(segment, ZJC.A(samePoints, index + 2));
                 APC.A(segment, ZJC.A(samePoints, index + 3));
-                split = BF.A(segment, (float) LJC.A(ref start), false);
+                split = BezierPathBridge.A(segment, (float) LJC.A(ref start), false);
                 if (ZIC.A(split) == 4)
                 {
                     BezierSubpath subpath = IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3));
@@ -740,17 +740,17 @@ namespace A
             LineEquation rightParallel = LIF.A(startPoint, endPoint, -offset);
             BezierParameter startLeft;
             BezierParameter startRight;
-            if (BF.A(bezierPath, startPoint, leftParallel, rightParallel, out startLeft, out startRight))
+            if (BezierPathBridge.A(bezierPath, startPoint, leftParallel, rightParallel, out startLeft, out startRight))
             {
                 BezierParameter endLeft;
                 BezierParameter endRight;
-                if (BF.A(bezierPath, endPoint, leftParallel, rightParallel, out endLeft, out endRight))
+                if (BezierPathBridge.A(bezierPath, endPoint, leftParallel, rightParallel, out endLeft, out endRight))
                 {
                     List<BezierParameter> leftCrossings = MLC.A();
                     List<BezierParameter> rightCrossings = MLC.A();
-                    if (BF.FindCrossingParameters(bezierPath, startPoint, endPoint, leftParallel, rightParallel, leftCrossings, rightCrossings))
+                    if (BezierPathBridge.FindCrossingParameters(bezierPath, startPoint, endPoint, leftParallel, rightParallel, leftCrossings, rightCrossings))
                     {
-                        cut = BF.BuildCutPieces(bezierPath, leftCrossings, rightCrossings, result);
+                        cut = BezierPathBridge.BuildCutPieces(bezierPath, leftCrossings, rightCrossings, result);
                     }
                 }
             }
@@ -795,8 +795,8 @@ namespace A
                 }
                 if (found)
                 {
-                    BF.FindBoundingCrossings(bezierPath, leftParallel, lower, upper, leftCrossings);
-                    BF.FindBoundingCrossings(bezierPath, rightParallel, lower, upper, rightCrossings);
+                    BezierPathBridge.FindBoundingCrossings(bezierPath, leftParallel, lower, upper, leftCrossings);
+                    BezierPathBridge.FindBoundingCrossings(bezierPath, rightParallel, lower, upper, rightCrossings);
                     // FindBoundingCrossings adds either two crossings or none. Anything other than
                     // two on both sides, including an empty list, means the band does not cross
                     // the curve cleanly.
@@ -892,11 +892,11 @@ namespace A
                 BezierParameter firstLeft = KLC.A(leftCrossings, 0);
                 if (QIF.A(ref firstLeft, KLC.A(rightCrossings, 0)) < 0)
                 {
-                    BF.BuildOrderedCutPieces(bezierPath, leftCrossings, rightCrossings, result);
+                    BezierPathBridge.BuildOrderedCutPieces(bezierPath, leftCrossings, rightCrossings, result);
                 }
                 else
                 {
-                    BF.BuildOrderedCutPieces(bezierPath, rightCrossings, leftCrossings, result);
+                    BezierPathBridge.BuildOrderedCutPieces(bezierPath, rightCrossings, leftCrossings, result);
                 }
             }
             return built;
@@ -921,8 +921,8 @@ namespace A
             // own piece and nothing else is emitted.
             if (toSecondStart < 0)
             {
-                BF.AddCutStrip(bezierPath, first, result);
-                BF.AddCutStrip(bezierPath, second, result);
+                BezierPathBridge.AddCutStrip(bezierPath, first, result);
+                BezierPathBridge.AddCutStrip(bezierPath, second, result);
                 return;
             }
             if (toSecondEnd < 0)
@@ -946,7 +946,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    split = BF.A(segment, (float) LJC.A(ref parameter), false);
+                    split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), false);
                     if (ZIC.A(split) == 4)
                     {
                         IHF.A(split);
@@ -972,7 +972,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    split = BF.A(segment, (float) LJC.A(ref parameter), true);
+                    split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), true);
                     if (ZIC.A(split) == 4)
                     {
                         NIF.A(UKC.A(piece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
@@ -999,7 +999,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    split = BF.A(segment, (float) LJC.A(ref parameter), false);
+                    split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), false);
                     if (ZIC.A(split) == 4)
                     {
                         IHF.A(split);
@@ -1025,7 +1025,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    split = BF.A(segment, (float) LJC.A(ref parameter), true);
+                    split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), true);
                     if (ZIC.A(split) == 4)
                     {
                         NIF.A(UKC.A(startPiece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
@@ -1042,7 +1042,7 @@ namespace A
             {
                 // In the nested layout the inner strip is emitted first as its own piece. The rest
                 // of the curve is then rebuilt into a second piece around it.
-                BF.AddCutStrip(bezierPath, second, result);
+                BezierPathBridge.AddCutStrip(bezierPath, second, result);
                 IxtadorPath piece = (IxtadorPath) KS.A(IxtadorShapeType.Path);
                 IxtadorPoint startPoint = PIF.A(KLC.A(second, 0), bezierPath);
                 CAE.A(piece, BPC.A(startPoint));
@@ -1057,7 +1057,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                split = BF.A(segment, (float) LJC.A(ref parameter), true);
+                split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), true);
                 if (ZIC.A(split) == 4)
                 {
                     NIF.A(UKC.A(piece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
@@ -1069,7 +1069,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                split = BF.A(segment, (float) LJC.A(ref parameter), false);
+                split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), false);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -1109,7 +1109,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                split = BF.A(segment, (float) LJC.A(ref start), false);
+                split = BezierPathBridge.A(segment, (float) LJC.A(ref start), false);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -1120,7 +1120,7 @@ namespace A
                     APC.A(segment, DKC.A(split, 3));
                     double startT = LJC.A(ref start);
                     double localEnd = startT < 1.0 ? (LJC.A(ref end) - startT) / (1.0 - startT) : 0.0;
-                    split = BF.A(segment, (float) localEnd, true);
+                    split = BezierPathBridge.A(segment, (float) localEnd, true);
                     if (ZIC.A(split) == 4)
                     {
                         NIF.A(UKC.A(piece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
@@ -1135,7 +1135,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                split = BF.A(segment, (float) LJC.A(ref start), false);
+                split = BezierPathBridge.A(segment, (float) LJC.A(ref start), false);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -1153,7 +1153,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                split = BF.A(segment, (float) LJC.A(ref end), true);
+                split = BezierPathBridge.A(segment, (float) LJC.A(ref end), true);
                 if (ZIC.A(split) == 4)
                 {
                     NIF.A(UKC.A(piece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
@@ -1185,7 +1185,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    List<IxtadorPoint> split = BF.A(segment, (float) LJC.A(ref parameter), towardStart);
+                    List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), towardStart);
                     if (ZIC.A(split) == 4)
                     {
                         IHF.A(split);
@@ -1208,7 +1208,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    List<IxtadorPoint> split = BF.A(segment, (float) LJC.A(ref parameter), towardStart);
+                    List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), towardStart);
                     if (ZIC.A(split) == 4)
                     {
                         IHF.A(split);
@@ -1251,7 +1251,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    List<IxtadorPoint> split = BF.A(segment, (float) LJC.A(ref parameter), towardStart);
+                    List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), towardStart);
                     if (ZIC.A(split) == 4)
                     {
                         subpath = IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3));
@@ -1272,7 +1272,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    List<IxtadorPoint> split = BF.A(segment, (float) LJC.A(ref parameter), towardStart);
+                    List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), towardStart);
                     if (ZIC.A(split) == 4)
                     {
                         subpath = IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3));
@@ -1358,11 +1358,11 @@ namespace A
             // closed-path route.
             if (TKC.A(path))
             {
-                cut = BF.CutBezierAcrossClosedPath(bezierPath, path, bezierStart, bezierEnd, pathStart, pathEnd, forward, result);
+                cut = BezierPathBridge.CutBezierAcrossClosedPath(bezierPath, path, bezierStart, bezierEnd, pathStart, pathEnd, forward, result);
             }
             else if (DSD.A(bezierPath))
             {
-                cut = BF.CutClosedBezierAcrossPath(bezierPath, path, bezierStart, bezierEnd, pathStart, pathEnd, forward, result);
+                cut = BezierPathBridge.CutClosedBezierAcrossPath(bezierPath, path, bezierStart, bezierEnd, pathStart, pathEnd, forward, result);
             }
             else
             {
@@ -1381,7 +1381,7 @@ namespace A
                 {
                     startPoint = BPC.A(ZJC.A(AKC.A(bezierPath), 0));
                 }
-                RIF.A(endSubpaths, BF.B(bezierEnd, !forward, bezierPath));
+                RIF.A(endSubpaths, BezierPathBridge.B(bezierEnd, !forward, bezierPath));
                 List<IxtadorPoint> endBridge = CPC.A();
                 IxtadorPoint bezierEndPoint = PIF.A(bezierEnd, bezierPath);
                 APC.A(endBridge, bezierEndPoint);
@@ -1414,7 +1414,7 @@ namespace A
                 APC.A(startBridge, bezierStartPoint);
                 PolylineSubpath startBridgeSubpath = XZD.A(startBridge);
                 TZD.A(startSubpaths, startBridgeSubpath);
-                RIF.A(startSubpaths, BF.A(bezierStart, forward, bezierPath));
+                RIF.A(startSubpaths, BezierPathBridge.A(bezierStart, forward, bezierPath));
                 if (WZD.A(startSubpaths) > 0 && startPoint != null)
                 {
                     IxtadorPath startPiece = (IxtadorPath) LKC.A(path);
@@ -1442,7 +1442,7 @@ namespace A
             APC.A(controlPoints, p1);
             APC.A(controlPoints, p2);
             APC.A(controlPoints, p3);
-            List<IxtadorPoint> split = BF.SplitAt(controlPoints, t);
+            List<IxtadorPoint> split = BezierPathBridge.SplitAt(controlPoints, t);
             if (firstHalf)
             {
                 CJF.A(split, 4, 3);
