@@ -89,7 +89,7 @@ namespace A
                     IxtadorPath path = (IxtadorPath) otherShape;
                     PathParameter pathStart;
                     PathParameter pathEnd;
-                    if (KG.A(path, endPoint, leftParallel, rightParallel, out pathStart, out pathEnd))
+                    if (PathBridge.A(path, endPoint, leftParallel, rightParallel, out pathStart, out pathEnd))
                     {
                         cut = BezierPathBridge.A(bezierPath, path, leftCrossing, rightCrossing, pathStart, pathEnd, result);
                     }
@@ -400,12 +400,12 @@ namespace A
                 APC.A(endBridge, PIF.A(bezierEnd, bezierPath));
                 APC.A(endBridge, SIF.A(path, pathEnd));
                 TZD.A(subpaths, XZD.A(endBridge));
-                RIF.A(subpaths, KG.A(pathEnd, false, path, ref currentPoint));
+                RIF.A(subpaths, PathBridge.A(pathEnd, false, path, ref currentPoint));
                 // This adds the path's closing segment explicitly, so the walk from pathEnd around
                 // to pathStart passes the seam without a gap.
                 Subpath closing = TIF.A(RKC.A(path, SKC.A(UKC.A(path))));
                 TZD.A(subpaths, closing);
-                RIF.A(subpaths, KG.B(pathStart, true, path, ref currentPoint));
+                RIF.A(subpaths, PathBridge.B(pathStart, true, path, ref currentPoint));
                 // A piece is emitted only if some subpath was collected. Otherwise result stays
                 // unchanged, but cut is still true.
                 if (WZD.A(subpaths) > 0 && startPoint != null)
@@ -440,10 +440,10 @@ namespace A
                 APC.A(endBridge, PIF.A(bezierEnd, bezierPath));
                 APC.A(endBridge, SIF.A(path, pathEnd));
                 TZD.A(subpaths, XZD.A(endBridge));
-                RIF.A(subpaths, KG.A(pathEnd, false, path, ref currentPoint));
+                RIF.A(subpaths, PathBridge.A(pathEnd, false, path, ref currentPoint));
                 Subpath closing = TIF.A(RKC.A(path, SKC.A(UKC.A(path))));
                 TZD.A(subpaths, closing);
-                RIF.A(subpaths, KG.B(pathStart, true, path, ref currentPoint));
+                RIF.A(subpaths, PathBridge.B(pathStart, true, path, ref currentPoint));
                 List<IxtadorPoint> startBridge = CPC.A();
                 APC.A(startBridge, SIF.A(path, pathStart));
                 APC.A(startBridge, PIF.A(bezierStart, bezierPath));
@@ -476,7 +476,7 @@ namespace A
             IxtadorPoint currentPoint = OM.A();
             IxtadorPoint startPoint = OM.A();
             List<Subpath> subpaths = GAE.A();
-            RIF.A(subpaths, KG.B(pathStart, true, path, ref currentPoint));
+            RIF.A(subpaths, PathBridge.B(pathStart, true, path, ref currentPoint));
             MM.A(startPoint, currentPoint);
             List<IxtadorPoint> startBridge = CPC.A();
             APC.A(startBridge, SIF.A(path, pathStart));
@@ -487,7 +487,7 @@ namespace A
             APC.A(endBridge, PIF.A(bezierEnd, bezierPath));
             APC.A(endBridge, SIF.A(path, pathEnd));
             TZD.A(subpaths, XZD.A(endBridge));
-            RIF.A(subpaths, KG.A(pathEnd, false, path, ref currentPoint));
+            RIF.A(subpaths, PathBridge.A(pathEnd, false, path, ref currentPoint));
             if (WZD.A(subpaths) > 0 && startPoint != null)
             {
                 IxtadorPath piece = (IxtadorPath) LKC.A(path);
@@ -1389,7 +1389,7 @@ namespace A
                 APC.A(endBridge, pathEndPoint);
                 PolylineSubpath endBridgeSubpath = XZD.A(endBridge);
                 TZD.A(endSubpaths, endBridgeSubpath);
-                RIF.A(endSubpaths, KG.A(pathEnd, false, path, ref currentPoint));
+                RIF.A(endSubpaths, PathBridge.A(pathEnd, false, path, ref currentPoint));
                 if (WZD.A(endSubpaths) > 0 && startPoint != null)
                 {
                     IxtadorPath endPiece = (IxtadorPath) LKC.A(path);
@@ -1405,7 +1405,7 @@ namespace A
                 List<Subpath> startSubpaths = GAE.A();
                 // currentPoint is left by the path walk and becomes the start of the second piece.
                 // That is why this walk runs before the piece is created.
-                RIF.A(startSubpaths, KG.B(pathStart, true, path, ref currentPoint));
+                RIF.A(startSubpaths, PathBridge.B(pathStart, true, path, ref currentPoint));
                 MM.A(startPoint, currentPoint);
                 List<IxtadorPoint> startBridge = CPC.A();
                 IxtadorPoint pathStartPoint = SIF.A(path, pathStart);

@@ -66,7 +66,7 @@ namespace A {
                     }
                     case IxtadorShapeType.Path: {
                         var path = (IxtadorPath)shape;
-                        if (KG.A(path, secondPoint, lineEquation, lineEquation2, out var start5, out var end5)) {
+                        if (PathBridge.A(path, secondPoint, lineEquation, lineEquation2, out var start5, out var end5)) {
                             flag = BridgeArcToPath(arc, path, start, end, start5, end5, results);
                         }
 
@@ -446,13 +446,13 @@ namespace A {
                 list2.Add(value2);
                 var l2 = new PolylineSubpath(list2);
                 list.Add(l2);
-                RIF.A(list, KG.A(endParameter, false, path, ref p));
+                RIF.A(list, PathBridge.A(endParameter, false, path, ref p));
 
                 // The whole source path outline is added between the two cut parts so the route
                 // goes all the way round the closed path except inside the band.
                 var l3 = TIF.A(RKC.A(path, SKC.A(UKC.A(path))));
                 list.Add(l3);
-                RIF.A(list, KG.B(startParameter, true, path, ref p));
+                RIF.A(list, PathBridge.B(startParameter, true, path, ref p));
 
                 var list3 = new List<IxtadorPoint>();
                 var value3 = SIF.A(path, startParameter);
@@ -502,11 +502,11 @@ namespace A {
             list2.Add(value2);
             var l2 = new PolylineSubpath(list2);
             list.Add(l2);
-            RIF.A(list, KG.A(endParameter, false, path, ref p));
+            RIF.A(list, PathBridge.A(endParameter, false, path, ref p));
 
             var l3 = TIF.A(RKC.A(path, SKC.A(UKC.A(path))));
             list.Add(l3);
-            RIF.A(list, KG.B(startParameter, true, path, ref p));
+            RIF.A(list, PathBridge.B(startParameter, true, path, ref p));
 
             if (list.Count > 0 && p2 != null) {
                 var newPath = (IxtadorPath)LKC.A(path);
@@ -554,7 +554,7 @@ namespace A {
                 list2.Add(value2);
                 var l2 = new PolylineSubpath(list2);
                 list.Add(l2);
-                RIF.A(list, KG.A(endParameter, false, path, ref p));
+                RIF.A(list, PathBridge.A(endParameter, false, path, ref p));
 
                 if (list.Count > 0 && p2 != null) {
                     var newPath = (IxtadorPath)LKC.A(path);
@@ -571,7 +571,7 @@ namespace A {
                 // Second piece: from the path's far end across the band to the arc and on to the
                 // remaining arc end.
                 var list3 = new List<Subpath>();
-                RIF.A(list3, KG.B(startParameter, true, path, ref p));
+                RIF.A(list3, PathBridge.B(startParameter, true, path, ref p));
 
                 // The start point is reset to where the path piece began, so the second path
                 // starts on the path, not on the arc.
@@ -611,7 +611,7 @@ namespace A {
             var p = OM.A();
             var p2 = OM.A();
             var list = new List<Subpath>();
-            RIF.A(list, KG.B(startParameter, true, path, ref p));
+            RIF.A(list, PathBridge.B(startParameter, true, path, ref p));
 
             MM.A(p2, p);
             var num = endAngle;
@@ -632,7 +632,7 @@ namespace A {
             list3.Add(value4);
             var l3 = new PolylineSubpath(list3);
             list.Add(l3);
-            RIF.A(list, KG.A(endParameter, false, path, ref p));
+            RIF.A(list, PathBridge.A(endParameter, false, path, ref p));
 
             if (list.Count > 0 && p2 != null) {
                 var newPath = (IxtadorPath)LKC.A(path);

@@ -74,7 +74,7 @@ namespace A {
                     case IxtadorShapeType.Path:
                         var path = ((IxtadorPath)target);
                         PathParameter rangeStart, rangeEnd;
-                        if (KG.A(path, toPoint, pLineI, pLineL, out rangeStart, out rangeEnd)) {
+                        if (PathBridge.A(path, toPoint, pLineI, pLineL, out rangeStart, out rangeEnd)) {
                             modified = PolylineBridge.A(polyline, path, selStart, selEnd, rangeStart, rangeEnd, copiedShapes);
                         }
                         break;
@@ -452,7 +452,7 @@ namespace A {
             var subpaths = new List<Subpath>();
 
             IxtadorPoint firstPoint = BPC.A(path.StartPoint);
-            // secondPoint collects the end point reported by the KG helpers and is passed by ref
+            // secondPoint collects the end point reported by the PathBridge helpers and is passed by ref
             // to each one.
             IxtadorPoint secondPoint = OM.A();
 
@@ -462,10 +462,10 @@ namespace A {
             // the last.
             if (pathStart.PointIndex == 0 &&
                 pathEnd.PointIndex == paths.Count) {
-                subpaths = KG.A(pathStart, false, path, ref secondPoint);
+                subpaths = PathBridge.A(pathStart, false, path, ref secondPoint);
                 MM.A(firstPoint, secondPoint);
 
-                RIF.A(subpaths, KG.A(pathEnd, pathEnd.PointIndex, path, ref secondPoint, true));
+                RIF.A(subpaths, PathBridge.A(pathEnd, pathEnd.PointIndex, path, ref secondPoint, true));
 
                 if (polyline.IsClosed) {
                     // The closed polyline points are reordered by IHF.A before use here only.
@@ -537,7 +537,7 @@ namespace A {
 
                 // Start and end are not at the seam: the result is the path from the end crossing
                 // round to the start crossing, with the first subpaths kept whole.
-                subpaths = KG.A(pathEnd, false, path, ref secondPoint);
+                subpaths = PathBridge.A(pathEnd, false, path, ref secondPoint);
                 MM.A(firstPoint, secondPoint);
                 // Adds a subpath built from the path's closing segment so the walk continues past
                 // the seam.
@@ -547,7 +547,7 @@ namespace A {
                     subpaths.Add(paths[i]);
                 }
 
-                RIF.A(subpaths, KG.A(pathStart, pathStart.PointIndex, path, ref secondPoint, true));
+                RIF.A(subpaths, PathBridge.A(pathStart, pathStart.PointIndex, path, ref secondPoint, true));
 
                 if (polyline.IsClosed) {
                     var polyPath = XZD.A(intersectionPointsCopiedShape);
@@ -1348,7 +1348,7 @@ namespace A {
                 IxtadorPoint endPoint = OM.A();
                 // Collects the path's subpaths up to the start crossing and records where they
                 // end.
-                RIF.A(subpathList, KG.B(pathStart, true, aPath, ref endPoint));
+                RIF.A(subpathList, PathBridge.B(pathStart, true, aPath, ref endPoint));
                 MM.A(lastEndPoint, endPoint);
 
                 if (polyline.IsClosed) {
@@ -1356,7 +1356,7 @@ namespace A {
 
                     subpathList.Add(polyPath);
 
-                    RIF.A(subpathList, KG.A(pathEnd, false, aPath, ref endPoint));
+                    RIF.A(subpathList, PathBridge.A(pathEnd, false, aPath, ref endPoint));
 
                     // For an open path with a closed polyline, the result is one path: start part,
                     // the polyline outside, then the remainder after the end crossing.
@@ -1418,7 +1418,7 @@ namespace A {
                             var ps = XZD.A(secondHalf);
                             secondSubpathList.Add(ps);
 
-                            RIF.A(secondSubpathList, KG.A(pathEnd, false, aPath, ref endPoint));
+                            RIF.A(secondSubpathList, PathBridge.A(pathEnd, false, aPath, ref endPoint));
 
                             // The second path starts at the polyline vertex left outside the band,
                             // the last vertex here and vertex 0 in the other branch.
@@ -1472,7 +1472,7 @@ namespace A {
                             var ps = XZD.A(secondHalf);
                             secondSubpathList.Add(ps);
 
-                            RIF.A(secondSubpathList, KG.A(pathEnd, false, aPath, ref endPoint));
+                            RIF.A(secondSubpathList, PathBridge.A(pathEnd, false, aPath, ref endPoint));
 
                             lastEndPoint = BPC.A(multiSegmentPolyline[0]);
 

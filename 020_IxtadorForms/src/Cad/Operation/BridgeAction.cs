@@ -1108,7 +1108,7 @@ namespace Ixtador.Forms.Cad.Operation
                         returnFlag = global::A.BezierPathBridge.B((IxtadorBezierPath)A, B, CO, DT, E, shapes);
                         break;
                     case IxtadorShapeType.Path:
-                        returnFlag = global::A.KG.B((IxtadorPath)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.PathBridge.B((IxtadorPath)A, B, CO, DT, E, shapes);
                         break;
                     default:
                         break;

@@ -12,12 +12,12 @@ namespace A
     /// This class is doing all creation methods regarding an equidistant go ahead path-part, which
     /// is done by the lsll-intersection/intersection-creation methods.
     /// </summary>
-    internal sealed class KG
+    internal sealed class PathBridge
     {
         /// <summary>
         /// Constructor
         /// </summary>
-        private KG()
+        private PathBridge()
         {
         }
 
@@ -46,7 +46,7 @@ namespace A
             PathParameter start, end;
             // When no intersections with the original path are found, nothing is created for any
             // shape type and the method returns false.
-            if (KG.A(inPath, startPoint, startLe, endLe, out start, out end))
+            if (PathBridge.A(inPath, startPoint, startLe, endLe, out start, out end))
             {
                 // do calculation dependent on shape type
                 switch (XR.A(st))
@@ -85,9 +85,9 @@ namespace A
 
                     case IxtadorShapeType.Path:
                         IxtadorPath path = (IxtadorPath)st;
-                        if (KG.A(path, endPoint, startLe, endLe, out PathParameter startS, out PathParameter endS))
+                        if (PathBridge.A(path, endPoint, startLe, endLe, out PathParameter startS, out PathParameter endS))
                         {
-                            result = KG.CreateForPaths(inPath, path, start, end, startS, endS, creationList);
+                            result = PathBridge.CreateForPaths(inPath, path, start, end, startS, endS, creationList);
                         }
                         break;
                 }
@@ -136,13 +136,13 @@ namespace A
                 if (TKC.A(pathN))
                 {
                     #region both pathes are closed, first start than end
-                    result = KG.CreateBothClosed(pathP, pathN, startP, endP, startN, endN, lineReverse, creationList);
+                    result = PathBridge.CreateBothClosed(pathP, pathN, startP, endP, startN, endN, lineReverse, creationList);
                     #endregion both pathes are closed, first start than end
                 }
                 else
                 {
                     #region positive path is closed, negative path is open
-                    result = KG.CreatePositiveClosed(pathP, pathN, startP, endP, startN, endN, lineReverse, creationList);
+                    result = PathBridge.CreatePositiveClosed(pathP, pathN, startP, endP, startN, endN, lineReverse, creationList);
                     #endregion positive path is closed, negative path is open
                 }
             }
@@ -172,7 +172,7 @@ namespace A
                     changed = true;
                 }
 
-                result = KG.CreatePositiveClosed(pathN, pathP, startN, endN, startP, endP, changed, creationList);
+                result = PathBridge.CreatePositiveClosed(pathN, pathP, startN, endN, startP, endP, changed, creationList);
                 #endregion negative path is closed, positive path is open
             }
             else
@@ -185,7 +185,7 @@ namespace A
                 IxtadorPoint shapeEnd = OM.A();
 
                 // negative direction
-                RIF.A(newShape, KG.B(endN, !lineReverse, pathN, ref endPoint));
+                RIF.A(newShape, PathBridge.B(endN, !lineReverse, pathN, ref endPoint));
                 MM.A(shapeEnd, endPoint);
 
                 // linear construction line
@@ -198,7 +198,7 @@ namespace A
                 TZD.A(newShape, pline);
 
                 // positive direction
-                RIF.A(newShape, KG.A(endP, false, pathP, ref endPoint));
+                RIF.A(newShape, PathBridge.A(endP, false, pathP, ref endPoint));
 
                 // Each piece becomes its own open path cloned from pathP. Its start point is the
                 // end point captured after the first part, and its own subpaths are replaced by
@@ -220,7 +220,7 @@ namespace A
                 newShape = GAE.A();
                 // The second piece is built from the opposite ends: the start of pathP, a line to
                 // the start of pathN, then the rest of pathN.
-                RIF.A(newShape, KG.B(startP, true, pathP, ref endPoint));
+                RIF.A(newShape, PathBridge.B(startP, true, pathP, ref endPoint));
                 MM.A(shapeEnd, endPoint);
 
                 linePoints = CPC.A();
@@ -231,7 +231,7 @@ namespace A
                 pline = XZD.A(linePoints);
                 TZD.A(newShape, pline);
 
-                RIF.A(newShape, KG.A(startN, lineReverse, pathN, ref endPoint));
+                RIF.A(newShape, PathBridge.A(startN, lineReverse, pathN, ref endPoint));
 
                 if (WZD.A(newShape) > 0 && shapeEnd != null)
                 {
@@ -262,7 +262,7 @@ namespace A
             IxtadorPoint shapeEnd = OM.A();
 
             // negative direction, behind the start parameter
-            RIF.A(newShape, KG.A(startN, lineReverse, pathN, ref endPoint));
+            RIF.A(newShape, PathBridge.A(startN, lineReverse, pathN, ref endPoint));
             MM.A(shapeEnd, endPoint);
 
             // closing segment of the negative path
@@ -281,7 +281,7 @@ namespace A
             }
 
             // negative direction, before the end parameter
-            RIF.A(newShape, KG.B(endN, !lineReverse, pathN, ref endPoint));
+            RIF.A(newShape, PathBridge.B(endN, !lineReverse, pathN, ref endPoint));
 
             // linear construction line
             List<IxtadorPoint> linePoints = CPC.A();
@@ -293,7 +293,7 @@ namespace A
             TZD.A(newShape, pline);
 
             // positive direction
-            RIF.A(newShape, KG.A(endP, false, pathP, ref endPoint));
+            RIF.A(newShape, PathBridge.A(endP, false, pathP, ref endPoint));
 
             // closing segment of the positive path
             Subpath cis = TIF.A(RKC.A(pathP, SKC.A(UKC.A(pathP))));
@@ -302,7 +302,7 @@ namespace A
             TZD.A(newShape, cis);
 
             // part one of the shape
-            RIF.A(newShape, KG.B(startP, true, pathP, ref endPoint));
+            RIF.A(newShape, PathBridge.B(startP, true, pathP, ref endPoint));
 
             if (WZD.A(newShape) > 0 && shapeEnd != null)
             {
@@ -334,7 +334,7 @@ namespace A
             IxtadorPoint shapeEnd = OM.A();
 
             // negative direction
-            RIF.A(newShape, KG.B(endN, !lineReverse, pathN, ref endPoint));
+            RIF.A(newShape, PathBridge.B(endN, !lineReverse, pathN, ref endPoint));
             MM.A(shapeEnd, endPoint);
 
             // linear construction line
@@ -347,14 +347,14 @@ namespace A
             TZD.A(newShape, pline);
 
             // positive direction
-            RIF.A(newShape, KG.A(endP, false, pathP, ref endPoint));
+            RIF.A(newShape, PathBridge.A(endP, false, pathP, ref endPoint));
 
             // closing segment of the positive path
             Subpath cis = TIF.A(RKC.A(pathP, SKC.A(UKC.A(pathP))));
             TZD.A(newShape, cis);
 
             // part two of the shape
-            RIF.A(newShape, KG.B(startP, true, pathP, ref endPoint));
+            RIF.A(newShape, PathBridge.B(startP, true, pathP, ref endPoint));
 
             // linear construction line
             linePoints = CPC.A();
@@ -365,7 +365,7 @@ namespace A
             pline = XZD.A(linePoints);
             TZD.A(newShape, pline);
 
-            RIF.A(newShape, KG.A(startN, lineReverse, pathN, ref endPoint));
+            RIF.A(newShape, PathBridge.A(startN, lineReverse, pathN, ref endPoint));
 
             // A single open path is produced. Closure comes from the two construction lines, not
             // from marking the path closed.
@@ -415,7 +415,7 @@ namespace A
                 st = BPC.A(startPoint);
             }
 
-            if (KG.IntersectRoutes(inPath, line1, line2, le, gle, out start, out end, out start2, out end2))
+            if (PathBridge.IntersectRoutes(inPath, line1, line2, le, gle, out start, out end, out start2, out end2))
             {
                 // The four swaps below put start <= start2, end <= end2 and start <= end. Each
                 // swap of the end/end2 pair or of the start/end groups flips sameSide, which picks
@@ -459,7 +459,7 @@ namespace A
                         {
                             ls = le;
                         }
-                        return KG.CreateForPathParameters(inPath, start, end, start2, end2, st, ls, creationList);
+                        return PathBridge.CreateForPathParameters(inPath, start, end, start2, end2, st, ls, creationList);
                     }
                 }
             }
@@ -479,7 +479,7 @@ namespace A
             IxtadorPoint shapeEnd = OM.A();
 
             // positive direction
-            RIF.A(newShape, KG.B(start, true, inPath, ref endPoint));
+            RIF.A(newShape, PathBridge.B(start, true, inPath, ref endPoint));
             MM.A(shapeEnd, endPoint);
 
             // linear construction line
@@ -492,7 +492,7 @@ namespace A
             TZD.A(newShape, pline);
 
             // negative direction
-            RIF.A(newShape, KG.A(tangentialStart, false, inPath, ref endPoint));
+            RIF.A(newShape, PathBridge.A(tangentialStart, false, inPath, ref endPoint));
 
             if (WZD.A(newShape) > 0)
             {
@@ -682,13 +682,13 @@ namespace A
             else
             {
                 // parameters lie on different subpaths
-                RIF.A(newShape, KG.A(end, CKF.A(ref end), inPath, ref endPoint, false));
+                RIF.A(newShape, PathBridge.A(end, CKF.A(ref end), inPath, ref endPoint, false));
                 MM.A(shapeEnd, endPoint);
                 for (nextInd = CKF.A(ref end) + 1; nextInd < CKF.A(ref tangentialEnd); nextInd++)
                 {
                     TZD.A(newShape, XOC.A(subpathList, nextInd));
                 }
-                RIF.A(newShape, KG.A(tangentialEnd, CKF.A(ref tangentialEnd), inPath, ref endPoint, true));
+                RIF.A(newShape, PathBridge.A(tangentialEnd, CKF.A(ref tangentialEnd), inPath, ref endPoint, true));
             }
 
             // negative component
@@ -744,11 +744,11 @@ namespace A
                             IKF.A(route1, inPath, true, parray1);
                             IKF.A(route2, inPath, true, parray2);
 
-                            int point1 = KG.A(parray1, line1);
+                            int point1 = PathBridge.A(parray1, line1);
                             // Both lists are searched with line1. The start and end intersections
                             // are taken relative to the first direction point on both offset
                             // routes.
-                            int point2 = KG.A(parray2, line1);
+                            int point2 = PathBridge.A(parray2, line1);
                             if (point1 >= 0 && point2 >= 0)
                             {
                                 start = EKF.A(parray1, point1);
@@ -758,8 +758,8 @@ namespace A
                                 BPF.A(parray1, 0, point1 + 1);
                                 BPF.A(parray2, 0, point2 + 1);
 
-                                point1 = KG.A(parray1, line2);
-                                point2 = KG.A(parray2, line2);
+                                point1 = PathBridge.A(parray1, line2);
+                                point2 = PathBridge.A(parray2, line2);
                                 if (point1 >= 0 && point2 >= 0)
                                 {
                                     start2 = EKF.A(parray1, point1);
@@ -785,11 +785,11 @@ namespace A
             // single-path construction is used; otherwise the path is cut against the other shape.
             if (path == shape)
             {
-                result = KG.CreateForPath(path, startPoint, endPoint, offset, creationList);
+                result = PathBridge.CreateForPath(path, startPoint, endPoint, offset, creationList);
             }
             else
             {
-                result = KG.CreateForShape(path, shape, startPoint, endPoint, offset, creationList);
+                result = PathBridge.CreateForShape(path, shape, startPoint, endPoint, offset, creationList);
             }
             return result;
         }
@@ -817,8 +817,8 @@ namespace A
                     IKF.A(startRoute, path, true, parray1);
                     IKF.A(endRoute, path, true, parray2);
 
-                    int point1 = KG.A(parray1, line1);
-                    int point2 = KG.A(parray2, line1);
+                    int point1 = PathBridge.A(parray1, line1);
+                    int point2 = PathBridge.A(parray2, line1);
 
                     if (point1 >= 0 && point2 >= 0)
                     {
@@ -1036,7 +1036,7 @@ namespace A
                 }
                 // Only the first part is post-processed through UIF, which can replace the list
                 // and the corrected end point. B applies this step to the second part instead.
-                RIF.A(lsp, KG.A(parameter, CKF.A(ref parameter), path, ref CorrectPoint, true));
+                RIF.A(lsp, PathBridge.A(parameter, CKF.A(ref parameter), path, ref CorrectPoint, true));
                 IList<Subpath> l2 = UIF.A(lsp, startPoint, ref CorrectPoint);
                 SHE.A(lsp);
                 RIF.A(lsp, l2);
@@ -1044,7 +1044,7 @@ namespace A
             }
             else
             {
-                RIF.A(lsp, KG.A(parameter, CKF.A(ref parameter), path, ref CorrectPoint, false));
+                RIF.A(lsp, PathBridge.A(parameter, CKF.A(ref parameter), path, ref CorrectPoint, false));
                 MM.A(startPoint, CorrectPoint);
                 for (int i = CKF.A(ref parameter) + 1; i < SKC.A(lp); i++)
                 {
@@ -1077,11 +1077,11 @@ namespace A
                 {
                     TZD.A(lsp, XOC.A(lp, i));
                 }
-                RIF.A(lsp, KG.A(parameter, CKF.A(ref parameter), path, ref CorrectPoint, true));
+                RIF.A(lsp, PathBridge.A(parameter, CKF.A(ref parameter), path, ref CorrectPoint, true));
             }
             else
             {
-                RIF.A(lsp, KG.A(parameter, CKF.A(ref parameter), path, ref CorrectPoint, false));
+                RIF.A(lsp, PathBridge.A(parameter, CKF.A(ref parameter), path, ref CorrectPoint, false));
                 MM.A(startPoint, CorrectPoint);
                 for (int i = CKF.A(ref parameter) + 1; i < SKC.A(lp); i++)
                 {
