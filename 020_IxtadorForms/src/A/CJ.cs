@@ -1769,7 +1769,7 @@ namespace A
 
     internal sealed class LTD
     {
-        internal static JC.Track A(List<JC.Track> items, int index)
+        internal static ObjectSnappingTechnique.Track A(List<ObjectSnappingTechnique.Track> items, int index)
         {
             return items[index];
         }
@@ -1777,7 +1777,7 @@ namespace A
 
     internal sealed class MTD
     {
-        internal static JC.TrackIntersection A(List<JC.TrackIntersection> items, int index)
+        internal static ObjectSnappingTechnique.TrackIntersection A(List<ObjectSnappingTechnique.TrackIntersection> items, int index)
         {
             return items[index];
         }
@@ -1785,7 +1785,7 @@ namespace A
 
     internal sealed class QSD
     {
-        internal static JC.TrackedShape A(List<JC.TrackedShape> items, int index)
+        internal static ObjectSnappingTechnique.TrackedShape A(List<ObjectSnappingTechnique.TrackedShape> items, int index)
         {
             return items[index];
         }
@@ -1793,7 +1793,7 @@ namespace A
 
     internal sealed class ETD
     {
-        internal static JC.SegmentParameter A(List<JC.SegmentParameter> items, int index)
+        internal static ObjectSnappingTechnique.SegmentParameter A(List<ObjectSnappingTechnique.SegmentParameter> items, int index)
         {
             return items[index];
         }
@@ -1801,7 +1801,7 @@ namespace A
 
     internal sealed class TSD
     {
-        internal static int A(List<JC.Track> items)
+        internal static int A(List<ObjectSnappingTechnique.Track> items)
         {
             return items.Count;
         }
@@ -1809,7 +1809,7 @@ namespace A
 
     internal sealed class NTD
     {
-        internal static int A(List<JC.TrackIntersection> items)
+        internal static int A(List<ObjectSnappingTechnique.TrackIntersection> items)
         {
             return items.Count;
         }
@@ -1817,7 +1817,7 @@ namespace A
 
     internal sealed class PSD
     {
-        internal static int A(List<JC.TrackedShape> items)
+        internal static int A(List<ObjectSnappingTechnique.TrackedShape> items)
         {
             return items.Count;
         }
@@ -1825,7 +1825,7 @@ namespace A
 
     internal sealed class DTD
     {
-        internal static int A(List<JC.SegmentParameter> items)
+        internal static int A(List<ObjectSnappingTechnique.SegmentParameter> items)
         {
             return items.Count;
         }
@@ -1833,7 +1833,7 @@ namespace A
 
     internal sealed class USD
     {
-        internal static void A(List<JC.Track> items, JC.Track item)
+        internal static void A(List<ObjectSnappingTechnique.Track> items, ObjectSnappingTechnique.Track item)
         {
             items.Add(item);
         }
@@ -1841,7 +1841,7 @@ namespace A
 
     internal sealed class PTD
     {
-        internal static void A(List<JC.TrackIntersection> items, JC.TrackIntersection item)
+        internal static void A(List<ObjectSnappingTechnique.TrackIntersection> items, ObjectSnappingTechnique.TrackIntersection item)
         {
             items.Add(item);
         }
@@ -1849,7 +1849,7 @@ namespace A
 
     internal sealed class OSD
     {
-        internal static void A(List<JC.TrackedShape> items, JC.TrackedShape item)
+        internal static void A(List<ObjectSnappingTechnique.TrackedShape> items, ObjectSnappingTechnique.TrackedShape item)
         {
             items.Add(item);
         }
@@ -1857,7 +1857,7 @@ namespace A
 
     internal sealed class KTD
     {
-        internal static void A(List<JC.SegmentParameter> items, JC.SegmentParameter item)
+        internal static void A(List<ObjectSnappingTechnique.SegmentParameter> items, ObjectSnappingTechnique.SegmentParameter item)
         {
             items.Add(item);
         }
@@ -1865,7 +1865,7 @@ namespace A
 
     internal sealed class FTD
     {
-        internal static void A(List<JC.SegmentParameter> items)
+        internal static void A(List<ObjectSnappingTechnique.SegmentParameter> items)
         {
             items.Sort();
         }
@@ -1873,33 +1873,33 @@ namespace A
 
     internal sealed class EUD
     {
-        internal static List<JC.Track> A()
+        internal static List<ObjectSnappingTechnique.Track> A()
         {
-            return new List<JC.Track>();
+            return new List<ObjectSnappingTechnique.Track>();
         }
     }
 
     internal sealed class OTD
     {
-        internal static List<JC.TrackIntersection> A()
+        internal static List<ObjectSnappingTechnique.TrackIntersection> A()
         {
-            return new List<JC.TrackIntersection>();
+            return new List<ObjectSnappingTechnique.TrackIntersection>();
         }
     }
 
     internal sealed class SSD
     {
-        internal static List<JC.TrackedShape> A()
+        internal static List<ObjectSnappingTechnique.TrackedShape> A()
         {
-            return new List<JC.TrackedShape>();
+            return new List<ObjectSnappingTechnique.TrackedShape>();
         }
     }
 
     internal sealed class GTD
     {
-        internal static List<JC.SegmentParameter> A()
+        internal static List<ObjectSnappingTechnique.SegmentParameter> A()
         {
-            return new List<JC.SegmentParameter>();
+            return new List<ObjectSnappingTechnique.SegmentParameter>();
         }
     }
 

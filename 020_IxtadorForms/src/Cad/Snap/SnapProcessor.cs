@@ -2,7 +2,7 @@ using Ixtador.Framework.Shapes;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using ObjectSnappingTechnique = A.JC;
+using ObjectSnappingTechnique = A.ObjectSnappingTechnique;
 
 namespace Ixtador.Forms.Cad.Snap
 {

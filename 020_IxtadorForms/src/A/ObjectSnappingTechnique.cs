@@ -9,7 +9,7 @@ namespace A
     /// nearest one. It can also add polar and extension tracking points built from up to six
     /// recently acquired points.
     /// </summary>
-    internal class JC : Ixtador.Forms.Cad.Snap.ISnappingTechnique
+    internal class ObjectSnappingTechnique : Ixtador.Forms.Cad.Snap.ISnappingTechnique
     {
         private Ixtador.Forms.Cad.IActionReceiver actionReceiver;
 
@@ -39,7 +39,7 @@ namespace A
 
         private System.EventHandler<Ixtador.Forms.Cad.Snap.ObjectSnappingEventArgs> snappingHandler;
 
-        public JC(Ixtador.Forms.Cad.IActionReceiver receiver, Ixtador.Forms.Cad.Snap.SnappingEnableInformation snapSettings, System.Collections.Generic.IList<Ixtador.Forms.Cad.Snap.ObjectSnapPoint> trackedPoints)
+        public ObjectSnappingTechnique(Ixtador.Forms.Cad.IActionReceiver receiver, Ixtador.Forms.Cad.Snap.SnappingEnableInformation snapSettings, System.Collections.Generic.IList<Ixtador.Forms.Cad.Snap.ObjectSnapPoint> trackedPoints)
         {
             actionReceiver = receiver;
             settings = snapSettings;
@@ -49,7 +49,7 @@ namespace A
             extraSnapPoints = new System.Collections.Generic.List<Ixtador.Forms.Cad.Snap.ObjectSnapPoint>();
         }
 
-        public JC(Ixtador.Forms.Cad.IActionReceiver receiver, Ixtador.Forms.Cad.Snap.SnappingEnableInformation snapSettings, System.Collections.Generic.IList<Ixtador.Forms.Cad.Snap.ObjectSnapPoint> trackedPoints, System.EventHandler<Ixtador.Forms.Cad.Snap.ObjectSnappingEventArgs> handler)
+        public ObjectSnappingTechnique(Ixtador.Forms.Cad.IActionReceiver receiver, Ixtador.Forms.Cad.Snap.SnappingEnableInformation snapSettings, System.Collections.Generic.IList<Ixtador.Forms.Cad.Snap.ObjectSnapPoint> trackedPoints, System.EventHandler<Ixtador.Forms.Cad.Snap.ObjectSnappingEventArgs> handler)
         {
             actionReceiver = receiver;
             settings = snapSettings;
