@@ -981,10 +981,10 @@ namespace Ixtador.Forms
             }
         }
 
-        private void OnVariableFound(object sender, RB e)
+        private void OnImeLanguageChanged(object sender, ImeLanguageChangedEventArgs e)
         {
-            editor.SetFontName(e.C.Name);
-            editor.UpdateImeFont(e.B, e.A, e.C, e.D);
+            editor.SetFontName(e.Font.Name);
+            editor.UpdateImeFont(e.Window, e.Context, e.Font, e.CharSet);
         }
 
         private void OnCanvasKeyDown(object sender, KeyEventArgs e)
