@@ -959,10 +959,10 @@ namespace Ixtador.Forms
             bool containsFocus = canvas.ContainsFocus;
         }
 
-        private void OnLayoutRequest(object sender, SB e)
+        private void OnImeCompositionStarted(object sender, ImeCompositionStartedEventArgs e)
         {
             // The composition window is kept inside the canvas.
-            editor.UpdateImeCompositionWindow(e.A, e.B, canvas.ClientRectangle);
+            editor.UpdateImeCompositionWindow(e.Context, e.Size, canvas.ClientRectangle);
         }
 
         private void OnTextInserted(object sender, TB e)
