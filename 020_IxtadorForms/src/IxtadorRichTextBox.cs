@@ -965,9 +965,9 @@ namespace Ixtador.Forms
             editor.UpdateImeCompositionWindow(e.Context, e.Size, canvas.ClientRectangle);
         }
 
-        private void OnTextInserted(object sender, TB e)
+        private void OnTextInserted(object sender, TextInsertedEventArgs e)
         {
-            List<char> characters = e.A;
+            List<char> characters = e.Characters;
             for (int i = 0; i < characters.Count; i++)
             {
                 char key = characters[i];

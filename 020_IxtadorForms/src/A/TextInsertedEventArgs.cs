@@ -6,8 +6,8 @@ namespace A
     /// <summary>
     /// Text inserted into the rich text box, one character each.
     /// </summary>
-    internal sealed class TB : EventArgs
+    internal sealed class TextInsertedEventArgs : EventArgs
     {
-        internal List<char> A { get; set; } = new List<char>();
+        internal List<char> Characters { get; set; } = new List<char>();
     }
 }
