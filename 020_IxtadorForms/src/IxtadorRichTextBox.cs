@@ -56,7 +56,7 @@ namespace Ixtador.Forms
 
         private IContainer components;
 
-        private VB canvas;
+        private RichTextBoxCanvas canvas;
 
         private PictureBox ruler;
 
@@ -427,7 +427,7 @@ namespace Ixtador.Forms
 
         private void OnCanvasPaint(object sender, PaintEventArgs e)
         {
-            VB surface = canvas;
+            RichTextBoxCanvas surface = canvas;
             surface.D(Color.White);
             editor.Draw(surface);
             surface.E();
@@ -1762,7 +1762,7 @@ namespace Ixtador.Forms
             ruler = new PictureBox();
             hScrollBar = new HScrollBar();
             vScrollBar = new VScrollBar();
-            canvas = new VB();
+            canvas = new RichTextBoxCanvas();
             ((ISupportInitialize)ruler).BeginInit();
             SuspendLayout();
             // 

@@ -13,7 +13,7 @@ namespace A
     /// units (y grows upwards), N is the zoom factor, K the unit scale factor set by the owner.
     /// A paint draws into a back buffer between D (clear) and E (done), then shows it.
     /// </summary>
-    internal sealed class VB : Control, ITextEditorGraphics
+    internal sealed class RichTextBoxCanvas : Control, ITextEditorGraphics
     {
         private const float PixelsPerUnit = 96f;
 
@@ -27,7 +27,7 @@ namespace A
 
         private bool selection;
 
-        public VB()
+        public RichTextBoxCanvas()
         {
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer, true);
         }
