@@ -1,5 +1,5 @@
 namespace A {
-internal sealed class BD {
+internal sealed class FilletArcBuilder {
 
 		private static bool CreateFilletFromLine(
 			Ixtador.Framework.Shapes.IxtadorLine line,
