@@ -14,7 +14,7 @@ namespace A
     /// a fillet arc, plus a routine that rounds every corner of one polyline. Results go into
     /// caller-supplied created and removed lists.
     /// </summary>
-    sealed class BG
+    sealed class FilletTrimming
     {
         /// <summary>
         /// Single-precision pi, so angle sums stay in float like the values they are compared with.
@@ -37,7 +37,7 @@ namespace A
         private const IxtadorManipulatorType CircleManipulator = (IxtadorManipulatorType)4;
         private const IxtadorManipulatorType ArcManipulator = (IxtadorManipulatorType)5;
 
-        public BG()
+        public FilletTrimming()
         {
         }
 
