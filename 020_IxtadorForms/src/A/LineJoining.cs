@@ -7,9 +7,9 @@ using DataStructures = Ixtador.Framework.DataStructures;
 
 namespace A
 {
-    internal sealed class IG
+    internal sealed class LineJoining
     {
-        private IG()
+        private LineJoining()
         {
         }
 
@@ -30,7 +30,7 @@ namespace A
             {
                 if (XKC.A(firstAngle, secondAngle, 0.01f))
                 {
-                    result = IG.JoinParallelLines(firstLine, secondLine, pickPoint, addedShapes);
+                    result = LineJoining.JoinParallelLines(firstLine, secondLine, pickPoint, addedShapes);
                 }
                 else
                 {
@@ -39,7 +39,7 @@ namespace A
                     IxtadorLine reversedLine = (IxtadorLine)LKC.A(secondLine);
                     MM.A(reversedLine.StartPoint, secondLine.EndPoint);
                     MM.A(reversedLine.EndPoint, secondLine.StartPoint);
-                    result = IG.JoinParallelLines(firstLine, reversedLine, pickPoint, addedShapes);
+                    result = LineJoining.JoinParallelLines(firstLine, reversedLine, pickPoint, addedShapes);
                 }
                 if (result != null)
                 {
@@ -49,7 +49,7 @@ namespace A
             }
             else
             {
-                result = IG.FilletLines(firstLine, secondLine, pickPoint, addedShapes, removedShapes);
+                result = LineJoining.FilletLines(firstLine, secondLine, pickPoint, addedShapes, removedShapes);
             }
             return result;
         }
@@ -71,7 +71,7 @@ namespace A
             {
                 IxtadorLine endSegment = null;
                 int segmentIndex = 0;
-                segmentIndex = IG.GetNearestSegmentIndex(polyline, polylinePickPoint);
+                segmentIndex = LineJoining.GetNearestSegmentIndex(polyline, polylinePickPoint);
                 if (segmentIndex == 0)
                 {
                     endSegment = (IxtadorLine)KS.A(IxtadorShapeType.Line);
@@ -92,14 +92,14 @@ namespace A
                     {
                         if (XKC.A(segmentAngle, lineAngle, 0.01f))
                         {
-                            result = IG.JoinParallelSegment(endSegment, line, polyline, segmentIndex, addedShapes);
+                            result = LineJoining.JoinParallelSegment(endSegment, line, polyline, segmentIndex, addedShapes);
                         }
                         else
                         {
                             IxtadorLine reversedLine = (IxtadorLine)LKC.A(line);
                             MM.A(reversedLine.StartPoint, line.EndPoint);
                             MM.A(reversedLine.EndPoint, line.StartPoint);
-                            result = IG.JoinParallelSegment(endSegment, reversedLine, polyline, segmentIndex, addedShapes);
+                            result = LineJoining.JoinParallelSegment(endSegment, reversedLine, polyline, segmentIndex, addedShapes);
                         }
                         parallel = true;
                     }
@@ -114,7 +114,7 @@ namespace A
                         // The handled value from the fillet is overwritten with true here, so the
                         // caller treats any end-segment attempt as handled even when it returns
                         // null.
-                        result = IG.FilletLineToPolyline(line, polyline, polylinePickPoint, linePickPoint, addedShapes, removedShapes, out handled);
+                        result = LineJoining.FilletLineToPolyline(line, polyline, polylinePickPoint, linePickPoint, addedShapes, removedShapes, out handled);
                         handled = true;
                         joined = true;
                     }
@@ -372,7 +372,7 @@ namespace A
             List<IxtadorPoint> points = GKC.A(polyline);
             List<IxtadorPoint> newPoints = CPC.A();
             IxtadorPoint intercept = OM.A();
-            int segmentIndex = IG.GetNearestSegmentIndex(polyline, polylinePickPoint);
+            int segmentIndex = LineJoining.GetNearestSegmentIndex(polyline, polylinePickPoint);
             if (segmentIndex == 0)
             {
                 endSegment = (IxtadorLine)KS.A(IxtadorShapeType.Line);
@@ -389,8 +389,8 @@ namespace A
             if (endSegment != null)
             {
                 handled = true;
-                intercept = IG.GetIntercept(endSegment, line);
-                result = IG.FindSegmentFillet(endSegment, polyline, line, linePickPoint, out filletStart, out trimmedLine, out arc);
+                intercept = LineJoining.GetIntercept(endSegment, line);
+                result = LineJoining.FindSegmentFillet(endSegment, polyline, line, linePickPoint, out filletStart, out trimmedLine, out arc);
                 if (result != null)
                 {
                     float filletRatio = BKC.A(filletStart, endSegment.StartPoint, endSegment.EndPoint);
@@ -475,7 +475,7 @@ namespace A
             IxtadorPoint lineStart = null;
             IxtadorPoint segmentEnd = null;
             IxtadorPoint lineEnd = null;
-            IxtadorPoint intercept = IG.GetIntercept(segment, line);
+            IxtadorPoint intercept = LineJoining.GetIntercept(segment, line);
             DataStructures.LineEquation[] bisectors = WYD.A(segment, line);
             if (bisectors.Length != 0)
             {
@@ -487,7 +487,7 @@ namespace A
                         lineStart = line.StartPoint;
                         segmentEnd = segment.StartPoint;
                         lineEnd = line.EndPoint;
-                        result = IG.FindBisectorLine(segment, line, segmentStart, lineStart, segmentEnd, lineEnd, bisectors[i], intercept, referencePoint, out bisectorAngle);
+                        result = LineJoining.FindBisectorLine(segment, line, segmentStart, lineStart, segmentEnd, lineEnd, bisectors[i], intercept, referencePoint, out bisectorAngle);
                     }
                     if (result == null)
                     {
@@ -495,14 +495,14 @@ namespace A
                         lineStart = line.EndPoint;
                         segmentEnd = segment.StartPoint;
                         lineEnd = line.StartPoint;
-                        result = IG.FindBisectorLine(segment, line, segmentStart, lineStart, segmentEnd, lineEnd, bisectors[i], intercept, referencePoint, out bisectorAngle);
+                        result = LineJoining.FindBisectorLine(segment, line, segmentStart, lineStart, segmentEnd, lineEnd, bisectors[i], intercept, referencePoint, out bisectorAngle);
                     }
                 }
                 if (result != null)
                 {
                     // The vertex count is read again here and passed down, so BuildSegmentFillet
                     // can tell a two-point polyline from a longer one.
-                    built = IG.BuildSegmentFillet(segmentStart, segmentEnd, lineStart, lineEnd, intercept, referencePoint, ZIC.A(GKC.A(polyline)), bisectorAngle, line, out filletStart, out trimmedLine, out arc);
+                    built = LineJoining.BuildSegmentFillet(segmentStart, segmentEnd, lineStart, lineEnd, intercept, referencePoint, ZIC.A(GKC.A(polyline)), bisectorAngle, line, out filletStart, out trimmedLine, out arc);
                 }
                 if (!built)
                 {
@@ -689,7 +689,7 @@ namespace A
             IxtadorPoint secondStart = null;
             IxtadorPoint firstEnd = null;
             IxtadorPoint secondEnd = null;
-            IxtadorPoint intercept = IG.GetIntercept(firstLine, secondLine);
+            IxtadorPoint intercept = LineJoining.GetIntercept(firstLine, secondLine);
             DataStructures.LineEquation[] bisectors = WYD.A(firstLine, secondLine);
             if (bisectors.Length != 0)
             {
@@ -701,7 +701,7 @@ namespace A
                         secondStart = secondLine.StartPoint;
                         firstEnd = firstLine.EndPoint;
                         secondEnd = secondLine.EndPoint;
-                        result = IG.FindBisectorLine(firstLine, secondLine, firstStart, secondStart, firstEnd, secondEnd, bisectors[i], intercept, referencePoint, out bisectorAngle);
+                        result = LineJoining.FindBisectorLine(firstLine, secondLine, firstStart, secondStart, firstEnd, secondEnd, bisectors[i], intercept, referencePoint, out bisectorAngle);
                     }
                     if (result == null)
                     {
@@ -709,7 +709,7 @@ namespace A
                         secondStart = secondLine.EndPoint;
                         firstEnd = firstLine.EndPoint;
                         secondEnd = secondLine.StartPoint;
-                        result = IG.FindBisectorLine(firstLine, secondLine, firstStart, secondStart, firstEnd, secondEnd, bisectors[i], intercept, referencePoint, out bisectorAngle);
+                        result = LineJoining.FindBisectorLine(firstLine, secondLine, firstStart, secondStart, firstEnd, secondEnd, bisectors[i], intercept, referencePoint, out bisectorAngle);
                     }
                     if (result == null)
                     {
@@ -717,7 +717,7 @@ namespace A
                         secondStart = secondLine.StartPoint;
                         firstEnd = firstLine.StartPoint;
                         secondEnd = secondLine.EndPoint;
-                        result = IG.FindBisectorLine(firstLine, secondLine, firstStart, secondStart, firstEnd, secondEnd, bisectors[i], intercept, referencePoint, out bisectorAngle);
+                        result = LineJoining.FindBisectorLine(firstLine, secondLine, firstStart, secondStart, firstEnd, secondEnd, bisectors[i], intercept, referencePoint, out bisectorAngle);
                     }
                     if (result == null)
                     {
@@ -725,12 +725,12 @@ namespace A
                         secondStart = secondLine.EndPoint;
                         firstEnd = firstLine.StartPoint;
                         secondEnd = secondLine.StartPoint;
-                        result = IG.FindBisectorLine(firstLine, secondLine, firstStart, secondStart, firstEnd, secondEnd, bisectors[i], intercept, referencePoint, out bisectorAngle);
+                        result = LineJoining.FindBisectorLine(firstLine, secondLine, firstStart, secondStart, firstEnd, secondEnd, bisectors[i], intercept, referencePoint, out bisectorAngle);
                     }
                 }
                 if (result != null)
                 {
-                    built = IG.BuildLineFillet(firstStart, firstEnd, secondStart, secondEnd, firstLine, secondLine, intercept, referencePoint, bisectorAngle, addedShapes);
+                    built = LineJoining.BuildLineFillet(firstStart, firstEnd, secondStart, secondEnd, firstLine, secondLine, intercept, referencePoint, bisectorAngle, addedShapes);
                 }
                 if (built)
                 {
@@ -1166,7 +1166,7 @@ namespace A
             // (x1-x3)(y4-y3)) / ((x2-x1)(y4-y3) - (y2-y1)(x4-x3)). For example, the first line
             // (0,0)-(2,0) and the second line (1,-1)-(1,1) give t = (0*0 - (-1)*2) / (2*2 - 0*0) =
             // 0.5, which is the point (1,0).
-            return IG.Interpolate((firstNumerator - secondNumerator) / (firstDenominator - secondDenominator), firstLine.StartPoint, firstLine.EndPoint);
+            return LineJoining.Interpolate((firstNumerator - secondNumerator) / (firstDenominator - secondDenominator), firstLine.StartPoint, firstLine.EndPoint);
         }
 
         /// <summary>
@@ -1233,7 +1233,7 @@ namespace A
                     if (type == IxtadorShapeType.Line)
                     {
                         IxtadorLine otherLine = (IxtadorLine)shape;
-                        result = IG.JoinLines(line, otherLine, pickPoint, addedShapes, removedShapes);
+                        result = LineJoining.JoinLines(line, otherLine, pickPoint, addedShapes, removedShapes);
                         handled = true;
                     }
                 }
@@ -1250,7 +1250,7 @@ namespace A
                             IxtadorLine polylineLine = (IxtadorLine)KS.A(IxtadorShapeType.Line);
                             MM.A(polylineLine.StartPoint, DKC.A(GKC.A(polyline), 0));
                             MM.A(polylineLine.EndPoint, DKC.A(GKC.A(polyline), 1));
-                            result = IG.JoinLines(line, polylineLine, pickPoint, addedShapes, removedShapes);
+                            result = LineJoining.JoinLines(line, polylineLine, pickPoint, addedShapes, removedShapes);
                             if (result != null)
                             {
                                 if (ON.A(addedShapes) > 0)
@@ -1270,7 +1270,7 @@ namespace A
                         }
                         else if (ZIC.A(GKC.A(polyline)) > 2)
                         {
-                            result = IG.JoinLineToPolyline(line, polyline, pickPoint, shapePickPoint, addedShapes, removedShapes, out handled);
+                            result = LineJoining.JoinLineToPolyline(line, polyline, pickPoint, shapePickPoint, addedShapes, removedShapes, out handled);
                         }
                     }
                 }
