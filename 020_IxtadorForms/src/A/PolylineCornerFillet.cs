@@ -5,9 +5,9 @@ using Ixtador.Framework.Shapes.Manipulator;
 
 namespace A
 {
-	internal class JH
+	internal class PolylineCornerFillet
 	{
-		private JH()
+		private PolylineCornerFillet()
 		{
 		}
 
