@@ -3,7 +3,7 @@ using Ixtador.Framework.Shapes;
 namespace Ixtador.Framework.DataStructures
 {
     /// <summary>
-    /// Where an edge ray meets a polyline segment end (see A.IH): the point on the shape, the
+    /// Where an edge ray meets a polyline segment end (see A.PolylineSegmentAmender): the point on the shape, the
     /// segment's end point, the polyline's start point, and how far along the path and the
     /// segment the cut reaches.
     /// </summary>

@@ -9,12 +9,12 @@ namespace A {
     /// <summary>
     /// Amends the segments of a polyline where an intersecting shape cuts through it.
     /// </summary>
-    internal sealed class IH {
+    internal sealed class PolylineSegmentAmender {
         /// <summary>
         /// The constructor is private because every member is static, so the class is never
         /// instantiated.
         /// </summary>
-        private IH() { }
+        private PolylineSegmentAmender() { }
 
         /// <summary>
         /// The shape is added to ShadowList, and a new outline to CreateList, only when a
@@ -30,7 +30,7 @@ namespace A {
             // The arguments go in the order pathEndPoint, IntersectPoint. Inside the callee,
             // IntersectPoint is therefore the shared corner vertex, and EndPt is the caller's
             // intersect point, which is used only for the side tests.
-            IxtadorLine PTLine = IH.CalIntEdgeWithPTLine(LinePath, EdgeRay, pathEndPoint, IntersectPoint, out objPoint1, out objPoint2, out theReturnResult);
+            IxtadorLine PTLine = PolylineSegmentAmender.CalIntEdgeWithPTLine(LinePath, EdgeRay, pathEndPoint, IntersectPoint, out objPoint1, out objPoint2, out theReturnResult);
 
             if (PTLine != null) {
                 // The closed and open builders differ in how they treat the wrap from the last
@@ -87,14 +87,14 @@ namespace A {
                     MM.A(JS.A(objLine2), StartPTPolyline);
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                    Flag = IH.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
                 }
                 else if (SegPos == 0) {
                     MM.A(JS.A(objLine1), DKC.A(LstPoint, 0));
                     MM.A(GS.A(objLine1), DKC.A(LstPoint, 1));
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, 1));
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, 2));
-                    Flag = IH.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
                 }
                 else {
                     if (Flag) {
@@ -107,7 +107,7 @@ namespace A {
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, SegPos + 2));
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                    Flag = IH.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
                 }
 
                 // A rounded corner adds the segment start and the first tangent point, and the
@@ -161,7 +161,7 @@ namespace A {
                 MM.A(JS.A(objLine2), DKC.A(LstPoint, SegPos + 2));
                 MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                Flag = IH.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
+                Flag = PolylineSegmentAmender.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
 
                 if (Flag) {
                     APC.A(ListIxtadorPoint, BPC.A(JS.A(objLine1)));
@@ -223,7 +223,7 @@ namespace A {
                     MM.A(JS.A(objLine2), StartPTPolyline);
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                    Flag = IH.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
                 }
                 else if (SegPos == 0) {
                     // If the cut is on the closing segment from the last point to point 0, the
@@ -238,7 +238,7 @@ namespace A {
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, 1));
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, 2));
 
-                    Flag = IH.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
                 }
                 else {
                     if (Flag) {
@@ -251,7 +251,7 @@ namespace A {
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, SegPos + 2));
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                    Flag = IH.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
                 }
                 if (Flag) {
                     // For segment 0 only the tangent point is added. The segment start is added at
@@ -318,7 +318,7 @@ namespace A {
                     }
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, 0));
 
-                    Flag = IH.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
                 }
                 else {
                     if (Flag) {
@@ -332,7 +332,7 @@ namespace A {
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint)));
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, (SegPos + 1) % ZIC.A(LstPoint)));
 
-                    Flag = IH.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiousInsideLP(objLine1, objLine2, GS.A(objLine1), error, out startpt, out endpt);
                 }
                 if (Flag) {
                     APC.A(ListIxtadorPoint, BPC.A(JS.A(objLine1)));
@@ -380,7 +380,7 @@ namespace A {
                 // Adding 3.1415927 tests for anti-parallel lines. Orientations are compared as raw
                 // values, so only the +pi offset is checked, not -pi.
                 if (!XKC.A(LineOrientation + 3.1415927f, EdgeRayOri, 0.01F)) {
-                    objLine = IH.IntersectEdgeWithPTLine(LinePath, EdgeRay, IntersectPoint, EndPt, out StartPt, out endpt, out theReturnResult);
+                    objLine = PolylineSegmentAmender.IntersectEdgeWithPTLine(LinePath, EdgeRay, IntersectPoint, EndPt, out StartPt, out endpt, out theReturnResult);
                 }
             }
 
@@ -403,12 +403,12 @@ namespace A {
                 // zero or at least two entries.
                 for (int i = 0; i < 2; ++i) {
                     if (objLine == null) {
-                        objLine = IH.CalInterSecPt(LineSeg, EdgeRay, IntersectPoint, mySolution[i], EndPt);
+                        objLine = PolylineSegmentAmender.CalInterSecPt(LineSeg, EdgeRay, IntersectPoint, mySolution[i], EndPt);
                     }
                 }
 
                 if (objLine != null) {
-                    theResult = IH.CheckSegmentEnd(LineSeg, EdgeRay, IntersectPoint, EndPt, objLine, out StartPt, out endpt, out theReturnResult);
+                    theResult = PolylineSegmentAmender.CheckSegmentEnd(LineSeg, EdgeRay, IntersectPoint, EndPt, objLine, out StartPt, out endpt, out theReturnResult);
                 }
 
                 // A line that fails the end checks is discarded, so a non-null return always comes
@@ -530,7 +530,7 @@ namespace A {
             float OrdForLine = YKC.A(JS.A(EdgeRay), GS.A(EdgeRay));
             if (!XKC.A(OrdForEdge, OrdForLine, 0.01F)) {
                 if (!XKC.A(OrdForEdge + 3.1415927f, OrdForLine, 0.01F)) {
-                    flag = IH.CheckRadiousInsideLPShadowFar(
+                    flag = PolylineSegmentAmender.CheckRadiousInsideLPShadowFar(
                                LineSeg, EdgeRay, IntersectPoint, LineRadious, out StartPt, out EndPt);
                 }
             }
@@ -585,7 +585,7 @@ namespace A {
                                 // Only the first root in [0,1] is used. Roots outside the segment
                                 // would put the tangent point beyond its ends.
                                 if (0 <= ct && ct <= 1) {
-                                    StartPt = IH.PointOnLine(ct, JS.A(LineSeg), GS.A(LineSeg));
+                                    StartPt = PolylineSegmentAmender.PointOnLine(ct, JS.A(LineSeg), GS.A(LineSeg));
                                     break;
                                 }
                             }
@@ -612,7 +612,7 @@ namespace A {
                                 float ct = -1;
                                 ct = (float)VJC.A(ref cn1[index]);
                                 if (0 <= ct && ct <= 1) {
-                                    EndPt = IH.PointOnLine(ct, JS.A(EdgeRay), GS.A(EdgeRay));
+                                    EndPt = PolylineSegmentAmender.PointOnLine(ct, JS.A(EdgeRay), GS.A(EdgeRay));
                                     break;
                                 }
                             }
@@ -637,7 +637,7 @@ namespace A {
             IxtadorPoint pathEndPoint = GS.A(LinePath);
             // Here the edge start has already been moved in by the corner radius, so the fit works
             // on the shortened edge.
-            IxtadorLine PTLine = IH.CalIntEdgeWithRadius(LinePath, EdgeRay, fCornerRadious, pathEndPoint, IntersectPoint, out objPoint1, out objPoint2, out theReturnResult);
+            IxtadorLine PTLine = PolylineSegmentAmender.CalIntEdgeWithRadius(LinePath, EdgeRay, fCornerRadious, pathEndPoint, IntersectPoint, out objPoint1, out objPoint2, out theReturnResult);
 
             if (PTLine != null) {
                 if (FKC.A(Shape)) {
@@ -685,12 +685,12 @@ namespace A {
 
                     // Before each fit, the edge arm's start is moved according to the path radius
                     // and the vertex two points ahead.
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine2), p);
 
                     // This step places the edge arm's start with the path radius, while
                     // CheckRadiiInsideLP below measures the edge arm with edgeError.
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 else if (SegPos == 0) {
                     MM.A(JS.A(objLine1), DKC.A(LstPoint, 0));
@@ -698,10 +698,10 @@ namespace A {
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, 1));
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, 2));
 
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine2), p);
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 else {
                     if (Flag) {
@@ -714,10 +714,10 @@ namespace A {
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, SegPos + 2));
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine2), p);
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
 
                 if (Flag) {
@@ -760,10 +760,10 @@ namespace A {
                 MM.A(JS.A(objLine2), DKC.A(LstPoint, SegPos + 2));
                 MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                IxtadorPoint p = IH.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
+                IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
                 MM.A(JS.A(objLine2), p);
 
-                Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
 
                 if (Flag) {
                     APC.A(ListIxtadorPoint, BPC.A(JS.A(objLine1)));
@@ -823,10 +823,10 @@ namespace A {
                     MM.A(JS.A(objLine2), StartPTPolyline);
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine2), p);
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 else if (SegPos == 0) {
                     if (SegID == (ZIC.A(LstPoint) - 1)) {
@@ -839,10 +839,10 @@ namespace A {
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, 1));
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, 2));
 
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine2), p);
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 else {
                     if (Flag) {
@@ -855,10 +855,10 @@ namespace A {
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, SegPos + 2));
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine2), p);
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 if (Flag) {
                     // Unlike GenerateClosedPolyline, no point is added for corner 1 here. The
@@ -912,10 +912,10 @@ namespace A {
                     }
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, 0));
 
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine2), p);
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 else {
                     if (Flag) {
@@ -928,10 +928,10 @@ namespace A {
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint)));
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, (SegPos + 1) % ZIC.A(LstPoint)));
 
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine2, error, BPC.A(DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine2), p);
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 if (Flag) {
                     APC.A(ListIxtadorPoint, BPC.A(JS.A(objLine1)));
@@ -976,7 +976,7 @@ namespace A {
 
             if (!XKC.A(LineOrientation, EdgeRayOri, 0.01F)) {
                 if (!XKC.A(LineOrientation + 3.1415927f, EdgeRayOri, 0.01F)) {
-                    objLine = IH.IntersectEdgeWithRadius(LinePath, EdgeRay, LineRadious, IntersectPoint, EndPt, out StartPt, out endpt, out theReturnResult);
+                    objLine = PolylineSegmentAmender.IntersectEdgeWithRadius(LinePath, EdgeRay, LineRadious, IntersectPoint, EndPt, out StartPt, out endpt, out theReturnResult);
                 }
             }
 
@@ -992,19 +992,19 @@ namespace A {
 
             // The path point is searched for first. If none exists within the radius, the fit is
             // skipped and CheckSegmentEnd is false.
-            IH.GetLinePathAndEdgeIntPoint(LineSeg, LineRadious, IntersectPoint, out StartPt);
+            PolylineSegmentAmender.GetLinePathAndEdgeIntPoint(LineSeg, LineRadious, IntersectPoint, out StartPt);
             if (StartPt != null) {
                 LineEquation[] mySolution = WYD.A(LineSeg, EdgeRay);
 
                 if (mySolution.Length != 0) {
                     for (int i = 0; i < 2; ++i) {
                         if (objLine == null) {
-                            objLine = IH.CalInterSecPtFromStart(LineSeg, EdgeRay, IntersectPoint, StartPt, mySolution[i], EndPt);
+                            objLine = PolylineSegmentAmender.CalInterSecPtFromStart(LineSeg, EdgeRay, IntersectPoint, StartPt, mySolution[i], EndPt);
                         }
                     }
 
                     if (objLine != null) {
-                        theResult = IH.CheckSegmentEndFromStart(EdgeRay, IntersectPoint, EndPt, StartPt, out endpt, out theReturnResult);
+                        theResult = PolylineSegmentAmender.CheckSegmentEndFromStart(EdgeRay, IntersectPoint, EndPt, StartPt, out endpt, out theReturnResult);
                     }
 
                     if (!theResult) {
@@ -1052,7 +1052,7 @@ namespace A {
                     // candidate lies between the line start and IntersectPoint.
                     if (WJC.A(ref cn[index]) == 0) {
                         float ct = (float)VJC.A(ref cn[index]);
-                        candidate = IH.PointOnLine(ct, JS.A(Line), GS.A(Line));
+                        candidate = PolylineSegmentAmender.PointOnLine(ct, JS.A(Line), GS.A(Line));
                         if (ct >= 0 && candidate != null) {
                             // u is measured from the line start toward IntersectPoint, so u in
                             // [0,1] keeps the point on the arm's side of the corner.
@@ -1137,7 +1137,7 @@ namespace A {
             // LinePath and EdgeRay go in swapped, and so do the two out points. The corner is
             // therefore fitted from the edge side, and objPoint1 still ends up on LinePath while
             // objPoint2 ends up on EdgeRay.
-            IxtadorLine PTLine = IH.CalIntEdgeWithRadius(EdgeRay, LinePath, fCornerRadious, pathEndPoint, IntersectPoint, out objPoint2, out objPoint1, out theReturnResult);
+            IxtadorLine PTLine = PolylineSegmentAmender.CalIntEdgeWithRadius(EdgeRay, LinePath, fCornerRadious, pathEndPoint, IntersectPoint, out objPoint2, out objPoint1, out theReturnResult);
 
             // The swap above also swapped the meaning of the result fields. These lines exchange
             // the path and edge values back, so LPDistCovered and ShapeInt again describe
@@ -1201,10 +1201,10 @@ namespace A {
 
                     // In the start variant the path arm's start is adjusted instead, using the
                     // edge radius and the segment's own first vertex.
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine1), p);
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 else if (SegPos == 0) {
                     MM.A(JS.A(objLine1), DKC.A(LstPoint, 0));
@@ -1212,10 +1212,10 @@ namespace A {
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, 1));
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, 2));
 
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine1), p);
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 else {
                     if (Flag) {
@@ -1228,10 +1228,10 @@ namespace A {
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, SegPos + 2));
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine1), p);
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
 
                 if (Flag) {
@@ -1274,10 +1274,10 @@ namespace A {
                 MM.A(JS.A(objLine2), DKC.A(LstPoint, SegPos + 2));
                 MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                IxtadorPoint p = IH.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
+                IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
                 MM.A(JS.A(objLine1), p);
 
-                Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
 
                 if (Flag) {
                     APC.A(ListIxtadorPoint, BPC.A(JS.A(objLine1)));
@@ -1335,10 +1335,10 @@ namespace A {
                     MM.A(JS.A(objLine2), StartPTPolyline);
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine1), p);
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 else if (SegPos == 0) {
                     if (SegID == (ZIC.A(LstPoint) - 1)) {
@@ -1351,10 +1351,10 @@ namespace A {
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, 1));
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, 2));
 
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine1), p);
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 else {
                     if (Flag) {
@@ -1367,10 +1367,10 @@ namespace A {
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, SegPos + 2));
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine1), p);
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 if (Flag) {
                     if (SegPos == 0) {
@@ -1422,10 +1422,10 @@ namespace A {
                     }
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, 0));
 
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine1), p);
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 else {
                     if (Flag) {
@@ -1438,10 +1438,10 @@ namespace A {
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint)));
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, (SegPos + 1) % ZIC.A(LstPoint)));
 
-                    IxtadorPoint p = IH.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
+                    IxtadorPoint p = PolylineSegmentAmender.AdjustStartPoint(objLine1, edgeError, BPC.A(DKC.A(LstPoint, SegPos % ZIC.A(LstPoint))));
                     MM.A(JS.A(objLine1), p);
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 if (Flag) {
                     APC.A(ListIxtadorPoint, BPC.A(JS.A(objLine1)));
@@ -1479,7 +1479,7 @@ namespace A {
             IxtadorPoint objPoint1;
             IxtadorPoint objPoint2;
             IxtadorPoint pathEndPoint = GS.A(LinePath);
-            IxtadorLine PTLine = IH.CalIntEdgeWithRadii(LinePath, EdgeRay, pathRadius, edgeRadius, pathEndPoint, IntersectPoint, out objPoint1, out objPoint2, out theReturnResult);
+            IxtadorLine PTLine = PolylineSegmentAmender.CalIntEdgeWithRadii(LinePath, EdgeRay, pathRadius, edgeRadius, pathEndPoint, IntersectPoint, out objPoint1, out objPoint2, out theReturnResult);
 
             if (PTLine != null) {
                 if (FKC.A(Shape)) {
@@ -1523,14 +1523,14 @@ namespace A {
                     MM.A(JS.A(objLine2), StartPTPolyline);
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 else if (SegPos == 0) {
                     MM.A(JS.A(objLine1), DKC.A(LstPoint, 0));
                     MM.A(GS.A(objLine1), DKC.A(LstPoint, 1));
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, 1));
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, 2));
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 else {
                     if (Flag) {
@@ -1543,7 +1543,7 @@ namespace A {
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, SegPos + 2));
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
 
                 if (Flag) {
@@ -1586,7 +1586,7 @@ namespace A {
                 MM.A(JS.A(objLine2), DKC.A(LstPoint, SegPos + 2));
                 MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
 
                 if (Flag) {
                     APC.A(ListIxtadorPoint, BPC.A(JS.A(objLine1)));
@@ -1644,7 +1644,7 @@ namespace A {
                     MM.A(JS.A(objLine2), StartPTPolyline);
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 else if (SegPos == 0) {
                     if (SegID == (ZIC.A(LstPoint) - 1)) {
@@ -1657,7 +1657,7 @@ namespace A {
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, 1));
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, 2));
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 else {
                     if (Flag) {
@@ -1670,7 +1670,7 @@ namespace A {
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, SegPos + 2));
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, SegPos + 1));
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 if (Flag) {
                     if (SegPos == 0) {
@@ -1722,7 +1722,7 @@ namespace A {
                     }
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, 0));
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 else {
                     if (Flag) {
@@ -1735,7 +1735,7 @@ namespace A {
                     MM.A(JS.A(objLine2), DKC.A(LstPoint, (SegPos + 2) % ZIC.A(LstPoint)));
                     MM.A(GS.A(objLine2), DKC.A(LstPoint, (SegPos + 1) % ZIC.A(LstPoint)));
 
-                    Flag = IH.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
+                    Flag = PolylineSegmentAmender.CheckRadiiInsideLP(objLine1, objLine2, GS.A(objLine1), error, edgeError, out startpt, out endpt);
                 }
                 if (Flag) {
                     APC.A(ListIxtadorPoint, BPC.A(JS.A(objLine1)));
@@ -1778,7 +1778,7 @@ namespace A {
 
             if (!XKC.A(LineOrientation, EdgeRayOri, 0.01F)) {
                 if (!XKC.A(LineOrientation + 3.1415927f, EdgeRayOri, 0.01F)) {
-                    objLine = IH.IntersectEdgeWithRadii(LinePath, EdgeRay, pathRadius, edgeRadius, IntersectPoint, EndPt, out StartPt, out endpt, out theReturnResult);
+                    objLine = PolylineSegmentAmender.IntersectEdgeWithRadii(LinePath, EdgeRay, pathRadius, edgeRadius, IntersectPoint, EndPt, out StartPt, out endpt, out theReturnResult);
                 }
             }
 
@@ -1794,20 +1794,20 @@ namespace A {
 
             // Each arm gets its own radius. Both points must exist, otherwise no fit is tried and
             // CheckSegmentEnd is false.
-            IH.GetLinePathAndEdgeIntPoint(LineSeg, pathRadius, IntersectPoint, out StartPt);
-            IH.GetLinePathAndEdgeIntPoint(EdgeRay, edgeRadius, IntersectPoint, out endpt);
+            PolylineSegmentAmender.GetLinePathAndEdgeIntPoint(LineSeg, pathRadius, IntersectPoint, out StartPt);
+            PolylineSegmentAmender.GetLinePathAndEdgeIntPoint(EdgeRay, edgeRadius, IntersectPoint, out endpt);
             if (StartPt != null && endpt != null) {
                 LineEquation[] mySolution = WYD.A(LineSeg, EdgeRay);
 
                 if (mySolution.Length != 0) {
                     for (int i = 0; i < 2; ++i) {
                         if (objLine == null) {
-                            objLine = IH.CalInterSecPtBetween(LineSeg, EdgeRay, IntersectPoint, StartPt, endpt, mySolution[i], EndPt);
+                            objLine = PolylineSegmentAmender.CalInterSecPtBetween(LineSeg, EdgeRay, IntersectPoint, StartPt, endpt, mySolution[i], EndPt);
                         }
                     }
 
                     if (objLine != null) {
-                        theResult = IH.FillIntersectResult(IntersectPoint, StartPt, endpt, out theReturnResult);
+                        theResult = PolylineSegmentAmender.FillIntersectResult(IntersectPoint, StartPt, endpt, out theReturnResult);
                     }
 
                     if (!theResult) {
@@ -1885,7 +1885,7 @@ namespace A {
             // Example: length 10 and radius 3 give t = 0.3. A radius of 10 or more returns null,
             // and the public callers then report CheckSegmentEnd = false.
             if (LineRadious < Distance) {
-                PolyStart = IH.PointOnLine(LineRadious / Distance, JS.A(Line), GS.A(Line));
+                PolyStart = PolylineSegmentAmender.PointOnLine(LineRadious / Distance, JS.A(Line), GS.A(Line));
             }
             return PolyStart;
         }
@@ -1905,7 +1905,7 @@ namespace A {
             else {
                 // When distanceToEnd is zero, the division gives infinity or NaN in float
                 // arithmetic rather than throwing.
-                theResult = IH.PointOnLine(LineRadious / distanceToEnd, CheckPoint, GS.A(Line));
+                theResult = PolylineSegmentAmender.PointOnLine(LineRadious / distanceToEnd, CheckPoint, GS.A(Line));
             }
             return theResult;
         }
@@ -1919,7 +1919,7 @@ namespace A {
             float OrdForLine = YKC.A(JS.A(EdgeRay), GS.A(EdgeRay));
             if (!XKC.A(OrdForEdge, OrdForLine, 0.01F)) {
                 if (!XKC.A(OrdForEdge + 3.1415927f, OrdForLine, 0.01F)) {
-                    flag = IH.CheckRadiiInsideLPShadowFar(
+                    flag = PolylineSegmentAmender.CheckRadiiInsideLPShadowFar(
                                LineSeg, EdgeRay, IntersectPoint, LineRadious, EdgeRadious, out StartPt, out EndPt);
                 }
             }
@@ -1961,7 +1961,7 @@ namespace A {
                                 float ct = -1;
                                 ct = (float)VJC.A(ref cn[index]);
                                 if (0 <= ct && ct <= 1) {
-                                    StartPt = IH.PointOnLine(ct, JS.A(LineSeg), GS.A(LineSeg));
+                                    StartPt = PolylineSegmentAmender.PointOnLine(ct, JS.A(LineSeg), GS.A(LineSeg));
                                     break;
                                 }
                             }
@@ -1990,7 +1990,7 @@ namespace A {
                                 float ct = -1;
                                 ct = (float)VJC.A(ref cn1[index]);
                                 if (0 <= ct && ct <= 1) {
-                                    EndPt = IH.PointOnLine(ct, JS.A(EdgeRay), GS.A(EdgeRay));
+                                    EndPt = PolylineSegmentAmender.PointOnLine(ct, JS.A(EdgeRay), GS.A(EdgeRay));
                                     break;
                                 }
                             }
@@ -2082,7 +2082,7 @@ namespace A {
             List<IxtadorPoint> ptList = GKC.A(shape);
 
             // Identify which segment of the polyine is intersecting the JtnT point.
-            int SegID = IH.GetIntersectingSegmentID(shape, modificationPt);
+            int SegID = PolylineSegmentAmender.GetIntersectingSegmentID(shape, modificationPt);
 
             // At least three points are needed, because a corner needs two adjacent segments. With
             // fewer, null is returned and theReturnResult stays null.
@@ -2110,7 +2110,7 @@ namespace A {
 
                 // Unlike the overloads below, this one passes intersecPt through and uses
                 // modificationPt only to pick the segment.
-                theResult = IH.GenerateNewLine(shape, SegID, LinePath, EdgeRay, intersecPt, newCreatedShapes, shadowList, out theReturnResult);
+                theResult = PolylineSegmentAmender.GenerateNewLine(shape, SegID, LinePath, EdgeRay, intersecPt, newCreatedShapes, shadowList, out theReturnResult);
             }
             return theResult;
         }
@@ -2133,7 +2133,7 @@ namespace A {
             List<IxtadorPoint> ptList = GKC.A(shape);
 
             // Identify which segment of the polyine is intersecting the JtnT point.
-            int SegID = IH.GetIntersectingSegmentID(shape, basePoint);
+            int SegID = PolylineSegmentAmender.GetIntersectingSegmentID(shape, basePoint);
 
             if (ZIC.A(ptList) >= 3) {
                 if (FKC.A(shape) || SegID != (ZIC.A(ptList) - 2)) {
@@ -2160,14 +2160,14 @@ namespace A {
                     // Otherwise the edge start is moved toward the corner by fCornerRadious. If
                     // the edge is not longer than the radius, the point is null and the result
                     // reports CheckSegmentEnd = false.
-                    EdgeMoveOver = IH.GetPointAtDistance(edgeRay, fCornerRadious);
+                    EdgeMoveOver = PolylineSegmentAmender.GetPointAtDistance(edgeRay, fCornerRadious);
                 }
 
                 if (EdgeMoveOver != null) {
                     // The edge start is changed before the fit, so the end line is measured on the
                     // shortened edge.
                     MM.A(JS.A(edgeRay), EdgeMoveOver);
-                    theResult = IH.GenerateEndLine(shape, fCornerRadious, SegID,
+                    theResult = PolylineSegmentAmender.GenerateEndLine(shape, fCornerRadious, SegID,
                                            LinePath, edgeRay,
                                            intersectPoint,
                                            newCreatedShapes,
@@ -2200,7 +2200,7 @@ namespace A {
             List<IxtadorPoint> ptList = GKC.A(shape);
 
             // Identify which segment of the polyine is intersecting the JtnT point.
-            int SegID = IH.GetIntersectingSegmentID(shape, basePoint);
+            int SegID = PolylineSegmentAmender.GetIntersectingSegmentID(shape, basePoint);
 
             if (ZIC.A(ptList) >= 3) {
                 if (FKC.A(shape) || SegID != (ZIC.A(ptList) - 2)) {
@@ -2223,7 +2223,7 @@ namespace A {
                     EdgeMoveOver = JS.A(LinePath);
                 }
                 else {
-                    EdgeMoveOver = IH.GetPointAtDistance(LinePath, fCornerRadious);
+                    EdgeMoveOver = PolylineSegmentAmender.GetPointAtDistance(LinePath, fCornerRadious);
                 }
 
                 if (EdgeMoveOver != null) {
@@ -2232,7 +2232,7 @@ namespace A {
                     // of path and edge.
                     MM.A(JS.A(LinePath), EdgeMoveOver);
 
-                    theResult = IH.GenerateStartLine(shape, fCornerRadious,
+                    theResult = PolylineSegmentAmender.GenerateStartLine(shape, fCornerRadious,
                                           SegID,
                                           LinePath, edgeRay,
                                           intersectPoint,
@@ -2268,7 +2268,7 @@ namespace A {
             List<IxtadorPoint> ptList = GKC.A(shape);
 
             // Identify which segment of the polyine is intersecting the JtnT point.
-            int SegID = IH.GetIntersectingSegmentID(shape, basePoint);
+            int SegID = PolylineSegmentAmender.GetIntersectingSegmentID(shape, basePoint);
 
             if (ZIC.A(ptList) >= 3) {
                 if (FKC.A(shape) || SegID != ZIC.A(ptList) - 2) {
@@ -2286,7 +2286,7 @@ namespace A {
 
                 // The path and edge radii are used separately here. The radius search on each arm
                 // is done inside the fit, not beforehand.
-                theResult = IH.GenerateLineWithRadii(shape, pathRadius, edgeRadius, SegID, LinePath, EdgeRay,
+                theResult = PolylineSegmentAmender.GenerateLineWithRadii(shape, pathRadius, edgeRadius, SegID, LinePath, EdgeRay,
                                                     intersectPoint,
                                                     newCreatedShapes,
                                                     shadowList,
