@@ -80,8 +80,8 @@ namespace App.Fonts
     /// <summary>
     /// The fixed-point format specifier the logo writer puts before the writing accuracy.
     /// </summary>
-    internal static class RL
+    internal static class FormatSpecifiers
     {
-        internal const string Cee = "F";
+        internal const string FixedPoint = "F";
     }
 }

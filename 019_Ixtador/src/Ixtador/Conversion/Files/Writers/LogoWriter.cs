@@ -326,7 +326,7 @@ namespace Ixtador.Conversion.Files.Writers
             _floatArrayGenerationMode = false;
 
             // Get the write/move command number format for logo file.
-            _numberFormat = RL.Cee + this.WritingAccuracy.ToString(CultureInfo.InvariantCulture);
+            _numberFormat = FormatSpecifiers.FixedPoint + this.WritingAccuracy.ToString(CultureInfo.InvariantCulture);
 
             _suppressFirstMove = ((LogoWriterSetting)this.WriterSettingInstance).SuppressFirstMove;
 
