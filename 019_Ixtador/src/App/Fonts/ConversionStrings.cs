@@ -69,12 +69,12 @@ namespace App.Fonts
     /// </summary>
     internal static class StringUtility
     {
-        internal const string VQ = ".drd";
-        internal const string YQ = ".drl";
-        internal const string G = ".tap";
-        internal const string FQ = ".csv";
-        internal const string ZQ = ".txt";
-        internal const string B = ".sa";
+        internal const string DrdExtension = ".drd";
+        internal const string DrlExtension = ".drl";
+        internal const string TapExtension = ".tap";
+        internal const string CsvExtension = ".csv";
+        internal const string TxtExtension = ".txt";
+        internal const string SaExtension = ".sa";
     }
 
     /// <summary>

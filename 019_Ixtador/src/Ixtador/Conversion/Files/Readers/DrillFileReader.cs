@@ -202,27 +202,27 @@ namespace Ixtador.Conversion.Files.Readers
             // case labels does not vary with the user's locale.
             switch (ext.ToLower(CultureInfo.InvariantCulture))
             {
-                case StringUtility.VQ:
+                case StringUtility.DrdExtension:
                     this.m_readerObject = new ExcellonReader(this.DrillFileDataFormat);
                     break;
 
-                case StringUtility.YQ:
+                case StringUtility.DrlExtension:
                     this.m_readerObject = new ExcellonReader(this.DrillFileDataFormat);
                     break;
 
-                case StringUtility.G:
+                case StringUtility.TapExtension:
                     this.m_readerObject = new ExcellonReader(this.DrillFileDataFormat);
                     break;
 
-                case StringUtility.FQ:
+                case StringUtility.CsvExtension:
                     this.m_readerObject = new CsvDrillFileReader();
                     break;
 
-                case StringUtility.ZQ:
+                case StringUtility.TxtExtension:
                     this.m_readerObject = new CsvDrillFileReader();
                     break;
 
-                case StringUtility.B:
+                case StringUtility.SaExtension:
                     this.m_readerObject = new HansDrillFileReader();
                     break;
             }
