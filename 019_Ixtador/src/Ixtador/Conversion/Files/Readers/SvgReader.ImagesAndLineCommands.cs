@@ -161,7 +161,7 @@ namespace Ixtador.Conversion.Files.Readers
 		/// <summary>
 		/// Clears the values of a scale or matrix transform once they are applied to the shape.
 		/// </summary>
-		private static void ayi(IList<float> values)
+		private static void ClearTransformValues(IList<float> values)
 		{
 			values.Clear();
 		}

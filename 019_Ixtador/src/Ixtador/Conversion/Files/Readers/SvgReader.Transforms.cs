@@ -90,7 +90,7 @@ namespace Ixtador.Conversion.Files.Readers
                         }
 
                         shape = InvertShapes(shape);
-                        ayi(values);
+                        ClearTransformValues(values);
                     }
                 }
 
@@ -112,7 +112,7 @@ namespace Ixtador.Conversion.Files.Readers
                         shape.Scale(values[0]);
                     }
                     shape = InvertShapes(shape);
-                    ayi(values);
+                    ClearTransformValues(values);
                 }
 
                 #endregion scale
