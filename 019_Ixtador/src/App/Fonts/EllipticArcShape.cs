@@ -12,42 +12,42 @@ namespace App.Fonts
     /// </summary>
     internal sealed class EllipticArcShape : LorderiaDxfShape
     {
-        private IxtadorPoint gp;
-        private IxtadorPoint gp2;
+        private IxtadorPoint centerPoint;
+        private IxtadorPoint unitaryRadiusPoint;
         private float axisRatio;
-        private float fan2;
-        private float relation;
+        private float startAngle;
+        private float endAngle;
         private ShapeManipulatingType manipulatingType;
 
         public EllipticArcShape()
         {
             this.SetShapeType(DxfShapeType.EllipticArc);
             this.manipulatingType = ShapeManipulatingType.Ellipse;
-            this.gp = new IxtadorPoint();
-            this.gp2 = new IxtadorPoint();
+            this.centerPoint = new IxtadorPoint();
+            this.unitaryRadiusPoint = new IxtadorPoint();
         }
 
         public IxtadorPoint CenterPoint
         {
-            get { return this.gp; }
+            get { return this.centerPoint; }
         }
 
         public float StartAngle
         {
-            get { return this.fan2; }
-            set { this.fan2 = value; }
+            get { return this.startAngle; }
+            set { this.startAngle = value; }
         }
 
         public IxtadorPoint UnitaryRadiusPoint
         {
-            get { return this.gp2; }
-            set { this.gp2 = value; }
+            get { return this.unitaryRadiusPoint; }
+            set { this.unitaryRadiusPoint = value; }
         }
 
         public float EndAngle
         {
-            get { return this.relation; }
-            set { this.relation = value; }
+            get { return this.endAngle; }
+            set { this.endAngle = value; }
         }
 
         public float AxisRatio
