@@ -43,7 +43,7 @@ namespace App.Fonts
             return FindAndGetPdfDictionary(reference);
         }
 
-        public PdfDictionary axh(PdfIndirectReference reference)
+        public PdfDictionary GetPageNodeDictionary(PdfIndirectReference reference)
         {
             return FindAndGetPdfDictionary(reference);
         }

@@ -127,7 +127,7 @@ namespace App.Fonts
 
                         if(pgObj.TypeOfPdfObject == PdfObjectType.IndirectReference)
                         {
-                            obj = this._formatEngine.axh((PdfIndirectReference)pgObj);
+                            obj = this._formatEngine.GetPageNodeDictionary((PdfIndirectReference)pgObj);
 
                             if (obj != null)
                             {
@@ -172,7 +172,7 @@ namespace App.Fonts
                                 break;
                             }
 
-                            pgObj = this._formatEngine.axh((PdfIndirectReference)pgObj);
+                            pgObj = this._formatEngine.GetPageNodeDictionary((PdfIndirectReference)pgObj);
                             if (pgObj != null && pgObj.TypeOfPdfObject == PdfObjectType.Dictionary)
                             {
                                 this._pageNodeList.Add(
@@ -212,7 +212,7 @@ namespace App.Fonts
                 directoryEntry = ((PdfDictionaryEntry)obj).CurrentPdfObject;
                 if (directoryEntry.TypeOfPdfObject == PdfObjectType.IndirectReference)
                 {
-                    rootPageNode = this._formatEngine.axh((PdfIndirectReference)directoryEntry);
+                    rootPageNode = this._formatEngine.GetPageNodeDictionary((PdfIndirectReference)directoryEntry);
                 }
             }
 
