@@ -56,7 +56,7 @@ namespace Ixtador.Forms
 
         private IContainer components;
 
-        private VB canvas;
+        private RichTextBoxCanvas canvas;
 
         private PictureBox ruler;
 
@@ -427,7 +427,7 @@ namespace Ixtador.Forms
 
         private void OnCanvasPaint(object sender, PaintEventArgs e)
         {
-            VB surface = canvas;
+            RichTextBoxCanvas surface = canvas;
             surface.D(Color.White);
             editor.Draw(surface);
             surface.E();
@@ -959,15 +959,15 @@ namespace Ixtador.Forms
             bool containsFocus = canvas.ContainsFocus;
         }
 
-        private void OnLayoutRequest(object sender, SB e)
+        private void OnImeCompositionStarted(object sender, ImeCompositionStartedEventArgs e)
         {
             // The composition window is kept inside the canvas.
-            editor.UpdateImeCompositionWindow(e.A, e.B, canvas.ClientRectangle);
+            editor.UpdateImeCompositionWindow(e.Context, e.Size, canvas.ClientRectangle);
         }
 
-        private void OnTextInserted(object sender, TB e)
+        private void OnTextInserted(object sender, TextInsertedEventArgs e)
         {
-            List<char> characters = e.A;
+            List<char> characters = e.Characters;
             for (int i = 0; i < characters.Count; i++)
             {
                 char key = characters[i];
@@ -981,10 +981,10 @@ namespace Ixtador.Forms
             }
         }
 
-        private void OnVariableFound(object sender, RB e)
+        private void OnImeLanguageChanged(object sender, ImeLanguageChangedEventArgs e)
         {
-            editor.SetFontName(e.C.Name);
-            editor.UpdateImeFont(e.B, e.A, e.C, e.D);
+            editor.SetFontName(e.Font.Name);
+            editor.UpdateImeFont(e.Window, e.Context, e.Font, e.CharSet);
         }
 
         private void OnCanvasKeyDown(object sender, KeyEventArgs e)
@@ -1762,7 +1762,7 @@ namespace Ixtador.Forms
             ruler = new PictureBox();
             hScrollBar = new HScrollBar();
             vScrollBar = new VScrollBar();
-            canvas = new VB();
+            canvas = new RichTextBoxCanvas();
             ((ISupportInitialize)ruler).BeginInit();
             SuspendLayout();
             // 

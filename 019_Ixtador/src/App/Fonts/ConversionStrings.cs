@@ -69,19 +69,19 @@ namespace App.Fonts
     /// </summary>
     internal static class StringUtility
     {
-        internal const string VQ = ".drd";
-        internal const string YQ = ".drl";
-        internal const string G = ".tap";
-        internal const string FQ = ".csv";
-        internal const string ZQ = ".txt";
-        internal const string B = ".sa";
+        internal const string DrdExtension = ".drd";
+        internal const string DrlExtension = ".drl";
+        internal const string TapExtension = ".tap";
+        internal const string CsvExtension = ".csv";
+        internal const string TxtExtension = ".txt";
+        internal const string SaExtension = ".sa";
     }
 
     /// <summary>
     /// The fixed-point format specifier the logo writer puts before the writing accuracy.
     /// </summary>
-    internal static class RL
+    internal static class FormatSpecifiers
     {
-        internal const string Cee = "F";
+        internal const string FixedPoint = "F";
     }
 }

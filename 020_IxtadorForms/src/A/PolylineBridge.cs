@@ -12,14 +12,14 @@ namespace A {
     /// bounded by two lines parallel to the stroke from fromPoint to toPoint, joining them into new
     /// outlines added to copiedShapes.
     /// </summary>
-    sealed class LG {
+    sealed class PolylineBridge {
         private const float Pi = (float)Math.PI;
         private const float TwoPi = (float)(Math.PI * 2);
 
         /// <summary>
         /// Private constructor so the class is only used through its static members.
         /// </summary>
-        private LG() { }
+        private PolylineBridge() { }
 
         #region Copy Functions
 
@@ -41,41 +41,41 @@ namespace A {
             PolylineParameter selStart, selEnd;
             // The polyline is clipped around fromPoint while every target below is clipped around
             // toPoint, so each shape is cut where the stroke meets it.
-            if (LG.A(polyline, fromPoint, pLineI, pLineL, out selStart, out selEnd)) {
+            if (PolylineBridge.A(polyline, fromPoint, pLineI, pLineL, out selStart, out selEnd)) {
                 // Determine how the other shapes will be clipped
                 float rangeStartI, rangeEndI;
                 float rangeStartL, rangeEndL;
 
                 switch (XR.A(target)) {
                     case IxtadorShapeType.Line:
-                        if (CG.A((IxtadorLine)target, pLineI, pLineL, out rangeStartI, out rangeEndI) == false) break;
-                        modified = CG.A((IxtadorLine)target, polyline, rangeStartI, rangeEndI, selStart, selEnd, copiedShapes);
+                        if (LineBridge.A((IxtadorLine)target, pLineI, pLineL, out rangeStartI, out rangeEndI) == false) break;
+                        modified = LineBridge.A((IxtadorLine)target, polyline, rangeStartI, rangeEndI, selStart, selEnd, copiedShapes);
                         break;
 
                     case IxtadorShapeType.Polyline:
                         PolylineParameter polyStart, polyEnd;
                         // A polyline target reuses the same clipping routine as the selected
                         // polyline, located at toPoint.
-                        if (LG.A((IxtadorPolyline)target, toPoint, pLineI, pLineL, out polyStart, out polyEnd) == false) break;
+                        if (PolylineBridge.A((IxtadorPolyline)target, toPoint, pLineI, pLineL, out polyStart, out polyEnd) == false) break;
                         modified = CopyWithPolyline(polyline, (IxtadorPolyline)target, selStart, selEnd, polyStart, polyEnd, copiedShapes);
                         break;
 
                     case IxtadorShapeType.EllipticalArc:
                         if (EllipticalArcBridge.TryGetBridgeAngles((IxtadorEllipticalArc)target, toPoint, pLineI, pLineL, out rangeStartL, out rangeEndL) == false) break;
-                        modified = LG.A(polyline, (IxtadorEllipticalArc)target, selStart, selEnd, rangeStartL, rangeEndL, copiedShapes);
+                        modified = PolylineBridge.A(polyline, (IxtadorEllipticalArc)target, selStart, selEnd, rangeStartL, rangeEndL, copiedShapes);
                         break;
 
                     case IxtadorShapeType.BezierPath:
                         BezierParameter bezierStart, bezierEnd;
-                        if (BF.A((IxtadorBezierPath)target, toPoint, pLineI, pLineL, out bezierStart, out bezierEnd) == false) break;
-                        modified = LG.B(polyline, (IxtadorBezierPath)target, selStart, selEnd, bezierStart, bezierEnd, copiedShapes);
+                        if (BezierPathBridge.A((IxtadorBezierPath)target, toPoint, pLineI, pLineL, out bezierStart, out bezierEnd) == false) break;
+                        modified = PolylineBridge.B(polyline, (IxtadorBezierPath)target, selStart, selEnd, bezierStart, bezierEnd, copiedShapes);
                         break;
 
                     case IxtadorShapeType.Path:
                         var path = ((IxtadorPath)target);
                         PathParameter rangeStart, rangeEnd;
-                        if (KG.A(path, toPoint, pLineI, pLineL, out rangeStart, out rangeEnd)) {
-                            modified = LG.A(polyline, path, selStart, selEnd, rangeStart, rangeEnd, copiedShapes);
+                        if (PathBridge.A(path, toPoint, pLineI, pLineL, out rangeStart, out rangeEnd)) {
+                            modified = PolylineBridge.A(polyline, path, selStart, selEnd, rangeStart, rangeEnd, copiedShapes);
                         }
                         break;
                 }
@@ -214,7 +214,7 @@ namespace A {
                 knots.Add(rawPoints[rawIndex + 2]);
                 knots.Add(rawPoints[rawIndex + 3]);
 
-                var pbps = BF.A(knots, (float)bezierStart.Proportion, false);
+                var pbps = BezierPathBridge.A(knots, (float)bezierStart.Proportion, false);
 
                 // A split result is only used when it yields a full cubic segment of four points.
                 if (pbps.Count == 4) {
@@ -238,7 +238,7 @@ namespace A {
                 knots.Add(rawPoints[rawIndex + 2]);
                 knots.Add(rawPoints[rawIndex + 3]);
 
-                pbps = BF.A(knots, (float)bezierEnd.Proportion, true);
+                pbps = BezierPathBridge.A(knots, (float)bezierEnd.Proportion, true);
 
                 if (pbps.Count == 4) {
                     var sub = IAE.A(pbps[0], pbps[1], pbps[2], pbps[3]);
@@ -270,7 +270,7 @@ namespace A {
                 knots.Add(rawPoints[rawIndex + 2]);
                 knots.Add(rawPoints[rawIndex + 3]);
 
-                var pbps = BF.A(knots, (float)bezierStart.Proportion, true);
+                var pbps = BezierPathBridge.A(knots, (float)bezierStart.Proportion, true);
 
                 if (pbps.Count == 4) {
                     IHF.A(pbps);
@@ -293,7 +293,7 @@ namespace A {
                 knots.Add(rawPoints[rawIndex + 2]);
                 knots.Add(rawPoints[rawIndex + 3]);
 
-                pbps = BF.A(knots, (float)bezierEnd.Proportion, false);
+                pbps = BezierPathBridge.A(knots, (float)bezierEnd.Proportion, false);
 
                 if (pbps.Count == 4) {
                     var sub = IAE.A(pbps[0], pbps[1], pbps[2], pbps[3]);
@@ -309,8 +309,8 @@ namespace A {
 
             } else {
 
-                // The crossings do not span the seam, so the curve pieces come from the BF.A and
-                // BF.B split helpers with opposite direction flags.
+                // The crossings do not span the seam, so the curve pieces come from the BezierPathBridge.A and
+                // BezierPathBridge.B split helpers with opposite direction flags.
                 IxtadorPath p2;
                 var ps = GetPointsToParameter(polyStart, forceBegin, polyline);
                 var q1 = PIF.A(bezierStart, bezier);
@@ -321,12 +321,12 @@ namespace A {
 
                 p2.Subpaths.Add(XZD.A(ps));
 
-                var firstSubpaths = BF.A(bezierStart, forceEnd, bezier);
+                var firstSubpaths = BezierPathBridge.A(bezierStart, forceEnd, bezier);
                 for (int i = 0; i < firstSubpaths.Count; i++) {
                     p2.Subpaths.Add(firstSubpaths[i]);
                 }
 
-                var secondSubpaths = BF.B(bezierEnd, !forceEnd, bezier);
+                var secondSubpaths = BezierPathBridge.B(bezierEnd, !forceEnd, bezier);
                 for (int i = 0; i < secondSubpaths.Count; i++) {
                     p2.Subpaths.Add(secondSubpaths[i]);
                 }
@@ -452,7 +452,7 @@ namespace A {
             var subpaths = new List<Subpath>();
 
             IxtadorPoint firstPoint = BPC.A(path.StartPoint);
-            // secondPoint collects the end point reported by the KG helpers and is passed by ref
+            // secondPoint collects the end point reported by the PathBridge helpers and is passed by ref
             // to each one.
             IxtadorPoint secondPoint = OM.A();
 
@@ -462,10 +462,10 @@ namespace A {
             // the last.
             if (pathStart.PointIndex == 0 &&
                 pathEnd.PointIndex == paths.Count) {
-                subpaths = KG.A(pathStart, false, path, ref secondPoint);
+                subpaths = PathBridge.A(pathStart, false, path, ref secondPoint);
                 MM.A(firstPoint, secondPoint);
 
-                RIF.A(subpaths, KG.A(pathEnd, pathEnd.PointIndex, path, ref secondPoint, true));
+                RIF.A(subpaths, PathBridge.A(pathEnd, pathEnd.PointIndex, path, ref secondPoint, true));
 
                 if (polyline.IsClosed) {
                     // The closed polyline points are reordered by IHF.A before use here only.
@@ -537,7 +537,7 @@ namespace A {
 
                 // Start and end are not at the seam: the result is the path from the end crossing
                 // round to the start crossing, with the first subpaths kept whole.
-                subpaths = KG.A(pathEnd, false, path, ref secondPoint);
+                subpaths = PathBridge.A(pathEnd, false, path, ref secondPoint);
                 MM.A(firstPoint, secondPoint);
                 // Adds a subpath built from the path's closing segment so the walk continues past
                 // the seam.
@@ -547,7 +547,7 @@ namespace A {
                     subpaths.Add(paths[i]);
                 }
 
-                RIF.A(subpaths, KG.A(pathStart, pathStart.PointIndex, path, ref secondPoint, true));
+                RIF.A(subpaths, PathBridge.A(pathStart, pathStart.PointIndex, path, ref secondPoint, true));
 
                 if (polyline.IsClosed) {
                     var polyPath = XZD.A(intersectionPointsCopiedShape);
@@ -651,9 +651,9 @@ namespace A {
 
             // Clip against selected shape
             PolylineParameter iprStart, iprEnd;
-            if (LG.A(polyline, fromPoint, pLineI, pLineL, out iprStart, out iprEnd)) {
+            if (PolylineBridge.A(polyline, fromPoint, pLineI, pLineL, out iprStart, out iprEnd)) {
                 PolylineParameter cpStart, cpEnd;
-                if (LG.A(polyline, toPoint, pLineI, pLineL, out cpStart, out cpEnd)) {
+                if (PolylineBridge.A(polyline, toPoint, pLineI, pLineL, out cpStart, out cpEnd)) {
                     var forwardPointsList = new List<PolylineParameter>();
                     var backwardPointsList = new List<PolylineParameter>();
                     if (FindSelfIntersections(polyline,
@@ -1021,7 +1021,7 @@ namespace A {
                 IxtadorPath newPath = (IxtadorPath)KS.A(IxtadorShapeType.Path);
 
                 IxtadorPoint firstPoint = null;
-                // The start point is taken from whichever Bézier end the BF.B piece begins at,
+                // The start point is taken from whichever Bézier end the BezierPathBridge.B piece begins at,
                 // decided by the Bézier crossing order.
                 if (forceEnding) {
                     firstPoint = BPC.A(bezier.Points[0]);
@@ -1031,7 +1031,7 @@ namespace A {
 
                 newPath.StartPoint = firstPoint;
 
-                var subpaths = BF.B(bezierStart, forceEnding, bezier);
+                var subpaths = BezierPathBridge.B(bezierStart, forceEnding, bezier);
                 for (int i = 0; i < subpaths.Count; i++) {
                     newPath.Subpaths.Add(subpaths[i]);
                 }
@@ -1089,7 +1089,7 @@ namespace A {
 
                     newPath.Subpaths.Add(KMF.A(part1));
                 }
-                var subpaths2 = BF.A(bezierEnd, !forceEnding, bezier);
+                var subpaths2 = BezierPathBridge.A(bezierEnd, !forceEnding, bezier);
                 for (int i = 0; i < subpaths2.Count; i++) {
                     newPath.Subpaths.Add(subpaths2[i]);
                 }
@@ -1118,7 +1118,7 @@ namespace A {
                 part1.Add(lastPointBezier);
                 newPath.Subpaths.Add(XZD.A(part1));
 
-                var subpaths = BF.A(bezierStart, forceEnding, bezier);
+                var subpaths = BezierPathBridge.A(bezierStart, forceEnding, bezier);
                 for (int i = 0; i < subpaths.Count; i++) {
                     newPath.Subpaths.Add(subpaths[i]);
                 }
@@ -1134,7 +1134,7 @@ namespace A {
                 }
                 myNewPath.StartPoint = BPC.A(firstPoint);
 
-                var subpaths2 = BF.B(bezierEnd, !forceEnding, bezier);
+                var subpaths2 = BezierPathBridge.B(bezierEnd, !forceEnding, bezier);
                 for (int i = 0; i < subpaths2.Count; i++) {
                     myNewPath.Subpaths.Add(subpaths2[i]);
                 }
@@ -1348,7 +1348,7 @@ namespace A {
                 IxtadorPoint endPoint = OM.A();
                 // Collects the path's subpaths up to the start crossing and records where they
                 // end.
-                RIF.A(subpathList, KG.B(pathStart, true, aPath, ref endPoint));
+                RIF.A(subpathList, PathBridge.B(pathStart, true, aPath, ref endPoint));
                 MM.A(lastEndPoint, endPoint);
 
                 if (polyline.IsClosed) {
@@ -1356,7 +1356,7 @@ namespace A {
 
                     subpathList.Add(polyPath);
 
-                    RIF.A(subpathList, KG.A(pathEnd, false, aPath, ref endPoint));
+                    RIF.A(subpathList, PathBridge.A(pathEnd, false, aPath, ref endPoint));
 
                     // For an open path with a closed polyline, the result is one path: start part,
                     // the polyline outside, then the remainder after the end crossing.
@@ -1418,7 +1418,7 @@ namespace A {
                             var ps = XZD.A(secondHalf);
                             secondSubpathList.Add(ps);
 
-                            RIF.A(secondSubpathList, KG.A(pathEnd, false, aPath, ref endPoint));
+                            RIF.A(secondSubpathList, PathBridge.A(pathEnd, false, aPath, ref endPoint));
 
                             // The second path starts at the polyline vertex left outside the band,
                             // the last vertex here and vertex 0 in the other branch.
@@ -1472,7 +1472,7 @@ namespace A {
                             var ps = XZD.A(secondHalf);
                             secondSubpathList.Add(ps);
 
-                            RIF.A(secondSubpathList, KG.A(pathEnd, false, aPath, ref endPoint));
+                            RIF.A(secondSubpathList, PathBridge.A(pathEnd, false, aPath, ref endPoint));
 
                             lastEndPoint = BPC.A(multiSegmentPolyline[0]);
 
