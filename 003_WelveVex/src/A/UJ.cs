@@ -6,7 +6,7 @@ using System.Reflection.Emit;
 namespace A
 {
   /// <summary>
-  /// Like TJ, but builds void methods whose first parameter is the declaring type by reference. The
+  /// Like ConstructorDelegateBuilder, but builds void methods whose first parameter is the declaring type by reference. The
   /// constructor is invoked with call on existing storage instead of allocating with newobj.
   /// </summary>
   internal class UJ

@@ -10,20 +10,20 @@ namespace A
   /// constructor. The delegate type's signature must match the constructor's parameters, with the
   /// new instance as the return value.
   /// </summary>
-  internal class TJ
+  internal class ConstructorDelegateBuilder
   {
     private static readonly ModuleHandle moduleHandle;
 
-    static TJ()
+    static ConstructorDelegateBuilder()
     {
       moduleHandle = Assembly.GetExecutingAssembly().GetModules()[0].ModuleHandle;
     }
 
-    public TJ()
+    public ConstructorDelegateBuilder()
     {
     }
 
-    public static void A(int typeToken, int methodToken, int declaringTypeToken)
+    public static void FillDelegateFields(int typeToken, int methodToken, int declaringTypeToken)
     {
       try
       {
