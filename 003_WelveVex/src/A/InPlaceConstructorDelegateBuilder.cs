@@ -9,20 +9,20 @@ namespace A
   /// Like ConstructorDelegateBuilder, but builds void methods whose first parameter is the declaring type by reference. The
   /// constructor is invoked with call on existing storage instead of allocating with newobj.
   /// </summary>
-  internal class UJ
+  internal class InPlaceConstructorDelegateBuilder
   {
     private static readonly ModuleHandle moduleHandle;
 
-    static UJ()
+    static InPlaceConstructorDelegateBuilder()
     {
       moduleHandle = Assembly.GetExecutingAssembly().GetModules()[0].ModuleHandle;
     }
 
-    public UJ()
+    public InPlaceConstructorDelegateBuilder()
     {
     }
 
-    public static void A(int typeToken, int methodToken, int declaringTypeToken)
+    public static void FillDelegateFields(int typeToken, int methodToken, int declaringTypeToken)
     {
       try
       {
