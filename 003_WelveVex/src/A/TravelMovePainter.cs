@@ -15,7 +15,7 @@ namespace A
     /// Keeps the travel-move list between paints and rebuilds it only when flagged, while direction
     /// arrows are redrawn from the shapes on every call.
     /// </summary>
-    class YB
+    class TravelMovePainter
     {
         /// <summary>
         /// Filled only by AddJump, which adds entries two at a time.
@@ -31,7 +31,7 @@ namespace A
         private float _pixelSize;
         private Color _markerColor;
 
-        public YB(CanvasControl canvas)
+        public TravelMovePainter(CanvasControl canvas)
         {
             _canvas = canvas;
             _jumpPoints = new List<PointF>();
