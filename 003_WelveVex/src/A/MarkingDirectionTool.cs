@@ -16,7 +16,7 @@ namespace A
     /// shape's vertices and direction arrows, and its context menu moves the start point or
     /// reverses the direction. Circles are drawn, but none of the menu actions changes them.
     /// </summary>
-    internal class ZB : CC
+    internal class MarkingDirectionTool : CC
     {
         private CanvasControl canvas;
         private IC selector;
@@ -37,7 +37,7 @@ namespace A
 
         public event EventHandler<EventArgs> A;
 
-        public ZB()
+        public MarkingDirectionTool()
         {
             // Created here so that D can write X and Y before any selection has supplied a point.
             touchPoint = new Point3D();
