@@ -1039,8 +1039,8 @@ namespace A
                 }
                 else
                 {
-                    HD generator = new HD();
-                    fontData = generator.C(fontName, (System.Drawing.FontStyle)RI.A(27548), characters);
+                    StrokeFontImageBuilder generator = new StrokeFontImageBuilder();
+                    fontData = generator.Build(fontName, (System.Drawing.FontStyle)RI.A(27548), characters);
                 }
                 // The bytes are copied into unmanaged memory of exactly their length.
                 buffer = JQD.A(fontData.Length);

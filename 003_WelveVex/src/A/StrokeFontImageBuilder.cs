@@ -15,9 +15,9 @@ using Ixtador.Framework.Util;
 
 /// <summary>
 /// Builds the binary stroke-font image in memory. Each instance keeps the character table it
-/// builds, so one call to C per instance gives a table that matches its own character records.
+/// builds, so one call to Build per instance gives a table that matches its own character records.
 /// </summary>
-internal class HD : IDisposable {
+internal class StrokeFontImageBuilder : IDisposable {
     private BinaryWriter writer;
     private readonly string description;
     private string       fontName;
@@ -29,10 +29,10 @@ internal class HD : IDisposable {
     private bool     disposed;
 
     /// <summary>
-    /// The range 33 to 126 (94 codes) is used only when C is handed an empty character list. The
+    /// The range 33 to 126 (94 codes) is used only when Build is handed an empty character list. The
     /// empty description still takes one 8-character padded block in the header.
     /// </summary>
-    public HD() {
+    public StrokeFontImageBuilder() {
         this.description    = string.Empty;
         this.characterData  = new List<CharacterOffsetData>();
         this.characters     = new List<char>();
@@ -44,7 +44,7 @@ internal class HD : IDisposable {
     /// An empty list selects the default code range; otherwise only the listed characters are
     /// written, in list order.
     /// </summary>
-    public byte[] C(string fontName, FontStyle fontStyle, IList<char> characters) {
+    public byte[] Build(string fontName, FontStyle fontStyle, IList<char> characters) {
         byte[] dataBytes = null;
         this.characters = characters;
         this.fontName   = fontName;
