@@ -938,7 +938,7 @@ namespace A
     /// Collects the lines and dots a native text renderer reports through callbacks, maps each
     /// point through the current transform, and keeps the unmanaged font buffers it hands over.
     /// </summary>
-    internal class GD : IDisposable
+    internal class NativeTextShapeCollector : IDisposable
     {
         /// <summary>
         /// Cdecl must match the way the native renderer calls back; a mismatch corrupts the stack
@@ -953,7 +953,7 @@ namespace A
         private readonly List<IntPtr> fontHandles;
         private System.Drawing.Drawing2D.Matrix transform;
 
-        public GD()
+        public NativeTextShapeCollector()
         {
             shapes = new List<ShapeBase> ();
             fontHandles = new List<IntPtr> ();
