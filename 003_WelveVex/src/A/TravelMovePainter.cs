@@ -26,7 +26,7 @@ namespace A
         private CanvasControl _canvas;
         private bool _showDirections;
         /// <summary>
-        /// Set from the draw surface at the start of D and read by the marker drawing.
+        /// Set from the draw surface at the start of Paint and read by the marker drawing.
         /// </summary>
         private float _pixelSize;
         private Color _markerColor;
@@ -39,9 +39,9 @@ namespace A
         }
 
         /// <summary>
-        /// Changing this does not flag a rebuild; that happens only through B().
+        /// Changing this does not flag a rebuild; that happens only through InvalidateJumps().
         /// </summary>
-        public bool A { get => _showJumps; set => _showJumps = value; }
+        public bool ShowJumps { get => _showJumps; set => _showJumps = value; }
         public bool ShowDirections { get => _showDirections; set => _showDirections = value; }
 
         /// <summary>
@@ -424,7 +424,7 @@ namespace A
         /// <summary>
         /// Records a travel move only when the pen is not already at the shape's start, so shapes
         /// that join end to start add nothing. The move is written as two entries, the old position
-        /// and then the new start, and D reads them back in that pairing.
+        /// and then the new start, and Paint reads them back in that pairing.
         /// </summary>
         private void AddJump(Point3D start, Point3D end, Point3D current)
         {
@@ -451,7 +451,7 @@ namespace A
         /// Walks every shape of every layer. The KGC.A check is applied per shape inside
         /// DrawShapeDirection, including each group child.
         /// </summary>
-        public void B(ICanvasDraw canvas)
+        public void DrawDirections(ICanvasDraw canvas)
         {
             IList<Layer> layers = null;
             int layerIndex = 0;
@@ -736,7 +736,7 @@ namespace A
             Point3D lowerWing = null;
             try
             {
-                // Uses the same call whose result D stores in _pixelSize, so arrows scale with the
+                // Uses the same call whose result Paint stores in _pixelSize, so arrows scale with the
                 // draw surface.
                 size = ECD.A(canvas);
                 upperWing = ZL.A(HK.A(position) - size, FK.A(position) + size / RI.eiu(14532), RI.eiu(14536));
@@ -755,8 +755,8 @@ namespace A
         }
 
         /// <summary>
-        /// The marker radius scales with _pixelSize, which D sets before any drawing. Called
-        /// outside D, it uses the value from the last D call, or zero before the first.
+        /// The marker radius scales with _pixelSize, which Paint sets before any drawing. Called
+        /// outside Paint, it uses the value from the last Paint call, or zero before the first.
         /// </summary>
         private void DrawStartMarker(ICanvasDraw canvas, float x, float y, float z)
         {
@@ -967,10 +967,10 @@ namespace A
         }
 
         /// <summary>
-        /// Only flags the jump list for rebuild, and D does the work on its next call. Nothing is
+        /// Only flags the jump list for rebuild, and Paint does the work on its next call. Nothing is
         /// flagged while jumps are hidden.
         /// </summary>
-        public void B()
+        public void InvalidateJumps()
         {
             try
             {
@@ -990,7 +990,7 @@ namespace A
         /// Paints the overlays. _pixelSize is refreshed first because the marker and arrow methods
         /// read it.
         /// </summary>
-        public void D(ICanvasDraw canvas)
+        public void Paint(ICanvasDraw canvas)
         {
             int index = 0;
             PointF point = default;
@@ -1040,7 +1040,7 @@ namespace A
                     }
                     if (_showDirections)
                     {
-                        B(canvas);
+                        DrawDirections(canvas);
                     }
                 }
             }
