@@ -683,69 +683,69 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void evh(RenbetixVectorImage* e, float speed)
+	internal static unsafe void SetJumpSpeed(RenbetixVectorImage* e, float speed)
 	{
 		// Every setter here reaches the image through the Middle stored in e. Each call changes
 		// the single image that wrapper holds.
 		enn(*(RenbetixVectorImageMiddle**)e).SetJumpSpeed(speed);
 	}
 
-	internal static unsafe void evi(RenbetixVectorImage* e, float speed)
+	internal static unsafe void SetMarkSpeed(RenbetixVectorImage* e, float speed)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetMarkSpeed(speed);
 	}
 
-	internal static unsafe void evj(RenbetixVectorImage* e, int time)
+	internal static unsafe void SetMarkDelay(RenbetixVectorImage* e, int time)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetMarkDelay(time);
 	}
 
-	internal static unsafe void evk(RenbetixVectorImage* e, int count)
+	internal static unsafe void SetRepeatCount(RenbetixVectorImage* e, int count)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetRepeatCount(count);
 	}
 
-	internal static unsafe void evl(RenbetixVectorImage* e, float dutyCycle)
+	internal static unsafe void SetChannelOneDutyCycle(RenbetixVectorImage* e, float dutyCycle)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetChannelOneDutyCycle(dutyCycle);
 	}
 
-	internal static unsafe void evm(RenbetixVectorImage* e, float dutyCycle)
+	internal static unsafe void SetChannelTwoDutyCycle(RenbetixVectorImage* e, float dutyCycle)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetChannelTwoDutyCycle(dutyCycle);
 	}
 
-	internal static unsafe void evn(RenbetixVectorImage* e, int time)
+	internal static unsafe void SetJumpDelay(RenbetixVectorImage* e, int time)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetJumpDelay(time);
 	}
 
-	internal static unsafe void evo(RenbetixVectorImage* e, int time)
+	internal static unsafe void SetLaserOffDelay(RenbetixVectorImage* e, int time)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetLaserOffDelay(time);
 	}
 
-	internal static unsafe void evp(RenbetixVectorImage* e, int time)
+	internal static unsafe void SetLaserOnDelay(RenbetixVectorImage* e, int time)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetLaserOnDelay(time);
 	}
 
-	internal static unsafe void evq(RenbetixVectorImage* e, float laserPowerPercentage)
+	internal static unsafe void SetLaserPowerPercentage(RenbetixVectorImage* e, float laserPowerPercentage)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetLaserPowerPercentage(laserPowerPercentage);
 	}
 
-	internal static unsafe void evr(RenbetixVectorImage* e, float frequency)
+	internal static unsafe void SetModulationFrequency(RenbetixVectorImage* e, float frequency)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetModulationFrequency(frequency);
 	}
 
-	internal static unsafe void evs(RenbetixVectorImage* e, int time)
+	internal static unsafe void SetPolyDelay(RenbetixVectorImage* e, int time)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetPolyDelay(time);
 	}
 
-	internal static unsafe float evt(RenbetixVectorImage* e)
+	internal static unsafe float GetEstimatedCycleTime(RenbetixVectorImage* e)
 	{
 		float estimatedCycleTime = enn(*(RenbetixVectorImageMiddle**)e).GetEstimatedCycleTime();
 		return estimatedCycleTime;
@@ -754,37 +754,37 @@ internal partial class Module1
 	/// <summary>
 	/// U1 marshals the bool as one byte, matching a native bool rather than a four-byte BOOL.
 	/// </summary>
-	internal static unsafe void evu(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool variablePolyDelayEnabled)
+	internal static unsafe void SetVariablePolyDelayEnabled(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool variablePolyDelayEnabled)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).VariablePolyDelayEnabled = variablePolyDelayEnabled;
 	}
 
-	internal static unsafe void evv(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool isStreamed)
+	internal static unsafe void SetIsStreamed(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool isStreamed)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).IsStreamed = isStreamed;
 	}
 
-	internal static unsafe void evw(RenbetixVectorImage* e, int pulseWaveform)
+	internal static unsafe void SetPulseWaveform(RenbetixVectorImage* e, int pulseWaveform)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetPulseWaveform(pulseWaveform);
 	}
 
-	internal static unsafe void evx(RenbetixVectorImage* e, ScanDeviceEnums.VelocityCompensationMode velocityCompensationMode, float limit, float aggressiveness)
+	internal static unsafe void SetVelocityCompensationMode(RenbetixVectorImage* e, ScanDeviceEnums.VelocityCompensationMode velocityCompensationMode, float limit, float aggressiveness)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetVelocityCompensationMode(velocityCompensationMode, limit, aggressiveness);
 	}
 
-	internal static unsafe void evy(RenbetixVectorImage* e, float maxRadialError)
+	internal static unsafe void SetMaxRadialError(RenbetixVectorImage* e, float maxRadialError)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetMaxRadialError(maxRadialError);
 	}
 
-	internal static unsafe void evz(RenbetixVectorImage* e, float breakAngle)
+	internal static unsafe void SetBreakAngle(RenbetixVectorImage* e, float breakAngle)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetBreakAngle(breakAngle);
 	}
 
-	internal static unsafe void ewa(RenbetixVectorImage* e, sbyte* laserPropertyVariable)
+	internal static unsafe void SetLaserPropertyVariable(RenbetixVectorImage* e, sbyte* laserPropertyVariable)
 	{
 		// new string(sbyte*) reads bytes up to the first zero and decodes them with the system
 		// default ANSI code page. A null pointer yields an empty string.
@@ -792,53 +792,53 @@ internal partial class Module1
 		enn(*(RenbetixVectorImageMiddle**)e).SetLaserPropertyVariable(laserPropertyVariable2);
 	}
 
-	internal static unsafe void ewb(RenbetixVectorImage* e, int pipelineDelay)
+	internal static unsafe void SetPipelineDelay(RenbetixVectorImage* e, int pipelineDelay)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetPipelineDelay(pipelineDelay);
 	}
 
-	internal static unsafe void ewc(RenbetixVectorImage* e, float wobbleOverlapPercentage, float wobbleThickness)
+	internal static unsafe void EnableWobble(RenbetixVectorImage* e, float wobbleOverlapPercentage, float wobbleThickness)
 	{
-		// Wobble is switched on with both values in one call; ewd switches it off again.
+		// Wobble is switched on with both values in one call; DisableWobble switches it off again.
 		enn(*(RenbetixVectorImageMiddle**)e).EnableWobble(wobbleOverlapPercentage, wobbleThickness);
 	}
 
-	internal static unsafe void ewd(RenbetixVectorImage* e)
+	internal static unsafe void DisableWobble(RenbetixVectorImage* e)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).DisableWobble();
 	}
 
-	internal static unsafe ScanDeviceEnums.DistanceUnit ewe(RenbetixVectorImage* e)
+	internal static unsafe ScanDeviceEnums.DistanceUnit GetDistanceUnit(RenbetixVectorImage* e)
 	{
 		return enn(*(RenbetixVectorImageMiddle**)e).DistanceUnit;
 	}
 
-	internal static unsafe void ewf(RenbetixVectorImage* e, float x, float y, float z, int durationOfStay)
+	internal static unsafe void AddDot(RenbetixVectorImage* e, float x, float y, float z, int durationOfStay)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddDot(x, y, z, durationOfStay);
 	}
 
-	internal static unsafe void ewg(RenbetixVectorImage* e, float startX, float startY, float startZ, float endX, float endY, float endZ)
+	internal static unsafe void AddLine(RenbetixVectorImage* e, float startX, float startY, float startZ, float endX, float endY, float endZ)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddLine(startX, startY, startZ, endX, endY, endZ);
 	}
 
-	internal static unsafe void ewh(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius)
+	internal static unsafe void AddCircle(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddCircle(centerX, centerY, centerZ, radius);
 	}
 
-	internal static unsafe void ewk(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius, float startAngle, float sweepAngle)
+	internal static unsafe void AddArc(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius, float startAngle, float sweepAngle)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddArc(centerX, centerY, centerZ, radius, startAngle, sweepAngle);
 	}
 
-	internal static unsafe void ewr(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor)
+	internal static unsafe void AddEllipse(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddEllipse(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor);
 	}
 
-	internal static unsafe void ews(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor, float startAngle, float sweepAngle)
+	internal static unsafe void AddEllipticalArc(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor, float startAngle, float sweepAngle)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddEllipticalArc(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor, startAngle, sweepAngle);
 	}
@@ -847,7 +847,7 @@ internal partial class Module1
 	/// This overload passes a maximum segmentation error on to the image. The shorter one leaves
 	/// that value to the image.
 	/// </summary>
-	internal static unsafe void ews(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor, float startAngle, float sweepAngle, float maxSegmentationError)
+	internal static unsafe void AddEllipticalArc(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor, float startAngle, float sweepAngle, float maxSegmentationError)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddEllipticalArc(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor, startAngle, sweepAngle, maxSegmentationError);
 	}
@@ -855,17 +855,17 @@ internal partial class Module1
 	/// <summary>
 	/// A circle with an explicit maximum segmentation error, unlike the radius-only circle above.
 	/// </summary>
-	internal static unsafe void ewv(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius, float maximumSegmentationError)
+	internal static unsafe void AddPrecisionCircle(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius, float maximumSegmentationError)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddPrecisionCircle(centerX, centerY, centerZ, radius, maximumSegmentationError);
 	}
 
-	internal static unsafe void ewy(RenbetixVectorImage* e, float x, float y, float width, float height, float angle, float elevation)
+	internal static unsafe void AddRectangle(RenbetixVectorImage* e, float x, float y, float width, float height, float angle, float elevation)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddRectangle(x, y, width, height, angle, elevation);
 	}
 
-	internal static unsafe void exk(RenbetixVectorImage* e, RenbetixIScannable* scannableObject)
+	internal static unsafe void AddScannableObject(RenbetixVectorImage* e, RenbetixIScannable* scannableObject)
 	{
 		// The scannable wrapper's first eight bytes are taken as the handle value that dgt
 		// resolves.
@@ -873,7 +873,7 @@ internal partial class Module1
 		enn(*(RenbetixVectorImageMiddle**)e).AddScannableObject(scannableObject2);
 	}
 
-	internal static unsafe void exl(RenbetixVectorImage* e, RenbetixGroupShape* groupShape)
+	internal static unsafe void AddGroupShape(RenbetixVectorImage* e, RenbetixGroupShape* groupShape)
 	{
 		// The group wrapper's first eight bytes are taken as the handle value that dhz resolves.
 		GroupShape groupShape2 = dhz(*(long*)groupShape);
@@ -885,7 +885,7 @@ internal partial class Module1
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddDelay(delayTime);
 	}
 
-	internal static unsafe void exn(RenbetixVectorImage* e, RenbetixGroupShape* groupShape)
+	internal static unsafe void AddGroup(RenbetixVectorImage* e, RenbetixGroupShape* groupShape)
 	{
 		GroupShape group = dhz(*(long*)groupShape);
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddGroup(group);
@@ -896,7 +896,7 @@ internal partial class Module1
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddDelay(delayTime);
 	}
 
-	internal static unsafe void exp(RenbetixVectorImage* e, ScanDeviceEnums.WritePort port, int value)
+	internal static unsafe void AddWritePort(RenbetixVectorImage* e, ScanDeviceEnums.WritePort port, int value)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddWritePort(port, value);
 	}
@@ -905,17 +905,17 @@ internal partial class Module1
 	/// Port, polarity, wait time and debounce time are passed through unchanged. Their units are
 	/// whatever the image expects.
 	/// </summary>
-	internal static unsafe void exq(RenbetixVectorImage* e, ScanDeviceEnums.WaitForIOPort port, ScanDeviceEnums.WaitForIOTriggerPolarity triggerPolarity, int waitTime, int debounceTime)
+	internal static unsafe void AddWaitForIO(RenbetixVectorImage* e, ScanDeviceEnums.WaitForIOPort port, ScanDeviceEnums.WaitForIOTriggerPolarity triggerPolarity, int waitTime, int debounceTime)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddWaitForIO(port, triggerPolarity, waitTime, debounceTime);
 	}
 
-	internal static unsafe void exr(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool enableSkyWriting)
+	internal static unsafe void SetSkyWritingEnabled(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool enableSkyWriting)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SkyWritingEnabled = enableSkyWriting;
 	}
 
-	internal static unsafe void exs(RenbetixVectorImage* e, char* path)
+	internal static unsafe void Export(RenbetixVectorImage* e, char* path)
 	{
 		// new string(char*) reads UTF-16 characters up to the first zero. A null pointer yields an
 		// empty string.
