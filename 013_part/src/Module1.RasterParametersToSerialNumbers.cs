@@ -13,7 +13,7 @@ internal partial class Module1
 	/// Wraps a RasterParameters loaded from the named file in a new 8-byte native wrapper. The
 	/// managed object is built before the native memory is allocated.
 	/// </summary>
-	internal unsafe static RenbetixRasterParameters* ejs(sbyte* fileName)
+	internal unsafe static RenbetixRasterParameters* CreateRasterParametersFromFile(sbyte* fileName)
 	{
 		RenbetixRasterParameters* result;
 		var result2 = RasterParameters.CreateRasterParameters(new string(fileName));
@@ -48,9 +48,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same as ejs, but the parameters are parsed from a JSON string instead of a file.
+	/// Same as CreateRasterParametersFromFile, but the parameters are parsed from a JSON string instead of a file.
 	/// </summary>
-	internal unsafe static RenbetixRasterParameters* ejt(sbyte* jsonString)
+	internal unsafe static RenbetixRasterParameters* CreateRasterParametersFromJson(sbyte* jsonString)
 	{
 		RenbetixRasterParameters* result;
 		var result2 = RasterParameters.CreateRasterParametersFromJsonString(new string(jsonString));
@@ -80,12 +80,12 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void eju(RenbetixRasterParameters* e, ScanDeviceEnums.DistanceUnit distanceUnit)
+	internal unsafe static void SetDistanceUnit(RenbetixRasterParameters* e, ScanDeviceEnums.DistanceUnit distanceUnit)
 	{
 		ejh(*(ij**)e).SetDistanceUnit(distanceUnit);
 	}
 
-	internal unsafe static void ejv(RenbetixRasterParameters* e, sbyte* name)
+	internal unsafe static void SetName(RenbetixRasterParameters* e, sbyte* name)
 	{
 		string value = new string(name);
 		ejh(*(ij**)e).Name = value;
@@ -95,7 +95,7 @@ internal partial class Module1
 	/// Returns null unless the modulation type is JumpAndFire. The caller owns the 24-byte object
 	/// and must free it.
 	/// </summary>
-	internal unsafe static RenbetixPixelModulationBase* ejx(RenbetixRasterParameters* e)
+	internal unsafe static RenbetixPixelModulationBase* GetPixelModulation(RenbetixRasterParameters* e)
 	{
 		RenbetixPixelModulationBase* result = null;
 		if (ejh(*(ij**)e).PixelModulation.ModulationType == WelveVex.ScanDevice.Base.PixelModulation.JumpAndFire)
@@ -130,18 +130,18 @@ internal partial class Module1
 	/// Converts the native modulation to its managed form before assigning it, so the raster
 	/// parameters keep no reference to the native object.
 	/// </summary>
-	internal unsafe static void ejy(RenbetixRasterParameters* e, RenbetixPixelModulationBase* pixelModulationBase)
+	internal unsafe static void SetPixelModulation(RenbetixRasterParameters* e, RenbetixPixelModulationBase* pixelModulationBase)
 	{
 		var pixelModulation = dsm((gg*)eei(pixelModulationBase));
 		ejh(*(ij**)e).PixelModulation = pixelModulation;
 	}
 
-	internal unsafe static void ejz(RenbetixRasterParameters* e, float dpi)
+	internal unsafe static void SetDpiHorizontal(RenbetixRasterParameters* e, float dpi)
 	{
 		ejh(*(ij**)e).DpiHorizontal = dpi;
 	}
 
-	internal unsafe static void eka(RenbetixRasterParameters* e, float dpi)
+	internal unsafe static void SetDpiVertical(RenbetixRasterParameters* e, float dpi)
 	{
 		ejh(*(ij**)e).DpiVertical = dpi;
 	}
@@ -149,22 +149,22 @@ internal partial class Module1
 	/// <summary>
 	/// U1 marshals the bool as a single byte, so any non-zero byte from native code reads as true.
 	/// </summary>
-	internal unsafe static void ekb(RenbetixRasterParameters* e, [MarshalAs(UnmanagedType.U1)] bool adjustPercPixelAlignment)
+	internal unsafe static void SetAdjustPercPixelAlignment(RenbetixRasterParameters* e, [MarshalAs(UnmanagedType.U1)] bool adjustPercPixelAlignment)
 	{
 		ejh(*(ij**)e).AdjustPercPixelAlignment = adjustPercPixelAlignment;
 	}
 
-	internal unsafe static void ekc(RenbetixRasterParameters* e, ScanDeviceEnums.OutputImageColorDepthStyle outputColorDepth)
+	internal unsafe static void SetOutputImageColorDepth(RenbetixRasterParameters* e, ScanDeviceEnums.OutputImageColorDepthStyle outputColorDepth)
 	{
 		ejh(*(ij**)e).OutputImageColorDepth = outputColorDepth;
 	}
 
-	internal unsafe static void ekd(RenbetixRasterParameters* e, [MarshalAs(UnmanagedType.U1)] bool overrideSourceImageResolution)
+	internal unsafe static void SetOverrideSourceImageResolution(RenbetixRasterParameters* e, [MarshalAs(UnmanagedType.U1)] bool overrideSourceImageResolution)
 	{
 		ejh(*(ij**)e).OverrideSourceImageResolution = overrideSourceImageResolution;
 	}
 
-	internal unsafe static void eke(RenbetixRasterParameters* e, ScanDeviceEnums.RasterInterpolationAlgorithm algorithm)
+	internal unsafe static void SetInterpolationAlgorithm(RenbetixRasterParameters* e, ScanDeviceEnums.RasterInterpolationAlgorithm algorithm)
 	{
 		ejh(*(ij**)e).InterpolationAlgorithm = algorithm;
 	}
@@ -173,7 +173,7 @@ internal partial class Module1
 	/// Always reads exactly 256 floats (1024 bytes). The native buffer must hold at least that
 	/// many.
 	/// </summary>
-	internal unsafe static void ekf(RenbetixRasterParameters* e, float* energyValues)
+	internal unsafe static void SetEnergyValues(RenbetixRasterParameters* e, float* energyValues)
 	{
 		float[] array = new float[256];
 		Marshal.Copy((IntPtr)energyValues, array, 0, 256);
@@ -183,7 +183,7 @@ internal partial class Module1
 	/// <summary>
 	/// Copies the energy table into a new native buffer from fpk. The caller owns that buffer.
 	/// </summary>
-	internal unsafe static float* ekg(RenbetixRasterParameters* e)
+	internal unsafe static float* GetEnergyValues(RenbetixRasterParameters* e)
 	{
 		float[] values = ejh(*(ij**)e).EnergyValues;
 		int num = values.Length;
@@ -207,17 +207,17 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool eki(RenbetixRasterParameters* e)
+	internal unsafe static bool GetIsDirty(RenbetixRasterParameters* e)
 	{
 		return ejh(*(ij**)e).IsDirty;
 	}
 
-	internal unsafe static float ekj(RenbetixRasterParameters* e)
+	internal unsafe static float GetVersion(RenbetixRasterParameters* e)
 	{
 		return ejh(*(ij**)e).Version;
 	}
 
-	internal unsafe static void ekk(RenbetixRasterParameters* e, float version)
+	internal unsafe static void SetVersion(RenbetixRasterParameters* e, float version)
 	{
 		ejh(*(ij**)e).Version = version;
 	}
@@ -306,22 +306,22 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void ekp(RenbetixResetNumberAt* e, int hour)
+	internal unsafe static void SetHour(RenbetixResetNumberAt* e, int hour)
 	{
 		ebw(*(ho**)e).Hour = hour;
 	}
 
-	internal unsafe static void ekq(RenbetixResetNumberAt* e, [MarshalAs(UnmanagedType.U1)] bool enabled)
+	internal unsafe static void SetIsEnabled(RenbetixResetNumberAt* e, [MarshalAs(UnmanagedType.U1)] bool enabled)
 	{
 		ebw(*(ho**)e).IsEnabled = enabled;
 	}
 
-	internal unsafe static void ekr(RenbetixResetNumberAt* e, int minute)
+	internal unsafe static void SetMinute(RenbetixResetNumberAt* e, int minute)
 	{
 		ebw(*(ho**)e).Minute = minute;
 	}
 
-	internal unsafe static void eks(RenbetixResetNumberAt* e, int second)
+	internal unsafe static void SetSecond(RenbetixResetNumberAt* e, int second)
 	{
 		ebw(*(ho**)e).Second = second;
 	}
@@ -611,12 +611,12 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void eoj(RenbetixScanningCompletionState* e, [MarshalAs(UnmanagedType.U1)] bool beamHomeEnabled)
+	internal unsafe static void SetBeamHomeEnabled(RenbetixScanningCompletionState* e, [MarshalAs(UnmanagedType.U1)] bool beamHomeEnabled)
 	{
 		enl(*(jg**)e).BeamHomeEnabled = beamHomeEnabled;
 	}
 
-	internal unsafe static void eol(RenbetixScanningCompletionState* e, [MarshalAs(UnmanagedType.U1)] bool disableLaser)
+	internal unsafe static void SetDisableLaser(RenbetixScanningCompletionState* e, [MarshalAs(UnmanagedType.U1)] bool disableLaser)
 	{
 		enl(*(jg**)e).DisableLaser = disableLaser;
 	}
@@ -700,7 +700,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void eor(RenbetixScanningStartingState* e, [MarshalAs(UnmanagedType.U1)] bool laserOn)
+	internal unsafe static void SetResetLaserOn(RenbetixScanningStartingState* e, [MarshalAs(UnmanagedType.U1)] bool laserOn)
 	{
 		enk(*(jf**)e).ResetLaserOn = laserOn;
 	}
@@ -841,13 +841,13 @@ internal partial class Module1
 	/// Adds the managed SerialItem behind the native item, so the list and the native item refer to
 	/// the same object.
 	/// </summary>
-	internal unsafe static void epn(RenbetixSerialNumber* e, RenbetixSerialItem* serialItem)
+	internal unsafe static void AddSerialItem(RenbetixSerialNumber* e, RenbetixSerialItem* serialItem)
 	{
 		WelveVex.ScanDevice.Base.SerialItem serialItem2 = czv((cp*)epj(serialItem));
 		enj(*(je**)e).SerialItemList.Add(serialItem2);
 	}
 
-	internal unsafe static void epo(RenbetixSerialNumber* e)
+	internal unsafe static void ClearSerialItems(RenbetixSerialNumber* e)
 	{
 		enj(*(je**)e).SerialItemList.Clear();
 	}
@@ -856,7 +856,7 @@ internal partial class Module1
 	/// The index is passed straight to SerialItemList.Insert, so range checking is left to that
 	/// list.
 	/// </summary>
-	internal unsafe static void epp(RenbetixSerialNumber* e, int index, RenbetixSerialItem* serialItem)
+	internal unsafe static void InsertSerialItem(RenbetixSerialNumber* e, int index, RenbetixSerialItem* serialItem)
 	{
 		WelveVex.ScanDevice.Base.SerialItem serialItem2 = czv((cp*)epj(serialItem));
 		enj(*(je**)e).SerialItemList.Insert(index, serialItem2);
@@ -930,7 +930,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void epu(RenbetixSerialNumberEx* e, [MarshalAs(UnmanagedType.U1)] bool ignoreNewLine)
+	internal unsafe static void SetIgnoreNewLineCharacter(RenbetixSerialNumberEx* e, [MarshalAs(UnmanagedType.U1)] bool ignoreNewLine)
 	{
 		epv(*(jo**)e).IgnoreNewLineCharacter = ignoreNewLine;
 	}
@@ -977,12 +977,12 @@ internal partial class Module1
 	/// HighValue and LowValue are set independently. Nothing here checks that the low value does
 	/// not exceed the high value.
 	/// </summary>
-	internal unsafe static void eqa(RenbetixSkippingColorRange* e, int highValue)
+	internal unsafe static void SetHighValue(RenbetixSkippingColorRange* e, int highValue)
 	{
 		ejf(*(gz**)e).HighValue = highValue;
 	}
 
-	internal unsafe static void eqb(RenbetixSkippingColorRange* e, int lowValue)
+	internal unsafe static void SetLowValue(RenbetixSkippingColorRange* e, int lowValue)
 	{
 		ejf(*(gz**)e).LowValue = lowValue;
 	}
