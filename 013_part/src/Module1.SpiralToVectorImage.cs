@@ -242,7 +242,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void esh(RenbetixSystemMatrix* e, float angle)
+	internal static unsafe void Rotate(RenbetixSystemMatrix* e, float angle)
 	{
 		// Rotate takes degrees and prepends by default, so it applies before transforms already in
 		// the matrix. After Translate(10, 0), Rotate(90) sends (1, 0) to (0, 1), then on to (10,
@@ -250,7 +250,7 @@ internal partial class Module1
 		ctp(*(bo**)e).Rotate(angle);
 	}
 
-	internal static unsafe void esi(RenbetixSystemMatrix* e, float dx, float dy)
+	internal static unsafe void Translate(RenbetixSystemMatrix* e, float dx, float dy)
 	{
 		// Translate also prepends, so the offset is applied before transforms already in the
 		// matrix.
@@ -470,22 +470,22 @@ internal partial class Module1
 	/// <summary>
 	/// Sets one element of the held matrix in place; the other elements keep their values.
 	/// </summary>
-	internal static unsafe void eun(RenbetixTransformMatrix2D* e, float m00)
+	internal static unsafe void SetM00(RenbetixTransformMatrix2D* e, float m00)
 	{
 		enm(*(jh**)e).M00 = m00;
 	}
 
-	internal static unsafe void euo(RenbetixTransformMatrix2D* e, float m01)
+	internal static unsafe void SetM01(RenbetixTransformMatrix2D* e, float m01)
 	{
 		enm(*(jh**)e).M01 = m01;
 	}
 
-	internal static unsafe void eup(RenbetixTransformMatrix2D* e, float m10)
+	internal static unsafe void SetM10(RenbetixTransformMatrix2D* e, float m10)
 	{
 		enm(*(jh**)e).M10 = m10;
 	}
 
-	internal static unsafe void euq(RenbetixTransformMatrix2D* e, float m11)
+	internal static unsafe void SetM11(RenbetixTransformMatrix2D* e, float m11)
 	{
 		enm(*(jh**)e).M11 = m11;
 	}
@@ -493,7 +493,7 @@ internal partial class Module1
 	/// <summary>
 	/// Overwrites any elements set one at a time.
 	/// </summary>
-	internal static unsafe void eur(RenbetixTransformMatrix2D* e)
+	internal static unsafe void LoadIdentity(RenbetixTransformMatrix2D* e)
 	{
 		enm(*(jh**)e).LoadIdentity();
 	}
