@@ -41,9 +41,9 @@ internal partial class Module1
 				delete(ptr, 8uL);
 			}
 		}
-		// The wrapper starts without the loaded parameters. ekl installs them into the handle held
+		// The wrapper starts without the loaded parameters. ReplaceRasterParameters installs them into the handle held
 		// in the wrapper's first field.
-		ekl(*(msclr.ih**)result, result2);
+		ReplaceRasterParameters(*(msclr.ih**)result, result2);
 		return result;
 	}
 
@@ -76,7 +76,7 @@ internal partial class Module1
 				delete(ptr, 8uL);
 			}
 		}
-		ekl(*(msclr.ih**)result, result2);
+		ReplaceRasterParameters(*(msclr.ih**)result, result2);
 		return result;
 	}
 
@@ -227,7 +227,7 @@ internal partial class Module1
 	/// instance, nothing happens. Otherwise the old object is disposed first if it implements
 	/// IDisposable. Passing null disposes the old object and leaves the handle empty.
 	/// </summary>
-	internal unsafe static void ekl(msclr.ih* e, RasterParameters _new_ptr)
+	internal unsafe static void ReplaceRasterParameters(msclr.ih* e, RasterParameters _new_ptr)
 	{
 		if (ejh((ij*)e) != _new_ptr)
 		{
@@ -239,7 +239,7 @@ internal partial class Module1
 					disposable.Dispose();
 				}
 			}
-			ekm((ij*)e, _new_ptr);
+			AssignRasterParameters((ij*)e, _new_ptr);
 		}
 	}
 
@@ -249,7 +249,7 @@ internal partial class Module1
 	/// </summary>
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static ij* ekm(ij* e, RasterParameters _value)
+	internal unsafe static ij* AssignRasterParameters(ij* e, RasterParameters _value)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -261,7 +261,7 @@ internal partial class Module1
 	/// Acts as the constructor. It stores the new middle object in the first field of e and then
 	/// attaches a fresh ResetNumberAt. The first field is written even when allocation yields null.
 	/// </summary>
-	internal unsafe static RenbetixResetNumberAt* ekn(RenbetixResetNumberAt* e)
+	internal unsafe static RenbetixResetNumberAt* ConstructResetNumberAt(RenbetixResetNumberAt* e)
 	{
 		var ptr = (RenbetixResetNumberAtMiddle*)@new(8uL);
 		bool flag = false;
@@ -288,7 +288,7 @@ internal partial class Module1
 		}
 		*(RenbetixResetNumberAtMiddle**)e = value;
 		var value2 = new ResetNumberAt();
-		ekt(*(msclr.hm**)e, value2);
+		ReplaceResetNumberAt(*(msclr.hm**)e, value2);
 		return e;
 	}
 
@@ -296,7 +296,7 @@ internal partial class Module1
 	/// Acts as the destructor. It runs ffm before freeing the 8 bytes, and a null middle pointer is
 	/// skipped.
 	/// </summary>
-	internal unsafe static void eko(RenbetixResetNumberAt* e)
+	internal unsafe static void DestroyResetNumberAt(RenbetixResetNumberAt* e)
 	{
 		RenbetixResetNumberAtMiddle* ptr = *(RenbetixResetNumberAtMiddle**)e;
 		if (ptr != null)
@@ -326,7 +326,7 @@ internal partial class Module1
 		ebw(*(ho**)e).Second = second;
 	}
 
-	internal unsafe static void ekt(msclr.hm* e, ResetNumberAt _new_ptr)
+	internal unsafe static void ReplaceResetNumberAt(msclr.hm* e, ResetNumberAt _new_ptr)
 	{
 		if (ebw((ho*)e) != _new_ptr)
 		{
@@ -338,13 +338,13 @@ internal partial class Module1
 					disposable.Dispose();
 				}
 			}
-			eku((ho*)e, _new_ptr);
+			AssignResetNumberAt((ho*)e, _new_ptr);
 		}
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static ho* eku(ho* e, ResetNumberAt _value)
+	internal unsafe static ho* AssignResetNumberAt(ho* e, ResetNumberAt _value)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -356,32 +356,32 @@ internal partial class Module1
 	/// The cast throws if the handle holds a different type. A null target comes back as null.
 	/// </summary>
 	[SecuritySafeCritical]
-	internal unsafe static RevolveModel elc(ir* e)
+	internal unsafe static RevolveModel GetRevolveModel(ir* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
 		return (RevolveModel)gCHandle.Target;
 	}
 
-	internal unsafe static void eld(msclr.ip* e, RevolveModel _new_ptr)
+	internal unsafe static void ReplaceRevolveModel(msclr.ip* e, RevolveModel _new_ptr)
 	{
-		if (elc((ir*)e) != _new_ptr)
+		if (GetRevolveModel((ir*)e) != _new_ptr)
 		{
-			if (elc((ir*)e) != null)
+			if (GetRevolveModel((ir*)e) != null)
 			{
-				IDisposable disposable = elc((ir*)e) as IDisposable;
+				IDisposable disposable = GetRevolveModel((ir*)e) as IDisposable;
 				if (disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			ele((ir*)e, _new_ptr);
+			AssignRevolveModel((ir*)e, _new_ptr);
 		}
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static ir* ele(ir* e, RevolveModel _value)
+	internal unsafe static ir* AssignRevolveModel(ir* e, RevolveModel _value)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -469,7 +469,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static SerialNumber enj(je* e)
+	internal unsafe static SerialNumber GetSerialNumber(je* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -477,7 +477,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static ScanningStartingState enk(jf* e)
+	internal unsafe static ScanningStartingState GetScanningStartingState(jf* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -485,7 +485,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static ScanningCompletionState enl(jg* e)
+	internal unsafe static ScanningCompletionState GetScanningCompletionState(jg* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -493,7 +493,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static WelveVex.ScanDevice.TransformMatrix2D enm(jh* e)
+	internal unsafe static WelveVex.ScanDevice.TransformMatrix2D GetTransformMatrix2D(jh* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -539,18 +539,18 @@ internal partial class Module1
 	/// Unlike the other setters, this one never disposes the previous VectorImage. Only the handle
 	/// target is replaced.
 	/// </summary>
-	internal unsafe static void enp(msclr.jb* e, WelveVex.ScanDevice.VectorImage _new_ptr)
+	internal unsafe static void ReplaceVectorImage(msclr.jb* e, WelveVex.ScanDevice.VectorImage _new_ptr)
 	{
 		if (enn((ji*)e) != _new_ptr)
 		{
 			enn((ji*)e);
-			enq((ji*)e, _new_ptr);
+			AssignVectorImage((ji*)e, _new_ptr);
 		}
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static ji* enq(ji* e, WelveVex.ScanDevice.VectorImage _value)
+	internal unsafe static ji* AssignVectorImage(ji* e, WelveVex.ScanDevice.VectorImage _value)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -567,7 +567,7 @@ internal partial class Module1
 	/// Acts as the constructor. It allocates the middle object, stores it in e's first field, then
 	/// attaches a new ScanningCompletionState.
 	/// </summary>
-	internal unsafe static RenbetixScanningCompletionState* eoh(RenbetixScanningCompletionState* e)
+	internal unsafe static RenbetixScanningCompletionState* ConstructScanningCompletionState(RenbetixScanningCompletionState* e)
 	{
 		var ptr = (RenbetixScanningCompletionStateMiddle*)@new(8uL);
 		bool flag = false;
@@ -594,14 +594,14 @@ internal partial class Module1
 		}
 		*(RenbetixScanningCompletionStateMiddle**)e = value;
 		var value2 = new ScanningCompletionState();
-		eon(*(msclr.iz**)e, value2);
+		ReplaceScanningCompletionState(*(msclr.iz**)e, value2);
 		return e;
 	}
 
 	/// <summary>
 	/// Acts as the destructor. feu runs before the 8 bytes are freed, and a null middle is skipped.
 	/// </summary>
-	internal unsafe static void eoi(RenbetixScanningCompletionState* e)
+	internal unsafe static void DestroyScanningCompletionState(RenbetixScanningCompletionState* e)
 	{
 		RenbetixScanningCompletionStateMiddle* ptr = *(RenbetixScanningCompletionStateMiddle**)e;
 		if (ptr != null)
@@ -613,38 +613,38 @@ internal partial class Module1
 
 	internal unsafe static void SetBeamHomeEnabled(RenbetixScanningCompletionState* e, [MarshalAs(UnmanagedType.U1)] bool beamHomeEnabled)
 	{
-		enl(*(jg**)e).BeamHomeEnabled = beamHomeEnabled;
+		GetScanningCompletionState(*(jg**)e).BeamHomeEnabled = beamHomeEnabled;
 	}
 
 	internal unsafe static void SetDisableLaser(RenbetixScanningCompletionState* e, [MarshalAs(UnmanagedType.U1)] bool disableLaser)
 	{
-		enl(*(jg**)e).DisableLaser = disableLaser;
+		GetScanningCompletionState(*(jg**)e).DisableLaser = disableLaser;
 	}
 
 	internal unsafe static void eom(RenbetixScanningCompletionState* e, [MarshalAs(UnmanagedType.U1)] bool setLaserOn)
 	{
-		enl(*(jg**)e).SetLaserOn = setLaserOn;
+		GetScanningCompletionState(*(jg**)e).SetLaserOn = setLaserOn;
 	}
 
-	internal unsafe static void eon(msclr.iz* e, ScanningCompletionState _new_ptr)
+	internal unsafe static void ReplaceScanningCompletionState(msclr.iz* e, ScanningCompletionState _new_ptr)
 	{
-		if (enl((jg*)e) != _new_ptr)
+		if (GetScanningCompletionState((jg*)e) != _new_ptr)
 		{
-			if (enl((jg*)e) != null)
+			if (GetScanningCompletionState((jg*)e) != null)
 			{
-				IDisposable disposable = enl((jg*)e) as IDisposable;
+				IDisposable disposable = GetScanningCompletionState((jg*)e) as IDisposable;
 				if (disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			eoo((jg*)e, _new_ptr);
+			AssignScanningCompletionState((jg*)e, _new_ptr);
 		}
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static jg* eoo(jg* e, ScanningCompletionState _value)
+	internal unsafe static jg* AssignScanningCompletionState(jg* e, ScanningCompletionState _value)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -656,7 +656,7 @@ internal partial class Module1
 	/// Acts as the constructor. It allocates the middle object, stores it in e's first field, then
 	/// attaches a new ScanningStartingState.
 	/// </summary>
-	internal unsafe static RenbetixScanningStartingState* eop(RenbetixScanningStartingState* e)
+	internal unsafe static RenbetixScanningStartingState* ConstructScanningStartingState(RenbetixScanningStartingState* e)
 	{
 		var ptr = (RenbetixScanningStartingStateMiddle*)@new(8uL);
 		bool flag = false;
@@ -683,14 +683,14 @@ internal partial class Module1
 		}
 		*(RenbetixScanningStartingStateMiddle**)e = value;
 		var value2 = new ScanningStartingState();
-		eos(*(msclr.iy**)e, value2);
+		ReplaceScanningStartingState(*(msclr.iy**)e, value2);
 		return e;
 	}
 
 	/// <summary>
 	/// Acts as the destructor. fev runs before the 8 bytes are freed, and a null middle is skipped.
 	/// </summary>
-	internal unsafe static void eoq(RenbetixScanningStartingState* e)
+	internal unsafe static void DestroyScanningStartingState(RenbetixScanningStartingState* e)
 	{
 		RenbetixScanningStartingStateMiddle* ptr = *(RenbetixScanningStartingStateMiddle**)e;
 		if (ptr != null)
@@ -702,28 +702,28 @@ internal partial class Module1
 
 	internal unsafe static void SetResetLaserOn(RenbetixScanningStartingState* e, [MarshalAs(UnmanagedType.U1)] bool laserOn)
 	{
-		enk(*(jf**)e).ResetLaserOn = laserOn;
+		GetScanningStartingState(*(jf**)e).ResetLaserOn = laserOn;
 	}
 
-	internal unsafe static void eos(msclr.iy* e, ScanningStartingState _new_ptr)
+	internal unsafe static void ReplaceScanningStartingState(msclr.iy* e, ScanningStartingState _new_ptr)
 	{
-		if (enk((jf*)e) != _new_ptr)
+		if (GetScanningStartingState((jf*)e) != _new_ptr)
 		{
-			if (enk((jf*)e) != null)
+			if (GetScanningStartingState((jf*)e) != null)
 			{
-				IDisposable disposable = enk((jf*)e) as IDisposable;
+				IDisposable disposable = GetScanningStartingState((jf*)e) as IDisposable;
 				if (disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			eot((jf*)e, _new_ptr);
+			AssignScanningStartingState((jf*)e, _new_ptr);
 		}
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static jf* eot(jf* e, ScanningStartingState _value)
+	internal unsafe static jf* AssignScanningStartingState(jf* e, ScanningStartingState _value)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -734,7 +734,7 @@ internal partial class Module1
 	/// <summary>
 	/// A missing middle object yields the enum value 0 rather than an error.
 	/// </summary>
-	internal unsafe static ScanDeviceEnums.ScanShapeType eow(RenbetixScanShape* e)
+	internal unsafe static ScanDeviceEnums.ScanShapeType GetScanShapeType(RenbetixScanShape* e)
 	{
 		int result = 0;
 		RenbetixScanShapeMiddle* ptr2 = eov(e);
@@ -746,32 +746,32 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static WelveVex.ScanDevice.DelayShape epf(jm* e)
+	internal unsafe static WelveVex.ScanDevice.DelayShape GetDelayShape(jm* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
 		return (WelveVex.ScanDevice.DelayShape)gCHandle.Target;
 	}
 
-	internal unsafe static void epg(msclr.jl* e, WelveVex.ScanDevice.DelayShape _new_ptr)
+	internal unsafe static void ReplaceDelayShape(msclr.jl* e, WelveVex.ScanDevice.DelayShape _new_ptr)
 	{
-		if (epf((jm*)e) != _new_ptr)
+		if (GetDelayShape((jm*)e) != _new_ptr)
 		{
-			if (epf((jm*)e) != null)
+			if (GetDelayShape((jm*)e) != null)
 			{
-				IDisposable disposable = epf((jm*)e) as IDisposable;
+				IDisposable disposable = GetDelayShape((jm*)e) as IDisposable;
 				if (disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			eph((jm*)e, _new_ptr);
+			AssignDelayShape((jm*)e, _new_ptr);
 		}
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static jm* eph(jm* e, WelveVex.ScanDevice.DelayShape _new_ptr)
+	internal unsafe static jm* AssignDelayShape(jm* e, WelveVex.ScanDevice.DelayShape _new_ptr)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -782,7 +782,7 @@ internal partial class Module1
 	/// <summary>
 	/// A missing middle object yields SerialItemStyle value 0.
 	/// </summary>
-	internal unsafe static ScanDeviceEnums.SerialItemStyle epk(RenbetixSerialItem* e)
+	internal unsafe static ScanDeviceEnums.SerialItemStyle GetSerialItemStyle(RenbetixSerialItem* e)
 	{
 		int num = 0;
 		RenbetixSerialItemMiddle* serialItemMiddle = epj(e);
@@ -795,10 +795,10 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Unlike ekn, eoh and eop, no managed object is attached here. The middle constructor fcb is
+	/// Unlike ConstructResetNumberAt, ConstructScanningCompletionState and ConstructScanningStartingState, no managed object is attached here. The middle constructor fcb is
 	/// the only setup.
 	/// </summary>
-	internal unsafe static RenbetixSerialNumber* epl(RenbetixSerialNumber* e)
+	internal unsafe static RenbetixSerialNumber* ConstructSerialNumber(RenbetixSerialNumber* e)
 	{
 		var ptr = (RenbetixSerialNumberMiddle*)@new(8uL);
 		bool flag = false;
@@ -827,7 +827,7 @@ internal partial class Module1
 		return e;
 	}
 
-	internal unsafe static void epm(RenbetixSerialNumber* e)
+	internal unsafe static void DestroySerialNumber(RenbetixSerialNumber* e)
 	{
 		RenbetixSerialNumberMiddle* ptr = *(RenbetixSerialNumberMiddle**)e;
 		if (ptr != null)
@@ -844,12 +844,12 @@ internal partial class Module1
 	internal unsafe static void AddSerialItem(RenbetixSerialNumber* e, RenbetixSerialItem* serialItem)
 	{
 		WelveVex.ScanDevice.Base.SerialItem serialItem2 = czv((cp*)epj(serialItem));
-		enj(*(je**)e).SerialItemList.Add(serialItem2);
+		GetSerialNumber(*(je**)e).SerialItemList.Add(serialItem2);
 	}
 
 	internal unsafe static void ClearSerialItems(RenbetixSerialNumber* e)
 	{
-		enj(*(je**)e).SerialItemList.Clear();
+		GetSerialNumber(*(je**)e).SerialItemList.Clear();
 	}
 
 	/// <summary>
@@ -859,28 +859,28 @@ internal partial class Module1
 	internal unsafe static void InsertSerialItem(RenbetixSerialNumber* e, int index, RenbetixSerialItem* serialItem)
 	{
 		WelveVex.ScanDevice.Base.SerialItem serialItem2 = czv((cp*)epj(serialItem));
-		enj(*(je**)e).SerialItemList.Insert(index, serialItem2);
+		GetSerialNumber(*(je**)e).SerialItemList.Insert(index, serialItem2);
 	}
 
-	internal unsafe static void epq(msclr.ix* e, SerialNumber _new_ptr)
+	internal unsafe static void ReplaceSerialNumber(msclr.ix* e, SerialNumber _new_ptr)
 	{
-		if (enj((je*)e) != _new_ptr)
+		if (GetSerialNumber((je*)e) != _new_ptr)
 		{
-			if (enj((je*)e) != null)
+			if (GetSerialNumber((je*)e) != null)
 			{
-				IDisposable disposable = enj((je*)e) as IDisposable;
+				IDisposable disposable = GetSerialNumber((je*)e) as IDisposable;
 				if (disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			epr((je*)e, _new_ptr);
+			AssignSerialNumber((je*)e, _new_ptr);
 		}
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static je* epr(je* e, SerialNumber _value)
+	internal unsafe static je* AssignSerialNumber(je* e, SerialNumber _value)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -889,9 +889,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// As in epl, only the middle object is created, with no managed object attached here.
+	/// As in ConstructSerialNumber, only the middle object is created, with no managed object attached here.
 	/// </summary>
-	internal unsafe static RenbetixSerialNumberEx* eps(RenbetixSerialNumberEx* e)
+	internal unsafe static RenbetixSerialNumberEx* ConstructSerialNumberEx(RenbetixSerialNumberEx* e)
 	{
 		var ptr = (RenbetixSerialNumberExMiddle*)@new(8uL);
 		bool flag = false;
@@ -920,7 +920,7 @@ internal partial class Module1
 		return e;
 	}
 
-	internal unsafe static void ept(RenbetixSerialNumberEx* e)
+	internal unsafe static void DestroySerialNumberEx(RenbetixSerialNumberEx* e)
 	{
 		RenbetixSerialNumberExMiddle* ptr = *(RenbetixSerialNumberExMiddle**)e;
 		if (ptr != null)
@@ -932,36 +932,36 @@ internal partial class Module1
 
 	internal unsafe static void SetIgnoreNewLineCharacter(RenbetixSerialNumberEx* e, [MarshalAs(UnmanagedType.U1)] bool ignoreNewLine)
 	{
-		epv(*(jo**)e).IgnoreNewLineCharacter = ignoreNewLine;
+		GetSerialNumberEx(*(jo**)e).IgnoreNewLineCharacter = ignoreNewLine;
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static SerialNumberEx epv(jo* e)
+	internal unsafe static SerialNumberEx GetSerialNumberEx(jo* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
 		return (SerialNumberEx)gCHandle.Target;
 	}
 
-	internal unsafe static void epw(msclr.jn* e, SerialNumberEx _new_ptr)
+	internal unsafe static void ReplaceSerialNumberEx(msclr.jn* e, SerialNumberEx _new_ptr)
 	{
-		if (epv((jo*)e) != _new_ptr)
+		if (GetSerialNumberEx((jo*)e) != _new_ptr)
 		{
-			if (epv((jo*)e) != null)
+			if (GetSerialNumberEx((jo*)e) != null)
 			{
-				IDisposable disposable = epv((jo*)e) as IDisposable;
+				IDisposable disposable = GetSerialNumberEx((jo*)e) as IDisposable;
 				if (disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			epx((jo*)e, _new_ptr);
+			AssignSerialNumberEx((jo*)e, _new_ptr);
 		}
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static jo* epx(jo* e, SerialNumberEx _new_ptr)
+	internal unsafe static jo* AssignSerialNumberEx(jo* e, SerialNumberEx _new_ptr)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -988,32 +988,32 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static SphereModel eqh(jq* e)
+	internal unsafe static SphereModel GetSphereModel(jq* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
 		return (SphereModel)gCHandle.Target;
 	}
 
-	internal unsafe static void eqi(msclr.jp* e, SphereModel _new_ptr)
+	internal unsafe static void ReplaceSphereModel(msclr.jp* e, SphereModel _new_ptr)
 	{
-		if (eqh((jq*)e) != _new_ptr)
+		if (GetSphereModel((jq*)e) != _new_ptr)
 		{
-			if (eqh((jq*)e) != null)
+			if (GetSphereModel((jq*)e) != null)
 			{
-				IDisposable disposable = eqh((jq*)e) as IDisposable;
+				IDisposable disposable = GetSphereModel((jq*)e) as IDisposable;
 				if (disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			eqj((jq*)e, _new_ptr);
+			AssignSphereModel((jq*)e, _new_ptr);
 		}
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static jq* eqj(jq* e, SphereModel _new_ptr)
+	internal unsafe static jq* AssignSphereModel(jq* e, SphereModel _new_ptr)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -1021,7 +1021,7 @@ internal partial class Module1
 		return e;
 	}
 
-	internal unsafe static void eqv(msclr.cz* e, SpiralDrillShapePattern _new_ptr)
+	internal unsafe static void ReplaceSpiralDrillShapePattern(msclr.cz* e, SpiralDrillShapePattern _new_ptr)
 	{
 		if (dce((de*)e) != _new_ptr)
 		{
@@ -1033,13 +1033,13 @@ internal partial class Module1
 					disposable.Dispose();
 				}
 			}
-			eqw((de*)e, _new_ptr);
+			AssignSpiralDrillShapePattern((de*)e, _new_ptr);
 		}
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static de* eqw(de* e, SpiralDrillShapePattern _new_ptr)
+	internal unsafe static de* AssignSpiralDrillShapePattern(de* e, SpiralDrillShapePattern _new_ptr)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;

@@ -14,7 +14,7 @@ internal partial class Module1
 	/// Replaces the object held behind wrapper e. The wrapper owns what it holds, so the previous
 	/// object is disposed first.
 	/// </summary>
-	internal static unsafe void erl(msclr.es* e, SpiralShape _new_ptr)
+	internal static unsafe void ReplaceSpiralShape(msclr.es* e, SpiralShape _new_ptr)
 	{
 		// Compares by reference, so storing the object already held does nothing. Without this
 		// check the object would be disposed and then stored again while disposed.
@@ -34,13 +34,13 @@ internal partial class Module1
 			}
 			// A null argument is accepted: the old target is still disposed and the handle is left
 			// pointing at null.
-			erm((eu*)e, _new_ptr);
+			AssignSpiralShape((eu*)e, _new_ptr);
 		}
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe eu* erm(eu* e, SpiralShape t)
+	internal static unsafe eu* AssignSpiralShape(eu* e, SpiralShape t)
 	{
 		// Reads the wrapper's first eight bytes as a GCHandle value. A handle must already be
 		// allocated there. A zero or freed value makes the cast throw InvalidOperationException.
@@ -55,7 +55,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe SurfaceProjection ers(jt* e)
+	internal static unsafe SurfaceProjection GetSurfaceProjection(jt* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		// A target of any other type makes this cast throw InvalidCastException. A null target
@@ -63,44 +63,44 @@ internal partial class Module1
 		return (SurfaceProjection)((GCHandle)intPtr).Target;
 	}
 
-	internal static unsafe void ert(msclr.jr* e, SurfaceMarking _new_ptr)
+	internal static unsafe void ReplaceSurfaceMarking(msclr.jr* e, SurfaceMarking _new_ptr)
 	{
-		if ((object)erv((ju*)e) != _new_ptr)
+		if ((object)GetSurfaceMarking((ju*)e) != _new_ptr)
 		{
-			bool obj = erv((ju*)e) == null;
+			bool obj = GetSurfaceMarking((ju*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = erv((ju*)e) as IDisposable;
+				IDisposable disposable = GetSurfaceMarking((ju*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			erw((ju*)e, _new_ptr);
+			AssignSurfaceMarking((ju*)e, _new_ptr);
 		}
 	}
 
-	internal static unsafe void eru(msclr.js* e, SurfaceProjection _new_ptr)
+	internal static unsafe void ReplaceSurfaceProjection(msclr.js* e, SurfaceProjection _new_ptr)
 	{
-		if ((object)ers((jt*)e) != _new_ptr)
+		if ((object)GetSurfaceProjection((jt*)e) != _new_ptr)
 		{
-			bool obj = ers((jt*)e) == null;
+			bool obj = GetSurfaceProjection((jt*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = ers((jt*)e) as IDisposable;
+				IDisposable disposable = GetSurfaceProjection((jt*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			erx((jt*)e, _new_ptr);
+			AssignSurfaceProjection((jt*)e, _new_ptr);
 		}
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe SurfaceMarking erv(ju* e)
+	internal static unsafe SurfaceMarking GetSurfaceMarking(ju* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		return (SurfaceMarking)((GCHandle)intPtr).Target;
@@ -108,7 +108,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe ju* erw(ju* e, SurfaceMarking t)
+	internal static unsafe ju* AssignSurfaceMarking(ju* e, SurfaceMarking t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -118,7 +118,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe jt* erx(jt* e, SurfaceProjection t)
+	internal static unsafe jt* AssignSurfaceProjection(jt* e, SurfaceProjection t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -127,33 +127,33 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe SurfaceWrapping esc(jw* e)
+	internal static unsafe SurfaceWrapping GetSurfaceWrapping(jw* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		return (SurfaceWrapping)((GCHandle)intPtr).Target;
 	}
 
-	internal static unsafe void esd(msclr.jv* e, SurfaceWrapping _new_ptr)
+	internal static unsafe void ReplaceSurfaceWrapping(msclr.jv* e, SurfaceWrapping _new_ptr)
 	{
-		if ((object)esc((jw*)e) != _new_ptr)
+		if ((object)GetSurfaceWrapping((jw*)e) != _new_ptr)
 		{
-			bool obj = esc((jw*)e) == null;
+			bool obj = GetSurfaceWrapping((jw*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = esc((jw*)e) as IDisposable;
+				IDisposable disposable = GetSurfaceWrapping((jw*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			ese((jw*)e, _new_ptr);
+			AssignSurfaceWrapping((jw*)e, _new_ptr);
 		}
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe jw* ese(jw* e, SurfaceWrapping t)
+	internal static unsafe jw* AssignSurfaceWrapping(jw* e, SurfaceWrapping t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -161,7 +161,7 @@ internal partial class Module1
 		return e;
 	}
 
-	internal static unsafe RenbetixSystemMatrix* esf(RenbetixSystemMatrix* e, float m11, float m12, float m21, float m22, float dx, float dy)
+	internal static unsafe RenbetixSystemMatrix* ConstructSystemMatrix(RenbetixSystemMatrix* e, float m11, float m12, float m21, float m22, float dx, float dy)
 	{
 		// The Middle is an 8-byte block, one slot for the handle read at offset zero.
 		RenbetixSystemMatrixMiddle* ptr = (RenbetixSystemMatrixMiddle*)@new(8uL);
@@ -190,15 +190,15 @@ internal partial class Module1
 			}
 		}
 		*(RenbetixSystemMatrixMiddle**)e = ptr2;
-		// The Middle is already stored in e because esj reaches the handle through it. Point (x,
+		// The Middle is already stored in e because ReplaceMatrix reaches the handle through it. Point (x,
 		// y) maps to (x*m11 + y*m21 + dx, x*m12 + y*m22 + dy). With 2, 0, 0, 3, 5, 0, the point
 		// (1, 1) becomes (7, 3).
 		Matrix m = new Matrix(m11, m12, m21, m22, dx, dy);
-		esj(*(msclr.bl**)e, m);
+		ReplaceMatrix(*(msclr.bl**)e, m);
 		return e;
 	}
 
-	internal static unsafe RenbetixSystemMatrix* esf(RenbetixSystemMatrix* e)
+	internal static unsafe RenbetixSystemMatrix* ConstructSystemMatrix(RenbetixSystemMatrix* e)
 	{
 		RenbetixSystemMatrixMiddle* ptr = (RenbetixSystemMatrixMiddle*)@new(8uL);
 		bool flag = false;
@@ -226,11 +226,11 @@ internal partial class Module1
 		*(RenbetixSystemMatrixMiddle**)e = ptr2;
 		// A parameterless Matrix is the identity.
 		Matrix m = new Matrix();
-		esj(*(msclr.bl**)e, m);
+		ReplaceMatrix(*(msclr.bl**)e, m);
 		return e;
 	}
 
-	internal static unsafe void esg(RenbetixSystemMatrix* e)
+	internal static unsafe void DestroySystemMatrix(RenbetixSystemMatrix* e)
 	{
 		// fet releases the Middle's own contents before its 8 bytes are freed. A null Middle is
 		// skipped.
@@ -257,7 +257,7 @@ internal partial class Module1
 		ctp(*(bo**)e).Translate(dx, dy);
 	}
 
-	internal static unsafe void esj(msclr.bl* e, Matrix _new_ptr)
+	internal static unsafe void ReplaceMatrix(msclr.bl* e, Matrix _new_ptr)
 	{
 		if ((object)ctp((bo*)e) != _new_ptr)
 		{
@@ -273,13 +273,13 @@ internal partial class Module1
 					matrix.Dispose();
 				}
 			}
-			esk((bo*)e, _new_ptr);
+			AssignMatrix((bo*)e, _new_ptr);
 		}
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe bo* esk(bo* e, Matrix t)
+	internal static unsafe bo* AssignMatrix(bo* e, Matrix t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -288,33 +288,33 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe TextSerialItem eso(jy* e)
+	internal static unsafe TextSerialItem GetTextSerialItem(jy* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		return (TextSerialItem)((GCHandle)intPtr).Target;
 	}
 
-	internal static unsafe void esp(msclr.jx* e, TextSerialItem _new_ptr)
+	internal static unsafe void ReplaceTextSerialItem(msclr.jx* e, TextSerialItem _new_ptr)
 	{
-		if ((object)eso((jy*)e) != _new_ptr)
+		if ((object)GetTextSerialItem((jy*)e) != _new_ptr)
 		{
-			bool obj = eso((jy*)e) == null;
+			bool obj = GetTextSerialItem((jy*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = eso((jy*)e) as IDisposable;
+				IDisposable disposable = GetTextSerialItem((jy*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			esq((jy*)e, _new_ptr);
+			AssignTextSerialItem((jy*)e, _new_ptr);
 		}
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe jy* esq(jy* e, TextSerialItem t)
+	internal static unsafe jy* AssignTextSerialItem(jy* e, TextSerialItem t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -323,33 +323,33 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe TextShape ets(ka* e)
+	internal static unsafe TextShape GetTextShape(ka* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		return (TextShape)((GCHandle)intPtr).Target;
 	}
 
-	internal static unsafe void ett(msclr.jz* e, TextShape _new_ptr)
+	internal static unsafe void ReplaceTextShape(msclr.jz* e, TextShape _new_ptr)
 	{
-		if ((object)ets((ka*)e) != _new_ptr)
+		if ((object)GetTextShape((ka*)e) != _new_ptr)
 		{
-			bool obj = ets((ka*)e) == null;
+			bool obj = GetTextShape((ka*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = ets((ka*)e) as IDisposable;
+				IDisposable disposable = GetTextShape((ka*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			etu((ka*)e, _new_ptr);
+			AssignTextShape((ka*)e, _new_ptr);
 		}
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe ka* etu(ka* e, TextShape t)
+	internal static unsafe ka* AssignTextShape(ka* e, TextShape t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -358,33 +358,33 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe TimeSerialItem eui(kc* e)
+	internal static unsafe TimeSerialItem GetTimeSerialItem(kc* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		return (TimeSerialItem)((GCHandle)intPtr).Target;
 	}
 
-	internal static unsafe void euj(msclr.kb* e, TimeSerialItem _new_ptr)
+	internal static unsafe void ReplaceTimeSerialItem(msclr.kb* e, TimeSerialItem _new_ptr)
 	{
-		if ((object)eui((kc*)e) != _new_ptr)
+		if ((object)GetTimeSerialItem((kc*)e) != _new_ptr)
 		{
-			bool obj = eui((kc*)e) == null;
+			bool obj = GetTimeSerialItem((kc*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = eui((kc*)e) as IDisposable;
+				IDisposable disposable = GetTimeSerialItem((kc*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			euk((kc*)e, _new_ptr);
+			AssignTimeSerialItem((kc*)e, _new_ptr);
 		}
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe kc* euk(kc* e, TimeSerialItem t)
+	internal static unsafe kc* AssignTimeSerialItem(kc* e, TimeSerialItem t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -392,7 +392,7 @@ internal partial class Module1
 		return e;
 	}
 
-	internal static unsafe RenbetixTransformMatrix2D* eul(RenbetixTransformMatrix2D* e)
+	internal static unsafe RenbetixTransformMatrix2D* ConstructTransformMatrix2D(RenbetixTransformMatrix2D* e)
 	{
 		// Same allocation pattern as the System.Drawing matrix wrapper: one 8-byte Middle, freed
 		// in finally only if fbi throws.
@@ -421,12 +421,12 @@ internal partial class Module1
 		}
 		*(RenbetixTransformMatrix2DMiddle**)e = ptr2;
 		TransformMatrix2D t = new TransformMatrix2D();
-		// The Middle is stored in e before this call, since eus reaches the handle through it.
-		eus(*(msclr.ja**)e, t);
+		// The Middle is stored in e before this call, since ReplaceTransformMatrix2D reaches the handle through it.
+		ReplaceTransformMatrix2D(*(msclr.ja**)e, t);
 		return e;
 	}
 
-	internal static unsafe RenbetixTransformMatrix2D* eul(RenbetixTransformMatrix2D* e, float angle)
+	internal static unsafe RenbetixTransformMatrix2D* ConstructTransformMatrix2D(RenbetixTransformMatrix2D* e, float angle)
 	{
 		RenbetixTransformMatrix2DMiddle* ptr = (RenbetixTransformMatrix2DMiddle*)@new(8uL);
 		bool flag = false;
@@ -453,11 +453,11 @@ internal partial class Module1
 		}
 		*(RenbetixTransformMatrix2DMiddle**)e = ptr2;
 		TransformMatrix2D t = new TransformMatrix2D(angle);
-		eus(*(msclr.ja**)e, t);
+		ReplaceTransformMatrix2D(*(msclr.ja**)e, t);
 		return e;
 	}
 
-	internal static unsafe void eum(RenbetixTransformMatrix2D* e)
+	internal static unsafe void DestroyTransformMatrix2D(RenbetixTransformMatrix2D* e)
 	{
 		RenbetixTransformMatrix2DMiddle* ptr = *(RenbetixTransformMatrix2DMiddle**)e;
 		if (ptr != null)
@@ -472,22 +472,22 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void SetM00(RenbetixTransformMatrix2D* e, float m00)
 	{
-		enm(*(jh**)e).M00 = m00;
+		GetTransformMatrix2D(*(jh**)e).M00 = m00;
 	}
 
 	internal static unsafe void SetM01(RenbetixTransformMatrix2D* e, float m01)
 	{
-		enm(*(jh**)e).M01 = m01;
+		GetTransformMatrix2D(*(jh**)e).M01 = m01;
 	}
 
 	internal static unsafe void SetM10(RenbetixTransformMatrix2D* e, float m10)
 	{
-		enm(*(jh**)e).M10 = m10;
+		GetTransformMatrix2D(*(jh**)e).M10 = m10;
 	}
 
 	internal static unsafe void SetM11(RenbetixTransformMatrix2D* e, float m11)
 	{
-		enm(*(jh**)e).M11 = m11;
+		GetTransformMatrix2D(*(jh**)e).M11 = m11;
 	}
 
 	/// <summary>
@@ -495,30 +495,30 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void LoadIdentity(RenbetixTransformMatrix2D* e)
 	{
-		enm(*(jh**)e).LoadIdentity();
+		GetTransformMatrix2D(*(jh**)e).LoadIdentity();
 	}
 
-	internal static unsafe void eus(msclr.ja* e, TransformMatrix2D _new_ptr)
+	internal static unsafe void ReplaceTransformMatrix2D(msclr.ja* e, TransformMatrix2D _new_ptr)
 	{
-		if ((object)enm((jh*)e) != _new_ptr)
+		if ((object)GetTransformMatrix2D((jh*)e) != _new_ptr)
 		{
-			bool obj = enm((jh*)e) == null;
+			bool obj = GetTransformMatrix2D((jh*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = enm((jh*)e) as IDisposable;
+				IDisposable disposable = GetTransformMatrix2D((jh*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			eut((jh*)e, _new_ptr);
+			AssignTransformMatrix2D((jh*)e, _new_ptr);
 		}
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe jh* eut(jh* e, TransformMatrix2D t)
+	internal static unsafe jh* AssignTransformMatrix2D(jh* e, TransformMatrix2D t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -526,7 +526,7 @@ internal partial class Module1
 		return e;
 	}
 
-	internal static unsafe RenbetixUnicodeRange* euu(RenbetixUnicodeRange* e)
+	internal static unsafe RenbetixUnicodeRange* ConstructUnicodeRange(RenbetixUnicodeRange* e)
 	{
 		// One 8-byte Middle as above; fbp throwing frees it in finally.
 		RenbetixUnicodeRangeMiddle* ptr = (RenbetixUnicodeRangeMiddle*)@new(8uL);
@@ -554,11 +554,11 @@ internal partial class Module1
 		}
 		*(RenbetixUnicodeRangeMiddle**)e = ptr2;
 		UnicodeRange utf = new UnicodeRange();
-		euw(*(msclr.kd**)e, utf);
+		ReplaceUnicodeRange(*(msclr.kd**)e, utf);
 		return e;
 	}
 
-	internal static unsafe void euv(RenbetixUnicodeRange* e)
+	internal static unsafe void DestroyUnicodeRange(RenbetixUnicodeRange* e)
 	{
 		RenbetixUnicodeRangeMiddle* ptr = *(RenbetixUnicodeRangeMiddle**)e;
 		if (ptr != null)
@@ -568,26 +568,26 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void euw(msclr.kd* e, UnicodeRange _new_ptr)
+	internal static unsafe void ReplaceUnicodeRange(msclr.kd* e, UnicodeRange _new_ptr)
 	{
-		if ((object)eux((ke*)e) != _new_ptr)
+		if ((object)GetUnicodeRange((ke*)e) != _new_ptr)
 		{
-			bool obj = eux((ke*)e) == null;
+			bool obj = GetUnicodeRange((ke*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = eux((ke*)e) as IDisposable;
+				IDisposable disposable = GetUnicodeRange((ke*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			euy((ke*)e, _new_ptr);
+			AssignUnicodeRange((ke*)e, _new_ptr);
 		}
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe UnicodeRange eux(ke* e)
+	internal static unsafe UnicodeRange GetUnicodeRange(ke* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		return (UnicodeRange)((GCHandle)intPtr).Target;
@@ -595,7 +595,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe ke* euy(ke* e, UnicodeRange t)
+	internal static unsafe ke* AssignUnicodeRange(ke* e, UnicodeRange t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -604,33 +604,33 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe UserSerialItem evb(kg* e)
+	internal static unsafe UserSerialItem GetUserSerialItem(kg* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		return (UserSerialItem)((GCHandle)intPtr).Target;
 	}
 
-	internal static unsafe void evc(msclr.kf* e, UserSerialItem _new_ptr)
+	internal static unsafe void ReplaceUserSerialItem(msclr.kf* e, UserSerialItem _new_ptr)
 	{
-		if ((object)evb((kg*)e) != _new_ptr)
+		if ((object)GetUserSerialItem((kg*)e) != _new_ptr)
 		{
-			bool obj = evb((kg*)e) == null;
+			bool obj = GetUserSerialItem((kg*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = evb((kg*)e) as IDisposable;
+				IDisposable disposable = GetUserSerialItem((kg*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			evd((kg*)e, _new_ptr);
+			AssignUserSerialItem((kg*)e, _new_ptr);
 		}
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe kg* evd(kg* e, UserSerialItem t)
+	internal static unsafe kg* AssignUserSerialItem(kg* e, UserSerialItem t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -638,7 +638,7 @@ internal partial class Module1
 		return e;
 	}
 
-	internal static unsafe RenbetixVectorImage* evf(RenbetixVectorImage* e)
+	internal static unsafe RenbetixVectorImage* ConstructVectorImage(RenbetixVectorImage* e)
 	{
 		*(RenbetixVectorImageMiddle**)e = null;
 		RenbetixVectorImageMiddle* ptr;
@@ -667,11 +667,11 @@ internal partial class Module1
 			}
 		}
 		*(RenbetixVectorImageMiddle**)e = ptr;
-		enp((msclr.jb*)ptr, null);
+		ReplaceVectorImage((msclr.jb*)ptr, null);
 		return e;
 	}
 
-	internal static unsafe void evg(RenbetixVectorImage* e)
+	internal static unsafe void DestroyVectorImage(RenbetixVectorImage* e)
 	{
 		// A null Middle, as left by a failed construction, is skipped. Otherwise fdk runs before
 		// the 8 bytes are freed.
