@@ -56,7 +56,7 @@ internal unsafe partial class Module1
         // unwritten. If @new returns null, the slot gets 0 and no constructor runs.
         try
         {
-            *(long*)e = middle != null ? (long)fab(middle) : 0;
+            *(long*)e = middle != null ? (long)InitializeCharacterMiddle(middle) : 0;
         }
         catch
         {
@@ -349,7 +349,7 @@ internal unsafe partial class Module1
         RenbetixSMAPICpp.RenbetixDrillPulseMiddle* middle = (RenbetixSMAPICpp.RenbetixDrillPulseMiddle*)@new(8);
         try
         {
-            *(long*)e = middle != null ? (long)far(middle) : 0;
+            *(long*)e = middle != null ? (long)InitializeDrillPulseMiddle(middle) : 0;
         }
         catch
         {
@@ -359,7 +359,7 @@ internal unsafe partial class Module1
 
         WelveVex.ScanDevice.Base.DrillPulse __new = new WelveVex.ScanDevice.Base.DrillPulse();
         // The middle pointer is passed as msclr.cx*, so it must begin with the handle slot. The
-        // new DrillPulse replaces any target far installed, and that previous target is disposed
+        // new DrillPulse replaces any target InitializeDrillPulseMiddle installed, and that previous target is disposed
         // first if it is IDisposable.
         ResetDrillPulse((msclr.cx*)*(long*)e, __new);
         return e;
@@ -369,7 +369,7 @@ internal unsafe partial class Module1
         RenbetixSMAPICpp.RenbetixDrillPulseMiddle* middle = (RenbetixSMAPICpp.RenbetixDrillPulseMiddle*)@new(8);
         try
         {
-            *(long*)e = middle != null ? (long)far(middle) : 0;
+            *(long*)e = middle != null ? (long)InitializeDrillPulseMiddle(middle) : 0;
         }
         catch
         {
@@ -377,7 +377,7 @@ internal unsafe partial class Module1
             throw;
         }
         WelveVex.ScanDevice.Base.DrillPulse __new = new WelveVex.ScanDevice.Base.DrillPulse(pulseOnTime, pulseOffTime, pulseIterations);
-        // The new DrillPulse replaces any target far installed, and that previous target is
+        // The new DrillPulse replaces any target InitializeDrillPulseMiddle installed, and that previous target is
         // disposed first if it is IDisposable. The times and iteration count are forwarded without
         // checks.
         ResetDrillPulse((msclr.cx*)*(long*)e, __new);

@@ -320,7 +320,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Builds the native wrapper in this order: allocate the 8-byte middle, run fbq on it, store it
+    /// Builds the native wrapper in this order: allocate the 8-byte middle, run InitializeGroupShapeMiddle on it, store it
     /// in ptr_'s first field, then attach a new GroupShape through the middle's handle.
     /// </summary>
     internal static unsafe RenbetixGroupShape* ConstructRenbetixGroupShape(RenbetixGroupShape* ptr_)
@@ -329,11 +329,11 @@ internal unsafe partial class Module1
         try
         {
             RenbetixGroupShapeMiddle* _intermediate_ptr = middle;
-            // fbq is skipped when @new returns null. If fbq throws, the catch frees the 8-byte
+            // InitializeGroupShapeMiddle is skipped when @new returns null. If InitializeGroupShapeMiddle throws, the catch frees the 8-byte
             // block and rethrows, so a failed construction leaves no native block behind.
             if (_intermediate_ptr != null)
             {
-                middle = fbq(_intermediate_ptr);
+                middle = InitializeGroupShapeMiddle(_intermediate_ptr);
             }
         }
         catch
@@ -523,7 +523,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Same construction order as ConstructRenbetixGroupShape. fcg prepares the middle, and on failure
+    /// Same construction order as ConstructRenbetixGroupShape. InitializeMMToActuatorSpaceTransformMiddle prepares the middle, and on failure
     /// the 8-byte block is freed and the exception rethrown. dop then receives the middle together
     /// with a new MMToActuatorSpaceTransform.
     /// </summary>
@@ -535,7 +535,7 @@ internal unsafe partial class Module1
             RenbetixMMToActuatorSpaceTransformMiddle* _intermediate_ptr = middle;
             if (_intermediate_ptr != null)
             {
-                middle = fcg(_intermediate_ptr);
+                middle = InitializeMMToActuatorSpaceTransformMiddle(_intermediate_ptr);
             }
         }
         catch
@@ -731,12 +731,12 @@ internal unsafe partial class Module1
             RenbetixMMToActuatorSpaceTransformMiddle* _intermediate_ptr = middle;
             if (_intermediate_ptr != null)
             {
-                middle = fcg(_intermediate_ptr);
+                middle = InitializeMMToActuatorSpaceTransformMiddle(_intermediate_ptr);
             }
         }
         catch
         {
-            // fcg failed, so only the 8-byte middle exists at this point, and it is the only block
+            // InitializeMMToActuatorSpaceTransformMiddle failed, so only the 8-byte middle exists at this point, and it is the only block
             // to free.
             delete(middle, 8ul);
             throw;
@@ -764,7 +764,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Same pattern as the MMToActuatorSpace getter, with fch and doq. The result is a new 48-byte
+    /// Same pattern as the MMToActuatorSpace getter, with InitializeHeadParametersMiddle and doq. The result is a new 48-byte
     /// wrapper that the caller owns; its middle's handle is given the object the HeadParameters
     /// property returned.
     /// </summary>
@@ -776,7 +776,7 @@ internal unsafe partial class Module1
             RenbetixHeadParametersMiddle* _intermediate_ptr = middle;
             if (_intermediate_ptr != null)
             {
-                middle = fch(_intermediate_ptr);
+                middle = InitializeHeadParametersMiddle(_intermediate_ptr);
             }
         }
         catch
@@ -805,7 +805,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Same pattern as the MMToActuatorSpace getter, with fci and dor. The result is a new 48-byte
+    /// Same pattern as the MMToActuatorSpace getter, with InitializePolygonScanningHeadConfigurationDataMiddle and dor. The result is a new 48-byte
     /// wrapper that the caller owns; its middle's handle is given the object the
     /// PolygonScanningHeadData property returned.
     /// </summary>
@@ -817,7 +817,7 @@ internal unsafe partial class Module1
             RenbetixPolygonScanningHeadConfigurationDataMiddle* _intermediate_ptr = middle;
             if (_intermediate_ptr != null)
             {
-                middle = fci(_intermediate_ptr);
+                middle = InitializePolygonScanningHeadConfigurationDataMiddle(_intermediate_ptr);
             }
         }
         catch
@@ -915,7 +915,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Same construction order as ConstructRenbetixGroupShape. fch prepares the 8-byte middle, and on
+    /// Same construction order as ConstructRenbetixGroupShape. InitializeHeadParametersMiddle prepares the 8-byte middle, and on
     /// failure the block is freed and the exception rethrown. doq then receives the middle and a
     /// new HeadParameters.
     /// </summary>
@@ -927,7 +927,7 @@ internal unsafe partial class Module1
             RenbetixHeadParametersMiddle* _intermediate_ptr = middle;
             if (_intermediate_ptr != null)
             {
-                middle = fch(_intermediate_ptr);
+                middle = InitializeHeadParametersMiddle(_intermediate_ptr);
             }
         }
         catch

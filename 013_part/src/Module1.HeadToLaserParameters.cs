@@ -501,7 +501,7 @@ internal partial class Module1 {
     }
     internal static unsafe RenbetixSMAPICpp.RenbetixIScannable* ConstructScannable(RenbetixSMAPICpp.RenbetixIScannable* scannable)
     {
-        // Same 8-byte middle pattern as the laser parameters: if fbm throws, the finally block
+        // Same 8-byte middle pattern as the laser parameters: if InitializeIScannableMiddle throws, the finally block
         // frees the raw block. The middle pointer ends up in the scannable's first 8 bytes.
         RenbetixSMAPICpp.RenbetixIScannableMiddle* ptr = (RenbetixSMAPICpp.RenbetixIScannableMiddle*)@new((ulong)8);
         bool flag = false;
@@ -510,7 +510,7 @@ internal partial class Module1 {
         {
             if (ptr != null)
             {
-                result = fbm(ptr);
+                result = InitializeIScannableMiddle(ptr);
                 flag = true;
             }
             else
@@ -744,7 +744,7 @@ internal partial class Module1 {
     }
     internal static unsafe RenbetixSMAPICpp.RenbetixLaserParameters* ConstructLaserParameters(RenbetixSMAPICpp.RenbetixLaserParameters* laser)
     {
-        // The middle is an 8-byte native block. If fay throws, flag stays false and the finally
+        // The middle is an 8-byte native block. If InitializeLaserParametersMiddle throws, flag stays false and the finally
         // block frees the raw allocation so it does not leak; after success the middle is kept.
         RenbetixSMAPICpp.RenbetixLaserParametersMiddle* ptr = (RenbetixSMAPICpp.RenbetixLaserParametersMiddle*)@new((ulong)8);
         bool flag = false;
@@ -753,7 +753,7 @@ internal partial class Module1 {
         {
             if (ptr != null)
             {
-                result = fay(ptr);
+                result = InitializeLaserParametersMiddle(ptr);
                 flag = true;
             }
             else
@@ -786,7 +786,7 @@ internal partial class Module1 {
         {
             if (ptr != null)
             {
-                result = fay(ptr);
+                result = InitializeLaserParametersMiddle(ptr);
                 flag = true;
             }
             else
@@ -956,7 +956,7 @@ internal partial class Module1 {
         {
             if (ptr != null)
             {
-                middle = fay(ptr);
+                middle = InitializeLaserParametersMiddle(ptr);
                 flag = true;
             }
             else

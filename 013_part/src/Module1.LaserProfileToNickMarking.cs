@@ -31,7 +31,7 @@ internal partial class Module1
         {
             if (_middle != null)
             {
-                _pin = fay(_middle);
+                _pin = InitializeLaserParametersMiddle(_middle);
                 _getMemoryOrphaned = true;
             }
             else
@@ -146,7 +146,7 @@ internal partial class Module1
         {
             if (_middle != null)
             {
-                _pin = faz(_middle);
+                _pin = InitializeLaserProfileSettingsMiddle(_middle);
                 _getMemoryOrphaned = true;
             }
             else
@@ -262,7 +262,7 @@ internal partial class Module1
         {
             if (_middle != null)
             {
-                _pin = ezv(_middle);
+                _pin = InitializeLaserToolMapModeMiddle(_middle);
                 _getMemoryOrphaned = true;
             }
             else
@@ -344,7 +344,7 @@ internal partial class Module1
         {
             if (_middle != null)
             {
-                _pin = ezv(_middle);
+                _pin = InitializeLaserToolMapModeMiddle(_middle);
                 _getMemoryOrphaned = true;
             }
             else
@@ -403,7 +403,7 @@ internal partial class Module1
         {
             if (_middle != null)
             {
-                _pin = ezv(_middle);
+                _pin = InitializeLaserToolMapModeMiddle(_middle);
                 _getMemoryOrphaned = true;
             }
             else
@@ -717,7 +717,7 @@ internal partial class Module1
         {
             if (_middle != null)
             {
-                _pin = eze(_middle);
+                _pin = InitializeModel3DUtilMiddle(_middle);
                 _getMemoryOrphaned = true;
             }
             else
@@ -857,7 +857,7 @@ internal partial class Module1
         {
             if (_middle != null)
             {
-                _pin = fbr(_middle);
+                _pin = InitializeNickMarkingMiddle(_middle);
                 _getMemoryOrphaned = true;
             }
             else

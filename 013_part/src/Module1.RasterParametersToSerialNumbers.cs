@@ -270,7 +270,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				value = fbz(ptr);
+				value = InitializeResetNumberAtMiddle(ptr);
 				flag = true;
 			}
 			else
@@ -576,7 +576,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				value = fbk(ptr);
+				value = InitializeScanningCompletionStateMiddle(ptr);
 				flag = true;
 			}
 			else
@@ -665,7 +665,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				value = fbl(ptr);
+				value = InitializeScanningStartingStateMiddle(ptr);
 				flag = true;
 			}
 			else
@@ -795,7 +795,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Unlike ConstructResetNumberAt, ConstructScanningCompletionState and ConstructScanningStartingState, no managed object is attached here. The middle constructor fcb is
+	/// Unlike ConstructResetNumberAt, ConstructScanningCompletionState and ConstructScanningStartingState, no managed object is attached here. The middle constructor InitializeSerialNumberMiddle is
 	/// the only setup.
 	/// </summary>
 	internal unsafe static RenbetixSerialNumber* ConstructSerialNumber(RenbetixSerialNumber* e)
@@ -807,7 +807,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				value = fcb(ptr);
+				value = InitializeSerialNumberMiddle(ptr);
 				flag = true;
 			}
 			else
@@ -900,7 +900,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				value = fca(ptr);
+				value = InitializeSerialNumberExMiddle(ptr);
 				flag = true;
 			}
 			else

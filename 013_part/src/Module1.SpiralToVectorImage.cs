@@ -171,7 +171,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				ptr2 = fbj(ptr);
+				ptr2 = InitializeSystemMatrixMiddle(ptr);
 				flag = true;
 			}
 			else
@@ -182,7 +182,7 @@ internal partial class Module1
 		}
 		finally
 		{
-			// flag stays false only when fbj throws. The raw block is then freed here, the
+			// flag stays false only when InitializeSystemMatrixMiddle throws. The raw block is then freed here, the
 			// exception propagates, and e is left unwritten.
 			if (!flag)
 			{
@@ -207,7 +207,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				ptr2 = fbj(ptr);
+				ptr2 = InitializeSystemMatrixMiddle(ptr);
 				flag = true;
 			}
 			else
@@ -395,7 +395,7 @@ internal partial class Module1
 	internal static unsafe RenbetixTransformMatrix2D* ConstructTransformMatrix2D(RenbetixTransformMatrix2D* e)
 	{
 		// Same allocation pattern as the System.Drawing matrix wrapper: one 8-byte Middle, freed
-		// in finally only if fbi throws.
+		// in finally only if InitializeTransformMatrix2DMiddle throws.
 		RenbetixTransformMatrix2DMiddle* ptr = (RenbetixTransformMatrix2DMiddle*)@new(8uL);
 		bool flag = false;
 		RenbetixTransformMatrix2DMiddle* ptr2;
@@ -403,7 +403,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				ptr2 = fbi(ptr);
+				ptr2 = InitializeTransformMatrix2DMiddle(ptr);
 				flag = true;
 			}
 			else
@@ -435,7 +435,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				ptr2 = fbi(ptr);
+				ptr2 = InitializeTransformMatrix2DMiddle(ptr);
 				flag = true;
 			}
 			else
@@ -528,7 +528,7 @@ internal partial class Module1
 
 	internal static unsafe RenbetixUnicodeRange* ConstructUnicodeRange(RenbetixUnicodeRange* e)
 	{
-		// One 8-byte Middle as above; fbp throwing frees it in finally.
+		// One 8-byte Middle as above; InitializeUnicodeRangeMiddle throwing frees it in finally.
 		RenbetixUnicodeRangeMiddle* ptr = (RenbetixUnicodeRangeMiddle*)@new(8uL);
 		bool flag = false;
 		RenbetixUnicodeRangeMiddle* ptr2;
@@ -536,7 +536,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				ptr2 = fbp(ptr);
+				ptr2 = InitializeUnicodeRangeMiddle(ptr);
 				flag = true;
 			}
 			else
@@ -648,7 +648,7 @@ internal partial class Module1
 		{
 			if (ptr2 != null)
 			{
-				ptr = faa(ptr2);
+				ptr = InitializeVectorImageMiddle(ptr2);
 				flag = true;
 			}
 			else
@@ -659,7 +659,7 @@ internal partial class Module1
 		}
 		finally
 		{
-			// Reached with flag false only when faa throws; the raw block is freed and e stays
+			// Reached with flag false only when InitializeVectorImageMiddle throws; the raw block is freed and e stays
 			// null.
 			if (!flag)
 			{

@@ -9,7 +9,7 @@ internal partial class Module1
     /// class repeats these three steps for its own wrapper type, so a change to the slot's offset
     /// or width has to be made in all of them together.
     /// </summary>
-    internal static unsafe RenbetixSMAPICpp.RenbetixSphereModelMiddle* eza(RenbetixSMAPICpp.RenbetixSphereModelMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixSphereModelMiddle* InitializeSphereModelMiddle(RenbetixSMAPICpp.RenbetixSphereModelMiddle* e)
     {
         // GCHandle.Alloc(null) creates a Normal handle whose Target is null, so a managed object
         // can be attached later through Target without allocating again. Each call makes a
@@ -22,656 +22,656 @@ internal partial class Module1
         // The wrapper is not copied.
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixRevolveModelMiddle* ezb(RenbetixSMAPICpp.RenbetixRevolveModelMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixRevolveModelMiddle* InitializeRevolveModelMiddle(RenbetixSMAPICpp.RenbetixRevolveModelMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixConeModelMiddle* ezc(RenbetixSMAPICpp.RenbetixConeModelMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixConeModelMiddle* InitializeConeModelMiddle(RenbetixSMAPICpp.RenbetixConeModelMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixModel3DMiddle* ezd(RenbetixSMAPICpp.RenbetixModel3DMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixModel3DMiddle* InitializeModel3DMiddle(RenbetixSMAPICpp.RenbetixModel3DMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixModel3DUtilMiddle* eze(RenbetixSMAPICpp.RenbetixModel3DUtilMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixModel3DUtilMiddle* InitializeModel3DUtilMiddle(RenbetixSMAPICpp.RenbetixModel3DUtilMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixCylinderModelMiddle* ezf(RenbetixSMAPICpp.RenbetixCylinderModelMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixCylinderModelMiddle* InitializeCylinderModelMiddle(RenbetixSMAPICpp.RenbetixCylinderModelMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixModelAxisVectorMiddle* ezg(RenbetixSMAPICpp.RenbetixModelAxisVectorMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixModelAxisVectorMiddle* InitializeModelAxisVectorMiddle(RenbetixSMAPICpp.RenbetixModelAxisVectorMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixBoundingCubeMiddle* ezh(RenbetixSMAPICpp.RenbetixBoundingCubeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixBoundingCubeMiddle* InitializeBoundingCubeMiddle(RenbetixSMAPICpp.RenbetixBoundingCubeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixSurfaceProjectionMiddle* ezi(RenbetixSMAPICpp.RenbetixSurfaceProjectionMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixSurfaceProjectionMiddle* InitializeSurfaceProjectionMiddle(RenbetixSMAPICpp.RenbetixSurfaceProjectionMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixSurfaceWrappingMiddle* ezj(RenbetixSMAPICpp.RenbetixSurfaceWrappingMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixSurfaceWrappingMiddle* InitializeSurfaceWrappingMiddle(RenbetixSMAPICpp.RenbetixSurfaceWrappingMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixRasterParametersMiddle* ezk(RenbetixSMAPICpp.RenbetixRasterParametersMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixRasterParametersMiddle* InitializeRasterParametersMiddle(RenbetixSMAPICpp.RenbetixRasterParametersMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixPixelModulationBaseMiddle* ezl(RenbetixSMAPICpp.RenbetixPixelModulationBaseMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixPixelModulationBaseMiddle* InitializePixelModulationBaseMiddle(RenbetixSMAPICpp.RenbetixPixelModulationBaseMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixPowerPixelModulationMiddle* ezm(RenbetixSMAPICpp.RenbetixPowerPixelModulationMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixPowerPixelModulationMiddle* InitializePowerPixelModulationMiddle(RenbetixSMAPICpp.RenbetixPowerPixelModulationMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixJumpAndFirePixelModulationMiddle* ezn(RenbetixSMAPICpp.RenbetixJumpAndFirePixelModulationMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixJumpAndFirePixelModulationMiddle* InitializeJumpAndFirePixelModulationMiddle(RenbetixSMAPICpp.RenbetixJumpAndFirePixelModulationMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixPulseWidthPixelModulationMiddle* ezo(RenbetixSMAPICpp.RenbetixPulseWidthPixelModulationMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixPulseWidthPixelModulationMiddle* InitializePulseWidthPixelModulationMiddle(RenbetixSMAPICpp.RenbetixPulseWidthPixelModulationMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixLaserOnTimePixelModulationMiddle* ezp(RenbetixSMAPICpp.RenbetixLaserOnTimePixelModulationMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixLaserOnTimePixelModulationMiddle* InitializeLaserOnTimePixelModulationMiddle(RenbetixSMAPICpp.RenbetixLaserOnTimePixelModulationMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixScanShapeMiddle* ezq(RenbetixSMAPICpp.RenbetixScanShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixScanShapeMiddle* InitializeScanShapeMiddle(RenbetixSMAPICpp.RenbetixScanShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixPreviewInfoMiddle* ezr(RenbetixSMAPICpp.RenbetixPreviewInfoMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixPreviewInfoMiddle* InitializePreviewInfoMiddle(RenbetixSMAPICpp.RenbetixPreviewInfoMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixScanLayerMiddle* ezs(RenbetixSMAPICpp.RenbetixScanLayerMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixScanLayerMiddle* InitializeScanLayerMiddle(RenbetixSMAPICpp.RenbetixScanLayerMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.WelveVexModel2DMiddle* ezt(RenbetixSMAPICpp.WelveVexModel2DMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.WelveVexModel2DMiddle* InitializeModel2DMiddle(RenbetixSMAPICpp.WelveVexModel2DMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.WelveVexOperationMiddle* ezu(RenbetixSMAPICpp.WelveVexOperationMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.WelveVexOperationMiddle* InitializeOperationMiddle(RenbetixSMAPICpp.WelveVexOperationMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixLaserToolMapModeMiddle* ezv(RenbetixSMAPICpp.RenbetixLaserToolMapModeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixLaserToolMapModeMiddle* InitializeLaserToolMapModeMiddle(RenbetixSMAPICpp.RenbetixLaserToolMapModeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.WelveVexSurfaceMarkingMiddle* ezw(RenbetixSMAPICpp.WelveVexSurfaceMarkingMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.WelveVexSurfaceMarkingMiddle* InitializeSurfaceMarkingMiddle(RenbetixSMAPICpp.WelveVexSurfaceMarkingMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.WelveVexLicenseManagerMiddle* ezx(RenbetixSMAPICpp.WelveVexLicenseManagerMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.WelveVexLicenseManagerMiddle* InitializeLicenseManagerMiddle(RenbetixSMAPICpp.WelveVexLicenseManagerMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.WelveVexScanDeviceMiddle* ezy(RenbetixSMAPICpp.WelveVexScanDeviceMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.WelveVexScanDeviceMiddle* InitializeScanDeviceMiddle(RenbetixSMAPICpp.WelveVexScanDeviceMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixScanDocumentMiddle* ezz(RenbetixSMAPICpp.RenbetixScanDocumentMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixScanDocumentMiddle* InitializeScanDocumentMiddle(RenbetixSMAPICpp.RenbetixScanDocumentMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixVectorImageMiddle* faa(RenbetixSMAPICpp.RenbetixVectorImageMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixVectorImageMiddle* InitializeVectorImageMiddle(RenbetixSMAPICpp.RenbetixVectorImageMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixCharacterMiddle* fab(RenbetixSMAPICpp.RenbetixCharacterMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixCharacterMiddle* InitializeCharacterMiddle(RenbetixSMAPICpp.RenbetixCharacterMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixTextShapeMiddle* fac(RenbetixSMAPICpp.RenbetixTextShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixTextShapeMiddle* InitializeTextShapeMiddle(RenbetixSMAPICpp.RenbetixTextShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixArcTextShapeMiddle* fad(RenbetixSMAPICpp.RenbetixArcTextShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixArcTextShapeMiddle* InitializeArcTextShapeMiddle(RenbetixSMAPICpp.RenbetixArcTextShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixArcShapeMiddle* fae(RenbetixSMAPICpp.RenbetixArcShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixArcShapeMiddle* InitializeArcShapeMiddle(RenbetixSMAPICpp.RenbetixArcShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixDelayShapeMiddle* faf(RenbetixSMAPICpp.RenbetixDelayShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixDelayShapeMiddle* InitializeDelayShapeMiddle(RenbetixSMAPICpp.RenbetixDelayShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixWritePortShapeMiddle* fag(RenbetixSMAPICpp.RenbetixWritePortShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixWritePortShapeMiddle* InitializeWritePortShapeMiddle(RenbetixSMAPICpp.RenbetixWritePortShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixWaitForIOShapeMiddle* fah(RenbetixSMAPICpp.RenbetixWaitForIOShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixWaitForIOShapeMiddle* InitializeWaitForIOShapeMiddle(RenbetixSMAPICpp.RenbetixWaitForIOShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixCircleShapeMiddle* fai(RenbetixSMAPICpp.RenbetixCircleShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixCircleShapeMiddle* InitializeCircleShapeMiddle(RenbetixSMAPICpp.RenbetixCircleShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixPolylineShapeMiddle* faj(RenbetixSMAPICpp.RenbetixPolylineShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixPolylineShapeMiddle* InitializePolylineShapeMiddle(RenbetixSMAPICpp.RenbetixPolylineShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixDataMatrixBarcodeShapeMiddle* fak(RenbetixSMAPICpp.RenbetixDataMatrixBarcodeShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixDataMatrixBarcodeShapeMiddle* InitializeDataMatrixBarcodeShapeMiddle(RenbetixSMAPICpp.RenbetixDataMatrixBarcodeShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixLinearBarcodeShapeMiddle* fal(RenbetixSMAPICpp.RenbetixLinearBarcodeShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixLinearBarcodeShapeMiddle* InitializeLinearBarcodeShapeMiddle(RenbetixSMAPICpp.RenbetixLinearBarcodeShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixBarcodeHumanReadableDataMiddle* fam(RenbetixSMAPICpp.RenbetixBarcodeHumanReadableDataMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixBarcodeHumanReadableDataMiddle* InitializeBarcodeHumanReadableDataMiddle(RenbetixSMAPICpp.RenbetixBarcodeHumanReadableDataMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixMacroPdfBarcodeShapeMiddle* fan(RenbetixSMAPICpp.RenbetixMacroPdfBarcodeShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixMacroPdfBarcodeShapeMiddle* InitializeMacroPdfBarcodeShapeMiddle(RenbetixSMAPICpp.RenbetixMacroPdfBarcodeShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixMicroQRCodeBarcodeShapeMiddle* fao(RenbetixSMAPICpp.RenbetixMicroQRCodeBarcodeShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixMicroQRCodeBarcodeShapeMiddle* InitializeMicroQRCodeBarcodeShapeMiddle(RenbetixSMAPICpp.RenbetixMicroQRCodeBarcodeShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixPdfBarcodeShapeMiddle* fap(RenbetixSMAPICpp.RenbetixPdfBarcodeShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixPdfBarcodeShapeMiddle* InitializePdfBarcodeShapeMiddle(RenbetixSMAPICpp.RenbetixPdfBarcodeShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixQRCodeBarcodeShapeMiddle* faq(RenbetixSMAPICpp.RenbetixQRCodeBarcodeShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixQRCodeBarcodeShapeMiddle* InitializeQRCodeBarcodeShapeMiddle(RenbetixSMAPICpp.RenbetixQRCodeBarcodeShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixDrillPulseMiddle* far(RenbetixSMAPICpp.RenbetixDrillPulseMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixDrillPulseMiddle* InitializeDrillPulseMiddle(RenbetixSMAPICpp.RenbetixDrillPulseMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixDrillShapeMiddle* fas(RenbetixSMAPICpp.RenbetixDrillShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixDrillShapeMiddle* InitializeDrillShapeMiddle(RenbetixSMAPICpp.RenbetixDrillShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixPointAndShootDrillShapePatternMiddle* fat(RenbetixSMAPICpp.RenbetixPointAndShootDrillShapePatternMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixPointAndShootDrillShapePatternMiddle* InitializePointAndShootDrillShapePatternMiddle(RenbetixSMAPICpp.RenbetixPointAndShootDrillShapePatternMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixJumpAndFireDrillShapePatternMiddle* fau(RenbetixSMAPICpp.RenbetixJumpAndFireDrillShapePatternMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixJumpAndFireDrillShapePatternMiddle* InitializeJumpAndFireDrillShapePatternMiddle(RenbetixSMAPICpp.RenbetixJumpAndFireDrillShapePatternMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixJumpAndDrillShapePatternMiddle* fav(RenbetixSMAPICpp.RenbetixJumpAndDrillShapePatternMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixJumpAndDrillShapePatternMiddle* InitializeJumpAndDrillShapePatternMiddle(RenbetixSMAPICpp.RenbetixJumpAndDrillShapePatternMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixCircleDrillShapePatternMiddle* faw(RenbetixSMAPICpp.RenbetixCircleDrillShapePatternMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixCircleDrillShapePatternMiddle* InitializeCircleDrillShapePatternMiddle(RenbetixSMAPICpp.RenbetixCircleDrillShapePatternMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixSpiralDrillShapePatternMiddle* fax(RenbetixSMAPICpp.RenbetixSpiralDrillShapePatternMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixSpiralDrillShapePatternMiddle* InitializeSpiralDrillShapePatternMiddle(RenbetixSMAPICpp.RenbetixSpiralDrillShapePatternMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixLaserParametersMiddle* fay(RenbetixSMAPICpp.RenbetixLaserParametersMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixLaserParametersMiddle* InitializeLaserParametersMiddle(RenbetixSMAPICpp.RenbetixLaserParametersMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixLaserProfileSettingsMiddle* faz(RenbetixSMAPICpp.RenbetixLaserProfileSettingsMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixLaserProfileSettingsMiddle* InitializeLaserProfileSettingsMiddle(RenbetixSMAPICpp.RenbetixLaserProfileSettingsMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixEllipseShapeMiddle* fba(RenbetixSMAPICpp.RenbetixEllipseShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixEllipseShapeMiddle* InitializeEllipseShapeMiddle(RenbetixSMAPICpp.RenbetixEllipseShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixEllipticalArcShapeMiddle* fbb(RenbetixSMAPICpp.RenbetixEllipticalArcShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixEllipticalArcShapeMiddle* InitializeEllipticalArcShapeMiddle(RenbetixSMAPICpp.RenbetixEllipticalArcShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixHatchShapeMiddle* fbc(RenbetixSMAPICpp.RenbetixHatchShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixHatchShapeMiddle* InitializeHatchShapeMiddle(RenbetixSMAPICpp.RenbetixHatchShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixRasterImageShapeMiddle* fbd(RenbetixSMAPICpp.RenbetixRasterImageShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixRasterImageShapeMiddle* InitializeRasterImageShapeMiddle(RenbetixSMAPICpp.RenbetixRasterImageShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixSpiralShapeMiddle* fbe(RenbetixSMAPICpp.RenbetixSpiralShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixSpiralShapeMiddle* InitializeSpiralShapeMiddle(RenbetixSMAPICpp.RenbetixSpiralShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixDegree3BezierShapeMiddle* fbf(RenbetixSMAPICpp.RenbetixDegree3BezierShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixDegree3BezierShapeMiddle* InitializeDegree3BezierShapeMiddle(RenbetixSMAPICpp.RenbetixDegree3BezierShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixDynamicArcTextShapeMiddle* fbg(RenbetixSMAPICpp.RenbetixDynamicArcTextShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixDynamicArcTextShapeMiddle* InitializeDynamicArcTextShapeMiddle(RenbetixSMAPICpp.RenbetixDynamicArcTextShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixDynamicTextShapeMiddle* fbh(RenbetixSMAPICpp.RenbetixDynamicTextShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixDynamicTextShapeMiddle* InitializeDynamicTextShapeMiddle(RenbetixSMAPICpp.RenbetixDynamicTextShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixTransformMatrix2DMiddle* fbi(RenbetixSMAPICpp.RenbetixTransformMatrix2DMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixTransformMatrix2DMiddle* InitializeTransformMatrix2DMiddle(RenbetixSMAPICpp.RenbetixTransformMatrix2DMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixSystemMatrixMiddle* fbj(RenbetixSMAPICpp.RenbetixSystemMatrixMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixSystemMatrixMiddle* InitializeSystemMatrixMiddle(RenbetixSMAPICpp.RenbetixSystemMatrixMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixScanningCompletionStateMiddle* fbk(RenbetixSMAPICpp.RenbetixScanningCompletionStateMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixScanningCompletionStateMiddle* InitializeScanningCompletionStateMiddle(RenbetixSMAPICpp.RenbetixScanningCompletionStateMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixScanningStartingStateMiddle* fbl(RenbetixSMAPICpp.RenbetixScanningStartingStateMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixScanningStartingStateMiddle* InitializeScanningStartingStateMiddle(RenbetixSMAPICpp.RenbetixScanningStartingStateMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixIScannableMiddle* fbm(RenbetixSMAPICpp.RenbetixIScannableMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixIScannableMiddle* InitializeIScannableMiddle(RenbetixSMAPICpp.RenbetixIScannableMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixFileDocumentMiddle* fbn(RenbetixSMAPICpp.RenbetixFileDocumentMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixFileDocumentMiddle* InitializeFileDocumentMiddle(RenbetixSMAPICpp.RenbetixFileDocumentMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixFileReaderMiddle* fbo(RenbetixSMAPICpp.RenbetixFileReaderMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixFileReaderMiddle* InitializeFileReaderMiddle(RenbetixSMAPICpp.RenbetixFileReaderMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixUnicodeRangeMiddle* fbp(RenbetixSMAPICpp.RenbetixUnicodeRangeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixUnicodeRangeMiddle* InitializeUnicodeRangeMiddle(RenbetixSMAPICpp.RenbetixUnicodeRangeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixGroupShapeMiddle* fbq(RenbetixSMAPICpp.RenbetixGroupShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixGroupShapeMiddle* InitializeGroupShapeMiddle(RenbetixSMAPICpp.RenbetixGroupShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixNickMarkingMiddle* fbr(RenbetixSMAPICpp.RenbetixNickMarkingMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixNickMarkingMiddle* InitializeNickMarkingMiddle(RenbetixSMAPICpp.RenbetixNickMarkingMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixSerialItemMiddle* fbs(RenbetixSMAPICpp.RenbetixSerialItemMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixSerialItemMiddle* InitializeSerialItemMiddle(RenbetixSMAPICpp.RenbetixSerialItemMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixDateSerialItemMiddle* fbt(RenbetixSMAPICpp.RenbetixDateSerialItemMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixDateSerialItemMiddle* InitializeDateSerialItemMiddle(RenbetixSMAPICpp.RenbetixDateSerialItemMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixNewLineSerialItemMiddle* fbu(RenbetixSMAPICpp.RenbetixNewLineSerialItemMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixNewLineSerialItemMiddle* InitializeNewLineSerialItemMiddle(RenbetixSMAPICpp.RenbetixNewLineSerialItemMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixNumberSerialItemMiddle* fbv(RenbetixSMAPICpp.RenbetixNumberSerialItemMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixNumberSerialItemMiddle* InitializeNumberSerialItemMiddle(RenbetixSMAPICpp.RenbetixNumberSerialItemMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixTextSerialItemMiddle* fbw(RenbetixSMAPICpp.RenbetixTextSerialItemMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixTextSerialItemMiddle* InitializeTextSerialItemMiddle(RenbetixSMAPICpp.RenbetixTextSerialItemMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixTimeSerialItemMiddle* fbx(RenbetixSMAPICpp.RenbetixTimeSerialItemMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixTimeSerialItemMiddle* InitializeTimeSerialItemMiddle(RenbetixSMAPICpp.RenbetixTimeSerialItemMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixUserSerialItemMiddle* fby(RenbetixSMAPICpp.RenbetixUserSerialItemMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixUserSerialItemMiddle* InitializeUserSerialItemMiddle(RenbetixSMAPICpp.RenbetixUserSerialItemMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixResetNumberAtMiddle* fbz(RenbetixSMAPICpp.RenbetixResetNumberAtMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixResetNumberAtMiddle* InitializeResetNumberAtMiddle(RenbetixSMAPICpp.RenbetixResetNumberAtMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixSerialNumberExMiddle* fca(RenbetixSMAPICpp.RenbetixSerialNumberExMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixSerialNumberExMiddle* InitializeSerialNumberExMiddle(RenbetixSMAPICpp.RenbetixSerialNumberExMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixSerialNumberMiddle* fcb(RenbetixSMAPICpp.RenbetixSerialNumberMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixSerialNumberMiddle* InitializeSerialNumberMiddle(RenbetixSMAPICpp.RenbetixSerialNumberMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixLineShapeMiddle* fcc(RenbetixSMAPICpp.RenbetixLineShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixLineShapeMiddle* InitializeLineShapeMiddle(RenbetixSMAPICpp.RenbetixLineShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixDashLineShapeMiddle* fcd(RenbetixSMAPICpp.RenbetixDashLineShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixDashLineShapeMiddle* InitializeDashLineShapeMiddle(RenbetixSMAPICpp.RenbetixDashLineShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixDotShapeMiddle* fce(RenbetixSMAPICpp.RenbetixDotShapeMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixDotShapeMiddle* InitializeDotShapeMiddle(RenbetixSMAPICpp.RenbetixDotShapeMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixDeviceConfigurationDataMiddle* fcf(RenbetixSMAPICpp.RenbetixDeviceConfigurationDataMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixDeviceConfigurationDataMiddle* InitializeDeviceConfigurationDataMiddle(RenbetixSMAPICpp.RenbetixDeviceConfigurationDataMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixMMToActuatorSpaceTransformMiddle* fcg(RenbetixSMAPICpp.RenbetixMMToActuatorSpaceTransformMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixMMToActuatorSpaceTransformMiddle* InitializeMMToActuatorSpaceTransformMiddle(RenbetixSMAPICpp.RenbetixMMToActuatorSpaceTransformMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixHeadParametersMiddle* fch(RenbetixSMAPICpp.RenbetixHeadParametersMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixHeadParametersMiddle* InitializeHeadParametersMiddle(RenbetixSMAPICpp.RenbetixHeadParametersMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixPolygonScanningHeadConfigurationDataMiddle* fci(RenbetixSMAPICpp.RenbetixPolygonScanningHeadConfigurationDataMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixPolygonScanningHeadConfigurationDataMiddle* InitializePolygonScanningHeadConfigurationDataMiddle(RenbetixSMAPICpp.RenbetixPolygonScanningHeadConfigurationDataMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
-    internal static unsafe RenbetixSMAPICpp.RenbetixDeviceStatusSnapshotMiddle* fcj(RenbetixSMAPICpp.RenbetixDeviceStatusSnapshotMiddle* e)
+    internal static unsafe RenbetixSMAPICpp.RenbetixDeviceStatusSnapshotMiddle* InitializeDeviceStatusSnapshotMiddle(RenbetixSMAPICpp.RenbetixDeviceStatusSnapshotMiddle* e)
     {
         var t = (IntPtr)GCHandle.Alloc(null);
         *(long*)e = (long)t.ToPointer();
         return e;
     }
     /// <summary>
-    /// Teardown for the sphere model wrapper set up by eza. The cast only reinterprets the pointer,
+    /// Teardown for the sphere model wrapper set up by InitializeSphereModelMiddle. The cast only reinterprets the pointer,
     /// so the callee gets the same address, whose first field holds the handle written at setup.
     /// This method neither reads nor clears that slot itself and leaves all of it to the callee.
     /// </summary>
-    internal static unsafe void fck(RenbetixSMAPICpp.RenbetixSphereModelMiddle* e)
+    internal static unsafe void ReleaseSphereModelMiddle(RenbetixSMAPICpp.RenbetixSphereModelMiddle* e)
     {
         fin((msclr.jp*)e);
     }
     /// <summary>
-    /// Teardown for the revolve model wrapper set up by ezb.
+    /// Teardown for the revolve model wrapper set up by InitializeRevolveModelMiddle.
     /// </summary>
-    internal static unsafe void fcl(RenbetixSMAPICpp.RenbetixRevolveModelMiddle* e)
+    internal static unsafe void ReleaseRevolveModelMiddle(RenbetixSMAPICpp.RenbetixRevolveModelMiddle* e)
     {
         fio((msclr.ip*)e);
     }
     /// <summary>
-    /// Teardown for the cone model wrapper set up by ezc.
+    /// Teardown for the cone model wrapper set up by InitializeConeModelMiddle.
     /// </summary>
-    internal static unsafe void fcm(RenbetixSMAPICpp.RenbetixConeModelMiddle* e)
+    internal static unsafe void ReleaseConeModelMiddle(RenbetixSMAPICpp.RenbetixConeModelMiddle* e)
     {
         fim((msclr.ce*)e);
     }
     /// <summary>
-    /// Teardown for the 3D model wrapper set up by ezd.
+    /// Teardown for the 3D model wrapper set up by InitializeModel3DMiddle.
     /// </summary>
-    internal static unsafe void fcn(RenbetixSMAPICpp.RenbetixModel3DMiddle* e)
+    internal static unsafe void ReleaseModel3DMiddle(RenbetixSMAPICpp.RenbetixModel3DMiddle* e)
     {
         fip((msclr.cf*)e);
     }
     /// <summary>
-    /// Teardown for the cylinder model wrapper set up by ezf.
+    /// Teardown for the cylinder model wrapper set up by InitializeCylinderModelMiddle.
     /// </summary>
-    internal static unsafe void fcp(RenbetixSMAPICpp.RenbetixCylinderModelMiddle* e)
+    internal static unsafe void ReleaseCylinderModelMiddle(RenbetixSMAPICpp.RenbetixCylinderModelMiddle* e)
     {
         fil((msclr.ci*)e);
     }
     /// <summary>
-    /// Teardown for the axis vector wrapper set up by ezg.
+    /// Teardown for the axis vector wrapper set up by InitializeModelAxisVectorMiddle.
     /// </summary>
-    internal static unsafe void fcq(RenbetixSMAPICpp.RenbetixModelAxisVectorMiddle* e)
+    internal static unsafe void ReleaseModelAxisVectorMiddle(RenbetixSMAPICpp.RenbetixModelAxisVectorMiddle* e)
     {
         fik((msclr.hf*)e);
     }
     /// <summary>
-    /// Teardown for the bounding cube wrapper set up by ezh.
+    /// Teardown for the bounding cube wrapper set up by InitializeBoundingCubeMiddle.
     /// </summary>
-    internal static unsafe void fcr(RenbetixSMAPICpp.RenbetixBoundingCubeMiddle* e)
+    internal static unsafe void ReleaseBoundingCubeMiddle(RenbetixSMAPICpp.RenbetixBoundingCubeMiddle* e)
     {
         fij((msclr.bv*)e);
     }
     /// <summary>
-    /// Teardown for the surface wrapping wrapper set up by ezj. Here wrapping comes before
+    /// Teardown for the surface wrapping wrapper set up by InitializeSurfaceWrappingMiddle. Here wrapping comes before
     /// projection, the reverse of the init order, so match teardown to setup by parameter type and
     /// not by position.
     /// </summary>
-    internal static unsafe void fcs(RenbetixSMAPICpp.RenbetixSurfaceWrappingMiddle* e)
+    internal static unsafe void ReleaseSurfaceWrappingMiddle(RenbetixSMAPICpp.RenbetixSurfaceWrappingMiddle* e)
     {
         fiq((msclr.jv*)e);
     }
     /// <summary>
-    /// Teardown for the surface projection wrapper set up by ezi.
+    /// Teardown for the surface projection wrapper set up by InitializeSurfaceProjectionMiddle.
     /// </summary>
-    internal static unsafe void fct(RenbetixSMAPICpp.RenbetixSurfaceProjectionMiddle* e)
+    internal static unsafe void ReleaseSurfaceProjectionMiddle(RenbetixSMAPICpp.RenbetixSurfaceProjectionMiddle* e)
     {
         fir((msclr.js*)e);
     }
     /// <summary>
-    /// Teardown for the raster parameters wrapper set up by ezk.
+    /// Teardown for the raster parameters wrapper set up by InitializeRasterParametersMiddle.
     /// </summary>
-    internal static unsafe void fcu(RenbetixSMAPICpp.RenbetixRasterParametersMiddle* e)
+    internal static unsafe void ReleaseRasterParametersMiddle(RenbetixSMAPICpp.RenbetixRasterParametersMiddle* e)
     {
         fiy((msclr.ih*)e);
     }
     /// <summary>
-    /// Teardown for the pixel modulation base wrapper set up by ezl. Each modulation type below has
+    /// Teardown for the pixel modulation base wrapper set up by InitializePixelModulationBaseMiddle. Each modulation type below has
     /// its own init method, and each init method stores its own handle.
     /// </summary>
-    internal static unsafe void fcv(RenbetixSMAPICpp.RenbetixPixelModulationBaseMiddle* e)
+    internal static unsafe void ReleasePixelModulationBaseMiddle(RenbetixSMAPICpp.RenbetixPixelModulationBaseMiddle* e)
     {
         fjd((msclr.gf*)e);
     }
     /// <summary>
-    /// Teardown for the power modulation wrapper set up by ezm.
+    /// Teardown for the power modulation wrapper set up by InitializePowerPixelModulationMiddle.
     /// </summary>
-    internal static unsafe void fcw(RenbetixSMAPICpp.RenbetixPowerPixelModulationMiddle* e)
+    internal static unsafe void ReleasePowerPixelModulationMiddle(RenbetixSMAPICpp.RenbetixPowerPixelModulationMiddle* e)
     {
         fjb((msclr.hw*)e);
     }
     /// <summary>
-    /// Teardown for the jump-and-fire modulation wrapper set up by ezn.
+    /// Teardown for the jump-and-fire modulation wrapper set up by InitializeJumpAndFirePixelModulationMiddle.
     /// </summary>
-    internal static unsafe void fcx(RenbetixSMAPICpp.RenbetixJumpAndFirePixelModulationMiddle* e)
+    internal static unsafe void ReleaseJumpAndFirePixelModulationMiddle(RenbetixSMAPICpp.RenbetixJumpAndFirePixelModulationMiddle* e)
     {
         fiz((msclr.gd*)e);
     }
     /// <summary>
-    /// Teardown for the pulse width modulation wrapper set up by ezo.
+    /// Teardown for the pulse width modulation wrapper set up by InitializePulseWidthPixelModulationMiddle.
     /// </summary>
-    internal static unsafe void fcy(RenbetixSMAPICpp.RenbetixPulseWidthPixelModulationMiddle* e)
+    internal static unsafe void ReleasePulseWidthPixelModulationMiddle(RenbetixSMAPICpp.RenbetixPulseWidthPixelModulationMiddle* e)
     {
         fjc((msclr.ia*)e);
     }
     /// <summary>
-    /// Teardown for the laser-on-time modulation wrapper set up by ezp.
+    /// Teardown for the laser-on-time modulation wrapper set up by InitializeLaserOnTimePixelModulationMiddle.
     /// </summary>
-    internal static unsafe void fcz(RenbetixSMAPICpp.RenbetixLaserOnTimePixelModulationMiddle* e)
+    internal static unsafe void ReleaseLaserOnTimePixelModulationMiddle(RenbetixSMAPICpp.RenbetixLaserOnTimePixelModulationMiddle* e)
     {
         fja((msclr.gh*)e);
     }
     /// <summary>
-    /// Teardown for the scan shape wrapper set up by ezq.
+    /// Teardown for the scan shape wrapper set up by InitializeScanShapeMiddle.
     /// </summary>
-    internal static unsafe void fda(RenbetixSMAPICpp.RenbetixScanShapeMiddle* e)
+    internal static unsafe void ReleaseScanShapeMiddle(RenbetixSMAPICpp.RenbetixScanShapeMiddle* e)
     {
         fix((msclr.v*)e);
     }
     /// <summary>
-    /// Teardown for the preview info wrapper set up by ezr.
+    /// Teardown for the preview info wrapper set up by InitializePreviewInfoMiddle.
     /// </summary>
-    internal static unsafe void fdb(RenbetixSMAPICpp.RenbetixPreviewInfoMiddle* e)
+    internal static unsafe void ReleasePreviewInfoMiddle(RenbetixSMAPICpp.RenbetixPreviewInfoMiddle* e)
     {
         fiv((msclr.hy*)e);
     }
     /// <summary>
-    /// Teardown for the scan layer wrapper set up by ezs.
+    /// Teardown for the scan layer wrapper set up by InitializeScanLayerMiddle.
     /// </summary>
-    internal static unsafe void fdc(RenbetixSMAPICpp.RenbetixScanLayerMiddle* e)
+    internal static unsafe void ReleaseScanLayerMiddle(RenbetixSMAPICpp.RenbetixScanLayerMiddle* e)
     {
         fiw((msclr.gz*)e);
     }

@@ -532,7 +532,7 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// Allocates an 8-byte middle object, the same size DestroyHumanReadableData passes to delete.
-    /// If fam throws, the finally block frees the raw block. The flag is set only after fam
+    /// If InitializeBarcodeHumanReadableDataMiddle throws, the finally block frees the raw block. The flag is set only after InitializeBarcodeHumanReadableDataMiddle
     /// returns, so a constructed object is never deleted here.
     /// </summary>
     internal static RenbetixBarcodeHumanReadableData* ConstructHumanReadableData(RenbetixBarcodeHumanReadableData* e)
@@ -542,7 +542,7 @@ internal unsafe partial class Module1
         RenbetixBarcodeHumanReadableDataMiddle* middle;
         try
         {
-            middle = allocated != null ? fam(allocated) : null;
+            middle = allocated != null ? InitializeBarcodeHumanReadableDataMiddle(allocated) : null;
             constructed = true;
         }
         finally
@@ -553,7 +553,7 @@ internal unsafe partial class Module1
             }
         }
         *(RenbetixBarcodeHumanReadableDataMiddle**)e = middle;
-        // Replaces whatever the middle object's handle held after fam with a fresh managed
+        // Replaces whatever the middle object's handle held after InitializeBarcodeHumanReadableDataMiddle with a fresh managed
         // settings object. The setters below then read and write that instance.
         ResetHumanReadableData((msclr.bt*)middle, new WelveVex.ScanDevice.Base.BarcodeHumanReadableData());
         return e;
@@ -676,7 +676,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Mirrors DestroyHumanReadableData: skip on null, let fcr release the middle object's
+    /// Mirrors DestroyHumanReadableData: skip on null, let ReleaseBoundingCubeMiddle release the middle object's
     /// contents, then delete its 8 bytes.
     /// </summary>
     internal static void DestroyBoundingCube(RenbetixBoundingCube* e)
@@ -684,7 +684,7 @@ internal unsafe partial class Module1
         RenbetixBoundingCubeMiddle* middle = *(RenbetixBoundingCubeMiddle**)e;
         if (middle != null)
         {
-            fcr(middle);
+            ReleaseBoundingCubeMiddle(middle);
             delete(middle, 8ul);
         }
     }
