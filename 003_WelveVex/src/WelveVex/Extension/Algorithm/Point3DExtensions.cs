@@ -38,8 +38,8 @@ namespace WelveVex.Extension.Algorithm
 
     public static void Rotate(this Point3D point, float angle, float refPointX, float refPointY)
     {
-      float num1 = (float) Math.Cos((double) angle);
-      float num2 = (float) Math.Sin((double) angle);
+      float num1 = (float) Math.Cos(angle);
+      float num2 = (float) Math.Sin(angle);
       // Keep the old X and Y, because X is overwritten before the new Y is computed from it.
       float x = point.X;
       float y = point.Y;
@@ -51,11 +51,11 @@ namespace WelveVex.Extension.Algorithm
 
     public static void Rotate(this Point3D point, float angle)
     {
-      double x = (double) point.X;
-      double y = (double) point.Y;
+      double x = point.X;
+      double y = point.Y;
       // Rotates about the origin, with the angle in radians.
-      point.X = (float) (x * Math.Cos((double) angle) - y * Math.Sin((double) angle));
-      point.Y = (float) (y * Math.Cos((double) angle) + x * Math.Sin((double) angle));
+      point.X = (float) (x * Math.Cos(angle) - y * Math.Sin(angle));
+      point.Y = (float) (y * Math.Cos(angle) + x * Math.Sin(angle));
     }
 
     /// <summary>
@@ -87,11 +87,11 @@ namespace WelveVex.Extension.Algorithm
     /// <summary>
     /// Exact float comparison with no tolerance. NaN never compares equal, even to itself.
     /// </summary>
-    public static bool EqualXYZ(this Point3D point, Point3D pointToCompare) => (double) point.X == (double) pointToCompare.X && (double) point.Y == (double) pointToCompare.Y && (double) point.Z == (double) pointToCompare.Z;
+    public static bool EqualXYZ(this Point3D point, Point3D pointToCompare) => point.X == pointToCompare.X && point.Y == pointToCompare.Y && point.Z == pointToCompare.Z;
 
-    public static bool EqualXYZ(this Point3D point, float x, float y, float z) => (double) point.X == (double) x && (double) point.Y == (double) y && (double) point.Z == (double) z;
+    public static bool EqualXYZ(this Point3D point, float x, float y, float z) => point.X == x && point.Y == y && point.Z == z;
 
-    public static bool EqualXY(this Point3D point, float x, float y) => (double) point.X == (double) x && (double) point.Y == (double) y;
+    public static bool EqualXY(this Point3D point, float x, float y) => point.X == x && point.Y == y;
 
     /// <summary>
     /// Atan2 gives radians in [-π, π]. Identical points give 0.
