@@ -86,7 +86,7 @@ namespace WelveVex.Extension
       // A null instance throws ArgumentNullException before any lookup.
       Validate(instance);
       PropertyInfo propertyInfo = GetPropertyInfo(bindingFlags, instance.GetType(), propertyName, tryParent);
-      ThrowNullPropertyException(instance, (object) propertyInfo, propertyName, BindingFlags.Instance);
+      ThrowNullPropertyException(instance, propertyInfo, propertyName, BindingFlags.Instance);
       // A property with no getter, or an indexer, throws here. Exceptions thrown inside the getter
       // arrive wrapped in TargetInvocationException.
       return propertyInfo.GetValue(instance, (object[]) null);
@@ -165,7 +165,7 @@ namespace WelveVex.Extension
     {
       Validate(instance);
       PropertyInfo propertyInfo = GetPropertyInfo(flags, instance.GetType(), propertyName, tryParent);
-      ThrowNullPropertyException(instance, (object) propertyInfo, propertyName, BindingFlags.Instance);
+      ThrowNullPropertyException(instance, propertyInfo, propertyName, BindingFlags.Instance);
       // The value must be assignable to the property type because no conversion is done. A
       // property with no setter throws ArgumentException.
       propertyInfo.SetValue(instance, value, (object[]) null);
