@@ -14,7 +14,7 @@ internal partial class Module1
 	/// Replaces the object held behind wrapper e. The wrapper owns what it holds, so the previous
 	/// object is disposed first.
 	/// </summary>
-	internal static unsafe void erl(msclr.es* e, SpiralShape _new_ptr)
+	internal static unsafe void ReplaceSpiralShape(msclr.es* e, SpiralShape _new_ptr)
 	{
 		// Compares by reference, so storing the object already held does nothing. Without this
 		// check the object would be disposed and then stored again while disposed.
@@ -34,13 +34,13 @@ internal partial class Module1
 			}
 			// A null argument is accepted: the old target is still disposed and the handle is left
 			// pointing at null.
-			erm((eu*)e, _new_ptr);
+			AssignSpiralShape((eu*)e, _new_ptr);
 		}
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe eu* erm(eu* e, SpiralShape t)
+	internal static unsafe eu* AssignSpiralShape(eu* e, SpiralShape t)
 	{
 		// Reads the wrapper's first eight bytes as a GCHandle value. A handle must already be
 		// allocated there. A zero or freed value makes the cast throw InvalidOperationException.
@@ -55,7 +55,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe SurfaceProjection ers(jt* e)
+	internal static unsafe SurfaceProjection GetSurfaceProjection(jt* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		// A target of any other type makes this cast throw InvalidCastException. A null target
@@ -63,44 +63,44 @@ internal partial class Module1
 		return (SurfaceProjection)((GCHandle)intPtr).Target;
 	}
 
-	internal static unsafe void ert(msclr.jr* e, SurfaceMarking _new_ptr)
+	internal static unsafe void ReplaceSurfaceMarking(msclr.jr* e, SurfaceMarking _new_ptr)
 	{
-		if ((object)erv((ju*)e) != _new_ptr)
+		if ((object)GetSurfaceMarking((ju*)e) != _new_ptr)
 		{
-			bool obj = erv((ju*)e) == null;
+			bool obj = GetSurfaceMarking((ju*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = erv((ju*)e) as IDisposable;
+				IDisposable disposable = GetSurfaceMarking((ju*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			erw((ju*)e, _new_ptr);
+			AssignSurfaceMarking((ju*)e, _new_ptr);
 		}
 	}
 
-	internal static unsafe void eru(msclr.js* e, SurfaceProjection _new_ptr)
+	internal static unsafe void ReplaceSurfaceProjection(msclr.js* e, SurfaceProjection _new_ptr)
 	{
-		if ((object)ers((jt*)e) != _new_ptr)
+		if ((object)GetSurfaceProjection((jt*)e) != _new_ptr)
 		{
-			bool obj = ers((jt*)e) == null;
+			bool obj = GetSurfaceProjection((jt*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = ers((jt*)e) as IDisposable;
+				IDisposable disposable = GetSurfaceProjection((jt*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			erx((jt*)e, _new_ptr);
+			AssignSurfaceProjection((jt*)e, _new_ptr);
 		}
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe SurfaceMarking erv(ju* e)
+	internal static unsafe SurfaceMarking GetSurfaceMarking(ju* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		return (SurfaceMarking)((GCHandle)intPtr).Target;
@@ -108,7 +108,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe ju* erw(ju* e, SurfaceMarking t)
+	internal static unsafe ju* AssignSurfaceMarking(ju* e, SurfaceMarking t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -118,7 +118,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe jt* erx(jt* e, SurfaceProjection t)
+	internal static unsafe jt* AssignSurfaceProjection(jt* e, SurfaceProjection t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -127,33 +127,33 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe SurfaceWrapping esc(jw* e)
+	internal static unsafe SurfaceWrapping GetSurfaceWrapping(jw* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		return (SurfaceWrapping)((GCHandle)intPtr).Target;
 	}
 
-	internal static unsafe void esd(msclr.jv* e, SurfaceWrapping _new_ptr)
+	internal static unsafe void ReplaceSurfaceWrapping(msclr.jv* e, SurfaceWrapping _new_ptr)
 	{
-		if ((object)esc((jw*)e) != _new_ptr)
+		if ((object)GetSurfaceWrapping((jw*)e) != _new_ptr)
 		{
-			bool obj = esc((jw*)e) == null;
+			bool obj = GetSurfaceWrapping((jw*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = esc((jw*)e) as IDisposable;
+				IDisposable disposable = GetSurfaceWrapping((jw*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			ese((jw*)e, _new_ptr);
+			AssignSurfaceWrapping((jw*)e, _new_ptr);
 		}
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe jw* ese(jw* e, SurfaceWrapping t)
+	internal static unsafe jw* AssignSurfaceWrapping(jw* e, SurfaceWrapping t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -161,7 +161,7 @@ internal partial class Module1
 		return e;
 	}
 
-	internal static unsafe RenbetixSystemMatrix* esf(RenbetixSystemMatrix* e, float m11, float m12, float m21, float m22, float dx, float dy)
+	internal static unsafe RenbetixSystemMatrix* ConstructSystemMatrix(RenbetixSystemMatrix* e, float m11, float m12, float m21, float m22, float dx, float dy)
 	{
 		// The Middle is an 8-byte block, one slot for the handle read at offset zero.
 		RenbetixSystemMatrixMiddle* ptr = (RenbetixSystemMatrixMiddle*)@new(8uL);
@@ -171,7 +171,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				ptr2 = fbj(ptr);
+				ptr2 = InitializeSystemMatrixMiddle(ptr);
 				flag = true;
 			}
 			else
@@ -182,7 +182,7 @@ internal partial class Module1
 		}
 		finally
 		{
-			// flag stays false only when fbj throws. The raw block is then freed here, the
+			// flag stays false only when InitializeSystemMatrixMiddle throws. The raw block is then freed here, the
 			// exception propagates, and e is left unwritten.
 			if (!flag)
 			{
@@ -190,15 +190,15 @@ internal partial class Module1
 			}
 		}
 		*(RenbetixSystemMatrixMiddle**)e = ptr2;
-		// The Middle is already stored in e because esj reaches the handle through it. Point (x,
+		// The Middle is already stored in e because ReplaceMatrix reaches the handle through it. Point (x,
 		// y) maps to (x*m11 + y*m21 + dx, x*m12 + y*m22 + dy). With 2, 0, 0, 3, 5, 0, the point
 		// (1, 1) becomes (7, 3).
 		Matrix m = new Matrix(m11, m12, m21, m22, dx, dy);
-		esj(*(msclr.bl**)e, m);
+		ReplaceMatrix(*(msclr.bl**)e, m);
 		return e;
 	}
 
-	internal static unsafe RenbetixSystemMatrix* esf(RenbetixSystemMatrix* e)
+	internal static unsafe RenbetixSystemMatrix* ConstructSystemMatrix(RenbetixSystemMatrix* e)
 	{
 		RenbetixSystemMatrixMiddle* ptr = (RenbetixSystemMatrixMiddle*)@new(8uL);
 		bool flag = false;
@@ -207,7 +207,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				ptr2 = fbj(ptr);
+				ptr2 = InitializeSystemMatrixMiddle(ptr);
 				flag = true;
 			}
 			else
@@ -226,11 +226,11 @@ internal partial class Module1
 		*(RenbetixSystemMatrixMiddle**)e = ptr2;
 		// A parameterless Matrix is the identity.
 		Matrix m = new Matrix();
-		esj(*(msclr.bl**)e, m);
+		ReplaceMatrix(*(msclr.bl**)e, m);
 		return e;
 	}
 
-	internal static unsafe void esg(RenbetixSystemMatrix* e)
+	internal static unsafe void DestroySystemMatrix(RenbetixSystemMatrix* e)
 	{
 		// fet releases the Middle's own contents before its 8 bytes are freed. A null Middle is
 		// skipped.
@@ -242,7 +242,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void esh(RenbetixSystemMatrix* e, float angle)
+	internal static unsafe void Rotate(RenbetixSystemMatrix* e, float angle)
 	{
 		// Rotate takes degrees and prepends by default, so it applies before transforms already in
 		// the matrix. After Translate(10, 0), Rotate(90) sends (1, 0) to (0, 1), then on to (10,
@@ -250,14 +250,14 @@ internal partial class Module1
 		ctp(*(bo**)e).Rotate(angle);
 	}
 
-	internal static unsafe void esi(RenbetixSystemMatrix* e, float dx, float dy)
+	internal static unsafe void Translate(RenbetixSystemMatrix* e, float dx, float dy)
 	{
 		// Translate also prepends, so the offset is applied before transforms already in the
 		// matrix.
 		ctp(*(bo**)e).Translate(dx, dy);
 	}
 
-	internal static unsafe void esj(msclr.bl* e, Matrix _new_ptr)
+	internal static unsafe void ReplaceMatrix(msclr.bl* e, Matrix _new_ptr)
 	{
 		if ((object)ctp((bo*)e) != _new_ptr)
 		{
@@ -273,13 +273,13 @@ internal partial class Module1
 					matrix.Dispose();
 				}
 			}
-			esk((bo*)e, _new_ptr);
+			AssignMatrix((bo*)e, _new_ptr);
 		}
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe bo* esk(bo* e, Matrix t)
+	internal static unsafe bo* AssignMatrix(bo* e, Matrix t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -288,33 +288,33 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe TextSerialItem eso(jy* e)
+	internal static unsafe TextSerialItem GetTextSerialItem(jy* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		return (TextSerialItem)((GCHandle)intPtr).Target;
 	}
 
-	internal static unsafe void esp(msclr.jx* e, TextSerialItem _new_ptr)
+	internal static unsafe void ReplaceTextSerialItem(msclr.jx* e, TextSerialItem _new_ptr)
 	{
-		if ((object)eso((jy*)e) != _new_ptr)
+		if ((object)GetTextSerialItem((jy*)e) != _new_ptr)
 		{
-			bool obj = eso((jy*)e) == null;
+			bool obj = GetTextSerialItem((jy*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = eso((jy*)e) as IDisposable;
+				IDisposable disposable = GetTextSerialItem((jy*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			esq((jy*)e, _new_ptr);
+			AssignTextSerialItem((jy*)e, _new_ptr);
 		}
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe jy* esq(jy* e, TextSerialItem t)
+	internal static unsafe jy* AssignTextSerialItem(jy* e, TextSerialItem t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -323,33 +323,33 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe TextShape ets(ka* e)
+	internal static unsafe TextShape GetTextShape(ka* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		return (TextShape)((GCHandle)intPtr).Target;
 	}
 
-	internal static unsafe void ett(msclr.jz* e, TextShape _new_ptr)
+	internal static unsafe void ReplaceTextShape(msclr.jz* e, TextShape _new_ptr)
 	{
-		if ((object)ets((ka*)e) != _new_ptr)
+		if ((object)GetTextShape((ka*)e) != _new_ptr)
 		{
-			bool obj = ets((ka*)e) == null;
+			bool obj = GetTextShape((ka*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = ets((ka*)e) as IDisposable;
+				IDisposable disposable = GetTextShape((ka*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			etu((ka*)e, _new_ptr);
+			AssignTextShape((ka*)e, _new_ptr);
 		}
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe ka* etu(ka* e, TextShape t)
+	internal static unsafe ka* AssignTextShape(ka* e, TextShape t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -358,33 +358,33 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe TimeSerialItem eui(kc* e)
+	internal static unsafe TimeSerialItem GetTimeSerialItem(kc* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		return (TimeSerialItem)((GCHandle)intPtr).Target;
 	}
 
-	internal static unsafe void euj(msclr.kb* e, TimeSerialItem _new_ptr)
+	internal static unsafe void ReplaceTimeSerialItem(msclr.kb* e, TimeSerialItem _new_ptr)
 	{
-		if ((object)eui((kc*)e) != _new_ptr)
+		if ((object)GetTimeSerialItem((kc*)e) != _new_ptr)
 		{
-			bool obj = eui((kc*)e) == null;
+			bool obj = GetTimeSerialItem((kc*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = eui((kc*)e) as IDisposable;
+				IDisposable disposable = GetTimeSerialItem((kc*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			euk((kc*)e, _new_ptr);
+			AssignTimeSerialItem((kc*)e, _new_ptr);
 		}
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe kc* euk(kc* e, TimeSerialItem t)
+	internal static unsafe kc* AssignTimeSerialItem(kc* e, TimeSerialItem t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -392,10 +392,10 @@ internal partial class Module1
 		return e;
 	}
 
-	internal static unsafe RenbetixTransformMatrix2D* eul(RenbetixTransformMatrix2D* e)
+	internal static unsafe RenbetixTransformMatrix2D* ConstructTransformMatrix2D(RenbetixTransformMatrix2D* e)
 	{
 		// Same allocation pattern as the System.Drawing matrix wrapper: one 8-byte Middle, freed
-		// in finally only if fbi throws.
+		// in finally only if InitializeTransformMatrix2DMiddle throws.
 		RenbetixTransformMatrix2DMiddle* ptr = (RenbetixTransformMatrix2DMiddle*)@new(8uL);
 		bool flag = false;
 		RenbetixTransformMatrix2DMiddle* ptr2;
@@ -403,7 +403,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				ptr2 = fbi(ptr);
+				ptr2 = InitializeTransformMatrix2DMiddle(ptr);
 				flag = true;
 			}
 			else
@@ -421,12 +421,12 @@ internal partial class Module1
 		}
 		*(RenbetixTransformMatrix2DMiddle**)e = ptr2;
 		TransformMatrix2D t = new TransformMatrix2D();
-		// The Middle is stored in e before this call, since eus reaches the handle through it.
-		eus(*(msclr.ja**)e, t);
+		// The Middle is stored in e before this call, since ReplaceTransformMatrix2D reaches the handle through it.
+		ReplaceTransformMatrix2D(*(msclr.ja**)e, t);
 		return e;
 	}
 
-	internal static unsafe RenbetixTransformMatrix2D* eul(RenbetixTransformMatrix2D* e, float angle)
+	internal static unsafe RenbetixTransformMatrix2D* ConstructTransformMatrix2D(RenbetixTransformMatrix2D* e, float angle)
 	{
 		RenbetixTransformMatrix2DMiddle* ptr = (RenbetixTransformMatrix2DMiddle*)@new(8uL);
 		bool flag = false;
@@ -435,7 +435,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				ptr2 = fbi(ptr);
+				ptr2 = InitializeTransformMatrix2DMiddle(ptr);
 				flag = true;
 			}
 			else
@@ -453,11 +453,11 @@ internal partial class Module1
 		}
 		*(RenbetixTransformMatrix2DMiddle**)e = ptr2;
 		TransformMatrix2D t = new TransformMatrix2D(angle);
-		eus(*(msclr.ja**)e, t);
+		ReplaceTransformMatrix2D(*(msclr.ja**)e, t);
 		return e;
 	}
 
-	internal static unsafe void eum(RenbetixTransformMatrix2D* e)
+	internal static unsafe void DestroyTransformMatrix2D(RenbetixTransformMatrix2D* e)
 	{
 		RenbetixTransformMatrix2DMiddle* ptr = *(RenbetixTransformMatrix2DMiddle**)e;
 		if (ptr != null)
@@ -470,55 +470,55 @@ internal partial class Module1
 	/// <summary>
 	/// Sets one element of the held matrix in place; the other elements keep their values.
 	/// </summary>
-	internal static unsafe void eun(RenbetixTransformMatrix2D* e, float m00)
+	internal static unsafe void SetM00(RenbetixTransformMatrix2D* e, float m00)
 	{
-		enm(*(jh**)e).M00 = m00;
+		GetTransformMatrix2D(*(jh**)e).M00 = m00;
 	}
 
-	internal static unsafe void euo(RenbetixTransformMatrix2D* e, float m01)
+	internal static unsafe void SetM01(RenbetixTransformMatrix2D* e, float m01)
 	{
-		enm(*(jh**)e).M01 = m01;
+		GetTransformMatrix2D(*(jh**)e).M01 = m01;
 	}
 
-	internal static unsafe void eup(RenbetixTransformMatrix2D* e, float m10)
+	internal static unsafe void SetM10(RenbetixTransformMatrix2D* e, float m10)
 	{
-		enm(*(jh**)e).M10 = m10;
+		GetTransformMatrix2D(*(jh**)e).M10 = m10;
 	}
 
-	internal static unsafe void euq(RenbetixTransformMatrix2D* e, float m11)
+	internal static unsafe void SetM11(RenbetixTransformMatrix2D* e, float m11)
 	{
-		enm(*(jh**)e).M11 = m11;
+		GetTransformMatrix2D(*(jh**)e).M11 = m11;
 	}
 
 	/// <summary>
 	/// Overwrites any elements set one at a time.
 	/// </summary>
-	internal static unsafe void eur(RenbetixTransformMatrix2D* e)
+	internal static unsafe void LoadIdentity(RenbetixTransformMatrix2D* e)
 	{
-		enm(*(jh**)e).LoadIdentity();
+		GetTransformMatrix2D(*(jh**)e).LoadIdentity();
 	}
 
-	internal static unsafe void eus(msclr.ja* e, TransformMatrix2D _new_ptr)
+	internal static unsafe void ReplaceTransformMatrix2D(msclr.ja* e, TransformMatrix2D _new_ptr)
 	{
-		if ((object)enm((jh*)e) != _new_ptr)
+		if ((object)GetTransformMatrix2D((jh*)e) != _new_ptr)
 		{
-			bool obj = enm((jh*)e) == null;
+			bool obj = GetTransformMatrix2D((jh*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = enm((jh*)e) as IDisposable;
+				IDisposable disposable = GetTransformMatrix2D((jh*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			eut((jh*)e, _new_ptr);
+			AssignTransformMatrix2D((jh*)e, _new_ptr);
 		}
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe jh* eut(jh* e, TransformMatrix2D t)
+	internal static unsafe jh* AssignTransformMatrix2D(jh* e, TransformMatrix2D t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -526,9 +526,9 @@ internal partial class Module1
 		return e;
 	}
 
-	internal static unsafe RenbetixUnicodeRange* euu(RenbetixUnicodeRange* e)
+	internal static unsafe RenbetixUnicodeRange* ConstructUnicodeRange(RenbetixUnicodeRange* e)
 	{
-		// One 8-byte Middle as above; fbp throwing frees it in finally.
+		// One 8-byte Middle as above; InitializeUnicodeRangeMiddle throwing frees it in finally.
 		RenbetixUnicodeRangeMiddle* ptr = (RenbetixUnicodeRangeMiddle*)@new(8uL);
 		bool flag = false;
 		RenbetixUnicodeRangeMiddle* ptr2;
@@ -536,7 +536,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				ptr2 = fbp(ptr);
+				ptr2 = InitializeUnicodeRangeMiddle(ptr);
 				flag = true;
 			}
 			else
@@ -554,11 +554,11 @@ internal partial class Module1
 		}
 		*(RenbetixUnicodeRangeMiddle**)e = ptr2;
 		UnicodeRange utf = new UnicodeRange();
-		euw(*(msclr.kd**)e, utf);
+		ReplaceUnicodeRange(*(msclr.kd**)e, utf);
 		return e;
 	}
 
-	internal static unsafe void euv(RenbetixUnicodeRange* e)
+	internal static unsafe void DestroyUnicodeRange(RenbetixUnicodeRange* e)
 	{
 		RenbetixUnicodeRangeMiddle* ptr = *(RenbetixUnicodeRangeMiddle**)e;
 		if (ptr != null)
@@ -568,26 +568,26 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void euw(msclr.kd* e, UnicodeRange _new_ptr)
+	internal static unsafe void ReplaceUnicodeRange(msclr.kd* e, UnicodeRange _new_ptr)
 	{
-		if ((object)eux((ke*)e) != _new_ptr)
+		if ((object)GetUnicodeRange((ke*)e) != _new_ptr)
 		{
-			bool obj = eux((ke*)e) == null;
+			bool obj = GetUnicodeRange((ke*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = eux((ke*)e) as IDisposable;
+				IDisposable disposable = GetUnicodeRange((ke*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			euy((ke*)e, _new_ptr);
+			AssignUnicodeRange((ke*)e, _new_ptr);
 		}
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe UnicodeRange eux(ke* e)
+	internal static unsafe UnicodeRange GetUnicodeRange(ke* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		return (UnicodeRange)((GCHandle)intPtr).Target;
@@ -595,7 +595,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe ke* euy(ke* e, UnicodeRange t)
+	internal static unsafe ke* AssignUnicodeRange(ke* e, UnicodeRange t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -604,33 +604,33 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe UserSerialItem evb(kg* e)
+	internal static unsafe UserSerialItem GetUserSerialItem(kg* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		return (UserSerialItem)((GCHandle)intPtr).Target;
 	}
 
-	internal static unsafe void evc(msclr.kf* e, UserSerialItem _new_ptr)
+	internal static unsafe void ReplaceUserSerialItem(msclr.kf* e, UserSerialItem _new_ptr)
 	{
-		if ((object)evb((kg*)e) != _new_ptr)
+		if ((object)GetUserSerialItem((kg*)e) != _new_ptr)
 		{
-			bool obj = evb((kg*)e) == null;
+			bool obj = GetUserSerialItem((kg*)e) == null;
 			obj = !obj;
 			if (obj)
 			{
-				IDisposable disposable = evb((kg*)e) as IDisposable;
+				IDisposable disposable = GetUserSerialItem((kg*)e) as IDisposable;
 				if ((object)disposable != null)
 				{
 					disposable.Dispose();
 				}
 			}
-			evd((kg*)e, _new_ptr);
+			AssignUserSerialItem((kg*)e, _new_ptr);
 		}
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe kg* evd(kg* e, UserSerialItem t)
+	internal static unsafe kg* AssignUserSerialItem(kg* e, UserSerialItem t)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -638,7 +638,7 @@ internal partial class Module1
 		return e;
 	}
 
-	internal static unsafe RenbetixVectorImage* evf(RenbetixVectorImage* e)
+	internal static unsafe RenbetixVectorImage* ConstructVectorImage(RenbetixVectorImage* e)
 	{
 		*(RenbetixVectorImageMiddle**)e = null;
 		RenbetixVectorImageMiddle* ptr;
@@ -648,7 +648,7 @@ internal partial class Module1
 		{
 			if (ptr2 != null)
 			{
-				ptr = faa(ptr2);
+				ptr = InitializeVectorImageMiddle(ptr2);
 				flag = true;
 			}
 			else
@@ -659,7 +659,7 @@ internal partial class Module1
 		}
 		finally
 		{
-			// Reached with flag false only when faa throws; the raw block is freed and e stays
+			// Reached with flag false only when InitializeVectorImageMiddle throws; the raw block is freed and e stays
 			// null.
 			if (!flag)
 			{
@@ -667,11 +667,11 @@ internal partial class Module1
 			}
 		}
 		*(RenbetixVectorImageMiddle**)e = ptr;
-		enp((msclr.jb*)ptr, null);
+		ReplaceVectorImage((msclr.jb*)ptr, null);
 		return e;
 	}
 
-	internal static unsafe void evg(RenbetixVectorImage* e)
+	internal static unsafe void DestroyVectorImage(RenbetixVectorImage* e)
 	{
 		// A null Middle, as left by a failed construction, is skipped. Otherwise fdk runs before
 		// the 8 bytes are freed.
@@ -683,69 +683,69 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void evh(RenbetixVectorImage* e, float speed)
+	internal static unsafe void SetJumpSpeed(RenbetixVectorImage* e, float speed)
 	{
 		// Every setter here reaches the image through the Middle stored in e. Each call changes
 		// the single image that wrapper holds.
 		enn(*(RenbetixVectorImageMiddle**)e).SetJumpSpeed(speed);
 	}
 
-	internal static unsafe void evi(RenbetixVectorImage* e, float speed)
+	internal static unsafe void SetMarkSpeed(RenbetixVectorImage* e, float speed)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetMarkSpeed(speed);
 	}
 
-	internal static unsafe void evj(RenbetixVectorImage* e, int time)
+	internal static unsafe void SetMarkDelay(RenbetixVectorImage* e, int time)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetMarkDelay(time);
 	}
 
-	internal static unsafe void evk(RenbetixVectorImage* e, int count)
+	internal static unsafe void SetRepeatCount(RenbetixVectorImage* e, int count)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetRepeatCount(count);
 	}
 
-	internal static unsafe void evl(RenbetixVectorImage* e, float dutyCycle)
+	internal static unsafe void SetChannelOneDutyCycle(RenbetixVectorImage* e, float dutyCycle)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetChannelOneDutyCycle(dutyCycle);
 	}
 
-	internal static unsafe void evm(RenbetixVectorImage* e, float dutyCycle)
+	internal static unsafe void SetChannelTwoDutyCycle(RenbetixVectorImage* e, float dutyCycle)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetChannelTwoDutyCycle(dutyCycle);
 	}
 
-	internal static unsafe void evn(RenbetixVectorImage* e, int time)
+	internal static unsafe void SetJumpDelay(RenbetixVectorImage* e, int time)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetJumpDelay(time);
 	}
 
-	internal static unsafe void evo(RenbetixVectorImage* e, int time)
+	internal static unsafe void SetLaserOffDelay(RenbetixVectorImage* e, int time)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetLaserOffDelay(time);
 	}
 
-	internal static unsafe void evp(RenbetixVectorImage* e, int time)
+	internal static unsafe void SetLaserOnDelay(RenbetixVectorImage* e, int time)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetLaserOnDelay(time);
 	}
 
-	internal static unsafe void evq(RenbetixVectorImage* e, float laserPowerPercentage)
+	internal static unsafe void SetLaserPowerPercentage(RenbetixVectorImage* e, float laserPowerPercentage)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetLaserPowerPercentage(laserPowerPercentage);
 	}
 
-	internal static unsafe void evr(RenbetixVectorImage* e, float frequency)
+	internal static unsafe void SetModulationFrequency(RenbetixVectorImage* e, float frequency)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetModulationFrequency(frequency);
 	}
 
-	internal static unsafe void evs(RenbetixVectorImage* e, int time)
+	internal static unsafe void SetPolyDelay(RenbetixVectorImage* e, int time)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetPolyDelay(time);
 	}
 
-	internal static unsafe float evt(RenbetixVectorImage* e)
+	internal static unsafe float GetEstimatedCycleTime(RenbetixVectorImage* e)
 	{
 		float estimatedCycleTime = enn(*(RenbetixVectorImageMiddle**)e).GetEstimatedCycleTime();
 		return estimatedCycleTime;
@@ -754,37 +754,37 @@ internal partial class Module1
 	/// <summary>
 	/// U1 marshals the bool as one byte, matching a native bool rather than a four-byte BOOL.
 	/// </summary>
-	internal static unsafe void evu(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool variablePolyDelayEnabled)
+	internal static unsafe void SetVariablePolyDelayEnabled(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool variablePolyDelayEnabled)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).VariablePolyDelayEnabled = variablePolyDelayEnabled;
 	}
 
-	internal static unsafe void evv(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool isStreamed)
+	internal static unsafe void SetIsStreamed(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool isStreamed)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).IsStreamed = isStreamed;
 	}
 
-	internal static unsafe void evw(RenbetixVectorImage* e, int pulseWaveform)
+	internal static unsafe void SetPulseWaveform(RenbetixVectorImage* e, int pulseWaveform)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetPulseWaveform(pulseWaveform);
 	}
 
-	internal static unsafe void evx(RenbetixVectorImage* e, ScanDeviceEnums.VelocityCompensationMode velocityCompensationMode, float limit, float aggressiveness)
+	internal static unsafe void SetVelocityCompensationMode(RenbetixVectorImage* e, ScanDeviceEnums.VelocityCompensationMode velocityCompensationMode, float limit, float aggressiveness)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetVelocityCompensationMode(velocityCompensationMode, limit, aggressiveness);
 	}
 
-	internal static unsafe void evy(RenbetixVectorImage* e, float maxRadialError)
+	internal static unsafe void SetMaxRadialError(RenbetixVectorImage* e, float maxRadialError)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetMaxRadialError(maxRadialError);
 	}
 
-	internal static unsafe void evz(RenbetixVectorImage* e, float breakAngle)
+	internal static unsafe void SetBreakAngle(RenbetixVectorImage* e, float breakAngle)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetBreakAngle(breakAngle);
 	}
 
-	internal static unsafe void ewa(RenbetixVectorImage* e, sbyte* laserPropertyVariable)
+	internal static unsafe void SetLaserPropertyVariable(RenbetixVectorImage* e, sbyte* laserPropertyVariable)
 	{
 		// new string(sbyte*) reads bytes up to the first zero and decodes them with the system
 		// default ANSI code page. A null pointer yields an empty string.
@@ -792,53 +792,53 @@ internal partial class Module1
 		enn(*(RenbetixVectorImageMiddle**)e).SetLaserPropertyVariable(laserPropertyVariable2);
 	}
 
-	internal static unsafe void ewb(RenbetixVectorImage* e, int pipelineDelay)
+	internal static unsafe void SetPipelineDelay(RenbetixVectorImage* e, int pipelineDelay)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SetPipelineDelay(pipelineDelay);
 	}
 
-	internal static unsafe void ewc(RenbetixVectorImage* e, float wobbleOverlapPercentage, float wobbleThickness)
+	internal static unsafe void EnableWobble(RenbetixVectorImage* e, float wobbleOverlapPercentage, float wobbleThickness)
 	{
-		// Wobble is switched on with both values in one call; ewd switches it off again.
+		// Wobble is switched on with both values in one call; DisableWobble switches it off again.
 		enn(*(RenbetixVectorImageMiddle**)e).EnableWobble(wobbleOverlapPercentage, wobbleThickness);
 	}
 
-	internal static unsafe void ewd(RenbetixVectorImage* e)
+	internal static unsafe void DisableWobble(RenbetixVectorImage* e)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).DisableWobble();
 	}
 
-	internal static unsafe ScanDeviceEnums.DistanceUnit ewe(RenbetixVectorImage* e)
+	internal static unsafe ScanDeviceEnums.DistanceUnit GetDistanceUnit(RenbetixVectorImage* e)
 	{
 		return enn(*(RenbetixVectorImageMiddle**)e).DistanceUnit;
 	}
 
-	internal static unsafe void ewf(RenbetixVectorImage* e, float x, float y, float z, int durationOfStay)
+	internal static unsafe void AddDot(RenbetixVectorImage* e, float x, float y, float z, int durationOfStay)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddDot(x, y, z, durationOfStay);
 	}
 
-	internal static unsafe void ewg(RenbetixVectorImage* e, float startX, float startY, float startZ, float endX, float endY, float endZ)
+	internal static unsafe void AddLine(RenbetixVectorImage* e, float startX, float startY, float startZ, float endX, float endY, float endZ)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddLine(startX, startY, startZ, endX, endY, endZ);
 	}
 
-	internal static unsafe void ewh(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius)
+	internal static unsafe void AddCircle(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddCircle(centerX, centerY, centerZ, radius);
 	}
 
-	internal static unsafe void ewk(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius, float startAngle, float sweepAngle)
+	internal static unsafe void AddArc(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius, float startAngle, float sweepAngle)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddArc(centerX, centerY, centerZ, radius, startAngle, sweepAngle);
 	}
 
-	internal static unsafe void ewr(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor)
+	internal static unsafe void AddEllipse(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddEllipse(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor);
 	}
 
-	internal static unsafe void ews(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor, float startAngle, float sweepAngle)
+	internal static unsafe void AddEllipticalArc(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor, float startAngle, float sweepAngle)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddEllipticalArc(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor, startAngle, sweepAngle);
 	}
@@ -847,7 +847,7 @@ internal partial class Module1
 	/// This overload passes a maximum segmentation error on to the image. The shorter one leaves
 	/// that value to the image.
 	/// </summary>
-	internal static unsafe void ews(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor, float startAngle, float sweepAngle, float maxSegmentationError)
+	internal static unsafe void AddEllipticalArc(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor, float startAngle, float sweepAngle, float maxSegmentationError)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddEllipticalArc(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor, startAngle, sweepAngle, maxSegmentationError);
 	}
@@ -855,17 +855,17 @@ internal partial class Module1
 	/// <summary>
 	/// A circle with an explicit maximum segmentation error, unlike the radius-only circle above.
 	/// </summary>
-	internal static unsafe void ewv(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius, float maximumSegmentationError)
+	internal static unsafe void AddPrecisionCircle(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius, float maximumSegmentationError)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddPrecisionCircle(centerX, centerY, centerZ, radius, maximumSegmentationError);
 	}
 
-	internal static unsafe void ewy(RenbetixVectorImage* e, float x, float y, float width, float height, float angle, float elevation)
+	internal static unsafe void AddRectangle(RenbetixVectorImage* e, float x, float y, float width, float height, float angle, float elevation)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddRectangle(x, y, width, height, angle, elevation);
 	}
 
-	internal static unsafe void exk(RenbetixVectorImage* e, RenbetixIScannable* scannableObject)
+	internal static unsafe void AddScannableObject(RenbetixVectorImage* e, RenbetixIScannable* scannableObject)
 	{
 		// The scannable wrapper's first eight bytes are taken as the handle value that dgt
 		// resolves.
@@ -873,7 +873,7 @@ internal partial class Module1
 		enn(*(RenbetixVectorImageMiddle**)e).AddScannableObject(scannableObject2);
 	}
 
-	internal static unsafe void exl(RenbetixVectorImage* e, RenbetixGroupShape* groupShape)
+	internal static unsafe void AddGroupShape(RenbetixVectorImage* e, RenbetixGroupShape* groupShape)
 	{
 		// The group wrapper's first eight bytes are taken as the handle value that dhz resolves.
 		GroupShape groupShape2 = dhz(*(long*)groupShape);
@@ -885,7 +885,7 @@ internal partial class Module1
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddDelay(delayTime);
 	}
 
-	internal static unsafe void exn(RenbetixVectorImage* e, RenbetixGroupShape* groupShape)
+	internal static unsafe void AddGroup(RenbetixVectorImage* e, RenbetixGroupShape* groupShape)
 	{
 		GroupShape group = dhz(*(long*)groupShape);
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddGroup(group);
@@ -896,7 +896,7 @@ internal partial class Module1
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddDelay(delayTime);
 	}
 
-	internal static unsafe void exp(RenbetixVectorImage* e, ScanDeviceEnums.WritePort port, int value)
+	internal static unsafe void AddWritePort(RenbetixVectorImage* e, ScanDeviceEnums.WritePort port, int value)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddWritePort(port, value);
 	}
@@ -905,17 +905,17 @@ internal partial class Module1
 	/// Port, polarity, wait time and debounce time are passed through unchanged. Their units are
 	/// whatever the image expects.
 	/// </summary>
-	internal static unsafe void exq(RenbetixVectorImage* e, ScanDeviceEnums.WaitForIOPort port, ScanDeviceEnums.WaitForIOTriggerPolarity triggerPolarity, int waitTime, int debounceTime)
+	internal static unsafe void AddWaitForIO(RenbetixVectorImage* e, ScanDeviceEnums.WaitForIOPort port, ScanDeviceEnums.WaitForIOTriggerPolarity triggerPolarity, int waitTime, int debounceTime)
 	{
 		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddWaitForIO(port, triggerPolarity, waitTime, debounceTime);
 	}
 
-	internal static unsafe void exr(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool enableSkyWriting)
+	internal static unsafe void SetSkyWritingEnabled(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool enableSkyWriting)
 	{
 		enn(*(RenbetixVectorImageMiddle**)e).SkyWritingEnabled = enableSkyWriting;
 	}
 
-	internal static unsafe void exs(RenbetixVectorImage* e, char* path)
+	internal static unsafe void Export(RenbetixVectorImage* e, char* path)
 	{
 		// new string(char*) reads UTF-16 characters up to the first zero. A null pointer yields an
 		// empty string.
