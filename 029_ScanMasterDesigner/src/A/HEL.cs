@@ -15,7 +15,7 @@ namespace A
 	using System.Threading;
 	using System.Windows.Threading;
 	using System.Xml;
-	using AEL = ScanMasterDesigner.Framework.ZdlEventHandler;
+	using AEL = ScanMasterDesigner.Framework.SystemInfoCollectedEventHandler;
 	using QDL = ErrorReportForm;
 	using SDL = StackFrameInfo;
 	using TDL = ErrorReportEventArgs;
@@ -1087,8 +1087,8 @@ namespace A
 				}
 				if (HEL.systemInfoCollected != null)
 				{
-					ZDL zdl = new ZDL(dictionary, exception);
-					HEL.systemInfoCollected(null, zdl);
+					SystemInfoCollectedEventArgs args = new SystemInfoCollectedEventArgs(dictionary, exception);
+					HEL.systemInfoCollected(null, args);
 				}
 				// The element is left out entirely when handlers have removed the entries.
 				if (dictionary.Count > IDL.A(23308))

@@ -3,7 +3,7 @@ namespace ScanMasterDesigner.Framework;
 /// <summary>
 /// Handlers for A event argument types.
 /// </summary>
-internal delegate void ZdlEventHandler(object sender, A.ZDL e);
+internal delegate void SystemInfoCollectedEventHandler(object sender, A.SystemInfoCollectedEventArgs e);
 
 internal delegate void TdlEventHandler(object sender, A.ErrorReportEventArgs e);
 

@@ -12,12 +12,12 @@ namespace A
 	/// Carries a failure together with string key and value pairs describing it; the dictionary is
 	/// stored by reference, so later changes by the caller are visible through Values.
 	/// </summary>
-	internal class ZDL : EventArgs
+	internal class SystemInfoCollectedEventArgs : EventArgs
 	{
 		/// <summary>
 		/// Neither argument is checked, so Values and Error can be null.
 		/// </summary>
-		internal ZDL(Dictionary<string, string> values, Exception error)
+		internal SystemInfoCollectedEventArgs(Dictionary<string, string> values, Exception error)
 		{
 			this.values = values;
 			this.error = error;
