@@ -20,7 +20,7 @@ namespace A
 	using SDL = StackFrameInfo;
 	using TDL = ErrorReportEventArgs;
 	using UDL = ScanMasterDesigner.Framework.TdlEventHandler;
-	using WDL = ScanMasterDesigner.Framework.VdlEventHandler;
+	using WDL = ScanMasterDesigner.Framework.RequestCreatedEventHandler;
 	using YDL = ScanMasterDesigner.Framework.XdlEventHandler;
 
 	internal partial class HEL
@@ -2048,8 +2048,8 @@ namespace A
 			HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(text);
 			if (HEL.requestCreated != null)
 			{
-				VDL vdl = new VDL(httpWebRequest, exception);
-				HEL.requestCreated(null, vdl);
+				RequestCreatedEventArgs args = new RequestCreatedEventArgs(httpWebRequest, exception);
+				HEL.requestCreated(null, args);
 			}
 			httpWebRequest.Method = HDL.A(68713);
 			httpWebRequest.ContentType = HDL.A(68722);

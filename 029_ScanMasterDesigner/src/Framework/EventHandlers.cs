@@ -7,6 +7,6 @@ internal delegate void SystemInfoCollectedEventHandler(object sender, A.SystemIn
 
 internal delegate void TdlEventHandler(object sender, A.ErrorReportEventArgs e);
 
-internal delegate void VdlEventHandler(object sender, A.VDL e);
+internal delegate void RequestCreatedEventHandler(object sender, A.RequestCreatedEventArgs e);
 
 internal delegate void XdlEventHandler(object sender, A.XDL e);

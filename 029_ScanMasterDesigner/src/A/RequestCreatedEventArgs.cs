@@ -7,13 +7,13 @@ namespace A
     /// The web request made to post an error report, with the exception being reported, so
     /// handlers can adjust the request before it is sent.
     /// </summary>
-    internal class VDL : EventArgs
+    internal class RequestCreatedEventArgs : EventArgs
     {
         internal readonly HttpWebRequest Request;
 
         internal readonly Exception Exception;
 
-        internal VDL(HttpWebRequest request, Exception exception)
+        internal RequestCreatedEventArgs(HttpWebRequest request, Exception exception)
         {
             this.Request = request;
             this.Exception = exception;
