@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using YDL = ScanMasterDesigner.Framework.XdlEventHandler;
+using YDL = ScanMasterDesigner.Framework.ReportSentEventHandler;
 
 namespace A
 {

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using YDL = ScanMasterDesigner.Framework.XdlEventHandler;
+using YDL = ScanMasterDesigner.Framework.ReportSentEventHandler;
 
 namespace A
 {
@@ -33,7 +33,7 @@ namespace A
 				bool checkExe = IDL.A(22016) != 0;
 				// A failure to even start the send is reported through the same path as a failure
 				// during sending, so the UI shows it the same way.
-				this.OnSendCompleted(null, new XDL(checkExe, ex2));
+				this.OnSendCompleted(null, new ReportSentEventArgs(checkExe, ex2));
 			}
 		}
 
@@ -47,7 +47,7 @@ namespace A
 			{
 				// Exceptions from the worker thread are caught here and passed to the UI; without
 				// this an unhandled worker exception would end the process.
-				this.OnSendCompleted(null, new XDL(IDL.A(22020) != 0, ex));
+				this.OnSendCompleted(null, new ReportSentEventArgs(IDL.A(22020) != 0, ex));
 			}
 		}
 
@@ -55,7 +55,7 @@ namespace A
 		/// Called from the worker thread, so it marshals to the UI thread with Invoke before any
 		/// control is touched.
 		/// </summary>
-		private void OnSendCompleted(object message, XDL args)
+		private void OnSendCompleted(object message, ReportSentEventArgs args)
 		{
 			try
 			{
@@ -72,11 +72,11 @@ namespace A
 		/// Runs on the UI thread; on failure the exception text replaces the status and the send
 		/// button becomes a retry.
 		/// </summary>
-		private void UpdateStatus(object message, XDL args)
+		private void UpdateStatus(object message, ReportSentEventArgs args)
 		{
 			try
 			{
-				bool flag = args.A;
+				bool flag = args.Sent;
 				if (flag)
 				{
 					this.closeButton.Text = ErrorReportStrings.CloseButtonText;

@@ -21,7 +21,7 @@ namespace A
 	using TDL = ErrorReportEventArgs;
 	using UDL = ScanMasterDesigner.Framework.TdlEventHandler;
 	using WDL = ScanMasterDesigner.Framework.RequestCreatedEventHandler;
-	using YDL = ScanMasterDesigner.Framework.XdlEventHandler;
+	using YDL = ScanMasterDesigner.Framework.ReportSentEventHandler;
 
 	internal partial class HEL
 	{
@@ -498,8 +498,8 @@ namespace A
 			}
 			if (HEL.reportSent != null)
 			{
-				XDL xdl = new XDL(flag, error);
-				HEL.reportSent(null, xdl);
+				ReportSentEventArgs args = new ReportSentEventArgs(flag, error);
+				HEL.reportSent(null, args);
 			}
 			return flag;
 		}

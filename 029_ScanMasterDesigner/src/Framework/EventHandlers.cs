@@ -9,4 +9,4 @@ internal delegate void TdlEventHandler(object sender, A.ErrorReportEventArgs e);
 
 internal delegate void RequestCreatedEventHandler(object sender, A.RequestCreatedEventArgs e);
 
-internal delegate void XdlEventHandler(object sender, A.XDL e);
+internal delegate void ReportSentEventHandler(object sender, A.ReportSentEventArgs e);

@@ -5,15 +5,15 @@ namespace A
     /// <summary>
     /// The outcome of sending an error report: whether it went out, and the error if it did not.
     /// </summary>
-    internal class XDL : EventArgs
+    internal class ReportSentEventArgs : EventArgs
     {
-        internal readonly bool A;
+        internal readonly bool Sent;
 
         internal readonly Exception Error;
 
-        internal XDL(bool sent, Exception error)
+        internal ReportSentEventArgs(bool sent, Exception error)
         {
-            this.A = sent;
+            this.Sent = sent;
             this.Error = error;
         }
     }
