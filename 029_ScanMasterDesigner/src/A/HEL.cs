@@ -19,7 +19,7 @@ namespace A
 	using QDL = ErrorReportForm;
 	using SDL = StackFrameInfo;
 	using TDL = ErrorReportEventArgs;
-	using UDL = ScanMasterDesigner.Framework.TdlEventHandler;
+	using UDL = ScanMasterDesigner.Framework.ExceptionReportedEventHandler;
 	using WDL = ScanMasterDesigner.Framework.RequestCreatedEventHandler;
 	using YDL = ScanMasterDesigner.Framework.ReportSentEventHandler;
 

@@ -5,7 +5,7 @@ namespace ScanMasterDesigner.Framework;
 /// </summary>
 internal delegate void SystemInfoCollectedEventHandler(object sender, A.SystemInfoCollectedEventArgs e);
 
-internal delegate void TdlEventHandler(object sender, A.ErrorReportEventArgs e);
+internal delegate void ExceptionReportedEventHandler(object sender, A.ErrorReportEventArgs e);
 
 internal delegate void RequestCreatedEventHandler(object sender, A.RequestCreatedEventArgs e);
 
