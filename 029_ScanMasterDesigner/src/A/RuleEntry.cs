@@ -29,7 +29,7 @@ namespace A
 
         private string _namespace;
 
-        private QBL _ruleState;
+        private RuleEntryState _ruleState;
 
         #endregion
 
@@ -47,7 +47,7 @@ namespace A
         /// </summary>
         /// <param name="ruleNamespace">The namespace.</param>
         /// <param name="ruleState">State of the rule.</param>
-        public RuleEntry(string ruleNamespace, QBL ruleState)
+        public RuleEntry(string ruleNamespace, RuleEntryState ruleState)
         {
             _namespace = ruleNamespace;
             _ruleState = ruleState;
@@ -81,7 +81,7 @@ namespace A
         /// Gets or sets the state of the rule.
         /// </summary>
         /// <value>State of the rule.</value>
-        internal QBL RuleState
+        internal RuleEntryState RuleState
         {
             get
             {
@@ -121,7 +121,7 @@ namespace A
             try
             {
                 SerializeHelper.SerializeStringAsBytes(writer, _namespace);
-                // The state is written as a 32-bit int, so reordering or renumbering QBL members
+                // The state is written as a 32-bit int, so reordering or renumbering RuleEntryState members
                 // changes the meaning of rules already saved.
                 writer.Write((int)_ruleState);
             }
@@ -144,9 +144,9 @@ namespace A
             {
                 // Reads in exactly the order Serialize writes: the string first, then a four-byte
                 // int. The state int is cast without range checks, so an out-of-range value
-                // becomes a QBL with no named member. The version argument does not change the
+                // becomes a RuleEntryState with no named member. The version argument does not change the
                 // read here.
-                var rule = new RuleEntry { _namespace = SerializeHelper.DeserializeStringAsBytes(reader), _ruleState = (QBL)reader.ReadInt32() };
+                var rule = new RuleEntry { _namespace = SerializeHelper.DeserializeStringAsBytes(reader), _ruleState = (RuleEntryState)reader.ReadInt32() };
                 return rule;
             }
             catch (Exception ex)
@@ -198,7 +198,7 @@ namespace A
                 ns = rule.Namespace;
                 // Any state other than Allow counts as deny, so an unknown value read from a
                 // stream denies.
-                allow = rule.RuleState == QBL.Allow;
+                allow = rule.RuleState == RuleEntryState.Allow;
                 // A namespace ending with the suffix names a whole feature area, and the check
                 // ignores case. Anything else falls to the individual branch with its text
                 // unchanged, so a single permission name is matched as written.

@@ -3,7 +3,7 @@ namespace A
     /// <summary>
     /// The state of a rule entry, stored as a 32-bit int.
     /// </summary>
-    internal enum QBL
+    internal enum RuleEntryState
     {
         Allow,
         Deny
