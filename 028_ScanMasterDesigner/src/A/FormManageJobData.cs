@@ -170,14 +170,14 @@ namespace A
 		}
 
 		/// <summary>
-		/// Renames the selected file to the name entered in the TXK dialog, then reloads the list.
+		/// Renames the selected file to the name entered in RenameJobFileDialog, then reloads the list.
 		/// </summary>
 		private void buttonXRenameSelectedRecipieOnMachine_Click(object sender, EventArgs e)
 		{
 		System.Windows.Forms.MessageBoxOptions messageBoxOptions = default(System.Windows.Forms.MessageBoxOptions);
 		DeviceStatusSnapshot deviceStatusSnapshot = default(DeviceStatusSnapshot);
 		StoredScanDocumentEntry storedScanDocumentEntry = default(StoredScanDocumentEntry);
-		TXK renameDialog = default(TXK);
+		RenameJobFileDialog renameDialog = default(RenameJobFileDialog);
 		string text = default(string);
 			try
 			{
@@ -195,11 +195,11 @@ namespace A
 						if (listViewExJobOnMachine.SelectedItems != null && listViewExJobOnMachine.SelectedItems.Count > 0)
 						{
 							storedScanDocumentEntry = (StoredScanDocumentEntry)listViewExJobOnMachine.SelectedItems[0].Tag;
-							renameDialog = new TXK(storedScanDocumentEntry.FileName);
+							renameDialog = new RenameJobFileDialog(storedScanDocumentEntry.FileName);
 							// The rename is attempted only when the dialog returns OK.
 							if (renameDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 							{
-								text = renameDialog.A;
+								text = renameDialog.NewFileName;
 								try
 								{
 									// A failed device operation is reported as an information box

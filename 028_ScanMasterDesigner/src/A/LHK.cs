@@ -122,7 +122,7 @@ namespace A
 			DeviceStatusSnapshot snapshot ;
 			bool hasSnapshot ;
 			StoredScanDocumentEntry entry ;
-			TXK renameDialog ;
+			RenameJobFileDialog renameDialog ;
 			bool confirmed ;
 			string newFileName ;
 			StoredScanDocumentOperationFailedException failure ;
@@ -159,11 +159,11 @@ namespace A
 						// MultiSelect is off, so index 0 is the only selection. Its Tag holds the
 						// StoredScanDocumentEntry that LoadFileList attached to the row.
 						entry = (StoredScanDocumentEntry)fileListView.SelectedItems[ 0 ].Tag;
-						renameDialog = new TXK( entry.FileName );
+						renameDialog = new RenameJobFileDialog( entry.FileName );
 						confirmed = renameDialog.ShowDialog() == DialogResult.OK;
 						if ( confirmed )
 						{
-							newFileName = renameDialog.A;
+							newFileName = renameDialog.NewFileName;
 							try
 							{
 								scanDeviceManager.RenameStoredScanDocument( deviceName, entry, newFileName );

@@ -171,7 +171,7 @@ namespace A
 			MessageBoxOptions options = default(MessageBoxOptions);
 			DeviceStatusSnapshot deviceStatusSnapshot = default(DeviceStatusSnapshot);
 			StoredScanDocumentEntry entry = default(StoredScanDocumentEntry);
-			TXK renameDialog = default(TXK);
+			RenameJobFileDialog renameDialog = default(RenameJobFileDialog);
 			string newFileName = default(string);
 			try
 			{
@@ -197,10 +197,10 @@ namespace A
 							// MultiSelect is off, so at most one item is selected and index 0 is
 							// that item.
 							entry = (StoredScanDocumentEntry)jobListView.SelectedItems[0].Tag;
-							renameDialog = new TXK(entry.FileName);
+							renameDialog = new RenameJobFileDialog(entry.FileName);
 							if (renameDialog.ShowDialog() == DialogResult.OK)
 							{
-								newFileName = renameDialog.A;
+								newFileName = renameDialog.NewFileName;
 								try
 								{
 									scanDeviceManager.RenameStoredScanDocument(deviceName, entry, newFileName);

@@ -6,13 +6,13 @@ namespace A
 {
 	/// <summary>
 	/// Asks for the new name of a job file stored on a scan device; the current name is shown
-	/// first. A holds the name entered.
+	/// first. NewFileName holds the name entered.
 	/// </summary>
-	internal class TXK : Office2007Form
+	internal class RenameJobFileDialog : Office2007Form
 	{
 		private readonly TextBoxX nameTextBox;
 
-		public TXK(string fileName)
+		public RenameJobFileDialog(string fileName)
 		{
 			nameTextBox = new TextBoxX { Text = fileName, Dock = DockStyle.Top };
 			var okButton = new ButtonX { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
@@ -30,6 +30,6 @@ namespace A
 			Text = fileName;
 		}
 
-		public string A => nameTextBox.Text;
+		public string NewFileName => nameTextBox.Text;
 	}
 }
