@@ -604,7 +604,7 @@ namespace A
                     if (!string.IsNullOrEmpty(scriptToRun))
                     {
                         lockInfo = this._scanningService.AcquireScanningDevice(
-                            this._scanningService.SelectedDevice, new SXK());
+                            this._scanningService.SelectedDevice, new LaserDiagnosticLockOwner());
                     }
                 }
                 catch (ScanningDeviceUsageException)

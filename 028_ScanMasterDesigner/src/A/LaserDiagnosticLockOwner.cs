@@ -11,7 +11,7 @@ namespace A
     /// The owner the test-fire dialog (UXK) holds the selected device's lock under. It is no
     /// project: it has no view, ribbon, commands or files, and closes whenever asked.
     /// </summary>
-    internal class SXK : IProjectEditor
+    internal class LaserDiagnosticLockOwner : IProjectEditor
     {
         private readonly ObservableCollection<RibbonTabData> ribbonTabDataCollection = new ObservableCollection<RibbonTabData>();
         private readonly ObservableCollection<ContextualRibbonTabGroupData> contextualRibbonTabGroupDataCollection = new ObservableCollection<ContextualRibbonTabGroupData>();
