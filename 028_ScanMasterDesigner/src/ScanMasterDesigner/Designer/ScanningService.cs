@@ -1015,7 +1015,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		{
 			if (_selectedDevice != null)
 			{
-				SGK deviceToolWindow = new SGK(this);
+				IOBitStatusViewModel deviceToolWindow = new IOBitStatusViewModel(this);
 				deviceToolWindow.RE();
 			}
 		}

@@ -19,7 +19,7 @@ namespace A
 	/// View model behind IOBitStatusView; a timer polls the selected device's status snapshot and
 	/// republishes it as bindable properties.
 	/// </summary>
-	internal class SGK : PropertyStoreViewModelBase, IDisposable
+	internal class IOBitStatusViewModel : PropertyStoreViewModelBase, IDisposable
 	{
 		private ScanMasterDesigner.Designer.ScanningService deviceManager;
 
@@ -33,7 +33,7 @@ namespace A
 
 		private bool disposed;
 
-		public SGK(ScanMasterDesigner.Designer.ScanningService deviceManager)
+		public IOBitStatusViewModel(ScanMasterDesigner.Designer.ScanningService deviceManager)
 		{
 			this.refreshRateMinimumValue = 500f;
 			this.disposed = false;
