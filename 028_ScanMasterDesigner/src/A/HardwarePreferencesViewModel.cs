@@ -304,7 +304,7 @@ namespace A
         /// </summary>
         private void ImportHardware()
         {
-            MIK importViewModel = default(MIK);
+            HardwareImportViewModel importViewModel = default(HardwareImportViewModel);
             ScanMasterDesigner.ApplicationPreferenceControls.General.Hardware.HardwareImportView importView = default(ScanMasterDesigner.ApplicationPreferenceControls.General.Hardware.HardwareImportView);
             bool accepted = default(bool);
             System.Nullable<bool> dialogResult = default(System.Nullable<bool>);
@@ -315,7 +315,7 @@ namespace A
 
             try
             {
-                importViewModel = new MIK(this);
+                importViewModel = new HardwareImportViewModel(this);
                 importView = new ScanMasterDesigner.ApplicationPreferenceControls.General.Hardware.HardwareImportView();
                 importView.DataContext = importViewModel;
 

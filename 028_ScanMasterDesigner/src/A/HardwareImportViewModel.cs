@@ -10,9 +10,9 @@ namespace A
     /// Model of the hardware import dialog (HardwareImportView): the profiles in the hardware
     /// library, one of which the hardware page imports.
     /// </summary>
-    internal class MIK : PropertyStoreViewModelBase
+    internal class HardwareImportViewModel : PropertyStoreViewModelBase
     {
-        public MIK(HardwarePreferencesViewModel hardwarePreferencesVM)
+        public HardwareImportViewModel(HardwarePreferencesViewModel hardwarePreferencesVM)
         {
             Profiles = new ObservableCollection<HardwareProfile>();
             // Profiles that do not load are skipped, as the application's own hardware list does.
