@@ -793,7 +793,7 @@ namespace A
         }
 
         /// <summary>
-        /// A new DataTemplate is built on each read, and its visual tree is a single NIK element.
+        /// A new DataTemplate is built on each read, and its visual tree is a single HardwarePreferencePageView element.
         /// </summary>
         public System.Windows.DataTemplate Template
         {
@@ -806,7 +806,7 @@ namespace A
                 {
                     ex = new System.Windows.DataTemplate();
 
-                    factory = new System.Windows.FrameworkElementFactory(typeof(NIK));
+                    factory = new System.Windows.FrameworkElementFactory(typeof(HardwarePreferencePageView));
                     ex.VisualTree = factory;
                     template = ex;
                     return template;

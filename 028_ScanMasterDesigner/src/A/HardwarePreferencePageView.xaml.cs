@@ -5,9 +5,9 @@ namespace A
     /// <summary>
     /// The hardware preference page's view; its DataContext is HardwarePreferencesViewModel.
     /// </summary>
-    internal partial class NIK : UserControl
+    internal partial class HardwarePreferencePageView : UserControl
     {
-        public NIK()
+        public HardwarePreferencePageView()
         {
             this.InitializeComponent();
         }
