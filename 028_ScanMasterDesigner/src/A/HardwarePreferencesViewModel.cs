@@ -21,7 +21,7 @@ namespace A
     {
         private ScanMasterDesigner.Framework.IApplicationService applicationService;
         private System.Collections.ObjectModel.Collection<ScanMasterDesigner.Framework.Hardware.HardwareProfileIdentity> hardwareInUse;
-        private System.Collections.ObjectModel.ObservableCollection<KIK> hardwareCategories;
+        private System.Collections.ObjectModel.ObservableCollection<HardwareCategoryViewModel> hardwareCategories;
         private System.Collections.ObjectModel.ObservableCollection<HardwareProfileViewModel> removedHardwareProfileVMItems;
         /// <summary>
         /// Order matters here. The application service must be set before loading, because loading
@@ -89,7 +89,7 @@ namespace A
                 }
             }
         }
-        public System.Collections.ObjectModel.ObservableCollection<KIK> HardwareCategories
+        public System.Collections.ObjectModel.ObservableCollection<HardwareCategoryViewModel> HardwareCategories
         {
             get
             {
@@ -250,8 +250,8 @@ namespace A
         private void DeleteSelectedHardware()
         {
             bool hasSelection = default(bool); bool confirmed = default(bool);
-            IEnumerator<KIK> categoryEnumerator = default(IEnumerator<KIK>);
-            KIK category = default(KIK);
+            IEnumerator<HardwareCategoryViewModel> categoryEnumerator = default(IEnumerator<HardwareCategoryViewModel>);
+            HardwareCategoryViewModel category = default(HardwareCategoryViewModel);
             bool containsSelection = default(bool);
 
             try
@@ -309,8 +309,8 @@ namespace A
             bool accepted = default(bool);
             System.Nullable<bool> dialogResult = default(System.Nullable<bool>);
             ScanMasterDesigner.Framework.Hardware.HardwareProfile importedProfile = default(ScanMasterDesigner.Framework.Hardware.HardwareProfile);
-            IEnumerator<KIK> categoryEnumerator = default(IEnumerator<KIK>);
-            KIK category = default(KIK);
+            IEnumerator<HardwareCategoryViewModel> categoryEnumerator = default(IEnumerator<HardwareCategoryViewModel>);
+            HardwareCategoryViewModel category = default(HardwareCategoryViewModel);
             bool nameExists = default(bool);
 
             try
@@ -375,7 +375,7 @@ namespace A
         /// </summary>
         private void AddHardwareProfile(ScanMasterDesigner.Framework.Hardware.HardwareProfile profile)
         {
-            KIK category = default(KIK);
+            HardwareCategoryViewModel category = default(HardwareCategoryViewModel);
             HardwareProfileViewModel hardwareItem = default(HardwareProfileViewModel);
             bool isNewCategory = default(bool);
 
@@ -387,7 +387,7 @@ namespace A
                 isNewCategory = category == null;
                 if (isNewCategory)
                 {
-                    category = new KIK(profile.HardwareType);
+                    category = new HardwareCategoryViewModel(profile.HardwareType);
                     this.HardwareCategories.Add(category);
                     category.PropertyChanged += this.OnCategoryPropertyChanged;
                     category.HardwareItems.CollectionChanged += this.OnHardwareItemsCollectionChanged;
@@ -441,11 +441,11 @@ namespace A
             bool hasHardware = default(bool);
             ScanMasterDesigner.Framework.Hardware.HardwareProfile firstProfile = default(ScanMasterDesigner.Framework.Hardware.HardwareProfile);
             bool hasFirstProfile = default(bool);
-            KIK firstCategory = default(KIK);
+            HardwareCategoryViewModel firstCategory = default(HardwareCategoryViewModel);
 
             try
             {
-                this.HardwareCategories = new ObservableCollection<KIK>();
+                this.HardwareCategories = new ObservableCollection<HardwareCategoryViewModel>();
 
                 availableHardware = this.ApplicationService.AvailableHardware;
 
@@ -509,7 +509,7 @@ namespace A
                 isSelectionChange = e.PropertyName == OJK.A(25317);
                 if (isSelectionChange)
                 {
-                    isSelected = (sender as KIK).IsSelected;
+                    isSelected = (sender as HardwareCategoryViewModel).IsSelected;
                     if (isSelected)
                     {
                         this.SelectedHardwareProfile = null;
@@ -586,8 +586,8 @@ namespace A
         public bool ValidateHardwareName(HardwareProfileViewModel hardwareItem, string name, out string errorMessage)
         {
             bool isInvalid = default(bool); bool result = default(bool);
-            IEnumerator<KIK> categoryEnumerator = default(IEnumerator<KIK>);
-            KIK category = default(KIK);
+            IEnumerator<HardwareCategoryViewModel> categoryEnumerator = default(IEnumerator<HardwareCategoryViewModel>);
+            HardwareCategoryViewModel category = default(HardwareCategoryViewModel);
             IEnumerator<HardwareProfileViewModel> itemEnumerator = default(IEnumerator<HardwareProfileViewModel>);
             HardwareProfileViewModel otherItem = default(HardwareProfileViewModel);
             bool isDuplicate = default(bool);
@@ -682,8 +682,8 @@ namespace A
         public void CommitValues()
         {
             System.Collections.Generic.IEnumerator<HardwareProfileViewModel> removedEnumerator = default(System.Collections.Generic.IEnumerator<HardwareProfileViewModel>);
-            HardwareProfileViewModel removedItem = default(HardwareProfileViewModel); IEnumerator<KIK> categoryEnumerator = default(IEnumerator<KIK>);
-            KIK category = default(KIK); IEnumerator<HardwareProfileViewModel> itemEnumerator = default(IEnumerator<HardwareProfileViewModel>);
+            HardwareProfileViewModel removedItem = default(HardwareProfileViewModel); IEnumerator<HardwareCategoryViewModel> categoryEnumerator = default(IEnumerator<HardwareCategoryViewModel>);
+            HardwareCategoryViewModel category = default(HardwareCategoryViewModel); IEnumerator<HardwareProfileViewModel> itemEnumerator = default(IEnumerator<HardwareProfileViewModel>);
             HardwareProfileViewModel hardwareItem = default(HardwareProfileViewModel); bool isDirty = default(bool); string filePath = default(string);
 
             try

@@ -10,7 +10,7 @@ namespace A
     /// Top-level tree node for one HardwareType. Its child items live in HardwareItems, which
     /// starts empty.
     /// </summary>
-    internal class KIK : PropertyStoreViewModelBase
+    internal class HardwareCategoryViewModel : PropertyStoreViewModelBase
     {
         /// <summary>
         /// Supported hardware type
@@ -22,7 +22,7 @@ namespace A
         /// </summary>
         private ObservableCollection<HardwareProfileViewModel> _hardwareItems;
 
-        public KIK(HardwareType hardwareType)
+        public HardwareCategoryViewModel(HardwareType hardwareType)
         {
             this.HardwareType = hardwareType;
             this.HardwareItems = new ObservableCollection<HardwareProfileViewModel>();
