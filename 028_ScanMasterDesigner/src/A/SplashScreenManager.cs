@@ -44,7 +44,7 @@ namespace A
 					DataContext = splashScreenVM
 				};
 				splashScreenView.Show();
-				JUK.A();
+				DeviceDriverLoader.LoadDeviceDriver();
 			}
 			catch (Exception ex)
 			{

@@ -78,7 +78,7 @@ namespace ScanMasterDesigner.Presentation
                 // from the first render.
                 this._splashScreenView.DataContext = _splashScreenVM;
                 this._splashScreenView.Show();
-                JUK.A();
+                DeviceDriverLoader.LoadDeviceDriver();
             }
             catch (Exception ex)
             {

@@ -10,14 +10,14 @@ namespace A
     /// <summary>
     ///     The device recovery.
     /// </summary>
-    internal static class JUK
+    internal static class DeviceDriverLoader
     {
         #region Methods
 
         /// <summary>
         ///     The load device driver.
         /// </summary>
-        public static void A()
+        public static void LoadDeviceDriver()
         {
             try
             {
