@@ -6,7 +6,7 @@ namespace A
 	/// <summary>
 	///     The proxy download completed event args.
 	/// </summary>
-	internal class VXK : EventArgs
+	internal class ProxyDownloadCompletedEventArgs : EventArgs
 	{
 		/// <summary>
 		///     The error.
@@ -19,7 +19,7 @@ namespace A
 		internal HttpWebRequest webRequest;
 
 		/// <summary>
-		///     Initializes a new instance of the <see cref="VXK" /> class.
+		///     Initializes a new instance of the <see cref="ProxyDownloadCompletedEventArgs" /> class.
 		/// </summary>
 		/// <param name="webRequest">
 		///     The web request.
@@ -27,7 +27,7 @@ namespace A
 		/// <param name="error">
 		///     The error.
 		/// </param>
-		internal VXK(HttpWebRequest webRequest, Exception error)
+		internal ProxyDownloadCompletedEventArgs(HttpWebRequest webRequest, Exception error)
 		{
 			// Neither argument is checked, so either may be null. The fields are internal and
 			// writable, so code in this assembly can change them after construction.
