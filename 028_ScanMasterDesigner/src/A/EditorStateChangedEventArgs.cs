@@ -5,7 +5,7 @@ namespace A
 	/// <summary>
 	///     The editor state changed event args.
 	/// </summary>
-	internal class XXK : EventArgs
+	internal class EditorStateChangedEventArgs : EventArgs
 	{
 		/// <summary>
 		///     The is in editor.
@@ -18,7 +18,7 @@ namespace A
 		internal Exception error;
 
 		/// <summary>
-		///     Initializes a new instance of the <see cref="XXK" /> class.
+		///     Initializes a new instance of the <see cref="EditorStateChangedEventArgs" /> class.
 		/// </summary>
 		/// <param name="isInEditor">
 		///     The is in editor.
@@ -26,7 +26,7 @@ namespace A
 		/// <param name="error">
 		///     The error.
 		/// </param>
-		public XXK(bool isInEditor, Exception error)
+		public EditorStateChangedEventArgs(bool isInEditor, Exception error)
 		{
 			// No argument is checked. The fields are internal and writable, so code in this
 			// assembly can change IsInEditor or Error after these args are created.
