@@ -10,7 +10,7 @@ namespace A
     /// its locals to an OKK call in its catch block and then rethrows, so callers still receive the
     /// original exception.
     /// </summary>
-    internal static class EIK
+    internal static class ReflectionNameBuilder
     {
         /// <summary>
         /// Gets the full name of the specified type, including its declaring type if present.
@@ -35,7 +35,7 @@ namespace A
                     // type gets its namespace prefix. For Inner inside Middle inside Outer the
                     // result is Namespace, Outer, Middle, Inner, with the flag choosing the
                     // separator between nested types.
-                    fullName = EIK.A(type.DeclaringType, nestedSeparator) + (nestedSeparator ? OJK.A(23375) : OJK.A(23372)) + type.Name;
+                    fullName = ReflectionNameBuilder.A(type.DeclaringType, nestedSeparator) + (nestedSeparator ? OJK.A(23375) : OJK.A(23372)) + type.Name;
                 }
                 else
                 {
@@ -81,7 +81,7 @@ namespace A
 
                 // The method must have a declaring type. A null one makes the nested call throw
                 // when it reads DeclaringType.
-                sb.Append(EIK.A(method.DeclaringType, PJK.A(8636) != 0));
+                sb.Append(ReflectionNameBuilder.A(method.DeclaringType, PJK.A(8636) != 0));
                 sb.Append(OJK.A(23372));
                 sb.Append(method.Name);
 
