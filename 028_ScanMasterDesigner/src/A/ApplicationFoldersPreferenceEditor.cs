@@ -11,7 +11,7 @@ namespace A
    /// Preference page for the application data folders. Each path lives in the property store, and
    /// the store is written back to ApplicationFolders only by CommitValues.
    /// </summary>
-   class TWK : PropertyStoreViewModelBase, ScanMasterDesigner.Framework.IProjectTypePreferenceEditor
+   class ApplicationFoldersPreferenceEditor : PropertyStoreViewModelBase, ScanMasterDesigner.Framework.IProjectTypePreferenceEditor
    {
       private const string _fileName = "ApplicationDataFolders.xml";
 
@@ -25,7 +25,7 @@ namespace A
       /// Seeds the store with the folders in effect now. CommitValues relies on this to tell edited
       /// paths from unchanged ones.
       /// </summary>
-      public TWK()
+      public ApplicationFoldersPreferenceEditor()
       {
          MaterialLibrarySavingPath = WelveVex.ScanDevice.Base.ApplicationFolders.MaterialLibrary;
          AutoSavedFileSavingPath = WelveVex.ScanDevice.Base.ApplicationFolders.AutoSavedFiles;
