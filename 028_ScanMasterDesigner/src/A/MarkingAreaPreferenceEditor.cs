@@ -14,7 +14,7 @@ namespace A
     /// <summary>
     /// Represents the view model of the "Marking Area" preferences.
     /// </summary>
-    internal class YWK : PropertyStoreViewModelBase, IProjectTypePreferenceEditor
+    internal class MarkingAreaPreferenceEditor : PropertyStoreViewModelBase, IProjectTypePreferenceEditor
     {
         private const int MaxDeviceValue = 65536;
         private IProjectTypePreferenceEditingService editingService;
@@ -32,11 +32,11 @@ namespace A
         private DelegateCommand getFromDeviceCommand;
         #region Constructor
         /// <summary>
-        /// Initializes a new instance of the <see cref="YWK"/> class.
+        /// Initializes a new instance of the <see cref="MarkingAreaPreferenceEditor"/> class.
         /// </summary>
         /// <param name="applicationServices">services to the application.</param>
         /// <param name="preferenceEditingService">service to editing preference.</param>
-        public YWK(IApplicationService applicationServices, IProjectTypePreferenceEditingService preferenceEditingService)
+        public MarkingAreaPreferenceEditor(IApplicationService applicationServices, IProjectTypePreferenceEditingService preferenceEditingService)
         {
             // Must be set before InitializeValues, which reads the preferences and scanning
             // service through it.
