@@ -11,14 +11,14 @@ namespace A {
     /// Tiling preference editor that holds the initial-data, cell-name and post-process view models
     /// and commits all three together.
     /// </summary>
-    internal class NZK :
+    internal class TilingPreferenceEditor :
         PropertyStoreViewModelBase, IProjectTypePreferenceEditor {
         private TilingPostProcessViewModel postProcessVM;
         private IApplicationService applicationService;
         private LZK initialDataVM;
         private KZK cellFriendlyNameVM;
 
-        public NZK(
+        public TilingPreferenceEditor(
             IApplicationService applicationService) {
             this.applicationService = applicationService;
             // InitilaDataVM is assigned before this is handed to KZK, so it is already non-null
