@@ -11,7 +11,7 @@ namespace A
     /// <summary>
     /// Friendly name configuration view model
     /// </summary>
-    internal class PWK : PropertyStoreViewModelBase
+    internal class FriendlyNameGridViewModel : PropertyStoreViewModelBase
     {
         /// <summary>
         /// friendlyNames holds RowCount rows of ColumnCount names, indexed by data row and then
@@ -30,7 +30,7 @@ namespace A
         /// </summary>
         /// <param name="service">designer application service</param>
         /// <param name="page">caller page</param>
-        public PWK(IApplicationService service, SWK page)
+        public FriendlyNameGridViewModel(IApplicationService service, SWK page)
         {
             this.applicationService = service;
             this.parentPage = page;
