@@ -18,7 +18,7 @@ namespace A
 	/// View model for the digital I/O status window. It polls one device on a UI timer and rebuilds
 	/// the pin categories on every poll.
 	/// </summary>
-	internal class GXK : PropertyStoreViewModelBase, IDisposable
+	internal class DigitalIOStatusViewModel : PropertyStoreViewModelBase, IDisposable
 	{
 		private HYK deviceService;
 
@@ -348,7 +348,7 @@ namespace A
 			}
 		}
 
-		public GXK(HYK deviceService)
+		public DigitalIOStatusViewModel(HYK deviceService)
 		{
 			refreshRateMinimumValue = 1.5f;
 			this.deviceService = deviceService;
