@@ -977,7 +977,7 @@ namespace A
             {
                 if (this.selectedDevice != null)
                 {
-                    LUK luk = new LUK(this);
+                    IOStatusWindowViewModel luk = new IOStatusWindowViewModel(this);
                     luk.WE();
                 }
             }

@@ -13,7 +13,7 @@ using WelveVex.ScanDevice.Base;
 using WelveVex.ScanDevice;
 
 namespace A{
-	internal class LUK : PropertyStoreViewModelBase, IDisposable{
+	internal class IOStatusWindowViewModel : PropertyStoreViewModelBase, IDisposable{
 		private MVK deviceService;
 		private ScanningDevice device;
 		private System.Windows.Forms.Timer refreshTimer;
@@ -21,7 +21,7 @@ namespace A{
 		private float refreshRateMinimumValue;
 		private bool disposed;
 
-		public LUK(MVK deviceService){
+		public IOStatusWindowViewModel(MVK deviceService){
 			refreshRateMinimumValue = IXK.sj(308);
 			this.deviceService = deviceService;
 			// Adds this window's status category to whatever categories are already enabled, so
