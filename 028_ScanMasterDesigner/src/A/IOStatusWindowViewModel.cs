@@ -419,11 +419,11 @@ namespace A{
 		}
 
 		private void AddPin(HUK category, DigitalIOPin pin, KUK pinType){
-            IUK pinViewModel = default;
+            DigitalPinViewModel pinViewModel = default;
             try{
-				// A fresh view model per pin per tick, so any state held in IUK does not survive a
+				// A fresh view model per pin per tick, so any state held in DigitalPinViewModel does not survive a
 				// refresh.
-				pinViewModel = new IUK(deviceService, device);
+				pinViewModel = new DigitalPinViewModel(deviceService, device);
 				pinViewModel.PinName = pin.PinName;
 				pinViewModel.PinNumber = pin.PinNumber;
 				pinViewModel.Category = pin.Category;

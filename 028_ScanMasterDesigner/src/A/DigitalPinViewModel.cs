@@ -12,7 +12,7 @@ namespace A
     /// <summary>
     ///     The digital pin view model.
     /// </summary>
-    internal class IUK : PropertyStoreViewModelBase
+    internal class DigitalPinViewModel : PropertyStoreViewModelBase
     {
         /// <summary>
         ///     The pin type.
@@ -36,7 +36,7 @@ namespace A
         private MVK device;
 
         /// <summary>
-        ///     Initializes a new instance of the <see cref="IUK" /> class.
+        ///     Initializes a new instance of the <see cref="DigitalPinViewModel" /> class.
         /// </summary>
         /// <param name="device">
         ///     The device.
@@ -44,7 +44,7 @@ namespace A
         /// <param name="scanningDevice">
         ///     The scanning device.
         /// </param>
-        public IUK(MVK device, ScanMasterDesigner.Framework.ScanningDevice scanningDevice)
+        public DigitalPinViewModel(MVK device, ScanMasterDesigner.Framework.ScanningDevice scanningDevice)
         {
             // Neither argument is checked here. Both are first used when an output is sent or a
             // scan document is built.
