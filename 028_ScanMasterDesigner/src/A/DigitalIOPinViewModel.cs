@@ -12,7 +12,7 @@ using System.Windows.Forms;
 
 namespace A
 {
-	internal class PGK : PropertyStoreViewModelBase
+	internal class DigitalIOPinViewModel : PropertyStoreViewModelBase
 	{
 		private ScanningService materialMarker;
 
@@ -134,7 +134,7 @@ namespace A
 			}
 		}
 
-		public PGK(ScanningService materialMarker, ScanningDevice device)
+		public DigitalIOPinViewModel(ScanningService materialMarker, ScanningDevice device)
 		{
 			this.materialMarker = materialMarker;
 			this.device = device;
