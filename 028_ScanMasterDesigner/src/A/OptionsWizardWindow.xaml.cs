@@ -4,9 +4,9 @@ using System.Windows.Controls;
 namespace A
 {
     /// <summary>
-    /// Interaction logic for HIK.xaml
+    /// Interaction logic for OptionsWizardWindow.xaml
     /// </summary>
-    internal partial class HIK : Window
+    internal partial class OptionsWizardWindow : Window
     {
         /// <summary>
         /// Null when the parameterless constructor is used. A selection change then throws in the
@@ -14,12 +14,12 @@ namespace A
         /// </summary>
         private TGK viewModel;
 
-        public HIK()
+        public OptionsWizardWindow()
         {
             this.InitializeComponent();
         }
 
-        public HIK(TGK viewModel)
+        public OptionsWizardWindow(TGK viewModel)
         {
             this.InitializeComponent();
 
