@@ -33,7 +33,7 @@ namespace A
         /// Used both to build scan documents and to send priority script text to the selected
         /// device.
         /// </summary>
-        private MVK device;
+        private ScanDeviceTrackingService device;
 
         /// <summary>
         ///     Initializes a new instance of the <see cref="DigitalPinViewModel" /> class.
@@ -44,7 +44,7 @@ namespace A
         /// <param name="scanningDevice">
         ///     The scanning device.
         /// </param>
-        public DigitalPinViewModel(MVK device, ScanMasterDesigner.Framework.ScanningDevice scanningDevice)
+        public DigitalPinViewModel(ScanDeviceTrackingService device, ScanMasterDesigner.Framework.ScanningDevice scanningDevice)
         {
             // Neither argument is checked here. Both are first used when an output is sent or a
             // scan document is built.

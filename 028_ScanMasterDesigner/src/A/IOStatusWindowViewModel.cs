@@ -14,14 +14,14 @@ using WelveVex.ScanDevice;
 
 namespace A{
 	internal class IOStatusWindowViewModel : PropertyStoreViewModelBase, IDisposable{
-		private MVK deviceService;
+		private ScanDeviceTrackingService deviceService;
 		private ScanningDevice device;
 		private System.Windows.Forms.Timer refreshTimer;
 		private IOBitStatusView view;
 		private float refreshRateMinimumValue;
 		private bool disposed;
 
-		public IOStatusWindowViewModel(MVK deviceService){
+		public IOStatusWindowViewModel(ScanDeviceTrackingService deviceService){
 			refreshRateMinimumValue = IXK.sj(308);
 			this.deviceService = deviceService;
 			// Adds this window's status category to whatever categories are already enabled, so

@@ -24,7 +24,7 @@ namespace A
     /// selection and gives each device to at most one project editor at a time. Connecting,
     /// auto-connect polling and loading configuration run on their own threads.
     /// </summary>
-    internal class MVK : IScanningService
+    internal class ScanDeviceTrackingService : IScanningService
     {
         // Fields
         private IApplicationService applicationService;
@@ -56,7 +56,7 @@ namespace A
         private System.EventHandler deviceListChanged;
 
         // Methods
-        public MVK(IApplicationService service)
+        public ScanDeviceTrackingService(IApplicationService service)
         {
             this.applicationService = service;
             this.detectedDevices = new List<ScanningDevice>();
