@@ -9,7 +9,7 @@ namespace A
 		/// Points the send callbacks at this form before it is shown: the worker's result is
 		/// passed to OnSendCompleted, which shows it through UpdateStatus on the UI thread.
 		/// </summary>
-		private void C()
+		private void InitializeSendCallbacks()
 		{
 			this.reportCallback = new YDL(this.OnSendCompleted);
 			this.updateCallback = new YDL(this.UpdateStatus);
@@ -18,7 +18,7 @@ namespace A
 		/// <summary>
 		/// A send still running when the form closes is aborted, as the close button does.
 		/// </summary>
-		private void B(object sender, FormClosingEventArgs e)
+		private void AbortSendOnClosing(object sender, FormClosingEventArgs e)
 		{
 			if (this.sendThread != null && this.sendThread.IsAlive)
 			{

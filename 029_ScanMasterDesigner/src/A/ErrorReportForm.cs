@@ -101,7 +101,7 @@ namespace A
 		{
 			try
 			{
-				this.C();
+				this.InitializeSendCallbacks();
 				this.ShowInfo();
 			}
 			catch
@@ -383,7 +383,7 @@ namespace A
 			base.StartPosition = (FormStartPosition)IDL.A(22772);
 			this.Text = (HDL.A(65862));
 			base.Load += new EventHandler(this.OnFormLoad);
-			base.FormClosing += new FormClosingEventHandler(this.B);
+			base.FormClosing += new FormClosingEventHandler(this.AbortSendOnClosing);
 			this.buttonPanel.ResumeLayout(IDL.A(22776) != 0);
 			this.buttonPanel.PerformLayout();
 			this.headerPanel.ResumeLayout(IDL.A(22780) != 0);
