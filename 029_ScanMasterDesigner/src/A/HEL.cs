@@ -15,13 +15,13 @@ namespace A
 	using System.Threading;
 	using System.Windows.Threading;
 	using System.Xml;
-	using AEL = ScanMasterDesigner.Framework.ZdlEventHandler;
+	using AEL = ScanMasterDesigner.Framework.SystemInfoCollectedEventHandler;
 	using QDL = ErrorReportForm;
 	using SDL = StackFrameInfo;
 	using TDL = ErrorReportEventArgs;
-	using UDL = ScanMasterDesigner.Framework.TdlEventHandler;
-	using WDL = ScanMasterDesigner.Framework.VdlEventHandler;
-	using YDL = ScanMasterDesigner.Framework.XdlEventHandler;
+	using UDL = ScanMasterDesigner.Framework.ExceptionReportedEventHandler;
+	using WDL = ScanMasterDesigner.Framework.RequestCreatedEventHandler;
+	using YDL = ScanMasterDesigner.Framework.ReportSentEventHandler;
 
 	internal partial class HEL
 	{
@@ -498,8 +498,8 @@ namespace A
 			}
 			if (HEL.reportSent != null)
 			{
-				XDL xdl = new XDL(flag, error);
-				HEL.reportSent(null, xdl);
+				ReportSentEventArgs args = new ReportSentEventArgs(flag, error);
+				HEL.reportSent(null, args);
 			}
 			return flag;
 		}
@@ -1087,8 +1087,8 @@ namespace A
 				}
 				if (HEL.systemInfoCollected != null)
 				{
-					ZDL zdl = new ZDL(dictionary, exception);
-					HEL.systemInfoCollected(null, zdl);
+					SystemInfoCollectedEventArgs args = new SystemInfoCollectedEventArgs(dictionary, exception);
+					HEL.systemInfoCollected(null, args);
 				}
 				// The element is left out entirely when handlers have removed the entries.
 				if (dictionary.Count > IDL.A(23308))
@@ -2048,8 +2048,8 @@ namespace A
 			HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(text);
 			if (HEL.requestCreated != null)
 			{
-				VDL vdl = new VDL(httpWebRequest, exception);
-				HEL.requestCreated(null, vdl);
+				RequestCreatedEventArgs args = new RequestCreatedEventArgs(httpWebRequest, exception);
+				HEL.requestCreated(null, args);
 			}
 			httpWebRequest.Method = HDL.A(68713);
 			httpWebRequest.ContentType = HDL.A(68722);

@@ -3,10 +3,10 @@ namespace ScanMasterDesigner.Framework;
 /// <summary>
 /// Handlers for A event argument types.
 /// </summary>
-internal delegate void ZdlEventHandler(object sender, A.ZDL e);
+internal delegate void SystemInfoCollectedEventHandler(object sender, A.SystemInfoCollectedEventArgs e);
 
-internal delegate void TdlEventHandler(object sender, A.ErrorReportEventArgs e);
+internal delegate void ExceptionReportedEventHandler(object sender, A.ErrorReportEventArgs e);
 
-internal delegate void VdlEventHandler(object sender, A.VDL e);
+internal delegate void RequestCreatedEventHandler(object sender, A.RequestCreatedEventArgs e);
 
-internal delegate void XdlEventHandler(object sender, A.XDL e);
+internal delegate void ReportSentEventHandler(object sender, A.ReportSentEventArgs e);

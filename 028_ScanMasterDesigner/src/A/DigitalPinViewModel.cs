@@ -12,7 +12,7 @@ namespace A
     /// <summary>
     ///     The digital pin view model.
     /// </summary>
-    internal class IUK : PropertyStoreViewModelBase
+    internal class DigitalPinViewModel : PropertyStoreViewModelBase
     {
         /// <summary>
         ///     The pin type.
@@ -33,10 +33,10 @@ namespace A
         /// Used both to build scan documents and to send priority script text to the selected
         /// device.
         /// </summary>
-        private MVK device;
+        private ScanDeviceTrackingService device;
 
         /// <summary>
-        ///     Initializes a new instance of the <see cref="IUK" /> class.
+        ///     Initializes a new instance of the <see cref="DigitalPinViewModel" /> class.
         /// </summary>
         /// <param name="device">
         ///     The device.
@@ -44,7 +44,7 @@ namespace A
         /// <param name="scanningDevice">
         ///     The scanning device.
         /// </param>
-        public IUK(MVK device, ScanMasterDesigner.Framework.ScanningDevice scanningDevice)
+        public DigitalPinViewModel(ScanDeviceTrackingService device, ScanMasterDesigner.Framework.ScanningDevice scanningDevice)
         {
             // Neither argument is checked here. Both are first used when an output is sent or a
             // scan document is built.

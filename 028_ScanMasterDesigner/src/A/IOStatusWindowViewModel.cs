@@ -13,15 +13,15 @@ using WelveVex.ScanDevice.Base;
 using WelveVex.ScanDevice;
 
 namespace A{
-	internal class LUK : PropertyStoreViewModelBase, IDisposable{
-		private MVK deviceService;
+	internal class IOStatusWindowViewModel : PropertyStoreViewModelBase, IDisposable{
+		private ScanDeviceTrackingService deviceService;
 		private ScanningDevice device;
 		private System.Windows.Forms.Timer refreshTimer;
 		private IOBitStatusView view;
 		private float refreshRateMinimumValue;
 		private bool disposed;
 
-		public LUK(MVK deviceService){
+		public IOStatusWindowViewModel(ScanDeviceTrackingService deviceService){
 			refreshRateMinimumValue = IXK.sj(308);
 			this.deviceService = deviceService;
 			// Adds this window's status category to whatever categories are already enabled, so
@@ -419,11 +419,11 @@ namespace A{
 		}
 
 		private void AddPin(HUK category, DigitalIOPin pin, KUK pinType){
-            IUK pinViewModel = default;
+            DigitalPinViewModel pinViewModel = default;
             try{
-				// A fresh view model per pin per tick, so any state held in IUK does not survive a
+				// A fresh view model per pin per tick, so any state held in DigitalPinViewModel does not survive a
 				// refresh.
-				pinViewModel = new IUK(deviceService, device);
+				pinViewModel = new DigitalPinViewModel(deviceService, device);
 				pinViewModel.PinName = pin.PinName;
 				pinViewModel.PinNumber = pin.PinNumber;
 				pinViewModel.Category = pin.Category;
