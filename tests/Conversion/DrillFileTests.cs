@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests.Conversion
 {
     /// <summary>
-    /// Job 5 (import of drill files): the CSV drill reader that DrillFileReader hands the file to.
+    /// Import of drill files: the CSV drill reader that DrillFileReader hands the file to.
     /// DrillFileReader itself starts in FileReader.ReadDocument, which reads a hidden string, so the
     /// test gives the reader its document and text the way DrillFileReader does.
     /// </summary>

@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests.Conversion
 {
     /// <summary>
-    /// Job 5 (import): parts the DXF, PDF, SVG and text readers hand their data to. The readers
+    /// Import: parts the DXF, PDF, SVG and text readers hand their data to. The readers
     /// themselves start in FileReader.ReadDocument, which reads a hidden string, so the parts are
     /// driven the way their readers drive them; most are internal and are reached by reflection.
     /// </summary>

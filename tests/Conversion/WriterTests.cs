@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests.Conversion
 {
     /// <summary>
-    /// Job 5 (export): the G-code and SVG writers write shapes the test builds. Reading a file
+    /// Export: the G-code and SVG writers write shapes the test builds. Reading a file
     /// back goes through FileReader.ReadDocument, which reads a hidden string, so no test reads.
     /// </summary>
     public class WriterTests

@@ -18,7 +18,7 @@ using HelixBarcodeHatchPattern = Ixtador.Framework.Barcode.HelixBarcodeHatchPatt
 namespace Tests.Ixtador
 {
     /// <summary>
-    /// Job 3: shapes made by the 2D project's shape factory (registered as the type manager
+    /// Shapes made by the 2D project's shape factory (registered as the type manager
     /// registers it, with its property factory) keep their values when saved and reopened or pasted (the barcode and the delay
     /// are written and read as the clipboard and the project writer do) and when duplicated (cloned and moved as
     /// the canvas's cloning does), and a barcode and a delay mark with them. A barcode's marking

@@ -18,7 +18,7 @@ using Xunit;
 namespace Tests.Ixtador
 {
     /// <summary>
-    /// Jobs 4 and 15: the explode options the shapes' and hatches' callers pass reach the
+    /// The explode options the shapes' and hatches' callers pass reach the
     /// exploder's work through their callers: a hatch's boundary, a cutter compensation's rings,
     /// the path optimiser's complex shapes, the arcs' transforms and a glyph's arcs.
     /// </summary>

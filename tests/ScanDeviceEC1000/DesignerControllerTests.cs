@@ -22,7 +22,7 @@ using Xunit;
 namespace Tests.ScanDeviceEC1000
 {
     /// <summary>
-    /// Job 9 from the designer's scanning service (028 Designer.ScanningService) as the main window's
+    /// Marking from the designer's scanning service (028 Designer.ScanningService) as the main window's
     /// application starts it: its device manager loads the shipped hardware configuration (the SMC
     /// gateway), starts the hardware and the status thread, finds the controller stand-in through the
     /// gateway's adverts (settings point them at 127.0.0.1), connects, reads its status and IO, marks a

@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests.ScanMasterPart
 {
     /// <summary>
-    /// Job 3 (barcodes): Shapes.Barcode's insert takes its barcode's settings from the barcode
+    /// Barcodes: Shapes.Barcode's insert takes its barcode's settings from the barcode
     /// dialog A.SEK (ffg). The dialog's constructor, its family and kind setters and its lists
     /// read the part's hidden constants and texts (not shipped), and its window is WPF, so the
     /// dialog is made here without its constructor, with the picked kind in its store.

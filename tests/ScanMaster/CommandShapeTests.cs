@@ -27,7 +27,7 @@ using RecordingService = Tests.PropertyViewer.ShapeTreeAndPageBaseTests.Recordin
 namespace Tests.ScanMasterPart
 {
     /// <summary>
-    /// Jobs 3 and 9, the command shapes: a delay, a wait for input and a port write are inserted
+    /// The command shapes: a delay, a wait for input and a port write are inserted
     /// on the canvas by its inserting actions with the 2D project's shape factory (registered as
     /// the type manager registers it), survive the next mouse move, take the values typed on their
     /// pages, and reach the controller stand-in through the designer's marking (VectorDocumentUtil)

@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests.ScanMasterPart
 {
     /// <summary>
-    /// Job 4 (explode): with the designer's custom exploder set, as the 2D type manager sets it, a
+    /// Explode: with the designer's custom exploder set, as the 2D type manager sets it, a
     /// lead-in/lead-out shape exploded for viewing gives its original shape and counts as exploded.
     /// </summary>
     public class CustomShapeExploderTests

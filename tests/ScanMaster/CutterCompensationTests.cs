@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests.ScanMasterPart
 {
     /// <summary>
-    /// Job 4 (optimise shapes), cutter compensation: the 2D ribbon's Optimize.CutterCompensation
+    /// Optimise shapes, cutter compensation: the 2D ribbon's Optimize.CutterCompensation
     /// reaches the cutter compensation of the selected shapes (A.FYJ) through the image canvas's
     /// factory (A.TJJ), and the action asks the canvas's dialog factory for its dialog. The dialog is a WPF window and the
     /// action reads its property's name as a hidden string, so the test runs its offset and commit

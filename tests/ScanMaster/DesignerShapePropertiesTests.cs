@@ -18,7 +18,7 @@ using RecordingService = Tests.PropertyViewer.ShapeTreeAndPageBaseTests.Recordin
 namespace Tests.ScanMasterPart
 {
     /// <summary>
-    /// Jobs 3 and 9: a text, a barcode and an image made by the 2D project's shape factory, as the
+    /// A text, a barcode and an image made by the 2D project's shape factory, as the
     /// type manager registers it (the framework's own factory ignored), carry the designer's
     /// properties: the page factory sorts them by those and the marking reads them (a dynamic
     /// barcode goes into the scan document as such, the image's raster takes its properties' 300

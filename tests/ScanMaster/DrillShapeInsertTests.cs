@@ -19,7 +19,7 @@ using Xunit;
 namespace Tests.ScanMasterPart
 {
     /// <summary>
-    /// Job 3 (drill points): Shapes.DrillShape inserts a drill file as a drill shape. The insert
+    /// Drill points: Shapes.DrillShape inserts a drill file as a drill shape. The insert
     /// comes from the image canvas's insert factory; its file dialog and its clicks on the canvas
     /// (whose undo step's name, EMJ's, is null: the resource gives no text) do not run here, and
     /// 019's DrillFileReader starts in a hidden string, so the file is read by the CSV drill reader
@@ -154,7 +154,7 @@ namespace Tests.ScanMasterPart
             Assert.Same(shapes[0], Assert.Single(group.ShapeList));
         }
 
-        // Job 5 (import): a drill file imported through FileReaderHelper gets 019's DrillFileReader
+        // Import: a drill file imported through FileReaderHelper gets 019's DrillFileReader
         // for each extension that reader and the drill file dialog take, with the format its
         // caller sets on the helper (the read then stops in 019's FileReader, a hidden string).
         [Theory]

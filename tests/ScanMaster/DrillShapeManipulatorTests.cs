@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests.ScanMasterPart
 {
     /// <summary>
-    /// Job 3 (drill points): a placed drill shape's outline is its data box taken to the shape's
+    /// Drill points: a placed drill shape's outline is its data box taken to the shape's
     /// width, height, angle and location, as the drill manipulator bounds it.
     /// </summary>
     public class DrillShapeManipulatorTests

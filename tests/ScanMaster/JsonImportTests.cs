@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Jobs 5 and 9: the designer's JSON drawing read by JsonReader (FileReaderHelper's reader of
+    // The designer's JSON drawing read by JsonReader (FileReaderHelper's reader of
     // .json files) and marked through ScanDeviceShapeConverter: a quarter arc, and an elliptical
     // arc whose axes are equal, are marked as those arcs, not as whole circles; circles and
     // ellipses as whole ones.

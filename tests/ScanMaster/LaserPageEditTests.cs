@@ -32,7 +32,7 @@ using DistanceUnit = WelveVex.ScanDevice.Base.DistanceUnit;
 
 namespace Tests.ScanMasterPart
 {
-    // Job 6 and 8, laser pages: an edit on a laser page reaches the object its owner marks with.
+    // Laser pages: an edit on a laser page reaches the object its owner marks with.
     // The editors cannot be made under Mono (the engraving editor's constructor needs the project
     // editor QPJ, a WPF view; the 2D laser panel's reads its hidden library folder name), so each
     // is taken with the state its constructor would give it.

@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests.ScanMasterPart
 {
     /// <summary>
-    /// Job 6 (laser properties): a shape with no laser properties of its own marks with its
+    /// Laser properties: a shape with no laser properties of its own marks with its
     /// layer's; copying it (ShapeGeometryUtil.CloneShapeWithLaserProperties, as the editor copies
     /// shapes) gives the copy the layer's values as its own.
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Job 9, marking with the margin warning on: the marking view model JLJ checks an image's
+    // Marking with the margin warning on: the marking view model JLJ checks an image's
     // bounds against the scan field, which reaches 32768 bits from the centre, over XFactor bits
     // per millimetre (500 gives 65.5 mm, 2.58 inches) in the document's unit.
     public class MarginCheckTests

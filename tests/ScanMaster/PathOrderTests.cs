@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.ScanMasterPart
 {
     /// <summary>
-    /// Job 4 (optimise shapes): the directional optimisation action sorts the selection's path
+    /// Optimise shapes: the directional optimisation action sorts the selection's path
     /// details with 021's DirectionalOptimizer. The action gets the details through
     /// ShapeGeometryUtil.CollectPathOptimizerDetails, which reads hidden constants, and its settings
     /// from a WPF dialog, so the test hands the sort the details that step makes (each line with

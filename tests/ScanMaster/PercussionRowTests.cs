@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests.ScanMasterPart
 {
     /// <summary>
-    /// Job 4 (optimise shapes), percussion: the 2D ribbon's Optimize.PercSupport reaches
+    /// Optimise shapes, percussion: the 2D ribbon's Optimize.PercSupport reaches
     /// PercOptimizeAction through the image canvas's factory (A.TJJ). The action groups the
     /// selection's lines into rows, orders the rows from the dialog's start corner and draws each
     /// row into a one-pixel-high image at the dialog's DPI. Its dialog is a WPF window, and its sorting

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Job 9, marking: a 2D project's line and circular arc are written into an offline 017 scan
+    // Marking: a 2D project's line and circular arc are written into an offline 017 scan
     // document the way the marking builder writes a project's shapes (VectorDocumentUtil, whose
     // arcs go through ScanDeviceShapeConverter), and the image's commands carry their geometry.
     public class ScanDocumentConversionTests

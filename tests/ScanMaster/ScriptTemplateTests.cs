@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Job 4, tiling and trace-and-align marking: the script templates the marking reads are the
+    // Tiling and trace-and-align marking: the script templates the marking reads are the
     // part's resources, and each takes every value its filling code hands it.
     public class ScriptTemplateTests
     {
@@ -74,7 +74,7 @@ namespace Tests.ScanMasterPart
             Assert.Equal(order.OrderBy(index => index), order);
         }
 
-        // Job 8, 3D projects: a surface marking process marked into a scan document opens its
+        // 3D projects: a surface marking process marked into a scan document opens its
         // script block there through the scan document's metadata write, as the engraving does,
         // and its template takes the thirteen values its script writer hands it (its editor BTJ
         // does not load under Mono: it holds a WPF window); an engraving's script takes its

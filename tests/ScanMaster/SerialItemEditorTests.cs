@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Job 7, serial numbers: the serial item editor gives each style its editor, and the item it
+    // Serial numbers: the serial item editor gives each style its editor, and the item it
     // makes carries the counter's start, step and width to the serialization engine (a native
     // host, not here, counts on from them).
     public class SerialItemEditorTests

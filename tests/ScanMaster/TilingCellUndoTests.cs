@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Job 3/4, undo and redo: a shape drawn into a tiling cell's document is recorded on 021's undo
+    // Undo and redo: a shape drawn into a tiling cell's document is recorded on 021's undo
     // stack as the cell's before and after states; undo takes the cell back, redo brings the shape
     // again.
     public class TilingCellUndoTests

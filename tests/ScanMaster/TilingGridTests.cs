@@ -24,7 +24,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Job 4, tiling: a grid of 3 columns by 2 rows is laid out from its origin and cell size, its
+    // Tiling: a grid of 3 columns by 2 rows is laid out from its origin and cell size, its
     // scan order rebuilt, and the cells' centres (where each cell is marked) read back in scan
     // order.
     public class TilingGridTests

@@ -21,7 +21,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Job 4, tiling: a project's image laid out on a 3 x 2 grid of 10 x 10 cells gives each cell a
+    // Tiling: a project's image laid out on a 3 x 2 grid of 10 x 10 cells gives each cell a
     // document holding the shapes whose middle it holds; a shape outside the grid is left out.
     public class TilingOfAProjectTests
     {

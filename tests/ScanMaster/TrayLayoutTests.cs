@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Job 4, tray automation: a tray of 5 rows by 3 columns of 10 x 4 cells, with gaps, margins and
+    // Tray automation: a tray of 5 rows by 3 columns of 10 x 4 cells, with gaps, margins and
     // rows grouped in twos, is laid out: its size and the outline drawn at its place, turned by its
     // angle.
     public class TrayLayoutTests

@@ -24,7 +24,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Job 4, tray automation: the editor the project makes for a tray object (TrayMarkingEditorVM)
+    // Tray automation: the editor the project makes for a tray object (TrayMarkingEditorVM)
     // lays the tray out for its view, selects its cells and undoes the changes recorded against
     // it. Its canvas (TrayCellEditorControl) and cell editor (TrayCellEditorViewModel) read hidden constants as they
     // are made, so they are not made here; the tray starts at its upper left and is scanned row by
@@ -220,7 +220,7 @@ namespace Tests.ScanMasterPart
             Assert.Contains("ConstantTable", stop.StackTrace);
         }
     
-        // Job 4, a tray on its canvas: a tray added to a project gets its cells (TrayLayout, which
+        // A tray on its canvas: a tray added to a project gets its cells (TrayLayout, which
         // reads hidden constants, so it stops there, as do the factory's choice of the layout
         // action, the tray's rebuild after a move and its layout values' rebuild); the layout
         // action FIK, as the factory makes it, draws each cell in place and numbered with the

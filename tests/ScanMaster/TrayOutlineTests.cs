@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Job 4, tray automation: a tray of 3 columns by 2 rows, its cells 10 by 5, is outlined from
+    // Tray automation: a tray of 3 columns by 2 rows, its cells 10 by 5, is outlined from
     // its location by its cell size, margins, gaps and the gaps between its column groups.
     public class TrayOutlineTests
     {

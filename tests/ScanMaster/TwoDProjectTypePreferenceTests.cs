@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Job 10, preferences: the 2D project type keeps its preferences in the application preference
+    // Preferences: the 2D project type keeps its preferences in the application preference
     // file as the XML SaveToXml gives, and LoadFromXml reads them back.
     public class TwoDProjectTypePreferenceTests
     {

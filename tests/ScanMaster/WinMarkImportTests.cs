@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Job 5, import a WinMark drawing: the type manager hands a .mkh drawing to the project
+    // Import a WinMark drawing: the type manager hands a .mkh drawing to the project
     // editor's ImportNewDrawingData (its extension is a hidden string, and the editor QPJ does not
     // load under Mono), which reads it through the import helper and 032's reader into the new
     // image's document. The drawing is the README's: a polyline and a quarter arc, in inches with

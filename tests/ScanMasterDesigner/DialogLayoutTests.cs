@@ -149,7 +149,7 @@ namespace Tests.ScanMasterDesigner
             }
         }
 
-        // Job 9, the device explorer's laser test fire (EnterLaserDiagnos makes A.UXK): its form
+        // The device explorer's laser test fire (EnterLaserDiagnos makes A.UXK): its form
         // resources give the start button, the captions and the fields their texts and places, up
         // to the pulse period's limits, which are the part's hidden constants: the layout stops
         // there (its constructor hands the dialog the selected device first).
@@ -185,7 +185,7 @@ namespace Tests.ScanMasterDesigner
             }
         }
 
-        // Job 9: the device is lost (no status snapshot) while the test fire runs, when the start
+        // The device is lost (no status snapshot) while the test fire runs, when the start
         // button is disabled: the dialog stops the scan on the device.
         [Fact]
         public void TheTestFireDialogStopsTheLaserWhenTheDeviceIsLostWhileFiring()
@@ -225,7 +225,7 @@ namespace Tests.ScanMasterDesigner
             target.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[] { null, EventArgs.Empty });
         }
 
-        // Job 4, joining: the dialog hands on the closing method checked and, on OK, a tolerance
+        // Joining: the dialog hands on the closing method checked and, on OK, a tolerance
         // within its limits; a tolerance past them keeps it open.
         [Fact]
         public void TheJoiningDialogHandsOnItsToleranceAndClosingMethod()
@@ -253,7 +253,7 @@ namespace Tests.ScanMasterDesigner
             }
         }
 
-        // Job 1, the password change: the dialog closes with OK only for the signed-in user's
+        // The password change: the dialog closes with OK only for the signed-in user's
         // password and a new one typed the same twice, and hands on the new one's hash.
         [Fact]
         public void ThePasswordChangeTakesTheOldPasswordAndTheNewOneTwice()

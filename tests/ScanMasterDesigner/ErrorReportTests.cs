@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.ScanMasterDesigner
 {
-    // Job 9's error path: a scanning service call that fails reports the error (HYK, the part's
+    // The marking's error path: a scanning service call that fails reports the error (HYK, the part's
     // reporter) and rethrows. The reporter's names come from the part's hidden string table, which
     // is not there, so the report stops with an exception instead of reading the table again
     // from the table's own error report until the stack overflows.

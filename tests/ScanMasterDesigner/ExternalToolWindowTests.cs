@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.ScanMasterDesigner
 {
-    // Job 10, preferences: the general page's external tools dialog edits copies of the
+    // Preferences: the general page's external tools dialog edits copies of the
     // preference's tools, moves the selected tool down and commits once every tool is valid.
     public class ExternalToolWindowTests
     {

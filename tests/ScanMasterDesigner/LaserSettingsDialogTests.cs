@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Tests.ScanMasterDesigner
 {
-    // Job 6, laser properties: the laser settings dialog of the laser preference page
+    // Laser properties: the laser settings dialog of the laser preference page
     // (LaserSettingsViewModel) edits each laser type through its LaserSettingVM and writes it
     // back to its laser file; the per-laser editor's waveform, frequency and limit rules.
     public class LaserSettingsDialogTests

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests.ScanMasterDesigner
 {
-    // Job 1, the start: App's static constructor loads System.Web from the designer's embedded
+    // The start: App's static constructor loads System.Web from the designer's embedded
     // resource before Main (App is WPF, which does not run here), so the resource must hold an
     // assembly that loads.
     public class StartTests

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests.ScanMasterDesignerFramework
 {
-    // Job 10, preferences: the shared preferences are written to and read from the preference
+    // Preferences: the shared preferences are written to and read from the preference
     // files in the application and user folders; the files there before a test are put back after.
     public class ApplicationPreferenceTests : IDisposable
     {

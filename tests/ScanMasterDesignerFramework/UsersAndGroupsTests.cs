@@ -11,7 +11,7 @@ namespace Tests.ScanMasterDesignerFramework
 {
     public class UsersAndGroupsTests
     {
-        // Job 1, sign-in: a user put in a group goes out through the export and back in through
+        // Sign-in: a user put in a group goes out through the export and back in through
         // the import (which gives the groups new ids); signing in then takes the exact name and
         // password, and the signed-in user gets what its group allows and nothing else.
         [Fact]
@@ -52,7 +52,7 @@ namespace Tests.ScanMasterDesignerFramework
             }
         }
 
-        // Job 1, the sign-in screen: an empty name or a wrong password keeps the screen open with
+        // The sign-in screen: an empty name or a wrong password keeps the screen open with
         // its message; the right name and password sign the user in and close it with OK.
         [Fact]
         public void TheSignInScreenTakesOnlyTheRightNameAndPassword()
@@ -88,7 +88,7 @@ namespace Tests.ScanMasterDesignerFramework
             }
         }
 
-        // Job 1, the log-on view the main window shows while logged off (LogOnControlVM): no
+        // The log-on view the main window shows while logged off (LogOnControlVM): no
         // password or a wrong one leaves no user logged on, with the reason and the password
         // cleared; the right one makes the user current and reads its roles from the log-on file
         // (UserManager.UpdateUser), whose check of this computer's disk (SystemFingerprint.DiskId,

@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.Sectioning
 {
     /// <summary>
-    /// Job 15 (022): the grid optimizer sections the shapes it is given.
+    /// The grid optimizer sections the shapes it is given.
     /// </summary>
     public class SectioningTests
     {
