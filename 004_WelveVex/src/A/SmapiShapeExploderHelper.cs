@@ -22,7 +22,7 @@ namespace     A
       // Starts as an empty list, so a shape that cannot be converted explodes to nothing rather
       // than to null.
       IList<IxtadorShape> ixtadorShapes = ONE.A();
-      IxtadorShape baseIxtadorShape = BJE.A(smapiShape);
+      IxtadorShape baseIxtadorShape = ScanToIxtadorConverter.A(smapiShape);
       // A null conversion result means the shape type has no Ixtador equivalent; it is skipped,
       // not reported.
       if (baseIxtadorShape != null)
@@ -266,7 +266,7 @@ namespace     A
     public static IxtadorLayer ToIxtadorLayer(ScanLayer scanLayer, ExplodeMode explodeMode, float sweepAngle)
     {
       // The new layer is derived from the scan layer itself; only its shapes are filled in below.
-      IxtadorLayer newIxtadorLayer = BJE.B(scanLayer);
+      IxtadorLayer newIxtadorLayer = ScanToIxtadorConverter.B(scanLayer);
       List<IxtadorShape> ixtadorShapes = ONE.A();
       TOE.A(ixtadorShapes, SmapiShapeExploderHelper.ToIxtadorShapes(AOE.A(scanLayer), explodeMode, sweepAngle));
       List<IxtadorShape>.Enumerator enumerator = SOE.A(ixtadorShapes);

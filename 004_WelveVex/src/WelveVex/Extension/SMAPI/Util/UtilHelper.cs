@@ -48,7 +48,7 @@ namespace WelveVex.Extension.SMAPI.Util
         }
 
         /// <summary>
-        /// The framework layers of scan layers, shape by shape (A.BJE); a shape with no framework
+        /// The framework layers of scan layers, shape by shape (A.ScanToIxtadorConverter); a shape with no framework
         /// kind is left out.
         /// </summary>
         internal static IList<IxtadorLayer> ToIxtadorLayers(IList<ScanLayer> layerList)
@@ -56,10 +56,10 @@ namespace WelveVex.Extension.SMAPI.Util
             List<IxtadorLayer> result = new List<IxtadorLayer>();
             foreach (ScanLayer layer in layerList)
             {
-                IxtadorLayer ixtadorLayer = BJE.B(layer);
+                IxtadorLayer ixtadorLayer = ScanToIxtadorConverter.B(layer);
                 foreach (ScanShape shape in layer.ShapeList)
                 {
-                    IxtadorShape ixtadorShape = BJE.A(shape);
+                    IxtadorShape ixtadorShape = ScanToIxtadorConverter.A(shape);
                     if (ixtadorShape != null)
                     {
                         ixtadorLayer.AddShapes(ixtadorShape);
@@ -147,13 +147,13 @@ namespace WelveVex.Extension.SMAPI.Util
             {
                 layer.Extender = new PropertyExtender();
             }
-            if (layer.Extender.IsPropertyRegistered(BJE.LaserParametersKey))
+            if (layer.Extender.IsPropertyRegistered(ScanToIxtadorConverter.LaserParametersKey))
             {
-                layer.Extender.SetProperty(BJE.LaserParametersKey, laserParameters.Clone());
+                layer.Extender.SetProperty(ScanToIxtadorConverter.LaserParametersKey, laserParameters.Clone());
             }
             else
             {
-                layer.Extender.RegisterProperty(BJE.LaserParametersKey, laserParameters.Clone());
+                layer.Extender.RegisterProperty(ScanToIxtadorConverter.LaserParametersKey, laserParameters.Clone());
             }
         }
 

@@ -14,7 +14,7 @@ namespace A
     /// kinds here. A kind with no framework shape (hatches, barcodes, spirals, device commands)
     /// gives null. Laser parameters ride in the framework shape's and layer's extender.
     /// </summary>
-    internal static class BJE
+    internal static class ScanToIxtadorConverter
     {
         internal const string LaserParametersKey = "LaserParameters";
 
@@ -147,13 +147,13 @@ namespace A
             foreach (IxtadorShape shape in shapes)
             {
                 IPropertyExtender extender = B(shape);
-                if (extender.IsPropertyRegistered(BJE.LaserParametersKey))
+                if (extender.IsPropertyRegistered(ScanToIxtadorConverter.LaserParametersKey))
                 {
-                    extender.SetProperty(BJE.LaserParametersKey, laserParameters.Clone());
+                    extender.SetProperty(ScanToIxtadorConverter.LaserParametersKey, laserParameters.Clone());
                 }
                 else
                 {
-                    extender.RegisterProperty(BJE.LaserParametersKey, laserParameters.Clone());
+                    extender.RegisterProperty(ScanToIxtadorConverter.LaserParametersKey, laserParameters.Clone());
                 }
             }
         }
@@ -224,9 +224,9 @@ namespace A
 
         private static LaserParameters C(IPropertyExtender extender)
         {
-            if (extender != null && extender.IsPropertyRegistered(BJE.LaserParametersKey))
+            if (extender != null && extender.IsPropertyRegistered(ScanToIxtadorConverter.LaserParametersKey))
             {
-                return extender.GetProperty(BJE.LaserParametersKey) as LaserParameters;
+                return extender.GetProperty(ScanToIxtadorConverter.LaserParametersKey) as LaserParameters;
             }
             return null;
         }
@@ -234,9 +234,9 @@ namespace A
         private static RasterImageShape ToRasterImage(IxtadorImage image)
         {
             RasterImageShape raster = null;
-            if (image.Extender != null && image.Extender.IsPropertyRegistered(BJE.RasterImageKey))
+            if (image.Extender != null && image.Extender.IsPropertyRegistered(ScanToIxtadorConverter.RasterImageKey))
             {
-                raster = (image.Extender.GetProperty(BJE.RasterImageKey) as RasterImageShape)?.Clone() as RasterImageShape;
+                raster = (image.Extender.GetProperty(ScanToIxtadorConverter.RasterImageKey) as RasterImageShape)?.Clone() as RasterImageShape;
             }
             if (raster == null)
             {
