@@ -42,7 +42,7 @@ namespace A
                         pieces.Add(piece);
                     }
                 }
-                ZIE.A(shape, pieces);
+                IxtadorToScanConverter.A(shape, pieces);
                 brokenLayer.AddShapes(pieces);
             }
             return brokenLayer;

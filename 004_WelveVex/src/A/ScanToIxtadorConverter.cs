@@ -60,7 +60,7 @@ namespace A
                     image.Height = raster.Height;
                     image.Angle = raster.Angle;
                     image.ImageMagickImageData = raster.MagickImageData;
-                    ZIE.B(image).RegisterProperty(RasterImageKey, raster);
+                    IxtadorToScanConverter.B(image).RegisterProperty(RasterImageKey, raster);
                     result = image;
                     break;
                 default:
@@ -69,7 +69,7 @@ namespace A
             }
             if (result != null && shape.LaserParameters != null)
             {
-                ZIE.B(result).RegisterProperty(LaserParametersKey, shape.LaserParameters.Clone());
+                IxtadorToScanConverter.B(result).RegisterProperty(LaserParametersKey, shape.LaserParameters.Clone());
             }
             return result;
         }
@@ -95,7 +95,7 @@ namespace A
     /// device's converter (VectorBase.GetScanShape), an image as a raster image, anything else
     /// exploded into those first, as the scan document does.
     /// </summary>
-    internal static class ZIE
+    internal static class IxtadorToScanConverter
     {
 
         internal static IList<ScanShape> dqt(IxtadorShape shape)

@@ -166,7 +166,7 @@ namespace     A
         {
           // A null result means the Ixtador shape could not be turned back into scan shapes and is
           // dropped.
-          IList<ScanShape> scanShapesFromIxtadorShape = ZIE.dqt(KOE.A(enumerator));
+          IList<ScanShape> scanShapesFromIxtadorShape = IxtadorToScanConverter.dqt(KOE.A(enumerator));
           if (scanShapesFromIxtadorShape != null)
           {
             // Each resulting shape receives its own copy of the source shape's colour value, so
@@ -322,7 +322,7 @@ namespace     A
       IList<IxtadorShape> ixtadorShapes = SmapiShapeExploderHelper.ExplodeToIxtadorShapes(smapiScanShape, explodeMode, sweepAngle);
       // Applies the source shape's colour value to the whole exploded list, so every piece keeps
       // that shape's colour.
-      ZIE.A(ixtadorShapes, JOE.A(smapiScanShape));
+      IxtadorToScanConverter.A(ixtadorShapes, JOE.A(smapiScanShape));
       return ixtadorShapes;
     }
 
@@ -373,7 +373,7 @@ namespace     A
         }
       }
       // Runs once both lists are gathered, so it sees the complete result, hatch lines included.
-      ZIE.A(ixtadorShape, ixtadorShapes);
+      IxtadorToScanConverter.A(ixtadorShape, ixtadorShapes);
       return ixtadorShapes;
     }
     #endregion

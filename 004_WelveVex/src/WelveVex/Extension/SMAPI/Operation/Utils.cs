@@ -32,16 +32,16 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             foreach (IxtadorLayer layer in layerList)
             {
-                LaserParameters laserParameters = ZIE.C(layer);
+                LaserParameters laserParameters = IxtadorToScanConverter.C(layer);
                 if (laserParameters == null)
                 {
                     continue;
                 }
                 foreach (IxtadorShape shape in layer.Shapes)
                 {
-                    if (ZIE.C(shape) == null)
+                    if (IxtadorToScanConverter.C(shape) == null)
                     {
-                        ZIE.A(new[] { shape }, laserParameters);
+                        IxtadorToScanConverter.A(new[] { shape }, laserParameters);
                     }
                 }
             }
@@ -54,7 +54,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             foreach (IxtadorShape shape in shapeList)
             {
-                LaserParameters laserParameters = ZIE.C(shape);
+                LaserParameters laserParameters = IxtadorToScanConverter.C(shape);
                 if (laserParameters != null)
                 {
                     return laserParameters;
@@ -96,11 +96,11 @@ namespace WelveVex.Extension.SMAPI.Operation
         }
 
         /// <summary>
-        /// Gives each shape the laser parameters (A.ZIE).
+        /// Gives each shape the laser parameters (A.IxtadorToScanConverter).
         /// </summary>
         internal static void SetLaserParameters(IList<IxtadorShape> shapes, LaserParameters laserParameters)
         {
-            ZIE.A(shapes, laserParameters);
+            IxtadorToScanConverter.A(shapes, laserParameters);
         }
     }
 }

@@ -71,7 +71,7 @@ namespace WelveVex.Extension.SMAPI.Util
         }
 
         /// <summary>
-        /// The scan layers of framework layers, each shape through A.ZIE; a layer keeps its name
+        /// The scan layers of framework layers, each shape through A.IxtadorToScanConverter; a layer keeps its name
         /// and laser parameters.
         /// </summary>
         internal static IList<ScanLayer> ToScanLayers(IList<IxtadorLayer> layerList)
@@ -84,7 +84,7 @@ namespace WelveVex.Extension.SMAPI.Util
                 {
                     scanLayer.LayerName = layer.LayerName;
                 }
-                LaserParameters laserParameters = ZIE.C(layer);
+                LaserParameters laserParameters = IxtadorToScanConverter.C(layer);
                 if (laserParameters != null)
                 {
                     scanLayer.LaserParameters = laserParameters.Clone();
@@ -116,7 +116,7 @@ namespace WelveVex.Extension.SMAPI.Util
             List<ScanShape> result = new List<ScanShape>();
             foreach (IxtadorShape shape in shapes)
             {
-                result.AddRange(ZIE.dqt(shape));
+                result.AddRange(IxtadorToScanConverter.dqt(shape));
             }
             return result;
         }
@@ -133,7 +133,7 @@ namespace WelveVex.Extension.SMAPI.Util
             foreach (IxtadorLayer layer in layerList)
             {
                 SetLaserParameters(layer, laserParameters);
-                ZIE.A(layer.Shapes, laserParameters);
+                IxtadorToScanConverter.A(layer.Shapes, laserParameters);
             }
         }
 
