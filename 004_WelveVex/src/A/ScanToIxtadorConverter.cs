@@ -98,7 +98,7 @@ namespace A
     internal static class IxtadorToScanConverter
     {
 
-        internal static IList<ScanShape> dqt(IxtadorShape shape)
+        internal static IList<ScanShape> ToScanShapes(IxtadorShape shape)
         {
             List<ScanShape> result = new List<ScanShape>();
             switch (shape.ShapeType)

@@ -166,7 +166,7 @@ namespace     A
         {
           // A null result means the Ixtador shape could not be turned back into scan shapes and is
           // dropped.
-          IList<ScanShape> scanShapesFromIxtadorShape = IxtadorToScanConverter.dqt(KOE.A(enumerator));
+          IList<ScanShape> scanShapesFromIxtadorShape = IxtadorToScanConverter.ToScanShapes(KOE.A(enumerator));
           if (scanShapesFromIxtadorShape != null)
           {
             // Each resulting shape receives its own copy of the source shape's colour value, so

@@ -708,9 +708,9 @@ namespace WelveVex.Extension.SMAPI.Files
                 ScanLayer scanLayer = IJE.A(layer);
                 foreach (IxtadorShape shape in layer.Shapes)
                 {
-                    foreach (ScanShape scanShape in IxtadorToScanConverter.dqt(shape))
+                    foreach (ScanShape scanShape in IxtadorToScanConverter.ToScanShapes(shape))
                     {
-                        // Null entries from IxtadorToScanConverter.dqt and null results from scaling are skipped, so
+                        // Null entries from IxtadorToScanConverter.ToScanShapes and null results from scaling are skipped, so
                         // a layer may end up with fewer shapes than its source.
                         if (scanShape != null)
                         {
@@ -802,8 +802,8 @@ namespace WelveVex.Extension.SMAPI.Files
                 foreach (IxtadorShape shape in layer.Shapes)
                 {
                     AQH.A(shape,firstFactor,secondFactor);
-                    IList<ScanShape> scanShapes = IxtadorToScanConverter.dqt(shape);
-                    // A null list from IxtadorToScanConverter.dqt is skipped. Null entries inside a list are still
+                    IList<ScanShape> scanShapes = IxtadorToScanConverter.ToScanShapes(shape);
+                    // A null list from IxtadorToScanConverter.ToScanShapes is skipped. Null entries inside a list are still
                     // added, unlike in ToFileDocument.
                     if (scanShapes != null)
                     {

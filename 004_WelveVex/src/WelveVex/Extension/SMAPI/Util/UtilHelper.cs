@@ -116,7 +116,7 @@ namespace WelveVex.Extension.SMAPI.Util
             List<ScanShape> result = new List<ScanShape>();
             foreach (IxtadorShape shape in shapes)
             {
-                result.AddRange(IxtadorToScanConverter.dqt(shape));
+                result.AddRange(IxtadorToScanConverter.ToScanShapes(shape));
             }
             return result;
         }
