@@ -11,7 +11,7 @@ namespace A
     /// no longer than the maximum length (each shape is first exploded into lines and polylines,
     /// as the scan document does; dots pass through).
     /// </summary>
-    internal static class CJE
+    internal static class LineBreaker
     {
 
         internal static IxtadorLayer A(IxtadorLayer layer, float maximumLength, OperationCompleteEventHandler context)
