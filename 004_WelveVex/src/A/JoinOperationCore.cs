@@ -64,7 +64,7 @@ internal class JoinOperationCore : BaseOperation, IOperation, IOperationInternal
         D();
         if (layers != null)
         {
-            outputLayers = EHH.A(layers, Tolerance);
+            outputLayers = LayerJoiner.A(layers, Tolerance);
         }
         return outputLayers;
     }

@@ -72,7 +72,7 @@ namespace A
     /// within the tolerance (021's gap closer), into a copy of the layer; the joined shapes come
     /// first, those that joined nothing after them.
     /// </summary>
-    internal static class EHH
+    internal static class LayerJoiner
     {
         internal static IList<IxtadorLayer> A(IList<IxtadorLayer> layers, float tolerance)
         {
