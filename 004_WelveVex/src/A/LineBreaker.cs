@@ -14,7 +14,7 @@ namespace A
     internal static class LineBreaker
     {
 
-        internal static IxtadorLayer A(IxtadorLayer layer, float maximumLength, OperationCompleteEventHandler context)
+        internal static IxtadorLayer BreakLayer(IxtadorLayer layer, float maximumLength, OperationCompleteEventHandler context)
         {
             IxtadorLayer brokenLayer = new IxtadorLayer();
             brokenLayer.Copy(layer);

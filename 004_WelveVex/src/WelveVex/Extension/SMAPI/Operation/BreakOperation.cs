@@ -101,7 +101,7 @@ public class BreakOperation : BaseOperation, IOperation, IOperationInternal
             foreach (IxtadorLayer item in layers)
             {
                 // Each input layer produces exactly one output layer, in input order.
-                IxtadorLayer brokenLayer = LineBreaker.A(item, THH.A(this), SHH.A(context));
+                IxtadorLayer brokenLayer = LineBreaker.BreakLayer(item, THH.A(this), SHH.A(context));
                 outputLayers.Add(brokenLayer);
             }
         }
