@@ -64,7 +64,7 @@ internal class JoinOperationCore : BaseOperation, IOperation, IOperationInternal
         D();
         if (layers != null)
         {
-            outputLayers = LayerJoiner.A(layers, Tolerance);
+            outputLayers = LayerJoiner.JoinLayers(layers, Tolerance);
         }
         return outputLayers;
     }

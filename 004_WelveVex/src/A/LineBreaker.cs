@@ -74,7 +74,7 @@ namespace A
     /// </summary>
     internal static class LayerJoiner
     {
-        internal static IList<IxtadorLayer> A(IList<IxtadorLayer> layers, float tolerance)
+        internal static IList<IxtadorLayer> JoinLayers(IList<IxtadorLayer> layers, float tolerance)
         {
             List<IxtadorLayer> result = new List<IxtadorLayer>();
             foreach (IxtadorLayer layer in layers)
