@@ -27,24 +27,24 @@ internal class PropertyAccessor
     }
 
     /// <summary>
-    /// The instance overloads always use QKE.Instance and never search base types.
+    /// The instance overloads always use PropertyLookupFlags.Instance and never search base types.
     /// </summary>
     public object GetValue(string propertyName)
     {
-        return PropertyAccessor.GetValue(QKE.Instance, target, propertyName);
+        return PropertyAccessor.GetValue(PropertyLookupFlags.Instance, target, propertyName);
     }
 
     public static object GetValue(object target, string propertyName)
     {
-        return GetValue(QKE.Instance, target, propertyName);
+        return GetValue(PropertyLookupFlags.Instance, target, propertyName);
     }
 
-    public static object GetValue(QKE access, object target, string propertyName)
+    public static object GetValue(PropertyLookupFlags access, object target, string propertyName)
     {
         return GetValue(access, target, propertyName, false);
     }
 
-    public static object GetValue(QKE access, object target, string propertyName, bool searchBaseTypes)
+    public static object GetValue(PropertyLookupFlags access, object target, string propertyName, bool searchBaseTypes)
     {
         ThrowIfNull(target);
         PropertyInfo propertyInfo = FindProperty(access, target.GetType(), propertyName, searchBaseTypes);
@@ -52,7 +52,7 @@ internal class PropertyAccessor
         return propertyInfo.GetValue(target, null);
     }
 
-    private static PropertyInfo FindProperty(QKE access, Type type, string propertyName, bool searchBaseTypes)
+    private static PropertyInfo FindProperty(PropertyLookupFlags access, Type type, string propertyName, bool searchBaseTypes)
     {
         // Public and non-public properties are both included, plus whatever flags the access value
         // contributes. An ambiguous name makes GetProperty throw AmbiguousMatchException.
@@ -80,15 +80,15 @@ internal class PropertyAccessor
 
     public void SetValue(string propertyName, object value)
     {
-        PropertyAccessor.SetValue(QKE.Instance, target, propertyName, value);
+        PropertyAccessor.SetValue(PropertyLookupFlags.Instance, target, propertyName, value);
     }
 
-    public static void SetValue(QKE access, object target, string propertyName, object value)
+    public static void SetValue(PropertyLookupFlags access, object target, string propertyName, object value)
     {
         SetValue(access, target, propertyName, value, false);
     }
 
-    public static void SetValue(QKE access, object target, string propertyName, object value, bool searchBaseTypes)
+    public static void SetValue(PropertyLookupFlags access, object target, string propertyName, object value, bool searchBaseTypes)
     {
         ThrowIfNull(target);
         PropertyInfo propertyInfo = FindProperty(access, target.GetType(), propertyName, searchBaseTypes);

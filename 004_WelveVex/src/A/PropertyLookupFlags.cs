@@ -6,7 +6,7 @@ namespace A
     /// The member kinds PropertyAccessor looks properties up with; each value is the matching
     /// BindingFlags value, which the accessor casts it to.
     /// </summary>
-    internal enum QKE
+    internal enum PropertyLookupFlags
     {
         Instance = BindingFlags.Instance
     }
