@@ -48,7 +48,7 @@ internal class PropertyAccessor
     {
         ThrowIfNull(target);
         PropertyInfo propertyInfo = FindProperty(access, target.GetType(), propertyName, searchBaseTypes);
-        ThrowIfNotFound(target, propertyInfo, propertyName, RKE.GetProperty);
+        ThrowIfNotFound(target, propertyInfo, propertyName, PropertyOperation.GetProperty);
         return propertyInfo.GetValue(target, null);
     }
 
@@ -69,7 +69,7 @@ internal class PropertyAccessor
         return propertyInfo;
     }
 
-    private static void ThrowIfNotFound(object target, object property, string propertyName, RKE operation)
+    private static void ThrowIfNotFound(object target, object property, string propertyName, PropertyOperation operation)
     {
         if (property == null)
         {
@@ -92,7 +92,7 @@ internal class PropertyAccessor
     {
         ThrowIfNull(target);
         PropertyInfo propertyInfo = FindProperty(access, target.GetType(), propertyName, searchBaseTypes);
-        ThrowIfNotFound(target, propertyInfo, propertyName, RKE.SetProperty);
+        ThrowIfNotFound(target, propertyInfo, propertyName, PropertyOperation.SetProperty);
         // Setting a read-only property, or passing a value of the wrong type, throws from
         // reflection.
         propertyInfo.SetValue(target, value, null);

@@ -14,7 +14,7 @@ namespace A
     /// <summary>
     /// The property operation PropertyAccessor names when a property is not found.
     /// </summary>
-    internal enum RKE
+    internal enum PropertyOperation
     {
         GetProperty = BindingFlags.GetProperty,
         SetProperty = BindingFlags.SetProperty
