@@ -14,7 +14,7 @@ namespace A
     using FrameworkHatchPatternHelix = Ixtador.Framework.Hatch.HatchPatternHelix;
     using LaserParameters = WelveVex.ScanDevice.Base.LaserParameters;
 
-    internal class EJE
+    internal class TextShapeConverter
     {
         /// <summary>
         /// Key under which the source text's property bag may hold per-index laser parameters. The
