@@ -13,13 +13,13 @@ namespace A
     /// One-shot tool: all the work happens in C. The mouse, key and paint hooks are left empty on
     /// purpose.
     /// </summary>
-    internal class NME : KME
+    internal class CenterShapesTool : KME
     {
         private List<ScanShape> shapes;
         private MME mode;
         private EventHandler<EventArgs> completed;
 
-        public NME(MME mode)
+        public CenterShapesTool(MME mode)
         {
             this.mode = mode;
         }
