@@ -10,7 +10,7 @@ using System.Windows.Forms;
 namespace A
 {
 
-    internal class LME : KME
+    internal class StartPointEditTool : KME
     {
         /// <summary>
         /// Set by C and by OnSelected; every menu check and edit below returns at once while it is
@@ -35,7 +35,7 @@ namespace A
         private Point3D cursorPoint;
         private EventHandler<EventArgs> completed;
 
-        public LME()
+        public StartPointEditTool()
         {
             this.cursorPoint = new Point3D();
         }
