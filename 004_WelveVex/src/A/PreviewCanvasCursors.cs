@@ -1,5 +1,5 @@
 namespace A {
-    internal sealed class ULE
+    internal sealed class PreviewCanvasCursors
     {
         // Cached cursor instances
         private static System.Windows.Forms.Cursor crossCursor;
@@ -14,7 +14,7 @@ namespace A {
         /// Runs once, before the first call to A, so every cached field is filled before any caller
         /// reads it. An exception here makes the whole type unusable for the rest of the process.
         /// </summary>
-        static ULE()
+        static PreviewCanvasCursors()
         {
             // Create cursors on first access
             CreateCrossCursor();
@@ -25,7 +25,7 @@ namespace A {
             CreateIconCursors();
         }
 
-        private ULE() { } // Cannot instantiate
+        private PreviewCanvasCursors() { } // Cannot instantiate
 
         private static void CreateCrossCursor()
         {
