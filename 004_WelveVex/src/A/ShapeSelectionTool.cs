@@ -14,7 +14,7 @@ namespace A {
     /// owns and clears before each new pick, and it moves between Idle and Dragging while a
     /// selection rectangle is drawn.
     /// </summary>
-    internal class DNE : UME {
+    internal class ShapeSelectionTool : UME {
         private CanvasControl canvas;
         private List<ScanShape> selectedShapes;
         private SelectionState state;
@@ -31,7 +31,7 @@ namespace A {
             Dragging
         }
 
-        public DNE() {
+        public ShapeSelectionTool() {
             this.selectedShapes = new System.Collections.Generic.List<WelveVex.ScanDevice.ScanShape>();
             this.dragStart = new WelveVex.ScanDevice.Base.Point3D();
             this.dragEnd = new WelveVex.ScanDevice.Base.Point3D();
