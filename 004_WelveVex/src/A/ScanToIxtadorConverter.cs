@@ -21,7 +21,7 @@ namespace A
         // The raster shape an image came from, kept so that its raster settings come back with it.
         internal const string RasterImageKey = "RasterImageShape";
 
-        internal static IxtadorShape A(ScanShape shape)
+        internal static IxtadorShape ToIxtadorShape(ScanShape shape)
         {
             IxtadorShape result;
             switch (shape.ShapeType)
@@ -44,7 +44,7 @@ namespace A
                     IxtadorGroup group = new IxtadorGroup();
                     foreach (ScanShape child in ((GroupShape)shape).ShapeList)
                     {
-                        IxtadorShape childShape = A(child);
+                        IxtadorShape childShape = ToIxtadorShape(child);
                         if (childShape != null)
                         {
                             group.AddShapes(new[] { childShape });

@@ -22,7 +22,7 @@ namespace     A
       // Starts as an empty list, so a shape that cannot be converted explodes to nothing rather
       // than to null.
       IList<IxtadorShape> ixtadorShapes = ONE.A();
-      IxtadorShape baseIxtadorShape = ScanToIxtadorConverter.A(smapiShape);
+      IxtadorShape baseIxtadorShape = ScanToIxtadorConverter.ToIxtadorShape(smapiShape);
       // A null conversion result means the shape type has no Ixtador equivalent; it is skipped,
       // not reported.
       if (baseIxtadorShape != null)

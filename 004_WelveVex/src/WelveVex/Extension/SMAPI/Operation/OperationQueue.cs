@@ -147,7 +147,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 		public void SetInput(ScanShape shape)
 		{
 			// A single shape becomes one new layer, and any earlier input is discarded.
-			IxtadorShape ixtadorShape = A.ScanToIxtadorConverter.A(shape);
+			IxtadorShape ixtadorShape = A.ScanToIxtadorConverter.ToIxtadorShape(shape);
 			
 			IxtadorLayer ixtadorLayer = new IxtadorLayer();
 			ixtadorLayer.AddShapes(ixtadorShape);
@@ -168,7 +168,7 @@ namespace WelveVex.Extension.SMAPI.Operation
 
 			foreach (ScanShape shape in shapeList)
 			{
-				IxtadorShape ixtadorShape = A.ScanToIxtadorConverter.A(shape);
+				IxtadorShape ixtadorShape = A.ScanToIxtadorConverter.ToIxtadorShape(shape);
 				ixtadorLayer.AddShapes(ixtadorShape);
 			}
 

@@ -59,7 +59,7 @@ namespace WelveVex.Extension.SMAPI.Util
                 IxtadorLayer ixtadorLayer = ScanToIxtadorConverter.B(layer);
                 foreach (ScanShape shape in layer.ShapeList)
                 {
-                    IxtadorShape ixtadorShape = ScanToIxtadorConverter.A(shape);
+                    IxtadorShape ixtadorShape = ScanToIxtadorConverter.ToIxtadorShape(shape);
                     if (ixtadorShape != null)
                     {
                         ixtadorLayer.AddShapes(ixtadorShape);
