@@ -77,7 +77,7 @@ namespace A
         /// <summary>
         /// The framework layer of a scan layer, without its shapes: its name and laser parameters.
         /// </summary>
-        internal static IxtadorLayer B(ScanLayer layer)
+        internal static IxtadorLayer ToIxtadorLayer(ScanLayer layer)
         {
             IxtadorLayer result = new IxtadorLayer();
             result.LayerName = layer.LayerName;

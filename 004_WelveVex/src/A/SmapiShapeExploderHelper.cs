@@ -266,7 +266,7 @@ namespace     A
     public static IxtadorLayer ToIxtadorLayer(ScanLayer scanLayer, ExplodeMode explodeMode, float sweepAngle)
     {
       // The new layer is derived from the scan layer itself; only its shapes are filled in below.
-      IxtadorLayer newIxtadorLayer = ScanToIxtadorConverter.B(scanLayer);
+      IxtadorLayer newIxtadorLayer = ScanToIxtadorConverter.ToIxtadorLayer(scanLayer);
       List<IxtadorShape> ixtadorShapes = ONE.A();
       TOE.A(ixtadorShapes, SmapiShapeExploderHelper.ToIxtadorShapes(AOE.A(scanLayer), explodeMode, sweepAngle));
       List<IxtadorShape>.Enumerator enumerator = SOE.A(ixtadorShapes);

@@ -56,7 +56,7 @@ namespace WelveVex.Extension.SMAPI.Util
             List<IxtadorLayer> result = new List<IxtadorLayer>();
             foreach (ScanLayer layer in layerList)
             {
-                IxtadorLayer ixtadorLayer = ScanToIxtadorConverter.B(layer);
+                IxtadorLayer ixtadorLayer = ScanToIxtadorConverter.ToIxtadorLayer(layer);
                 foreach (ScanShape shape in layer.ShapeList)
                 {
                     IxtadorShape ixtadorShape = ScanToIxtadorConverter.ToIxtadorShape(shape);
