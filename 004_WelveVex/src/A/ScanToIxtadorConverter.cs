@@ -60,7 +60,7 @@ namespace A
                     image.Height = raster.Height;
                     image.Angle = raster.Angle;
                     image.ImageMagickImageData = raster.MagickImageData;
-                    IxtadorToScanConverter.B(image).RegisterProperty(RasterImageKey, raster);
+                    IxtadorToScanConverter.GetExtender(image).RegisterProperty(RasterImageKey, raster);
                     result = image;
                     break;
                 default:
@@ -69,7 +69,7 @@ namespace A
             }
             if (result != null && shape.LaserParameters != null)
             {
-                IxtadorToScanConverter.B(result).RegisterProperty(LaserParametersKey, shape.LaserParameters.Clone());
+                IxtadorToScanConverter.GetExtender(result).RegisterProperty(LaserParametersKey, shape.LaserParameters.Clone());
             }
             return result;
         }
@@ -146,7 +146,7 @@ namespace A
             }
             foreach (IxtadorShape shape in shapes)
             {
-                IPropertyExtender extender = B(shape);
+                IPropertyExtender extender = GetExtender(shape);
                 if (extender.IsPropertyRegistered(ScanToIxtadorConverter.LaserParametersKey))
                 {
                     extender.SetProperty(ScanToIxtadorConverter.LaserParametersKey, laserParameters.Clone());
@@ -189,7 +189,7 @@ namespace A
 
         internal static void A(IxtadorShape shape, string name, object value)
         {
-            IPropertyExtender extender = B(shape);
+            IPropertyExtender extender = GetExtender(shape);
             if (extender.IsPropertyRegistered(name))
             {
                 extender.SetProperty(name, value);
@@ -200,7 +200,7 @@ namespace A
             }
         }
 
-        internal static IPropertyExtender B(IxtadorShape shape)
+        internal static IPropertyExtender GetExtender(IxtadorShape shape)
         {
             if (shape.Extender == null)
             {
