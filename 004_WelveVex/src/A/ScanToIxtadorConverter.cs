@@ -124,7 +124,7 @@ namespace A
                     }
                     break;
             }
-            LaserParameters laserParameters = C(shape);
+            LaserParameters laserParameters = GetLaserParameters(shape);
             if (laserParameters != null)
             {
                 foreach (ScanShape scanShape in result)
@@ -163,7 +163,7 @@ namespace A
         /// </summary>
         internal static void A(IxtadorShape source, IList<IxtadorShape> pieces)
         {
-            A(pieces, C(source));
+            A(pieces, GetLaserParameters(source));
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace A
         /// </summary>
         internal static LaserParameters A(IxtadorShape shape)
         {
-            return C(shape);
+            return GetLaserParameters(shape);
         }
 
         internal static void A(IxtadorShape shape, LaserParameters laserParameters)
@@ -212,17 +212,17 @@ namespace A
         /// <summary>
         /// The laser parameters a shape or layer carries, or null.
         /// </summary>
-        internal static LaserParameters C(IxtadorShape shape)
+        internal static LaserParameters GetLaserParameters(IxtadorShape shape)
         {
-            return C(shape.Extender);
+            return GetLaserParameters(shape.Extender);
         }
 
-        internal static LaserParameters C(IxtadorLayer layer)
+        internal static LaserParameters GetLaserParameters(IxtadorLayer layer)
         {
-            return C(layer.Extender);
+            return GetLaserParameters(layer.Extender);
         }
 
-        private static LaserParameters C(IPropertyExtender extender)
+        private static LaserParameters GetLaserParameters(IPropertyExtender extender)
         {
             if (extender != null && extender.IsPropertyRegistered(ScanToIxtadorConverter.LaserParametersKey))
             {

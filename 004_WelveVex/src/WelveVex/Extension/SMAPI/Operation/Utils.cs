@@ -32,14 +32,14 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             foreach (IxtadorLayer layer in layerList)
             {
-                LaserParameters laserParameters = IxtadorToScanConverter.C(layer);
+                LaserParameters laserParameters = IxtadorToScanConverter.GetLaserParameters(layer);
                 if (laserParameters == null)
                 {
                     continue;
                 }
                 foreach (IxtadorShape shape in layer.Shapes)
                 {
-                    if (IxtadorToScanConverter.C(shape) == null)
+                    if (IxtadorToScanConverter.GetLaserParameters(shape) == null)
                     {
                         IxtadorToScanConverter.A(new[] { shape }, laserParameters);
                     }
@@ -54,7 +54,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         {
             foreach (IxtadorShape shape in shapeList)
             {
-                LaserParameters laserParameters = IxtadorToScanConverter.C(shape);
+                LaserParameters laserParameters = IxtadorToScanConverter.GetLaserParameters(shape);
                 if (laserParameters != null)
                 {
                     return laserParameters;

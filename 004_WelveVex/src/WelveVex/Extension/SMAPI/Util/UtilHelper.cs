@@ -84,7 +84,7 @@ namespace WelveVex.Extension.SMAPI.Util
                 {
                     scanLayer.LayerName = layer.LayerName;
                 }
-                LaserParameters laserParameters = IxtadorToScanConverter.C(layer);
+                LaserParameters laserParameters = IxtadorToScanConverter.GetLaserParameters(layer);
                 if (laserParameters != null)
                 {
                     scanLayer.LaserParameters = laserParameters.Clone();
