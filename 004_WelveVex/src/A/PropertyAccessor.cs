@@ -27,32 +27,32 @@ internal class PropertyAccessor
     }
 
     /// <summary>
-    /// The instance overloads always use QKE.Instance and never search base types.
+    /// The instance overloads always use PropertyLookupFlags.Instance and never search base types.
     /// </summary>
     public object GetValue(string propertyName)
     {
-        return PropertyAccessor.GetValue(QKE.Instance, target, propertyName);
+        return PropertyAccessor.GetValue(PropertyLookupFlags.Instance, target, propertyName);
     }
 
     public static object GetValue(object target, string propertyName)
     {
-        return GetValue(QKE.Instance, target, propertyName);
+        return GetValue(PropertyLookupFlags.Instance, target, propertyName);
     }
 
-    public static object GetValue(QKE access, object target, string propertyName)
+    public static object GetValue(PropertyLookupFlags access, object target, string propertyName)
     {
         return GetValue(access, target, propertyName, false);
     }
 
-    public static object GetValue(QKE access, object target, string propertyName, bool searchBaseTypes)
+    public static object GetValue(PropertyLookupFlags access, object target, string propertyName, bool searchBaseTypes)
     {
         ThrowIfNull(target);
         PropertyInfo propertyInfo = FindProperty(access, target.GetType(), propertyName, searchBaseTypes);
-        ThrowIfNotFound(target, propertyInfo, propertyName, RKE.GetProperty);
+        ThrowIfNotFound(target, propertyInfo, propertyName, PropertyOperation.GetProperty);
         return propertyInfo.GetValue(target, null);
     }
 
-    private static PropertyInfo FindProperty(QKE access, Type type, string propertyName, bool searchBaseTypes)
+    private static PropertyInfo FindProperty(PropertyLookupFlags access, Type type, string propertyName, bool searchBaseTypes)
     {
         // Public and non-public properties are both included, plus whatever flags the access value
         // contributes. An ambiguous name makes GetProperty throw AmbiguousMatchException.
@@ -69,7 +69,7 @@ internal class PropertyAccessor
         return propertyInfo;
     }
 
-    private static void ThrowIfNotFound(object target, object property, string propertyName, RKE operation)
+    private static void ThrowIfNotFound(object target, object property, string propertyName, PropertyOperation operation)
     {
         if (property == null)
         {
@@ -80,19 +80,19 @@ internal class PropertyAccessor
 
     public void SetValue(string propertyName, object value)
     {
-        PropertyAccessor.SetValue(QKE.Instance, target, propertyName, value);
+        PropertyAccessor.SetValue(PropertyLookupFlags.Instance, target, propertyName, value);
     }
 
-    public static void SetValue(QKE access, object target, string propertyName, object value)
+    public static void SetValue(PropertyLookupFlags access, object target, string propertyName, object value)
     {
         SetValue(access, target, propertyName, value, false);
     }
 
-    public static void SetValue(QKE access, object target, string propertyName, object value, bool searchBaseTypes)
+    public static void SetValue(PropertyLookupFlags access, object target, string propertyName, object value, bool searchBaseTypes)
     {
         ThrowIfNull(target);
         PropertyInfo propertyInfo = FindProperty(access, target.GetType(), propertyName, searchBaseTypes);
-        ThrowIfNotFound(target, propertyInfo, propertyName, RKE.SetProperty);
+        ThrowIfNotFound(target, propertyInfo, propertyName, PropertyOperation.SetProperty);
         // Setting a read-only property, or passing a value of the wrong type, throws from
         // reflection.
         propertyInfo.SetValue(target, value, null);

@@ -22,7 +22,7 @@ namespace     A
       // Starts as an empty list, so a shape that cannot be converted explodes to nothing rather
       // than to null.
       IList<IxtadorShape> ixtadorShapes = ONE.A();
-      IxtadorShape baseIxtadorShape = BJE.A(smapiShape);
+      IxtadorShape baseIxtadorShape = ScanToIxtadorConverter.ToIxtadorShape(smapiShape);
       // A null conversion result means the shape type has no Ixtador equivalent; it is skipped,
       // not reported.
       if (baseIxtadorShape != null)
@@ -166,7 +166,7 @@ namespace     A
         {
           // A null result means the Ixtador shape could not be turned back into scan shapes and is
           // dropped.
-          IList<ScanShape> scanShapesFromIxtadorShape = ZIE.dqt(KOE.A(enumerator));
+          IList<ScanShape> scanShapesFromIxtadorShape = IxtadorToScanConverter.ToScanShapes(KOE.A(enumerator));
           if (scanShapesFromIxtadorShape != null)
           {
             // Each resulting shape receives its own copy of the source shape's colour value, so
@@ -266,7 +266,7 @@ namespace     A
     public static IxtadorLayer ToIxtadorLayer(ScanLayer scanLayer, ExplodeMode explodeMode, float sweepAngle)
     {
       // The new layer is derived from the scan layer itself; only its shapes are filled in below.
-      IxtadorLayer newIxtadorLayer = BJE.B(scanLayer);
+      IxtadorLayer newIxtadorLayer = ScanToIxtadorConverter.ToIxtadorLayer(scanLayer);
       List<IxtadorShape> ixtadorShapes = ONE.A();
       TOE.A(ixtadorShapes, SmapiShapeExploderHelper.ToIxtadorShapes(AOE.A(scanLayer), explodeMode, sweepAngle));
       List<IxtadorShape>.Enumerator enumerator = SOE.A(ixtadorShapes);
@@ -322,7 +322,7 @@ namespace     A
       IList<IxtadorShape> ixtadorShapes = SmapiShapeExploderHelper.ExplodeToIxtadorShapes(smapiScanShape, explodeMode, sweepAngle);
       // Applies the source shape's colour value to the whole exploded list, so every piece keeps
       // that shape's colour.
-      ZIE.A(ixtadorShapes, JOE.A(smapiScanShape));
+      IxtadorToScanConverter.A(ixtadorShapes, JOE.A(smapiScanShape));
       return ixtadorShapes;
     }
 
@@ -373,7 +373,7 @@ namespace     A
         }
       }
       // Runs once both lists are gathered, so it sees the complete result, hatch lines included.
-      ZIE.A(ixtadorShape, ixtadorShapes);
+      IxtadorToScanConverter.A(ixtadorShape, ixtadorShapes);
       return ixtadorShapes;
     }
     #endregion

@@ -48,7 +48,7 @@ namespace WelveVex.Extension.SMAPI.Util
         }
 
         /// <summary>
-        /// The framework layers of scan layers, shape by shape (A.BJE); a shape with no framework
+        /// The framework layers of scan layers, shape by shape (A.ScanToIxtadorConverter); a shape with no framework
         /// kind is left out.
         /// </summary>
         internal static IList<IxtadorLayer> ToIxtadorLayers(IList<ScanLayer> layerList)
@@ -56,10 +56,10 @@ namespace WelveVex.Extension.SMAPI.Util
             List<IxtadorLayer> result = new List<IxtadorLayer>();
             foreach (ScanLayer layer in layerList)
             {
-                IxtadorLayer ixtadorLayer = BJE.B(layer);
+                IxtadorLayer ixtadorLayer = ScanToIxtadorConverter.ToIxtadorLayer(layer);
                 foreach (ScanShape shape in layer.ShapeList)
                 {
-                    IxtadorShape ixtadorShape = BJE.A(shape);
+                    IxtadorShape ixtadorShape = ScanToIxtadorConverter.ToIxtadorShape(shape);
                     if (ixtadorShape != null)
                     {
                         ixtadorLayer.AddShapes(ixtadorShape);
@@ -71,7 +71,7 @@ namespace WelveVex.Extension.SMAPI.Util
         }
 
         /// <summary>
-        /// The scan layers of framework layers, each shape through A.ZIE; a layer keeps its name
+        /// The scan layers of framework layers, each shape through A.IxtadorToScanConverter; a layer keeps its name
         /// and laser parameters.
         /// </summary>
         internal static IList<ScanLayer> ToScanLayers(IList<IxtadorLayer> layerList)
@@ -84,7 +84,7 @@ namespace WelveVex.Extension.SMAPI.Util
                 {
                     scanLayer.LayerName = layer.LayerName;
                 }
-                LaserParameters laserParameters = ZIE.C(layer);
+                LaserParameters laserParameters = IxtadorToScanConverter.GetLaserParameters(layer);
                 if (laserParameters != null)
                 {
                     scanLayer.LaserParameters = laserParameters.Clone();
@@ -116,7 +116,7 @@ namespace WelveVex.Extension.SMAPI.Util
             List<ScanShape> result = new List<ScanShape>();
             foreach (IxtadorShape shape in shapes)
             {
-                result.AddRange(ZIE.dqt(shape));
+                result.AddRange(IxtadorToScanConverter.ToScanShapes(shape));
             }
             return result;
         }
@@ -133,7 +133,7 @@ namespace WelveVex.Extension.SMAPI.Util
             foreach (IxtadorLayer layer in layerList)
             {
                 SetLaserParameters(layer, laserParameters);
-                ZIE.A(layer.Shapes, laserParameters);
+                IxtadorToScanConverter.A(layer.Shapes, laserParameters);
             }
         }
 
@@ -147,13 +147,13 @@ namespace WelveVex.Extension.SMAPI.Util
             {
                 layer.Extender = new PropertyExtender();
             }
-            if (layer.Extender.IsPropertyRegistered(BJE.LaserParametersKey))
+            if (layer.Extender.IsPropertyRegistered(ScanToIxtadorConverter.LaserParametersKey))
             {
-                layer.Extender.SetProperty(BJE.LaserParametersKey, laserParameters.Clone());
+                layer.Extender.SetProperty(ScanToIxtadorConverter.LaserParametersKey, laserParameters.Clone());
             }
             else
             {
-                layer.Extender.RegisterProperty(BJE.LaserParametersKey, laserParameters.Clone());
+                layer.Extender.RegisterProperty(ScanToIxtadorConverter.LaserParametersKey, laserParameters.Clone());
             }
         }
 

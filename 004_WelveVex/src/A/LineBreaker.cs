@@ -11,10 +11,10 @@ namespace A
     /// no longer than the maximum length (each shape is first exploded into lines and polylines,
     /// as the scan document does; dots pass through).
     /// </summary>
-    internal static class CJE
+    internal static class LineBreaker
     {
 
-        internal static IxtadorLayer A(IxtadorLayer layer, float maximumLength, OperationCompleteEventHandler context)
+        internal static IxtadorLayer BreakLayer(IxtadorLayer layer, float maximumLength, OperationCompleteEventHandler context)
         {
             IxtadorLayer brokenLayer = new IxtadorLayer();
             brokenLayer.Copy(layer);
@@ -42,7 +42,7 @@ namespace A
                         pieces.Add(piece);
                     }
                 }
-                ZIE.A(shape, pieces);
+                IxtadorToScanConverter.A(shape, pieces);
                 brokenLayer.AddShapes(pieces);
             }
             return brokenLayer;
@@ -72,9 +72,9 @@ namespace A
     /// within the tolerance (021's gap closer), into a copy of the layer; the joined shapes come
     /// first, those that joined nothing after them.
     /// </summary>
-    internal static class EHH
+    internal static class LayerJoiner
     {
-        internal static IList<IxtadorLayer> A(IList<IxtadorLayer> layers, float tolerance)
+        internal static IList<IxtadorLayer> JoinLayers(IList<IxtadorLayer> layers, float tolerance)
         {
             List<IxtadorLayer> result = new List<IxtadorLayer>();
             foreach (IxtadorLayer layer in layers)

@@ -6,7 +6,7 @@ namespace A
     /// The member kinds PropertyAccessor looks properties up with; each value is the matching
     /// BindingFlags value, which the accessor casts it to.
     /// </summary>
-    internal enum QKE
+    internal enum PropertyLookupFlags
     {
         Instance = BindingFlags.Instance
     }
@@ -14,7 +14,7 @@ namespace A
     /// <summary>
     /// The property operation PropertyAccessor names when a property is not found.
     /// </summary>
-    internal enum RKE
+    internal enum PropertyOperation
     {
         GetProperty = BindingFlags.GetProperty,
         SetProperty = BindingFlags.SetProperty

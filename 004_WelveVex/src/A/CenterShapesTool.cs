@@ -13,13 +13,13 @@ namespace A
     /// One-shot tool: all the work happens in C. The mouse, key and paint hooks are left empty on
     /// purpose.
     /// </summary>
-    internal class NME : KME
+    internal class CenterShapesTool : KME
     {
         private List<ScanShape> shapes;
         private MME mode;
         private EventHandler<EventArgs> completed;
 
-        public NME(MME mode)
+        public CenterShapesTool(MME mode)
         {
             this.mode = mode;
         }
@@ -113,7 +113,7 @@ namespace A
                     WCF.A(this.shapes, UII.A(selected, i));
                 }
                 this.CenterShapes(this.shapes);
-                canvasControl.A = ULE.A((VLE)YME.A(23120));
+                canvasControl.A = PreviewCanvasCursors.A((VLE)YME.A(23120));
                 canvasControl.B((JME)YME.A(23124));
                 // Completion is raised only after the shapes have moved and the canvas has been
                 // updated.

@@ -14,14 +14,14 @@ namespace A
     /// kinds here. A kind with no framework shape (hatches, barcodes, spirals, device commands)
     /// gives null. Laser parameters ride in the framework shape's and layer's extender.
     /// </summary>
-    internal static class BJE
+    internal static class ScanToIxtadorConverter
     {
         internal const string LaserParametersKey = "LaserParameters";
 
         // The raster shape an image came from, kept so that its raster settings come back with it.
         internal const string RasterImageKey = "RasterImageShape";
 
-        internal static IxtadorShape A(ScanShape shape)
+        internal static IxtadorShape ToIxtadorShape(ScanShape shape)
         {
             IxtadorShape result;
             switch (shape.ShapeType)
@@ -44,7 +44,7 @@ namespace A
                     IxtadorGroup group = new IxtadorGroup();
                     foreach (ScanShape child in ((GroupShape)shape).ShapeList)
                     {
-                        IxtadorShape childShape = A(child);
+                        IxtadorShape childShape = ToIxtadorShape(child);
                         if (childShape != null)
                         {
                             group.AddShapes(new[] { childShape });
@@ -60,7 +60,7 @@ namespace A
                     image.Height = raster.Height;
                     image.Angle = raster.Angle;
                     image.ImageMagickImageData = raster.MagickImageData;
-                    ZIE.B(image).RegisterProperty(RasterImageKey, raster);
+                    IxtadorToScanConverter.GetExtender(image).RegisterProperty(RasterImageKey, raster);
                     result = image;
                     break;
                 default:
@@ -69,7 +69,7 @@ namespace A
             }
             if (result != null && shape.LaserParameters != null)
             {
-                ZIE.B(result).RegisterProperty(LaserParametersKey, shape.LaserParameters.Clone());
+                IxtadorToScanConverter.GetExtender(result).RegisterProperty(LaserParametersKey, shape.LaserParameters.Clone());
             }
             return result;
         }
@@ -77,7 +77,7 @@ namespace A
         /// <summary>
         /// The framework layer of a scan layer, without its shapes: its name and laser parameters.
         /// </summary>
-        internal static IxtadorLayer B(ScanLayer layer)
+        internal static IxtadorLayer ToIxtadorLayer(ScanLayer layer)
         {
             IxtadorLayer result = new IxtadorLayer();
             result.LayerName = layer.LayerName;
@@ -95,10 +95,10 @@ namespace A
     /// device's converter (VectorBase.GetScanShape), an image as a raster image, anything else
     /// exploded into those first, as the scan document does.
     /// </summary>
-    internal static class ZIE
+    internal static class IxtadorToScanConverter
     {
 
-        internal static IList<ScanShape> dqt(IxtadorShape shape)
+        internal static IList<ScanShape> ToScanShapes(IxtadorShape shape)
         {
             List<ScanShape> result = new List<ScanShape>();
             switch (shape.ShapeType)
@@ -124,7 +124,7 @@ namespace A
                     }
                     break;
             }
-            LaserParameters laserParameters = C(shape);
+            LaserParameters laserParameters = GetLaserParameters(shape);
             if (laserParameters != null)
             {
                 foreach (ScanShape scanShape in result)
@@ -146,14 +146,14 @@ namespace A
             }
             foreach (IxtadorShape shape in shapes)
             {
-                IPropertyExtender extender = B(shape);
-                if (extender.IsPropertyRegistered(BJE.LaserParametersKey))
+                IPropertyExtender extender = GetExtender(shape);
+                if (extender.IsPropertyRegistered(ScanToIxtadorConverter.LaserParametersKey))
                 {
-                    extender.SetProperty(BJE.LaserParametersKey, laserParameters.Clone());
+                    extender.SetProperty(ScanToIxtadorConverter.LaserParametersKey, laserParameters.Clone());
                 }
                 else
                 {
-                    extender.RegisterProperty(BJE.LaserParametersKey, laserParameters.Clone());
+                    extender.RegisterProperty(ScanToIxtadorConverter.LaserParametersKey, laserParameters.Clone());
                 }
             }
         }
@@ -163,7 +163,7 @@ namespace A
         /// </summary>
         internal static void A(IxtadorShape source, IList<IxtadorShape> pieces)
         {
-            A(pieces, C(source));
+            A(pieces, GetLaserParameters(source));
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace A
         /// </summary>
         internal static LaserParameters A(IxtadorShape shape)
         {
-            return C(shape);
+            return GetLaserParameters(shape);
         }
 
         internal static void A(IxtadorShape shape, LaserParameters laserParameters)
@@ -189,7 +189,7 @@ namespace A
 
         internal static void A(IxtadorShape shape, string name, object value)
         {
-            IPropertyExtender extender = B(shape);
+            IPropertyExtender extender = GetExtender(shape);
             if (extender.IsPropertyRegistered(name))
             {
                 extender.SetProperty(name, value);
@@ -200,7 +200,7 @@ namespace A
             }
         }
 
-        internal static IPropertyExtender B(IxtadorShape shape)
+        internal static IPropertyExtender GetExtender(IxtadorShape shape)
         {
             if (shape.Extender == null)
             {
@@ -212,21 +212,21 @@ namespace A
         /// <summary>
         /// The laser parameters a shape or layer carries, or null.
         /// </summary>
-        internal static LaserParameters C(IxtadorShape shape)
+        internal static LaserParameters GetLaserParameters(IxtadorShape shape)
         {
-            return C(shape.Extender);
+            return GetLaserParameters(shape.Extender);
         }
 
-        internal static LaserParameters C(IxtadorLayer layer)
+        internal static LaserParameters GetLaserParameters(IxtadorLayer layer)
         {
-            return C(layer.Extender);
+            return GetLaserParameters(layer.Extender);
         }
 
-        private static LaserParameters C(IPropertyExtender extender)
+        private static LaserParameters GetLaserParameters(IPropertyExtender extender)
         {
-            if (extender != null && extender.IsPropertyRegistered(BJE.LaserParametersKey))
+            if (extender != null && extender.IsPropertyRegistered(ScanToIxtadorConverter.LaserParametersKey))
             {
-                return extender.GetProperty(BJE.LaserParametersKey) as LaserParameters;
+                return extender.GetProperty(ScanToIxtadorConverter.LaserParametersKey) as LaserParameters;
             }
             return null;
         }
@@ -234,9 +234,9 @@ namespace A
         private static RasterImageShape ToRasterImage(IxtadorImage image)
         {
             RasterImageShape raster = null;
-            if (image.Extender != null && image.Extender.IsPropertyRegistered(BJE.RasterImageKey))
+            if (image.Extender != null && image.Extender.IsPropertyRegistered(ScanToIxtadorConverter.RasterImageKey))
             {
-                raster = (image.Extender.GetProperty(BJE.RasterImageKey) as RasterImageShape)?.Clone() as RasterImageShape;
+                raster = (image.Extender.GetProperty(ScanToIxtadorConverter.RasterImageKey) as RasterImageShape)?.Clone() as RasterImageShape;
             }
             if (raster == null)
             {
