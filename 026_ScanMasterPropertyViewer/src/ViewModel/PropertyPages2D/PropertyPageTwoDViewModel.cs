@@ -271,7 +271,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 case IxtadorManipulatorType.Text:
                     if (shape.Extender.GetProperty<ScanMaster.Data.Shapes.TextProperties>(ScanMaster.Data.Shapes.TextProperties.PropertyName).IsDynamic == true)
                     {
-                        result = new A.JTK(shapeVMList, service);
+                        result = new A.DynamicTextPropertyPageVM(shapeVMList, service);
                     }
                     else
                     {

@@ -21,9 +21,9 @@ namespace A
 	/// The per-shape getters and setters cast each shape to IxtadorText, so every shape must be one.
 	/// </summary>
 	[DataTemplateView(typeof(DynamicTextPropertyPage))]
-	internal class JTK : ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.TextShapePropertyPageVM
+	internal class DynamicTextPropertyPageVM : ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.TextShapePropertyPageVM
 	{
-		public JTK(ObservableCollection<Shape2DViewModel> shapes, IShape2DPropertyPageService propertyPageService)
+		public DynamicTextPropertyPageVM(ObservableCollection<Shape2DViewModel> shapes, IShape2DPropertyPageService propertyPageService)
 			: base(shapes, propertyPageService)
 		{
 			// The variable list must exist before any property that enumerates it is read.
