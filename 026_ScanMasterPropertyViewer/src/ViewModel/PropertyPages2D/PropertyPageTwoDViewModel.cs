@@ -295,7 +295,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     else if (bar.BarcodeSettings is MacroPDF417BarcodeSetting)
                         result = new View.Shapes2D.MacroPDF417BarcodePropertyPageVM(shapeVMList, service);
                     else if (bar.BarcodeSettings is MicroQRCodeSettings)
-                        result = new A.VTK(shapeVMList, service);
+                        result = new A.MicroQRBarcodePropertyPageVM(shapeVMList, service);
                     else if (bar.BarcodeSettings is PDF417BarcodeSetting)
                         result = new A.PDF417BarcodePropertyPageVM(shapeVMList, service);
                     else if (bar.BarcodeSettings is QRCodeSettings)

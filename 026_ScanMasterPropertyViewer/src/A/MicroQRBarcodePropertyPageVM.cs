@@ -20,13 +20,13 @@ namespace A
     /// View model of the Micro QR barcode property page.
     /// </summary>
     [DataTemplateView(typeof(MicroQRBarcodePropertyPage))]
-    internal class VTK : CTK
+    internal class MicroQRBarcodePropertyPageVM : CTK
     {
         #region Constructors
         /// <summary>
         /// Initializes a new instance of the Micro QR barcode property page view model.
         /// </summary>
-        public VTK(ObservableCollection<Shape2DViewModel> shapes, IShape2DPropertyPageService editService)
+        public MicroQRBarcodePropertyPageVM(ObservableCollection<Shape2DViewModel> shapes, IShape2DPropertyPageService editService)
             : base(shapes, editService)
         {
             InitializeQRCodeEncondingModes();
