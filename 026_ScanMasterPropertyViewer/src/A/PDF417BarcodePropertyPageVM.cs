@@ -15,7 +15,7 @@ namespace A {
   /// settings are a PDF417BarcodeSetting.
   /// </summary>
   [DataTemplateView(typeof(PDF417BarcodePropertyPage))]
-  internal class PDF417BarcodePropertyPageVM : BTK {
+  internal class PDF417BarcodePropertyPageVM : PDF417BarcodePropertyPageBaseVM {
     public PDF417BarcodePropertyPageVM(ObservableCollection<Shape2DViewModel> shapes, 
                IShape2DPropertyPageService service) : base(shapes, service) {
     }
@@ -51,7 +51,7 @@ namespace A {
       }
     }
 
-    public BTK.CompactionModes? CompactionMode {
+    public PDF417BarcodePropertyPageBaseVM.CompactionModes? CompactionMode {
       get {
         try {
           return GetEnumPropertyValue(GetCompactionMode);
@@ -64,9 +64,9 @@ namespace A {
       set {
         try {
           if(value.HasValue) {
-          // Both enum setters go through BTK's SetValue overloads and return early on null; a
+          // Both enum setters go through PDF417BarcodePropertyPageBaseVM's SetValue overloads and return early on null; a
           // mixed selection cannot be pushed through as null.
-          if(SetEnumPropertyValue<BTK.CompactionModes>(SetValue, value.Value, false)) {
+          if(SetEnumPropertyValue<PDF417BarcodePropertyPageBaseVM.CompactionModes>(SetValue, value.Value, false)) {
             SetToStore(() => CompactionMode, value);
             UpdateReferencePositionUI();
           }
@@ -123,9 +123,9 @@ namespace A {
   throw;
 }
     }
-    private BTK.CompactionModes GetCompactionMode(IxtadorShape shape) {
+    private PDF417BarcodePropertyPageBaseVM.CompactionModes GetCompactionMode(IxtadorShape shape) {
       try {
-        return (BTK.CompactionModes)((shape as IxtadorBarcode).BarcodeSettings as PDF417BarcodeSetting).CompactMode;
+        return (PDF417BarcodePropertyPageBaseVM.CompactionModes)((shape as IxtadorBarcode).BarcodeSettings as PDF417BarcodeSetting).CompactMode;
       } catch (Exception ex)
 { 
   ZWK.D(ex, (object) this, (object) shape);

@@ -5,13 +5,13 @@ using ScanMaster.PropertyViewer.ViewModel.Shapes2D;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 using System.Collections.ObjectModel;
 using System.Linq.Expressions;
-using CompactionModes = A.BTK.CompactionModes;
+using CompactionModes = A.PDF417BarcodePropertyPageBaseVM.CompactionModes;
 using PDF417ErrorCorrectionLevel = WelveVex.ScanDevice.Base.Pdf417ErrorCorrectionLevel;
 
 namespace ScanMaster.PropertyViewer.View.Shapes2D
 {
     [DataTemplateView(typeof(MacroPDF417BarcodePropertyPage))]
-    internal class MacroPDF417BarcodePropertyPageVM : global::A.BTK
+    internal class MacroPDF417BarcodePropertyPageVM : global::A.PDF417BarcodePropertyPageBaseVM
     {
         public MacroPDF417BarcodePropertyPageVM(
             ObservableCollection<Shape2DViewModel> inShapes,

@@ -21,9 +21,9 @@ using PDF417CompactionMode = WelveVex.ScanDevice.Base.Pdf417CompactionMode;
 
 namespace A
 {
-    class BTK : CTK
+    class PDF417BarcodePropertyPageBaseVM : CTK
     {
-        public BTK(ObservableCollection<Shape2DViewModel> shapeList, IShape2DPropertyPageService pageService)
+        public PDF417BarcodePropertyPageBaseVM(ObservableCollection<Shape2DViewModel> shapeList, IShape2DPropertyPageService pageService)
             : base(shapeList, pageService)
         {
             InitErrorCorrectionLevelItems();
