@@ -152,7 +152,7 @@ namespace Tests.PropertyViewer
             var circles = Barcode(new DataMatrixSettings());
             ((LineBarcodeHatchPattern)lines.BarcodeSettings.HatchPattern).Vertical = false;
             circles.BarcodeSettings.HatchPattern = new CircleBarcodeHatchPattern();
-            var page = new ScanMaster.PropertyViewer.ChildClasses.CTK(new ObservableCollection<Shape2DViewModel> { Shape2DViewModel.Create(lines, service), Shape2DViewModel.Create(circles, service) }, service);
+            var page = new ScanMaster.PropertyViewer.ChildClasses.TwoDBarcodePropertyPageVM(new ObservableCollection<Shape2DViewModel> { Shape2DViewModel.Create(lines, service), Shape2DViewModel.Create(circles, service) }, service);
 
             Assert.Null(page.HatchPatternVertical);
             Assert.False(page.IsVerticalScanDirectionEnabled);

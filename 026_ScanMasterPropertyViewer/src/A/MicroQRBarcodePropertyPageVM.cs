@@ -20,7 +20,7 @@ namespace A
     /// View model of the Micro QR barcode property page.
     /// </summary>
     [DataTemplateView(typeof(MicroQRBarcodePropertyPage))]
-    internal class MicroQRBarcodePropertyPageVM : CTK
+    internal class MicroQRBarcodePropertyPageVM : TwoDBarcodePropertyPageVM
     {
         #region Constructors
         /// <summary>

@@ -21,7 +21,7 @@ using PDF417CompactionMode = WelveVex.ScanDevice.Base.Pdf417CompactionMode;
 
 namespace A
 {
-    class PDF417BarcodePropertyPageBaseVM : CTK
+    class PDF417BarcodePropertyPageBaseVM : TwoDBarcodePropertyPageVM
     {
         public PDF417BarcodePropertyPageBaseVM(ObservableCollection<Shape2DViewModel> shapeList, IShape2DPropertyPageService pageService)
             : base(shapeList, pageService)

@@ -16,7 +16,7 @@ using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 namespace ScanMaster.PropertyViewer.View.Shapes2D
 {
     [DataTemplateView(typeof(QRBarcodePropertyPage))]
-    internal class QRBarcodePropertyPageViewModel : ChildClasses.CTK
+    internal class QRBarcodePropertyPageViewModel : ChildClasses.TwoDBarcodePropertyPageVM
     {
         public QRBarcodePropertyPageViewModel(ObservableCollection<Shape2DViewModel> selectedShapes, IShape2DPropertyPageService service)
             : base(selectedShapes, service)

@@ -21,7 +21,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
     /// wafer marking.
     /// </summary>
     [DataTemplateView(typeof(View.Shapes2D.DataMatrixPropertyPage))]
-    class DataMatrixPropertyPageVM : ChildClasses.CTK
+    class DataMatrixPropertyPageVM : ChildClasses.TwoDBarcodePropertyPageVM
     {
         #region Construcors
         /// <summary>

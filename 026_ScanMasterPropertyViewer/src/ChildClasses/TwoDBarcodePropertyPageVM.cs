@@ -14,14 +14,14 @@ namespace ScanMaster.PropertyViewer.ChildClasses
 	/// <summary>
 	/// Parent class of all Data Matrix properties
 	/// </summary>
-	internal class CTK : ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.BarcodePropertyPageVM
+	internal class TwoDBarcodePropertyPageVM : ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.BarcodePropertyPageVM
 	{
 		/// <summary>
-		/// Creates a new instance of CTK.
+		/// Creates a new instance of TwoDBarcodePropertyPageVM.
 		/// </summary>
 		/// <param name="viewModels">Observable collection of 2D view models.</param>
 		/// <param name="propertyPageService">Property page service interface</param>
-		public CTK(ObservableCollection<Shape2DViewModel> viewModels, IShape2DPropertyPageService propertyPageService)
+		public TwoDBarcodePropertyPageVM(ObservableCollection<Shape2DViewModel> viewModels, IShape2DPropertyPageService propertyPageService)
 			: base(viewModels, propertyPageService)
 		{
 			// Display dictionaries are filled once here; the base constructor runs before this
