@@ -330,13 +330,13 @@ namespace A
         //import a profile from an image
         private void ImportButtonItem_Click(object sender, System.EventArgs e)
         {
-            UVK uVK = null;
+            EnergyProfilePresetDialog uVK = null;
             ImageEnergyProfile profile = null;
             try
             {
                 // Only a dialog result equal to the tested value with a non-null profile replaces
                 // anything. Cancelling leaves the current profile untouched.
-                uVK = new UVK((TVK)AWK.A(26899));
+                uVK = new EnergyProfilePresetDialog((TVK)AWK.A(26899));
                 if ((int)uVK.ShowDialog() == AWK.A(26903))
                 {
                     profile = uVK.A;
@@ -368,7 +368,7 @@ namespace A
                 // current text boxes first, so the preview shows unsaved edits.
                 if (PixelEnergyProfileEditingHelper.TryParseNonSelectedRegions(this.nonMarkingLevelsTextBox.Text, out array))
                 {
-                    UVK uVK = new UVK((TVK)AWK.A(26907));
+                    EnergyProfilePresetDialog uVK = new EnergyProfilePresetDialog((TVK)AWK.A(26907));
                     editor = this.ActiveEditor;
                     editor.H = this.descriptionTextBox.Text;
                     editor.N = this.nonMarkingLevelsTextBox.Text;

@@ -19,7 +19,7 @@ namespace A {
 	/// <summary>
 	/// Represents a popup dialog for managing energy profile presets
 	/// </summary>
-	internal class UVK : Office2007Form {
+	internal class EnergyProfilePresetDialog : Office2007Form {
 		private PresetDialogMode presetDialogueMode;
 		private readonly List<Preset> presets;
 		private readonly string presetFolderName;
@@ -27,10 +27,10 @@ namespace A {
 		private ImageEnergyProfile selectedEnergyProfile;
 		
 		/// <summary>
-		/// A default constructor which initializes a new instance of the UVK class.
+		/// A default constructor which initializes a new instance of the EnergyProfilePresetDialog class.
 		/// </summary>
 		/// <param name="mode">The mode which the dialog will be in.</param>
-		public UVK(PresetDialogMode mode) {
+		public EnergyProfilePresetDialog(PresetDialogMode mode) {
 			InitializeComponent();
 			// In the Windows Forms designer the presets folder is not touched and the mode is not
 			// applied, so presets and the folder name stay unset at design time.
@@ -772,7 +772,7 @@ namespace A {
 			try
 			{
 				this.components = new System.ComponentModel.Container();
-				resources = new System.ComponentModel.ComponentResourceManager(typeof(UVK));
+				resources = new System.ComponentModel.ComponentResourceManager(typeof(EnergyProfilePresetDialog));
 				this.labelX5 = new DevComponents.DotNetBar.LabelX();
 				this.textBoxX1 = new DevComponents.DotNetBar.Controls.TextBoxX();
 				this.buttonX1 = new DevComponents.DotNetBar.ButtonX();
@@ -916,7 +916,7 @@ namespace A {
 				this.panelEx3.Controls.Add(this.groupPanel1);
 				resources.ApplyResources(this.panelEx3, "panelEx3");
 				this.panelEx3.Name = "panelEx3";
-				// UVK
+				// EnergyProfilePresetDialog
 				resources.ApplyResources(this, "$this");
 				this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 				this.CancelButton = this.buttonX1;
