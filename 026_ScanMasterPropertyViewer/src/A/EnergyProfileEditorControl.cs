@@ -18,7 +18,7 @@ namespace A
     /// editor. The three mode buttons decide which editor EnergyProfile and ActiveEditor return, so
     /// those buttons must stay in step with the edit mode.
     /// </summary>
-    internal class SVK : System.Windows.Forms.UserControl
+    internal class EnergyProfileEditorControl : System.Windows.Forms.UserControl
     {
         //flag set while the control itself moves the slider, so the scroll position is not read back
         private bool suppressScrollSync;
@@ -135,7 +135,7 @@ namespace A
         /// the designer has neither the resources nor the renderer. Pen widths are set in both
         /// cases.
         /// </summary>
-        public SVK()
+        public EnergyProfileEditorControl()
         {
             //theming for controls
             if (!this.DesignMode)
@@ -1317,7 +1317,7 @@ namespace A
                     lineCount = AWK.A(27823);
                     for (line = AWK.A(27827); line < lineCount; line += AWK.A(27847))
                     {
-                        graphics.DrawLine(this.gridPen, AWK.aex(27831), SVK.LimitToMinimum(line / AWK.aex(27835)), SVK.LimitToMaximum(AWK.aex(27839)), SVK.LimitToMinimum(line / AWK.aex(27843)));
+                        graphics.DrawLine(this.gridPen, AWK.aex(27831), EnergyProfileEditorControl.LimitToMinimum(line / AWK.aex(27835)), EnergyProfileEditorControl.LimitToMaximum(AWK.aex(27839)), EnergyProfileEditorControl.LimitToMinimum(line / AWK.aex(27843)));
                     }
                     column = AWK.A(27851);
                     // One vertical line per gray level. Each x is clamped to the right edge and
@@ -1329,11 +1329,11 @@ namespace A
                         // columns stay visible in the overview.
                         if (PixelEnergyProfileEditingHelper.ContainsValue(this.nonMarkingLevels, column))
                         {
-                            graphics.DrawLine(this.nonMarkingColumnPen, SVK.LimitToMaximum(column / AWK.aex(27855)), SVK.LimitToMinimum(AWK.aex(27859)), SVK.LimitToMaximum(column / AWK.aex(27863)), SVK.LimitToMinimum(energyValues[column]));
+                            graphics.DrawLine(this.nonMarkingColumnPen, EnergyProfileEditorControl.LimitToMaximum(column / AWK.aex(27855)), EnergyProfileEditorControl.LimitToMinimum(AWK.aex(27859)), EnergyProfileEditorControl.LimitToMaximum(column / AWK.aex(27863)), EnergyProfileEditorControl.LimitToMinimum(energyValues[column]));
                         }
                         else
                         {
-                            graphics.DrawLine(this.markingColumnPen, SVK.LimitToMaximum(column / AWK.aex(27867)), SVK.LimitToMinimum(AWK.aex(27871)), SVK.LimitToMaximum(column / AWK.aex(27875)), SVK.LimitToMinimum(energyValues[column]));
+                            graphics.DrawLine(this.markingColumnPen, EnergyProfileEditorControl.LimitToMaximum(column / AWK.aex(27867)), EnergyProfileEditorControl.LimitToMinimum(AWK.aex(27871)), EnergyProfileEditorControl.LimitToMaximum(column / AWK.aex(27875)), EnergyProfileEditorControl.LimitToMinimum(energyValues[column]));
                         }
                     }
                     // The slider is drawn only in one edit mode. The mouse handlers check that
@@ -1683,7 +1683,7 @@ namespace A
             try
             {
                 this.components = new System.ComponentModel.Container();
-                componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(SVK));
+                componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(EnergyProfileEditorControl));
                 dataGridViewCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
                 this.barGraphAxisPictureBox = new System.Windows.Forms.PictureBox();
                 this.barGraphPictureBox = new System.Windows.Forms.PictureBox();
