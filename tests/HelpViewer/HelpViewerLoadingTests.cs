@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.HelpViewer
 {
-    // Job 10, help viewer: the designer loads each assembly it names from its own folder and makes
+    // The help viewer: the designer loads each assembly it names from its own folder and makes
     // the project type manager that the assembly's ProjectTypeManager attribute names, through its
     // public parameterless constructor (MainframeApplication.LoadProjectTypeManager; the designer
     // is WPF, which does not run here, so its lookup is followed on the help viewer's file).

@@ -20,7 +20,7 @@ namespace Tests.WinMarkProConverter
     public class MkhConverterCollection { }
 
     /// <summary>
-    /// Job 11: a .mkh drawing in, the designer's JSON out, through ReadMKHFile.ReadDrawing as Main
+    /// The converter: a .mkh drawing in, the designer's JSON out, through ReadMKHFile.ReadDrawing as Main
     /// calls it. The drawing is built byte by byte the way Archive and the entity readers read it:
     /// Int32 and Single values, strings as a length byte and their bytes. Its message boxes must
     /// not run beside another test's (Mono's WinForms then hangs), so the class runs on its own.
