@@ -81,7 +81,7 @@ namespace A
                     // position.
                     if(!CanSetColumns(value.Value, ref errorMessage))
                     {
-                        var MyResult = MessageBoxUtil.ShowError(errorMessage + VPK.BarcodeCommonProperty_ResetNumberOfColumns);
+                        MessageBoxUtil.ShowError(errorMessage + VPK.BarcodeCommonProperty_ResetNumberOfColumns);
                         return;
                     }
                     if(!SetIntPropertyValue(SetColumns, value.Value, false))
