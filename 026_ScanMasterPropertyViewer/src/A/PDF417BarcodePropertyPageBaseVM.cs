@@ -21,9 +21,9 @@ using PDF417CompactionMode = WelveVex.ScanDevice.Base.Pdf417CompactionMode;
 
 namespace A
 {
-    class BTK : CTK
+    class PDF417BarcodePropertyPageBaseVM : TwoDBarcodePropertyPageVM
     {
-        public BTK(ObservableCollection<Shape2DViewModel> shapeList, IShape2DPropertyPageService pageService)
+        public PDF417BarcodePropertyPageBaseVM(ObservableCollection<Shape2DViewModel> shapeList, IShape2DPropertyPageService pageService)
             : base(shapeList, pageService)
         {
             InitErrorCorrectionLevelItems();
@@ -81,7 +81,7 @@ namespace A
                     // position.
                     if(!CanSetColumns(value.Value, ref errorMessage))
                     {
-                        var MyResult = MessageBoxUtil.ShowError(errorMessage + VPK.BarcodeCommonProperty_ResetNumberOfColumns);
+                        MessageBoxUtil.ShowError(errorMessage + VPK.BarcodeCommonProperty_ResetNumberOfColumns);
                         return;
                     }
                     if(!SetIntPropertyValue(SetColumns, value.Value, false))
