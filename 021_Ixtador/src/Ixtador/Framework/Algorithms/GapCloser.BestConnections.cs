@@ -12,7 +12,7 @@ namespace Ixtador.Framework.Algorithms
         /// that parameter. The candidate with the lowest angle score is kept. Returns null when no
         /// candidate qualifies.
         /// </summary>
-        static private IxtadorPath GetBestConnection(IxtadorLine linea, IxtadorEllipticalArc arcb, Single dist, PC what)
+        static private IxtadorPath GetBestConnection(IxtadorLine linea, IxtadorEllipticalArc arcb, Single dist, ConnectionSide what)
         {
             List<Single> parameters = new List<Single>();
             GapCloser.GetParameters(arcb, linea, parameters);
@@ -39,7 +39,7 @@ namespace Ixtador.Framework.Algorithms
                 // The mode picks which line end must be near the candidate point and which arc end
                 // (start angle or start plus sweep) it must be near. Both distances must be
                 // strictly below dist.
-                if (what == PC.GLTOPA)
+                if (what == ConnectionSide.GLTOPA)
                 {
                     ixtadorPoint = GapCloser.GetPointOnEllipse(arcb, arcb.StartAngle);
                     single = pointOnArc.Distance(ixtadorPoint);
@@ -75,7 +75,7 @@ namespace Ixtador.Framework.Algorithms
                         }
                     }
                 }
-                else if (what == PC.LTOPAC)
+                else if (what == ConnectionSide.LTOPAC)
                 {
                     ixtadorPoint = GapCloser.GetPointOnEllipse(arcb, arcb.StartAngle);
                     single = pointOnArc.Distance(ixtadorPoint);
@@ -104,7 +104,7 @@ namespace Ixtador.Framework.Algorithms
                         }
                     }
                 }
-                else if (what == PC.GLTOMPAC)
+                else if (what == ConnectionSide.GLTOMPAC)
                 {
                     // These modes test the arc's end point, at start plus sweep, rather than its
                     // start.
@@ -135,7 +135,7 @@ namespace Ixtador.Framework.Algorithms
                         }
                     }
                 }
-                else if (what == PC.MLTOPAC)
+                else if (what == ConnectionSide.MLTOPAC)
                 {
                     ixtadorPoint = GapCloser.GetPointOnEllipse(arcb, (arcb.StartAngle + arcb.SweepAngle));
                     single = pointOnArc.Distance(ixtadorPoint);
@@ -172,7 +172,7 @@ namespace Ixtador.Framework.Algorithms
         /// Polyline variant. Only the end segment nearest the arc is used to find candidate
         /// parameters. Polylines with three points or fewer return null without searching.
         /// </summary>
-        static private IxtadorPath GetBestConnection(IxtadorPolyline T1, IxtadorEllipticalArc arc2, Single dist, PC what)
+        static private IxtadorPath GetBestConnection(IxtadorPolyline T1, IxtadorEllipticalArc arc2, Single dist, ConnectionSide what)
         {
             List<IxtadorPoint> lineapoints = T1.GetPoints();
             IxtadorPath bestIxtadorPath = null;
@@ -188,12 +188,12 @@ namespace Ixtador.Framework.Algorithms
                 // For the modes that join at the start, the end segment runs from the first vertex
                 // to the second. For the other modes it runs from the last vertex to the second to
                 // last, so StartPoint is always the vertex being replaced.
-                if ((what == PC.GLTOPA) || (what == PC.GLTOMPAC))
+                if ((what == ConnectionSide.GLTOPA) || (what == ConnectionSide.GLTOMPAC))
                 {
                     endLine.StartPoint = lineapoints[0];
                     endLine.EndPoint = lineapoints[1];
                 }
-                else if ((what == PC.LTOPAC) || (what == PC.MLTOPAC))
+                else if ((what == ConnectionSide.LTOPAC) || (what == ConnectionSide.MLTOPAC))
                 {
                     endLine.StartPoint = lineapoints[lineapoints.Count - 1];
                     endLine.EndPoint = lineapoints[lineapoints.Count - 2];
@@ -216,7 +216,7 @@ namespace Ixtador.Framework.Algorithms
                     // one candidate is not missing for the next.
                     Point = new List<IxtadorPoint>(lineapoints);
 
-                    if (what == PC.GLTOPA)
+                    if (what == ConnectionSide.GLTOPA)
                     {
                         ixtadorPoint = GapCloser.GetPointOnEllipse(arc2, arc2.StartAngle);
                         single = ixtadorPoint11.Distance(ixtadorPoint);
@@ -251,7 +251,7 @@ namespace Ixtador.Framework.Algorithms
                             }
                         }
                     }
-                    else if (what == PC.LTOPAC)
+                    else if (what == ConnectionSide.LTOPAC)
                     {
                         ixtadorPoint = GapCloser.GetPointOnEllipse(arc2, arc2.StartAngle);
                         single = ixtadorPoint11.Distance(ixtadorPoint);
@@ -282,7 +282,7 @@ namespace Ixtador.Framework.Algorithms
                             }
                         }
                     }
-                    else if (what == PC.GLTOMPAC)
+                    else if (what == ConnectionSide.GLTOMPAC)
                     {
                         ixtadorPoint = GapCloser.GetPointOnEllipse(arc2, (arc2.StartAngle + arc2.SweepAngle));
                         single = ixtadorPoint11.Distance(ixtadorPoint);
@@ -312,7 +312,7 @@ namespace Ixtador.Framework.Algorithms
                             }
                         }
                     }
-                    else if (what == PC.MLTOPAC)
+                    else if (what == ConnectionSide.MLTOPAC)
                     {
                         ixtadorPoint = GapCloser.GetPointOnEllipse(arc2, (arc2.StartAngle + arc2.SweepAngle));
                         single = ixtadorPoint11.Distance(ixtadorPoint);
@@ -354,7 +354,7 @@ namespace Ixtador.Framework.Algorithms
         /// within dist of the chosen ends of both arcs, or when every candidate fails the sweep or
         /// score test.
         /// </summary>
-        static private IxtadorPath GetBestConnection(IxtadorEllipticalArc arc1, IxtadorEllipticalArc arc2, Single dist, PC what)
+        static private IxtadorPath GetBestConnection(IxtadorEllipticalArc arc1, IxtadorEllipticalArc arc2, Single dist, ConnectionSide what)
         {
             List<Single> parameters = new List<Single>();
             GapCloser.GetParameters(arc1, arc2, parameters);
@@ -374,7 +374,7 @@ namespace Ixtador.Framework.Algorithms
                 // arc is cut at its own angle for one shared point.
                 Single single = GapCloser.BGetParameterFromPointOnArc(arc2, pointOnArc);
 
-                if (what == PC.GLTOPA)
+                if (what == ConnectionSide.GLTOPA)
                 {
                     IxtadorPoint ixtadorPoint = GapCloser.GetPointOnEllipse(arc1, arc1.StartAngle);
                     IxtadorPoint point1 = GapCloser.GetPointOnEllipse(arc2, arc2.StartAngle);
@@ -416,7 +416,7 @@ namespace Ixtador.Framework.Algorithms
                         }
                     }
                 }
-                else if (what == PC.LTOPAC)
+                else if (what == ConnectionSide.LTOPAC)
                 {
                     IxtadorPoint ixtadorPoint = GapCloser.GetPointOnEllipse(arc1, (arc1.StartAngle + arc1.SweepAngle));
                     IxtadorPoint ixtadorPoint1 = GapCloser.GetPointOnEllipse(arc2, arc2.StartAngle);
@@ -448,7 +448,7 @@ namespace Ixtador.Framework.Algorithms
                         }
                     }
                 }
-                else if (what == PC.GLTOMPAC)
+                else if (what == ConnectionSide.GLTOMPAC)
                 {
                     IxtadorPoint ixtadorPoint = GapCloser.GetPointOnEllipse(arc1, arc1.StartAngle);
                     IxtadorPoint ixtadorPoint1 = GapCloser.GetPointOnEllipse(arc2, (arc2.StartAngle + arc2.SweepAngle));
@@ -479,7 +479,7 @@ namespace Ixtador.Framework.Algorithms
                         }
                     }
                 }
-                else if (what == PC.MLTOPAC)
+                else if (what == ConnectionSide.MLTOPAC)
                 {
                     IxtadorPoint ixtadorPoint = GapCloser.GetPointOnEllipse(arc1, (arc1.StartAngle + arc1.SweepAngle));
                     IxtadorPoint ixtadorPoint1 = GapCloser.GetPointOnEllipse(arc2, (arc2.StartAngle + arc2.SweepAngle));

@@ -12,7 +12,7 @@ namespace Ixtador.Framework.Algorithms
         /// CloseFirstAsPolyline and CloseFirstAsBezier build a result; any other option leaves
         /// newPath null. elevationInfo is not read here.
         /// </summary>
-        private static IxtadorShape BezierToPath(IxtadorBezierPath overall, IxtadorPath ixtadorPath, QC qc, ClosingOption gapOption, GapCloserElevationInfo elevationInfo)
+        private static IxtadorShape BezierToPath(IxtadorBezierPath overall, IxtadorPath ixtadorPath, ClosureKind qc, ClosingOption gapOption, GapCloserElevationInfo elevationInfo)
         {
             var bezierPoints = overall.Points();
             IxtadorPath newPath = null;
@@ -45,7 +45,7 @@ namespace Ixtador.Framework.Algorithms
                     for (int i = 1; i < ixtadorPath.Points.Count; i++)
                         closedPath.Add(ixtadorPath.Points[i].AsEllipticalArc());
 
-                    if (qc == QC.ChangeFirst)
+                    if (qc == ClosureKind.ChangeFirst)
                     {
                         if (gapOption == ClosingOption.CloseFirstAsIs ||
                             gapOption == ClosingOption.CloseFirstAsPolyline)
@@ -99,7 +99,7 @@ namespace Ixtador.Framework.Algorithms
                             newPath.Points = closedPath;
                         }
                     }
-                    else if (qc == QC.ChangeLast)
+                    else if (qc == ClosureKind.ChangeLast)
                     {
                         if (gapOption == ClosingOption.CloseFirstAsIs ||
                           gapOption == ClosingOption.CloseFirstAsPolyline)
@@ -146,7 +146,7 @@ namespace Ixtador.Framework.Algorithms
                             newPath.Points = closedPath;
                         }
                     }
-                    else if (qc == QC.ChangeBoth)
+                    else if (qc == ClosureKind.ChangeBoth)
                     {
                         if (gapOption == ClosingOption.CloseFirstAsIs ||
                           gapOption == ClosingOption.CloseFirstAsPolyline)
@@ -189,7 +189,7 @@ namespace Ixtador.Framework.Algorithms
                             newPath.Points = closedPath;
                         }
                     }
-                    else if (qc == QC.ChangeSecond)
+                    else if (qc == ClosureKind.ChangeSecond)
                     {
                         if (gapOption == ClosingOption.CloseFirstAsIs ||
                           gapOption == ClosingOption.CloseFirstAsPolyline)
@@ -244,7 +244,7 @@ namespace Ixtador.Framework.Algorithms
         /// bezier option the second curve's point 2 is moved onto the other's end so the curves
         /// meet directly.
         /// </summary>
-        private static IxtadorShape BezierToBezier(IxtadorBezierPath overall, IxtadorBezierPath ixtadorBezierPath, QC qc, ClosingOption gapOption, GapCloserElevationInfo elevationInfo)
+        private static IxtadorShape BezierToBezier(IxtadorBezierPath overall, IxtadorBezierPath ixtadorBezierPath, ClosureKind qc, ClosingOption gapOption, GapCloserElevationInfo elevationInfo)
         {
             IxtadorPath newPath = null;
             var bezierPoints = overall.Points();
@@ -263,7 +263,7 @@ namespace Ixtador.Framework.Algorithms
                     List<IxtadorPoint> pts = new List<IxtadorPoint>();
                     var closedPath = new List<Subpath>();
 
-                    if (qc == QC.ChangeFirst)
+                    if (qc == ClosureKind.ChangeFirst)
                     {
                         if (gapOption == ClosingOption.CloseFirstAsIs || gapOption == ClosingOption.CloseFirstAsPolyline)
                         {
@@ -299,7 +299,7 @@ namespace Ixtador.Framework.Algorithms
                             newPath.Points = closedPath;
                         }
                     }
-                    else if (qc == QC.ChangeLast)
+                    else if (qc == ClosureKind.ChangeLast)
                     {
                         if (gapOption == ClosingOption.CloseFirstAsIs || gapOption == ClosingOption.CloseFirstAsPolyline)
                         {
@@ -335,7 +335,7 @@ namespace Ixtador.Framework.Algorithms
                             newPath.Points = closedPath;
                         }
                     }
-                    else if (qc == QC.ChangeBoth)
+                    else if (qc == ClosureKind.ChangeBoth)
                     {
                         if (gapOption == ClosingOption.CloseFirstAsIs || gapOption == ClosingOption.CloseFirstAsPolyline)
                         {
@@ -367,7 +367,7 @@ namespace Ixtador.Framework.Algorithms
                             newPath.Points = closedPath;
                         }
                     }
-                    else if (qc == QC.ChangeSecond)
+                    else if (qc == ClosureKind.ChangeSecond)
                     {
                         if (gapOption == ClosingOption.CloseFirstAsIs || gapOption == ClosingOption.CloseFirstAsPolyline)
                         {
@@ -412,7 +412,7 @@ namespace Ixtador.Framework.Algorithms
         /// <summary>
         /// Dispatches by the type of the other shape. Unsupported types return null.
         /// </summary>
-        private static IxtadorShape EllipticalToShape(IxtadorEllipticalArc overall, IxtadorShape shape, QC qc, float threshold, ClosingOption gapOption, GapCloserElevationInfo elevationInfo)
+        private static IxtadorShape EllipticalToShape(IxtadorEllipticalArc overall, IxtadorShape shape, ClosureKind qc, float threshold, ClosingOption gapOption, GapCloserElevationInfo elevationInfo)
         {
             var shapeType = shape.ShapeType;
             switch (shapeType)
@@ -440,7 +440,7 @@ namespace Ixtador.Framework.Algorithms
         /// angles, not stored. CloseWithFarthestPoints is tried first; the straight-segment options
         /// then build the path with a polyline bridge.
         /// </summary>
-        private static IxtadorShape EllipticalToIxtadorPath(IxtadorEllipticalArc overall, IxtadorPath ixtadorPath, QC qc, float threshold, ClosingOption gapOption, GapCloserElevationInfo elevationInfo)
+        private static IxtadorShape EllipticalToIxtadorPath(IxtadorEllipticalArc overall, IxtadorPath ixtadorPath, ClosureKind qc, float threshold, ClosingOption gapOption, GapCloserElevationInfo elevationInfo)
         {
             // The begin is at StartAngle and the end at StartAngle + SweepAngle, so a negative
             // sweep puts the end before the start in angle.
@@ -459,14 +459,14 @@ namespace Ixtador.Framework.Algorithms
                 for (int i = 1; i < ixtadorPath.Points.Count; i++)
                     closedPath.Add(ixtadorPath.Points[i].AsEllipticalArc());
 
-                if (qc == QC.ChangeFirst)
+                if (qc == ClosureKind.ChangeFirst)
                 {
                     if (gapOption == ClosingOption.CloseWithFarthestPoints)
                     {
                         // The result may be null. Only CloseFirstAsLine falls back to the straight
                         // bridge below; CloseWithFarthestPoints alone returns whatever this
                         // produced.
-                        newPath = GapCloser.FarthesPoints(overall, ixtadorPath, threshold, GapCloser.PC.ChangeFront);
+                        newPath = GapCloser.FarthesPoints(overall, ixtadorPath, threshold, GapCloser.ConnectionSide.ChangeFront);
                     }
 
                     // CloseFirstAsLine also takes this branch after the farthest-points attempt.
@@ -504,11 +504,11 @@ namespace Ixtador.Framework.Algorithms
                         newPath.Points = closedPath;
                     }
                 }
-                else if (qc == QC.ChangeLast)
+                else if (qc == ClosureKind.ChangeLast)
                 {
                     if (gapOption == ClosingOption.CloseWithFarthestPoints)
                     {
-                        newPath = FarthesPoints(overall, ixtadorPath, threshold, GapCloser.PC.ChangeBack);
+                        newPath = FarthesPoints(overall, ixtadorPath, threshold, GapCloser.ConnectionSide.ChangeBack);
                     }
 
                     if (gapOption == ClosingOption.CloseFirstAsIs || gapOption == ClosingOption.CloseFirstAsPolyline ||
@@ -540,13 +540,13 @@ namespace Ixtador.Framework.Algorithms
                         newPath.Points = closedPath;
                     }
                 }
-                else if (qc == QC.ChangeBoth)
+                else if (qc == ClosureKind.ChangeBoth)
                 {
                     if (gapOption == ClosingOption.CloseWithFarthestPoints)
                     {
                         // ChangeBoth asks for both ends to be adjusted by the farthest-points
                         // search.
-                        newPath = FarthesPoints(overall, ixtadorPath, threshold, GapCloser.PC.ChangeBoth);
+                        newPath = FarthesPoints(overall, ixtadorPath, threshold, GapCloser.ConnectionSide.ChangeBoth);
                     }
 
                     if (gapOption == ClosingOption.CloseFirstAsIs || gapOption == ClosingOption.CloseFirstAsPolyline ||
@@ -578,13 +578,13 @@ namespace Ixtador.Framework.Algorithms
                         newPath.Points = closedPath;
                     }
                 }
-                else if (qc == QC.ChangeSecond)
+                else if (qc == ClosureKind.ChangeSecond)
                 {
                     if (gapOption == ClosingOption.CloseWithFarthestPoints)
                     {
                         // ChangeSecond uses the same front-adjusting search as ChangeFirst, but
                         // the fallback below joins at the path's last subpath instead.
-                        newPath = GapCloser.FarthesPoints(overall, ixtadorPath, threshold, GapCloser.PC.ChangeFront);
+                        newPath = GapCloser.FarthesPoints(overall, ixtadorPath, threshold, GapCloser.ConnectionSide.ChangeFront);
                     }
 
                     if (gapOption == ClosingOption.CloseFirstAsIs || gapOption == ClosingOption.CloseFirstAsPolyline ||

@@ -6,7 +6,7 @@ namespace Ixtador.Framework.Algorithms
         /// Which ends of the two shapes a gap closure joins, or which side a closing curve takes.
         /// The gap closers compare it with these names and with hidden constants.
         /// </summary>
-        private enum QC
+        private enum ClosureKind
         {
             one_1,
             one_2,
@@ -31,7 +31,7 @@ namespace Ixtador.Framework.Algorithms
         /// Which end or side of a shape a connection is built at, passed on to the overloads that
         /// build the connecting curve.
         /// </summary>
-        private enum PC
+        private enum ConnectionSide
         {
             ChangeFront,
             ChangeBack,

@@ -13,7 +13,7 @@ namespace Ixtador.Framework.Algorithms
     /// list is read as P0, C1, C2, P3, C1, C2, P3 and so on, so consecutive segments share an end
     /// point. When the side or closing option matches no branch, the result stays null.
     /// </summary>
-    private static IxtadorShape Generate_Polyline_Bezier_Closure(IxtadorLine oLine, IxtadorBezierPath oBezier, QC eCurveSide, ClosingOption eClosingOption, GapCloserElevationInfo oInfo)
+    private static IxtadorShape Generate_Polyline_Bezier_Closure(IxtadorLine oLine, IxtadorBezierPath oBezier, ClosureKind eCurveSide, ClosingOption eClosingOption, GapCloserElevationInfo oInfo)
     {
       IxtadorPath oPath = null;
 
@@ -28,7 +28,7 @@ namespace Ixtador.Framework.Algorithms
 
         // For LEFT, the straight part is emitted first and ends exactly at the first Bézier point.
         // The curves can then continue from there without a gap.
-        if (QC.LEFT == eCurveSide)
+        if (ClosureKind.LEFT == eCurveSide)
         {
           // LINE and LINE_X_0 produce the same outline in this routine. No elevation-based attempt
           // is made for a Bézier, unlike the elliptical arc case.
@@ -90,7 +90,7 @@ namespace Ixtador.Framework.Algorithms
             }
           }
         }
-        else if (QC.RIGHT == eCurveSide)
+        else if (ClosureKind.RIGHT == eCurveSide)
         {
           // For RIGHT, the curves come first, so the path starts at Bézier P0. The polyline is
           // appended afterwards, starting from the last Bézier point.
@@ -150,7 +150,7 @@ namespace Ixtador.Framework.Algorithms
             oPath.Subpaths.Add(Poly);                                                     //Lo añadimos como última subregión de la poligonal
           }
         }
-        else if (QC.RIGHT_X_0 == eCurveSide)
+        else if (ClosureKind.RIGHT_X_0 == eCurveSide)
         {
           // RIGHT_X_0 uses the LEFT layout, curve after polyline, but walks the line from end to
           // start before reaching Bézier P0.
@@ -203,7 +203,7 @@ namespace Ixtador.Framework.Algorithms
             }
           }
         }
-        else if (QC.RANDOM == eCurveSide)
+        else if (ClosureKind.RANDOM == eCurveSide)
         {
           // RANDOM uses the RIGHT layout, curves first. The polyline then visits the line's start
           // before its end.
@@ -271,7 +271,7 @@ namespace Ixtador.Framework.Algorithms
     /// part must therefore meet the arc at Start when it precedes the arc, and leave from End when
     /// it follows.
     /// </summary>
-    private static IxtadorShape Generate_Polyline_EllipticalArc_Closure(IxtadorLine oLine, IxtadorEllipticalArc oEllipse, QC eCurveSide, float fZ, ClosingOption eClosingOption, GapCloserElevationInfo oInfo)
+    private static IxtadorShape Generate_Polyline_EllipticalArc_Closure(IxtadorLine oLine, IxtadorEllipticalArc oEllipse, ClosureKind eCurveSide, float fZ, ClosingOption eClosingOption, GapCloserElevationInfo oInfo)
     {
       // Start and End are evaluated at StartParameter and at StartParameter + SweepParameter. They
       // are the arc's own end points before reversal.
@@ -283,13 +283,13 @@ namespace Ixtador.Framework.Algorithms
       List<Subpath> Subregions = new List<Subpath>();
 
       // Obtenemos la poligonal
-      if (QC.LEFT == eCurveSide)
+      if (ClosureKind.LEFT == eCurveSide)
       {
-        // LINE_X_0 first tries the elevation-aware gap with the matching PC side. If that returns
+        // LINE_X_0 first tries the elevation-aware gap with the matching ConnectionSide value. If that returns
         // null, the next condition falls back to the plain straight-line outline.
         if (ClosingOption.LINE_X_0 == eClosingOption)
         {
-          oPath = GenerateGap(oLine, oEllipse, fZ, PC.LEFT);
+          oPath = GenerateGap(oLine, oEllipse, fZ, ConnectionSide.LEFT);
         }
 
         // This is an if, not an else-if, so a failed LINE_X_0 attempt still reaches the
@@ -339,12 +339,12 @@ namespace Ixtador.Framework.Algorithms
 
       // The side checks are separate ifs. Only one can match, because eCurveSide holds a single
       // value.
-      if (QC.RIGHT == eCurveSide)
+      if (ClosureKind.RIGHT == eCurveSide)
       {
         if (ClosingOption.LINE_X_0 == eClosingOption)
         {
-          // RIGHT maps to PC.RIGHT for the elevation-aware attempt.
-          oPath = GenerateGap(oLine, oEllipse, fZ, PC.RIGHT);
+          // RIGHT maps to ConnectionSide.RIGHT for the elevation-aware attempt.
+          oPath = GenerateGap(oLine, oEllipse, fZ, ConnectionSide.RIGHT);
         }
 
         if (ClosingOption.LINE == eClosingOption || (null == oPath && ClosingOption.LINE_X_0 == eClosingOption))
@@ -386,12 +386,12 @@ namespace Ixtador.Framework.Algorithms
         }
       }
 
-      if (QC.RIGHT_X_0 == eCurveSide)
+      if (ClosureKind.RIGHT_X_0 == eCurveSide)
       {
         if (ClosingOption.LINE_X_0 == eClosingOption)
         {
-          // RIGHT_X_0 maps to PC.LEFT_X_0 here, not to a RIGHT value.
-          oPath = GenerateGap(oLine, oEllipse, fZ, PC.LEFT_X_0);
+          // RIGHT_X_0 maps to ConnectionSide.LEFT_X_0 here, not to a RIGHT value.
+          oPath = GenerateGap(oLine, oEllipse, fZ, ConnectionSide.LEFT_X_0);
         }
 
         if (ClosingOption.LINE == eClosingOption || (null == oPath && ClosingOption.LINE_X_0 == eClosingOption))
@@ -432,12 +432,12 @@ namespace Ixtador.Framework.Algorithms
         }
       }
 
-      if (QC.RANDOM == eCurveSide)
+      if (ClosureKind.RANDOM == eCurveSide)
       {
         if (ClosingOption.LINE_X_0 == eClosingOption)
         {
-          // RANDOM maps to PC.RIGHT_X_0 for the elevation-aware attempt.
-          oPath = GenerateGap(oLine, oEllipse, fZ, PC.RIGHT_X_0);
+          // RANDOM maps to ConnectionSide.RIGHT_X_0 for the elevation-aware attempt.
+          oPath = GenerateGap(oLine, oEllipse, fZ, ConnectionSide.RIGHT_X_0);
         }
 
         if (ClosingOption.LINE == eClosingOption || (null == oPath && ClosingOption.LINE_X_0 == eClosingOption))
@@ -490,7 +490,7 @@ namespace Ixtador.Framework.Algorithms
     /// inverted to keep the same geometric side. Path-to-path keeps the argument order and so
     /// passes the side unchanged. Any other type returns null.
     /// </summary>
-    private static IxtadorShape GenerateGap(IxtadorPath oClosure, IxtadorShape oShape, QC eCurveSide, float fZ, ClosingOption eClosingOption, GapCloserElevationInfo oInfo)
+    private static IxtadorShape GenerateGap(IxtadorPath oClosure, IxtadorShape oShape, ClosureKind eCurveSide, float fZ, ClosingOption eClosingOption, GapCloserElevationInfo oInfo)
     {
       IxtadorShapeType Type = oShape.Type;
       switch (Type)
@@ -517,7 +517,7 @@ namespace Ixtador.Framework.Algorithms
     /// Joins two paths by opening or reversing them and handing the pair to Generate. Both paths
     /// must have at least one subpath; otherwise the result is null.
     /// </summary>
-    private static IxtadorShape GeneratePathGap(IxtadorPath oClosure, IxtadorPath oShape, QC eCurveSide, float fZ, ClosingOption eClosingOption, GapCloserElevationInfo oInfo)
+    private static IxtadorShape GeneratePathGap(IxtadorPath oClosure, IxtadorPath oShape, ClosureKind eCurveSide, float fZ, ClosingOption eClosingOption, GapCloserElevationInfo oInfo)
     {
       IxtadorPath oPath = null;
       IList<Subpath> ClosureSubpaths = oClosure.Subpaths;                                     //Obtenemos las subregiones de la poligonal del cierre
@@ -529,13 +529,13 @@ namespace Ixtador.Framework.Algorithms
         {
           IxtadorPath oPathOpenPrincipal; ;
           IxtadorPath oPathOpenGap;
-          if (QC.LEFT == eCurveSide)
+          if (ClosureKind.LEFT == eCurveSide)
           {
             // As in the arc routine, LINE_X_0 first tries the elevation-aware gap and falls back
             // when it returns null.
             if (ClosingOption.LINE_X_0 == eClosingOption)
             {
-              oPath = GenerateGap(oClosure, oShape, fZ, oInfo, PC.LEFT);
+              oPath = GenerateGap(oClosure, oShape, fZ, oInfo, ConnectionSide.LEFT);
             }
 
             // Unlike the arc routine, HORIZONTAL goes through the same Generate call here.
@@ -549,11 +549,11 @@ namespace Ixtador.Framework.Algorithms
               oPath = GapCloser.Generate(oPathOpenGap, oPathOpenPrincipal, eClosingOption);          //Generamos la poligonal cerrada
             }
           }
-          else if (QC.RIGHT == eCurveSide)
+          else if (ClosureKind.RIGHT == eCurveSide)
           {
             if (ClosingOption.LINE_X_0 == eClosingOption)
             {
-              oPath = GenerateGap(oClosure, oShape, fZ, oInfo, PC.RIGHT);
+              oPath = GenerateGap(oClosure, oShape, fZ, oInfo, ConnectionSide.RIGHT);
             }
 
             if (ClosingOption.LINE == eClosingOption || ClosingOption.HORIZONTAL == eClosingOption || (null == oPath && ClosingOption.LINE_X_0 == eClosingOption))
@@ -565,12 +565,12 @@ namespace Ixtador.Framework.Algorithms
               oPath = GapCloser.Generate(oPathOpenPrincipal, oPathOpenGap, eClosingOption);         //Generamos la poligonal cerrada
             }
           }
-          else if (QC.RIGHT_X_0 == eCurveSide)
+          else if (ClosureKind.RIGHT_X_0 == eCurveSide)
           {
             if (ClosingOption.LINE_X_0 == eClosingOption)
             {
-              // RIGHT_X_0 maps to PC.LEFT_X_0, matching the mapping used for the elliptical arc.
-              oPath = GenerateGap(oClosure, oShape, fZ, oInfo, PC.LEFT_X_0);
+              // RIGHT_X_0 maps to ConnectionSide.LEFT_X_0, matching the mapping used for the elliptical arc.
+              oPath = GenerateGap(oClosure, oShape, fZ, oInfo, ConnectionSide.LEFT_X_0);
             }
 
             if (ClosingOption.LINE == eClosingOption || ClosingOption.HORIZONTAL == eClosingOption || (null == oPath && ClosingOption.LINE_X_0 == eClosingOption))
@@ -582,11 +582,11 @@ namespace Ixtador.Framework.Algorithms
               oPath = GapCloser.Generate(oPathOpenGap, oPathOpenPrincipal, eClosingOption);      //Generamos la poligonal cerrada
             }
           }
-          else if (QC.RANDOM == eCurveSide)
+          else if (ClosureKind.RANDOM == eCurveSide)
           {
             if (ClosingOption.LINE_X_0 == eClosingOption)
             {
-              oPath = GenerateGap(oClosure, oShape, fZ, oInfo, PC.RIGHT_X_0);
+              oPath = GenerateGap(oClosure, oShape, fZ, oInfo, ConnectionSide.RIGHT_X_0);
             }
 
             if (ClosingOption.LINE == eClosingOption || ClosingOption.HORIZONTAL == eClosingOption || (null == oPath && ClosingOption.LINE_X_0 == eClosingOption))
@@ -612,7 +612,7 @@ namespace Ixtador.Framework.Algorithms
     /// inverted. For path and Bézier, the Bézier stays first and the side is unchanged. Any other
     /// type returns null.
     /// </summary>
-    private static IxtadorShape GenerateGap(IxtadorBezierPath oBezier, IxtadorShape oShape, QC eCurveSide, ClosingOption eClosingOption, GapCloserElevationInfo oInfo)
+    private static IxtadorShape GenerateGap(IxtadorBezierPath oBezier, IxtadorShape oShape, ClosureKind eCurveSide, ClosingOption eClosingOption, GapCloserElevationInfo oInfo)
     {
       IxtadorShapeType Type = oShape.Type;
       switch (Type)

@@ -13,7 +13,7 @@ namespace Ixtador.Framework.Algorithms
         /// null when the point-count check fails, when SJ.A accepts the polyline, or when qc
         /// matches none of the four cases.
         /// </summary>
-        private static IxtadorShape ProcessGsipolylineGap(IxtadorLine line, IxtadorPolyline polyline, QC qc, float gapWidth, ClosingOption clOption, GapCloserElevationInfo outputElevInfo)
+        private static IxtadorShape ProcessGsipolylineGap(IxtadorLine line, IxtadorPolyline polyline, ClosureKind qc, float gapWidth, ClosingOption clOption, GapCloserElevationInfo outputElevInfo)
         {
             IxtadorPolyline out_polyline = null;
             // Everything below reads points at both ends of the polyline, so polylines that do not
@@ -30,7 +30,7 @@ namespace Ixtador.Framework.Algorithms
                     float endP2AndStartP2Distance = global::A.WL.A(global::A.FK.A(line), global::A.EI.A(global::A.JI.A(polyline), global::A.ID.A(54260)));
                     float endP2AndEndP1Distance = global::A.WL.A(global::A.FK.A(line), global::A.EI.A(global::A.JI.A(polyline), global::A.BI.A(global::A.JI.A(polyline)) - global::A.ID.A(54264)));
 
-                    if (qc == QC.FIRST)
+                    if (qc == ClosureKind.FIRST)
                     {
                         // An exact float comparison. The join branch below runs only when the
                         // chosen ends match bit for bit, and ends that are merely very close still
@@ -42,7 +42,7 @@ namespace Ixtador.Framework.Algorithms
                                 // The cubic attempt may yield null. The next check looks at
                                 // out_polyline for exactly that, so this call must stay ahead of
                                 // it.
-                                out_polyline = ProcessGsipolylineGap(line, polyline, gapWidth, outputElevInfo, (GapCloser.PC)global::A.ID.A(54276));
+                                out_polyline = ProcessGsipolylineGap(line, polyline, gapWidth, outputElevInfo, (GapCloser.ConnectionSide)global::A.ID.A(54276));
                             }
                             // This branch also acts as the fallback when the cubic attempt
                             // produced nothing. Both end points of the line are kept, so the line
@@ -89,7 +89,7 @@ namespace Ixtador.Framework.Algorithms
                         {
                             if ((int)clOption == global::A.ID.A(54312))
                             {  // make cubic
-                                out_polyline = ProcessGsipolylineGap(line, polyline, gapWidth, outputElevInfo, (GapCloser.PC)global::A.ID.A(54316));
+                                out_polyline = ProcessGsipolylineGap(line, polyline, gapWidth, outputElevInfo, (GapCloser.ConnectionSide)global::A.ID.A(54316));
                             }
                             if ((int)clOption == global::A.ID.A(54320) || (out_polyline == null && (int)clOption == global::A.ID.A(54324)))
                             {  // add new segment (it will not have elevation information)
@@ -132,7 +132,7 @@ namespace Ixtador.Framework.Algorithms
                         {
                             if ((int)clOption == global::A.ID.A(54352))
                             {  // make cubic
-                                out_polyline = ProcessGsipolylineGap(line, polyline, gapWidth, outputElevInfo, (GapCloser.PC)global::A.ID.A(54356));
+                                out_polyline = ProcessGsipolylineGap(line, polyline, gapWidth, outputElevInfo, (GapCloser.ConnectionSide)global::A.ID.A(54356));
                             }
                             if ((int)clOption == global::A.ID.A(54360) || (out_polyline == null && (int)clOption == global::A.ID.A(54364)))
                             {  // add new segment (it will not have elevation information)
@@ -170,7 +170,7 @@ namespace Ixtador.Framework.Algorithms
                         {
                             if ((int)clOption == global::A.ID.A(54392))
                             {  // make cubic
-                                out_polyline = ProcessGsipolylineGap(line, polyline, gapWidth, outputElevInfo, (GapCloser.PC)global::A.ID.A(54396));
+                                out_polyline = ProcessGsipolylineGap(line, polyline, gapWidth, outputElevInfo, (GapCloser.ConnectionSide)global::A.ID.A(54396));
                             }
                             if ((int)clOption == global::A.ID.A(54400) || (out_polyline == null && (int)clOption == global::A.ID.A(54404)))
                             {  // add new segment (it will not have elevation information)
@@ -211,7 +211,7 @@ namespace Ixtador.Framework.Algorithms
         /// holds line_1's two points and one end of line_2. When a qc value matches no case, an
         /// empty shape is returned.
         /// </summary>
-        private static IxtadorShape ConnectLineAndLine(IxtadorLine line_1, IxtadorLine line_2, QC qc, float gapWidth, ClosingOption clOption, GapCloserElevationInfo outputElevInfo)
+        private static IxtadorShape ConnectLineAndLine(IxtadorLine line_1, IxtadorLine line_2, ClosureKind qc, float gapWidth, ClosingOption clOption, GapCloserElevationInfo outputElevInfo)
         {
             // Each distance is compared exactly against one value in a single qc branch. When the
             // chosen ends coincide, no bridge point is added and the two lines simply share the
@@ -223,7 +223,7 @@ namespace Ixtador.Framework.Algorithms
             float endP2AndEndP2Distance = global::A.WL.A(global::A.FK.A(line_1), global::A.FK.A(line_2));
 
             IxtadorPolyline out_polyline = (IxtadorPolyline)(global::A.BQ.A((IxtadorShapeType)global::A.ID.A(54424)));
-            if (qc == QC.FIRST)
+            if (qc == ClosureKind.FIRST)
             {
                 // line_1 is written in the order that puts its chosen end last, so every bridge
                 // point and line_2 follow on from it.
@@ -315,7 +315,7 @@ namespace Ixtador.Framework.Algorithms
         /// AL.A, so the input path is not modified. The result is null when the segment-count check
         /// fails or when qc matches no case.
         /// </summary>
-        private static IxtadorShape ProcessLinePathGap(IxtadorLine line, IxtadorPath path, QC qc, float gapWidth, ClosingOption clOption, GapCloserElevationInfo outputElevInfo)
+        private static IxtadorShape ProcessLinePathGap(IxtadorLine line, IxtadorPath path, ClosureKind qc, float gapWidth, ClosingOption clOption, GapCloserElevationInfo outputElevInfo)
         {
             IxtadorPath out_gsipath = null;
 
@@ -330,13 +330,13 @@ namespace Ixtador.Framework.Algorithms
                 // not from the copy edited below.
                 IxtadorPoint lastIxtadorPoint = global::A.LW.A(global::A.DU.A(global::A.MT.A(path), global::A.KT.A(global::A.MT.A(path)) - global::A.ID.A(54492)));
 
-                if (qc == QC.FIRST)
+                if (qc == ClosureKind.FIRST)
                 {
                     if ((int)clOption == global::A.ID.A(54496))
                     {  // Make cubic
                         // The cubic result may be null. The following check relies on that to fall
                         // back to a straight extension.
-                        out_gsipath = ProcessLinePathGap(line, path, gapWidth, outputElevInfo, (GapCloser.PC)global::A.ID.A(54500));
+                        out_gsipath = ProcessLinePathGap(line, path, gapWidth, outputElevInfo, (GapCloser.ConnectionSide)global::A.ID.A(54500));
                     }
                     if ((int)clOption == global::A.ID.A(54504) || (out_gsipath == null && (int)clOption == global::A.ID.A(54508)))
                     {  // extend linear segment
@@ -408,7 +408,7 @@ namespace Ixtador.Framework.Algorithms
                 {
                     if ((int)clOption == global::A.ID.A(54584))
                     {  // Make cubic
-                        out_gsipath = ProcessLinePathGap(line, path, gapWidth, outputElevInfo, (GapCloser.PC)global::A.ID.A(54588));
+                        out_gsipath = ProcessLinePathGap(line, path, gapWidth, outputElevInfo, (GapCloser.ConnectionSide)global::A.ID.A(54588));
                     }
                     if ((int)clOption == global::A.ID.A(54592) || (out_gsipath == null && (int)clOption == global::A.ID.A(54596)))
                     {  // extend linear segment
@@ -467,7 +467,7 @@ namespace Ixtador.Framework.Algorithms
                 {
                     if ((int)clOption == global::A.ID.A(54636))
                     {  // Make cubic
-                        out_gsipath = ProcessLinePathGap(line, path, gapWidth, outputElevInfo, (GapCloser.PC)global::A.ID.A(54640));
+                        out_gsipath = ProcessLinePathGap(line, path, gapWidth, outputElevInfo, (GapCloser.ConnectionSide)global::A.ID.A(54640));
                     }
                     if ((int)clOption == global::A.ID.A(54644) || (out_gsipath == null && (int)clOption == global::A.ID.A(54648)))
                     {  // extend linear segment
@@ -524,7 +524,7 @@ namespace Ixtador.Framework.Algorithms
                 {
                     if ((int)clOption == global::A.ID.A(54724))
                     {  // Make cubic
-                        out_gsipath = ProcessLinePathGap(line, path, gapWidth, outputElevInfo, (GapCloser.PC)global::A.ID.A(54728));
+                        out_gsipath = ProcessLinePathGap(line, path, gapWidth, outputElevInfo, (GapCloser.ConnectionSide)global::A.ID.A(54728));
                     }
                     if ((int)clOption == global::A.ID.A(54732) || (out_gsipath == null && (int)clOption == global::A.ID.A(54736)))
                     {  // extend linear segment

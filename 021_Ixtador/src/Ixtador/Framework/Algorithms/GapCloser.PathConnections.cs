@@ -11,7 +11,7 @@ namespace Ixtador.Framework.Algorithms
 		/// when the join fails. The input path is not edited here; every change goes to a copy made
 		/// by AL or by D.
 		/// </summary>
-		private static IxtadorPath B(IxtadorLine line, IxtadorPath path, float tolerance, GapCloserElevationInfo elevationInfo, GapCloser.PC position)
+		private static IxtadorPath B(IxtadorLine line, IxtadorPath path, float tolerance, GapCloserElevationInfo elevationInfo, GapCloser.ConnectionSide position)
 		{
 			IxtadorPath result = null;
 			IList<Subpath> subpaths = global::A.MT.A(path);
@@ -28,7 +28,7 @@ namespace Ixtador.Framework.Algorithms
 					if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.ID.A(56852))) == 0)
 					{
 						IxtadorPolyline polyline = (IxtadorPolyline)gpm(path, global::A.ID.A(56856));
-						IxtadorPolyline joined = GapCloser.A(line, polyline, tolerance, elevationInfo, (GapCloser.PC)global::A.ID.A(56860));
+						IxtadorPolyline joined = GapCloser.A(line, polyline, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(56860));
 						if (joined != null)
 						{
 							// A joined polyline that fails this size check is dropped and null is
@@ -50,7 +50,7 @@ namespace Ixtador.Framework.Algorithms
 					else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.ID.A(56876))) == global::A.ID.A(56880))
 					{
 						IxtadorEllipticalArc arc = (IxtadorEllipticalArc)gpm(path, global::A.ID.A(56884));
-						IxtadorPath joinedPath = GapCloser.A(line, arc, tolerance, (GapCloser.PC)global::A.ID.A(56888));
+						IxtadorPath joinedPath = GapCloser.A(line, arc, tolerance, (GapCloser.ConnectionSide)global::A.ID.A(56888));
 						if (joinedPath != null)
 						{
 							// The arc join returns a whole path, so its subpaths are spliced into
@@ -70,7 +70,7 @@ namespace Ixtador.Framework.Algorithms
 					if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(56904))) == 0)
 					{
 						IxtadorPolyline polyline = (IxtadorPolyline)gpm(path, global::A.KT.A(subpaths) - global::A.ID.A(56908));
-						IxtadorPolyline joined = GapCloser.A(line, polyline, tolerance, elevationInfo, (GapCloser.PC)global::A.ID.A(56912));
+						IxtadorPolyline joined = GapCloser.A(line, polyline, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(56912));
 						if (joined != null)
 						{
 							if (global::A.BI.A(global::A.JI.A(joined)) > global::A.ID.A(56916))
@@ -86,7 +86,7 @@ namespace Ixtador.Framework.Algorithms
 					else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(56928))) == global::A.ID.A(56932))
 					{
 						IxtadorEllipticalArc arc = (IxtadorEllipticalArc)gpm(path, global::A.KT.A(subpaths) - global::A.ID.A(56936));
-						IxtadorPath joinedPath = GapCloser.A(line, arc, tolerance, (GapCloser.PC)global::A.ID.A(56940));
+						IxtadorPath joinedPath = GapCloser.A(line, arc, tolerance, (GapCloser.ConnectionSide)global::A.ID.A(56940));
 						if (joinedPath != null)
 						{
 							// Here JBB runs before SZE, the reverse of the order in the other arc
@@ -104,7 +104,7 @@ namespace Ixtador.Framework.Algorithms
 					if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.ID.A(56956))) == 0)
 					{
 						IxtadorPolyline polyline = (IxtadorPolyline)gpm(path, global::A.ID.A(56960));
-						IxtadorPolyline joined = GapCloser.A(line, polyline, tolerance, elevationInfo, (GapCloser.PC)global::A.ID.A(56964));
+						IxtadorPolyline joined = GapCloser.A(line, polyline, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(56964));
 						if (joined != null)
 						{
 							if (global::A.BI.A(global::A.JI.A(joined)) > global::A.ID.A(56968))
@@ -118,7 +118,7 @@ namespace Ixtador.Framework.Algorithms
 					else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.ID.A(56980))) == global::A.ID.A(56984))
 					{
 						IxtadorEllipticalArc arc = (IxtadorEllipticalArc)gpm(path, global::A.ID.A(56988));
-						IxtadorPath joinedPath = GapCloser.A(line, arc, tolerance, (GapCloser.PC)global::A.ID.A(56992));
+						IxtadorPath joinedPath = GapCloser.A(line, arc, tolerance, (GapCloser.ConnectionSide)global::A.ID.A(56992));
 						if (joinedPath != null)
 						{
 							result = (IxtadorPath)global::A.AL.A(path);
@@ -133,7 +133,7 @@ namespace Ixtador.Framework.Algorithms
 					if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57008))) == 0)
 					{
 						IxtadorPolyline polyline = (IxtadorPolyline)gpm(path, global::A.KT.A(subpaths) - global::A.ID.A(57012));
-						IxtadorPolyline joined = GapCloser.A(line, polyline, tolerance, elevationInfo, (GapCloser.PC)global::A.ID.A(57016));
+						IxtadorPolyline joined = GapCloser.A(line, polyline, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57016));
 						if (joined != null)
 						{
 							if (global::A.BI.A(global::A.JI.A(joined)) > global::A.ID.A(57020))
@@ -147,7 +147,7 @@ namespace Ixtador.Framework.Algorithms
 					else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57032))) == global::A.ID.A(57036))
 					{
 						IxtadorEllipticalArc arc = (IxtadorEllipticalArc)gpm(path, global::A.KT.A(subpaths) - global::A.ID.A(57040));
-						IxtadorPath joinedPath = GapCloser.A(line, arc, tolerance, (GapCloser.PC)global::A.ID.A(57044));
+						IxtadorPath joinedPath = GapCloser.A(line, arc, tolerance, (GapCloser.ConnectionSide)global::A.ID.A(57044));
 						if (joinedPath != null)
 						{
 							result = GapCloser.D(path);
@@ -167,7 +167,7 @@ namespace Ixtador.Framework.Algorithms
 		/// branch layout, the size check on the joined polyline, and the AL or D copy rules are all
 		/// the same.
 		/// </summary>
-		private static IxtadorPath B(IxtadorPolyline source, IxtadorPath path, float tolerance, GapCloserElevationInfo elevationInfo, GapCloser.PC position)
+		private static IxtadorPath B(IxtadorPolyline source, IxtadorPath path, float tolerance, GapCloserElevationInfo elevationInfo, GapCloser.ConnectionSide position)
 		{
 			IxtadorPath result = null;
 			IList<Subpath> subpaths = global::A.MT.A(path);
@@ -178,7 +178,7 @@ namespace Ixtador.Framework.Algorithms
 					if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.ID.A(57060))) == 0)
 					{
 						IxtadorPolyline polyline = (IxtadorPolyline)gpm(path, global::A.ID.A(57064));
-						IxtadorPolyline joined = GapCloser.A(source, polyline, tolerance, elevationInfo, (GapCloser.PC)global::A.ID.A(57068));
+						IxtadorPolyline joined = GapCloser.A(source, polyline, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57068));
 						if (joined != null)
 						{
 							// A successful join can still be discarded here, and then null is
@@ -194,7 +194,7 @@ namespace Ixtador.Framework.Algorithms
 					else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.ID.A(57084))) == global::A.ID.A(57088))
 					{
 						IxtadorEllipticalArc arc = (IxtadorEllipticalArc)gpm(path, global::A.ID.A(57092));
-						IxtadorPath joinedPath = GapCloser.A(source, arc, tolerance, (GapCloser.PC)global::A.ID.A(57096));
+						IxtadorPath joinedPath = GapCloser.A(source, arc, tolerance, (GapCloser.ConnectionSide)global::A.ID.A(57096));
 						if (joinedPath != null)
 						{
 							result = (IxtadorPath)global::A.AL.A(path);
@@ -209,7 +209,7 @@ namespace Ixtador.Framework.Algorithms
 					if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57112))) == 0)
 					{
 						IxtadorPolyline polyline = (IxtadorPolyline)gpm(path, global::A.KT.A(subpaths) - global::A.ID.A(57116));
-						IxtadorPolyline joined = GapCloser.A(source, polyline, tolerance, elevationInfo, (GapCloser.PC)global::A.ID.A(57120));
+						IxtadorPolyline joined = GapCloser.A(source, polyline, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57120));
 						if (joined != null)
 						{
 							if (global::A.BI.A(global::A.JI.A(joined)) > global::A.ID.A(57124))
@@ -223,7 +223,7 @@ namespace Ixtador.Framework.Algorithms
 					else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57136))) == global::A.ID.A(57140))
 					{
 						IxtadorEllipticalArc arc = (IxtadorEllipticalArc)gpm(path, global::A.KT.A(subpaths) - global::A.ID.A(57144));
-						IxtadorPath joinedPath = GapCloser.A(source, arc, tolerance, (GapCloser.PC)global::A.ID.A(57148));
+						IxtadorPath joinedPath = GapCloser.A(source, arc, tolerance, (GapCloser.ConnectionSide)global::A.ID.A(57148));
 						if (joinedPath != null)
 						{
 							// The result starts from D(path), so the indices used by SZE and RZE
@@ -240,7 +240,7 @@ namespace Ixtador.Framework.Algorithms
 					if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.ID.A(57164))) == 0)
 					{
 						IxtadorPolyline polyline = (IxtadorPolyline)gpm(path, global::A.ID.A(57168));
-						IxtadorPolyline joined = GapCloser.A(source, polyline, tolerance, elevationInfo, (GapCloser.PC)global::A.ID.A(57172));
+						IxtadorPolyline joined = GapCloser.A(source, polyline, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57172));
 						if (joined != null)
 						{
 							if (global::A.BI.A(global::A.JI.A(joined)) > global::A.ID.A(57176))
@@ -254,7 +254,7 @@ namespace Ixtador.Framework.Algorithms
 					else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.ID.A(57188))) == global::A.ID.A(57192))
 					{
 						IxtadorEllipticalArc arc = (IxtadorEllipticalArc)gpm(path, global::A.ID.A(57196));
-						IxtadorPath joinedPath = GapCloser.A(source, arc, tolerance, (GapCloser.PC)global::A.ID.A(57200));
+						IxtadorPath joinedPath = GapCloser.A(source, arc, tolerance, (GapCloser.ConnectionSide)global::A.ID.A(57200));
 						if (joinedPath != null)
 						{
 							result = (IxtadorPath)global::A.AL.A(path);
@@ -269,7 +269,7 @@ namespace Ixtador.Framework.Algorithms
 					if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57216))) == 0)
 					{
 						IxtadorPolyline polyline = (IxtadorPolyline)gpm(path, global::A.KT.A(subpaths) - global::A.ID.A(57220));
-						IxtadorPolyline joined = GapCloser.A(source, polyline, tolerance, elevationInfo, (GapCloser.PC)global::A.ID.A(57224));
+						IxtadorPolyline joined = GapCloser.A(source, polyline, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57224));
 						if (joined != null)
 						{
 							if (global::A.BI.A(global::A.JI.A(joined)) > global::A.ID.A(57228))
@@ -283,7 +283,7 @@ namespace Ixtador.Framework.Algorithms
 					else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57240))) == global::A.ID.A(57244))
 					{
 						IxtadorEllipticalArc arc = (IxtadorEllipticalArc)gpm(path, global::A.KT.A(subpaths) - global::A.ID.A(57248));
-						IxtadorPath joinedPath = GapCloser.A(source, arc, tolerance, (GapCloser.PC)global::A.ID.A(57252));
+						IxtadorPath joinedPath = GapCloser.A(source, arc, tolerance, (GapCloser.ConnectionSide)global::A.ID.A(57252));
 						if (joinedPath != null)
 						{
 							result = GapCloser.D(path);
@@ -301,7 +301,7 @@ namespace Ixtador.Framework.Algorithms
 		/// Attaches an elliptical arc to one end of a path. Returns null on any join failure or any
 		/// unhandled subpath kind. The arc may meet a polyline subpath or another arc.
 		/// </summary>
-		private static IxtadorPath A(IxtadorEllipticalArc arc, IxtadorPath path, float tolerance, PC position)
+		private static IxtadorPath A(IxtadorEllipticalArc arc, IxtadorPath path, float tolerance, ConnectionSide position)
 		{
 			IxtadorPath result = null;
 			IList<Subpath> subpaths = global::A.MT.A(path);
@@ -314,7 +314,7 @@ namespace Ixtador.Framework.Algorithms
 						// The polyline is passed as the first argument and the arc as the second,
 						// so the order of the join's result is then passed through D before it is
 						// spliced in.
-						IxtadorPath joined = GapCloser.A((IxtadorPolyline)gpm(path, global::A.ID.A(57272)), arc, tolerance, (PC)global::A.ID.A(57276));
+						IxtadorPath joined = GapCloser.A((IxtadorPolyline)gpm(path, global::A.ID.A(57272)), arc, tolerance, (ConnectionSide)global::A.ID.A(57276));
 						if (joined != null)
 						{
 							// Only the polyline case passes its result through D. The arc to arc
@@ -331,7 +331,7 @@ namespace Ixtador.Framework.Algorithms
 					else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.ID.A(57288))) == global::A.ID.A(57292))
 					{
 						IxtadorEllipticalArc otherArc = (IxtadorEllipticalArc)gpm(path, global::A.ID.A(57296));
-						IxtadorPath joined = GapCloser.A(arc, otherArc, tolerance, (PC)global::A.ID.A(57300));
+						IxtadorPath joined = GapCloser.A(arc, otherArc, tolerance, (ConnectionSide)global::A.ID.A(57300));
 						if (joined != null)
 						{
 							result = (IxtadorPath)global::A.AL.A(path);
@@ -345,7 +345,7 @@ namespace Ixtador.Framework.Algorithms
 				{
 					if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57316))) == 0)
 					{
-						IxtadorPath joined = GapCloser.A((IxtadorPolyline)gpm(path, global::A.KT.A(subpaths) - global::A.ID.A(57320)), arc, tolerance, (PC)global::A.ID.A(57324));
+						IxtadorPath joined = GapCloser.A((IxtadorPolyline)gpm(path, global::A.KT.A(subpaths) - global::A.ID.A(57320)), arc, tolerance, (ConnectionSide)global::A.ID.A(57324));
 						if (joined != null)
 						{
 							IxtadorPath reversed = GapCloser.D(joined);
@@ -360,7 +360,7 @@ namespace Ixtador.Framework.Algorithms
 					else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57336))) == global::A.ID.A(57340))
 					{
 						IxtadorEllipticalArc otherArc = (IxtadorEllipticalArc)gpm(path, global::A.KT.A(subpaths) - global::A.ID.A(57344));
-						IxtadorPath joined = GapCloser.A(arc, otherArc, tolerance, (PC)global::A.ID.A(57348));
+						IxtadorPath joined = GapCloser.A(arc, otherArc, tolerance, (ConnectionSide)global::A.ID.A(57348));
 						if (joined != null)
 						{
 							result = GapCloser.D(path);
@@ -374,7 +374,7 @@ namespace Ixtador.Framework.Algorithms
 				{
 					if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.ID.A(57364))) == 0)
 					{
-						IxtadorPath joined = GapCloser.A((IxtadorPolyline)gpm(path, global::A.ID.A(57368)), arc, tolerance, (PC)global::A.ID.A(57372));
+						IxtadorPath joined = GapCloser.A((IxtadorPolyline)gpm(path, global::A.ID.A(57368)), arc, tolerance, (ConnectionSide)global::A.ID.A(57372));
 						if (joined != null)
 						{
 							IxtadorPath reversed = GapCloser.D(joined);
@@ -387,7 +387,7 @@ namespace Ixtador.Framework.Algorithms
 					else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.ID.A(57384))) == global::A.ID.A(57388))
 					{
 						IxtadorEllipticalArc otherArc = (IxtadorEllipticalArc)gpm(path, global::A.ID.A(57392));
-						IxtadorPath joined = GapCloser.A(arc, otherArc, tolerance, (PC)global::A.ID.A(57396));
+						IxtadorPath joined = GapCloser.A(arc, otherArc, tolerance, (ConnectionSide)global::A.ID.A(57396));
 						if (joined != null)
 						{
 							result = (IxtadorPath)global::A.AL.A(path);
@@ -401,7 +401,7 @@ namespace Ixtador.Framework.Algorithms
 				{
 					if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57412))) == 0)
 					{
-						IxtadorPath joined = GapCloser.A((IxtadorPolyline)gpm(path, global::A.KT.A(subpaths) - global::A.ID.A(57416)), arc, tolerance, (PC)global::A.ID.A(57420));
+						IxtadorPath joined = GapCloser.A((IxtadorPolyline)gpm(path, global::A.KT.A(subpaths) - global::A.ID.A(57416)), arc, tolerance, (ConnectionSide)global::A.ID.A(57420));
 						if (joined != null)
 						{
 							IxtadorPath reversed = GapCloser.D(joined);
@@ -414,7 +414,7 @@ namespace Ixtador.Framework.Algorithms
 					else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57432))) == global::A.ID.A(57436))
 					{
 						IxtadorEllipticalArc otherArc = (IxtadorEllipticalArc)gpm(path, global::A.KT.A(subpaths) - global::A.ID.A(57440));
-						IxtadorPath joined = GapCloser.A(arc, otherArc, tolerance, (PC)global::A.ID.A(57444));
+						IxtadorPath joined = GapCloser.A(arc, otherArc, tolerance, (ConnectionSide)global::A.ID.A(57444));
 						if (joined != null)
 						{
 							result = GapCloser.D(path);
@@ -433,7 +433,7 @@ namespace Ixtador.Framework.Algorithms
 		/// overloads, which attach it to the second. Both paths must pass the count check;
 		/// otherwise null is returned.
 		/// </summary>
-		private static IxtadorPath A(IxtadorPath first, IxtadorPath second, float tolerance, GapCloserElevationInfo elevationInfo, GapCloser.PC position)
+		private static IxtadorPath A(IxtadorPath first, IxtadorPath second, float tolerance, GapCloserElevationInfo elevationInfo, GapCloser.ConnectionSide position)
 		{
 			IxtadorPath result = null;
 			// Both paths are checked before any copy is made, so a failed check costs no
@@ -455,7 +455,7 @@ namespace Ixtador.Framework.Algorithms
 						{
 							// The subpath passed on is read from source, not from first, so it
 							// matches the copy that D produced.
-							IxtadorPath joined = GapCloser.B((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57468)), second, tolerance, elevationInfo, (GapCloser.PC)global::A.ID.A(57472));
+							IxtadorPath joined = GapCloser.B((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57468)), second, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57472));
 							if (joined != null)
 							{
 								// The result copies source, not first, so subpath indices stay
@@ -470,7 +470,7 @@ namespace Ixtador.Framework.Algorithms
 						}
 						else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57480))) == global::A.ID.A(57484))
 						{
-							IxtadorPath joined = GapCloser.A((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57488)), second, tolerance, (PC)global::A.ID.A(57492));
+							IxtadorPath joined = GapCloser.A((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57488)), second, tolerance, (ConnectionSide)global::A.ID.A(57492));
 							if (joined != null)
 							{
 								result = (IxtadorPath)global::A.AL.A(source);
@@ -485,7 +485,7 @@ namespace Ixtador.Framework.Algorithms
 						subpaths = global::A.MT.A(source);
 						if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57504))) == 0)
 						{
-							IxtadorPath joined = GapCloser.B((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57508)), second, tolerance, elevationInfo, (GapCloser.PC)global::A.ID.A(57512));
+							IxtadorPath joined = GapCloser.B((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57508)), second, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57512));
 							if (joined != null)
 							{
 								result = (IxtadorPath)global::A.AL.A(source);
@@ -495,7 +495,7 @@ namespace Ixtador.Framework.Algorithms
 						}
 						else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57520))) == global::A.ID.A(57524))
 						{
-							IxtadorPath joined = GapCloser.A((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57528)), second, tolerance, (PC)global::A.ID.A(57532));
+							IxtadorPath joined = GapCloser.A((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57528)), second, tolerance, (ConnectionSide)global::A.ID.A(57532));
 							if (joined != null)
 							{
 								result = (IxtadorPath)global::A.AL.A(source);
@@ -514,7 +514,7 @@ namespace Ixtador.Framework.Algorithms
 						subpaths = global::A.MT.A(source);
 						if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57544))) == 0)
 						{
-							IxtadorPath joined = GapCloser.B((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57548)), second, tolerance, elevationInfo, (GapCloser.PC)global::A.ID.A(57552));
+							IxtadorPath joined = GapCloser.B((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57548)), second, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57552));
 							if (joined != null)
 							{
 								result = (IxtadorPath)global::A.AL.A(source);
@@ -524,7 +524,7 @@ namespace Ixtador.Framework.Algorithms
 						}
 						else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57560))) == global::A.ID.A(57564))
 						{
-							IxtadorPath joined = GapCloser.A((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57568)), second, tolerance, (PC)global::A.ID.A(57572));
+							IxtadorPath joined = GapCloser.A((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57568)), second, tolerance, (ConnectionSide)global::A.ID.A(57572));
 							if (joined != null)
 							{
 								result = (IxtadorPath)global::A.AL.A(source);
@@ -539,7 +539,7 @@ namespace Ixtador.Framework.Algorithms
 						subpaths = global::A.MT.A(source);
 						if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57584))) == 0)
 						{
-							IxtadorPath joined = GapCloser.B((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57588)), second, tolerance, elevationInfo, (GapCloser.PC)global::A.ID.A(57592));
+							IxtadorPath joined = GapCloser.B((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57588)), second, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57592));
 							if (joined != null)
 							{
 								result = (IxtadorPath)global::A.AL.A(source);
@@ -549,7 +549,7 @@ namespace Ixtador.Framework.Algorithms
 						}
 						else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57600))) == global::A.ID.A(57604))
 						{
-							IxtadorPath joined = GapCloser.A((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57608)), second, tolerance, (PC)global::A.ID.A(57612));
+							IxtadorPath joined = GapCloser.A((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57608)), second, tolerance, (ConnectionSide)global::A.ID.A(57612));
 							if (joined != null)
 							{
 								result = (IxtadorPath)global::A.AL.A(source);

@@ -14,7 +14,7 @@ namespace Ixtador.Framework.Algorithms {
         /// has fewer than 4 control points, the polyline has 2 or fewer points, or the option is
         /// none of the three handled ones. elevationInfo is not read here.
         /// </summary>
-        private static IxtadorShape A(IxtadorPolyline polyline, IxtadorBezierPath bezierPath, QC connection, ClosingOption option, GapCloserElevationInfo elevationInfo)
+        private static IxtadorShape A(IxtadorPolyline polyline, IxtadorBezierPath bezierPath, ClosureKind connection, ClosingOption option, GapCloserElevationInfo elevationInfo)
         {
             IxtadorPath path = null;
             IList<IxtadorPoint> ctrlPoints = bezierPath.CtrlPoints;
@@ -38,7 +38,7 @@ namespace Ixtador.Framework.Algorithms {
                     // with the shared joint appearing once in each neighbouring subpath.
                     switch (connection)
                     {
-                        case QC.StartToStart:
+                        case ClosureKind.StartToStart:
                             // c_EnsureLineClosed is treated exactly like c_ConnectLineAndClose for
                             // Bezier paths; there is no tolerance-based attempt here, unlike the
                             // arc overload.
@@ -98,7 +98,7 @@ namespace Ixtador.Framework.Algorithms {
                                 }
                             }
                             break;
-                        case QC.StartToEnd:
+                        case ClosureKind.StartToEnd:
                             if ((option == ClosingOption.c_ConnectLineAndClose) || (option == ClosingOption.c_EnsureLineClosed))
                             {
                                 path = (IxtadorPath)IxtadorShape.Create(IxtadorShapeType.Path);
@@ -146,7 +146,7 @@ namespace Ixtador.Framework.Algorithms {
                                 path.Subpaths.Add(lineSubpath);
                             }
                             break;
-                        case QC.EndToStart:
+                        case ClosureKind.EndToStart:
                             if ((option == ClosingOption.c_ConnectLineAndClose) || (option == ClosingOption.c_EnsureLineClosed))
                             {
                                 path = (IxtadorPath)IxtadorShape.Create(IxtadorShapeType.Path);
@@ -191,7 +191,7 @@ namespace Ixtador.Framework.Algorithms {
                                 }
                             }
                             break;
-                        case QC.EndToEnd:
+                        case ClosureKind.EndToEnd:
                             if ((option == ClosingOption.c_ConnectLineAndClose) || (option == ClosingOption.c_EnsureLineClosed))
                             {
                                 path = (IxtadorPath)IxtadorShape.Create(IxtadorShapeType.Path);
@@ -250,7 +250,7 @@ namespace Ixtador.Framework.Algorithms {
         /// of 2 or fewer points, for polylines whose points all coincide, or for unhandled options.
         /// elevationInfo is not read here.
         /// </summary>
-        private static IxtadorShape A(IxtadorPolyline polyline, IxtadorEllipticalArc arc, QC connection, float tolerance, ClosingOption option, GapCloserElevationInfo elevationInfo)
+        private static IxtadorShape A(IxtadorPolyline polyline, IxtadorEllipticalArc arc, ClosureKind connection, float tolerance, ClosingOption option, GapCloserElevationInfo elevationInfo)
         {
             IxtadorPath path = null;
             List<Subpath> subpaths = new List<Subpath>();
@@ -266,13 +266,13 @@ namespace Ixtador.Framework.Algorithms {
                     IxtadorPoint arcEnd = GapCloser.A(arc, arc.StartAngle + arc.SweepAngle);
                     switch (connection)
                     {
-                        case QC.StartToStart:
-                            // c_EnsureLineClosed first tries the tolerance-based join with the PC
+                        case ClosureKind.StartToStart:
+                            // c_EnsureLineClosed first tries the tolerance-based join with the ConnectionSide
                             // value for this connection. Only a null result falls through to the
                             // plain connection below.
                             if (option == ClosingOption.c_EnsureLineClosed)
                             {
-                                path = GapCloser.A(polyline, arc, tolerance, PC.P0_35);
+                                path = GapCloser.A(polyline, arc, tolerance, ConnectionSide.P0_35);
                             }
                             // Reached for c_ConnectLineAndClose, or for c_EnsureLineClosed when
                             // the attempt above returned null.
@@ -309,10 +309,10 @@ namespace Ixtador.Framework.Algorithms {
                             }
                             break;
 
-                        case QC.EndToEnd:
+                        case ClosureKind.EndToEnd:
                             if (option == ClosingOption.c_EnsureLineClosed)
                             {
-                                path = GapCloser.A(polyline, arc, tolerance, PC.P90_35);
+                                path = GapCloser.A(polyline, arc, tolerance, ConnectionSide.P90_35);
                             }
                             if ((option == ClosingOption.c_ConnectLineAndClose) || ((path == null) && (option == ClosingOption.c_EnsureLineClosed)))
                             {
@@ -349,10 +349,10 @@ namespace Ixtador.Framework.Algorithms {
                             }
                             break;
 
-                        case QC.StartToEnd:
+                        case ClosureKind.StartToEnd:
                             if (option == ClosingOption.c_EnsureLineClosed)
                             {
-                                path = GapCloser.A(polyline, arc, tolerance, PC.P180_35);
+                                path = GapCloser.A(polyline, arc, tolerance, ConnectionSide.P180_35);
                             }
                             if ((option == ClosingOption.c_ConnectLineAndClose) || ((path == null) && (option == ClosingOption.c_EnsureLineClosed)))
                             {
@@ -387,10 +387,10 @@ namespace Ixtador.Framework.Algorithms {
                             }
                             break;
 
-                        case QC.EndToStart:
+                        case ClosureKind.EndToStart:
                             if (option == ClosingOption.c_EnsureLineClosed)
                             {
-                                path = GapCloser.A(polyline, arc, tolerance, PC.P270_35);
+                                path = GapCloser.A(polyline, arc, tolerance, ConnectionSide.P270_35);
                             }
                             if ((option == ClosingOption.c_ConnectLineAndClose) || ((path == null) && (option == ClosingOption.c_EnsureLineClosed)))
                             {
@@ -432,7 +432,7 @@ namespace Ixtador.Framework.Algorithms {
         /// Routes a line and another shape to the overload for that shape's type. Types other than
         /// those listed return null. The Bezier overload takes no tolerance.
         /// </summary>
-        private static IxtadorShape A(IxtadorLine line, IxtadorShape shape, QC connection, float tolerance, ClosingOption option, GapCloserElevationInfo elevationInfo)
+        private static IxtadorShape A(IxtadorLine line, IxtadorShape shape, ClosureKind connection, float tolerance, ClosingOption option, GapCloserElevationInfo elevationInfo)
         {
             IxtadorShapeType type = shape.ShapeType;
             switch (type)

@@ -31,7 +31,7 @@ namespace Ixtador.Framework.Algorithms
 												// copy, so Relongation gets the polyline ending at
 												// its second-to-last point plus that last segment on
 												// its own.
-												newPline = Relongation(line, pPolyline, gap, elevInfo, PC.ExtendFirstThenClosed);
+												newPline = Relongation(line, pPolyline, gap, elevInfo, ConnectionSide.ExtendFirstThenClosed);
 												if (newPline != null) {
 														if (newPline.AllPoints.Count > 2) {
 																// The result's first point is removed before the
@@ -130,7 +130,7 @@ namespace Ixtador.Framework.Algorithms
 														// This reuses the polyline Line procedure on the
 														// single subpath, after removing its last point and
 														// passing the last segment separately.
-														IxtadorPolyline plineExt = Relongation(line, plineNew, gap, elevInfo, PC.ExtendFirstThenClosed);
+														IxtadorPolyline plineExt = Relongation(line, plineNew, gap, elevInfo, ConnectionSide.ExtendFirstThenClosed);
 														if (plineExt != null) {
 																if (plineExt.AllPoints.Count > 2) {
 																		IxtadorPoint startPoint = plineExt.AllPoints[0].CloneThis();

@@ -24,7 +24,7 @@ namespace Ixtador.Framework.Algorithms
 
         #region Private methods
 
-        private static IxtadorShape CloseGap(IxtadorShape sh_1, IxtadorShape sh_2, QC d_qc,
+        private static IxtadorShape CloseGap(IxtadorShape sh_1, IxtadorShape sh_2, ClosureKind d_qc,
             float tolerance, ClosingOption closing_options, GapCloserElevationInfo elev_info)
         {
             // When both inputs are null there is nothing to join, so the result is null.
@@ -52,12 +52,12 @@ namespace Ixtador.Framework.Algorithms
             return null;
         }
 
-        private static IxtadorShape CloseGap(IxtadorPolyline pl_1, IxtadorShape sh_2, GapCloser.QC d_qc,
+        private static IxtadorShape CloseGap(IxtadorPolyline pl_1, IxtadorShape sh_2, GapCloser.ClosureKind d_qc,
             float tolerance, ClosingOption closing_options, GapCloserElevationInfo elev_info)
         {
             switch (sh_2.GetShapeType())
             {
-                // The line overload takes the line first, so the shapes are swapped. The QC is
+                // The line overload takes the line first, so the shapes are swapped. The ClosureKind is
                 // inverted so that each chosen endpoint still refers to the same shape after the
                 // swap.
                 case IxtadorShapeType.LINE_SHAPE: return CloseGap((IxtadorLine)sh_2, pl_1, InverseQC(d_qc), 
@@ -79,7 +79,7 @@ namespace Ixtador.Framework.Algorithms
             return null;
         }
 
-        private static IxtadorShape CloseGap(IxtadorPolyline pl_1, IxtadorPolyline pl_2, GapCloser.QC d_qc,
+        private static IxtadorShape CloseGap(IxtadorPolyline pl_1, IxtadorPolyline pl_2, GapCloser.ClosureKind d_qc,
             float tolerance, ClosingOption closing_options, GapCloserElevationInfo elev_info)
         {
             // Both polylines need at least two points and must be open, because a closed polyline
@@ -102,8 +102,8 @@ namespace Ixtador.Framework.Algorithms
 
                 IxtadorPolyline gap_line = null;
 
-                // QC is 1-1, the first point of pl_1 is joined to the first point of pl_2  
-                if (d_qc == QC.one_1)
+                // ClosureKind is 1-1, the first point of pl_1 is joined to the first point of pl_2  
+                if (d_qc == ClosureKind.one_1)
                 {
                     if (closing_options == ClosingOption.TRIM)
                     {
@@ -112,7 +112,7 @@ namespace Ixtador.Framework.Algorithms
                         gap_line = GetTrimmedPolylinesIntersectionGap(pl_1, pl_2, tolerance, elev_info, PolylineIntersectorRule.MIN_DISTANCE_1);
                     }
 
-                    // In every QC branch, AUTO always builds a joined polyline even when the
+                    // In every ClosureKind branch, AUTO always builds a joined polyline even when the
                     // endpoints are apart, and the straight segment between them closes the gap.
                     // ADD reaches this block only when gap_line is still null.
                     if (closing_options == ClosingOption.AUTO || (gap_line == null && closing_options == ClosingOption.ADD))
@@ -146,12 +146,12 @@ namespace Ixtador.Framework.Algorithms
                         gap_line.GetGeometryPoints().AddRange(ServiceMethods.ClonePoints(pl_2.GetGeometryPoints()));
                     }
                 }
-                // QC is 1-2, the first point of pl_1 is joined to the last point of pl_2  
-                else if (d_qc == QC.one_2)
+                // ClosureKind is 1-2, the first point of pl_1 is joined to the last point of pl_2  
+                else if (d_qc == ClosureKind.one_2)
                 {
                     if (closing_options == ClosingOption.TRIM)
                     {
-                        // The rule passed for each QC is not numbered in QC order: one_2 passes
+                        // The rule passed for each ClosureKind is not numbered in ClosureKind order: one_2 passes
                         // MIN_DISTANCE_3 and two_1 passes MIN_DISTANCE_2. Keep this pairing when
                         // changing either enum.
                         gap_line = GetTrimmedPolylinesIntersectionGap(pl_1, pl_2, tolerance, elev_info, PolylineIntersectorRule.MIN_DISTANCE_3);
@@ -188,8 +188,8 @@ namespace Ixtador.Framework.Algorithms
                         gap_line.GetGeometryPoints().AddRange(points_pl_2);
                     }
                 }
-                // QC is 2-1, the last point of pl_1 is joined to the first point of pl_2  
-                else if (d_qc == QC.two_1)
+                // ClosureKind is 2-1, the last point of pl_1 is joined to the first point of pl_2  
+                else if (d_qc == ClosureKind.two_1)
                 {
                     if (closing_options == ClosingOption.TRIM)
                     {
@@ -221,8 +221,8 @@ namespace Ixtador.Framework.Algorithms
                         gap_line.GetGeometryPoints().AddRange(ServiceMethods.ClonePoints(pl_2.GetGeometryPoints()));
                     }
                 }
-                // QC is 2-2, the last point of pl_1 is joined to the last point of pl_2  
-                else if (d_qc == QC.two_2)
+                // ClosureKind is 2-2, the last point of pl_1 is joined to the last point of pl_2  
+                else if (d_qc == ClosureKind.two_2)
                 {
                     if (closing_options == ClosingOption.TRIM)
                     {
@@ -265,7 +265,7 @@ namespace Ixtador.Framework.Algorithms
             return null;
         }
 
-        private static IxtadorShape CloseGap(IxtadorPolyline pl_1, IxtadorPath pth_2, GapCloser.QC d_qc,
+        private static IxtadorShape CloseGap(IxtadorPolyline pl_1, IxtadorPath pth_2, GapCloser.ClosureKind d_qc,
             float tolerance, ClosingOption closing_options, GapCloserElevationInfo elev_info)
         {
             List<IxtadorPoint> pl_1_points = pl_1.GetGeometryPoints();
@@ -281,7 +281,7 @@ namespace Ixtador.Framework.Algorithms
                 // The path's last point is taken from its last subpath, not from the path itself.
                 IxtadorPoint pth_2_last_p = pth_2.GetSubpaths()[pth_2.GetSubpaths().Count - 1].GetLastPoint();
 
-                if (d_qc == QC.one_1)
+                if (d_qc == ClosureKind.one_1)
                 {
                     if (closing_options == ClosingOption.TRIM)
                     {
@@ -353,7 +353,7 @@ namespace Ixtador.Framework.Algorithms
                         }
                     }
                 }
-                else if (d_qc == QC.one_2)
+                else if (d_qc == ClosureKind.one_2)
                 {
                     if (closing_options == ClosingOption.TRIM)
                     {
@@ -414,7 +414,7 @@ namespace Ixtador.Framework.Algorithms
                         }
                     }
                 }
-                else if (d_qc == QC.two_1)
+                else if (d_qc == ClosureKind.two_1)
                 {
                     if (closing_options == ClosingOption.TRIM)
                     {
@@ -473,7 +473,7 @@ namespace Ixtador.Framework.Algorithms
                         }
                     }
                 }
-                else if (d_qc == QC.two_2)
+                else if (d_qc == ClosureKind.two_2)
                 {
                     if (closing_options == ClosingOption.TRIM)
                     {
@@ -536,7 +536,7 @@ namespace Ixtador.Framework.Algorithms
                 }
             }
 
-            // The result is null when the preconditions fail, when the QC or option matches no
+            // The result is null when the preconditions fail, when the ClosureKind or option matches no
             // branch, or when TRIM finds no result.
             return gap_line;
         }
