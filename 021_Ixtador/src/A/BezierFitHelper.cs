@@ -14,7 +14,7 @@ namespace A {
         /// <param name="t">Parameter of the curve.</param>
         /// <param name="polyline">Control points of the curve.</param>
         /// <returns>Point of the curve at parameter t.</returns>
-        private static Ixtador.Framework.Shapes.IxtadorPoint A(float t, Ixtador.Framework.Shapes.IxtadorPolyline polyline) {
+        private static Ixtador.Framework.Shapes.IxtadorPoint PointAt(float t, Ixtador.Framework.Shapes.IxtadorPolyline polyline) {
             // Copies the control points into working arrays so the in-place reduction below leaves
             // the polyline untouched.
             float[] xs = new float[BI.A(JI.A(polyline))];
@@ -46,7 +46,7 @@ namespace A {
         /// <param name="polyline">Control points of the curve.</param>
         /// <param name="t">Parameter of bezier curve.</param>
         /// <returns>Point of the curve at parameter t.</returns>
-        private static Ixtador.Framework.Shapes.IxtadorPoint B(Ixtador.Framework.Shapes.IxtadorPolyline polyline, float t) {
+        private static Ixtador.Framework.Shapes.IxtadorPoint CubicPointAt(Ixtador.Framework.Shapes.IxtadorPolyline polyline, float t) {
             // Only a four-point polyline is evaluated; any other size returns a fixed point
             // instead of throwing.
             if (BI.A(JI.A(polyline)) != ID.A(67592)) {
@@ -54,10 +54,10 @@ namespace A {
             }
             // The four basis weights add up to one for any t, so a result outside the control
             // points' hull points to t leaving the curve range.
-            float b0 = BezierFitHelper.A(t);
-            float b1 = BezierFitHelper.B(t);
-            float b2 = BezierFitHelper.C(t);
-            float b3 = BezierFitHelper.D(t);
+            float b0 = BezierFitHelper.Basis0(t);
+            float b1 = BezierFitHelper.Basis1(t);
+            float b2 = BezierFitHelper.Basis2(t);
+            float b3 = BezierFitHelper.Basis3(t);
             float x = b0 * FI.A(EI.A(JI.A(polyline), ID.A(67604))) + b1 * FI.A(EI.A(JI.A(polyline), ID.A(67608))) + b2 * FI.A(EI.A(JI.A(polyline), ID.A(67612))) + b3 * FI.A(EI.A(JI.A(polyline), ID.A(67616)));
             float y = b0 * DI.A(EI.A(JI.A(polyline), ID.A(67620))) + b1 * DI.A(EI.A(JI.A(polyline), ID.A(67624))) + b2 * DI.A(EI.A(JI.A(polyline), ID.A(67628))) + b3 * DI.A(EI.A(JI.A(polyline), ID.A(67632)));
             return XP.A(x, y);
@@ -69,7 +69,7 @@ namespace A {
         /// <param name="polyline">Bezier curve to get first derivative from.</param>
         /// <param name="t">Parameter of bezier curve.</param>
         /// <returns>Value of first derivative of cubic Bezier curve at parameter t.</returns>
-        private static Ixtador.Framework.Shapes.IxtadorPoint C(Ixtador.Framework.Shapes.IxtadorPolyline polyline, float t) {
+        private static Ixtador.Framework.Shapes.IxtadorPoint FirstDerivativeAt(Ixtador.Framework.Shapes.IxtadorPolyline polyline, float t) {
             // Coefficients of the curve written as a polynomial in t; the derivative is then cheap
             // to evaluate for many t on the same curve.
             float cubicX = -FI.A(EI.A(JI.A(polyline), ID.A(67636))) + ID.goc(67640) * FI.A(EI.A(JI.A(polyline), ID.A(67644))) - ID.goc(67648) * FI.A(EI.A(JI.A(polyline), ID.A(67652))) + FI.A(EI.A(JI.A(polyline), ID.A(67656)));
@@ -92,7 +92,7 @@ namespace A {
         /// <param name="polyline">Bezier curve to get second derivative from.</param>
         /// <param name="t">Parameter of bezier curve.</param>
         /// <returns>Value of second derivative of cubic Bezier curve at parameter t.</returns>
-        private static Ixtador.Framework.Shapes.IxtadorPoint D(Ixtador.Framework.Shapes.IxtadorPolyline polyline, float t) {
+        private static Ixtador.Framework.Shapes.IxtadorPoint SecondDerivativeAt(Ixtador.Framework.Shapes.IxtadorPolyline polyline, float t) {
             // Same polynomial coefficients as the first derivative; only the cubic and quadratic
             // terms survive the second differentiation.
             float cubicX = -FI.A(EI.A(JI.A(polyline), ID.A(67780))) + ID.goc(67784) * FI.A(EI.A(JI.A(polyline), ID.A(67788))) - ID.goc(67792) * FI.A(EI.A(JI.A(polyline), ID.A(67796))) + FI.A(EI.A(JI.A(polyline), ID.A(67800)));
@@ -112,12 +112,12 @@ namespace A {
         /// <param name="point">Point whose parameter is refined.</param>
         /// <param name="t">Current parameter.</param>
         /// <returns>Refined parameter.</returns>
-        private static float A(Ixtador.Framework.Shapes.IxtadorPolyline polyline, Ixtador.Framework.Shapes.IxtadorPoint point, float t) {
+        private static float RefineParameter(Ixtador.Framework.Shapes.IxtadorPolyline polyline, Ixtador.Framework.Shapes.IxtadorPoint point, float t) {
             // Newton step on the dot product of (curve - point) and the tangent, whose root is the
             // parameter of the nearest curve point.
-            Ixtador.Framework.Shapes.IxtadorPoint onCurve = BezierFitHelper.B(polyline, t);
-            Ixtador.Framework.Shapes.IxtadorPoint firstDerivative = BezierFitHelper.C(polyline, t);
-            Ixtador.Framework.Shapes.IxtadorPoint secondDerivative = BezierFitHelper.D(polyline, t);
+            Ixtador.Framework.Shapes.IxtadorPoint onCurve = BezierFitHelper.CubicPointAt(polyline, t);
+            Ixtador.Framework.Shapes.IxtadorPoint firstDerivative = BezierFitHelper.FirstDerivativeAt(polyline, t);
+            Ixtador.Framework.Shapes.IxtadorPoint secondDerivative = BezierFitHelper.SecondDerivativeAt(polyline, t);
             float numerator = (FI.A(onCurve) - FI.A(point)) * FI.A(firstDerivative) + (DI.A(onCurve) - DI.A(point)) * DI.A(firstDerivative);
             float denominator = FI.A(secondDerivative) * (FI.A(onCurve) - FI.A(point)) + FI.A(firstDerivative) * FI.A(firstDerivative) + DI.A(secondDerivative) * (DI.A(onCurve) - DI.A(point)) + DI.A(firstDerivative) * DI.A(firstDerivative);
             // A zero denominator leaves t unchanged rather than dividing by zero; the result is
@@ -133,7 +133,7 @@ namespace A {
         /// </summary>
         /// <param name="t">Parameter of basis polynomial.</param>
         /// <returns>(1 - t)^3</returns>
-        public static float A(float t) {
+        public static float Basis0(float t) {
             float rest = ID.goc(67896) - t;
             return rest * rest * rest;
         }
@@ -143,7 +143,7 @@ namespace A {
         /// </summary>
         /// <param name="t">Parameter of basis polynomial.</param>
         /// <returns>3 * (1 - t)^2 * t</returns>
-        public static float B(float t) {
+        public static float Basis1(float t) {
             float rest = ID.goc(67900) - t;
             return ID.goc(67904) * t * (rest * rest);
         }
@@ -153,7 +153,7 @@ namespace A {
         /// </summary>
         /// <param name="t">Parameter of basis polynomial.</param>
         /// <returns>3 * (1 - t) * t^2</returns>
-        public static float C(float t) {
+        public static float Basis2(float t) {
             float rest = ID.goc(67908) - t;
             return ID.goc(67912) * t * t * rest;
         }
@@ -163,7 +163,7 @@ namespace A {
         /// </summary>
         /// <param name="t">Parameter of basis polynomial.</param>
         /// <returns>t^3</returns>
-        public static float D(float t) {
+        public static float Basis3(float t) {
             return t * t * t;
         }
 
@@ -173,7 +173,7 @@ namespace A {
         /// <param name="first">First point.</param>
         /// <param name="second">Second point.</param>
         /// <returns>Distance between points.</returns>
-        public static float A(Ixtador.Framework.Shapes.IxtadorPoint first, Ixtador.Framework.Shapes.IxtadorPoint second) {
+        public static float Distance(Ixtador.Framework.Shapes.IxtadorPoint first, Ixtador.Framework.Shapes.IxtadorPoint second) {
             // A missing point yields a fixed distance instead of an exception, so callers get a
             // number for every pair.
             if (first == null) {
@@ -198,7 +198,7 @@ namespace A {
         /// <param name="first">Index of the first point.</param>
         /// <param name="last">Index of the last point.</param>
         /// <returns>Parameters of the points.</returns>
-        public static IList<float> A(Ixtador.Framework.Shapes.IxtadorPolyline polyline, int first, int last) {
+        public static IList<float> ChordLengthParameters(Ixtador.Framework.Shapes.IxtadorPolyline polyline, int first, int last) {
             // The first parameter is always appended first and another always last, so the list
             // has one entry per point from first to last when last > first.
             List<float> result = VH.A();
@@ -209,7 +209,7 @@ namespace A {
             if (first + ID.A(67948) <= last) {
                 if (first >= ID.A(67952)) {
                     for (int i = first + ID.A(67956); i <= last; i += ID.A(67964)) {
-                        total += BezierFitHelper.A(EI.A(JI.A(polyline), i - ID.A(67960)), EI.A(JI.A(polyline), i));
+                        total += BezierFitHelper.Distance(EI.A(JI.A(polyline), i - ID.A(67960)), EI.A(JI.A(polyline), i));
                     }
                 }
             }
@@ -218,7 +218,7 @@ namespace A {
             float length = ID.goc(67972);
 
             for (int i = first + ID.A(67976); i < last; i += ID.A(67992)) {
-                length += BezierFitHelper.A(EI.A(JI.A(polyline), i - ID.A(67980)), EI.A(JI.A(polyline), i));
+                length += BezierFitHelper.Distance(EI.A(JI.A(polyline), i - ID.A(67980)), EI.A(JI.A(polyline), i));
 
                 // With zero total length, as when all points coincide, a fixed value is stored
                 // instead of dividing by zero.
@@ -238,10 +238,10 @@ namespace A {
         /// </summary>
         /// <param name="polyline">Polyline to build the curve from. Size of polyline must more than 1.</param>
         /// <returns>Polyline with a start point, two handle points and an end point.</returns>
-        public static Ixtador.Framework.Shapes.IxtadorPolyline E(Ixtador.Framework.Shapes.IxtadorPolyline polyline) {
+        public static Ixtador.Framework.Shapes.IxtadorPolyline StraightCurve(Ixtador.Framework.Shapes.IxtadorPolyline polyline) {
             // The direction is divided by this distance, so the two points used must differ or the
             // handles become NaN.
-            float distance = BezierFitHelper.A(EI.A(JI.A(polyline), ID.A(68000)), EI.A(JI.A(polyline), ID.A(68004)));
+            float distance = BezierFitHelper.Distance(EI.A(JI.A(polyline), ID.A(68000)), EI.A(JI.A(polyline), ID.A(68004)));
             Ixtador.Framework.Shapes.IxtadorPolyline result = IFC.A();
             Ixtador.Framework.Shapes.IxtadorPoint direction = XP.A((FI.A(EI.A(JI.A(polyline), ID.A(68008))) - FI.A(EI.A(JI.A(polyline), ID.A(68012)))) / distance, (DI.A(EI.A(JI.A(polyline), ID.A(68016))) - DI.A(EI.A(JI.A(polyline), ID.A(68020)))) / distance);
 
@@ -265,7 +265,7 @@ namespace A {
         /// <summary>
         /// Finds the point farthest from the curve, used to split the polyline.
         /// </summary>
-        public static void A(Ixtador.Framework.Shapes.IxtadorPolyline polyline, int first, int last, Ixtador.Framework.Shapes.IxtadorPolyline curve, IList<float> parameters, ref float maxDistance, ref int splitIndex) {
+        public static void FindSplitPoint(Ixtador.Framework.Shapes.IxtadorPolyline polyline, int first, int last, Ixtador.Framework.Shapes.IxtadorPolyline curve, IList<float> parameters, ref float maxDistance, ref int splitIndex) {
             // Points are compared with the curve at the parameters from the chord-length list,
             // indexed from first.
             maxDistance = ID.goc(68060);
@@ -274,8 +274,8 @@ namespace A {
             if (first >= ID.A(68068)) {
                 if (first + ID.A(68072) <= last) {
                     for (int i = first + ID.A(68076); i < last; i += ID.A(68080)) {
-                        Ixtador.Framework.Shapes.IxtadorPoint onCurve = BezierFitHelper.A(QU.A(parameters, i - first), curve);
-                        float distance = BezierFitHelper.A(EI.A(JI.A(polyline), i), onCurve);
+                        Ixtador.Framework.Shapes.IxtadorPoint onCurve = BezierFitHelper.PointAt(QU.A(parameters, i - first), curve);
+                        float distance = BezierFitHelper.Distance(EI.A(JI.A(polyline), i), onCurve);
 
                         // Using <= makes the last of several equally distant points win.
                         if (maxDistance <= distance) {
@@ -302,13 +302,13 @@ namespace A {
         /// <param name="parameters">Current parameters of the points.</param>
         /// <param name="curve">Curve to fit with.</param>
         /// <returns>Refined parameters.</returns>
-        public static IList<float> F(Ixtador.Framework.Shapes.IxtadorPolyline polyline, int first, int last, IList<float> parameters, Ixtador.Framework.Shapes.IxtadorPolyline curve) {
+        public static IList<float> RefineParameters(Ixtador.Framework.Shapes.IxtadorPolyline polyline, int first, int last, IList<float> parameters, Ixtador.Framework.Shapes.IxtadorPolyline curve) {
             List<float> result = VH.A();
 
             // The parameters list is read at i - first, so it must hold at least last - first + 1
             // entries.
             for (int i = first; i <= last; i += ID.A(68120)) {
-                float parameter = BezierFitHelper.A(curve, EI.A(JI.A(polyline), i), QU.A(parameters, i - first));
+                float parameter = BezierFitHelper.RefineParameter(curve, EI.A(JI.A(polyline), i), QU.A(parameters, i - first));
 
                 // Newton steps can leave the curve range; these clamps keep every parameter inside
                 // it.
