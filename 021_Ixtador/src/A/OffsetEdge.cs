@@ -89,13 +89,13 @@ namespace A {
         public OffsetEdgeDirection Direction => this.EdgeDirection;
         public OffsetEdge Next { get => this.NextEdge; set => this.NextEdge = value; }
         public OffsetLoop Chain { get => this.Loop; set => this.Loop = value; }
-        public void UpdateBounds() => this.A();
-        public static int Compare(OffsetEdge first, OffsetEdge second) => A(first, second);
+        public void UpdateBounds() => this.RecomputeBounds();
+        public static int Compare(OffsetEdge first, OffsetEdge second) => CompareByBounds(first, second);
         /// <summary>
         /// Recomputes the cached bounds from the current endpoints. As in the constructor, the X
         /// order follows EdgeDirection, while the Y bounds come from an actual comparison.
         /// </summary>
-        public void A() {
+        public void RecomputeBounds() {
             if ((int)VBD.B(this) == ID.A(23364)) {
                 ODD.A(this, UBD.A(SDD.A(this)));
                 NDD.A(this, UBD.A(TDD.A(this)));
@@ -128,7 +128,7 @@ namespace A {
         /// Zero: A is equal to B
         /// Greater than zero: A is greater than B
         /// </returns>
-        public static int A(OffsetEdge first, OffsetEdge second) {
+        public static int CompareByBounds(OffsetEdge first, OffsetEdge second) {
             double firstStartX = UBD.A(TDD.B(first));
             double firstEndX = UBD.A(SDD.B(first));
             double secondStartX = UBD.A(TDD.B(second));
@@ -157,11 +157,11 @@ namespace A {
             }
             return result;
         }
-        public static int B(OffsetEdge first, OffsetEdge second) {
+        public static int CompareByMinX(OffsetEdge first, OffsetEdge second) {
             double value = UDD.A(first);
             return ON.A(ref value, UDD.A(second));
         }
-        public static int C(OffsetEdge first, OffsetEdge second) {
+        public static int CompareByMinY(OffsetEdge first, OffsetEdge second) {
             double value = VDD.A(first);
             return ON.A(ref value, VDD.A(second));
         }
@@ -320,7 +320,7 @@ namespace A {
         /// sorted by smallest X, so the loop's own edge list is never reordered. The outer loop
         /// stops at the first crossing found.
         /// </summary>
-        public bool A() {
+        public bool HasCrossingEdges() {
             bool scanInner = ID.A(23456) != 0;
             bool scanOuter = ID.A(23460) != 0;
             bool intersects = ID.A(23464) != 0;
@@ -339,7 +339,7 @@ namespace A {
                 edge = DED.A(HED.A(this), index);
                 GED.A(edges, edge.CloneEdge());
             }
-            FED.A(edges, new Comparison<OffsetEdge>(OffsetEdge.A));
+            FED.A(edges, new Comparison<OffsetEdge>(OffsetEdge.CompareByBounds));
             int sortedCount = EED.A(edges);
             index = ID.A(23476);
             for (; index < sortedCount & scanOuter; index += ID.A(23516)) {
@@ -433,8 +433,8 @@ namespace A {
             List<BoundarySegment> segmentsByLow2 = XED.A(segmentsByLow1);
             int edgeCount = EED.A(edges), segmentCount = WED.A(segmentsByLow1);
             if (edgeCount != 0 && segmentCount != 0) {
-                VED.A(segmentsByLow1, new Comparison<BoundarySegment>(BoundarySegment.A));
-                VED.A(segmentsByLow2, new Comparison<BoundarySegment>(BoundarySegment.B));
+                VED.A(segmentsByLow1, new Comparison<BoundarySegment>(BoundarySegment.CompareByXMin));
+                VED.A(segmentsByLow2, new Comparison<BoundarySegment>(BoundarySegment.CompareByYMin));
                 OffsetEdge edge;
                 BoundarySegment segment;
                 int segmentIndex;
@@ -662,7 +662,7 @@ namespace A {
             get { return this.endPoint; }
             set { this.endPoint = value; }
         }
-        public static int A(PolyCurveEdge first, PolyCurveEdge second) {
+        public static int CompareByMinX(PolyCurveEdge first, PolyCurveEdge second) {
             return ON.A(ref first.minX, second.minX);
         }
     }
@@ -715,7 +715,7 @@ namespace A {
         /// descending when the edge's start lies above or to the right of its end, so points always
         /// run from start to end.
         /// </summary>
-        public static int A(EdgeIntersection first, EdgeIntersection second) {
+        public static int CompareAlongEdge(EdgeIntersection first, EdgeIntersection second) {
             double tolerance = ID.god(23744);
             int result;
             int firstIndex = PFD.A(first);
@@ -753,8 +753,8 @@ namespace A {
         private double yMin;
         private double yMax;
         /// <summary>
-        /// The bounds are taken from the endpoints at construction, and the sort comparers A and B
-        /// read only those cached minimums.
+        /// The bounds are taken from the endpoints at construction, and the sort comparers
+        /// CompareByXMin and CompareByYMin read only those cached minimums.
         /// </summary>
         public BoundarySegment(HatchPoint start, HatchPoint end) {
             VFD.A(this, start);
@@ -800,11 +800,11 @@ namespace A {
             get { return this.yMax; }
             set { this.yMax = value; }
         }
-        public static int A(BoundarySegment first, BoundarySegment second) {
+        public static int CompareByXMin(BoundarySegment first, BoundarySegment second) {
             double value = PED.A(first);
             return ON.A(ref value, PED.A(second));
         }
-        public static int B(BoundarySegment first, BoundarySegment second) {
+        public static int CompareByYMin(BoundarySegment first, BoundarySegment second) {
             double value = QED.A(first);
             return ON.A(ref value, QED.A(second));
         }
