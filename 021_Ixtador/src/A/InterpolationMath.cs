@@ -75,7 +75,7 @@ namespace A {
         /// <param name="basisPolynomialsMatrix">Values of basis polynomials in points of set.</param>
         /// <param name="pointSet">Interpolated set of points.</param>
         /// <returns>Array of interpolation-calculated points based on input matrix and point set.</returns>
-        public static Ixtador.Framework.Shapes.IxtadorPoint[] B(double[][] basisPolynomialsMatrix, Ixtador.Framework.Shapes.IxtadorPoint[] pointSet) {
+        public static Ixtador.Framework.Shapes.IxtadorPoint[] InterpolatePoints(double[][] basisPolynomialsMatrix, Ixtador.Framework.Shapes.IxtadorPoint[] pointSet) {
             // Null input yields a one-element array holding a fresh point instead of an exception.
             if (basisPolynomialsMatrix == null) {
                 Ixtador.Framework.Shapes.IxtadorPoint[] empty = new Ixtador.Framework.Shapes.IxtadorPoint[ID.A(68220)];
