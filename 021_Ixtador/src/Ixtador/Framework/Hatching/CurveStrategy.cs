@@ -826,7 +826,7 @@ namespace Ixtador.Framework.Hatching
 					{
 						LoopPiece piece = new LoopPiece();
 						piece.SetPoints(points, pieceStart, pieceEnd - pieceStart);
-						double pieceArea = piece.gpc();
+						double pieceArea = piece.SignedArea();
 						double reversedArea = piece.ReverseArea();
 						if (!CurveStrategy.ContainsPiece(piece, pieces))
 						{
@@ -851,7 +851,7 @@ namespace Ixtador.Framework.Hatching
 					lastPiece.Points.Add(points[k]);
 				}
 				lastPiece.Points.Add(points[0]);
-				double lastArea = lastPiece.gpc();
+				double lastArea = lastPiece.SignedArea();
 				double lastReversedArea = lastPiece.ReverseArea();
 				if (!CurveStrategy.ContainsPiece(lastPiece, pieces))
 				{

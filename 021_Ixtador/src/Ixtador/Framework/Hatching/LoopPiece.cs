@@ -88,7 +88,7 @@ namespace Ixtador.Framework.Hatching
 		/// <summary>
 		/// Signed area of the piece closed from its last point back to its first.
 		/// </summary>
-		public double gpc()
+		public double SignedArea()
 		{
 			double area = 0.0;
 			int count = points.Count;
@@ -110,7 +110,7 @@ namespace Ixtador.Framework.Hatching
 		/// </summary>
 		public double ReverseArea()
 		{
-			return -gpc();
+			return -SignedArea();
 		}
 
 		/// <summary>
