@@ -80,7 +80,7 @@ namespace Ixtador.Framework.Shapes
             }
             // Larger than π means the long way round, which selects one of the two possible
             // centers.
-            if ((double)Math.Abs(sweepAngle) > 3.1415926535897931)
+            if (Math.Abs(sweepAngle) > Math.PI)
             {
                 this.largeArc = true;
             }
@@ -124,7 +124,7 @@ namespace Ixtador.Framework.Shapes
                 {
                     IxtadorEllipticalArc fullArc = (IxtadorEllipticalArc)Ixtador.Framework.Factory.ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
                     fullArc.Manipulator = Ixtador.Framework.Factory.ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
-                    sweepAngle = 2 * 3.1415926535897931;
+                    sweepAngle = 2 * Math.PI;
                     fullArc.StartAngle = (float)startAngle;
                     fullArc.SweepAngle = (float)sweepAngle;
                     fullArc.MajorLength = (float)radiusX;
@@ -231,22 +231,22 @@ namespace Ixtador.Framework.Shapes
             {
                 while (sweepAngle < 0)
                 {
-                    sweepAngle = sweepAngle + 2 * 3.1415926535897931;
+                    sweepAngle = sweepAngle + 2 * Math.PI;
                 }
-                while (sweepAngle > 2 * 3.1415926535897931)
+                while (sweepAngle > 2 * Math.PI)
                 {
-                    sweepAngle = sweepAngle - 2 * 3.1415926535897931;
+                    sweepAngle = sweepAngle - 2 * Math.PI;
                 }
             }
             else
             {
                 while (sweepAngle > 0)
                 {
-                    sweepAngle = sweepAngle - 2 * 3.1415926535897931;
+                    sweepAngle = sweepAngle - 2 * Math.PI;
                 }
-                while (sweepAngle < -6.2831853071795862)
+                while (sweepAngle < -2 * Math.PI)
                 {
-                    sweepAngle = sweepAngle + 2 * 3.1415926535897931;
+                    sweepAngle = sweepAngle + 2 * Math.PI;
                 }
             }
             ellipticalArc.StartAngle = (float)startAngle;
@@ -260,7 +260,7 @@ namespace Ixtador.Framework.Shapes
             // circular arc, and exactly 2π is treated as closed.
             if (ellipticalArc.RatioMinorMajor == 1f)
             {
-                if (ellipticalArc.SweepAngle == (float)(2 * 3.1415926535897931))
+                if (ellipticalArc.SweepAngle == (float)(2 * Math.PI))
                 {
                     ellipticalArc.Manipulator = Ixtador.Framework.Factory.ShapeFactory.GetManipulator(IxtadorManipulatorType.Circle);
                 }
@@ -269,7 +269,7 @@ namespace Ixtador.Framework.Shapes
                     ellipticalArc.Manipulator = Ixtador.Framework.Factory.ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
                 }
             }
-            else if (ellipticalArc.SweepAngle == (float)(2 * 3.1415926535897931))
+            else if (ellipticalArc.SweepAngle == (float)(2 * Math.PI))
             {
                 ellipticalArc.Manipulator = Ixtador.Framework.Factory.ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
             }
@@ -299,7 +299,7 @@ namespace Ixtador.Framework.Shapes
             {
                 this.sweepPositive = false;
             }
-            if ((double)Math.Abs(arc.SweepAngle) > 3.1415926535897931)
+            if (Math.Abs(arc.SweepAngle) > Math.PI)
             {
                 this.largeArc = true;
             }
@@ -351,7 +351,7 @@ namespace Ixtador.Framework.Shapes
             }
             else
             {
-                direction = Math.Atan2((double)ixtadorEllipticalArc.RatioMinorMajor * Math.Cos(startAngle), -Math.Sin(startAngle)) + 3.1415926535897931;
+                direction = Math.Atan2((double)ixtadorEllipticalArc.RatioMinorMajor * Math.Cos(startAngle), -Math.Sin(startAngle)) + Math.PI;
             }
             return (float)direction;
         }

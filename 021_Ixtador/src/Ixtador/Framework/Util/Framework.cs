@@ -973,12 +973,12 @@ namespace Ixtador.Framework.Util
 		/// </summary>
 		public static float ToDegrees(float angleInRadians)
 		{
-			return (float)(angleInRadians * 360f / 6.2831853071795862);
+			return (float)(angleInRadians * 360f / IxtadorMathConstants.TWO_PI);
 		}
 
 		public static float ToRadians(float angleInDegrees)
 		{
-			return (float)((double)angleInDegrees * 6.2831853071795862 / 360.0);
+			return (float)(angleInDegrees * IxtadorMathConstants.TWO_PI / 360.0);
 		}
 	}
 }
