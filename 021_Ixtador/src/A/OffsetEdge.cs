@@ -5,7 +5,7 @@ namespace A {
     using JB = Ixtador.Framework.Hatching.HatchContour;
     /// <summary>
     /// A directed edge of an offset loop. Its bounds are cached in fields, so after StartPoint or
-    /// EndPoint changes, A() must be called to refresh them.
+    /// EndPoint changes, RecomputeBounds() must be called to refresh them.
     /// </summary>
     internal class OffsetEdge {
         private HatchPoint startPoint;
