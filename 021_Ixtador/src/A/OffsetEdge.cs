@@ -2,7 +2,6 @@ namespace A {
     using System;
     using System.Collections.Generic;
     using Ixtador.Framework.Hatching;
-    using JB = Ixtador.Framework.Hatching.HatchContour;
     /// <summary>
     /// A directed edge of an offset loop. Its bounds are cached in fields, so after StartPoint or
     /// EndPoint changes, RecomputeBounds() must be called to refresh them.
@@ -191,10 +190,10 @@ namespace A {
         /// Unless keepOrientation is set, a piece whose area exceeds the compared value has its
         /// point list reversed.
         /// </summary>
-        private static void SplitCurve(JB curve, System.Collections.Generic.List<JB> result, bool keepOrientation, double tolerance) {
-            JB part;
+        private static void SplitCurve(HatchContour curve, System.Collections.Generic.List<HatchContour> result, bool keepOrientation, double tolerance) {
+            HatchContour part;
             int start = ID.A(23372);
-            System.Collections.Generic.List<JB> parts = SCD.A();
+            System.Collections.Generic.List<HatchContour> parts = SCD.A();
             if (!KDD.B(curve)) {
                 curve.Simplify(tolerance);
                 bool split = SB.A(curve, parts, ID.A(23376) != 0, tolerance);
@@ -219,10 +218,10 @@ namespace A {
         /// out with the opposite sign of area are reversed before they are added, so every result
         /// keeps the source's orientation.
         /// </summary>
-        private static void OffsetCurve(double distance, System.Collections.Generic.List<JB> result, JB curve, bool alreadySplit, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle) {
-            System.Collections.Generic.List<JB> pieces = SCD.A();
-            System.Collections.Generic.List<JB> offsetPieces = SCD.A();
-            JB offset, piece;
+        private static void OffsetCurve(double distance, System.Collections.Generic.List<HatchContour> result, HatchContour curve, bool alreadySplit, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle) {
+            System.Collections.Generic.List<HatchContour> pieces = SCD.A();
+            System.Collections.Generic.List<HatchContour> offsetPieces = SCD.A();
+            HatchContour offset, piece;
             // The sign of area times distance decides the direction. A positive area with a
             // negative distance, or the reverse, flags the offset as running the opposite way, and
             // that flag is passed on to both the split and the offset.
@@ -239,7 +238,7 @@ namespace A {
                 double area, pieceArea;
                 int index = ID.A(23404);
                 for (; index < count; index += ID.A(23436)) {
-                    JB source = XCD.A(pieces, index);
+                    HatchContour source = XCD.A(pieces, index);
                     area = source.Area();
                     // Pieces whose area equals the compared value are skipped, so a piece with no
                     // extent produces no offset.
@@ -247,7 +246,7 @@ namespace A {
                         // The piece list is cleared for every source piece, so pieceIndex only
                         // ever walks the pieces of the current offset.
                         VCD.A(offsetPieces);
-                        offset = new JB();
+                        offset = new HatchContour();
                         source.Offset(offset, distance, opposite, cornerStyle);
                         int pieceIndex = ID.A(23416);
                         offset.Simplify(distance);
@@ -282,9 +281,9 @@ namespace A {
         /// offset, and the original flag is restored at the end. The curve's own flag is therefore
         /// only changed for the duration of this call.
         /// </summary>
-        public static void OffsetCurveByPieces(double distance, JB curve, System.Collections.Generic.List<JB> result, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle, bool keepOrientation) {
-            System.Collections.Generic.List<JB> parts = SCD.A();
-            JB part;
+        public static void OffsetCurveByPieces(double distance, HatchContour curve, System.Collections.Generic.List<HatchContour> result, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle, bool keepOrientation) {
+            System.Collections.Generic.List<HatchContour> parts = SCD.A();
+            HatchContour part;
             bool wasClosed = HCD.A(curve);
             KCD.A(curve, ID.A(23440) != 0);
             CurveOffsetter.SplitCurve(curve, parts, keepOrientation, distance);
@@ -385,10 +384,10 @@ namespace A {
         /// point of each edge in order. Loops whose absolute area is at or below tolerance squared
         /// are dropped. For example, a tolerance of 0.1 drops loops of area 0.01 or less.
         /// </summary>
-        private static void AddLoopCurves(List<OffsetLoop> loops, List<JB> result, double tolerance) {
+        private static void AddLoopCurves(List<OffsetLoop> loops, List<HatchContour> result, double tolerance) {
             int loopCount = LED.A(loops), loopIndex = ID.A(23596);
             OffsetLoop loop;
-            JB curve;
+            HatchContour curve;
             List<HatchPoint> points;
             double minArea = tolerance * tolerance;
             {
@@ -397,7 +396,7 @@ namespace A {
                 for (; loopIndex < loopCount; loopIndex += ID.A(23616)) {
                     loop = KED.A(loops, loopIndex);
                     if (JED.A(loop) == default(OffsetLoopState)) {
-                        curve = new JB();
+                        curve = new HatchContour();
                         KCD.A(curve, ID.A(23600) != 0);
                         points = JCD.A(curve);
                         edges = HED.B(loop);
@@ -423,7 +422,7 @@ namespace A {
         /// whose lower bound reaches the edge's upper window bound, because every later segment
         /// starts further out.
         /// </summary>
-        private static void MarkEdgesNearCurves(List<OffsetEdge> edges, List<JB> curves, double tolerance) {
+        private static void MarkEdgesNearCurves(List<OffsetEdge> edges, List<HatchContour> curves, double tolerance) {
             // The tolerance is made positive and scaled before use, so the squared value below
             // matches the scaled distance.
             tolerance = SP.A(tolerance) * ID.god(23620);
@@ -496,8 +495,8 @@ namespace A {
         /// first point for closed curves. Curves at or below the point-count threshold contribute
         /// nothing.
         /// </summary>
-        private static void CollectSegments(List<JB> curves, List<BoundarySegment> segments) {
-            JB curve;
+        private static void CollectSegments(List<HatchContour> curves, List<BoundarySegment> segments) {
+            HatchContour curve;
             List<HatchPoint> points;
             HatchPoint previous, current = null;
             for (int curveCount = UCD.A(curves), curveIndex = ID.A(23668); curveIndex < curveCount; curveIndex += ID.A(23692)) {
@@ -623,7 +622,7 @@ namespace A {
         /// edge's Loop. Marking must run before AddLoopCurves, which emits only loops whose state
         /// is still the default.
         /// </summary>
-        public static List<JB> BuildLoopCurves(List<JB> result, List<JB> curves, List<JB> boundaries, double tolerance) {
+        public static List<HatchContour> BuildLoopCurves(List<HatchContour> result, List<HatchContour> curves, List<HatchContour> boundaries, double tolerance) {
             List<OffsetEdge> edges = IED.A();
             List<OffsetLoop> loops = BFD.A();
             bool found = SB.A(curves, edges);
