@@ -2,10 +2,9 @@ namespace A {
     using System;
     using System.Collections.Generic;
     using Ixtador.Framework.Hatching;
-    using JB = Ixtador.Framework.Hatching.HatchContour;
     /// <summary>
     /// A directed edge of an offset loop. Its bounds are cached in fields, so after StartPoint or
-    /// EndPoint changes, A() must be called to refresh them.
+    /// EndPoint changes, RecomputeBounds() must be called to refresh them.
     /// </summary>
     internal class OffsetEdge {
         private HatchPoint startPoint;
@@ -89,13 +88,13 @@ namespace A {
         public OffsetEdgeDirection Direction => this.EdgeDirection;
         public OffsetEdge Next { get => this.NextEdge; set => this.NextEdge = value; }
         public OffsetLoop Chain { get => this.Loop; set => this.Loop = value; }
-        public void UpdateBounds() => this.A();
-        public static int Compare(OffsetEdge first, OffsetEdge second) => A(first, second);
+        public void UpdateBounds() => this.RecomputeBounds();
+        public static int Compare(OffsetEdge first, OffsetEdge second) => CompareByBounds(first, second);
         /// <summary>
         /// Recomputes the cached bounds from the current endpoints. As in the constructor, the X
         /// order follows EdgeDirection, while the Y bounds come from an actual comparison.
         /// </summary>
-        public void A() {
+        public void RecomputeBounds() {
             if ((int)VBD.B(this) == ID.A(23364)) {
                 ODD.A(this, UBD.A(SDD.A(this)));
                 NDD.A(this, UBD.A(TDD.A(this)));
@@ -128,7 +127,7 @@ namespace A {
         /// Zero: A is equal to B
         /// Greater than zero: A is greater than B
         /// </returns>
-        public static int A(OffsetEdge first, OffsetEdge second) {
+        public static int CompareByBounds(OffsetEdge first, OffsetEdge second) {
             double firstStartX = UBD.A(TDD.B(first));
             double firstEndX = UBD.A(SDD.B(first));
             double secondStartX = UBD.A(TDD.B(second));
@@ -157,11 +156,11 @@ namespace A {
             }
             return result;
         }
-        public static int B(OffsetEdge first, OffsetEdge second) {
+        public static int CompareByMinX(OffsetEdge first, OffsetEdge second) {
             double value = UDD.A(first);
             return ON.A(ref value, UDD.A(second));
         }
-        public static int C(OffsetEdge first, OffsetEdge second) {
+        public static int CompareByMinY(OffsetEdge first, OffsetEdge second) {
             double value = VDD.A(first);
             return ON.A(ref value, VDD.A(second));
         }
@@ -191,10 +190,10 @@ namespace A {
         /// Unless keepOrientation is set, a piece whose area exceeds the compared value has its
         /// point list reversed.
         /// </summary>
-        private static void SplitCurve(JB curve, System.Collections.Generic.List<JB> result, bool keepOrientation, double tolerance) {
-            JB part;
+        private static void SplitCurve(HatchContour curve, System.Collections.Generic.List<HatchContour> result, bool keepOrientation, double tolerance) {
+            HatchContour part;
             int start = ID.A(23372);
-            System.Collections.Generic.List<JB> parts = SCD.A();
+            System.Collections.Generic.List<HatchContour> parts = SCD.A();
             if (!KDD.B(curve)) {
                 curve.Simplify(tolerance);
                 bool split = SB.A(curve, parts, ID.A(23376) != 0, tolerance);
@@ -219,10 +218,10 @@ namespace A {
         /// out with the opposite sign of area are reversed before they are added, so every result
         /// keeps the source's orientation.
         /// </summary>
-        private static void OffsetCurve(double distance, System.Collections.Generic.List<JB> result, JB curve, bool alreadySplit, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle) {
-            System.Collections.Generic.List<JB> pieces = SCD.A();
-            System.Collections.Generic.List<JB> offsetPieces = SCD.A();
-            JB offset, piece;
+        private static void OffsetCurve(double distance, System.Collections.Generic.List<HatchContour> result, HatchContour curve, bool alreadySplit, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle) {
+            System.Collections.Generic.List<HatchContour> pieces = SCD.A();
+            System.Collections.Generic.List<HatchContour> offsetPieces = SCD.A();
+            HatchContour offset, piece;
             // The sign of area times distance decides the direction. A positive area with a
             // negative distance, or the reverse, flags the offset as running the opposite way, and
             // that flag is passed on to both the split and the offset.
@@ -239,7 +238,7 @@ namespace A {
                 double area, pieceArea;
                 int index = ID.A(23404);
                 for (; index < count; index += ID.A(23436)) {
-                    JB source = XCD.A(pieces, index);
+                    HatchContour source = XCD.A(pieces, index);
                     area = source.Area();
                     // Pieces whose area equals the compared value are skipped, so a piece with no
                     // extent produces no offset.
@@ -247,7 +246,7 @@ namespace A {
                         // The piece list is cleared for every source piece, so pieceIndex only
                         // ever walks the pieces of the current offset.
                         VCD.A(offsetPieces);
-                        offset = new JB();
+                        offset = new HatchContour();
                         source.Offset(offset, distance, opposite, cornerStyle);
                         int pieceIndex = ID.A(23416);
                         offset.Simplify(distance);
@@ -282,9 +281,9 @@ namespace A {
         /// offset, and the original flag is restored at the end. The curve's own flag is therefore
         /// only changed for the duration of this call.
         /// </summary>
-        public static void OffsetCurveByPieces(double distance, JB curve, System.Collections.Generic.List<JB> result, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle, bool keepOrientation) {
-            System.Collections.Generic.List<JB> parts = SCD.A();
-            JB part;
+        public static void OffsetCurveByPieces(double distance, HatchContour curve, System.Collections.Generic.List<HatchContour> result, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle, bool keepOrientation) {
+            System.Collections.Generic.List<HatchContour> parts = SCD.A();
+            HatchContour part;
             bool wasClosed = HCD.A(curve);
             KCD.A(curve, ID.A(23440) != 0);
             CurveOffsetter.SplitCurve(curve, parts, keepOrientation, distance);
@@ -320,7 +319,7 @@ namespace A {
         /// sorted by smallest X, so the loop's own edge list is never reordered. The outer loop
         /// stops at the first crossing found.
         /// </summary>
-        public bool A() {
+        public bool HasCrossingEdges() {
             bool scanInner = ID.A(23456) != 0;
             bool scanOuter = ID.A(23460) != 0;
             bool intersects = ID.A(23464) != 0;
@@ -339,7 +338,7 @@ namespace A {
                 edge = DED.A(HED.A(this), index);
                 GED.A(edges, edge.CloneEdge());
             }
-            FED.A(edges, new Comparison<OffsetEdge>(OffsetEdge.A));
+            FED.A(edges, new Comparison<OffsetEdge>(OffsetEdge.CompareByBounds));
             int sortedCount = EED.A(edges);
             index = ID.A(23476);
             for (; index < sortedCount & scanOuter; index += ID.A(23516)) {
@@ -385,10 +384,10 @@ namespace A {
         /// point of each edge in order. Loops whose absolute area is at or below tolerance squared
         /// are dropped. For example, a tolerance of 0.1 drops loops of area 0.01 or less.
         /// </summary>
-        private static void AddLoopCurves(List<OffsetLoop> loops, List<JB> result, double tolerance) {
+        private static void AddLoopCurves(List<OffsetLoop> loops, List<HatchContour> result, double tolerance) {
             int loopCount = LED.A(loops), loopIndex = ID.A(23596);
             OffsetLoop loop;
-            JB curve;
+            HatchContour curve;
             List<HatchPoint> points;
             double minArea = tolerance * tolerance;
             {
@@ -397,7 +396,7 @@ namespace A {
                 for (; loopIndex < loopCount; loopIndex += ID.A(23616)) {
                     loop = KED.A(loops, loopIndex);
                     if (JED.A(loop) == default(OffsetLoopState)) {
-                        curve = new JB();
+                        curve = new HatchContour();
                         KCD.A(curve, ID.A(23600) != 0);
                         points = JCD.A(curve);
                         edges = HED.B(loop);
@@ -423,7 +422,7 @@ namespace A {
         /// whose lower bound reaches the edge's upper window bound, because every later segment
         /// starts further out.
         /// </summary>
-        private static void MarkEdgesNearCurves(List<OffsetEdge> edges, List<JB> curves, double tolerance) {
+        private static void MarkEdgesNearCurves(List<OffsetEdge> edges, List<HatchContour> curves, double tolerance) {
             // The tolerance is made positive and scaled before use, so the squared value below
             // matches the scaled distance.
             tolerance = SP.A(tolerance) * ID.god(23620);
@@ -433,8 +432,8 @@ namespace A {
             List<BoundarySegment> segmentsByLow2 = XED.A(segmentsByLow1);
             int edgeCount = EED.A(edges), segmentCount = WED.A(segmentsByLow1);
             if (edgeCount != 0 && segmentCount != 0) {
-                VED.A(segmentsByLow1, new Comparison<BoundarySegment>(BoundarySegment.A));
-                VED.A(segmentsByLow2, new Comparison<BoundarySegment>(BoundarySegment.B));
+                VED.A(segmentsByLow1, new Comparison<BoundarySegment>(BoundarySegment.CompareByXMin));
+                VED.A(segmentsByLow2, new Comparison<BoundarySegment>(BoundarySegment.CompareByYMin));
                 OffsetEdge edge;
                 BoundarySegment segment;
                 int segmentIndex;
@@ -496,8 +495,8 @@ namespace A {
         /// first point for closed curves. Curves at or below the point-count threshold contribute
         /// nothing.
         /// </summary>
-        private static void CollectSegments(List<JB> curves, List<BoundarySegment> segments) {
-            JB curve;
+        private static void CollectSegments(List<HatchContour> curves, List<BoundarySegment> segments) {
+            HatchContour curve;
             List<HatchPoint> points;
             HatchPoint previous, current = null;
             for (int curveCount = UCD.A(curves), curveIndex = ID.A(23668); curveIndex < curveCount; curveIndex += ID.A(23692)) {
@@ -623,7 +622,7 @@ namespace A {
         /// edge's Loop. Marking must run before AddLoopCurves, which emits only loops whose state
         /// is still the default.
         /// </summary>
-        public static List<JB> BuildLoopCurves(List<JB> result, List<JB> curves, List<JB> boundaries, double tolerance) {
+        public static List<HatchContour> BuildLoopCurves(List<HatchContour> result, List<HatchContour> curves, List<HatchContour> boundaries, double tolerance) {
             List<OffsetEdge> edges = IED.A();
             List<OffsetLoop> loops = BFD.A();
             bool found = SB.A(curves, edges);
@@ -662,7 +661,7 @@ namespace A {
             get { return this.endPoint; }
             set { this.endPoint = value; }
         }
-        public static int A(PolyCurveEdge first, PolyCurveEdge second) {
+        public static int CompareByMinX(PolyCurveEdge first, PolyCurveEdge second) {
             return ON.A(ref first.minX, second.minX);
         }
     }
@@ -715,7 +714,7 @@ namespace A {
         /// descending when the edge's start lies above or to the right of its end, so points always
         /// run from start to end.
         /// </summary>
-        public static int A(EdgeIntersection first, EdgeIntersection second) {
+        public static int CompareAlongEdge(EdgeIntersection first, EdgeIntersection second) {
             double tolerance = ID.god(23744);
             int result;
             int firstIndex = PFD.A(first);
@@ -753,8 +752,8 @@ namespace A {
         private double yMin;
         private double yMax;
         /// <summary>
-        /// The bounds are taken from the endpoints at construction, and the sort comparers A and B
-        /// read only those cached minimums.
+        /// The bounds are taken from the endpoints at construction, and the sort comparers
+        /// CompareByXMin and CompareByYMin read only those cached minimums.
         /// </summary>
         public BoundarySegment(HatchPoint start, HatchPoint end) {
             VFD.A(this, start);
@@ -800,11 +799,11 @@ namespace A {
             get { return this.yMax; }
             set { this.yMax = value; }
         }
-        public static int A(BoundarySegment first, BoundarySegment second) {
+        public static int CompareByXMin(BoundarySegment first, BoundarySegment second) {
             double value = PED.A(first);
             return ON.A(ref value, PED.A(second));
         }
-        public static int B(BoundarySegment first, BoundarySegment second) {
+        public static int CompareByYMin(BoundarySegment first, BoundarySegment second) {
             double value = QED.A(first);
             return ON.A(ref value, QED.A(second));
         }
