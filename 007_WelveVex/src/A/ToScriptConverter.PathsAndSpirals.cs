@@ -6,7 +6,7 @@ using WelveVex.ScanDevice.ScanInterface.Command;
 
 namespace A
 {
-	internal partial class MEJ
+	internal partial class ToScriptConverter
 	{
 		/// <summary>
 		/// Marks one path through points, adding a run-in before the first point and corner
@@ -37,7 +37,7 @@ namespace A
 			int rampTime = 0;
 			int extra = 0;
 			float angleLimit = 0f;
-			MEJ.A(commandSet, laserVariables, ref markSpeed, ref jumpSpeed, ref delay, ref rampTime, ref extra, ref angleLimit);
+			ToScriptConverter.A(commandSet, laserVariables, ref markSpeed, ref jumpSpeed, ref delay, ref rampTime, ref extra, ref angleLimit);
 			bool joined = false;
 			if (bqt != null)
 			{
@@ -449,7 +449,7 @@ namespace A
 			float dutyCycle = 0f;
 			float otherSetting = 0f;
 			float frequency = 0f;
-			MEJ.A(commandSet, laserVariables, ref frequency, ref dutyCycle, ref otherSetting, ref markSpeed);
+			ToScriptConverter.A(commandSet, laserVariables, ref frequency, ref dutyCycle, ref otherSetting, ref markSpeed);
 			// The dash frequency is markSpeed / (DashLength + SpaceLength), and the duty ratio is
 			// DashLength over that same sum. For example, 500 / (0.3 + 0.2) = 1000, passed as 1,
 			// with a ratio of 0.6 passed as 60. The sum must be non-zero.
@@ -497,7 +497,7 @@ namespace A
 			int rampTime = 0;
 			int extra = 0;
 			float angleLimit = 0f;
-			MEJ.A(commandSet, laserVariables, ref markSpeed, ref jumpSpeed, ref delay, ref rampTime, ref extra, ref angleLimit);
+			ToScriptConverter.A(commandSet, laserVariables, ref markSpeed, ref jumpSpeed, ref delay, ref rampTime, ref extra, ref angleLimit);
 			float centerX = spiral.CenterPoint.X;
 			float centerY = spiral.CenterPoint.Y;
 			float pitch = spiral.Pitch;

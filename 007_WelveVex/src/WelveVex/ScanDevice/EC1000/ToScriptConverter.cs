@@ -4,7 +4,7 @@ using WelveVex.ScanDevice.ScanInterface;
 
 namespace WelveVex.ScanDevice.EC1000
 {
-    partial class MEJ
+    partial class ToScriptConverter
     {
         private int nextIndex;
         private int nextSubIndex;
@@ -20,10 +20,10 @@ namespace WelveVex.ScanDevice.EC1000
         private float currentX;
         private float currentY;
         public const string ScriptModuleName = "ScriptModuleD09BDCE545FDCB62DF7";
-        private MEJ.HEJ currentEntry;
+        private ToScriptConverter.HEJ currentEntry;
         private Dictionary<string, string> variables;
 
-        public MEJ(DistanceUnit unit, PreviewInfo previewInt)
+        public ToScriptConverter(DistanceUnit unit, PreviewInfo previewInt)
         {
             distanceUnit = unit;
             previewInfo = previewInt;
@@ -37,7 +37,7 @@ namespace WelveVex.ScanDevice.EC1000
             variables = new Dictionary<string, string>();
         }
 
-        public MEJ(DistanceUnit unit, PreviewInfo previewInt, int freqMode)
+        public ToScriptConverter(DistanceUnit unit, PreviewInfo previewInt, int freqMode)
         {
             distanceUnit = unit;
             previewInfo = previewInt;

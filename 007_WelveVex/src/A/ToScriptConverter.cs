@@ -23,7 +23,7 @@ using WelveVex.ScanDevice.ScanInterface.GmrLaserPack;
 
 namespace A
 {
-    internal partial class MEJ
+    internal partial class ToScriptConverter
     {
         /// <summary>
         /// Builds the complete job script for a list of images. It emits the document transform,
@@ -83,7 +83,7 @@ namespace A
                 string name = laserVariable.Name;
                 // Every line in this block is keyed by the variable name. Two variables with the
                 // same name would write their settings under the same key.
-                stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(151373), (object)name, (object)det(laserVariable.DistanceUnit), (object)MEJ.A(laserVariable.AngleUnit), (object)MEJ.A(laserVariable.TimeUnit)));
+                stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(151373), (object)name, (object)det(laserVariable.DistanceUnit), (object)ToScriptConverter.A(laserVariable.AngleUnit), (object)ToScriptConverter.A(laserVariable.TimeUnit)));
                 stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(143884), (object)name, (object)laserVariable.VelocityCompensationMode.ToString()));
                 stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(143993), (object)name, (object)laserVariable.VelocityCompensationLimit));
                 stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(144062), (object)name, (object)laserVariable.VelocityCompensationAggressiveness));
@@ -103,7 +103,7 @@ namespace A
                 stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(151452), (object)name, (object)laserVariable.PulseWaveform));
                 // Every laser variable gets the same value here, taken from the images rather than
                 // from the variable itself.
-                stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(144670), (object)name, (object)MEJ.A(flag)));
+                stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(144670), (object)name, (object)ToScriptConverter.A(flag)));
                 stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(144723), (object)name, (object)laserVariable.WobbleOverlapPercentage));
                 stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(151497), (object)name, (object)laserVariable.MaxRadialError));
                 stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(151544), (object)name, (object)laserVariable.BreakAngle));
@@ -296,7 +296,7 @@ namespace A
             // The image data and the embedded fonts are written after all the fields, because the
             // routines below can refer to both.
             this.A(A, stringBuilder);
-            MEJ.A(toScriptConverterResult, F);
+            ToScriptConverter.A(toScriptConverterResult, F);
             stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(3751)));
             stringBuilder.Append(CHJ.A(153885));
             stringBuilder.Append(CHJ.A(153938));

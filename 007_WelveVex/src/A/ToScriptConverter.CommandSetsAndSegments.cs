@@ -12,7 +12,7 @@ using ScanCommand = WelveVex.ScanDevice.ScanInterface.Command.ScanCommand;
 
 namespace A
 {
-	internal partial class MEJ
+	internal partial class ToScriptConverter
 	{
 		private void AppendLaserParameters(StringBuilder builder, LaserParameters parameters)
 		{
@@ -46,7 +46,7 @@ namespace A
 				{
 					program.A.Add(segment);
 				}
-				else if (MEJ.IsRepeated(commandSet, variables))
+				else if (ToScriptConverter.IsRepeated(commandSet, variables))
 				{
 					bool streamed = false;
 					if (image.IsStreamed)
@@ -148,7 +148,7 @@ namespace A
 				program.A.Add(segment);
 				return;
 			}
-			if (MEJ.IsRepeated(commandSet, variables))
+			if (ToScriptConverter.IsRepeated(commandSet, variables))
 			{
 				bool streamed = false;
 				if (image.IsStreamed)
@@ -316,7 +316,7 @@ namespace A
 
 		private static bool IsRepeated(ScanCommandSet commandSet, IEnumerable<LaserVariable> variables)
 		{
-			MEJ.IEJ closure = new MEJ.IEJ();
+			ToScriptConverter.IEJ closure = new ToScriptConverter.IEJ();
 			closure.cyy = commandSet;
 			if (string.IsNullOrEmpty(closure.cyy.VariableName))
 			{
@@ -330,7 +330,7 @@ namespace A
 
 		private static string GetRepeatCountText(ScanCommandSet commandSet, IEnumerable<LaserVariable> variables)
 		{
-			MEJ.JEJ closure = new MEJ.JEJ();
+			ToScriptConverter.JEJ closure = new ToScriptConverter.JEJ();
 			closure.cyz = commandSet;
 			int repeatCount;
 			if (!string.IsNullOrEmpty(closure.cyz.VariableName))
@@ -379,7 +379,7 @@ namespace A
 
 		private static void ApplyOptionIds(TDJ segment, ScanningImage image)
 		{
-			using (IEnumerator<int> enumerator = MEJ.GetOptionIds(image).GetEnumerator())
+			using (IEnumerator<int> enumerator = ToScriptConverter.GetOptionIds(image).GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
@@ -391,7 +391,7 @@ namespace A
 
 		private SDJ CreateStreamedData(ScanningImage image, ScanCommandSet commandSet, DistanceUnit distanceUnit)
 		{
-			IEnumerable<int> optionIds = MEJ.GetOptionIds(image);
+			IEnumerable<int> optionIds = ToScriptConverter.GetOptionIds(image);
 			// A null or empty export returns null, which callers treat as "do not stream".
 			byte[] data = ScanningImageUtilities.ExportToSvi(commandSet, distanceUnit, optionIds, image.SimulatedSkyWritingEnabled);
 			if (data != null && data.Length != 0)
@@ -411,7 +411,7 @@ namespace A
 		private TDJ CreateSegmentSettings(ScanningImage image, ScanCommandSet commandSet, IEnumerable<LaserVariable> variables, bool variablePolyDelay)
 		{
 			TDJ segment = new TDJ(this.A());
-			MEJ.ApplyOptionIds(segment, image);
+			ToScriptConverter.ApplyOptionIds(segment, image);
 			// Settings come from one of four paths. With no bqk, all settings come from the set. A
 			// set with a variable name takes its settings from that variable. A named bqk again
 			// uses the set. Otherwise each setting is applied one by one.
@@ -465,7 +465,7 @@ namespace A
 		/// </summary>
 		private static void GetMotionParameters(ScanCommandSet commandSet, IEnumerable<LaserVariable> variables, ref float markingSpeed, ref float jumpSpeed, ref int jumpDelay, ref int markDelay, ref int polyDelay, ref float breakAngle)
 		{
-			MEJ.KEJ closure = new MEJ.KEJ();
+			ToScriptConverter.KEJ closure = new ToScriptConverter.KEJ();
 			closure.cza = commandSet;
 			if (!string.IsNullOrEmpty(closure.cza.VariableName))
 			{
@@ -495,7 +495,7 @@ namespace A
 
 		private static void GetModulationParameters(ScanCommandSet commandSet, IEnumerable<LaserVariable> variables, ref float modulationFrequency, ref float channelOneDutyCycle, ref float channelTwoDutyCycle, ref float markingSpeed)
 		{
-			MEJ.LEJ closure = new MEJ.LEJ();
+			ToScriptConverter.LEJ closure = new ToScriptConverter.LEJ();
 			closure.czb = commandSet;
 			if (!string.IsNullOrEmpty(closure.czb.VariableName))
 			{
@@ -550,7 +550,7 @@ namespace A
 				int markDelay = 0;
 				float breakAngle = 0f;
 				int polyDelay = 0;
-				MEJ.GetMotionParameters(commandSet, variables, ref markingSpeed, ref jumpSpeed, ref jumpDelay, ref markDelay, ref polyDelay, ref breakAngle);
+				ToScriptConverter.GetMotionParameters(commandSet, variables, ref markingSpeed, ref jumpSpeed, ref jumpDelay, ref markDelay, ref polyDelay, ref breakAngle);
 				// Run length is speed times mark delay, scaled by 1e6. For example, a speed of
 				// 1000 and a delay of 100 give 1000 × 100 / 1e6 = 0.1.
 				float runLength = markingSpeed * markDelay / 1E+06f;
@@ -605,7 +605,7 @@ namespace A
 				float runOutZ = endZ + factor * dz;
 				// The run-out is stored as pending rather than written now, so the next line can
 				// join at this end.
-				this.bqt = new MEJ.HEJ(start, end, runOutX, runOutY, runOutZ, markingSpeed, jumpSpeed, markDelay, jumpDelay);
+				this.bqt = new ToScriptConverter.HEJ(start, end, runOutX, runOutY, runOutZ, markingSpeed, jumpSpeed, markDelay, jumpDelay);
 				return;
 			}
 			// Without sky writing, a line is a plain move to its start followed by a mark to its
