@@ -20,7 +20,7 @@ namespace A
         /// <summary>
         /// Public field that backs ProtocolName; writing either one changes the other.
         /// </summary>
-        public Protocol clj = Protocol.ETHERCAT;
+        public Protocol protocolName = Protocol.ETHERCAT;
         /// <summary>
         /// String fields start as empty strings rather than null, so a view model that was never
         /// initialised still has no null text.
@@ -108,11 +108,11 @@ namespace A
         {
             get
             {
-                return clj;
+                return protocolName;
             }
             set
             {
-                clj = value;
+                protocolName = value;
             }
         }
         public string IPAddress
