@@ -412,10 +412,10 @@ namespace A
 		{
 			TDJ segment = new TDJ(this.A());
 			ToScriptConverter.ApplyOptionIds(segment, image);
-			// Settings come from one of four paths. With no bqk, all settings come from the set. A
-			// set with a variable name takes its settings from that variable. A named bqk again
+			// Settings come from one of four paths. With no laserParameters, all settings come from the set. A
+			// set with a variable name takes its settings from that variable. A named laserParameters again
 			// uses the set. Otherwise each setting is applied one by one.
-			if (this.bqk == null)
+			if (this.laserParameters == null)
 			{
 				this.A(commandSet, variablePolyDelay, segment);
 			}
@@ -423,7 +423,7 @@ namespace A
 			{
 				this.A(commandSet.VariableName, segment);
 			}
-			else if (!string.IsNullOrEmpty(this.bqk.Name))
+			else if (!string.IsNullOrEmpty(this.laserParameters.Name))
 			{
 				this.A(commandSet, variablePolyDelay, segment);
 			}
@@ -522,7 +522,7 @@ namespace A
 		{
 			// Only X and Y are compared, so Z is ignored. The threshold is tiny, which makes this
 			// close to an exact match.
-			float distanceSquared = (x - this.bqq) * (x - this.bqq) + (y - this.bqr) * (y - this.bqr);
+			float distanceSquared = (x - this.currentX) * (x - this.currentX) + (y - this.currentY) * (y - this.currentY);
 			bool result = false;
 			if (distanceSquared < 1.4E-44f)
 			{
@@ -560,31 +560,31 @@ namespace A
 				// the start point.
 				float factor = length > 0f ? runLength / length : 0f;
 				bool joined = false;
-				if (this.bqt != null)
+				if (this.currentEntry != null)
 				{
-					int count = this.bqt.A.Count;
-					Point3D lastPoint = this.bqt.A[count - 1];
+					int count = this.currentEntry.A.Count;
+					Point3D lastPoint = this.currentEntry.A[count - 1];
 					// A new line joins the pending one only if it starts where the pending line
 					// ended, within tolerance in XY, and uses the same marking speed. The corner
 					// is then built from the pending line's second-to-last point.
-					if ((lastPoint.X - start.X) * (lastPoint.X - start.X) + (lastPoint.Y - start.Y) * (lastPoint.Y - start.Y) < 1.4E-43f && markingSpeed == this.bqt.D)
+					if ((lastPoint.X - start.X) * (lastPoint.X - start.X) + (lastPoint.Y - start.Y) * (lastPoint.Y - start.Y) < 1.4E-43f && markingSpeed == this.currentEntry.D)
 					{
 						joined = true;
-						this.A(this.bqt.A[count - 2], start, end, segment, markingSpeed, jumpSpeed, jumpDelay, markDelay, breakAngle);
+						this.A(this.currentEntry.A[count - 2], start, end, segment, markingSpeed, jumpSpeed, jumpDelay, markDelay, breakAngle);
 					}
 					else
 					{
 						// If the line does not join, the pending line's run-out and settings are
 						// written out before the new line begins.
-						segment.D(this.bqt.D);
-						segment.E(this.bqt.cyv, this.bqt.B, this.bqt.C);
-						segment.B(this.bqt.cyw);
-						segment.D(this.bqt.E);
-						segment.A(this.bqt.cyx);
+						segment.D(this.currentEntry.D);
+						segment.E(this.currentEntry.cyv, this.currentEntry.B, this.currentEntry.C);
+						segment.B(this.currentEntry.cyw);
+						segment.D(this.currentEntry.E);
+						segment.A(this.currentEntry.cyx);
 					}
 					// The pending line is consumed either way, so no run-out is ever written
 					// twice.
-					this.bqt = null;
+					this.currentEntry = null;
 				}
 				if (!joined)
 				{
@@ -605,7 +605,7 @@ namespace A
 				float runOutZ = endZ + factor * dz;
 				// The run-out is stored as pending rather than written now, so the next line can
 				// join at this end.
-				this.bqt = new ToScriptConverter.HEJ(start, end, runOutX, runOutY, runOutZ, markingSpeed, jumpSpeed, markDelay, jumpDelay);
+				this.currentEntry = new ToScriptConverter.HEJ(start, end, runOutX, runOutY, runOutZ, markingSpeed, jumpSpeed, markDelay, jumpDelay);
 				return;
 			}
 			// Without sky writing, a line is a plain move to its start followed by a mark to its

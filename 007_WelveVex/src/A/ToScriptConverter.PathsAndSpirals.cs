@@ -10,9 +10,9 @@ namespace A
 	{
 		/// <summary>
 		/// Marks one path through points, adding a run-in before the first point and corner
-		/// handling at every interior vertex. The run-out is not emitted here: it is parked in bqt
+		/// handling at every interior vertex. The run-out is not emitted here: it is parked in currentEntry
 		/// so that a following path starting at this end can join on. With fewer than two points
-		/// nothing is emitted, and any pending bqt is left untouched.
+		/// nothing is emitted, and any pending currentEntry is left untouched.
 		/// </summary>
 		private void A(IList<Point3D> points, bool closed, TDJ program, ScanCommandSet commandSet, IEnumerable<LaserVariable> laserVariables)
 		{
@@ -39,33 +39,33 @@ namespace A
 			float angleLimit = 0f;
 			ToScriptConverter.A(commandSet, laserVariables, ref markSpeed, ref jumpSpeed, ref delay, ref rampTime, ref extra, ref angleLimit);
 			bool joined = false;
-			if (bqt != null)
+			if (currentEntry != null)
 			{
-				int pendingCount = bqt.A.Count;
-				Point3D pendingEnd = bqt.A[pendingCount - 1];
+				int pendingCount = currentEntry.A.Count;
+				Point3D pendingEnd = currentEntry.A[pendingCount - 1];
 				// The squared X/Y distance limit is so small that only coincident points pass, and
 				// Z is not compared. The mark speed must also match exactly, or the pending path
 				// is finished separately.
-				if ((pendingEnd.X - first.X) * (pendingEnd.X - first.X) + (pendingEnd.Y - first.Y) * (pendingEnd.Y - first.Y) < 1.4E-43f && markSpeed == bqt.D)
+				if ((pendingEnd.X - first.X) * (pendingEnd.X - first.X) + (pendingEnd.Y - first.Y) * (pendingEnd.Y - first.Y) < 1.4E-43f && markSpeed == currentEntry.D)
 				{
 					joined = true;
 					// When joined, the junction is handled as a corner between the pending path's
 					// second-to-last point and this path's first segment. No fresh run-in is
 					// added.
-					A(bqt.A[pendingCount - 2], first, second, program, markSpeed, jumpSpeed, delay, rampTime, angleLimit);
+					A(currentEntry.A[pendingCount - 2], first, second, program, markSpeed, jumpSpeed, delay, rampTime, angleLimit);
 				}
 				else
 				{
 					// Not joinable, so the pending path's deferred finish is emitted first, using
 					// the same sequence as the command loop.
-					program.D(bqt.D);
-					program.E(bqt.cyv, bqt.B, bqt.C);
-					program.B(bqt.cyw);
-					program.D(bqt.E);
-					program.A(bqt.cyx);
+					program.D(currentEntry.D);
+					program.E(currentEntry.cyv, currentEntry.B, currentEntry.C);
+					program.B(currentEntry.cyw);
+					program.D(currentEntry.E);
+					program.A(currentEntry.cyx);
 				}
 				// Cleared so the pending finish is emitted at most once.
-				bqt = null;
+				currentEntry = null;
 			}
 			float length = 0f;
 			float ratio = 0f;
@@ -130,7 +130,7 @@ namespace A
 			program.F(endX, endY, endZ);
 			// Deferred finish. It is emitted when the next path cannot join, when a non-line
 			// command follows, or partly at the end of the command set.
-			bqt = new HEJ(points, runOutX, runOutY, runOutZ, markSpeed, jumpSpeed, rampTime, delay);
+			currentEntry = new HEJ(points, runOutX, runOutY, runOutZ, markSpeed, jumpSpeed, rampTime, delay);
 		}
 
 		/// <summary>
@@ -301,14 +301,14 @@ namespace A
 				ScanCommand scanCommand = scanCommands[i];
 				// A pending path must be finished before any command that is not a line or
 				// polyline, so its run-out comes before that command.
-				if (bqt != null && scanCommand.ScanCommandType != ScanCommandType.LineScan && scanCommand.ScanCommandType != ScanCommandType.PolylineScan)
+				if (currentEntry != null && scanCommand.ScanCommandType != ScanCommandType.LineScan && scanCommand.ScanCommandType != ScanCommandType.PolylineScan)
 				{
-					program.D(bqt.D);
-					program.E(bqt.cyv, bqt.B, bqt.C);
-					program.B(bqt.cyw);
-					program.D(bqt.E);
-					program.A(bqt.cyx);
-					bqt = null;
+					program.D(currentEntry.D);
+					program.E(currentEntry.cyv, currentEntry.B, currentEntry.C);
+					program.B(currentEntry.cyw);
+					program.D(currentEntry.E);
+					program.A(currentEntry.cyx);
+					currentEntry = null;
 				}
 				switch (scanCommand.ScanCommandType)
 				{
@@ -436,10 +436,10 @@ namespace A
 				}
 			}
 			// Reset original settings
-			if (restoreState && bqt != null)
+			if (restoreState && currentEntry != null)
 			{
-				program.D(bqt.D);
-				program.E(bqt.cyv, bqt.B, bqt.C);
+				program.D(currentEntry.D);
+				program.E(currentEntry.cyv, currentEntry.B, currentEntry.C);
 			}
 		}
 

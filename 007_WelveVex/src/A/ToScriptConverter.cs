@@ -50,8 +50,8 @@ namespace A
           LaserParameters O)
         {
             WDJ toScriptConverterResult = new WDJ();
-            toScriptConverterResult.A.A = bqn;
-            toScriptConverterResult.A.A = bqm;
+            toScriptConverterResult.A.A = distanceUnit;
+            toScriptConverterResult.A.A = previewInfo;
             toScriptConverterResult.A.A = E;
             toScriptConverterResult.A.A = D;
             toScriptConverterResult.A.A = J;
@@ -385,7 +385,7 @@ namespace A
                 ScanningImage scanningImage = A[index];
                 // Cleared for each image, so laser parameters from the previous image are not
                 // carried into this image's routine.
-                this.bqk = (LaserParameters)null;
+                this.laserParameters = (LaserParameters)null;
                 // The first image opens the branch with a different prefix than the later ones.
                 // Reordering the images changes which one opens it.
                 if (index == 0)
