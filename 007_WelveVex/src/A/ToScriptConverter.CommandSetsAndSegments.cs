@@ -396,7 +396,7 @@ namespace A
 			byte[] data = ScanningImageUtilities.ExportToSvi(commandSet, distanceUnit, optionIds, image.SimulatedSkyWritingEnabled);
 			if (data != null && data.Length != 0)
 			{
-				return new SDJ(this.B(), data);
+				return new SDJ(this.GetNextSubIndex(), data);
 			}
 			return null;
 		}
@@ -410,7 +410,7 @@ namespace A
 
 		private TDJ CreateSegmentSettings(ScanningImage image, ScanCommandSet commandSet, IEnumerable<LaserVariable> variables, bool variablePolyDelay)
 		{
-			TDJ segment = new TDJ(this.A());
+			TDJ segment = new TDJ(this.GetNextIndex());
 			ToScriptConverter.ApplyOptionIds(segment, image);
 			// Settings come from one of four paths. With no laserParameters, all settings come from the set. A
 			// set with a variable name takes its settings from that variable. A named laserParameters again

@@ -83,7 +83,7 @@ namespace A
                 string name = laserVariable.Name;
                 // Every line in this block is keyed by the variable name. Two variables with the
                 // same name would write their settings under the same key.
-                stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(151373), (object)name, (object)det(laserVariable.DistanceUnit), (object)ToScriptConverter.A(laserVariable.AngleUnit), (object)ToScriptConverter.A(laserVariable.TimeUnit)));
+                stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(151373), (object)name, (object)GetDistanceUnitText(laserVariable.DistanceUnit), (object)ToScriptConverter.GetAngleUnitText(laserVariable.AngleUnit), (object)ToScriptConverter.GetTimeUnitText(laserVariable.TimeUnit)));
                 stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(143884), (object)name, (object)laserVariable.VelocityCompensationMode.ToString()));
                 stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(143993), (object)name, (object)laserVariable.VelocityCompensationLimit));
                 stringBuilder.Append(string.Format((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture, CHJ.A(144062), (object)name, (object)laserVariable.VelocityCompensationAggressiveness));
@@ -408,7 +408,7 @@ namespace A
                 }
                 // The unit is applied before B generates the geometry, so B sees this image's
                 // unit.
-                this.A(scanningImage.DistanceUnitType);
+                this.UpdateUnitScale(scanningImage.DistanceUnitType);
                 List<string> stringList1 = new List<string>();
                 this.B(scanningImage, toScriptConverterResult, stringBuilder1, G, H, stringList1);
                 List<string> stringList2 = new List<string>();
