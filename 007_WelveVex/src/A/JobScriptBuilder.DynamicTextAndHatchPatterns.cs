@@ -59,11 +59,11 @@ namespace A
 				// list, never both.
 				if (dynamicArcTextScanCommand.IsPrimitiveLineHatchPatternSet)
 				{
-					this.A(dynamicArcTextScanCommand.HatchPattern, variableName, builder);
+					this.AppendTextHatchPattern(dynamicArcTextScanCommand.HatchPattern, variableName, builder);
 				}
 				else
 				{
-					this.A(dynamicArcTextScanCommand.HatchPatternList, variableName, builder);
+					this.AppendTextHatchPatternList(dynamicArcTextScanCommand.HatchPatternList, variableName, builder);
 				}
 			}
 		}
@@ -108,11 +108,11 @@ namespace A
 				builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156541), variableName, QUI.A(156604) + elements[0].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[1].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[2].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[3].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[4].ToString(CultureInfo.InvariantCulture) + QUI.A(36368) + elements[5].ToString(CultureInfo.InvariantCulture) + QUI.A(156607)));
 				if (dynamicTextScanCommand.IsPrimitiveLineHatchPatternSet)
 				{
-					this.A(dynamicTextScanCommand.HatchPattern, variableName, builder);
+					this.AppendTextHatchPattern(dynamicTextScanCommand.HatchPattern, variableName, builder);
 				}
 				else
 				{
-					this.A(dynamicTextScanCommand.HatchPatternList, variableName, builder);
+					this.AppendTextHatchPatternList(dynamicTextScanCommand.HatchPatternList, variableName, builder);
 				}
 			}
 		}
@@ -153,7 +153,7 @@ namespace A
 		/// Serpentine flags, and Line and Helix share the same line-space format. Any type other
 		/// than Line, Dot, Helix, Circle or DotCircle writes nothing.
 		/// </summary>
-		private void A(BarcodeHatchPattern pattern, string variableName, StringBuilder builder)
+		private void AppendBarcodeHatchPattern(BarcodeHatchPattern pattern, string variableName, StringBuilder builder)
 		{
 			BarcodeHatchPatternType barcodeHatchPatternType = pattern.BarcodeHatchPatternType;
 			if (barcodeHatchPatternType == BarcodeHatchPatternType.Line)
@@ -211,7 +211,7 @@ namespace A
 			builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(146197), variableName, (pattern as CircleBarcodeHatchPattern).CircleRadius));
 		}
 
-		private void A(LineHatchPattern pattern, string variableName, StringBuilder builder)
+		private void AppendTextHatchPattern(LineHatchPattern pattern, string variableName, StringBuilder builder)
 		{
 			builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(146382), variableName, pattern.Style.ToString()));
 			builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(146457), variableName, pattern.LineSpace));
@@ -224,7 +224,7 @@ namespace A
 		/// generated name that embeds variableName and a 1-based index, and is then attached to the
 		/// variable. An empty list still emits the opening line and nothing else.
 		/// </summary>
-		private void A(ReadOnlyCollection<HatchPattern> patterns, string variableName, StringBuilder builder)
+		private void AppendTextHatchPatternList(ReadOnlyCollection<HatchPattern> patterns, string variableName, StringBuilder builder)
 		{
 			// Index used in generated pattern names. It advances only after a pattern was written,
 			// so names stay consecutive when an unhandled style is skipped, e.g. Line, unknown,
@@ -252,7 +252,7 @@ namespace A
 						{
 							string patternName = string.Format(CultureInfo.InvariantCulture, QUI.A(156818), variableName, num);
 							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156843), patternName));
-							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156910), patternName, this.A(hatchPatternLine.LineStyle)));
+							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156910), patternName, this.GetLineStyleText(hatchPatternLine.LineStyle)));
 							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156991), patternName, hatchPatternLine.Spacing));
 							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157028), patternName, hatchPatternLine.BaseX));
 							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157061), patternName, hatchPatternLine.BaseY));
@@ -273,7 +273,7 @@ namespace A
 						{
 							string patternName = string.Format(CultureInfo.InvariantCulture, QUI.A(157350), variableName, num);
 							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157397), patternName));
-							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156910), patternName, this.A(hatchPatternLine.LineStyle)));
+							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156910), patternName, this.GetLineStyleText(hatchPatternLine.LineStyle)));
 							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(156991), patternName, hatchPatternLine.Spacing));
 							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157028), patternName, hatchPatternLine.BaseX));
 							builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157061), patternName, hatchPatternLine.BaseY));
@@ -299,7 +299,7 @@ namespace A
 						builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157668), patternName));
 						builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157232), patternName, hatchPatternOffset.CornerStyle.ToString()));
 						builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157739), patternName, hatchPatternOffset.OffsetGap));
-						builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157780), patternName, this.A(hatchPatternOffset.OffsetStyle)));
+						builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(157780), patternName, this.GetOffsetStyleText(hatchPatternOffset.OffsetStyle)));
 						builder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(149633), patternName, hatchPatternOffset.IndividualHatchLineRepeatCount));
 						text = patternName;
 						flag = true;
@@ -349,7 +349,7 @@ namespace A
 		/// Tangential has no name of its own in the script, so it is written as Zigzag. Every other
 		/// style is written by its enum name.
 		/// </summary>
-		private string A(HatchLineStyle style)
+		private string GetLineStyleText(HatchLineStyle style)
 		{
 			string text = style.ToString();
 			if (style == HatchLineStyle.Tangential)
@@ -363,7 +363,7 @@ namespace A
 		/// SpiralOut and SpiralIn are written with dedicated script keywords. Every other offset
 		/// style is written by its enum name.
 		/// </summary>
-		private string A(HatchOffsetStyle style)
+		private string GetOffsetStyleText(HatchOffsetStyle style)
 		{
 			string text = style.ToString();
 			if (style == HatchOffsetStyle.SpiralOut)
@@ -381,7 +381,7 @@ namespace A
 		/// Replaces the font holder on the target with a fresh instance loaded from the given
 		/// fonts, discarding any holder it had before.
 		/// </summary>
-		private static void A(KRI target, IEnumerable<EmbeddedFont> fonts)
+		private static void CreateFontTables(KRI target, IEnumerable<EmbeddedFont> fonts)
 		{
 			target.A = new JRI();
 			target.A.A(fonts);

@@ -484,7 +484,7 @@ namespace A {
 				}
 			}
 			this.A(A, stringBuilder);
-			JobScriptBuilder.A(result, F);
+			JobScriptBuilder.CreateFontTables(result, F);
 			stringBuilder.Append(string.Format(CultureInfo.InvariantCulture, QUI.A(3751), new object[0]));
 			stringBuilder.Append(QUI.A(151254));
 			stringBuilder.Append(QUI.A(151307));
