@@ -556,7 +556,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// Without a variable name every parameter is written unconditionally and cached in bqk, so
+		/// Without a variable name every parameter is written unconditionally and cached in jobLaserParameters, so
 		/// the change-only setters below have a complete baseline. With a variable name only the
 		/// variable is selected.
 		/// </summary>
@@ -564,40 +564,40 @@ namespace A
 		{
 			// The cache is replaced first, so the name comparison in SetLaserVariable always sees
 			// an empty name and the variable is always written here.
-			this.bqk = new LaserParameters();
+			this.jobLaserParameters = new LaserParameters();
 			if (string.IsNullOrEmpty(commandSet.VariableName))
 			{
 				writer.A(commandSet.PipelineDelay);
-				this.bqk.PipelineDelay = commandSet.PipelineDelay;
+				this.jobLaserParameters.PipelineDelay = commandSet.PipelineDelay;
 				writer.B(commandSet.JumpDelay);
-				this.bqk.JumpDelay = commandSet.JumpDelay;
+				this.jobLaserParameters.JumpDelay = commandSet.JumpDelay;
 				writer.D(commandSet.JumpSpeed);
-				this.bqk.JumpSpeed = commandSet.JumpSpeed;
+				this.jobLaserParameters.JumpSpeed = commandSet.JumpSpeed;
 				writer.A(commandSet.MarkDelay);
-				this.bqk.MarkDelay = commandSet.MarkDelay;
+				this.jobLaserParameters.MarkDelay = commandSet.MarkDelay;
 				writer.D(commandSet.LaserOffDelay);
-				this.bqk.LaserOffDelay = commandSet.LaserOffDelay;
+				this.jobLaserParameters.LaserOffDelay = commandSet.LaserOffDelay;
 				writer.C(commandSet.LaserOnDelay);
-				this.bqk.LaserOnDelay = commandSet.LaserOnDelay;
+				this.jobLaserParameters.LaserOnDelay = commandSet.LaserOnDelay;
 				writer.E(commandSet.PolyDelay);
-				this.bqk.PolyDelay = commandSet.PolyDelay;
+				this.jobLaserParameters.PolyDelay = commandSet.PolyDelay;
 				writer.A(flag);
-				this.bql = flag;
+				this.jobVariablePolyDelayEnabled = flag;
 				writer.A(commandSet.VelocityCompensationMode, commandSet.VelocityCompensationLimit, commandSet.VelocityCompensationAggressiveness);
-				this.bqk.VelocityCompensationMode = commandSet.VelocityCompensationMode;
-				this.bqk.VelocityCompensationLimit = commandSet.VelocityCompensationLimit;
-				this.bqk.VelocityCompensationAggressiveness = commandSet.VelocityCompensationAggressiveness;
+				this.jobLaserParameters.VelocityCompensationMode = commandSet.VelocityCompensationMode;
+				this.jobLaserParameters.VelocityCompensationLimit = commandSet.VelocityCompensationLimit;
+				this.jobLaserParameters.VelocityCompensationAggressiveness = commandSet.VelocityCompensationAggressiveness;
 				// A negative waveform is cached but never sent, meaning no waveform command is
 				// issued.
 				if (commandSet.PulseWaveform >= 0)
 				{
 					writer.G(commandSet.PulseWaveform);
 				}
-				this.bqk.PulseWaveform = commandSet.PulseWaveform;
+				this.jobLaserParameters.PulseWaveform = commandSet.PulseWaveform;
 				writer.C(commandSet.MarkingPowerPercentage);
-				this.bqk.MarkingPowerPercentage = commandSet.MarkingPowerPercentage;
+				this.jobLaserParameters.MarkingPowerPercentage = commandSet.MarkingPowerPercentage;
 				writer.B(commandSet.MarkingSpeed);
-				this.bqk.MarkingSpeed = commandSet.MarkingSpeed;
+				this.jobLaserParameters.MarkingSpeed = commandSet.MarkingSpeed;
 				// A thickness of zero or less turns wobble off; thickness and overlap are cached
 				// either way.
 				if (commandSet.WobbleThickness > 0f)
@@ -609,22 +609,22 @@ namespace A
 				{
 					writer.B(false);
 				}
-				this.bqk.WobbleThickness = commandSet.WobbleThickness;
-				this.bqk.WobbleOverlapPercentage = commandSet.WobbleOverlapPercentage;
+				this.jobLaserParameters.WobbleThickness = commandSet.WobbleThickness;
+				this.jobLaserParameters.WobbleOverlapPercentage = commandSet.WobbleOverlapPercentage;
 				// Both channels share one modulation frequency; each channel is sent its own duty
 				// cycle.
 				writer.F(1, commandSet.ModulationFrequency, commandSet.ChannelOneDutyCycle);
 				writer.F(2, commandSet.ModulationFrequency, commandSet.ChannelTwoDutyCycle);
-				this.bqk.ModulationFrequency = commandSet.ModulationFrequency;
-				this.bqk.ChannelOneDutyCycle = commandSet.ChannelOneDutyCycle;
-				this.bqk.ChannelTwoDutyCycle = commandSet.ChannelTwoDutyCycle;
+				this.jobLaserParameters.ModulationFrequency = commandSet.ModulationFrequency;
+				this.jobLaserParameters.ChannelOneDutyCycle = commandSet.ChannelOneDutyCycle;
+				this.jobLaserParameters.ChannelTwoDutyCycle = commandSet.ChannelTwoDutyCycle;
 				writer.G(commandSet.MaxRadialError);
-				this.bqk.MaxRadialError = commandSet.MaxRadialError;
+				this.jobLaserParameters.MaxRadialError = commandSet.MaxRadialError;
 				writer.H(commandSet.BreakAngle);
-				this.bqk.BreakAngle = commandSet.BreakAngle;
+				this.jobLaserParameters.BreakAngle = commandSet.BreakAngle;
 				// An empty name records that the cache holds explicit values, not a selected
 				// variable.
-				this.bqk.Name = string.Empty;
+				this.jobLaserParameters.Name = string.Empty;
 				return;
 			}
 			this.SetLaserVariable(commandSet.VariableName, writer);
@@ -635,10 +635,10 @@ namespace A
 		/// </summary>
 		private void SetLaserVariable(string name, TDJ writer)
 		{
-			if (string.Compare(this.bqk.Name, name, StringComparison.OrdinalIgnoreCase) != 0)
+			if (string.Compare(this.jobLaserParameters.Name, name, StringComparison.OrdinalIgnoreCase) != 0)
 			{
 				writer.A(name);
-				this.bqk.Name = name;
+				this.jobLaserParameters.Name = name;
 			}
 		}
 
@@ -649,32 +649,32 @@ namespace A
 		/// </summary>
 		private void LoadLaserVariable(IEnumerable<LaserVariable> laserVariables)
 		{
-			if (!string.IsNullOrEmpty(this.bqk.Name))
+			if (!string.IsNullOrEmpty(this.jobLaserParameters.Name))
 			{
-				LaserVariable laserVariable = laserVariables.FirstOrDefault((LaserVariable variable) => variable.Name == this.bqk.Name);
+				LaserVariable laserVariable = laserVariables.FirstOrDefault((LaserVariable variable) => variable.Name == this.jobLaserParameters.Name);
 				if (laserVariable != null)
 				{
-					this.bqk.PipelineDelay = laserVariable.PipelineDelay;
-					this.bqk.JumpDelay = laserVariable.JumpDelay;
-					this.bqk.JumpSpeed = laserVariable.JumpSpeed;
-					this.bqk.MarkDelay = laserVariable.MarkDelay;
-					this.bqk.LaserOffDelay = laserVariable.LaserOffDelay;
-					this.bqk.LaserOnDelay = laserVariable.LaserOnDelay;
-					this.bqk.PolyDelay = laserVariable.PolyDelay;
-					this.bqk.VelocityCompensationMode = laserVariable.VelocityCompensationMode;
-					this.bqk.VelocityCompensationLimit = laserVariable.VelocityCompensationLimit;
-					this.bqk.VelocityCompensationAggressiveness = laserVariable.VelocityCompensationAggressiveness;
-					this.bqk.PulseWaveform = laserVariable.PulseWaveform;
-					this.bqk.MarkingPowerPercentage = laserVariable.MarkingPowerPercentage;
-					this.bqk.MarkingSpeed = laserVariable.MarkingSpeed;
-					this.bqk.WobbleThickness = laserVariable.WobbleThickness;
-					this.bqk.WobbleOverlapPercentage = laserVariable.WobbleOverlapPercentage;
-					this.bqk.ModulationFrequency = laserVariable.ModulationFrequency;
-					this.bqk.ChannelOneDutyCycle = laserVariable.ChannelOneDutyCycle;
-					this.bqk.ChannelTwoDutyCycle = laserVariable.ChannelTwoDutyCycle;
-					this.bqk.MaxRadialError = laserVariable.MaxRadialError;
-					this.bqk.BreakAngle = laserVariable.BreakAngle;
-					this.bqk.Name = string.Empty;
+					this.jobLaserParameters.PipelineDelay = laserVariable.PipelineDelay;
+					this.jobLaserParameters.JumpDelay = laserVariable.JumpDelay;
+					this.jobLaserParameters.JumpSpeed = laserVariable.JumpSpeed;
+					this.jobLaserParameters.MarkDelay = laserVariable.MarkDelay;
+					this.jobLaserParameters.LaserOffDelay = laserVariable.LaserOffDelay;
+					this.jobLaserParameters.LaserOnDelay = laserVariable.LaserOnDelay;
+					this.jobLaserParameters.PolyDelay = laserVariable.PolyDelay;
+					this.jobLaserParameters.VelocityCompensationMode = laserVariable.VelocityCompensationMode;
+					this.jobLaserParameters.VelocityCompensationLimit = laserVariable.VelocityCompensationLimit;
+					this.jobLaserParameters.VelocityCompensationAggressiveness = laserVariable.VelocityCompensationAggressiveness;
+					this.jobLaserParameters.PulseWaveform = laserVariable.PulseWaveform;
+					this.jobLaserParameters.MarkingPowerPercentage = laserVariable.MarkingPowerPercentage;
+					this.jobLaserParameters.MarkingSpeed = laserVariable.MarkingSpeed;
+					this.jobLaserParameters.WobbleThickness = laserVariable.WobbleThickness;
+					this.jobLaserParameters.WobbleOverlapPercentage = laserVariable.WobbleOverlapPercentage;
+					this.jobLaserParameters.ModulationFrequency = laserVariable.ModulationFrequency;
+					this.jobLaserParameters.ChannelOneDutyCycle = laserVariable.ChannelOneDutyCycle;
+					this.jobLaserParameters.ChannelTwoDutyCycle = laserVariable.ChannelTwoDutyCycle;
+					this.jobLaserParameters.MaxRadialError = laserVariable.MaxRadialError;
+					this.jobLaserParameters.BreakAngle = laserVariable.BreakAngle;
+					this.jobLaserParameters.Name = string.Empty;
 				}
 			}
 		}
@@ -685,75 +685,75 @@ namespace A
 		/// </summary>
 		private void SetPipelineDelay(float value, TDJ writer)
 		{
-			if (this.bqk.PipelineDelay != value)
+			if (this.jobLaserParameters.PipelineDelay != value)
 			{
 				writer.A(value);
-				this.bqk.PipelineDelay = value;
+				this.jobLaserParameters.PipelineDelay = value;
 			}
 		}
 
 		private void SetJumpDelay(int value, TDJ writer)
 		{
-			if (this.bqk.JumpDelay != value)
+			if (this.jobLaserParameters.JumpDelay != value)
 			{
 				writer.B(value);
-				this.bqk.JumpDelay = value;
+				this.jobLaserParameters.JumpDelay = value;
 			}
 		}
 
 		private void SetJumpSpeed(float value, TDJ writer)
 		{
-			if (this.bqk.JumpSpeed != value)
+			if (this.jobLaserParameters.JumpSpeed != value)
 			{
 				writer.D(value);
-				this.bqk.JumpSpeed = value;
+				this.jobLaserParameters.JumpSpeed = value;
 			}
 		}
 
 		private void SetMarkDelay(int value, TDJ writer)
 		{
-			if (this.bqk.MarkDelay != value)
+			if (this.jobLaserParameters.MarkDelay != value)
 			{
 				writer.A(value);
-				this.bqk.MarkDelay = value;
+				this.jobLaserParameters.MarkDelay = value;
 			}
 		}
 
 		private void SetLaserOnDelay(int value, TDJ writer)
 		{
-			if (this.bqk.LaserOnDelay != value)
+			if (this.jobLaserParameters.LaserOnDelay != value)
 			{
 				writer.C(value);
-				this.bqk.LaserOnDelay = value;
+				this.jobLaserParameters.LaserOnDelay = value;
 			}
 		}
 
 		private void SetLaserOffDelay(int value, TDJ writer)
 		{
-			if (this.bqk.LaserOffDelay != value)
+			if (this.jobLaserParameters.LaserOffDelay != value)
 			{
 				writer.D(value);
-				this.bqk.LaserOffDelay = value;
+				this.jobLaserParameters.LaserOffDelay = value;
 			}
 		}
 
 		private void SetPolyDelay(int value, TDJ writer)
 		{
-			if (this.bqk.PolyDelay != value)
+			if (this.jobLaserParameters.PolyDelay != value)
 			{
 				writer.E(value);
-				this.bqk.PolyDelay = value;
+				this.jobLaserParameters.PolyDelay = value;
 			}
 		}
 
 		private void SetVelocityCompensation(VelocityCompensationMode mode, float limit, float aggressiveness, TDJ writer)
 		{
-			if (this.bqk.VelocityCompensationMode != mode || this.bqk.VelocityCompensationLimit != limit || this.bqk.VelocityCompensationAggressiveness != aggressiveness)
+			if (this.jobLaserParameters.VelocityCompensationMode != mode || this.jobLaserParameters.VelocityCompensationLimit != limit || this.jobLaserParameters.VelocityCompensationAggressiveness != aggressiveness)
 			{
 				writer.A(mode, limit, aggressiveness);
-				this.bqk.VelocityCompensationMode = mode;
-				this.bqk.VelocityCompensationLimit = limit;
-				this.bqk.VelocityCompensationAggressiveness = aggressiveness;
+				this.jobLaserParameters.VelocityCompensationMode = mode;
+				this.jobLaserParameters.VelocityCompensationLimit = limit;
+				this.jobLaserParameters.VelocityCompensationAggressiveness = aggressiveness;
 			}
 		}
 
@@ -763,31 +763,31 @@ namespace A
 		/// </summary>
 		private void SetPulseWaveform(int value, TDJ writer)
 		{
-			if (this.bqk.PulseWaveform != value)
+			if (this.jobLaserParameters.PulseWaveform != value)
 			{
 				if (value >= 0)
 				{
 					writer.G(value);
 				}
-				this.bqk.PulseWaveform = value;
+				this.jobLaserParameters.PulseWaveform = value;
 			}
 		}
 
 		private void SetMarkingPower(float value, TDJ writer)
 		{
-			if (this.bqk.MarkingPowerPercentage != value)
+			if (this.jobLaserParameters.MarkingPowerPercentage != value)
 			{
 				writer.C(value);
-				this.bqk.MarkingPowerPercentage = value;
+				this.jobLaserParameters.MarkingPowerPercentage = value;
 			}
 		}
 
 		private void SetMarkingSpeed(float value, TDJ writer)
 		{
-			if (this.bqk.MarkingSpeed != value)
+			if (this.jobLaserParameters.MarkingSpeed != value)
 			{
 				writer.B(value);
-				this.bqk.MarkingSpeed = value;
+				this.jobLaserParameters.MarkingSpeed = value;
 			}
 		}
 
@@ -796,12 +796,12 @@ namespace A
 		/// </summary>
 		private void SetWobble(float thickness, float overlapPercentage, TDJ writer)
 		{
-			if (this.bqk.WobbleOverlapPercentage != overlapPercentage || this.bqk.WobbleThickness != thickness)
+			if (this.jobLaserParameters.WobbleOverlapPercentage != overlapPercentage || this.jobLaserParameters.WobbleThickness != thickness)
 			{
 				writer.C(thickness, overlapPercentage);
 				writer.B(true);
-				this.bqk.WobbleOverlapPercentage = overlapPercentage;
-				this.bqk.WobbleThickness = thickness;
+				this.jobLaserParameters.WobbleOverlapPercentage = overlapPercentage;
+				this.jobLaserParameters.WobbleThickness = thickness;
 			}
 		}
 
@@ -811,10 +811,10 @@ namespace A
 		/// </summary>
 		private void DisableWobble(TDJ writer)
 		{
-			if (this.bqk.WobbleThickness != 0f)
+			if (this.jobLaserParameters.WobbleThickness != 0f)
 			{
 				writer.B(false);
-				this.bqk.WobbleThickness = 0f;
+				this.jobLaserParameters.WobbleThickness = 0f;
 			}
 		}
 
@@ -824,48 +824,48 @@ namespace A
 		/// </summary>
 		private void SetChannelOneModulation(float frequency, float dutyCycle, TDJ writer)
 		{
-			if (this.bqk.ModulationFrequency != frequency || this.bqk.ChannelOneDutyCycle != dutyCycle)
+			if (this.jobLaserParameters.ModulationFrequency != frequency || this.jobLaserParameters.ChannelOneDutyCycle != dutyCycle)
 			{
 				writer.F(1, frequency, dutyCycle);
-				this.bqk.ModulationFrequency = frequency;
-				this.bqk.ChannelOneDutyCycle = dutyCycle;
+				this.jobLaserParameters.ModulationFrequency = frequency;
+				this.jobLaserParameters.ChannelOneDutyCycle = dutyCycle;
 			}
 		}
 
 		private void SetChannelTwoModulation(float frequency, float dutyCycle, TDJ writer)
 		{
-			if (this.bqk.ModulationFrequency != frequency || this.bqk.ChannelTwoDutyCycle != dutyCycle)
+			if (this.jobLaserParameters.ModulationFrequency != frequency || this.jobLaserParameters.ChannelTwoDutyCycle != dutyCycle)
 			{
 				writer.F(2, frequency, dutyCycle);
-				this.bqk.ModulationFrequency = frequency;
-				this.bqk.ChannelTwoDutyCycle = dutyCycle;
+				this.jobLaserParameters.ModulationFrequency = frequency;
+				this.jobLaserParameters.ChannelTwoDutyCycle = dutyCycle;
 			}
 		}
 
 		private void SetMaxRadialError(float value, TDJ writer)
 		{
-			if (this.bqk.MaxRadialError != value)
+			if (this.jobLaserParameters.MaxRadialError != value)
 			{
 				writer.G(value);
-				this.bqk.MaxRadialError = value;
+				this.jobLaserParameters.MaxRadialError = value;
 			}
 		}
 
 		private void SetBreakAngle(float value, TDJ writer)
 		{
-			if (this.bqk.BreakAngle != value)
+			if (this.jobLaserParameters.BreakAngle != value)
 			{
 				writer.H(value);
-				this.bqk.BreakAngle = value;
+				this.jobLaserParameters.BreakAngle = value;
 			}
 		}
 
-		private void SetFlag(bool value, TDJ writer)
+		private void SetVariablePolyDelayEnabled(bool value, TDJ writer)
 		{
-			if (this.bql != value)
+			if (this.jobVariablePolyDelayEnabled != value)
 			{
 				writer.A(value);
-				this.bql = value;
+				this.jobVariablePolyDelayEnabled = value;
 			}
 		}
 
