@@ -615,32 +615,32 @@ namespace A
 		{
 			// Replaces the cached laser state, so every Set* call after this compares against the
 			// values sent here rather than against anything sent before.
-			this.bqq = new LaserParameters();
+			this.jobLaserParameters = new LaserParameters();
 			// An empty variable name means the command set carries explicit values, and each one
 			// is sent unconditionally and cached. A named set instead selects a stored laser
 			// variable and sends none of the individual values.
 			if (string.IsNullOrEmpty(scanCommandSet.VariableName))
 			{
 				markTableCommand.A(scanCommandSet.PipelineDelay);
-				this.bqq.PipelineDelay = scanCommandSet.PipelineDelay;
+				this.jobLaserParameters.PipelineDelay = scanCommandSet.PipelineDelay;
 				markTableCommand.B(scanCommandSet.JumpDelay);
-				this.bqq.JumpDelay = scanCommandSet.JumpDelay;
+				this.jobLaserParameters.JumpDelay = scanCommandSet.JumpDelay;
 				markTableCommand.D(scanCommandSet.JumpSpeed);
-				this.bqq.JumpSpeed = scanCommandSet.JumpSpeed;
+				this.jobLaserParameters.JumpSpeed = scanCommandSet.JumpSpeed;
 				markTableCommand.A(scanCommandSet.MarkDelay);
-				this.bqq.MarkDelay = scanCommandSet.MarkDelay;
+				this.jobLaserParameters.MarkDelay = scanCommandSet.MarkDelay;
 				markTableCommand.D(scanCommandSet.LaserOffDelay);
-				this.bqq.LaserOffDelay = scanCommandSet.LaserOffDelay;
+				this.jobLaserParameters.LaserOffDelay = scanCommandSet.LaserOffDelay;
 				markTableCommand.C(scanCommandSet.LaserOnDelay);
-				this.bqq.LaserOnDelay = scanCommandSet.LaserOnDelay;
+				this.jobLaserParameters.LaserOnDelay = scanCommandSet.LaserOnDelay;
 				markTableCommand.E(scanCommandSet.PolyDelay);
-				this.bqq.PolyDelay = scanCommandSet.PolyDelay;
+				this.jobLaserParameters.PolyDelay = scanCommandSet.PolyDelay;
 				markTableCommand.A(isOptionEnabled);
-				this.bqr = isOptionEnabled;
+				this.jobOptionEnabled = isOptionEnabled;
 				markTableCommand.A(scanCommandSet.VelocityCompensationMode, scanCommandSet.VelocityCompensationLimit, scanCommandSet.VelocityCompensationAggressiveness);
-				this.bqq.VelocityCompensationMode = scanCommandSet.VelocityCompensationMode;
-				this.bqq.VelocityCompensationLimit = scanCommandSet.VelocityCompensationLimit;
-				this.bqq.VelocityCompensationAggressiveness = scanCommandSet.VelocityCompensationAggressiveness;
+				this.jobLaserParameters.VelocityCompensationMode = scanCommandSet.VelocityCompensationMode;
+				this.jobLaserParameters.VelocityCompensationLimit = scanCommandSet.VelocityCompensationLimit;
+				this.jobLaserParameters.VelocityCompensationAggressiveness = scanCommandSet.VelocityCompensationAggressiveness;
 				// A negative waveform is never sent, but it is still cached below. A later
 				// SetPulseWaveform with the same negative value therefore stays silent, and any
 				// non-negative value differs from it and is sent.
@@ -648,11 +648,11 @@ namespace A
 				{
 					markTableCommand.G(scanCommandSet.PulseWaveform);
 				}
-				this.bqq.PulseWaveform = scanCommandSet.PulseWaveform;
+				this.jobLaserParameters.PulseWaveform = scanCommandSet.PulseWaveform;
 				markTableCommand.C(scanCommandSet.MarkingPowerPercentage);
-				this.bqq.MarkingPowerPercentage = scanCommandSet.MarkingPowerPercentage;
+				this.jobLaserParameters.MarkingPowerPercentage = scanCommandSet.MarkingPowerPercentage;
 				markTableCommand.B(scanCommandSet.MarkingSpeed);
-				this.bqq.MarkingSpeed = scanCommandSet.MarkingSpeed;
+				this.jobLaserParameters.MarkingSpeed = scanCommandSet.MarkingSpeed;
 				// A positive thickness takes precedence over a wobble pattern. The pattern is sent
 				// and cached only when thickness is zero or negative, so the cached WobblePattern
 				// can keep an older pattern after a thickness-based wobble.
@@ -664,27 +664,27 @@ namespace A
 				else if (scanCommandSet.WobblePattern != null)
 				{
 					markTableCommand.A(scanCommandSet.WobblePattern);
-					this.bqq.WobblePattern = scanCommandSet.WobblePattern;
+					this.jobLaserParameters.WobblePattern = scanCommandSet.WobblePattern;
 					markTableCommand.B(true);
 				}
 				else
 				{
 					markTableCommand.B(false);
 				}
-				this.bqq.WobbleThickness = scanCommandSet.WobbleThickness;
-				this.bqq.WobbleOverlapPercentage = scanCommandSet.WobbleOverlapPercentage;
+				this.jobLaserParameters.WobbleThickness = scanCommandSet.WobbleThickness;
+				this.jobLaserParameters.WobbleOverlapPercentage = scanCommandSet.WobbleOverlapPercentage;
 				// Both channels share one modulation frequency and keep their own duty cycles.
 				markTableCommand.F(1, scanCommandSet.ModulationFrequency, scanCommandSet.ChannelOneDutyCycle);
 				markTableCommand.F(2, scanCommandSet.ModulationFrequency, scanCommandSet.ChannelTwoDutyCycle);
-				this.bqq.ModulationFrequency = scanCommandSet.ModulationFrequency;
-				this.bqq.ChannelOneDutyCycle = scanCommandSet.ChannelOneDutyCycle;
-				this.bqq.ChannelTwoDutyCycle = scanCommandSet.ChannelTwoDutyCycle;
+				this.jobLaserParameters.ModulationFrequency = scanCommandSet.ModulationFrequency;
+				this.jobLaserParameters.ChannelOneDutyCycle = scanCommandSet.ChannelOneDutyCycle;
+				this.jobLaserParameters.ChannelTwoDutyCycle = scanCommandSet.ChannelTwoDutyCycle;
 				markTableCommand.G(scanCommandSet.MaxRadialError);
-				this.bqq.MaxRadialError = scanCommandSet.MaxRadialError;
+				this.jobLaserParameters.MaxRadialError = scanCommandSet.MaxRadialError;
 				markTableCommand.H(scanCommandSet.BreakAngle);
-				this.bqq.BreakAngle = scanCommandSet.BreakAngle;
+				this.jobLaserParameters.BreakAngle = scanCommandSet.BreakAngle;
 				// An empty name records that explicit values, not a named variable, are active.
-				this.bqq.Name = string.Empty;
+				this.jobLaserParameters.Name = string.Empty;
 				return;
 			}
 			this.SelectLaserVariable(scanCommandSet.VariableName, markTableCommand);
@@ -694,10 +694,10 @@ namespace A
 		{
 			// The match is case-insensitive, so "Steel" and "STEEL" count as the same variable and
 			// no reselect is sent.
-			if (string.Compare(this.bqq.Name, variableName, StringComparison.OrdinalIgnoreCase) != 0)
+			if (string.Compare(this.jobLaserParameters.Name, variableName, StringComparison.OrdinalIgnoreCase) != 0)
 			{
 				markTableCommand.A(variableName);
-				this.bqq.Name = variableName;
+				this.jobLaserParameters.Name = variableName;
 			}
 		}
 
@@ -708,36 +708,36 @@ namespace A
 		/// </summary>
 		private void ResolveLaserVariable(IEnumerable<LaserVariable> laserVariableList)
 		{
-			if (!string.IsNullOrEmpty(this.bqq.Name))
+			if (!string.IsNullOrEmpty(this.jobLaserParameters.Name))
 			{
 				// The lookup uses exact, case-sensitive equality, unlike the comparison in
 				// SelectLaserVariable.
 				LaserVariable laserVariable = laserVariableList.FirstOrDefault(new Func<LaserVariable, bool>(this.IsCurrentLaserVariable));
 				if (laserVariable != null)
 				{
-					this.bqq.PipelineDelay = laserVariable.PipelineDelay;
-					this.bqq.JumpDelay = laserVariable.JumpDelay;
-					this.bqq.JumpSpeed = laserVariable.JumpSpeed;
-					this.bqq.MarkDelay = laserVariable.MarkDelay;
-					this.bqq.LaserOffDelay = laserVariable.LaserOffDelay;
-					this.bqq.LaserOnDelay = laserVariable.LaserOnDelay;
-					this.bqq.PolyDelay = laserVariable.PolyDelay;
-					this.bqq.VelocityCompensationMode = laserVariable.VelocityCompensationMode;
-					this.bqq.VelocityCompensationLimit = laserVariable.VelocityCompensationLimit;
-					this.bqq.VelocityCompensationAggressiveness = laserVariable.VelocityCompensationAggressiveness;
-					this.bqq.PulseWaveform = laserVariable.PulseWaveform;
-					this.bqq.MarkingPowerPercentage = laserVariable.MarkingPowerPercentage;
-					this.bqq.MarkingSpeed = laserVariable.MarkingSpeed;
-					this.bqq.WobbleThickness = laserVariable.WobbleThickness;
-					this.bqq.WobbleOverlapPercentage = laserVariable.WobbleOverlapPercentage;
-					this.bqq.ModulationFrequency = laserVariable.ModulationFrequency;
-					this.bqq.ChannelOneDutyCycle = laserVariable.ChannelOneDutyCycle;
-					this.bqq.ChannelTwoDutyCycle = laserVariable.ChannelTwoDutyCycle;
-					this.bqq.MaxRadialError = laserVariable.MaxRadialError;
-					this.bqq.BreakAngle = laserVariable.BreakAngle;
+					this.jobLaserParameters.PipelineDelay = laserVariable.PipelineDelay;
+					this.jobLaserParameters.JumpDelay = laserVariable.JumpDelay;
+					this.jobLaserParameters.JumpSpeed = laserVariable.JumpSpeed;
+					this.jobLaserParameters.MarkDelay = laserVariable.MarkDelay;
+					this.jobLaserParameters.LaserOffDelay = laserVariable.LaserOffDelay;
+					this.jobLaserParameters.LaserOnDelay = laserVariable.LaserOnDelay;
+					this.jobLaserParameters.PolyDelay = laserVariable.PolyDelay;
+					this.jobLaserParameters.VelocityCompensationMode = laserVariable.VelocityCompensationMode;
+					this.jobLaserParameters.VelocityCompensationLimit = laserVariable.VelocityCompensationLimit;
+					this.jobLaserParameters.VelocityCompensationAggressiveness = laserVariable.VelocityCompensationAggressiveness;
+					this.jobLaserParameters.PulseWaveform = laserVariable.PulseWaveform;
+					this.jobLaserParameters.MarkingPowerPercentage = laserVariable.MarkingPowerPercentage;
+					this.jobLaserParameters.MarkingSpeed = laserVariable.MarkingSpeed;
+					this.jobLaserParameters.WobbleThickness = laserVariable.WobbleThickness;
+					this.jobLaserParameters.WobbleOverlapPercentage = laserVariable.WobbleOverlapPercentage;
+					this.jobLaserParameters.ModulationFrequency = laserVariable.ModulationFrequency;
+					this.jobLaserParameters.ChannelOneDutyCycle = laserVariable.ChannelOneDutyCycle;
+					this.jobLaserParameters.ChannelTwoDutyCycle = laserVariable.ChannelTwoDutyCycle;
+					this.jobLaserParameters.MaxRadialError = laserVariable.MaxRadialError;
+					this.jobLaserParameters.BreakAngle = laserVariable.BreakAngle;
 					// Clearing the name marks the variable as expanded, so a second call does not
 					// look it up again.
-					this.bqq.Name = string.Empty;
+					this.jobLaserParameters.Name = string.Empty;
 				}
 			}
 		}
@@ -746,64 +746,64 @@ namespace A
 		{
 			// Floats are compared exactly, so 0.1f and a value computed to 0.1000001f count as
 			// different and cause a resend.
-			if (this.bqq.PipelineDelay != pipelineDelay)
+			if (this.jobLaserParameters.PipelineDelay != pipelineDelay)
 			{
 				markTableCommand.A(pipelineDelay);
-				this.bqq.PipelineDelay = pipelineDelay;
+				this.jobLaserParameters.PipelineDelay = pipelineDelay;
 			}
 		}
 
 		private void SetJumpDelay(int jumpDelay, RFJ markTableCommand)
 		{
-			if (this.bqq.JumpDelay != jumpDelay)
+			if (this.jobLaserParameters.JumpDelay != jumpDelay)
 			{
 				markTableCommand.B(jumpDelay);
-				this.bqq.JumpDelay = jumpDelay;
+				this.jobLaserParameters.JumpDelay = jumpDelay;
 			}
 		}
 
 		private void SetJumpSpeed(float jumpSpeed, RFJ markTableCommand)
 		{
-			if (this.bqq.JumpSpeed != jumpSpeed)
+			if (this.jobLaserParameters.JumpSpeed != jumpSpeed)
 			{
 				markTableCommand.D(jumpSpeed);
-				this.bqq.JumpSpeed = jumpSpeed;
+				this.jobLaserParameters.JumpSpeed = jumpSpeed;
 			}
 		}
 
 		private void SetMarkDelay(int markDelay, RFJ markTableCommand)
 		{
-			if (this.bqq.MarkDelay != markDelay)
+			if (this.jobLaserParameters.MarkDelay != markDelay)
 			{
 				markTableCommand.A(markDelay);
-				this.bqq.MarkDelay = markDelay;
+				this.jobLaserParameters.MarkDelay = markDelay;
 			}
 		}
 
 		private void SetLaserOnDelay(int laserOnDelay, RFJ markTableCommand)
 		{
-			if (this.bqq.LaserOnDelay != laserOnDelay)
+			if (this.jobLaserParameters.LaserOnDelay != laserOnDelay)
 			{
 				markTableCommand.C(laserOnDelay);
-				this.bqq.LaserOnDelay = laserOnDelay;
+				this.jobLaserParameters.LaserOnDelay = laserOnDelay;
 			}
 		}
 
 		private void SetLaserOffDelay(int laserOffDelay, RFJ markTableCommand)
 		{
-			if (this.bqq.LaserOffDelay != laserOffDelay)
+			if (this.jobLaserParameters.LaserOffDelay != laserOffDelay)
 			{
 				markTableCommand.D(laserOffDelay);
-				this.bqq.LaserOffDelay = laserOffDelay;
+				this.jobLaserParameters.LaserOffDelay = laserOffDelay;
 			}
 		}
 
 		private void SetPolyDelay(int polyDelay, RFJ markTableCommand)
 		{
-			if (this.bqq.PolyDelay != polyDelay)
+			if (this.jobLaserParameters.PolyDelay != polyDelay)
 			{
 				markTableCommand.E(polyDelay);
-				this.bqq.PolyDelay = polyDelay;
+				this.jobLaserParameters.PolyDelay = polyDelay;
 			}
 		}
 
@@ -811,42 +811,42 @@ namespace A
 		{
 			// Mode, limit and aggressiveness go out as one call. A change in any one of them
 			// resends all three.
-			if (this.bqq.VelocityCompensationMode != velocityCompensationMode || this.bqq.VelocityCompensationLimit != velocityCompensationLimit || this.bqq.VelocityCompensationAggressiveness != velocityCompensationAggressiveness)
+			if (this.jobLaserParameters.VelocityCompensationMode != velocityCompensationMode || this.jobLaserParameters.VelocityCompensationLimit != velocityCompensationLimit || this.jobLaserParameters.VelocityCompensationAggressiveness != velocityCompensationAggressiveness)
 			{
 				markTableCommand.A(velocityCompensationMode, velocityCompensationLimit, velocityCompensationAggressiveness);
-				this.bqq.VelocityCompensationMode = velocityCompensationMode;
-				this.bqq.VelocityCompensationLimit = velocityCompensationLimit;
-				this.bqq.VelocityCompensationAggressiveness = velocityCompensationAggressiveness;
+				this.jobLaserParameters.VelocityCompensationMode = velocityCompensationMode;
+				this.jobLaserParameters.VelocityCompensationLimit = velocityCompensationLimit;
+				this.jobLaserParameters.VelocityCompensationAggressiveness = velocityCompensationAggressiveness;
 			}
 		}
 
 		private void SetPulseWaveform(int pulseWaveform, RFJ markTableCommand)
 		{
-			if (this.bqq.PulseWaveform != pulseWaveform)
+			if (this.jobLaserParameters.PulseWaveform != pulseWaveform)
 			{
 				if (pulseWaveform >= 0)
 				{
 					markTableCommand.G(pulseWaveform);
 				}
-				this.bqq.PulseWaveform = pulseWaveform;
+				this.jobLaserParameters.PulseWaveform = pulseWaveform;
 			}
 		}
 
 		private void SetMarkingPowerPercentage(float markingPowerPercentage, RFJ markTableCommand)
 		{
-			if (this.bqq.MarkingPowerPercentage != markingPowerPercentage)
+			if (this.jobLaserParameters.MarkingPowerPercentage != markingPowerPercentage)
 			{
 				markTableCommand.C(markingPowerPercentage);
-				this.bqq.MarkingPowerPercentage = markingPowerPercentage;
+				this.jobLaserParameters.MarkingPowerPercentage = markingPowerPercentage;
 			}
 		}
 
 		private void SetMarkingSpeed(float markingSpeed, RFJ markTableCommand)
 		{
-			if (this.bqq.MarkingSpeed != markingSpeed)
+			if (this.jobLaserParameters.MarkingSpeed != markingSpeed)
 			{
 				markTableCommand.B(markingSpeed);
-				this.bqq.MarkingSpeed = markingSpeed;
+				this.jobLaserParameters.MarkingSpeed = markingSpeed;
 			}
 		}
 
@@ -854,12 +854,12 @@ namespace A
 		{
 			// Thickness and overlap are sent together, and the wobble is switched on again each
 			// time either one changes.
-			if (this.bqq.WobbleOverlapPercentage != wobbleOverlapPercentage || this.bqq.WobbleThickness != wobbleThickness)
+			if (this.jobLaserParameters.WobbleOverlapPercentage != wobbleOverlapPercentage || this.jobLaserParameters.WobbleThickness != wobbleThickness)
 			{
 				markTableCommand.C(wobbleThickness, wobbleOverlapPercentage);
 				markTableCommand.B(true);
-				this.bqq.WobbleOverlapPercentage = wobbleOverlapPercentage;
-				this.bqq.WobbleThickness = wobbleThickness;
+				this.jobLaserParameters.WobbleOverlapPercentage = wobbleOverlapPercentage;
+				this.jobLaserParameters.WobbleThickness = wobbleThickness;
 			}
 		}
 
@@ -871,7 +871,7 @@ namespace A
 		private void DisableWobble(RFJ markTableCommand)
 		{
 			markTableCommand.B(false);
-			this.bqq.WobbleThickness = 0f;
+			this.jobLaserParameters.WobbleThickness = 0f;
 		}
 
 		private void SetChannelOneModulation(float modulationFrequency, float dutyCycle, RFJ markTableCommand)
@@ -879,11 +879,11 @@ namespace A
 			// The frequency is shared with channel two. Changing it here updates the cached
 			// frequency, so a following channel-two call with the same frequency only sends when
 			// its duty cycle differs.
-			if (this.bqq.ModulationFrequency != modulationFrequency || this.bqq.ChannelOneDutyCycle != dutyCycle)
+			if (this.jobLaserParameters.ModulationFrequency != modulationFrequency || this.jobLaserParameters.ChannelOneDutyCycle != dutyCycle)
 			{
 				markTableCommand.F(1, modulationFrequency, dutyCycle);
-				this.bqq.ModulationFrequency = modulationFrequency;
-				this.bqq.ChannelOneDutyCycle = dutyCycle;
+				this.jobLaserParameters.ModulationFrequency = modulationFrequency;
+				this.jobLaserParameters.ChannelOneDutyCycle = dutyCycle;
 			}
 		}
 
@@ -891,29 +891,29 @@ namespace A
 		{
 			// This mirrors the channel-one logic, and the shared cached frequency is updated here
 			// as well.
-			if (this.bqq.ModulationFrequency != modulationFrequency || this.bqq.ChannelTwoDutyCycle != dutyCycle)
+			if (this.jobLaserParameters.ModulationFrequency != modulationFrequency || this.jobLaserParameters.ChannelTwoDutyCycle != dutyCycle)
 			{
 				markTableCommand.F(2, modulationFrequency, dutyCycle);
-				this.bqq.ModulationFrequency = modulationFrequency;
-				this.bqq.ChannelTwoDutyCycle = dutyCycle;
+				this.jobLaserParameters.ModulationFrequency = modulationFrequency;
+				this.jobLaserParameters.ChannelTwoDutyCycle = dutyCycle;
 			}
 		}
 
 		private void SetMaxRadialError(float maxRadialError, RFJ markTableCommand)
 		{
-			if (this.bqq.MaxRadialError != maxRadialError)
+			if (this.jobLaserParameters.MaxRadialError != maxRadialError)
 			{
 				markTableCommand.G(maxRadialError);
-				this.bqq.MaxRadialError = maxRadialError;
+				this.jobLaserParameters.MaxRadialError = maxRadialError;
 			}
 		}
 
 		private void SetBreakAngle(float breakAngle, RFJ markTableCommand)
 		{
-			if (this.bqq.BreakAngle != breakAngle)
+			if (this.jobLaserParameters.BreakAngle != breakAngle)
 			{
 				markTableCommand.H(breakAngle);
-				this.bqq.BreakAngle = breakAngle;
+				this.jobLaserParameters.BreakAngle = breakAngle;
 			}
 		}
 
@@ -921,16 +921,16 @@ namespace A
 		{
 			// This flag is cached apart from the parameter set, so it is compared against the last
 			// value sent, including the one from ApplyLaserParameters.
-			if (this.bqr != isOptionEnabled)
+			if (this.jobOptionEnabled != isOptionEnabled)
 			{
 				markTableCommand.A(isOptionEnabled);
-				this.bqr = isOptionEnabled;
+				this.jobOptionEnabled = isOptionEnabled;
 			}
 		}
 
 		private bool IsCurrentLaserVariable(LaserVariable laserVariable)
 		{
-			return laserVariable.Name == this.bqq.Name;
+			return laserVariable.Name == this.jobLaserParameters.Name;
 		}
 
 		private partial class FGJ

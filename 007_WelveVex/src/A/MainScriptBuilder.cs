@@ -22,8 +22,8 @@ namespace A
             laserVariables, IEnumerable<SerialNumber> serialNumbers, Int32 number, String label, String serialData, Boolean useUserData, Single lineSpacing, LaserParameters laserParameters)
         {
             UFJ ufj = new UFJ();
-            ufj.A.A = this.bqt;
-            ufj.A.A = this.bqs;
+            ufj.A.A = this.distanceUnitType;
+            ufj.A.A = this.previewInfo;
             ufj.A.A = startingState;
             ufj.A.A = completionState;
             ufj.A.A = number;
@@ -612,7 +612,7 @@ namespace A
             {
                 ScanningImage markingImage = images[n];
                 // Cleared before each image so nothing carries over from the previous one.
-                this.bqq = null;
+                this.jobLaserParameters = null;
                 // The first image opens an "if" on currentState and the rest add "elseif"
                 // branches, keyed by the image's list index as a string. So the order of images
                 // must match the _Index values written earlier.
