@@ -104,27 +104,27 @@ namespace A
             for (int i = 0; i < this.segments.Count; i++)
             {
                 num = (int)binaryWriter.BaseStream.Position;
-                RFJ rfj = this.segments[i];
-                rfj.A(binaryWriter, this.version);
-                blocks.Add(new BGJ(rfj.A, num, (int)binaryWriter.BaseStream.Position - num, AGJ.B));
+                RFJ segment = this.segments[i];
+                segment.A(binaryWriter, this.version);
+                blocks.Add(new BGJ(segment.A, num, (int)binaryWriter.BaseStream.Position - num, AGJ.B));
             }
 
             for (int i = 0; i < this.objects.Count; i++)
             {
                 num = (int)binaryWriter.BaseStream.Position;
-                ZFJ zfj = this.objects[i];
-                zfj.A(binaryWriter, this.version);
-                blocks.Add(new BGJ(zfj.A, num, (int)binaryWriter.BaseStream.Position - num, AGJ.C));
+                ZFJ jobObject = this.objects[i];
+                jobObject.A(binaryWriter, this.version);
+                blocks.Add(new BGJ(jobObject.A, num, (int)binaryWriter.BaseStream.Position - num, AGJ.C));
             }
 
             for (int i = 0; i < this.extraObjects.Count; i++)
             {
                 num = (int)binaryWriter.BaseStream.Position;
-                KFJ kfj = this.extraObjects[i];
-                kfj.A(binaryWriter, this.version);
+                KFJ extraObject = this.extraObjects[i];
+                extraObject.A(binaryWriter, this.version);
                 // Extra objects get the same block type as objects, so the index cannot tell the
                 // two lists apart.
-                blocks.Add(new BGJ(kfj.A, num, (int)binaryWriter.BaseStream.Position - num, AGJ.C));
+                blocks.Add(new BGJ(extraObject.A, num, (int)binaryWriter.BaseStream.Position - num, AGJ.C));
             }
             num = (int)binaryWriter.BaseStream.Position;
             this.ScriptChunk.Serialize(binaryWriter);
