@@ -88,36 +88,36 @@ namespace WelveVex.ScanDevice.EC1000
         {
             // The cache is replaced, not updated, so any values remembered from earlier commands
             // are dropped here.
-            bqg = new LaserParameters();
+            jobLaserParameters = new LaserParameters();
             // With no preset name every setting is written unconditionally and copied into the
             // cache. The cache then matches what the job file holds, and later IfChanged calls
             // compare against real values.
             if (string.IsNullOrEmpty(commandSet.VariableName))
             {
                 jobFile.SetPipelineDelay(commandSet.PipelineDelay);
-                bqg.PipelineDelay = commandSet.PipelineDelay;
+                jobLaserParameters.PipelineDelay = commandSet.PipelineDelay;
                 jobFile.SetJumpDelay(commandSet.JumpDelay);
-                bqg.JumpDelay = commandSet.JumpDelay;
+                jobLaserParameters.JumpDelay = commandSet.JumpDelay;
                 jobFile.SetJumpSpeed(commandSet.JumpSpeed);
-                bqg.JumpSpeed = commandSet.JumpSpeed;
+                jobLaserParameters.JumpSpeed = commandSet.JumpSpeed;
                 jobFile.SetMarkDelay(commandSet.MarkDelay);
-                bqg.MarkDelay = commandSet.MarkDelay;
+                jobLaserParameters.MarkDelay = commandSet.MarkDelay;
                 jobFile.SetLaserOffDelay(commandSet.LaserOffDelay);
-                bqg.LaserOffDelay = commandSet.LaserOffDelay;
+                jobLaserParameters.LaserOffDelay = commandSet.LaserOffDelay;
                 jobFile.SetLaserOnDelay(commandSet.LaserOnDelay);
-                bqg.LaserOnDelay = commandSet.LaserOnDelay;
+                jobLaserParameters.LaserOnDelay = commandSet.LaserOnDelay;
                 jobFile.SetPolyDelay(commandSet.PolyDelay);
-                bqg.PolyDelay = commandSet.PolyDelay;
+                jobLaserParameters.PolyDelay = commandSet.PolyDelay;
 
-                // The on/off switch is cached separately in bqh, taken from the pen state. It is
+                // The on/off switch is cached separately in jobVelocityCompensationOn, taken from the pen state. It is
                 // written before the mode, limit and aggressiveness.
                 jobFile.SetVelocityCompensation(penUp);
-                bqh = penUp;
+                jobVelocityCompensationOn = penUp;
 
                 jobFile.SetVelocityCompensation(commandSet.VelocityCompensationMode, commandSet.VelocityCompensationLimit, commandSet.VelocityCompensationAggressiveness);
-                bqg.VelocityCompensationMode = commandSet.VelocityCompensationMode;
-                bqg.VelocityCompensationLimit = commandSet.VelocityCompensationLimit;
-                bqg.VelocityCompensationAggressiveness = commandSet.VelocityCompensationAggressiveness;
+                jobLaserParameters.VelocityCompensationMode = commandSet.VelocityCompensationMode;
+                jobLaserParameters.VelocityCompensationLimit = commandSet.VelocityCompensationLimit;
+                jobLaserParameters.VelocityCompensationAggressiveness = commandSet.VelocityCompensationAggressiveness;
 
                 // A negative waveform writes nothing but is still cached, so the controller keeps
                 // its previous waveform. SetPulseWaveformIfChanged treats negative values the same
@@ -126,12 +126,12 @@ namespace WelveVex.ScanDevice.EC1000
                 {
                     jobFile.SetPulseWaveform(commandSet.PulseWaveform);
                 }
-                bqg.PulseWaveform = commandSet.PulseWaveform;
+                jobLaserParameters.PulseWaveform = commandSet.PulseWaveform;
 
                 jobFile.SetMarkingPowerPercentage(commandSet.MarkingPowerPercentage);
-                bqg.MarkingPowerPercentage = commandSet.MarkingPowerPercentage;
+                jobLaserParameters.MarkingPowerPercentage = commandSet.MarkingPowerPercentage;
                 jobFile.SetMarkingSpeed(commandSet.MarkingSpeed);
-                bqg.MarkingSpeed = commandSet.MarkingSpeed;
+                jobLaserParameters.MarkingSpeed = commandSet.MarkingSpeed;
 
                 // Zero or negative thickness turns wobble off without writing thickness or
                 // overlap, yet both values are still cached below.
@@ -145,21 +145,21 @@ namespace WelveVex.ScanDevice.EC1000
                 {
                     jobFile.SetWobbleOn(false);
                 }
-                bqg.WobbleThickness = commandSet.WobbleThickness;
-                bqg.WobbleOverlapPercentage = commandSet.WobbleOverlapPercentage;
+                jobLaserParameters.WobbleThickness = commandSet.WobbleThickness;
+                jobLaserParameters.WobbleOverlapPercentage = commandSet.WobbleOverlapPercentage;
 
                 jobFile.SetModulationFrequency(1, commandSet.ModulationFrequency, commandSet.ChannelOneDutyCycle);
                 jobFile.SetModulationFrequency(2, commandSet.ModulationFrequency, commandSet.ChannelTwoDutyCycle);
-                bqg.ModulationFrequency = commandSet.ModulationFrequency;
-                bqg.ChannelOneDutyCycle = commandSet.ChannelOneDutyCycle;
-                bqg.ChannelTwoDutyCycle = commandSet.ChannelTwoDutyCycle;
+                jobLaserParameters.ModulationFrequency = commandSet.ModulationFrequency;
+                jobLaserParameters.ChannelOneDutyCycle = commandSet.ChannelOneDutyCycle;
+                jobLaserParameters.ChannelTwoDutyCycle = commandSet.ChannelTwoDutyCycle;
                 jobFile.SetMaxRadialError(commandSet.MaxRadialError);
-                bqg.MaxRadialError = commandSet.MaxRadialError;
+                jobLaserParameters.MaxRadialError = commandSet.MaxRadialError;
                 jobFile.SetBreakAngle(commandSet.BreakAngle);
-                bqg.BreakAngle = commandSet.BreakAngle;
+                jobLaserParameters.BreakAngle = commandSet.BreakAngle;
                 // Clearing the name marks the cache as holding explicit values rather than a
                 // preset. A later preset name then always differs from it and gets written.
-                bqg.Name = string.Empty;                                                  // must clear this or it will get ignored on next command
+                jobLaserParameters.Name = string.Empty;                                                  // must clear this or it will get ignored on next command
             }
             else
             {
@@ -178,11 +178,11 @@ namespace WelveVex.ScanDevice.EC1000
         {
             // The comparison is case-insensitive: "Fine" and "FINE" count as the same preset, so
             // switching between them writes nothing.
-            if (string.Compare(bqg.Name, variableName, StringComparison.OrdinalIgnoreCase) != 0)
+            if (string.Compare(jobLaserParameters.Name, variableName, StringComparison.OrdinalIgnoreCase) != 0)
             {
                 // No need to do anything if the variable names are the same
                 jobFile.SetLaserParameters(variableName);
-                bqg.Name = variableName;
+                jobLaserParameters.Name = variableName;
             }
         }
 
@@ -195,7 +195,7 @@ namespace WelveVex.ScanDevice.EC1000
         {
             // Nothing changes when no preset is active, when the list is empty, or when no preset
             // matches. The cache then keeps the values inherited from earlier paths.
-            if (!string.IsNullOrEmpty(this.bqg.Name))
+            if (!string.IsNullOrEmpty(this.jobLaserParameters.Name))
             {
                 // SameVariable compares names with ==, which is case-sensitive, unlike the
                 // case-insensitive comparison in SetLaserVariableIfValid. With duplicate names the
@@ -203,33 +203,33 @@ namespace WelveVex.ScanDevice.EC1000
                 LaserVariable v = allVariables.FirstOrDefault(SameVariable);
                 if (v != null)
                 {
-                    this.bqg.PipelineDelay = v.PipelineDelay;
-                    this.bqg.JumpDelay = v.JumpDelay;
-                    this.bqg.JumpSpeed = v.JumpSpeed;
-                    this.bqg.MarkDelay = v.MarkDelay;
-                    this.bqg.LaserOffDelay = v.LaserOffDelay;
-                    this.bqg.LaserOnDelay = v.LaserOnDelay;
-                    this.bqg.PolyDelay = v.PolyDelay;
+                    this.jobLaserParameters.PipelineDelay = v.PipelineDelay;
+                    this.jobLaserParameters.JumpDelay = v.JumpDelay;
+                    this.jobLaserParameters.JumpSpeed = v.JumpSpeed;
+                    this.jobLaserParameters.MarkDelay = v.MarkDelay;
+                    this.jobLaserParameters.LaserOffDelay = v.LaserOffDelay;
+                    this.jobLaserParameters.LaserOnDelay = v.LaserOnDelay;
+                    this.jobLaserParameters.PolyDelay = v.PolyDelay;
 
-                    this.bqg.VelocityCompensationMode = v.VelocityCompensationMode;
-                    this.bqg.VelocityCompensationLimit = v.VelocityCompensationLimit;
-                    this.bqg.VelocityCompensationAggressiveness = v.VelocityCompensationAggressiveness;
+                    this.jobLaserParameters.VelocityCompensationMode = v.VelocityCompensationMode;
+                    this.jobLaserParameters.VelocityCompensationLimit = v.VelocityCompensationLimit;
+                    this.jobLaserParameters.VelocityCompensationAggressiveness = v.VelocityCompensationAggressiveness;
 
-                    this.bqg.PulseWaveform = v.PulseWaveform;
-                    this.bqg.MarkingPowerPercentage = v.MarkingPowerPercentage;
-                    this.bqg.MarkingSpeed = v.MarkingSpeed;
-                    this.bqg.WobbleThickness = v.WobbleThickness;
-                    this.bqg.WobbleOverlapPercentage = v.WobbleOverlapPercentage;
-                    this.bqg.ModulationFrequency = v.ModulationFrequency;
-                    this.bqg.ChannelOneDutyCycle = v.ChannelOneDutyCycle;
-                    this.bqg.ChannelTwoDutyCycle = v.ChannelTwoDutyCycle;
-                    this.bqg.MaxRadialError = v.MaxRadialError;
-                    this.bqg.BreakAngle = v.BreakAngle;
+                    this.jobLaserParameters.PulseWaveform = v.PulseWaveform;
+                    this.jobLaserParameters.MarkingPowerPercentage = v.MarkingPowerPercentage;
+                    this.jobLaserParameters.MarkingSpeed = v.MarkingSpeed;
+                    this.jobLaserParameters.WobbleThickness = v.WobbleThickness;
+                    this.jobLaserParameters.WobbleOverlapPercentage = v.WobbleOverlapPercentage;
+                    this.jobLaserParameters.ModulationFrequency = v.ModulationFrequency;
+                    this.jobLaserParameters.ChannelOneDutyCycle = v.ChannelOneDutyCycle;
+                    this.jobLaserParameters.ChannelTwoDutyCycle = v.ChannelTwoDutyCycle;
+                    this.jobLaserParameters.MaxRadialError = v.MaxRadialError;
+                    this.jobLaserParameters.BreakAngle = v.BreakAngle;
 
                     // After copying, the cache holds the preset's values as explicit settings.
                     // Clearing the name means the next preset request is written even if it names
                     // this same preset.
-                    this.bqg.Name = string.Empty;
+                    this.jobLaserParameters.Name = string.Empty;
                 }
             }
         }
@@ -244,10 +244,10 @@ namespace WelveVex.ScanDevice.EC1000
             // Each IfChanged method writes a command and updates the cache only when the value
             // differs, so the cache must always reflect what was last written. Floats compare
             // exactly, and NaN never equals itself, so a NaN value is written every time.
-            if (bqg.PipelineDelay != pipelineDelay)
+            if (jobLaserParameters.PipelineDelay != pipelineDelay)
             {
                 jobFile.SetPipelineDelay(pipelineDelay);
-                bqg.PipelineDelay = pipelineDelay;
+                jobLaserParameters.PipelineDelay = pipelineDelay;
             }
         }
 
@@ -258,10 +258,10 @@ namespace WelveVex.ScanDevice.EC1000
         /// <param name="jobFile"></param>
         private void SetJumpDelayIfChanged(int jumpDelay, Ec1000JobFileBuilder jobFile)
         {
-            if (bqg.JumpDelay != jumpDelay)
+            if (jobLaserParameters.JumpDelay != jumpDelay)
             {
                 jobFile.SetJumpDelay(jumpDelay);
-                bqg.JumpDelay = jumpDelay;
+                jobLaserParameters.JumpDelay = jumpDelay;
             }
         }
 
@@ -272,10 +272,10 @@ namespace WelveVex.ScanDevice.EC1000
         /// <param name="jobFile"></param>
         private void SetJumpSpeedIfChanged(float jumpSpeed, Ec1000JobFileBuilder jobFile)
         {
-            if (bqg.JumpSpeed != jumpSpeed)
+            if (jobLaserParameters.JumpSpeed != jumpSpeed)
             {
                 jobFile.SetJumpSpeed(jumpSpeed);
-                bqg.JumpSpeed = jumpSpeed;
+                jobLaserParameters.JumpSpeed = jumpSpeed;
             }
         }
 
@@ -286,10 +286,10 @@ namespace WelveVex.ScanDevice.EC1000
         /// <param name="jobFile"></param>
         private void SetMarkDelayIfChanged(int markDelay, Ec1000JobFileBuilder jobFile)
         {
-            if (bqg.MarkDelay != markDelay)
+            if (jobLaserParameters.MarkDelay != markDelay)
             {
                 jobFile.SetMarkDelay(markDelay);
-                bqg.MarkDelay = markDelay;
+                jobLaserParameters.MarkDelay = markDelay;
             }
         }
 
@@ -300,10 +300,10 @@ namespace WelveVex.ScanDevice.EC1000
         /// <param name="jobFile"></param>
         private void SetLaserOnDelayIfChanged(int laserOnDelay, Ec1000JobFileBuilder jobFile)
         {
-            if (bqg.LaserOnDelay != laserOnDelay)
+            if (jobLaserParameters.LaserOnDelay != laserOnDelay)
             {
                 jobFile.SetLaserOnDelay(laserOnDelay);
-                bqg.LaserOnDelay = laserOnDelay;
+                jobLaserParameters.LaserOnDelay = laserOnDelay;
             }
         }
 
@@ -314,10 +314,10 @@ namespace WelveVex.ScanDevice.EC1000
         /// <param name="jobFile"></param>
         private void SetLaserOffDelayIfChanged(int laserOffDelay, Ec1000JobFileBuilder jobFile)
         {
-            if (bqg.LaserOffDelay != laserOffDelay)
+            if (jobLaserParameters.LaserOffDelay != laserOffDelay)
             {
                 jobFile.SetLaserOffDelay(laserOffDelay);
-                bqg.LaserOffDelay = laserOffDelay;
+                jobLaserParameters.LaserOffDelay = laserOffDelay;
             }
         }
 
@@ -328,10 +328,10 @@ namespace WelveVex.ScanDevice.EC1000
         /// <param name="jobFile"></param>
         private void SetPolyDelayIfChanged(int polyDelay, Ec1000JobFileBuilder jobFile)
         {
-            if (bqg.PolyDelay != polyDelay)
+            if (jobLaserParameters.PolyDelay != polyDelay)
             {
                 jobFile.SetPolyDelay(polyDelay);
-                bqg.PolyDelay = polyDelay;
+                jobLaserParameters.PolyDelay = polyDelay;
             }
         }
 
@@ -344,12 +344,12 @@ namespace WelveVex.ScanDevice.EC1000
         /// <param name="jobFile"></param>
         private void SetVelocityCompensationIfChanged(VelocityCompensationMode velocityCompensationMode, float velocityCompensationLimit, float velocityCompensationAggressiveness, Ec1000JobFileBuilder jobFile)
         {
-            if ((bqg.VelocityCompensationMode != velocityCompensationMode) || (bqg.VelocityCompensationLimit != velocityCompensationLimit) || (bqg.VelocityCompensationAggressiveness != velocityCompensationAggressiveness))
+            if ((jobLaserParameters.VelocityCompensationMode != velocityCompensationMode) || (jobLaserParameters.VelocityCompensationLimit != velocityCompensationLimit) || (jobLaserParameters.VelocityCompensationAggressiveness != velocityCompensationAggressiveness))
             {
                 jobFile.SetVelocityCompensation(velocityCompensationMode, velocityCompensationLimit, velocityCompensationAggressiveness);
-                bqg.VelocityCompensationMode = velocityCompensationMode;
-                bqg.VelocityCompensationLimit = velocityCompensationLimit;
-                bqg.VelocityCompensationAggressiveness = velocityCompensationAggressiveness;
+                jobLaserParameters.VelocityCompensationMode = velocityCompensationMode;
+                jobLaserParameters.VelocityCompensationLimit = velocityCompensationLimit;
+                jobLaserParameters.VelocityCompensationAggressiveness = velocityCompensationAggressiveness;
             }
         }
 
@@ -362,13 +362,13 @@ namespace WelveVex.ScanDevice.EC1000
         {
             // A negative value updates the cache without writing anything. Repeating that value
             // later writes nothing, and any non-negative value then differs and is written.
-            if (bqg.PulseWaveform != pulseWaveform)
+            if (jobLaserParameters.PulseWaveform != pulseWaveform)
             {
                 if (pulseWaveform >= 0)
                 {
                     jobFile.SetPulseWaveform(pulseWaveform);
                 }
-                bqg.PulseWaveform = pulseWaveform;
+                jobLaserParameters.PulseWaveform = pulseWaveform;
             }
         }
 
@@ -379,10 +379,10 @@ namespace WelveVex.ScanDevice.EC1000
         /// <param name="jobFile"></param>
         private void SetMarkingPowerPercentageIfChanged(float markingPowerPercentage, Ec1000JobFileBuilder jobFile)
         {
-            if (bqg.MarkingPowerPercentage != markingPowerPercentage)
+            if (jobLaserParameters.MarkingPowerPercentage != markingPowerPercentage)
             {
                 jobFile.SetMarkingPowerPercentage(markingPowerPercentage);
-                bqg.MarkingPowerPercentage = markingPowerPercentage;
+                jobLaserParameters.MarkingPowerPercentage = markingPowerPercentage;
             }
         }
 
@@ -393,10 +393,10 @@ namespace WelveVex.ScanDevice.EC1000
         /// <param name="jobFile"></param>
         private void SetMarkingSpeedIfChanged(float markingSpeed, Ec1000JobFileBuilder jobFile)
         {
-            if (bqg.MarkingSpeed != markingSpeed)
+            if (jobLaserParameters.MarkingSpeed != markingSpeed)
             {
                 jobFile.SetMarkingSpeed(markingSpeed);
-                bqg.MarkingSpeed = markingSpeed;
+                jobLaserParameters.MarkingSpeed = markingSpeed;
             }
         }
 
@@ -408,14 +408,14 @@ namespace WelveVex.ScanDevice.EC1000
         /// <param name="jobFile"></param>
         private void SetWobbleIfChanged(float wobbleThickness, float wobbleOverlapPercentage, Ec1000JobFileBuilder jobFile)
         {
-            if ((bqg.WobbleOverlapPercentage != wobbleOverlapPercentage) || (bqg.WobbleThickness != wobbleThickness))
+            if ((jobLaserParameters.WobbleOverlapPercentage != wobbleOverlapPercentage) || (jobLaserParameters.WobbleThickness != wobbleThickness))
             {
                 // This always turns wobble on. Passing zero thickness here would write a zero
                 // thickness and still switch wobble on.
                 jobFile.SetWobble(wobbleThickness, wobbleOverlapPercentage);
                 jobFile.SetWobbleOn(true);
-                bqg.WobbleOverlapPercentage = wobbleOverlapPercentage;
-                bqg.WobbleThickness = wobbleThickness;
+                jobLaserParameters.WobbleOverlapPercentage = wobbleOverlapPercentage;
+                jobLaserParameters.WobbleThickness = wobbleThickness;
             }
         }
 
@@ -428,10 +428,10 @@ namespace WelveVex.ScanDevice.EC1000
             // A cached thickness of zero means wobble is off. Only the thickness is reset and the
             // overlap stays cached. A later non-zero thickness differs from zero, so wobble is
             // re-enabled even when the overlap is unchanged.
-            if (bqg.WobbleThickness != 0)
+            if (jobLaserParameters.WobbleThickness != 0)
             {
                 jobFile.SetWobbleOn(false);
-                bqg.WobbleThickness = 0;
+                jobLaserParameters.WobbleThickness = 0;
             }
         }
 
@@ -445,12 +445,12 @@ namespace WelveVex.ScanDevice.EC1000
         {
             // One cached modulation frequency is shared by both channels, and each method updates
             // it when writing its own channel.
-            if ((bqg.ModulationFrequency != modulationFrequency) || (bqg.ChannelOneDutyCycle != channelOneDutyCycle))
+            if ((jobLaserParameters.ModulationFrequency != modulationFrequency) || (jobLaserParameters.ChannelOneDutyCycle != channelOneDutyCycle))
             {
                 jobFile.SetModulationFrequency(1, modulationFrequency, channelOneDutyCycle);
-                if (bqg.ModulationFrequency != modulationFrequency) bqg.ChannelTwoDutyCycle = float.NaN;   // channel two still holds the old frequency
-                bqg.ModulationFrequency = modulationFrequency;
-                bqg.ChannelOneDutyCycle = channelOneDutyCycle;
+                if (jobLaserParameters.ModulationFrequency != modulationFrequency) jobLaserParameters.ChannelTwoDutyCycle = float.NaN;   // channel two still holds the old frequency
+                jobLaserParameters.ModulationFrequency = modulationFrequency;
+                jobLaserParameters.ChannelOneDutyCycle = channelOneDutyCycle;
             }
         }
 
@@ -462,11 +462,11 @@ namespace WelveVex.ScanDevice.EC1000
         /// <param name="jobFile"></param>
         private void SetChannelTwoModulationFrequencyIfChanged(float modulationFrequency, float channelTwoDutyCycle, Ec1000JobFileBuilder jobFile)
         {
-            if ((bqg.ModulationFrequency != modulationFrequency) || (bqg.ChannelTwoDutyCycle != channelTwoDutyCycle))
+            if ((jobLaserParameters.ModulationFrequency != modulationFrequency) || (jobLaserParameters.ChannelTwoDutyCycle != channelTwoDutyCycle))
             {
                 jobFile.SetModulationFrequency(2, modulationFrequency, channelTwoDutyCycle);
-                bqg.ModulationFrequency = modulationFrequency;
-                bqg.ChannelTwoDutyCycle = channelTwoDutyCycle;
+                jobLaserParameters.ModulationFrequency = modulationFrequency;
+                jobLaserParameters.ChannelTwoDutyCycle = channelTwoDutyCycle;
             }
         }
 
@@ -477,10 +477,10 @@ namespace WelveVex.ScanDevice.EC1000
         /// <param name="jobFile"></param>
         private void SetMaxRadialErrorIfChanged(float maxRadialError, Ec1000JobFileBuilder jobFile)
         {
-            if (bqg.MaxRadialError != maxRadialError)
+            if (jobLaserParameters.MaxRadialError != maxRadialError)
             {
                 jobFile.SetMaxRadialError(maxRadialError);
-                bqg.MaxRadialError = maxRadialError;
+                jobLaserParameters.MaxRadialError = maxRadialError;
             }
         }
 
@@ -491,10 +491,10 @@ namespace WelveVex.ScanDevice.EC1000
         /// <param name="jobFile"></param>
         private void SetBreakAngleIfChanged(float breakAngle, Ec1000JobFileBuilder jobFile)
         {
-            if (bqg.BreakAngle != breakAngle)
+            if (jobLaserParameters.BreakAngle != breakAngle)
             {
                 jobFile.SetBreakAngle(breakAngle);
-                bqg.BreakAngle = breakAngle;
+                jobLaserParameters.BreakAngle = breakAngle;
             }
         }
 
@@ -505,19 +505,19 @@ namespace WelveVex.ScanDevice.EC1000
         /// <param name="jobFile"></param>
         private void SetVelocityCompensationOnIfChanged(bool velocityCompensationOn, Ec1000JobFileBuilder jobFile)
         {
-            // bqh holds the last on/off state written, kept apart from the mode, limit and
-            // aggressiveness cached in bqg.
-            if (bqh != velocityCompensationOn)
+            // jobVelocityCompensationOn holds the last on/off state written, kept apart from the mode, limit and
+            // aggressiveness cached in jobLaserParameters.
+            if (jobVelocityCompensationOn != velocityCompensationOn)
             {
                 jobFile.SetVelocityCompensation(velocityCompensationOn);
-                bqh = velocityCompensationOn;
+                jobVelocityCompensationOn = velocityCompensationOn;
             }
         }
 
         private bool SameVariable(LaserVariable variable)
         {
 
-            return variable.Name == this.bqg.Name;
+            return variable.Name == this.jobLaserParameters.Name;
         }
         #endregion
 
