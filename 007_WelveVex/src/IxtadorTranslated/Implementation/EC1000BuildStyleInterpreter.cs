@@ -43,35 +43,35 @@ namespace IxtadorTranslated.Implementation
                 // A lead-out is pending from the previous path; if this path starts where that one
                 // ended (within float noise) at the same speed, the two are joined by rounding the
                 // shared corner instead of emitting the pending lead-out.
-                if (bqz != null)
+                if (lastSkyJumpState != null)
                 {
-                    int size = bqz.A.Count;
-                    Point3D secPt = bqz.A[size - 1];
+                    int size = lastSkyJumpState.A.Count;
+                    Point3D secPt = lastSkyJumpState.A[size - 1];
                     float dist = (secPt.X - pointA.X) * (secPt.X - pointA.X) + (secPt.Y - pointA.Y) * (secPt.Y - pointA.Y);
                     // The threshold is a near-zero squared distance, so only points that coincide
                     // after float rounding count as the same; any real gap takes the lead-out
                     // branch.
-                    if( dist < 1.4e-43f && RoundSpeed == bqz.D)
+                    if( dist < 1.4e-43f && RoundSpeed == lastSkyJumpState.D)
                     { 
                         SamePt = true;
                         // The corner is formed by the second-to-last vertex of the pending path,
                         // its last vertex (equal to pointA) and pointB, so the pending path needs
                         // at least two vertices.
-                        PerformRound(bqz.A[size - 2], pointA, pointB, format, RoundSpeed, DistanceOfWobbleWave, WobbleFrequency, WobbleShape, DistWobbleWave);
+                        PerformRound(lastSkyJumpState.A[size - 2], pointA, pointB, format, RoundSpeed, DistanceOfWobbleWave, WobbleFrequency, WobbleShape, DistWobbleWave);
                     }
                     else
                     {
                         // Flushes the pending lead-out: move to the stored lead-out point, then
                         // restore the values the pending path stored, before this path starts on
                         // its own.
-                        format.D(bqz.D);
-                        format.E(bqz.LeadOutX, bqz.LeadOutY, bqz.LeadOutZ);
-                        format.B(bqz.cza);
-                        format.D(bqz.E);
-                        format.A(bqz.czb);
+                        format.D(lastSkyJumpState.D);
+                        format.E(lastSkyJumpState.LeadOutX, lastSkyJumpState.LeadOutY, lastSkyJumpState.LeadOutZ);
+                        format.B(lastSkyJumpState.cza);
+                        format.D(lastSkyJumpState.E);
+                        format.A(lastSkyJumpState.czb);
                     }
                     // Cleared in both branches so the same lead-out is never emitted twice.
-                    bqz = null;
+                    lastSkyJumpState = null;
                 }
                 f1 = 0;
                 // A joined path continues from the rounded corner and needs no lead-in; a fresh
@@ -151,7 +151,7 @@ namespace IxtadorTranslated.Implementation
                     float q1z = endZ + t * dZ;
                     // The lead-out is not written here; it is stored so the next path can either
                     // join this one at a shared corner or flush it.
-                    bqz = new FGJ(vertexPoints, q1x, q1y, q1z, RoundSpeed, DistanceOfWobbleWave, WobbleShape, WobbleFrequency);
+                    lastSkyJumpState = new FGJ(vertexPoints, q1x, q1y, q1z, RoundSpeed, DistanceOfWobbleWave, WobbleShape, WobbleFrequency);
                 }
             }
         }
@@ -364,19 +364,19 @@ namespace IxtadorTranslated.Implementation
             for (int i = 0; i < commands.Count; i++)
             {
                 var cmd = commands[i];
-                if (bqz != null)
+                if (lastSkyJumpState != null)
                 {
                     var cmdType = cmd.ScanCommandType;
                     if (cmdType != ScanCommandType.Line)
                     { 
                         if (cmdType != ScanCommandType.Polyline)
                         {
-                            format.D(bqz.D);
-                            format.E(bqz.LeadOutX, bqz.LeadOutY, bqz.LeadOutZ);
-                            format.B(bqz.cza);
-                            format.D(bqz.E);
-                            format.A(bqz.czb);
-                            bqz = null;
+                            format.D(lastSkyJumpState.D);
+                            format.E(lastSkyJumpState.LeadOutX, lastSkyJumpState.LeadOutY, lastSkyJumpState.LeadOutZ);
+                            format.B(lastSkyJumpState.cza);
+                            format.D(lastSkyJumpState.E);
+                            format.A(lastSkyJumpState.czb);
+                            lastSkyJumpState = null;
                         }
                     }
                 }
@@ -489,10 +489,10 @@ namespace IxtadorTranslated.Implementation
 
             // A lead-out still pending after the last command is emitted only when leadOut is set;
             // only the move to it and its speed are written here.
-            if (leadOut && (bqz != null))
+            if (leadOut && (lastSkyJumpState != null))
             {
-                format.D(bqz.D);
-                format.E(bqz.LeadOutX, bqz.LeadOutY, bqz.LeadOutZ);
+                format.D(lastSkyJumpState.D);
+                format.E(lastSkyJumpState.LeadOutX, lastSkyJumpState.LeadOutY, lastSkyJumpState.LeadOutZ);
             }
         }
 
