@@ -73,7 +73,7 @@ namespace ScanDevice.Generic
             
             // A positive error selects the tolerance-driven overload, which goes through
             // AddPolylineShape with the laser variables. Zero or a negative value falls back to
-            // the overload that uses the shared bqo setting and writes plain move/line pairs.
+            // the overload that uses the shared minimumSegmentSize setting and writes plain move/line pairs.
             if (bezierCmd.MaximumSegmentationError > 0)
             {
                 AddBezierShape(convertedResult, GBezier, bezierCmd.MaximumSegmentationError, newScanCommandSet, isScanLabel, variables);
@@ -161,7 +161,7 @@ namespace ScanDevice.Generic
         /// </summary>
         private void AddBezierShape(PolylineConvertResult convertedResult, IxtadorShape bezShape)
         {
-            IExplodeResult convertResult = ShapeExploder.ExplodeShapes(bezShape, ExplodeOption.ExplodeBezier  | ExplodeOption.ExplodeArc, true, bqo);
+            IExplodeResult convertResult = ShapeExploder.ExplodeShapes(bezShape, ExplodeOption.ExplodeBezier  | ExplodeOption.ExplodeArc, true, minimumSegmentSize);
             foreach (IxtadorShape shape in convertResult.ResultShapes)
             {
                 if (shape.ShapeType == IxtadorShapeType.Polyline)
@@ -312,7 +312,7 @@ namespace ScanDevice.Generic
         }
 
         /// <summary>
-        /// Writes the setup script for one serial variable. bqu records which variable names are
+        /// Writes the setup script for one serial variable. dynamicShapes records which variable names are
         /// already written. Only the first command with a given name produces output, and later
         /// commands with the same name are ignored, even if their settings differ.
         /// </summary>
@@ -323,7 +323,7 @@ namespace ScanDevice.Generic
             var MacroPDF417Cmd = scanCommand as MacroPdf417BarcodeScanCommand;
             var SerialVariableName = MacroPDF417Cmd.VariableName;
 
-            if (!bqu.ContainsKey(SerialVariableName))
+            if (!dynamicShapes.ContainsKey(SerialVariableName))
             {
                 // An empty format string with no arguments appends nothing.
                 sb.Append((string.Format(CultureInfo.InvariantCulture, "", new object[0])));
@@ -404,20 +404,20 @@ namespace ScanDevice.Generic
                 // Registered only after all lines are appended. An exception part-way through
                 // leaves the name unregistered, so a later command with that name would write it
                 // again.
-                bqu.Add(SerialVariableName, "");
+                dynamicShapes.Add(SerialVariableName, "");
             }
         }
 
         /// <summary>
         /// PDF417 counterpart of the Macro version. It follows the same once-per-variable rule
-        /// through bqu and writes the same properties in the same order.
+        /// through dynamicShapes and writes the same properties in the same order.
         /// </summary>
         private void ProcessPDF417Command(ScanCommand scanCommand, StringBuilder sb)
         {
             var PDF417Cmd = scanCommand as Pdf417BarcodeScanCommand;
             var SerialVariableName = PDF417Cmd.VariableName;
 
-            if (!bqu.ContainsKey(SerialVariableName))
+            if (!dynamicShapes.ContainsKey(SerialVariableName))
             {
                 // An empty format string appends nothing.
                 sb.Append((string.Format(CultureInfo.InvariantCulture, "", new object[0])));
@@ -493,7 +493,7 @@ namespace ScanDevice.Generic
 
                 // Marks the variable as set up, so repeated PDF417 commands sharing the name add
                 // no script.
-                bqu.Add(SerialVariableName, "");
+                dynamicShapes.Add(SerialVariableName, "");
             }
         }
 
@@ -506,7 +506,7 @@ namespace ScanDevice.Generic
             var MicroQRCodeCmd = scanCommand as MicroQRCodeBarcodeScanCommand;
             var SerialVariableName = MicroQRCodeCmd.VariableName;
 
-            if (!bqu.ContainsKey(SerialVariableName))
+            if (!dynamicShapes.ContainsKey(SerialVariableName))
             {
                 sb.Append((string.Format(CultureInfo.InvariantCulture, "", new object[0])));
                 sb.Append(string.Format(CultureInfo.InvariantCulture,
@@ -575,7 +575,7 @@ namespace ScanDevice.Generic
                     SerialVariableName, sb);
 
                 // Later Micro QR commands with this name are skipped.
-                bqu.Add(SerialVariableName, "");
+                dynamicShapes.Add(SerialVariableName, "");
 
             }
         }
@@ -589,7 +589,7 @@ namespace ScanDevice.Generic
             var qrCodeCmd = scanCommand as QRCodeBarcodeScanCommand;
             var serialVariableName = qrCodeCmd.VariableName;
             
-            if (!bqu.ContainsKey(serialVariableName))
+            if (!dynamicShapes.ContainsKey(serialVariableName))
             {
                 sb.Append((string.Format(CultureInfo.InvariantCulture, "", new object[0])));
                 sb.Append(string.Format(CultureInfo.InvariantCulture,
@@ -657,7 +657,7 @@ namespace ScanDevice.Generic
                 
                 // Recording the name here keeps a second QR command with the same variable from
                 // emitting a duplicate Create.
-                bqu.Add(serialVariableName, "");
+                dynamicShapes.Add(serialVariableName, "");
                
             }
         }

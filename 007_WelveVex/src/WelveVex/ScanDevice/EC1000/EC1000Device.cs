@@ -142,7 +142,7 @@ namespace WelveVex.ScanDevice.EC1000
         /// </summary>
         private void ShapeToPointsProcessor(LaserDevice device, IxtadorShape shape)
         {
-            foreach (IxtadorShape resultShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.MaxRadius, true, bqu).ResultShapes)
+            foreach (IxtadorShape resultShape in ShapeExploder.ExplodeShapes(shape, ExplodeOption.MaxRadius, true, minimumSegmentSize).ResultShapes)
             {
                 if (resultShape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Polyline)
                 {
