@@ -279,7 +279,7 @@ namespace WelveVex.ScanDevice.EC1000
             }
         }
         /// <summary>
-        /// Writes a PDF417 field section for a Macro PDF417 command. A name that is already in bra
+        /// Writes a PDF417 field section for a Macro PDF417 command. A name that is already in dynamicShapes
         /// is skipped, so each variable name gets only one section across all images and command
         /// sets.
         /// </summary>
@@ -289,7 +289,7 @@ namespace WelveVex.ScanDevice.EC1000
             // commands here.
             MacroPdf417BarcodeScanCommand barcodeScanCommand = command as MacroPdf417BarcodeScanCommand;
             string variableName = barcodeScanCommand.VariableName;
-            if (bra.ContainsKey(variableName))
+            if (dynamicShapes.ContainsKey(variableName))
                 return;
             // A blank line comes before each section, separating it from whatever came before.
             stringBuilder.Append(string.Format((IFormatProvider)CultureInfo.InvariantCulture, "\r\n"));
@@ -320,7 +320,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.AppendHatching(barcodeScanCommand.HatchPattern, barcodeScanCommand.HatchingDirection, barcodeScanCommand.HatchLineDirection, variableName, stringBuilder);
             // The name is recorded only after the whole section is written. A later command with
             // the same name then adds nothing.
-            bra.Add(variableName, "");
+            dynamicShapes.Add(variableName, "");
         }
         /// <summary>
         /// Writes a PDF417 field section. It uses the same layout and the same one-section-per-name
@@ -332,7 +332,7 @@ namespace WelveVex.ScanDevice.EC1000
             string variableName = barcodeScanCommand.VariableName;
             // Names are shared across all field types, so this name may already have been written
             // by a different barcode writer.
-            if (bra.ContainsKey(variableName))
+            if (dynamicShapes.ContainsKey(variableName))
                 return;
             stringBuilder.Append(string.Format((IFormatProvider)CultureInfo.InvariantCulture, "\r\n"));
             stringBuilder.Append(string.Format((IFormatProvider)CultureInfo.InvariantCulture, "[PDF417Field]\r\nName={0}\r\n", (object)variableName));
@@ -358,7 +358,7 @@ namespace WelveVex.ScanDevice.EC1000
             stringBuilder.Append(string.Format((IFormatProvider)CultureInfo.InvariantCulture, "NumRows={0}\r\n", (object)variableName, (object)barcodeScanCommand.NumberOfRows));
             stringBuilder.Append(string.Format((IFormatProvider)CultureInfo.InvariantCulture, "NumColumns={0}\r\n", (object)variableName, (object)barcodeScanCommand.NumberOfColumns));
             this.AppendHatching(barcodeScanCommand.HatchPattern, barcodeScanCommand.HatchingDirection, barcodeScanCommand.HatchLineDirection, variableName, stringBuilder);
-            bra.Add(variableName, "");
+            dynamicShapes.Add(variableName, "");
         }
         /// <summary>
         /// Writes a Micro QR field section. Unlike the PDF417 sections, it has only a height and no
@@ -369,7 +369,7 @@ namespace WelveVex.ScanDevice.EC1000
             MicroQRCodeBarcodeScanCommand barcodeScanCommand = command as MicroQRCodeBarcodeScanCommand;
             string variableName = barcodeScanCommand.VariableName;
             // A name that was already written by any field writer is skipped.
-            if (bra.ContainsKey(variableName))
+            if (dynamicShapes.ContainsKey(variableName))
                 return;
             stringBuilder.Append(string.Format((IFormatProvider)CultureInfo.InvariantCulture, "\r\n"));
             stringBuilder.Append(string.Format((IFormatProvider)CultureInfo.InvariantCulture, "[MicroQRCodeField]\r\nName={0}\r\n", (object)variableName));
@@ -394,7 +394,7 @@ namespace WelveVex.ScanDevice.EC1000
             stringBuilder.Append(string.Format((IFormatProvider)CultureInfo.InvariantCulture, "AutoExpand={0}\r\n", (object)variableName, (object)EC1000Device.ToScriptValue(barcodeScanCommand.AutoExpand)));
             stringBuilder.Append(string.Format((IFormatProvider)CultureInfo.InvariantCulture, "MarkingOrder={0}\r\n", (object)variableName, (object)EC1000Device.ToScriptValue(barcodeScanCommand.MarkingOrder)));
             this.AppendHatching(barcodeScanCommand.HatchPattern, barcodeScanCommand.HatchingDirection, barcodeScanCommand.HatchLineDirection, variableName, stringBuilder);
-            bra.Add(variableName, "");
+            dynamicShapes.Add(variableName, "");
         }
         /// <summary>
         /// Writes a QR field section. Its keys match the Micro QR section, but the section header
@@ -406,7 +406,7 @@ namespace WelveVex.ScanDevice.EC1000
             string variableName = barcodeScanCommand.VariableName;
             // A name that was already written by any field writer is skipped, including Micro QR
             // sections.
-            if (bra.ContainsKey(variableName))
+            if (dynamicShapes.ContainsKey(variableName))
                 return;
             stringBuilder.Append(string.Format((IFormatProvider)CultureInfo.InvariantCulture, "\r\n"));
             stringBuilder.Append(string.Format((IFormatProvider)CultureInfo.InvariantCulture, "[QRCodeField]\r\nName={0}\r\n", (object)variableName));
@@ -432,7 +432,7 @@ namespace WelveVex.ScanDevice.EC1000
             this.AppendHatching(barcodeScanCommand.HatchPattern, barcodeScanCommand.HatchingDirection, barcodeScanCommand.HatchLineDirection, variableName, stringBuilder);
             // Recording the name last means that a section that fails partway through is not
             // marked as written.
-            bra.Add(variableName, "");
+            dynamicShapes.Add(variableName, "");
         }
     }
 }
