@@ -404,7 +404,7 @@ namespace A
 		private TDJ CreateSegment(ScanningImage image, ScanCommandSet commandSet, IEnumerable<LaserVariable> variables, bool variablePolyDelay, bool isLast)
 		{
 			TDJ segment = this.CreateSegmentSettings(image, commandSet, variables, variablePolyDelay);
-			this.A(commandSet, segment, image.SimulatedSkyWritingEnabled, variables, isLast);
+			this.AddShapesToVectorImage(commandSet, segment, image.SimulatedSkyWritingEnabled, variables, isLast);
 			return segment;
 		}
 
@@ -570,7 +570,7 @@ namespace A
 					if ((lastPoint.X - start.X) * (lastPoint.X - start.X) + (lastPoint.Y - start.Y) * (lastPoint.Y - start.Y) < 1.4E-43f && markingSpeed == this.currentEntry.D)
 					{
 						joined = true;
-						this.A(this.currentEntry.A[count - 2], start, end, segment, markingSpeed, jumpSpeed, jumpDelay, markDelay, breakAngle);
+						this.AddPolylineVertexWithSkyJump(this.currentEntry.A[count - 2], start, end, segment, markingSpeed, jumpSpeed, jumpDelay, markDelay, breakAngle);
 					}
 					else
 					{
@@ -618,7 +618,7 @@ namespace A
 		{
 			if (skyWriting)
 			{
-				this.A(points, closed, segment, commandSet, variables);
+				this.AddPolylineWithSkyJump(points, closed, segment, commandSet, variables);
 				return;
 			}
 			// Each edge is its own move-then-mark pair, even where consecutive edges share a

@@ -14,7 +14,7 @@ namespace A
 		/// so that a following path starting at this end can join on. With fewer than two points
 		/// nothing is emitted, and any pending currentEntry is left untouched.
 		/// </summary>
-		private void A(IList<Point3D> points, bool closed, TDJ program, ScanCommandSet commandSet, IEnumerable<LaserVariable> laserVariables)
+		private void AddPolylineWithSkyJump(IList<Point3D> points, bool closed, TDJ program, ScanCommandSet commandSet, IEnumerable<LaserVariable> laserVariables)
 		{
 			if (points.Count <= 1)
 			{
@@ -37,7 +37,7 @@ namespace A
 			int rampTime = 0;
 			int extra = 0;
 			float angleLimit = 0f;
-			ToScriptConverter.A(commandSet, laserVariables, ref markSpeed, ref jumpSpeed, ref delay, ref rampTime, ref extra, ref angleLimit);
+			ToScriptConverter.GetMotionParameters(commandSet, laserVariables, ref markSpeed, ref jumpSpeed, ref delay, ref rampTime, ref extra, ref angleLimit);
 			bool joined = false;
 			if (currentEntry != null)
 			{
@@ -52,7 +52,7 @@ namespace A
 					// When joined, the junction is handled as a corner between the pending path's
 					// second-to-last point and this path's first segment. No fresh run-in is
 					// added.
-					A(currentEntry.A[pendingCount - 2], first, second, program, markSpeed, jumpSpeed, delay, rampTime, angleLimit);
+					AddPolylineVertexWithSkyJump(currentEntry.A[pendingCount - 2], first, second, program, markSpeed, jumpSpeed, delay, rampTime, angleLimit);
 				}
 				else
 				{
@@ -97,7 +97,7 @@ namespace A
 			for (int i = 1; i < count - 1; i++)
 			{
 				Point3D next = points[i + 1];
-				A(previous, current, next, program, markSpeed, jumpSpeed, delay, rampTime, angleLimit);
+				AddPolylineVertexWithSkyJump(previous, current, next, program, markSpeed, jumpSpeed, delay, rampTime, angleLimit);
 				previous = current;
 				current = next;
 			}
@@ -109,7 +109,7 @@ namespace A
 			{
 				last = points[0];
 				beforeLast = points[count - 1];
-				A(points[count - 2], points[count - 1], last, program, markSpeed, jumpSpeed, delay, rampTime, angleLimit);
+				AddPolylineVertexWithSkyJump(points[count - 2], points[count - 1], last, program, markSpeed, jumpSpeed, delay, rampTime, angleLimit);
 			}
 			startX = beforeLast.X;
 			startY = beforeLast.Y;
@@ -137,7 +137,7 @@ namespace A
 		/// Returns the negated Z-component of the cross product of the incoming and outgoing edges.
 		/// Only the magnitude of the resulting angle is used, so the sign does not matter.
 		/// </summary>
-		private static float A(Point3D first, Point3D second, Point3D third)
+		private static float CrossProduct(Point3D first, Point3D second, Point3D third)
 		{
 			float dx1 = second.X - first.X;
 			float dy1 = second.Y - first.Y;
@@ -149,7 +149,7 @@ namespace A
 		/// <summary>
 		/// Returns the dot product of the incoming and outgoing edges.
 		/// </summary>
-		private static float B(Point3D first, Point3D second, Point3D third)
+		private static float DotProduct(Point3D first, Point3D second, Point3D third)
 		{
 			float dx1 = second.X - first.X;
 			float dy1 = second.Y - first.Y;
@@ -158,7 +158,7 @@ namespace A
 			return dx1 * dx2 + dy1 * dy2;
 		}
 
-		private void A(Point3D previous, Point3D corner, Point3D next, TDJ program, float markSpeed, float jumpSpeed, int delay, int rampTime, float angleLimit)
+		private void AddPolylineVertexWithSkyJump(Point3D previous, Point3D corner, Point3D next, TDJ program, float markSpeed, float jumpSpeed, int delay, int rampTime, float angleLimit)
 		{
 			float previousX = previous.X;
 			float previousY = previous.Y;
@@ -177,8 +177,8 @@ namespace A
 			float outZ = nextZ - cornerZ;
 			// Every corner emits the vertex. Only sharp corners get the extra moves below.
 			program.F(cornerX, cornerY, cornerZ);
-			float cross = A(previous, corner, next);
-			float dot = B(previous, corner, next);
+			float cross = CrossProduct(previous, corner, next);
+			float dot = DotProduct(previous, corner, next);
 			// The turn angle is in radians, 0 to pi after taking the absolute value: 0 for
 			// straight on, pi/2 for a right angle, pi for a reversal. angleLimit is therefore
 			// compared in radians.
@@ -220,7 +220,7 @@ namespace A
 		/// always matches itself, so the result is at least 1 for a line or polyline. Polylines
 		/// need at least one vertex.
 		/// </summary>
-		private int A(IList<ScanCommand> commands, int startIndex, IList<Point3D> points)
+		private int CollectConsecutiveLines(IList<ScanCommand> commands, int startIndex, IList<Point3D> points)
 		{
 			int chainLength = 0;
 			ScanCommand scanCommand = commands[startIndex];
@@ -291,7 +291,7 @@ namespace A
 			return chainLength;
 		}
 
-		private void A(ScanCommandSet commandSet, TDJ program, bool joinSegments, IEnumerable<LaserVariable> laserVariables, bool restoreState)
+		private void AddShapesToVectorImage(ScanCommandSet commandSet, TDJ program, bool joinSegments, IEnumerable<LaserVariable> laserVariables, bool restoreState)
 		{
 			IList<ScanCommand> scanCommands = commandSet.ScanCommands;
 			int chainLength = 0;
@@ -316,41 +316,41 @@ namespace A
 					if (joinSegments)
 					{
 						list = new List<Point3D>();
-						chainLength = A(scanCommands, i, list);
+						chainLength = CollectConsecutiveLines(scanCommands, i, list);
 						// The loop increment then skips every consumed command. For example, i = 4
 						// with a chain of 3 gives lastIndex 6, and the next iteration is 7.
 						int lastIndex = i + chainLength - 1;
 						// A chain of a single line goes through the single-line overload instead.
 						if (chainLength > 1)
 						{
-							A(list, false, program, commandSet, joinSegments, laserVariables);
+							AddPolyline(list, false, program, commandSet, joinSegments, laserVariables);
 						}
 						else
 						{
 							LineScanCommand lineScanCommand = scanCommand as LineScanCommand;
-							A(lineScanCommand.StartPoint, lineScanCommand.Endpoint, program, commandSet, joinSegments, laserVariables);
+							AddLine(lineScanCommand.StartPoint, lineScanCommand.Endpoint, program, commandSet, joinSegments, laserVariables);
 						}
 						i = lastIndex;
 					}
 					else
 					{
 						LineScanCommand lineScanCommand = scanCommand as LineScanCommand;
-						A(lineScanCommand.StartPoint, lineScanCommand.Endpoint, program, commandSet, joinSegments, laserVariables);
+						AddLine(lineScanCommand.StartPoint, lineScanCommand.Endpoint, program, commandSet, joinSegments, laserVariables);
 					}
 					break;
 				case ScanCommandType.PolylineScan:
 					if (joinSegments)
 					{
 						list = new List<Point3D>();
-						chainLength = A(scanCommands, i, list);
+						chainLength = CollectConsecutiveLines(scanCommands, i, list);
 						int lastIndex = i + chainLength - 1;
-						A(list, false, program, commandSet, laserVariables);
+						AddPolylineWithSkyJump(list, false, program, commandSet, laserVariables);
 						i = lastIndex;
 					}
 					else
 					{
 						PolylineScanCommand polylineScanCommand = scanCommand as PolylineScanCommand;
-						A(polylineScanCommand.Vertices, polylineScanCommand.Closed, program, commandSet, joinSegments, laserVariables);
+						AddPolyline(polylineScanCommand.Vertices, polylineScanCommand.Closed, program, commandSet, joinSegments, laserVariables);
 					}
 					break;
 				case ScanCommandType.DotScan:
@@ -407,13 +407,13 @@ namespace A
 				case ScanCommandType.SpiralScan:
 				{
 					SpiralScanCommand spiralCommand = scanCommand as SpiralScanCommand;
-					A(program, spiralCommand, joinSegments, commandSet, laserVariables);
+					AddSpiralScanCommand(program, spiralCommand, joinSegments, commandSet, laserVariables);
 					break;
 				}
 				case ScanCommandType.DrillShapeScan:
 				{
 					DrillShapeScanCommand drillCommand = scanCommand as DrillShapeScanCommand;
-					A(program, drillCommand);
+					AddDrillShapeScanCommand(program, drillCommand);
 					break;
 				}
 				case ScanCommandType.HatchShapeScan:
@@ -430,7 +430,7 @@ namespace A
 					{
 						nextCommand = scanCommands[i + 1];
 					}
-					A(program, dashCommand, nextCommand, commandSet, laserVariables, joinSegments);
+					AddDashLineScanCommand(program, dashCommand, nextCommand, commandSet, laserVariables, joinSegments);
 					break;
 				}
 				}
@@ -443,30 +443,30 @@ namespace A
 			}
 		}
 
-		private void A(TDJ program, DashLineScanCommand dashLine, ScanCommand nextCommand, ScanCommandSet commandSet, IEnumerable<LaserVariable> laserVariables, bool joinSegments)
+		private void AddDashLineScanCommand(TDJ program, DashLineScanCommand dashLine, ScanCommand nextCommand, ScanCommandSet commandSet, IEnumerable<LaserVariable> laserVariables, bool joinSegments)
 		{
 			float markSpeed = 0f;
 			float dutyCycle = 0f;
 			float otherSetting = 0f;
 			float frequency = 0f;
-			ToScriptConverter.A(commandSet, laserVariables, ref frequency, ref dutyCycle, ref otherSetting, ref markSpeed);
+			ToScriptConverter.GetModulationParameters(commandSet, laserVariables, ref frequency, ref dutyCycle, ref otherSetting, ref markSpeed);
 			// The dash frequency is markSpeed / (DashLength + SpaceLength), and the duty ratio is
 			// DashLength over that same sum. For example, 500 / (0.3 + 0.2) = 1000, passed as 1,
 			// with a ratio of 0.6 passed as 60. The sum must be non-zero.
 			float dashFrequency = (float)markSpeed / (dashLine.DashLength + dashLine.SpaceLength);
 			float dashRatio = dashLine.DashLength / (dashLine.DashLength + dashLine.SpaceLength);
 			program.F(1, dashFrequency / 1000f, dashRatio * 100f);
-			A(dashLine.StartPoint, dashLine.Endpoint, program, commandSet, joinSegments, laserVariables);
+			AddLine(dashLine.StartPoint, dashLine.Endpoint, program, commandSet, joinSegments, laserVariables);
 			// The values read before marking are restored after the dashed line.
 			program.F(1, frequency, dutyCycle);
 		}
 
-		private static void A(TDJ program, DrillShapeScanCommand drill)
+		private static void AddDrillShapeScanCommand(TDJ program, DrillShapeScanCommand drill)
 		{
 			program.A(drill);
 		}
 
-		private static void A(TDJ program, SpiralScanCommand spiral)
+		private static void AddSpiralScanCommand(TDJ program, SpiralScanCommand spiral)
 		{
 			program.C(spiral.CenterPoint.X, spiral.CenterPoint.Y, spiral.CenterPoint.Z, spiral.Clockwise, spiral.Angle, spiral.InnerRadius, spiral.InnerRotations, spiral.OuterRadius, spiral.OuterRotations, spiral.Outwards, spiral.Pitch, spiral.ReturnToStart, spiral.MaximumSegmentationError);
 		}
@@ -476,19 +476,19 @@ namespace A
 		/// direction angle. For example, with angle 0 through the origin, the point (3,2) is 2
 		/// away.
 		/// </summary>
-		private static float B(float lineX, float lineY, float angle, float pointX, float pointY)
+		private static float DistanceToProjection(float lineX, float lineY, float angle, float pointX, float pointY)
 		{
 			double sin = Math.Sin(angle);
 			double cos = Math.Cos(angle);
 			return (float)Math.Abs((0f - pointX) * sin + pointY * cos + lineX * sin - lineY * cos);
 		}
 
-		private static void A(TDJ program, SpiralScanCommand spiral, bool joinSegments, ScanCommandSet commandSet, IEnumerable<LaserVariable> laserVariables)
+		private static void AddSpiralScanCommand(TDJ program, SpiralScanCommand spiral, bool joinSegments, ScanCommandSet commandSet, IEnumerable<LaserVariable> laserVariables)
 		{
 			// Without joining, the spiral is emitted bare with no run-in or run-out.
 			if (!joinSegments)
 			{
-				A(program, spiral);
+				AddSpiralScanCommand(program, spiral);
 				return;
 			}
 			float jumpSpeed = 0f;
@@ -497,7 +497,7 @@ namespace A
 			int rampTime = 0;
 			int extra = 0;
 			float angleLimit = 0f;
-			ToScriptConverter.A(commandSet, laserVariables, ref markSpeed, ref jumpSpeed, ref delay, ref rampTime, ref extra, ref angleLimit);
+			ToScriptConverter.GetMotionParameters(commandSet, laserVariables, ref markSpeed, ref jumpSpeed, ref delay, ref rampTime, ref extra, ref angleLimit);
 			float centerX = spiral.CenterPoint.X;
 			float centerY = spiral.CenterPoint.Y;
 			float pitch = spiral.Pitch;
@@ -572,7 +572,7 @@ namespace A
 						float midRadius = pitch * midTurn;
 						float midX = (float)((double)(pitch * midTurn) * Math.Cos(midAngle));
 						float midY = (float)((double)midRadius * Math.Sin(midAngle));
-						error = B(baseX, baseY, (float)Math.Atan((float)((double)(nextY - baseY) / (double)(nextX - baseX))), midX, midY);
+						error = DistanceToProjection(baseX, baseY, (float)Math.Atan((float)((double)(nextY - baseY) / (double)(nextX - baseX))), midX, midY);
 						if (error > (double)tolerance)
 						{
 							// step carries over between points. It shrinks when the error exceeds
@@ -615,13 +615,13 @@ namespace A
 					float fromY = direction * pitch * fromTurn * (float)Math.Sin(6.2831853071795862 * (double)fromTurn + (double)phase) + centerY;
 					float toX = pitch * toTurn * (float)Math.Cos(6.2831853071795862 * (double)toTurn + (double)phase) + centerX;
 					float toY = direction * pitch * toTurn * (float)Math.Sin(6.2831853071795862 * (double)toTurn + (double)phase) + centerY;
-					A(fromX, fromY, toX, toY, spiral.CenterPoint.Z, runUp, program, true);
+					AddSkyWritingSegment(fromX, fromY, toX, toY, spiral.CenterPoint.Z, runUp, program, true);
 				}
 				else
 				{
 					float rotation = (float)(6.2831853071795862 * (double)spiral.InnerRotations * (double)direction);
 					float startAngle = (float)(6.2831853071795862 * (double)innerTurns + (double)phase) * direction - rotation;
-					A(spiral.CenterPoint.X, spiral.CenterPoint.Y, spiral.CenterPoint.Z, startAngle, innerRadius, rotation, runUp, program, markSpeed);
+					AddLeadInForCircularArc(spiral.CenterPoint.X, spiral.CenterPoint.Y, spiral.CenterPoint.Z, startAngle, innerRadius, rotation, runUp, program, markSpeed);
 				}
 			}
 			else if (spiral.OuterRotations == 0f)
@@ -632,15 +632,15 @@ namespace A
 				float fromY = direction * pitch * fromTurn * (float)Math.Sin(6.2831853071795862 * (double)fromTurn + (double)phase) + centerY;
 				float toX = pitch * toTurn * (float)Math.Cos(6.2831853071795862 * (double)toTurn + (double)phase) + centerX;
 				float toY = direction * pitch * toTurn * (float)Math.Sin(6.2831853071795862 * (double)toTurn + (double)phase) + centerY;
-				A(fromX, fromY, toX, toY, spiral.CenterPoint.Z, runUp, program, true);
+				AddSkyWritingSegment(fromX, fromY, toX, toY, spiral.CenterPoint.Z, runUp, program, true);
 			}
 			else
 			{
 				float startAngle = (float)((double)spiral.Angle + 6.2831853071795862 * (double)spiral.OuterRotations);
 				float rotation = (float)(0.0 - 6.2831853071795862 * (double)direction * (double)spiral.OuterRotations);
-				A(spiral.CenterPoint.X, spiral.CenterPoint.Y, spiral.CenterPoint.Z, startAngle, outerRadius, rotation, runUp, program, markSpeed);
+				AddLeadInForCircularArc(spiral.CenterPoint.X, spiral.CenterPoint.Y, spiral.CenterPoint.Z, startAngle, outerRadius, rotation, runUp, program, markSpeed);
 			}
-			A(program, spiral);
+			AddSpiralScanCommand(program, spiral);
 			// Without ReturnToStart, the lead-out is at the end radius. With it, the lead-out is
 			// at the start radius.
 			if (!spiral.ReturnToStart)
@@ -655,14 +655,14 @@ namespace A
 						float fromY = direction * pitch * fromTurn * (float)Math.Sin(6.2831853071795862 * (double)fromTurn + (double)phase) + centerY;
 						float toX = pitch * toTurn * (float)Math.Cos(6.2831853071795862 * (double)toTurn + (double)phase) + centerX;
 						float toY = direction * pitch * toTurn * (float)Math.Sin(6.2831853071795862 * (double)toTurn + (double)phase) + centerY;
-						A(fromX, fromY, toX, toY, spiral.CenterPoint.Z, runUp, program, false);
+						AddSkyWritingSegment(fromX, fromY, toX, toY, spiral.CenterPoint.Z, runUp, program, false);
 					}
 					else
 					{
 						float rotation = (float)(6.2831853071795862 * (double)spiral.OuterRotations * (double)direction);
 						float endAngle = (float)(6.2831853071795862 * (double)outerTurns + (double)phase);
 						endAngle *= direction;
-						B(spiral.CenterPoint.X, spiral.CenterPoint.Y, spiral.CenterPoint.Z, endAngle + rotation, outerRadius, rotation, runUp, program, jumpSpeed, delay, rampTime);
+						AddLeadOutForCircularArc(spiral.CenterPoint.X, spiral.CenterPoint.Y, spiral.CenterPoint.Z, endAngle + rotation, outerRadius, rotation, runUp, program, jumpSpeed, delay, rampTime);
 					}
 				}
 				else if (spiral.InnerRotations == 0f)
@@ -673,7 +673,7 @@ namespace A
 					float fromY = direction * pitch * fromTurn * (float)Math.Sin(6.2831853071795862 * (double)fromTurn + (double)phase) + centerY;
 					float toX = pitch * toTurn * (float)Math.Cos(6.2831853071795862 * (double)toTurn + (double)phase) + centerX;
 					float toY = direction * pitch * toTurn * (float)Math.Sin(6.2831853071795862 * (double)toTurn + (double)phase) + centerY;
-					A(fromX, fromY, toX, toY, spiral.CenterPoint.Z, runUp, program, false);
+					AddSkyWritingSegment(fromX, fromY, toX, toY, spiral.CenterPoint.Z, runUp, program, false);
 				}
 				else
 				{
@@ -684,7 +684,7 @@ namespace A
 					{
 						rotation *= -1f;
 					}
-					B(spiral.CenterPoint.X, spiral.CenterPoint.Y, spiral.CenterPoint.Z, endAngle + rotation, innerRadius, rotation, runUp, program, jumpSpeed, delay, rampTime);
+					AddLeadOutForCircularArc(spiral.CenterPoint.X, spiral.CenterPoint.Y, spiral.CenterPoint.Z, endAngle + rotation, innerRadius, rotation, runUp, program, jumpSpeed, delay, rampTime);
 				}
 			}
 			else if (outwards)
@@ -697,14 +697,14 @@ namespace A
 					float fromY = direction * pitch * fromTurn * (float)Math.Sin(6.2831853071795862 * (double)fromTurn + (double)phase) + centerY;
 					float toX = pitch * toTurn * (float)Math.Cos(6.2831853071795862 * (double)toTurn + (double)phase) + centerX;
 					float toY = direction * pitch * toTurn * (float)Math.Sin(6.2831853071795862 * (double)toTurn + (double)phase) + centerY;
-					A(fromX, fromY, toX, toY, spiral.CenterPoint.Z, runUp, program, false);
+					AddSkyWritingSegment(fromX, fromY, toX, toY, spiral.CenterPoint.Z, runUp, program, false);
 				}
 				else
 				{
 					float rotation = 0f - (float)(6.2831853071795862 * (double)spiral.InnerRotations * (double)direction);
 					float endAngle = (float)(6.2831853071795862 * (double)innerTurns + (double)phase);
 					endAngle *= direction;
-					B(spiral.CenterPoint.X, spiral.CenterPoint.Y, spiral.CenterPoint.Z, endAngle + rotation, innerRadius, rotation, runUp, program, jumpSpeed, delay, rampTime);
+					AddLeadOutForCircularArc(spiral.CenterPoint.X, spiral.CenterPoint.Y, spiral.CenterPoint.Z, endAngle + rotation, innerRadius, rotation, runUp, program, jumpSpeed, delay, rampTime);
 				}
 			}
 			else if (spiral.OuterRotations == 0f)
@@ -715,7 +715,7 @@ namespace A
 				float fromY = direction * pitch * fromTurn * (float)Math.Sin(6.2831853071795862 * (double)fromTurn + (double)phase) + centerY;
 				float toX = pitch * toTurn * (float)Math.Cos(6.2831853071795862 * (double)toTurn + (double)phase) + centerX;
 				float toY = direction * pitch * toTurn * (float)Math.Sin(6.2831853071795862 * (double)toTurn + (double)phase) + centerY;
-				A(fromX, fromY, toX, toY, spiral.CenterPoint.Z, runUp, program, false);
+				AddSkyWritingSegment(fromX, fromY, toX, toY, spiral.CenterPoint.Z, runUp, program, false);
 			}
 			else
 			{
@@ -725,7 +725,7 @@ namespace A
 				float endAngle = outerAngle;
 				// The two negations cancel, leaving 2*pi*direction*OuterRotations.
 				rotation = (0f - rotation);
-				B(spiral.CenterPoint.X, spiral.CenterPoint.Y, spiral.CenterPoint.Z, endAngle + rotation, outerRadius, rotation, runUp, program, jumpSpeed, delay, rampTime);
+				AddLeadOutForCircularArc(spiral.CenterPoint.X, spiral.CenterPoint.Y, spiral.CenterPoint.Z, endAngle + rotation, outerRadius, rotation, runUp, program, jumpSpeed, delay, rampTime);
 			}
 		}
 
@@ -734,7 +734,7 @@ namespace A
 		/// From (0,0) to (0,2) with runUp 0.5, this gives (0,-0.5) or (0,2.5). The chord must have
 		/// non-zero length.
 		/// </summary>
-		private static void A(float fromX, float fromY, float toX, float toY, float z, float runUp, TDJ program, bool atStart)
+		private static void AddSkyWritingSegment(float fromX, float fromY, float toX, float toY, float z, float runUp, TDJ program, bool atStart)
 		{
 			float deltaX = toX - fromX;
 			float deltaY = toY - fromY;
@@ -755,7 +755,7 @@ namespace A
 			program.E(targetX, targetY, z);
 		}
 
-		private static void A(float centerX, float centerY, float z, float angle, float radius, float rotation, float runUp, TDJ program, float markSpeed)
+		private static void AddLeadInForCircularArc(float centerX, float centerY, float z, float angle, float radius, float rotation, float runUp, TDJ program, float markSpeed)
 		{
 			float pointX = radius * (float)Math.Cos(angle) + centerX;
 			float pointY = radius * (float)Math.Sin(angle) + centerY;
@@ -778,7 +778,7 @@ namespace A
 			program.E(pointX, pointY, pointZ);
 		}
 
-		private static void B(float centerX, float centerY, float z, float angle, float radius, float rotation, float runUp, TDJ program, float jumpSpeed, int delay, int rampTime)
+		private static void AddLeadOutForCircularArc(float centerX, float centerY, float z, float angle, float radius, float rotation, float runUp, TDJ program, float jumpSpeed, int delay, int rampTime)
 		{
 			if (rotation < -1f)
 			{
