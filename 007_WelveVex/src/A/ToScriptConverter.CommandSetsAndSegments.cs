@@ -12,7 +12,7 @@ using ScanCommand = WelveVex.ScanDevice.ScanInterface.Command.ScanCommand;
 
 namespace A
 {
-	internal partial class MEJ
+	internal partial class ToScriptConverter
 	{
 		private void AppendLaserParameters(StringBuilder builder, LaserParameters parameters)
 		{
@@ -46,7 +46,7 @@ namespace A
 				{
 					program.A.Add(segment);
 				}
-				else if (MEJ.IsRepeated(commandSet, variables))
+				else if (ToScriptConverter.IsRepeated(commandSet, variables))
 				{
 					bool streamed = false;
 					if (image.IsStreamed)
@@ -148,7 +148,7 @@ namespace A
 				program.A.Add(segment);
 				return;
 			}
-			if (MEJ.IsRepeated(commandSet, variables))
+			if (ToScriptConverter.IsRepeated(commandSet, variables))
 			{
 				bool streamed = false;
 				if (image.IsStreamed)
@@ -316,7 +316,7 @@ namespace A
 
 		private static bool IsRepeated(ScanCommandSet commandSet, IEnumerable<LaserVariable> variables)
 		{
-			MEJ.IEJ closure = new MEJ.IEJ();
+			ToScriptConverter.IEJ closure = new ToScriptConverter.IEJ();
 			closure.cyy = commandSet;
 			if (string.IsNullOrEmpty(closure.cyy.VariableName))
 			{
@@ -330,7 +330,7 @@ namespace A
 
 		private static string GetRepeatCountText(ScanCommandSet commandSet, IEnumerable<LaserVariable> variables)
 		{
-			MEJ.JEJ closure = new MEJ.JEJ();
+			ToScriptConverter.JEJ closure = new ToScriptConverter.JEJ();
 			closure.cyz = commandSet;
 			int repeatCount;
 			if (!string.IsNullOrEmpty(closure.cyz.VariableName))
@@ -379,7 +379,7 @@ namespace A
 
 		private static void ApplyOptionIds(TDJ segment, ScanningImage image)
 		{
-			using (IEnumerator<int> enumerator = MEJ.GetOptionIds(image).GetEnumerator())
+			using (IEnumerator<int> enumerator = ToScriptConverter.GetOptionIds(image).GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
@@ -391,12 +391,12 @@ namespace A
 
 		private SDJ CreateStreamedData(ScanningImage image, ScanCommandSet commandSet, DistanceUnit distanceUnit)
 		{
-			IEnumerable<int> optionIds = MEJ.GetOptionIds(image);
+			IEnumerable<int> optionIds = ToScriptConverter.GetOptionIds(image);
 			// A null or empty export returns null, which callers treat as "do not stream".
 			byte[] data = ScanningImageUtilities.ExportToSvi(commandSet, distanceUnit, optionIds, image.SimulatedSkyWritingEnabled);
 			if (data != null && data.Length != 0)
 			{
-				return new SDJ(this.B(), data);
+				return new SDJ(this.GetNextSubIndex(), data);
 			}
 			return null;
 		}
@@ -404,18 +404,18 @@ namespace A
 		private TDJ CreateSegment(ScanningImage image, ScanCommandSet commandSet, IEnumerable<LaserVariable> variables, bool variablePolyDelay, bool isLast)
 		{
 			TDJ segment = this.CreateSegmentSettings(image, commandSet, variables, variablePolyDelay);
-			this.A(commandSet, segment, image.SimulatedSkyWritingEnabled, variables, isLast);
+			this.AddShapesToVectorImage(commandSet, segment, image.SimulatedSkyWritingEnabled, variables, isLast);
 			return segment;
 		}
 
 		private TDJ CreateSegmentSettings(ScanningImage image, ScanCommandSet commandSet, IEnumerable<LaserVariable> variables, bool variablePolyDelay)
 		{
-			TDJ segment = new TDJ(this.A());
-			MEJ.ApplyOptionIds(segment, image);
-			// Settings come from one of four paths. With no bqk, all settings come from the set. A
-			// set with a variable name takes its settings from that variable. A named bqk again
+			TDJ segment = new TDJ(this.GetNextIndex());
+			ToScriptConverter.ApplyOptionIds(segment, image);
+			// Settings come from one of four paths. With no laserParameters, all settings come from the set. A
+			// set with a variable name takes its settings from that variable. A named laserParameters again
 			// uses the set. Otherwise each setting is applied one by one.
-			if (this.bqk == null)
+			if (this.laserParameters == null)
 			{
 				this.A(commandSet, variablePolyDelay, segment);
 			}
@@ -423,7 +423,7 @@ namespace A
 			{
 				this.A(commandSet.VariableName, segment);
 			}
-			else if (!string.IsNullOrEmpty(this.bqk.Name))
+			else if (!string.IsNullOrEmpty(this.laserParameters.Name))
 			{
 				this.A(commandSet, variablePolyDelay, segment);
 			}
@@ -465,7 +465,7 @@ namespace A
 		/// </summary>
 		private static void GetMotionParameters(ScanCommandSet commandSet, IEnumerable<LaserVariable> variables, ref float markingSpeed, ref float jumpSpeed, ref int jumpDelay, ref int markDelay, ref int polyDelay, ref float breakAngle)
 		{
-			MEJ.KEJ closure = new MEJ.KEJ();
+			ToScriptConverter.KEJ closure = new ToScriptConverter.KEJ();
 			closure.cza = commandSet;
 			if (!string.IsNullOrEmpty(closure.cza.VariableName))
 			{
@@ -495,7 +495,7 @@ namespace A
 
 		private static void GetModulationParameters(ScanCommandSet commandSet, IEnumerable<LaserVariable> variables, ref float modulationFrequency, ref float channelOneDutyCycle, ref float channelTwoDutyCycle, ref float markingSpeed)
 		{
-			MEJ.LEJ closure = new MEJ.LEJ();
+			ToScriptConverter.LEJ closure = new ToScriptConverter.LEJ();
 			closure.czb = commandSet;
 			if (!string.IsNullOrEmpty(closure.czb.VariableName))
 			{
@@ -522,7 +522,7 @@ namespace A
 		{
 			// Only X and Y are compared, so Z is ignored. The threshold is tiny, which makes this
 			// close to an exact match.
-			float distanceSquared = (x - this.bqq) * (x - this.bqq) + (y - this.bqr) * (y - this.bqr);
+			float distanceSquared = (x - this.currentX) * (x - this.currentX) + (y - this.currentY) * (y - this.currentY);
 			bool result = false;
 			if (distanceSquared < 1.4E-44f)
 			{
@@ -550,7 +550,7 @@ namespace A
 				int markDelay = 0;
 				float breakAngle = 0f;
 				int polyDelay = 0;
-				MEJ.GetMotionParameters(commandSet, variables, ref markingSpeed, ref jumpSpeed, ref jumpDelay, ref markDelay, ref polyDelay, ref breakAngle);
+				ToScriptConverter.GetMotionParameters(commandSet, variables, ref markingSpeed, ref jumpSpeed, ref jumpDelay, ref markDelay, ref polyDelay, ref breakAngle);
 				// Run length is speed times mark delay, scaled by 1e6. For example, a speed of
 				// 1000 and a delay of 100 give 1000 × 100 / 1e6 = 0.1.
 				float runLength = markingSpeed * markDelay / 1E+06f;
@@ -560,31 +560,31 @@ namespace A
 				// the start point.
 				float factor = length > 0f ? runLength / length : 0f;
 				bool joined = false;
-				if (this.bqt != null)
+				if (this.currentEntry != null)
 				{
-					int count = this.bqt.A.Count;
-					Point3D lastPoint = this.bqt.A[count - 1];
+					int count = this.currentEntry.A.Count;
+					Point3D lastPoint = this.currentEntry.A[count - 1];
 					// A new line joins the pending one only if it starts where the pending line
 					// ended, within tolerance in XY, and uses the same marking speed. The corner
 					// is then built from the pending line's second-to-last point.
-					if ((lastPoint.X - start.X) * (lastPoint.X - start.X) + (lastPoint.Y - start.Y) * (lastPoint.Y - start.Y) < 1.4E-43f && markingSpeed == this.bqt.D)
+					if ((lastPoint.X - start.X) * (lastPoint.X - start.X) + (lastPoint.Y - start.Y) * (lastPoint.Y - start.Y) < 1.4E-43f && markingSpeed == this.currentEntry.D)
 					{
 						joined = true;
-						this.A(this.bqt.A[count - 2], start, end, segment, markingSpeed, jumpSpeed, jumpDelay, markDelay, breakAngle);
+						this.AddPolylineVertexWithSkyJump(this.currentEntry.A[count - 2], start, end, segment, markingSpeed, jumpSpeed, jumpDelay, markDelay, breakAngle);
 					}
 					else
 					{
 						// If the line does not join, the pending line's run-out and settings are
 						// written out before the new line begins.
-						segment.D(this.bqt.D);
-						segment.E(this.bqt.cyv, this.bqt.B, this.bqt.C);
-						segment.B(this.bqt.cyw);
-						segment.D(this.bqt.E);
-						segment.A(this.bqt.cyx);
+						segment.D(this.currentEntry.D);
+						segment.E(this.currentEntry.cyv, this.currentEntry.B, this.currentEntry.C);
+						segment.B(this.currentEntry.cyw);
+						segment.D(this.currentEntry.E);
+						segment.A(this.currentEntry.cyx);
 					}
 					// The pending line is consumed either way, so no run-out is ever written
 					// twice.
-					this.bqt = null;
+					this.currentEntry = null;
 				}
 				if (!joined)
 				{
@@ -605,7 +605,7 @@ namespace A
 				float runOutZ = endZ + factor * dz;
 				// The run-out is stored as pending rather than written now, so the next line can
 				// join at this end.
-				this.bqt = new MEJ.HEJ(start, end, runOutX, runOutY, runOutZ, markingSpeed, jumpSpeed, markDelay, jumpDelay);
+				this.currentEntry = new ToScriptConverter.HEJ(start, end, runOutX, runOutY, runOutZ, markingSpeed, jumpSpeed, markDelay, jumpDelay);
 				return;
 			}
 			// Without sky writing, a line is a plain move to its start followed by a mark to its
@@ -618,7 +618,7 @@ namespace A
 		{
 			if (skyWriting)
 			{
-				this.A(points, closed, segment, commandSet, variables);
+				this.AddPolylineWithSkyJump(points, closed, segment, commandSet, variables);
 				return;
 			}
 			// Each edge is its own move-then-mark pair, even where consecutive edges share a
