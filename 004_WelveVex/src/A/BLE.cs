@@ -9,7 +9,7 @@ namespace A
     /// </summary>
     internal interface BLE
     {
-        YKE C { set; }
+        OperationContext C { set; }
 
         IList<IxtadorLayer> Execute(IList<IxtadorLayer> layers);
     }
@@ -17,7 +17,7 @@ namespace A
     /// <summary>
     /// The context an operation runs in.
     /// </summary>
-    internal class YKE
+    internal class OperationContext
     {
     }
 }

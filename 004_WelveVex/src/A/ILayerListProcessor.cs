@@ -9,7 +9,7 @@ namespace A {
 		/// <summary>
 		/// Assigned before Execute; only a setter, so steps cannot expose it.
 		/// </summary>
-		YKE Context { set; }
+		OperationContext Context { set; }
 
 		IList<IxtadorLayer> Execute(IList<IxtadorLayer> layerList);
 	}
