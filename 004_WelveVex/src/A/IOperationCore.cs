@@ -7,9 +7,9 @@ namespace A
     /// The working side of an operation: it runs on the framework's
     /// layers with the context the queue gives it.
     /// </summary>
-    internal interface BLE
+    internal interface IOperationCore
     {
-        OperationContext C { set; }
+        OperationContext Context { set; }
 
         IList<IxtadorLayer> Execute(IList<IxtadorLayer> layers);
     }
