@@ -42,7 +42,7 @@ namespace A
                         pieces.Add(piece);
                     }
                 }
-                IxtadorToScanConverter.A(shape, pieces);
+                IxtadorToScanConverter.CopyLaserParameters(shape, pieces);
                 brokenLayer.AddShapes(pieces);
             }
             return brokenLayer;

@@ -138,7 +138,7 @@ namespace A
         /// <summary>
         /// Gives each shape of the list the laser parameters.
         /// </summary>
-        internal static void A(IList<IxtadorShape> shapes, LaserParameters laserParameters)
+        internal static void SetLaserParameters(IList<IxtadorShape> shapes, LaserParameters laserParameters)
         {
             if (laserParameters == null)
             {
@@ -161,33 +161,28 @@ namespace A
         /// <summary>
         /// Gives the pieces of an exploded shape the laser parameters of the shape.
         /// </summary>
-        internal static void A(IxtadorShape source, IList<IxtadorShape> pieces)
+        internal static void CopyLaserParameters(IxtadorShape source, IList<IxtadorShape> pieces)
         {
-            A(pieces, GetLaserParameters(source));
+            SetLaserParameters(pieces, GetLaserParameters(source));
         }
 
         /// <summary>
-        /// The laser parameters of one shape, and a shape given its own.
+        /// Gives one shape the laser parameters.
         /// </summary>
-        internal static LaserParameters A(IxtadorShape shape)
+        internal static void SetLaserParameters(IxtadorShape shape, LaserParameters laserParameters)
         {
-            return GetLaserParameters(shape);
-        }
-
-        internal static void A(IxtadorShape shape, LaserParameters laserParameters)
-        {
-            A(new[] { shape }, laserParameters);
+            SetLaserParameters(new[] { shape }, laserParameters);
         }
 
         /// <summary>
         /// A named value kept in the shape's extender, or null; and one set there.
         /// </summary>
-        internal static object A(IxtadorShape shape, string name)
+        internal static object GetExtenderValue(IxtadorShape shape, string name)
         {
             return shape.Extender != null && shape.Extender.IsPropertyRegistered(name) ? shape.Extender.GetProperty(name) : null;
         }
 
-        internal static void A(IxtadorShape shape, string name, object value)
+        internal static void SetExtenderValue(IxtadorShape shape, string name, object value)
         {
             IPropertyExtender extender = GetExtender(shape);
             if (extender.IsPropertyRegistered(name))

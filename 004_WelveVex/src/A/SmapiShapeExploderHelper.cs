@@ -322,7 +322,7 @@ namespace     A
       IList<IxtadorShape> ixtadorShapes = SmapiShapeExploderHelper.ExplodeToIxtadorShapes(smapiScanShape, explodeMode, sweepAngle);
       // Applies the source shape's colour value to the whole exploded list, so every piece keeps
       // that shape's colour.
-      IxtadorToScanConverter.A(ixtadorShapes, JOE.A(smapiScanShape));
+      IxtadorToScanConverter.SetLaserParameters(ixtadorShapes, JOE.A(smapiScanShape));
       return ixtadorShapes;
     }
 
@@ -373,7 +373,7 @@ namespace     A
         }
       }
       // Runs once both lists are gathered, so it sees the complete result, hatch lines included.
-      IxtadorToScanConverter.A(ixtadorShape, ixtadorShapes);
+      IxtadorToScanConverter.CopyLaserParameters(ixtadorShape, ixtadorShapes);
       return ixtadorShapes;
     }
     #endregion

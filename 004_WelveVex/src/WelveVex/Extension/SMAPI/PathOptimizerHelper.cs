@@ -313,7 +313,7 @@ namespace WelveVex.Extension.SMAPI
 
         private static void FixLaserParameters(IList<IxtadorShape> shapeList, IxtadorShape originalShape, int layerIndex)
         {
-            LaserParameters laserParameters = IxtadorToScanConverter.A(originalShape);
+            LaserParameters laserParameters = IxtadorToScanConverter.GetLaserParameters(originalShape);
             IEnumerator<IxtadorShape> enumerator;
             if (laserParameters != null)
             {
@@ -323,12 +323,12 @@ namespace WelveVex.Extension.SMAPI
                     while (QNE.A(enumerator))
                     {
                         IxtadorShape ixtadorShape = KOE.A(enumerator);
-                        IxtadorToScanConverter.A(ixtadorShape, laserParameters);
+                        IxtadorToScanConverter.SetLaserParameters(ixtadorShape, laserParameters);
                         if (VAF.A(ixtadorShape) == IxtadorShapeType.Dot)
                         {
                             // Dots get the layer index only when the original has laser
                             // parameters.
-                            IxtadorToScanConverter.A(ixtadorShape, "laserMarkMode", layerIndex);
+                            IxtadorToScanConverter.SetExtenderValue(ixtadorShape, "laserMarkMode", layerIndex);
                         }
                     }
                 }
@@ -346,7 +346,7 @@ namespace WelveVex.Extension.SMAPI
         {
             float result = 0f;
             float num = 0f;
-            object obj = IxtadorToScanConverter.A(shape, "smallshapelengthrestriction");
+            object obj = IxtadorToScanConverter.GetExtenderValue(shape, "smallshapelengthrestriction");
             if (obj != null)
             {
                 num = (float)obj;

@@ -41,7 +41,7 @@ namespace WelveVex.Extension.SMAPI.Operation
                 {
                     if (IxtadorToScanConverter.GetLaserParameters(shape) == null)
                     {
-                        IxtadorToScanConverter.A(new[] { shape }, laserParameters);
+                        IxtadorToScanConverter.SetLaserParameters(new[] { shape }, laserParameters);
                     }
                 }
             }
@@ -100,7 +100,7 @@ namespace WelveVex.Extension.SMAPI.Operation
         /// </summary>
         internal static void SetLaserParameters(IList<IxtadorShape> shapes, LaserParameters laserParameters)
         {
-            IxtadorToScanConverter.A(shapes, laserParameters);
+            IxtadorToScanConverter.SetLaserParameters(shapes, laserParameters);
         }
     }
 }

@@ -133,7 +133,7 @@ namespace WelveVex.Extension.SMAPI.Util
             foreach (IxtadorLayer layer in layerList)
             {
                 SetLaserParameters(layer, laserParameters);
-                IxtadorToScanConverter.A(layer.Shapes, laserParameters);
+                IxtadorToScanConverter.SetLaserParameters(layer.Shapes, laserParameters);
             }
         }
 
