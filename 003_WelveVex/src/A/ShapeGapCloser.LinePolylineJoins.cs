@@ -5,7 +5,7 @@ using ClosingOption = Ixtador.Framework.Algorithms.ClosingOption;
 
 namespace A
 {
-    internal sealed partial class CD
+    internal sealed partial class ShapeGapCloser
     {
         /// <summary>
         /// Joins a polyline and an elliptical arc into one IxtadorPath. The polyline piece and the arc
@@ -54,18 +54,18 @@ namespace A
                 {
                     if (!HZ.A(polyline))
                     {
-                        arcStart = CD.A(arc, ZZ.A(arc));
-                        arcEnd = CD.A(arc, ZZ.A(arc) + XZ.A(arc));
+                        arcStart = ShapeGapCloser.A(arc, ZZ.A(arc));
+                        arcEnd = ShapeGapCloser.A(arc, ZZ.A(arc) + XZ.A(arc));
 
                         if (connection == 0)
                         {
                             if (closingOption == (ClosingOption)RI.A(19384))
                             {
-                                path = CD.A(polyline, arc, distance, (XC)RI.A(19388));
+                                path = ShapeGapCloser.A(polyline, arc, distance, (XC)RI.A(19388));
                             }
 
                             // The second test is a fallback. When the closing option is
-                            // RI.A(19396) and path is still null, whether or not CD.A ran above,
+                            // RI.A(19396) and path is still null, whether or not ShapeGapCloser.A ran above,
                             // the joined path is built here.
                             if (closingOption == (ClosingOption)RI.A(19392) || (path is null && closingOption == (ClosingOption)RI.A(19396)))
                             {
@@ -122,7 +122,7 @@ namespace A
                         {
                             if (closingOption == (ClosingOption)RI.A(19428))
                             {
-                                path = CD.A(polyline, arc, distance, (XC)RI.A(19432));
+                                path = ShapeGapCloser.A(polyline, arc, distance, (XC)RI.A(19432));
                             }
 
                             if (closingOption == (ClosingOption)RI.A(19436) || (path is null && closingOption == (ClosingOption)RI.A(19440)))
@@ -174,7 +174,7 @@ namespace A
                         {
                             if (closingOption == (ClosingOption)RI.A(19464))
                             {
-                                path = CD.A(polyline, arc, distance, (XC)RI.A(19468));
+                                path = ShapeGapCloser.A(polyline, arc, distance, (XC)RI.A(19468));
                             }
 
                             if (closingOption == (ClosingOption)RI.A(19472) || (path is null && closingOption == (ClosingOption)RI.A(19476)))
@@ -225,7 +225,7 @@ namespace A
                         {
                             if (closingOption == (ClosingOption)RI.A(19500))
                             {
-                                path = CD.A(polyline, arc, distance, (XC)RI.A(19504));
+                                path = ShapeGapCloser.A(polyline, arc, distance, (XC)RI.A(19504));
                             }
 
                             if (closingOption == (ClosingOption)RI.A(19508) || (path is null && closingOption == (ClosingOption)RI.A(19512)))
@@ -305,16 +305,16 @@ namespace A
                 switch ((int)shapeType - RI.A(19664))
                 {
                     case 2:
-                        return CD.B(line, (IxtadorLine)shape, connection, distance, closingOption, options);
+                        return ShapeGapCloser.B(line, (IxtadorLine)shape, connection, distance, closingOption, options);
                     case 0:
-                        return CD.A(line, (IxtadorPolyline)shape, connection, distance, closingOption, options);
+                        return ShapeGapCloser.A(line, (IxtadorPolyline)shape, connection, distance, closingOption, options);
                     case 1:
-                        return CD.A(line, (IxtadorEllipticalArc)shape, connection, distance, closingOption, options);
+                        return ShapeGapCloser.A(line, (IxtadorEllipticalArc)shape, connection, distance, closingOption, options);
                     case 5:
                         // The Bezier path overload takes no distance argument.
-                        return CD.A(line, (IxtadorBezierPath)shape, connection, closingOption, options);
+                        return ShapeGapCloser.A(line, (IxtadorBezierPath)shape, connection, closingOption, options);
                     case 4:
-                        return CD.A(line, (IxtadorPath)shape, connection, distance, closingOption, options);
+                        return ShapeGapCloser.A(line, (IxtadorPath)shape, connection, distance, closingOption, options);
                     default:
                         return null;
                 }
@@ -372,12 +372,12 @@ namespace A
                         if (connection == 0)
                         {
                             // A gap equal to the RI.eiu value takes the else branch, where the
-                            // points are chained without the CD.A attempt.
+                            // points are chained without the ShapeGapCloser.A attempt.
                             if (gap1 != RI.eiu(19688))
                             {
                                 if (closingOption == (ClosingOption)RI.A(19692))
                                 {
-                                    result = CD.A(line, polyline, distance, options, (XC)RI.A(19696));
+                                    result = ShapeGapCloser.A(line, polyline, distance, options, (XC)RI.A(19696));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19700) || (result is null && closingOption == (ClosingOption)RI.A(19704)))
@@ -415,14 +415,14 @@ namespace A
                                 QW.A(LW.A(result), WBB.A(KZ.A(line)));
                                 RFD.A(LW.A(result), separatePoints1);
 
-                                // The return value of the CD.A call below is not used. emptyValue
+                                // The return value of the ShapeGapCloser.A call below is not used. emptyValue
                                 // is reset to null before every such call, so a null float? is
                                 // always passed.
                                 if (closingOption == (ClosingOption)RI.A(19724))
                                 {
                                     emptyValue = null;
-                                    CD.A(MZ.A(line), KZ.A(line), KW.A(LW.A(polyline), RI.A(19728)), KW.A(LW.A(polyline), RI.A(19732)), MZ.A(line), emptyValue, options);
-                                    CD.A(result, connection, options);
+                                    ShapeGapCloser.A(MZ.A(line), KZ.A(line), KW.A(LW.A(polyline), RI.A(19728)), KW.A(LW.A(polyline), RI.A(19732)), MZ.A(line), emptyValue, options);
+                                    ShapeGapCloser.A(result, connection, options);
                                 }
                             }
                         }
@@ -432,7 +432,7 @@ namespace A
                             {
                                 if (closingOption == (ClosingOption)RI.A(19744))
                                 {
-                                    result = CD.A(line, polyline, distance, options, (XC)RI.A(19748));
+                                    result = ShapeGapCloser.A(line, polyline, distance, options, (XC)RI.A(19748));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19752) || (result is null && closingOption == (ClosingOption)RI.A(19756)))
@@ -474,8 +474,8 @@ namespace A
                                 if (closingOption == (ClosingOption)RI.A(19776))
                                 {
                                     emptyValue = null;
-                                    CD.A(MZ.A(line), KZ.A(line), KW.A(LW.A(polyline), IX.A(LW.A(polyline)) - RI.A(19780)), KW.A(LW.A(polyline), IX.A(LW.A(polyline)) - RI.A(19784)), MZ.A(line), emptyValue, options);
-                                    CD.A(result, connection, options);
+                                    ShapeGapCloser.A(MZ.A(line), KZ.A(line), KW.A(LW.A(polyline), IX.A(LW.A(polyline)) - RI.A(19780)), KW.A(LW.A(polyline), IX.A(LW.A(polyline)) - RI.A(19784)), MZ.A(line), emptyValue, options);
+                                    ShapeGapCloser.A(result, connection, options);
                                 }
                             }
                         }
@@ -485,7 +485,7 @@ namespace A
                             {
                                 if (closingOption == (ClosingOption)RI.A(19796))
                                 {
-                                    result = CD.A(line, polyline, distance, options, (XC)RI.A(19800));
+                                    result = ShapeGapCloser.A(line, polyline, distance, options, (XC)RI.A(19800));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19804) || (result is null && closingOption == (ClosingOption)RI.A(19808)))
@@ -524,8 +524,8 @@ namespace A
                                 if (closingOption == (ClosingOption)RI.A(19828))
                                 {
                                     emptyValue = null;
-                                    CD.A(KZ.A(line), MZ.A(line), KW.A(LW.A(polyline), RI.A(19832)), KW.A(LW.A(polyline), RI.A(19836)), KZ.A(line), emptyValue, options);
-                                    CD.A(result, connection, options);
+                                    ShapeGapCloser.A(KZ.A(line), MZ.A(line), KW.A(LW.A(polyline), RI.A(19832)), KW.A(LW.A(polyline), RI.A(19836)), KZ.A(line), emptyValue, options);
+                                    ShapeGapCloser.A(result, connection, options);
                                 }
                             }
                         }
@@ -535,7 +535,7 @@ namespace A
                             {
                                 if (closingOption == (ClosingOption)RI.A(19848))
                                 {
-                                    result = CD.A(line, polyline, distance, options, (XC)RI.A(19852));
+                                    result = ShapeGapCloser.A(line, polyline, distance, options, (XC)RI.A(19852));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19856) || (result is null && closingOption == (ClosingOption)RI.A(19860)))
@@ -573,8 +573,8 @@ namespace A
                                 if (closingOption == (ClosingOption)RI.A(19880))
                                 {
                                     emptyValue = null;
-                                    CD.A(KZ.A(line), MZ.A(line), KW.A(LW.A(polyline), IX.A(LW.A(polyline)) - RI.A(19884)), KW.A(LW.A(polyline), IX.A(LW.A(polyline)) - RI.A(19888)), KZ.A(line), emptyValue, options);
-                                    CD.A(result, connection, options);
+                                    ShapeGapCloser.A(KZ.A(line), MZ.A(line), KW.A(LW.A(polyline), IX.A(LW.A(polyline)) - RI.A(19884)), KW.A(LW.A(polyline), IX.A(LW.A(polyline)) - RI.A(19888)), KZ.A(line), emptyValue, options);
+                                    ShapeGapCloser.A(result, connection, options);
                                 }
                             }
                         }
@@ -620,7 +620,7 @@ namespace A
                 secondToSecond = ACB.A(KZ.A(line), KZ.A(other));
 
                 // The result exists before any branch runs. A connection value that matches no
-                // branch returns it with no points added by the branches, after the final CD.A
+                // branch returns it with no points added by the branches, after the final ShapeGapCloser.A
                 // call.
                 result = (IxtadorPolyline)SW.A((IxtadorShapeType)RI.A(19992));
 
@@ -635,7 +635,7 @@ namespace A
                     {
                         if (closingOption == (ClosingOption)RI.A(20000))
                         {
-                            CD.A(MZ.A(line), KZ.A(line), MZ.A(other), KZ.A(other), distance, options, result);
+                            ShapeGapCloser.A(MZ.A(line), KZ.A(line), MZ.A(other), KZ.A(other), distance, options, result);
                         }
                         else if (closingOption == (ClosingOption)RI.A(20004))
                         {
@@ -648,10 +648,10 @@ namespace A
                     else if (closingOption == (ClosingOption)RI.A(20008))
                     {
                         emptyValue = null;
-                        CD.A(MZ.A(line), KZ.A(line), MZ.A(other), KZ.A(other), MZ.A(line), emptyValue, options);
-                        // This CD.A call is made inside the branch and again after the connection
+                        ShapeGapCloser.A(MZ.A(line), KZ.A(line), MZ.A(other), KZ.A(other), MZ.A(line), emptyValue, options);
+                        // This ShapeGapCloser.A call is made inside the branch and again after the connection
                         // branches, so on this path it runs twice.
-                        CD.A(result, connection, options);
+                        ShapeGapCloser.A(result, connection, options);
                     }
 
                     // The far end of other is always written last, whatever the gap or closing
@@ -667,7 +667,7 @@ namespace A
                     {
                         if (closingOption == (ClosingOption)RI.A(20020))
                         {
-                            CD.A(MZ.A(line), KZ.A(line), KZ.A(other), MZ.A(other), distance, options, result);
+                            ShapeGapCloser.A(MZ.A(line), KZ.A(line), KZ.A(other), MZ.A(other), distance, options, result);
                         }
                         else if (closingOption == (ClosingOption)RI.A(20024))
                         {
@@ -677,8 +677,8 @@ namespace A
                     else if (closingOption == (ClosingOption)RI.A(20028))
                     {
                         emptyValue = null;
-                        CD.A(MZ.A(line), KZ.A(line), KZ.A(other), MZ.A(other), MZ.A(line), emptyValue, options);
-                        CD.A(result, connection, options);
+                        ShapeGapCloser.A(MZ.A(line), KZ.A(line), KZ.A(other), MZ.A(other), MZ.A(line), emptyValue, options);
+                        ShapeGapCloser.A(result, connection, options);
                     }
 
                     QW.A(LW.A(result), WBB.A(MZ.A(other)));
@@ -694,7 +694,7 @@ namespace A
                     {
                         if (closingOption == (ClosingOption)RI.A(20040))
                         {
-                            CD.A(KZ.A(line), MZ.A(line), MZ.A(other), KZ.A(other), distance, options, result);
+                            ShapeGapCloser.A(KZ.A(line), MZ.A(line), MZ.A(other), KZ.A(other), distance, options, result);
                         }
                         else if (closingOption == (ClosingOption)RI.A(20044))
                         {
@@ -704,8 +704,8 @@ namespace A
                     else if (closingOption == (ClosingOption)RI.A(20048))
                     {
                         emptyValue = null;
-                        CD.A(KZ.A(line), MZ.A(line), MZ.A(other), KZ.A(other), KZ.A(line), emptyValue, options);
-                        CD.A(result, connection, options);
+                        ShapeGapCloser.A(KZ.A(line), MZ.A(line), MZ.A(other), KZ.A(other), KZ.A(line), emptyValue, options);
+                        ShapeGapCloser.A(result, connection, options);
                     }
 
                     QW.A(LW.A(result), WBB.A(KZ.A(other)));
@@ -719,7 +719,7 @@ namespace A
                     {
                         if (closingOption == (ClosingOption)RI.A(20060))
                         {
-                            CD.A(KZ.A(line), MZ.A(line), KZ.A(other), MZ.A(other), distance, options, result);
+                            ShapeGapCloser.A(KZ.A(line), MZ.A(line), KZ.A(other), MZ.A(other), distance, options, result);
                         }
                         else if (closingOption == (ClosingOption)RI.A(20064))
                         {
@@ -729,15 +729,15 @@ namespace A
                     else if (closingOption == (ClosingOption)RI.A(20068))
                     {
                         emptyValue = null;
-                        CD.A(KZ.A(line), MZ.A(line), KZ.A(other), MZ.A(other), KZ.A(line), emptyValue, options);
-                        CD.A(result, connection, options);
+                        ShapeGapCloser.A(KZ.A(line), MZ.A(line), KZ.A(other), MZ.A(other), KZ.A(line), emptyValue, options);
+                        ShapeGapCloser.A(result, connection, options);
                     }
 
                     QW.A(LW.A(result), WBB.A(MZ.A(other)));
                 }
 
                 // This call runs for every connection value, including one that matched no branch.
-                CD.A(result, connection, options);
+                ShapeGapCloser.A(result, connection, options);
 
                 return result;
             }

@@ -8,12 +8,12 @@ using Ixtador.Framework.Util;
 
 namespace IxtadorFragments
 {
-    internal sealed partial class CD
+    internal sealed partial class ShapeGapCloser
     {
         /// <summary>
         /// Closes a path whose start point and the end of a subpath counted back from its end lie
         /// closer than tolerance. A multi-subpath path first tries B (trim at an intersection) or F
-        /// (extend), depending on option. A path with exactly the other subpath count tries CD.A's
+        /// (extend), depending on option. A path with exactly the other subpath count tries ShapeGapCloser.A's
         /// extension of its first polyline. Both can fall back to a plain copy that is only marked
         /// closed. Returns null when no rule applies.
         /// </summary>
@@ -81,9 +81,9 @@ namespace IxtadorFragments
                                 PND.A(MZ.A(ixtadorLine), KW.A(LW.A(ixtadorPolyline), IX.A(LW.A(ixtadorPolyline)) - RI.A(25980)));
                                 PND.A(KZ.A(ixtadorLine), KW.A(LW.A(ixtadorPolyline), IX.A(LW.A(ixtadorPolyline)) - RI.A(25984)));
                                 VND.A(LW.A(ixtadorPolyline), IX.A(LW.A(ixtadorPolyline)) - RI.A(25988), RI.A(25992));
-                                // CD.A returns null when it cannot extend; the null check below is
+                                // ShapeGapCloser.A returns null when it cannot extend; the null check below is
                                 // what lets the fallback step in.
-                                extendedPolyline = CD.A(ixtadorLine, ixtadorPolyline, tolerance, context, (XC)RI.A(25996));
+                                extendedPolyline = ShapeGapCloser.A(ixtadorLine, ixtadorPolyline, tolerance, context, (XC)RI.A(25996));
                                 if ((object)extendedPolyline != null)
                                 {
                                     if (IX.A(LW.A(extendedPolyline)) > RI.A(26000))
@@ -341,7 +341,7 @@ namespace IxtadorFragments
                                             QW.A(LW.A(lastPolyline), intersection);
                                             ZMD.A(AND.A(subpaths, BND.A(subpaths) - RI.A(26320)), lastPolyline);
                                             ixtadorPath = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(26324));
-                                            CD.A(ixtadorPath, subpaths);
+                                            ShapeGapCloser.A(ixtadorPath, subpaths);
                                             DND.A(ixtadorPath, WBB.A(intersection));
                                             XOD.A(ixtadorPath, RI.A(26328) != 0);
                                         }
@@ -367,12 +367,12 @@ namespace IxtadorFragments
                                 // Fills startParameters with the last arc's parameters where it
                                 // meets the polyline's first segment; there can be none, one or
                                 // several.
-                                CD.A(lastArc, startLine, startParameters);
+                                ShapeGapCloser.A(lastArc, startLine, startParameters);
                                 for (i = RI.A(26368); i < KAD.A(startParameters); i += RI.A(26408))
                                 {
                                     startParameter = JAD.A(startParameters, i);
-                                    startCrossing = CD.A(lastArc, startParameter);
-                                    lastArcEnd = CD.A(lastArc, ZZ.A(lastArc) + XZ.A(lastArc));
+                                    startCrossing = ShapeGapCloser.A(lastArc, startParameter);
+                                    lastArcEnd = ShapeGapCloser.A(lastArc, ZZ.A(lastArc) + XZ.A(lastArc));
                                     startGap = ACB.A(startCrossing, lastArcEnd);
                                     // A crossing is used only if it lies within tolerance of both
                                     // the polyline start and the arc end.
@@ -386,22 +386,22 @@ namespace IxtadorFragments
                                             NND.A(LW.A(trimmedStartPolyline), RI.A(26384), startCrossing);
                                             ZMD.A(AND.A(subpaths, RI.A(26388)), trimmedStartPolyline);
                                             // The arc is cut at the crossing's parameter, and
-                                            // CD.A's result on the cut arc becomes the last
+                                            // ShapeGapCloser.A's result on the cut arc becomes the last
                                             // subpath.
-                                            trimmedLastArc = CD.A(lastArc, startParameter, RI.A(26392) != 0);
-                                            reversedLastArc = CD.A(trimmedLastArc);
+                                            trimmedLastArc = ShapeGapCloser.A(lastArc, startParameter, RI.A(26392) != 0);
+                                            reversedLastArc = ShapeGapCloser.A(trimmedLastArc);
                                             ZMD.A(AND.A(subpaths, BND.A(subpaths) - RI.A(26396)), reversedLastArc);
                                             candidate = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(26400));
-                                            CD.A(candidate, subpaths);
+                                            ShapeGapCloser.A(candidate, subpaths);
                                             DND.A(candidate, WBB.A(startCrossing));
                                             XOD.A(candidate, RI.A(26404) != 0);
                                             // Distance computed from the original and trimmed
                                             // shapes; candidates are compared by it against
                                             // bestDistance.
-                                            startDistance = CD.A((IxtadorShape)startPolyline, (IxtadorShape)lastArc, (IxtadorShape)trimmedStartPolyline, (IxtadorShape)trimmedLastArc);
-                                            // Besides a smaller distance, CD.A must accept the
+                                            startDistance = ShapeGapCloser.A((IxtadorShape)startPolyline, (IxtadorShape)lastArc, (IxtadorShape)trimmedStartPolyline, (IxtadorShape)trimmedLastArc);
+                                            // Besides a smaller distance, ShapeGapCloser.A must accept the
                                             // trimmed arc against the original.
-                                            if (CD.A(lastArc, trimmedLastArc) && startDistance < bestDistance)
+                                            if (ShapeGapCloser.A(lastArc, trimmedLastArc) && startDistance < bestDistance)
                                             {
                                                 bestDistance = startDistance;
                                                 ixtadorPath = (IxtadorPath)MMD.A(candidate);
@@ -428,12 +428,12 @@ namespace IxtadorFragments
                                 PND.A(MZ.A(endLine), KW.A(LW.A(trimmedEndPolyline), IX.A(LW.A(trimmedEndPolyline)) - RI.A(26444)));
                                 PND.A(KZ.A(endLine), KW.A(LW.A(trimmedEndPolyline), IX.A(LW.A(trimmedEndPolyline)) - RI.A(26448)));
                                 endParameters = NAD.A();
-                                CD.A(firstArc, endLine, endParameters);
+                                ShapeGapCloser.A(firstArc, endLine, endParameters);
                                 for (j = RI.A(26452); j < KAD.A(endParameters); j += RI.A(26488))
                                 {
                                     endParameter = JAD.A(endParameters, j);
-                                    endCrossing = CD.A(firstArc, endParameter);
-                                    firstArcStart = CD.A(firstArc, ZZ.A(firstArc));
+                                    endCrossing = ShapeGapCloser.A(firstArc, endParameter);
+                                    firstArcStart = ShapeGapCloser.A(firstArc, ZZ.A(firstArc));
                                     endGap = ACB.A(endCrossing, firstArcStart);
                                     // Mirror of the case above: the polyline's last segment
                                     // against the first arc, with the crossing tested against the
@@ -445,15 +445,15 @@ namespace IxtadorFragments
                                             UMD.A(LW.A(trimmedEndPolyline), IX.A(LW.A(trimmedEndPolyline)) - RI.A(26464));
                                             QW.A(LW.A(trimmedEndPolyline), endCrossing);
                                             ZMD.A(AND.A(subpaths, BND.A(subpaths) - RI.A(26468)), trimmedEndPolyline);
-                                            trimmedFirstArc = CD.A(firstArc, endParameter, RI.A(26472) != 0);
+                                            trimmedFirstArc = ShapeGapCloser.A(firstArc, endParameter, RI.A(26472) != 0);
                                             ZMD.A(AND.A(subpaths, RI.A(26476)), trimmedFirstArc);
                                             candidate = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(26480));
-                                            CD.A(candidate, subpaths);
+                                            ShapeGapCloser.A(candidate, subpaths);
                                             DND.A(candidate, WBB.A(endCrossing));
                                             XOD.A(candidate, RI.A(26484) != 0);
-                                            endDistance = CD.A((IxtadorShape)endPolyline, (IxtadorShape)firstArc, (IxtadorShape)trimmedEndPolyline, (IxtadorShape)trimmedFirstArc);
+                                            endDistance = ShapeGapCloser.A((IxtadorShape)endPolyline, (IxtadorShape)firstArc, (IxtadorShape)trimmedEndPolyline, (IxtadorShape)trimmedFirstArc);
                                             // Same acceptance rule as for the last arc.
-                                            if (CD.A(firstArc, trimmedFirstArc) && endDistance < bestDistance)
+                                            if (ShapeGapCloser.A(firstArc, trimmedFirstArc) && endDistance < bestDistance)
                                             {
                                                 bestDistance = endDistance;
                                                 ixtadorPath = (IxtadorPath)MMD.A(candidate);
@@ -471,16 +471,16 @@ namespace IxtadorFragments
                         arcParameters = NAD.A();
                         // Fills arcParameters with the head arc's parameters at its intersections
                         // with the tail arc. An empty list skips the loop and leaves ixtadorPath null.
-                        CD.A(headArc, tailArc, arcParameters);
+                        ShapeGapCloser.A(headArc, tailArc, arcParameters);
                         for (k = RI.A(26508); k < KAD.A(arcParameters); k += RI.A(26552))
                         {
                             headParameter = JAD.A(arcParameters, k);
-                            arcCrossing = CD.A(headArc, headParameter);
+                            arcCrossing = ShapeGapCloser.A(headArc, headParameter);
                             // The tail arc's own parameter is derived from the crossing point,
                             // since arcParameters holds head-arc values only.
-                            tailParameter = CD.B(tailArc, arcCrossing);
-                            headArcStart = CD.A(headArc, ZZ.A(headArc));
-                            tailArcEnd = CD.A(tailArc, ZZ.A(tailArc) + XZ.A(tailArc));
+                            tailParameter = ShapeGapCloser.B(tailArc, arcCrossing);
+                            headArcStart = ShapeGapCloser.A(headArc, ZZ.A(headArc));
+                            tailArcEnd = ShapeGapCloser.A(tailArc, ZZ.A(tailArc) + XZ.A(tailArc));
                             arcGap = ACB.A(arcCrossing, headArcStart);
                             if (ACB.A(arcCrossing, tailArcEnd) < tolerance && arcGap < tolerance)
                             {
@@ -501,21 +501,21 @@ namespace IxtadorFragments
                                 {
                                     continue;
                                 }
-                                trimmedHeadArc = CD.A(headArc, headParameter, RI.A(26528) != 0);
+                                trimmedHeadArc = ShapeGapCloser.A(headArc, headParameter, RI.A(26528) != 0);
                                 ZMD.A(AND.A(subpaths, RI.A(26532)), trimmedHeadArc);
-                                trimmedTailArc = CD.A(tailArc, tailParameter, RI.A(26536) != 0);
-                                reversedTailArc = CD.A(trimmedTailArc);
+                                trimmedTailArc = ShapeGapCloser.A(tailArc, tailParameter, RI.A(26536) != 0);
+                                reversedTailArc = ShapeGapCloser.A(trimmedTailArc);
                                 ZMD.A(AND.A(subpaths, BND.A(subpaths) - RI.A(26540)), reversedTailArc);
                                 candidate = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(26544));
-                                CD.A(candidate, subpaths);
+                                ShapeGapCloser.A(candidate, subpaths);
                                 DND.A(candidate, WBB.A(arcCrossing));
                                 XOD.A(candidate, RI.A(26548) != 0);
-                                arcDistance = CD.A((IxtadorShape)headArc, (IxtadorShape)tailArc, (IxtadorShape)trimmedHeadArc, (IxtadorShape)trimmedTailArc);
-                                // A candidate counts only when CD.A accepts both trimmed arcs
+                                arcDistance = ShapeGapCloser.A((IxtadorShape)headArc, (IxtadorShape)tailArc, (IxtadorShape)trimmedHeadArc, (IxtadorShape)trimmedTailArc);
+                                // A candidate counts only when ShapeGapCloser.A accepts both trimmed arcs
                                 // against their originals and its distance beats the best so far.
-                                if (CD.A(headArc, trimmedHeadArc))
+                                if (ShapeGapCloser.A(headArc, trimmedHeadArc))
                                 {
-                                    if (CD.A(tailArc, trimmedTailArc) && arcDistance < bestDistance)
+                                    if (ShapeGapCloser.A(tailArc, trimmedTailArc) && arcDistance < bestDistance)
                                     {
                                         bestDistance = arcDistance;
                                         ixtadorPath = (IxtadorPath)MMD.A(candidate);
@@ -615,8 +615,8 @@ namespace IxtadorFragments
             EllipticalArcSubpath ellipticalArcSubpath = null;
             try
             {
-                startPoint = CD.A(arc, ZZ.A(arc));
-                endPoint = CD.A(arc, ZZ.A(arc) + XZ.A(arc));
+                startPoint = ShapeGapCloser.A(arc, ZZ.A(arc));
+                endPoint = ShapeGapCloser.A(arc, ZZ.A(arc) + XZ.A(arc));
                 // Only arcs with ZN.A of the sweep above a fixed bound are handled.
                 if (ZN.A(XZ.A(arc)) > RI.eiu(26764))
                 {
@@ -645,7 +645,7 @@ namespace IxtadorFragments
                         }
                         else if ((int)option == RI.A(26808))
                         {
-                            startPoint = CD.A(arc, ZZ.A(arc));
+                            startPoint = ShapeGapCloser.A(arc, ZZ.A(arc));
                             IxtadorPath ixtadorPath = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(26812));
                             ellipticalArcSubpath = LND.A((IxtadorEllipticalArc)MMD.A(arc));
                             WMD.A(XMD.A(ixtadorPath), ellipticalArcSubpath);
@@ -686,7 +686,7 @@ namespace IxtadorFragments
                         if ((int)option == RI.A(26832) || (int)option == RI.A(26836))
                         {
                             IxtadorPath ixtadorPath = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(26840));
-                            subpaths = CD.A((IxtadorBezierPath)MMD.A(bezierPath));
+                            subpaths = ShapeGapCloser.A((IxtadorBezierPath)MMD.A(bezierPath));
                             JND.A(ixtadorPath, subpaths);
                             DND.A(ixtadorPath, WBB.A(XBB.A(OO.A(bezierPath), RI.A(26844))));
                             XOD.A(ixtadorPath, RI.A(26848) != 0);

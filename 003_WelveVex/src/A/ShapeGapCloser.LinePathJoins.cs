@@ -7,7 +7,7 @@ using Ixtador.Framework.Shapes;
 
 namespace A
 {
-	internal sealed partial class CD
+	internal sealed partial class ShapeGapCloser
 	{
 		/// <summary>
 		/// Joins line to path on the given side and returns a new IxtadorPath, or null when path has

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace A
 {
-	internal sealed partial class CD
+	internal sealed partial class ShapeGapCloser
 	{
 		/// <summary>
 		/// Trims a polyline and an arc where they meet at the given corner and returns the joined
@@ -70,7 +70,7 @@ namespace A
 					}
 					// If this leaves parameters with no entries past the start index, the loop
 					// never runs and null is returned.
-					CD.A(arc, line, parameters);
+					ShapeGapCloser.A(arc, line, parameters);
 					candidatePoints = HND.A();
 					// This is the value the first accepted score must beat. A candidate replaces
 					// bestPath only on a strictly lower score, so on a tie the earlier parameter
@@ -80,14 +80,14 @@ namespace A
 					while (index < KAD.A(parameters))
 					{
 						parameter = JAD.A(parameters, index);
-						intersection = CD.A(arc, parameter);
+						intersection = ShapeGapCloser.A(arc, parameter);
 						ZLD.A(candidatePoints);
 						// candidatePoints is reassigned from TMD.A(points) on every pass, before
 						// any of this pass's edits, so each parameter starts again from points.
 						candidatePoints = TMD.A(points);
 						if (corner == 0)
 						{
-							arcPoint = CD.A(arc, ZZ.A(arc));
+							arcPoint = ShapeGapCloser.A(arc, ZZ.A(arc));
 							arcDistance = ACB.A(intersection, arcPoint);
 							// Both distances must be strictly below tolerance, so a meeting point
 							// exactly at the limit is rejected. This branch tests the line's MZ
@@ -106,13 +106,13 @@ namespace A
 								RFD.A(LW.A(trimmedPolyline1), candidatePoints);
 								polylineSubpath1 = WND.A(trimmedPolyline1);
 								WMD.A(XMD.A(path), polylineSubpath1);
-								trimmedArc = CD.A(arc, parameter, RI.A(23300) != 0);
+								trimmedArc = ShapeGapCloser.A(arc, parameter, RI.A(23300) != 0);
 								arcSubpath1 = LND.A(trimmedArc);
 								WMD.A(XMD.A(path), arcSubpath1);
-								score1 = CD.A(polyline, arc, trimmedPolyline1, trimmedArc);
+								score1 = ShapeGapCloser.A(polyline, arc, trimmedPolyline1, trimmedArc);
 								// A candidate whose trimmed arc fails the sweep check is dropped
 								// even when its score is the lowest.
-								if (CD.A(arc, trimmedArc) && score1 < bestScore)
+								if (ShapeGapCloser.A(arc, trimmedArc) && score1 < bestScore)
 								{
 									bestScore = score1;
 									bestPath = (IxtadorPath)MMD.A(path);
@@ -122,7 +122,7 @@ namespace A
 						{
 							// Same test as corner 0 but against the line's KZ end. The polyline
 							// cut here is counted back from IX.A and has no VMD.A call.
-							arcPoint = CD.A(arc, ZZ.A(arc));
+							arcPoint = ShapeGapCloser.A(arc, ZZ.A(arc));
 							arcDistance = ACB.A(intersection, arcPoint);
 							if (ACB.A(intersection, KZ.A(line)) < tolerance && arcDistance < tolerance)
 							{
@@ -134,11 +134,11 @@ namespace A
 								RFD.A(LW.A(trimmedPolyline2), candidatePoints);
 								polylineSubpath2 = WND.A(trimmedPolyline2);
 								WMD.A(XMD.A(path), polylineSubpath2);
-								trimmedArc = CD.A(arc, parameter, RI.A(23324) != 0);
+								trimmedArc = ShapeGapCloser.A(arc, parameter, RI.A(23324) != 0);
 								arcSubpath2 = LND.A(trimmedArc);
 								WMD.A(XMD.A(path), arcSubpath2);
-								score2 = CD.A(polyline, arc, trimmedPolyline2, trimmedArc);
-								if (CD.A(arc, trimmedArc) && score2 < bestScore)
+								score2 = ShapeGapCloser.A(polyline, arc, trimmedPolyline2, trimmedArc);
+								if (ShapeGapCloser.A(arc, trimmedArc) && score2 < bestScore)
 								{
 									bestScore = score2;
 									bestPath = (IxtadorPath)MMD.A(path);
@@ -148,7 +148,7 @@ namespace A
 						{
 							// Corners RI.A(23328) and RI.A(23352) test the arc at ZZ.A + XZ.A
 							// instead of at ZZ.A alone.
-							arcPoint = CD.A(arc, ZZ.A(arc) + XZ.A(arc));
+							arcPoint = ShapeGapCloser.A(arc, ZZ.A(arc) + XZ.A(arc));
 							arcDistance = ACB.A(intersection, arcPoint);
 							if (ACB.A(intersection, MZ.A(line)) < tolerance && arcDistance < tolerance)
 							{
@@ -161,11 +161,11 @@ namespace A
 								RFD.A(LW.A(trimmedPolyline3), candidatePoints);
 								polylineSubpath3 = WND.A(trimmedPolyline3);
 								WMD.A(XMD.A(path), polylineSubpath3);
-								trimmedArc = CD.A(arc, parameter, RI.A(23348) != 0);
+								trimmedArc = ShapeGapCloser.A(arc, parameter, RI.A(23348) != 0);
 								arcSubpath3 = LND.A(trimmedArc);
 								WMD.A(XMD.A(path), arcSubpath3);
-								score3 = CD.A(polyline, arc, trimmedPolyline3, trimmedArc);
-								if (CD.A(arc, trimmedArc) && score3 < bestScore)
+								score3 = ShapeGapCloser.A(polyline, arc, trimmedPolyline3, trimmedArc);
+								if (ShapeGapCloser.A(arc, trimmedArc) && score3 < bestScore)
 								{
 									bestScore = score3;
 									bestPath = (IxtadorPath)MMD.A(path);
@@ -173,7 +173,7 @@ namespace A
 							}
 						} else if ((int)corner == RI.A(23352))
 						{
-							arcPoint = CD.A(arc, ZZ.A(arc) + XZ.A(arc));
+							arcPoint = ShapeGapCloser.A(arc, ZZ.A(arc) + XZ.A(arc));
 							arcDistance = ACB.A(intersection, arcPoint);
 							if (ACB.A(intersection, KZ.A(line)) < tolerance && arcDistance < tolerance)
 							{
@@ -185,11 +185,11 @@ namespace A
 								RFD.A(LW.A(trimmedPolyline4), candidatePoints);
 								polylineSubpath4 = WND.A(trimmedPolyline4);
 								WMD.A(XMD.A(path), polylineSubpath4);
-								trimmedArc = CD.A(arc, parameter, RI.A(23372) != 0);
+								trimmedArc = ShapeGapCloser.A(arc, parameter, RI.A(23372) != 0);
 								arcSubpath4 = LND.A(trimmedArc);
 								WMD.A(XMD.A(path), arcSubpath4);
-								score4 = CD.A(polyline, arc, trimmedPolyline4, trimmedArc);
-								if (CD.A(arc, trimmedArc) && score4 < bestScore)
+								score4 = ShapeGapCloser.A(polyline, arc, trimmedPolyline4, trimmedArc);
+								if (ShapeGapCloser.A(arc, trimmedArc) && score4 < bestScore)
 								{
 									bestScore = score4;
 									bestPath = (IxtadorPath)MMD.A(path);
@@ -246,7 +246,7 @@ namespace A
 
 		/// <summary>
 		/// Joins two arcs at the corner. For each parameter on firstArc it gets a matching
-		/// parameter on secondArc through CD.B, trims both arcs, and keeps the lowest-scoring path
+		/// parameter on secondArc through ShapeGapCloser.B, trims both arcs, and keeps the lowest-scoring path
 		/// whose arcs both pass the sweep check. Returns null if none qualifies.
 		/// </summary>
 		private static IxtadorPath A(IxtadorEllipticalArc firstArc, IxtadorEllipticalArc secondArc, float tolerance, XC corner)
@@ -280,45 +280,45 @@ namespace A
 			try
 			{
 				parameters = NAD.A();
-				CD.A(firstArc, secondArc, parameters);
+				ShapeGapCloser.A(firstArc, secondArc, parameters);
 				bestPath = null;
 				bestScore = RI.eiu(23516);
 				index = RI.A(23520);
 				while (index < KAD.A(parameters))
 				{
 					parameter = JAD.A(parameters, index);
-					intersection = CD.A(firstArc, parameter);
-					secondParameter = CD.B(secondArc, intersection);
+					intersection = ShapeGapCloser.A(firstArc, parameter);
+					secondParameter = ShapeGapCloser.B(secondArc, intersection);
 					// Corner codes pick the arc ends. Corner 0 tests both arcs at ZZ.A.
 					// RI.A(23536) tests firstArc at ZZ.A + XZ.A. RI.A(23552) tests secondArc at
 					// ZZ.A + XZ.A. RI.A(23568) tests both at ZZ.A + XZ.A.
 					if (corner == 0)
 					{
-						firstPoint = CD.A(firstArc, ZZ.A(firstArc));
-						secondPoint = CD.A(secondArc, ZZ.A(secondArc));
+						firstPoint = ShapeGapCloser.A(firstArc, ZZ.A(firstArc));
+						secondPoint = ShapeGapCloser.A(secondArc, ZZ.A(secondArc));
 						firstDistance = ACB.A(intersection, firstPoint);
 						if (ACB.A(intersection, secondPoint) < tolerance && firstDistance < tolerance)
 						{
 							path = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(23524));
-							trimmedFirst = CD.A(firstArc, parameter, RI.A(23528) != 0);
+							trimmedFirst = ShapeGapCloser.A(firstArc, parameter, RI.A(23528) != 0);
 							reversedFirst = (IxtadorEllipticalArc)MMD.A(trimmedFirst);
 							// COB.A and BPB.A must run before the start point is read, because
 							// that point comes from reversedFirst at its updated ZZ.A. Both values
 							// come from trimmedFirst: ZZ 30 and XZ 60 give 90 here and -60 below.
 							COB.A(reversedFirst, ZZ.A(trimmedFirst) + XZ.A(trimmedFirst));
 							BPB.A(reversedFirst, -XZ.A(trimmedFirst));
-							DND.A(path, WBB.A(CD.A(reversedFirst, ZZ.A(reversedFirst))));
+							DND.A(path, WBB.A(ShapeGapCloser.A(reversedFirst, ZZ.A(reversedFirst))));
 							firstSubpath1 = LND.A(reversedFirst);
 							WMD.A(XMD.A(path), firstSubpath1);
-							trimmedSecond = CD.A(secondArc, secondParameter, RI.A(23532) != 0);
+							trimmedSecond = ShapeGapCloser.A(secondArc, secondParameter, RI.A(23532) != 0);
 							secondSubpath1 = LND.A(trimmedSecond);
 							WMD.A(XMD.A(path), secondSubpath1);
-							score1 = CD.A(firstArc, secondArc, reversedFirst, trimmedSecond);
+							score1 = ShapeGapCloser.A(firstArc, secondArc, reversedFirst, trimmedSecond);
 							// Both sweep checks must pass. firstArc is compared with
 							// reversedFirst, not with trimmedFirst.
-							if (CD.A(firstArc, reversedFirst))
+							if (ShapeGapCloser.A(firstArc, reversedFirst))
 							{
-								if (CD.A(secondArc, trimmedSecond) && score1 < bestScore)
+								if (ShapeGapCloser.A(secondArc, trimmedSecond) && score1 < bestScore)
 								{
 									bestScore = score1;
 									bestPath = (IxtadorPath)MMD.A(path);
@@ -327,26 +327,26 @@ namespace A
 						}
 					} else if ((int)corner == RI.A(23536))
 					{
-						firstPoint = CD.A(firstArc, ZZ.A(firstArc) + XZ.A(firstArc));
-						secondPoint = CD.A(secondArc, ZZ.A(secondArc));
+						firstPoint = ShapeGapCloser.A(firstArc, ZZ.A(firstArc) + XZ.A(firstArc));
+						secondPoint = ShapeGapCloser.A(secondArc, ZZ.A(secondArc));
 						firstDistance = ACB.A(intersection, firstPoint);
 						if (ACB.A(intersection, secondPoint) < tolerance && firstDistance < tolerance)
 						{
 							path = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(23540));
-							trimmedFirst = CD.A(firstArc, parameter, RI.A(23544) != 0);
+							trimmedFirst = ShapeGapCloser.A(firstArc, parameter, RI.A(23544) != 0);
 							reversedFirst = (IxtadorEllipticalArc)MMD.A(trimmedFirst);
 							COB.A(reversedFirst, ZZ.A(trimmedFirst) + XZ.A(trimmedFirst));
 							BPB.A(reversedFirst, -XZ.A(trimmedFirst));
-							DND.A(path, WBB.A(CD.A(reversedFirst, ZZ.A(reversedFirst))));
+							DND.A(path, WBB.A(ShapeGapCloser.A(reversedFirst, ZZ.A(reversedFirst))));
 							firstSubpath2 = LND.A(reversedFirst);
 							WMD.A(XMD.A(path), firstSubpath2);
-							trimmedSecond = CD.A(secondArc, secondParameter, RI.A(23548) != 0);
+							trimmedSecond = ShapeGapCloser.A(secondArc, secondParameter, RI.A(23548) != 0);
 							secondSubpath2 = LND.A(trimmedSecond);
 							WMD.A(XMD.A(path), secondSubpath2);
-							score2 = CD.A(firstArc, secondArc, reversedFirst, trimmedSecond);
-							if (CD.A(firstArc, reversedFirst))
+							score2 = ShapeGapCloser.A(firstArc, secondArc, reversedFirst, trimmedSecond);
+							if (ShapeGapCloser.A(firstArc, reversedFirst))
 							{
-								if (CD.A(secondArc, trimmedSecond) && score2 < bestScore)
+								if (ShapeGapCloser.A(secondArc, trimmedSecond) && score2 < bestScore)
 								{
 									bestScore = score2;
 									bestPath = (IxtadorPath)MMD.A(path);
@@ -355,26 +355,26 @@ namespace A
 						}
 					} else if ((int)corner == RI.A(23552))
 					{
-						firstPoint = CD.A(firstArc, ZZ.A(firstArc));
-						secondPoint = CD.A(secondArc, ZZ.A(secondArc) + XZ.A(secondArc));
+						firstPoint = ShapeGapCloser.A(firstArc, ZZ.A(firstArc));
+						secondPoint = ShapeGapCloser.A(secondArc, ZZ.A(secondArc) + XZ.A(secondArc));
 						firstDistance = ACB.A(intersection, firstPoint);
 						if (ACB.A(intersection, secondPoint) < tolerance && firstDistance < tolerance)
 						{
 							path = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(23556));
-							trimmedFirst = CD.A(firstArc, parameter, RI.A(23560) != 0);
+							trimmedFirst = ShapeGapCloser.A(firstArc, parameter, RI.A(23560) != 0);
 							reversedFirst = (IxtadorEllipticalArc)MMD.A(trimmedFirst);
 							COB.A(reversedFirst, ZZ.A(trimmedFirst) + XZ.A(trimmedFirst));
 							BPB.A(reversedFirst, -XZ.A(trimmedFirst));
-							DND.A(path, WBB.A(CD.A(reversedFirst, ZZ.A(reversedFirst))));
+							DND.A(path, WBB.A(ShapeGapCloser.A(reversedFirst, ZZ.A(reversedFirst))));
 							firstSubpath3 = LND.A(reversedFirst);
 							WMD.A(XMD.A(path), firstSubpath3);
-							trimmedSecond = CD.A(secondArc, secondParameter, RI.A(23564) != 0);
+							trimmedSecond = ShapeGapCloser.A(secondArc, secondParameter, RI.A(23564) != 0);
 							secondSubpath3 = LND.A(trimmedSecond);
 							WMD.A(XMD.A(path), secondSubpath3);
-							score3 = CD.A(firstArc, secondArc, reversedFirst, trimmedSecond);
+							score3 = ShapeGapCloser.A(firstArc, secondArc, reversedFirst, trimmedSecond);
 							// This single condition short-circuits, so it behaves like the nested
 							// checks in the other branches.
-							if (CD.A(firstArc, reversedFirst) && CD.A(secondArc, trimmedSecond) && score3 < bestScore)
+							if (ShapeGapCloser.A(firstArc, reversedFirst) && ShapeGapCloser.A(secondArc, trimmedSecond) && score3 < bestScore)
 							{
 								bestScore = score3;
 								bestPath = (IxtadorPath)MMD.A(path);
@@ -382,26 +382,26 @@ namespace A
 						}
 					} else if ((int)corner == RI.A(23568))
 					{
-						firstPoint = CD.A(firstArc, ZZ.A(firstArc) + XZ.A(firstArc));
-						secondPoint = CD.A(secondArc, ZZ.A(secondArc) + XZ.A(secondArc));
+						firstPoint = ShapeGapCloser.A(firstArc, ZZ.A(firstArc) + XZ.A(firstArc));
+						secondPoint = ShapeGapCloser.A(secondArc, ZZ.A(secondArc) + XZ.A(secondArc));
 						firstDistance = ACB.A(intersection, firstPoint);
 						if (ACB.A(intersection, secondPoint) < tolerance && firstDistance < tolerance)
 						{
 							path = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(23572));
-							trimmedFirst = CD.A(firstArc, parameter, RI.A(23576) != 0);
+							trimmedFirst = ShapeGapCloser.A(firstArc, parameter, RI.A(23576) != 0);
 							reversedFirst = (IxtadorEllipticalArc)MMD.A(trimmedFirst);
 							COB.A(reversedFirst, ZZ.A(trimmedFirst) + XZ.A(trimmedFirst));
 							BPB.A(reversedFirst, -XZ.A(trimmedFirst));
-							DND.A(path, WBB.A(CD.A(reversedFirst, ZZ.A(reversedFirst))));
+							DND.A(path, WBB.A(ShapeGapCloser.A(reversedFirst, ZZ.A(reversedFirst))));
 							firstSubpath4 = LND.A(reversedFirst);
 							WMD.A(XMD.A(path), firstSubpath4);
-							trimmedSecond = CD.A(secondArc, secondParameter, RI.A(23580) != 0);
+							trimmedSecond = ShapeGapCloser.A(secondArc, secondParameter, RI.A(23580) != 0);
 							secondSubpath4 = LND.A(trimmedSecond);
 							WMD.A(XMD.A(path), secondSubpath4);
-							score4 = CD.A(firstArc, secondArc, reversedFirst, trimmedSecond);
-							if (CD.A(firstArc, reversedFirst))
+							score4 = ShapeGapCloser.A(firstArc, secondArc, reversedFirst, trimmedSecond);
+							if (ShapeGapCloser.A(firstArc, reversedFirst))
 							{
-								if (CD.A(secondArc, trimmedSecond) && score4 < bestScore)
+								if (ShapeGapCloser.A(secondArc, trimmedSecond) && score4 < bestScore)
 								{
 									bestScore = score4;
 									bestPath = (IxtadorPath)MMD.A(path);
@@ -550,7 +550,7 @@ namespace A
 						if (CND.A(AND.A(subpaths, RI.A(23748))) == 0)
 						{
 							sourcePolyline1 = (IxtadorPolyline)emm(path, RI.A(23752));
-							joinedPolyline1 = CD.A(line, sourcePolyline1, tolerance, mode, (XC)RI.A(23756));
+							joinedPolyline1 = ShapeGapCloser.A(line, sourcePolyline1, tolerance, mode, (XC)RI.A(23756));
 							if (joinedPolyline1 != null)
 							{
 								// A joined polyline at or below this point count leaves result
@@ -565,7 +565,7 @@ namespace A
 						} else if ((int)CND.A(AND.A(subpaths, RI.A(23772))) == RI.A(23776))
 						{
 							sourceArc1 = (IxtadorEllipticalArc)emm(path, RI.A(23780));
-							joinedPath1 = CD.A(line, sourceArc1, tolerance, (XC)RI.A(23784));
+							joinedPath1 = ShapeGapCloser.A(line, sourceArc1, tolerance, (XC)RI.A(23784));
 							if (joinedPath1 != null)
 							{
 								result = (IxtadorPath)MMD.A(path);
@@ -582,12 +582,12 @@ namespace A
 						if (CND.A(AND.A(subpaths, BND.A(subpaths) - RI.A(23800))) == 0)
 						{
 							sourcePolyline2 = (IxtadorPolyline)emm(path, BND.A(subpaths) - RI.A(23804));
-							joinedPolyline2 = CD.A(line, sourcePolyline2, tolerance, mode, (XC)RI.A(23808));
+							joinedPolyline2 = ShapeGapCloser.A(line, sourcePolyline2, tolerance, mode, (XC)RI.A(23808));
 							if (joinedPolyline2 != null)
 							{
 								if (IX.A(LW.A(joinedPolyline2)) > RI.A(23812))
 								{
-									result = CD.D(path);
+									result = ShapeGapCloser.D(path);
 									DND.A(result, WBB.A(KW.A(LW.A(joinedPolyline2), RI.A(23816))));
 									ZMD.A(AND.A(XMD.A(result), RI.A(23820)), joinedPolyline2);
 								}
@@ -595,10 +595,10 @@ namespace A
 						} else if ((int)CND.A(AND.A(subpaths, BND.A(subpaths) - RI.A(23824))) == RI.A(23828))
 						{
 							sourceArc2 = (IxtadorEllipticalArc)emm(path, BND.A(subpaths) - RI.A(23832));
-							joinedPath2 = CD.A(line, sourceArc2, tolerance, (XC)RI.A(23836));
+							joinedPath2 = ShapeGapCloser.A(line, sourceArc2, tolerance, (XC)RI.A(23836));
 							if (joinedPath2 != null)
 							{
-								result = CD.D(path);
+								result = ShapeGapCloser.D(path);
 								DND.A(result, WBB.A(GND.A(joinedPath2)));
 								ZND.A(XMD.A(result), RI.A(23840));
 								YND.A(result, RI.A(23844), XMD.A(joinedPath2));
@@ -609,7 +609,7 @@ namespace A
 						if (CND.A(AND.A(subpaths, RI.A(23852))) == 0)
 						{
 							sourcePolyline3 = (IxtadorPolyline)emm(path, RI.A(23856));
-							joinedPolyline3 = CD.A(line, sourcePolyline3, tolerance, mode, (XC)RI.A(23860));
+							joinedPolyline3 = ShapeGapCloser.A(line, sourcePolyline3, tolerance, mode, (XC)RI.A(23860));
 							if (joinedPolyline3 != null)
 							{
 								if (IX.A(LW.A(joinedPolyline3)) > RI.A(23864))
@@ -622,7 +622,7 @@ namespace A
 						} else if ((int)CND.A(AND.A(subpaths, RI.A(23876))) == RI.A(23880))
 						{
 							sourceArc3 = (IxtadorEllipticalArc)emm(path, RI.A(23884));
-							joinedPath3 = CD.A(line, sourceArc3, tolerance, (XC)RI.A(23888));
+							joinedPath3 = ShapeGapCloser.A(line, sourceArc3, tolerance, (XC)RI.A(23888));
 							if (joinedPath3 != null)
 							{
 								result = (IxtadorPath)MMD.A(path);
@@ -636,12 +636,12 @@ namespace A
 						if (CND.A(AND.A(subpaths, BND.A(subpaths) - RI.A(23904))) == 0)
 						{
 							sourcePolyline4 = (IxtadorPolyline)emm(path, BND.A(subpaths) - RI.A(23908));
-							joinedPolyline4 = CD.A(line, sourcePolyline4, tolerance, mode, (XC)RI.A(23912));
+							joinedPolyline4 = ShapeGapCloser.A(line, sourcePolyline4, tolerance, mode, (XC)RI.A(23912));
 							if (joinedPolyline4 != null)
 							{
 								if (IX.A(LW.A(joinedPolyline4)) > RI.A(23916))
 								{
-									result = CD.D(path);
+									result = ShapeGapCloser.D(path);
 									DND.A(result, WBB.A(KW.A(LW.A(joinedPolyline4), RI.A(23920))));
 									ZMD.A(AND.A(XMD.A(result), RI.A(23924)), joinedPolyline4);
 								}
@@ -649,10 +649,10 @@ namespace A
 						} else if ((int)CND.A(AND.A(subpaths, BND.A(subpaths) - RI.A(23928))) == RI.A(23932))
 						{
 							sourceArc4 = (IxtadorEllipticalArc)emm(path, BND.A(subpaths) - RI.A(23936));
-							joinedPath4 = CD.A(line, sourceArc4, tolerance, (XC)RI.A(23940));
+							joinedPath4 = ShapeGapCloser.A(line, sourceArc4, tolerance, (XC)RI.A(23940));
 							if (joinedPath4 != null)
 							{
-								result = CD.D(path);
+								result = ShapeGapCloser.D(path);
 								DND.A(result, WBB.A(GND.A(joinedPath4)));
 								ZND.A(XMD.A(result), RI.A(23944));
 								YND.A(result, RI.A(23948), XMD.A(joinedPath4));

@@ -6,12 +6,12 @@ namespace A
     using System;
     using System.Collections.Generic;
 
-    internal sealed partial class CD
+    internal sealed partial class ShapeGapCloser
    {
       /// <summary>
       /// No instance can be created from outside the class; it is used through its static members.
       /// </summary>
-      private CD()
+      private ShapeGapCloser()
       {
       }
 
@@ -69,7 +69,7 @@ namespace A
             CMD.A(created, secondFlag);
             value = created;
             BMD.A(results, value);
-            CD.C(ref firstFlag, ref secondFlag);
+            ShapeGapCloser.C(ref firstFlag, ref secondFlag);
          }
          catch (Exception ex)
          {
@@ -142,7 +142,7 @@ namespace A
          try
          {
             JMD.A(KMD.A(item), false);
-            CD.C(ref firstFlag, ref secondFlag);
+            ShapeGapCloser.C(ref firstFlag, ref secondFlag);
          }
          catch (Exception ex)
          {
@@ -154,7 +154,7 @@ namespace A
       /// <summary>
       /// Copies the two joint ends into KMD according to the join type and reads laser parameters
       /// from the other end of each side. An unlisted join type leaves KMD untouched and both
-      /// parameters null, and CD.A still runs with a null selection.
+      /// parameters null, and ShapeGapCloser.A still runs with a null selection.
       /// </summary>
       private static void A(IxtadorShape shape, QC item, YC joinType, bool enabled)
       {
@@ -219,7 +219,7 @@ namespace A
                   }
                }
 
-               CD.A(shape, selected, enabled);
+               ShapeGapCloser.A(shape, selected, enabled);
             }
          }
          catch (Exception ex)
@@ -257,19 +257,19 @@ namespace A
             switch (shapeType)
             {
                case IxtadorShapeType.Line:
-                  result = CD.A((IxtadorLine)first, second, joinType, distance, closingOption, item);
+                  result = ShapeGapCloser.A((IxtadorLine)first, second, joinType, distance, closingOption, item);
                   break;
                case IxtadorShapeType.Polyline:
-                  result = CD.A((IxtadorPolyline)first, second, ref joinType, distance, closingOption, item);
+                  result = ShapeGapCloser.A((IxtadorPolyline)first, second, ref joinType, distance, closingOption, item);
                   break;
                case IxtadorShapeType.EllipticalArc:
-                  result = CD.A((IxtadorEllipticalArc)first, second, joinType, distance, closingOption, item);
+                  result = ShapeGapCloser.A((IxtadorEllipticalArc)first, second, joinType, distance, closingOption, item);
                   break;
                case IxtadorShapeType.BezierPath:
-                  result = CD.A((IxtadorBezierPath)first, second, joinType, closingOption, item);
+                  result = ShapeGapCloser.A((IxtadorBezierPath)first, second, joinType, closingOption, item);
                   break;
                case IxtadorShapeType.Path:
-                  result = CD.A((IxtadorPath)first, second, joinType, distance, closingOption, item);
+                  result = ShapeGapCloser.A((IxtadorPath)first, second, joinType, distance, closingOption, item);
                   break;
             }
 
@@ -283,7 +283,7 @@ namespace A
       }
 
       /// <summary>
-      /// Returns true when the first or any later shape passes the CD.A test, or when two shapes
+      /// Returns true when the first or any later shape passes the ShapeGapCloser.A test, or when two shapes
       /// resolve to different composite indices. Zero or one shape gives false, as does a first
       /// shape with no composite index.
       /// </summary>
@@ -302,7 +302,7 @@ namespace A
             if (shapes.Count > 1)
             {
                first = shapes[0];
-               if (!CD.A(first))
+               if (!ShapeGapCloser.A(first))
                {
                   value = PMD.A(QMD.A(HLD.A(settings)));
                   compositeIndex = OMD.A(value, first);
@@ -315,7 +315,7 @@ namespace A
                         while (enumerator.MoveNext())
                         {
                            IxtadorShape current = enumerator.Current;
-                           if (!CD.A(current))
+                           if (!ShapeGapCloser.A(current))
                            {
                               CompositeIndex currentComposite = OMD.A(value, current);
                               if (currentComposite == null)
@@ -404,12 +404,12 @@ namespace A
             }
             else
             {
-               firstParameters = RX.A(CD.A(first, ILD.A(item)));
+               firstParameters = RX.A(ShapeGapCloser.A(first, ILD.A(item)));
                UKD.B(FLD.A(BLD.A(LMD.A(item))), firstParameters);
                UKD.B(ELD.A(BLD.A(LMD.A(item))), firstParameters);
             }
 
-            secondParameters = RX.A(CD.A(second, ILD.A(item)));
+            secondParameters = RX.A(ShapeGapCloser.A(second, ILD.A(item)));
             UKD.B(FLD.A(ALD.A(LMD.A(item))), secondParameters);
             UKD.B(ELD.A(ALD.A(LMD.A(item))), secondParameters);
          }
@@ -439,7 +439,7 @@ namespace A
                }
                else
                {
-                  laserParameters = RX.A(CD.A(shape, ILD.A(item)));
+                  laserParameters = RX.A(ShapeGapCloser.A(shape, ILD.A(item)));
                   UKD.B(FLD.A(BLD.A(LMD.A(item))), laserParameters);
                   UKD.B(ELD.A(BLD.A(LMD.A(item))), laserParameters);
                   UKD.B(FLD.A(ALD.A(LMD.A(item))), laserParameters);
@@ -491,20 +491,20 @@ namespace A
             switch (ixtadorShapeType)
             {
                case IxtadorShapeType.Line:
-                  CD.C(item);
+                  ShapeGapCloser.C(item);
                   // The line overload receives the line first and the polyline second. The end
-                  // slots are swapped and joinType is remapped by CD.E to match that reversed
+                  // slots are swapped and joinType is remapped by ShapeGapCloser.E to match that reversed
                   // order. joinType is ref, so the caller sees the remapped value.
-                  joinType = CD.E(joinType);
-                  return CD.A((IxtadorLine)other, polyline, joinType, distance, closingOption, item);
+                  joinType = ShapeGapCloser.E(joinType);
+                  return ShapeGapCloser.A((IxtadorLine)other, polyline, joinType, distance, closingOption, item);
                case IxtadorShapeType.Polyline:
-                  return CD.A(polyline, (IxtadorPolyline)other, joinType, distance, closingOption, item);
+                  return ShapeGapCloser.A(polyline, (IxtadorPolyline)other, joinType, distance, closingOption, item);
                case IxtadorShapeType.EllipticalArc:
-                  return CD.A(polyline, (IxtadorEllipticalArc)other, joinType, distance, closingOption, item);
+                  return ShapeGapCloser.A(polyline, (IxtadorEllipticalArc)other, joinType, distance, closingOption, item);
                case IxtadorShapeType.BezierPath:
-                  return CD.A(polyline, (IxtadorBezierPath)other, joinType, closingOption, item);
+                  return ShapeGapCloser.A(polyline, (IxtadorBezierPath)other, joinType, closingOption, item);
                case IxtadorShapeType.Path:
-                  return CD.A(polyline, (IxtadorPath)other, joinType, distance, closingOption, item);
+                  return ShapeGapCloser.A(polyline, (IxtadorPath)other, joinType, distance, closingOption, item);
                default:
                   return null;
             }
@@ -552,12 +552,12 @@ namespace A
                      // 0f, so a gap of 0.0001 keeps both joint points.
                      if (joinType == YC.A)
                      {
-                        // Option A keeps whatever CD.A builds, null included. Options B and D
+                        // Option A keeps whatever ShapeGapCloser.A builds, null included. Options B and D
                         // concatenate and drop the joint point only when the ends touch exactly.
                         // Option C always drops it. Any other option returns null.
                         if (closingOption == ClosingOption.A)
                         {
-                           ixtadorPolyline = CD.A(first, second, distance, item, XC.A);
+                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, XC.A);
                         }
 
                         if (closingOption == ClosingOption.B || (ixtadorPolyline == null && closingOption == ClosingOption.D))
@@ -589,7 +589,7 @@ namespace A
                      {
                         if (closingOption == ClosingOption.A)
                         {
-                           ixtadorPolyline = CD.A(first, second, distance, item, XC.B);
+                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, XC.B);
                         }
 
                         if (closingOption == ClosingOption.B || (ixtadorPolyline == null && closingOption == ClosingOption.D))
@@ -623,7 +623,7 @@ namespace A
                      {
                         if (closingOption == ClosingOption.A)
                         {
-                           ixtadorPolyline = CD.A(first, second, distance, item, XC.C);
+                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, XC.C);
                         }
 
                         if (closingOption == ClosingOption.B || (ixtadorPolyline == null && closingOption == ClosingOption.D))
@@ -651,7 +651,7 @@ namespace A
                      {
                         if (closingOption == ClosingOption.A)
                         {
-                           ixtadorPolyline = CD.A(first, second, distance, item, XC.D);
+                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, XC.D);
                         }
 
                         if (closingOption == ClosingOption.B || (ixtadorPolyline == null && closingOption == ClosingOption.D))

@@ -5,14 +5,14 @@ using System.Collections.Generic;
 
 namespace A
 {
-    internal sealed partial class CD
+    internal sealed partial class ShapeGapCloser
     {
         /// <summary>
         /// Joins a line and an elliptical arc into one closed path on the given side. It returns
         /// null when side or closingOption matches no branch. If a step throws, every input and
         /// working value is reported and the exception is rethrown.
         /// </summary>
-        private static IxtadorShape A(IxtadorLine line, IxtadorEllipticalArc arc, CD.YC side, float distance, ClosingOption closingOption, QC context)
+        private static IxtadorShape A(IxtadorLine line, IxtadorEllipticalArc arc, ShapeGapCloser.YC side, float distance, ClosingOption closingOption, QC context)
         {
             // All working values are declared before the try so the catch block can report them.
             // Any value a failing step never reached is still null or default there.
@@ -44,8 +44,8 @@ namespace A
             {
                 // Both arc points are worked out before branching because every branch needs at
                 // least one of them. arcEnd is taken at ZZ.A(arc) plus XZ.A(arc).
-                arcStart = CD.A(arc, ZZ.A(arc));
-                arcEnd = CD.A(arc, ZZ.A(arc) + XZ.A(arc));
+                arcStart = ShapeGapCloser.A(arc, ZZ.A(arc));
+                arcEnd = ShapeGapCloser.A(arc, ZZ.A(arc) + XZ.A(arc));
                 result = null;
                 points = HND.A();
                 subpaths = MND.A();
@@ -53,11 +53,11 @@ namespace A
                 // the points and subpaths lists made just above.
                 if ((int)side == 0)
                 {
-                    // This option hands the work to the CD.A overload that takes distance and a
-                    // CD.XC, and that call may return null.
+                    // This option hands the work to the ShapeGapCloser.A overload that takes distance and a
+                    // ShapeGapCloser.XC, and that call may return null.
                     if ((int)closingOption == RI.A(21012))
                     {
-                        result = CD.A(line, arc, distance, (CD.XC)RI.A(21016));
+                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.XC)RI.A(21016));
                     }
                     // result is still null here unless the call above ran and returned a shape. So
                     // the option tested second only falls back to the hand-built outline when no
@@ -98,7 +98,7 @@ namespace A
                 {
                     if ((int)closingOption == RI.A(21044))
                     {
-                        result = CD.A(line, arc, distance, (CD.XC)RI.A(21048));
+                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.XC)RI.A(21048));
                     }
                     if ((int)closingOption == RI.A(21052) || (result == null && (int)closingOption == RI.A(21056)))
                     {
@@ -135,7 +135,7 @@ namespace A
                 {
                     if ((int)closingOption == RI.A(21076))
                     {
-                        result = CD.A(line, arc, distance, (CD.XC)RI.A(21080));
+                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.XC)RI.A(21080));
                     }
                     if ((int)closingOption == RI.A(21084) || (result == null && (int)closingOption == RI.A(21088)))
                     {
@@ -170,7 +170,7 @@ namespace A
                 {
                     if ((int)closingOption == RI.A(21108))
                     {
-                        result = CD.A(line, arc, distance, (CD.XC)RI.A(21112));
+                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.XC)RI.A(21112));
                     }
                     if ((int)closingOption == RI.A(21116) || (result == null && (int)closingOption == RI.A(21120)))
                     {
@@ -246,7 +246,7 @@ namespace A
         /// <summary>
         /// Joins a path with a shape of any supported type by picking the overload for that type.
         /// </summary>
-        private static IxtadorShape A(IxtadorPath path, IxtadorShape shape, CD.YC side, float distance, ClosingOption closingOption, QC context)
+        private static IxtadorShape A(IxtadorPath path, IxtadorShape shape, ShapeGapCloser.YC side, float distance, ClosingOption closingOption, QC context)
         {
             IxtadorShapeType shapeType = default(IxtadorShapeType);
 
@@ -259,18 +259,18 @@ namespace A
                 {
                     case 2:
                         // For a line, polyline, arc or Bezier shape, the shape is passed first and
-                        // this path second, and side goes through CD.E. The Bezier overload takes
+                        // this path second, and side goes through ShapeGapCloser.E. The Bezier overload takes
                         // no distance.
-                        return CD.A((IxtadorLine)shape, path, CD.E(side), distance, closingOption, context);
+                        return ShapeGapCloser.A((IxtadorLine)shape, path, ShapeGapCloser.E(side), distance, closingOption, context);
                     case 0:
-                        return CD.A((IxtadorPolyline)shape, path, CD.E(side), distance, closingOption, context);
+                        return ShapeGapCloser.A((IxtadorPolyline)shape, path, ShapeGapCloser.E(side), distance, closingOption, context);
                     case 1:
-                        return CD.A((IxtadorEllipticalArc)shape, path, CD.E(side), distance, closingOption, context);
+                        return ShapeGapCloser.A((IxtadorEllipticalArc)shape, path, ShapeGapCloser.E(side), distance, closingOption, context);
                     case 5:
-                        return CD.A((IxtadorBezierPath)shape, path, CD.E(side), closingOption, context);
+                        return ShapeGapCloser.A((IxtadorBezierPath)shape, path, ShapeGapCloser.E(side), closingOption, context);
                     case 4:
                         // When both are paths, they keep their order and side is passed as given.
-                        return CD.C(path, (IxtadorPath)shape, side, distance, closingOption, context);
+                        return ShapeGapCloser.C(path, (IxtadorPath)shape, side, distance, closingOption, context);
                     default:
                         return null;
                 }
@@ -287,7 +287,7 @@ namespace A
         /// Joins two paths. It returns null unless both have more subpaths than their RI.A
         /// thresholds, or when side or closingOption matches no branch.
         /// </summary>
-        private static IxtadorShape C(IxtadorPath sourcePath, IxtadorPath targetPath, CD.YC side, float distance, ClosingOption closingOption, QC context)
+        private static IxtadorShape C(IxtadorPath sourcePath, IxtadorPath targetPath, ShapeGapCloser.YC side, float distance, ClosingOption closingOption, QC context)
         {
             IxtadorPath result = null;
             IList<Subpath> targetSubpaths = null;
@@ -309,26 +309,26 @@ namespace A
                         {
                             if ((int)closingOption == RI.A(21260))
                             {
-                                result = CD.A(sourcePath, targetPath, distance, context, (CD.XC)RI.A(21264));
+                                result = ShapeGapCloser.A(sourcePath, targetPath, distance, context, (ShapeGapCloser.XC)RI.A(21264));
                             }
                             // Three options reach the combining call, and closingOption is passed
                             // on so it can tell them apart. The third option gets there only when
                             // the delegated call above left result null.
                             if ((int)closingOption == RI.A(21268) || (int)closingOption == RI.A(21272) || (result == null && (int)closingOption == RI.A(21276)))
                             {
-                                // On the first side the source goes through CD.D and the target
+                                // On the first side the source goes through ShapeGapCloser.D and the target
                                 // through MMD.A. The last side does the opposite, and the two
                                 // middle sides use MMD.A for both.
-                                sourceCopy = CD.D(sourcePath);
+                                sourceCopy = ShapeGapCloser.D(sourcePath);
                                 targetCopy = (IxtadorPath)MMD.A(targetPath);
-                                result = CD.A(sourceCopy, targetCopy, closingOption);
+                                result = ShapeGapCloser.A(sourceCopy, targetCopy, closingOption);
                             }
                         }
                         else if ((int)side == RI.A(21280))
                         {
                             if ((int)closingOption == RI.A(21284))
                             {
-                                result = CD.A(sourcePath, targetPath, distance, context, (CD.XC)RI.A(21288));
+                                result = ShapeGapCloser.A(sourcePath, targetPath, distance, context, (ShapeGapCloser.XC)RI.A(21288));
                             }
                             if ((int)closingOption == RI.A(21292) || (int)closingOption == RI.A(21296) || (result == null && (int)closingOption == RI.A(21300)))
                             {
@@ -336,33 +336,33 @@ namespace A
                                 targetCopy = (IxtadorPath)MMD.A(targetPath);
                                 // This side passes the target copy first and the source copy
                                 // second.
-                                result = CD.A(targetCopy, sourceCopy, closingOption);
+                                result = ShapeGapCloser.A(targetCopy, sourceCopy, closingOption);
                             }
                         }
                         else if ((int)side == RI.A(21304))
                         {
                             if ((int)closingOption == RI.A(21308))
                             {
-                                result = CD.A(sourcePath, targetPath, distance, context, (CD.XC)RI.A(21312));
+                                result = ShapeGapCloser.A(sourcePath, targetPath, distance, context, (ShapeGapCloser.XC)RI.A(21312));
                             }
                             if ((int)closingOption == RI.A(21316) || (int)closingOption == RI.A(21320) || (result == null && (int)closingOption == RI.A(21324)))
                             {
                                 sourceCopy = (IxtadorPath)MMD.A(sourcePath);
                                 targetCopy = (IxtadorPath)MMD.A(targetPath);
-                                result = CD.A(sourceCopy, targetCopy, closingOption);
+                                result = ShapeGapCloser.A(sourceCopy, targetCopy, closingOption);
                             }
                         }
                         else if ((int)side == RI.A(21328))
                         {
                             if ((int)closingOption == RI.A(21332))
                             {
-                                result = CD.A(sourcePath, targetPath, distance, context, (CD.XC)RI.A(21336));
+                                result = ShapeGapCloser.A(sourcePath, targetPath, distance, context, (ShapeGapCloser.XC)RI.A(21336));
                             }
                             if ((int)closingOption == RI.A(21340) || (int)closingOption == RI.A(21344) || (result == null && (int)closingOption == RI.A(21348)))
                             {
                                 sourceCopy = (IxtadorPath)MMD.A(sourcePath);
-                                targetCopy = CD.D(targetPath);
-                                result = CD.A(sourceCopy, targetCopy, closingOption);
+                                targetCopy = ShapeGapCloser.D(targetPath);
+                                result = ShapeGapCloser.A(sourceCopy, targetCopy, closingOption);
                             }
                         }
                     }
@@ -381,7 +381,7 @@ namespace A
         /// <summary>
         /// Joins a Bezier path with a shape of any supported type. Unsupported types return null.
         /// </summary>
-        private static IxtadorShape A(IxtadorBezierPath bezierPath, IxtadorShape shape, CD.YC side, ClosingOption closingOption, QC context)
+        private static IxtadorShape A(IxtadorBezierPath bezierPath, IxtadorShape shape, ShapeGapCloser.YC side, ClosingOption closingOption, QC context)
         {
             IxtadorShapeType shapeType = default(IxtadorShapeType);
 
@@ -392,18 +392,18 @@ namespace A
                 {
                     case 2:
                         // For a line, polyline or arc shape, the shape is passed first and side
-                        // goes through CD.E.
-                        return CD.A((IxtadorLine)shape, bezierPath, CD.E(side), closingOption, context);
+                        // goes through ShapeGapCloser.E.
+                        return ShapeGapCloser.A((IxtadorLine)shape, bezierPath, ShapeGapCloser.E(side), closingOption, context);
                     case 0:
-                        return CD.A((IxtadorPolyline)shape, bezierPath, CD.E(side), closingOption, context);
+                        return ShapeGapCloser.A((IxtadorPolyline)shape, bezierPath, ShapeGapCloser.E(side), closingOption, context);
                     case 1:
-                        return CD.A((IxtadorEllipticalArc)shape, bezierPath, CD.E(side), closingOption, context);
+                        return ShapeGapCloser.A((IxtadorEllipticalArc)shape, bezierPath, ShapeGapCloser.E(side), closingOption, context);
                     case 4:
                         // For path and Bezier shapes, bezierPath stays first and side is passed as
                         // given.
-                        return CD.A(bezierPath, (IxtadorPath)shape, side, closingOption, context);
+                        return ShapeGapCloser.A(bezierPath, (IxtadorPath)shape, side, closingOption, context);
                     case 5:
-                        return CD.A(bezierPath, (IxtadorBezierPath)shape, side, closingOption, context);
+                        return ShapeGapCloser.A(bezierPath, (IxtadorBezierPath)shape, side, closingOption, context);
                     default:
                         return null;
                 }
@@ -419,7 +419,7 @@ namespace A
         /// Joins a Bezier path's points to a path. It returns null unless the path has more
         /// subpaths than RI.A(21356) and the Bezier has more points than RI.A(21360).
         /// </summary>
-        private static IxtadorShape A(IxtadorBezierPath bezierPath, IxtadorPath path, CD.YC side, ClosingOption closingOption, QC context)
+        private static IxtadorShape A(IxtadorBezierPath bezierPath, IxtadorPath path, ShapeGapCloser.YC side, ClosingOption closingOption, QC context)
         {
             IList<IxtadorPoint> points = null;
             IxtadorPath result = null;
@@ -471,8 +471,8 @@ namespace A
                             if ((int)closingOption == RI.A(21384) || (int)closingOption == RI.A(21388))
                             {
                                 result = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(21392));
-                                bezierCopy = CD.B(bezierPath);
-                                bezierSubpaths = CD.A(bezierCopy);
+                                bezierCopy = ShapeGapCloser.B(bezierPath);
+                                bezierSubpaths = ShapeGapCloser.A(bezierCopy);
                                 // When CND.A of the first subpath is 0, that subpath is replaced
                                 // by polyline1 with firstPoint inserted. This joins the Bezier
                                 // without adding a separate connector subpath.
@@ -501,12 +501,12 @@ namespace A
                             else if ((int)closingOption == RI.A(21424))
                             {
                                 result = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(21428));
-                                bezierCopy = CD.B(bezierPath);
+                                bezierCopy = ShapeGapCloser.B(bezierPath);
                                 // This option adds no connector. Instead, the last point of the
-                                // Bezier copy is passed to PND.A with pathStart before CD.A turns
+                                // Bezier copy is passed to PND.A with pathStart before ShapeGapCloser.A turns
                                 // the copy into subpaths.
                                 PND.A(XBB.A(OO.A(bezierCopy), YBB.A(OO.A(bezierCopy)) - RI.A(21432)), pathStart);
-                                bezierSubpaths = CD.A(bezierCopy);
+                                bezierSubpaths = ShapeGapCloser.A(bezierCopy);
                                 SND.A(subpaths, RI.A(21436), bezierSubpaths);
                                 DND.A(result, WBB.A(lastPoint));
                                 JND.A(result, subpaths);
@@ -518,9 +518,9 @@ namespace A
                             {
                                 result = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(21452));
                                 // The middle sides copy with MMD.A; the first and last sides use
-                                // CD.B.
+                                // ShapeGapCloser.B.
                                 bezierCopy = (IxtadorBezierPath)MMD.A(bezierPath);
-                                bezierSubpaths = CD.A(bezierCopy);
+                                bezierSubpaths = ShapeGapCloser.A(bezierCopy);
                                 // Here the last subpath is tested, and firstPoint is appended to
                                 // the end of its polyline rather than inserted.
                                 if (CND.A(AND.A(XMD.A(path), BND.A(XMD.A(path)) - RI.A(21456))) == 0)
@@ -555,7 +555,7 @@ namespace A
                                 // The first point of the Bezier copy is paired with pathEnd, which
                                 // joins the end of the path to the start of the curve.
                                 PND.A(XBB.A(OO.A(bezierCopy), RI.A(21476)), pathEnd);
-                                bezierSubpaths = CD.A(bezierCopy);
+                                bezierSubpaths = ShapeGapCloser.A(bezierCopy);
                                 OND.A(subpaths, bezierSubpaths);
                                 DND.A(result, WBB.A(pathStart));
                                 JND.A(result, subpaths);
@@ -567,7 +567,7 @@ namespace A
                             {
                                 result = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(21492));
                                 bezierCopy = (IxtadorBezierPath)MMD.A(bezierPath);
-                                bezierSubpaths = CD.A(bezierCopy);
+                                bezierSubpaths = ShapeGapCloser.A(bezierCopy);
                                 // This branch is the same as the first side, but it joins through
                                 // lastPoint instead of firstPoint.
                                 if (CND.A(AND.A(XMD.A(path), RI.A(21496))) == 0)
@@ -592,7 +592,7 @@ namespace A
                             {
                                 result = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(21528));
                                 bezierCopy = (IxtadorBezierPath)MMD.A(bezierPath);
-                                bezierSubpaths = CD.A(bezierCopy);
+                                bezierSubpaths = ShapeGapCloser.A(bezierCopy);
                                 PND.A(XBB.A(OO.A(bezierCopy), YBB.A(OO.A(bezierCopy)) - RI.A(21532)), pathStart);
                                 SND.A(subpaths, RI.A(21536), bezierSubpaths);
                                 DND.A(result, WBB.A(firstPoint));
@@ -604,8 +604,8 @@ namespace A
                             if ((int)closingOption == RI.A(21544) || (int)closingOption == RI.A(21548))
                             {
                                 result = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(21552));
-                                bezierCopy = CD.B(bezierPath);
-                                bezierSubpaths = CD.A(bezierCopy);
+                                bezierCopy = ShapeGapCloser.B(bezierPath);
+                                bezierSubpaths = ShapeGapCloser.A(bezierCopy);
                                 // This branch is the same as the second side, but it joins through
                                 // lastPoint instead of firstPoint.
                                 if (CND.A(AND.A(XMD.A(path), BND.A(XMD.A(path)) - RI.A(21556))) == 0)
@@ -629,8 +629,8 @@ namespace A
                             else if ((int)closingOption == RI.A(21568))
                             {
                                 result = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(21572));
-                                bezierCopy = CD.B(bezierPath);
-                                bezierSubpaths = CD.A(bezierCopy);
+                                bezierCopy = ShapeGapCloser.B(bezierPath);
+                                bezierSubpaths = ShapeGapCloser.A(bezierCopy);
                                 // The first point of the Bezier copy is paired with pathEnd before
                                 // the copy is appended.
                                 PND.A(XBB.A(OO.A(bezierCopy), RI.A(21576)), pathEnd);

@@ -8,13 +8,13 @@ using WelveVex.ScanDevice;
 
 namespace A
 {
-    sealed partial class CD
+    sealed partial class ShapeGapCloser
     {
         #region Shape2ShapeOverlap
 
         /// <summary>
         /// Joins two arcs into one shape for the given meeting position and closing style. Auto and
-        /// ClosePath go to CD.B, AreaFilling and Border go to the area helper, and Bracket, Polygon
+        /// ClosePath go to ShapeGapCloser.B, AreaFilling and Border go to the area helper, and Bracket, Polygon
         /// and Rectangle build a path of arc, straight connector and arc. Any other style, or a
         /// helper that finds nothing, returns null.
         /// </summary>
@@ -37,28 +37,28 @@ namespace A
 
             try
             {
-                firstStart = CD.A(firstArc, firstArc.StartAngle);
-                firstEnd = CD.A(firstArc, firstArc.StartAngle + firstArc.SweepAngle);
-                secondStart = CD.A(secondArc, secondArc.StartAngle);
-                secondEnd = CD.A(secondArc, secondArc.StartAngle + secondArc.SweepAngle);
+                firstStart = ShapeGapCloser.A(firstArc, firstArc.StartAngle);
+                firstEnd = ShapeGapCloser.A(firstArc, firstArc.StartAngle + firstArc.SweepAngle);
+                secondStart = ShapeGapCloser.A(secondArc, secondArc.StartAngle);
+                secondEnd = ShapeGapCloser.A(secondArc, secondArc.StartAngle + secondArc.SweepAngle);
 
                 points = new List<IxtadorPoint>();
                 subpaths = new List<Subpath>();
 
                 #region FirstPointare
                 // Position A: first arc reversed, then a connector between the two start points,
-                // then the second arc forward. It passes XC.B to CD.B and XC.C to the area helper.
+                // then the second arc forward. It passes XC.B to ShapeGapCloser.B and XC.C to the area helper.
                 if (position == YC.A)
                 {
                     if ((closingOption == ClosingOption.ClosingOptionAuto) || (closingOption == ClosingOption.ClosingOptionClosePath))
                     {
-                        result = CD.B(firstArc, secondArc, tolerance, XC.B);
+                        result = ShapeGapCloser.B(firstArc, secondArc, tolerance, XC.B);
                     }
                     if ((closingOption == ClosingOption.ClosingOptionAreaFilling) || (closingOption == ClosingOption.ClosingOptionBorder))
                     {
                         if (result == null)
                         {
-                            result = CD.A(firstArc, secondArc, tolerance, XC.C);
+                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, XC.C);
                         }
                     }
                     if (((closingOption == ClosingOption.ClosingOptionBracket) || (closingOption == ClosingOption.ClosingOptionPolygon) || (closingOption == ClosingOption.ClosingOptionRectangle)) && (result == null))
@@ -96,13 +96,13 @@ namespace A
                     // firstStart, then the first arc forward.
                     if ((closingOption == ClosingOption.ClosingOptionAuto) || (closingOption == ClosingOption.ClosingOptionClosePath))
                     {
-                        result = CD.B(firstArc, secondArc, tolerance, XC.A);
+                        result = ShapeGapCloser.B(firstArc, secondArc, tolerance, XC.A);
                     }
                     if ((closingOption == ClosingOption.ClosingOptionAreaFilling) || (closingOption == ClosingOption.ClosingOptionBorder))
                     {
                         if (result == null)
                         {
-                            result = CD.A(firstArc, secondArc, tolerance, XC.E);
+                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, XC.E);
                         }
                     }
                     if (((closingOption == ClosingOption.ClosingOptionBracket) || (closingOption == ClosingOption.ClosingOptionPolygon) || (closingOption == ClosingOption.ClosingOptionRectangle)) && (result == null))
@@ -132,13 +132,13 @@ namespace A
                     // secondStart, then the second arc forward.
                     if ((closingOption == ClosingOption.ClosingOptionAuto) || (closingOption == ClosingOption.ClosingOptionClosePath))
                     {
-                        result = CD.B(firstArc, secondArc, tolerance, XC.D);
+                        result = ShapeGapCloser.B(firstArc, secondArc, tolerance, XC.D);
                     }
                     if ((closingOption == ClosingOption.ClosingOptionAreaFilling) || (closingOption == ClosingOption.ClosingOptionBorder))
                     {
                         if (result == null)
                         {
-                            result = CD.A(firstArc, secondArc, tolerance, XC.B);
+                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, XC.B);
                         }
                     }
                     if (((closingOption == ClosingOption.ClosingOptionBracket) || (closingOption == ClosingOption.ClosingOptionPolygon) || (closingOption == ClosingOption.ClosingOptionRectangle)) && (result == null))
@@ -168,13 +168,13 @@ namespace A
                     // then the second arc reversed so it runs back to secondStart.
                     if ((closingOption == ClosingOption.ClosingOptionAuto) || (closingOption == ClosingOption.ClosingOptionClosePath))
                     {
-                        result = CD.B(firstArc, secondArc, tolerance, XC.C);
+                        result = ShapeGapCloser.B(firstArc, secondArc, tolerance, XC.C);
                     }
                     if ((closingOption == ClosingOption.ClosingOptionAreaFilling) || (closingOption == ClosingOption.ClosingOptionBorder))
                     {
                         if (result == null)
                         {
-                            result = CD.A(firstArc, secondArc, tolerance, XC.E);
+                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, XC.E);
                         }
                     }
                     if (((closingOption == ClosingOption.ClosingOptionBracket) || (closingOption == ClosingOption.ClosingOptionPolygon) || (closingOption == ClosingOption.ClosingOptionRectangle)) && (result == null))
@@ -295,7 +295,7 @@ namespace A
                     // Needs at least two points in the first subpath. The far end of the line is
                     // passed first, then the end the result starts at, followed by the polyline's
                     // opening segment.
-                    CD.A(line.LineEnd, line.LineStart, polyline.Subpaths[0][0], polyline.Subpaths[0][1], startForward, tolerance, context, ref result);
+                    ShapeGapCloser.A(line.LineEnd, line.LineStart, polyline.Subpaths[0][0], polyline.Subpaths[0][1], startForward, tolerance, context, ref result);
                     #endregion Area
                 }
                 else if (area == XC.B)
@@ -309,7 +309,7 @@ namespace A
                     // point. The segment is given backward to match, last point first and then the
                     // second last.
                     startReversed.Reverse();
-                    CD.A(line.LineEnd, line.LineStart, polyline.Subpaths[0][polyline.Subpaths[0].Count - 1], polyline.Subpaths[0][polyline.Subpaths[0].Count - 2], startReversed, tolerance, context, ref result);
+                    ShapeGapCloser.A(line.LineEnd, line.LineStart, polyline.Subpaths[0][polyline.Subpaths[0].Count - 1], polyline.Subpaths[0][polyline.Subpaths[0].Count - 2], startReversed, tolerance, context, ref result);
                     #endregion Area
                 }
                 else if (area == XC.C)
@@ -320,7 +320,7 @@ namespace A
                     result.Subpaths[0].Add((IxtadorPoint)(line.LineEnd.Clone()));
 
                     endForward = new List<IxtadorPoint>(polyline.Subpaths[0]);
-                    CD.A(line.LineStart, line.LineEnd, polyline.Subpaths[0][0], polyline.Subpaths[0][1], endForward, tolerance, context, ref result);
+                    ShapeGapCloser.A(line.LineStart, line.LineEnd, polyline.Subpaths[0][0], polyline.Subpaths[0][1], endForward, tolerance, context, ref result);
                     #endregion Area
                 }
                 else if (area == XC.D)
@@ -332,11 +332,11 @@ namespace A
 
                     endReversed = new List<IxtadorPoint>(polyline.Subpaths[0]);
                     endReversed.Reverse();
-                    CD.A(line.LineStart, line.LineEnd, polyline.Subpaths[0][polyline.Subpaths[0].Count - 1], polyline.Subpaths[0][polyline.Subpaths[0].Count - 2], endReversed, tolerance, context, ref result);
+                    ShapeGapCloser.A(line.LineStart, line.LineEnd, polyline.Subpaths[0][polyline.Subpaths[0].Count - 1], polyline.Subpaths[0][polyline.Subpaths[0].Count - 2], endReversed, tolerance, context, ref result);
                     #endregion Area
                 }
 
-                CD.A(result, area, context);
+                ShapeGapCloser.A(result, area, context);
                 return result;
             }
             catch (Exception ex)
@@ -524,10 +524,10 @@ namespace A
 
             try
             {
-                // Candidate parameters come from CD.A(arc, line, angles). With no candidates the
+                // Candidate parameters come from ShapeGapCloser.A(arc, line, angles). With no candidates the
                 // loop is skipped and null is returned.
                 angles = new List<float>();
-                CD.A(arc, line, angles);
+                ShapeGapCloser.A(arc, line, angles);
 
                 points = new List<IxtadorPoint>();
                 bestPath = null;
@@ -538,7 +538,7 @@ namespace A
                 for (index = 0; index < angles.Count; index++)
                 {
                     angle = angles[index];
-                    intersection = CD.A(arc, angle);
+                    intersection = ShapeGapCloser.A(arc, angle);
                     // Cleared for each angle so every candidate begins with just its own two
                     // points.
                     points.Clear();
@@ -551,7 +551,7 @@ namespace A
                     {
                         #region Area
 
-                        arcPoint = CD.A(arc, arc.StartAngle);
+                        arcPoint = ShapeGapCloser.A(arc, arc.StartAngle);
                         arcPointDistance = intersection.DistanceTo(arcPoint);
 
                         // Both comparisons are strict, so the crossing must lie closer than
@@ -570,15 +570,15 @@ namespace A
                             path.Subpaths.Add(firstPolylineSubpath);
                             // The arc is cut at the crossing angle before scoring, so the straight
                             // piece and the arc share that one point.
-                            trimmedArc = CD.A(arc, angle, true);
+                            trimmedArc = ShapeGapCloser.A(arc, angle, true);
                             firstArcSubpath = new EllipticalArcSubpath(trimmedArc);
                             path.Subpaths.Add(firstArcSubpath);
-                            firstOverlap = CD.A(line, arc, firstPolyline, trimmedArc);
+                            firstOverlap = ShapeGapCloser.A(line, arc, firstPolyline, trimmedArc);
 
-                            // A candidate counts only when CD.A(arc, trimmedArc) holds. Among
+                            // A candidate counts only when ShapeGapCloser.A(arc, trimmedArc) holds. Among
                             // those the smallest overlap wins, and a later candidate with an equal
                             // overlap does not replace it.
-                            if (CD.A(arc, trimmedArc) && firstOverlap < bestOverlap)
+                            if (ShapeGapCloser.A(arc, trimmedArc) && firstOverlap < bestOverlap)
                             {
                                 bestOverlap = firstOverlap;
                                 bestPath = (IxtadorPath)(path.Clone());
@@ -590,7 +590,7 @@ namespace A
                     {
                         #region Area
 
-                        arcPoint = CD.A(arc, arc.StartAngle);
+                        arcPoint = ShapeGapCloser.A(arc, arc.StartAngle);
                         arcPointDistance = intersection.DistanceTo(arcPoint);
 
                         if ((intersection.DistanceTo(line.LineStart) < tolerance) && (arcPointDistance < tolerance))
@@ -604,12 +604,12 @@ namespace A
                             secondPolyline.Subpaths[0].AddRange(points);
                             secondPolylineSubpath = new PolylineSubpath(secondPolyline);
                             path.Subpaths.Add(secondPolylineSubpath);
-                            trimmedArc = CD.A(arc, angle, true);
+                            trimmedArc = ShapeGapCloser.A(arc, angle, true);
                             secondArcSubpath = new EllipticalArcSubpath(trimmedArc);
                             path.Subpaths.Add(secondArcSubpath);
-                            secondOverlap = CD.A(line, arc, secondPolyline, trimmedArc);
+                            secondOverlap = ShapeGapCloser.A(line, arc, secondPolyline, trimmedArc);
 
-                            if (CD.A(arc, trimmedArc) && secondOverlap < bestOverlap)
+                            if (ShapeGapCloser.A(arc, trimmedArc) && secondOverlap < bestOverlap)
                             {
                                 bestOverlap = secondOverlap;
                                 bestPath = (IxtadorPath)(path.Clone());
@@ -620,7 +620,7 @@ namespace A
                     else if (area == XC.C)
                     {
                         #region Area
-                        arcPoint = CD.A(arc, arc.StartAngle + arc.SweepAngle);
+                        arcPoint = ShapeGapCloser.A(arc, arc.StartAngle + arc.SweepAngle);
                         arcPointDistance = intersection.DistanceTo(arcPoint);
 
                         if ((intersection.DistanceTo(line.LineEnd) < tolerance) && (arcPointDistance < tolerance))
@@ -634,12 +634,12 @@ namespace A
                             thirdPolyline.Subpaths[0].AddRange(points);
                             thirdPolylineSubpath = new PolylineSubpath(thirdPolyline);
                             path.Subpaths.Add(thirdPolylineSubpath);
-                            trimmedArc = CD.A(arc, angle, true);
+                            trimmedArc = ShapeGapCloser.A(arc, angle, true);
                             thirdArcSubpath = new EllipticalArcSubpath(trimmedArc);
                             path.Subpaths.Add(thirdArcSubpath);
-                            thirdOverlap = CD.A(line, arc, thirdPolyline, trimmedArc);
+                            thirdOverlap = ShapeGapCloser.A(line, arc, thirdPolyline, trimmedArc);
 
-                            if (CD.A(arc, trimmedArc) && thirdOverlap < bestOverlap)
+                            if (ShapeGapCloser.A(arc, trimmedArc) && thirdOverlap < bestOverlap)
                             {
                                 bestOverlap = thirdOverlap;
                                 bestPath = (IxtadorPath)(path.Clone());
@@ -650,7 +650,7 @@ namespace A
                     else if (area == XC.D)
                     {
                         #region Area
-                        arcPoint = CD.A(arc, arc.StartAngle + arc.SweepAngle);
+                        arcPoint = ShapeGapCloser.A(arc, arc.StartAngle + arc.SweepAngle);
                         arcPointDistance = intersection.DistanceTo(arcPoint);
 
                         if ((intersection.DistanceTo(line.LineStart) < tolerance) && (arcPointDistance < tolerance))
@@ -664,12 +664,12 @@ namespace A
                             fourthPolyline.Subpaths[0].AddRange(points);
                             fourthPolylineSubpath = new PolylineSubpath(fourthPolyline);
                             path.Subpaths.Add(fourthPolylineSubpath);
-                            trimmedArc = CD.A(arc, angle, true);
+                            trimmedArc = ShapeGapCloser.A(arc, angle, true);
                             fourthArcSubpath = new EllipticalArcSubpath(trimmedArc);
                             path.Subpaths.Add(fourthArcSubpath);
-                            fourthOverlap = CD.A(line, arc, fourthPolyline, trimmedArc);
+                            fourthOverlap = ShapeGapCloser.A(line, arc, fourthPolyline, trimmedArc);
 
-                            if (CD.A(arc, trimmedArc) && fourthOverlap < bestOverlap)
+                            if (ShapeGapCloser.A(arc, trimmedArc) && fourthOverlap < bestOverlap)
                             {
                                 bestOverlap = fourthOverlap;
                                 bestPath = (IxtadorPath)(path.Clone());

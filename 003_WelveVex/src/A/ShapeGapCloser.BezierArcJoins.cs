@@ -4,7 +4,7 @@ using gsy = Ixtador.Framework.Shapes;
 
 namespace A
 {
-    internal sealed partial class CD
+    internal sealed partial class ShapeGapCloser
     {
          /// <summary>
          /// Joins two Bezier paths into one outline, choosing the order of the pieces and the start
@@ -61,19 +61,19 @@ namespace A
                             if ((int)closingOption == RI.A(21704) || (int)closingOption == RI.A(21708))
                             {
                                 path = (gsy.IxtadorPath)SW.A((gsy.IxtadorShapeType)RI.A(21712));
-                                // This branch copies first with CD.B while the other pieces go
+                                // This branch copies first with ShapeGapCloser.B while the other pieces go
                                 // through MMD.A. The outline starts at firstEnd and the join
                                 // leaves from firstStart, so the subpaths taken from firstCopy
                                 // must carry the outline between those two points.
-                                firstCopy = CD.B(first);
-                                firstSubpaths = CD.A(firstCopy);
+                                firstCopy = ShapeGapCloser.B(first);
+                                firstSubpaths = ShapeGapCloser.A(firstCopy);
                                 OND.A(subpaths, firstSubpaths);
                                 QW.A(connectorPoints, WBB.A(firstStart));
                                 QW.A(connectorPoints, WBB.A(secondStart));
                                 connector0 = YMD.A(connectorPoints);
                                 KND.A(subpaths, connector0);
                                 secondCopy = (ixtador::IxtadorBezierPath)MMD.A(second);
-                                secondSubpaths = CD.A(secondCopy);
+                                secondSubpaths = ShapeGapCloser.A(secondCopy);
                                 OND.A(subpaths, secondSubpaths);
                                 // The start point is set only after all subpaths are collected. It
                                 // must match the first subpath's beginning, not the join.
@@ -83,8 +83,8 @@ namespace A
                             else if ((int)closingOption == RI.A(21716))
                             {
                                 path = (gsy.IxtadorPath)SW.A((gsy.IxtadorShapeType)RI.A(21720));
-                                firstCopy = CD.B(first);
-                                firstSubpaths = CD.A(firstCopy);
+                                firstCopy = ShapeGapCloser.B(first);
+                                firstSubpaths = ShapeGapCloser.A(firstCopy);
                                 OND.A(subpaths, firstSubpaths);
                                 secondCopy = (ixtador::IxtadorBezierPath)MMD.A(second);
                                 // In this mode there is no straight join. PND.A receives a point
@@ -92,7 +92,7 @@ namespace A
                                 // is split into subpaths. Splitting first would leave the
                                 // adjustment out of secondSubpaths.
                                 PND.A(XBB.A(OO.A(secondCopy), RI.A(21724)), XBB.A(OO.A(firstCopy), YBB.A(OO.A(firstCopy)) - RI.A(21728)));
-                                secondSubpaths = CD.A(secondCopy);
+                                secondSubpaths = ShapeGapCloser.A(secondCopy);
                                 OND.A(subpaths, secondSubpaths);
                                 DND.A(path, firstEnd);
                                 JND.A(path, subpaths);
@@ -107,14 +107,14 @@ namespace A
                             {
                                 path = (gsy.IxtadorPath)SW.A((gsy.IxtadorShapeType)RI.A(21744));
                                 secondCopy = (ixtador::IxtadorBezierPath)MMD.A(second);
-                                secondSubpaths = CD.A(secondCopy);
+                                secondSubpaths = ShapeGapCloser.A(secondCopy);
                                 OND.A(subpaths, secondSubpaths);
                                 QW.A(connectorPoints, WBB.A(secondEnd));
                                 QW.A(connectorPoints, WBB.A(firstStart));
                                 connector1 = YMD.A(connectorPoints);
                                 KND.A(subpaths, connector1);
                                 firstCopy = (ixtador::IxtadorBezierPath)MMD.A(first);
-                                firstSubpaths = CD.A(firstCopy);
+                                firstSubpaths = ShapeGapCloser.A(firstCopy);
                                 OND.A(subpaths, firstSubpaths);
                                 DND.A(path, secondStart);
                                 JND.A(path, subpaths);
@@ -123,7 +123,7 @@ namespace A
                             {
                                 path = (gsy.IxtadorPath)SW.A((gsy.IxtadorShapeType)RI.A(21752));
                                 secondCopy = (ixtador::IxtadorBezierPath)MMD.A(second);
-                                secondSubpaths = CD.A(secondCopy);
+                                secondSubpaths = ShapeGapCloser.A(secondCopy);
                                 OND.A(subpaths, secondSubpaths);
                                 firstCopy = (ixtador::IxtadorBezierPath)MMD.A(first);
                                 // This mirrors the earlier join-free branch with the roles
@@ -131,7 +131,7 @@ namespace A
                                 // last point of the second copy, and again this happens before the
                                 // first copy is split.
                                 PND.A(XBB.A(OO.A(firstCopy), RI.A(21756)), XBB.A(OO.A(secondCopy), YBB.A(OO.A(secondCopy)) - RI.A(21760)));
-                                firstSubpaths = CD.A(firstCopy);
+                                firstSubpaths = ShapeGapCloser.A(firstCopy);
                                 OND.A(subpaths, firstSubpaths);
                                 DND.A(path, secondStart);
                                 JND.A(path, subpaths);
@@ -143,14 +143,14 @@ namespace A
                             {
                                 path = (gsy.IxtadorPath)SW.A((gsy.IxtadorShapeType)RI.A(21776));
                                 firstCopy = (ixtador::IxtadorBezierPath)MMD.A(first);
-                                firstSubpaths = CD.A(firstCopy);
+                                firstSubpaths = ShapeGapCloser.A(firstCopy);
                                 OND.A(subpaths, firstSubpaths);
                                 QW.A(connectorPoints, WBB.A(firstEnd));
                                 QW.A(connectorPoints, WBB.A(secondStart));
                                 connector2 = YMD.A(connectorPoints);
                                 KND.A(subpaths, connector2);
                                 secondCopy = (ixtador::IxtadorBezierPath)MMD.A(second);
-                                secondSubpaths = CD.A(secondCopy);
+                                secondSubpaths = ShapeGapCloser.A(secondCopy);
                                 OND.A(subpaths, secondSubpaths);
                                 DND.A(path, firstStart);
                                 JND.A(path, subpaths);
@@ -159,11 +159,11 @@ namespace A
                             {
                                 path = (gsy.IxtadorPath)SW.A((gsy.IxtadorShapeType)RI.A(21784));
                                 firstCopy = (ixtador::IxtadorBezierPath)MMD.A(first);
-                                firstSubpaths = CD.A(firstCopy);
+                                firstSubpaths = ShapeGapCloser.A(firstCopy);
                                 OND.A(subpaths, firstSubpaths);
                                 secondCopy = (ixtador::IxtadorBezierPath)MMD.A(second);
                                 PND.A(XBB.A(OO.A(secondCopy), RI.A(21788)), XBB.A(OO.A(firstCopy), YBB.A(OO.A(firstCopy)) - RI.A(21792)));
-                                secondSubpaths = CD.A(secondCopy);
+                                secondSubpaths = ShapeGapCloser.A(secondCopy);
                                 OND.A(subpaths, secondSubpaths);
                                 DND.A(path, firstStart);
                                 JND.A(path, subpaths);
@@ -175,17 +175,17 @@ namespace A
                             {
                                 path = (gsy.IxtadorPath)SW.A((gsy.IxtadorShapeType)RI.A(21808));
                                 firstCopy = (ixtador::IxtadorBezierPath)MMD.A(first);
-                                firstSubpaths = CD.A(firstCopy);
+                                firstSubpaths = ShapeGapCloser.A(firstCopy);
                                 OND.A(subpaths, firstSubpaths);
                                 QW.A(connectorPoints, WBB.A(firstEnd));
                                 QW.A(connectorPoints, WBB.A(secondEnd));
                                 connector3 = YMD.A(connectorPoints);
                                 KND.A(subpaths, connector3);
-                                // Here second is copied with CD.B because the join ends at
+                                // Here second is copied with ShapeGapCloser.B because the join ends at
                                 // secondEnd. Its subpaths have to continue the outline from that
                                 // end.
-                                secondCopy = CD.B(second);
-                                secondSubpaths = CD.A(secondCopy);
+                                secondCopy = ShapeGapCloser.B(second);
+                                secondSubpaths = ShapeGapCloser.A(secondCopy);
                                 OND.A(subpaths, secondSubpaths);
                                 DND.A(path, firstStart);
                                 JND.A(path, subpaths);
@@ -194,11 +194,11 @@ namespace A
                             {
                                 path = (gsy.IxtadorPath)SW.A((gsy.IxtadorShapeType)RI.A(21816));
                                 firstCopy = (ixtador::IxtadorBezierPath)MMD.A(first);
-                                firstSubpaths = CD.A(firstCopy);
+                                firstSubpaths = ShapeGapCloser.A(firstCopy);
                                 OND.A(subpaths, firstSubpaths);
-                                secondCopy = CD.B(second);
+                                secondCopy = ShapeGapCloser.B(second);
                                 PND.A(XBB.A(OO.A(secondCopy), RI.A(21820)), XBB.A(OO.A(firstCopy), YBB.A(OO.A(firstCopy)) - RI.A(21824)));
-                                secondSubpaths = CD.A(secondCopy);
+                                secondSubpaths = ShapeGapCloser.A(secondCopy);
                                 OND.A(subpaths, secondSubpaths);
                                 DND.A(path, firstStart);
                                 JND.A(path, subpaths);
@@ -256,18 +256,18 @@ namespace A
                 {
                     case 2:
                         // For lines and polylines the other shape goes first and the arc second,
-                        // so direction is passed through CD.E and not used as it is.
-                        return CD.A((ixtador::IxtadorLine)shape, arc, CD.E(direction), tolerance, closingOption, context);
+                        // so direction is passed through ShapeGapCloser.E and not used as it is.
+                        return ShapeGapCloser.A((ixtador::IxtadorLine)shape, arc, ShapeGapCloser.E(direction), tolerance, closingOption, context);
                     case 0:
-                        return CD.A((ixtador::IxtadorPolyline)shape, arc, CD.E(direction), tolerance, closingOption, context);
+                        return ShapeGapCloser.A((ixtador::IxtadorPolyline)shape, arc, ShapeGapCloser.E(direction), tolerance, closingOption, context);
                     case 1:
-                        return CD.D(arc, (ixtador::IxtadorEllipticalArc)shape, direction, tolerance, closingOption, context);
+                        return ShapeGapCloser.D(arc, (ixtador::IxtadorEllipticalArc)shape, direction, tolerance, closingOption, context);
                     case 5:
                         // The Bezier overload takes no tolerance, so tolerance is dropped for this
                         // case.
-                        return CD.A(arc, (ixtador::IxtadorBezierPath)shape, direction, closingOption, context);
+                        return ShapeGapCloser.A(arc, (ixtador::IxtadorBezierPath)shape, direction, closingOption, context);
                     case 4:
-                        return CD.A(arc, (ixtador::IxtadorPath)shape, direction, tolerance, closingOption, context);
+                        return ShapeGapCloser.A(arc, (ixtador::IxtadorPath)shape, direction, tolerance, closingOption, context);
                 }
                 return null;
             }
@@ -305,10 +305,10 @@ namespace A
             ixtador::PolylineSubpath connector3 = default(ixtador::PolylineSubpath);
             try
             {
-                arcStart = CD.A(arc, ZZ.A(arc));
+                arcStart = ShapeGapCloser.A(arc, ZZ.A(arc));
                 // The end point is taken at the sum of the two arc values. For example, 30 and 90
                 // put the end at 120.
-                arcEnd = CD.A(arc, ZZ.A(arc) + XZ.A(arc));
+                arcEnd = ShapeGapCloser.A(arc, ZZ.A(arc) + XZ.A(arc));
                 path = null;
                 connectorPoints = HND.A();
                 // Only a path whose subpath count passes this check is processed. Otherwise path
@@ -327,13 +327,13 @@ namespace A
                     {
                         // For this option a specialised builder is tried first.
                         if ((int)closingOption == RI.A(21940))
-                            path = CD.A(arc, sourcePath, tolerance, (CD.XC)RI.A(21944));
+                            path = ShapeGapCloser.A(arc, sourcePath, tolerance, (ShapeGapCloser.XC)RI.A(21944));
                         // The last clause uses the straight-join construction as a fallback when
                         // the builder above returned null.
                         if ((int)closingOption == RI.A(21948) || (int)closingOption == RI.A(21952) || path == null && (int)closingOption == RI.A(21956))
                         {
                             path = (gsy.IxtadorPath)SW.A((gsy.IxtadorShapeType)RI.A(21960));
-                            arcSubpath = LND.A(CD.A(arc));
+                            arcSubpath = LND.A(ShapeGapCloser.A(arc));
                             // A first subpath of the default type is handled as a polyline. The
                             // arc's start point is added to that polyline's own points, so no
                             // separate join segment is created.
@@ -368,7 +368,7 @@ namespace A
                         // Same pattern as above, but the arc is attached after the path's last
                         // subpath.
                         if ((int)closingOption == RI.A(21996))
-                            path = CD.A(arc, sourcePath, tolerance, (CD.XC)RI.A(22000));
+                            path = ShapeGapCloser.A(arc, sourcePath, tolerance, (ShapeGapCloser.XC)RI.A(22000));
                         if ((int)closingOption == RI.A(22004) || (int)closingOption == RI.A(22008) || path == null && (int)closingOption == RI.A(22012))
                         {
                             path = (gsy.IxtadorPath)SW.A((gsy.IxtadorShapeType)RI.A(22016));
@@ -402,7 +402,7 @@ namespace A
                     else if ((int)direction == RI.A(22032))
                     {
                         if ((int)closingOption == RI.A(22036))
-                            path = CD.A(arc, sourcePath, tolerance, (CD.XC)RI.A(22040));
+                            path = ShapeGapCloser.A(arc, sourcePath, tolerance, (ShapeGapCloser.XC)RI.A(22040));
                         if ((int)closingOption == RI.A(22044) || (int)closingOption == RI.A(22048) || path == null && (int)closingOption == RI.A(22052))
                         {
                             path = (gsy.IxtadorPath)SW.A((gsy.IxtadorShapeType)RI.A(22056));
@@ -431,14 +431,14 @@ namespace A
                     else if ((int)direction == RI.A(22088))
                     {
                         if ((int)closingOption == RI.A(22092))
-                            path = CD.A(arc, sourcePath, tolerance, (CD.XC)RI.A(22096));
+                            path = ShapeGapCloser.A(arc, sourcePath, tolerance, (ShapeGapCloser.XC)RI.A(22096));
                         if ((int)closingOption == RI.A(22100) || (int)closingOption == RI.A(22104) || path == null && (int)closingOption == RI.A(22108))
                         {
                             path = (gsy.IxtadorPath)SW.A((gsy.IxtadorShapeType)RI.A(22112));
-                            // This branch and the first one convert the arc through CD.A before
+                            // This branch and the first one convert the arc through ShapeGapCloser.A before
                             // LND.A, while the other two use an MMD.A copy. The choice decides
                             // which arc end meets the join.
-                            arcSubpath = LND.A(CD.A(arc));
+                            arcSubpath = LND.A(ShapeGapCloser.A(arc));
                             if (CND.A(AND.A(XMD.A(sourcePath), BND.A(XMD.A(sourcePath)) - RI.A(22116))) == default(ixtador::SubpathType))
                             {
                                 polyline3 = (ixtador::IxtadorPolyline)emm(sourcePath, BND.A(XMD.A(sourcePath)) - RI.A(22120));
@@ -530,8 +530,8 @@ namespace A
                 path = null;
                 bezierPoints = OO.A(bezierPath);
 
-                arcStart = CD.A(arc, ZZ.A(arc));
-                arcEnd = CD.A(arc, ZZ.A(arc) + XZ.A(arc));
+                arcStart = ShapeGapCloser.A(arc, ZZ.A(arc));
+                arcEnd = ShapeGapCloser.A(arc, ZZ.A(arc) + XZ.A(arc));
                 // A Bezier point list that fails this count check gives null.
                 if (YBB.A(bezierPoints) > RI.A(22224))
                 {

@@ -9,7 +9,7 @@ using Ixtador.Framework.DataStructures;
 using Ixtador.Framework.Shapes;
 namespace A
 {
-    internal sealed partial class CD
+    internal sealed partial class ShapeGapCloser
     {
         /// <summary>
         /// Puts both endpoints of every joinable shape into a 2-D tree and sorts each input shape
@@ -300,7 +300,7 @@ namespace A
                             index = OMD.A(PMD.A(QMD.A(HLD.A(context))), shape);
                             if (index != null)
                             {
-                                parameters = CD.A(EY.A(SNC.A(QMD.A(HLD.A(context))), NMD.A(index)), HLD.A(context));
+                                parameters = ShapeGapCloser.A(EY.A(SNC.A(QMD.A(HLD.A(context))), NMD.A(index)), HLD.A(context));
                             }
                         }
                     }
@@ -473,14 +473,14 @@ namespace A
                 firstFlag = RI.A(27120) != 0;
                 secondFlag = RI.A(27124) != 0;
                 state = new QC();
-                CD.A(state, options);
-                applyParameters = CD.A(treeShapes, ILD.A(state));
+                ShapeGapCloser.A(state, options);
+                applyParameters = ShapeGapCloser.A(treeShapes, ILD.A(state));
                 while (nextStart != null)
                 {
                     nextShape = null;
                     pairedShape = null;
                     shape = nextStart;
-                    CD.A(state);
+                    ShapeGapCloser.A(state);
                     if (IPD.A(shape, startPoint, endPoint))
                     {
                         closestToStart = FindClosestShape(tree, shape, startPoint, (ZC)RI.A(27128), maxDistance);
@@ -522,7 +522,7 @@ namespace A
                             pairedShape = RPD.A(ref closestToStart);
                             MarkPairAdded(UPD.A(ref closestToStart));
                             connectionType = TPD.A(ref closestToStart);
-                            nextShape = CD.A(SPD.A(ref closestToStart), RPD.A(ref closestToStart), isChainStart, ref connectionType, maxDistance, closingOption, state);
+                            nextShape = ShapeGapCloser.A(SPD.A(ref closestToStart), RPD.A(ref closestToStart), isChainStart, ref connectionType, maxDistance, closingOption, state);
                         }
                         else if ((int)direction == RI.A(27160))
                         {
@@ -530,7 +530,7 @@ namespace A
                             pairedShape = RPD.A(ref closestToEnd);
                             MarkPairAdded(UPD.A(ref closestToEnd));
                             connectionType = TPD.A(ref closestToEnd);
-                            nextShape = CD.A(SPD.A(ref closestToEnd), RPD.A(ref closestToEnd), isChainStart, ref connectionType, maxDistance, closingOption, state);
+                            nextShape = ShapeGapCloser.A(SPD.A(ref closestToEnd), RPD.A(ref closestToEnd), isChainStart, ref connectionType, maxDistance, closingOption, state);
                         }
                         // A non-null nextShape means the run goes on from the joined shape. The
                         // first shape of a run is appended once, before its partner, so result.A
@@ -549,16 +549,16 @@ namespace A
                             nextStart = nextShape;
                             if (applyParameters)
                             {
-                                CD.A(shape, pairedShape, isChainStart, state);
-                                CD.A(nextShape, state, connectionType, applyParameters);
+                                ShapeGapCloser.A(shape, pairedShape, isChainStart, state);
+                                ShapeGapCloser.A(nextShape, state, connectionType, applyParameters);
                             }
-                            CD.B(state, ref firstFlag, ref secondFlag, options);
+                            ShapeGapCloser.B(state, ref firstFlag, ref secondFlag, options);
                         }
                         else
                         {
                             // Neither end has a neighbour within maxDistance, so the closing
                             // option gets a chance to continue the run from the shape itself.
-                            nextShape = CD.A(shape, maxDistance, closingOption, state, applyParameters);
+                            nextShape = ShapeGapCloser.A(shape, maxDistance, closingOption, state, applyParameters);
                             if (nextShape != null)
                             {
                                 if (isChainStart)
@@ -568,11 +568,11 @@ namespace A
                                 }
                                 if (applyParameters)
                                 {
-                                    CD.A(shape, isChainStart, closingOption, state);
-                                    CD.A(nextShape, state, (YC)RI.A(27172), applyParameters);
+                                    ShapeGapCloser.A(shape, isChainStart, closingOption, state);
+                                    ShapeGapCloser.A(nextShape, state, (YC)RI.A(27172), applyParameters);
                                 }
-                                CD.B(state, ref firstFlag, ref secondFlag, options);
-                                CD.A(nextShape, ref firstFlag, ref secondFlag, result.A);
+                                ShapeGapCloser.B(state, ref firstFlag, ref secondFlag, options);
+                                ShapeGapCloser.A(nextShape, ref firstFlag, ref secondFlag, result.A);
                             }
                             else if (isChainStart)
                             {
@@ -580,7 +580,7 @@ namespace A
                             }
                             else
                             {
-                                CD.A(shape, ref firstFlag, ref secondFlag, result.A);
+                                ShapeGapCloser.A(shape, ref firstFlag, ref secondFlag, result.A);
                             }
                             // A partner that was found but not followed becomes the next start.
                             // Only when there is none does the search move on to the next tree
@@ -591,12 +591,12 @@ namespace A
                             }
                             else
                             {
-                                nextStart = CD.A(treeEnumerator);
+                                nextStart = ShapeGapCloser.A(treeEnumerator);
                             }
                             // Every path that ends a run reassigns the chain flag and resets the
                             // two run flags before the next start is handled.
                             isChainStart = RI.A(27176) != 0;
-                            CD.B(state, ref firstFlag, ref secondFlag);
+                            ShapeGapCloser.B(state, ref firstFlag, ref secondFlag);
                         }
                     }
                     else
@@ -609,11 +609,11 @@ namespace A
                         }
                         else
                         {
-                            CD.A(shape, ref firstFlag, ref secondFlag, result.A);
+                            ShapeGapCloser.A(shape, ref firstFlag, ref secondFlag, result.A);
                         }
-                        nextStart = CD.A(treeEnumerator);
+                        nextStart = ShapeGapCloser.A(treeEnumerator);
                         isChainStart = RI.A(27180) != 0;
-                        CD.B(state, ref firstFlag, ref secondFlag);
+                        ShapeGapCloser.B(state, ref firstFlag, ref secondFlag);
                     }
                 }
                 return result;

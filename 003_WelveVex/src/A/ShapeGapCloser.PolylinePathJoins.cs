@@ -6,15 +6,15 @@ using Ixtador.Framework.Shapes;
 
 namespace A
 {
-	internal sealed partial class CD
+	internal sealed partial class ShapeGapCloser
 	{
 		/// <summary>
 		/// Attaches the points of polyline to path on the end chosen by side, in the form chosen by
-		/// closing. Edits go to result, which comes from MMD.A(path) or CD.B, never to path by
+		/// closing. Edits go to result, which comes from MMD.A(path) or ShapeGapCloser.B, never to path by
 		/// name. Returns null when either guard below fails or when side and closing match no
 		/// branch.
 		/// </summary>
-		private static IxtadorShape A(IxtadorPolyline polyline, IxtadorPath path, CD.YC side, float distance, ClosingOption closing, QC context)
+		private static IxtadorShape A(IxtadorPolyline polyline, IxtadorPath path, ShapeGapCloser.YC side, float distance, ClosingOption closing, QC context)
 		{
 			List<IxtadorPoint> points = default(List<IxtadorPoint>);
 			List<IxtadorPoint> extension = default(List<IxtadorPoint>);
@@ -54,13 +54,13 @@ namespace A
 						// before any edit. It is computed even when the chosen branch only uses
 						// firstPoint.
 						lastPoint = FND.A(AND.A(XMD.A(path), BND.A(XMD.A(path)) - RI.A(18452)));
-						if (side == default(CD.YC))
+						if (side == default(ShapeGapCloser.YC))
 						{
 							if (closing == (ClosingOption)RI.A(18456))
 							{
-								// This closing value hands the whole job to CD.B; only this call
+								// This closing value hands the whole job to ShapeGapCloser.B; only this call
 								// uses distance.
-								result = CD.B(polyline, path, distance, context, (CD.XC)RI.A(18460));
+								result = ShapeGapCloser.B(polyline, path, distance, context, (ShapeGapCloser.XC)RI.A(18460));
 							}
 							else if (closing == (ClosingOption)RI.A(18464) || (result == null && closing == (ClosingOption)RI.A(18468)))
 							{
@@ -118,11 +118,11 @@ namespace A
 								}
 							}
 						}
-						else if (side == (CD.YC)RI.A(18540))
+						else if (side == (ShapeGapCloser.YC)RI.A(18540))
 						{
 							if (closing == (ClosingOption)RI.A(18544))
 							{
-								result = CD.B(polyline, path, distance, context, (CD.XC)RI.A(18548));
+								result = ShapeGapCloser.B(polyline, path, distance, context, (ShapeGapCloser.XC)RI.A(18548));
 							}
 							else if (closing == (ClosingOption)RI.A(18552) || (result == null && closing == (ClosingOption)RI.A(18556)))
 							{
@@ -168,11 +168,11 @@ namespace A
 								}
 							}
 						}
-						else if (side == (CD.YC)RI.A(18596))
+						else if (side == (ShapeGapCloser.YC)RI.A(18596))
 						{
 							if (closing == (ClosingOption)RI.A(18600))
 							{
-								result = CD.B(polyline, path, distance, context, (CD.XC)RI.A(18604));
+								result = ShapeGapCloser.B(polyline, path, distance, context, (ShapeGapCloser.XC)RI.A(18604));
 							}
 							else if (closing == (ClosingOption)RI.A(18608) || (result == null && closing == (ClosingOption)RI.A(18612)))
 							{
@@ -220,11 +220,11 @@ namespace A
 								}
 							}
 						}
-						else if (side == (CD.YC)RI.A(18684))
+						else if (side == (ShapeGapCloser.YC)RI.A(18684))
 						{
 							if (closing == (ClosingOption)RI.A(18688))
 							{
-								result = CD.B(polyline, path, distance, context, (CD.XC)RI.A(18692));
+								result = ShapeGapCloser.B(polyline, path, distance, context, (ShapeGapCloser.XC)RI.A(18692));
 							}
 							else if (closing == (ClosingOption)RI.A(18696) || (result == null && closing == (ClosingOption)RI.A(18700)))
 							{
@@ -321,7 +321,7 @@ namespace A
 		/// start side, the polyline subpath is added before the curves; on the end side, it is
 		/// added after them. Returns null when either guard fails or no branch matches.
 		/// </summary>
-		private static IxtadorShape A(IxtadorPolyline polyline, IxtadorBezierPath bezierPath, CD.YC side, ClosingOption closing, QC context)
+		private static IxtadorShape A(IxtadorPolyline polyline, IxtadorBezierPath bezierPath, ShapeGapCloser.YC side, ClosingOption closing, QC context)
 		{
 			IxtadorPath result = default(IxtadorPath);
 			IList<IxtadorPoint> bezierPoints = default(IList<IxtadorPoint>);
@@ -366,10 +366,10 @@ namespace A
 					if (IX.A(points) > RI.A(18860))
 					{
 						joined = HND.A();
-						if (side == default(CD.YC))
+						if (side == default(ShapeGapCloser.YC))
 						{
 							// Two closing values share this branch. This overload has no distance
-							// and no path through CD.B.
+							// and no path through ShapeGapCloser.B.
 							if (closing == (ClosingOption)RI.A(18864) || closing == (ClosingOption)RI.A(18868))
 							{
 								result = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(18872));
@@ -427,7 +427,7 @@ namespace A
 								}
 							}
 						}
-						else if (side == (CD.YC)RI.A(18952))
+						else if (side == (ShapeGapCloser.YC)RI.A(18952))
 						{
 							if (closing == (ClosingOption)RI.A(18956) || closing == (ClosingOption)RI.A(18960))
 							{
@@ -477,7 +477,7 @@ namespace A
 								WMD.A(XMD.A(result), polylineSubpath4);
 							}
 						}
-						else if (side == (CD.YC)RI.A(19044))
+						else if (side == (ShapeGapCloser.YC)RI.A(19044))
 						{
 							if (closing == (ClosingOption)RI.A(19048) || closing == (ClosingOption)RI.A(19052))
 							{
@@ -525,7 +525,7 @@ namespace A
 								}
 							}
 						}
-						else if (side == (CD.YC)RI.A(19136))
+						else if (side == (ShapeGapCloser.YC)RI.A(19136))
 						{
 							if (closing == (ClosingOption)RI.A(19140) || closing == (ClosingOption)RI.A(19144))
 							{
