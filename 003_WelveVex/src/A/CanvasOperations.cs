@@ -59,8 +59,8 @@ namespace A {
                 throw;
             }
         }
-        public event System.EventHandler<System.EventArgs> A;
-        public void B(WelveVex.Extension.Controls.Canvas.ICanvasDraw drawer) {
+        public event System.EventHandler<System.EventArgs> Completed;
+        public void Draw(WelveVex.Extension.Controls.Canvas.ICanvasDraw drawer) {
             try {
             }
             catch (System.Exception ex) {
@@ -68,7 +68,7 @@ namespace A {
                 throw;
             }
         }
-        public void C(WelveVex.Extension.Controls.CanvasControl canvas) {
+        public void Attach(WelveVex.Extension.Controls.CanvasControl canvas) {
             System.Collections.ObjectModel.ReadOnlyCollection<WelveVex.Extension.Shapes.ShapeBase> selected = default(System.Collections.ObjectModel.ReadOnlyCollection<WelveVex.Extension.Shapes.ShapeBase>);
             int i = default(int);
             try {
@@ -77,7 +77,7 @@ namespace A {
                 if ((ZCD.A(canvas).Count == 0)) {
                     // The handler is copied to a local before the null check, so an unsubscribe
                     // between the check and the call cannot make it null.
-                    System.EventHandler<System.EventArgs> handler = this.A;
+                    System.EventHandler<System.EventArgs> handler = this.Completed;
                     if ((handler != null)) {
                         handler(this, System.EventArgs.Empty);
                     }
@@ -93,7 +93,7 @@ namespace A {
                 this.CenterShapes(this.shapes);
                 canvas.A = KB.A((LB)RI.A(15684));
                 canvas.B((RB)RI.A(15688));
-                System.EventHandler<System.EventArgs> done = this.A;
+                System.EventHandler<System.EventArgs> done = this.Completed;
                 if ((done != null)) {
                     done(this, System.EventArgs.Empty);
                 }
@@ -103,7 +103,7 @@ namespace A {
                 throw;
             }
         }
-        public void D(OB e) {
+        public void MouseDown(OB e) {
             try {
             }
             catch (System.Exception ex) {
@@ -111,7 +111,7 @@ namespace A {
                 throw;
             }
         }
-        public void E(OB e) {
+        public void MouseMove(OB e) {
             try {
             }
             catch (System.Exception ex) {
@@ -119,7 +119,7 @@ namespace A {
                 throw;
             }
         }
-        public void F(OB e) {
+        public void MouseUp(OB e) {
             try {
             }
             catch (System.Exception ex) {
@@ -127,7 +127,7 @@ namespace A {
                 throw;
             }
         }
-        public void G(System.Windows.Forms.KeyEventArgs e) {
+        public void KeyDown(System.Windows.Forms.KeyEventArgs e) {
             try {
             }
             catch (System.Exception ex) {
@@ -135,7 +135,7 @@ namespace A {
                 throw;
             }
         }
-        public void H() {
+        public void Cancel() {
             try {
             }
             catch (System.Exception ex) {
@@ -156,7 +156,7 @@ namespace A {
         private WelveVex.ScanDevice.Base.Point3D startPoint;
         private System.Collections.Generic.List<WelveVex.Extension.Shapes.ShapeBase> shapes;
         private System.Collections.Generic.IList<WelveVex.Extension.Shapes.ShapeBase> previewShapes;
-        public event System.EventHandler<System.EventArgs> A;
+        public event System.EventHandler<System.EventArgs> Completed;
         private enum MoveState {
             
             Idle = 0,
@@ -191,7 +191,7 @@ namespace A {
                 throw;
             }
         }
-        public void B(WelveVex.Extension.Controls.Canvas.ICanvasDraw drawer) {
+        public void Draw(WelveVex.Extension.Controls.Canvas.ICanvasDraw drawer) {
             try {
                 drawer.B(DDD.A());
                 drawer.A(this.previewShapes);
@@ -201,7 +201,7 @@ namespace A {
                 throw;
             }
         }
-        public void C(WelveVex.Extension.Controls.CanvasControl canvas) {
+        public void Attach(WelveVex.Extension.Controls.CanvasControl canvas) {
             System.Collections.ObjectModel.ReadOnlyCollection<WelveVex.Extension.Shapes.ShapeBase> selected = default(System.Collections.ObjectModel.ReadOnlyCollection<WelveVex.Extension.Shapes.ShapeBase>);
             int i = default(int);
             try {
@@ -210,7 +210,7 @@ namespace A {
                 // when nothing is selected.
                 if ((ZCD.A(canvas).Count == 0)) {
                     this.state = (MoveOperation.MoveState)RI.A(15704);
-                    System.EventHandler<System.EventArgs> handler = this.A;
+                    System.EventHandler<System.EventArgs> handler = this.Completed;
                     if ((handler != null)) {
                         handler(this, System.EventArgs.Empty);
                     }
@@ -222,8 +222,8 @@ namespace A {
                 for (i = RI.A(15712); (i < selected.Count); i = (i + RI.A(15716))) {
                     this.shapes.Add(selected[i]);
                 }
-                // The previews are what B draws, and mouse moves shift only them. They are rebuilt
-                // every time C runs.
+                // The previews are what Draw draws, and mouse moves shift only them. They are rebuilt
+                // every time Attach runs.
                 this.previewShapes = EAC.A(this.shapes);
                 canvas.A = KB.A((LB)RI.A(15720));
             }
@@ -232,7 +232,7 @@ namespace A {
                 throw;
             }
         }
-        public void D(OB e) {
+        public void MouseDown(OB e) {
             try {
                 if ((this.state == MoveOperation.MoveState.Idle)) {
                     // All three points start at the press position, so the first drag step has a
@@ -248,7 +248,7 @@ namespace A {
                 throw;
             }
         }
-        public void E(OB e) {
+        public void MouseMove(OB e) {
             try {
                 if ((e == null)) {
                     throw new System.ArgumentNullException(QI.A(10587));
@@ -278,7 +278,7 @@ namespace A {
                 throw;
             }
         }
-        public void F(OB e) {
+        public void MouseUp(OB e) {
             WelveVex.ScanDevice.Base.Point3D from = default(WelveVex.ScanDevice.Base.Point3D);
             WelveVex.ScanDevice.Base.Point3D to = default(WelveVex.ScanDevice.Base.Point3D);
             try {
@@ -291,7 +291,7 @@ namespace A {
                     TranslateShapes(this.shapes, from, to);
                     this.canvas.A = KB.A((LB)RI.A(15780));
                     this.canvas.B((RB)RI.A(15784));
-                    System.EventHandler<System.EventArgs> z = this.A;
+                    System.EventHandler<System.EventArgs> z = this.Completed;
                     if ((z != null)) {
                         z(this, System.EventArgs.Empty);
                     }
@@ -302,7 +302,7 @@ namespace A {
                 throw;
             }
         }
-        public void G(System.Windows.Forms.KeyEventArgs e) {
+        public void KeyDown(System.Windows.Forms.KeyEventArgs e) {
             try {
             }
             catch (System.Exception ex) {
@@ -311,12 +311,12 @@ namespace A {
             }
         }
         /// <summary>
-        /// Cancelling leaves the real shapes untouched, since only previews moved. C must have run
+        /// Cancelling leaves the real shapes untouched, since only previews moved. Attach must have run
         /// first, because the canvas field is used here.
         /// </summary>
-        public void H() {
+        public void Cancel() {
             try {
-                System.EventHandler<System.EventArgs> handler = this.A;
+                System.EventHandler<System.EventArgs> handler = this.Completed;
                 if ((handler != null)) {
                     handler(this, System.EventArgs.Empty);
                 }
@@ -343,14 +343,14 @@ namespace A {
             this.startPoint = new WelveVex.ScanDevice.Base.Point3D();
             this.state = (PanOperation.PanState)RI.A(15860);
         }
-        public event System.EventHandler<System.EventArgs> A;
+        public event System.EventHandler<System.EventArgs> Completed;
         private enum PanState {
             
             Idle = 0,
             
             Panning = 1,
         }
-        public void B(WelveVex.Extension.Controls.Canvas.ICanvasDraw drawer) {
+        public void Draw(WelveVex.Extension.Controls.Canvas.ICanvasDraw drawer) {
             try {
             }
             catch (System.Exception ex) {
@@ -358,7 +358,7 @@ namespace A {
                 throw;
             }
         }
-        public void C(WelveVex.Extension.Controls.CanvasControl canvas) {
+        public void Attach(WelveVex.Extension.Controls.CanvasControl canvas) {
             try {
                 this.canvas = canvas ?? throw new System.ArgumentNullException(QI.A(10544));
                 // The cursor in use before this operation is saved here and put back on release or
@@ -371,7 +371,7 @@ namespace A {
                 throw;
             }
         }
-        public void D(OB e) {
+        public void MouseDown(OB e) {
             try {
                 if ((e == null)) {
                     throw new System.ArgumentNullException(QI.A(10587));
@@ -382,7 +382,7 @@ namespace A {
                     this.state = (PanOperation.PanState)RI.A(15804);
                     this.canvas.A = KB.A((LB)RI.A(15808));
                     KK.A(this.startPoint, e.A, e.B, RI.eiu(15812));
-                    // The view offsets at the press are kept for H to restore.
+                    // The view offsets at the press are kept for Cancel to restore.
                     this.originalX = FDD.A(this.canvas);
                     this.originalY = EDD.A(this.canvas);
                     e.A = (RI.A(15816) != 0);
@@ -393,7 +393,7 @@ namespace A {
                 throw;
             }
         }
-        public void E(OB e) {
+        public void MouseMove(OB e) {
             float x = default(float);
             float y = default(float);
             try {
@@ -415,7 +415,7 @@ namespace A {
                 throw;
             }
         }
-        public void F(OB e) {
+        public void MouseUp(OB e) {
             float x = default(float);
             float y = default(float);
             try {
@@ -430,7 +430,7 @@ namespace A {
                         y = ((EDD.A(this.canvas) - e.B) + this.startPoint.B);
                         GDD.A(this.canvas, x, y, HDD.A(this.canvas));
                         this.canvas.A = this.previousCursor;
-                        System.EventHandler<System.EventArgs> @is = this.A;
+                        System.EventHandler<System.EventArgs> @is = this.Completed;
                         if ((@is != null)) {
                             @is(this, System.EventArgs.Empty);
                         }
@@ -443,13 +443,13 @@ namespace A {
                 throw;
             }
         }
-        public void G(System.Windows.Forms.KeyEventArgs e) {
+        public void KeyDown(System.Windows.Forms.KeyEventArgs e) {
             try {
                 if ((e == null)) {
                     throw new System.ArgumentNullException(QI.A(10680));
                 }
                 if (((int)e.KeyData == RI.A(15844))) {
-                    this.H();
+                    this.Cancel();
                 }
                 // This is assigned on every key press, not only the cancel key.
                 e.Handled = (RI.A(15848) != 0);
@@ -459,7 +459,7 @@ namespace A {
                 throw;
             }
         }
-        public void H() {
+        public void Cancel() {
             try {
                 // The original offsets are restored only while panning. The cursor and the
                 // completion event are handled in every case.
@@ -468,7 +468,7 @@ namespace A {
                     this.state = (PanOperation.PanState)RI.A(15856);
                 }
                 this.canvas.A = this.previousCursor;
-                System.EventHandler<System.EventArgs> handler = this.A;
+                System.EventHandler<System.EventArgs> handler = this.Completed;
                 if ((handler != null)) {
                     handler(this, System.EventArgs.Empty);
                 }

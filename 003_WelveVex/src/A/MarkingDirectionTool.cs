@@ -25,7 +25,7 @@ namespace A
         private ContextMenuItemInfo reverseDirectionMenuItem;
         private ContextMenuItemInfo cancelMenuItem;
         /// <summary>
-        /// Positions of the drawn vertices, used for hit tests. B rebuilds this list on every draw,
+        /// Positions of the drawn vertices, used for hit tests. Draw rebuilds this list on every draw,
         /// so it always matches the geometry drawn last.
         /// </summary>
         private List<Point3D> handlePoints;
@@ -35,11 +35,11 @@ namespace A
         /// </summary>
         private Point3D touchPoint;
 
-        public event EventHandler<EventArgs> A;
+        public event EventHandler<EventArgs> Completed;
 
         public MarkingDirectionTool()
         {
-            // Created here so that D can write X and Y before any selection has supplied a point.
+            // Created here so that MouseDown can write X and Y before any selection has supplied a point.
             touchPoint = new Point3D();
         }
 
@@ -76,7 +76,7 @@ namespace A
 
         /// <summary>
         /// Returns true if (x, y) falls within the touch tolerance of any handle point. It relies
-        /// on handlePoints having been filled by an earlier call to B.
+        /// on handlePoints having been filled by an earlier call to Draw.
         /// </summary>
         public bool I(float x, float y)
         {
@@ -290,7 +290,7 @@ namespace A
         {
             try
             {
-                H();
+                Cancel();
             }
             catch (Exception ex)
             {
@@ -603,7 +603,7 @@ namespace A
                             handlePoints.Add(startPoint);
                         }
                         // In a closed polyline, vertices other than the first become handles only
-                        // when showStartMarker is true. B passes false, so after a normal draw
+                        // when showStartMarker is true. Draw passes false, so after a normal draw
                         // only the first vertex can be hit.
                         if (showStartMarker)
                         {
@@ -768,7 +768,7 @@ namespace A
         /// <summary>
         /// 绘制
         /// </summary>
-        public void B(ICanvasDraw drawer)
+        public void Draw(ICanvasDraw drawer)
         {
             Line line = null;
             Polyline polyline = null;
@@ -812,7 +812,7 @@ namespace A
             }
         }
 
-        public void C(CanvasControl canvasControl)
+        public void Attach(CanvasControl canvasControl)
         {
             try
             {
@@ -827,9 +827,9 @@ namespace A
                     canvasControl.A(RB.D, false);
                     return;
                 }
-                // With nothing selected, the tool ends at once: it raises A and hands the canvas
+                // With nothing selected, the tool ends at once: it raises Completed and hands the canvas
                 // back with B, just as cancelling does.
-                EventHandler<EventArgs> handler = A;
+                EventHandler<EventArgs> handler = Completed;
                 if (handler != null)
                 {
                     handler(this, EventArgs.Empty);
@@ -843,7 +843,7 @@ namespace A
             }
         }
 
-        public void D(OB args)
+        public void MouseDown(OB args)
         {
             try
             {
@@ -874,7 +874,7 @@ namespace A
             }
         }
 
-        public void E(OB args)
+        public void MouseMove(OB args)
         {
             try
             {
@@ -886,7 +886,7 @@ namespace A
             }
         }
 
-        public void F(OB args)
+        public void MouseUp(OB args)
         {
             try
             {
@@ -901,7 +901,7 @@ namespace A
         /// <summary>
         /// 键盘按下
         /// </summary>
-        public void G(KeyEventArgs e)
+        public void KeyDown(KeyEventArgs e)
         {
             try
             {
@@ -912,7 +912,7 @@ namespace A
                 // Escape does the same thing as the cancel menu item.
                 if (e.KeyCode == Keys.Escape)
                 {
-                    H();
+                    Cancel();
                     e.Handled = true;
                 }
             }
@@ -926,17 +926,17 @@ namespace A
         /// <summary>
         /// 手动取消选择
         /// </summary>
-        public void H()
+        public void Cancel()
         {
             try
             {
-                // The selector is null when C found no selection, so it is checked before use. A
+                // The selector is null when Attach found no selection, so it is checked before use. Completed
                 // is still raised, and the canvas still gets B.
                 if (selector != null)
                 {
                     selector.H();
                 }
-                EventHandler<EventArgs> handler = A;
+                EventHandler<EventArgs> handler = Completed;
                 if (handler != null)
                 {
                     handler(this, EventArgs.Empty);
