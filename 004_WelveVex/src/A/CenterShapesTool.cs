@@ -10,7 +10,7 @@ namespace A
 {
 
     /// <summary>
-    /// One-shot tool: all the work happens in C. The mouse, key and paint hooks are left empty on
+    /// One-shot tool: all the work happens in Attach. The mouse, key and paint hooks are left empty on
     /// purpose.
     /// </summary>
     internal class CenterShapesTool : KME
@@ -58,7 +58,7 @@ namespace A
             }
         }
 
-        public event EventHandler<EventArgs> A
+        public event EventHandler<EventArgs> Completed
         {
             add
             {
@@ -86,11 +86,11 @@ namespace A
             }
         }
 
-        public void B(IDraw draw)
+        public void Draw(IDraw draw)
         {
         }
 
-        public void C(CanvasControl canvasControl)
+        public void Attach(CanvasControl canvasControl)
         {
             // An empty selection only raises completion. With no subscriber nothing at all
             // happens.
@@ -124,23 +124,23 @@ namespace A
             }
         }
 
-        public void D(YLE e)
+        public void MouseDown(YLE e)
         {
         }
 
-        public void E(YLE e)
+        public void MouseMove(YLE e)
         {
         }
 
-        public void F(YLE e)
+        public void MouseUp(YLE e)
         {
         }
 
-        public void G(KeyEventArgs e)
+        public void KeyDown(KeyEventArgs e)
         {
         }
 
-        public void H()
+        public void Cancel()
         {
         }
     }

@@ -163,7 +163,7 @@ namespace A {
             // whichever way the drag went.
             BoundingBox box = CKI.A(ZIF.A(this.dragStart), ZIF.A(this.dragEnd), YIF.A(this.dragStart), YIF.A(this.dragEnd));
             bool shapeSelected = this.SelectShapes(box, result, this.crossingSelection);
-            // The state is reset after selecting so that B stops drawing the rectangle.
+            // The state is reset after selecting so that Draw stops drawing the rectangle.
             this.state = (SelectionState)JNE.A(31708);
         }
 
@@ -236,13 +236,13 @@ namespace A {
         /// <summary>
         /// Clears the selection and returns to Idle. Listeners are not notified here.
         /// </summary>
-        public void I() {
+        public void ClearSelection() {
             UYH.A(this.selectedShapes);
             this.isSelecting = JNE.A(31772) != 0;
             this.state = (SelectionState)JNE.A(31776);
         }
 
-        public event EventHandler<System.EventArgs> A;
+        public event EventHandler<System.EventArgs> Completed;
 
         /// <summary>
         /// Draws the rubber-band rectangle only while dragging. The corners are sorted first so
@@ -250,7 +250,7 @@ namespace A {
         /// whichever direction the drag ran. Crossing and enclosing drags use different brushes and
         /// fill calls, so the user can see which mode applies.
         /// </summary>
-        public void B(IDraw drawer) {
+        public void Draw(IDraw drawer) {
             if ((int)this.state == JNE.A(31780)) {
                 float left, top, right, bottom;
                 if (ZIF.A(this.dragStart) < ZIF.A(this.dragEnd)) {
@@ -277,7 +277,7 @@ namespace A {
             }
         }
 
-        public void C(CanvasControl canvas) {
+        public void Attach(CanvasControl canvas) {
             this.canvas = canvas;
         }
 
@@ -286,7 +286,7 @@ namespace A {
         /// hit and rectangle selection is on, a drag starts with its start and end at the same
         /// point. The last point is recorded on every call, whichever button was pressed.
         /// </summary>
-        public void D(IME mouseEventArgs) {
+        public void MouseDown(IME mouseEventArgs) {
             this.lastPoint = AQE.A(mouseEventArgs.A, mouseEventArgs.B, JNE.dtf(31816));
             if ((int)mouseEventArgs.A == JNE.A(31820)) {
                 Point3D point = AQE.A(mouseEventArgs.A, mouseEventArgs.B, JNE.dtf(31824));
@@ -295,8 +295,8 @@ namespace A {
                 // Listeners are notified on a hit, and on a miss only when no drag is started. A
                 // started drag notifies on mouse-up instead.
                 if (ITH.A(this.selectedShapes) > JNE.A(31828)) {
-                    if (this.A != null) {
-                        SJI.A(this.A, this, DUH.A());
+                    if (this.Completed != null) {
+                        SJI.A(this.Completed, this, DUH.A());
                     }
                 } else {
                     if (this.rectangleSelectionEnabled) {
@@ -305,8 +305,8 @@ namespace A {
                         GCG.A(this.dragEnd, ZIF.A(point), YIF.A(point), JSE.A(point));
                         this.state = (SelectionState)JNE.A(31836);
                     } else {
-                        if (this.A != null) {
-                            SJI.A(this.A, this, DUH.A());
+                        if (this.Completed != null) {
+                            SJI.A(this.Completed, this, DUH.A());
                         }
                     }
                 }
@@ -314,7 +314,7 @@ namespace A {
         }
 
         [SuppressMessage("Excel.Globalization", "EX0002:StringLiteralsShouldBeMovedToResource", MessageId = "mouseEve...")]
-        public void E(IME mouseEventArgs) {
+        public void MouseMove(IME mouseEventArgs) {
             if (mouseEventArgs == null) {
                 throw new ArgumentNullException("mouseEventArgs");
             }
@@ -323,14 +323,14 @@ namespace A {
             if ((int)mouseEventArgs.A == JNE.A(31840)) {
                 this.crossingSelection = this.IsCrossingDrag();
                 GCG.A(this.dragEnd, mouseEventArgs.A, mouseEventArgs.B, JNE.dtf(31844));
-                // Asks the canvas to repaint so that B can redraw the rectangle at its new size.
+                // Asks the canvas to repaint so that Draw can redraw the rectangle at its new size.
                 this.canvas.B((TME)JNE.A(31848));
             }
             mouseEventArgs.A = JNE.A(31852) != 0;
         }
 
         [SuppressMessage("Excel.Globalization", "EX0002:StringLiteralsShouldBeMovedToResource", MessageId = "mouseEve...")]
-        public void F(IME mouseEventArgs) {
+        public void MouseUp(IME mouseEventArgs) {
             if (mouseEventArgs == null) {
                 throw new ArgumentNullException("mouseEventArgs");
             }
@@ -342,8 +342,8 @@ namespace A {
                     this.state = (SelectionState)JNE.A(31864);
                     GCG.A(this.dragEnd, mouseEventArgs.A, mouseEventArgs.B, JNE.dtf(31868));
                     this.SelectShapesInRectangle(this.selectedShapes);
-                    if (this.A != null) {
-                        SJI.A(this.A, this, DUH.A());
+                    if (this.Completed != null) {
+                        SJI.A(this.Completed, this, DUH.A());
                     }
                     this.canvas.B((TME)JNE.A(31872));
                 }
@@ -351,15 +351,15 @@ namespace A {
         }
 
         [SuppressMessage("Excel.Globalization", "EX0002:StringLiteralsShouldBeMovedToResource", MessageId = "keyEvent...")]
-        public void G(KeyEventArgs keyEventArgs) {
+        public void KeyDown(KeyEventArgs keyEventArgs) {
             if (keyEventArgs == null) {
                 throw new ArgumentNullException("keyEventArgs");
             }
             // Only one key is handled. It notifies listeners and updates the event flag but leaves
             // the selection list as it is.
             if ((int)XJI.A(keyEventArgs) == JNE.A(31876)) {
-                if (this.A != null) {
-                    SJI.A(this.A, this, DUH.A());
+                if (this.Completed != null) {
+                    SJI.A(this.Completed, this, DUH.A());
                 }
                 WJI.A(keyEventArgs, JNE.A(31880) != 0);
             }
@@ -368,9 +368,9 @@ namespace A {
         /// <summary>
         /// Lets a caller raise the change event without changing the selection.
         /// </summary>
-        public void H() {
-            if (this.A != null) {
-                SJI.A(this.A, this, DUH.A());
+        public void Cancel() {
+            if (this.Completed != null) {
+                SJI.A(this.Completed, this, DUH.A());
             }
         }
     }

@@ -13,7 +13,7 @@ namespace A
     internal class StartPointEditTool : KME
     {
         /// <summary>
-        /// Set by C and by OnSelected; every menu check and edit below returns at once while it is
+        /// Set by Attach and by OnSelected; every menu check and edit below returns at once while it is
         /// null.
         /// </summary>
         private CanvasControl canvas;
@@ -23,13 +23,13 @@ namespace A
         private ContextMenuItemInfo reverseItem;
         private ContextMenuItemInfo finishItem;
         /// <summary>
-        /// Rebuilt on every paint by B and filled by the DrawNodes overloads, so hit tests only
+        /// Rebuilt on every paint by Draw and filled by the DrawNodes overloads, so hit tests only
         /// match the nodes drawn most recently. It stays null until the first paint that has a
         /// shape.
         /// </summary>
         private List<Point3D> nodePoints;
         /// <summary>
-        /// Overwritten with the pointer's X and Y on every mouse event in D, so the context menu
+        /// Overwritten with the pointer's X and Y on every mouse event in MouseDown, so the context menu
         /// and the start-point edits act on the last click position.
         /// </summary>
         private Point3D cursorPoint;
@@ -234,7 +234,7 @@ namespace A
 
         private void OnFinish(object sender, EventArgs e)
         {
-            this.H();
+            this.Cancel();
         }
 
         /// <summary>
@@ -571,7 +571,7 @@ namespace A
         /// Lock-free add: it retries the compare-exchange until no other thread has replaced the
         /// delegate between the read and the write.
         /// </summary>
-        public event EventHandler<EventArgs> A
+        public event EventHandler<EventArgs> Completed
         {
             add
             {
@@ -603,7 +603,7 @@ namespace A
         /// Paint pass. The node list is reset before the DrawNodes overload that matches the
         /// shape's type fills it again.
         /// </summary>
-        public void B(IDraw draw)
+        public void Draw(IDraw draw)
         {
             if (this.shape != null)
             {
@@ -640,7 +640,7 @@ namespace A
         /// Starts the tool on the first shape of the current selection. With no selection it raises
         /// completion at once and leaves the tool.
         /// </summary>
-        public void C(CanvasControl canvasControl)
+        public void Attach(CanvasControl canvasControl)
         {
             this.canvas = canvasControl;
             ReadOnlyCollection<ScanShape> shapes = VII.A(canvasControl);
@@ -665,7 +665,7 @@ namespace A
         /// The cursor is stored before the button checks, so the context menu and the edits see
         /// this event's position.
         /// </summary>
-        public void D(YLE e)
+        public void MouseDown(YLE e)
         {
             PDF.A(this.cursorPoint, e.A);
             NDF.A(this.cursorPoint, e.B);
@@ -685,11 +685,11 @@ namespace A
             }
         }
 
-        public void E(YLE e)
+        public void MouseMove(YLE e)
         {
         }
 
-        public void F(YLE e)
+        public void MouseUp(YLE e)
         {
         }
 
@@ -697,7 +697,7 @@ namespace A
         /// Throws on a null argument. A matching key ends the tool the same way the Finish menu
         /// item does, and the key is marked handled.
         /// </summary>
-        public void G(KeyEventArgs e)
+        public void KeyDown(KeyEventArgs e)
         {
             if (e == null)
             {
@@ -705,7 +705,7 @@ namespace A
             }
             if ((int)YII.A(e) == YME.A(23072))
             {
-                this.H();
+                this.Cancel();
                 XII.A(e, YME.A(23076) != 0);
             }
         }
@@ -714,7 +714,7 @@ namespace A
         /// Shared exit path: it stops the selection tool if there is one, notifies subscribers, and
         /// then resets the canvas mode.
         /// </summary>
-        public void H()
+        public void Cancel()
         {
             if (this.selectTool != null)
             {
