@@ -113,7 +113,7 @@ namespace A
                     WCF.A(this.shapes, UII.A(selected, i));
                 }
                 this.CenterShapes(this.shapes);
-                canvasControl.A = PreviewCanvasCursors.A((VLE)YME.A(23120));
+                canvasControl.A = PreviewCanvasCursors.GetCursor((VLE)YME.A(23120));
                 canvasControl.B((JME)YME.A(23124));
                 // Completion is raised only after the shapes have moved and the canvas has been
                 // updated.

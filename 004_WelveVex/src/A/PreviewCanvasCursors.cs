@@ -11,7 +11,7 @@ namespace A {
         private static System.Windows.Forms.Cursor secondIconCursor;
 
         /// <summary>
-        /// Runs once, before the first call to A, so every cached field is filled before any caller
+        /// Runs once, before the first call to GetCursor, so every cached field is filled before any caller
         /// reads it. An exception here makes the whole type unusable for the rest of the process.
         /// </summary>
         static PreviewCanvasCursors()
@@ -142,10 +142,10 @@ namespace A {
             secondIconCursor = HWH.A(IWH.A(secondBitmap));
         }
 
-        // Map cursor-type enum A to the cached instances
-        public static System.Windows.Forms.Cursor A(VLE A)
+        // Map the cursor type to the cached instances
+        public static System.Windows.Forms.Cursor GetCursor(VLE cursorType)
         {
-            switch (A)
+            switch (cursorType)
             {
                 case VLE.B:
                     return crossCursor;
