@@ -20,12 +20,12 @@ namespace A
         /// Key under which the source text's property bag may hold per-index laser parameters. The
         /// value is read with "as", so a value of any other type is passed on as null.
         /// </summary>
-        internal static string av = "_laserParameters";
+        internal static string LaserParametersKey = "_laserParameters";
 
         private CharacterSetting currentSetting;
         private List<Character> characters;
 
-        public TextShape A(IxtadorText A, float B)
+        public TextShape ToTextShape(IxtadorText A, float zOffset)
         {
             var textShape = LBG.A();
             JBG.A(textShape, KBG.A(A));
@@ -46,9 +46,9 @@ namespace A
             var x = UAF.A(origin);
             var y = SAF.A(THF.A(A));
             var z = RAF.A(THF.A(A));
-            // The Z coordinate is raised by B, and X and Y are kept. For example, an origin Z of 2
-            // with B of 0.5 gives Z 2.5.
-            NAG.A(location, x, y, z + B);
+            // The Z coordinate is raised by zOffset, and X and Y are kept. For example, an origin Z of 2
+            // with zOffset of 0.5 gives Z 2.5.
+            NAG.A(location, x, y, z + zOffset);
             var transform = XSF.A(MAG.A(A));
             LAG.A(textShape, transform);
 
@@ -104,16 +104,16 @@ namespace A
             // key. Otherwise the shape keeps its own defaults.
             if (CBF.A(A) != null)
             {
-                if (DBF.A(CBF.A(A), av))
+                if (DBF.A(CBF.A(A), LaserParametersKey))
                 {
-                    YZF.A(textShape, BBF.A(CBF.A(A), av) as Dictionary<int, LaserParameters>);
+                    YZF.A(textShape, BBF.A(CBF.A(A), LaserParametersKey) as Dictionary<int, LaserParameters>);
                 }
             }
 
             return textShape;
         }
 
-        public DynamicArcTextShape A(IxtadorPathText A, float B)
+        public DynamicArcTextShape ToArcTextShape(IxtadorPathText A, float zOffset)
         {
             var arcTextShape = HCG.A();
             var path = GCG.A(A);
@@ -126,7 +126,7 @@ namespace A
             NDF.A(centerY, SPE.A(MEF.A(arc)));
 
             var centerZ = LVF.A(arcTextShape);
-            ASE.A(centerZ, B);
+            ASE.A(centerZ, zOffset);
             FCG.A(arcTextShape, KEF.A(arc));
 
             var length = ECG.A(A);
@@ -226,7 +226,7 @@ namespace A
         /// whole text is exploded once. Otherwise it is processed in runs of characters that share
         /// the same fill.
         /// </summary>
-        internal List<ScanShape> A(TextShape A)
+        internal List<ScanShape> ToScanShapes(TextShape A)
         {
             var scanShapes = EOE.A();
             var tolerance = YME.drl(1556);
@@ -449,9 +449,9 @@ namespace A
         /// Each appended letter gets a snapshot of the setting current at that point. Later state
         /// changes therefore affect only text that follows them.
         /// </summary>
-        private void OnTextAppend(object A, TextAppendEventArgs B)
+        private void OnTextAppend(object sender, TextAppendEventArgs e)
         {
-            var text = BDG.A(B);
+            var text = BDG.A(e);
 
             for (var i = YME.A(1616); i < YCG.A(text); i += YME.A(1620))
             {
@@ -595,11 +595,11 @@ namespace A
             return character;
         }
 
-        private void OnTextStateChange(object A, TextStateChangeEventArgs B)
+        private void OnTextStateChange(object sender, TextStateChangeEventArgs e)
         {
             // The shared setting is changed in place. Characters created later pick up the change,
             // and characters already created keep their own copy of the values.
-            KGG.A(this.currentSetting, MGG.A(B), LGG.A(B));
+            KGG.A(this.currentSetting, MGG.A(e), LGG.A(e));
         }
 
         /// <summary>
