@@ -6,7 +6,7 @@ namespace A
     using System.Threading;
     using System.Windows.Forms;
 
-    internal partial class ZI : Form
+    internal partial class ErrorReportForm : Form
     {
         /// <summary>
         /// Worker thread for the current download. It stays null until the first retry, so every
@@ -32,7 +32,7 @@ namespace A
         private Label inputLabel;
         private TextBox inputTextBox;
 
-        public ZI() => this.InitializeComponent();
+        public ErrorReportForm() => this.InitializeComponent();
 
         /// <summary>
         /// Each click starts a new worker thread. A failure while starting it is reported the same
