@@ -9,10 +9,10 @@ namespace A
     internal partial class ErrorReportForm : Form
     {
         /// <summary>
-        /// Worker thread for the current download. It stays null until the first retry, so every
+        /// Worker thread for the current send. It stays null until the first retry, so every
         /// use must check for null.
         /// </summary>
-        private Thread downloadThread;
+        private Thread sendThread;
         public CJ al;
         private HJ completedCallback;
         private HJ uiCompletedCallback;
@@ -36,7 +36,7 @@ namespace A
 
         /// <summary>
         /// Each click starts a new worker thread. A failure while starting it is reported the same
-        /// way as a failure during the download.
+        /// way as a failure during the send.
         /// </summary>
         private void RetryButton_Click(object sender, EventArgs e)
         {
@@ -46,12 +46,12 @@ namespace A
                 this.retryButton.Visible = RI.A(44004) != 0;
                 this.cancelButton.Text = AJ.G;
                 this.ShowProgress();
-                this.downloadThread = new Thread(new ThreadStart(this.Download));
-                this.downloadThread.Start();
+                this.sendThread = new Thread(new ThreadStart(this.SendReport));
+                this.sendThread.Start();
             }
             catch (Exception ex)
             {
-                this.OnDownloadFinished(null, new GJ(RI.A(44008) != 0, ex));
+                this.OnSendCompleted(null, new GJ(RI.A(44008) != 0, ex));
             }
         }
 
@@ -59,12 +59,12 @@ namespace A
         /// Runs on the worker thread. Exceptions are caught here because an unhandled exception on
         /// a worker thread ends the process.
         /// </summary>
-        private void Download()
+        private void SendReport()
         {
             try
             { QJ.A(this.al.A); }
             catch (Exception ex)
-            { this.OnDownloadFinished(null, new GJ(RI.A(44012) != 0, ex)); }
+            { this.OnSendCompleted(null, new GJ(RI.A(44012) != 0, ex)); }
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace A
         /// owns the controls and waits until the callback returns. If the form's handle is already
         /// gone, Invoke throws and the result is dropped.
         /// </summary>
-        private void OnDownloadFinished(object sender, GJ e)
+        private void OnSendCompleted(object sender, GJ e)
         {
             try
             {
@@ -85,7 +85,7 @@ namespace A
             { }
         }
 
-        private void ShowDownloadResult(object sender, GJ e)
+        private void ShowSendResult(object sender, GJ e)
         {
             try
             {
@@ -182,8 +182,8 @@ namespace A
             {
                 // The worker is stopped before closing so that it does not try to Invoke on a
                 // closed form.
-                if (this.downloadThread != null && this.downloadThread.IsAlive)
-                    this.downloadThread.Abort();
+                if (this.sendThread != null && this.sendThread.IsAlive)
+                    this.sendThread.Abort();
                 this.Close();
             }
             catch
