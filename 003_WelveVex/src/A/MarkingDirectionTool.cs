@@ -78,7 +78,7 @@ namespace A
         /// Returns true if (x, y) falls within the touch tolerance of any handle point. It relies
         /// on handlePoints having been filled by an earlier call to Draw.
         /// </summary>
-        public bool I(float x, float y)
+        public bool IsOnHandle(float x, float y)
         {
             bool result = false;
             List<Point3D>.Enumerator enumerator = default(List<Point3D>.Enumerator);
@@ -185,7 +185,7 @@ namespace A
                     reverseDirectionMenuItem.Enabled = false;
                     if (selectedShape.ShapeType == ShapeType.Line)
                     {
-                        if (I(touchPoint.X, touchPoint.Y))
+                        if (IsOnHandle(touchPoint.X, touchPoint.Y))
                         {
                             setStartPointMenuItem.Enabled = true;
                         }
@@ -197,7 +197,7 @@ namespace A
                         // a touched vertex as its new start.
                         if ((selectedShape as Polyline).IsClosed)
                         {
-                            if (I(touchPoint.X, touchPoint.Y))
+                            if (IsOnHandle(touchPoint.X, touchPoint.Y))
                             {
                                 setStartPointMenuItem.Enabled = true;
                             }
