@@ -622,7 +622,7 @@ internal class StrokeFontImageBuilder : IDisposable {
     }
 
     void IDisposable.Dispose() {
-        this.B(true);
+        this.Dispose(true);
         GC.SuppressFinalize(this);
     }
 
@@ -630,7 +630,7 @@ internal class StrokeFontImageBuilder : IDisposable {
     /// The writer may already have been disposed by Build, and disposing it again is harmless. The
     /// flag is set even when disposing is false.
     /// </summary>
-    protected virtual void B(bool disposing) {
+    protected virtual void Dispose(bool disposing) {
         if (!this.disposed) {
             if (disposing && this.writer != null) {
                 this.writer.Dispose();
