@@ -945,10 +945,10 @@ namespace A
         /// on return.
         /// </summary>
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-        public delegate int ED(float x0, float y0, float x1, float y1);
+        public delegate int LineCallback(float x0, float y0, float x1, float y1);
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-        public delegate int FD(float x0, float y0, int dotDuration);
+        public delegate int DotCallback(float x0, float y0, int dotDuration);
         private readonly List<ShapeBase> shapes;
         private readonly List<IntPtr> fontHandles;
         private System.Drawing.Drawing2D.Matrix transform;
