@@ -112,7 +112,7 @@ namespace A
     {
         /// <summary>
         /// Applies the matrix to the point in place as an affine transform, with three rows of
-        /// rotation/scale plus translation taken from fd.
+        /// rotation/scale plus translation taken from Elements.
         /// </summary>
         public static void Transform(Point3D point, TransformMatrix matrix)
         {
@@ -121,7 +121,7 @@ namespace A
             double x = point.X;
             double y = point.Y;
             double z = point.Z;
-            double[] m = matrix.fd;
+            double[] m = matrix.Elements;
             point.X = (float)(m[JNE.A(18360)] * x + m[JNE.A(18364)] * y + m[JNE.A(18368)] * z + m[JNE.A(18372)]);
             point.Y = (float)(m[JNE.A(18376)] * x + m[JNE.A(18380)] * y + m[JNE.A(18384)] * z + m[JNE.A(18388)]);
             point.Z = (float)(m[JNE.A(18392)] * x + m[JNE.A(18396)] * y + m[JNE.A(18400)] * z + m[JNE.A(18404)]);
@@ -136,7 +136,7 @@ namespace A
             double x = point.X;
             double y = point.Y;
             double z = point.Z;
-            double[] m = matrix.fd;
+            double[] m = matrix.Elements;
             result.X = (float)(m[JNE.A(18408)] * x + m[JNE.A(18412)] * y + m[JNE.A(18416)] * z + m[JNE.A(18420)]);
             result.Y = (float)(m[JNE.A(18424)] * x + m[JNE.A(18428)] * y + m[JNE.A(18432)] * z + m[JNE.A(18436)]);
             result.Z = (float)(m[JNE.A(18440)] * x + m[JNE.A(18444)] * y + m[JNE.A(18448)] * z + m[JNE.A(18452)]);
@@ -204,7 +204,7 @@ namespace A
             double x = point.X;
             double y = point.Y;
             double z = point.Z;
-            double[] m = matrix.fd;
+            double[] m = matrix.Elements;
             result.X = (float)(m[JNE.A(18456)] * x + m[JNE.A(18460)] * y + m[JNE.A(18464)] * z + m[JNE.A(18468)]);
             result.Y = (float)(m[JNE.A(18472)] * x + m[JNE.A(18476)] * y + m[JNE.A(18480)] * z + m[JNE.A(18484)]);
             result.Z = (float)(m[JNE.A(18488)] * x + m[JNE.A(18492)] * y + m[JNE.A(18496)] * z + m[JNE.A(18500)]);

@@ -5,18 +5,18 @@ using Ixtador.Framework.Shapes;
 namespace WelveVex.Extension.SMAPI.SurfaceMarking
 {
     /// <summary>
-    /// The state of a 3D model: an affine transform kept as a 4x4 matrix in row-major order (fd),
+    /// The state of a 3D model: an affine transform kept as a 4x4 matrix in row-major order (Elements),
     /// starting as the identity. Move, Rotate and Scale each compose a new step after the ones
     /// already made.
     /// </summary>
     internal class TransformMatrix
     {
-        internal double[] fd;
+        internal double[] Elements;
 
         public TransformMatrix()
         {
-            fd = new double[16];
-            fd[0] = fd[5] = fd[10] = fd[15] = 1.0;
+            Elements = new double[16];
+            Elements[0] = Elements[5] = Elements[10] = Elements[15] = 1.0;
         }
 
         public void Move(float dx, float dy, float dz)
@@ -71,11 +71,11 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
 
         private static double[] Identity()
         {
-            return new TransformMatrix().fd;
+            return new TransformMatrix().Elements;
         }
 
         /// <summary>
-        /// fd becomes step × fd, so step acts after what is already there.
+        /// Elements becomes step × Elements, so step acts after what is already there.
         /// </summary>
         private void Compose(double[] step)
         {
@@ -87,12 +87,12 @@ namespace WelveVex.Extension.SMAPI.SurfaceMarking
                     double sum = 0.0;
                     for (int k = 0; k < 4; k++)
                     {
-                        sum += step[row * 4 + k] * fd[k * 4 + column];
+                        sum += step[row * 4 + k] * Elements[k * 4 + column];
                     }
                     result[row * 4 + column] = sum;
                 }
             }
-            fd = result;
+            Elements = result;
         }
     }
 }
