@@ -7,9 +7,9 @@ namespace A
     /// The working side of an operation: it runs on the framework's
     /// layers with the context the queue gives it.
     /// </summary>
-    internal interface BLE
+    internal interface IOperationCore
     {
-        YKE C { set; }
+        OperationContext Context { set; }
 
         IList<IxtadorLayer> Execute(IList<IxtadorLayer> layers);
     }
@@ -17,7 +17,7 @@ namespace A
     /// <summary>
     /// The context an operation runs in.
     /// </summary>
-    internal class YKE
+    internal class OperationContext
     {
     }
 }
