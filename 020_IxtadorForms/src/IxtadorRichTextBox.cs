@@ -269,8 +269,8 @@ namespace Ixtador.Forms
         /// </summary>
         private void DrawRulerScale(Graphics graphics)
         {
-            double offset = 0.0 - canvas.L;
-            double end = (double)PixelsToUnits(canvas.Width) + canvas.L;
+            double offset = 0.0 - canvas.ViewLeft;
+            double end = (double)PixelsToUnits(canvas.Width) + canvas.ViewLeft;
             Font font = new Font("Arial", 8f, FontStyle.Regular);
             Pen pen = new Pen(Color.Black, 0f);
             pen.Width = 0f;
@@ -405,7 +405,7 @@ namespace Ixtador.Forms
             graphics.DrawLine(pen, 0, ruler.Height - 3, ruler.Width, ruler.Height - 3);
             // Screen x of world x = 0. Tabs and the width marker are drawn relative to the current
             // horizontal scroll.
-            float origin = UnitsToPixels(-canvas.L);
+            float origin = UnitsToPixels(-canvas.ViewLeft);
             for (int i = 0; i < editor.TabPositions.Count; i++)
             {
                 float tabX = origin + UnitsToPixels(editor.TabPositions[i]);
@@ -428,9 +428,9 @@ namespace Ixtador.Forms
         private void OnCanvasPaint(object sender, PaintEventArgs e)
         {
             RichTextBoxCanvas surface = canvas;
-            surface.D(Color.White);
+            surface.BeginFrame(Color.White);
             editor.Draw(surface);
-            surface.E();
+            surface.EndFrame();
         }
 
         /// <summary>
@@ -447,7 +447,7 @@ namespace Ixtador.Forms
                 return;
             }
             isDraggingWidthMarker = false;
-            float position = PixelsToUnits(e.X) + canvas.L;
+            float position = PixelsToUnits(e.X) + canvas.ViewLeft;
             float tolerance = PixelsToUnits(4);
             // BinarySearch depends on the tab stop list being kept sorted. Every place here that
             // changes it sorts again afterwards.
@@ -539,7 +539,7 @@ namespace Ixtador.Forms
         /// </summary>
         private bool IsOverWidthMarker(int x, int y)
         {
-            return Math.Abs(x - UnitsToPixels(editor.FrameWidth - canvas.L) + 1f) < 3f;
+            return Math.Abs(x - UnitsToPixels(editor.FrameWidth - canvas.ViewLeft) + 1f) < 3f;
         }
 
         private void OnRulerMouseMove(object sender, MouseEventArgs e)
@@ -547,7 +547,7 @@ namespace Ixtador.Forms
             ruler.Cursor = (IsOverWidthMarker(e.X, e.Y) ? Cursors.VSplit : Cursors.Default);
             if (isDraggingWidthMarker)
             {
-                float position = PixelsToUnits(e.X) + canvas.L;
+                float position = PixelsToUnits(e.X) + canvas.ViewLeft;
                 // Widths of zero or less are rejected, so the box always keeps a positive width.
                 if (position > 0f && editor.FrameWidth != position)
                 {
@@ -556,28 +556,28 @@ namespace Ixtador.Forms
                     // If the new edge is past the visible right side, the view scrolls so the edge
                     // sits at the right border. The bar value is scaled from world units to the
                     // bar range.
-                    if (editor.FrameWidth > canvas.L + PixelsToUnits(canvas.Width))
+                    if (editor.FrameWidth > canvas.ViewLeft + PixelsToUnits(canvas.Width))
                     {
                         float left = editor.FrameWidth - PixelsToUnits(canvas.Width);
                         // Divides by the scrollable width, contentWidth minus the view width. If
                         // they are equal, the result is infinite or NaN before the clamp.
                         float value = left * (hScrollBar.Maximum - hScrollBar.LargeChange) / (contentWidth - PixelsToUnits(canvas.Width));
                         hScrollBar.Value = (int)Math.Min(Math.Max(value, hScrollBar.Minimum), hScrollBar.Maximum);
-                        canvas.O(canvas.N, left, canvas.M);
+                        canvas.SetView(canvas.ZoomFactor, left, canvas.ViewTop);
                     }
                     else if (editor.FrameWidth > PixelsToUnits(canvas.Width))
                     {
                         float left = editor.FrameWidth - PixelsToUnits(canvas.Width);
                         float value = left * (hScrollBar.Maximum - hScrollBar.LargeChange) / (contentWidth - PixelsToUnits(canvas.Width));
                         hScrollBar.Value = (int)Math.Min(Math.Max(value, hScrollBar.Minimum), hScrollBar.Maximum);
-                        canvas.O(canvas.N, left, canvas.M);
+                        canvas.SetView(canvas.ZoomFactor, left, canvas.ViewTop);
                     }
                     else if (editor.FrameWidth < PixelsToUnits(canvas.Width))
                     {
                         float left = 0f;
                         float value = left * (hScrollBar.Maximum - hScrollBar.LargeChange) / (contentWidth - PixelsToUnits(canvas.Width));
                         hScrollBar.Value = (int)Math.Min(Math.Max(value, hScrollBar.Minimum), hScrollBar.Maximum);
-                        canvas.O(canvas.N, left, canvas.M);
+                        canvas.SetView(canvas.ZoomFactor, left, canvas.ViewTop);
                     }
                     ruler.Refresh();
                     canvas.Refresh();
@@ -585,7 +585,7 @@ namespace Ixtador.Forms
             }
             else if (isDraggingTab)
             {
-                float position = PixelsToUnits(e.X) + canvas.L;
+                float position = PixelsToUnits(e.X) + canvas.ViewLeft;
                 // The dragged stop is moved, then the list is sorted again and its new index is
                 // found. Dragging past a neighbour swaps their order without losing track of the
                 // stop.
@@ -619,15 +619,15 @@ namespace Ixtador.Forms
         {
             // Converts canvas pixels to world units. World y grows upward, so screen y is
             // subtracted from the top.
-            float x = canvas.L + PixelsToUnits(e.X);
-            float y = canvas.M - PixelsToUnits(e.Y);
+            float x = canvas.ViewLeft + PixelsToUnits(e.X);
+            float y = canvas.ViewTop - PixelsToUnits(e.Y);
             editor.OnMouseUp(new TextEditorMouseEventArgs(e.Button, e.Clicks, e.Delta, new IxtadorPoint(x, y)));
         }
 
         private void OnCanvasMouseMove(object sender, MouseEventArgs e)
         {
-            float x = canvas.L + PixelsToUnits(e.X);
-            float y = canvas.M - PixelsToUnits(e.Y);
+            float x = canvas.ViewLeft + PixelsToUnits(e.X);
+            float y = canvas.ViewTop - PixelsToUnits(e.Y);
             TextEditorMouseEventArgs args = new TextEditorMouseEventArgs(e.Button, e.Clicks, e.Delta, new IxtadorPoint(x, y));
             // A repeated move with identical arguments is dropped, so the editor sees only real
             // changes.
@@ -651,8 +651,8 @@ namespace Ixtador.Forms
             }
             else
             {
-                float x = canvas.L + PixelsToUnits(e.X);
-                float y = canvas.M - PixelsToUnits(e.Y);
+                float x = canvas.ViewLeft + PixelsToUnits(e.X);
+                float y = canvas.ViewTop - PixelsToUnits(e.Y);
                 editor.OnMouseDown(new TextEditorMouseEventArgs(e.Button, e.Clicks, e.Delta, new IxtadorPoint(x, y)));
             }
         }
@@ -664,7 +664,7 @@ namespace Ixtador.Forms
         private void OnVerticalScroll(object sender, ScrollEventArgs e)
         {
             float top = 0f;
-            float currentTop = canvas.M;
+            float currentTop = canvas.ViewTop;
             // When the scroll range is zero, the unscaled delta is used to avoid dividing by zero.
             if (vScrollBar.Maximum - vScrollBar.LargeChange != 0)
             {
@@ -674,14 +674,14 @@ namespace Ixtador.Forms
             {
                 top = currentTop - (contentHeight - PixelsToUnits(canvas.Height)) * (e.NewValue - e.OldValue);
             }
-            canvas.O(canvas.N, canvas.L, top);
+            canvas.SetView(canvas.ZoomFactor, canvas.ViewLeft, top);
             canvas.Refresh();
         }
 
         private void OnHorizontalScroll(object sender, ScrollEventArgs e)
         {
             float left = 0f;
-            float currentLeft = canvas.L;
+            float currentLeft = canvas.ViewLeft;
             if (hScrollBar.Maximum - hScrollBar.LargeChange != 0)
             {
                 left = currentLeft + (contentWidth - PixelsToUnits(canvas.Width)) * (e.NewValue - e.OldValue) / (hScrollBar.Maximum - hScrollBar.LargeChange);
@@ -690,7 +690,7 @@ namespace Ixtador.Forms
             {
                 left = currentLeft + (contentWidth - PixelsToUnits(canvas.Width)) * (e.NewValue - e.OldValue);
             }
-            canvas.O(canvas.N, left, canvas.M);
+            canvas.SetView(canvas.ZoomFactor, left, canvas.ViewTop);
             canvas.Refresh();
             ruler.Refresh();
         }
@@ -700,7 +700,7 @@ namespace Ixtador.Forms
             if (e.Delta != 0)
             {
                 float top = 0f;
-                float currentTop = canvas.M;
+                float currentTop = canvas.ViewTop;
                 // Each 40 units of wheel delta is one scroll step, so a standard notch of 120
                 // moves 3 steps.
                 int change = -e.Delta / 40;
@@ -722,7 +722,7 @@ namespace Ixtador.Forms
                             top = currentTop - (contentHeight - PixelsToUnits(canvas.Height)) * change;
                         }
                         vScrollBar.Value = newValue;
-                        canvas.O(canvas.N, canvas.L, top);
+                        canvas.SetView(canvas.ZoomFactor, canvas.ViewLeft, top);
                         canvas.Refresh();
                     }
                 }
@@ -786,41 +786,41 @@ namespace Ixtador.Forms
             }
             // If the view is scrolled past the right end, it is pulled back so the content's right
             // edge meets the view's right edge.
-            if (contentWidth - PixelsToUnits(canvas.Width) > 0f && canvas.L > left + contentWidth - PixelsToUnits(canvas.Width))
+            if (contentWidth - PixelsToUnits(canvas.Width) > 0f && canvas.ViewLeft > left + contentWidth - PixelsToUnits(canvas.Width))
             {
                 newLeft = contentWidth - PixelsToUnits(canvas.Width) + left;
-                canvas.L = newLeft;
+                canvas.ViewLeft = newLeft;
             }
-            else if (canvas.L < left)
+            else if (canvas.ViewLeft < left)
             {
                 newLeft = left;
-                canvas.L = newLeft;
+                canvas.ViewLeft = newLeft;
             }
             else
             {
                 newLeft = left;
-                canvas.L = newLeft;
+                canvas.ViewLeft = newLeft;
             }
             if (contentHeight - PixelsToUnits(canvas.Height) > 0f)
             {
                 // If the view is scrolled below the content bottom, it is raised so the bottom
                 // edge meets the view's bottom edge, and the method returns.
-                if (canvas.M < top - contentHeight + PixelsToUnits(canvas.Height))
+                if (canvas.ViewTop < top - contentHeight + PixelsToUnits(canvas.Height))
                 {
                     newTop = (0f - contentHeight) + PixelsToUnits(canvas.Height) + top;
-                    canvas.M = newTop;
+                    canvas.ViewTop = newTop;
                     return;
                 }
             }
-            if (canvas.M > top)
+            if (canvas.ViewTop > top)
             {
                 newTop = top;
-                canvas.M = newTop;
+                canvas.ViewTop = newTop;
             }
             else
             {
                 newTop = top;
-                canvas.M = newTop;
+                canvas.ViewTop = newTop;
             }
         }
 
@@ -832,32 +832,32 @@ namespace Ixtador.Forms
         {
             float right = Math.Max(x1, x2);
             float leftEdge = Math.Min(x1, x2);
-            float newLeft = canvas.L;
-            float newTop = canvas.M;
-            if (right > canvas.L + PixelsToUnits(canvas.Width))
+            float newLeft = canvas.ViewLeft;
+            float newTop = canvas.ViewTop;
+            if (right > canvas.ViewLeft + PixelsToUnits(canvas.Width))
             {
                 right += PixelsToUnits(5);
                 newLeft = right - PixelsToUnits(canvas.Width);
-                float value = (newLeft - canvas.L) * (hScrollBar.Maximum - hScrollBar.LargeChange) / (contentWidth - PixelsToUnits(canvas.Width));
+                float value = (newLeft - canvas.ViewLeft) * (hScrollBar.Maximum - hScrollBar.LargeChange) / (contentWidth - PixelsToUnits(canvas.Width));
                 hScrollBar.Value = (int)Math.Round(Math.Min(Math.Max(value, hScrollBar.Minimum), hScrollBar.Maximum));
             }
-            if (leftEdge < canvas.L)
+            if (leftEdge < canvas.ViewLeft)
             {
                 newLeft = leftEdge;
-                float value = (newLeft - canvas.L) * (hScrollBar.Maximum - hScrollBar.LargeChange) / (contentWidth - PixelsToUnits(canvas.Width));
+                float value = (newLeft - canvas.ViewLeft) * (hScrollBar.Maximum - hScrollBar.LargeChange) / (contentWidth - PixelsToUnits(canvas.Width));
                 value = Math.Min(Math.Max(value, hScrollBar.Minimum), hScrollBar.Maximum);
                 hScrollBar.Value = (int)Math.Round(value);
             }
             float topEdge = Math.Max(y1, y2);
             float bottomEdge = Math.Min(y1, y2);
-            if (topEdge > canvas.M)
+            if (topEdge > canvas.ViewTop)
             {
                 newTop = topEdge;
                 // The sign is flipped because world y falls as the vertical bar value grows.
-                float value = -(newTop - canvas.M) * (vScrollBar.Maximum - vScrollBar.LargeChange) / (contentHeight - PixelsToUnits(canvas.Height));
+                float value = -(newTop - canvas.ViewTop) * (vScrollBar.Maximum - vScrollBar.LargeChange) / (contentHeight - PixelsToUnits(canvas.Height));
                 vScrollBar.Value = (int)Math.Min(Math.Max(value, vScrollBar.Minimum), vScrollBar.Maximum);
             }
-            if (bottomEdge < canvas.M - PixelsToUnits(canvas.Height))
+            if (bottomEdge < canvas.ViewTop - PixelsToUnits(canvas.Height))
             {
                 bottomEdge -= PixelsToUnits(5);
                 newTop = bottomEdge + PixelsToUnits(canvas.Height);
@@ -866,7 +866,7 @@ namespace Ixtador.Forms
                 float value = -(newTop - originTop) * (vScrollBar.Maximum - vScrollBar.LargeChange) / (contentHeight - PixelsToUnits(canvas.Height));
                 vScrollBar.Value = (int)Math.Min(Math.Max(value, vScrollBar.Minimum), vScrollBar.Maximum);
             }
-            canvas.O(canvas.N, newLeft, newTop);
+            canvas.SetView(canvas.ZoomFactor, newLeft, newTop);
             canvas.Refresh();
             ruler.Refresh();
         }
@@ -877,8 +877,8 @@ namespace Ixtador.Forms
         /// </summary>
         private void RefreshScrollLayout()
         {
-            float left = canvas.L;
-            float top = canvas.M;
+            float left = canvas.ViewLeft;
+            float top = canvas.ViewTop;
             UpdateScrollBars(left, top, contentWidth, contentHeight);
             ScrollIntoView(0f, 0f, 0f, 0f);
         }
@@ -945,7 +945,7 @@ namespace Ixtador.Forms
 
         private float PixelsToUnits(int pixels)
         {
-            return canvas.izj(pixels);
+            return canvas.ToUnits(pixels);
         }
 
         private float UnitsToPixels(float units)
@@ -1224,21 +1224,21 @@ namespace Ixtador.Forms
         {
             get
             {
-                return canvas.N;
+                return canvas.ZoomFactor;
             }
             set
             {
                 // The zoom is applied with the current origin, then the bars and clamping are
                 // recalculated from that origin.
-                if (canvas.N != value)
+                if (canvas.ZoomFactor != value)
                 {
                     if (loggingEnabled)
                     {
                         logWriter.WriteLine("TextBox.ZoomFactor= {0}F;", value);
                     }
-                    float left = canvas.L;
-                    float top = canvas.M;
-                    ((ITextEditorHost)this).UpdateOrigin(value, canvas.L, canvas.M);
+                    float left = canvas.ViewLeft;
+                    float top = canvas.ViewTop;
+                    ((ITextEditorHost)this).UpdateOrigin(value, canvas.ViewLeft, canvas.ViewTop);
                     ((ITextEditorHost)this).SetContentBounds(left, top, contentWidth, contentHeight);
                     canvas.Refresh();
                     ruler.Refresh();
@@ -1590,7 +1590,7 @@ namespace Ixtador.Forms
 
         void ITextEditor.SetUnitScaleFactor(float factor)
         {
-            canvas.K = factor;
+            canvas.UnitScale = factor;
         }
 
         void ITextEditor.SelectAll()
@@ -1671,27 +1671,27 @@ namespace Ixtador.Forms
 
         void ITextEditorHost.UpdateOrigin(float zoomFactor, float left, float top)
         {
-            canvas.O(zoomFactor, left, top);
+            canvas.SetView(zoomFactor, left, top);
             ruler.Refresh();
         }
 
-        float ITextEditorHost.OffsetX => canvas.L;
+        float ITextEditorHost.OffsetX => canvas.ViewLeft;
 
-        float ITextEditorHost.OffsetY => canvas.M;
+        float ITextEditorHost.OffsetY => canvas.ViewTop;
 
-        float ITextEditorHost.Scale => canvas.N;
+        float ITextEditorHost.Scale => canvas.ZoomFactor;
 
-        float ITextEditorHost.ViewLeft => canvas.L;
+        float ITextEditorHost.ViewLeft => canvas.ViewLeft;
 
-        float ITextEditorHost.ViewTop => canvas.M;
+        float ITextEditorHost.ViewTop => canvas.ViewTop;
 
         /// <summary>
         /// Bottom and right edges of the visible area in world units, worked out from the canvas
         /// pixel size.
         /// </summary>
-        float ITextEditorHost.ViewBottom => canvas.M - PixelsToUnits(canvas.Height);
+        float ITextEditorHost.ViewBottom => canvas.ViewTop - PixelsToUnits(canvas.Height);
 
-        float ITextEditorHost.ViewRight => canvas.L + PixelsToUnits(canvas.Width);
+        float ITextEditorHost.ViewRight => canvas.ViewLeft + PixelsToUnits(canvas.Width);
 
         void ITextEditorHost.SetContentBounds(float left, float top, float width, float height)
         {
@@ -1731,7 +1731,7 @@ namespace Ixtador.Forms
             return UnitsToPixels(units);
         }
 
-        float ITextEditorHost.UnitScale => canvas.K;
+        float ITextEditorHost.UnitScale => canvas.UnitScale;
 
         /// <summary>
         /// Fixed at 96, which is the standard Windows logical DPI, and does not follow the monitor.
@@ -1812,9 +1812,9 @@ namespace Ixtador.Forms
             canvas.Size = new Size(533, 382);
             canvas.TabIndex = 0;
             canvas.TabStop = false;
-            canvas.L = 0f;
-            canvas.M = 0f;
-            canvas.N = 1f;
+            canvas.ViewLeft = 0f;
+            canvas.ViewTop = 0f;
+            canvas.ZoomFactor = 1f;
             canvas.Paint += OnCanvasPaint;
             canvas.VisibleChanged += OnCanvasVisibleChanged;
             canvas.MouseMove += OnCanvasMouseMove;

@@ -9,9 +9,9 @@ using Ixtador.Framework.Util;
 namespace A
 {
     /// <summary>
-    /// The drawing surface of the rich text box. L and M are the view's left and top edges in view
-    /// units (y grows upwards), N is the zoom factor, K the unit scale factor set by the owner.
-    /// A paint draws into a back buffer between D (clear) and E (done), then shows it.
+    /// The drawing surface of the rich text box. ViewLeft and ViewTop are the view's left and top edges in view
+    /// units (y grows upwards), ZoomFactor is the zoom factor, UnitScale the unit scale factor set by the owner.
+    /// A paint draws into a back buffer between BeginFrame (clear) and EndFrame (done), then shows it.
     /// </summary>
     internal sealed class RichTextBoxCanvas : Control, ITextEditorGraphics
     {
@@ -32,42 +32,42 @@ namespace A
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer, true);
         }
 
-        internal float L { get; set; }
+        internal float ViewLeft { get; set; }
 
-        internal float M { get; set; }
+        internal float ViewTop { get; set; }
 
-        internal float N { get; set; } = 1f;
+        internal float ZoomFactor { get; set; } = 1f;
 
-        internal float K { get; set; }
+        internal float UnitScale { get; set; }
 
-        internal void O(float zoomFactor, float left, float top)
+        internal void SetView(float zoomFactor, float left, float top)
         {
-            N = zoomFactor;
-            L = left;
-            M = top;
+            ZoomFactor = zoomFactor;
+            ViewLeft = left;
+            ViewTop = top;
             Invalidate();
         }
 
-        internal float izj(int pixels)
+        internal float ToUnits(int pixels)
         {
-            return pixels / (PixelsPerUnit * N);
+            return pixels / (PixelsPerUnit * ZoomFactor);
         }
 
         internal float ToPixels(float units)
         {
-            return units * PixelsPerUnit * N;
+            return units * PixelsPerUnit * ZoomFactor;
         }
 
-        internal void D(Color background)
+        internal void BeginFrame(Color background)
         {
-            E();
+            EndFrame();
             frame?.Dispose();
             frame = new Bitmap(Math.Max(1, ClientSize.Width), Math.Max(1, ClientSize.Height));
             frameGraphics = Graphics.FromImage(frame);
             frameGraphics.Clear(background);
         }
 
-        internal void E()
+        internal void EndFrame()
         {
             frameGraphics?.Dispose();
             frameGraphics = null;
@@ -86,7 +86,7 @@ namespace A
         {
             if (disposing)
             {
-                E();
+                EndFrame();
                 frame?.Dispose();
             }
             base.Dispose(disposing);
@@ -94,7 +94,7 @@ namespace A
 
         private PointF ToScreen(float x, float y)
         {
-            return new PointF(ToPixels(x - L), ToPixels(M - y));
+            return new PointF(ToPixels(x - ViewLeft), ToPixels(ViewTop - y));
         }
 
         private static Color ToColor(int color)
