@@ -216,7 +216,7 @@ namespace Tests.IxtadorForms
         {
             // The band is 2 wide around the stroke from one line to the other.
             var pieces = new List<IxtadorShape>();
-            Assert.True(A.LineBridge.B(Line(0, 0, 10, 0), Line(0, 5, 10, 5), new IxtadorPoint(5, 0), new IxtadorPoint(5, 5), 1f, pieces));
+            Assert.True(A.LineBridge.CreateBridge(Line(0, 0, 10, 0), Line(0, 5, 10, 5), new IxtadorPoint(5, 0), new IxtadorPoint(5, 5), 1f, pieces));
             Assert.Equal(new[] { "0,5 4,5 4,0 0,0", "10,0 6,0 6,5 10,5" }, pieces.Select(Points));
         }
 

@@ -16,7 +16,7 @@ namespace A
         /// the band cuts one curve in two places. Otherwise the curve is joined with the other
         /// shape across the band. The return value tells whether anything was added to result.
         /// </summary>
-        public static bool B(IxtadorBezierPath bezierPath, IxtadorShape otherShape, IxtadorPoint startPoint, IxtadorPoint endPoint, float offset, List<IxtadorShape> result)
+        public static bool CreateBridge(IxtadorBezierPath bezierPath, IxtadorShape otherShape, IxtadorPoint startPoint, IxtadorPoint endPoint, float offset, List<IxtadorShape> result)
         {
             bool cut = false;
             if (bezierPath == otherShape)
@@ -42,16 +42,16 @@ namespace A
             LineEquation rightParallel = LIF.A(startPoint, endPoint, -offset);
             BezierParameter leftCrossing;
             BezierParameter rightCrossing;
-            if (BezierPathBridge.A(bezierPath, startPoint, leftParallel, rightParallel, out leftCrossing, out rightCrossing))
+            if (BezierPathBridge.TryGetBridgeParameters(bezierPath, startPoint, leftParallel, rightParallel, out leftCrossing, out rightCrossing))
             {
                 if (XR.A(otherShape) == IxtadorShapeType.Line)
                 {
                     IxtadorLine line = (IxtadorLine) otherShape;
                     float lineStart;
                     float lineEnd;
-                    if (LineBridge.A(line, leftParallel, rightParallel, out lineStart, out lineEnd))
+                    if (LineBridge.TryGetBridgeValues(line, leftParallel, rightParallel, out lineStart, out lineEnd))
                     {
-                        cut = LineBridge.B(line, bezierPath, lineStart, lineEnd, leftCrossing, rightCrossing, result);
+                        cut = LineBridge.CopyWithBezier(line, bezierPath, lineStart, lineEnd, leftCrossing, rightCrossing, result);
                     }
                 }
                 else if (XR.A(otherShape) == IxtadorShapeType.Polyline)
@@ -59,9 +59,9 @@ namespace A
                     IxtadorPolyline polyline = (IxtadorPolyline) otherShape;
                     PolylineParameter polylineStart;
                     PolylineParameter polylineEnd;
-                    if (PolylineBridge.A(polyline, endPoint, leftParallel, rightParallel, out polylineStart, out polylineEnd))
+                    if (PolylineBridge.TryGetBridgeParameters(polyline, endPoint, leftParallel, rightParallel, out polylineStart, out polylineEnd))
                     {
-                        cut = PolylineBridge.B(polyline, bezierPath, polylineStart, polylineEnd, leftCrossing, rightCrossing, result);
+                        cut = PolylineBridge.CopyWithBezier(polyline, bezierPath, polylineStart, polylineEnd, leftCrossing, rightCrossing, result);
                     }
                 }
                 else if (XR.A(otherShape) == IxtadorShapeType.EllipticalArc)
@@ -79,7 +79,7 @@ namespace A
                     IxtadorBezierPath otherBezierPath = (IxtadorBezierPath) otherShape;
                     BezierParameter otherStart;
                     BezierParameter otherEnd;
-                    if (BezierPathBridge.A(otherBezierPath, endPoint, leftParallel, rightParallel, out otherStart, out otherEnd))
+                    if (BezierPathBridge.TryGetBridgeParameters(otherBezierPath, endPoint, leftParallel, rightParallel, out otherStart, out otherEnd))
                     {
                         cut = BezierPathBridge.CutAcrossBezierPaths(bezierPath, otherBezierPath, leftCrossing, rightCrossing, otherStart, otherEnd, result);
                     }
@@ -89,9 +89,9 @@ namespace A
                     IxtadorPath path = (IxtadorPath) otherShape;
                     PathParameter pathStart;
                     PathParameter pathEnd;
-                    if (PathBridge.A(path, endPoint, leftParallel, rightParallel, out pathStart, out pathEnd))
+                    if (PathBridge.TryGetBridgeParameters(path, endPoint, leftParallel, rightParallel, out pathStart, out pathEnd))
                     {
-                        cut = BezierPathBridge.A(bezierPath, path, leftCrossing, rightCrossing, pathStart, pathEnd, result);
+                        cut = BezierPathBridge.CutAcrossPath(bezierPath, path, leftCrossing, rightCrossing, pathStart, pathEnd, result);
                     }
                 }
             }
@@ -151,7 +151,7 @@ namespace A
                     startPoint = BPC.A(ZJC.A(AKC.A(first), YJC.A(AKC.A(first)) - 1));
                 }
                 CAE.A(firstPiece, BPC.A(startPoint));
-                List<BezierSubpath> firstLeading = BezierPathBridge.B(firstStart, firstForward, first);
+                List<BezierSubpath> firstLeading = BezierPathBridge.GetSubpathsToParameter(firstStart, firstForward, first);
                 for (int i = 0; i < MIF.A(firstLeading); i++)
                 {
                     NIF.A(UKC.A(firstPiece), OIF.A(firstLeading, i));
@@ -162,7 +162,7 @@ namespace A
                 IxtadorPoint secondStartPoint = PIF.A(secondStart, second);
                 APC.A(startBridge, secondStartPoint);
                 NIF.A(UKC.A(firstPiece), XZD.A(startBridge));
-                List<BezierSubpath> secondLeading = BezierPathBridge.A(secondStart, secondForward, second);
+                List<BezierSubpath> secondLeading = BezierPathBridge.GetSubpathsFromParameter(secondStart, secondForward, second);
                 for (int i = 0; i < MIF.A(secondLeading); i++)
                 {
                     NIF.A(UKC.A(firstPiece), OIF.A(secondLeading, i));
@@ -179,7 +179,7 @@ namespace A
                     startPoint = BPC.A(ZJC.A(AKC.A(second), YJC.A(AKC.A(second)) - 1));
                 }
                 CAE.A(secondPiece, BPC.A(startPoint));
-                List<BezierSubpath> secondTrailing = BezierPathBridge.B(secondEnd, !secondForward, second);
+                List<BezierSubpath> secondTrailing = BezierPathBridge.GetSubpathsToParameter(secondEnd, !secondForward, second);
                 for (int i = 0; i < MIF.A(secondTrailing); i++)
                 {
                     NIF.A(UKC.A(secondPiece), OIF.A(secondTrailing, i));
@@ -190,7 +190,7 @@ namespace A
                 IxtadorPoint firstEndPoint = PIF.A(firstEnd, first);
                 APC.A(endBridge, firstEndPoint);
                 NIF.A(UKC.A(secondPiece), XZD.A(endBridge));
-                List<BezierSubpath> firstTrailing = BezierPathBridge.A(firstEnd, !firstForward, first);
+                List<BezierSubpath> firstTrailing = BezierPathBridge.GetSubpathsFromParameter(firstEnd, !firstForward, first);
                 for (int i = 0; i < MIF.A(firstTrailing); i++)
                 {
                     NIF.A(UKC.A(secondPiece), OIF.A(firstTrailing, i));
@@ -239,7 +239,7 @@ namespace A
             {
                 IxtadorPath piece = (IxtadorPath) KS.A(IxtadorShapeType.Path);
                 CAE.A(piece, BPC.A(startPoint));
-                List<BezierSubpath> leading = BezierPathBridge.B(firstStart, firstForward, first);
+                List<BezierSubpath> leading = BezierPathBridge.GetSubpathsToParameter(firstStart, firstForward, first);
                 for (int i = 0; i < MIF.A(leading); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(leading, i));
@@ -254,7 +254,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref secondStart), false);
+                List<IxtadorPoint> split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref secondStart), false);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -273,7 +273,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                split = BezierPathBridge.A(segment, (float) LJC.A(ref secondEnd), true);
+                split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref secondEnd), true);
                 if (ZIC.A(split) == 4)
                 {
                     NIF.A(UKC.A(piece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
@@ -282,7 +282,7 @@ namespace A
                 APC.A(endBridge, PIF.A(secondEnd, second));
                 APC.A(endBridge, PIF.A(firstEnd, first));
                 NIF.A(UKC.A(piece), XZD.A(endBridge));
-                List<BezierSubpath> trailing = BezierPathBridge.A(firstEnd, !firstForward, first);
+                List<BezierSubpath> trailing = BezierPathBridge.GetSubpathsFromParameter(firstEnd, !firstForward, first);
                 for (int i = 0; i < MIF.A(trailing); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(trailing, i));
@@ -293,7 +293,7 @@ namespace A
             {
                 IxtadorPath piece = (IxtadorPath) KS.A(IxtadorShapeType.Path);
                 CAE.A(piece, BPC.A(startPoint));
-                List<BezierSubpath> leading = BezierPathBridge.B(firstStart, firstForward, first);
+                List<BezierSubpath> leading = BezierPathBridge.GetSubpathsToParameter(firstStart, firstForward, first);
                 for (int i = 0; i < MIF.A(leading); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(leading, i));
@@ -308,7 +308,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref secondStart), true);
+                List<IxtadorPoint> split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref secondStart), true);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -327,7 +327,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                split = BezierPathBridge.A(segment, (float) LJC.A(ref secondEnd), false);
+                split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref secondEnd), false);
                 if (ZIC.A(split) == 4)
                 {
                     NIF.A(UKC.A(piece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
@@ -336,7 +336,7 @@ namespace A
                 APC.A(endBridge, PIF.A(secondEnd, second));
                 APC.A(endBridge, PIF.A(firstEnd, first));
                 NIF.A(UKC.A(piece), XZD.A(endBridge));
-                List<BezierSubpath> trailing = BezierPathBridge.A(firstEnd, !firstForward, first);
+                List<BezierSubpath> trailing = BezierPathBridge.GetSubpathsFromParameter(firstEnd, !firstForward, first);
                 for (int i = 0; i < MIF.A(trailing); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(trailing, i));
@@ -347,7 +347,7 @@ namespace A
             {
                 IxtadorPath piece = (IxtadorPath) KS.A(IxtadorShapeType.Path);
                 CAE.A(piece, BPC.A(startPoint));
-                List<BezierSubpath> leading = BezierPathBridge.B(firstStart, firstForward, first);
+                List<BezierSubpath> leading = BezierPathBridge.GetSubpathsToParameter(firstStart, firstForward, first);
                 for (int i = 0; i < MIF.A(leading); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(leading, i));
@@ -356,12 +356,12 @@ namespace A
                 APC.A(startBridge, PIF.A(firstStart, first));
                 APC.A(startBridge, PIF.A(secondStart, second));
                 NIF.A(UKC.A(piece), XZD.A(startBridge));
-                List<BezierSubpath> around = BezierPathBridge.A(secondStart, secondForward, second);
+                List<BezierSubpath> around = BezierPathBridge.GetSubpathsFromParameter(secondStart, secondForward, second);
                 for (int i = 0; i < MIF.A(around); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(around, i));
                 }
-                List<BezierSubpath> back = BezierPathBridge.B(secondEnd, !secondForward, second);
+                List<BezierSubpath> back = BezierPathBridge.GetSubpathsToParameter(secondEnd, !secondForward, second);
                 for (int i = 0; i < MIF.A(back); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(back, i));
@@ -370,7 +370,7 @@ namespace A
                 APC.A(endBridge, PIF.A(secondEnd, second));
                 APC.A(endBridge, PIF.A(firstEnd, first));
                 NIF.A(UKC.A(piece), XZD.A(endBridge));
-                List<BezierSubpath> trailing = BezierPathBridge.A(firstEnd, !firstForward, first);
+                List<BezierSubpath> trailing = BezierPathBridge.GetSubpathsFromParameter(firstEnd, !firstForward, first);
                 for (int i = 0; i < MIF.A(trailing); i++)
                 {
                     NIF.A(UKC.A(piece), OIF.A(trailing, i));
@@ -400,12 +400,12 @@ namespace A
                 APC.A(endBridge, PIF.A(bezierEnd, bezierPath));
                 APC.A(endBridge, SIF.A(path, pathEnd));
                 TZD.A(subpaths, XZD.A(endBridge));
-                RIF.A(subpaths, PathBridge.A(pathEnd, false, path, ref currentPoint));
+                RIF.A(subpaths, PathBridge.GetSubpathsFromParameter(pathEnd, false, path, ref currentPoint));
                 // This adds the path's closing segment explicitly, so the walk from pathEnd around
                 // to pathStart passes the seam without a gap.
                 Subpath closing = TIF.A(RKC.A(path, SKC.A(UKC.A(path))));
                 TZD.A(subpaths, closing);
-                RIF.A(subpaths, PathBridge.B(pathStart, true, path, ref currentPoint));
+                RIF.A(subpaths, PathBridge.GetSubpathsToParameter(pathStart, true, path, ref currentPoint));
                 // A piece is emitted only if some subpath was collected. Otherwise result stays
                 // unchanged, but cut is still true.
                 if (WZD.A(subpaths) > 0 && startPoint != null)
@@ -435,20 +435,20 @@ namespace A
                 {
                     startPoint = BPC.A(ZJC.A(AKC.A(bezierPath), 0));
                 }
-                RIF.A(subpaths, BezierPathBridge.B(bezierEnd, !forward, bezierPath));
+                RIF.A(subpaths, BezierPathBridge.GetSubpathsToParameter(bezierEnd, !forward, bezierPath));
                 List<IxtadorPoint> endBridge = CPC.A();
                 APC.A(endBridge, PIF.A(bezierEnd, bezierPath));
                 APC.A(endBridge, SIF.A(path, pathEnd));
                 TZD.A(subpaths, XZD.A(endBridge));
-                RIF.A(subpaths, PathBridge.A(pathEnd, false, path, ref currentPoint));
+                RIF.A(subpaths, PathBridge.GetSubpathsFromParameter(pathEnd, false, path, ref currentPoint));
                 Subpath closing = TIF.A(RKC.A(path, SKC.A(UKC.A(path))));
                 TZD.A(subpaths, closing);
-                RIF.A(subpaths, PathBridge.B(pathStart, true, path, ref currentPoint));
+                RIF.A(subpaths, PathBridge.GetSubpathsToParameter(pathStart, true, path, ref currentPoint));
                 List<IxtadorPoint> startBridge = CPC.A();
                 APC.A(startBridge, SIF.A(path, pathStart));
                 APC.A(startBridge, PIF.A(bezierStart, bezierPath));
                 TZD.A(subpaths, XZD.A(startBridge));
-                RIF.A(subpaths, BezierPathBridge.A(bezierStart, forward, bezierPath));
+                RIF.A(subpaths, BezierPathBridge.GetSubpathsFromParameter(bezierStart, forward, bezierPath));
                 if (WZD.A(subpaths) > 0 && startPoint != null)
                 {
                     IxtadorPath piece = (IxtadorPath) LKC.A(path);
@@ -476,7 +476,7 @@ namespace A
             IxtadorPoint currentPoint = OM.A();
             IxtadorPoint startPoint = OM.A();
             List<Subpath> subpaths = GAE.A();
-            RIF.A(subpaths, PathBridge.B(pathStart, true, path, ref currentPoint));
+            RIF.A(subpaths, PathBridge.GetSubpathsToParameter(pathStart, true, path, ref currentPoint));
             MM.A(startPoint, currentPoint);
             List<IxtadorPoint> startBridge = CPC.A();
             APC.A(startBridge, SIF.A(path, pathStart));
@@ -487,7 +487,7 @@ namespace A
             APC.A(endBridge, PIF.A(bezierEnd, bezierPath));
             APC.A(endBridge, SIF.A(path, pathEnd));
             TZD.A(subpaths, XZD.A(endBridge));
-            RIF.A(subpaths, PathBridge.A(pathEnd, false, path, ref currentPoint));
+            RIF.A(subpaths, PathBridge.GetSubpathsFromParameter(pathEnd, false, path, ref currentPoint));
             if (WZD.A(subpaths) > 0 && startPoint != null)
             {
                 IxtadorPath piece = (IxtadorPath) LKC.A(path);
@@ -538,7 +538,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref end), true);
+                List<IxtadorPoint> split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref end), true);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -557,7 +557,7 @@ namespace A
                 APC.A(segment, ZJC.A(samePoints, index + 1));
                 APC.A(segment, ZJC.A(samePoints, index + 2));
                 APC.A(segment, ZJC.A(samePoints, index + 3));
-                split = BezierPathBridge.A(segment, (float) LJC.A(ref start), false);
+                split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref start), false);
                 if (ZIC.A(split) == 4)
                 {
                     BezierSubpath subpath = IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3));
@@ -572,7 +572,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref end), false);
+                List<IxtadorPoint> split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref end), false);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -591,7 +591,7 @@ namespace A
                 APC.A(segment, ZJC.A(samePoints, index + 1));
                 APC.A(segment, ZJC.A(samePoints, index + 2));
                 APC.A(segment, ZJC.A(samePoints, index + 3));
-                split = BezierPathBridge.A(segment, (float) LJC.A(ref start), true);
+                split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref start), true);
                 if (ZIC.A(split) == 4)
                 {
                     BezierSubpath subpath = IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3));
@@ -606,7 +606,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref end), false);
+                List<IxtadorPoint> split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref end), false);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -633,7 +633,7 @@ namespace A
                 APC.A(segment, ZJC.A(samePoints, index + 1));
                 APC.A(segment, ZJC.A(samePoints, index + 2));
                 APC.A(segment, ZJC.A(samePoints, index + 3));
-                split = BezierPathBridge.A(segment, (float) LJC.A(ref start), true);
+                split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref start), true);
                 if (ZIC.A(split) == 4)
                 {
                     BezierSubpath subpath = IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3));
@@ -648,7 +648,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref end), true);
+                List<IxtadorPoint> split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref end), true);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -674,7 +674,7 @@ namespace A
                 APC.A(segment, ZJC.A(samePoints, index + 1));
                 APC.A(segment, ZJC.A(samePoints, index + 2));
                 APC.A(segment, ZJC.A(samePoints, index + 3));
-                split = BezierPathBridge.A(segment, (float) LJC.A(ref start), false);
+                split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref start), false);
                 if (ZIC.A(split) == 4)
                 {
                     BezierSubpath subpath = IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3));
@@ -740,11 +740,11 @@ namespace A
             LineEquation rightParallel = LIF.A(startPoint, endPoint, -offset);
             BezierParameter startLeft;
             BezierParameter startRight;
-            if (BezierPathBridge.A(bezierPath, startPoint, leftParallel, rightParallel, out startLeft, out startRight))
+            if (BezierPathBridge.TryGetBridgeParameters(bezierPath, startPoint, leftParallel, rightParallel, out startLeft, out startRight))
             {
                 BezierParameter endLeft;
                 BezierParameter endRight;
-                if (BezierPathBridge.A(bezierPath, endPoint, leftParallel, rightParallel, out endLeft, out endRight))
+                if (BezierPathBridge.TryGetBridgeParameters(bezierPath, endPoint, leftParallel, rightParallel, out endLeft, out endRight))
                 {
                     List<BezierParameter> leftCrossings = MLC.A();
                     List<BezierParameter> rightCrossings = MLC.A();
@@ -946,7 +946,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), false);
+                    split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref parameter), false);
                     if (ZIC.A(split) == 4)
                     {
                         IHF.A(split);
@@ -972,7 +972,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), true);
+                    split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref parameter), true);
                     if (ZIC.A(split) == 4)
                     {
                         NIF.A(UKC.A(piece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
@@ -999,7 +999,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), false);
+                    split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref parameter), false);
                     if (ZIC.A(split) == 4)
                     {
                         IHF.A(split);
@@ -1025,7 +1025,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), true);
+                    split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref parameter), true);
                     if (ZIC.A(split) == 4)
                     {
                         NIF.A(UKC.A(startPiece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
@@ -1057,7 +1057,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), true);
+                split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref parameter), true);
                 if (ZIC.A(split) == 4)
                 {
                     NIF.A(UKC.A(piece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
@@ -1069,7 +1069,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), false);
+                split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref parameter), false);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -1109,7 +1109,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                split = BezierPathBridge.A(segment, (float) LJC.A(ref start), false);
+                split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref start), false);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -1120,7 +1120,7 @@ namespace A
                     APC.A(segment, DKC.A(split, 3));
                     double startT = LJC.A(ref start);
                     double localEnd = startT < 1.0 ? (LJC.A(ref end) - startT) / (1.0 - startT) : 0.0;
-                    split = BezierPathBridge.A(segment, (float) localEnd, true);
+                    split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) localEnd, true);
                     if (ZIC.A(split) == 4)
                     {
                         NIF.A(UKC.A(piece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
@@ -1135,7 +1135,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                split = BezierPathBridge.A(segment, (float) LJC.A(ref start), false);
+                split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref start), false);
                 if (ZIC.A(split) == 4)
                 {
                     IHF.A(split);
@@ -1153,7 +1153,7 @@ namespace A
                 APC.A(segment, ZJC.A(points, index + 1));
                 APC.A(segment, ZJC.A(points, index + 2));
                 APC.A(segment, ZJC.A(points, index + 3));
-                split = BezierPathBridge.A(segment, (float) LJC.A(ref end), true);
+                split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref end), true);
                 if (ZIC.A(split) == 4)
                 {
                     NIF.A(UKC.A(piece), IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3)));
@@ -1170,7 +1170,7 @@ namespace A
         /// segment and then each later segment running forward. If the parameter's segment index is
         /// past the last full segment, the result is empty.
         /// </summary>
-        public static List<BezierSubpath> A(BezierParameter parameter, bool towardStart, IxtadorBezierPath bezierPath)
+        public static List<BezierSubpath> GetSubpathsFromParameter(BezierParameter parameter, bool towardStart, IxtadorBezierPath bezierPath)
         {
             List<BezierSubpath> subpaths = WIF.A();
             IList<IxtadorPoint> points = AKC.A(bezierPath);
@@ -1185,7 +1185,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), towardStart);
+                    List<IxtadorPoint> split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref parameter), towardStart);
                     if (ZIC.A(split) == 4)
                     {
                         IHF.A(split);
@@ -1208,7 +1208,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), towardStart);
+                    List<IxtadorPoint> split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref parameter), towardStart);
                     if (ZIC.A(split) == 4)
                     {
                         IHF.A(split);
@@ -1226,12 +1226,12 @@ namespace A
         }
 
         /// <summary>
-        /// This is the complement of A: it collects the part of the curve that ends at the
+        /// This is the complement of GetSubpathsFromParameter: it collects the part of the curve that ends at the
         /// parameter. With towardStart, it runs from the first point forward to the split point.
-        /// Otherwise it runs from the last point backward to the split point. As in A, the list is
+        /// Otherwise it runs from the last point backward to the split point. As there, the list is
         /// empty when the segment index is out of range.
         /// </summary>
-        public static List<BezierSubpath> B(BezierParameter parameter, bool towardStart, IxtadorBezierPath bezierPath)
+        public static List<BezierSubpath> GetSubpathsToParameter(BezierParameter parameter, bool towardStart, IxtadorBezierPath bezierPath)
         {
             List<BezierSubpath> subpaths = WIF.A();
             IList<IxtadorPoint> points = AKC.A(bezierPath);
@@ -1251,7 +1251,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), towardStart);
+                    List<IxtadorPoint> split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref parameter), towardStart);
                     if (ZIC.A(split) == 4)
                     {
                         subpath = IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3));
@@ -1272,7 +1272,7 @@ namespace A
                     APC.A(segment, ZJC.A(points, index + 1));
                     APC.A(segment, ZJC.A(points, index + 2));
                     APC.A(segment, ZJC.A(points, index + 3));
-                    List<IxtadorPoint> split = BezierPathBridge.A(segment, (float) LJC.A(ref parameter), towardStart);
+                    List<IxtadorPoint> split = BezierPathBridge.SplitHalfEndingAtT(segment, (float) LJC.A(ref parameter), towardStart);
                     if (ZIC.A(split) == 4)
                     {
                         subpath = IAE.A(DKC.A(split, 0), DKC.A(split, 1), DKC.A(split, 2), DKC.A(split, 3));
@@ -1289,7 +1289,7 @@ namespace A
         /// listed from the segment end back to the point at t, so it comes out reversed relative to
         /// the path.
         /// </summary>
-        public static List<IxtadorPoint> A(List<IxtadorPoint> controlPoints, float t, bool firstHalf)
+        public static List<IxtadorPoint> SplitHalfEndingAtT(List<IxtadorPoint> controlPoints, float t, bool firstHalf)
         {
             IxtadorPoint[][] levels = new IxtadorPoint[4][];
             List<IxtadorPoint> half;
@@ -1333,7 +1333,7 @@ namespace A
         /// pathStart precedes pathEnd along the path. The curve parameters are swapped together
         /// with them, so each curve crossing stays paired with its matching path crossing.
         /// </summary>
-        public static bool A(IxtadorBezierPath bezierPath, IxtadorPath path, BezierParameter bezierStart, BezierParameter bezierEnd, PathParameter pathStart, PathParameter pathEnd, List<IxtadorShape> result)
+        public static bool CutAcrossPath(IxtadorBezierPath bezierPath, IxtadorPath path, BezierParameter bezierStart, BezierParameter bezierEnd, PathParameter pathStart, PathParameter pathEnd, List<IxtadorShape> result)
         {
             bool cut = false;
             bool forward = false;
@@ -1373,7 +1373,7 @@ namespace A
                 if (forward)
                 {
                     // When forward, the end piece starts at the curve's last point; otherwise it
-                    // starts at the first point. This matches the direction in which B walks
+                    // starts at the first point. This matches the direction in which GetSubpathsToParameter walks
                     // toward bezierEnd.
                     startPoint = BPC.A(ZJC.A(AKC.A(bezierPath), YJC.A(AKC.A(bezierPath)) - 1));
                 }
@@ -1381,7 +1381,7 @@ namespace A
                 {
                     startPoint = BPC.A(ZJC.A(AKC.A(bezierPath), 0));
                 }
-                RIF.A(endSubpaths, BezierPathBridge.B(bezierEnd, !forward, bezierPath));
+                RIF.A(endSubpaths, BezierPathBridge.GetSubpathsToParameter(bezierEnd, !forward, bezierPath));
                 List<IxtadorPoint> endBridge = CPC.A();
                 IxtadorPoint bezierEndPoint = PIF.A(bezierEnd, bezierPath);
                 APC.A(endBridge, bezierEndPoint);
@@ -1389,7 +1389,7 @@ namespace A
                 APC.A(endBridge, pathEndPoint);
                 PolylineSubpath endBridgeSubpath = XZD.A(endBridge);
                 TZD.A(endSubpaths, endBridgeSubpath);
-                RIF.A(endSubpaths, PathBridge.A(pathEnd, false, path, ref currentPoint));
+                RIF.A(endSubpaths, PathBridge.GetSubpathsFromParameter(pathEnd, false, path, ref currentPoint));
                 if (WZD.A(endSubpaths) > 0 && startPoint != null)
                 {
                     IxtadorPath endPiece = (IxtadorPath) LKC.A(path);
@@ -1405,7 +1405,7 @@ namespace A
                 List<Subpath> startSubpaths = GAE.A();
                 // currentPoint is left by the path walk and becomes the start of the second piece.
                 // That is why this walk runs before the piece is created.
-                RIF.A(startSubpaths, PathBridge.B(pathStart, true, path, ref currentPoint));
+                RIF.A(startSubpaths, PathBridge.GetSubpathsToParameter(pathStart, true, path, ref currentPoint));
                 MM.A(startPoint, currentPoint);
                 List<IxtadorPoint> startBridge = CPC.A();
                 IxtadorPoint pathStartPoint = SIF.A(path, pathStart);
@@ -1414,7 +1414,7 @@ namespace A
                 APC.A(startBridge, bezierStartPoint);
                 PolylineSubpath startBridgeSubpath = XZD.A(startBridge);
                 TZD.A(startSubpaths, startBridgeSubpath);
-                RIF.A(startSubpaths, BezierPathBridge.A(bezierStart, forward, bezierPath));
+                RIF.A(startSubpaths, BezierPathBridge.GetSubpathsFromParameter(bezierStart, forward, bezierPath));
                 if (WZD.A(startSubpaths) > 0 && startPoint != null)
                 {
                     IxtadorPath startPiece = (IxtadorPath) LKC.A(path);
@@ -1435,7 +1435,7 @@ namespace A
         /// SplitAt always yields seven points with the split point at index 3. The trimming call
         /// below picks which four remain, depending on firstHalf.
         /// </summary>
-        public static List<IxtadorPoint> A(float t, IxtadorPoint p0, IxtadorPoint p1, IxtadorPoint p2, IxtadorPoint p3, bool firstHalf)
+        public static List<IxtadorPoint> SplitHalfInPathOrder(float t, IxtadorPoint p0, IxtadorPoint p1, IxtadorPoint p2, IxtadorPoint p3, bool firstHalf)
         {
             List<IxtadorPoint> controlPoints = CPC.A();
             APC.A(controlPoints, p0);
@@ -1460,7 +1460,7 @@ namespace A
         /// outside the curve or when either line has no usable crossing. Both out values stay
         /// default when it returns false.
         /// </summary>
-        public static bool A(IxtadorBezierPath bezierPath, IxtadorPoint point, LineEquation leftParallel, LineEquation rightParallel, out BezierParameter leftCrossing, out BezierParameter rightCrossing)
+        public static bool TryGetBridgeParameters(IxtadorBezierPath bezierPath, IxtadorPoint point, LineEquation leftParallel, LineEquation rightParallel, out BezierParameter leftCrossing, out BezierParameter rightCrossing)
         {
             leftCrossing = default(BezierParameter);
             rightCrossing = default(BezierParameter);

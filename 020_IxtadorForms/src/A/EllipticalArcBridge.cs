@@ -32,16 +32,16 @@ namespace A {
                 switch (XR.A(shape)) {
                     case IxtadorShapeType.Line: {
                         var line = (IxtadorLine)shape;
-                        if (LineBridge.A(line, lineEquation, lineEquation2, out var t, out var t2)) {
-                            flag = LineBridge.A(line, arc, t, t2, start, end, results);
+                        if (LineBridge.TryGetBridgeValues(line, lineEquation, lineEquation2, out var t, out var t2)) {
+                            flag = LineBridge.CopyWithArc(line, arc, t, t2, start, end, results);
                         }
 
                         break;
                     }
                     case IxtadorShapeType.Polyline: {
                         var polyline = (IxtadorPolyline)shape;
-                        if (PolylineBridge.A(polyline, secondPoint, lineEquation, lineEquation2, out var start2, out var end2)) {
-                            flag = PolylineBridge.A(polyline, arc, start2, end2, start, end, results);
+                        if (PolylineBridge.TryGetBridgeParameters(polyline, secondPoint, lineEquation, lineEquation2, out var start2, out var end2)) {
+                            flag = PolylineBridge.CopyWithArc(polyline, arc, start2, end2, start, end, results);
                         }
 
                         break;
@@ -58,7 +58,7 @@ namespace A {
                     }
                     case IxtadorShapeType.BezierPath: {
                         var bezierPath = (IxtadorBezierPath)shape;
-                        if (BezierPathBridge.A(bezierPath, secondPoint, lineEquation, lineEquation2, out var start4, out var end4)) {
+                        if (BezierPathBridge.TryGetBridgeParameters(bezierPath, secondPoint, lineEquation, lineEquation2, out var start4, out var end4)) {
                             flag = BridgeArcToBezier(arc, bezierPath, start, end, start4, end4, results);
                         }
 
@@ -66,7 +66,7 @@ namespace A {
                     }
                     case IxtadorShapeType.Path: {
                         var path = (IxtadorPath)shape;
-                        if (PathBridge.A(path, secondPoint, lineEquation, lineEquation2, out var start5, out var end5)) {
+                        if (PathBridge.TryGetBridgeParameters(path, secondPoint, lineEquation, lineEquation2, out var start5, out var end5)) {
                             flag = BridgeArcToPath(arc, path, start, end, start5, end5, results);
                         }
 
@@ -270,7 +270,7 @@ namespace A {
                 list2.Add(pts[num2 + 3]);
                 // Only the part of the start segment beyond the cut is kept; a result that is not
                 // exactly four points is left out rather than drawn wrong.
-                var list3 = BezierPathBridge.A(list2, (float)LJC.A(ref startParameter), false);
+                var list3 = BezierPathBridge.SplitHalfEndingAtT(list2, (float)LJC.A(ref startParameter), false);
                 if (list3.Count == 4) {
                     IHF.A(list3);
                     var l2 = new BezierSubpath(list3[0], list3[1], list3[2], list3[3]);
@@ -290,7 +290,7 @@ namespace A {
                 list2.Add(pts[num2 + 1]);
                 list2.Add(pts[num2 + 2]);
                 list2.Add(pts[num2 + 3]);
-                list3 = BezierPathBridge.A(list2, (float)LJC.A(ref endParameter), true);
+                list3 = BezierPathBridge.SplitHalfEndingAtT(list2, (float)LJC.A(ref endParameter), true);
                 if (list3.Count == 4) {
                     var l4 = new BezierSubpath(list3[0], list3[1], list3[2], list3[3]);
                     NIF.A(UKC.A(path), l4);
@@ -322,7 +322,7 @@ namespace A {
                 list6.Add(pts[num3 + 1]);
                 list6.Add(pts[num3 + 2]);
                 list6.Add(pts[num3 + 3]);
-                var list7 = BezierPathBridge.A(list6, (float)LJC.A(ref startParameter), true);
+                var list7 = BezierPathBridge.SplitHalfEndingAtT(list6, (float)LJC.A(ref startParameter), true);
                 if (list7.Count == 4) {
                     IHF.A(list7);
                     var l7 = new BezierSubpath(list7[0], list7[1], list7[2], list7[3]);
@@ -342,7 +342,7 @@ namespace A {
                 list6.Add(pts[num3 + 1]);
                 list6.Add(pts[num3 + 2]);
                 list6.Add(pts[num3 + 3]);
-                list7 = BezierPathBridge.A(list6, (float)LJC.A(ref endParameter), false);
+                list7 = BezierPathBridge.SplitHalfEndingAtT(list6, (float)LJC.A(ref endParameter), false);
                 if (list7.Count == 4) {
                     var l9 = new BezierSubpath(list7[0], list7[1], list7[2], list7[3]);
                     NIF.A(UKC.A(path2), l9);
@@ -368,12 +368,12 @@ namespace A {
                 var value11 = PIF.A(startParameter, bezier);
                 list9.Add(value11);
                 NIF.A(UKC.A(path3), new PolylineSubpath(list9));
-                var list10 = BezierPathBridge.A(startParameter, flag2, bezier);
+                var list10 = BezierPathBridge.GetSubpathsFromParameter(startParameter, flag2, bezier);
                 for (var j = 0; j < list10.Count; j++) {
                     NIF.A(UKC.A(path3), list10[j]);
                 }
 
-                var list11 = BezierPathBridge.B(endParameter, !flag2, bezier);
+                var list11 = BezierPathBridge.GetSubpathsToParameter(endParameter, !flag2, bezier);
                 for (var k = 0; k < list11.Count; k++) {
                     NIF.A(UKC.A(path3), list11[k]);
                 }
@@ -446,13 +446,13 @@ namespace A {
                 list2.Add(value2);
                 var l2 = new PolylineSubpath(list2);
                 list.Add(l2);
-                RIF.A(list, PathBridge.A(endParameter, false, path, ref p));
+                RIF.A(list, PathBridge.GetSubpathsFromParameter(endParameter, false, path, ref p));
 
                 // The whole source path outline is added between the two cut parts so the route
                 // goes all the way round the closed path except inside the band.
                 var l3 = TIF.A(RKC.A(path, SKC.A(UKC.A(path))));
                 list.Add(l3);
-                RIF.A(list, PathBridge.B(startParameter, true, path, ref p));
+                RIF.A(list, PathBridge.GetSubpathsToParameter(startParameter, true, path, ref p));
 
                 var list3 = new List<IxtadorPoint>();
                 var value3 = SIF.A(path, startParameter);
@@ -502,11 +502,11 @@ namespace A {
             list2.Add(value2);
             var l2 = new PolylineSubpath(list2);
             list.Add(l2);
-            RIF.A(list, PathBridge.A(endParameter, false, path, ref p));
+            RIF.A(list, PathBridge.GetSubpathsFromParameter(endParameter, false, path, ref p));
 
             var l3 = TIF.A(RKC.A(path, SKC.A(UKC.A(path))));
             list.Add(l3);
-            RIF.A(list, PathBridge.B(startParameter, true, path, ref p));
+            RIF.A(list, PathBridge.GetSubpathsToParameter(startParameter, true, path, ref p));
 
             if (list.Count > 0 && p2 != null) {
                 var newPath = (IxtadorPath)LKC.A(path);
@@ -554,7 +554,7 @@ namespace A {
                 list2.Add(value2);
                 var l2 = new PolylineSubpath(list2);
                 list.Add(l2);
-                RIF.A(list, PathBridge.A(endParameter, false, path, ref p));
+                RIF.A(list, PathBridge.GetSubpathsFromParameter(endParameter, false, path, ref p));
 
                 if (list.Count > 0 && p2 != null) {
                     var newPath = (IxtadorPath)LKC.A(path);
@@ -571,7 +571,7 @@ namespace A {
                 // Second piece: from the path's far end across the band to the arc and on to the
                 // remaining arc end.
                 var list3 = new List<Subpath>();
-                RIF.A(list3, PathBridge.B(startParameter, true, path, ref p));
+                RIF.A(list3, PathBridge.GetSubpathsToParameter(startParameter, true, path, ref p));
 
                 // The start point is reset to where the path piece began, so the second path
                 // starts on the path, not on the arc.
@@ -611,7 +611,7 @@ namespace A {
             var p = OM.A();
             var p2 = OM.A();
             var list = new List<Subpath>();
-            RIF.A(list, PathBridge.B(startParameter, true, path, ref p));
+            RIF.A(list, PathBridge.GetSubpathsToParameter(startParameter, true, path, ref p));
 
             MM.A(p2, p);
             var num = endAngle;
@@ -632,7 +632,7 @@ namespace A {
             list3.Add(value4);
             var l3 = new PolylineSubpath(list3);
             list.Add(l3);
-            RIF.A(list, PathBridge.A(endParameter, false, path, ref p));
+            RIF.A(list, PathBridge.GetSubpathsFromParameter(endParameter, false, path, ref p));
 
             if (list.Count > 0 && p2 != null) {
                 var newPath = (IxtadorPath)LKC.A(path);
@@ -1098,7 +1098,7 @@ namespace A {
                 || HOD.A(IOD.A(arc)) == IxtadorManipulatorType.Ellipse) {
                 var path = (IxtadorPath)KS.A(IxtadorShapeType.Path);
                 CAE.A(path, BPC.A(value));
-                var list = BezierPathBridge.B(startParameter, flag3, bezier);
+                var list = BezierPathBridge.GetSubpathsToParameter(startParameter, flag3, bezier);
                 for (var i = 0; i < list.Count; i++) {
                     NIF.A(UKC.A(path), list[i]);
                 }
@@ -1119,7 +1119,7 @@ namespace A {
                 list3.Add(value5);
                 var l3 = new PolylineSubpath(list3);
                 NIF.A(UKC.A(path), l3);
-                var list4 = BezierPathBridge.A(endParameter, !flag3, bezier);
+                var list4 = BezierPathBridge.GetSubpathsFromParameter(endParameter, !flag3, bezier);
                 for (var j = 0; j < list4.Count; j++) {
                     NIF.A(UKC.A(path), list4[j]);
                 }
@@ -1135,7 +1135,7 @@ namespace A {
             } else {
                 var path2 = (IxtadorPath)KS.A(IxtadorShapeType.Path);
                 CAE.A(path2, BPC.A(value));
-                var list5 = BezierPathBridge.B(startParameter, flag3, bezier);
+                var list5 = BezierPathBridge.GetSubpathsToParameter(startParameter, flag3, bezier);
                 for (var k = 0; k < list5.Count; k++) {
                     NIF.A(UKC.A(path2), list5[k]);
                 }
@@ -1166,7 +1166,7 @@ namespace A {
                 list7.Add(value9);
                 var l7 = new PolylineSubpath(list7);
                 NIF.A(UKC.A(path3), l7);
-                var list8 = BezierPathBridge.A(endParameter, !flag3, bezier);
+                var list8 = BezierPathBridge.GetSubpathsFromParameter(endParameter, !flag3, bezier);
                 for (var l = 0; l < list8.Count; l++) {
                     NIF.A(UKC.A(path3), list8[l]);
                 }

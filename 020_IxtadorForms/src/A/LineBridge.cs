@@ -20,17 +20,17 @@ namespace A
         /// Bridges the line to the other shape (or cuts the line itself when it is the other
         /// shape) across the band of the given half width around fromPoint-toPoint.
         /// </summary>
-        public static bool B(IxtadorLine line, IxtadorShape other, IxtadorPoint fromPoint, IxtadorPoint toPoint, float offset, List<IxtadorShape> copiedShapes)
+        public static bool CreateBridge(IxtadorLine line, IxtadorShape other, IxtadorPoint fromPoint, IxtadorPoint toPoint, float offset, List<IxtadorShape> copiedShapes)
         {
             IxtadorPolyline polyline = ToPolyline(line);
-            return PolylineBridge.B(polyline, object.ReferenceEquals(other, line) ? polyline : other, fromPoint, toPoint, offset, copiedShapes);
+            return PolylineBridge.CreateBridge(polyline, object.ReferenceEquals(other, line) ? polyline : other, fromPoint, toPoint, offset, copiedShapes);
         }
 
         /// <summary>
         /// Where the line crosses the two band edges, as values along the line; false when it
         /// misses either edge.
         /// </summary>
-        public static bool A(IxtadorLine line, LineEquation firstEdge, LineEquation secondEdge, out float firstValue, out float secondValue)
+        public static bool TryGetBridgeValues(IxtadorLine line, LineEquation firstEdge, LineEquation secondEdge, out float firstValue, out float secondValue)
         {
             List<float> first = new List<float>();
             List<float> second = new List<float>();
@@ -41,24 +41,24 @@ namespace A
             return first.Count > 0 && second.Count > 0;
         }
 
-        public static bool A(IxtadorLine line, IxtadorEllipticalArc arc, float lineStart, float lineEnd, float arcStart, float arcEnd, List<IxtadorShape> copiedShapes)
+        public static bool CopyWithArc(IxtadorLine line, IxtadorEllipticalArc arc, float lineStart, float lineEnd, float arcStart, float arcEnd, List<IxtadorShape> copiedShapes)
         {
-            return PolylineBridge.A(ToPolyline(line), arc, OnLine(lineStart), OnLine(lineEnd), arcStart, arcEnd, copiedShapes);
+            return PolylineBridge.CopyWithArc(ToPolyline(line), arc, OnLine(lineStart), OnLine(lineEnd), arcStart, arcEnd, copiedShapes);
         }
 
-        public static bool A(IxtadorLine line, IxtadorPolyline polyline, float lineStart, float lineEnd, PolylineParameter polyStart, PolylineParameter polyEnd, List<IxtadorShape> copiedShapes)
+        public static bool CopyWithPolyline(IxtadorLine line, IxtadorPolyline polyline, float lineStart, float lineEnd, PolylineParameter polyStart, PolylineParameter polyEnd, List<IxtadorShape> copiedShapes)
         {
             return PolylineBridge.CopyWithPolyline(ToPolyline(line), polyline, OnLine(lineStart), OnLine(lineEnd), polyStart, polyEnd, copiedShapes);
         }
 
-        public static bool B(IxtadorLine line, IxtadorBezierPath bezierPath, float lineStart, float lineEnd, BezierParameter bezierStart, BezierParameter bezierEnd, List<IxtadorShape> copiedShapes)
+        public static bool CopyWithBezier(IxtadorLine line, IxtadorBezierPath bezierPath, float lineStart, float lineEnd, BezierParameter bezierStart, BezierParameter bezierEnd, List<IxtadorShape> copiedShapes)
         {
-            return PolylineBridge.B(ToPolyline(line), bezierPath, OnLine(lineStart), OnLine(lineEnd), bezierStart, bezierEnd, copiedShapes);
+            return PolylineBridge.CopyWithBezier(ToPolyline(line), bezierPath, OnLine(lineStart), OnLine(lineEnd), bezierStart, bezierEnd, copiedShapes);
         }
 
-        public static bool B(IxtadorLine line, IxtadorPath path, float lineStart, float lineEnd, PathParameter pathStart, PathParameter pathEnd, List<IxtadorShape> copiedShapes)
+        public static bool CopyWithPath(IxtadorLine line, IxtadorPath path, float lineStart, float lineEnd, PathParameter pathStart, PathParameter pathEnd, List<IxtadorShape> copiedShapes)
         {
-            return PolylineBridge.A(ToPolyline(line), path, OnLine(lineStart), OnLine(lineEnd), pathStart, pathEnd, copiedShapes);
+            return PolylineBridge.CopyWithPath(ToPolyline(line), path, OnLine(lineStart), OnLine(lineEnd), pathStart, pathEnd, copiedShapes);
         }
 
         private static IxtadorPolyline ToPolyline(IxtadorLine line)

@@ -46,24 +46,24 @@ namespace A
             PathParameter start, end;
             // When no intersections with the original path are found, nothing is created for any
             // shape type and the method returns false.
-            if (PathBridge.A(inPath, startPoint, startLe, endLe, out start, out end))
+            if (PathBridge.TryGetBridgeParameters(inPath, startPoint, startLe, endLe, out start, out end))
             {
                 // do calculation dependent on shape type
                 switch (XR.A(st))
                 {
                     case IxtadorShapeType.Line:
                         IxtadorLine line = (IxtadorLine)(st);
-                        if (LineBridge.A(line, startLe, endLe, out float lineStart, out float lineEnd))
+                        if (LineBridge.TryGetBridgeValues(line, startLe, endLe, out float lineStart, out float lineEnd))
                         {
-                            result = LineBridge.B(line, inPath, lineStart, lineEnd, start, end, creationList);
+                            result = LineBridge.CopyWithPath(line, inPath, lineStart, lineEnd, start, end, creationList);
                         }
                         break;
 
                     case IxtadorShapeType.Polyline:
                         IxtadorPolyline polyline = (IxtadorPolyline)(st);
-                        if (PolylineBridge.A(polyline, endPoint, startLe, endLe, out PolylineParameter polylineStart, out PolylineParameter polylineEnd))
+                        if (PolylineBridge.TryGetBridgeParameters(polyline, endPoint, startLe, endLe, out PolylineParameter polylineStart, out PolylineParameter polylineEnd))
                         {
-                            result = PolylineBridge.A(polyline, inPath, polylineStart, polylineEnd, start, end, creationList);
+                            result = PolylineBridge.CopyWithPath(polyline, inPath, polylineStart, polylineEnd, start, end, creationList);
                         }
                         break;
 
@@ -77,15 +77,15 @@ namespace A
 
                     case IxtadorShapeType.BezierPath:
                         IxtadorBezierPath bezier = (IxtadorBezierPath)(st);
-                        if (BezierPathBridge.A(bezier, endPoint, startLe, endLe, out BezierParameter bezierStart, out BezierParameter bezierEnd))
+                        if (BezierPathBridge.TryGetBridgeParameters(bezier, endPoint, startLe, endLe, out BezierParameter bezierStart, out BezierParameter bezierEnd))
                         {
-                            result = BezierPathBridge.A(bezier, inPath, bezierStart, bezierEnd, start, end, creationList);
+                            result = BezierPathBridge.CutAcrossPath(bezier, inPath, bezierStart, bezierEnd, start, end, creationList);
                         }
                         break;
 
                     case IxtadorShapeType.Path:
                         IxtadorPath path = (IxtadorPath)st;
-                        if (PathBridge.A(path, endPoint, startLe, endLe, out PathParameter startS, out PathParameter endS))
+                        if (PathBridge.TryGetBridgeParameters(path, endPoint, startLe, endLe, out PathParameter startS, out PathParameter endS))
                         {
                             result = PathBridge.CreateForPaths(inPath, path, start, end, startS, endS, creationList);
                         }
@@ -185,7 +185,7 @@ namespace A
                 IxtadorPoint shapeEnd = OM.A();
 
                 // negative direction
-                RIF.A(newShape, PathBridge.B(endN, !lineReverse, pathN, ref endPoint));
+                RIF.A(newShape, PathBridge.GetSubpathsToParameter(endN, !lineReverse, pathN, ref endPoint));
                 MM.A(shapeEnd, endPoint);
 
                 // linear construction line
@@ -198,7 +198,7 @@ namespace A
                 TZD.A(newShape, pline);
 
                 // positive direction
-                RIF.A(newShape, PathBridge.A(endP, false, pathP, ref endPoint));
+                RIF.A(newShape, PathBridge.GetSubpathsFromParameter(endP, false, pathP, ref endPoint));
 
                 // Each piece becomes its own open path cloned from pathP. Its start point is the
                 // end point captured after the first part, and its own subpaths are replaced by
@@ -220,7 +220,7 @@ namespace A
                 newShape = GAE.A();
                 // The second piece is built from the opposite ends: the start of pathP, a line to
                 // the start of pathN, then the rest of pathN.
-                RIF.A(newShape, PathBridge.B(startP, true, pathP, ref endPoint));
+                RIF.A(newShape, PathBridge.GetSubpathsToParameter(startP, true, pathP, ref endPoint));
                 MM.A(shapeEnd, endPoint);
 
                 linePoints = CPC.A();
@@ -231,7 +231,7 @@ namespace A
                 pline = XZD.A(linePoints);
                 TZD.A(newShape, pline);
 
-                RIF.A(newShape, PathBridge.A(startN, lineReverse, pathN, ref endPoint));
+                RIF.A(newShape, PathBridge.GetSubpathsFromParameter(startN, lineReverse, pathN, ref endPoint));
 
                 if (WZD.A(newShape) > 0 && shapeEnd != null)
                 {
@@ -262,7 +262,7 @@ namespace A
             IxtadorPoint shapeEnd = OM.A();
 
             // negative direction, behind the start parameter
-            RIF.A(newShape, PathBridge.A(startN, lineReverse, pathN, ref endPoint));
+            RIF.A(newShape, PathBridge.GetSubpathsFromParameter(startN, lineReverse, pathN, ref endPoint));
             MM.A(shapeEnd, endPoint);
 
             // closing segment of the negative path
@@ -281,7 +281,7 @@ namespace A
             }
 
             // negative direction, before the end parameter
-            RIF.A(newShape, PathBridge.B(endN, !lineReverse, pathN, ref endPoint));
+            RIF.A(newShape, PathBridge.GetSubpathsToParameter(endN, !lineReverse, pathN, ref endPoint));
 
             // linear construction line
             List<IxtadorPoint> linePoints = CPC.A();
@@ -293,7 +293,7 @@ namespace A
             TZD.A(newShape, pline);
 
             // positive direction
-            RIF.A(newShape, PathBridge.A(endP, false, pathP, ref endPoint));
+            RIF.A(newShape, PathBridge.GetSubpathsFromParameter(endP, false, pathP, ref endPoint));
 
             // closing segment of the positive path
             Subpath cis = TIF.A(RKC.A(pathP, SKC.A(UKC.A(pathP))));
@@ -302,7 +302,7 @@ namespace A
             TZD.A(newShape, cis);
 
             // part one of the shape
-            RIF.A(newShape, PathBridge.B(startP, true, pathP, ref endPoint));
+            RIF.A(newShape, PathBridge.GetSubpathsToParameter(startP, true, pathP, ref endPoint));
 
             if (WZD.A(newShape) > 0 && shapeEnd != null)
             {
@@ -334,7 +334,7 @@ namespace A
             IxtadorPoint shapeEnd = OM.A();
 
             // negative direction
-            RIF.A(newShape, PathBridge.B(endN, !lineReverse, pathN, ref endPoint));
+            RIF.A(newShape, PathBridge.GetSubpathsToParameter(endN, !lineReverse, pathN, ref endPoint));
             MM.A(shapeEnd, endPoint);
 
             // linear construction line
@@ -347,14 +347,14 @@ namespace A
             TZD.A(newShape, pline);
 
             // positive direction
-            RIF.A(newShape, PathBridge.A(endP, false, pathP, ref endPoint));
+            RIF.A(newShape, PathBridge.GetSubpathsFromParameter(endP, false, pathP, ref endPoint));
 
             // closing segment of the positive path
             Subpath cis = TIF.A(RKC.A(pathP, SKC.A(UKC.A(pathP))));
             TZD.A(newShape, cis);
 
             // part two of the shape
-            RIF.A(newShape, PathBridge.B(startP, true, pathP, ref endPoint));
+            RIF.A(newShape, PathBridge.GetSubpathsToParameter(startP, true, pathP, ref endPoint));
 
             // linear construction line
             linePoints = CPC.A();
@@ -365,7 +365,7 @@ namespace A
             pline = XZD.A(linePoints);
             TZD.A(newShape, pline);
 
-            RIF.A(newShape, PathBridge.A(startN, lineReverse, pathN, ref endPoint));
+            RIF.A(newShape, PathBridge.GetSubpathsFromParameter(startN, lineReverse, pathN, ref endPoint));
 
             // A single open path is produced. Closure comes from the two construction lines, not
             // from marking the path closed.
@@ -479,7 +479,7 @@ namespace A
             IxtadorPoint shapeEnd = OM.A();
 
             // positive direction
-            RIF.A(newShape, PathBridge.B(start, true, inPath, ref endPoint));
+            RIF.A(newShape, PathBridge.GetSubpathsToParameter(start, true, inPath, ref endPoint));
             MM.A(shapeEnd, endPoint);
 
             // linear construction line
@@ -492,7 +492,7 @@ namespace A
             TZD.A(newShape, pline);
 
             // negative direction
-            RIF.A(newShape, PathBridge.A(tangentialStart, false, inPath, ref endPoint));
+            RIF.A(newShape, PathBridge.GetSubpathsFromParameter(tangentialStart, false, inPath, ref endPoint));
 
             if (WZD.A(newShape) > 0)
             {
@@ -614,7 +614,7 @@ namespace A
                             // The Bezier is split at end's parameter and the part after it is
                             // kept. That remaining part is then cut again where the route crosses
                             // it.
-                            DUD.A(rem, BezierPathBridge.A((float)startPara, ZJC.A(pcp, 0), ZJC.A(pcp, 1), ZJC.A(pcp, 2), ZJC.A(pcp, 3), false));
+                            DUD.A(rem, BezierPathBridge.SplitHalfInPathOrder((float)startPara, ZJC.A(pcp, 0), ZJC.A(pcp, 1), ZJC.A(pcp, 2), ZJC.A(pcp, 3), false));
                             if (ZIC.A(rem) == 4)
                             {
                                 // bezier of the remaining part
@@ -669,7 +669,7 @@ namespace A
                                     List<IxtadorPoint> part = CPC.A();
                                     // The second split keeps the part before the crossing. The
                                     // resulting curve runs from end up to the route.
-                                    DUD.A(part, BezierPathBridge.A(endPara, DKC.A(rem, 0), DKC.A(rem, 1), DKC.A(rem, 2), DKC.A(rem, 3), true));
+                                    DUD.A(part, BezierPathBridge.SplitHalfInPathOrder(endPara, DKC.A(rem, 0), DKC.A(rem, 1), DKC.A(rem, 2), DKC.A(rem, 3), true));
                                     BezierSubpath bse = IAE.A(DKC.A(part, 0), DKC.A(part, 1), DKC.A(part, 2), DKC.A(part, 3));
                                     TZD.A(newShape, bse);
                                     MM.A(shapeEnd, DKC.A(part, 0));
@@ -682,13 +682,13 @@ namespace A
             else
             {
                 // parameters lie on different subpaths
-                RIF.A(newShape, PathBridge.A(end, CKF.A(ref end), inPath, ref endPoint, false));
+                RIF.A(newShape, PathBridge.SplitSubpath(end, CKF.A(ref end), inPath, ref endPoint, false));
                 MM.A(shapeEnd, endPoint);
                 for (nextInd = CKF.A(ref end) + 1; nextInd < CKF.A(ref tangentialEnd); nextInd++)
                 {
                     TZD.A(newShape, XOC.A(subpathList, nextInd));
                 }
-                RIF.A(newShape, PathBridge.A(tangentialEnd, CKF.A(ref tangentialEnd), inPath, ref endPoint, true));
+                RIF.A(newShape, PathBridge.SplitSubpath(tangentialEnd, CKF.A(ref tangentialEnd), inPath, ref endPoint, true));
             }
 
             // negative component
@@ -744,11 +744,11 @@ namespace A
                             IKF.A(route1, inPath, true, parray1);
                             IKF.A(route2, inPath, true, parray2);
 
-                            int point1 = PathBridge.A(parray1, line1);
+                            int point1 = PathBridge.FindNearestParameterIndex(parray1, line1);
                             // Both lists are searched with line1. The start and end intersections
                             // are taken relative to the first direction point on both offset
                             // routes.
-                            int point2 = PathBridge.A(parray2, line1);
+                            int point2 = PathBridge.FindNearestParameterIndex(parray2, line1);
                             if (point1 >= 0 && point2 >= 0)
                             {
                                 start = EKF.A(parray1, point1);
@@ -758,8 +758,8 @@ namespace A
                                 BPF.A(parray1, 0, point1 + 1);
                                 BPF.A(parray2, 0, point2 + 1);
 
-                                point1 = PathBridge.A(parray1, line2);
-                                point2 = PathBridge.A(parray2, line2);
+                                point1 = PathBridge.FindNearestParameterIndex(parray1, line2);
+                                point2 = PathBridge.FindNearestParameterIndex(parray2, line2);
                                 if (point1 >= 0 && point2 >= 0)
                                 {
                                     start2 = EKF.A(parray1, point1);
@@ -777,7 +777,7 @@ namespace A
         /// <summary>
         /// Method finds go ahead intersection for a incoming path.
         /// </summary>
-        public static bool B(IxtadorPath path, IxtadorShape shape, IxtadorPoint startPoint, IxtadorPoint endPoint, float offset, List<IxtadorShape> creationList)
+        public static bool CreateBridge(IxtadorPath path, IxtadorShape shape, IxtadorPoint startPoint, IxtadorPoint endPoint, float offset, List<IxtadorShape> creationList)
         {
             bool result = false;
 
@@ -797,7 +797,7 @@ namespace A
         /// <summary>
         /// Intersect a segment with a go ahead chart
         /// </summary>
-        public static bool A(IxtadorPath path, IxtadorPoint point, LineEquation startRoute, LineEquation endRoute, out PathParameter start, out PathParameter end)
+        public static bool TryGetBridgeParameters(IxtadorPath path, IxtadorPoint point, LineEquation startRoute, LineEquation endRoute, out PathParameter start, out PathParameter end)
         {
             start = default(PathParameter);
             end = default(PathParameter);
@@ -817,8 +817,8 @@ namespace A
                     IKF.A(startRoute, path, true, parray1);
                     IKF.A(endRoute, path, true, parray2);
 
-                    int point1 = PathBridge.A(parray1, line1);
-                    int point2 = PathBridge.A(parray2, line1);
+                    int point1 = PathBridge.FindNearestParameterIndex(parray1, line1);
+                    int point2 = PathBridge.FindNearestParameterIndex(parray2, line1);
 
                     if (point1 >= 0 && point2 >= 0)
                     {
@@ -840,7 +840,7 @@ namespace A
         /// <param name="path">Path holding the shape.</param>
         /// <param name="startPoint">Receives the start point of the created subpaths.</param>
         /// <param name="toParameter">True for the part from the start of the shape to the parameter.</param>
-        public static List<Subpath> A(PathParameter parameter, int subpathIndex, IxtadorPath path, ref IxtadorPoint startPoint, bool toParameter)
+        public static List<Subpath> SplitSubpath(PathParameter parameter, int subpathIndex, IxtadorPath path, ref IxtadorPoint startPoint, bool toParameter)
         {
             // Always returns a list, which may be empty. startPoint is written only when a piece
             // is produced.
@@ -996,7 +996,7 @@ namespace A
                         if (YJC.A(pts) > 3)
                         {
                             List<IxtadorPoint> temp = CPC.A();
-                            DUD.A(temp, BezierPathBridge.A((float)a, ZJC.A(pts, 0), ZJC.A(pts, 1), ZJC.A(pts, 2), ZJC.A(pts, 3), toParameter));
+                            DUD.A(temp, BezierPathBridge.SplitHalfInPathOrder((float)a, ZJC.A(pts, 0), ZJC.A(pts, 1), ZJC.A(pts, 2), ZJC.A(pts, 3), toParameter));
                             if (ZIC.A(temp) == 4)
                             {
                                 BezierSubpath bs = IAE.A(DKC.A(temp, 0), DKC.A(temp, 1), DKC.A(temp, 2), DKC.A(temp, 3));
@@ -1018,7 +1018,7 @@ namespace A
         /// <param name="toParameter">True for the part from the start of the path to the parameter.</param>
         /// <param name="path">Path to split.</param>
         /// <param name="startPoint">Receives the start point of the created subpaths.</param>
-        public static List<Subpath> A(PathParameter parameter, bool toParameter, IxtadorPath path, ref IxtadorPoint startPoint)
+        public static List<Subpath> GetSubpathsFromParameter(PathParameter parameter, bool toParameter, IxtadorPath path, ref IxtadorPoint startPoint)
         {
             List<Subpath> lsp = GAE.A();
             IList<Subpath> lp = UKC.A(path);
@@ -1035,8 +1035,8 @@ namespace A
                     TZD.A(lsp, XOC.A(lp, i));
                 }
                 // Only the first part is post-processed through UIF, which can replace the list
-                // and the corrected end point. B applies this step to the second part instead.
-                RIF.A(lsp, PathBridge.A(parameter, CKF.A(ref parameter), path, ref CorrectPoint, true));
+                // and the corrected end point. GetSubpathsToParameter applies this step to the second part instead.
+                RIF.A(lsp, PathBridge.SplitSubpath(parameter, CKF.A(ref parameter), path, ref CorrectPoint, true));
                 IList<Subpath> l2 = UIF.A(lsp, startPoint, ref CorrectPoint);
                 SHE.A(lsp);
                 RIF.A(lsp, l2);
@@ -1044,7 +1044,7 @@ namespace A
             }
             else
             {
-                RIF.A(lsp, PathBridge.A(parameter, CKF.A(ref parameter), path, ref CorrectPoint, false));
+                RIF.A(lsp, PathBridge.SplitSubpath(parameter, CKF.A(ref parameter), path, ref CorrectPoint, false));
                 MM.A(startPoint, CorrectPoint);
                 for (int i = CKF.A(ref parameter) + 1; i < SKC.A(lp); i++)
                 {
@@ -1063,7 +1063,7 @@ namespace A
         /// <param name="toParameter">True for the part from the start of the path to the parameter.</param>
         /// <param name="path">Path to split.</param>
         /// <param name="startPoint">Receives the start point of the created subpaths.</param>
-        public static List<Subpath> B(PathParameter parameter, bool toParameter, IxtadorPath path, ref IxtadorPoint startPoint)
+        public static List<Subpath> GetSubpathsToParameter(PathParameter parameter, bool toParameter, IxtadorPath path, ref IxtadorPoint startPoint)
         {
             startPoint = BPC.A(VOC.A(path));
             List<Subpath> lsp = GAE.A();
@@ -1077,17 +1077,17 @@ namespace A
                 {
                     TZD.A(lsp, XOC.A(lp, i));
                 }
-                RIF.A(lsp, PathBridge.A(parameter, CKF.A(ref parameter), path, ref CorrectPoint, true));
+                RIF.A(lsp, PathBridge.SplitSubpath(parameter, CKF.A(ref parameter), path, ref CorrectPoint, true));
             }
             else
             {
-                RIF.A(lsp, PathBridge.A(parameter, CKF.A(ref parameter), path, ref CorrectPoint, false));
+                RIF.A(lsp, PathBridge.SplitSubpath(parameter, CKF.A(ref parameter), path, ref CorrectPoint, false));
                 MM.A(startPoint, CorrectPoint);
                 for (int i = CKF.A(ref parameter) + 1; i < SKC.A(lp); i++)
                 {
                     TZD.A(lsp, XOC.A(lp, i));
                 }
-                // A mirror of A: here only the second part, from the parameter to the end, goes
+                // A mirror of GetSubpathsFromParameter: here only the second part, from the parameter to the end, goes
                 // through UIF's correction.
                 IList<Subpath> l2 = UIF.A(lsp, startPoint, ref CorrectPoint);
                 SHE.A(lsp);
@@ -1104,7 +1104,7 @@ namespace A
         /// <param name="parameters">Parameters to search.</param>
         /// <param name="reference">Parameter to compare with.</param>
         /// <returns>Index of the found parameter, -1 if the list is empty.</returns>
-        public static int A(List<PathParameter> parameters, PathParameter reference)
+        public static int FindNearestParameterIndex(List<PathParameter> parameters, PathParameter reference)
         {
             int result = -1;
             double distance = float.MaxValue;

@@ -41,41 +41,41 @@ namespace A {
             PolylineParameter selStart, selEnd;
             // The polyline is clipped around fromPoint while every target below is clipped around
             // toPoint, so each shape is cut where the stroke meets it.
-            if (PolylineBridge.A(polyline, fromPoint, pLineI, pLineL, out selStart, out selEnd)) {
+            if (PolylineBridge.TryGetBridgeParameters(polyline, fromPoint, pLineI, pLineL, out selStart, out selEnd)) {
                 // Determine how the other shapes will be clipped
                 float rangeStartI, rangeEndI;
                 float rangeStartL, rangeEndL;
 
                 switch (XR.A(target)) {
                     case IxtadorShapeType.Line:
-                        if (LineBridge.A((IxtadorLine)target, pLineI, pLineL, out rangeStartI, out rangeEndI) == false) break;
-                        modified = LineBridge.A((IxtadorLine)target, polyline, rangeStartI, rangeEndI, selStart, selEnd, copiedShapes);
+                        if (LineBridge.TryGetBridgeValues((IxtadorLine)target, pLineI, pLineL, out rangeStartI, out rangeEndI) == false) break;
+                        modified = LineBridge.CopyWithPolyline((IxtadorLine)target, polyline, rangeStartI, rangeEndI, selStart, selEnd, copiedShapes);
                         break;
 
                     case IxtadorShapeType.Polyline:
                         PolylineParameter polyStart, polyEnd;
                         // A polyline target reuses the same clipping routine as the selected
                         // polyline, located at toPoint.
-                        if (PolylineBridge.A((IxtadorPolyline)target, toPoint, pLineI, pLineL, out polyStart, out polyEnd) == false) break;
+                        if (PolylineBridge.TryGetBridgeParameters((IxtadorPolyline)target, toPoint, pLineI, pLineL, out polyStart, out polyEnd) == false) break;
                         modified = CopyWithPolyline(polyline, (IxtadorPolyline)target, selStart, selEnd, polyStart, polyEnd, copiedShapes);
                         break;
 
                     case IxtadorShapeType.EllipticalArc:
                         if (EllipticalArcBridge.TryGetBridgeAngles((IxtadorEllipticalArc)target, toPoint, pLineI, pLineL, out rangeStartL, out rangeEndL) == false) break;
-                        modified = PolylineBridge.A(polyline, (IxtadorEllipticalArc)target, selStart, selEnd, rangeStartL, rangeEndL, copiedShapes);
+                        modified = PolylineBridge.CopyWithArc(polyline, (IxtadorEllipticalArc)target, selStart, selEnd, rangeStartL, rangeEndL, copiedShapes);
                         break;
 
                     case IxtadorShapeType.BezierPath:
                         BezierParameter bezierStart, bezierEnd;
-                        if (BezierPathBridge.A((IxtadorBezierPath)target, toPoint, pLineI, pLineL, out bezierStart, out bezierEnd) == false) break;
-                        modified = PolylineBridge.B(polyline, (IxtadorBezierPath)target, selStart, selEnd, bezierStart, bezierEnd, copiedShapes);
+                        if (BezierPathBridge.TryGetBridgeParameters((IxtadorBezierPath)target, toPoint, pLineI, pLineL, out bezierStart, out bezierEnd) == false) break;
+                        modified = PolylineBridge.CopyWithBezier(polyline, (IxtadorBezierPath)target, selStart, selEnd, bezierStart, bezierEnd, copiedShapes);
                         break;
 
                     case IxtadorShapeType.Path:
                         var path = ((IxtadorPath)target);
                         PathParameter rangeStart, rangeEnd;
-                        if (PathBridge.A(path, toPoint, pLineI, pLineL, out rangeStart, out rangeEnd)) {
-                            modified = PolylineBridge.A(polyline, path, selStart, selEnd, rangeStart, rangeEnd, copiedShapes);
+                        if (PathBridge.TryGetBridgeParameters(path, toPoint, pLineI, pLineL, out rangeStart, out rangeEnd)) {
+                            modified = PolylineBridge.CopyWithPath(polyline, path, selStart, selEnd, rangeStart, rangeEnd, copiedShapes);
                         }
                         break;
                 }
@@ -214,7 +214,7 @@ namespace A {
                 knots.Add(rawPoints[rawIndex + 2]);
                 knots.Add(rawPoints[rawIndex + 3]);
 
-                var pbps = BezierPathBridge.A(knots, (float)bezierStart.Proportion, false);
+                var pbps = BezierPathBridge.SplitHalfEndingAtT(knots, (float)bezierStart.Proportion, false);
 
                 // A split result is only used when it yields a full cubic segment of four points.
                 if (pbps.Count == 4) {
@@ -238,7 +238,7 @@ namespace A {
                 knots.Add(rawPoints[rawIndex + 2]);
                 knots.Add(rawPoints[rawIndex + 3]);
 
-                pbps = BezierPathBridge.A(knots, (float)bezierEnd.Proportion, true);
+                pbps = BezierPathBridge.SplitHalfEndingAtT(knots, (float)bezierEnd.Proportion, true);
 
                 if (pbps.Count == 4) {
                     var sub = IAE.A(pbps[0], pbps[1], pbps[2], pbps[3]);
@@ -270,7 +270,7 @@ namespace A {
                 knots.Add(rawPoints[rawIndex + 2]);
                 knots.Add(rawPoints[rawIndex + 3]);
 
-                var pbps = BezierPathBridge.A(knots, (float)bezierStart.Proportion, true);
+                var pbps = BezierPathBridge.SplitHalfEndingAtT(knots, (float)bezierStart.Proportion, true);
 
                 if (pbps.Count == 4) {
                     IHF.A(pbps);
@@ -293,7 +293,7 @@ namespace A {
                 knots.Add(rawPoints[rawIndex + 2]);
                 knots.Add(rawPoints[rawIndex + 3]);
 
-                pbps = BezierPathBridge.A(knots, (float)bezierEnd.Proportion, false);
+                pbps = BezierPathBridge.SplitHalfEndingAtT(knots, (float)bezierEnd.Proportion, false);
 
                 if (pbps.Count == 4) {
                     var sub = IAE.A(pbps[0], pbps[1], pbps[2], pbps[3]);
@@ -309,8 +309,8 @@ namespace A {
 
             } else {
 
-                // The crossings do not span the seam, so the curve pieces come from the BezierPathBridge.A and
-                // BezierPathBridge.B split helpers with opposite direction flags.
+                // The crossings do not span the seam, so the curve pieces come from the GetSubpathsFromParameter and
+                // GetSubpathsToParameter split helpers with opposite direction flags.
                 IxtadorPath p2;
                 var ps = GetPointsToParameter(polyStart, forceBegin, polyline);
                 var q1 = PIF.A(bezierStart, bezier);
@@ -321,12 +321,12 @@ namespace A {
 
                 p2.Subpaths.Add(XZD.A(ps));
 
-                var firstSubpaths = BezierPathBridge.A(bezierStart, forceEnd, bezier);
+                var firstSubpaths = BezierPathBridge.GetSubpathsFromParameter(bezierStart, forceEnd, bezier);
                 for (int i = 0; i < firstSubpaths.Count; i++) {
                     p2.Subpaths.Add(firstSubpaths[i]);
                 }
 
-                var secondSubpaths = BezierPathBridge.B(bezierEnd, !forceEnd, bezier);
+                var secondSubpaths = BezierPathBridge.GetSubpathsToParameter(bezierEnd, !forceEnd, bezier);
                 for (int i = 0; i < secondSubpaths.Count; i++) {
                     p2.Subpaths.Add(secondSubpaths[i]);
                 }
@@ -462,10 +462,10 @@ namespace A {
             // the last.
             if (pathStart.PointIndex == 0 &&
                 pathEnd.PointIndex == paths.Count) {
-                subpaths = PathBridge.A(pathStart, false, path, ref secondPoint);
+                subpaths = PathBridge.GetSubpathsFromParameter(pathStart, false, path, ref secondPoint);
                 MM.A(firstPoint, secondPoint);
 
-                RIF.A(subpaths, PathBridge.A(pathEnd, pathEnd.PointIndex, path, ref secondPoint, true));
+                RIF.A(subpaths, PathBridge.SplitSubpath(pathEnd, pathEnd.PointIndex, path, ref secondPoint, true));
 
                 if (polyline.IsClosed) {
                     // The closed polyline points are reordered by IHF.A before use here only.
@@ -537,7 +537,7 @@ namespace A {
 
                 // Start and end are not at the seam: the result is the path from the end crossing
                 // round to the start crossing, with the first subpaths kept whole.
-                subpaths = PathBridge.A(pathEnd, false, path, ref secondPoint);
+                subpaths = PathBridge.GetSubpathsFromParameter(pathEnd, false, path, ref secondPoint);
                 MM.A(firstPoint, secondPoint);
                 // Adds a subpath built from the path's closing segment so the walk continues past
                 // the seam.
@@ -547,7 +547,7 @@ namespace A {
                     subpaths.Add(paths[i]);
                 }
 
-                RIF.A(subpaths, PathBridge.A(pathStart, pathStart.PointIndex, path, ref secondPoint, true));
+                RIF.A(subpaths, PathBridge.SplitSubpath(pathStart, pathStart.PointIndex, path, ref secondPoint, true));
 
                 if (polyline.IsClosed) {
                     var polyPath = XZD.A(intersectionPointsCopiedShape);
@@ -651,9 +651,9 @@ namespace A {
 
             // Clip against selected shape
             PolylineParameter iprStart, iprEnd;
-            if (PolylineBridge.A(polyline, fromPoint, pLineI, pLineL, out iprStart, out iprEnd)) {
+            if (PolylineBridge.TryGetBridgeParameters(polyline, fromPoint, pLineI, pLineL, out iprStart, out iprEnd)) {
                 PolylineParameter cpStart, cpEnd;
-                if (PolylineBridge.A(polyline, toPoint, pLineI, pLineL, out cpStart, out cpEnd)) {
+                if (PolylineBridge.TryGetBridgeParameters(polyline, toPoint, pLineI, pLineL, out cpStart, out cpEnd)) {
                     var forwardPointsList = new List<PolylineParameter>();
                     var backwardPointsList = new List<PolylineParameter>();
                     if (FindSelfIntersections(polyline,
@@ -926,7 +926,7 @@ namespace A {
         /// Entry point: when target is the same object as polyline, the self-copy path runs, since
         /// both stroke ends then lie on one shape.
         /// </summary>
-        public static bool B(IxtadorPolyline polyline, IxtadorShape target, IxtadorPoint fromPoint, IxtadorPoint toPoint, float offset, List<IxtadorShape> copiedShapes) {
+        public static bool CreateBridge(IxtadorPolyline polyline, IxtadorShape target, IxtadorPoint fromPoint, IxtadorPoint toPoint, float offset, List<IxtadorShape> copiedShapes) {
             bool modified = false;
             if (ReferenceEquals(polyline, target)) {
                 modified = CopySelf(polyline, fromPoint, toPoint, offset, copiedShapes);
@@ -942,7 +942,7 @@ namespace A {
         /// before it, falling back to the first crossing after it. Returns false when ip is off the
         /// polyline or either line has no crossing.
         /// </summary>
-        public static bool A(IxtadorPolyline polyline, IxtadorPoint ip, LineEquation parallel, LineEquation secondParallel, out PolylineParameter forwardParameter, out PolylineParameter backwardParameter) {
+        public static bool TryGetBridgeParameters(IxtadorPolyline polyline, IxtadorPoint ip, LineEquation parallel, LineEquation secondParallel, out PolylineParameter forwardParameter, out PolylineParameter backwardParameter) {
             forwardParameter = default(PolylineParameter);
             backwardParameter = default(PolylineParameter);
             bool clipped = false;
@@ -1007,7 +1007,7 @@ namespace A {
         /// part runs round its outside; a closed Bézier with an open polyline goes to
         /// CopyWithClosedBezier; two open shapes give two paths.
         /// </summary>
-        public static bool B(IxtadorPolyline polyline, IxtadorBezierPath bezier, PolylineParameter polyStart, PolylineParameter polyEnd,
+        public static bool CopyWithBezier(IxtadorPolyline polyline, IxtadorBezierPath bezier, PolylineParameter polyStart, PolylineParameter polyEnd,
             BezierParameter bezierStart, BezierParameter bezierEnd, List<IxtadorShape> copiedShapes) {
             bool modified = false;
 
@@ -1021,7 +1021,7 @@ namespace A {
                 IxtadorPath newPath = (IxtadorPath)KS.A(IxtadorShapeType.Path);
 
                 IxtadorPoint firstPoint = null;
-                // The start point is taken from whichever Bézier end the BezierPathBridge.B piece begins at,
+                // The start point is taken from whichever Bézier end the GetSubpathsToParameter piece begins at,
                 // decided by the Bézier crossing order.
                 if (forceEnding) {
                     firstPoint = BPC.A(bezier.Points[0]);
@@ -1031,7 +1031,7 @@ namespace A {
 
                 newPath.StartPoint = firstPoint;
 
-                var subpaths = BezierPathBridge.B(bezierStart, forceEnding, bezier);
+                var subpaths = BezierPathBridge.GetSubpathsToParameter(bezierStart, forceEnding, bezier);
                 for (int i = 0; i < subpaths.Count; i++) {
                     newPath.Subpaths.Add(subpaths[i]);
                 }
@@ -1089,7 +1089,7 @@ namespace A {
 
                     newPath.Subpaths.Add(KMF.A(part1));
                 }
-                var subpaths2 = BezierPathBridge.A(bezierEnd, !forceEnding, bezier);
+                var subpaths2 = BezierPathBridge.GetSubpathsFromParameter(bezierEnd, !forceEnding, bezier);
                 for (int i = 0; i < subpaths2.Count; i++) {
                     newPath.Subpaths.Add(subpaths2[i]);
                 }
@@ -1118,7 +1118,7 @@ namespace A {
                 part1.Add(lastPointBezier);
                 newPath.Subpaths.Add(XZD.A(part1));
 
-                var subpaths = BezierPathBridge.A(bezierStart, forceEnding, bezier);
+                var subpaths = BezierPathBridge.GetSubpathsFromParameter(bezierStart, forceEnding, bezier);
                 for (int i = 0; i < subpaths.Count; i++) {
                     newPath.Subpaths.Add(subpaths[i]);
                 }
@@ -1134,7 +1134,7 @@ namespace A {
                 }
                 myNewPath.StartPoint = BPC.A(firstPoint);
 
-                var subpaths2 = BezierPathBridge.B(bezierEnd, !forceEnding, bezier);
+                var subpaths2 = BezierPathBridge.GetSubpathsToParameter(bezierEnd, !forceEnding, bezier);
                 for (int i = 0; i < subpaths2.Count; i++) {
                     myNewPath.Subpaths.Add(subpaths2[i]);
                 }
@@ -1156,7 +1156,7 @@ namespace A {
         /// Joins the polyline with an elliptical arc. arcStart and arcEnd are angles in radians on
         /// the ellipse.
         /// </summary>
-        public static bool A(IxtadorPolyline polyline, IxtadorEllipticalArc arc, PolylineParameter polyStart, PolylineParameter polyEnd,
+        public static bool CopyWithArc(IxtadorPolyline polyline, IxtadorEllipticalArc arc, PolylineParameter polyStart, PolylineParameter polyEnd,
            float arcStart, float arcEnd, List<IxtadorShape> copiedShapes) {
             bool forceBeginning = false;
             if (KJF.A(ref polyStart, polyEnd) <= 0) forceBeginning = true;
@@ -1317,7 +1317,7 @@ namespace A {
         /// Joins the polyline with a compound path. The crossings are first ordered along the path,
         /// with the polyline crossings swapped alongside so the pairs stay matched.
         /// </summary>
-        public static bool A(IxtadorPolyline polyline, IxtadorPath aPath, PolylineParameter polyStart, PolylineParameter polyEnd,
+        public static bool CopyWithPath(IxtadorPolyline polyline, IxtadorPath aPath, PolylineParameter polyStart, PolylineParameter polyEnd,
             PathParameter pathStart, PathParameter pathEnd, List<IxtadorShape> copiedShapes) {
             var subpathList = new List<Subpath>();
 
@@ -1348,7 +1348,7 @@ namespace A {
                 IxtadorPoint endPoint = OM.A();
                 // Collects the path's subpaths up to the start crossing and records where they
                 // end.
-                RIF.A(subpathList, PathBridge.B(pathStart, true, aPath, ref endPoint));
+                RIF.A(subpathList, PathBridge.GetSubpathsToParameter(pathStart, true, aPath, ref endPoint));
                 MM.A(lastEndPoint, endPoint);
 
                 if (polyline.IsClosed) {
@@ -1356,7 +1356,7 @@ namespace A {
 
                     subpathList.Add(polyPath);
 
-                    RIF.A(subpathList, PathBridge.A(pathEnd, false, aPath, ref endPoint));
+                    RIF.A(subpathList, PathBridge.GetSubpathsFromParameter(pathEnd, false, aPath, ref endPoint));
 
                     // For an open path with a closed polyline, the result is one path: start part,
                     // the polyline outside, then the remainder after the end crossing.
@@ -1418,7 +1418,7 @@ namespace A {
                             var ps = XZD.A(secondHalf);
                             secondSubpathList.Add(ps);
 
-                            RIF.A(secondSubpathList, PathBridge.A(pathEnd, false, aPath, ref endPoint));
+                            RIF.A(secondSubpathList, PathBridge.GetSubpathsFromParameter(pathEnd, false, aPath, ref endPoint));
 
                             // The second path starts at the polyline vertex left outside the band,
                             // the last vertex here and vertex 0 in the other branch.
@@ -1472,7 +1472,7 @@ namespace A {
                             var ps = XZD.A(secondHalf);
                             secondSubpathList.Add(ps);
 
-                            RIF.A(secondSubpathList, PathBridge.A(pathEnd, false, aPath, ref endPoint));
+                            RIF.A(secondSubpathList, PathBridge.GetSubpathsFromParameter(pathEnd, false, aPath, ref endPoint));
 
                             lastEndPoint = BPC.A(multiSegmentPolyline[0]);
 

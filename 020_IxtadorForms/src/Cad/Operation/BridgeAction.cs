@@ -1096,19 +1096,19 @@ namespace Ixtador.Forms.Cad.Operation
                 switch (A.ShapeType)
                 {
                     case IxtadorShapeType.Line:
-                        returnFlag = global::A.LineBridge.B((IxtadorLine)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.LineBridge.CreateBridge((IxtadorLine)A, B, CO, DT, E, shapes);
                         break;
                     case IxtadorShapeType.Polyline:
-                        returnFlag = global::A.PolylineBridge.B((IxtadorPolyline)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.PolylineBridge.CreateBridge((IxtadorPolyline)A, B, CO, DT, E, shapes);
                         break;
                     case IxtadorShapeType.EllipticalArc:
                         returnFlag = global::A.EllipticalArcBridge.CreateBridge((IxtadorEllipticalArc)A, B, CO, DT, E, shapes);
                         break;
                     case IxtadorShapeType.BezierPath:
-                        returnFlag = global::A.BezierPathBridge.B((IxtadorBezierPath)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.BezierPathBridge.CreateBridge((IxtadorBezierPath)A, B, CO, DT, E, shapes);
                         break;
                     case IxtadorShapeType.Path:
-                        returnFlag = global::A.PathBridge.B((IxtadorPath)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.PathBridge.CreateBridge((IxtadorPath)A, B, CO, DT, E, shapes);
                         break;
                     default:
                         break;
