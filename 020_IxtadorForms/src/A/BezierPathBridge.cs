@@ -513,7 +513,7 @@ namespace A
             IxtadorPoint endPoint = OM.A();
             List<Subpath> subpaths = GAE.A();
             RIF.A(subpaths, BezierPathBridge.BuildClosedBezierSegments(bezierPath, start, end, forward, ref startPoint));
-            IList<Subpath> joined = UIF.A(subpaths, startPoint, ref endPoint);
+            IList<Subpath> joined = SubpathChainReverser.Reverse(subpaths, startPoint, ref endPoint);
             MM.A(startPoint, endPoint);
             return joined;
         }

@@ -81,9 +81,9 @@ namespace A
     /// Turns a chain of subpaths that starts at startPoint round, so the chain is walked from its
     /// end back to startPoint; endPoint receives the start of the turned chain.
     /// </summary>
-    internal sealed class UIF
+    internal sealed class SubpathChainReverser
     {
-        internal static IList<Subpath> A(List<Subpath> subpaths, IxtadorPoint startPoint, ref IxtadorPoint endPoint)
+        internal static IList<Subpath> Reverse(List<Subpath> subpaths, IxtadorPoint startPoint, ref IxtadorPoint endPoint)
         {
             IxtadorPath chain = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
             chain.StartPoint = new IxtadorPoint(startPoint);
@@ -110,7 +110,7 @@ namespace A
             List<Subpath> single = new List<Subpath>();
             single.Add(subpath);
             IxtadorPoint unused = null;
-            corrected = UIF.A(single, subpathStart, ref unused)[0];
+            corrected = SubpathChainReverser.Reverse(single, subpathStart, ref unused)[0];
         }
     }
 }

@@ -1034,10 +1034,10 @@ namespace A
                 {
                     TZD.A(lsp, XOC.A(lp, i));
                 }
-                // Only the first part is post-processed through UIF, which can replace the list
+                // Only the first part is post-processed through SubpathChainReverser, which can replace the list
                 // and the corrected end point. GetSubpathsToParameter applies this step to the second part instead.
                 RIF.A(lsp, PathBridge.SplitSubpath(parameter, CKF.A(ref parameter), path, ref CorrectPoint, true));
-                IList<Subpath> l2 = UIF.A(lsp, startPoint, ref CorrectPoint);
+                IList<Subpath> l2 = SubpathChainReverser.Reverse(lsp, startPoint, ref CorrectPoint);
                 SHE.A(lsp);
                 RIF.A(lsp, l2);
                 MM.A(startPoint, CorrectPoint);
@@ -1088,8 +1088,8 @@ namespace A
                     TZD.A(lsp, XOC.A(lp, i));
                 }
                 // A mirror of GetSubpathsFromParameter: here only the second part, from the parameter to the end, goes
-                // through UIF's correction.
-                IList<Subpath> l2 = UIF.A(lsp, startPoint, ref CorrectPoint);
+                // through SubpathChainReverser's correction.
+                IList<Subpath> l2 = SubpathChainReverser.Reverse(lsp, startPoint, ref CorrectPoint);
                 SHE.A(lsp);
                 RIF.A(lsp, l2);
                 MM.A(startPoint, CorrectPoint);
