@@ -98,9 +98,9 @@ namespace A
     /// The subpath that starts at subpathStart, turned round when the walk arrives at its other
     /// end (walkEnd is not subpathStart); as it is otherwise.
     /// </summary>
-    internal sealed class ZOF
+    internal sealed class SubpathOrienter
     {
-        internal static void A(Subpath subpath, IxtadorPoint subpathStart, IxtadorPoint walkEnd, ref Subpath corrected)
+        internal static void Orient(Subpath subpath, IxtadorPoint subpathStart, IxtadorPoint walkEnd, ref Subpath corrected)
         {
             if (subpathStart.EqualXY(walkEnd))
             {

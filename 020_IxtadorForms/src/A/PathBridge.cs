@@ -275,7 +275,7 @@ namespace A
                     // are no subpaths, it starts at the start point of the path.
                     IxtadorPoint closingStart = SKC.A(UKC.A(pathN)) - 1 >= 0 ? WOC.A(XOC.A(UKC.A(pathN), SKC.A(UKC.A(pathN)) - 1)) : VOC.A(pathN);
                     Subpath corrected = closing;
-                    ZOF.A(closing, closingStart, endPoint, ref corrected);
+                    SubpathOrienter.Orient(closing, closingStart, endPoint, ref corrected);
                     TZD.A(newShape, corrected);
                 }
             }
