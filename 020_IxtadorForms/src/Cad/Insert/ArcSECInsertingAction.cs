@@ -19,7 +19,7 @@ namespace Ixtador.Forms.Cad.Insert
         private PointGettingAction _pointGettingActionC;
         private PointGettingAction _pointGettingActionS;
         private PointGettingAction _pointGettingActionE;
-        private QD _qd;
+        private ActionState _state;
 
         private IActionReceiver _iActReceiver;
 
@@ -32,7 +32,7 @@ namespace Ixtador.Forms.Cad.Insert
 
         public ArcSECInsertingAction()
         {
-            _qd = QD.NONE;
+            _state = ActionState.NONE;
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace Ixtador.Forms.Cad.Insert
             _pointGettingActionE.ActionCompleted += GetEndPointHandler;
             _pointGettingActionE.Initialize(_iActReceiver);
 
-            _qd = QD.SELECT_E;
+            _state = ActionState.SELECT_E;
         }
         
         /// <summary>
@@ -97,7 +97,7 @@ namespace Ixtador.Forms.Cad.Insert
             _pointGettingActionS.ActionCompleted += GetStartPointHandler;
             _pointGettingActionS.Initialize(_iActReceiver);
 
-            _qd = QD.SELECT_S;
+            _state = ActionState.SELECT_S;
         }
 
         private void GetStartPointHandler(object setter, ActionResultEventArgs e)
@@ -106,7 +106,7 @@ namespace Ixtador.Forms.Cad.Insert
             if (e.IsCanceled) return;
 
             // Cleared first, so a later Terminate stops no sub-action.
-            _qd = QD.NONE;
+            _state = ActionState.NONE;
 
             float cs;
             float start;
@@ -148,13 +148,13 @@ namespace Ixtador.Forms.Cad.Insert
                 _iActReceiver.PushAction(_pointGettingActionS);
                 _pointGettingActionS.ActionCompleted += GetStartPointHandler;
                 _pointGettingActionS.Initialize(_iActReceiver);
-                _qd = QD.SELECT_S;
+                _state = ActionState.SELECT_S;
             }
         }
 
         public void Draw(IShapeDraw graphics)
         {    
-            if (_qd == QD.SELECT_E)
+            if (_state == ActionState.SELECT_E)
             {
                 graphics.SetDrawingColor(_iActReceiver.Environment.InsertingShapeColor);
 
@@ -166,7 +166,7 @@ namespace Ixtador.Forms.Cad.Insert
                 float swip = (float)System.Math.PI;
                 graphics.DrawEllipticalArc(c.X, c.Y, r, 1, 0, start, swip);
             }
-            else if (_qd == QD.SELECT_S)
+            else if (_state == ActionState.SELECT_S)
             {
                 float cs;
                 float start;
@@ -196,7 +196,7 @@ namespace Ixtador.Forms.Cad.Insert
             actReceiver.PushAction(_pointGettingActionC);
             _pointGettingActionC.ActionCompleted += GetCenterPointHandler;
             _pointGettingActionC.Initialize(actReceiver);
-            _qd = QD.SELECT_C;
+            _state = ActionState.SELECT_C;
         }
 
         public void KeyDown(CanvasKeyEventArgs keyEventArgs)
@@ -204,11 +204,11 @@ namespace Ixtador.Forms.Cad.Insert
             if (keyEventArgs == null) throw new ArgumentNullException(Dict.CanvaseKeyEventArgObjectNotExist);
             if (keyEventArgs.KeyCode == Keys.Escape)
             {
-                if (_qd == QD.SELECT_E)
+                if (_state == ActionState.SELECT_E)
                     _pointGettingActionE.Terminate();
-                else if (_qd == QD.SELECT_C)
+                else if (_state == ActionState.SELECT_C)
                     _pointGettingActionC.Terminate();
-                else if (_qd == QD.SELECT_S)
+                else if (_state == ActionState.SELECT_S)
                     _pointGettingActionS.Terminate();
 
                 // Escape always reports a cancelled result (true).
@@ -253,11 +253,11 @@ namespace Ixtador.Forms.Cad.Insert
 
         public void Terminate()
         {
-            if (_qd == QD.SELECT_E)
+            if (_state == ActionState.SELECT_E)
                 _pointGettingActionE.Terminate();
-            else if (_qd == QD.SELECT_C)
+            else if (_state == ActionState.SELECT_C)
                 _pointGettingActionC.Terminate();
-            else if (_qd == QD.SELECT_S)
+            else if (_state == ActionState.SELECT_S)
                 _pointGettingActionS.Terminate();
 
             if (_EventHandler_ActionCompleted != null)
@@ -267,7 +267,7 @@ namespace Ixtador.Forms.Cad.Insert
             _iActReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
         }
 
-        private enum QD
+        private enum ActionState
         {
             NONE = 0,
             SELECT_S = 1,
