@@ -25,7 +25,7 @@ namespace Ixtador.Forms.Cad.Insert
         /// Tracks which sub-action is pending, so Escape and Terminate stop only the one that is
         /// live.
         /// </summary>
-        private PD _pd;
+        private ActionState _state;
 
         private IActionReceiver _iActReceiver;
 
@@ -40,7 +40,7 @@ namespace Ixtador.Forms.Cad.Insert
 
         public ArcSCEInsertingAction()
         {
-            _pd = PD.NONE;
+            _state = ActionState.NONE;
         }
     
         public void Draw(IShapeDraw graphics)
@@ -48,14 +48,14 @@ namespace Ixtador.Forms.Cad.Insert
             graphics.SetDrawingColor(_iActReceiver.Environment.InsertingShapeColor);
 
             // While the second point is being picked, a rubber line joins it to the first point.
-            if (_pd == PD.SELECT_S)
+            if (_state == ActionState.SELECT_S)
             {
                 IxtadorPoint c = _pointGettingActionS.AcquiredPoint;
                 IxtadorPoint s = _pointGettingActionC.AcquiredPoint;
                 graphics.DrawLine(s.X, s.Y, c.X, c.Y);
             }
 
-            else if (_pd == PD.SELECT_E)
+            else if (_state == ActionState.SELECT_E)
             {
                 IxtadorPoint c = _pointGettingActionS.AcquiredPoint;
                 float angle = c.AngleTo(_pointGettingActionC.AcquiredPoint) + _angleGettingActionAngle.AcquiredAngle;
@@ -99,7 +99,7 @@ namespace Ixtador.Forms.Cad.Insert
             actReceiver.PushAction(_pointGettingActionC);
             _pointGettingActionC.ActionCompleted += GetCenterPointHandler;
             _pointGettingActionC.Initialize(actReceiver);
-            _pd = PD.SELECT_C;
+            _state = ActionState.SELECT_C;
         }
 
         public void KeyDown(CanvasKeyEventArgs keyEventArgs)
@@ -107,11 +107,11 @@ namespace Ixtador.Forms.Cad.Insert
             if (keyEventArgs == null) throw new ArgumentNullException(Dict.CanvaseKeyEventArgObjectNotExist);
             if (keyEventArgs.KeyCode == Keys.Escape)
             {
-                if (_pd == PD.SELECT_S)
+                if (_state == ActionState.SELECT_S)
                     _pointGettingActionS.Terminate();
-                else if (_pd == PD.SELECT_C)
+                else if (_state == ActionState.SELECT_C)
                     _pointGettingActionC.Terminate();
-                else if (_pd == PD.SELECT_E)
+                else if (_state == ActionState.SELECT_E)
                     _angleGettingActionAngle.Terminate();
 
                 // Escape always reports a cancelled result (true), whatever step was active.
@@ -159,11 +159,11 @@ namespace Ixtador.Forms.Cad.Insert
 
         public void Terminate()
         {
-            if (_pd == PD.SELECT_S)
+            if (_state == ActionState.SELECT_S)
                 _pointGettingActionS.Terminate();
-            else if (_pd == PD.SELECT_C)
+            else if (_state == ActionState.SELECT_C)
                 _pointGettingActionC.Terminate();
-            else if (_pd == PD.SELECT_E)
+            else if (_state == ActionState.SELECT_E)
                 _angleGettingActionAngle.Terminate();
 
             if (_EventHandler_ActionCompleted != null)
@@ -188,7 +188,7 @@ namespace Ixtador.Forms.Cad.Insert
             // a stale position.
             _pointGettingActionS.AcquiredPoint.CopyFrom(_pointGettingActionC.AcquiredPoint);
 
-            _pd = PD.SELECT_S;
+            _state = ActionState.SELECT_S;
         }
 
         private void GetStartPointHandler(object setter, ActionResultEventArgs e)
@@ -212,7 +212,7 @@ namespace Ixtador.Forms.Cad.Insert
                 // The sweep is limited to +/-36000000. A zero angle is rejected by
                 // InsertAngleValidator.
                 _angleGettingActionAngle.Initialize(_iActReceiver, c, s, InsertAngleValidator, -36000000f, 36000000f);
-                _pd = PD.SELECT_E;
+                _state = ActionState.SELECT_E;
             }
 
             else
@@ -223,7 +223,7 @@ namespace Ixtador.Forms.Cad.Insert
                 _pointGettingActionS.Initialize(_iActReceiver);
                 _pointGettingActionS.AcquiredPoint.CopyFrom(_pointGettingActionC.AcquiredPoint);
 
-                _pd = PD.SELECT_S;
+                _state = ActionState.SELECT_S;
             }
         }
 
@@ -240,7 +240,7 @@ namespace Ixtador.Forms.Cad.Insert
             if (e.IsCanceled) return;
 
             // Reset before building the shape, so a later Terminate stops no sub-action.
-            _pd = PD.NONE;
+            _state = ActionState.NONE;
 
             IxtadorPoint c = _pointGettingActionS.AcquiredPoint;
             IxtadorPoint s = _pointGettingActionC.AcquiredPoint;
@@ -281,7 +281,7 @@ namespace Ixtador.Forms.Cad.Insert
             }
         }
 
-        private enum PD
+        private enum ActionState
         {
             NONE = 0,
             SELECT_S = 1,
