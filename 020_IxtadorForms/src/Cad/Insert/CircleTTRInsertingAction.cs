@@ -9,9 +9,9 @@ namespace Ixtador.Forms.Cad.Insert
     using System.ComponentModel;
 
     /// <summary>
-    /// Tool that builds a circle touching two picked shapes. It runs in phases: PC.B waits for the
-    /// first shape, PC.C for the second, PC.D previews the circle under the mouse and takes a
-    /// diameter in a text box. PC.A is set after the last step ends, whether it finished or was
+    /// Tool that builds a circle touching two picked shapes. It runs in phases: Phase.B waits for the
+    /// first shape, Phase.C for the second, Phase.D previews the circle under the mouse and takes a
+    /// diameter in a text box. Phase.A is set after the last step ends, whether it finished or was
     /// canceled.
     /// </summary>
     public class CircleTTRInsertingAction : IAction, IDisposable
@@ -22,7 +22,7 @@ namespace Ixtador.Forms.Cad.Insert
         /// Chooses which sub-action Escape and Terminate cancel, what Draw paints and whether
         /// MouseMove recomputes the preview.
         /// </summary>
-        private PC _curPhase;
+        private Phase _curPhase;
 
         private IActionReceiver _actReceiver;
 
@@ -41,7 +41,7 @@ namespace Ixtador.Forms.Cad.Insert
         private IxtadorEllipticalArc _undoCircle;
 
         /// <summary>
-        /// Taken from _undoCircle in each PC.D Draw, so the input box shows the previewed value
+        /// Taken from _undoCircle in each Phase.D Draw, so the input box shows the previewed value
         /// until the user types.
         /// </summary>
         private float _diameter;
@@ -106,7 +106,7 @@ namespace Ixtador.Forms.Cad.Insert
 
         /// <summary>
         /// The first shape is chosen. Begin picking the second with the same shape-type filter. A
-        /// cancel keeps the phase at PC.B.
+        /// cancel keeps the phase at Phase.B.
         /// </summary>
         private void GetLineL_ActionCompleted(object sender, ActionResultEventArgs args)
         {
@@ -120,7 +120,7 @@ namespace Ixtador.Forms.Cad.Insert
                 _getLineR.ActionCompleted += new System.EventHandler<ActionResultEventArgs>(this._getLineR_ActionCompleted);
                 _actReceiver.PushAction(_getLineR);
                 _getLineR.Initialize(_actReceiver, SelectionMethods.ClickOnTheShape, shapeValidationEventHandler);
-                _curPhase = PC.C;
+                _curPhase = Phase.C;
             }
         }
 
@@ -135,7 +135,7 @@ namespace Ixtador.Forms.Cad.Insert
                 _actReceiver.PushAction(_getCenter);
                 _getCenter.Initialize(_actReceiver);
                 _actReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Inserting);
-                _curPhase = PC.D;
+                _curPhase = Phase.D;
                 // Recompute the preview right away at the second pick point, so a circle is shown
                 // before the mouse moves.
                 this._getCenter_PointValidation(this._getLineR.ClickedPoint);
@@ -175,7 +175,7 @@ namespace Ixtador.Forms.Cad.Insert
                     this._actionCompleted(this, new ActionResultEventArgs());
                 }
             }
-            this._curPhase = PC.A;
+            this._curPhase = Phase.A;
         }
 
         #endregion
@@ -326,7 +326,7 @@ namespace Ixtador.Forms.Cad.Insert
 
         /// <summary>
         /// Builds the diameter box once per action. The box stays out of tab order until phase
-        /// PC.D, and values below 0 are not accepted.
+        /// Phase.D, and values below 0 are not accepted.
         /// </summary>
         private void _eventInputInit()
         {
@@ -344,12 +344,12 @@ namespace Ixtador.Forms.Cad.Insert
         }
 
         /// <summary>
-        /// In PC.D this puts focus in the box so typed digits go to the diameter. In other phases
+        /// In Phase.D this puts focus in the box so typed digits go to the diameter. In other phases
         /// it only takes the box out of tab order.
         /// </summary>
         private void _eventInputNoti()
         {
-            if (_curPhase == PC.D)
+            if (_curPhase == Phase.D)
             {
                 if (!_diaInput.Focused)
                 {
@@ -486,15 +486,15 @@ namespace Ixtador.Forms.Cad.Insert
         #region IAction 멤버
 
         /// <summary>
-        /// In PC.C this highlights the first pick. For a polyline that is only the nearest segment.
-        /// In PC.D it shows the faded construction shape, the result circle and a crosshair at its
+        /// In Phase.C this highlights the first pick. For a polyline that is only the nearest segment.
+        /// In Phase.D it shows the faded construction shape, the result circle and a crosshair at its
         /// center.
         /// </summary>
         public void Draw(IShapeDraw graphics)
         {
             float scale = _actReceiver.DistanceToReal(_actReceiver.Environment.HotspotPixelSize);
             graphics.SetDrawingColor(_actReceiver.Environment.InsertingShapeColor);
-            if (this._curPhase == PC.C)
+            if (this._curPhase == Phase.C)
             {
                 List<IxtadorShape> regidShapesL = _getLineL.AcquiredShapes;
                 IxtadorPoint regidCenter = _getLineL.ClickedPoint;
@@ -516,7 +516,7 @@ namespace Ixtador.Forms.Cad.Insert
                     }
                 }
             }
-            if (this._curPhase == PC.D)
+            if (this._curPhase == Phase.D)
             {
                 if (this._circleShape != null)
                 {
@@ -538,7 +538,7 @@ namespace Ixtador.Forms.Cad.Insert
         }
 
         /// <summary>
-        /// Begins the first shape pick. The input box is made here but gets no focus before PC.D.
+        /// Begins the first shape pick. The input box is made here but gets no focus before Phase.D.
         /// </summary>
         public void Initialize(IActionReceiver actReceiver)
         {
@@ -559,7 +559,7 @@ namespace Ixtador.Forms.Cad.Insert
             _actReceiver.PushAction(_getLineL);
             _getLineL.Initialize(_actReceiver, SelectionMethods.ClickOnTheShape, shapeValidationEventHandler);
             _actReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
-            _curPhase = PC.B;
+            _curPhase = Phase.B;
             this._eventInputInit();
         }
 
@@ -575,15 +575,15 @@ namespace Ixtador.Forms.Cad.Insert
             }
             if (keyEventArgs.KeyCode == Keys.Escape)
             {
-                if (_curPhase == PC.B)
+                if (_curPhase == Phase.B)
                 {
                     _getLineL.Terminate();
                 }
-                else if (_curPhase == PC.C)
+                else if (_curPhase == Phase.C)
                 {
                     _getLineR.Terminate();
                 }
-                else if (_curPhase == PC.D)
+                else if (_curPhase == Phase.D)
                 {
                     _getCenter.Terminate();
                 }
@@ -620,11 +620,11 @@ namespace Ixtador.Forms.Cad.Insert
             {
                 throw new ArgumentNullException(StringTable.Get(14097));
             }
-            if (this._curPhase == PC.B || this._curPhase == PC.C)
+            if (this._curPhase == Phase.B || this._curPhase == Phase.C)
             {
                 this._actReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
-            if (_curPhase == PC.D)
+            if (_curPhase == Phase.D)
             {
                 IxtadorPoint point = new IxtadorPoint();
                 point.X = mouseEventArgs.X;
@@ -648,15 +648,15 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         public void Terminate()
         {
-            if (_curPhase == PC.B)
+            if (_curPhase == Phase.B)
             {
                 _getLineL.Terminate();
             }
-            else if (_curPhase == PC.C)
+            else if (_curPhase == Phase.C)
             {
                 _getLineR.Terminate();
             }
-            else if (_curPhase == PC.D)
+            else if (_curPhase == Phase.D)
             {
                 _getCenter.Terminate();
             }
@@ -699,7 +699,7 @@ namespace Ixtador.Forms.Cad.Insert
 
         #region enums
 
-        private enum PC
+        private enum Phase
         {
             A,
             B,
