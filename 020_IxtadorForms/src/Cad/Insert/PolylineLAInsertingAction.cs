@@ -21,8 +21,8 @@ namespace Ixtador.Forms.Cad.Insert
         /// State flow as used here: A idle or cancelled, B waiting for the first point, C taking
         /// length and angle segments, E finished; D is never assigned.
         /// </summary>
-        enum ID { A, B, C, D, E}
-        private ID state;
+        enum ActionState { A, B, C, D, E}
+        private ActionState state;
         private IActionReceiver actionReceiver;
         private List<IxtadorPoint> vList;
         private PointGettingAction pgAction;
@@ -36,7 +36,7 @@ namespace Ixtador.Forms.Cad.Insert
         #region public members of class PolylineLAInsertingAction
         public PolylineLAInsertingAction()
         {
-            this.state = ID.A;
+            this.state = ActionState.A;
             this.vList = new List<IxtadorPoint>();
         }
 
@@ -62,7 +62,7 @@ namespace Ixtador.Forms.Cad.Insert
 
             // In state C the rubber-band segment runs from the last committed vertex to the live
             // length-and-angle position; vList always holds at least one point by then.
-            if(this.state == ID.C)
+            if(this.state == ActionState.C)
             {
                 graphics.DrawLine(
                     this.vList[this.vList.Count - 1].X, 
@@ -118,7 +118,7 @@ namespace Ixtador.Forms.Cad.Insert
             this.pgAction.Initialize(this.actionReceiver);
             this.pgAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(InnerAction_PointGettingCompleted);
 
-            this.state = ID.B;
+            this.state = ActionState.B;
         }
 
         /// <summary>
@@ -133,12 +133,12 @@ namespace Ixtador.Forms.Cad.Insert
             // whatever open polyline has been entered so far.
             if (keyEventArgs.KeyCode == Keys.Escape || keyEventArgs.KeyCode == Keys.Enter)
             {
-                if (this.state == ID.B)
+                if (this.state == ActionState.B)
                 {
                     Terminate();
                     keyEventArgs.Handled = true;
                 }
-                else if (this.state == ID.C)
+                else if (this.state == ActionState.C)
                 {
                     // 길이 & 각도로 그리는 액션의 그리기를 중단한다.
                     this.lgAction.Terminate();
@@ -166,7 +166,7 @@ namespace Ixtador.Forms.Cad.Insert
 
                     // State E leaves Terminate with nothing to cancel, because it only acts on B
                     // and C.
-                    this.state = ID.E;
+                    this.state = ActionState.E;
                     keyEventArgs.Handled = true;
                 }
             }
@@ -234,11 +234,11 @@ namespace Ixtador.Forms.Cad.Insert
         {
             // Only the sub-action that is live in the current state is cancelled; the completion
             // event is raised as cancelled in every state.
-            if (this.state == ID.B)
+            if (this.state == ActionState.B)
             {
                 this.pgAction.Terminate();
             }
-            else if (this.state == ID.C)
+            else if (this.state == ActionState.C)
             {
                 // 길이 & 각도로 그리는 액션 취소
                 this.lgAction.Terminate();
@@ -285,10 +285,10 @@ namespace Ixtador.Forms.Cad.Insert
                 }
                 this.lgAction.Initialize(this.actionReceiver, this.tempPoint, ptUndoList, OsList);
                 // A cancelled first point returns to A without raising ActionCompleted.
-                this.state = ID.C;
+                this.state = ActionState.C;
             }
             else
-                this.state = ID.A;
+                this.state = ActionState.A;
         }
 
         private void LgAction_ActionCompleted(object sender, ActionResultEventArgs args)
@@ -328,10 +328,10 @@ namespace Ixtador.Forms.Cad.Insert
                 // The same vertex becomes the base point again, so every segment is measured from
                 // the last accepted vertex.
                 this.lgAction.Initialize(this.actionReceiver, this.tempPoint, ptUndoList, OsList);
-                this.state = ID.C;
+                this.state = ActionState.C;
             }
             else
-                this.state = ID.A;
+                this.state = ActionState.A;
         }
 
         /// <summary>
@@ -340,11 +340,11 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         private void InnerAction_UndoPoint(object sender, System.EventArgs e)
         {
-            if (this.state == ID.B)
+            if (this.state == ActionState.B)
             {
                 this.Terminate();
             }
-            else if (this.state == ID.C)
+            else if (this.state == ActionState.C)
             {
                 // 길이 & 각도로 그리는 액션의 그리기를 중단한다.
                 this.lgAction.Terminate();
@@ -365,7 +365,7 @@ namespace Ixtador.Forms.Cad.Insert
                 if (this.ActionCompleted != null)
                     this.ActionCompleted(this, new ActionResultEventArgs());
 
-                this.state = ID.E;
+                this.state = ActionState.E;
             }
         }
 
@@ -375,7 +375,7 @@ namespace Ixtador.Forms.Cad.Insert
             // AppendToContextMenu.
             if(this.vList.Count > 2)
             {
-                if (this.state == ID.C)
+                if (this.state == ActionState.C)
                 {
                     // 길이 & 각도로 그리는 액션의 그리기를 중단한다.
                     this.lgAction.Terminate();
@@ -397,7 +397,7 @@ namespace Ixtador.Forms.Cad.Insert
                     if (this.ActionCompleted != null)
                         this.ActionCompleted(this, new ActionResultEventArgs());
 
-                    this.state = ID.E;
+                    this.state = ActionState.E;
                 }
             }
         }
