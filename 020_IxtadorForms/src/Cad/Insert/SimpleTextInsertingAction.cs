@@ -17,12 +17,12 @@ namespace Ixtador.Forms.Cad.Insert
         /// <summary>
         /// A idle, B waiting for placement, C placed, D dialog open.
         /// </summary>
-        enum ID { A, B, C, D }
+        enum ActionState { A, B, C, D }
         private IActionReceiver actionReceiver;
         private ISimpleTextDialog dialogSimpleText;
         private IxtadorSimpleText simpleText;
         private PointGettingAction pgAction;
-        private ID state;
+        private ActionState state;
 
         /// <summary>
         /// SimpleText를 삽입하는 Action이 완료되었음을 알릴 이벤트
@@ -38,7 +38,7 @@ namespace Ixtador.Forms.Cad.Insert
             this.actionReceiver.RemoveAction(this.pgAction);
             if (!args.IsCanceled)
             {
-                this.state = ID.C;
+                this.state = ActionState.C;
 
                 IxtadorPoint vertex = this.pgAction.AcquiredPoint;
                 // Adding the text inside a multi-token makes the insertion a single undo step.
@@ -81,11 +81,11 @@ namespace Ixtador.Forms.Cad.Insert
             this.dialogSimpleText = (ISimpleTextDialog)this.actionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.SimpleText);
             // State D is set before the modal dialog opens, so Escape or Terminate during it close
             // the dialog instead of a point action.
-            this.state = ID.D;
+            this.state = ActionState.D;
 
             if (this.dialogSimpleText.ShowFormModal() == DialogResult.OK)
             {
-                this.state = ID.A;
+                this.state = ActionState.A;
 
                 // The text shape is built from the dialog values now and added only once a point
                 // is picked.
@@ -101,15 +101,15 @@ namespace Ixtador.Forms.Cad.Insert
                 this.pgAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(pgAction_ActionCompleted);
                 this.pgAction.Initialize(this.actionReceiver);
 
-                this.state = ID.B;
+                this.state = ActionState.B;
             }
             else
             {
                 // State was set to D just above, so on a cancelled dialog this branch always runs
                 // and reports a cancelled result.
-                if (this.state != ID.A)
+                if (this.state != ActionState.A)
                 {
-                    this.state = ID.A;
+                    this.state = ActionState.A;
 
                     if (this.ActionCompleted != null)
                         this.ActionCompleted(this, new ActionResultEventArgs(true, false));
@@ -117,7 +117,7 @@ namespace Ixtador.Forms.Cad.Insert
                     this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
 
-                    this.state = ID.A;
+                    this.state = ActionState.A;
                 }
             }
         }
@@ -132,16 +132,16 @@ namespace Ixtador.Forms.Cad.Insert
 
             if (keyEventArgs.KeyCode == System.Windows.Forms.Keys.Escape)
             {
-                if(this.state == ID.B)
+                if(this.state == ActionState.B)
                 {
                     this.pgAction.Terminate();
                 }
-                else if(this.state == ID.D)
+                else if(this.state == ActionState.D)
                 {
                     this.dialogSimpleText.CloseForm();
                 }
 
-                this.state = ID.A;
+                this.state = ActionState.A;
                 if (this.ActionCompleted != null)
                     this.ActionCompleted(this, new ActionResultEventArgs());
                 this.actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
@@ -166,11 +166,11 @@ namespace Ixtador.Forms.Cad.Insert
                 throw new IxtadorException("mouseEventArgs 가 null 입니다.");
 
             // After placement, a left click only returns the state to idle.
-            if (this.state == ID.C)
+            if (this.state == ActionState.C)
             {
                 if (mouseEventArgs.Button == System.Windows.Forms.MouseButtons.Left)
                 {
-                    this.state = ID.A;
+                    this.state = ActionState.A;
                     mouseEventArgs.Handled = true;
                 }
             }
@@ -210,16 +210,16 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         public void Terminate()
         {
-            if (this.state == ID.B)
+            if (this.state == ActionState.B)
             {
                 this.pgAction.Terminate();
             }
-            else if(this.state == ID.D)
+            else if(this.state == ActionState.D)
             {
                 this.dialogSimpleText.CloseForm();
             }
 
-            this.state = ID.A;
+            this.state = ActionState.A;
             if (this.ActionCompleted != null)
                 this.ActionCompleted(this, new ActionResultEventArgs(true));
             this.actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
