@@ -19,11 +19,11 @@ namespace Ixtador.Forms.Cad.Insert
         /// <summary>
         /// A idle or finished, B waiting for the first corner, C waiting for the opposite corner.
         /// </summary>
-        enum ID { A, B, C }
+        enum ActionState { A, B, C }
         private PointGettingAction pgAction0;
         private PointGettingAction pgAction1;
         private IActionReceiver actionReceiver;
-        private ID state;
+        private ActionState state;
         #endregion
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace Ixtador.Forms.Cad.Insert
         #region public members of class RectangleInsertingAction
         public Rectangle2PtInsertingAction()
         {
-            this.state = ID.A;
+            this.state = ActionState.A;
         }
 
         void pgAction0_ActionCompleted(object sender, ActionResultEventArgs args)
@@ -52,7 +52,7 @@ namespace Ixtador.Forms.Cad.Insert
                 // the cursor.
                 this.pgAction1.AcquiredPoint = this.pgAction0.AcquiredPoint.ToIxtadorPoint(); ;
 
-                this.state = ID.C;
+                this.state = ActionState.C;
             }
         }
 
@@ -92,7 +92,7 @@ namespace Ixtador.Forms.Cad.Insert
                     this.actionReceiver.ClearSelectedShapes();
                     this.actionReceiver.AddToSelectedShapes(polyline);
 
-                    this.state = ID.A;
+                    this.state = ActionState.A;
 
                     this.actionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
 
@@ -109,7 +109,7 @@ namespace Ixtador.Forms.Cad.Insert
                     this.pgAction1.ActionCompleted += new EventHandler<ActionResultEventArgs>(pgAction1_ActionCompleted);
                     this.pgAction1.AcquiredPoint = this.pgAction0.AcquiredPoint.ToIxtadorPoint(); ;
 
-                    this.state = ID.C;
+                    this.state = ActionState.C;
                 }
             }
         }
@@ -128,7 +128,7 @@ namespace Ixtador.Forms.Cad.Insert
             // begins as an empty rectangle.
             this.pgAction1.AcquiredPoint.CopyFrom(this.pgAction0.AcquiredPoint);
 
-            this.state = ID.C;
+            this.state = ActionState.C;
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace Ixtador.Forms.Cad.Insert
             this.pgAction0.Initialize(this.actionReceiver);
             this.pgAction0.ActionCompleted += new EventHandler<ActionResultEventArgs>(pgAction0_ActionCompleted);
 
-            this.state = ID.B;
+            this.state = ActionState.B;
         }
 
         /// <summary>
@@ -205,16 +205,16 @@ namespace Ixtador.Forms.Cad.Insert
             }
             else if (keyEventArgs.KeyCode == Keys.Enter)
             {
-                if(this.state == ID.B)
+                if(this.state == ActionState.B)
                 {
                     this.pgAction0.Terminate();
                 }
-                else if(this.state == ID.C)
+                else if(this.state == ActionState.C)
                 {
                     this.pgAction1.Terminate();
                 }
 
-                this.state = ID.A;
+                this.state = ActionState.A;
                 this.actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
 
                 if (this.ActionCompleted != null)
@@ -284,11 +284,11 @@ namespace Ixtador.Forms.Cad.Insert
         /// </summary>
         public void Terminate()
         {
-            if (this.state == ID.B)
+            if (this.state == ActionState.B)
             {
                 this.pgAction0.Terminate();
             }
-            else if (this.state == ID.C)
+            else if (this.state == ActionState.C)
             {
                 this.pgAction1.Terminate();
             }
