@@ -16,7 +16,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <summary>
         /// 编辑状态枚举类型。
         /// </summary>
-        private enum FE
+        private enum EditingState
         {
             /// <summary>
             /// 点选状态。
@@ -81,7 +81,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <summary>
         /// 动作类型。
         /// </summary>
-        private FE m_FEType;
+        private EditingState m_EditingState;
         /// <summary>
         /// 伸缩动作。
         /// </summary>
@@ -123,7 +123,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public GroupEditingAction()
         {
-            this.m_FEType = FE.Selecting;
+            this.m_EditingState = EditingState.Selecting;
             this.m_CurrentScaleXFactor = 1.0F;
             this.m_CurrentScaleYFactor = 1.0F;
         }
@@ -369,7 +369,7 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     float xFactor;
                     float yFactor;
-                    if (this.m_FEType == FE.ScaleByBottomLeft)
+                    if (this.m_EditingState == EditingState.ScaleByBottomLeft)
                     {
                         if (this.GetScaleFactor(rect.TopRight, rect, out xFactor, out yFactor))
                         {
@@ -377,7 +377,7 @@ namespace Ixtador.Forms.Cad.Edit
                             scaled = true;
                         }
                     }
-                    else if (this.m_FEType == FE.ScaleByBottomEdge)
+                    else if (this.m_EditingState == EditingState.ScaleByBottomEdge)
                     {
                         float dy = rect.TopRight.Y - this.m_PGA.AcquiredPoint.Y;
                         if (dy != 0.0F)
@@ -390,7 +390,7 @@ namespace Ixtador.Forms.Cad.Edit
                             }
                         }
                     }
-                    else if (this.m_FEType == FE.ScaleByBottomRight)
+                    else if (this.m_EditingState == EditingState.ScaleByBottomRight)
                     {
                         IxtadorPoint p = new IxtadorPoint(rect.BottomLeft.X, rect.TopRight.Y);
                         if (this.GetScaleFactor(p, rect, out xFactor, out yFactor))
@@ -402,7 +402,7 @@ namespace Ixtador.Forms.Cad.Edit
                             scaled = true;
                         }
                     }
-                    else if (this.m_FEType == FE.ScaleByRightEdge)
+                    else if (this.m_EditingState == EditingState.ScaleByRightEdge)
                     {
                         float dx = rect.BottomLeft.X - this.m_PGA.AcquiredPoint.X;
                         if (dx != 0.0F)
@@ -419,7 +419,7 @@ namespace Ixtador.Forms.Cad.Edit
                             }
                         }
                     }
-                    else if (this.m_FEType == FE.ScaleByTopRight)
+                    else if (this.m_EditingState == EditingState.ScaleByTopRight)
                     {
                         if (this.GetScaleFactor(rect.BottomLeft, rect, out xFactor, out yFactor))
                         {
@@ -430,7 +430,7 @@ namespace Ixtador.Forms.Cad.Edit
                             scaled = true;
                         }
                     }
-                    else if (this.m_FEType == FE.ScaleByTopEdge)
+                    else if (this.m_EditingState == EditingState.ScaleByTopEdge)
                     {
                         float dy = (rect.BottomLeft.Y - this.m_PGA.AcquiredPoint.Y);
                         if (dy != 0.0F)
@@ -448,7 +448,7 @@ namespace Ixtador.Forms.Cad.Edit
                             }
                         }
                     }
-                    else if (this.m_FEType == FE.ScaleByTopLeft)
+                    else if (this.m_EditingState == EditingState.ScaleByTopLeft)
                     {
                         IxtadorPoint p = new IxtadorPoint(rect.TopRight.X, rect.BottomLeft.Y);
                         if (this.GetScaleFactor(p, rect, out xFactor, out yFactor))
@@ -459,7 +459,7 @@ namespace Ixtador.Forms.Cad.Edit
                             scaled = true;
                         }
                     }
-                    else if (this.m_FEType == FE.ScaleByLeftEdge)
+                    else if (this.m_EditingState == EditingState.ScaleByLeftEdge)
                     {
                         float dx = (rect.TopRight.X - this.m_PGA.AcquiredPoint.X);
                         if ((dx != 0.0F) && (rect.Width != 0.0F))
@@ -476,7 +476,7 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     // Setting the state to ScaleCompleted makes the next left press return to
                     // Selecting and not start a new handle drag.
-                    this.m_FEType = FE.ScaleCompleted;
+                    this.m_EditingState = EditingState.ScaleCompleted;
                     this.IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
                     this.PerformActionCompleted();
                     this.IActionReceiver.ShapePropertyChanged(this.m_EditingGroup);
@@ -523,7 +523,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 float xFactor;
                 float yFactor;
-                if (this.m_FEType == FE.ScaleByBottomLeft)
+                if (this.m_EditingState == EditingState.ScaleByBottomLeft)
                 {
                     if (this.GetScaleFactor(rect.TopRight, rect, out xFactor, out yFactor))
                     {
@@ -537,7 +537,7 @@ namespace Ixtador.Forms.Cad.Edit
                         this.m_CurrentScaleYFactor = yFactor;
                     }
                 }
-                else if (this.m_FEType == FE.ScaleByBottomEdge)
+                else if (this.m_EditingState == EditingState.ScaleByBottomEdge)
                 {
                     float dy = rect.TopRight.Y - this.m_PGA.AcquiredPoint.Y;
                     if (dy != 0.0F)
@@ -554,7 +554,7 @@ namespace Ixtador.Forms.Cad.Edit
                         }
                     }
                 }
-                else if (this.m_FEType == FE.ScaleByBottomRight)
+                else if (this.m_EditingState == EditingState.ScaleByBottomRight)
                 {
                     IxtadorPoint p = new IxtadorPoint(rect.BottomLeft.X, rect.TopRight.Y);
                     if (this.GetScaleFactor(p, rect, out xFactor, out yFactor))
@@ -567,7 +567,7 @@ namespace Ixtador.Forms.Cad.Edit
                         this.m_CurrentScaleYFactor = yFactor;
                     }
                 }
-                else if (this.m_FEType == FE.ScaleByRightEdge)
+                else if (this.m_EditingState == EditingState.ScaleByRightEdge)
                 {
                     float dx = rect.BottomLeft.X - this.m_PGA.AcquiredPoint.X;
                     if (dx != 0.0F)
@@ -581,7 +581,7 @@ namespace Ixtador.Forms.Cad.Edit
                         }
                     }
                 }
-                else if (this.m_FEType == FE.ScaleByTopRight)
+                else if (this.m_EditingState == EditingState.ScaleByTopRight)
                 {
                     if (this.GetScaleFactor(rect.BottomLeft, rect, out xFactor, out yFactor))
                     {
@@ -591,7 +591,7 @@ namespace Ixtador.Forms.Cad.Edit
                         this.m_CurrentScaleYFactor = -yFactor;
                     }
                 }
-                else if (this.m_FEType == FE.ScaleByTopEdge)
+                else if (this.m_EditingState == EditingState.ScaleByTopEdge)
                 {
                     float dy = (rect.BottomLeft.Y - this.m_PGA.AcquiredPoint.Y);
                     if (dy != 0.0F)
@@ -615,7 +615,7 @@ namespace Ixtador.Forms.Cad.Edit
                         }
                     }
                 }
-                else if (this.m_FEType == FE.ScaleByTopLeft)
+                else if (this.m_EditingState == EditingState.ScaleByTopLeft)
                 {
                     IxtadorPoint p = new IxtadorPoint(rect.TopRight.X, rect.BottomLeft.Y);
                     if (this.GetScaleFactor(p, rect, out xFactor, out yFactor))
@@ -626,7 +626,7 @@ namespace Ixtador.Forms.Cad.Edit
                         this.m_CurrentScaleYFactor = -yFactor;
                     }
                 }
-                else if (this.m_FEType == FE.ScaleByLeftEdge)
+                else if (this.m_EditingState == EditingState.ScaleByLeftEdge)
                 {
                     float dx = (rect.TopRight.X - this.m_PGA.AcquiredPoint.X);
                     if (dx != 0.0F)
@@ -679,14 +679,14 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (this.m_EditingGroup != null)
             {
-                if ((this.m_FEType != FE.Selecting) && (this.m_FEType != FE.Moving))
+                if ((this.m_EditingState != EditingState.Selecting) && (this.m_EditingState != EditingState.Moving))
                 {
                     // In the scaling states a point-getting step exists and has to be ended first.
                     // In Selecting and Moving no such step exists.
                     this.m_PGA.Terminate();
                 }
 
-                this.m_FEType = FE.Selecting;
+                this.m_EditingState = EditingState.Selecting;
 
                 // Copies the child list before the group is deleted, so the loose shapes can still
                 // be added and selected afterwards.
@@ -847,7 +847,7 @@ namespace Ixtador.Forms.Cad.Edit
             bool ret = this.m_EditingGroup.Boundary(rect);
             if (ret == true)
             {
-                if (this.m_FEType == FE.Selecting)
+                if (this.m_EditingState == EditingState.Selecting)
                 {
                     // The edge handles are tested only when they are drawn, which means only when
                     // the aspect ratio is not locked.
@@ -934,7 +934,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="rotationAngle">旋转角度。</param>
         protected override void RotationCompleted(float rotationAngle)
         {
-            this.m_FEType = FE.ScaleCompleted;
+            this.m_EditingState = EditingState.ScaleCompleted;
             ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.OperationRotate);
             IxtadorShape oldShape = this.m_EditingGroup.Clone();
             // The reference point is read after the snapshot and before the rotation, so it is
@@ -998,11 +998,11 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorRectangle rect = new IxtadorRectangle();
 
             // While translating, only the group is drawn, with no boundary or handles.
-            if (this.m_FEType == FE.Translating)
+            if (this.m_EditingState == EditingState.Translating)
             {
                 this.DrawRotationSupportedHotspots(graphics, true);
             }
-            else if ((this.m_FEType == FE.Selecting) || (this.m_FEType == FE.ScaleCompleted))
+            else if ((this.m_EditingState == EditingState.Selecting) || (this.m_EditingState == EditingState.ScaleCompleted))
             {
                 bool ret = this.m_EditingGroup.Boundary(rect);
                 if (ret == true)
@@ -1049,18 +1049,18 @@ namespace Ixtador.Forms.Cad.Edit
 
             if (keyEventArgs.KeyCode == Keys.Escape)
             {
-                if (this.m_FEType != FE.Selecting)
+                if (this.m_EditingState != EditingState.Selecting)
                 {
                     // In the Moving, Translating and ScaleCompleted states there is no
                     // point-getting step, so none is ended.
-                    if ((this.m_FEType == FE.ScaleByBottomLeft) || (this.m_FEType == FE.ScaleByBottomRight) || (this.m_FEType == FE.ScaleByTopLeft) ||
-                        (this.m_FEType == FE.ScaleByTopRight) || (this.m_FEType == FE.ScaleByBottomEdge) || (this.m_FEType == FE.ScaleByTopEdge) ||
-                        (this.m_FEType == FE.ScaleByLeftEdge) || (this.m_FEType == FE.ScaleByRightEdge))
+                    if ((this.m_EditingState == EditingState.ScaleByBottomLeft) || (this.m_EditingState == EditingState.ScaleByBottomRight) || (this.m_EditingState == EditingState.ScaleByTopLeft) ||
+                        (this.m_EditingState == EditingState.ScaleByTopRight) || (this.m_EditingState == EditingState.ScaleByBottomEdge) || (this.m_EditingState == EditingState.ScaleByTopEdge) ||
+                        (this.m_EditingState == EditingState.ScaleByLeftEdge) || (this.m_EditingState == EditingState.ScaleByRightEdge))
                     {
                         this.m_PGA.Terminate();
                     }
 
-                    this.m_FEType = FE.Selecting;
+                    this.m_EditingState = EditingState.Selecting;
                     this.PerformActionCompleted(new ActionResultEventArgs(true));
                     this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                     // Escape is marked handled only when an operation was cancelled. In Selecting
@@ -1103,13 +1103,13 @@ namespace Ixtador.Forms.Cad.Edit
                 {
                     if (this.IsShapeEditable(this.m_EditingGroup))
                     {
-                        if (this.m_FEType == FE.Selecting)
+                        if (this.m_EditingState == EditingState.Selecting)
                         {
                             // A pending translate is checked before any handle, so it takes
                             // priority over scaling.
                             if (this.CanRotate(mouseEventArgs))
                             {
-                                this.m_FEType = FE.Translating;
+                                this.m_EditingState = EditingState.Translating;
                                 mouseEventArgs.Handled = true;
                             }
                             else
@@ -1120,63 +1120,63 @@ namespace Ixtador.Forms.Cad.Edit
                                 if (this.HasSameAspectRatio() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     (rect.BottomLeft.X + rect.TopRight.X) / 2.0F, rect.BottomLeft.Y))
                                 {
-                                    this.m_FEType = FE.ScaleByBottomEdge;
+                                    this.m_EditingState = EditingState.ScaleByBottomEdge;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
                                 else if (this.HasSameAspectRatio() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     (rect.BottomLeft.X + rect.TopRight.X) / 2.0F, rect.TopRight.Y))
                                 {
-                                    this.m_FEType = FE.ScaleByTopEdge;
+                                    this.m_EditingState = EditingState.ScaleByTopEdge;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
                                 else if (this.HasSameRotationAngle() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     rect.TopRight.X, (rect.BottomLeft.Y + rect.TopRight.Y) / 2.0F))
                                 {
-                                    this.m_FEType = FE.ScaleByRightEdge;
+                                    this.m_EditingState = EditingState.ScaleByRightEdge;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
                                 else if (this.HasSameRotationAngle() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     rect.BottomLeft.X, (rect.BottomLeft.Y + rect.TopRight.Y) / 2.0F))
                                 {
-                                    this.m_FEType = FE.ScaleByLeftEdge;
+                                    this.m_EditingState = EditingState.ScaleByLeftEdge;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
                                 else if (this.CanWholeEdit() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     rect.BottomLeft))
                                 {
-                                    this.m_FEType = FE.ScaleByBottomLeft;
+                                    this.m_EditingState = EditingState.ScaleByBottomLeft;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
                                 else if (this.CanWholeEdit() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     rect.TopRight.X, rect.BottomLeft.Y))
                                 {
-                                    this.m_FEType = FE.ScaleByBottomRight;
+                                    this.m_EditingState = EditingState.ScaleByBottomRight;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
                                 else if (this.CanWholeEdit() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     rect.BottomLeft.X, rect.TopRight.Y))
                                 {
-                                    this.m_FEType = FE.ScaleByTopLeft;
+                                    this.m_EditingState = EditingState.ScaleByTopLeft;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
                                 else if (this.CanWholeEdit() && this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y,
                                     rect.TopRight))
                                 {
-                                    this.m_FEType = FE.ScaleByTopRight;
+                                    this.m_EditingState = EditingState.ScaleByTopRight;
                                     this.RestorePGA();
                                     mouseEventArgs.Handled = true;
                                 }
                                 else if ((this.OnShape(mouseEventArgs.X, mouseEventArgs.Y)) ||
                                     (this.IsInBoundary(rect, mouseEventArgs.X, mouseEventArgs.Y)))
                                 {
-                                    this.m_FEType = FE.Moving;
+                                    this.m_EditingState = EditingState.Moving;
                                     // The move preview starts from a fresh copy. MouseMove then
                                     // shifts it step by step from m_LastPoint, while MouseUp moves
                                     // the real group once from m_StartPoint, so the two stay the
@@ -1188,13 +1188,13 @@ namespace Ixtador.Forms.Cad.Edit
                                 }
                             }
                         }
-                        else if ((this.m_FEType != FE.Moving) && (this.m_FEType != FE.ScaleCompleted))
+                        else if ((this.m_EditingState != EditingState.Moving) && (this.m_EditingState != EditingState.ScaleCompleted))
                         {
                             mouseEventArgs.Handled = true;
                         }
-                        else if (this.m_FEType == FE.ScaleCompleted)
+                        else if (this.m_EditingState == EditingState.ScaleCompleted)
                         {
-                            this.m_FEType = FE.Selecting;
+                            this.m_EditingState = EditingState.Selecting;
                             mouseEventArgs.Handled = true;
                         }
                     }
@@ -1219,7 +1219,7 @@ namespace Ixtador.Forms.Cad.Edit
 
             bool isOn = false;
 
-            if (this.m_FEType == FE.Selecting)
+            if (this.m_EditingState == EditingState.Selecting)
             {
                 IxtadorRectangle rect = new IxtadorRectangle();
                 bool ret = this.m_EditingGroup.Boundary(rect);
@@ -1238,8 +1238,8 @@ namespace Ixtador.Forms.Cad.Edit
 
             // The move cursor shows during a drag, or when editing is allowed and the pointer is
             // near the group but not on its boundary.
-            if ((this.m_FEType == FE.Moving) || (this.IActionReceiver.Environment.AllowEditing &&
-                (this.m_FEType == FE.Selecting) &&
+            if ((this.m_EditingState == EditingState.Moving) || (this.IActionReceiver.Environment.AllowEditing &&
+                (this.m_EditingState == EditingState.Selecting) &&
                 (this.OnShape(mouseEventArgs.X, mouseEventArgs.Y) || isOn) &&
                 !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y)))
             {
@@ -1250,7 +1250,7 @@ namespace Ixtador.Forms.Cad.Edit
                 this.IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
             }
 
-            if (this.m_FEType == FE.Moving)
+            if (this.m_EditingState == EditingState.Moving)
             {
                 // The preview moves by the step since the last event, and m_LastPoint is then
                 // updated in place.
@@ -1259,7 +1259,7 @@ namespace Ixtador.Forms.Cad.Edit
                 this.m_LastPoint.Set(mouseEventArgs.X, mouseEventArgs.Y);
                 this.IActionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
             }
-            else if (this.m_FEType != FE.Selecting)
+            else if (this.m_EditingState != EditingState.Selecting)
             {
                 // Any state other than Selecting and Moving reaches here, including ScaleCompleted
                 // and Translating, and ControlPointProcess is called for it.
@@ -1281,8 +1281,8 @@ namespace Ixtador.Forms.Cad.Edit
                 throw new ArgumentNullException(Strings.EventArgsShouldNotBeNull);
             }
 
-            // m_FEType is not reset here, so the state stays Moving after release.
-            if (this.m_FEType == FE.Moving)
+            // m_EditingState is not reset here, so the state stays Moving after release.
+            if (this.m_EditingState == EditingState.Moving)
             {
                 IxtadorShape oldShape = this.m_EditingGroup.Clone();
                 ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.OperationMove);
@@ -1325,7 +1325,7 @@ namespace Ixtador.Forms.Cad.Edit
 
             if (this.IsShapeEditable(this.m_EditingGroup))
             {
-                if (this.m_FEType != FE.Translating)
+                if (this.m_EditingState != EditingState.Translating)
                 {
                     if (this.IActionReceiver.Environment.AllowEditing)
                     {
@@ -1348,16 +1348,16 @@ namespace Ixtador.Forms.Cad.Edit
         public override void Terminate()
         {
             // Only the scaling states own a point-getting step that has to be ended.
-            if ((this.m_FEType == FE.ScaleByBottomLeft) || (this.m_FEType == FE.ScaleByBottomRight) || (this.m_FEType == FE.ScaleByTopLeft) ||
-                (this.m_FEType == FE.ScaleByTopRight) || (this.m_FEType == FE.ScaleByBottomEdge) || (this.m_FEType == FE.ScaleByTopEdge) ||
-                (this.m_FEType == FE.ScaleByLeftEdge) || (this.m_FEType == FE.ScaleByRightEdge))
+            if ((this.m_EditingState == EditingState.ScaleByBottomLeft) || (this.m_EditingState == EditingState.ScaleByBottomRight) || (this.m_EditingState == EditingState.ScaleByTopLeft) ||
+                (this.m_EditingState == EditingState.ScaleByTopRight) || (this.m_EditingState == EditingState.ScaleByBottomEdge) || (this.m_EditingState == EditingState.ScaleByTopEdge) ||
+                (this.m_EditingState == EditingState.ScaleByLeftEdge) || (this.m_EditingState == EditingState.ScaleByRightEdge))
             {
                 this.m_PGA.Terminate();
             }
 
             this.PerformActionCompleted(new ActionResultEventArgs(true, false));
 
-            this.m_FEType = FE.Selecting;
+            this.m_EditingState = EditingState.Selecting;
             // m_PGA is cleared after it has been ended. Any later access before RestorePGA would
             // hit null.
             this.m_PGA = null;
