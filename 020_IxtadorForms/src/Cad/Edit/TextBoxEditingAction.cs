@@ -20,7 +20,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// Drag modes. The Flat members are for boxes with a zero width or height. Move is a body
         /// drag. Finished marks a completed resize until the next click.
         /// </summary>
-        private enum TE
+        private enum EditingState
         {
             None = 0,
             TopLeft,
@@ -43,7 +43,7 @@ namespace Ixtador.Forms.Cad.Edit
         private IxtadorText m_EditingText;
         private IActionReceiver m_ActReceiver;
         private IxtadorPoint[] m_vertices;
-        private TextBoxEditingAction.TE m_EditResizingAction = TextBoxEditingAction.TE.None;
+        private TextBoxEditingAction.EditingState m_EditResizingAction = TextBoxEditingAction.EditingState.None;
         private PointGettingAction m_MovePointGettingAction;
         private IxtadorPoint m_DragStartPoint;
         private IxtadorPoint m_DragCurrPoint;
@@ -1080,7 +1080,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[1]))
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.FlatTopRight;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.FlatTopRight;
                     flag = true;
                     ixtadorPoint.Set(this.m_vertices[1]);
                 }
@@ -1090,19 +1090,19 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint point = PointUtil.MidPoint(this.m_vertices[1], this.m_vertices[2]);
                 if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[1]))
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.FlatTopRight;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.FlatTopRight;
                     flag = true;
                     ixtadorPoint.Set(this.m_vertices[1]);
                 }
                 else if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[2]))
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.FlatBottomRight;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.FlatBottomRight;
                     flag = true;
                     ixtadorPoint.Set(this.m_vertices[2]);
                 }
                 else if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, point))
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.FlatRightEdge;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.FlatRightEdge;
                     flag = true;
                     ixtadorPoint.Set(point);
                 }
@@ -1112,19 +1112,19 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint point = PointUtil.MidPoint(this.m_vertices[2], this.m_vertices[3]);
                 if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[2]))
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.FlatBottomRight;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.FlatBottomRight;
                     flag = true;
                     ixtadorPoint.Set(this.m_vertices[2]);
                 }
                 else if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[3]))
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.FlatBottomLeft;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.FlatBottomLeft;
                     flag = true;
                     ixtadorPoint.Set(this.m_vertices[3]);
                 }
                 else if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, point))
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.FlatBottomEdge;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.FlatBottomEdge;
                     flag = true;
                     ixtadorPoint.Set(point);
                 }
@@ -1137,25 +1137,25 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint point4 = PointUtil.MidPoint(this.m_vertices[1], this.m_vertices[2]);
                 if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[0]) || this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[3]) || this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, point3))
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.LeftEdge;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.LeftEdge;
                     flag = true;
                     ixtadorPoint.Set(point3);
                 }
                 else if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[1]) || this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[2]) || this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, point4))
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.RightEdge;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.RightEdge;
                     flag = true;
                     ixtadorPoint.Set(point4);
                 }
                 else if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, point2))
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.TopEdge;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.TopEdge;
                     flag = true;
                     ixtadorPoint.Set(point2);
                 }
                 else if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, point1))
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.BottomEdge;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.BottomEdge;
                     flag = true;
                     ixtadorPoint.Set(point1);
                 }
@@ -1168,25 +1168,25 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorPoint point4 = PointUtil.MidPoint(this.m_vertices[0], this.m_vertices[1]);
                 if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[0]) || this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[1]) || this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, point4))
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.TopEdge;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.TopEdge;
                     flag = true;
                     ixtadorPoint.Set(point4);
                 }
                 else if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[2]) || this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, this.m_vertices[3]) || this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, point3))
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.BottomEdge;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.BottomEdge;
                     flag = true;
                     ixtadorPoint.Set(point3);
                 }
                 else if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, point2))
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.RightEdge;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.RightEdge;
                     flag = true;
                     ixtadorPoint.Set(point2);
                 }
                 else if (this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y, point1))
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.LeftEdge;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.LeftEdge;
                     flag = true;
                     ixtadorPoint.Set(point1);
                 }
@@ -1203,16 +1203,16 @@ namespace Ixtador.Forms.Cad.Edit
                         switch (index)
                         {
                             case 0:
-                                this.m_EditResizingAction = TextBoxEditingAction.TE.TopLeft;
+                                this.m_EditResizingAction = TextBoxEditingAction.EditingState.TopLeft;
                                 break;
                             case 1:
-                                this.m_EditResizingAction = TextBoxEditingAction.TE.TopRight;
+                                this.m_EditResizingAction = TextBoxEditingAction.EditingState.TopRight;
                                 break;
                             case 2:
-                                this.m_EditResizingAction = TextBoxEditingAction.TE.BottomRight;
+                                this.m_EditResizingAction = TextBoxEditingAction.EditingState.BottomRight;
                                 break;
                             case 3:
-                                this.m_EditResizingAction = TextBoxEditingAction.TE.BottomLeft;
+                                this.m_EditResizingAction = TextBoxEditingAction.EditingState.BottomLeft;
                                 break;
                         }
                         flag = true;
@@ -1225,16 +1225,16 @@ namespace Ixtador.Forms.Cad.Edit
                         switch (index)
                         {
                             case 0:
-                                this.m_EditResizingAction = TextBoxEditingAction.TE.TopEdge;
+                                this.m_EditResizingAction = TextBoxEditingAction.EditingState.TopEdge;
                                 break;
                             case 1:
-                                this.m_EditResizingAction = TextBoxEditingAction.TE.RightEdge;
+                                this.m_EditResizingAction = TextBoxEditingAction.EditingState.RightEdge;
                                 break;
                             case 2:
-                                this.m_EditResizingAction = TextBoxEditingAction.TE.BottomEdge;
+                                this.m_EditResizingAction = TextBoxEditingAction.EditingState.BottomEdge;
                                 break;
                             case 3:
-                                this.m_EditResizingAction = TextBoxEditingAction.TE.LeftEdge;
+                                this.m_EditResizingAction = TextBoxEditingAction.EditingState.LeftEdge;
                                 break;
                         }
                         flag = true;
@@ -1276,59 +1276,59 @@ namespace Ixtador.Forms.Cad.Edit
                 ActionToken at = this.m_ActReceiver.UndoRedoStack.IssueNewToken(this.m_ActReceiver.CanvasId, Strings.M20L39);
                 switch (this.m_EditResizingAction)
                 {
-                    case TextBoxEditingAction.TE.TopLeft:
+                    case TextBoxEditingAction.EditingState.TopLeft:
                         this.ResizeTopLeft(this.m_MovePointGettingAction.Point);
                         // Finished makes the next MouseDown only reset to None, rather than
                         // starting a new drag on the same click.
-                        this.m_EditResizingAction = TextBoxEditingAction.TE.Finished;
+                        this.m_EditResizingAction = TextBoxEditingAction.EditingState.Finished;
                         break;
-                    case TextBoxEditingAction.TE.BottomLeft:
+                    case TextBoxEditingAction.EditingState.BottomLeft:
                         this.ResizeBottomLeft(this.m_MovePointGettingAction.Point);
-                        this.m_EditResizingAction = TextBoxEditingAction.TE.Finished;
+                        this.m_EditResizingAction = TextBoxEditingAction.EditingState.Finished;
                         break;
-                    case TextBoxEditingAction.TE.BottomRight:
+                    case TextBoxEditingAction.EditingState.BottomRight:
                         this.ResizeBottomRight(this.m_MovePointGettingAction.Point);
-                        this.m_EditResizingAction = TextBoxEditingAction.TE.Finished;
+                        this.m_EditResizingAction = TextBoxEditingAction.EditingState.Finished;
                         break;
-                    case TextBoxEditingAction.TE.TopRight:
+                    case TextBoxEditingAction.EditingState.TopRight:
                         this.ResizeTopRight(this.m_MovePointGettingAction.Point);
-                        this.m_EditResizingAction = TextBoxEditingAction.TE.Finished;
+                        this.m_EditResizingAction = TextBoxEditingAction.EditingState.Finished;
                         break;
-                    case TextBoxEditingAction.TE.LeftEdge:
+                    case TextBoxEditingAction.EditingState.LeftEdge:
                         this.ResizeLeftEdge(this.m_MovePointGettingAction.Point);
-                        this.m_EditResizingAction = TextBoxEditingAction.TE.Finished;
+                        this.m_EditResizingAction = TextBoxEditingAction.EditingState.Finished;
                         break;
-                    case TextBoxEditingAction.TE.BottomEdge:
+                    case TextBoxEditingAction.EditingState.BottomEdge:
                         this.ResizeBottomEdge(this.m_MovePointGettingAction.Point);
-                        this.m_EditResizingAction = TextBoxEditingAction.TE.Finished;
+                        this.m_EditResizingAction = TextBoxEditingAction.EditingState.Finished;
                         break;
-                    case TextBoxEditingAction.TE.RightEdge:
+                    case TextBoxEditingAction.EditingState.RightEdge:
                         this.ResizeRightEdge(this.m_MovePointGettingAction.Point);
-                        this.m_EditResizingAction = TextBoxEditingAction.TE.Finished;
+                        this.m_EditResizingAction = TextBoxEditingAction.EditingState.Finished;
                         break;
-                    case TextBoxEditingAction.TE.TopEdge:
+                    case TextBoxEditingAction.EditingState.TopEdge:
                         this.ResizeTopEdge(this.m_MovePointGettingAction.Point);
-                        this.m_EditResizingAction = TextBoxEditingAction.TE.Finished;
+                        this.m_EditResizingAction = TextBoxEditingAction.EditingState.Finished;
                         break;
-                    case TextBoxEditingAction.TE.FlatTopRight:
+                    case TextBoxEditingAction.EditingState.FlatTopRight:
                         this.ResizeFlatTopRight(this.m_MovePointGettingAction.Point);
-                        this.m_EditResizingAction = TextBoxEditingAction.TE.Finished;
+                        this.m_EditResizingAction = TextBoxEditingAction.EditingState.Finished;
                         break;
-                    case TextBoxEditingAction.TE.FlatBottomRight:
+                    case TextBoxEditingAction.EditingState.FlatBottomRight:
                         this.ResizeFlatBottomRight(this.m_MovePointGettingAction.Point);
-                        this.m_EditResizingAction = TextBoxEditingAction.TE.Finished;
+                        this.m_EditResizingAction = TextBoxEditingAction.EditingState.Finished;
                         break;
-                    case TextBoxEditingAction.TE.FlatBottomLeft:
+                    case TextBoxEditingAction.EditingState.FlatBottomLeft:
                         this.ResizeFlatBottomLeft(this.m_MovePointGettingAction.Point);
-                        this.m_EditResizingAction = TextBoxEditingAction.TE.Finished;
+                        this.m_EditResizingAction = TextBoxEditingAction.EditingState.Finished;
                         break;
-                    case TextBoxEditingAction.TE.FlatBottomEdge:
+                    case TextBoxEditingAction.EditingState.FlatBottomEdge:
                         this.ResizeFlatBottomEdge(this.m_MovePointGettingAction.Point);
-                        this.m_EditResizingAction = TextBoxEditingAction.TE.Finished;
+                        this.m_EditResizingAction = TextBoxEditingAction.EditingState.Finished;
                         break;
-                    case TextBoxEditingAction.TE.FlatRightEdge:
+                    case TextBoxEditingAction.EditingState.FlatRightEdge:
                         this.ResizeFlatRightEdge(this.m_MovePointGettingAction.Point);
-                        this.m_EditResizingAction = TextBoxEditingAction.TE.Finished;
+                        this.m_EditResizingAction = TextBoxEditingAction.EditingState.Finished;
                         break;
                 }
                 // The redraw flag and UpdateShape follow the edit so the stored shape and view
@@ -1490,12 +1490,12 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         private void MenuItemClick(object sender, EventArgs e)
         {
-            if (this.m_EditResizingAction != TextBoxEditingAction.TE.None)
+            if (this.m_EditResizingAction != TextBoxEditingAction.EditingState.None)
             {
-                if (this.m_EditResizingAction != TextBoxEditingAction.TE.Finished && this.m_EditResizingAction != TextBoxEditingAction.TE.Move)
+                if (this.m_EditResizingAction != TextBoxEditingAction.EditingState.Finished && this.m_EditResizingAction != TextBoxEditingAction.EditingState.Move)
                     this.m_MovePointGettingAction.Terminate();
             }
-            this.m_EditResizingAction = TextBoxEditingAction.TE.None;
+            this.m_EditResizingAction = TextBoxEditingAction.EditingState.None;
             if (this.ActionCompleted != null)
                 this.ActionCompleted(this, new ActionResultEventArgs(true, false));
         }
@@ -1513,46 +1513,46 @@ namespace Ixtador.Forms.Cad.Edit
             float num1 = this.m_ActReceiver.DistanceToReal(this.m_ActReceiver.Environment.HotspotPixelSize);
             switch (this.m_EditResizingAction)
             {
-                case TextBoxEditingAction.TE.TopLeft:
+                case TextBoxEditingAction.EditingState.TopLeft:
                     this.DrawTopLeftResize(graphics, this.m_MovePointGettingAction.Point.Copy());
                     break;
-                case TextBoxEditingAction.TE.BottomLeft:
+                case TextBoxEditingAction.EditingState.BottomLeft:
                     this.DrawBottomLeftResize(graphics, this.m_MovePointGettingAction.Point.Copy());
                     break;
-                case TextBoxEditingAction.TE.BottomRight:
+                case TextBoxEditingAction.EditingState.BottomRight:
                     this.DrawBottomRightResize(graphics, this.m_MovePointGettingAction.Point.Copy());
                     break;
-                case TextBoxEditingAction.TE.TopRight:
+                case TextBoxEditingAction.EditingState.TopRight:
                     this.DrawTopRightResize(graphics, this.m_MovePointGettingAction.Point.Copy());
                     break;
-                case TextBoxEditingAction.TE.LeftEdge:
+                case TextBoxEditingAction.EditingState.LeftEdge:
                     this.DrawLeftEdgeResize(graphics, this.m_MovePointGettingAction.Point.Copy());
                     break;
-                case TextBoxEditingAction.TE.BottomEdge:
+                case TextBoxEditingAction.EditingState.BottomEdge:
                     this.DrawBottomEdgeResize(graphics, this.m_MovePointGettingAction.Point.Copy());
                     break;
-                case TextBoxEditingAction.TE.RightEdge:
+                case TextBoxEditingAction.EditingState.RightEdge:
                     this.DrawRightEdgeResize(graphics, this.m_MovePointGettingAction.Point.Copy());
                     break;
-                case TextBoxEditingAction.TE.TopEdge:
+                case TextBoxEditingAction.EditingState.TopEdge:
                     this.DrawTopEdgeResize(graphics, this.m_MovePointGettingAction.Point.Copy());
                     break;
-                case TextBoxEditingAction.TE.FlatTopRight:
+                case TextBoxEditingAction.EditingState.FlatTopRight:
                     this.DrawFlatTopRightResize(graphics, this.m_MovePointGettingAction.Point.Copy());
                     break;
-                case TextBoxEditingAction.TE.FlatBottomRight:
+                case TextBoxEditingAction.EditingState.FlatBottomRight:
                     this.DrawFlatBottomRightResize(graphics, this.m_MovePointGettingAction.Point.Copy());
                     break;
-                case TextBoxEditingAction.TE.FlatBottomLeft:
+                case TextBoxEditingAction.EditingState.FlatBottomLeft:
                     this.DrawFlatBottomLeftResize(graphics, this.m_MovePointGettingAction.Point.Copy());
                     break;
-                case TextBoxEditingAction.TE.FlatBottomEdge:
+                case TextBoxEditingAction.EditingState.FlatBottomEdge:
                     this.DrawBottomEdgeResize(graphics, this.m_MovePointGettingAction.Point.Copy());
                     break;
-                case TextBoxEditingAction.TE.FlatRightEdge:
+                case TextBoxEditingAction.EditingState.FlatRightEdge:
                     this.DrawFlatRightEdgeResize(graphics, this.m_MovePointGettingAction.Point.Copy());
                     break;
-                case TextBoxEditingAction.TE.Move:
+                case TextBoxEditingAction.EditingState.Move:
                     float aX = this.m_DragCurrPoint.X - this.m_DragStartPoint.X;
                     float aY = this.m_DragCurrPoint.Y - this.m_DragStartPoint.Y;
                     this.DrawMoving(graphics, aX, aY);
@@ -1583,7 +1583,7 @@ namespace Ixtador.Forms.Cad.Edit
                 return;
             if ((this.m_EditingText.ShapeFlag & IxtadorShapeFlags.Locked) == 0)
             {
-                if (this.m_EditResizingAction == TextBoxEditingAction.TE.None)
+                if (this.m_EditResizingAction == TextBoxEditingAction.EditingState.None)
                 {
                     // Handle hits take priority over body hits. A click near a handle always
                     // starts a resize.
@@ -1595,7 +1595,7 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         if (this.Inside(mouseEventArgs.X, mouseEventArgs.Y))
                         {
-                            this.m_EditResizingAction = TextBoxEditingAction.TE.Move;
+                            this.m_EditResizingAction = TextBoxEditingAction.EditingState.Move;
                             this.m_DragStartPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                             this.m_DragCurrPoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                             mouseEventArgs.Cancel = true;
@@ -1603,9 +1603,9 @@ namespace Ixtador.Forms.Cad.Edit
                         }
                     }
                 }
-                else if (this.m_EditResizingAction == TextBoxEditingAction.TE.Finished)
+                else if (this.m_EditResizingAction == TextBoxEditingAction.EditingState.Finished)
                 {
-                    this.m_EditResizingAction = TextBoxEditingAction.TE.None;
+                    this.m_EditResizingAction = TextBoxEditingAction.EditingState.None;
                     mouseEventArgs.Cancel = true;
                 }
             }
@@ -1618,9 +1618,9 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public void MouseMove(CanvasMouseEventArgs mouseEventArgs)
         {
-            if (this.m_EditResizingAction == TextBoxEditingAction.TE.Move)
+            if (this.m_EditResizingAction == TextBoxEditingAction.EditingState.Move)
                 this.m_DragCurrPoint.Set(mouseEventArgs.X, mouseEventArgs.Y);
-            if (this.m_ActReceiver.Environment.AllowEditing && this.Inside(mouseEventArgs.X, mouseEventArgs.Y) && !this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y) || this.m_EditResizingAction == TextBoxEditingAction.TE.Move)
+            if (this.m_ActReceiver.Environment.AllowEditing && this.Inside(mouseEventArgs.X, mouseEventArgs.Y) && !this.DistanceCalc(mouseEventArgs.X, mouseEventArgs.Y) || this.m_EditResizingAction == TextBoxEditingAction.EditingState.Move)
                 this.m_ActReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             else
                 this.m_ActReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
@@ -1634,9 +1634,9 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public void MouseUp(CanvasMouseEventArgs mouseEventArgs)
         {
-            if (this.m_EditResizingAction != TextBoxEditingAction.TE.Move)
+            if (this.m_EditResizingAction != TextBoxEditingAction.EditingState.Move)
                 return;
-            this.m_EditResizingAction = TextBoxEditingAction.TE.None;
+            this.m_EditResizingAction = TextBoxEditingAction.EditingState.None;
             float aX = mouseEventArgs.X - this.m_DragStartPoint.X;
             float aY = mouseEventArgs.Y - this.m_DragStartPoint.Y;
             // A zero-distance drag records no undo step.
@@ -1664,9 +1664,9 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (keyEventArgs.KeyCode != Keys.Escape)
                 return;
-            if (this.m_EditResizingAction == TextBoxEditingAction.TE.TopLeft || this.m_EditResizingAction == TextBoxEditingAction.TE.TopRight || this.m_EditResizingAction == TextBoxEditingAction.TE.BottomLeft || this.m_EditResizingAction == TextBoxEditingAction.TE.BottomRight || this.m_EditResizingAction == TextBoxEditingAction.TE.TopEdge || this.m_EditResizingAction == TextBoxEditingAction.TE.BottomEdge || this.m_EditResizingAction == TextBoxEditingAction.TE.LeftEdge || this.m_EditResizingAction == TextBoxEditingAction.TE.RightEdge || this.m_EditResizingAction == TextBoxEditingAction.TE.FlatTopRight || this.m_EditResizingAction == TextBoxEditingAction.TE.FlatRightEdge || this.m_EditResizingAction == TextBoxEditingAction.TE.FlatBottomLeft || this.m_EditResizingAction == TextBoxEditingAction.TE.FlatBottomEdge || this.m_EditResizingAction == TextBoxEditingAction.TE.FlatBottomRight)
+            if (this.m_EditResizingAction == TextBoxEditingAction.EditingState.TopLeft || this.m_EditResizingAction == TextBoxEditingAction.EditingState.TopRight || this.m_EditResizingAction == TextBoxEditingAction.EditingState.BottomLeft || this.m_EditResizingAction == TextBoxEditingAction.EditingState.BottomRight || this.m_EditResizingAction == TextBoxEditingAction.EditingState.TopEdge || this.m_EditResizingAction == TextBoxEditingAction.EditingState.BottomEdge || this.m_EditResizingAction == TextBoxEditingAction.EditingState.LeftEdge || this.m_EditResizingAction == TextBoxEditingAction.EditingState.RightEdge || this.m_EditResizingAction == TextBoxEditingAction.EditingState.FlatTopRight || this.m_EditResizingAction == TextBoxEditingAction.EditingState.FlatRightEdge || this.m_EditResizingAction == TextBoxEditingAction.EditingState.FlatBottomLeft || this.m_EditResizingAction == TextBoxEditingAction.EditingState.FlatBottomEdge || this.m_EditResizingAction == TextBoxEditingAction.EditingState.FlatBottomRight)
                 this.m_MovePointGettingAction.Terminate();
-            this.m_EditResizingAction = TextBoxEditingAction.TE.None;
+            this.m_EditResizingAction = TextBoxEditingAction.EditingState.None;
             if (this.ActionCompleted != null)
                 this.ActionCompleted(this, new ActionResultEventArgs(true, false));
             keyEventArgs.Handled = true;
@@ -1686,9 +1686,9 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public void Terminate()
         {
-            if (this.m_EditResizingAction == TextBoxEditingAction.TE.TopLeft || this.m_EditResizingAction == TextBoxEditingAction.TE.TopRight || this.m_EditResizingAction == TextBoxEditingAction.TE.BottomLeft || this.m_EditResizingAction == TextBoxEditingAction.TE.BottomRight || this.m_EditResizingAction == TextBoxEditingAction.TE.TopEdge || this.m_EditResizingAction == TextBoxEditingAction.TE.BottomEdge || this.m_EditResizingAction == TextBoxEditingAction.TE.LeftEdge || this.m_EditResizingAction == TextBoxEditingAction.TE.RightEdge || this.m_EditResizingAction == TextBoxEditingAction.TE.FlatTopRight || this.m_EditResizingAction == TextBoxEditingAction.TE.FlatRightEdge || this.m_EditResizingAction == TextBoxEditingAction.TE.FlatBottomLeft || this.m_EditResizingAction == TextBoxEditingAction.TE.FlatBottomEdge || this.m_EditResizingAction == TextBoxEditingAction.TE.FlatBottomRight)
+            if (this.m_EditResizingAction == TextBoxEditingAction.EditingState.TopLeft || this.m_EditResizingAction == TextBoxEditingAction.EditingState.TopRight || this.m_EditResizingAction == TextBoxEditingAction.EditingState.BottomLeft || this.m_EditResizingAction == TextBoxEditingAction.EditingState.BottomRight || this.m_EditResizingAction == TextBoxEditingAction.EditingState.TopEdge || this.m_EditResizingAction == TextBoxEditingAction.EditingState.BottomEdge || this.m_EditResizingAction == TextBoxEditingAction.EditingState.LeftEdge || this.m_EditResizingAction == TextBoxEditingAction.EditingState.RightEdge || this.m_EditResizingAction == TextBoxEditingAction.EditingState.FlatTopRight || this.m_EditResizingAction == TextBoxEditingAction.EditingState.FlatRightEdge || this.m_EditResizingAction == TextBoxEditingAction.EditingState.FlatBottomLeft || this.m_EditResizingAction == TextBoxEditingAction.EditingState.FlatBottomEdge || this.m_EditResizingAction == TextBoxEditingAction.EditingState.FlatBottomRight)
                 this.m_MovePointGettingAction.Terminate();
-            this.m_EditResizingAction = TextBoxEditingAction.TE.None;
+            this.m_EditResizingAction = TextBoxEditingAction.EditingState.None;
             if (this.ActionCompleted == null)
                 return;
             this.ActionCompleted(this, new ActionResultEventArgs(true, false));
