@@ -35,7 +35,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// Current interaction state. Completed suppresses the next left press in MouseDown once,
         /// then goes back to Normal.
         /// </summary>
-        private ME _editingMode;
+        private EditingMode _editingMode;
         /// <summary>
         /// Size in point units of the rotation handle's offset to the right of the start point. It
         /// is turned into a canvas length with DistanceToReal each time it is used, so the
@@ -51,7 +51,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// since the last frame.
         /// </summary>
         private float _currentRotationAngle;
-        private enum ME
+        private enum EditingMode
         {
             Normal,
             ChangingCenter,
@@ -119,7 +119,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorShape oldShape = _editingArray.Clone();
             if(!e.Cancel)
             {
-                if(_editingMode == ME.ChangingCenter)
+                if(_editingMode == EditingMode.ChangingCenter)
                 {
                     ActionToken act = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(35424));
                     // The whole array is offset by the centre's displacement, so the pattern moves
@@ -135,7 +135,7 @@ namespace Ixtador.Forms.Cad.Edit
                     IActionReceiver.UndoRedoStack.ReturnToken(act);
                 }
             }
-            _editingMode = ME.Completed;
+            _editingMode = EditingMode.Completed;
         }
         /// <summary>
         /// Completion handler for a start point drag. Only the base shapes and the start point are
@@ -147,7 +147,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorShape oldShape = _editingArray.Clone();
             if(!e.Cancel)
             {
-                if(_editingMode == ME.ChangingStartPoint)
+                if(_editingMode == EditingMode.ChangingStartPoint)
                 {
                     ActionToken act = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(35424));
                     float dx = _startPointGettingAction.AcquiredPoint.X - _editingArray.ShapeListBasePoint.X;
@@ -163,7 +163,7 @@ namespace Ixtador.Forms.Cad.Edit
                     IActionReceiver.UndoRedoStack.ReturnToken(act);
                 }
             }
-            _editingMode = ME.Completed;
+            _editingMode = EditingMode.Completed;
         }
         /// <summary>
         /// Completion handler for the rotation handle. The base shapes turn about the start point
@@ -175,7 +175,7 @@ namespace Ixtador.Forms.Cad.Edit
             IxtadorShape oldShape = _editingArray.Clone();
             if(!e.Cancel)
             {
-                if(_editingMode == ME.ChangingRotationAngle)
+                if(_editingMode == EditingMode.ChangingRotationAngle)
                 {
                     ActionToken act = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(35424));
                     ShapeUtil.Rotate(_editingArray.BasicShapeList, _rotationAngleGettingAction.AcquiredAngle, _editingArray.ShapeListBasePoint);
@@ -186,7 +186,7 @@ namespace Ixtador.Forms.Cad.Edit
                     IActionReceiver.UndoRedoStack.ReturnToken(act);
                 }
             }
-            _editingMode = ME.Completed;
+            _editingMode = EditingMode.Completed;
         }
         /// <summary>
         /// Refreshes the preview clone from the given array. A null argument leaves the existing
@@ -233,7 +233,7 @@ namespace Ixtador.Forms.Cad.Edit
             // testing use the same scale.
             float smallDistance = IActionReceiver.DistanceToReal(_smallDistance);
             // While rotating, only the rotation preview is drawn.
-            if(_editingMode == ME.Rotating)
+            if(_editingMode == EditingMode.Rotating)
             {
                 this.DrawRotationSupportedHotspots(graphics, true);
                 return;
@@ -252,7 +252,7 @@ namespace Ixtador.Forms.Cad.Edit
             graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
             // Snapping points, the rotation gizmo and the menu appear only when no drag is in
             // progress.
-            if(_editingMode == ME.Normal || _editingMode == ME.Completed)
+            if(_editingMode == EditingMode.Normal || _editingMode == EditingMode.Completed)
             {
                 graphics.DrawShapes(_editingArray);
                 this.DrawRotationSupportedHotspots(graphics, false);
@@ -260,23 +260,23 @@ namespace Ixtador.Forms.Cad.Edit
             }
             else
             {
-                if(_editingMode == ME.Moving || _editingMode == ME.ChangingStartPoint || _editingMode == ME.ChangingRotationAngle || _editingMode == ME.ChangingCenter)
+                if(_editingMode == EditingMode.Moving || _editingMode == EditingMode.ChangingStartPoint || _editingMode == EditingMode.ChangingRotationAngle || _editingMode == EditingMode.ChangingCenter)
                 {
                     graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
                     graphics.DrawShapes(_array);
-                    if(_editingMode == ME.ChangingStartPoint)
+                    if(_editingMode == EditingMode.ChangingStartPoint)
                     {
                         graphics.DrawHotspot(_editingArray.ShapeListBasePoint, itemHotspotRadius, r2);
                     }
                     else
                     {
-                        if(_editingMode == ME.ChangingRotationAngle)
+                        if(_editingMode == EditingMode.ChangingRotationAngle)
                         {
                             graphics.DrawHotspot(_editingArray.ShapeListBasePoint.X + smallDistance, _editingArray.ShapeListBasePoint.Y, itemHotspotRadius, r2);
                         }
                         else
                         {
-                            if(_editingMode == ME.ChangingCenter)
+                            if(_editingMode == EditingMode.ChangingCenter)
                             {
                                 graphics.DrawHotspot(_editingArray.Center, itemHotspotRadius, r2);
                             }
@@ -317,25 +317,25 @@ namespace Ixtador.Forms.Cad.Edit
             }
             if(keyEventArgs.KeyCode == Keys.Escape)
             {
-                if(_editingMode != ME.Normal)
+                if(_editingMode != EditingMode.Normal)
                 {
-                    if(_editingMode == ME.ChangingCenter)
+                    if(_editingMode == EditingMode.ChangingCenter)
                     {
                         _centerGettingAction.Terminate();
                     }
-                    if(_editingMode == ME.ChangingStartPoint)
+                    if(_editingMode == EditingMode.ChangingStartPoint)
                     {
                         _startPointGettingAction.Terminate();
                     }
-                    if(_editingMode == ME.ChangingRotationAngle)
+                    if(_editingMode == EditingMode.ChangingRotationAngle)
                     {
                         _rotationAngleGettingAction.Terminate();
                     }
-                    if(_editingMode == ME.DialogEditing)
+                    if(_editingMode == EditingMode.DialogEditing)
                     {
                         _arrayEditingDialog.CloseForm();
                     }
-                    _editingMode = ME.Normal;
+                    _editingMode = EditingMode.Normal;
                     // The shape layer is reset with a cancelled result, so the preview is rebuilt
                     // from the unchanged shape.
                     this.ResetShapeLayer(new ActionResultEventArgs(true));
@@ -370,14 +370,14 @@ namespace Ixtador.Forms.Cad.Edit
             }
             if(mouseEventArgs.Button == MouseButtons.Left && this.IsShapeEditable(_editingArray))
             {
-                if(_editingMode == ME.Normal)
+                if(_editingMode == EditingMode.Normal)
                 {
                     // The rotation handle sits this many canvas units to the right of the start
                     // point, matching where Draw places it.
                     float rad = IActionReceiver.DistanceToReal(_smallDistance);
                     if(this.CanRotate(mouseEventArgs))
                     {
-                        _editingMode = ME.Rotating;
+                        _editingMode = EditingMode.Rotating;
                         mouseEventArgs.Handled = true;
                     }
                     else
@@ -385,7 +385,7 @@ namespace Ixtador.Forms.Cad.Edit
                         if(this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, _editingArray.Center))
                         {
                             IActionReceiver.SetCursorPosition(_editingArray.Center.X, _editingArray.Center.Y);
-                            _editingMode = ME.ChangingCenter;
+                            _editingMode = EditingMode.ChangingCenter;
                             _centerGettingAction = IActionReceiver.CreatePointGettingAction();
                             _centerGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(CenterGettingCompleted);
                             IActionReceiver.PushAction(_centerGettingAction);
@@ -397,7 +397,7 @@ namespace Ixtador.Forms.Cad.Edit
                             if(this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, _editingArray.ShapeListBasePoint))
                             {
                                 IActionReceiver.SetCursorPosition(_editingArray.ShapeListBasePoint.X, _editingArray.ShapeListBasePoint.Y);
-                                _editingMode = ME.ChangingStartPoint;
+                                _editingMode = EditingMode.ChangingStartPoint;
                                 _startPointGettingAction = IActionReceiver.CreateLengthAndAngleGettingAction();
                                 _startPointGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(StartPointGettingCompleted);
                                 IActionReceiver.PushAction(_startPointGettingAction);
@@ -411,7 +411,7 @@ namespace Ixtador.Forms.Cad.Edit
                                 if(this.OnHotspot(mouseEventArgs.X, mouseEventArgs.Y, _editingArray.ShapeListBasePoint.X + rad, _editingArray.ShapeListBasePoint.Y))
                                 {
                                     IActionReceiver.SetCursorPosition(_editingArray.ShapeListBasePoint.X + rad, _editingArray.ShapeListBasePoint.Y);
-                                    _editingMode = ME.ChangingRotationAngle;
+                                    _editingMode = EditingMode.ChangingRotationAngle;
                                     _rotationAngleGettingAction = IActionReceiver.CreateAngleGettingAction();
                                     _rotationAngleGettingAction.ActionCompleted += new EventHandler<ActionResultEventArgs>(RotationAngleGettingCompleted);
                                     IActionReceiver.PushAction(_rotationAngleGettingAction);
@@ -441,10 +441,10 @@ namespace Ixtador.Forms.Cad.Edit
                                                 IxtadorShape oldShape = _editingArray.Clone();
                                                 _arrayEditingDialog = (IPolarArrayEditingDialog)IActionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.PolarArrayEditing);
                                                 _arrayEditingDialog.Initialize(IActionReceiver, _editingArray);
-                                                _editingMode = ME.DialogEditing;
+                                                _editingMode = EditingMode.DialogEditing;
                                                 if(_arrayEditingDialog.ShowFormModal() == DialogResult.OK)
                                                 {
-                                                    _editingMode = ME.Normal;
+                                                    _editingMode = EditingMode.Normal;
                                                     ActionToken act = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(35424));
                                                     _editingArray.AngleBetweenItems = _arrayEditingDialog.AngleBetweenItems;
                                                     _editingArray.RotateEachItem = _arrayEditingDialog.RotateEachItem;
@@ -461,13 +461,13 @@ namespace Ixtador.Forms.Cad.Edit
                                                 }
                                                 else
                                                 {
-                                                    _editingMode = ME.Normal;
+                                                    _editingMode = EditingMode.Normal;
                                                 }
                                                 mouseEventArgs.Handled = true;
                                             }
                                             else
                                             {
-                                                _editingMode = ME.Moving;
+                                                _editingMode = EditingMode.Moving;
                                                 // The press point fixes the total offset applied on
                                                 // release. _mouseUpPoint follows the mouse so the
                                                 // preview can move step by step.
@@ -484,11 +484,11 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 // A left press inside the handled branch is consumed only if a mode other than
                 // Normal was entered.
-                mouseEventArgs.Handled = (_editingMode != ME.Normal);
+                mouseEventArgs.Handled = (_editingMode != EditingMode.Normal);
             }
-            else if(_editingMode == ME.Completed)
+            else if(_editingMode == EditingMode.Completed)
             {
-                _editingMode = ME.Normal;
+                _editingMode = EditingMode.Normal;
                 mouseEventArgs.Handled = true;
             }
             base.MouseDown(mouseEventArgs);
@@ -501,7 +501,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void MouseMove(CanvasMouseEventArgs mouseEventArgs)
         {
-            if(_editingMode == ME.ChangingCenter)
+            if(_editingMode == EditingMode.ChangingCenter)
             {
                 float dx = _centerGettingAction.AcquiredPoint.X - _array.Center.X;
                 float dy = _centerGettingAction.AcquiredPoint.Y - _array.Center.Y;
@@ -509,7 +509,7 @@ namespace Ixtador.Forms.Cad.Edit
             }
             else
             {
-                if(_editingMode == ME.ChangingStartPoint)
+                if(_editingMode == EditingMode.ChangingStartPoint)
                 {
                     float dx = _startPointGettingAction.AcquiredPoint.X - _array.ShapeListBasePoint.X;
                     float dy = _startPointGettingAction.AcquiredPoint.Y - _array.ShapeListBasePoint.Y;
@@ -518,7 +518,7 @@ namespace Ixtador.Forms.Cad.Edit
                 }
                 else
                 {
-                    if(_editingMode == ME.ChangingRotationAngle)
+                    if(_editingMode == EditingMode.ChangingRotationAngle)
                     {
                         // Rotate is relative, so only the change since the last move is applied.
                         // For example, angles of 10 and then 25 apply 10 and then 15.
@@ -527,7 +527,7 @@ namespace Ixtador.Forms.Cad.Edit
                     }
                     else
                     {
-                        if(_editingMode == ME.Moving)
+                        if(_editingMode == EditingMode.Moving)
                         {
                             _array.Move(mouseEventArgs.X - _mouseUpPoint.X, mouseEventArgs.Y - _mouseUpPoint.Y);
                             _mouseUpPoint.SetInitialValues(mouseEventArgs.X, mouseEventArgs.Y);
@@ -537,7 +537,7 @@ namespace Ixtador.Forms.Cad.Edit
             }
             // The move cursor shows while dragging, or in Normal mode when the pointer is over the
             // shape body but not over the menu.
-            if(_editingMode == ME.Moving || (_editingMode == ME.Normal && !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y) && this.OnShape(mouseEventArgs.X, mouseEventArgs.Y)))
+            if(_editingMode == EditingMode.Moving || (_editingMode == EditingMode.Normal && !this.OnHotspots(mouseEventArgs.X, mouseEventArgs.Y) && this.OnShape(mouseEventArgs.X, mouseEventArgs.Y)))
             {
                 IActionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Moving);
             }
@@ -558,9 +558,9 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 throw new ArgumentNullException(StringTable.Get(14097));
             }
-            if(_editingMode == ME.Moving)
+            if(_editingMode == EditingMode.Moving)
             {
-                _editingMode = ME.Normal;
+                _editingMode = EditingMode.Normal;
                 float dx = mouseEventArgs.X - _mouseDownPoint.X;
                 float dy = mouseEventArgs.Y - _mouseDownPoint.Y;
                 if(dx != 0f || dy != 0f)
@@ -586,23 +586,23 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         public override void Terminate()
         {
-            if(_editingMode == ME.ChangingCenter)
+            if(_editingMode == EditingMode.ChangingCenter)
             {
                 _centerGettingAction.Terminate();
             }
-            if(_editingMode == ME.ChangingStartPoint)
+            if(_editingMode == EditingMode.ChangingStartPoint)
             {
                 _startPointGettingAction.Terminate();
             }
-            if(_editingMode == ME.ChangingRotationAngle)
+            if(_editingMode == EditingMode.ChangingRotationAngle)
             {
                 _rotationAngleGettingAction.Terminate();
             }
-            if(_editingMode == ME.DialogEditing)
+            if(_editingMode == EditingMode.DialogEditing)
             {
                 _arrayEditingDialog.CloseForm();
             }
-            _editingMode = ME.Normal;
+            _editingMode = EditingMode.Normal;
             _centerGettingAction = null;
             _startPointGettingAction = null;
             _rotationAngleGettingAction = null;
@@ -693,7 +693,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         protected override void RotationCompleted(float rotationAngle)
         {
-            _editingMode = ME.Completed;
+            _editingMode = EditingMode.Completed;
             ActionToken act = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, StringTable.Get(32205));
         
             IxtadorShape oldShape = _editingArray.Clone();
