@@ -2449,7 +2449,7 @@ namespace A
         /// the new pieces are appended in chain order. True can come back with nothing created, as
         /// in the parallel cases.
         /// </summary>
-        public static bool A(IxtadorShape trimmedShape, IxtadorShape boundaryShape, IxtadorPoint clickPoint,
+        public static bool TrimToShape(IxtadorShape trimmedShape, IxtadorShape boundaryShape, IxtadorPoint clickPoint,
             IxtadorPoint initialPoint, float arcRadius, IxtadorShape guideShape, List<IxtadorShape> createdShapes,
             List<IxtadorShape> removedShapes)
         {
@@ -2527,7 +2527,7 @@ namespace A
         /// and arcs replace the polyline in createdShapes order. A radius of zero or less, or fewer
         /// than three points, does nothing.
         /// </summary>
-        public static bool A(IxtadorPolyline polyline, IxtadorPoint clickPoint, float arcRadius, IxtadorShape guideShape,
+        public static bool FilletAllCorners(IxtadorPolyline polyline, IxtadorPoint clickPoint, float arcRadius, IxtadorShape guideShape,
             List<IxtadorShape> createdShapes, List<IxtadorShape> removedShapes)
         {
             bool foundIntersection = false;
