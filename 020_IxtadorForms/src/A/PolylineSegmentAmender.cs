@@ -2067,7 +2067,7 @@ namespace A {
         /// <param name="shadowList">Shadow list.</param>
         /// <param name="theReturnResult">Intersection details.</param>
         /// <returns>IxtadorLine.</returns>
-        public static IxtadorLine A(
+        public static IxtadorLine AmendSegment(
                             IxtadorPolyline shape,
                             IxtadorPoint intersecPt,
                             IxtadorPoint modificationPt,
@@ -2118,7 +2118,7 @@ namespace A {
         /// <summary>
         /// To generate new segment with right angle ending.
         /// </summary>
-        public static IxtadorLine A(
+        public static IxtadorLine AmendSegmentEnd(
                             IxtadorPolyline shape,
                             float fCornerRadious,
                             IxtadorPoint intersectPoint,
@@ -2185,7 +2185,7 @@ namespace A {
         /// <summary>
         /// To generate new segment with right angle beginning.
         /// </summary>
-        public static IxtadorLine B(
+        public static IxtadorLine AmendSegmentStart(
                              IxtadorPolyline shape,
                              float fCornerRadious,
                              IxtadorPoint intersectPoint,
@@ -2252,7 +2252,7 @@ namespace A {
         /// <summary>
         /// To generate new segment with specific radious on the path and on the edge.
         /// </summary>
-        public static IxtadorLine B(
+        public static IxtadorLine AmendSegmentWithRadii(
                             IxtadorPolyline shape,
                             float pathRadius,
                             float edgeRadius,
