@@ -705,7 +705,7 @@ namespace A
 			return nearestIndex;
 		}
 
-		public static IxtadorLine A(IxtadorPolyline polyline, IxtadorPoint pickPoint, IxtadorPoint throughPoint, List<IxtadorShape> newShapes, List<IxtadorShape> replacedShapes, out IxtadorEllipticalArc filletArc, out bool filleted)
+		public static IxtadorLine FilletNearestCorner(IxtadorPolyline polyline, IxtadorPoint pickPoint, IxtadorPoint throughPoint, List<IxtadorShape> newShapes, List<IxtadorShape> replacedShapes, out IxtadorEllipticalArc filletArc, out bool filleted)
 		{
 			filletArc = null;
 			IxtadorLine result = null;
