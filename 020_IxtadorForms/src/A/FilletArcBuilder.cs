@@ -950,7 +950,7 @@ internal sealed class FilletArcBuilder {
 		/// flag false and the fillet null. The reference is cast per branch, so the arc branch
 		/// needs a polyline reference and the line-line path needs a line.
 		/// </summary>
-		public static bool A(
+		public static bool CreateFillet(
 			Ixtador.Framework.Shapes.IxtadorShape first,
 			Ixtador.Framework.Shapes.IxtadorShape second,
 			Ixtador.Framework.Shapes.IxtadorPoint firstPick,
