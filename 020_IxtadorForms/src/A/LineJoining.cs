@@ -1220,7 +1220,7 @@ namespace A
         /// addedShapes and removedShapes. Joining a shape to itself, or joining a closed polyline,
         /// returns null. arc gets a copy of the last arc added on success.
         /// </summary>
-        public static IxtadorLine A(IxtadorLine line, IxtadorShape shape, IxtadorPoint pickPoint, IxtadorPoint shapePickPoint, List<IxtadorShape> addedShapes, List<IxtadorShape> removedShapes, out IxtadorEllipticalArc arc, out bool handled)
+        public static IxtadorLine Join(IxtadorLine line, IxtadorShape shape, IxtadorPoint pickPoint, IxtadorPoint shapePickPoint, List<IxtadorShape> addedShapes, List<IxtadorShape> removedShapes, out IxtadorEllipticalArc arc, out bool handled)
         {
             arc = null;
             IxtadorLine result = null;
