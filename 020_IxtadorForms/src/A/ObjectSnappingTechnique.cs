@@ -2597,7 +2597,7 @@ namespace A
             shapes = TT.A(XT.A(actionReceiver));
         }
 
-        public void A(System.Collections.Generic.IEnumerable<Ixtador.Forms.Cad.Snap.ObjectSnapPoint> snapPoints)
+        public void SetExtraSnapPoints(System.Collections.Generic.IEnumerable<Ixtador.Forms.Cad.Snap.ObjectSnapPoint> snapPoints)
         {
             extraSnapPoints = snapPoints;
         }

@@ -100,7 +100,7 @@ namespace Ixtador.Forms.Cad.Snap
 		{
 			_basicSnappingTechnique.Initialize();
 			_objectSnappingTechnique.Initialize();
-			((ObjectSnappingTechnique)_objectSnappingTechnique).A(objectSnapPointList);
+			((ObjectSnappingTechnique)_objectSnappingTechnique).SetExtraSnapPoints(objectSnapPointList);
 			_directionalSnappingTechnique.Initialize();
 
 			_snappingProcessed = true;
@@ -115,7 +115,7 @@ namespace Ixtador.Forms.Cad.Snap
 		{
 			_basicSnappingTechnique.Initialize(snapDirectionPoints);
 			_objectSnappingTechnique.Initialize(snapDirectionPoints);
-			((ObjectSnappingTechnique)_objectSnappingTechnique).A(objectSnapPointList);
+			((ObjectSnappingTechnique)_objectSnappingTechnique).SetExtraSnapPoints(objectSnapPointList);
 			_directionalSnappingTechnique.Initialize(snapDirectionPoints);
 
 			_snappingProcessed = true;
