@@ -122,7 +122,7 @@ namespace Ixtador.Forms
 
         private void OnControlKeyDown(object sender, KeyEventArgs e)
         {
-            LE(e);
+            LogKey(e);
             // Ctrl+Shift+Alt+F12 turns on logging to "keydown.cs" in the temp folder. From then
             // on, every later key press, key down and logged API call writes a replay line there.
             if ((ModifierKeys & Keys.Control) == Keys.Control)
@@ -171,7 +171,7 @@ namespace Ixtador.Forms
         /// Logs a navigation or edit key as its SendKeys token; other keys reach the log through
         /// the key press.
         /// </summary>
-        private void LE(KeyEventArgs e)
+        private void LogKey(KeyEventArgs e)
         {
             string token = GetSendKeysToken(e.KeyCode);
             if (loggingEnabled && token.Length > 0)
