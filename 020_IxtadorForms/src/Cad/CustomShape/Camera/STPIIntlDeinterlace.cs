@@ -107,26 +107,26 @@ namespace Ixtador.Forms.Cad.CustomShape.Camera
     [ComVisible(false)]
     public struct BitmapInfoHeader
     {
-        internal int A;
-        internal int B;
-        internal int C;
-        internal short cis;
-        internal short cit;
-        internal int D;
-        internal int E;
-        internal int F;
-        internal int G;
-        internal int H;
-        internal int I;
+        internal int biSize;
+        internal int biWidth;
+        internal int biHeight;
+        internal short biPlanes;
+        internal short biBitCount;
+        internal int biCompression;
+        internal int biSizeImage;
+        internal int biXPelsPerMeter;
+        internal int biYPelsPerMeter;
+        internal int biClrUsed;
+        internal int biClrImportant;
 
         /// <summary>
         /// biWidth, biHeight and biBitCount of BITMAPINFOHEADER.
         /// </summary>
-        internal int Width => B;
+        internal int Width => biWidth;
 
-        internal int Height => C;
+        internal int Height => biHeight;
 
-        internal short BitCount => cit;
+        internal short BitCount => biBitCount;
     }
 
     /// <summary>
@@ -135,10 +135,10 @@ namespace Ixtador.Forms.Cad.CustomShape.Camera
     [ComVisible(false)]
     public struct DSRect
     {
-        internal int A;
-        internal int B;
-        internal int C;
-        internal int D;
+        internal int left;
+        internal int top;
+        internal int right;
+        internal int bottom;
     }
 
     /// <summary>
