@@ -1081,34 +1081,34 @@ namespace Ixtador.Forms.Cad.Operation
         /// <summary>
         /// 根据第一个形状的类型计算桥接形状
         /// </summary>
-        /// <param name="A">第一个形状</param>
-        /// <param name="B">第二个形状</param>
-        /// <param name="CO">第一个形状上的桥接点</param>
-        /// <param name="DT">第二个形状上的桥接点</param>
-        /// <param name="E">桥接宽度</param>
+        /// <param name="firstShape">第一个形状</param>
+        /// <param name="secondShape">第二个形状</param>
+        /// <param name="firstPoint">第一个形状上的桥接点</param>
+        /// <param name="secondPoint">第二个形状上的桥接点</param>
+        /// <param name="width">桥接宽度</param>
         /// <param name="shapes">新创建的桥接形状的集合</param>
         /// <returns>操作是否成功</returns>
-        private static bool Parallelogram(IxtadorShape A, IxtadorShape B, IxtadorPoint CO, IxtadorPoint DT, float E, List<IxtadorShape> shapes)
+        private static bool Parallelogram(IxtadorShape firstShape, IxtadorShape secondShape, IxtadorPoint firstPoint, IxtadorPoint secondPoint, float width, List<IxtadorShape> shapes)
         {
             bool returnFlag = false;
                 // The bridge is always built from the first shape's type; a first shape of any
                 // other type gives no bridge.
-                switch (A.ShapeType)
+                switch (firstShape.ShapeType)
                 {
                     case IxtadorShapeType.Line:
-                        returnFlag = global::A.LineBridge.CreateBridge((IxtadorLine)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.LineBridge.CreateBridge((IxtadorLine)firstShape, secondShape, firstPoint, secondPoint, width, shapes);
                         break;
                     case IxtadorShapeType.Polyline:
-                        returnFlag = global::A.PolylineBridge.CreateBridge((IxtadorPolyline)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.PolylineBridge.CreateBridge((IxtadorPolyline)firstShape, secondShape, firstPoint, secondPoint, width, shapes);
                         break;
                     case IxtadorShapeType.EllipticalArc:
-                        returnFlag = global::A.EllipticalArcBridge.CreateBridge((IxtadorEllipticalArc)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.EllipticalArcBridge.CreateBridge((IxtadorEllipticalArc)firstShape, secondShape, firstPoint, secondPoint, width, shapes);
                         break;
                     case IxtadorShapeType.BezierPath:
-                        returnFlag = global::A.BezierPathBridge.CreateBridge((IxtadorBezierPath)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.BezierPathBridge.CreateBridge((IxtadorBezierPath)firstShape, secondShape, firstPoint, secondPoint, width, shapes);
                         break;
                     case IxtadorShapeType.Path:
-                        returnFlag = global::A.PathBridge.CreateBridge((IxtadorPath)A, B, CO, DT, E, shapes);
+                        returnFlag = global::A.PathBridge.CreateBridge((IxtadorPath)firstShape, secondShape, firstPoint, secondPoint, width, shapes);
                         break;
                     default:
                         break;
