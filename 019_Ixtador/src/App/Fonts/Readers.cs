@@ -277,7 +277,7 @@ namespace App.Fonts
             int i = 0;
             while (i < contours.Count)
             {
-                this.add(contours[i]);
+                this.AddContour(contours[i]);
                 i++;
             }
         }
@@ -317,7 +317,7 @@ namespace App.Fonts
             return shp;
         }
 
-        private void add(GlyphContour contour)
+        private void AddContour(GlyphContour contour)
         {
             nextCharacterXOffset = accumulatedXOffset;
             nextCharacterYOffset = 0d;
