@@ -23,19 +23,19 @@ namespace A
         private const float TwoPi = 6.2831855f;
 
         /// <summary>
-        /// Shape kinds are matched by these cast values in every switch below; the three cases must
+        /// Shape kinds are matched by these constants in every switch below; the three cases must
         /// stay in step with the kinds the casts further down expect.
         /// </summary>
-        private const IxtadorShapeType PolylineType = (IxtadorShapeType)2;
-        private const IxtadorShapeType ArcType = (IxtadorShapeType)3;
-        private const IxtadorShapeType LineType = (IxtadorShapeType)4;
+        private const IxtadorShapeType PolylineType = IxtadorShapeType.Polyline;
+        private const IxtadorShapeType ArcType = IxtadorShapeType.EllipticalArc;
+        private const IxtadorShapeType LineType = IxtadorShapeType.Line;
 
         /// <summary>
         /// The full-circle kind is used for the temporary offset circles, and the arc kind for
         /// every arc handed back to the caller.
         /// </summary>
-        private const IxtadorManipulatorType CircleManipulator = (IxtadorManipulatorType)4;
-        private const IxtadorManipulatorType ArcManipulator = (IxtadorManipulatorType)5;
+        private const IxtadorManipulatorType CircleManipulator = IxtadorManipulatorType.Circle;
+        private const IxtadorManipulatorType ArcManipulator = IxtadorManipulatorType.CircularArc;
 
         public FilletTrimming()
         {
