@@ -23,19 +23,19 @@ namespace A
         private const float TwoPi = 6.2831855f;
 
         /// <summary>
-        /// Shape kinds are matched by these cast values in every switch below; the three cases must
+        /// Shape kinds are matched by these constants in every switch below; the three cases must
         /// stay in step with the kinds the casts further down expect.
         /// </summary>
-        private const IxtadorShapeType PolylineType = (IxtadorShapeType)2;
-        private const IxtadorShapeType ArcType = (IxtadorShapeType)3;
-        private const IxtadorShapeType LineType = (IxtadorShapeType)4;
+        private const IxtadorShapeType PolylineType = IxtadorShapeType.Polyline;
+        private const IxtadorShapeType ArcType = IxtadorShapeType.EllipticalArc;
+        private const IxtadorShapeType LineType = IxtadorShapeType.Line;
 
         /// <summary>
         /// The full-circle kind is used for the temporary offset circles, and the arc kind for
         /// every arc handed back to the caller.
         /// </summary>
-        private const IxtadorManipulatorType CircleManipulator = (IxtadorManipulatorType)4;
-        private const IxtadorManipulatorType ArcManipulator = (IxtadorManipulatorType)5;
+        private const IxtadorManipulatorType CircleManipulator = IxtadorManipulatorType.Circle;
+        private const IxtadorManipulatorType ArcManipulator = IxtadorManipulatorType.CircularArc;
 
         public FilletTrimming()
         {
@@ -2449,7 +2449,7 @@ namespace A
         /// the new pieces are appended in chain order. True can come back with nothing created, as
         /// in the parallel cases.
         /// </summary>
-        public static bool A(IxtadorShape trimmedShape, IxtadorShape boundaryShape, IxtadorPoint clickPoint,
+        public static bool TrimToShape(IxtadorShape trimmedShape, IxtadorShape boundaryShape, IxtadorPoint clickPoint,
             IxtadorPoint initialPoint, float arcRadius, IxtadorShape guideShape, List<IxtadorShape> createdShapes,
             List<IxtadorShape> removedShapes)
         {
@@ -2527,7 +2527,7 @@ namespace A
         /// and arcs replace the polyline in createdShapes order. A radius of zero or less, or fewer
         /// than three points, does nothing.
         /// </summary>
-        public static bool A(IxtadorPolyline polyline, IxtadorPoint clickPoint, float arcRadius, IxtadorShape guideShape,
+        public static bool FilletAllCorners(IxtadorPolyline polyline, IxtadorPoint clickPoint, float arcRadius, IxtadorShape guideShape,
             List<IxtadorShape> createdShapes, List<IxtadorShape> removedShapes)
         {
             bool foundIntersection = false;

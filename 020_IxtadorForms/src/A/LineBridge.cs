@@ -20,17 +20,17 @@ namespace A
         /// Bridges the line to the other shape (or cuts the line itself when it is the other
         /// shape) across the band of the given half width around fromPoint-toPoint.
         /// </summary>
-        public static bool B(IxtadorLine line, IxtadorShape other, IxtadorPoint fromPoint, IxtadorPoint toPoint, float offset, List<IxtadorShape> copiedShapes)
+        public static bool CreateBridge(IxtadorLine line, IxtadorShape other, IxtadorPoint fromPoint, IxtadorPoint toPoint, float offset, List<IxtadorShape> copiedShapes)
         {
             IxtadorPolyline polyline = ToPolyline(line);
-            return PolylineBridge.B(polyline, object.ReferenceEquals(other, line) ? polyline : other, fromPoint, toPoint, offset, copiedShapes);
+            return PolylineBridge.CreateBridge(polyline, object.ReferenceEquals(other, line) ? polyline : other, fromPoint, toPoint, offset, copiedShapes);
         }
 
         /// <summary>
         /// Where the line crosses the two band edges, as values along the line; false when it
         /// misses either edge.
         /// </summary>
-        public static bool A(IxtadorLine line, LineEquation firstEdge, LineEquation secondEdge, out float firstValue, out float secondValue)
+        public static bool TryGetBridgeValues(IxtadorLine line, LineEquation firstEdge, LineEquation secondEdge, out float firstValue, out float secondValue)
         {
             List<float> first = new List<float>();
             List<float> second = new List<float>();
@@ -41,24 +41,24 @@ namespace A
             return first.Count > 0 && second.Count > 0;
         }
 
-        public static bool A(IxtadorLine line, IxtadorEllipticalArc arc, float lineStart, float lineEnd, float arcStart, float arcEnd, List<IxtadorShape> copiedShapes)
+        public static bool CopyWithArc(IxtadorLine line, IxtadorEllipticalArc arc, float lineStart, float lineEnd, float arcStart, float arcEnd, List<IxtadorShape> copiedShapes)
         {
-            return PolylineBridge.A(ToPolyline(line), arc, OnLine(lineStart), OnLine(lineEnd), arcStart, arcEnd, copiedShapes);
+            return PolylineBridge.CopyWithArc(ToPolyline(line), arc, OnLine(lineStart), OnLine(lineEnd), arcStart, arcEnd, copiedShapes);
         }
 
-        public static bool A(IxtadorLine line, IxtadorPolyline polyline, float lineStart, float lineEnd, PolylineParameter polyStart, PolylineParameter polyEnd, List<IxtadorShape> copiedShapes)
+        public static bool CopyWithPolyline(IxtadorLine line, IxtadorPolyline polyline, float lineStart, float lineEnd, PolylineParameter polyStart, PolylineParameter polyEnd, List<IxtadorShape> copiedShapes)
         {
             return PolylineBridge.CopyWithPolyline(ToPolyline(line), polyline, OnLine(lineStart), OnLine(lineEnd), polyStart, polyEnd, copiedShapes);
         }
 
-        public static bool B(IxtadorLine line, IxtadorBezierPath bezierPath, float lineStart, float lineEnd, BezierParameter bezierStart, BezierParameter bezierEnd, List<IxtadorShape> copiedShapes)
+        public static bool CopyWithBezier(IxtadorLine line, IxtadorBezierPath bezierPath, float lineStart, float lineEnd, BezierParameter bezierStart, BezierParameter bezierEnd, List<IxtadorShape> copiedShapes)
         {
-            return PolylineBridge.B(ToPolyline(line), bezierPath, OnLine(lineStart), OnLine(lineEnd), bezierStart, bezierEnd, copiedShapes);
+            return PolylineBridge.CopyWithBezier(ToPolyline(line), bezierPath, OnLine(lineStart), OnLine(lineEnd), bezierStart, bezierEnd, copiedShapes);
         }
 
-        public static bool B(IxtadorLine line, IxtadorPath path, float lineStart, float lineEnd, PathParameter pathStart, PathParameter pathEnd, List<IxtadorShape> copiedShapes)
+        public static bool CopyWithPath(IxtadorLine line, IxtadorPath path, float lineStart, float lineEnd, PathParameter pathStart, PathParameter pathEnd, List<IxtadorShape> copiedShapes)
         {
-            return PolylineBridge.A(ToPolyline(line), path, OnLine(lineStart), OnLine(lineEnd), pathStart, pathEnd, copiedShapes);
+            return PolylineBridge.CopyWithPath(ToPolyline(line), path, OnLine(lineStart), OnLine(lineEnd), pathStart, pathEnd, copiedShapes);
         }
 
         private static IxtadorPolyline ToPolyline(IxtadorLine line)
@@ -81,9 +81,9 @@ namespace A
     /// Turns a chain of subpaths that starts at startPoint round, so the chain is walked from its
     /// end back to startPoint; endPoint receives the start of the turned chain.
     /// </summary>
-    internal sealed class UIF
+    internal sealed class SubpathChainReverser
     {
-        internal static IList<Subpath> A(List<Subpath> subpaths, IxtadorPoint startPoint, ref IxtadorPoint endPoint)
+        internal static IList<Subpath> Reverse(List<Subpath> subpaths, IxtadorPoint startPoint, ref IxtadorPoint endPoint)
         {
             IxtadorPath chain = (IxtadorPath)ShapeFactory.CreateShape(IxtadorShapeType.Path);
             chain.StartPoint = new IxtadorPoint(startPoint);
@@ -98,9 +98,9 @@ namespace A
     /// The subpath that starts at subpathStart, turned round when the walk arrives at its other
     /// end (walkEnd is not subpathStart); as it is otherwise.
     /// </summary>
-    internal sealed class ZOF
+    internal sealed class SubpathOrienter
     {
-        internal static void A(Subpath subpath, IxtadorPoint subpathStart, IxtadorPoint walkEnd, ref Subpath corrected)
+        internal static void Orient(Subpath subpath, IxtadorPoint subpathStart, IxtadorPoint walkEnd, ref Subpath corrected)
         {
             if (subpathStart.EqualXY(walkEnd))
             {
@@ -110,7 +110,7 @@ namespace A
             List<Subpath> single = new List<Subpath>();
             single.Add(subpath);
             IxtadorPoint unused = null;
-            corrected = UIF.A(single, subpathStart, ref unused)[0];
+            corrected = SubpathChainReverser.Reverse(single, subpathStart, ref unused)[0];
         }
     }
 }
