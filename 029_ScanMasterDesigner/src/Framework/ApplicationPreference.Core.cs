@@ -57,10 +57,10 @@ namespace ScanMasterDesigner.Framework
 
 		// Starts with an empty handler: the settings' setters report changes while the instance
 		// is built and loaded, before anyone has subscribed.
-		private EventHandler<ApplicationPreferenceChangedEventArgs> ff = delegate { };
-		private EventHandler hh;
-		private readonly object dw = new object();
-		private readonly Dictionary<string, IProjectTypePreference> du = new Dictionary<string, IProjectTypePreference>();
+		private EventHandler<ApplicationPreferenceChangedEventArgs> applicationPreferenceChanged = delegate { };
+		private EventHandler saving;
+		private readonly object saveLock = new object();
+		private readonly Dictionary<string, IProjectTypePreference> projectTypePreferences = new Dictionary<string, IProjectTypePreference>();
 		private Collection<ExternalTool> externalTools = new Collection<ExternalTool>();
 		private readonly ExternalScriptEditors externalScriptEditors = new ExternalScriptEditors();
 		private readonly ExtendedSettings extendedSettings = new ExtendedSettings();
@@ -90,8 +90,8 @@ namespace ScanMasterDesigner.Framework
 		/// </summary>
 		public event EventHandler<ApplicationPreferenceChangedEventArgs> ApplicationPreferenceChanged
 		{
-			add { ff += value; }
-			remove { ff -= value; }
+			add { applicationPreferenceChanged += value; }
+			remove { applicationPreferenceChanged -= value; }
 		}
 
 		/// <summary>
@@ -100,8 +100,8 @@ namespace ScanMasterDesigner.Framework
 		/// </summary>
 		public event EventHandler Saving
 		{
-			add { hh += value; }
-			remove { hh -= value; }
+			add { saving += value; }
+			remove { saving -= value; }
 		}
 
 		private void Set<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
@@ -115,7 +115,7 @@ namespace ScanMasterDesigner.Framework
 		/// </summary>
 		private void ProjPref_ApplicationPreferenceChanged(object sender, ApplicationPreferenceChangedEventArgs e)
 		{
-			ff.Invoke(sender, e);
+			applicationPreferenceChanged.Invoke(sender, e);
 		}
 
 		#region Settings

@@ -84,7 +84,7 @@ namespace ScanMasterDesigner.Framework
 		private void AppendPreference(XmlDocument document, PreferenceType preferenceType)
 		{
 			XmlElement preferencesNode = document.CreateElement(preferenceType.ToString());
-			foreach (KeyValuePair<string, IProjectTypePreference> pair in du)
+			foreach (KeyValuePair<string, IProjectTypePreference> pair in projectTypePreferences)
 			{
 				XmlElement preferenceNode = document.CreateElement(XmlStringRes.PreferenceTagName);
 				preferenceNode.SetAttribute(XmlStringRes.PreferenceNameTagName, pair.Key);
@@ -94,7 +94,7 @@ namespace ScanMasterDesigner.Framework
 			document.DocumentElement.AppendChild(preferencesNode);
 		}
 
-		private static Dictionary<string, IProjectTypePreference> Preferences => Instance.du;
+		private static Dictionary<string, IProjectTypePreference> Preferences => Instance.projectTypePreferences;
 
 		/// <summary>
 		/// The transformation new projects take.

@@ -142,13 +142,13 @@ namespace ScanMasterDesigner.Framework
         public void Save()
         {
             // Save and SaveLayoutAs share this lock, so two writes never run at the same time.
-            lock (dw)// to avoid concurrent access exceptions.
+            lock (saveLock)// to avoid concurrent access exceptions.
             {
-                // Listeners on hh run before anything is serialized, inside the lock, on the
+                // Listeners on Saving run before anything is serialized, inside the lock, on the
                 // calling thread.
-                if (this.hh != null)
+                if (this.saving != null)
                 {
-                    this.hh(this, new EventArgs());
+                    this.saving(this, new EventArgs());
                 }
                 StreamWriter prefWriter = null;
 
@@ -221,18 +221,18 @@ namespace ScanMasterDesigner.Framework
         /// </summary>
         public void SaveLayoutAs()
         {
-            // If the user cancels the dialog, nothing is written and hh is not raised.
+            // If the user cancels the dialog, nothing is written and Saving is not raised.
             SaveFileDialog fileDialog = new SaveFileDialog();
             fileDialog.Filter = Resources.Filter_AllKnownFormats;
             fileDialog.RestoreDirectory = true;
             var dialogResult = fileDialog.ShowDialog();
             if (dialogResult == DialogResult.OK)
             {
-                lock (dw)// to avoid concurrent access exceptions.
+                lock (saveLock)// to avoid concurrent access exceptions.
                 {
-                    if (hh != null)
+                    if (saving != null)
                     {
-                        hh(this, new EventArgs());
+                        saving(this, new EventArgs());
                     }
                     StreamWriter prefWriter = null;
 
@@ -286,7 +286,7 @@ namespace ScanMasterDesigner.Framework
         {
             // The key is the project type name, so adding a second preference with the same name
             // throws ArgumentException before the handler is attached.
-            du.Add(projectTypePreference.ProjectTypeName, projectTypePreference);
+            projectTypePreferences.Add(projectTypePreference.ProjectTypeName, projectTypePreference);
             projectTypePreference.ApplicationPreferenceChanged += new EventHandler<ApplicationPreferenceChangedEventArgs>(ProjPref_ApplicationPreferenceChanged);
         }
 
@@ -297,9 +297,9 @@ namespace ScanMasterDesigner.Framework
         /// <param name="property">New changes value of that property.</param>
         public void OnApplicationPreferencesChanged(string changedPropertyName, object property)
         {
-            // ff starts with an empty handler, so this runs with no subscribers too. Every
+            // applicationPreferenceChanged starts with an empty handler, so this runs with no subscribers too. Every
             // property setter that reports a change goes through here.
-            this.ff.Invoke(this, new ApplicationPreferenceChangedEventArgs(changedPropertyName, property));
+            this.applicationPreferenceChanged.Invoke(this, new ApplicationPreferenceChangedEventArgs(changedPropertyName, property));
         }
 
         /// <summary>
