@@ -96,7 +96,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             return user.AssignedRoles.Contains(roleId);
         }
 
-        internal static bool A(Role role, User user)
+        internal static bool IsUserInRole(Role role, User user)
         {
             return IsUserInGroup(user, role.RoleId);
         }

@@ -295,7 +295,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                 for (num = 0; num < this.checkedListBoxRoleUsers.Items.Count; num += 1)
                 {
                     item = this.checkedListBoxRoleUsers.Items[num] as User;
-                    if ((selectedRole != null) && UserManagerHelper.A(selectedRole, item))
+                    if ((selectedRole != null) && UserManagerHelper.IsUserInRole(selectedRole, item))
                     {
                         this.checkedListBoxRoleUsers.SetItemCheckState(num, CheckState.Checked);
                     }
