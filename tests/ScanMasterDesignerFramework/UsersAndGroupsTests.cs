@@ -20,7 +20,7 @@ namespace Tests.ScanMasterDesignerFramework
             var create = new CreateProjectRule("Create project", "Project.CreateProject", "scanmaster");
             var save = new SaveProjecRule("Save project", "Project.SaveProject", "scanmaster");
             var group = new Role("Operators");
-            group.UpdateDictionaryValuesForSpecificRole(create.B, true);
+            group.UpdateDictionaryValuesForSpecificRole(create.RuleKey, true);
             var data = new UserAndRoleData();
             data.AllRoles.Add(group.RoleId, group);
             var anna = new User("anna", "secret");

@@ -294,7 +294,7 @@ namespace A
                         subFeature = array[i].GetValue(feature, null) as Feature;
                         if (subFeature != null)
                         {
-                            string fullName = subFeature.B;
+                            string fullName = subFeature.RuleKey;
 
                             // Recursion goes through RuleMatrix.ConfigureRule, not this method, so
                             // both copies of the walk must stay in step.
@@ -309,13 +309,13 @@ namespace A
 
                     // Keys are stored upper-cased with the invariant culture, so lookups must
                     // upper-case the same way. "Scan.View" and "SCAN.VIEW" are the same entry.
-                    if (!rules.ContainsKey(feature.B.ToUpperInvariant()))
+                    if (!rules.ContainsKey(feature.RuleKey.ToUpperInvariant()))
                     {
-                        rules.Add(feature.B.ToUpperInvariant(), allow);
+                        rules.Add(feature.RuleKey.ToUpperInvariant(), allow);
                     }
                     else
                     {
-                        rules[feature.B.ToUpperInvariant()] = allow;
+                        rules[feature.RuleKey.ToUpperInvariant()] = allow;
                     }
 
                     #endregion
@@ -486,7 +486,7 @@ namespace A
         {
             try
             {
-                SetRule(RuleMatrix.DesignCanvasRule.ModifyProperties.GemetricProperty.B, allow, rules);
+                SetRule(RuleMatrix.DesignCanvasRule.ModifyProperties.GemetricProperty.RuleKey, allow, rules);
             }
             catch (Exception ex)
             {
@@ -562,122 +562,122 @@ namespace A
                 // view permission, so allowing a modify right makes the view right visible too.
                 if (propertyName.Equals(HDL.A(42478), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ProjectManagementRule.CreateProject.B, allow, rules);
+                    SetRule(RuleMatrix.ProjectManagementRule.CreateProject.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(42525), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ProjectManagementRule.OpenProjectbyBrowsing.B, allow, rules);
+                    SetRule(RuleMatrix.ProjectManagementRule.OpenProjectbyBrowsing.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(42574), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ProjectManagementRule.SaveProject.B, allow, rules);
+                    SetRule(RuleMatrix.ProjectManagementRule.SaveProject.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(42623), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ProjectManagementRule.ExportProject.B, allow, rules);
+                    SetRule(RuleMatrix.ProjectManagementRule.ExportProject.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(42676), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ProjectManagementRule.ProjectProperties.ViewProjectProperties.B, allow, rules);
+                    SetRule(RuleMatrix.ProjectManagementRule.ProjectProperties.ViewProjectProperties.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(42777), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ProjectManagementRule.ProjectProperties.ViewProjectProperties.B, allow, rules);
-                    SetRule(RuleMatrix.ProjectManagementRule.ProjectProperties.ModifyProjectProperties.ScriptEdit.B, allow, rules);
+                    SetRule(RuleMatrix.ProjectManagementRule.ProjectProperties.ViewProjectProperties.RuleKey, allow, rules);
+                    SetRule(RuleMatrix.ProjectManagementRule.ProjectProperties.ModifyProjectProperties.ScriptEdit.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(42884), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ProjectManagementRule.ProjectProperties.ViewProjectProperties.B, allow, rules);
-                    SetRule(RuleMatrix.ProjectManagementRule.ProjectProperties.ModifyProjectProperties.ScriptEdit.B, allow, rules);
+                    SetRule(RuleMatrix.ProjectManagementRule.ProjectProperties.ViewProjectProperties.RuleKey, allow, rules);
+                    SetRule(RuleMatrix.ProjectManagementRule.ProjectProperties.ModifyProjectProperties.ScriptEdit.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(42993), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ApplicationRule.ViewApplicationPreference.B, allow, rules);
-                    SetRule(RuleMatrix.ApplicationRule.ModifyApplicationPreference.ConfigureJobList.B, allow, rules);
+                    SetRule(RuleMatrix.ApplicationRule.ViewApplicationPreference.RuleKey, allow, rules);
+                    SetRule(RuleMatrix.ApplicationRule.ModifyApplicationPreference.ConfigureJobList.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(43098), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ApplicationRule.ViewApplicationPreference.B, allow, rules);
+                    SetRule(RuleMatrix.ApplicationRule.ViewApplicationPreference.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(43183), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ApplicationRule.ViewApplicationPreference.B, allow, rules);
-                    SetRule(RuleMatrix.ApplicationRule.ModifyApplicationPreference.ScriptEdit.DefaultscriptFilePath.B, allow, rules);
+                    SetRule(RuleMatrix.ApplicationRule.ViewApplicationPreference.RuleKey, allow, rules);
+                    SetRule(RuleMatrix.ApplicationRule.ModifyApplicationPreference.ScriptEdit.DefaultscriptFilePath.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(43272), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ApplicationRule.ViewApplicationPreference.B, allow, rules);
-                    SetRule(RuleMatrix.ApplicationRule.ModifyApplicationPreference.ScriptEdit.PrescriptFilePath.B, allow, rules);
+                    SetRule(RuleMatrix.ApplicationRule.ViewApplicationPreference.RuleKey, allow, rules);
+                    SetRule(RuleMatrix.ApplicationRule.ModifyApplicationPreference.ScriptEdit.PrescriptFilePath.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(43371), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ApplicationRule.ViewApplicationPreference.B, allow, rules);
-                    SetRule(RuleMatrix.ApplicationRule.ModifyApplicationPreference.ScriptEdit.PrescriptEnableForAll.B, allow, rules);
+                    SetRule(RuleMatrix.ApplicationRule.ViewApplicationPreference.RuleKey, allow, rules);
+                    SetRule(RuleMatrix.ApplicationRule.ModifyApplicationPreference.ScriptEdit.PrescriptEnableForAll.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(43496), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ApplicationRule.ViewApplicationPreference.B, allow, rules);
-                    SetRule(RuleMatrix.ApplicationRule.ModifyApplicationPreference.ScriptEdit.PostscriptFilePath.B, allow, rules);
+                    SetRule(RuleMatrix.ApplicationRule.ViewApplicationPreference.RuleKey, allow, rules);
+                    SetRule(RuleMatrix.ApplicationRule.ModifyApplicationPreference.ScriptEdit.PostscriptFilePath.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(43597), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ApplicationRule.ViewApplicationPreference.B, allow, rules);
-                    SetRule(RuleMatrix.ApplicationRule.ModifyApplicationPreference.ScriptEdit.PostscriptEnableForAll.B, allow, rules);
+                    SetRule(RuleMatrix.ApplicationRule.ViewApplicationPreference.RuleKey, allow, rules);
+                    SetRule(RuleMatrix.ApplicationRule.ModifyApplicationPreference.ScriptEdit.PostscriptEnableForAll.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(43724), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.DeviceManageRule.IOPinStatus.ViewIOSatus.B, allow, rules);
-                    SetRule(RuleMatrix.DeviceManageRule.IOPinStatus.Modify.B, allow, rules);
+                    SetRule(RuleMatrix.DeviceManageRule.IOPinStatus.ViewIOSatus.RuleKey, allow, rules);
+                    SetRule(RuleMatrix.DeviceManageRule.IOPinStatus.Modify.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(43777), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.DeviceManageRule.DeviceConfiguration.ViewConfiguration.B, allow, rules);
-                    SetRule(RuleMatrix.DeviceManageRule.DeviceConfiguration.Modify.B, allow, rules);
+                    SetRule(RuleMatrix.DeviceManageRule.DeviceConfiguration.ViewConfiguration.RuleKey, allow, rules);
+                    SetRule(RuleMatrix.DeviceManageRule.DeviceConfiguration.Modify.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(43852), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.DeviceManageRule.ManageJobs.B, allow, rules);
+                    SetRule(RuleMatrix.DeviceManageRule.ManageJobs.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(43909), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.DeviceManageRule.LaserDiagnostic.B, allow, rules);
+                    SetRule(RuleMatrix.DeviceManageRule.LaserDiagnostic.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(43978), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.MarkingProcessRule.MarkingOptionSelction.B, allow, rules);
+                    SetRule(RuleMatrix.MarkingProcessRule.MarkingOptionSelction.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(44047), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.DesignCanvasRule.AllowChangeMarking.B, allow, rules);
+                    SetRule(RuleMatrix.DesignCanvasRule.AllowChangeMarking.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(44130), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.DesignCanvasRule.ModifyProperties.LaserProperty.B, allow, rules);
+                    SetRule(RuleMatrix.DesignCanvasRule.ModifyProperties.LaserProperty.RuleKey, allow, rules);
                 }
                 else if (propertyName.StartsWith(HDL.A(44211), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.DesignCanvasRule.ModifyProperties.GemetricProperty.B, allow, rules);
+                    SetRule(RuleMatrix.DesignCanvasRule.ModifyProperties.GemetricProperty.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(44298), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ProjectContentRule.ScanScript.View.B, allow, rules);
-                    SetRule(RuleMatrix.ProjectContentRule.ScanScript.Modify.B, allow, rules);
+                    SetRule(RuleMatrix.ProjectContentRule.ScanScript.View.RuleKey, allow, rules);
+                    SetRule(RuleMatrix.ProjectContentRule.ScanScript.Modify.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(44367), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.DesignCanvasRule.ModifyShapesOnCanvas.B, allow, rules);
+                    SetRule(RuleMatrix.DesignCanvasRule.ModifyShapesOnCanvas.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(44434), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ProjectManagementRule.OpenJobListFilesOnly.B, allow, rules);
+                    SetRule(RuleMatrix.ProjectManagementRule.OpenJobListFilesOnly.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(44497), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.ProjectContentRule.ScanScript.View.B, allow, rules);
+                    SetRule(RuleMatrix.ProjectContentRule.ScanScript.View.RuleKey, allow, rules);
                 }
                 else if (propertyName.Equals(HDL.A(44540), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    SetRule(RuleMatrix.AdminPrivilegesRule.B, allow, rules);
+                    SetRule(RuleMatrix.AdminPrivilegesRule.RuleKey, allow, rules);
                 }
             }
             catch (Exception ex)

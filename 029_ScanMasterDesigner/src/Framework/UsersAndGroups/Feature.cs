@@ -92,7 +92,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         /// <summary>
         /// The key of the feature in a role's rules (its complete namespace).
         /// </summary>
-        internal string B => this.CompleteFeatureNamespaceProperty;
+        internal string RuleKey => this.CompleteFeatureNamespaceProperty;
 
         /// <summary>
         /// The namespace of this feature, under which its sub features are created.
@@ -108,7 +108,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         /// The key the feature's rule is kept under in a role's rules (compared upper-cased), as
         /// the rule matrix sets it.
         /// </summary>
-        internal string ParentRule => this.B;
+        internal string ParentRule => this.RuleKey;
 
         /// <summary>
         /// The feature's display text.

@@ -406,7 +406,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             try
             {
                 // A feature with public Feature properties is a branch and one without is a leaf.
-                // Only leaves get dictionary entries, each keyed by its B value in upper case.
+                // Only leaves get dictionary entries, each keyed by its RuleKey value in upper case.
                 properties = Array.FindAll(feature.GetType().GetProperties(), p => typeof(Feature).IsAssignableFrom(p.PropertyType));
 
                 if (properties.Length > 0)
@@ -420,7 +420,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                         subFeature = array[i].GetValue(feature, null) as Feature;
                         if (subFeature != null)
                         {
-                            string fullName = subFeature.B;
+                            string fullName = subFeature.RuleKey;
 
                             // Depth-first walk. A cycle between features would recurse until the
                             // stack overflows.
@@ -434,13 +434,13 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     #region No Child Property exist in the class
                     // Insert or overwrite. The outcome is the same either way, and the last call
                     // for a key decides its flag.
-                    if (!rules.ContainsKey(feature.B.ToUpperInvariant()))
+                    if (!rules.ContainsKey(feature.RuleKey.ToUpperInvariant()))
                     {
-                        rules.Add(feature.B.ToUpperInvariant(), allow);
+                        rules.Add(feature.RuleKey.ToUpperInvariant(), allow);
                     }
                     else
                     {
-                        rules[feature.B.ToUpperInvariant()] = allow;
+                        rules[feature.RuleKey.ToUpperInvariant()] = allow;
                     }
                     #endregion
                 }

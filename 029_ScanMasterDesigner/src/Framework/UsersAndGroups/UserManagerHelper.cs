@@ -118,7 +118,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         }
 
         /// <summary>
-        /// Whether one of the user's roles allows the feature with the given key (Feature.B).
+        /// Whether one of the user's roles allows the feature with the given key (Feature.RuleKey).
         /// </summary>
         public static bool IsFeatureAllowed(UserAndRoleData data, User user, string featureKey)
         {
@@ -150,8 +150,8 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             List<User> users = new List<User>();
             foreach (User user in data.AllUsers)
             {
-                if (!IsFeatureAllowed(data, user, RuleMatrix.ProjectManagementRule.OpenProjectbyBrowsing.B)
-                    && IsFeatureAllowed(data, user, RuleMatrix.ProjectManagementRule.OpenJobListFilesOnly.B))
+                if (!IsFeatureAllowed(data, user, RuleMatrix.ProjectManagementRule.OpenProjectbyBrowsing.RuleKey)
+                    && IsFeatureAllowed(data, user, RuleMatrix.ProjectManagementRule.OpenJobListFilesOnly.RuleKey))
                 {
                     users.Add(user);
                 }

@@ -327,7 +327,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     {
                         flag = false;
                         index = this._Data.AllUsers.IndexOf(this._currentUser);
-                        if (UserManagerHelper.IsAllowedWithoutRole(this._Data, this._Data.AllUsers[index], RuleMatrix.AdminPrivilegesRule.B, selectedRole.RoleId))
+                        if (UserManagerHelper.IsAllowedWithoutRole(this._Data, this._Data.AllUsers[index], RuleMatrix.AdminPrivilegesRule.RuleKey, selectedRole.RoleId))
                         {
                             flag = true;
                         }
@@ -555,7 +555,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     index = this._Data.AllUsers.IndexOf(this._currentUser);
                     // The role can be deleted only if the logged-on user keeps the admin rule
                     // without it. Otherwise the warning below is shown and nothing is changed.
-                    if (UserManagerHelper.IsAllowedWithoutRole(this._Data, this._Data.AllUsers[index], RuleMatrix.AdminPrivilegesRule.B, selectedRole.RoleId))
+                    if (UserManagerHelper.IsAllowedWithoutRole(this._Data, this._Data.AllUsers[index], RuleMatrix.AdminPrivilegesRule.RuleKey, selectedRole.RoleId))
                     {
                         options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? (MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign) : 0;
                         if (MessageBox.Show(HBL.ErrorMsg_UserRoleEditor_RoleRemoveConfirmation, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, options) == DialogResult.Yes)
@@ -697,7 +697,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     // rule without this role. The same test guards role deletion and self-removal.
                     editingEnabled = true;
                     index = this._Data.AllUsers.IndexOf(this._currentUser);
-                    if (!UserManagerHelper.IsAllowedWithoutRole(this._Data, this._Data.AllUsers[index], RuleMatrix.AdminPrivilegesRule.B, item.RoleId))
+                    if (!UserManagerHelper.IsAllowedWithoutRole(this._Data, this._Data.AllUsers[index], RuleMatrix.AdminPrivilegesRule.RuleKey, item.RoleId))
                     {
                         editingEnabled = false;
                     }

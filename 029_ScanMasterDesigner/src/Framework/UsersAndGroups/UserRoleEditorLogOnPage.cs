@@ -125,7 +125,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 						validUser = UserManager.GetValidUser(text, text2);
 						// A correct password alone is not enough; the user must also pass the
 						// admin privilege rule to reach the editor.
-						if (UserManagerHelper.IsFeatureAllowed(UserManager.LoadedData, validUser, RuleMatrix.AdminPrivilegesRule.B))
+						if (UserManagerHelper.IsFeatureAllowed(UserManager.LoadedData, validUser, RuleMatrix.AdminPrivilegesRule.RuleKey))
 						{
 							this.host.ReceiveUser(validUser);
 						}
