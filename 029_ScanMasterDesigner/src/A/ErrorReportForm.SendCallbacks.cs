@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using YDL = ScanMasterDesigner.Framework.ReportSentEventHandler;
+using ScanMasterDesigner.Framework;
 
 namespace A
 {
@@ -11,8 +11,8 @@ namespace A
 		/// </summary>
 		private void InitializeSendCallbacks()
 		{
-			this.reportCallback = new YDL(this.OnSendCompleted);
-			this.updateCallback = new YDL(this.UpdateStatus);
+			this.reportCallback = new ReportSentEventHandler(this.OnSendCompleted);
+			this.updateCallback = new ReportSentEventHandler(this.UpdateStatus);
 		}
 
 		/// <summary>

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using YDL = ScanMasterDesigner.Framework.ReportSentEventHandler;
+using ScanMasterDesigner.Framework;
 
 namespace A
 {
@@ -397,9 +397,9 @@ namespace A
 
 		public ErrorReportEventArgs ReportArgs;
 
-		private YDL reportCallback;
+		private ReportSentEventHandler reportCallback;
 
-		private YDL updateCallback;
+		private ReportSentEventHandler updateCallback;
 
 		private IContainer components;
 
