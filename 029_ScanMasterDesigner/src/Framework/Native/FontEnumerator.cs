@@ -12,7 +12,7 @@ namespace ScanMasterDesigner.Framework.Native
         /// DC_PAPERSIZE is 4 while DC_PAPERS is 2; these are flag-style values and do not follow
         /// one another in order.
         /// </summary>
-        internal enum DCL : int 
+        internal enum DeviceCapability : int 
         {
             DC_NONE = 0,
             DC_FIELDS =	1,
