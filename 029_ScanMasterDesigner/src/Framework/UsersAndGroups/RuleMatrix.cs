@@ -48,14 +48,14 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
         /// </summary>
         static RuleMatrix()
         {
-            ApplicationRule = new ApplicationRule(HBL.DynamicUiData_RuleMatrix_Application, HDL.A(44667), HDL.A(42207));
-            ProjectManagementRule = new ProjectManagementRule(HBL.DynamicUiData_RuleMatrix_ProjectManagement, HDL.A(44690), HDL.A(42207));
-            MarkingProcessRule = new MarkingProcessRule(HBL.DynamicUiData_RuleMatrix_MarkingProcess, HDL.A(44725), HDL.A(42207));
-            DesignCanvasRule = new DesignCanvasRule(HBL.DynamicUiData_RuleMatrix_DesignCanvas, HDL.A(44754), HDL.A(42207));
-            ProjectContentRule = new ProjectContentRule(HBL.DynamicUiData_RuleMatrix_ProjectContent, HDL.A(44779), HDL.A(42207));
-            AdminPrivilegesRule = new AdminPrivilegesRule(HBL.DynamicUiData_RuleMatrix_AdministrativePrivilages, HDL.A(44808), HDL.A(42207));
-            DeviceManageRule = new DeviceManagementRule(HBL.DynamicUiData_RuleMatrix_DeviceManagement, HDL.A(44857), HDL.A(42207));
-            ProfileRule = new ProfileRule(HBL.DynamicUiData_RuleMatrix_Profile, HDL.A(44890), HDL.A(42207));
+            ApplicationRule = new ApplicationRule(UsersAndGroupsTexts.DynamicUiData_RuleMatrix_Application, HDL.A(44667), HDL.A(42207));
+            ProjectManagementRule = new ProjectManagementRule(UsersAndGroupsTexts.DynamicUiData_RuleMatrix_ProjectManagement, HDL.A(44690), HDL.A(42207));
+            MarkingProcessRule = new MarkingProcessRule(UsersAndGroupsTexts.DynamicUiData_RuleMatrix_MarkingProcess, HDL.A(44725), HDL.A(42207));
+            DesignCanvasRule = new DesignCanvasRule(UsersAndGroupsTexts.DynamicUiData_RuleMatrix_DesignCanvas, HDL.A(44754), HDL.A(42207));
+            ProjectContentRule = new ProjectContentRule(UsersAndGroupsTexts.DynamicUiData_RuleMatrix_ProjectContent, HDL.A(44779), HDL.A(42207));
+            AdminPrivilegesRule = new AdminPrivilegesRule(UsersAndGroupsTexts.DynamicUiData_RuleMatrix_AdministrativePrivilages, HDL.A(44808), HDL.A(42207));
+            DeviceManageRule = new DeviceManagementRule(UsersAndGroupsTexts.DynamicUiData_RuleMatrix_DeviceManagement, HDL.A(44857), HDL.A(42207));
+            ProfileRule = new ProfileRule(UsersAndGroupsTexts.DynamicUiData_RuleMatrix_Profile, HDL.A(44890), HDL.A(42207));
         }
         #endregion
 

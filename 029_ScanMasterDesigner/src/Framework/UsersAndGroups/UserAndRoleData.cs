@@ -55,11 +55,11 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (FileNotFoundException)
             {
-                DialogResult result2 = MessageBox.Show(A.HBL.ErrorMsg_ScanProjectEditor_FileNotFound, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                DialogResult result2 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileNotFound, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (UnauthorizedAccessException)
             {
-                DialogResult result3 = MessageBox.Show(A.HBL.ErrorMsg_ScanProjectEditor_FileIsReadOnly, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                DialogResult result3 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileIsReadOnly, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (ScanMaster.Data.Project.InvalidFileFormatException error)
             {
@@ -67,7 +67,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (EndOfStreamException)
             {
-                MessageBox.Show(A.HBL.ScanProjectEditor_Msg_FileMayBeCorrupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(A.UsersAndGroupsTexts.ScanProjectEditor_Msg_FileMayBeCorrupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             finally
             {
@@ -127,7 +127,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                 }
                 else
                 {
-                    throw new InvalidLogOnDataFoundException(A.HBL.ErrorMsg_UserAndRoleData_LoginDataLoadingFailed);
+                    throw new InvalidLogOnDataFoundException(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataLoadingFailed);
                 }
                 return userAndRoleData;
             }
@@ -137,11 +137,11 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (FileNotFoundException)
             {
-                DialogResult result3 = MessageBox.Show(A.HBL.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorruptedOrDeleted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                DialogResult result3 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorruptedOrDeleted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (UnauthorizedAccessException)
             {
-                DialogResult result4 = MessageBox.Show(A.HBL.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadReadOnlyOrNoPermission, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                DialogResult result4 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadReadOnlyOrNoPermission, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (ScanMaster.Data.Project.InvalidFileFormatException error)
             {
@@ -149,7 +149,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (EndOfStreamException)
             {
-                DialogResult result6 = MessageBox.Show(A.HBL.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                DialogResult result6 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             finally
             {
@@ -212,11 +212,11 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (FileNotFoundException)
             {
-                DialogResult result3 = MessageBox.Show(A.HBL.ErrorMsg_ScanProjectEditor_FileNotFound, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                DialogResult result3 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileNotFound, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (UnauthorizedAccessException)
             {
-                DialogResult result4 = MessageBox.Show(A.HBL.ErrorMsg_ScanProjectEditor_FileIsReadOnly, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                DialogResult result4 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileIsReadOnly, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (ScanMaster.Data.Project.InvalidFileFormatException ex2)
             {
@@ -224,7 +224,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (EndOfStreamException)
             {
-                MessageBox.Show(A.HBL.ScanProjectEditor_Msg_FileMayBeCorrupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(A.UsersAndGroupsTexts.ScanProjectEditor_Msg_FileMayBeCorrupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             finally
             {
@@ -275,11 +275,11 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (FileNotFoundException)
             {
-                DialogResult result3 = MessageBox.Show(A.HBL.ErrorMsg_ScanProjectEditor_FileNotFound, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                DialogResult result3 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileNotFound, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (UnauthorizedAccessException)
             {
-                DialogResult result4 = MessageBox.Show(A.HBL.ErrorMsg_ScanProjectEditor_FileIsReadOnly, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                DialogResult result4 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileIsReadOnly, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (ScanMaster.Data.Project.InvalidFileFormatException error)
             {
@@ -287,7 +287,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (EndOfStreamException)
             {
-                DialogResult result6 = MessageBox.Show(A.HBL.ScanProjectEditor_Msg_FileMayBeCorrupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                DialogResult result6 = MessageBox.Show(A.UsersAndGroupsTexts.ScanProjectEditor_Msg_FileMayBeCorrupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             finally
             {
@@ -326,11 +326,11 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (FileNotFoundException)
             {
-                DialogResult result3 = MessageBox.Show(A.HBL.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorruptedOrDeleted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                DialogResult result3 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorruptedOrDeleted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (UnauthorizedAccessException)
             {
-                DialogResult result4 = MessageBox.Show(A.HBL.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadReadOnlyOrNoPermission, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                DialogResult result4 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadReadOnlyOrNoPermission, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (ScanMaster.Data.Project.InvalidFileFormatException error)
             {
@@ -338,7 +338,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (EndOfStreamException)
             {
-                DialogResult result6 = MessageBox.Show(A.HBL.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                DialogResult result6 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             finally
             {
@@ -369,7 +369,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                 return userAndRoleData;
             }
 
-            throw new InvalidLogOnDataFoundException(A.HBL.ErrorMsg_UserAndRoleData_LoginDataLoadingFailed);
+            throw new InvalidLogOnDataFoundException(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataLoadingFailed);
         }
 
         private void SerializeLogOnData(BinaryWriter fileData)

@@ -342,7 +342,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                         // click, so the box keeps its old state and the membership is not changed.
                         e.NewValue = e.CurrentValue;
                         options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? (MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign) : 0;
-                        MessageBox.Show(HBL.ErrorMessage_UserRoleEditor_DontRemovePermissionEditingCapability, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
+                        MessageBox.Show(UsersAndGroupsTexts.ErrorMessage_UserRoleEditor_DontRemovePermissionEditingCapability, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
                     }
                 }
                 else
@@ -498,9 +498,9 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     // shown.
                     if (selectedUser.Equals(this._currentUser))
                     {
-                        DialogResult result = MessageBox.Show(HBL.ErrorMsg_UserRoleEditor_CannotRemoveOwnAccount, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
+                        DialogResult result = MessageBox.Show(UsersAndGroupsTexts.ErrorMsg_UserRoleEditor_CannotRemoveOwnAccount, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
                     }
-                    else if (MessageBox.Show(HBL.ErrorMsg_UserRoleEditor_UserRemoveConfirmation, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, options) == DialogResult.Yes)
+                    else if (MessageBox.Show(UsersAndGroupsTexts.ErrorMsg_UserRoleEditor_UserRemoveConfirmation, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, options) == DialogResult.Yes)
                     {
                         // Only the user is removed. Role entries are left untouched.
                         bool flag = this._Data.AllUsers.Remove(selectedUser);
@@ -558,7 +558,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     if (UserManagerHelper.IsAllowedWithoutRole(this._Data, this._Data.AllUsers[index], RuleMatrix.AdminPrivilegesRule.RuleKey, selectedRole.RoleId))
                     {
                         options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? (MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign) : 0;
-                        if (MessageBox.Show(HBL.ErrorMsg_UserRoleEditor_RoleRemoveConfirmation, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, options) == DialogResult.Yes)
+                        if (MessageBox.Show(UsersAndGroupsTexts.ErrorMsg_UserRoleEditor_RoleRemoveConfirmation, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, options) == DialogResult.Yes)
                         {
                             // The role id is stripped from every user before the role itself is
                             // removed, so no user is left referring to a role that no longer
@@ -591,7 +591,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     else
                     {
                         options2 = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? (MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign) : 0;
-                        MessageBox.Show(HBL.ErrorMsg_UserRoleEditor_CannotRemoveRoleCannotLosePremissionEditCapability, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options2);
+                        MessageBox.Show(UsersAndGroupsTexts.ErrorMsg_UserRoleEditor_CannotRemoveRoleCannotLosePremissionEditCapability, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options2);
                     }
                 }
             }
@@ -792,7 +792,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     else
                     {
                         options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? (MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign) : 0;
-                        DialogResult result = MessageBox.Show(HBL.ErrorMessage_UserRoleEditor_DontRemovePermissionEditingCapability, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
+                        DialogResult result = MessageBox.Show(UsersAndGroupsTexts.ErrorMessage_UserRoleEditor_DontRemovePermissionEditingCapability, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
                     }
                 }
                 // The trees are rebuilt every time, even after the dialog is cancelled, which

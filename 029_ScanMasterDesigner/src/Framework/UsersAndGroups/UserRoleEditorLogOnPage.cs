@@ -77,12 +77,12 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 				// Name is checked before password, so only the first missing field is reported.
 				if (string.IsNullOrEmpty(this.userNameComboBox.Text))
 				{
-					this.errorLabel.Text = FormatErrorMessage(HBL.ErrorMsg_UserRoleEditorLogOnPage_UsernameFieldIsEmpty);
+					this.errorLabel.Text = FormatErrorMessage(UsersAndGroupsTexts.ErrorMsg_UserRoleEditorLogOnPage_UsernameFieldIsEmpty);
 					return global::A.IDL.A(12428) != 0;
 				}
 				if (string.IsNullOrEmpty(this.passwordTextBox.Text))
 				{
-					this.errorLabel.Text = FormatErrorMessage(HBL.ErrorMsg_UserRoleEditorLogOnPage_PasswordFieldIsEmpty);
+					this.errorLabel.Text = FormatErrorMessage(UsersAndGroupsTexts.ErrorMsg_UserRoleEditorLogOnPage_PasswordFieldIsEmpty);
 					return global::A.IDL.A(12432) != 0;
 				}
 				return global::A.IDL.A(12436) != 0;
@@ -131,12 +131,12 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 						}
 						else
 						{
-							this.errorLabel.Text = FormatErrorMessage(HBL.ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions);
+							this.errorLabel.Text = FormatErrorMessage(UsersAndGroupsTexts.ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions);
 						}
 					}
 					else
 					{
-						this.errorLabel.Text = FormatErrorMessage(HBL.ErrorMsg_UserRoleEditorLogOnPage_InvalidUsernameOrPassword);
+						this.errorLabel.Text = FormatErrorMessage(UsersAndGroupsTexts.ErrorMsg_UserRoleEditorLogOnPage_InvalidUsernameOrPassword);
 					}
 				}
 			}

@@ -1,9 +1,10 @@
 namespace A
 {
     /// <summary>
-    /// The names of the top-level permission areas, as the rule matrix reads them.
+    /// The names of the top-level permission areas, as the rule matrix reads them, and the
+    /// messages of the user and role data and its editors.
     /// </summary>
-    internal static class HBL
+    internal static class UsersAndGroupsTexts
     {
         internal static string DynamicUiData_RuleMatrix_AdministrativePrivilages => ScanMasterDesigner.Framework.Properties.Resources.DynamicUiData_RuleMatrix_AdministrativePrivilages;
 
