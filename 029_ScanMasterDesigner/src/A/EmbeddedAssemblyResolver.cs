@@ -48,8 +48,7 @@ namespace A
 			{
 				executingAssembly = Assembly.GetExecutingAssembly();
 				text = EmbeddedAssemblyResolver.GetResourceName(executingAssembly);
-				bool flag = args.Name.StartsWith(text);
-				if (flag)
+				if (args.Name.StartsWith(text))
 				{
 					manifestResourceStream = executingAssembly.GetManifestResourceStream(text);
 					value = GDL.A(0, manifestResourceStream);
@@ -77,8 +76,7 @@ namespace A
 			{
 				fullName = assembly.FullName;
 				num = fullName.IndexOf(',');
-				bool flag = num >= 0;
-				if (flag)
+				if (num >= 0)
 				{
 					fullName = fullName.Substring(0, num);
 				}
@@ -104,15 +102,13 @@ namespace A
 			int i = 0;
 			try
 			{
-				bool flag = EmbeddedAssemblyResolver.resourceAssembly != null;
-				if (flag)
+				if (EmbeddedAssemblyResolver.resourceAssembly != null)
 				{
 					array = EmbeddedAssemblyResolver.resourceAssembly.GetManifestResourceNames();
 					for (i = 0; i < array.Length; i++)
 					{
 						text = array[i];
-						bool flag2 = text == args.Name;
-						if (flag2)
+						if (text == args.Name)
 						{
 							result = EmbeddedAssemblyResolver.resourceAssembly;
 							return result;

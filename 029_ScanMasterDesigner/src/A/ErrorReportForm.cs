@@ -29,11 +29,10 @@ namespace A
 			}
 			catch (Exception ex)
 			{
-				Exception ex2 = ex;
 				bool checkExe = IDL.A(22016) != 0;
 				// A failure to even start the send is reported through the same path as a failure
 				// during sending, so the UI shows it the same way.
-				this.OnSendCompleted(null, new ReportSentEventArgs(checkExe, ex2));
+				this.OnSendCompleted(null, new ReportSentEventArgs(checkExe, ex));
 			}
 		}
 
@@ -76,8 +75,7 @@ namespace A
 		{
 			try
 			{
-				bool flag = args.Sent;
-				if (flag)
+				if (args.Sent)
 				{
 					this.closeButton.Text = ErrorReportStrings.CloseButtonText;
 					this.statusLabel.Text = ErrorReportStrings.SentText;
@@ -154,8 +152,7 @@ namespace A
 				saveFileDialog.Title = ErrorReportStrings.SaveDialogTitle;
 				saveFileDialog.DefaultExt = ErrorReportStrings.ReportFileExtension;
 				saveFileDialog.Filter = ErrorReportStrings.ReportFileFilter;
-				bool flag = this.ReportArgs.SaveDirectory != null;
-				if (flag)
+				if (this.ReportArgs.SaveDirectory != null)
 				{
 					bool flag2 = this.ReportArgs.SaveDirectory.Length > IDL.A(22064);
 					if (flag2)
@@ -192,11 +189,9 @@ namespace A
 		{
 			try
 			{
-				bool flag = this.sendThread != null;
-				if (flag)
+				if (this.sendThread != null)
 				{
-					bool flag2 = this.sendThread.IsAlive;
-					if (flag2)
+					if (this.sendThread.IsAlive)
 					{
 						this.sendThread.Abort();
 					}
@@ -219,8 +214,7 @@ namespace A
 
 		protected override void Dispose(bool disposing)
 		{
-			bool flag = disposing && this.components != null;
-			if (flag)
+			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
 			}
