@@ -305,7 +305,7 @@ namespace ScanMasterDesigner.Framework
                                     break;
                                    
                                 case "DefaultFontName":
-                                    this.DefaultFontName = (string)node.InnerText;
+                                    this.DefaultFontName = node.InnerText;
                                     break;
                                    
                                    
