@@ -200,7 +200,7 @@ namespace ScanMasterDesigner.Framework
     {
         List<Entry> m_entries;
         bool m_return;
-        private int m_y;
+        private int m_lastTabIndex;
         private System.ComponentModel.IContainer components;
         private ErrorProvider errorProvider1;
         private ButtonX cancelButton;
@@ -397,8 +397,8 @@ namespace ScanMasterDesigner.Framework
 
         private int NextIndexNumber()
         {
-            m_y += 1;
-            return m_y;
+            m_lastTabIndex += 1;
+            return m_lastTabIndex;
         }
 
         /// <summary>Closes the dialog without returning values, invoking on the UI thread when needed.</summary>
