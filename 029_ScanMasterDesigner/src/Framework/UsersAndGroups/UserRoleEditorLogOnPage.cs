@@ -109,8 +109,8 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 
 		private void TryLogOn()
 		{
-			string text = default(string);
-			string text2 = default(string);
+			string userName = default(string);
+			string password = default(string);
 			User validUser = default(User);
 			try
 			{
@@ -118,11 +118,11 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 				// then lack of admin rights.
 				if (ValidateInput())
 				{
-					text = this.userNameComboBox.Text;
-					text2 = this.passwordTextBox.Text;
-					if (UserManager.IsValidUser(text, text2))
+					userName = this.userNameComboBox.Text;
+					password = this.passwordTextBox.Text;
+					if (UserManager.IsValidUser(userName, password))
 					{
-						validUser = UserManager.GetValidUser(text, text2);
+						validUser = UserManager.GetValidUser(userName, password);
 						// A correct password alone is not enough; the user must also pass the
 						// admin privilege rule to reach the editor.
 						if (UserManagerHelper.IsFeatureAllowed(UserManager.LoadedData, validUser, RuleMatrix.AdminPrivilegesRule.RuleKey))
@@ -144,7 +144,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 			{
 				// The password text is passed as null to the error handler, so it is not included
 				// in the report.
-				HEL.E(ex, this, text, null, validUser);
+				HEL.E(ex, this, userName, null, validUser);
 				throw;
 			}
 		}
