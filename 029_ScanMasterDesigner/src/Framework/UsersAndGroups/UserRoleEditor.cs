@@ -310,7 +310,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 
         private void ApplyRoleMembershipChange(ItemCheckEventArgs e, User selectedUser, Role selectedRole)
         {
-            bool flag = false;
+            bool canRemove = false;
             int index = 0;
             MessageBoxOptions options = 0;
             try
@@ -319,20 +319,20 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                 // test.
                 if (e.NewValue == CheckState.Unchecked)
                 {
-                    flag = true;
+                    canRemove = true;
                     // Removing a role from another user is always allowed. Removing one from the
                     // logged-on user is allowed only if that user still passes the admin rule
                     // without the role, so nobody can lock themselves out of this editor.
                     if (selectedUser.Equals(this._currentUser))
                     {
-                        flag = false;
+                        canRemove = false;
                         index = this._Data.AllUsers.IndexOf(this._currentUser);
                         if (UserManagerHelper.IsAllowedWithoutRole(this._Data, this._Data.AllUsers[index], RuleMatrix.AdminPrivilegesRule.RuleKey, selectedRole.RoleId))
                         {
-                            flag = true;
+                            canRemove = true;
                         }
                     }
-                    if (flag)
+                    if (canRemove)
                     {
                         selectedUser.AssignedRoles.Remove(selectedRole.RoleId);
                     }
@@ -359,7 +359,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (Exception exception)
             {
-                HEL.D(exception, this, e, selectedUser, selectedRole, flag, index, options);
+                HEL.D(exception, this, e, selectedUser, selectedRole, canRemove, index, options);
                 throw;
             }
         }
