@@ -51,19 +51,19 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (InvalidLogOnDataFoundException error5)
             {
-                DialogResult result = MessageBox.Show(error5.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(error5.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (FileNotFoundException)
             {
-                DialogResult result2 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileNotFound, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileNotFound, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (UnauthorizedAccessException)
             {
-                DialogResult result3 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileIsReadOnly, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileIsReadOnly, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (ScanMaster.Data.Project.InvalidFileFormatException error)
             {
-                DialogResult result4 = MessageBox.Show(error.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(error.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (EndOfStreamException)
             {
@@ -133,23 +133,23 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (InvalidLogOnDataFoundException error2)
             {
-                DialogResult result2 = MessageBox.Show(error2.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(error2.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (FileNotFoundException)
             {
-                DialogResult result3 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorruptedOrDeleted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorruptedOrDeleted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (UnauthorizedAccessException)
             {
-                DialogResult result4 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadReadOnlyOrNoPermission, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadReadOnlyOrNoPermission, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (ScanMaster.Data.Project.InvalidFileFormatException error)
             {
-                DialogResult result5 = MessageBox.Show(error.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(error.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (EndOfStreamException)
             {
-                DialogResult result6 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             finally
             {
@@ -208,19 +208,19 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (InvalidLogOnDataFoundException ex1)
             {
-                DialogResult result2 = MessageBox.Show(ex1.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(ex1.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (FileNotFoundException)
             {
-                DialogResult result3 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileNotFound, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileNotFound, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (UnauthorizedAccessException)
             {
-                DialogResult result4 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileIsReadOnly, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileIsReadOnly, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (ScanMaster.Data.Project.InvalidFileFormatException ex2)
             {
-                DialogResult result5 = MessageBox.Show(ex2.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(ex2.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (EndOfStreamException)
             {
@@ -271,23 +271,23 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (InvalidLogOnDataFoundException error2)
             {
-                DialogResult result2 = MessageBox.Show(error2.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(error2.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (FileNotFoundException)
             {
-                DialogResult result3 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileNotFound, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileNotFound, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (UnauthorizedAccessException)
             {
-                DialogResult result4 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileIsReadOnly, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_ScanProjectEditor_FileIsReadOnly, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (ScanMaster.Data.Project.InvalidFileFormatException error)
             {
-                DialogResult result5 = MessageBox.Show(error.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(error.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (EndOfStreamException)
             {
-                DialogResult result6 = MessageBox.Show(A.UsersAndGroupsTexts.ScanProjectEditor_Msg_FileMayBeCorrupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(A.UsersAndGroupsTexts.ScanProjectEditor_Msg_FileMayBeCorrupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             finally
             {
@@ -322,23 +322,23 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (InvalidLogOnDataFoundException error2)
             {
-                DialogResult result2 = MessageBox.Show(error2.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(error2.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (FileNotFoundException)
             {
-                DialogResult result3 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorruptedOrDeleted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorruptedOrDeleted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (UnauthorizedAccessException)
             {
-                DialogResult result4 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadReadOnlyOrNoPermission, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadReadOnlyOrNoPermission, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (ScanMaster.Data.Project.InvalidFileFormatException error)
             {
-                DialogResult result5 = MessageBox.Show(error.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(error.Message, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             catch (EndOfStreamException)
             {
-                DialogResult result6 = MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
+                MessageBox.Show(A.UsersAndGroupsTexts.ErrorMsg_UserAndRoleData_LoginDataCouldNotLoadCorupted, Ixtador.Framework.ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
             }
             finally
             {

@@ -498,12 +498,12 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     // shown.
                     if (selectedUser.Equals(this._currentUser))
                     {
-                        DialogResult result = MessageBox.Show(UsersAndGroupsTexts.ErrorMsg_UserRoleEditor_CannotRemoveOwnAccount, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
+                        MessageBox.Show(UsersAndGroupsTexts.ErrorMsg_UserRoleEditor_CannotRemoveOwnAccount, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
                     }
                     else if (MessageBox.Show(UsersAndGroupsTexts.ErrorMsg_UserRoleEditor_UserRemoveConfirmation, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, options) == DialogResult.Yes)
                     {
                         // Only the user is removed. Role entries are left untouched.
-                        bool flag = this._Data.AllUsers.Remove(selectedUser);
+                        this._Data.AllUsers.Remove(selectedUser);
                         this._host.ReceiveUserAndRoleData(this._Data);
                         this.PopulateTrees();
                         this._dirty = true;
@@ -582,7 +582,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                                     enumerator.Dispose();
                                 }
                             }
-                            bool flag = this._Data.AllRoles.Remove(selectedRole.RoleId);
+                            this._Data.AllRoles.Remove(selectedRole.RoleId);
                             this._host.ReceiveUserAndRoleData(this._Data);
                             this.PopulateTrees();
                             this._dirty = true;
@@ -792,7 +792,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     else
                     {
                         options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? (MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign) : 0;
-                        DialogResult result = MessageBox.Show(UsersAndGroupsTexts.ErrorMessage_UserRoleEditor_DontRemovePermissionEditingCapability, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
+                        MessageBox.Show(UsersAndGroupsTexts.ErrorMessage_UserRoleEditor_DontRemovePermissionEditingCapability, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
                     }
                 }
                 // The trees are rebuilt every time, even after the dialog is cancelled, which

@@ -183,7 +183,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 		{
 			try
 			{
-				bool flag = this.userNameComboBox.Focus();
+				this.userNameComboBox.Focus();
 			}
 			catch (Exception ex)
 			{

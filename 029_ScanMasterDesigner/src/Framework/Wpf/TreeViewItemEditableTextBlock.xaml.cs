@@ -94,7 +94,7 @@ namespace ScanMasterDesigner.Framework.Wpf
 			this.textbox.Visibility = Visibility.Collapsed;
 			this.label.Visibility = Visibility.Visible;
 
-			bool result = this.label.Focus();
+			this.label.Focus();
 		}
 
 
@@ -139,7 +139,7 @@ namespace ScanMasterDesigner.Framework.Wpf
 			}
 		}
 		private void FocusTextBox() {
-			bool result = this.textbox.Focus();
+			this.textbox.Focus();
 		}
 	}
 }
