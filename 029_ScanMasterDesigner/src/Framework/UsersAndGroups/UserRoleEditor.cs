@@ -295,7 +295,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                 for (num = 0; num < this.checkedListBoxRoleUsers.Items.Count; num += 1)
                 {
                     item = this.checkedListBoxRoleUsers.Items[num] as User;
-                    if ((selectedRole != null) && UserManagerHelper.A(selectedRole, item))
+                    if ((selectedRole != null) && UserManagerHelper.IsUserInRole(selectedRole, item))
                     {
                         this.checkedListBoxRoleUsers.SetItemCheckState(num, CheckState.Checked);
                     }
@@ -310,7 +310,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 
         private void ApplyRoleMembershipChange(ItemCheckEventArgs e, User selectedUser, Role selectedRole)
         {
-            bool flag = false;
+            bool canRemove = false;
             int index = 0;
             MessageBoxOptions options = 0;
             try
@@ -319,20 +319,20 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                 // test.
                 if (e.NewValue == CheckState.Unchecked)
                 {
-                    flag = true;
+                    canRemove = true;
                     // Removing a role from another user is always allowed. Removing one from the
                     // logged-on user is allowed only if that user still passes the admin rule
                     // without the role, so nobody can lock themselves out of this editor.
                     if (selectedUser.Equals(this._currentUser))
                     {
-                        flag = false;
+                        canRemove = false;
                         index = this._Data.AllUsers.IndexOf(this._currentUser);
-                        if (UserManagerHelper.IsAllowedWithoutRole(this._Data, this._Data.AllUsers[index], RuleMatrix.AdminPrivilegesRule.B, selectedRole.RoleId))
+                        if (UserManagerHelper.IsAllowedWithoutRole(this._Data, this._Data.AllUsers[index], RuleMatrix.AdminPrivilegesRule.RuleKey, selectedRole.RoleId))
                         {
-                            flag = true;
+                            canRemove = true;
                         }
                     }
-                    if (flag)
+                    if (canRemove)
                     {
                         selectedUser.AssignedRoles.Remove(selectedRole.RoleId);
                     }
@@ -342,7 +342,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                         // click, so the box keeps its old state and the membership is not changed.
                         e.NewValue = e.CurrentValue;
                         options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? (MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign) : 0;
-                        MessageBox.Show(HBL.ErrorMessage_UserRoleEditor_DontRemovePermissionEditingCapability, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
+                        MessageBox.Show(UsersAndGroupsTexts.ErrorMessage_UserRoleEditor_DontRemovePermissionEditingCapability, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
                     }
                 }
                 else
@@ -359,7 +359,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
             }
             catch (Exception exception)
             {
-                HEL.D(exception, this, e, selectedUser, selectedRole, flag, index, options);
+                HEL.D(exception, this, e, selectedUser, selectedRole, canRemove, index, options);
                 throw;
             }
         }
@@ -498,12 +498,12 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     // shown.
                     if (selectedUser.Equals(this._currentUser))
                     {
-                        DialogResult result = MessageBox.Show(HBL.ErrorMsg_UserRoleEditor_CannotRemoveOwnAccount, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
+                        MessageBox.Show(UsersAndGroupsTexts.ErrorMsg_UserRoleEditor_CannotRemoveOwnAccount, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
                     }
-                    else if (MessageBox.Show(HBL.ErrorMsg_UserRoleEditor_UserRemoveConfirmation, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, options) == DialogResult.Yes)
+                    else if (MessageBox.Show(UsersAndGroupsTexts.ErrorMsg_UserRoleEditor_UserRemoveConfirmation, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, options) == DialogResult.Yes)
                     {
                         // Only the user is removed. Role entries are left untouched.
-                        bool flag = this._Data.AllUsers.Remove(selectedUser);
+                        this._Data.AllUsers.Remove(selectedUser);
                         this._host.ReceiveUserAndRoleData(this._Data);
                         this.PopulateTrees();
                         this._dirty = true;
@@ -555,10 +555,10 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     index = this._Data.AllUsers.IndexOf(this._currentUser);
                     // The role can be deleted only if the logged-on user keeps the admin rule
                     // without it. Otherwise the warning below is shown and nothing is changed.
-                    if (UserManagerHelper.IsAllowedWithoutRole(this._Data, this._Data.AllUsers[index], RuleMatrix.AdminPrivilegesRule.B, selectedRole.RoleId))
+                    if (UserManagerHelper.IsAllowedWithoutRole(this._Data, this._Data.AllUsers[index], RuleMatrix.AdminPrivilegesRule.RuleKey, selectedRole.RoleId))
                     {
                         options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? (MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign) : 0;
-                        if (MessageBox.Show(HBL.ErrorMsg_UserRoleEditor_RoleRemoveConfirmation, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, options) == DialogResult.Yes)
+                        if (MessageBox.Show(UsersAndGroupsTexts.ErrorMsg_UserRoleEditor_RoleRemoveConfirmation, ApplicationInformation.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, options) == DialogResult.Yes)
                         {
                             // The role id is stripped from every user before the role itself is
                             // removed, so no user is left referring to a role that no longer
@@ -582,7 +582,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                                     enumerator.Dispose();
                                 }
                             }
-                            bool flag = this._Data.AllRoles.Remove(selectedRole.RoleId);
+                            this._Data.AllRoles.Remove(selectedRole.RoleId);
                             this._host.ReceiveUserAndRoleData(this._Data);
                             this.PopulateTrees();
                             this._dirty = true;
@@ -591,7 +591,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     else
                     {
                         options2 = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? (MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign) : 0;
-                        MessageBox.Show(HBL.ErrorMsg_UserRoleEditor_CannotRemoveRoleCannotLosePremissionEditCapability, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options2);
+                        MessageBox.Show(UsersAndGroupsTexts.ErrorMsg_UserRoleEditor_CannotRemoveRoleCannotLosePremissionEditCapability, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options2);
                     }
                 }
             }
@@ -697,7 +697,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     // rule without this role. The same test guards role deletion and self-removal.
                     editingEnabled = true;
                     index = this._Data.AllUsers.IndexOf(this._currentUser);
-                    if (!UserManagerHelper.IsAllowedWithoutRole(this._Data, this._Data.AllUsers[index], RuleMatrix.AdminPrivilegesRule.B, item.RoleId))
+                    if (!UserManagerHelper.IsAllowedWithoutRole(this._Data, this._Data.AllUsers[index], RuleMatrix.AdminPrivilegesRule.RuleKey, item.RoleId))
                     {
                         editingEnabled = false;
                     }
@@ -792,7 +792,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
                     else
                     {
                         options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? (MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign) : 0;
-                        DialogResult result = MessageBox.Show(HBL.ErrorMessage_UserRoleEditor_DontRemovePermissionEditingCapability, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
+                        MessageBox.Show(UsersAndGroupsTexts.ErrorMessage_UserRoleEditor_DontRemovePermissionEditingCapability, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, options);
                     }
                 }
                 // The trees are rebuilt every time, even after the dialog is cancelled, which

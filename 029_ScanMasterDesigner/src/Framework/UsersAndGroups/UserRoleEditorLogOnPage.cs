@@ -77,12 +77,12 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 				// Name is checked before password, so only the first missing field is reported.
 				if (string.IsNullOrEmpty(this.userNameComboBox.Text))
 				{
-					this.errorLabel.Text = FormatErrorMessage(HBL.ErrorMsg_UserRoleEditorLogOnPage_UsernameFieldIsEmpty);
+					this.errorLabel.Text = FormatErrorMessage(UsersAndGroupsTexts.ErrorMsg_UserRoleEditorLogOnPage_UsernameFieldIsEmpty);
 					return global::A.IDL.A(12428) != 0;
 				}
 				if (string.IsNullOrEmpty(this.passwordTextBox.Text))
 				{
-					this.errorLabel.Text = FormatErrorMessage(HBL.ErrorMsg_UserRoleEditorLogOnPage_PasswordFieldIsEmpty);
+					this.errorLabel.Text = FormatErrorMessage(UsersAndGroupsTexts.ErrorMsg_UserRoleEditorLogOnPage_PasswordFieldIsEmpty);
 					return global::A.IDL.A(12432) != 0;
 				}
 				return global::A.IDL.A(12436) != 0;
@@ -109,8 +109,8 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 
 		private void TryLogOn()
 		{
-			string text = default(string);
-			string text2 = default(string);
+			string userName = default(string);
+			string password = default(string);
 			User validUser = default(User);
 			try
 			{
@@ -118,25 +118,25 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 				// then lack of admin rights.
 				if (ValidateInput())
 				{
-					text = this.userNameComboBox.Text;
-					text2 = this.passwordTextBox.Text;
-					if (UserManager.IsValidUser(text, text2))
+					userName = this.userNameComboBox.Text;
+					password = this.passwordTextBox.Text;
+					if (UserManager.IsValidUser(userName, password))
 					{
-						validUser = UserManager.GetValidUser(text, text2);
+						validUser = UserManager.GetValidUser(userName, password);
 						// A correct password alone is not enough; the user must also pass the
 						// admin privilege rule to reach the editor.
-						if (UserManagerHelper.IsFeatureAllowed(UserManager.LoadedData, validUser, RuleMatrix.AdminPrivilegesRule.B))
+						if (UserManagerHelper.IsFeatureAllowed(UserManager.LoadedData, validUser, RuleMatrix.AdminPrivilegesRule.RuleKey))
 						{
 							this.host.ReceiveUser(validUser);
 						}
 						else
 						{
-							this.errorLabel.Text = FormatErrorMessage(HBL.ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions);
+							this.errorLabel.Text = FormatErrorMessage(UsersAndGroupsTexts.ErrorMsg_UserRoleEditorLogOnPage_YouCannotEditPermissions);
 						}
 					}
 					else
 					{
-						this.errorLabel.Text = FormatErrorMessage(HBL.ErrorMsg_UserRoleEditorLogOnPage_InvalidUsernameOrPassword);
+						this.errorLabel.Text = FormatErrorMessage(UsersAndGroupsTexts.ErrorMsg_UserRoleEditorLogOnPage_InvalidUsernameOrPassword);
 					}
 				}
 			}
@@ -144,7 +144,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 			{
 				// The password text is passed as null to the error handler, so it is not included
 				// in the report.
-				HEL.E(ex, this, text, null, validUser);
+				HEL.E(ex, this, userName, null, validUser);
 				throw;
 			}
 		}
@@ -183,7 +183,7 @@ namespace ScanMasterDesigner.Framework.UsersAndGroups
 		{
 			try
 			{
-				bool flag = this.userNameComboBox.Focus();
+				this.userNameComboBox.Focus();
 			}
 			catch (Exception ex)
 			{
