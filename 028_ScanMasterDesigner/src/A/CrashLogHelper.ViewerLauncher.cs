@@ -137,7 +137,7 @@ namespace A
                         }
                     }
                 }
-                FIK.Instance.XE();
+                DispatcherActivityMonitor.Instance.XE();
                 // SetApartmentState must come before Start, because it throws once the thread has
                 // started.
                 thread = new Thread(new ThreadStart(launcher.ShowViewer));

@@ -78,8 +78,8 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
     this.LoadAvailableHardware();
     // This runs after migration so laser types copied into the Laser folder are included.
     this.laserTypes = MainframeApplication.LoadLaserTypes();
-    FIK.Instance.ApplicationService = this;
-    FIK.Instance.WE();
+    DispatcherActivityMonitor.Instance.ApplicationService = this;
+    DispatcherActivityMonitor.Instance.WE();
     this.RibbonManager = new ViewModel.RibbonManager(this);
     this.DeviceExplorerView = this.scanningService.CreateDeviceExplorerView();
     this.AutoSaveManager = this.scanningService.CreateAutoSaveManager();
@@ -1005,7 +1005,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
       return false;
     // Preferences are saved before the scanning service is closed.
     ApplicationPreference.Instance.Save();
-    FIK.Instance.XE();
+    DispatcherActivityMonitor.Instance.XE();
     this.ScanningService.Close();
     DeviceConnectionMonitor.Instance.Stop();
     return true;

@@ -5,7 +5,7 @@ namespace ScanMasterDesigner
     using System.Windows.Data;
 
     /// <summary>
-    /// The busy notifier that FIK shows from its own thread while the UI thread does not respond:
+    /// The busy notifier that DispatcherActivityMonitor shows from its own thread while the UI thread does not respond:
     /// a small window at the bottom right of the work area with the busy message and a button bound
     /// to the data context's SaveAllAndExitCommand.
     /// </summary>

@@ -20,7 +20,7 @@ namespace A
     /// its own dispatcher, that thread shows or hides the tray icon and notifier window. That
     /// thread keeps running while the watched UI thread is blocked.
     /// </summary>
-    internal class FIK : PropertyStoreViewModelBase, IDisposable
+    internal class DispatcherActivityMonitor : PropertyStoreViewModelBase, IDisposable
     {
         /// <summary>
         /// const for milliseconds
@@ -30,7 +30,7 @@ namespace A
         /// <summary>
         /// Singleton instance object.
         /// </summary>
-        private static FIK instance;
+        private static DispatcherActivityMonitor instance;
 
         /// <summary>
         /// For system tray.
@@ -85,7 +85,7 @@ namespace A
         /// <summary>
         /// Get the singleton instance object.
         /// </summary>
-        public static FIK Instance
+        public static DispatcherActivityMonitor Instance
         {
             get
             {
@@ -99,7 +99,7 @@ namespace A
                     {
                         // CompareExchange stores only the first instance. If two threads race, the
                         // loser's new object is dropped and both return the stored one.
-                        Interlocked.CompareExchange<FIK>(ref instance, new FIK(), null);
+                        Interlocked.CompareExchange<DispatcherActivityMonitor>(ref instance, new DispatcherActivityMonitor(), null);
                     }
 
                     return instance;
