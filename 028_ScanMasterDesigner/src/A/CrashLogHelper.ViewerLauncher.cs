@@ -137,7 +137,7 @@ namespace A
                         }
                     }
                 }
-                DispatcherActivityMonitor.Instance.XE();
+                DispatcherActivityMonitor.Instance.Stop();
                 // SetApartmentState must come before Start, because it throws once the thread has
                 // started.
                 thread = new Thread(new ThreadStart(launcher.ShowViewer));

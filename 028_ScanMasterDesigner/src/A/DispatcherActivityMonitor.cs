@@ -239,7 +239,7 @@ namespace A
             try
             {
                 // The loop sleeps this long between checks. isRunning is only re-read after a
-                // sleep, so XE takes effect after at most one interval.
+                // sleep, so Stop takes effect after at most one interval.
                 sleepInterval = PJK.A(8744);
 
                 while (running = isRunning)
@@ -330,7 +330,7 @@ namespace A
                 // This must be assigned before Run, which does not return until shutdown. The
                 // monitor loop treats null as not ready.
                 this.syncContextDispatcher = Dispatcher.CurrentDispatcher;
-                // Pumps messages for the icon and window, including tray clicks, until XE queues
+                // Pumps messages for the icon and window, including tray clicks, until Stop queues
                 // BeginInvokeShutdown.
                 Dispatcher.Run();
             }
@@ -463,7 +463,7 @@ namespace A
         /// <summary>
         /// Initializes the monitoring threads.
         /// </summary>
-        public void WE()
+        public void Start()
         {
             TimeSpan interval = default;
 
@@ -482,7 +482,7 @@ namespace A
                 this.threadMonitoring.Name = MHK.ThreadName_ApplicationActivityMonitor_ApplicationMonitorThread;
                 this.threadMonitoring.Start();
 
-                // A DispatcherTimer ticks on the dispatcher of the thread that creates it. WE must
+                // A DispatcherTimer ticks on the dispatcher of the thread that creates it. Start must
                 // therefore run on the UI thread that is to be watched.
                 this.monitoringTimer = new DispatcherTimer();
                 interval = new TimeSpan(PJK.A(8828), PJK.A(8832), PJK.A(8836));
@@ -501,7 +501,7 @@ namespace A
         /// <summary>
         /// Mark the loop as not running.
         /// </summary>
-        internal void XE()
+        internal void Stop()
         {
             bool hasDispatcher = default;
 

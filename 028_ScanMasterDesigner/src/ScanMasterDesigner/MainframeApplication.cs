@@ -79,7 +79,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
     // This runs after migration so laser types copied into the Laser folder are included.
     this.laserTypes = MainframeApplication.LoadLaserTypes();
     DispatcherActivityMonitor.Instance.ApplicationService = this;
-    DispatcherActivityMonitor.Instance.WE();
+    DispatcherActivityMonitor.Instance.Start();
     this.RibbonManager = new ViewModel.RibbonManager(this);
     this.DeviceExplorerView = this.scanningService.CreateDeviceExplorerView();
     this.AutoSaveManager = this.scanningService.CreateAutoSaveManager();
@@ -1005,7 +1005,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
       return false;
     // Preferences are saved before the scanning service is closed.
     ApplicationPreference.Instance.Save();
-    DispatcherActivityMonitor.Instance.XE();
+    DispatcherActivityMonitor.Instance.Stop();
     this.ScanningService.Close();
     DeviceConnectionMonitor.Instance.Stop();
     return true;
