@@ -7,7 +7,7 @@ using Ixtador.Framework.Native;
 
 namespace A
 {
-	internal static class QGK
+	internal static class NativeLibraryPreloader
 	{
 		public static void A()
 		{
@@ -17,7 +17,7 @@ namespace A
 				// sees a failure to queue the work, not errors inside Initialize.
 				ThreadPool.QueueUserWorkItem(delegate(object state)
 				{
-					QGK.Initialize();
+					NativeLibraryPreloader.Initialize();
 				});
 			}
 			catch (Exception ex)
