@@ -9,11 +9,11 @@ namespace A
 {
 	internal static class NativeLibraryPreloader
 	{
-		public static void A()
+		public static void InitializeInBackground()
 		{
 			try
 			{
-				// Initialize runs on a thread-pool thread, so A returns at once; this catch only
+				// Initialize runs on a thread-pool thread, so InitializeInBackground returns at once; this catch only
 				// sees a failure to queue the work, not errors inside Initialize.
 				ThreadPool.QueueUserWorkItem(delegate(object state)
 				{
