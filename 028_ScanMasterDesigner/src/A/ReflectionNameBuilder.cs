@@ -18,7 +18,7 @@ namespace A
         /// <param name="type">The type to process.</param>
         /// <param name="nestedSeparator">Whether nested types are joined with the nested type separator.</param>
         /// <returns>The full name of the type.</returns>
-        public static string A(Type type, bool nestedSeparator)
+        public static string GetFullName(Type type, bool nestedSeparator)
         {
             bool hasDeclaringType = default;
             string fullName = default;
@@ -35,7 +35,7 @@ namespace A
                     // type gets its namespace prefix. For Inner inside Middle inside Outer the
                     // result is Namespace, Outer, Middle, Inner, with the flag choosing the
                     // separator between nested types.
-                    fullName = ReflectionNameBuilder.A(type.DeclaringType, nestedSeparator) + (nestedSeparator ? OJK.A(23375) : OJK.A(23372)) + type.Name;
+                    fullName = ReflectionNameBuilder.GetFullName(type.DeclaringType, nestedSeparator) + (nestedSeparator ? OJK.A(23375) : OJK.A(23372)) + type.Name;
                 }
                 else
                 {
@@ -59,7 +59,7 @@ namespace A
         /// </summary>
         /// <param name="method">Method that we need to build full name of.</param>
         /// <returns>Full method name.</returns>
-        public static string A(MethodBase method)
+        public static string GetFullName(MethodBase method)
         {
             StringBuilder sb = default;
             ParameterInfo[] parameters = default;
@@ -81,7 +81,7 @@ namespace A
 
                 // The method must have a declaring type. A null one makes the nested call throw
                 // when it reads DeclaringType.
-                sb.Append(ReflectionNameBuilder.A(method.DeclaringType, PJK.A(8636) != 0));
+                sb.Append(ReflectionNameBuilder.GetFullName(method.DeclaringType, PJK.A(8636) != 0));
                 sb.Append(OJK.A(23372));
                 sb.Append(method.Name);
 
