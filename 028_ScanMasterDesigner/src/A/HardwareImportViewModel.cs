@@ -37,7 +37,7 @@ namespace A
         /// <summary>
         /// The profile to import: the one selected when the dialog was accepted.
         /// </summary>
-        public HardwareProfile va()
+        public HardwareProfile GetImportedProfile()
         {
             return SelectedProfile;
         }

@@ -326,7 +326,7 @@ namespace A
                 if (accepted)
                 {
                     //if duplicated send error message
-                    importedProfile = importViewModel.va();
+                    importedProfile = importViewModel.GetImportedProfile();
                     categoryEnumerator = this.HardwareCategories.GetEnumerator();
                     try
                     {
