@@ -366,7 +366,7 @@ namespace A
 			}
 		}
 
-		public void RE()
+		public void OpenWindow()
 		{
 			try
 			{

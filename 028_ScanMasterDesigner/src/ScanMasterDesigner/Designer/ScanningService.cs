@@ -1016,7 +1016,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			if (_selectedDevice != null)
 			{
 				IOBitStatusViewModel deviceToolWindow = new IOBitStatusViewModel(this);
-				deviceToolWindow.RE();
+				deviceToolWindow.OpenWindow();
 			}
 		}
 		catch (Exception ex)
