@@ -517,7 +517,7 @@ namespace A
 		/// </summary>
 		private void AddPins(DigitalIOPinsCollection pins, PinTypeEnum pinType)
 		{
-			PropertyCategory ogk = null;
+			PropertyCategory category = null;
 			int i = 0;
 			DigitalIOPin digitalIOPin = null;
 			bool flag = false;
@@ -528,47 +528,47 @@ namespace A
 				while (flag2)
 				{
 					digitalIOPin = pins[i];
-					ogk = FindCategory(digitalIOPin.Category, DigitalIOPinCategories);
-					flag = ogk == null;
+					category = FindCategory(digitalIOPin.Category, DigitalIOPinCategories);
+					flag = category == null;
 					if (flag)
 					{
-						ogk = new PropertyCategory
+						category = new PropertyCategory
 						{
 							CategoryName = digitalIOPin.Category
 						};
 
-						DigitalIOPinCategories.Add(ogk);
+						DigitalIOPinCategories.Add(category);
 					}
-					AddPin(ogk, digitalIOPin, pinType);
+					AddPin(category, digitalIOPin, pinType);
 					i++;
 					flag2 = i < pins.Count;
 				}
 			}
 			catch (Exception ex)
 			{
-				OKK.G(ex, this, pins, pinType, ogk, i, digitalIOPin, flag, flag2);
+				OKK.G(ex, this, pins, pinType, category, i, digitalIOPin, flag, flag2);
 				throw;
 			}
 		}
 
 		private void AddPin(PropertyCategory category, DigitalIOPin pin, PinTypeEnum pinType)
 		{
-			HardwareIOPin pgk = null;
+			HardwareIOPin hardwarePin = null;
 			try
 			{
 				// Each row keeps the manager, device and source pin alongside the copied values.
-				pgk = new HardwareIOPin(this.deviceManager, this.selectedDevice);
-				pgk.PinName = pin.PinName;
-				pgk.PinNumber = pin.PinNumber;
-				pgk.Category = pin.Category;
-				pgk.PinValue = pin.PinValue;
-				pgk.PinType = pinType;
-				pgk.DigitalPin = pin;
-				category.DigitalIOPins.Add(pgk);
+				hardwarePin = new HardwareIOPin(this.deviceManager, this.selectedDevice);
+				hardwarePin.PinName = pin.PinName;
+				hardwarePin.PinNumber = pin.PinNumber;
+				hardwarePin.Category = pin.Category;
+				hardwarePin.PinValue = pin.PinValue;
+				hardwarePin.PinType = pinType;
+				hardwarePin.DigitalPin = pin;
+				category.DigitalIOPins.Add(hardwarePin);
 			}
 			catch (Exception ex)
 			{
-				OKK.C(ex, this, category, pin, pinType, pgk);
+				OKK.C(ex, this, category, pin, pinType, hardwarePin);
 				throw;
 			}
 		}
@@ -579,7 +579,7 @@ namespace A
 		/// </summary>
 		private static PropertyCategory FindCategory(string name, ObservableCollection<PropertyCategory> categories)
 		{
-			PropertyCategory ogk = null;
+			PropertyCategory category = null;
 			int i = 0;
 			bool flag = false;
 			bool flag2 = false;
@@ -592,18 +592,18 @@ namespace A
 					flag = string.Equals(categories[i].CategoryName, name);
 					if (flag)
 					{
-						ogk = categories[i];
+						category = categories[i];
 						break;
 					}
 					i++;
 					flag2 = i < categories.Count;
 				}
-				result = ogk;
+				result = category;
 				return result;
 			}
 			catch (Exception ex)
 			{
-				OKK.D(ex, name, categories, ogk, i, flag, flag2, result);
+				OKK.D(ex, name, categories, category, i, flag, flag2, result);
 				throw;
 			}
 		}
