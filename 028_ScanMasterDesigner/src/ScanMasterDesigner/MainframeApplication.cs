@@ -105,15 +105,15 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
     set
     {
       this.mainWindow = value;
-      // The state is applied before the bounds. The bounds are truncated to int and passed to RE.
-      // When RE returns a point, the window is moved there; when it returns null, the stored
+      // The state is applied before the bounds. The bounds are truncated to int and passed to GetFallbackWindowPosition.
+      // When GetFallbackWindowPosition returns a point, the window is moved there; when it returns null, the stored
       // position stays.
       this.mainWindow.WindowState = ApplicationPreference.Instance.WindowLayout.WindowState;
       this.mainWindow.Left = ApplicationPreference.Instance.WindowLayout.Left;
       this.mainWindow.Top = ApplicationPreference.Instance.WindowLayout.Top;
       this.mainWindow.Width = ApplicationPreference.Instance.WindowLayout.Width;
       this.mainWindow.Height = ApplicationPreference.Instance.WindowLayout.Height;
-      Point? screenePixelPoint = RE((int) this.mainWindow.Left, (int) this.mainWindow.Top, (int) this.mainWindow.Width, (int) this.mainWindow.Height);
+      Point? screenePixelPoint = GetFallbackWindowPosition((int) this.mainWindow.Left, (int) this.mainWindow.Top, (int) this.mainWindow.Width, (int) this.mainWindow.Height);
       if (!screenePixelPoint.HasValue)
         return;
       this.mainWindow.Left = screenePixelPoint.Value.X;
@@ -1191,7 +1191,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
   /// Where the window goes when its stored bounds meet no screen's working area (a screen
   /// removed since): the top left of the primary screen's working area. Null while they meet one.
   /// </summary>
-  private static Point? RE(int left, int top, int width, int height)
+  private static Point? GetFallbackWindowPosition(int left, int top, int width, int height)
   {
     System.Drawing.Rectangle bounds = new System.Drawing.Rectangle(left, top, width, height);
     foreach (System.Windows.Forms.Screen screen in System.Windows.Forms.Screen.AllScreens)
