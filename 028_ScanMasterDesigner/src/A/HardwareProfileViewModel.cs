@@ -43,9 +43,9 @@ namespace A
             ParameterVMCollection = new ObservableCollection<HardwareParameterViewModel>();
             if (profile.Parameters != null)
             {
-                foreach (Parameter ad in profile.Parameters)
+                foreach (Parameter parameter in profile.Parameters)
                 {
-                    ParameterVMCollection.Add(new HardwareParameterViewModel(ad));
+                    ParameterVMCollection.Add(new HardwareParameterViewModel(parameter));
                 }
             }
         }
