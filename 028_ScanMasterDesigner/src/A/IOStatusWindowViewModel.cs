@@ -283,7 +283,7 @@ namespace A{
 		/// IsInputSelected is set before UpdateStatus so input pins show at once. Calling this
 		/// twice creates a second timer and subscribes the handlers again.
 		/// </summary>
-		public void WE(){
+		public void OpenWindow(){
 			try{
 				view = new IOBitStatusView();
 				view.DataContext = this;
@@ -477,7 +477,7 @@ namespace A{
 
 		private void CloseView(){
 			try{
-				// Requires WE to have run, since view is assigned only there.
+				// Requires OpenWindow to have run, since view is assigned only there.
 				view.Close();
 
 			}catch(Exception ex){

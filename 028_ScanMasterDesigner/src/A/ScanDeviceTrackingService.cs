@@ -977,8 +977,8 @@ namespace A
             {
                 if (this.selectedDevice != null)
                 {
-                    IOStatusWindowViewModel luk = new IOStatusWindowViewModel(this);
-                    luk.WE();
+                    IOStatusWindowViewModel ioStatusWindow = new IOStatusWindowViewModel(this);
+                    ioStatusWindow.OpenWindow();
                 }
             }
             catch (Exception e)
