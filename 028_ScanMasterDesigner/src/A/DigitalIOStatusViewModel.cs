@@ -362,7 +362,7 @@ namespace A
 			UIHeight = SystemParameters.WorkArea.Size.Height * 0.6;
 		}
 
-		public void WE()
+		public void OpenWindow()
 		{
 			try
 			{
@@ -610,7 +610,7 @@ namespace A
 		{
 			try
 			{
-				UE(disposing: true);
+				Dispose(disposing: true);
 				GC.SuppressFinalize(this);
 			}
 			catch (Exception exception)
@@ -620,7 +620,7 @@ namespace A
 			}
 		}
 
-		protected virtual void UE(bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 			try
 			{
