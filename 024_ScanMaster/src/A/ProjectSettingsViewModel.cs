@@ -33,7 +33,7 @@ namespace A
             ProjectSettings = projectContext.ScanProject.ProjectSettings;
             UpdateProjectSettingsCommand = new DelegateCommand(OnUpdateProjectSettings);
             TraceAlignProjectSettingsVM = new UVJ(ProjectSettings, this, applicationService);
-            TransformationProjectSettingsVM = new VVJ(ProjectSettings, this);
+            TransformationProjectSettingsVM = new TransformationVM(ProjectSettings, this);
             MarkingAreaProjectSettingsVM = new OVJ(ProjectSettings, this, applicationService);
             LaserProjectSettingsVM = new NVJ(ProjectSettings, this, applicationService);
             ScriptingProjectSettingsVM = new RVJ(ProjectSettings);
@@ -48,7 +48,7 @@ namespace A
             set => this.updateProjectSettingsCommand = value;
         }
 
-        public VVJ TransformationProjectSettingsVM
+        public TransformationVM TransformationProjectSettingsVM
         {
             get => base.GetFromStore(() => TransformationProjectSettingsVM);
             set => base.SetToStore(() => TransformationProjectSettingsVM, value);

@@ -12,7 +12,7 @@ namespace A
     /// View model for the transformation settings panel; it edits a copy of the values in its
     /// property store and writes them back to the project settings only when fah is called.
     /// </summary>
-    internal class VVJ : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase
+    internal class TransformationVM : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase
     {
         private MVJ _manageProjects;
 
@@ -21,7 +21,7 @@ namespace A
         private Ixtador.Forms.Wpf.Controls.ErrorContainer _errorContainer;
 
         #region Constructor
-        public VVJ(ScanMaster.Data.Project.ProjectSettings settings, MVJ manageProjects)
+        public TransformationVM(ScanMaster.Data.Project.ProjectSettings settings, MVJ manageProjects)
         {
             _projectSettings = settings;
             ErrorContainer = new Ixtador.Forms.Wpf.Controls.ErrorContainer();
