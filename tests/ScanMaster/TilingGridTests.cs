@@ -88,7 +88,7 @@ namespace Tests.ScanMasterPart
             var point = new IxtadorPoint(25f, 6f);
             int expected = CellHolding(FMK.GetCellPolygons(mosaic), point);
 
-            CLK panel = Panel(mosaic);
+            PartSizeTilingPanelVM panel = Panel(mosaic);
             Assert.True(panel.IC(OWJ.TilingToolbar, CMK.PathOptimization));
             Assert.False(panel.IC(OWJ.TilingToolbar, CMK.CellModeExplode));
 
@@ -114,8 +114,8 @@ namespace Tests.ScanMasterPart
             mosaic.HalfEdgeStructure.GridInitialize(new[] { 0f, 10f, 20f }, new[] { 0f, 4f });
             mosaic.ScanningOrder.Add(1);
             mosaic.ScanningOrder.Add(0);
-            CLK panel = Panel(mosaic);
-            var edit = (TilingGridEditAction)typeof(CLK).GetField("gridEditAction", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+            PartSizeTilingPanelVM panel = Panel(mosaic);
+            var edit = (TilingGridEditAction)typeof(PartSizeTilingPanelVM).GetField("gridEditAction", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
             MethodInfo click = typeof(TilingGridEditAction).GetMethod("UpdateCellSelection", BindingFlags.NonPublic | BindingFlags.Instance);
 
             click.Invoke(edit, new object[] { 1, false });
@@ -134,7 +134,7 @@ namespace Tests.ScanMasterPart
             Assert.Equal(CellSelectionMode.None, mosaic.MarkingHeadSelectionMode);
         }
 
-        // The tiling panel refreshes its settings as it is activated (CLK.LF), each read from its
+        // The tiling panel refreshes its settings as it is activated (PartSizeTilingPanelVM.LF), each read from its
         // tiling as the panel's view binds it: the XY table among the project's, the grid's
         // offsets and lower left, the lengths' limits, the scan images ticked as the tiling takes
         // them; reading them changes nothing.
@@ -145,12 +145,12 @@ namespace Tests.ScanMasterPart
             var grid = Grid();
             grid.XYTableXOffset = 3f;
             ProjectServices services;
-            CLK panel = SettingsPanel(grid, project, out services);
+            PartSizeTilingPanelVM panel = SettingsPanel(grid, project, out services);
             panel.TilingAutomationObject.XYTableIdentity = new HardwareProfileIdentity { Name = "TABLE", HardwareType = HardwareType.XYTable };
             panel.TilingAutomationObject.ScanImageIds.Add(project.ScanImageList[1].Id);
             panel.TilingAutomationObject.OverlappingLength = 0.5f;
             var values = new Dictionary<string, object>();
-            panel.PropertyChanged += (sender, e) => values[e.PropertyName] = typeof(CLK).GetProperty(e.PropertyName).GetValue(panel);
+            panel.PropertyChanged += (sender, e) => values[e.PropertyName] = typeof(PartSizeTilingPanelVM).GetProperty(e.PropertyName).GetValue(panel);
 
             panel.LF();
 
@@ -179,7 +179,7 @@ namespace Tests.ScanMasterPart
             ScanProject project = Project();
             var grid = Grid();
             ProjectServices services;
-            CLK panel = SettingsPanel(grid, project, out services);
+            PartSizeTilingPanelVM panel = SettingsPanel(grid, project, out services);
             TilingAutomationObject tiling = panel.TilingAutomationObject;
             UndoRedoStack stack = ((Canvas)panel.Canvas).UndoRedoStack;
 
@@ -238,7 +238,7 @@ namespace Tests.ScanMasterPart
         public void ATilingWithoutAGridTakesItsSettingsWithNoUndoStep()
         {
             ProjectServices services;
-            CLK panel = SettingsPanel(null, Project(), out services);
+            PartSizeTilingPanelVM panel = SettingsPanel(null, Project(), out services);
 
             panel.BeforeCellFunctionName = "BeforeCell";
             panel.IsRecalculateTilingEnabled = true;
@@ -260,7 +260,7 @@ namespace Tests.ScanMasterPart
         public void ThePostProcessViewsSettingsReachTheTiling()
         {
             ProjectServices services;
-            CLK panel = SettingsPanel(Grid(), Project(), out services);
+            PartSizeTilingPanelVM panel = SettingsPanel(Grid(), Project(), out services);
             var view = new PJK(panel);
 
             Assert.Contains("ROK", Assert.ThrowsAny<Exception>(() => view.PreCellScriptFilePath = "BeforeCell.py").StackTrace);
@@ -345,18 +345,18 @@ namespace Tests.ScanMasterPart
 
         // The panel over a tiling of the grid in the project, with its canvas's undo stack; made
         // without its constructor, as the project view model and the canvases do not load here.
-        private static CLK SettingsPanel(TilingGridBase grid, ScanProject project, out ProjectServices services)
+        private static PartSizeTilingPanelVM SettingsPanel(TilingGridBase grid, ScanProject project, out ProjectServices services)
         {
             var tiling = new TilingAutomationObject(project) { TilingGrid = grid };
-            var panel = Uninitialized<CLK>();
+            var panel = Uninitialized<PartSizeTilingPanelVM>();
             Set(typeof(AutomationObjectVM), panel, "A", tiling);
             Set(typeof(PropertyStoreViewModelBase), panel, "_store", new Dictionary<string, object>());
             services = new ProjectServices(project);
             Set(typeof(XNJ), panel, "scanProjectServices", services.GetTransparentProxy());
-            Set(typeof(CLK), panel, "scanImageItems", new List<ImageTemplateColumnItem>());
+            Set(typeof(PartSizeTilingPanelVM), panel, "scanImageItems", new List<ImageTemplateColumnItem>());
             Canvas canvas = Canvas();
             Set(typeof(Canvas), canvas, "undoRedoStack", new UndoRedoStack());
-            Set(typeof(CLK), panel, "dkw", canvas);
+            Set(typeof(PartSizeTilingPanelVM), panel, "dkw", canvas);
             return panel;
         }
 
@@ -368,19 +368,19 @@ namespace Tests.ScanMasterPart
         // The panel over a tiling of the grid, with a document for each cell as the tiling makes
         // them, and its grid's edit. The panel's and the cell editor's canvases hold WPF colours,
         // which Mono does not load, so they and the panel are made without their constructors.
-        private static CLK Panel(TilingGridBase grid)
+        private static PartSizeTilingPanelVM Panel(TilingGridBase grid)
         {
             var tiling = new TilingAutomationObject(new ScanProject()) { TilingGrid = grid };
-            var panel = Uninitialized<CLK>();
+            var panel = Uninitialized<PartSizeTilingPanelVM>();
             Set(typeof(AutomationObjectVM), panel, "A", tiling);
             var cellEditor = Uninitialized<TilingCellEditorControl>();
             Set(typeof(TilingCellEditorControl), cellEditor, "<Canvas>k__BackingField", Canvas());
             var cellEditing = Uninitialized<DLK>();
             Set(typeof(DLK), cellEditing, "<TilingCellEditorControl>k__BackingField", cellEditor);
-            Set(typeof(CLK), panel, "<CellEditingVM>k__BackingField", cellEditing);
-            Set(typeof(CLK), panel, "dkw", Canvas());
+            Set(typeof(PartSizeTilingPanelVM), panel, "<CellEditingVM>k__BackingField", cellEditing);
+            Set(typeof(PartSizeTilingPanelVM), panel, "dkw", Canvas());
             var edit = new TilingGridEditAction(panel, null, panel.Canvas, 0);
-            Set(typeof(CLK), panel, "gridEditAction", edit);
+            Set(typeof(PartSizeTilingPanelVM), panel, "gridEditAction", edit);
             for (int i = 0; i < FMK.GetCellPolygons(tiling.TilingGrid).Count; i++)
             {
                 tiling.TilingGrid.TilingGridCellList.Add(new ShapeDocument());
@@ -388,9 +388,9 @@ namespace Tests.ScanMasterPart
             return panel;
         }
 
-        private static void ChooseCellAt(CLK panel, IxtadorPoint point)
+        private static void ChooseCellAt(PartSizeTilingPanelVM panel, IxtadorPoint point)
         {
-            var edit = (TilingGridEditAction)typeof(CLK).GetField("gridEditAction", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+            var edit = (TilingGridEditAction)typeof(PartSizeTilingPanelVM).GetField("gridEditAction", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
             Set(typeof(TilingGridEditAction), edit, "clickLocation", point);
             edit.A();
         }

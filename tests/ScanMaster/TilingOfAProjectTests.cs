@@ -86,7 +86,7 @@ namespace Tests.ScanMasterPart
             var context = (HKJ)new ProjectServices(project).GetTransparentProxy();
             var tiling = (TilingAutomationObject)AutomationBase.CreateAutomationObject(AutomationObjectType.Tiling, project);
             tiling.VariableName = "Plate";
-            var panel = (CLK)FormatterServices.GetUninitializedObject(typeof(CLK));
+            var panel = (PartSizeTilingPanelVM)FormatterServices.GetUninitializedObject(typeof(PartSizeTilingPanelVM));
             typeof(AutomationObjectVM).GetField("A", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(panel, tiling);
             Assert.False(panel.IC(OWJ.TilingToolbar, CMK.PathOptimization));
 
@@ -153,13 +153,13 @@ namespace Tests.ScanMasterPart
             var counts = opened.AutomationObjects.OfType<TilingAutomationObject>().Select(tiling =>
             {
                 int saved = tiling.TilingGrid.TilingGridCellList.Count;
-                var panel = (CLK)FormatterServices.GetUninitializedObject(typeof(CLK));
+                var panel = (PartSizeTilingPanelVM)FormatterServices.GetUninitializedObject(typeof(PartSizeTilingPanelVM));
                 Set(typeof(AutomationObjectVM), panel, "A", tiling);
                 Set(typeof(XNJ), panel, "scanProjectServices", context);
                 var canvas = (global::Ixtador.Forms.Canvas)FormatterServices.GetUninitializedObject(typeof(global::Ixtador.Forms.Canvas));
                 System.GC.SuppressFinalize(canvas);
-                Set(typeof(CLK), panel, "dkw", canvas);
-                Set(typeof(CLK), panel, "<TilingCacheDataHolder>k__BackingField", new GMK(panel));
+                Set(typeof(PartSizeTilingPanelVM), panel, "dkw", canvas);
+                Set(typeof(PartSizeTilingPanelVM), panel, "<TilingCacheDataHolder>k__BackingField", new GMK(panel));
                 if (panel.WE())
                 {
                     panel.YE();

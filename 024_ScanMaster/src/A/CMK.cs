@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// The commands of the tiling tab that the tiling panel (CLK) runs as its editor command
+    /// The commands of the tiling tab that the tiling panel (PartSizeTilingPanelVM) runs as its editor command
     /// OWJ.TilingToolbar: the optimisations, the join and the views of all the cells, and in cell
     /// mode the same of the cell chosen for editing, and its explode. The cell mode commands come
     /// last.

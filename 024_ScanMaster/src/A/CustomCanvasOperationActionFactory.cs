@@ -6,7 +6,7 @@ namespace A;
 
 internal class CustomCanvasOperationActionFactory : CanvasOperationActionFactory
 {
-    private CLK owner;
+    private PartSizeTilingPanelVM owner;
 
     private HKJ model;
 
@@ -17,7 +17,7 @@ internal class CustomCanvasOperationActionFactory : CanvasOperationActionFactory
     /// <summary>
     /// All four values are kept as given and passed to the actions unchanged.
     /// </summary>
-    internal CustomCanvasOperationActionFactory(CLK owner, HKJ model, ICanvas canvas, int option)
+    internal CustomCanvasOperationActionFactory(PartSizeTilingPanelVM owner, HKJ model, ICanvas canvas, int option)
     {
         this.owner = owner;
         this.canvas = canvas;

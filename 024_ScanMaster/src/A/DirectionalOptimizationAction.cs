@@ -16,11 +16,11 @@ namespace ScanMaster.Automation.Tiling
     internal class DirectionalOptimizationAction : IAction
     {
         #region Fields
-        private CLK cmlCell;
+        private PartSizeTilingPanelVM cmlCell;
         #endregion Fields
 
         #region Constructors
-        public DirectionalOptimizationAction(CLK cell)
+        public DirectionalOptimizationAction(PartSizeTilingPanelVM cell)
         {
             cmlCell = cell;
         }

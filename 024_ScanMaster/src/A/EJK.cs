@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// The tiling panel CLK as the parts it hands itself to know it; it declares no member.
+    /// The tiling panel PartSizeTilingPanelVM as the parts it hands itself to know it; it declares no member.
     /// </summary>
     internal interface EJK
     {

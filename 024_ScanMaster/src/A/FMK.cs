@@ -30,7 +30,7 @@ namespace A
         /// Gives the grid its cells' documents from the panel's cache: only when the grid needs a
         /// recalculation, or when forced while the grid follows the scan images.
         /// </summary>
-        internal static void A(CLK cache, HKJ context, ILaserVariableService laserVariableService, bool forceUpdate)
+        internal static void A(PartSizeTilingPanelVM cache, HKJ context, ILaserVariableService laserVariableService, bool forceUpdate)
         {
             TilingAutomationObject tiling = cache.TilingAutomationObject;
             if (!(tiling.TilingGrid.IsSynchronizedWithScanImages && forceUpdate) && !tiling.RecalculateTilingGridNeed)

@@ -17,11 +17,11 @@ namespace A
 
         private List<ShapeDocument> documentListWithoutOrder;
 
-        private CLK parent;
+        private PartSizeTilingPanelVM parent;
 
         private List<ShapeDocument> orderedDocumentList;
 
-        public GMK(CLK parent)
+        public GMK(PartSizeTilingPanelVM parent)
         {
             this.parent = parent;
             this.SectionedCellContentListWithoutOrder = new List<SectionedCellContent>();

@@ -2273,15 +2273,15 @@ internal partial class HMJ
     }
 
     /// <summary>
-    /// Visibility depends on whether the active editor is a CLK. The two optimise groups are
+    /// Visibility depends on whether the active editor is a PartSizeTilingPanelVM. The two optimise groups are
     /// mutually exclusive, chosen by IsSynchronizedWithScanImagesNeed.
     /// </summary>
     public void UpdateTilingGroups()
     {
-        bool d = mainViewModel.Workspace2DVM.ActiveScanProjectVM != null && mainViewModel.Workspace2DVM.ActiveScanProjectVM.ActiveEditor is CLK;
+        bool d = mainViewModel.Workspace2DVM.ActiveScanProjectVM != null && mainViewModel.Workspace2DVM.ActiveScanProjectVM.ActiveEditor is PartSizeTilingPanelVM;
         if (d)
         {
-            var cvm = mainViewModel.Workspace2DVM.ActiveScanProjectVM.ActiveEditor as CLK;
+            var cvm = mainViewModel.Workspace2DVM.ActiveScanProjectVM.ActiveEditor as PartSizeTilingPanelVM;
             if (cvm != null)
             {
                 tilingOptimizeGroup.IsVisible = cvm.IsSynchronizedWithScanImagesNeed;
@@ -2289,7 +2289,7 @@ internal partial class HMJ
                 tilingSecondOptimizeGroup.IsVisible = !cvm.IsSynchronizedWithScanImagesNeed;
                 tilingSecondEditGroup.IsVisible = ROK.A(17375) != 0;
             }
-            // Set even when the CLK cast fails, although the is-check above makes that cast
+            // Set even when the PartSizeTilingPanelVM cast fails, although the is-check above makes that cast
             // succeed.
             tilingViewGroup.IsVisible = ROK.A(17379) != 0;
         }

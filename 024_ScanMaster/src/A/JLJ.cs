@@ -1774,15 +1774,15 @@ namespace A
                             case AutomationObjectType.Tiling:
                                 laserSettings = this.mainViewModel.ApplicationService.GetLaserSettingOfLaserType(this.scanProject.ProjectSettings.LaserType);
 
-                                // The editor is cast to CLK through object, so a tiling editor of
+                                // The editor is cast to PartSizeTilingPanelVM through object, so a tiling editor of
                                 // another type throws InvalidCastException, which the catch logs
                                 // and rethrows.
-                                if (((CLK)(object)editor).WE())
+                                if (((PartSizeTilingPanelVM)(object)editor).WE())
                                 {
-                                    ((CLK)(object)editor).YE();
+                                    ((PartSizeTilingPanelVM)(object)editor).YE();
                                 }
 
-                                FMK.A(automation as TilingAutomationObject, this.markingViewModel, (ILaserVariableService)((object)editor as CLK), laserSettings, this.scanDocument);
+                                FMK.A(automation as TilingAutomationObject, this.markingViewModel, (ILaserVariableService)((object)editor as PartSizeTilingPanelVM), laserSettings, this.scanDocument);
                                 break;
                             case AutomationObjectType.TrayMarking:
                                 trayMarking = automation as TrayMarkingAutomationObject;

@@ -18,7 +18,7 @@ namespace A
         /// Owner of the tiling grid. The grid is read fresh on every call, so a replaced grid is
         /// picked up without recreating this object.
         /// </summary>
-        private CLK ViewModelObject;
+        private PartSizeTilingPanelVM ViewModelObject;
         /// <summary>
         /// While true, index and mode setters store their values but raise no selection event, and
         /// the friendly-name setter only caches.
@@ -28,7 +28,7 @@ namespace A
         private string commonFriendlyName;
 
 
-        public JLK(CLK viewModelObject)
+        public JLK(PartSizeTilingPanelVM viewModelObject)
         {
             this.ViewModelObject = viewModelObject;
             this.CellSelectionModes = new ObservableCollection<string>();

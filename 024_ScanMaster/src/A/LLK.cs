@@ -48,7 +48,7 @@ namespace A
   /// </summary>
   internal class LLK : ICustomShape
   {
-    public LLK(CLK A, HKJ B)
+    public LLK(PartSizeTilingPanelVM A, HKJ B)
     {
       tilingView = A;
       projectHost = B;
@@ -417,7 +417,7 @@ namespace A
       return result;
     }
 
-    private CLK tilingView;
+    private PartSizeTilingPanelVM tilingView;
 
     private IActionReceiver actionReceiver;
 

@@ -8,11 +8,11 @@ namespace A
 
     internal class LinearCellGridInstructionViewModel : DKK
     {
-        private CLK window;
+        private PartSizeTilingPanelVM window;
         private int scanDirection;
         private IList<string> directions;
 
-        public LinearCellGridInstructionViewModel(CLK window) : base(window)
+        public LinearCellGridInstructionViewModel(PartSizeTilingPanelVM window) : base(window)
         {
             this.window = window;
             this.Directions = new List<string>();

@@ -6,9 +6,9 @@ namespace A
 {
     partial class OJK : WJK
     {
-        private CLK _viewModel;
+        private PartSizeTilingPanelVM _viewModel;
 
-        public OJK(CLK viewModel)
+        public OJK(PartSizeTilingPanelVM viewModel)
         {
             _viewModel = viewModel;
         }

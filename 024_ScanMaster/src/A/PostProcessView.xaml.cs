@@ -15,7 +15,7 @@ namespace A
     [DataTemplateView(typeof(PostProcessView))]
     partial class PJK : PropertyStoreViewModelBase
     {
-        private CLK _modellingViewModel;
+        private PartSizeTilingPanelVM _modellingViewModel;
 
         /// <summary>
         /// True while ZC copies model values into the store, so those assignments are not reported
@@ -27,7 +27,7 @@ namespace A
         private string _preCellScriptFilePath;
         private string _postCellScriptFilePath;
 
-        public PJK(CLK modellingViewModel)
+        public PJK(PartSizeTilingPanelVM modellingViewModel)
         {
             _modellingViewModel = modellingViewModel;
             this.ZC();

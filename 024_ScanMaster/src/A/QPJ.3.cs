@@ -27,7 +27,7 @@ namespace A
         public SyncedCollection<MarkingProcess, FSJ> MarkingProcessVMCollection { get; private set; }
 
         /// <summary>
-        /// The editors of the project's automation objects: a tiling's is the tiling panel (CLK), a
+        /// The editors of the project's automation objects: a tiling's is the tiling panel (PartSizeTilingPanelVM), a
         /// tray's TrayMarkingEditorVM, a database connection's DatabaseConnectivityEditorVM, a DLL's
         /// ZMK.
         /// </summary>
@@ -73,7 +73,7 @@ namespace A
                 TilingAutomationObject tiling = automation as TilingAutomationObject;
                 if (tiling != null)
                 {
-                    return new CLK(tiling, this);
+                    return new PartSizeTilingPanelVM(tiling, this);
                 }
                 ScanMaster.Data.Automation.TrayMarking.TrayMarkingAutomationObject tray = automation as ScanMaster.Data.Automation.TrayMarking.TrayMarkingAutomationObject;
                 if (tray != null)

@@ -4,7 +4,7 @@ namespace A
     using WelveVex.ScanDevice;
 
     /// <summary>
-    /// The device the tiling panel runs its XY table script on (CLK acquires it before the run),
+    /// The device the tiling panel runs its XY table script on (PartSizeTilingPanelVM acquires it before the run),
     /// released when the run's scan document stops scanning.
     /// </summary>
     internal sealed class RKK

@@ -14,12 +14,12 @@ using ScanMaster.Data.Automation.Tiling;
 namespace A;
 internal class TLK : ICustomShape
 {
-    private CLK tilingView;
+    private PartSizeTilingPanelVM tilingView;
     private List<System.Drawing.PointF> pathPoints;
     private bool isPathDirty;
     private IActionReceiver actionReceiver;
     private HKJ services;
-    public TLK(CLK tilingView, HKJ services)
+    public TLK(PartSizeTilingPanelVM tilingView, HKJ services)
     {
         this.tilingView = tilingView;
         this.services = services;

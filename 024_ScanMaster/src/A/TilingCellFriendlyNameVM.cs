@@ -11,9 +11,9 @@ namespace A
     /// </summary>
     internal sealed class TilingCellFriendlyNameVM : PropertyStoreViewModelBase
     {
-        private readonly CLK panel;
+        private readonly PartSizeTilingPanelVM panel;
 
-        public TilingCellFriendlyNameVM(CLK panel)
+        public TilingCellFriendlyNameVM(PartSizeTilingPanelVM panel)
         {
             this.panel = panel;
             CellFriendlyNames = new ObservableCollection<string>();

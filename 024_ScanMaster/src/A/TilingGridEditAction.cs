@@ -166,7 +166,7 @@ namespace A
         /// <summary>
         /// Tiling controller
         /// </summary>
-        private CLK tilingController;
+        private PartSizeTilingPanelVM tilingController;
 
         /// <summary>
         /// Mouse click coordinates
@@ -205,7 +205,7 @@ namespace A
         /// <param name="editor">The project editor</param>
         /// <param name="targetCanvas">The canvas</param>
         /// <param name="ownerLaserId">The laser id</param>
-        public TilingGridEditAction(CLK controller, HKJ editor, ICanvas targetCanvas, int ownerLaserId)
+        public TilingGridEditAction(PartSizeTilingPanelVM controller, HKJ editor, ICanvas targetCanvas, int ownerLaserId)
         {
             tilingAutomationObject = controller.TilingAutomationObject;
             tilingController = controller;

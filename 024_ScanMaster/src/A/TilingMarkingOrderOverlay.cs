@@ -13,11 +13,11 @@ namespace A
     /// </summary>
     internal sealed class TilingMarkingOrderOverlay : ICustomShape
     {
-        private readonly CLK tilingView;
+        private readonly PartSizeTilingPanelVM tilingView;
 
         private readonly HKJ services;
 
-        public TilingMarkingOrderOverlay(CLK tilingView, HKJ services)
+        public TilingMarkingOrderOverlay(PartSizeTilingPanelVM tilingView, HKJ services)
         {
             this.tilingView = tilingView;
             this.services = services;

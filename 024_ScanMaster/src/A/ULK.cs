@@ -38,7 +38,7 @@ namespace A
 	class ULK : ICustomShape
 	{
 
-		CLK doc;
+		PartSizeTilingPanelVM doc;
 
 		// Flag indicating if this controller was initialized.
 		private bool _isInitialized;
@@ -89,7 +89,7 @@ namespace A
 		}
 
 
-		public ULK(CLK document, HKJ service)
+		public ULK(PartSizeTilingPanelVM document, HKJ service)
         {
             doc = document;
             this.service = service;

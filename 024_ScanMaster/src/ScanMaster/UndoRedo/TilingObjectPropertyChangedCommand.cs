@@ -76,14 +76,14 @@ namespace ScanMaster.UndoRedo
         /// <param name="undoRedoInfoProvider">The carrier of undoRedo information that might be particular to the application</param>
         public void Undo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            A.CLK iterHole = null;
+            A.PartSizeTilingPanelVM iterHole = null;
             
             try
             {
-                iterHole = (A.CLK)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
+                iterHole = (A.PartSizeTilingPanelVM)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 // The target is looked up by id on every call rather than held, so the command
                 // keeps working after the target is reloaded. A target that is not an
-                // A.CLK throws InvalidCastException, which is logged and rethrown.
+                // A.PartSizeTilingPanelVM throws InvalidCastException, which is logged and rethrown.
                 CopyTilingObject(tilingBeforeState, iterHole.TilingAutomationObject);
             }
             catch (Exception ex)
@@ -99,11 +99,11 @@ namespace ScanMaster.UndoRedo
         /// <param name="undoRedoInfoProvider">The carrier of undoRedo information that might be particular to the application</param>
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            A.CLK iterHole = null;
+            A.PartSizeTilingPanelVM iterHole = null;
 
             try
             {
-                iterHole = (A.CLK)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
+                iterHole = (A.PartSizeTilingPanelVM)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 CopyTilingObject( tilingAfterState, iterHole.TilingAutomationObject);
             }
             catch (Exception ex)

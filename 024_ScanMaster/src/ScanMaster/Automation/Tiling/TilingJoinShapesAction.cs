@@ -13,7 +13,7 @@ using ScanMaster.Data.Laser;
 using ScanMaster.Data.Util;
 
 using ScanMaster.PropertyViewer;
-using TilingControlManager = global::A.CLK;
+using TilingControlManager = global::A.PartSizeTilingPanelVM;
 using TilingAutomationViewModel = global::A.HKJ;
 
 namespace ScanMaster.Automation.Tiling

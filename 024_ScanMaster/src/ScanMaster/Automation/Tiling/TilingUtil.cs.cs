@@ -19,7 +19,7 @@ using EncodedStrings = global::A.QOK;
 using ErrorReporter = global::A.QPK;
 using ShapePathHelper = global::A.ShapeGeometryUtil;
 using TilingCellDocumentBuilder = global::A.FMK;
-using TilingEditContext = global::A.CLK;
+using TilingEditContext = global::A.PartSizeTilingPanelVM;
 using TilingCellSettings = global::A.HKJ;
 
 namespace ScanMaster.Automation.Tiling

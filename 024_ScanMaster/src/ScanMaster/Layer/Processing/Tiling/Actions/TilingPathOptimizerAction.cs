@@ -7,7 +7,7 @@ using Ixtador.Framework.UndoRedo;
 using ScanMaster.Automation.Tiling;
 using ScanMaster.Data.Util;
 using ScanMasterDesigner.Framework.Wpf;
-using TilingProcessingLayer = global::A.CLK;
+using TilingProcessingLayer = global::A.PartSizeTilingPanelVM;
 
 namespace ScanMaster.Layer.Processing.Tiling.Actions
 {

@@ -23,7 +23,7 @@ namespace A
     /// <summary>
     /// Represents the Part Size Tiling / Interleave Panel.
     /// </summary>
-    internal sealed partial class CLK : AutomationObjectVM, EJK, ILaserVariableService, IDisposable
+    internal sealed partial class PartSizeTilingPanelVM : AutomationObjectVM, EJK, ILaserVariableService, IDisposable
     {
         internal void GF()
         {
@@ -31,7 +31,7 @@ namespace A
             {
                 // Builds the expression for the Name property declared on DockAreaVM, so the
                 // notification carries that property name.
-                RaisePropertyChanged<string>(System.Linq.Expressions.Expression.Lambda<System.Func<string>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(CLK)), typeof(ScanMasterDesigner.Framework.Wpf.Controls.Docking.DockAreaVM).GetMethod("get_Name", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null)), new ParameterExpression[0]));
+                RaisePropertyChanged<string>(System.Linq.Expressions.Expression.Lambda<System.Func<string>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(ScanMasterDesigner.Framework.Wpf.Controls.Docking.DockAreaVM).GetMethod("get_Name", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null)), new ParameterExpression[0]));
             }
             catch
             {
@@ -325,24 +325,24 @@ namespace A
             {
                 // Each entry raises change notification for one bound property read from this
                 // instance, which refreshes every panel binding at once.
-                RaisePropertyChanged<string>(System.Linq.Expressions.Expression.Lambda<System.Func<string>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(CLK)), typeof(ScanMasterDesigner.Framework.Wpf.Controls.Docking.DockAreaVM).GetMethod("get_Name", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null)), new ParameterExpression[0]));
-                RaisePropertyChanged<float>(System.Linq.Expressions.Expression.Lambda<System.Func<float>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_XYTableOffsetX")), new ParameterExpression[0]));
-                RaisePropertyChanged<float>(System.Linq.Expressions.Expression.Lambda<System.Func<float>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_XYTableOffsetY")), new ParameterExpression[0]));
-                RaisePropertyChanged<float?>(Expression.Lambda<Func<float?>>(Expression.Property(Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_LowerLeftX")), new ParameterExpression[0]));
-                RaisePropertyChanged<float?>(Expression.Lambda<Func<float?>>(Expression.Property(Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_LowerLeftY")), new ParameterExpression[0]));
-                RaisePropertyChanged<ScanMasterDesigner.Framework.Hardware.HardwareProfileIdentity>(System.Linq.Expressions.Expression.Lambda<System.Func<ScanMasterDesigner.Framework.Hardware.HardwareProfileIdentity>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_XYTable")), new ParameterExpression[0]));
-                RaisePropertyChanged<IEnumerable<ScanMasterDesigner.Framework.Hardware.HardwareProfileIdentity>>(System.Linq.Expressions.Expression.Lambda<System.Func<IEnumerable<ScanMasterDesigner.Framework.Hardware.HardwareProfileIdentity>>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_XYTables")), new ParameterExpression[0]));
-                RaisePropertyChanged<float>(System.Linq.Expressions.Expression.Lambda<System.Func<float>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_OverlappingLength")), new ParameterExpression[0]));
-                RaisePropertyChanged<float>(System.Linq.Expressions.Expression.Lambda<System.Func<float>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_InterleaveDistance")), new ParameterExpression[0]));
-                RaisePropertyChanged<float>(Expression.Lambda<Func<float>>(Expression.Property(Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_MinimumValue")), new ParameterExpression[0]));
-                RaisePropertyChanged<float>(Expression.Lambda<Func<float>>(Expression.Property(Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_MaximumValue")), new ParameterExpression[0]));
-                RaisePropertyChanged<string>(Expression.Lambda<Func<string>>(Expression.Property(Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_BeforeCellFunctionName")), new ParameterExpression[0]));
-                RaisePropertyChanged<string>(Expression.Lambda<Func<string>>(Expression.Property(Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_AfterCellFunctionName")), new ParameterExpression[0]));
-                RaisePropertyChanged<string>(Expression.Lambda<Func<string>>(Expression.Property(Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_BeforeTilingFunctionName")), new ParameterExpression[0]));
-                RaisePropertyChanged<string>(Expression.Lambda<Func<string>>(Expression.Property(Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_AfterTilingFunctionName")), new ParameterExpression[0]));
-                RaisePropertyChanged<bool>(Expression.Lambda<Func<bool>>(Expression.Property(Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_IsRecalculateTilingEnabled")), new ParameterExpression[0]));
-                RaisePropertyChanged<float>(Expression.Lambda<Func<float>>(Expression.Property(Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_TotalPartSize")), new ParameterExpression[0]));
-                RaisePropertyChanged<IEnumerable>(Expression.Lambda<Func<IEnumerable>>(Expression.Property(Expression.Constant(this, typeof(CLK)), typeof(CLK).GetMethod("get_ScanImageItems")), new ParameterExpression[0]));
+                RaisePropertyChanged<string>(System.Linq.Expressions.Expression.Lambda<System.Func<string>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(ScanMasterDesigner.Framework.Wpf.Controls.Docking.DockAreaVM).GetMethod("get_Name", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[0], null)), new ParameterExpression[0]));
+                RaisePropertyChanged<float>(System.Linq.Expressions.Expression.Lambda<System.Func<float>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_XYTableOffsetX")), new ParameterExpression[0]));
+                RaisePropertyChanged<float>(System.Linq.Expressions.Expression.Lambda<System.Func<float>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_XYTableOffsetY")), new ParameterExpression[0]));
+                RaisePropertyChanged<float?>(Expression.Lambda<Func<float?>>(Expression.Property(Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_LowerLeftX")), new ParameterExpression[0]));
+                RaisePropertyChanged<float?>(Expression.Lambda<Func<float?>>(Expression.Property(Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_LowerLeftY")), new ParameterExpression[0]));
+                RaisePropertyChanged<ScanMasterDesigner.Framework.Hardware.HardwareProfileIdentity>(System.Linq.Expressions.Expression.Lambda<System.Func<ScanMasterDesigner.Framework.Hardware.HardwareProfileIdentity>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_XYTable")), new ParameterExpression[0]));
+                RaisePropertyChanged<IEnumerable<ScanMasterDesigner.Framework.Hardware.HardwareProfileIdentity>>(System.Linq.Expressions.Expression.Lambda<System.Func<IEnumerable<ScanMasterDesigner.Framework.Hardware.HardwareProfileIdentity>>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_XYTables")), new ParameterExpression[0]));
+                RaisePropertyChanged<float>(System.Linq.Expressions.Expression.Lambda<System.Func<float>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_OverlappingLength")), new ParameterExpression[0]));
+                RaisePropertyChanged<float>(System.Linq.Expressions.Expression.Lambda<System.Func<float>>(System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_InterleaveDistance")), new ParameterExpression[0]));
+                RaisePropertyChanged<float>(Expression.Lambda<Func<float>>(Expression.Property(Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_MinimumValue")), new ParameterExpression[0]));
+                RaisePropertyChanged<float>(Expression.Lambda<Func<float>>(Expression.Property(Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_MaximumValue")), new ParameterExpression[0]));
+                RaisePropertyChanged<string>(Expression.Lambda<Func<string>>(Expression.Property(Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_BeforeCellFunctionName")), new ParameterExpression[0]));
+                RaisePropertyChanged<string>(Expression.Lambda<Func<string>>(Expression.Property(Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_AfterCellFunctionName")), new ParameterExpression[0]));
+                RaisePropertyChanged<string>(Expression.Lambda<Func<string>>(Expression.Property(Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_BeforeTilingFunctionName")), new ParameterExpression[0]));
+                RaisePropertyChanged<string>(Expression.Lambda<Func<string>>(Expression.Property(Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_AfterTilingFunctionName")), new ParameterExpression[0]));
+                RaisePropertyChanged<bool>(Expression.Lambda<Func<bool>>(Expression.Property(Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_IsRecalculateTilingEnabled")), new ParameterExpression[0]));
+                RaisePropertyChanged<float>(Expression.Lambda<Func<float>>(Expression.Property(Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_TotalPartSize")), new ParameterExpression[0]));
+                RaisePropertyChanged<IEnumerable>(Expression.Lambda<Func<IEnumerable>>(Expression.Property(Expression.Constant(this, typeof(PartSizeTilingPanelVM)), typeof(PartSizeTilingPanelVM).GetMethod("get_ScanImageItems")), new ParameterExpression[0]));
             }
             catch
             {

@@ -15,7 +15,7 @@ namespace A
     /// and after the tiling and each cell, the recalculation of the cells, and the scan images the
     /// tiling takes. An edit of a tiling with a grid is an undo step of the panel's canvas.
     /// </summary>
-    internal sealed partial class CLK : ImageTemplateColumnResource
+    internal sealed partial class PartSizeTilingPanelVM : ImageTemplateColumnResource
     {
         private List<ImageTemplateColumnItem> scanImageItems = new List<ImageTemplateColumnItem>();
 

@@ -16,7 +16,7 @@ namespace A
     /// names' view models, and the change counter (dlk) against the one of the last
     /// recalculation (C).
     /// </summary>
-    internal sealed partial class CLK
+    internal sealed partial class PartSizeTilingPanelVM
     {
         private readonly QPJ A;
 
@@ -42,7 +42,7 @@ namespace A
 
         private TilingGridEditAction gridEditAction;
 
-        public CLK(TilingAutomationObject tilingAutomationObject, QPJ scanProjectVM)
+        public PartSizeTilingPanelVM(TilingAutomationObject tilingAutomationObject, QPJ scanProjectVM)
             : base(tilingAutomationObject, scanProjectVM)
         {
             A = scanProjectVM;
