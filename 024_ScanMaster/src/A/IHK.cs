@@ -81,7 +81,7 @@ namespace A
      {
          ScanMaster.NewStructure.TwoDProjectTypePreference ProjectTypePreference { get; }
 
-         HMJ Ribbon2DManager { get; }
+         Ribbon2DManager Ribbon2DManager { get; }
 
          CQJ Workspace2DVM { get; }
 

@@ -255,7 +255,7 @@ namespace A
                     break;
                 case CMK.ShowJumps:
                 case CMK.CellModeShowJumps:
-                    HMJ ribbon = A.TwoDScanProjectService.Ribbon2DManager;
+                    Ribbon2DManager ribbon = A.TwoDScanProjectService.Ribbon2DManager;
                     ribbon.TilingViewFirstEnabled = !ribbon.TilingViewFirstEnabled;
                     AddOverlays();
                     AD();
@@ -360,7 +360,7 @@ namespace A
         /// </summary>
         private void UpdateTilingToggles()
         {
-            HMJ ribbon = A.TwoDScanProjectService.Ribbon2DManager;
+            Ribbon2DManager ribbon = A.TwoDScanProjectService.Ribbon2DManager;
             ribbon.TilingEditChecked = TilingAutomationObject.IsJoinOperationApplied;
             ribbon.TilingOptimizeFirstChecked = TilingAutomationObject.IsDirectionalOptimizationApplied;
             ribbon.TilingOptimizeSecondChecked = TilingAutomationObject.IsPathOptimizationApplied;

@@ -115,9 +115,9 @@ namespace ScanMaster.NewStructure
         private bool disposed;
 
         /// <summary>
-        /// Holds the value of HMJ
+        /// Holds the value of Ribbon2DManager
         /// </summary>
-        private HMJ ribbon2DManager;
+        private Ribbon2DManager ribbon2DManager;
 
         #endregion
 
@@ -130,7 +130,7 @@ namespace ScanMaster.NewStructure
             : base()
         {
             Workspace2DVM = new CQJ();
-            Ribbon2DManager = new HMJ();
+            Ribbon2DManager = new Ribbon2DManager();
             Ribbon2DManager.SetMainViewModel(this);
             PropertyFactory.AddCustomPropertyFactoryInstance(new ExtendedPropertyFactory());
 
@@ -2037,7 +2037,7 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// Gets the Ribbon2DManager
         /// </summary>
-        public HMJ Ribbon2DManager
+        public Ribbon2DManager Ribbon2DManager
         {
             get
             {

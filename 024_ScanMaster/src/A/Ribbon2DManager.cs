@@ -29,7 +29,7 @@ namespace A
     using ScanMaster.Scan3D;
     using RALVELIO;
 
-internal partial class HMJ
+internal partial class Ribbon2DManager
 {
     private ITwoDScanProjectService mainViewModel;
 
@@ -141,7 +141,7 @@ internal partial class HMJ
     /// The collections are created here so bindings have a non-null target before BuildRibbon fills
     /// them.
     /// </summary>
-    public HMJ()
+    public Ribbon2DManager()
     {
         RibbonTabDataCollection = new ObservableCollection<RibbonTabData>();
         ContextualRibbonTabGroupDataCollection = new ObservableCollection<ContextualRibbonTabGroupData>();
@@ -868,7 +868,7 @@ internal partial class HMJ
                     Command = new DelegateCommand<object>(StartExternalTool, o => ROK.A(165977) != 0)
                 };
 
-                rmid.SmallBitmapImage = HMJ.GetIconBitmap(rmid.CommandName);
+                rmid.SmallBitmapImage = Ribbon2DManager.GetIconBitmap(rmid.CommandName);
                 rmid.CanAddToQuickAccessToolBar = ROK.A(15945) != 0;
 
                 externalToolsMenu.RibbonItemDataCollection.Add(rmid);
@@ -1508,8 +1508,8 @@ internal partial class HMJ
         rmid.UseLargeImage = ROK.A(16514) != 0;
 
         this.ApplyImages(rmid);
-        HMJ.ApplyToolTip(rmid);
-        HMJ.ApplyLabel(rmid);
+        Ribbon2DManager.ApplyToolTip(rmid);
+        Ribbon2DManager.ApplyLabel(rmid);
 
         items.Add(rmid);
 
@@ -1526,8 +1526,8 @@ internal partial class HMJ
         rmid.UseLargeImage = useLargeImage;
 
         this.ApplyImages(rmid);
-        HMJ.ApplyToolTip(rmid);
-        HMJ.ApplyLabel(rmid);
+        Ribbon2DManager.ApplyToolTip(rmid);
+        Ribbon2DManager.ApplyLabel(rmid);
 
         items.Add(rmid);
 
@@ -1586,8 +1586,8 @@ internal partial class HMJ
         };
 
         this.ApplyImages(rbd);
-        HMJ.ApplyLabel(rbd);
-        HMJ.ApplyToolTip(rbd);
+        Ribbon2DManager.ApplyLabel(rbd);
+        Ribbon2DManager.ApplyToolTip(rbd);
 
         return rbd;
     }
@@ -1673,8 +1673,8 @@ internal partial class HMJ
         };
 
         this.ApplyImages(rmbd);
-        HMJ.ApplyLabel(rmbd);
-        HMJ.ApplyToolTip(rmbd);
+        Ribbon2DManager.ApplyLabel(rmbd);
+        Ribbon2DManager.ApplyToolTip(rmbd);
 
         items.Add(rmbd);
 
@@ -1691,8 +1691,8 @@ internal partial class HMJ
         rmid.UseLargeImage = useLargeImage;
 
         this.ApplyImages(rmid);
-        HMJ.ApplyLabel(rmid);
-        HMJ.ApplyToolTip(rmid);
+        Ribbon2DManager.ApplyLabel(rmid);
+        Ribbon2DManager.ApplyToolTip(rmid);
 
         items.Add(rmid);
     }
@@ -1706,8 +1706,8 @@ internal partial class HMJ
         };
 
         this.ApplyImages(rsbd);
-        HMJ.ApplyLabel(rsbd);
-        HMJ.ApplyToolTip(rsbd);
+        Ribbon2DManager.ApplyLabel(rsbd);
+        Ribbon2DManager.ApplyToolTip(rsbd);
 
         items.Add(rsbd);
 
@@ -1723,8 +1723,8 @@ internal partial class HMJ
         };
 
         this.ApplyImages(rtbd);
-        HMJ.ApplyLabel(rtbd);
-        HMJ.ApplyToolTip(rtbd);
+        Ribbon2DManager.ApplyLabel(rtbd);
+        Ribbon2DManager.ApplyToolTip(rtbd);
 
         items.Add(rtbd);
 
@@ -2007,7 +2007,7 @@ internal partial class HMJ
         {
             radioButton.IsVisible = ROK.A(17007) != 0;
             radioButton.Label = labels[projectType];
-            HMJ.ApplyToolTip(radioButton);
+            Ribbon2DManager.ApplyToolTip(radioButton);
         }
         else
         {
