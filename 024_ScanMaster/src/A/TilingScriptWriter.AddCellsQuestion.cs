@@ -6,7 +6,7 @@ namespace A {
 /// <summary>
 /// The tiling's question before many cells are added to the project at once.
 /// </summary>
-internal partial class AMK
+internal partial class TilingScriptWriter
 {
     /// <summary>
     /// Returns true only on Yes. Right-to-left options are added for right-to-left UI cultures.

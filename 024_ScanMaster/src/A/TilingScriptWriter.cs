@@ -34,7 +34,7 @@ using DrillShape = ScanMaster.Data.Shapes.DrillShape;
 using ScanMaster.AppObject;
 
 namespace A {
-internal partial class AMK
+internal partial class TilingScriptWriter
 {
     /// <summary>
     /// tilingAutomation, project, laserSettings and scanDocument are set only by the full
@@ -51,7 +51,7 @@ internal partial class AMK
     private string scriptSuffix;
     private ILaserVariableService laserVariableService;
 
-    public AMK(TilingAutomationObject automation, ScanProject project, ILaserVariableService laserVariableService, LaserSettings laserSettings, ScanDocument scanDocument)
+    public TilingScriptWriter(TilingAutomationObject automation, ScanProject project, ILaserVariableService laserVariableService, LaserSettings laserSettings, ScanDocument scanDocument)
         : this(laserVariableService)
     {
         this.tilingAutomation = automation;
@@ -71,7 +71,7 @@ internal partial class AMK
     /// This constructor only sets the variable service. Suffix-dependent names then have a null
     /// suffix.
     /// </summary>
-    public AMK(ILaserVariableService laserVariableService)
+    public TilingScriptWriter(ILaserVariableService laserVariableService)
     {
         this.laserVariableService = laserVariableService;
     }
@@ -116,18 +116,18 @@ internal partial class AMK
             case IxtadorShapeType.B45HorizontalHatch:
             case IxtadorShapeType.F45HorizontalHatch:
                 {
-                    float tolerance = AMK.GetExplodeTolerance(shape);
+                    float tolerance = TilingScriptWriter.GetExplodeTolerance(shape);
                     if (tolerance == 0.0f)
                     {
                         tolerance = 0.01f;
                     }
 
                     ShapeExplodeResult explodeResult = ShapeExploder.ExplodeShapes(shape, ExplodeOption.YieldBoundaryShapes | ExplodeOption.YieldIxtadorGroup, false, tolerance);
-                    AMK.CopyLaserProperties(explodeResult.ResultShapes, shape);
+                    TilingScriptWriter.CopyLaserProperties(explodeResult.ResultShapes, shape);
 
                     foreach (IxtadorShape resultShape in explodeResult.ResultShapes)
                     {
-                        AMK.ExplodeShape(result, resultShape);
+                        TilingScriptWriter.ExplodeShape(result, resultShape);
                     }
 
                     foreach (IxtadorShape nonExplodedShape in explodeResult.NonExplodedShapes)
@@ -160,7 +160,7 @@ internal partial class AMK
         {
             foreach (IxtadorShape shape in shapes)
             {
-                AMK.SetLaserProperties(shape, laserProperties);
+                TilingScriptWriter.SetLaserProperties(shape, laserProperties);
             }
         }
     }
@@ -257,7 +257,7 @@ internal partial class AMK
         shape = ScaleToProjectUnits(shape);
 
         SectionResult result = this.sectionGenerator.Section(this.cellStructure, shape, overlap);
-        foreach (IxtadorShape cellShape in AMK.GetAllCellShapes(result))
+        foreach (IxtadorShape cellShape in TilingScriptWriter.GetAllCellShapes(result))
         {
             if (cellShape.ShapeType == IxtadorShapeType.Dot)
             {
@@ -287,7 +287,7 @@ internal partial class AMK
 
         IxtadorShape scaledShape = ScaleToProjectUnits(shape);
         SectionResult result = this.sectionGenerator.Section(this.cellStructure, scaledShape, overlap);
-        foreach (IxtadorShape cellShape in AMK.GetAllCellShapes(result))
+        foreach (IxtadorShape cellShape in TilingScriptWriter.GetAllCellShapes(result))
         {
             HXJ.A(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
             HXJ.A(cellShape, "Diameter", diameter);
@@ -301,7 +301,7 @@ internal partial class AMK
         shape = ScaleToProjectUnits(shape);
 
         SectionResult result = this.sectionGenerator.Section(this.cellStructure, shape, overlap);
-        foreach (IxtadorShape cellShape in AMK.GetAllCellShapes(result))
+        foreach (IxtadorShape cellShape in TilingScriptWriter.GetAllCellShapes(result))
         {
             HXJ.A(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
         }
@@ -314,7 +314,7 @@ internal partial class AMK
         shape = ScaleToProjectUnits(shape);
 
         SectionResult result = this.sectionGenerator.Section(this.cellStructure, shape, overlap);
-        foreach (IxtadorShape cellShape in AMK.GetAllCellShapes(result))
+        foreach (IxtadorShape cellShape in TilingScriptWriter.GetAllCellShapes(result))
         {
             HXJ.A(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
         }
@@ -361,7 +361,7 @@ internal partial class AMK
             // membership is decided on placed positions, not on the shape's local points.
             if (!rotateByAngle)
             {
-                IList<IxtadorDot> dots = AMK.TransformDrillPoints(drillShape, matrix);
+                IList<IxtadorDot> dots = TilingScriptWriter.TransformDrillPoints(drillShape, matrix);
 
                 SectionResult dotResult = this.sectionGenerator.Section(this.cellStructure, dots, overlap);
                 if (dotResult != null)
@@ -383,7 +383,7 @@ internal partial class AMK
                             }
                         }
 
-                        DrillShape cellDrillShape = AMK.CreateCellDrillShape(drillShape, cellPoints, laserProperties, diameter);
+                        DrillShape cellDrillShape = TilingScriptWriter.CreateCellDrillShape(drillShape, cellPoints, laserProperties, diameter);
                         if (cellDrillShape != null)
                         {
                             cells[cellIndex].Shapes.Add(cellDrillShape);
@@ -501,7 +501,7 @@ internal partial class AMK
                     }
                 }
 
-                DrillShape cellDrillShape = AMK.CreateCellDrillShape(drillShape, cellPoints, laserProperties, diameter);
+                DrillShape cellDrillShape = TilingScriptWriter.CreateCellDrillShape(drillShape, cellPoints, laserProperties, diameter);
                 if (cellDrillShape != null)
                 {
                     cells[cellIndex].Shapes.Add(cellDrillShape);
@@ -521,7 +521,7 @@ internal partial class AMK
 
         if (points.Count > 0)
         {
-            IxtadorRectangle bounds = AMK.GetBoundingBox(points);
+            IxtadorRectangle bounds = TilingScriptWriter.GetBoundingBox(points);
 
             if (bounds != null)
             {
@@ -655,7 +655,7 @@ internal partial class AMK
                 SectionResult cutterResult = this.SectionShape(cutterShape, laserProperties, cutterCells, overlap);
                 if (cutterResult != null)
                 {
-                    AMK.AddSectionResult(cutterCells, cutterResult);
+                    TilingScriptWriter.AddSectionResult(cutterCells, cutterResult);
                 }
             }
 
@@ -668,7 +668,7 @@ internal partial class AMK
             SectionResult originalResult = this.SectionShape(compensatedShape.OriginalShape, laserProperties, originalCells, overlap);
             if (originalResult != null)
             {
-                AMK.AddSectionResult(originalCells, originalResult);
+                TilingScriptWriter.AddSectionResult(originalCells, originalResult);
             }
 
             List<IxtadorRectangle> cellBounds = HalfEdgeTools.GetBoundingRectangles(this.cellStructure);
@@ -869,7 +869,7 @@ internal partial class AMK
                 {
                     if (pieceResult != null)
                     {
-                        AMK.AddSectionResult(shapeCells, pieceResult);
+                        TilingScriptWriter.AddSectionResult(shapeCells, pieceResult);
                     }
                 }
 
@@ -877,7 +877,7 @@ internal partial class AMK
                 // keeps a single group carrying the group's laser properties.
                 if (shape.ShapeType == IxtadorShapeType.Group)
                 {
-                    AMK.RegroupCellShapes(shapeCells, (IxtadorGroup)shape, laserProperties);
+                    TilingScriptWriter.RegroupCellShapes(shapeCells, (IxtadorGroup)shape, laserProperties);
                 }
             }
 
@@ -974,7 +974,7 @@ internal partial class AMK
             {
                 IxtadorGroup cellGroup = (IxtadorGroup)group.Clone();
                 cellGroup.ClearShapes();
-                AMK.SetLaserProperties(cellGroup, laserProperties);
+                TilingScriptWriter.SetLaserProperties(cellGroup, laserProperties);
                 cellGroup.AddShapes(cellShapes);
 
                 cells[index].Shapes.Clear();
@@ -991,8 +991,8 @@ internal partial class AMK
     /// </summary>
     private List<SectionedCellContent> SectionScanImages(float overlap)
     {
-        List<ScanImage> scanImages = AMK.A(this.tilingAutomation, this.project);
-        this.cellStructure = AMK.BuildCellStructure(this.tilingAutomation);
+        List<ScanImage> scanImages = TilingScriptWriter.A(this.tilingAutomation, this.project);
+        this.cellStructure = TilingScriptWriter.BuildCellStructure(this.tilingAutomation);
 
         List<SectionedCellContent> cells = new List<SectionedCellContent>();
         for (int index = 0; index < this.cellStructure.FaceList.Count - 1; index++)
@@ -1013,7 +1013,7 @@ internal partial class AMK
 
             Mediator associations = scanImage.ShapeDocument.ShapeAssociations;
 
-            this.defaultDiameter = AMK.GetDefaultDiameter(scanImage.ShapeDocument.Units);
+            this.defaultDiameter = TilingScriptWriter.GetDefaultDiameter(scanImage.ShapeDocument.Units);
             // This is the factor from the image's unit to the project default unit. It is applied
             // to geometry by ScaleToProjectUnits and to laser properties in ApplyLaserProperties.
             this.unitScale = Unit.ConvertToUnits(scanImage.ShapeDocument.Units, this.project.ProjectSettings.DefaultUnit, 1.0f);
@@ -1044,7 +1044,7 @@ internal partial class AMK
                     // The hatch is rebuilt per cell only when it is associative and every
                     // associated boundary is closed. A single open boundary, or a hatch with no
                     // boundaries, falls back to sectioning the hatch itself.
-                    if (this.tilingAutomation.TilingPostProcessData.ReApplyHatchForClosedShapes && AMK.TryGetClosedHatchBoundaries(shape, associations, boundaryShapes))
+                    if (this.tilingAutomation.TilingPostProcessData.ReApplyHatchForClosedShapes && TilingScriptWriter.TryGetClosedHatchBoundaries(shape, associations, boundaryShapes))
                     {
                         List<SectionedCellContent> boundaryCells = new List<SectionedCellContent>();
 
@@ -1064,7 +1064,7 @@ internal partial class AMK
                             SectionResult boundaryResult = this.SectionShape(boundaryShape, laserProperties, boundaryShapeCells, overlap);
                             if (boundaryResult != null)
                             {
-                                AMK.AddSectionResult(boundaryShapeCells, boundaryResult);
+                                TilingScriptWriter.AddSectionResult(boundaryShapeCells, boundaryResult);
                             }
 
                             // This step receives the boundary, its sectioned pieces and the shared
@@ -1107,7 +1107,7 @@ internal partial class AMK
                         SectionResult result = this.SectionShape(shapeCopy, laserProperties, shapeCells, overlap);
                         if (result != null)
                         {
-                            AMK.AddSectionResult(shapeCells, result);
+                            TilingScriptWriter.AddSectionResult(shapeCells, result);
                         }
                     }
 
@@ -1273,7 +1273,7 @@ internal partial class AMK
                 allClosed = true;
                 foreach (IShapeAssociationHandler handler in new List<IShapeAssociationHandler>(associations.GetHandlersForAssociatedShape(shape)))
                 {
-                    if (AMK.IsClosedShape(handler.DependentShape))
+                    if (TilingScriptWriter.IsClosedShape(handler.DependentShape))
                     {
                         boundaries.Add(handler.DependentShape);
                     }
@@ -1328,7 +1328,7 @@ internal partial class AMK
     private List<VectorImage> BuildTilingScript(TilingAutomationObject automation, IList<ShapeDocument> cellDocuments, ScanProject scanProject, ScanDocument document, LaserSettings settings, StringBuilder script)
     {
         Unit defaultUnit = scanProject.ProjectSettings.DefaultUnit;
-        this.defaultDiameter = AMK.GetDefaultDiameter(defaultUnit);
+        this.defaultDiameter = TilingScriptWriter.GetDefaultDiameter(defaultUnit);
 
         StringBuilder jumpLabels = new StringBuilder();
         StringBuilder xPositionList = new StringBuilder();
@@ -1389,12 +1389,12 @@ internal partial class AMK
             }
         }
 
-        List<float> boxXs = AMK.GetLefts(cellDocuments, xPositions);
-        List<float> boxYs = AMK.GetBottoms(cellDocuments, yPositions);
+        List<float> boxXs = TilingScriptWriter.GetLefts(cellDocuments, xPositions);
+        List<float> boxYs = TilingScriptWriter.GetBottoms(cellDocuments, yPositions);
 
-        List<float> widths = AMK.GetWidths(cellDocuments);
-        List<float> heights = AMK.GetHeights(cellDocuments);
-        IList<float> cycleTimes = AMK.GetCycleTimes(cellDocuments);
+        List<float> widths = TilingScriptWriter.GetWidths(cellDocuments);
+        List<float> heights = TilingScriptWriter.GetHeights(cellDocuments);
+        IList<float> cycleTimes = TilingScriptWriter.GetCycleTimes(cellDocuments);
 
         for (int cellIndex = 0; cellIndex < cellDocuments.Count; cellIndex++)
         {
@@ -1650,7 +1650,7 @@ internal partial class AMK
 
         for (int index = 0; index < documents.Count; index++)
         {
-            heights.Add(AMK.GetHeight(documents[index]));
+            heights.Add(TilingScriptWriter.GetHeight(documents[index]));
         }
 
         return heights;
@@ -1662,7 +1662,7 @@ internal partial class AMK
 
         for (int index = 0; index < documents.Count; index++)
         {
-            widths.Add(AMK.GetWidth(documents[index]));
+            widths.Add(TilingScriptWriter.GetWidth(documents[index]));
         }
 
         return widths;
@@ -1900,7 +1900,7 @@ internal partial class AMK
                 shapeLaserProperties = documentLaserProperties;
             }
 
-            AMK.SetLaserProperties(shape, shapeLaserProperties);
+            TilingScriptWriter.SetLaserProperties(shape, shapeLaserProperties);
         }
 
         return cellDocument;
@@ -1970,7 +1970,7 @@ internal partial class AMK
 
     private static ShapeDocument CreateDocument(SectionedCellContent cell, ProjectSettings settings)
     {
-        return AMK.CreateDocument(cell, settings, 0.0f, 0.0f);
+        return TilingScriptWriter.CreateDocument(cell, settings, 0.0f, 0.0f);
     }
 
     /// <summary>
@@ -2002,7 +2002,7 @@ internal partial class AMK
         List<ShapeDocument> documents = new List<ShapeDocument>();
         foreach (SectionedCellContent cell in cells)
         {
-            documents.Add(AMK.CreateDocument(cell, this.project.ProjectSettings));
+            documents.Add(TilingScriptWriter.CreateDocument(cell, this.project.ProjectSettings));
         }
 
         return documents;
@@ -2017,8 +2017,8 @@ internal partial class AMK
         List<SectionedCellContent> cells = this.C();
 
         List<ShapeDocument> cellDocuments = this.fjh();
-        List<float> widths = AMK.GetWidths(cellDocuments);
-        List<float> heights = AMK.GetHeights(cellDocuments);
+        List<float> widths = TilingScriptWriter.GetWidths(cellDocuments);
+        List<float> heights = TilingScriptWriter.GetHeights(cellDocuments);
 
         bool directionalOptimization = this.IsDirectionalOptimizationApplied;
         bool pathOptimization = this.IsPathOptimizationApplied;
@@ -2048,7 +2048,7 @@ internal partial class AMK
         List<ShapeDocument> documents = new List<ShapeDocument>();
         foreach (SectionedCellContent cell in cells)
         {
-            documents.Add(AMK.CreateDocument(cell, this.project.ProjectSettings));
+            documents.Add(TilingScriptWriter.CreateDocument(cell, this.project.ProjectSettings));
         }
 
         return documents;
