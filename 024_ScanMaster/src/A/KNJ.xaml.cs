@@ -3,7 +3,7 @@ namespace A
     using System.Windows;
 
     /// <summary>
-    /// The dialog that imports a 3D model file into a model (its data context is UTJ).
+    /// The dialog that imports a 3D model file into a model (its data context is Import3DModelVM).
     /// </summary>
     internal partial class KNJ : Window
     {

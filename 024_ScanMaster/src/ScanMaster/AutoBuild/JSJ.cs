@@ -1453,7 +1453,7 @@ namespace ScanMaster.AutoBuild
         /// </summary>
         public void DF()
         {
-            UTJ vm = default(UTJ);
+            Import3DModelVM vm = default(Import3DModelVM);
             KNJ view = default(KNJ);
             bool? nullable = default(bool?);
             Collection<ThreeDCore.Shape3D> collection = default(Collection<ThreeDCore.Shape3D>);
@@ -1462,7 +1462,7 @@ namespace ScanMaster.AutoBuild
             try
             {
                 ScanProjectVM.ProjectEditorDirty = true;
-                vm = new UTJ(base.ScanProjectServices);
+                vm = new Import3DModelVM(base.ScanProjectServices);
                 vm.Model = Model3D;
                 view = new KNJ();
                 view.DataContext = vm;

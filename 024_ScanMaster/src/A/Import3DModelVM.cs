@@ -22,7 +22,7 @@ namespace A;
 /// and the scaled dimensions, and derives whether confirmation is allowed from the file, shape,
 /// name and error-container state.
 /// </summary>
-internal class UTJ : PropertyStoreViewModelBase
+internal class Import3DModelVM : PropertyStoreViewModelBase
 {
     private HKJ owner;
 
@@ -794,7 +794,7 @@ internal class UTJ : PropertyStoreViewModelBase
     /// container is created last, and IsEnableOkButton dereferences it, so that property must not
     /// be read before the constructor ends.
     /// </summary>
-    public UTJ(HKJ owner)
+    public Import3DModelVM(HKJ owner)
     {
         this.owner = owner;
         AddToExistingDocument = ROK.A(44827) != 0;
