@@ -1454,7 +1454,7 @@ namespace ScanMaster.AutoBuild
         public void DF()
         {
             Import3DModelVM vm = default(Import3DModelVM);
-            KNJ view = default(KNJ);
+            Import3DModelDialog view = default(Import3DModelDialog);
             bool? nullable = default(bool?);
             Collection<ThreeDCore.Shape3D> collection = default(Collection<ThreeDCore.Shape3D>);
             string tokenString = default(string);
@@ -1464,7 +1464,7 @@ namespace ScanMaster.AutoBuild
                 ScanProjectVM.ProjectEditorDirty = true;
                 vm = new Import3DModelVM(base.ScanProjectServices);
                 vm.Model = Model3D;
-                view = new KNJ();
+                view = new Import3DModelDialog();
                 view.DataContext = vm;
                 bool? nullable2 = WindowHelper.ShowDialog(view);
                 nullable = view.DialogResult;

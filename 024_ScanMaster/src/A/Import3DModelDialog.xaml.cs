@@ -5,9 +5,9 @@ namespace A
     /// <summary>
     /// The dialog that imports a 3D model file into a model (its data context is Import3DModelVM).
     /// </summary>
-    internal partial class KNJ : Window
+    internal partial class Import3DModelDialog : Window
     {
-        public KNJ()
+        public Import3DModelDialog()
         {
             InitializeComponent();
         }
