@@ -15,7 +15,7 @@ namespace A;
 /// Dialog that collects a beam width and a corner-intersection flag for overlap removal, raising
 /// events so the caller can preview, run or cancel the work.
 /// </summary>
-internal sealed class AFK : Office2007Form, IOverlapRemoving, ICanvasDialog
+internal sealed class OverlapRemovalDialog : Office2007Form, IOverlapRemoving, ICanvasDialog
 {
 	private float beamWidth;
 
@@ -41,7 +41,7 @@ internal sealed class AFK : Office2007Form, IOverlapRemoving, ICanvasDialog
 
 	private PanelEx panelMain;
 
-	public AFK()
+	public OverlapRemovalDialog()
 	{
 		InitializeComponent();
 		// Fields are seeded from control defaults so the properties are valid before any event
@@ -207,7 +207,7 @@ internal sealed class AFK : Office2007Form, IOverlapRemoving, ICanvasDialog
 
 	private void InitializeComponent()
 	{
-		System.ComponentModel.ComponentResourceManager componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(AFK));
+		System.ComponentModel.ComponentResourceManager componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(OverlapRemovalDialog));
 		this.buttonOk = new DevComponents.DotNetBar.ButtonX();
 		this.buttonCancel = new DevComponents.DotNetBar.ButtonX();
 		this.labelBeamWidth = new DevComponents.DotNetBar.LabelX();
