@@ -13,7 +13,7 @@ namespace Tests.ScanMasterPart
 {
     // Job 2, save and open a 2D project. The editor QPJ does not load under Mono (it is an
     // IProjectEditor, whose View is a WPF FrameworkElement) and the type manager's constructor
-    // builds the WPF workspace CQJ, so the project is made as the type manager's NewProject makes
+    // builds the WPF workspace TwoDWorkspace2DViewModel, so the project is made as the type manager's NewProject makes
     // it, written by the file writer of the editor's save (ProjectSaveHelper.SaveProject's
     // ProjectFileSaver) and read back as the type manager's PerformProjectOpen reads it (without
     // the editor's 3D core, whose native engine is not here; a project without models leaves it).

@@ -83,7 +83,7 @@ namespace A
 
          Ribbon2DManager Ribbon2DManager { get; }
 
-         CQJ Workspace2DVM { get; }
+         TwoDWorkspace2DViewModel Workspace2DVM { get; }
 
          Ixtador.Forms.CustomShapes.Camera.CameraManager CameraManager { get; }
 

@@ -3,7 +3,7 @@ namespace A
     using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
 
     /// <summary>
-    /// A tool window of the 2D workspace (CQJ makes it and hands it the active project); it shows
+    /// A tool window of the 2D workspace (TwoDWorkspace2DViewModel makes it and hands it the active project); it shows
     /// no view of its own.
     /// </summary>
     internal sealed class MSJ : ToolWindowVM

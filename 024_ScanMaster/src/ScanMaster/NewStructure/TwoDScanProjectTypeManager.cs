@@ -102,7 +102,7 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// Holds the value of workspace.
         /// </summary>
-        private CQJ workspace2DVM;
+        private TwoDWorkspace2DViewModel workspace2DVM;
 
         /// <summary>
         /// Holds the value of camera manager.
@@ -129,7 +129,7 @@ namespace ScanMaster.NewStructure
         public TwoDScanProjectTypeManager()
             : base()
         {
-            Workspace2DVM = new CQJ();
+            Workspace2DVM = new TwoDWorkspace2DViewModel();
             Ribbon2DManager = new Ribbon2DManager();
             Ribbon2DManager.SetMainViewModel(this);
             PropertyFactory.AddCustomPropertyFactoryInstance(new ExtendedPropertyFactory());
@@ -209,7 +209,7 @@ namespace ScanMaster.NewStructure
             }
         }
 
-        public CQJ Workspace2DVM
+        public TwoDWorkspace2DViewModel Workspace2DVM
         {
             get
             {

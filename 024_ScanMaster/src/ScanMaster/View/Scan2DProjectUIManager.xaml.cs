@@ -23,7 +23,7 @@ namespace ScanMaster.View
             try
             {
                 // setting the DockingManager helps the ViewModel orchestrate derived processes properly
-                if (DataContext is A.CQJ vm)
+                if (DataContext is A.TwoDWorkspace2DViewModel vm)
                 {
                     // Only a Scan2DProjectVM receives the layout; other or null contexts are
                     // ignored, and a previous view model keeps its reference.

@@ -13,7 +13,7 @@ using ScanMasterDesigner.Framework.UsersAndGroups;
 
 namespace A
 {
-    internal class CQJ : PropertyStoreViewModelBase
+    internal class TwoDWorkspace2DViewModel : PropertyStoreViewModelBase
     {
         private ITwoDScanProjectService projectService;
         private bool layoutLoaded;
@@ -102,7 +102,7 @@ namespace A
                 view = value;
             }
         }
-        public CQJ()
+        public TwoDWorkspace2DViewModel()
         {
             this.CreateToolWindows();
             this.View = new global::ScanMaster.View.Scan2DProjectUIManager();
