@@ -18,7 +18,7 @@ using ScanMaster.ExtensionElementChooserLogic;
 
 namespace A
 {
-    [DataTemplateView(typeof(ANK))]
+    [DataTemplateView(typeof(DllAutomationEditorView))]
     internal class ZMK : AutomationObjectVM
     {
         public ScriptEditorControlVM ScriptEditorControlVM { get; set; }

@@ -6,9 +6,9 @@ namespace A
     /// The DLL automation editor's view (its data context is ZMK): the library's file, the
     /// members chosen from it and, in code view, the script it makes.
     /// </summary>
-    internal partial class ANK : UserControl
+    internal partial class DllAutomationEditorView : UserControl
     {
-        public ANK()
+        public DllAutomationEditorView()
         {
             InitializeComponent();
         }
