@@ -189,10 +189,10 @@ namespace A
         /// </summary>
         private void ChangeNamespaces()
         {
-            BNK window = null;
+            DllMemberChooserWindow window = null;
             WMK namespaceSelection = null;
             bool? result = null;
-            window = new BNK();
+            window = new DllMemberChooserWindow();
             namespaceSelection = new WMK(this.DllManipulationObject.FilePath, this);
             if (namespaceSelection.SelectData())
             {

@@ -6,9 +6,9 @@ namespace A
     /// The DLL editor's member chooser (its data context is the chooser WMK): the library's
     /// namespaces, classes and members, ticked to be offered to scripts.
     /// </summary>
-    internal partial class BNK : Window
+    internal partial class DllMemberChooserWindow : Window
     {
-        public BNK()
+        public DllMemberChooserWindow()
         {
             InitializeComponent();
         }
