@@ -66,7 +66,7 @@ namespace Tests.ScanMasterPart
             dll.NamespaceList.Add(space);
             ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(DistanceUnit.Millimeters, true);
 
-            CNK.AddScanngingScriptChunkBlock(dll, scanDocument);
+            DllScriptGenerator.AddScanngingScriptChunkBlock(dll, scanDocument);
 
             var lines = scanDocument.Scripts.Single().Script.Split('\n').Select(line => line.Trim()).ToList();
             var order = new[] { "ScanMaster 2;Automation;NewTable.classes;MetaNewDll", "ScanMaster 2;Automation;NewTable", "ScanMaster 3;SetMember;XYMove'1';Xscale;'*3'", "////ScanMaster 2;DllInitialize;'*0';dll;;" }.Select(text => lines.IndexOf(text)).ToArray();

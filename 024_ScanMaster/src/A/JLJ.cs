@@ -1806,7 +1806,7 @@ namespace A
                                 dllManipulation = automation as DllManipulationObject;
                                 if (dllManipulation != null)
                                 {
-                                    CNK.AddScanngingScriptChunkBlock(dllManipulation, this.scanDocument);
+                                    DllScriptGenerator.AddScanngingScriptChunkBlock(dllManipulation, this.scanDocument);
                                 }
 
                                 break;

@@ -121,7 +121,7 @@ namespace A
                 base.SetToStore<bool>(() => this.CodeViewSelected, value);
                 if (value)
                 {
-                    this.ScriptEditorControlVM.Script = CNK.GenerateSetUpScript(this.DllManipulationObject);
+                    this.ScriptEditorControlVM.Script = DllScriptGenerator.GenerateSetUpScript(this.DllManipulationObject);
                 }
                 ScanProjectVM.TwoDScanProjectService.C();
             }

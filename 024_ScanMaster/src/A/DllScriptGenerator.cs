@@ -21,7 +21,7 @@ namespace A
     /// <remarks>This static class constructs scripts from .NET DLL metadata for scanning automation purposes.
     /// All methods operate on a DllManipulationObject instance or on its classes. Any exception is traced and
     /// rethrown.</remarks>
-    internal static class CNK
+    internal static class DllScriptGenerator
     {
         /// <summary>
         /// Adds a custom scanning script chunk to the specified scan document using the setup script generated from
