@@ -159,7 +159,7 @@ namespace Tests.ScanMasterPart
                 var canvas = (global::Ixtador.Forms.Canvas)FormatterServices.GetUninitializedObject(typeof(global::Ixtador.Forms.Canvas));
                 System.GC.SuppressFinalize(canvas);
                 Set(typeof(PartSizeTilingPanelVM), panel, "dkw", canvas);
-                Set(typeof(PartSizeTilingPanelVM), panel, "<TilingCacheDataHolder>k__BackingField", new GMK(panel));
+                Set(typeof(PartSizeTilingPanelVM), panel, "<TilingCacheDataHolder>k__BackingField", new TilingCacheDataHolder(panel));
                 if (panel.WE())
                 {
                     panel.YE();

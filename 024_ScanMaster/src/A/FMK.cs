@@ -22,7 +22,7 @@ namespace A
 
     /// <summary>
     /// Builds the cells' documents of a tiling: the shapes of the tiling's scan images, given to
-    /// the cells of its grid, kept in the tiling panel's cache (GMK) and handed to the grid.
+    /// the cells of its grid, kept in the tiling panel's cache (TilingCacheDataHolder) and handed to the grid.
     /// </summary>
     internal static class FMK
     {

@@ -50,7 +50,7 @@ namespace A
             dkw = new Ixtador.Forms.Canvas();
             CellEditingVM = new DLK();
             GridVM = tilingAutomationObject.TilingGrid is MosaicCellTilingGrid ? new OJK(this) : new WJK();
-            TilingCacheDataHolder = new GMK(this);
+            TilingCacheDataHolder = new TilingCacheDataHolder(this);
             TilingFrindlyNameData = new TilingCellFriendlyNameVM(this);
             dlg.AfterUndoAction += WE;
             dlg.AfterRedoAction += XE;
@@ -85,7 +85,7 @@ namespace A
         /// <summary>
         /// The cells' contents and documents of the last calculation.
         /// </summary>
-        public GMK TilingCacheDataHolder { get; private set; }
+        public TilingCacheDataHolder TilingCacheDataHolder { get; private set; }
 
         /// <summary>
         /// Whether a recalculation keeps the path order and parameters edited in the cells.

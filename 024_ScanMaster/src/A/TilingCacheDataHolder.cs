@@ -11,7 +11,7 @@ namespace A
     /// shape documents built from it. All three lists start empty, never null, so readers can
     /// enumerate them before A has run.
     /// </summary>
-    internal class GMK
+    internal class TilingCacheDataHolder
     {
         private List<SectionedCellContent> listWithoutOrder;
 
@@ -21,7 +21,7 @@ namespace A
 
         private List<ShapeDocument> orderedDocumentList;
 
-        public GMK(PartSizeTilingPanelVM parent)
+        public TilingCacheDataHolder(PartSizeTilingPanelVM parent)
         {
             this.parent = parent;
             this.SectionedCellContentListWithoutOrder = new List<SectionedCellContent>();
