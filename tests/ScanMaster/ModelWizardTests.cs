@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Job 8, 3D projects: the 3D model wizard as its editor BQJ builds it (WizardVM over the first
+    // 3D projects: the 3D model wizard as its editor WizardEditorVM builds it (WizardVM over the first
     // page CreateNewModelPageVM, made without its constructor, whose title is a hidden string).
     public class ModelWizardTests
     {

@@ -252,12 +252,12 @@ namespace A
             }
         }
 
-        private System.Collections.ObjectModel.ObservableCollection<BQJ> wizardEditorVMCollection = new System.Collections.ObjectModel.ObservableCollection<BQJ>();
+        private System.Collections.ObjectModel.ObservableCollection<WizardEditorVM> wizardEditorVMCollection = new System.Collections.ObjectModel.ObservableCollection<WizardEditorVM>();
 
         /// <summary>
         /// The open wizard editors; each removes itself from the list when its wizard completes.
         /// </summary>
-        public System.Collections.ObjectModel.ObservableCollection<BQJ> WizardEditorVMCollection
+        public System.Collections.ObjectModel.ObservableCollection<WizardEditorVM> WizardEditorVMCollection
         {
             get
             {

@@ -299,7 +299,7 @@ namespace A
         {
             try
             {
-                BQJ wizardEditor = new BQJ(page.Title, page, this);
+                WizardEditorVM wizardEditor = new WizardEditorVM(page.Title, page, this);
                 WizardEditorVMCollection.Add(wizardEditor);
                 ActiveEditor = wizardEditor;
             }

@@ -9,7 +9,7 @@ using ScanMasterDesigner.Framework.Wizards;
 namespace A
 {
     [DataTemplateView(typeof(ScanMaster.View.RealMeasurementDocument))]
-    internal sealed class BQJ : XNJ
+    internal sealed class WizardEditorVM : XNJ
     {
         public WizardVM Wizard
         {
@@ -36,7 +36,7 @@ namespace A
         /// Completion of the wizard closes this editor through PC, so a finished wizard tab removes
         /// itself.
         /// </summary>
-        public BQJ(string name, WizardPageVM page, HKJ owner)
+        public WizardEditorVM(string name, WizardPageVM page, HKJ owner)
             : base(owner)
         {
             base.Name = name;
