@@ -33,7 +33,7 @@ namespace Tests.ScanMasterPart
         {
             var values = Values(count);
 
-            var script = FMK.TilingScript(withXYTable, values);
+            var script = TilingCellDocumentBuilder.TilingScript(withXYTable, values);
 
             Assert.All(values, value => Assert.Contains((string)value, script));
         }
@@ -42,7 +42,7 @@ namespace Tests.ScanMasterPart
         public void TheTraceAndAlignScriptRepeatsItsMarks()
         {
             string template;
-            using (var reader = new StreamReader(typeof(FMK).Assembly.GetManifestResourceStream(Constants.TraceAlignScriptResource)))
+            using (var reader = new StreamReader(typeof(TilingCellDocumentBuilder).Assembly.GetManifestResourceStream(Constants.TraceAlignScriptResource)))
             {
                 template = reader.ReadToEnd();
             }

@@ -86,7 +86,7 @@ namespace Tests.ScanMasterPart
             var mosaic = new MosaicCellTilingGrid();
             mosaic.HalfEdgeStructure.GridInitialize(new[] { 0f, 10f, 20f, 30f }, new[] { 0f, 4f, 8f });
             var point = new IxtadorPoint(25f, 6f);
-            int expected = CellHolding(FMK.GetCellPolygons(mosaic), point);
+            int expected = CellHolding(TilingCellDocumentBuilder.GetCellPolygons(mosaic), point);
 
             PartSizeTilingPanelVM panel = Panel(mosaic);
             Assert.True(panel.IC(OWJ.TilingToolbar, CMK.PathOptimization));
@@ -381,7 +381,7 @@ namespace Tests.ScanMasterPart
             Set(typeof(PartSizeTilingPanelVM), panel, "dkw", Canvas());
             var edit = new TilingGridEditAction(panel, null, panel.Canvas, 0);
             Set(typeof(PartSizeTilingPanelVM), panel, "gridEditAction", edit);
-            for (int i = 0; i < FMK.GetCellPolygons(tiling.TilingGrid).Count; i++)
+            for (int i = 0; i < TilingCellDocumentBuilder.GetCellPolygons(tiling.TilingGrid).Count; i++)
             {
                 tiling.TilingGrid.TilingGridCellList.Add(new ShapeDocument());
             }

@@ -57,7 +57,7 @@ namespace Tests.ScanMasterPart
             var tiling = new TilingAutomationObject(project) { TilingGrid = grid };
             tiling.ScanImageIds.Add(image.Id);
 
-            var documents = FMK.A(FMK.B(tiling, project, null, false), project, null);
+            var documents = TilingCellDocumentBuilder.A(TilingCellDocumentBuilder.B(tiling, project, null, false), project, null);
 
             Assert.Equal(6, documents.Count);
             var middles = documents.Select(document => string.Join(" ", document.LayerList[0].ShapeList.Cast<IxtadorLine>()
@@ -90,7 +90,7 @@ namespace Tests.ScanMasterPart
             typeof(AutomationObjectVM).GetField("A", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(panel, tiling);
             Assert.False(panel.IC(OWJ.TilingToolbar, CMK.PathOptimization));
 
-            FMK.TakeInitialGrid(tiling, preference, context);
+            TilingCellDocumentBuilder.TakeInitialGrid(tiling, preference, context);
 
             var grid = Assert.IsType<RectangularCellTilingGrid>(tiling.TilingGrid);
             Assert.Equal(new[] { -100f, -50f, 0f, 50f, 100f }, grid.XPositions);
@@ -98,7 +98,7 @@ namespace Tests.ScanMasterPart
             Assert.Equal(8, grid.TilingGridCellList.Count);
             Assert.True(panel.IC(OWJ.TilingToolbar, CMK.PathOptimization));
             ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(VectorDocumentUtil.ConvertSourceUnitType(UnitType.Inch), true);
-            FMK.A(tiling, context, null, new LaserSettings(), scanDocument);
+            TilingCellDocumentBuilder.A(tiling, context, null, new LaserSettings(), scanDocument);
             Assert.Equal(8, scanDocument.GetVectorImages().Count);
             var script = scanDocument.Scripts.Single();
             var suffix = script.Name.Substring("hostJobProperties.scriptPlate".Length);
@@ -110,7 +110,7 @@ namespace Tests.ScanMasterPart
             preference.TilingPreferences.TilingGrid.CellGridInfo.CellWidthValue = 254f;
             preference.TilingPreferences.TilingGrid.CellGridInfo.CellHeightValue = 508f;
             preference.TilingPreferences.TilingGrid.CellGridInfo.Columns = 4;
-            FMK.TakeInitialGrid(tiling, preference, context);
+            TilingCellDocumentBuilder.TakeInitialGrid(tiling, preference, context);
 
             var linear = Assert.IsType<LinearCellTilingGrid>(tiling.TilingGrid);
             Assert.Equal(new[] { -20f, -10f, 0f, 10f, 20f }, linear.XPositions);
@@ -136,7 +136,7 @@ namespace Tests.ScanMasterPart
                 grid.fhn();
                 var tiling = new TilingAutomationObject(project) { TilingGrid = grid, VariableName = preserve ? "Kept" : "Plate" };
                 tiling.ScanImageIds.Add(image.Id);
-                grid.TilingGridCellList = FMK.A(FMK.B(tiling, project, null, false), project, null);
+                grid.TilingGridCellList = TilingCellDocumentBuilder.A(TilingCellDocumentBuilder.B(tiling, project, null, false), project, null);
                 project.AutomationObjects.Add(tiling);
             }
             project.AutomationObjects.OfType<TilingAutomationObject>().Last().TilingGrid.TilingGridCellList[0].LayerList[0].AddShapes(new IxtadorShape[] { Line(1, 1, 2, 2) });
@@ -165,7 +165,7 @@ namespace Tests.ScanMasterPart
                     panel.YE();
                 }
                 ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(VectorDocumentUtil.ConvertSourceUnitType(opened.ProjectSettings.DefaultUnit.UnitType), true);
-                FMK.A(tiling, context, null, new LaserSettings(), scanDocument);
+                TilingCellDocumentBuilder.A(tiling, context, null, new LaserSettings(), scanDocument);
                 return saved + " " + scanDocument.GetVectorImages().Count + " " + tiling.TilingGrid.TilingGridCellList.Sum(cell => cell.LayerList.Sum(layer => layer.ShapeList.Count));
             });
 
@@ -195,7 +195,7 @@ namespace Tests.ScanMasterPart
             var unit = VectorDocumentUtil.ConvertSourceUnitType(project.ProjectSettings.DefaultUnit.UnitType);
             ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(unit, true);
 
-            FMK.A(tiling, (HKJ)new ProjectServices(project).GetTransparentProxy(), null, new LaserSettings(), scanDocument);
+            TilingCellDocumentBuilder.A(tiling, (HKJ)new ProjectServices(project).GetTransparentProxy(), null, new LaserSettings(), scanDocument);
 
             var images = scanDocument.GetVectorImages();
             Assert.Equal(2, images.Count);

@@ -142,7 +142,7 @@ namespace A
                 CellEditingVM.TilingCellEditorControl.JF();
                 // Incrementing dlk marks the cached tiling as stale relative to C.
                 dlk++;
-                FMK.A(this, this.A, this, true);
+                TilingCellDocumentBuilder.A(this, this.A, this, true);
                 EG();
             }
             catch
@@ -198,7 +198,7 @@ namespace A
                 Cursor current = Cursor.Current;
                 Cursor.Current = Cursors.WaitCursor;
                 TilingCacheDataHolder.A();
-                FMK.A(this, this.A, this, true);
+                TilingCellDocumentBuilder.A(this, this.A, this, true);
                 EG();
                 // The cursor is restored only on the normal path. If a step above throws, the wait
                 // cursor stays.

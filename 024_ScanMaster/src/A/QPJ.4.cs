@@ -156,7 +156,7 @@ namespace A
                 AutomationBase automation = AutomationBase.CreateAutomationObject(automationObjectType, ScanProject);
                 if (automation is ScanMaster.Data.Automation.Tiling.TilingAutomationObject)
                 {
-                    FMK.TakeInitialGrid((ScanMaster.Data.Automation.Tiling.TilingAutomationObject)automation, TwoDScanProjectService.ApplicationService.ApplicationPreference, this);
+                    TilingCellDocumentBuilder.TakeInitialGrid((ScanMaster.Data.Automation.Tiling.TilingAutomationObject)automation, TwoDScanProjectService.ApplicationService.ApplicationPreference, this);
                 }
                 else if (automation is TrayMarkingAutomationObject)
                 {

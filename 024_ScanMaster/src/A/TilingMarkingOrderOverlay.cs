@@ -46,7 +46,7 @@ namespace A
             {
                 return centres;
             }
-            IList<IxtadorPolyline> cells = FMK.GetCellPolygons(grid);
+            IList<IxtadorPolyline> cells = TilingCellDocumentBuilder.GetCellPolygons(grid);
             IxtadorPoint[] orderedCentres = new IxtadorPoint[cells.Count];
             for (int i = 0; i < cells.Count && i < scanningOrder.Count; i++)
             {

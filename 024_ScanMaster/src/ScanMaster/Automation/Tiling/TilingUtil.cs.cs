@@ -18,7 +18,7 @@ using EncodedValues = global::A.ROK;
 using EncodedStrings = global::A.QOK;
 using ErrorReporter = global::A.QPK;
 using ShapePathHelper = global::A.ShapeGeometryUtil;
-using TilingCellDocumentBuilder = global::A.FMK;
+using TilingCellDocumentBuilder = global::A.TilingCellDocumentBuilder;
 using TilingEditContext = global::A.PartSizeTilingPanelVM;
 using TilingCellSettings = global::A.HKJ;
 

@@ -24,7 +24,7 @@ namespace A
     /// Builds the cells' documents of a tiling: the shapes of the tiling's scan images, given to
     /// the cells of its grid, kept in the tiling panel's cache (TilingCacheDataHolder) and handed to the grid.
     /// </summary>
-    internal static class FMK
+    internal static class TilingCellDocumentBuilder
     {
         /// <summary>
         /// Gives the grid its cells' documents from the panel's cache: only when the grid needs a
@@ -251,7 +251,7 @@ namespace A
         internal static string TilingScript(bool withXYTable, object[] arguments)
         {
             string template;
-            using (StreamReader reader = new StreamReader(typeof(FMK).Assembly.GetManifestResourceStream(withXYTable ? "ScanMaster.Automation.Tiling.01.baf" : "ScanMaster.Automation.Tiling.baf")))
+            using (StreamReader reader = new StreamReader(typeof(TilingCellDocumentBuilder).Assembly.GetManifestResourceStream(withXYTable ? "ScanMaster.Automation.Tiling.01.baf" : "ScanMaster.Automation.Tiling.baf")))
             {
                 template = reader.ReadToEnd();
             }
