@@ -375,8 +375,8 @@ namespace Tests.ScanMasterPart
             Set(typeof(AutomationObjectVM), panel, "A", tiling);
             var cellEditor = Uninitialized<TilingCellEditorControl>();
             Set(typeof(TilingCellEditorControl), cellEditor, "<Canvas>k__BackingField", Canvas());
-            var cellEditing = Uninitialized<DLK>();
-            Set(typeof(DLK), cellEditing, "<TilingCellEditorControl>k__BackingField", cellEditor);
+            var cellEditing = Uninitialized<TilingCellEditingVM>();
+            Set(typeof(TilingCellEditingVM), cellEditing, "<TilingCellEditorControl>k__BackingField", cellEditor);
             Set(typeof(PartSizeTilingPanelVM), panel, "<CellEditingVM>k__BackingField", cellEditing);
             Set(typeof(PartSizeTilingPanelVM), panel, "dkw", Canvas());
             var edit = new TilingGridEditAction(panel, null, panel.Canvas, 0);

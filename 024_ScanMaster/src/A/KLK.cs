@@ -53,7 +53,7 @@ namespace A
     /// The view is held as given and may be null; every member below checks it before use, so a
     /// null view simply draws nothing.
     /// </summary>
-    public KLK(DLK dlk)
+    public KLK(TilingCellEditingVM dlk)
     {
       tilingCellView = dlk;
     }
@@ -86,7 +86,7 @@ namespace A
     /// and row edge positions, a mosaic grid uses a face of its half-edge structure, and any other
     /// grid, or a missing cell or document, yields null.
     /// </summary>
-    private static IxtadorRectangle CalculateCellRectangle(DLK dlk)
+    private static IxtadorRectangle CalculateCellRectangle(TilingCellEditingVM dlk)
     {
       IxtadorRectangle result;
       IxtadorRectangle ixtadorRectangle = null;
@@ -367,7 +367,7 @@ namespace A
       return result;
     }
 
-    private DLK tilingCellView;
+    private TilingCellEditingVM tilingCellView;
 
     private IActionReceiver actionReceiver;
 

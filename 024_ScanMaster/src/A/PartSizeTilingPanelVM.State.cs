@@ -48,7 +48,7 @@ namespace A
             A = scanProjectVM;
             Name = tilingAutomationObject.VariableName;
             dkw = new Ixtador.Forms.Canvas();
-            CellEditingVM = new DLK();
+            CellEditingVM = new TilingCellEditingVM();
             GridVM = tilingAutomationObject.TilingGrid is MosaicCellTilingGrid ? new OJK(this) : new WJK();
             TilingCacheDataHolder = new TilingCacheDataHolder(this);
             TilingFrindlyNameData = new TilingCellFriendlyNameVM(this);
@@ -74,7 +74,7 @@ namespace A
         /// </summary>
         public TilingCellFriendlyNameVM TilingFrindlyNameData { get; private set; }
 
-        public DLK CellEditingVM { get; private set; }
+        public TilingCellEditingVM CellEditingVM { get; private set; }
 
         /// <summary>
         /// Whether the tiling's commands work on the cell chosen for editing (CellEditMode) or on

@@ -6,11 +6,11 @@ namespace A
     /// The tiling panel's cell editing: the editor of a cell's shapes, whose canvas keeps its own
     /// undo stack apart from the panel's.
     /// </summary>
-    internal sealed class DLK
+    internal sealed class TilingCellEditingVM
     {
         private ScanMaster.Automation.Tiling.CellData selectedCellData;
 
-        public DLK()
+        public TilingCellEditingVM()
         {
             TilingCellEditorControl = new TilingCellEditorControl();
         }
