@@ -7,15 +7,15 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Job 9, marking with the margin warning on: the marking view model JLJ checks an image's
+    // Job 9, marking with the margin warning on: the marking view model ScanDocumentBuilder checks an image's
     // bounds against the scan field, which reaches 32768 bits from the centre, over XFactor bits
     // per millimetre (500 gives 65.5 mm, 2.58 inches) in the document's unit.
     public class MarginCheckTests
     {
         private static bool IsWithinMargins(float left, float bottom, float right, float top, UnitType unit)
         {
-            var marking = new JLJ(null, new ScanProject(), null, null, null);
-            MethodInfo check = typeof(JLJ).GetMethod("IsWithinMargins", BindingFlags.Instance | BindingFlags.NonPublic);
+            var marking = new ScanDocumentBuilder(null, new ScanProject(), null, null, null);
+            MethodInfo check = typeof(ScanDocumentBuilder).GetMethod("IsWithinMargins", BindingFlags.Instance | BindingFlags.NonPublic);
             return (bool)check.Invoke(marking, new object[] { new IxtadorRectangle(left, right, bottom, top), unit });
         }
 

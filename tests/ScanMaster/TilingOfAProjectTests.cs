@@ -119,7 +119,7 @@ namespace Tests.ScanMasterPart
     
         // Two 3 x 5 tilings of an empty image saved in their project and opened: the file keeps
         // the cells only of the one with PreservePathOrderingNParamEdits (with a shape the user
-        // added to a cell). The marking (JLJ) rebuilds a tiling's cells first when due (its
+        // added to a cell). The marking (ScanDocumentBuilder) rebuilds a tiling's cells first when due (its
         // panel's WE, then YE): the other tiling's cells are built again and each is written as
         // an image; the kept cells stay as they were saved. (The image's shapes would be marked
         // with laser properties, whose constants are hidden.)

@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// The names, formats and values the scan document builder (JLJ) writes into a document: its
+    /// The names, formats and values the scan document builder (ScanDocumentBuilder) writes into a document: its
     /// script chunks' names, the tags of the trace and align markscript, the simmer current code
     /// and the hardware profiles' script names. The prescript and postscript chunks carry the
     /// designer's reserved script names; the simmer sentinel is the project's default simmer

@@ -5,7 +5,7 @@ namespace A
     using WelveVex.ScanDevice;
 
     /// <summary>
-    /// An editor whose content the scan document builder (JLJ) marks in batch and job mode: its
+    /// An editor whose content the scan document builder (ScanDocumentBuilder) marks in batch and job mode: its
     /// checks, the bounds and units that the margin check reads, and the images and outlines it
     /// writes into the document. Batch mode marks the whole content (G, K, M; outline N, O), job
     /// mode the selected part (I, L, P; outline Q, R); the flags overloads pass the shape flags

@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// The kind of scan document the marking document builder (JLJ) makes.
+    /// The kind of scan document the marking document builder (ScanDocumentBuilder) makes.
     /// </summary>
     internal enum PLJ
     {

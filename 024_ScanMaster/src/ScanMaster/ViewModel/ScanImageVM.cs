@@ -2273,7 +2273,7 @@ namespace ScanMaster.ViewModel
             ScanProjectVM.ScanImageVMCollection.Remove((ScanImageVM)this);
         }
 
-        // The scan document builder (JLJ) marks the active image in batch mode (the whole image)
+        // The scan document builder (ScanDocumentBuilder) marks the active image in batch mode (the whole image)
         // and job mode (its selected shapes) through GKJ.
         bool GKJ.E(ITwoDScanProjectService scanMode, HKJ services) => IsLaserMarkingExecutionModeTypeEnabled(scanMode, services);
 

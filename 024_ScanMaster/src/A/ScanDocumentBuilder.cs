@@ -31,7 +31,7 @@ namespace A
     /// <summary>
     /// Generates scan documents.
     /// </summary>
-    internal class JLJ
+    internal class ScanDocumentBuilder
     {
         #region Fields
 
@@ -51,7 +51,7 @@ namespace A
 
         #region Constructors
 
-        public JLJ(ITwoDScanProjectService mainViewModel, ScanProject scanProject, GKJ alignViewModel, ScanningHelper scanningHelper, HKJ markingViewModel)
+        public ScanDocumentBuilder(ITwoDScanProjectService mainViewModel, ScanProject scanProject, GKJ alignViewModel, ScanningHelper scanningHelper, HKJ markingViewModel)
         {
             this.mainViewModel = mainViewModel;
 
