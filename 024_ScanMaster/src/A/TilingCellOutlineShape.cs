@@ -47,13 +47,13 @@ namespace A
   /// the other layers. Every other drawing hook and the editing and selection members do nothing,
   /// so the outline can never be picked or edited.
   /// </summary>
-  internal class KLK : ICustomShape
+  internal class TilingCellOutlineShape : ICustomShape
   {
     /// <summary>
     /// The view is held as given and may be null; every member below checks it before use, so a
     /// null view simply draws nothing.
     /// </summary>
-    public KLK(TilingCellEditingVM dlk)
+    public TilingCellOutlineShape(TilingCellEditingVM dlk)
     {
       tilingCellView = dlk;
     }
