@@ -34,7 +34,7 @@ namespace A
 
         private TLK jumpsOverlay;
 
-        private LLK originalShapesOverlay;
+        private OriginalOutlineOverlay originalShapesOverlay;
 
         private IAction runningAction;
 
@@ -311,7 +311,7 @@ namespace A
             if (jumpsOverlay == null)
             {
                 jumpsOverlay = new TLK(this, A);
-                originalShapesOverlay = new LLK(this, A);
+                originalShapesOverlay = new OriginalOutlineOverlay(this, A);
                 dkw.AddCustomShape(jumpsOverlay);
                 dkw.AddCustomShape(originalShapesOverlay);
                 dkw.AddCustomShape(new TilingMarkingOrderOverlay(this, A));

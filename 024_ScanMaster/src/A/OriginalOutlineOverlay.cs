@@ -46,9 +46,9 @@ namespace A
   /// above the actions layer. The outline list is rebuilt lazily, only on a draw that follows
   /// RequestRefresh.
   /// </summary>
-  internal class LLK : ICustomShape
+  internal class OriginalOutlineOverlay : ICustomShape
   {
-    public LLK(PartSizeTilingPanelVM A, HKJ B)
+    public OriginalOutlineOverlay(PartSizeTilingPanelVM A, HKJ B)
     {
       tilingView = A;
       projectHost = B;
