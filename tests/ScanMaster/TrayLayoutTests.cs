@@ -43,7 +43,7 @@ namespace Tests.ScanMasterPart
                 tray.CellList.Add(new RectangularCell { Width = 10, Height = 4 });
             }
 
-            EGK.B(tray, 1, 30f);
+            TrayExtensions.B(tray, 1, 30f);
 
             Assert.Equal(new[] { 0f, 30f, 0f, 0f, 30f, 0f, 0f, 30f, 0f, 0f, 30f, 0f, 0f, 30f, 0f }, tray.CellList.Select(cell => cell.Angle));
         }

@@ -5,7 +5,7 @@ using ScanMaster.Automation.TrayMarking;
 namespace A
 {
     /// <summary>
-    /// A tray laid out for marking (EGK builds it): its cells, in the row-major order of the
+    /// A tray laid out for marking (TrayExtensions builds it): its cells, in the row-major order of the
     /// tray's cell list, and the tray's outline.
     /// </summary>
     internal class HHK

@@ -81,15 +81,15 @@ namespace A
 			{
 				if ((int)target.MarkingCellType == ROK.A(129870))
 				{
-					size = EGK.fgi(target);
+					size = TrayExtensions.fgi(target);
 					circleSize = size.Height / ROK.esw(129874);
 					CopyLayout(source, target, circleSize);
 				}
 				else
 				{
-					size = EGK.fgi(target);
+					size = TrayExtensions.fgi(target);
 					float width = size.Width;
-					size = EGK.fgi(target);
+					size = TrayExtensions.fgi(target);
 					cellSize = new SizeF(width, size.Height);
 					CopyLayout(source, target, cellSize);
 				}
@@ -126,7 +126,7 @@ namespace A
 				{
 					// A null result means the source has no row at this index, so a default row is
 					// added in its place.
-					row = EGK.A(source, rowIndex);
+					row = TrayExtensions.A(source, rowIndex);
 					if (row != null)
 					{
 						target.RowData.Add(row.Clone());
@@ -141,7 +141,7 @@ namespace A
 				columnIndex = ROK.A(129894);
 				while (columnIndex < target.ColumnCount)
 				{
-					column = EGK.fgh(source, columnIndex);
+					column = TrayExtensions.fgh(source, columnIndex);
 					if (column != null)
 					{
 						target.ColumnData.Add(column.Clone());
@@ -249,7 +249,7 @@ namespace A
 				tray.RowData.Clear();
 				for (rowIndex = ROK.A(129982); rowIndex < rowCount; rowIndex += ROK.A(129994))
 				{
-					row = EGK.A(original, rowIndex);
+					row = TrayExtensions.A(original, rowIndex);
 					if (row != null)
 					{
 						tray.RowData.Add(row.Clone());
@@ -262,7 +262,7 @@ namespace A
 				tray.ColumnData.Clear();
 				for (columnIndex = ROK.A(129998); columnIndex < columnCount; columnIndex += ROK.A(130010))
 				{
-					column = EGK.fgh(original, columnIndex);
+					column = TrayExtensions.fgh(original, columnIndex);
 					if (column != null)
 					{
 						tray.ColumnData.Add(column.Clone());

@@ -12,7 +12,7 @@ namespace A;
 /// Extension helpers for a Tray. Cells are stored row-major in CellList, so a cell's index is
 /// column + row * ColumnCount.
 /// </summary>
-internal static class EGK
+internal static class TrayExtensions
 {
 	/// <summary>
 	/// Builds one item per cell plus the tray outline. The nested loops walk cells in the same
