@@ -46,7 +46,7 @@ namespace A
         // 각도 획득 액션
         private AngleGettingAction angleGettingAction;
         // 트레이 상태를 시각적으로 표시하는 객체
-        private HHK trayVisual;
+        private TrayMarkingLayout trayVisual;
         // 스캔 버튼 클릭시 호출 하는 메서드를 카운트함.
         private int ctrlClickCount;
 

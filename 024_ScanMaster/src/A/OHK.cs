@@ -128,7 +128,7 @@ namespace A
 					afterTrayCall = string.Format(CultureInfo.InvariantCulture, QOK.A(241341), trayObject.AfterTrayFunctionName);
 				}
 				string serialNumberVariableNamesString = trayObject.SerialNumberVariableNamesString;
-				HHK layout = OHK.fgm(trayObject, project);
+				TrayMarkingLayout layout = OHK.fgm(trayObject, project);
 				// Only the StepAll entries of the criteria returned by B are rendered into the
 				// script.
 				string updateCriteriaText = OHK.A(OHK.B(trayObject, project, layout.Cells));
@@ -250,7 +250,7 @@ namespace A
 			}
 		}
 
-		public static bool A(float tolerance, IxtadorPoint point, HHK layout)
+		public static bool A(float tolerance, IxtadorPoint point, TrayMarkingLayout layout)
 		{
 			try
 			{
@@ -307,7 +307,7 @@ namespace A
 		/// index ends as the position of the first cell containing the point. When nothing matches
 		/// it equals the cell count.
 		/// </summary>
-		internal static bool A(IxtadorPoint point, HHK layout, out int index)
+		internal static bool A(IxtadorPoint point, TrayMarkingLayout layout, out int index)
 		{
 			try
 			{
@@ -329,11 +329,11 @@ namespace A
 			}
 		}
 
-		public static HHK fgm(TrayMarkingAutomationObject trayObject, HKJ project)
+		public static TrayMarkingLayout fgm(TrayMarkingAutomationObject trayObject, HKJ project)
 		{
 			try
 			{
-				HHK layout = TrayExtensions.A(trayObject, project);
+				TrayMarkingLayout layout = TrayExtensions.A(trayObject, project);
 				for (int i = 0; i < layout.Cells.Count; i++)
 				{
 					// A cell's key is its row-major index in the tray's cell list, as the serial

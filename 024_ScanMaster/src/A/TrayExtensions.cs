@@ -18,9 +18,9 @@ internal static class TrayExtensions
 	/// Builds one item per cell plus the tray outline. The nested loops walk cells in the same
 	/// row-major order as CellList, which keeps cellIndex in step with row and column.
 	/// </summary>
-	internal static HHK A(this TrayMarkingAutomationObject automationObject, HKJ options)
+	internal static TrayMarkingLayout A(this TrayMarkingAutomationObject automationObject, HKJ options)
 	{
-		HHK result = null;
+		TrayMarkingLayout result = null;
 		List<SentinelArguments> cellItems = null;
 		int cellIndex = 0;
 		Tray markingTray = null;
@@ -29,7 +29,7 @@ internal static class TrayExtensions
 		int column = default(int);
 		try
 		{
-			result = new HHK();
+			result = new TrayMarkingLayout();
 			cellItems = new List<SentinelArguments>();
 			cellIndex = 0;
 			markingTray = automationObject.MarkingTray;

@@ -36,7 +36,7 @@ namespace A
 
         private TrayCellEditorViewModel cellEditor;
 
-        private HHK layout;
+        private TrayMarkingLayout layout;
 
         private IxtadorPoint referencePoint = new IxtadorPoint();
 
@@ -230,7 +230,7 @@ namespace A
         /// <summary>
         /// The tray laid out: its cells in the row-major order of its cell list, and its outline.
         /// </summary>
-        public HHK Layout
+        public TrayMarkingLayout Layout
         {
             get
             {

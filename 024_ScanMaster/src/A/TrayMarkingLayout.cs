@@ -8,7 +8,7 @@ namespace A
     /// A tray laid out for marking (TrayExtensions builds it): its cells, in the row-major order of the
     /// tray's cell list, and the tray's outline.
     /// </summary>
-    internal class HHK
+    internal class TrayMarkingLayout
     {
         private readonly List<SentinelArguments> cells = new List<SentinelArguments>();
 
