@@ -42,7 +42,7 @@ namespace Tests.ScanMasterPart
             Assert.IsType(action, new A.CustomInsertingActionFactory(null, null).CreateInsertingAction(insert));
         }
 
-        // The image canvas's dialog factory (A.JAK) gives the designer's own dialogs, among them the
+        // The image canvas's dialog factory (A.CustomCanvasDialogFactory) gives the designer's own dialogs, among them the
         // layer question of the optimisations (a layer select dialog); the other kinds are the base
         // factory's. Its hatch, number of sides, symmetric polygon, scale factor and cutter
         // compensation dialogs hold WPF windows, which Mono does not load.
@@ -52,7 +52,7 @@ namespace Tests.ScanMasterPart
         [InlineData(CanvasDialogType.TextEditing, typeof(global::Ixtador.Forms.Cad.Dialog.TextEditing))]
         public void EachDialogKindGivesItsDialog(CanvasDialogType kind, Type dialog)
         {
-            Assert.IsType(dialog, new A.JAK(null).CreateDialog(kind));
+            Assert.IsType(dialog, new A.CustomCanvasDialogFactory(null).CreateDialog(kind));
         }
     }
 }

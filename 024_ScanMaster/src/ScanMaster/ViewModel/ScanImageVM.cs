@@ -465,7 +465,7 @@ namespace ScanMaster.ViewModel
                 m_canvasControl.Dock = DockStyle.Fill;
                 m_canvasControl.SetCanvasOperationActionFactory(new TJJ(this, ScanProjectServices));
                 m_canvasControl.SetInsertingActionFactory(new CustomInsertingActionFactory(this, ScanProjectServices));
-                m_canvasControl.SetDialogFactory(new JAK(ScanProjectServices));
+                m_canvasControl.SetDialogFactory(new CustomCanvasDialogFactory(ScanProjectServices));
 
                 // Units are set on the canvas's current document before it is replaced by the
                 // image document.

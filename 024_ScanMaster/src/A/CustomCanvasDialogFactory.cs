@@ -13,7 +13,7 @@ namespace A
     /// <summary>
     /// Creates the application specific canvas dialogs.
     /// </summary>
-    class JAK : CanvasDialogFactory
+    class CustomCanvasDialogFactory : CanvasDialogFactory
     {
         /// <summary>
         /// Public constant of this factory; nothing shown in this class reads it.
@@ -21,10 +21,10 @@ namespace A
         public const int A = 1000;
         HKJ controller;
         /// <summary>
-        /// Initializes a new instance of the <see cref="JAK"/> class.
+        /// Initializes a new instance of the <see cref="CustomCanvasDialogFactory"/> class.
         /// </summary>
         /// <param name="controller">Application controller passed to the dialogs.</param>
-        public JAK(HKJ controller)
+        public CustomCanvasDialogFactory(HKJ controller)
             : base()
         {
             // Kept so the dialogs built below can reach the application controller; the base
