@@ -138,7 +138,7 @@ namespace A
 			float smallestSide = default(float);
 			MessageBoxOptions tooSmallOptions = default(MessageBoxOptions);
 			MessageBoxOptions tooLargeOptions = default(MessageBoxOptions);
-			FKJ resolutionDialog = default(FKJ);
+			RasterResolutionDialog resolutionDialog = default(RasterResolutionDialog);
 			IxtadorImage image = default(IxtadorImage);
 			Bitmap bitmap = default(Bitmap);
 			float widthInInches = default(float);
@@ -228,7 +228,7 @@ namespace A
 							// offers values beyond them.
 							minimumDpi = Math.Max(ROK.esw(7208), minimumDpi);
 							maximumDpi = Math.Min(ROK.esw(7212), maximumDpi);
-							resolutionDialog = new FKJ(minimumDpi, maximumDpi);
+							resolutionDialog = new RasterResolutionDialog(minimumDpi, maximumDpi);
 							if ((int)resolutionDialog.ShowDialog() == ROK.A(7216))
 							{
 								// Margin equals one pixel in document units at the chosen

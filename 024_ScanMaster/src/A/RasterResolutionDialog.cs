@@ -9,7 +9,7 @@ namespace A
     /// document (B), whether the converted shapes are kept (C), whether closed outlines are
     /// filled (D) and the outline width in pixels (E).
     /// </summary>
-    internal class FKJ : Form
+    internal class RasterResolutionDialog : Form
     {
         private readonly NumericUpDown resolution = new NumericUpDown { DecimalPlaces = 0, Dock = DockStyle.Top };
         private readonly CheckBox newDocument = new CheckBox { Text = "New document", Dock = DockStyle.Top };
@@ -17,7 +17,7 @@ namespace A
         private readonly CheckBox fill = new CheckBox { Text = "Fill closed shapes", Checked = true, Dock = DockStyle.Top };
         private readonly NumericUpDown lineWidth = new NumericUpDown { Minimum = 1, Maximum = 20, Value = 1, Dock = DockStyle.Top };
 
-        public FKJ(float minimumResolution, float maximumResolution)
+        public RasterResolutionDialog(float minimumResolution, float maximumResolution)
         {
             Text = "Resolution (dpi)";
             FormBorderStyle = FormBorderStyle.FixedDialog;
