@@ -17,7 +17,7 @@ namespace A
     /// object's original size, and reports changes through ScaleFactorChanged while the dialog is
     /// open.
     /// </summary>
-    internal class JFK : Office2007Form, IScaleFactorDialog, ICanvasDialog
+    internal class ScaleFactorDialog : Office2007Form, IScaleFactorDialog, ICanvasDialog
     {
         // Instance fields
         private float scaleX;
@@ -50,7 +50,7 @@ namespace A
         private DevComponents.DotNetBar.Controls.CheckBoxX unifyAxisScaleFactorCheckBox;
         private DevComponents.DotNetBar.PanelEx basePanel;
 
-        public JFK()
+        public ScaleFactorDialog()
         {
             this.InitializeComponent();
             this.xScaleFactorTextBox.ControlToFocusOnLeave = this.yScaleFactorTextBox;
@@ -705,7 +705,7 @@ namespace A
         {
             try
             {
-                System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(JFK));
+                System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ScaleFactorDialog));
                 this.labelX1 = new DevComponents.DotNetBar.LabelX();
                 this.labelX2 = new DevComponents.DotNetBar.LabelX();
                 this.acceptButton = new DevComponents.DotNetBar.ButtonX();
