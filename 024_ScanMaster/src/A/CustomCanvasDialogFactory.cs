@@ -89,7 +89,7 @@ namespace A
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static ICanvasDialog CreateScaleFactorDialog()
         {
-            return new HEK();
+            return new ScaleFactorDialogVM();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -12,7 +12,7 @@ using Ixtador.Framework.Shapes;
 
 namespace A
 {
-    internal class HEK : PropertyStoreViewModelBase, IScaleFactorDialog, ICanvasDialog
+    internal class ScaleFactorDialogVM : PropertyStoreViewModelBase, IScaleFactorDialog, ICanvasDialog
     {
         private float xScaleFactor;
 
