@@ -23,7 +23,7 @@ namespace A
     /// <summary>
     /// Represents the Part Size Tiling / Interleave Panel.
     /// </summary>
-    internal sealed partial class PartSizeTilingPanelVM : AutomationObjectVM, EJK, ILaserVariableService, IDisposable
+    internal sealed partial class PartSizeTilingPanelVM : AutomationObjectVM, ITilingPanel, ILaserVariableService, IDisposable
     {
         internal void GF()
         {
