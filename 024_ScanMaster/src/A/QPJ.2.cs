@@ -137,7 +137,7 @@ namespace A
         /// <summary>
         /// The hardware profiles the project uses, kept in step with the project's list.
         /// </summary>
-        public SyncedCollection<HardwareProfileIdentity, FXJ> HardwareProfileIdentityVMCollection { get; private set; }
+        public SyncedCollection<HardwareProfileIdentity, HardwareProfileItemVM> HardwareProfileIdentityVMCollection { get; private set; }
 
         /// <summary>
         /// The project tree's folder of the hardware profiles.
@@ -242,7 +242,7 @@ namespace A
                 editorsInitialized = true;
                 ScanImageVMCollection = new SyncedCollection<ScanImage, ScanImageVM>(ScanProject.ScanImageList, scanImage => new ScanImageVM(scanImage, this));
                 CompositeImageVM = new VNJ(ScanImageVMCollection, this);
-                HardwareProfileIdentityVMCollection = new SyncedCollection<HardwareProfileIdentity, FXJ>(ScanProject.Hardware, identity => new FXJ(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity), this));
+                HardwareProfileIdentityVMCollection = new SyncedCollection<HardwareProfileIdentity, HardwareProfileItemVM>(ScanProject.Hardware, identity => new HardwareProfileItemVM(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity), this));
                 HardwareProfileIdentityGroupVM = new ScannerHardwareFolderVM(this, HardwareProfileIdentityVMCollection);
                 VariableEditorVM = new AQJ(this);
                 InitializeEditors3D();

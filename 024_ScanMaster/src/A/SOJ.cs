@@ -283,7 +283,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   public bool HasHardware {
     get {
       try {
-        return projectVM.HardwareProfileIdentityVMCollection.Any<FXJ>();
+        return projectVM.HardwareProfileIdentityVMCollection.Any<HardwareProfileItemVM>();
       }
       catch (Exception e) {
         QPK.A(e, this);
@@ -446,7 +446,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
             break;
           }
         case YNJ.D: {
-            index = projectVM.HardwareProfileIdentityVMCollection.IndexOf(editor as FXJ);
+            index = projectVM.HardwareProfileIdentityVMCollection.IndexOf(editor as HardwareProfileItemVM);
             count = projectVM.HardwareProfileIdentityVMCollection.Count;
             targetIndex = (index < count - ROK.A(25331)) ? index + ROK.A(25339) : index - ROK.A(25335);
 
@@ -517,7 +517,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
     var scriptIndex = 0;
     AutomationObjectVM avm = null;
     var automationIndex = 0;
-    FXJ hvm = null;
+    HardwareProfileItemVM hvm = null;
     var hardwareIndex = 0;
     try {
       // get variables
@@ -555,8 +555,8 @@ internal partial class SOJ : PropertyStoreViewModelBase {
       }
 
       // hardware profile
-      else if (xvm is FXJ) {
-        hvm = xvm as FXJ;
+      else if (xvm is HardwareProfileItemVM) {
+        hvm = xvm as HardwareProfileItemVM;
         hardwareIndex = scanProject.Hardware.IndexOf(hvm.HardwareProfileIdentity);
         projectVM.ScanProject.Hardware.Move(hardwareIndex, hardwareIndex - ROK.A(25431));
         projectVM.ProjectEditorDirty = ROK.A(25435) != 0;
@@ -583,7 +583,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
     var scriptIndex = 0;
     AutomationObjectVM avm = null;
     var automationIndex = 0;
-    FXJ hvm = null;
+    HardwareProfileItemVM hvm = null;
     var hardwareIndex = 0;
     try {
       // get variables
@@ -616,8 +616,8 @@ internal partial class SOJ : PropertyStoreViewModelBase {
       }
 
       // hardware profile
-      else if (xvm is FXJ) {
-        hvm = xvm as FXJ;
+      else if (xvm is HardwareProfileItemVM) {
+        hvm = xvm as HardwareProfileItemVM;
         hardwareIndex = scanProject.Hardware.IndexOf(hvm.HardwareProfileIdentity);
         projectVM.ScanProject.Hardware.Move(hardwareIndex, hardwareIndex + ROK.A(25511));
         projectVM.ProjectEditorDirty = ROK.A(25515) != 0;
@@ -1091,7 +1091,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
           // be moved.
           case YNJ.A: return projectVM.ScanImageVMCollection.IndexOf(projectVM.ActiveEditor as ScanImageVM) > ROK.A(25983);
           case YNJ.C: return projectVM.ScriptEditorVMCollection.IndexOf(projectVM.ActiveEditor as SPJ) > ROK.A(25987);
-          case YNJ.D: return projectVM.HardwareProfileIdentityVMCollection.IndexOf(projectVM.ActiveEditor as FXJ) > ROK.A(25991);
+          case YNJ.D: return projectVM.HardwareProfileIdentityVMCollection.IndexOf(projectVM.ActiveEditor as HardwareProfileItemVM) > ROK.A(25991);
           case YNJ.E:
           case YNJ.F:
           case YNJ.G:
@@ -1117,7 +1117,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
           // editor that is not found returns IndexOf -1.
           case YNJ.A: return projectVM.ScanImageVMCollection.IndexOf(projectVM.ActiveEditor as ScanImageVM) < projectVM.ScanImageVMCollection.Count - ROK.A(26003);
           case YNJ.C: return projectVM.ScriptEditorVMCollection.IndexOf(projectVM.ActiveEditor as SPJ) < projectVM.ScriptEditorVMCollection.Count - ROK.A(26007);
-          case YNJ.D: return projectVM.HardwareProfileIdentityVMCollection.IndexOf(projectVM.ActiveEditor as FXJ) < projectVM.HardwareProfileIdentityVMCollection.Count - ROK.A(26011);
+          case YNJ.D: return projectVM.HardwareProfileIdentityVMCollection.IndexOf(projectVM.ActiveEditor as HardwareProfileItemVM) < projectVM.HardwareProfileIdentityVMCollection.Count - ROK.A(26011);
           case YNJ.E:
           case YNJ.F:
           case YNJ.G:

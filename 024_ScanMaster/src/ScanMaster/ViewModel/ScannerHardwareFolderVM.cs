@@ -11,7 +11,7 @@ namespace ScanMaster.ViewModel
     class ScannerHardwareFolderVM : TreeItemVMBase
     {
         public ScannerHardwareFolderVM(QPJ scanProjectVM,
-            SyncedCollection<HardwareProfileIdentity, FXJ> hardwareProfileIdentityVMCollection) : base(scanProjectVM)
+            SyncedCollection<HardwareProfileIdentity, HardwareProfileItemVM> hardwareProfileIdentityVMCollection) : base(scanProjectVM)
         {
             this.HardwareProfileIdentityVMCollection = hardwareProfileIdentityVMCollection;
         }
@@ -21,6 +21,6 @@ namespace ScanMaster.ViewModel
         /// </summary>
         public override string Name => StringTable.Get(159622);
 
-        public SyncedCollection<HardwareProfileIdentity, FXJ> HardwareProfileIdentityVMCollection { get; private set; }
+        public SyncedCollection<HardwareProfileIdentity, HardwareProfileItemVM> HardwareProfileIdentityVMCollection { get; private set; }
     }
 }

@@ -6,9 +6,9 @@ namespace A
     /// A hardware profile a project uses (its identity's name), with the profile the application
     /// holds under that name: a node of the project tree, selected and deleted as the editors are.
     /// </summary>
-    internal class FXJ : XNJ
+    internal class HardwareProfileItemVM : XNJ
     {
-        public FXJ(HardwareProfileIdentity identity, HardwareProfile profile, HKJ scanProjectServices)
+        public HardwareProfileItemVM(HardwareProfileIdentity identity, HardwareProfile profile, HKJ scanProjectServices)
             : base(scanProjectServices)
         {
             HardwareProfileIdentity = identity;
