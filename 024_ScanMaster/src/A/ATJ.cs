@@ -48,7 +48,7 @@ namespace A
 
 		private IntPtr shapeIntersectorHolder;
 
-		private CTJ propertyPage;
+		private SurfaceMarkingImagePropertyPageVM propertyPage;
 
 		private HKJ scanProjectServices;
 
@@ -229,7 +229,7 @@ namespace A
 			}
 		}
 
-		public CTJ PropertyPage
+		public SurfaceMarkingImagePropertyPageVM PropertyPage
 		{
 			get
 			{
@@ -1544,7 +1544,7 @@ namespace A
 		{
 			try
 			{
-				this.PropertyPage = new CTJ(this, this.ScanProjectServices);
+				this.PropertyPage = new SurfaceMarkingImagePropertyPageVM(this, this.ScanProjectServices);
 				this.PropertyPage.AngleChanged += new System.EventHandler(this.OnAngleChanged);
 				this.PropertyPage.Moved += new System.EventHandler(this.OnMoved);
 				this.PropertyPage.Scaled += new System.EventHandler(this.OnScaled);

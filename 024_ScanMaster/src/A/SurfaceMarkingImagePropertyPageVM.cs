@@ -11,13 +11,13 @@ namespace A
     /// image applies it to its shapes (scale and move as steps, the angle as the difference to the
     /// image's angle, the keystone ratios as they stand).
     /// </summary>
-    internal class CTJ : PropertyStoreViewModelBase
+    internal class SurfaceMarkingImagePropertyPageVM : PropertyStoreViewModelBase
     {
         private readonly ATJ surfaceMarkingDataVM;
 
         private readonly HKJ scanProjectServices;
 
-        public CTJ(ATJ surfaceMarkingDataVM, HKJ scanProjectServices)
+        public SurfaceMarkingImagePropertyPageVM(ATJ surfaceMarkingDataVM, HKJ scanProjectServices)
         {
             this.surfaceMarkingDataVM = surfaceMarkingDataVM;
             this.scanProjectServices = scanProjectServices;
