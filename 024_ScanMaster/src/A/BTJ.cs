@@ -91,11 +91,11 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		}
 	}
 
-	public ETJ SurfaceMarkingShapeTreeVM
+	public SurfaceMarkingProcessTreeVM SurfaceMarkingShapeTreeVM
 	{
 		get
 		{
-			return new ETJ(this);
+			return new SurfaceMarkingProcessTreeVM(this);
 		}
 	}
 

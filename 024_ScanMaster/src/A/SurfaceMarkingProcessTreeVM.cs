@@ -8,11 +8,11 @@ namespace A
     /// The tree of a surface marking process that its editor shows: the process by name, under it
     /// its images (ATJ), each with its shapes.
     /// </summary>
-    internal class ETJ : ViewModelBase
+    internal class SurfaceMarkingProcessTreeVM : ViewModelBase
     {
         private readonly ISurfaceMarkingModelGroup group;
 
-        public ETJ(ISurfaceMarkingModelGroup group)
+        public SurfaceMarkingProcessTreeVM(ISurfaceMarkingModelGroup group)
         {
             this.group = group;
         }
