@@ -132,7 +132,7 @@ namespace A
             R();
             T();
             FitTrayInView();
-            ((Ixtador.Forms.Cad.ICanvas)canvas).SetCanvasOperationActionFactory(new LIK(this));
+            ((Ixtador.Forms.Cad.ICanvas)canvas).SetCanvasOperationActionFactory(new TrayCellCanvasOperationActionFactory(this));
             // Two different preference sources are subscribed. The first drives only the grid
             // style. The second forwards every changed property name to the canvas configuration.
             project.TwoDScanProjectService.ProjectTypePreference.ApplicationPreferenceChanged += OnApplicationPreferenceChanged;

@@ -8,11 +8,11 @@ namespace A
     /// The tray cell editor's (MIK) canvas operations: scaling scales its selected scan images
     /// (WIK) and hands each scale to its image; the other operations are the canvas's own.
     /// </summary>
-    internal class LIK : CanvasOperationActionFactory
+    internal class TrayCellCanvasOperationActionFactory : CanvasOperationActionFactory
     {
         private AJK owner;
 
-        public LIK(AJK owner)
+        public TrayCellCanvasOperationActionFactory(AJK owner)
         {
             this.owner = owner;
         }
