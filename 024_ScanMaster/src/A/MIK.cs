@@ -19,7 +19,7 @@ using ScanMaster.Service.ControllersAndCommands;
 
 namespace A
 {
-    internal partial class MIK : UserControl, AJK, FGK
+    internal partial class MIK : UserControl, AJK, ITrayCellEditorCanvasHost
     {
         /// <summary>
         /// Each member below wraps its body in try/catch, passes the exception and the current

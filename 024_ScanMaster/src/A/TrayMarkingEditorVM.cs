@@ -200,7 +200,7 @@ namespace A
 
         public override Ixtador.Forms.Cad.ICanvas Canvas
         {
-            get { return trayCanvas == null ? null : ((FGK)trayCanvas).H; }
+            get { return trayCanvas == null ? null : ((ITrayCellEditorCanvasHost)trayCanvas).H; }
         }
 
         /// <summary>
@@ -463,7 +463,7 @@ namespace A
                 RedrawRequired = true;
                 if (trayCanvas != null)
                 {
-                    ((FGK)trayCanvas).H.UpdateDrawing();
+                    ((ITrayCellEditorCanvasHost)trayCanvas).H.UpdateDrawing();
                 }
                 if (trayLayoutCanvas != null)
                 {
@@ -500,7 +500,7 @@ namespace A
             {
                 if (trayCanvas != null)
                 {
-                    ((FGK)trayCanvas).D();
+                    ((ITrayCellEditorCanvasHost)trayCanvas).D();
                 }
             }
             catch (Exception ex)
@@ -564,7 +564,7 @@ namespace A
                 if (trayCanvas != null)
                 {
                     trayCanvas.V();
-                    ((FGK)trayCanvas).J();
+                    ((ITrayCellEditorCanvasHost)trayCanvas).J();
                 }
             }
             catch (Exception ex)
@@ -631,7 +631,7 @@ namespace A
             {
                 if (trayCanvas != null)
                 {
-                    ((FGK)trayCanvas).I(zoomText);
+                    ((ITrayCellEditorCanvasHost)trayCanvas).I(zoomText);
                 }
             }
             catch (Exception ex)

@@ -5,7 +5,7 @@ namespace A
     /// fitted into view (D), the zoom typed into the status bar (I) and the ribbon's zoom following
     /// the canvas's (J).
     /// </summary>
-    internal interface FGK
+    internal interface ITrayCellEditorCanvasHost
     {
         Ixtador.Forms.Cad.ICanvas H { get; }
 
