@@ -180,7 +180,7 @@ namespace ScanMaster.AppObject {
 								sNumber.IgnoreNewLineCharacter = properties.IsIgnoreNewLineInSerailizationText;
 							}
 
-							vectorDocument.AddDynamicArcText(BIJ.A(gpt, drawingZ), sNumber);
+							vectorDocument.AddDynamicArcText(DynamicArcTextConverter.A(gpt, drawingZ), sNumber);
 						} else
 							ProcessMarkingAnExplodedShape(shape, laserSettings, laserProperties, serialNumberVariableSettings, drawingZ, vectorDocument,
 														  projectSettings, stageViewUnit, isDryRun);

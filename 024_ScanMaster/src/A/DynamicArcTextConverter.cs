@@ -10,7 +10,7 @@ namespace A;
 /// <summary>
 /// Turns a designer path text into a dynamic arc text shape.
 /// </summary>
-internal static class BIJ
+internal static class DynamicArcTextConverter
 {
 	/// <summary>
 	/// The path text is cloned so its properties are read from a copy. Without an Extender the
