@@ -41,7 +41,7 @@ namespace A
   using ScriptStrings = MJJ;
   using BarcodeType = Ixtador.Framework.Barcode.BarcodeType;
   using ManipulatorType = Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType;
-  using TextLocation = CIJ;
+  using TextLocation = DynamicTextConverter;
 
   /// <summary>
   /// Builds the controller script as an ordered list of script items. Laser settings are tracked

@@ -163,7 +163,7 @@ namespace ScanMaster.AppObject {
 								sNumber.IgnoreNewLineCharacter = textProperties.IsIgnoreNewLineInSerailizationText;
 							}
 
-							vectorDocument.AddDynamicText(CIJ.A(ixtadorText, drawingZ), sNumber);
+							vectorDocument.AddDynamicText(DynamicTextConverter.A(ixtadorText, drawingZ), sNumber);
 						}
 						else
 							ProcessMarkingAnExplodedShape(shape, laserSettings, laserProperties, serialNumberVariableSettings, drawingZ, vectorDocument,

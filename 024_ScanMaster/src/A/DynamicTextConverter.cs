@@ -10,7 +10,7 @@ namespace A;
 /// <summary>
 /// Converts designer text into a dynamic text shape and maps flip settings.
 /// </summary>
-internal static class CIJ
+internal static class DynamicTextConverter
 {
 	/// <summary>
 	/// Returns the corners in the order lower-left, lower-right, upper-right, upper-left. Returns
