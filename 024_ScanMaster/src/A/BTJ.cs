@@ -71,9 +71,9 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 
 	private CanvasHelper3D canvasHelper;
 
-	private ATJ currentSurfaceMarkingDataVM;
+	private SurfaceMarkingImageVM currentSurfaceMarkingDataVM;
 
-	private SyncedCollection<SurfaceMarkingModelData, ATJ> surfaceMarkingModelDataCollection;
+	private SyncedCollection<SurfaceMarkingModelData, SurfaceMarkingImageVM> surfaceMarkingModelDataCollection;
 
 	private int selectedTab;
 
@@ -252,7 +252,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		}
 	}
 
-	public ATJ CurrentSurfaceMarkingDataVM
+	public SurfaceMarkingImageVM CurrentSurfaceMarkingDataVM
 	{
 		get
 		{
@@ -264,7 +264,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		}
 	}
 
-	public SyncedCollection<SurfaceMarkingModelData, ATJ> SurfaceMarkingModelDataCollection
+	public SyncedCollection<SurfaceMarkingModelData, SurfaceMarkingImageVM> SurfaceMarkingModelDataCollection
 	{
 		get
 		{
@@ -356,9 +356,9 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 	{
 		get
 		{
-			if (SelectedViewModel is ATJ)
+			if (SelectedViewModel is SurfaceMarkingImageVM)
 			{
-				return (SelectedViewModel as ATJ).PropertyPage;
+				return (SelectedViewModel as SurfaceMarkingImageVM).PropertyPage;
 			}
 			return null;
 		}
@@ -492,7 +492,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		SurfaceMarkingViewType = SurfaceMarkingViewType.ThreeDImageOnly;
 		// Model data and view models stay paired: inserts and removes on the process collection
 		// show up here at the same index.
-		SurfaceMarkingModelDataCollection = new SyncedCollection<SurfaceMarkingModelData, ATJ>(process.SurfaceMarkingModelDataCollection, (SurfaceMarkingModelData iter) => CreateSurfaceMarkingDataVM(iter));
+		SurfaceMarkingModelDataCollection = new SyncedCollection<SurfaceMarkingModelData, SurfaceMarkingImageVM>(process.SurfaceMarkingModelDataCollection, (SurfaceMarkingModelData iter) => CreateSurfaceMarkingDataVM(iter));
 		// A number from 100 to 9999 passed into the script template for this editor instance.
 		scriptInstanceId = new Random().Next(100, 10000).ToString(CultureInfo.InvariantCulture);
 		SelectedTab = 0;
@@ -544,7 +544,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		if (ThreeDViewerControl.SelectedObjectIds.Count == 0)
 		{
 			int count = 0;
-			foreach (ATJ item in SurfaceMarkingModelDataCollection)
+			foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 			{
 				// Sums a count from every image; the reselection below runs only when at least one
 				// image reports one.
@@ -557,7 +557,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 				// first image was already selected.
 				SurfaceMarkingModelDataCollection[0].IsSelected = false;
 				SurfaceMarkingModelDataCollection[0].IsSelected = true;
-				foreach (ATJ item in SurfaceMarkingModelDataCollection)
+				foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 				{
 					item.WE(false);
 				}
@@ -568,7 +568,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 			// Something in the viewer was picked, so every image and shape in the list is
 			// deselected.
 			SelectedViewModel = null;
-			foreach (ATJ item in SurfaceMarkingModelDataCollection)
+			foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 			{
 				item.IsSelected = false;
 				foreach (SurfaceMarkingShapeVM shape in item.SurfaceMarkingShapeVMCollection)
@@ -638,7 +638,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		StringBuilder screenDirectionsZ = new StringBuilder();
 		for (int index = 0; index < SurfaceMarkingModelDataCollection.Count; index++)
 		{
-			ATJ dataVM = SurfaceMarkingModelDataCollection[index];
+			SurfaceMarkingImageVM dataVM = SurfaceMarkingModelDataCollection[index];
 			string imageName = GetVectorImageName(dataVM, index);
 			// The comma goes in before the type check, so an image that is neither projection nor
 			// wrapping still takes an empty slot and later entries keep their positions.
@@ -702,13 +702,13 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		return string.Format(CultureInfo.InvariantCulture, LoadScriptTemplate(), Name, scriptInstanceId, imageNames.ToString(), directionsX.ToString(), directionsY.ToString(), directionsZ.ToString(), screenDirectionsX.ToString(), screenDirectionsY.ToString(), screenDirectionsZ.ToString(), beforeFunctionCall, afterFunctionCall, beforeFunctionComment, afterFunctionComment);
 	}
 
-	private string GetVectorImageName(ATJ dataVM, int index)
+	private string GetVectorImageName(SurfaceMarkingImageVM dataVM, int index)
 	{
 		// The index keeps names unique when two images share a display name.
 		return string.Format(CultureInfo.InvariantCulture, "{0}_{1}_{2}", Name, dataVM.Name, index);
 	}
 
-	private void DeleteSurfaceMarkingData(ATJ dataVM)
+	private void DeleteSurfaceMarkingData(SurfaceMarkingImageVM dataVM)
 	{
 		if (dataVM != null)
 		{
@@ -727,9 +727,9 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 	/// Every view model created through the synced collection gets the selection and delete
 	/// handlers and shares this editor's undo stack.
 	/// </summary>
-	private ATJ CreateSurfaceMarkingDataVM(SurfaceMarkingModelData modelData)
+	private SurfaceMarkingImageVM CreateSurfaceMarkingDataVM(SurfaceMarkingModelData modelData)
 	{
-		ATJ aTJ = new ATJ(modelData, ScanProjectServices, this);
+		SurfaceMarkingImageVM aTJ = new SurfaceMarkingImageVM(modelData, ScanProjectServices, this);
 		aTJ.ModelDataVMSelectionChanged += OnModelDataSelectionChanged;
 		aTJ.ShapeVMSelectionChanged += OnShapeSelectionChanged;
 		aTJ.Deleted += OnSurfaceMarkingDataDeleted;
@@ -761,7 +761,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 
 	private void OnModelDataSelectionChanged(object sender, EventArgs e)
 	{
-		ATJ aTJ = sender as ATJ;
+		SurfaceMarkingImageVM aTJ = sender as SurfaceMarkingImageVM;
 		bool selected;
 		if (aTJ.IsSelected)
 		{
@@ -787,7 +787,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 
 	private void OnSurfaceMarkingDataDeleted(object sender, EventArgs e)
 	{
-		ATJ dataVM = sender as ATJ;
+		SurfaceMarkingImageVM dataVM = sender as SurfaceMarkingImageVM;
 		DeleteSurfaceMarkingData(dataVM);
 	}
 
@@ -827,7 +827,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 	{
 		ThreeDViewerControl.Clear2DImageInlayer();
 		bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly;
-		foreach (ATJ item in SurfaceMarkingModelDataCollection)
+		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 		{
 			item.GF(redraw, isImageView);
 		}
@@ -840,7 +840,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 	protected override void ED()
 	{
 		ThreeDViewerControl.RedrawModel();
-		foreach (ATJ item in SurfaceMarkingModelDataCollection)
+		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 		{
 			item.EF();
 			item.IsSelected = false;
@@ -852,7 +852,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 	private void RedrawSurfaceMarking()
 	{
 		ThreeDViewerControl.RedrawModel();
-		foreach (ATJ item in SurfaceMarkingModelDataCollection)
+		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 		{
 			item.EF();
 			item.IsSelected = false;
@@ -936,7 +936,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		IsFileOpening = true;
 		Associated3DModel = model3DVM;
 		IsFileOpening = false;
-		foreach (ATJ item in SurfaceMarkingModelDataCollection)
+		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 		{
 			if (item.IsApplied)
 			{
@@ -1039,7 +1039,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 				bool questionAsked = false;
 				bool keepApplied = false;
 				ThreeDViewerControl.RedrawModel();
-				foreach (ATJ current in SurfaceMarkingModelDataCollection)
+				foreach (SurfaceMarkingImageVM current in SurfaceMarkingModelDataCollection)
 				{
 					if (current.IsApplied)
 					{
@@ -1063,7 +1063,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 					}
 					ThreeDViewerControl.Clear2DImageInlayer();
 					bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly;
-					foreach (ATJ item in SurfaceMarkingModelDataCollection)
+					foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 					{
 						item.GF(keepApplied, isImageView);
 					}
@@ -1075,7 +1075,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 	private void ClearSelection()
 	{
 		isSyncingSelection = true;
-		foreach (ATJ item in SurfaceMarkingModelDataCollection)
+		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 		{
 			item.IsSelected = false;
 			foreach (SurfaceMarkingShapeVM shape in item.SurfaceMarkingShapeVMCollection)
@@ -1354,7 +1354,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 			ThreeDViewerControl.RedrawGrid();
 			ThreeDViewerControl.RedrawThreeDView();
 			ThreeDViewerControl.SetSelectionModeNeutral();
-			foreach (ATJ item in SurfaceMarkingModelDataCollection)
+			foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 			{
 				if (item != null)
 				{
@@ -1411,7 +1411,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 	public override IxtadorRectangle G(ITwoDScanProjectService scanMode, HKJ services)
 	{
 		IxtadorRectangle bounds = null;
-		foreach (ATJ item in SurfaceMarkingModelDataCollection)
+		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 		{
 			IxtadorRectangle itemBounds = item.ezc();
 			if (itemBounds == null)
@@ -1453,9 +1453,9 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 
 	public override IxtadorRectangle I(ITwoDScanProjectService scanMode, HKJ services)
 	{
-		if (SelectedViewModel is ATJ)
+		if (SelectedViewModel is SurfaceMarkingImageVM)
 		{
-			return (SelectedViewModel as ATJ).ezc();
+			return (SelectedViewModel as SurfaceMarkingImageVM).ezc();
 		}
 		if (SelectedViewModel is SurfaceMarkingShapeVM)
 		{
@@ -1492,7 +1492,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		// script matches the document.
 		for (int index = 0; index < SurfaceMarkingModelDataCollection.Count; index++)
 		{
-			ATJ dataVM = SurfaceMarkingModelDataCollection[index];
+			SurfaceMarkingImageVM dataVM = SurfaceMarkingModelDataCollection[index];
 			string name = GetVectorImageName(dataVM, index);
 			VectorImage vectorImage = document.CreateVectorImage(name, distanceUnit);
 			dataVM.WE(vectorImage);
@@ -1547,9 +1547,9 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		Unit units = Units;
 		DistanceUnit distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(units.UnitType);
 		VectorImage testImage = document.CreateVectorImage("SurfaceMarkingTestImage", distanceUnit);
-		if (SelectedViewModel is ATJ)
+		if (SelectedViewModel is SurfaceMarkingImageVM)
 		{
-			(SelectedViewModel as ATJ).WE(testImage);
+			(SelectedViewModel as SurfaceMarkingImageVM).WE(testImage);
 		}
 		else if (SelectedViewModel is SurfaceMarkingShapeVM)
 		{
@@ -1709,7 +1709,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		// The break distance is converted and not just relabelled; 1 mm becomes about 0.0394 in.
 		SurfaceMarkingProcess.BreakDistance = Unit.ConvertToUnits(oldUnit, newUnit, (float)BreakLength);
 		RaisePropertyChanged(() => BreakLength);
-		foreach (ATJ item in SurfaceMarkingModelDataCollection)
+		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 		{
 			item.YC(oldUnit, newUnit);
 		}
@@ -1731,7 +1731,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		return intellisenseDataBlock;
 	}
 
-	public bool JD(Action change, ATJ dataVM)
+	public bool JD(Action change, SurfaceMarkingImageVM dataVM)
 	{
 		// The snapshot and index are taken before change runs, so the undo command can restore the
 		// earlier state.

@@ -15,7 +15,7 @@ namespace A
     {
         string Name { get; }
 
-        ScanMasterDesigner.Framework.Extensions.SyncedCollection<ScanMaster.Data.Image3D.SurfaceMarking.SurfaceMarkingModelData, ATJ> SurfaceMarkingModelDataCollection { get; }
+        ScanMasterDesigner.Framework.Extensions.SyncedCollection<ScanMaster.Data.Image3D.SurfaceMarking.SurfaceMarkingModelData, SurfaceMarkingImageVM> SurfaceMarkingModelDataCollection { get; }
     }
     
 
@@ -44,13 +44,13 @@ namespace A
         /// <summary>
         /// Runs the action against the given model; the result tells whether it ran.
         /// </summary>
-        bool RunWithModel(Action action, ATJ model);
+        bool RunWithModel(Action action, SurfaceMarkingImageVM model);
 
         ScanMaster.Data.Laser.ILaserVariableService LaserVariableService { get; }
     }
 
     /// <summary>
-    /// Services the surface marking process gives its models (ATJ): the 3D viewer, the view type,
+    /// Services the surface marking process gives its models (SurfaceMarkingImageVM): the 3D viewer, the view type,
     /// the laser variables and the break length; JD runs an action against a model and tells
     /// whether it ran (the surface marking editor BTJ implements it).
     /// </summary>
@@ -66,11 +66,11 @@ namespace A
 
         ScanMaster.Data.Laser.ILaserVariableService LaserVariableService { get; }
 
-        bool JD(Action change, ATJ dataVM);
+        bool JD(Action change, SurfaceMarkingImageVM dataVM);
     }
 
     /// <summary>
-    /// What a surface marking shape view model reads from the model that holds it (ATJ): the
+    /// What a surface marking shape view model reads from the model that holds it (SurfaceMarkingImageVM): the
     /// model's data, the process and project services and the scan image it is associated with.
     /// </summary>
     internal interface VSJ

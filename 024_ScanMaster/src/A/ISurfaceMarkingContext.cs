@@ -26,7 +26,7 @@ namespace A
 
         double MarkingProceeBreakLength { get; }
 
-        bool TryExecute(Action method, ATJ memento);
+        bool TryExecute(Action method, SurfaceMarkingImageVM memento);
 
         ILaserVariableService LaserVariableService { get; }
 

@@ -6,18 +6,18 @@ namespace A
     using ThreeDCore;
 
     /// <summary>
-    /// Property page of one surface marking image (ATJ): the step the user enters to scale, move
+    /// Property page of one surface marking image (SurfaceMarkingImageVM): the step the user enters to scale, move
     /// and rotate the image, its flips and keystone ratios. Each edit raises its event, and the
     /// image applies it to its shapes (scale and move as steps, the angle as the difference to the
     /// image's angle, the keystone ratios as they stand).
     /// </summary>
     internal class SurfaceMarkingImagePropertyPageVM : PropertyStoreViewModelBase
     {
-        private readonly ATJ surfaceMarkingDataVM;
+        private readonly SurfaceMarkingImageVM surfaceMarkingDataVM;
 
         private readonly HKJ scanProjectServices;
 
-        public SurfaceMarkingImagePropertyPageVM(ATJ surfaceMarkingDataVM, HKJ scanProjectServices)
+        public SurfaceMarkingImagePropertyPageVM(SurfaceMarkingImageVM surfaceMarkingDataVM, HKJ scanProjectServices)
         {
             this.surfaceMarkingDataVM = surfaceMarkingDataVM;
             this.scanProjectServices = scanProjectServices;

@@ -6,7 +6,7 @@ namespace A
 
     /// <summary>
     /// The tree of a surface marking process that its editor shows: the process by name, under it
-    /// its images (ATJ), each with its shapes.
+    /// its images (SurfaceMarkingImageVM), each with its shapes.
     /// </summary>
     internal class SurfaceMarkingProcessTreeVM : ViewModelBase
     {
@@ -19,6 +19,6 @@ namespace A
 
         public string Name => group.Name;
 
-        public SyncedCollection<SurfaceMarkingModelData, ATJ> Items => group.SurfaceMarkingModelDataCollection;
+        public SyncedCollection<SurfaceMarkingModelData, SurfaceMarkingImageVM> Items => group.SurfaceMarkingModelDataCollection;
     }
 }

@@ -18,7 +18,7 @@ namespace A
 		/// Construction sets the viewer to neutral first; the Method assignment at the end may then
 		/// switch it to face selection.
 		/// </summary>
-		internal SurfaceMarkingVM(HKJ scanProjectServices, BTJ scanObject, ThreeDViewer viewer, SyncedCollection<SurfaceMarkingModelData, ATJ> surfaceMarkings)
+		internal SurfaceMarkingVM(HKJ scanProjectServices, BTJ scanObject, ThreeDViewer viewer, SyncedCollection<SurfaceMarkingModelData, SurfaceMarkingImageVM> surfaceMarkings)
 		{
 			viewer.SetSelectionModeNeutral();
 			ScanProjectServices = scanProjectServices;
@@ -160,7 +160,7 @@ namespace A
 
 		private void ProcessAppliedMarkings()
 		{
-			foreach (ATJ marking in surfaceMarkings)
+			foreach (SurfaceMarkingImageVM marking in surfaceMarkings)
 			{
 				if (marking.IsApplied)
 				{
@@ -209,7 +209,7 @@ namespace A
 
 		private ThreeDViewer threeDViewer;
 
-		private SyncedCollection<SurfaceMarkingModelData, ATJ> surfaceMarkings;
+		private SyncedCollection<SurfaceMarkingModelData, SurfaceMarkingImageVM> surfaceMarkings;
 
 		private BTJ scanObject;
 

@@ -32,7 +32,7 @@ namespace A
 	/// collection. It also forwards property-page edits to every shape, and undo and redo rebuild
 	/// the viewer state.
 	/// </summary>
-	internal class ATJ : PropertyStoreViewModelBase, VSJ
+	internal class SurfaceMarkingImageVM : PropertyStoreViewModelBase, VSJ
 	{
 		private IxtadorRectangle boundary;
 
@@ -646,7 +646,7 @@ namespace A
 			}
 		}
 
-		public ATJ(SurfaceMarkingModelData modelData, HKJ scanProjectServices, YSJ processServices)
+		public SurfaceMarkingImageVM(SurfaceMarkingModelData modelData, HKJ scanProjectServices, YSJ processServices)
 		{
 			this.undoRedoTargetId = ROK.A(41891);
 			this.SurfaceMarkingModelData = modelData;
@@ -903,7 +903,7 @@ namespace A
 			IEnumerator<IxtadorLayer> enumerator = null;
 			IxtadorLayer current = null;
 			IEnumerator<IxtadorShape> enumerator1 = null;
-			ATJ.ShapeIdMatcher matcher = null;
+			SurfaceMarkingImageVM.ShapeIdMatcher matcher = null;
 			SurfaceMarkingShapeData surfaceMarkingShapeDatum = null;
 			IEnumerator<SurfaceMarkingShapeData> enumerator2 = null;
 			SurfaceMarkingShapeData surfaceMarkingShapeData1 = null;
@@ -928,7 +928,7 @@ namespace A
 						{
 							while (enumerator1.MoveNext())
 							{
-								matcher = new ATJ.ShapeIdMatcher()
+								matcher = new SurfaceMarkingImageVM.ShapeIdMatcher()
 								{
 									Shape = enumerator1.Current
 								};
