@@ -76,7 +76,7 @@ namespace Tests.ScanMasterPart
 
         // Job 8, 3D projects: a surface marking process marked into a scan document opens its
         // script block there through the scan document's metadata write, as the engraving does,
-        // and its template takes the thirteen values its script writer hands it (its editor BTJ
+        // and its template takes the thirteen values its script writer hands it (its editor SurfaceMarkingEditorVM
         // does not load under Mono: it holds a WPF window); an engraving's script takes its
         // layers' names and heights; a new before or after function is its template named, taking
         // the argument the process's script hands it. The engraving editor needs the project

@@ -13,7 +13,7 @@ namespace A
     using WelveVex.ScanDevice;
 
     /// <summary>
-    /// Base of the editors of a project's marking processes (surface marking BTJ, 3D engraving):
+    /// Base of the editors of a project's marking processes (surface marking SurfaceMarkingEditorVM, 3D engraving):
     /// the process, its undo stack and history lists, the zoom, the rename and delete the project
     /// tree asks for, and what the scan document builder (ScanDocumentBuilder) asks of them: FD writes the
     /// process's images and script into a project marking, the GKJ members its batch and job

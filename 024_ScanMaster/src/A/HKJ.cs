@@ -52,7 +52,7 @@ namespace A
     /// <summary>
     /// Services the surface marking process gives its models (SurfaceMarkingImageVM): the 3D viewer, the view type,
     /// the laser variables and the break length; JD runs an action against a model and tells
-    /// whether it ran (the surface marking editor BTJ implements it).
+    /// whether it ran (the surface marking editor SurfaceMarkingEditorVM implements it).
     /// </summary>
     internal interface YSJ
     {

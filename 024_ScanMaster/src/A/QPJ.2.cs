@@ -341,7 +341,7 @@ namespace A
                 List<FSJ> associatedProcesses = new List<FSJ>();
                 foreach (FSJ process in MarkingProcessVMCollection)
                 {
-                    BTJ surfaceMarkingProcess = process as BTJ;
+                    SurfaceMarkingEditorVM surfaceMarkingProcess = process as SurfaceMarkingEditorVM;
                     if (surfaceMarkingProcess != null && GetAssociatedModelData(surfaceMarkingProcess.SurfaceMarkingProcess, scanImage).Count > 0)
                     {
                         associatedProcesses.Add(process);
@@ -365,7 +365,7 @@ namespace A
             {
                 foreach (FSJ process in MarkingProcessVMCollection)
                 {
-                    BTJ surfaceMarkingProcess = process as BTJ;
+                    SurfaceMarkingEditorVM surfaceMarkingProcess = process as SurfaceMarkingEditorVM;
                     if (surfaceMarkingProcess != null)
                     {
                         foreach (SurfaceMarkingModelData modelData in GetAssociatedModelData(surfaceMarkingProcess.SurfaceMarkingProcess, scanImage))

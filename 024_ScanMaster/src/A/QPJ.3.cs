@@ -106,7 +106,7 @@ namespace A
                 SurfaceMarkingProcess surfaceMarkingProcess = process as SurfaceMarkingProcess;
                 if (surfaceMarkingProcess != null)
                 {
-                    return new BTJ(surfaceMarkingProcess, this);
+                    return new SurfaceMarkingEditorVM(surfaceMarkingProcess, this);
                 }
                 return new Engraving3DVM((EngravingProcess)process, this);
             }

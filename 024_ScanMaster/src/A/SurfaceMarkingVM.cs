@@ -18,7 +18,7 @@ namespace A
 		/// Construction sets the viewer to neutral first; the Method assignment at the end may then
 		/// switch it to face selection.
 		/// </summary>
-		internal SurfaceMarkingVM(HKJ scanProjectServices, BTJ scanObject, ThreeDViewer viewer, SyncedCollection<SurfaceMarkingModelData, SurfaceMarkingImageVM> surfaceMarkings)
+		internal SurfaceMarkingVM(HKJ scanProjectServices, SurfaceMarkingEditorVM scanObject, ThreeDViewer viewer, SyncedCollection<SurfaceMarkingModelData, SurfaceMarkingImageVM> surfaceMarkings)
 		{
 			viewer.SetSelectionModeNeutral();
 			ScanProjectServices = scanProjectServices;
@@ -211,7 +211,7 @@ namespace A
 
 		private SyncedCollection<SurfaceMarkingModelData, SurfaceMarkingImageVM> surfaceMarkings;
 
-		private BTJ scanObject;
+		private SurfaceMarkingEditorVM scanObject;
 
 		private bool canConfirm;
 

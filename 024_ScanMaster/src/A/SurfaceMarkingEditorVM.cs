@@ -45,7 +45,7 @@ namespace A;
 /// alignment outlines.
 /// </summary>
 [DataTemplateView(typeof(FNJ))]
-internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, ISurfaceMarkingModelGroup, ILaserVariableService
+internal sealed class SurfaceMarkingEditorVM : FSJ, IDisposable, ILaserPropertyViewService, YSJ, ISurfaceMarkingModelGroup, ILaserVariableService
 {
 	private string scriptInstanceId;
 
@@ -481,7 +481,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		}
 	}
 
-	public BTJ(SurfaceMarkingProcess process, HKJ services)
+	public SurfaceMarkingEditorVM(SurfaceMarkingProcess process, HKJ services)
 		: base(process, services)
 	{
 		SurfaceMarkingProcess = process;
