@@ -33,7 +33,7 @@ namespace Tests.ScanMasterPart
         {
             var values = Values(count);
 
-            var script = FMK.TilingScript(withXYTable, values);
+            var script = TilingCellDocumentBuilder.TilingScript(withXYTable, values);
 
             Assert.All(values, value => Assert.Contains((string)value, script));
         }
@@ -42,7 +42,7 @@ namespace Tests.ScanMasterPart
         public void TheTraceAndAlignScriptRepeatsItsMarks()
         {
             string template;
-            using (var reader = new StreamReader(typeof(FMK).Assembly.GetManifestResourceStream(Constants.TraceAlignScriptResource)))
+            using (var reader = new StreamReader(typeof(TilingCellDocumentBuilder).Assembly.GetManifestResourceStream(Constants.TraceAlignScriptResource)))
             {
                 template = reader.ReadToEnd();
             }
@@ -66,7 +66,7 @@ namespace Tests.ScanMasterPart
             dll.NamespaceList.Add(space);
             ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(DistanceUnit.Millimeters, true);
 
-            CNK.AddScanngingScriptChunkBlock(dll, scanDocument);
+            DllScriptGenerator.AddScanngingScriptChunkBlock(dll, scanDocument);
 
             var lines = scanDocument.Scripts.Single().Script.Split('\n').Select(line => line.Trim()).ToList();
             var order = new[] { "ScanMaster 2;Automation;NewTable.classes;MetaNewDll", "ScanMaster 2;Automation;NewTable", "ScanMaster 3;SetMember;XYMove'1';Xscale;'*3'", "////ScanMaster 2;DllInitialize;'*0';dll;;" }.Select(text => lines.IndexOf(text)).ToArray();
@@ -76,7 +76,7 @@ namespace Tests.ScanMasterPart
 
         // 3D projects: a surface marking process marked into a scan document opens its
         // script block there through the scan document's metadata write, as the engraving does,
-        // and its template takes the thirteen values its script writer hands it (its editor BTJ
+        // and its template takes the thirteen values its script writer hands it (its editor SurfaceMarkingEditorVM
         // does not load under Mono: it holds a WPF window); an engraving's script takes its
         // layers' names and heights; a new before or after function is its template named, taking
         // the argument the process's script hands it. The engraving editor needs the project

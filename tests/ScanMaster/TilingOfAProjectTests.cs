@@ -57,7 +57,7 @@ namespace Tests.ScanMasterPart
             var tiling = new TilingAutomationObject(project) { TilingGrid = grid };
             tiling.ScanImageIds.Add(image.Id);
 
-            var documents = FMK.A(FMK.B(tiling, project, null, false), project, null);
+            var documents = TilingCellDocumentBuilder.A(TilingCellDocumentBuilder.B(tiling, project, null, false), project, null);
 
             Assert.Equal(6, documents.Count);
             var middles = documents.Select(document => string.Join(" ", document.LayerList[0].ShapeList.Cast<IxtadorLine>()
@@ -86,11 +86,11 @@ namespace Tests.ScanMasterPart
             var context = (HKJ)new ProjectServices(project).GetTransparentProxy();
             var tiling = (TilingAutomationObject)AutomationBase.CreateAutomationObject(AutomationObjectType.Tiling, project);
             tiling.VariableName = "Plate";
-            var panel = (CLK)FormatterServices.GetUninitializedObject(typeof(CLK));
+            var panel = (PartSizeTilingPanelVM)FormatterServices.GetUninitializedObject(typeof(PartSizeTilingPanelVM));
             typeof(AutomationObjectVM).GetField("A", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(panel, tiling);
             Assert.False(panel.IC(OWJ.TilingToolbar, CMK.PathOptimization));
 
-            FMK.TakeInitialGrid(tiling, preference, context);
+            TilingCellDocumentBuilder.TakeInitialGrid(tiling, preference, context);
 
             var grid = Assert.IsType<RectangularCellTilingGrid>(tiling.TilingGrid);
             Assert.Equal(new[] { -100f, -50f, 0f, 50f, 100f }, grid.XPositions);
@@ -98,7 +98,7 @@ namespace Tests.ScanMasterPart
             Assert.Equal(8, grid.TilingGridCellList.Count);
             Assert.True(panel.IC(OWJ.TilingToolbar, CMK.PathOptimization));
             ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(VectorDocumentUtil.ConvertSourceUnitType(UnitType.Inch), true);
-            FMK.A(tiling, context, null, new LaserSettings(), scanDocument);
+            TilingCellDocumentBuilder.A(tiling, context, null, new LaserSettings(), scanDocument);
             Assert.Equal(8, scanDocument.GetVectorImages().Count);
             var script = scanDocument.Scripts.Single();
             var suffix = script.Name.Substring("hostJobProperties.scriptPlate".Length);
@@ -110,7 +110,7 @@ namespace Tests.ScanMasterPart
             preference.TilingPreferences.TilingGrid.CellGridInfo.CellWidthValue = 254f;
             preference.TilingPreferences.TilingGrid.CellGridInfo.CellHeightValue = 508f;
             preference.TilingPreferences.TilingGrid.CellGridInfo.Columns = 4;
-            FMK.TakeInitialGrid(tiling, preference, context);
+            TilingCellDocumentBuilder.TakeInitialGrid(tiling, preference, context);
 
             var linear = Assert.IsType<LinearCellTilingGrid>(tiling.TilingGrid);
             Assert.Equal(new[] { -20f, -10f, 0f, 10f, 20f }, linear.XPositions);
@@ -119,7 +119,7 @@ namespace Tests.ScanMasterPart
     
         // Two 3 x 5 tilings of an empty image saved in their project and opened: the file keeps
         // the cells only of the one with PreservePathOrderingNParamEdits (with a shape the user
-        // added to a cell). The marking (JLJ) rebuilds a tiling's cells first when due (its
+        // added to a cell). The marking (ScanDocumentBuilder) rebuilds a tiling's cells first when due (its
         // panel's WE, then YE): the other tiling's cells are built again and each is written as
         // an image; the kept cells stay as they were saved. (The image's shapes would be marked
         // with laser properties, whose constants are hidden.)
@@ -136,7 +136,7 @@ namespace Tests.ScanMasterPart
                 grid.fhn();
                 var tiling = new TilingAutomationObject(project) { TilingGrid = grid, VariableName = preserve ? "Kept" : "Plate" };
                 tiling.ScanImageIds.Add(image.Id);
-                grid.TilingGridCellList = FMK.A(FMK.B(tiling, project, null, false), project, null);
+                grid.TilingGridCellList = TilingCellDocumentBuilder.A(TilingCellDocumentBuilder.B(tiling, project, null, false), project, null);
                 project.AutomationObjects.Add(tiling);
             }
             project.AutomationObjects.OfType<TilingAutomationObject>().Last().TilingGrid.TilingGridCellList[0].LayerList[0].AddShapes(new IxtadorShape[] { Line(1, 1, 2, 2) });
@@ -153,19 +153,19 @@ namespace Tests.ScanMasterPart
             var counts = opened.AutomationObjects.OfType<TilingAutomationObject>().Select(tiling =>
             {
                 int saved = tiling.TilingGrid.TilingGridCellList.Count;
-                var panel = (CLK)FormatterServices.GetUninitializedObject(typeof(CLK));
+                var panel = (PartSizeTilingPanelVM)FormatterServices.GetUninitializedObject(typeof(PartSizeTilingPanelVM));
                 Set(typeof(AutomationObjectVM), panel, "A", tiling);
                 Set(typeof(XNJ), panel, "scanProjectServices", context);
                 var canvas = (global::Ixtador.Forms.Canvas)FormatterServices.GetUninitializedObject(typeof(global::Ixtador.Forms.Canvas));
                 System.GC.SuppressFinalize(canvas);
-                Set(typeof(CLK), panel, "dkw", canvas);
-                Set(typeof(CLK), panel, "<TilingCacheDataHolder>k__BackingField", new GMK(panel));
+                Set(typeof(PartSizeTilingPanelVM), panel, "dkw", canvas);
+                Set(typeof(PartSizeTilingPanelVM), panel, "<TilingCacheDataHolder>k__BackingField", new TilingCacheDataHolder(panel));
                 if (panel.WE())
                 {
                     panel.YE();
                 }
                 ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(VectorDocumentUtil.ConvertSourceUnitType(opened.ProjectSettings.DefaultUnit.UnitType), true);
-                FMK.A(tiling, context, null, new LaserSettings(), scanDocument);
+                TilingCellDocumentBuilder.A(tiling, context, null, new LaserSettings(), scanDocument);
                 return saved + " " + scanDocument.GetVectorImages().Count + " " + tiling.TilingGrid.TilingGridCellList.Sum(cell => cell.LayerList.Sum(layer => layer.ShapeList.Count));
             });
 
@@ -195,7 +195,7 @@ namespace Tests.ScanMasterPart
             var unit = VectorDocumentUtil.ConvertSourceUnitType(project.ProjectSettings.DefaultUnit.UnitType);
             ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(unit, true);
 
-            FMK.A(tiling, (HKJ)new ProjectServices(project).GetTransparentProxy(), null, new LaserSettings(), scanDocument);
+            TilingCellDocumentBuilder.A(tiling, (HKJ)new ProjectServices(project).GetTransparentProxy(), null, new LaserSettings(), scanDocument);
 
             var images = scanDocument.GetVectorImages();
             Assert.Equal(2, images.Count);

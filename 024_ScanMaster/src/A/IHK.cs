@@ -81,9 +81,9 @@ namespace A
      {
          ScanMaster.NewStructure.TwoDProjectTypePreference ProjectTypePreference { get; }
 
-         HMJ Ribbon2DManager { get; }
+         Ribbon2DManager Ribbon2DManager { get; }
 
-         CQJ Workspace2DVM { get; }
+         TwoDWorkspace2DViewModel Workspace2DVM { get; }
 
          Ixtador.Forms.CustomShapes.Camera.CameraManager CameraManager { get; }
 

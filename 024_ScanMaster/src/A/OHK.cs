@@ -128,7 +128,7 @@ namespace A
 					afterTrayCall = string.Format(CultureInfo.InvariantCulture, QOK.A(241341), trayObject.AfterTrayFunctionName);
 				}
 				string serialNumberVariableNamesString = trayObject.SerialNumberVariableNamesString;
-				HHK layout = OHK.fgm(trayObject, project);
+				TrayMarkingLayout layout = OHK.fgm(trayObject, project);
 				// Only the StepAll entries of the criteria returned by B are rendered into the
 				// script.
 				string updateCriteriaText = OHK.A(OHK.B(trayObject, project, layout.Cells));
@@ -136,7 +136,7 @@ namespace A
 				object[] args = new object[50]
 				{
 					variableName, markOnLine, prefixText, suffixText, imageAssignments, trayObject.MarkingTray.RowCount, trayObject.MarkingTray.ColumnCount, trayObject.MarkingTray.Angle * 360f / 6.28, trayObject.MarkingTray.Location.X, trayObject.MarkingTray.Location.Y,
-					trayObject.MarkingTray.RowGap, trayObject.MarkingTray.ColumnGap, trayObject.MarkingTray.MarginX, trayObject.MarkingTray.MarginY, trayDirectionLine, cellDirectionLine, 0, 0, EGK.fgi(trayObject.MarkingTray).Height, EGK.fgi(trayObject.MarkingTray).Width,
+					trayObject.MarkingTray.RowGap, trayObject.MarkingTray.ColumnGap, trayObject.MarkingTray.MarginX, trayObject.MarkingTray.MarginY, trayDirectionLine, cellDirectionLine, 0, 0, TrayExtensions.fgi(trayObject.MarkingTray).Height, TrayExtensions.fgi(trayObject.MarkingTray).Width,
 					rowColumnShifts[0], rowColumnShifts[1], rowColumnShifts[2], rowColumnShifts[3], cellSettings[0], cellSettings[1], cellSettings[2], cellSettings[3], scriptPart1, scriptPart2,
 					string.Empty, beforeCellCall, afterCellCall, beforeCellBlock, afterCellBlock, groupLines, cellLines, cellName, groupingMode, trayObject.MarkingTray.RowsPerGroup,
 					trayObject.MarkingTray.ColumnsPerGroup, trayObject.MarkingTray.GroupRowGap, trayObject.MarkingTray.GroupColumnGap, project.ScanProject.ProjectSettings.DefaultUnit.ToString(), beforeTrayCall, afterTrayCall, beforeTrayBlock, afterTrayBlock, serialNumberVariableNamesString, updateCriteriaText
@@ -250,7 +250,7 @@ namespace A
 			}
 		}
 
-		public static bool A(float tolerance, IxtadorPoint point, HHK layout)
+		public static bool A(float tolerance, IxtadorPoint point, TrayMarkingLayout layout)
 		{
 			try
 			{
@@ -307,7 +307,7 @@ namespace A
 		/// index ends as the position of the first cell containing the point. When nothing matches
 		/// it equals the cell count.
 		/// </summary>
-		internal static bool A(IxtadorPoint point, HHK layout, out int index)
+		internal static bool A(IxtadorPoint point, TrayMarkingLayout layout, out int index)
 		{
 			try
 			{
@@ -329,11 +329,11 @@ namespace A
 			}
 		}
 
-		public static HHK fgm(TrayMarkingAutomationObject trayObject, HKJ project)
+		public static TrayMarkingLayout fgm(TrayMarkingAutomationObject trayObject, HKJ project)
 		{
 			try
 			{
-				HHK layout = EGK.A(trayObject, project);
+				TrayMarkingLayout layout = TrayExtensions.A(trayObject, project);
 				for (int i = 0; i < layout.Cells.Count; i++)
 				{
 					// A cell's key is its row-major index in the tray's cell list, as the serial

@@ -27,7 +27,7 @@ namespace A
         public SyncedCollection<MarkingProcess, FSJ> MarkingProcessVMCollection { get; private set; }
 
         /// <summary>
-        /// The editors of the project's automation objects: a tiling's is the tiling panel (CLK), a
+        /// The editors of the project's automation objects: a tiling's is the tiling panel (PartSizeTilingPanelVM), a
         /// tray's TrayMarkingEditorVM, a database connection's DatabaseConnectivityEditorVM, a DLL's
         /// ZMK.
         /// </summary>
@@ -73,7 +73,7 @@ namespace A
                 TilingAutomationObject tiling = automation as TilingAutomationObject;
                 if (tiling != null)
                 {
-                    return new CLK(tiling, this);
+                    return new PartSizeTilingPanelVM(tiling, this);
                 }
                 ScanMaster.Data.Automation.TrayMarking.TrayMarkingAutomationObject tray = automation as ScanMaster.Data.Automation.TrayMarking.TrayMarkingAutomationObject;
                 if (tray != null)
@@ -106,7 +106,7 @@ namespace A
                 SurfaceMarkingProcess surfaceMarkingProcess = process as SurfaceMarkingProcess;
                 if (surfaceMarkingProcess != null)
                 {
-                    return new BTJ(surfaceMarkingProcess, this);
+                    return new SurfaceMarkingEditorVM(surfaceMarkingProcess, this);
                 }
                 return new Engraving3DVM((EngravingProcess)process, this);
             }
@@ -252,12 +252,12 @@ namespace A
             }
         }
 
-        private System.Collections.ObjectModel.ObservableCollection<BQJ> wizardEditorVMCollection = new System.Collections.ObjectModel.ObservableCollection<BQJ>();
+        private System.Collections.ObjectModel.ObservableCollection<WizardEditorVM> wizardEditorVMCollection = new System.Collections.ObjectModel.ObservableCollection<WizardEditorVM>();
 
         /// <summary>
         /// The open wizard editors; each removes itself from the list when its wizard completes.
         /// </summary>
-        public System.Collections.ObjectModel.ObservableCollection<BQJ> WizardEditorVMCollection
+        public System.Collections.ObjectModel.ObservableCollection<WizardEditorVM> WizardEditorVMCollection
         {
             get
             {

@@ -137,7 +137,7 @@ namespace A
         /// <summary>
         /// The hardware profiles the project uses, kept in step with the project's list.
         /// </summary>
-        public SyncedCollection<HardwareProfileIdentity, FXJ> HardwareProfileIdentityVMCollection { get; private set; }
+        public SyncedCollection<HardwareProfileIdentity, HardwareProfileItemVM> HardwareProfileIdentityVMCollection { get; private set; }
 
         /// <summary>
         /// The project tree's folder of the hardware profiles.
@@ -242,7 +242,7 @@ namespace A
                 editorsInitialized = true;
                 ScanImageVMCollection = new SyncedCollection<ScanImage, ScanImageVM>(ScanProject.ScanImageList, scanImage => new ScanImageVM(scanImage, this));
                 CompositeImageVM = new VNJ(ScanImageVMCollection, this);
-                HardwareProfileIdentityVMCollection = new SyncedCollection<HardwareProfileIdentity, FXJ>(ScanProject.Hardware, identity => new FXJ(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity), this));
+                HardwareProfileIdentityVMCollection = new SyncedCollection<HardwareProfileIdentity, HardwareProfileItemVM>(ScanProject.Hardware, identity => new HardwareProfileItemVM(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity), this));
                 HardwareProfileIdentityGroupVM = new ScannerHardwareFolderVM(this, HardwareProfileIdentityVMCollection);
                 VariableEditorVM = new AQJ(this);
                 InitializeEditors3D();
@@ -341,7 +341,7 @@ namespace A
                 List<FSJ> associatedProcesses = new List<FSJ>();
                 foreach (FSJ process in MarkingProcessVMCollection)
                 {
-                    BTJ surfaceMarkingProcess = process as BTJ;
+                    SurfaceMarkingEditorVM surfaceMarkingProcess = process as SurfaceMarkingEditorVM;
                     if (surfaceMarkingProcess != null && GetAssociatedModelData(surfaceMarkingProcess.SurfaceMarkingProcess, scanImage).Count > 0)
                     {
                         associatedProcesses.Add(process);
@@ -365,7 +365,7 @@ namespace A
             {
                 foreach (FSJ process in MarkingProcessVMCollection)
                 {
-                    BTJ surfaceMarkingProcess = process as BTJ;
+                    SurfaceMarkingEditorVM surfaceMarkingProcess = process as SurfaceMarkingEditorVM;
                     if (surfaceMarkingProcess != null)
                     {
                         foreach (SurfaceMarkingModelData modelData in GetAssociatedModelData(surfaceMarkingProcess.SurfaceMarkingProcess, scanImage))
@@ -651,7 +651,7 @@ namespace A
         /// <summary>
         /// The device commands of the ribbon: disconnecting gives back the selected device, and
         /// stop, abort and disarm stop the running job too; the scan commands have the scan
-        /// document builder JLJ write the project (mode A), the active editor's content (batch
+        /// document builder ScanDocumentBuilder write the project (mode A), the active editor's content (batch
         /// mode B) or its selected shapes (job mode C) into a scan document of the device, as marks
         /// or, for trace and align, as their outline, checking the margins when the preferences
         /// ask to warn of shapes outside the field, and start it, the project becoming the
@@ -691,7 +691,7 @@ namespace A
                         PWJ markingMode = imageType == OpenEditorImageTypes.ScanSelectedShapes ? PWJ.C : imageType == OpenEditorImageTypes.ScanProject || imageType == OpenEditorImageTypes.TraceAlignProject ? PWJ.A : PWJ.B;
                         PLJ documentType = imageType == OpenEditorImageTypes.TraceAlignActiveImage || imageType == OpenEditorImageTypes.TraceAlignProject ? PLJ.B : PLJ.A;
                         UpdateScriptChunks();
-                        WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
+                        WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                         if (scanDocument != null)
                         {
                             scanDocument.ScriptMessageReceived += OnScriptMessageReceived;
@@ -818,7 +818,7 @@ namespace A
                         try
                         {
                             UpdateScriptChunks();
-                            WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(PWJ.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
+                            WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(PWJ.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                             if (scanDocument != null)
                             {
                                 scanDocument.StoreScanDocument(new WelveVex.ScanDevice.Base.StoredScanDocumentEntry(dialog.UploadingFile, dialog.DestinationStorageLocation));

@@ -166,7 +166,7 @@ namespace A
         /// <summary>
         /// Tiling controller
         /// </summary>
-        private CLK tilingController;
+        private PartSizeTilingPanelVM tilingController;
 
         /// <summary>
         /// Mouse click coordinates
@@ -205,7 +205,7 @@ namespace A
         /// <param name="editor">The project editor</param>
         /// <param name="targetCanvas">The canvas</param>
         /// <param name="ownerLaserId">The laser id</param>
-        public TilingGridEditAction(CLK controller, HKJ editor, ICanvas targetCanvas, int ownerLaserId)
+        public TilingGridEditAction(PartSizeTilingPanelVM controller, HKJ editor, ICanvas targetCanvas, int ownerLaserId)
         {
             tilingAutomationObject = controller.TilingAutomationObject;
             tilingController = controller;
@@ -625,7 +625,7 @@ namespace A
             sortedFaces.Sort();
 
             // generate booleans
-            IList<ShapeDocument> documents = FMK.A(tilingAutomationObject, projectEditor, tilingController, false);
+            IList<ShapeDocument> documents = TilingCellDocumentBuilder.A(tilingAutomationObject, projectEditor, tilingController, false);
 
             int index = 0;
             while (index < sortedFaces.Count)
@@ -728,16 +728,16 @@ namespace A
         {
             bool proceed = true;
             // Face 0 is not a cell, so this tests more than 255 cells; the user then confirms
-            // through AMK.D and nothing is added when it returns false.
+            // through TilingScriptWriter.D and nothing is added when it returns false.
             if (editingGrid.HalfEdgeStructure.FaceList.Count - 1 > 255)
             {
-                proceed = AMK.D();
+                proceed = TilingScriptWriter.D();
             }
 
             // generate booleans
             if (proceed)
             {
-                IList<ShapeDocument> documents = FMK.A(tilingAutomationObject, projectEditor, tilingController, false);
+                IList<ShapeDocument> documents = TilingCellDocumentBuilder.A(tilingAutomationObject, projectEditor, tilingController, false);
 
                 if (excludeEmpty)
                 {

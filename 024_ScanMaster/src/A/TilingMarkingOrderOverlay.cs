@@ -13,11 +13,11 @@ namespace A
     /// </summary>
     internal sealed class TilingMarkingOrderOverlay : ICustomShape
     {
-        private readonly CLK tilingView;
+        private readonly PartSizeTilingPanelVM tilingView;
 
         private readonly HKJ services;
 
-        public TilingMarkingOrderOverlay(CLK tilingView, HKJ services)
+        public TilingMarkingOrderOverlay(PartSizeTilingPanelVM tilingView, HKJ services)
         {
             this.tilingView = tilingView;
             this.services = services;
@@ -46,7 +46,7 @@ namespace A
             {
                 return centres;
             }
-            IList<IxtadorPolyline> cells = FMK.GetCellPolygons(grid);
+            IList<IxtadorPolyline> cells = TilingCellDocumentBuilder.GetCellPolygons(grid);
             IxtadorPoint[] orderedCentres = new IxtadorPoint[cells.Count];
             for (int i = 0; i < cells.Count && i < scanningOrder.Count; i++)
             {

@@ -19,7 +19,7 @@ using ScanMaster.Service.ControllersAndCommands;
 
 namespace A
 {
-    internal partial class TrayCellEditorControl : UserControl, AJK, FGK
+    internal partial class TrayCellEditorControl : UserControl, AJK, ITrayCellEditorCanvasHost
     {
         /// <summary>
         /// Each member below wraps its body in try/catch, passes the exception and the current
@@ -132,7 +132,7 @@ namespace A
             R();
             T();
             FitTrayInView();
-            ((Ixtador.Forms.Cad.ICanvas)canvas).SetCanvasOperationActionFactory(new LIK(this));
+            ((Ixtador.Forms.Cad.ICanvas)canvas).SetCanvasOperationActionFactory(new TrayCellCanvasOperationActionFactory(this));
             // Two different preference sources are subscribed. The first drives only the grid
             // style. The second forwards every changed property name to the canvas configuration.
             project.TwoDScanProjectService.ProjectTypePreference.ApplicationPreferenceChanged += OnApplicationPreferenceChanged;
@@ -1394,7 +1394,7 @@ namespace A
             float zoom = default(float);
             try
             {
-                traySize = EGK.fgi(trayMarking.MarkingTray);
+                traySize = TrayExtensions.fgi(trayMarking.MarkingTray);
                 trayBounds = new IxtadorRectangle(new IxtadorPoint(-traySize.Width / (float)ROK.esw(133886), -traySize.Height / (float)ROK.esw(133890)), new IxtadorPoint(traySize.Width / (float)ROK.esw(133894), traySize.Height / (float)ROK.esw(133898)));
                 float viewHeight = H.ClippingRectangle.Height * H.ZoomFactor;
                 widthZoom = H.ClippingRectangle.Width * H.ZoomFactor / (trayBounds.Width * (float)ROK.esw(133902));

@@ -18,7 +18,7 @@ using ScanMaster.ExtensionElementChooserLogic;
 
 namespace A
 {
-    [DataTemplateView(typeof(ANK))]
+    [DataTemplateView(typeof(DllAutomationEditorView))]
     internal class ZMK : AutomationObjectVM
     {
         public ScriptEditorControlVM ScriptEditorControlVM { get; set; }
@@ -121,7 +121,7 @@ namespace A
                 base.SetToStore<bool>(() => this.CodeViewSelected, value);
                 if (value)
                 {
-                    this.ScriptEditorControlVM.Script = CNK.GenerateSetUpScript(this.DllManipulationObject);
+                    this.ScriptEditorControlVM.Script = DllScriptGenerator.GenerateSetUpScript(this.DllManipulationObject);
                 }
                 ScanProjectVM.TwoDScanProjectService.C();
             }
@@ -189,10 +189,10 @@ namespace A
         /// </summary>
         private void ChangeNamespaces()
         {
-            BNK window = null;
+            DllMemberChooserWindow window = null;
             WMK namespaceSelection = null;
             bool? result = null;
-            window = new BNK();
+            window = new DllMemberChooserWindow();
             namespaceSelection = new WMK(this.DllManipulationObject.FilePath, this);
             if (namespaceSelection.SelectData())
             {

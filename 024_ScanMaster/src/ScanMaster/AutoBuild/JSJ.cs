@@ -1453,8 +1453,8 @@ namespace ScanMaster.AutoBuild
         /// </summary>
         public void DF()
         {
-            UTJ vm = default(UTJ);
-            KNJ view = default(KNJ);
+            Import3DModelVM vm = default(Import3DModelVM);
+            Import3DModelDialog view = default(Import3DModelDialog);
             bool? nullable = default(bool?);
             Collection<ThreeDCore.Shape3D> collection = default(Collection<ThreeDCore.Shape3D>);
             string tokenString = default(string);
@@ -1462,9 +1462,9 @@ namespace ScanMaster.AutoBuild
             try
             {
                 ScanProjectVM.ProjectEditorDirty = true;
-                vm = new UTJ(base.ScanProjectServices);
+                vm = new Import3DModelVM(base.ScanProjectServices);
                 vm.Model = Model3D;
-                view = new KNJ();
+                view = new Import3DModelDialog();
                 view.DataContext = vm;
                 bool? nullable2 = WindowHelper.ShowDialog(view);
                 nullable = view.DialogResult;

@@ -102,7 +102,7 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// Holds the value of workspace.
         /// </summary>
-        private CQJ workspace2DVM;
+        private TwoDWorkspace2DViewModel workspace2DVM;
 
         /// <summary>
         /// Holds the value of camera manager.
@@ -115,9 +115,9 @@ namespace ScanMaster.NewStructure
         private bool disposed;
 
         /// <summary>
-        /// Holds the value of HMJ
+        /// Holds the value of Ribbon2DManager
         /// </summary>
-        private HMJ ribbon2DManager;
+        private Ribbon2DManager ribbon2DManager;
 
         #endregion
 
@@ -129,8 +129,8 @@ namespace ScanMaster.NewStructure
         public TwoDScanProjectTypeManager()
             : base()
         {
-            Workspace2DVM = new CQJ();
-            Ribbon2DManager = new HMJ();
+            Workspace2DVM = new TwoDWorkspace2DViewModel();
+            Ribbon2DManager = new Ribbon2DManager();
             Ribbon2DManager.SetMainViewModel(this);
             PropertyFactory.AddCustomPropertyFactoryInstance(new ExtendedPropertyFactory());
 
@@ -209,7 +209,7 @@ namespace ScanMaster.NewStructure
             }
         }
 
-        public CQJ Workspace2DVM
+        public TwoDWorkspace2DViewModel Workspace2DVM
         {
             get
             {
@@ -2037,7 +2037,7 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// Gets the Ribbon2DManager
         /// </summary>
-        public HMJ Ribbon2DManager
+        public Ribbon2DManager Ribbon2DManager
         {
             get
             {

@@ -465,7 +465,7 @@ namespace ScanMaster.ViewModel
                 m_canvasControl.Dock = DockStyle.Fill;
                 m_canvasControl.SetCanvasOperationActionFactory(new TJJ(this, ScanProjectServices));
                 m_canvasControl.SetInsertingActionFactory(new CustomInsertingActionFactory(this, ScanProjectServices));
-                m_canvasControl.SetDialogFactory(new JAK(ScanProjectServices));
+                m_canvasControl.SetDialogFactory(new CustomCanvasDialogFactory(ScanProjectServices));
 
                 // Units are set on the canvas's current document before it is replaced by the
                 // image document.
@@ -2273,7 +2273,7 @@ namespace ScanMaster.ViewModel
             ScanProjectVM.ScanImageVMCollection.Remove((ScanImageVM)this);
         }
 
-        // The scan document builder (JLJ) marks the active image in batch mode (the whole image)
+        // The scan document builder (ScanDocumentBuilder) marks the active image in batch mode (the whole image)
         // and job mode (its selected shapes) through GKJ.
         bool GKJ.E(ITwoDScanProjectService scanMode, HKJ services) => IsLaserMarkingExecutionModeTypeEnabled(scanMode, services);
 

@@ -18,8 +18,8 @@ using EncodedValues = global::A.ROK;
 using EncodedStrings = global::A.QOK;
 using ErrorReporter = global::A.QPK;
 using ShapePathHelper = global::A.ShapeGeometryUtil;
-using TilingCellDocumentBuilder = global::A.FMK;
-using TilingEditContext = global::A.CLK;
+using TilingCellDocumentBuilder = global::A.TilingCellDocumentBuilder;
+using TilingEditContext = global::A.PartSizeTilingPanelVM;
 using TilingCellSettings = global::A.HKJ;
 
 namespace ScanMaster.Automation.Tiling

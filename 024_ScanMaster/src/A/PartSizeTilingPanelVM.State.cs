@@ -1,0 +1,578 @@
+using System.Collections.Generic;
+using Ixtador.Forms.Cad;
+using Ixtador.Framework;
+using Ixtador.Framework.UndoRedo;
+using ScanMaster.Automation.Tiling;
+using ScanMaster.Data.Automation.Tiling;
+using ScanMaster.Layer.Processing.Tiling.Actions;
+using ScanMaster.Data.Laser;
+using ScanMasterDesigner.Framework.Wpf.Controls.Ribbon;
+
+namespace A
+{
+    /// <summary>
+    /// The tiling panel's state: the project it edits a tiling of, its canvas (whose undo stack
+    /// holds the panel's grid edits), the cells' cache and editor, the grid's and the cells'
+    /// names' view models, and the change counter (dlk) against the one of the last
+    /// recalculation (C).
+    /// </summary>
+    internal sealed partial class PartSizeTilingPanelVM
+    {
+        private readonly QPJ A;
+
+        private readonly Ixtador.Forms.Canvas dkw;
+
+        private readonly UndoRedoHistoryVM undoHistoryData = new UndoRedoHistoryVM();
+
+        private readonly UndoRedoHistoryVM redoHistoryData = new UndoRedoHistoryVM();
+
+        private int dlk;
+
+        private int C;
+
+        private bool disposed;
+
+        private TLK jumpsOverlay;
+
+        private OriginalOutlineOverlay originalShapesOverlay;
+
+        private IAction runningAction;
+
+        private Ixtador.Forms.Canvas runningActionCanvas;
+
+        private TilingGridEditAction gridEditAction;
+
+        public PartSizeTilingPanelVM(TilingAutomationObject tilingAutomationObject, QPJ scanProjectVM)
+            : base(tilingAutomationObject, scanProjectVM)
+        {
+            A = scanProjectVM;
+            Name = tilingAutomationObject.VariableName;
+            dkw = new Ixtador.Forms.Canvas();
+            CellEditingVM = new TilingCellEditingVM();
+            GridVM = tilingAutomationObject.TilingGrid is MosaicCellTilingGrid ? new OJK(this) : new WJK();
+            TilingCacheDataHolder = new TilingCacheDataHolder(this);
+            TilingFrindlyNameData = new TilingCellFriendlyNameVM(this);
+            dlg.AfterUndoAction += WE;
+            dlg.AfterRedoAction += XE;
+            dlg.ActionTokenIssued += WE;
+            dkw.ContextMenuRequested += WE;
+            StartGridEditing();
+        }
+
+        public TilingAutomationObject TilingAutomationObject
+        {
+            get { return (TilingAutomationObject)AutomationBase; }
+        }
+
+        /// <summary>
+        /// The view model of the grid's lines.
+        /// </summary>
+        public WJK GridVM { get; private set; }
+
+        /// <summary>
+        /// The cells' names and their selection.
+        /// </summary>
+        public TilingCellFriendlyNameVM TilingFrindlyNameData { get; private set; }
+
+        public TilingCellEditingVM CellEditingVM { get; private set; }
+
+        /// <summary>
+        /// Whether the tiling's commands work on the cell chosen for editing (CellEditMode) or on
+        /// all the cells (GeneralMode).
+        /// </summary>
+        public TilingEditMode TilingViewMode { get; set; }
+
+        /// <summary>
+        /// The cells' contents and documents of the last calculation.
+        /// </summary>
+        public TilingCacheDataHolder TilingCacheDataHolder { get; private set; }
+
+        /// <summary>
+        /// Whether a recalculation keeps the path order and parameters edited in the cells.
+        /// </summary>
+        public bool PreservePathOrderingNParamEdits
+        {
+            get { return TilingAutomationObject.TilingGrid != null && TilingAutomationObject.TilingGrid.PreservePathOrderingNParamEdits; }
+        }
+
+        /// <summary>
+        /// Whether the grid's cells follow the scan images (their shapes are optimised, not the
+        /// cells' own edits).
+        /// </summary>
+        public bool IsSynchronizedWithScanImagesNeed
+        {
+            get { return TilingAutomationObject.TilingGrid != null && TilingAutomationObject.TilingGrid.IsSynchronizedWithScanImages; }
+        }
+
+        private UndoRedoStack dlg
+        {
+            get { return dkw.UndoRedoStack; }
+        }
+
+        public override ICanvas Canvas
+        {
+            get { return dkw; }
+        }
+
+        public override UndoRedoHistoryVM UndoHistoryData
+        {
+            get { return undoHistoryData; }
+        }
+
+        public override UndoRedoHistoryVM RedoHistoryData
+        {
+            get { return redoHistoryData; }
+        }
+
+        public override YNJ EditorType
+        {
+            get { return YNJ.F; }
+        }
+
+        public override bool CodeViewSelected
+        {
+            get { return GetFromStore(() => CodeViewSelected); }
+            set { SetToStore(() => CodeViewSelected, value); }
+        }
+
+        public Dictionary<string, LaserVariable> LaserVariables
+        {
+            get { return ScanProjectServices.ScanProject.LaserVariables; }
+        }
+
+        /// <summary>
+        /// Number of the canvas's units per project default unit.
+        /// </summary>
+        public float GetDistanceScaleFactor()
+        {
+            return Unit.ConvertToUnits(ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit, dkw.Document.Units, 1);
+        }
+
+        /// <summary>
+        /// Activated, the panel is brought up to date with the project.
+        /// </summary>
+        public override void KC()
+        {
+            IF();
+            CF(true);
+            UpdateTilingToggles();
+        }
+
+        /// <summary>
+        /// Deleted with its automation object, the panel lets go of what it holds.
+        /// </summary>
+        public override void LC()
+        {
+            Dispose();
+        }
+
+        protected override void CC()
+        {
+            GF();
+        }
+
+        public override bool IC(OWJ command, object parameter)
+        {
+            switch (command)
+            {
+                case OWJ.Undo:
+                    return dlg.UndoHistory.Length > 0;
+                case OWJ.Redo:
+                    return dlg.RedoHistory.Length > 0;
+                case OWJ.TilingToolbar:
+                    return IsTilingCommandEnabled((CMK)parameter);
+                default:
+                    return false;
+            }
+        }
+
+        public override void JC(OWJ command, object parameter)
+        {
+            switch (command)
+            {
+                case OWJ.Undo:
+                    OF();
+                    break;
+                case OWJ.Redo:
+                    PF();
+                    break;
+                case OWJ.TilingToolbar:
+                    RunTilingCommand((CMK)parameter);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The views can always be switched; the other commands need the tiling's grid, and in
+        /// cell mode the cell chosen for editing.
+        /// </summary>
+        private bool IsTilingCommandEnabled(CMK command)
+        {
+            switch (command)
+            {
+                case CMK.ShowJumps:
+                case CMK.ShowCutterCompensation:
+                case CMK.ShowMarkingOrder:
+                case CMK.CellModeShowJumps:
+                case CMK.CellModeShowCutterCompensation:
+                case CMK.CellModeShowMarkingOrder:
+                    return true;
+                case CMK.DirectionalOptimization:
+                case CMK.PathOptimization:
+                case CMK.JoinOperation:
+                    return TilingAutomationObject.TilingGrid != null;
+                default:
+                    return TilingAutomationObject.TilingGrid != null && CellEditingVM.SelectedCellData != null;
+            }
+        }
+
+        /// <summary>
+        /// Runs a command of the tiling tab: a cell mode command on the cell chosen for editing,
+        /// on its editor's canvas, the others on all the cells, on the panel's canvas. The views
+        /// switch the ribbon's tiling view toggles.
+        /// </summary>
+        private void RunTilingCommand(CMK command)
+        {
+            bool cellMode = command >= CMK.CellModeDirectionalOptimization;
+            Ixtador.Forms.Canvas canvas = cellMode ? CellEditingVM.TilingCellEditorControl.Canvas : dkw;
+            TilingViewMode = cellMode ? TilingEditMode.CellEditMode : TilingEditMode.GeneralMode;
+            switch (command)
+            {
+                case CMK.DirectionalOptimization:
+                case CMK.CellModeDirectionalOptimization:
+                    RunDirectionalOptimization(canvas);
+                    break;
+                case CMK.PathOptimization:
+                case CMK.CellModePathOptimization:
+                    RunPathOptimization(canvas);
+                    break;
+                case CMK.JoinOperation:
+                case CMK.CellModeJoinOperation:
+                    RunJoinOperation(canvas);
+                    break;
+                case CMK.CellModeExplode:
+                    canvas.StartOperation(CanvasOperation.Explode);
+                    break;
+                case CMK.ShowJumps:
+                case CMK.CellModeShowJumps:
+                    Ribbon2DManager ribbon = A.TwoDScanProjectService.Ribbon2DManager;
+                    ribbon.TilingViewFirstEnabled = !ribbon.TilingViewFirstEnabled;
+                    AddOverlays();
+                    AD();
+                    break;
+                case CMK.ShowCutterCompensation:
+                case CMK.CellModeShowCutterCompensation:
+                    ribbon = A.TwoDScanProjectService.Ribbon2DManager;
+                    ribbon.TilingViewSecondEnabled = !ribbon.TilingViewSecondEnabled;
+                    AddOverlays();
+                    AD();
+                    break;
+                case CMK.ShowMarkingOrder:
+                case CMK.CellModeShowMarkingOrder:
+                    ribbon = A.TwoDScanProjectService.Ribbon2DManager;
+                    ribbon.TilingViewThirdEnabled = !ribbon.TilingViewThirdEnabled;
+                    AddOverlays();
+                    AD();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The directional optimisation asks its settings in a WPF window; it is made here so that
+        /// the panel's other commands do not need WPF loaded.
+        /// </summary>
+        private void RunDirectionalOptimization(Ixtador.Forms.Canvas canvas)
+        {
+            DirectionalOptimizationAction action = new DirectionalOptimizationAction(this);
+            StartAction(canvas, action);
+            action.InitializeWithSynchronizationCheck(canvas);
+        }
+
+        private void RunPathOptimization(Ixtador.Forms.Canvas canvas)
+        {
+            TilingPathOptimizerAction action = new TilingPathOptimizerAction(this);
+            StartAction(canvas, action);
+            action.Initialize(canvas);
+        }
+
+        private void RunJoinOperation(Ixtador.Forms.Canvas canvas)
+        {
+            TilingJoinShapesAction action = new TilingJoinShapesAction(this, A);
+            StartAction(canvas, action);
+            action.Initialize(canvas);
+        }
+
+        /// <summary>
+        /// The jumps, cutter compensation and marking order overlays join the panel's canvas when
+        /// a view is first switched; each draws while its ribbon toggle is on.
+        /// </summary>
+        private void AddOverlays()
+        {
+            if (jumpsOverlay == null)
+            {
+                jumpsOverlay = new TLK(this, A);
+                originalShapesOverlay = new OriginalOutlineOverlay(this, A);
+                dkw.AddCustomShape(jumpsOverlay);
+                dkw.AddCustomShape(originalShapesOverlay);
+                dkw.AddCustomShape(new TilingMarkingOrderOverlay(this, A));
+            }
+        }
+
+        /// <summary>
+        /// A tiling action takes the canvas it works on until it ends (AD).
+        /// </summary>
+        private void StartAction(Ixtador.Forms.Canvas canvas, IAction action)
+        {
+            canvas.TerminateCurrentActions();
+            runningAction = action;
+            runningActionCanvas = canvas;
+            canvas.PushAction(action);
+        }
+
+        /// <summary>
+        /// The tiling action ended or a view was switched: the action's canvas goes back to
+        /// picking shapes, and the panel, its overlays and the cell are redrawn.
+        /// </summary>
+        internal void AD()
+        {
+            if (runningAction != null)
+            {
+                runningAction = null;
+                runningActionCanvas.TerminatePanOrZoom();
+                if (runningActionCanvas == dkw)
+                {
+                    StartGridEditing();
+                }
+            }
+            if (jumpsOverlay != null)
+            {
+                jumpsOverlay.C();
+                originalShapesOverlay.RequestRefresh();
+            }
+            EG();
+            CellEditingVM.TilingCellEditorControl.WE();
+            UpdateTilingToggles();
+        }
+
+        /// <summary>
+        /// The ribbon's edit and optimise toggles show whether the join, the directional and the
+        /// path optimisation are applied to the tiling.
+        /// </summary>
+        private void UpdateTilingToggles()
+        {
+            Ribbon2DManager ribbon = A.TwoDScanProjectService.Ribbon2DManager;
+            ribbon.TilingEditChecked = TilingAutomationObject.IsJoinOperationApplied;
+            ribbon.TilingOptimizeFirstChecked = TilingAutomationObject.IsDirectionalOptimizationApplied;
+            ribbon.TilingOptimizeSecondChecked = TilingAutomationObject.IsPathOptimizationApplied;
+        }
+
+        /// <summary>
+        /// Redraws the panel's canvas.
+        /// </summary>
+        private void EG()
+        {
+            dkw.InvalidateView(InvalidateViewLevels.All);
+        }
+
+        /// <summary>
+        /// An undo or redo changed the grid: its lines' and cells' names' views and its edit on
+        /// the panel's canvas follow it.
+        /// </summary>
+        private void EF()
+        {
+            DF(true);
+            StartGridEditing();
+        }
+
+        /// <summary>
+        /// A mosaic grid is edited on the panel's canvas, where its cells are chosen for the
+        /// marking head and for editing (TilingGridEditAction), above the canvas's picking; the
+        /// edit works on a copy of the grid as it stands, its undo steps naming the panel. An
+        /// edit of the grid as it stood before ends.
+        /// </summary>
+        private void StartGridEditing()
+        {
+            if (gridEditAction != null)
+            {
+                dkw.TerminatePanOrZoom();
+                gridEditAction = null;
+            }
+            if (TilingAutomationObject.TilingGrid is MosaicCellTilingGrid)
+            {
+                dkw.TerminatePanOrZoom();
+                gridEditAction = new TilingGridEditAction(this, A, dkw, dlg.RegisterTarget(this));
+                dkw.PushAction(gridEditAction);
+                gridEditAction.Initialize(dkw);
+            }
+        }
+
+        /// <summary>
+        /// The grid was edited on the panel's canvas: its page and its cells' names are read
+        /// again.
+        /// </summary>
+        internal void ZC()
+        {
+            DF(true);
+        }
+
+        /// <summary>
+        /// Adds a cell to the cells chosen for the marking head.
+        /// </summary>
+        internal void XE(int cellNumber, List<int> cells)
+        {
+            if (!cells.Contains(cellNumber))
+            {
+                cells.Add(cellNumber);
+            }
+        }
+
+        /// <summary>
+        /// Takes a cell out of the cells chosen for the marking head.
+        /// </summary>
+        internal void WE(int cellNumber, List<int> cells)
+        {
+            cells.Remove(cellNumber);
+        }
+
+        /// <summary>
+        /// No cell is chosen for the marking head any more.
+        /// </summary>
+        internal void WE(IList<int> cells)
+        {
+            cells.Clear();
+        }
+
+        /// <summary>
+        /// The cells chosen for the marking head: the tiling's grid keeps them, and so does the
+        /// copy the grid's edit works on.
+        /// </summary>
+        internal void WE(CellSelctionData selection)
+        {
+            if (!selection.SelectionDataIgnore)
+            {
+                AssignCellSelection(TilingAutomationObject.TilingGrid as MosaicCellTilingGrid, selection);
+                if (gridEditAction != null)
+                {
+                    AssignCellSelection(gridEditAction.EditingGrid, selection);
+                }
+            }
+        }
+
+        private static void AssignCellSelection(MosaicCellTilingGrid grid, CellSelctionData selection)
+        {
+            if (grid != null)
+            {
+                grid.MarkingHeadSelectionMode = selection.SelectionMode;
+                // A mosaic keeps one chosen cell besides the list: the first.
+                if (selection.SelectedCellList.Count > 0)
+                {
+                    grid.MarkingHeadSelectedCellIndex = selection.SelectedCellList[0];
+                }
+                grid.MarkingHeadSelectedFaceNumberList.Clear();
+                foreach (int cell in selection.SelectedCellList)
+                {
+                    grid.MarkingHeadSelectedFaceNumberList.Add(cell);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The cells chosen for the marking head changed: the panel's canvas shows them.
+        /// </summary>
+        internal void DG()
+        {
+            EG();
+        }
+
+        /// <summary>
+        /// Marks the project changed, and refreshes the panel's values when asked to.
+        /// </summary>
+        internal void FF(bool refreshValues)
+        {
+            ScanProjectServices.ProjectEditorDirty = true;
+            if (refreshValues)
+            {
+                LF();
+            }
+        }
+
+        /// <summary>
+        /// After the XY table script: recalculates when due and refreshes the panel.
+        /// </summary>
+        internal void BF(bool refreshFriendlyNames)
+        {
+            JF();
+            CF(refreshFriendlyNames);
+        }
+
+        /// <summary>
+        /// A recalculation is due: the grid changed since the last one, or it has no cells yet (a
+        /// tiling opened from a file keeps its cells only with PreservePathOrderingNParamEdits).
+        /// </summary>
+        public bool WE()
+        {
+            return dlk != C || (TilingAutomationObject.TilingGrid != null && TilingAutomationObject.TilingGrid.TilingGridCellList.Count == 0);
+        }
+
+        /// <summary>
+        /// Recalculates the tiling now.
+        /// </summary>
+        public void YE()
+        {
+            KF();
+            C = dlk;
+        }
+
+        /// <summary>
+        /// After an undo or redo command: recalculates when due and redraws.
+        /// </summary>
+        private void FG()
+        {
+            IF();
+            EG();
+        }
+
+        /// <summary>
+        /// The XY table reported where it stands: the grid's offsets to its origin.
+        /// </summary>
+        private void YF(float x, float y)
+        {
+            TilingAutomationObject.TilingGrid.XYTableXOffset = x;
+            TilingAutomationObject.TilingGrid.XYTableYOffset = y;
+            FF(true);
+        }
+
+        public void Dispose()
+        {
+            if (!disposed)
+            {
+                disposed = true;
+                dlg.AfterUndoAction -= WE;
+                dlg.AfterRedoAction -= XE;
+                dlg.ActionTokenIssued -= WE;
+                dkw.ContextMenuRequested -= WE;
+                dkw.Dispose();
+                CellEditingVM.TilingCellEditorControl.Canvas.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// A change of the mosaic grid's scan order (OJK): made, the project marked changed and
+        /// a recalculation due.
+        /// </summary>
+        internal void WE(System.Action change)
+        {
+            change();
+            dlk++;
+            FF(false);
+        }
+
+        /// <summary>
+        /// After a scan order change (OJK): recalculates when due and refreshes the panel.
+        /// </summary>
+        internal void ZF()
+        {
+            BF(false);
+        }
+    }
+}

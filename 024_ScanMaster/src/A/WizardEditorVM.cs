@@ -1,0 +1,97 @@
+using System;
+using System.Linq.Expressions;
+using Ixtador.Framework;
+using Xceed.Wpf.AvalonDock;
+using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
+using ScanMasterDesigner.Framework.Wpf;
+using ScanMasterDesigner.Framework.Wizards;
+
+namespace A
+{
+    [DataTemplateView(typeof(ScanMaster.View.RealMeasurementDocument))]
+    internal sealed class WizardEditorVM : XNJ
+    {
+        public WizardVM Wizard
+        {
+            get
+            {
+                // Stored in the property store so that changes raise property-changed for the
+                // bound wizard view.
+                return base.GetFromStore<WizardVM>(() => this.Wizard);
+            }
+            set
+            {
+                base.SetToStore<WizardVM>(() => this.Wizard, value);
+            }
+        }
+        public override YNJ EditorType
+        {
+            get
+            {
+                return YNJ.QUJ;
+            }
+        }
+
+        /// <summary>
+        /// Completion of the wizard closes this editor through PC, so a finished wizard tab removes
+        /// itself.
+        /// </summary>
+        public WizardEditorVM(string name, WizardPageVM page, HKJ owner)
+            : base(owner)
+        {
+            base.Name = name;
+            WizardVM wizard = new WizardVM(page);
+            wizard.Completed += new EventHandler(this.OnWizardCompleted);
+            this.Wizard = wizard;
+        }
+        private void OnWizardCompleted(object sender, EventArgs e)
+        {
+            this.PC();
+        }
+        public override void KC()
+        {
+            // Activating the editor re-activates only the current wizard page. The other pages are
+            // not notified.
+            this.Wizard.CurrentPage.OnActivated();
+        }
+        public override void LC()
+        {
+        }
+        protected override void CC()
+        {
+        }
+        /// <summary>
+        /// Every command type is reported as available. JC does nothing with it.
+        /// </summary>
+        public override bool IC(OWJ type, object arg)
+        {
+            return true;
+        }
+        public override void JC(OWJ type, object arg)
+        {
+        }
+        public override bool CodeViewSelected
+        {
+            get
+            {
+                return false;
+            }
+            set
+            {
+            }
+        }
+
+        public override void YC(Unit unit)
+        {
+            this.Wizard.CurrentPage.OnUnitChange(unit);
+        }
+        public override void PC()
+        {
+            base.PC();
+            int num = base.ScanProjectVM.WizardEditorVMCollection.IndexOf(this);
+            // Removes this editor from the project's wizard editor list after the base close logic
+            // has run. If the editor is not in the list, IndexOf returns -1 and RemoveAt throws.
+            base.ScanProjectVM.WizardEditorVMCollection.RemoveAt(num);
+        }
+    }
+}
