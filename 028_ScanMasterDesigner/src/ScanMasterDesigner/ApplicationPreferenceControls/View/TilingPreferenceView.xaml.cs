@@ -4,7 +4,7 @@ using ScanMasterDesigner.ApplicationPreferenceControls.ViewModel;
 namespace ScanMasterDesigner.ApplicationPreferenceControls.View
 {
     /// <summary>
-    /// Interaction logic for FoldersPathPreferenceView.xaml
+    /// Interaction logic for TilingPreferenceView.xaml
     /// </summary>
     public partial class TilingPreferenceView : UserControl
     {
