@@ -9,7 +9,7 @@ using DevComponents.DotNetBar;
 namespace ScanMasterDesigner.Framework.Laser
 {
     /// <summary>
-    /// Interaction logic for MappingView.xaml
+    /// Interaction logic for LaserMappingView.xaml
     /// </summary>
     public partial class LaserMappingView : UserControl
     {
