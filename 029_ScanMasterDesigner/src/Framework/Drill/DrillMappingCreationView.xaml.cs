@@ -1,21 +1,25 @@
+using System.Windows;
+using System.Windows.Controls;
+
 namespace ScanMasterDesigner.Framework.Drill
 {
-    using System.Windows;
-
-    public partial class DrillRecipeMappingEditor : Window
+    /// <summary>
+    /// Interaction logic for DrillMappingCreationView.xaml
+    /// </summary>
+    public partial class DrillMappingCreationView : Window
     {
         /// <summary>
-        /// The view model is used as the data context for the bindings that InitializeComponent
-        /// creates.
+        /// The view model becomes the DataContext after InitializeComponent, so the XAML bindings
+        /// resolve against it.
         /// </summary>
-        public DrillRecipeMappingEditor(DrillRecipeMappingEditorVM drillRecipeMappingEditorVM)
+        public DrillMappingCreationView(DrillMappingCreationVM drillMappingCreationVM)
         {
-            InitializeComponent();
-            this.DataContext = drillRecipeMappingEditorVM;
+            this.InitializeComponent();
+            this.DataContext = drillMappingCreationVM;
         }
 
         /// <summary>
-        /// OK closes the editor once its command has saved the changed mapping files.
+        /// OK closes the dialog as confirmed; the caller reads the view model only then.
         /// </summary>
         private void OnOk(object sender, RoutedEventArgs e)
         {
