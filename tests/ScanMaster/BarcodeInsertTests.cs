@@ -11,15 +11,15 @@ namespace Tests.ScanMasterPart
 {
     /// <summary>
     /// Barcodes: Shapes.Barcode's insert takes its barcode's settings from the barcode
-    /// dialog A.SEK (ffg). The dialog's constructor, its family and kind setters and its lists
+    /// dialog A.BarcodeDialogVM (ffg). The dialog's constructor, its family and kind setters and its lists
     /// read the part's hidden constants and texts (not shipped), and its window is WPF, so the
     /// dialog is made here without its constructor, with the picked kind in its store.
     /// </summary>
     public class BarcodeInsertTests
     {
-        private static A.SEK DialogWithKind(BarcodeType kind)
+        private static A.BarcodeDialogVM DialogWithKind(BarcodeType kind)
         {
-            var dialog = (A.SEK)FormatterServices.GetUninitializedObject(typeof(A.SEK));
+            var dialog = (A.BarcodeDialogVM)FormatterServices.GetUninitializedObject(typeof(A.BarcodeDialogVM));
             var store = new Dictionary<string, object>();
             typeof(PropertyStoreViewModelBase).GetField("_store", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dialog, store);
             store["SelectedBarcodeSubType"] = (BarcodeType?)kind;
@@ -29,7 +29,7 @@ namespace Tests.ScanMasterPart
         [Fact]
         public void TheInsertedQRCodeTakesTheSettingsPickedInTheDialog()
         {
-            A.SEK dialog = DialogWithKind(BarcodeType.QRCode);
+            A.BarcodeDialogVM dialog = DialogWithKind(BarcodeType.QRCode);
             dialog.Text = "SN-0042";
             dialog.Height = 5f;
             dialog.Invert = true;
@@ -56,7 +56,7 @@ namespace Tests.ScanMasterPart
         [Fact]
         public void EachDataMatrixAndPDF417KindGetsItsOwnSettingsAndSize()
         {
-            A.SEK dataMatrix = DialogWithKind(BarcodeType.DataMatrix);
+            A.BarcodeDialogVM dataMatrix = DialogWithKind(BarcodeType.DataMatrix);
             dataMatrix.DataMatrixSize = WelveVex.ScanDevice.Base.DataMatrixSize.S16x16;
             dataMatrix.HatchStyle = BarcodeHatchPatternType.DotCircle;
             dataMatrix.HatchCircleRadius = 0.2f;
@@ -69,13 +69,13 @@ namespace Tests.ScanMasterPart
 
             // A SEMI T7 mark is a Data Matrix of the one size its standard allows, whatever Data
             // Matrix size the dialog holds.
-            A.SEK semi = DialogWithKind(BarcodeType.SEMI_T7_0516);
+            A.BarcodeDialogVM semi = DialogWithKind(BarcodeType.SEMI_T7_0516);
             semi.DataMatrixSize = WelveVex.ScanDevice.Base.DataMatrixSize.S16x16;
             semi.SEMI_T7_0516Size = SEMI_T7_0516Size.S8x32;
             DataMatrixSettings semiSettings = Assert.IsType<SEMI_T7_0516Settings>(semi.ffg());
             Assert.Equal((int)WelveVex.ScanDevice.Base.DataMatrixSize.S8x32, semiSettings.Size);
 
-            A.SEK macro = DialogWithKind(BarcodeType.MacroPDF417);
+            A.BarcodeDialogVM macro = DialogWithKind(BarcodeType.MacroPDF417);
             macro.NumberOfRows = 12;
             macro.NumberOfColumns = 4;
             PDF417BarcodeSetting pdf = Assert.IsType<MacroPDF417BarcodeSetting>(macro.ffg());
@@ -86,7 +86,7 @@ namespace Tests.ScanMasterPart
         [Fact]
         public void PDF417RowsOutsideTheStandardAreRefused()
         {
-            A.SEK dialog = DialogWithKind(BarcodeType.PDF417);
+            A.BarcodeDialogVM dialog = DialogWithKind(BarcodeType.PDF417);
             var tooFew = new InputValidationArgs<int> { Value = 2 };
             var enough = new InputValidationArgs<int> { Value = 3 };
 

@@ -9,7 +9,7 @@ namespace A
 			this.InitializeComponent();
 		}
 
-		public BELTARA(SEK A)
+		public BELTARA(BarcodeDialogVM A)
 		{
 			this.InitializeComponent();
 			// Bindings in the window's XAML resolve against this object; null leaves them

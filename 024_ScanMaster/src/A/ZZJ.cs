@@ -2727,7 +2727,7 @@ namespace A
 			int dataResult = default(int);
 			bool handled = default(bool);
 			IxtadorPoint[] vertices = default(IxtadorPoint[]);
-			SEK dialog = default(SEK);
+			BarcodeDialogVM dialog = default(BarcodeDialogVM);
 			bool? dialogResult = default(bool?);
 			ActionToken token = default(ActionToken);
 			IxtadorBarcode original = default(IxtadorBarcode);
@@ -2773,7 +2773,7 @@ namespace A
 								handled = true;
 								if (HasValidSize())
 								{
-									dialog = (SEK)IActionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.BarcodePropertyDialog);
+									dialog = (BarcodeDialogVM)IActionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.BarcodePropertyDialog);
 									dialog.WE(IActionReceiver.Document.Units, barcode);
 									dialogResult = WindowHelper.ShowDialog(new BELTARA(dialog));
 									if (dialogResult.Value)

@@ -26,7 +26,7 @@ namespace ScanMaster.Plugin.Action
         //PointGettingAction action
         PointGettingAction m_pointGettingAction;
         //dialog 
-        SEK m_barcodeInsertDialog;
+        BarcodeDialogVM m_barcodeInsertDialog;
         // the project, whose settings and variables the barcode dialog reads
         HKJ m_context;
 
@@ -143,7 +143,7 @@ namespace ScanMaster.Plugin.Action
                 this.m_insertStatus = INSERT_STATUSES.NONE;
 
                 //dialog
-                m_barcodeInsertDialog = new SEK(this.m_context);
+                m_barcodeInsertDialog = new BarcodeDialogVM(this.m_context);
                 m_barcodeInsertDialog.ActiveUnit = m_actionReceiever.Document.Units;
                
                 if (WindowHelper.ShowDialog(new BELTARA(m_barcodeInsertDialog)).Value) {

@@ -30,7 +30,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D;
 /// </summary>
 internal class BarcodeHumanReadableVM : PropertyStoreViewModelBase
 {
-	private SEK barcodeProps;
+	private BarcodeDialogVM barcodeProps;
 
 	private bool isLoading;
 
@@ -469,7 +469,7 @@ internal class BarcodeHumanReadableVM : PropertyStoreViewModelBase
 		}
 	}
 
-	public SEK BarcodeVM
+	public BarcodeDialogVM BarcodeVM
 	{
 		get
 		{
@@ -1302,7 +1302,7 @@ internal class BarcodeHumanReadableVM : PropertyStoreViewModelBase
 		}
 	}
 
-		public void Initialize(SEK barcodeVM)
+		public void Initialize(BarcodeDialogVM barcodeVM)
 	{
 		try
 		{

@@ -29,7 +29,7 @@ namespace A
     /// lists the view offers, the serialization variable commands, the barcode settings and
     /// properties it gives, and the preview's drawing.
     /// </summary>
-    internal partial class SEK : PropertyStoreViewModelBase, ICanvasDialog
+    internal partial class BarcodeDialogVM : PropertyStoreViewModelBase, ICanvasDialog
     {
         // The variable name the dialog was given; while it is empty a dynamic barcode gets a new
         // one (fff).

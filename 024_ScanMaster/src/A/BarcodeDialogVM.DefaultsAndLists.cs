@@ -16,7 +16,7 @@ using MicroQRCodeMaskPattern = WelveVex.ScanDevice.Base.MicroQRCodeMaskPattern;
 
 namespace A
 {
-    internal partial class SEK : PropertyStoreViewModelBase, ICanvasDialog
+    internal partial class BarcodeDialogVM : PropertyStoreViewModelBase, ICanvasDialog
     {
         #region Methods
 

@@ -11,7 +11,7 @@ using MicroQRCodeMaskPattern = WelveVex.ScanDevice.Base.MicroQRCodeMaskPattern;
 
 namespace A
 {
-	internal partial class SEK : PropertyStoreViewModelBase, ICanvasDialog
+	internal partial class BarcodeDialogVM : PropertyStoreViewModelBase, ICanvasDialog
 	{
 		/// <summary>
 		/// Partial class holding the barcode element's settings; every value lives in the base

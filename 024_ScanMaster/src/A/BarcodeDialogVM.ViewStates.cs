@@ -9,7 +9,7 @@ using System.Collections.Generic;
 
 namespace A
 {
-    internal partial class SEK : PropertyStoreViewModelBase, ICanvasDialog
+    internal partial class BarcodeDialogVM : PropertyStoreViewModelBase, ICanvasDialog
     {
         /// <summary>
         /// Backed by the shared property store. Only relevant while CanMergeCells is true.

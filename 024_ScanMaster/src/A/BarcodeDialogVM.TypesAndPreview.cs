@@ -8,7 +8,7 @@ using Ixtador.Framework.Util;
 
 namespace A
 {
-    partial class SEK : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase, ICanvasDialog
+    partial class BarcodeDialogVM : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase, ICanvasDialog
     {
         /// <summary>
         /// Maps one barcode family to every concrete variant it offers, each paired with its

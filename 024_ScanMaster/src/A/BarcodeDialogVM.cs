@@ -14,7 +14,7 @@ using System.Linq;
 
 namespace A
 {
-    partial class SEK : PropertyStoreViewModelBase, ICanvasDialog
+    partial class BarcodeDialogVM : PropertyStoreViewModelBase, ICanvasDialog
     {
         #region Barcode Description
 
@@ -39,7 +39,7 @@ namespace A
         /// build. The subtype details are loaded before the combobox sources that show them, and
         /// defaults are set before the commands.
         /// </summary>
-        public SEK()
+        public BarcodeDialogVM()
         {
             InitPertyName();
             InitializeMemeber();
@@ -70,7 +70,7 @@ namespace A
         /// The parameterless constructor runs first. Its defaults are then adjusted for the given
         /// project services.
         /// </summary>
-        public SEK(HKJ di) : this()
+        public BarcodeDialogVM(HKJ di) : this()
         {
             ScanProjectServices = di;
             Init2DBarcodefieldInvert();
