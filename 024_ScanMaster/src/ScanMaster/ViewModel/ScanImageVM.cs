@@ -48,7 +48,7 @@ namespace ScanMaster.ViewModel
         private Ixtador.Forms.Canvas m_canvasControl;
         private LaserPropertiesVM m_laserPropertiesVM;
         private CycleTimeCalculator m_cycleTimeViewInfo;
-        private RNJ m_scanImageCanvasUtilityClass;
+        private ScanImageCanvasUtility m_scanImageCanvasUtilityClass;
         private MultiSelectShapeTreeVM m_shape2DTreeVM;
         private Dictionary<int, string> m_laserVariableStateDictionary;
         private bool m_disposed;
@@ -97,7 +97,7 @@ namespace ScanMaster.ViewModel
             }
         }
 
-        public RNJ CanvasHelper
+        public ScanImageCanvasUtility CanvasHelper
         {
             get
             {
@@ -474,7 +474,7 @@ namespace ScanMaster.ViewModel
 
                 // The utility needs the canvas, and the property page, tree and laser properties
                 // then use it, so it is created here before the others.
-                m_scanImageCanvasUtilityClass = new RNJ(ScanProjectServices, this, m_canvasControl);
+                m_scanImageCanvasUtilityClass = new ScanImageCanvasUtility(ScanProjectServices, this, m_canvasControl);
 
                 CanvasControl = m_canvasControl;
                 mainWindow = System.Windows.Application.Current.MainWindow;

@@ -22,7 +22,7 @@ namespace A
 	using ScanMaster.Data.Image2D;
 	using ScanMaster.Data.Shapes;
 
-    internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, IShape2DPropertyPageService, IMultiSelectShapeTreeService, IMultiSelectShapeTreeSupportive
+    internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBase, IDisposable, IShape2DPropertyPageService, IMultiSelectShapeTreeService, IMultiSelectShapeTreeSupportive
     {
         /// <summary>
         /// Closes the undo transaction opened by the Changing callbacks. If a token is pending, it

@@ -15,7 +15,7 @@ using ScanMaster.PropertyViewer.ViewModel;
 using Ixtador.Forms.CustomShapes.Camera;
 
 namespace A {
-    internal sealed partial class RNJ : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase, IDisposable, IShape2DPropertyPageService, IMultiSelectShapeTreeService, IMultiSelectShapeTreeSupportive {
+    internal sealed partial class ScanImageCanvasUtility : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase, IDisposable, IShape2DPropertyPageService, IMultiSelectShapeTreeService, IMultiSelectShapeTreeSupportive {
         private void ScaleCompositeShape(IxtadorShape shape, Single scale, ActionToken token) {
             IxtadorShape original = null;
             IList<IxtadorShape> children = null;

@@ -16,7 +16,7 @@ using ScanMaster.PropertyViewer.ShapeTree;
 using Ixtador.Forms.Cad.Dialog;
 namespace A
 {
-    internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, IShape2DPropertyPageService, IMultiSelectShapeTreeService, IMultiSelectShapeTreeSupportive
+    internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBase, IDisposable, IShape2DPropertyPageService, IMultiSelectShapeTreeService, IMultiSelectShapeTreeSupportive
     {
         private Ixtador.Forms.Cad.ICanvas Canvas
         {
@@ -784,7 +784,7 @@ namespace A
         /// preferences' events; the canvas takes the project's grid, colours, snapping and logo
         /// view.
         /// </summary>
-        public RNJ(HKJ services, ScanMaster.ViewModel.ScanImageVM scanImageVM, Ixtador.Forms.Canvas canvas)
+        public ScanImageCanvasUtility(HKJ services, ScanMaster.ViewModel.ScanImageVM scanImageVM, Ixtador.Forms.Canvas canvas)
         {
             try
             {

@@ -25,7 +25,7 @@ using System.Management;
 
 namespace A
 {
-    internal sealed partial class RNJ : PropertyStoreViewModelBase,
+    internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBase,
       IDisposable,
       IShape2DPropertyPageService,
       IMultiSelectShapeTreeService,

@@ -17,7 +17,7 @@ using ScanMasterDesigner.Framework.Wpf;
 
 namespace A
 {
-    internal sealed partial class RNJ : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase, IDisposable, ScanMaster.PropertyViewer.ViewModel.IShape2DPropertyPageService, ScanMaster.PropertyViewer.ShapeTree.IMultiSelectShapeTreeService, ScanMaster.PropertyViewer.ShapeTree.IMultiSelectShapeTreeSupportive
+    internal sealed partial class ScanImageCanvasUtility : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase, IDisposable, ScanMaster.PropertyViewer.ViewModel.IShape2DPropertyPageService, ScanMaster.PropertyViewer.ShapeTree.IMultiSelectShapeTreeService, ScanMaster.PropertyViewer.ShapeTree.IMultiSelectShapeTreeSupportive
     {
         #region Methods
         /// <summary>

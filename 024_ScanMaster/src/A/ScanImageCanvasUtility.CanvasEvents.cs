@@ -26,7 +26,7 @@ using ScanMasterDesigner.Framework;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.License;
 
-internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, IShape2DPropertyPageService, IMultiSelectShapeTreeService, IMultiSelectShapeTreeSupportive
+internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBase, IDisposable, IShape2DPropertyPageService, IMultiSelectShapeTreeService, IMultiSelectShapeTreeSupportive
 {
   /// <summary>
   /// Handles the OnIxtadorShapeCanvasMouseMove event of the control.
