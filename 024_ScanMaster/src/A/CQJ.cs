@@ -118,7 +118,7 @@ namespace A
             // throws.
             this.WE<PropertiesToolWindowVM>().ScanProjectVM = scanProject;
             this.WE<OutputToolWindowVM>().ScanProjectVM = scanProject;
-            this.WE<ZPJ>().ScanProjectVM = scanProject;
+            this.WE<ShapeTreeViewToolWindowVM>().ScanProjectVM = scanProject;
             this.WE<LaserPropertiesToolWindowVM>().ScanProjectVM = scanProject;
             this.WE<ShapeTreeToolWindowVM>().ScanProjectVM = scanProject;
             this.WE<ScanMasterDesigner.Modules.GraphicsPreview.ViewModels.LayersPropertiesVM>().ScanProjectVM = scanProject;
@@ -141,7 +141,7 @@ namespace A
         {
             this.ToolWindows = new ObservableCollection<ToolWindowVM>();
             this.ToolWindows.Add(new PropertiesToolWindowVM());
-            this.ToolWindows.Add(new ZPJ());
+            this.ToolWindows.Add(new ShapeTreeViewToolWindowVM());
             this.ToolWindows.Add(new DevicesToolWindowVM());
             this.ToolWindows.Add(new LaserPropertiesToolWindowVM());
             this.ToolWindows.Add(new OutputToolWindowVM());

@@ -8,13 +8,13 @@ using ScanMaster.View;
 namespace A;
 
 [DataTemplateView(typeof(ShapeTreeView))]
-internal sealed class ZPJ : ToolWindowVM
+internal sealed class ShapeTreeViewToolWindowVM : ToolWindowVM
 {
 	/// <summary>
 	/// Tool window that hosts the shape tree view; the view is chosen by the DataTemplateView
 	/// attribute on this class.
 	/// </summary>
-	public ZPJ()
+	public ShapeTreeViewToolWindowVM()
 	{
 		Name = MJJ.ToolWindow_Name_ShapeTree;
 		base.ContentId = QOK.A(158880);
@@ -29,7 +29,7 @@ internal sealed class ZPJ : ToolWindowVM
 				// The expression naming this property's own getter is the key for the backing
 				// store, so the getter and setter must build the same expression or they read and
 				// write different slots.
-				return GetFromStore(Expression.Lambda<Func<QPJ>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(ZPJ)), typeof(ZPJ).GetMethod("get_ScanProjectVM", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]));
+				return GetFromStore(Expression.Lambda<Func<QPJ>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(ShapeTreeViewToolWindowVM)), typeof(ShapeTreeViewToolWindowVM).GetMethod("get_ScanProjectVM", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]));
 			}
 			catch (global::System.Exception x)
 			{
@@ -43,7 +43,7 @@ internal sealed class ZPJ : ToolWindowVM
 		{
 			try
 			{
-				SetToStore(Expression.Lambda<Func<QPJ>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(ZPJ)), typeof(ZPJ).GetMethod("get_ScanProjectVM", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]), value);
+				SetToStore(Expression.Lambda<Func<QPJ>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(ShapeTreeViewToolWindowVM)), typeof(ShapeTreeViewToolWindowVM).GetMethod("get_ScanProjectVM", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]), value);
 			}
 			catch (global::System.Exception x)
 			{
