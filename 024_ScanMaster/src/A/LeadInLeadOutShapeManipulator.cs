@@ -32,7 +32,7 @@ namespace A
     ///     (19) InsideRectangle
     ///     (20) IsPointOnTheShape
     /// </summary>
-    internal class MZJ : IShapeManipulator
+    internal class LeadInLeadOutShapeManipulator : IShapeManipulator
     {
         /// <summary>
         /// Identifier under which this manipulator reports itself through ManipulatorType.
