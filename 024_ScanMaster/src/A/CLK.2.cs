@@ -32,7 +32,7 @@ namespace A
 
         private bool disposed;
 
-        private TLK jumpsOverlay;
+        private TilingJumpsOverlay jumpsOverlay;
 
         private LLK originalShapesOverlay;
 
@@ -310,7 +310,7 @@ namespace A
         {
             if (jumpsOverlay == null)
             {
-                jumpsOverlay = new TLK(this, A);
+                jumpsOverlay = new TilingJumpsOverlay(this, A);
                 originalShapesOverlay = new LLK(this, A);
                 dkw.AddCustomShape(jumpsOverlay);
                 dkw.AddCustomShape(originalShapesOverlay);

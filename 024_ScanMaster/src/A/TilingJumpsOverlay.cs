@@ -12,14 +12,14 @@ using ScanMaster.Data.Shapes;
 using ScanMaster.Automation.Tiling;
 using ScanMaster.Data.Automation.Tiling;
 namespace A;
-internal class TLK : ICustomShape
+internal class TilingJumpsOverlay : ICustomShape
 {
     private CLK tilingView;
     private List<System.Drawing.PointF> pathPoints;
     private bool isPathDirty;
     private IActionReceiver actionReceiver;
     private HKJ services;
-    public TLK(CLK tilingView, HKJ services)
+    public TilingJumpsOverlay(CLK tilingView, HKJ services)
     {
         this.tilingView = tilingView;
         this.services = services;
