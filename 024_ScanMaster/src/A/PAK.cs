@@ -245,7 +245,7 @@ namespace A
 			bool isFirst = true;
 			int increase_num = 0;
 
-			List<OAK> list = new List<OAK>(); ;
+			List<MedianShapeWithMasks> list = new List<MedianShapeWithMasks>(); ;
 			List<List<IxtadorShape>> runShapes = new List<List<IxtadorShape>>();
 
 			// Groups selected shapes whose document indices are consecutive into runs. Each run is
@@ -275,7 +275,7 @@ namespace A
 				{
 					if (explodedShapes.Count > 0 && da != null)
 					{
-						list.Add(new OAK(da, explodedShapes));
+						list.Add(new MedianShapeWithMasks(da, explodedShapes));
 						runShapes.Add(explodedShapes);
 					}
 
@@ -305,14 +305,14 @@ namespace A
 			// Closes the last open run, which the loop never adds itself.
 			if (explodedShapes.Count > 0)
 			{
-				list.Add(new OAK(da, explodedShapes));
+				list.Add(new MedianShapeWithMasks(da, explodedShapes));
 				runShapes.Add(explodedShapes);
 			}
 
 
 			for (int j = 0; j < list.Count; j++)
 			{
-				OAK pair = list[j];
+				MedianShapeWithMasks pair = list[j];
 
 				actionReceiver.InsertShapes(pair.A, runShapes[j]);
 			}

@@ -15,7 +15,7 @@ namespace A
     /// <summary>
     /// Holds a median shape together with its mask shapes.
     /// </summary>
-    class OAK
+    class MedianShapeWithMasks
     {
         /// <summary>
         /// The median shape and the mask list are set only in the constructor; the list is stored
@@ -23,7 +23,7 @@ namespace A
         /// </summary>
         private IxtadorShape medianShape;
         private List<IxtadorShape> maskShapes;
-        public OAK(IxtadorShape medianShape, List<IxtadorShape> maskShapes)
+        public MedianShapeWithMasks(IxtadorShape medianShape, List<IxtadorShape> maskShapes)
         {
             this.medianShape = medianShape;
             this.maskShapes = maskShapes;
