@@ -533,7 +533,7 @@ namespace A
                     {
                         case IxtadorShapeType.Text:
                             text = shape as IxtadorText;
-                            result = new ZXI().Check(text);
+                            result = new TextShapeValidator().Check(text);
                             break;
                     }
                 }

@@ -1569,7 +1569,7 @@ namespace A
             bool result = false;
             if ((shape.ShapeFlag & IxtadorShapeFlags.InUnUse) == IxtadorShapeFlags.None && shape.ShapeType == IxtadorShapeType.Text)
             {
-                ZXI zxi = new ZXI();
+                TextShapeValidator zxi = new TextShapeValidator();
                 IxtadorText ixtadorText = shape as IxtadorText;
                 result = zxi.Check(ixtadorText);
             }

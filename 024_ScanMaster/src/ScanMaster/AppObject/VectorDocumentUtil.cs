@@ -1531,7 +1531,7 @@ namespace ScanMaster.AppObject {
 			// else returns false.
 			if ((shape.ShapeFlag & IxtadorShapeFlags.NotMarkable) == 0) {
 				if (shape.ShapeType == IxtadorShapeType.Text) {
-					ZXI validator = new ZXI();
+					TextShapeValidator validator = new TextShapeValidator();
 					IxtadorText ixtadorText = shape as IxtadorText;
 					ret = validator.Check(ixtadorText);
 				}

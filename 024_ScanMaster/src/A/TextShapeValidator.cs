@@ -10,7 +10,7 @@ namespace A
     /// place text를 변환하여 설계도면을 사용하여 빌드하는 경우에 발생하는
     /// error를 check하고, rtf text 자체를 update하는 기능 제공
     /// </summary>
-    class ZXI
+    class TextShapeValidator
     {
         /// <summary>
         /// State shared by the handlers during one parse; each public entry point resets what it
@@ -30,7 +30,7 @@ namespace A
         /// </summary>
         Dictionary<string, string> _dicFontOldNewpath;
 
-        public ZXI()
+        public TextShapeValidator()
         {
             
         }
