@@ -623,7 +623,7 @@ namespace ScanMaster.ViewModel
 
                     if (saveFileDialog.ShowDialog() == DialogResult.OK)
                     {
-                        XTJ vectorImageWriter = new XTJ();
+                        SviFileWriter vectorImageWriter = new SviFileWriter();
                         // FileMode.Create replaces an existing file of the same name.
                         modelFileStream = new FileStream(saveFileDialog.FileName, FileMode.Create, FileAccess.Write);
                         vectorImageWriter.Write(

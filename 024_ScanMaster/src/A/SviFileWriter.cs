@@ -9,7 +9,7 @@ using ScanMaster.Data.Laser;
 
 namespace A
 {
-	internal class XTJ : IDisposable
+	internal class SviFileWriter : IDisposable
 	{
 		private const int CurrentFormatVersion = 1000;
 		private const int NextFormatVersion = 1001;
@@ -29,7 +29,7 @@ namespace A
 		private bool disposed;
 		public static int A => 1000;
 
-		public XTJ()
+		public SviFileWriter()
 		{
 			units = new Unit(UnitType.Metric);
 		}
