@@ -35,7 +35,7 @@ namespace A
             TraceAlignProjectSettingsVM = new TraceAlignProjectSettingsVM(ProjectSettings, this, applicationService);
             TransformationProjectSettingsVM = new VVJ(ProjectSettings, this);
             MarkingAreaProjectSettingsVM = new OVJ(ProjectSettings, this, applicationService);
-            LaserProjectSettingsVM = new NVJ(ProjectSettings, this, applicationService);
+            LaserProjectSettingsVM = new LaserProjectSettingsVM(ProjectSettings, this, applicationService);
             ScriptingProjectSettingsVM = new ScriptingProjectSettingsVM(ProjectSettings);
             TextEmbedProjectSettingsVM = new TVJ(projectContext);
             GeneralProjectSettingsVM = new LVJ(projectContext, ProjectSettings, this, applicationService);
@@ -58,7 +58,7 @@ namespace A
             get => base.GetFromStore(() => MarkingAreaProjectSettingsVM);
             set => base.SetToStore(() => MarkingAreaProjectSettingsVM, value);
         }
-        public NVJ LaserProjectSettingsVM
+        public LaserProjectSettingsVM LaserProjectSettingsVM
         {
             get => base.GetFromStore(() => LaserProjectSettingsVM);
             set => base.SetToStore(() => LaserProjectSettingsVM, value);

@@ -6,7 +6,7 @@ using ScanMasterDesigner.Framework.Wpf;
 
 namespace A
 {
-    internal class NVJ : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase
+    internal class LaserProjectSettingsVM : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase
 	{
 		private const int ScaleFactor = 100000;
 
@@ -22,7 +22,7 @@ namespace A
 
 		private ScanMasterDesigner.Framework.IApplicationService applicationService;
 
-		public NVJ(ScanMaster.Data.Project.ProjectSettings settings, MVJ owner, ScanMasterDesigner.Framework.IApplicationService services)
+		public LaserProjectSettingsVM(ScanMaster.Data.Project.ProjectSettings settings, MVJ owner, ScanMasterDesigner.Framework.IApplicationService services)
 		{
 			projectSettings = settings;
 			ApplicationServices = services;
