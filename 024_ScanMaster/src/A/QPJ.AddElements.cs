@@ -221,7 +221,7 @@ namespace A
                 ScanMaster.AutoBuild.JSJ model = ActiveOrFirstModel3DVM();
                 if (model != null)
                 {
-                    PSJ page = new PSJ(this);
+                    SectioningOptionsPageVM page = new SectioningOptionsPageVM(this);
                     page.AssociatedModel3DVM = model;
                     OpenModelWizard(page);
                 }

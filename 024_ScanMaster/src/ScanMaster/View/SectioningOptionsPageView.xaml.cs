@@ -3,7 +3,7 @@ using System.Windows.Controls;
 namespace ScanMaster.View
 {
     /// <summary>
-    /// The view of the engraving wizard's sectioning page, A.PSJ.
+    /// The view of the engraving wizard's sectioning page, A.SectioningOptionsPageVM.
     /// </summary>
     internal partial class SectioningOptionsPageView : UserControl
     {

@@ -24,7 +24,7 @@ using ScanMaster.AutoBuild;
 namespace A
 {
     [DataTemplateView(typeof(ScanMaster.View.SectioningOptionsPageView))]
-    internal class PSJ : ScanMasterDesigner.Framework.Wizards.WizardPageVM
+    internal class SectioningOptionsPageVM : ScanMasterDesigner.Framework.Wizards.WizardPageVM
     {
         private readonly HKJ parent;
         private JSJ associatedModel3DVM;
@@ -35,7 +35,7 @@ namespace A
         private bool excludeLayerBoundaryWhenMarking;
         private string? noShapeError;
 
-        public PSJ(HKJ owner)
+        public SectioningOptionsPageVM(HKJ owner)
         {            
             parent = owner;
             // Units starts from the project default unit and changes only through OnUnitChange, so
