@@ -11,7 +11,7 @@ namespace Tests.ScanMasterPart
     // cannot run here: its view models need WPF, and it asks the licence, which refuses).
     public class AutomationUndoTests
     {
-        private sealed class Editor : ONK
+        private sealed class Editor : IDatabaseConnectivityEditor
         {
             public DatabaseConnectionAutomationObject DatabaseConnectionAutomationObject { get; } = new DatabaseConnectionAutomationObject { ConnectionString = "before" };
 

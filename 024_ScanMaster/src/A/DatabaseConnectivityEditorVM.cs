@@ -14,7 +14,7 @@ namespace A
     /// project.
     /// </summary>
     [DataTemplateView(typeof(DatabaseConnectivityEditorView))]
-    internal sealed class DatabaseConnectivityEditorVM : AutomationObjectVM, ONK
+    internal sealed class DatabaseConnectivityEditorVM : AutomationObjectVM, IDatabaseConnectivityEditor
     {
         public DatabaseConnectivityEditorVM(DatabaseConnectionAutomationObject databaseConnectionAutomationObject, QPJ scanProjectVM)
             : base(databaseConnectionAutomationObject, scanProjectVM)

@@ -99,7 +99,7 @@ namespace ScanMaster.Automation.DatabaseConnectivity
             {
                 // The target is found again by id instead of being held by reference, so undo and
                 // redo still work after the history is saved and loaded.
-                global::A.ONK restorable = (global::A.ONK)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
+                global::A.IDatabaseConnectivityEditor restorable = (global::A.IDatabaseConnectivityEditor)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 databaseConnectivityObject = restorable.DatabaseConnectionAutomationObject;
                 RestorePropertyValuesFromState(databaseConnectivityAfterState, databaseConnectivityObject);
                 // Runs after the values are copied so the owning object reacts to the restored
@@ -122,7 +122,7 @@ namespace ScanMaster.Automation.DatabaseConnectivity
             DatabaseConnectionAutomationObject databaseConnectivityObject = null;
             try
             {
-                global::A.ONK restorable = (global::A.ONK)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
+                global::A.IDatabaseConnectivityEditor restorable = (global::A.IDatabaseConnectivityEditor)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 databaseConnectivityObject = restorable.DatabaseConnectionAutomationObject;
                 RestorePropertyValuesFromState(databaseConnectivityBeforeState, databaseConnectivityObject);
                 restorable.IF();

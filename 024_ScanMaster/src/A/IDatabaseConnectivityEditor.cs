@@ -4,7 +4,7 @@ namespace A
     /// The database connectivity editor as the undo and redo of its property changes find it by
     /// its undo/redo id: the object it edits, and IF, which lets it take up the restored values.
     /// </summary>
-    internal interface ONK
+    internal interface IDatabaseConnectivityEditor
     {
         ScanMaster.Data.Automation.Database.DatabaseConnectionAutomationObject DatabaseConnectionAutomationObject { get; }
 
