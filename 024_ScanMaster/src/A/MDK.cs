@@ -856,7 +856,7 @@ namespace A
 		public System.Windows.Forms.DialogResult ShowFormModal()
 		{
 			IsModalWindow = (ROK.A(99439) != 0);
-			bool? flag = WindowHelper.ShowDialog(new NDK(this));
+			bool? flag = WindowHelper.ShowDialog(new HatchConfiguratorWindow(this));
 			if (flag.Value)
 			{
 				if (isEmptyPatternsAccept)

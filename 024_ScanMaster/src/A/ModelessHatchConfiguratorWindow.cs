@@ -2,10 +2,10 @@ namespace A
 {
     /// <summary>
     /// The hatch configurator's modeless window, which the canvas's hatching actions show, hide and
-    /// close through MDK while they listen to MDK's values and termination themselves: NDK's view,
+    /// close through MDK while they listen to MDK's values and termination themselves: HatchConfiguratorWindow's view,
     /// not shown as a dialog.
     /// </summary>
-    internal sealed class ModelessHatchConfiguratorWindow : NDK
+    internal sealed class ModelessHatchConfiguratorWindow : HatchConfiguratorWindow
     {
         public ModelessHatchConfiguratorWindow(MDK configurator)
             : base(configurator)

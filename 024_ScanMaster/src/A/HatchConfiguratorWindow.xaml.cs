@@ -9,11 +9,11 @@ namespace A
     /// accepted when MDK's values are entered and refused when MDK is terminated; closing it runs
     /// MDK's closing command.
     /// </summary>
-    internal partial class NDK : Window
+    internal partial class HatchConfiguratorWindow : Window
     {
         private readonly MDK configurator;
 
-        public NDK(MDK configurator)
+        public HatchConfiguratorWindow(MDK configurator)
         {
             InitializeComponent();
             this.configurator = configurator;
