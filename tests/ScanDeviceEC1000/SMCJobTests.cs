@@ -130,7 +130,7 @@ namespace Tests.ScanDeviceEC1000
             }
         }
 
-        // The output pane lists what the document's ScriptMessageReceived gives (QPJ, WPF here).
+        // The output pane lists what the document's ScriptMessageReceived gives (TwoDScanProjectEditorVM, WPF here).
         [Fact]
         public void AReportOfTheControllersScriptReachesTheStartedDocument()
         {

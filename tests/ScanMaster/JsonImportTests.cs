@@ -92,10 +92,10 @@ namespace Tests.ScanMasterPart
             Assert.True(polyline.Closed);
         }
 
-        // The project editor (QPJ.ImportNewDrawingData) hands the reader the image's defaults of
+        // The project editor (TwoDScanProjectEditorVM.ImportNewDrawingData) hands the reader the image's defaults of
         // the project's laser type (LaserPropertyUtil.GetLaserProperties) and gives the new image
         // what the reader leaves in them: the drawing's image laser properties (its wobble) over
-        // those defaults. QPJ (a WPF view's editor) does not load here, and FileReaderHelper
+        // those defaults. TwoDScanProjectEditorVM (a WPF view's editor) does not load here, and FileReaderHelper
         // names the read layers through hidden strings, so the reader is run as it hands on.
         [Fact]
         public void TheDrawingsImageLaserPropertiesComeOverTheImagesDefaults()

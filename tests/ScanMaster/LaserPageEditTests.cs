@@ -34,7 +34,7 @@ namespace Tests.ScanMasterPart
 {
     // Laser pages: an edit on a laser page reaches the object its owner marks with.
     // The editors cannot be made under Mono (the engraving editor's constructor needs the project
-    // editor QPJ, a WPF view; the 2D laser panel's reads its hidden library folder name), so each
+    // editor TwoDScanProjectEditorVM, a WPF view; the 2D laser panel's reads its hidden library folder name), so each
     // is taken with the state its constructor would give it.
     public class LaserPageEditTests
     {

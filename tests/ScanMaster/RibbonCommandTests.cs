@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.ScanMasterPart
 {
     // The 2D ribbon's buttons and the shortcut keys hand the command's name to the type manager
-    // (HMJ.ExecuteCommand, QPJ.DispatchShortcutKeyCommand), which starts what the name's lookup
+    // (HMJ.ExecuteCommand, TwoDScanProjectEditorVM.DispatchShortcutKeyCommand), which starts what the name's lookup
     // gives: a shape to insert, a canvas operation, a new element of the project, an editor
     // command. The type manager and the project editor are WPF view models that do not load here,
     // so the lookup they dispatch on is run.

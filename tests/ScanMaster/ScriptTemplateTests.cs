@@ -80,7 +80,7 @@ namespace Tests.ScanMasterPart
         // does not load under Mono: it holds a WPF window); an engraving's script takes its
         // layers' names and heights; a new before or after function is its template named, taking
         // the argument the process's script hands it. The engraving editor needs the project
-        // editor QPJ, so it is taken with the state its constructor gives it.
+        // editor TwoDScanProjectEditorVM, so it is taken with the state its constructor gives it.
         [Fact]
         public void TheThreeDProcessesScriptsAreFilledFromTheirTemplates()
         {

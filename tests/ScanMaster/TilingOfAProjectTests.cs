@@ -65,7 +65,7 @@ namespace Tests.ScanMasterPart
             Assert.Equal(new[] { "", "", "", "", "15,5", "25,15 25,15" }, middles.OrderBy(text => text.Length).ThenBy(text => text));
         }
 
-        // A tiling added to a new project (as QPJ.AddAutomationObject adds it) takes the tiling
+        // A tiling added to a new project (as TwoDScanProjectEditorVM.AddAutomationObject adds it) takes the tiling
         // preference's initial grid on the project's canvas (here 200 x 100 inches about the
         // origin): 4 x 2 cells filling it, each with its document, so its panel's commands are
         // enabled and the marking writes the tiling's script with each cell. A linear initial

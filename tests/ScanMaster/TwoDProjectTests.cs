@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests.ScanMasterPart
 {
-    // Save and open a 2D project. The editor QPJ does not load under Mono (it is an
+    // Save and open a 2D project. The editor TwoDScanProjectEditorVM does not load under Mono (it is an
     // IProjectEditor, whose View is a WPF FrameworkElement) and the type manager's constructor
     // builds the WPF workspace CQJ, so the project is made as the type manager's NewProject makes
     // it, written by the file writer of the editor's save (ProjectSaveHelper.SaveProject's

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.ScanMasterPart
 {
     // Import a WinMark drawing: the type manager hands a .mkh drawing to the project
-    // editor's ImportNewDrawingData (its extension is a hidden string, and the editor QPJ does not
+    // editor's ImportNewDrawingData (its extension is a hidden string, and the editor TwoDScanProjectEditorVM does not
     // load under Mono), which reads it through the import helper and 032's reader into the new
     // image's document. The drawing is the README's: a polyline and a quarter arc, in inches with
     // the Y axis down. It runs with the converter's tests, whose message boxes must run alone.

@@ -2059,7 +2059,7 @@ internal partial class AMK
     /// released when scanning completes or when starting fails. An unavailable or disconnected
     /// device gets an error message instead.
     /// </summary>
-    public static void A(IScanningService scanningService, QPJ projectEditor, XYTableProfile profile, ScanningScriptChunk tilingScript)
+    public static void A(IScanningService scanningService, TwoDScanProjectEditorVM projectEditor, XYTableProfile profile, ScanningScriptChunk tilingScript)
     {
         ScanningDevice device = scanningService.SelectedDevice;
 

@@ -10,9 +10,9 @@ namespace A
     /// </summary>
     internal sealed class AutomationObjectEditorGroupVM : AutomationFolderVM
     {
-        private readonly QPJ scanProjectVM;
+        private readonly TwoDScanProjectEditorVM scanProjectVM;
 
-        public AutomationObjectEditorGroupVM(QPJ scanProjectVM, SyncedCollection<AutomationBase, AutomationObjectVM> automationObjectEditorVMCollection)
+        public AutomationObjectEditorGroupVM(TwoDScanProjectEditorVM scanProjectVM, SyncedCollection<AutomationBase, AutomationObjectVM> automationObjectEditorVMCollection)
             : base(scanProjectVM, automationObjectEditorVMCollection)
         {
             this.scanProjectVM = scanProjectVM;

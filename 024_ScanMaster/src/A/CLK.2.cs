@@ -18,7 +18,7 @@ namespace A
     /// </summary>
     internal sealed partial class CLK
     {
-        private readonly QPJ A;
+        private readonly TwoDScanProjectEditorVM A;
 
         private readonly Ixtador.Forms.Canvas dkw;
 
@@ -42,7 +42,7 @@ namespace A
 
         private TilingGridEditAction gridEditAction;
 
-        public CLK(TilingAutomationObject tilingAutomationObject, QPJ scanProjectVM)
+        public CLK(TilingAutomationObject tilingAutomationObject, TwoDScanProjectEditorVM scanProjectVM)
             : base(tilingAutomationObject, scanProjectVM)
         {
             A = scanProjectVM;

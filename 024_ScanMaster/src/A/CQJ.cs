@@ -35,17 +35,17 @@ namespace A
                 this.projectService.ApplicationService.ApplicationPreference.Saving += new EventHandler(this.OnPreferenceSaving);
             }
         }
-        public QPJ ActiveScanProjectVM
+        public TwoDScanProjectEditorVM ActiveScanProjectVM
         {
             get
             {
-                return base.GetFromStore<QPJ>(() => this.ActiveScanProjectVM);
+                return base.GetFromStore<TwoDScanProjectEditorVM>(() => this.ActiveScanProjectVM);
             }
             set
             {
                 // Tool windows are updated only when the store reports a real change, so assigning
                 // the same project again does nothing.
-                if (base.SetToStore<QPJ>(() => this.ActiveScanProjectVM, value))
+                if (base.SetToStore<TwoDScanProjectEditorVM>(() => this.ActiveScanProjectVM, value))
                 {
                     this.OnActiveScanProjectChanged(value);
                 }
@@ -111,7 +111,7 @@ namespace A
             // which copies it to the project.
             this.isRepeatMarking = true;
         }
-        private void OnActiveScanProjectChanged(QPJ scanProject)
+        private void OnActiveScanProjectChanged(TwoDScanProjectEditorVM scanProject)
         {
             // Each tool window lookup uses WE, which returns null for a type not in ToolWindows.
             // Every type used here must therefore be created in CreateToolWindows, or this line

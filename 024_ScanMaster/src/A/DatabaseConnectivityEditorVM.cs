@@ -16,7 +16,7 @@ namespace A
     [DataTemplateView(typeof(DatabaseConnectivityEditorView))]
     internal sealed class DatabaseConnectivityEditorVM : AutomationObjectVM, IDatabaseConnectivityEditor
     {
-        public DatabaseConnectivityEditorVM(DatabaseConnectionAutomationObject databaseConnectionAutomationObject, QPJ scanProjectVM)
+        public DatabaseConnectivityEditorVM(DatabaseConnectionAutomationObject databaseConnectionAutomationObject, TwoDScanProjectEditorVM scanProjectVM)
             : base(databaseConnectionAutomationObject, scanProjectVM)
         {
             Name = databaseConnectionAutomationObject.VariableName;

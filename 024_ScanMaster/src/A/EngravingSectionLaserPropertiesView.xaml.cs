@@ -6,7 +6,7 @@ namespace A
     [ScanMasterDesigner.Framework.Wpf.Controls.Docking.DataTemplateView(typeof(ScanMaster.Scan3D.View.Engraving.EngravingSectionLaserPropertiesView))]
     internal sealed class EngravingSectionLaserPropertiesVM : ScanMasterDesigner.Framework.Wpf.Controls.Docking.ToolWindowVM
     {
-        public QPJ ScanProjectVM
+        public TwoDScanProjectEditorVM ScanProjectVM
         {
             get
             {
@@ -14,7 +14,7 @@ namespace A
                 {
                     // The expression names this property, so the store entry is keyed by the
                     // property name and the getter and setter share it.
-                    return this.GetFromStore<QPJ>(() => this.ScanProjectVM);
+                    return this.GetFromStore<TwoDScanProjectEditorVM>(() => this.ScanProjectVM);
                 }
                 catch (Exception ex)
                 {
@@ -28,7 +28,7 @@ namespace A
             {
                 try
                 {
-                    this.SetToStore<QPJ>(() => this.ScanProjectVM, value);
+                    this.SetToStore<TwoDScanProjectEditorVM>(() => this.ScanProjectVM, value);
                 }
                 catch (Exception ex)
                 {

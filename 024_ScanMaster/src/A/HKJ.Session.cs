@@ -12,7 +12,7 @@ namespace A
         /// <summary>
         /// The project's view model (editors, images, models, marking processes).
         /// </summary>
-        QPJ S { get; }
+        TwoDScanProjectEditorVM S { get; }
 
         /// <summary>
         /// Hands an image change of the composite image to the project.

@@ -2016,12 +2016,12 @@ internal partial class HMJ
     }
 
     /// <summary>
-    /// The quick-access items are saved from the ribbon manager while a QPJ editor is active, and
+    /// The quick-access items are saved from the ribbon manager while a TwoDScanProjectEditorVM editor is active, and
     /// from this ribbon otherwise. If no items were ever set, null is stored.
     /// </summary>
     private void OnPreferenceSaving(object sender, EventArgs e)
     {
-        if (mainViewModel.ApplicationService.ProjectEditorManager.ActiveProjectEditor is QPJ)
+        if (mainViewModel.ApplicationService.ProjectEditorManager.ActiveProjectEditor is TwoDScanProjectEditorVM)
         {
             mainViewModel.ProjectTypePreference.QatItems = mainViewModel.ApplicationService.RibbonManager.QatItems.ToCollection();
         }

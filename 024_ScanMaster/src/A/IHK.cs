@@ -91,7 +91,7 @@ namespace A
 
          void Deactivate();
 
-         void SetProjectEditor(QPJ projectEditor);
+         void SetProjectEditor(TwoDScanProjectEditorVM projectEditor);
 
          void OpenFile(string fileName);
 
@@ -172,7 +172,7 @@ namespace A
 
          ScanMaster.Data.Project.ScanProject ScanProject { get; }
 
-         QPJ ProjectEditor { get; }
+         TwoDScanProjectEditorVM ProjectEditor { get; }
 
          ITwoDScanProjectService TwoDScanProjectService { get; }
 

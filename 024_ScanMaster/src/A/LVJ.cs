@@ -20,8 +20,8 @@ internal class LVJ : PropertyStoreViewModelBase {
     private ProjectSettings settings;
     private MVJ scanProjectModel;
     private IApplicationService applicationService;
-    private QPJ projectProperties;
-    public LVJ(QPJ ProjectProperties,ProjectSettings Properties, MVJ scanProject, IApplicationService appService) {
+    private TwoDScanProjectEditorVM projectProperties;
+    public LVJ(TwoDScanProjectEditorVM ProjectProperties,ProjectSettings Properties, MVJ scanProject, IApplicationService appService) {
         
        
         projectProperties = ProjectProperties;
@@ -140,7 +140,7 @@ catch(Exception E){QPK.D(E, this, value);throw;}
         }
     }
 
-    private void InitializeSettings(QPJ ScanProject) {
+    private void InitializeSettings(TwoDScanProjectEditorVM ScanProject) {
         try {
         // ProjectUnit must be set before the editor is built, since KVJ receives the current unit
         // as its last argument.

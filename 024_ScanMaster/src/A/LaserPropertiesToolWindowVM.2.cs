@@ -13,15 +13,15 @@ namespace A
 			ContentId = QOK.A(159228);
 		}
 
-		public QPJ ScanProjectVM
+		public TwoDScanProjectEditorVM ScanProjectVM
 		{
 			get
 			{
-				return GetFromStore<QPJ>(() => ScanProjectVM);
+				return GetFromStore<TwoDScanProjectEditorVM>(() => ScanProjectVM);
 			}
 			set
 			{
-				SetToStore<QPJ>(() => ScanProjectVM, value);
+				SetToStore<TwoDScanProjectEditorVM>(() => ScanProjectVM, value);
 			}
 		}
 	}

@@ -19,7 +19,7 @@ namespace A
             base.ContentId = QOK.A(159157);
         }
 
-        public QPJ ScanProjectVM
+        public TwoDScanProjectEditorVM ScanProjectVM
         {
             get
             {

@@ -13,13 +13,13 @@ namespace A
             ((ToolWindowVM)this).ContentId = QOK.A(159295);
         }
 
-        public QPJ ScanProjectVM
+        public TwoDScanProjectEditorVM ScanProjectVM
         {
             get
             {
                 try
                 {
-                    return this.GetFromStore<QPJ>(() => ScanProjectVM);
+                    return this.GetFromStore<TwoDScanProjectEditorVM>(() => ScanProjectVM);
                 }
                 catch (global::System.Exception _exception_)
                 {
@@ -33,7 +33,7 @@ namespace A
                 {
                     // The store call's result is kept in a local, but nothing reads it, so the
                     // setter behaves the same whatever it returns.
-                    bool result = this.SetToStore<QPJ>(() => ScanProjectVM, value);
+                    bool result = this.SetToStore<TwoDScanProjectEditorVM>(() => ScanProjectVM, value);
                 }
                 catch (global::System.Exception _exception_)
                 {

@@ -13,7 +13,7 @@ namespace A
             ContentId = "MSJ";
         }
 
-        public QPJ ScanProjectVM
+        public TwoDScanProjectEditorVM ScanProjectVM
         {
             get { return GetFromStore(() => ScanProjectVM); }
             set { SetToStore(() => ScanProjectVM, value); }

@@ -26,7 +26,7 @@ internal class PolygonScanningHeadSettingsVM : PropertyStoreViewModelBase
 
 	private IApplicationService applicationService;
 
-	private QPJ projectViewModel;
+	private TwoDScanProjectEditorVM projectViewModel;
 
 	private Unit currentUnit;
 
@@ -282,7 +282,7 @@ internal class PolygonScanningHeadSettingsVM : PropertyStoreViewModelBase
 		}
 	}
 
-	public PolygonScanningHeadSettingsVM(QPJ project, ProjectSettings settings, MVJ settingsViewModel, IApplicationService applicationService)
+	public PolygonScanningHeadSettingsVM(TwoDScanProjectEditorVM project, ProjectSettings settings, MVJ settingsViewModel, IApplicationService applicationService)
 	{
 		projectViewModel = project;
 		projectSettings = settings;
@@ -296,7 +296,7 @@ internal class PolygonScanningHeadSettingsVM : PropertyStoreViewModelBase
 		Initialize(project);
 	}
 
-	private void Initialize(QPJ project)
+	private void Initialize(TwoDScanProjectEditorVM project)
 	{
 		try
 		{

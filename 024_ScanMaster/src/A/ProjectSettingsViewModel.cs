@@ -28,7 +28,7 @@ namespace A
         /// pages also get this view model so they can raise setting changes through LD. The order
         /// of construction here does not set the save order, which CommitSettings fixes.
         /// </summary>
-        public WVJ(QPJ projectContext, IApplicationService applicationService)
+        public WVJ(TwoDScanProjectEditorVM projectContext, IApplicationService applicationService)
         {
             ProjectSettings = projectContext.ScanProject.ProjectSettings;
             UpdateProjectSettingsCommand = new DelegateCommand(OnUpdateProjectSettings);

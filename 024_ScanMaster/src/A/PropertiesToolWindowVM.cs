@@ -13,7 +13,7 @@ namespace A
             ((ToolWindowVM)this).ContentId = QOK.A(159116);
         }
 
-        public QPJ ScanProjectVM
+        public TwoDScanProjectEditorVM ScanProjectVM
         {
             get
             {
@@ -21,7 +21,7 @@ namespace A
                 {
                     // The value is read from the base class store, keyed by this property, rather
                     // than from a field.
-                    return ((ToolWindowVM)this).GetFromStore<QPJ>(() => ScanProjectVM);
+                    return ((ToolWindowVM)this).GetFromStore<TwoDScanProjectEditorVM>(() => ScanProjectVM);
                 }
                 catch (global::System.Exception _exception_)
                 {
@@ -35,7 +35,7 @@ namespace A
             {
                 try
                 {
-                    ((ToolWindowVM)this).SetToStore<QPJ>(() => ScanProjectVM, value);
+                    ((ToolWindowVM)this).SetToStore<TwoDScanProjectEditorVM>(() => ScanProjectVM, value);
                 }
                 catch (global::System.Exception _exception_)
                 {

@@ -11,10 +11,10 @@ using WelveVex.ScanDevice;
 
 namespace A {
 internal partial class SOJ : PropertyStoreViewModelBase {
-  private QPJ projectVM;
+  private TwoDScanProjectEditorVM projectVM;
   private bool suppressParentPropertyUpdate;
 
-  public SOJ(QPJ projectVM) {
+  public SOJ(TwoDScanProjectEditorVM projectVM) {
     this.projectVM = projectVM;
   }
 

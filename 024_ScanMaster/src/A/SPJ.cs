@@ -35,7 +35,7 @@ namespace A
         /// The editor control must exist and hold the script before the history view models are
         /// built, because UpdateHistoryData reads its undo and redo counts.
         /// </summary>
-        public SPJ(ScanMaster.Data.Script.ScriptChunk scriptChunk, QPJ scanProjectVM) : base(scanProjectVM)
+        public SPJ(ScanMaster.Data.Script.ScriptChunk scriptChunk, TwoDScanProjectEditorVM scanProjectVM) : base(scanProjectVM)
         {
             this.ScriptChunk = scriptChunk;
 

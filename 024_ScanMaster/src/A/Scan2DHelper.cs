@@ -15,10 +15,10 @@ namespace A
     /// </summary>
     internal class Scan2DHelper
     {
-        private readonly QPJ project;
+        private readonly TwoDScanProjectEditorVM project;
         private ScanningHelper scanningHelper;
 
-        public Scan2DHelper(QPJ project)
+        public Scan2DHelper(TwoDScanProjectEditorVM project)
         {
             this.project = project;
         }

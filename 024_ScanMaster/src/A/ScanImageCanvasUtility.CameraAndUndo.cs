@@ -605,7 +605,7 @@ namespace A {
         /// each layer, and each shape in a layer. Shapes nested in groups are not visited.
         /// </summary>
         public void IF() {
-            QPJ projectVM = null;
+            TwoDScanProjectEditorVM projectVM = null;
             Boolean modified = false;
             Int32 index = 0;
             ScanMaster.ViewModel.ScanImageVM imageVM = null;
@@ -714,7 +714,7 @@ namespace A {
         /// A null or empty name returns null without a lookup. Otherwise the result is whatever the
         /// project's variable collection returns for that name.
         /// </summary>
-        private static LaserVariable FindLaserVariable(String variableName, QPJ projectVM) {
+        private static LaserVariable FindLaserVariable(String variableName, TwoDScanProjectEditorVM projectVM) {
             LaserVariable variable = null;
             try {
                 variable = null;

@@ -25,7 +25,7 @@ namespace A
 		/// The value lives in the base class store under the property's own name, taken from the
 		/// lambda. Renaming the property changes that key.
 		/// </summary>
-		public QPJ ScanProjectVM
+		public TwoDScanProjectEditorVM ScanProjectVM
 		{
 			get
 			{
@@ -252,7 +252,7 @@ namespace A
 		/// The value is stored in the base class store under the property name, as in
 		/// OutputToolWindowVM.
 		/// </summary>
-		public QPJ ScanProjectVM
+		public TwoDScanProjectEditorVM ScanProjectVM
 		{
 			get
 			{

@@ -18,7 +18,7 @@ namespace A
             ((ToolWindowVM)this).ContentId = QOK.A(158909);
         }
 
-        public QPJ ScanProjectVM
+        public TwoDScanProjectEditorVM ScanProjectVM
         {
             get
             {
@@ -26,7 +26,7 @@ namespace A
                 {
                     // The project is kept in the base class store, keyed by this property, rather
                     // than in a field.
-                    return this.GetFromStore<QPJ>(() => ScanProjectVM);
+                    return this.GetFromStore<TwoDScanProjectEditorVM>(() => ScanProjectVM);
                 }
                 catch (global::System.Exception _exception_)
                 {
@@ -38,7 +38,7 @@ namespace A
             {
                 try
                 {
-                    this.SetToStore<QPJ>(() => ScanProjectVM, value);
+                    this.SetToStore<TwoDScanProjectEditorVM>(() => ScanProjectVM, value);
                 }
                 catch (global::System.Exception _exception_)
                 {

@@ -20,7 +20,7 @@ internal sealed class ShapeTreeViewToolWindowVM : ToolWindowVM
 		base.ContentId = QOK.A(158880);
 	}
 
-	public QPJ ScanProjectVM
+	public TwoDScanProjectEditorVM ScanProjectVM
 	{
 		get
 		{
@@ -29,7 +29,7 @@ internal sealed class ShapeTreeViewToolWindowVM : ToolWindowVM
 				// The expression naming this property's own getter is the key for the backing
 				// store, so the getter and setter must build the same expression or they read and
 				// write different slots.
-				return GetFromStore(Expression.Lambda<Func<QPJ>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(ShapeTreeViewToolWindowVM)), typeof(ShapeTreeViewToolWindowVM).GetMethod("get_ScanProjectVM", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]));
+				return GetFromStore(Expression.Lambda<Func<TwoDScanProjectEditorVM>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(ShapeTreeViewToolWindowVM)), typeof(ShapeTreeViewToolWindowVM).GetMethod("get_ScanProjectVM", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]));
 			}
 			catch (global::System.Exception x)
 			{
@@ -43,7 +43,7 @@ internal sealed class ShapeTreeViewToolWindowVM : ToolWindowVM
 		{
 			try
 			{
-				SetToStore(Expression.Lambda<Func<QPJ>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(ShapeTreeViewToolWindowVM)), typeof(ShapeTreeViewToolWindowVM).GetMethod("get_ScanProjectVM", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]), value);
+				SetToStore(Expression.Lambda<Func<TwoDScanProjectEditorVM>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(ShapeTreeViewToolWindowVM)), typeof(ShapeTreeViewToolWindowVM).GetMethod("get_ScanProjectVM", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]), value);
 			}
 			catch (global::System.Exception x)
 			{

@@ -20,7 +20,7 @@ namespace A
 
         public HKJ ScanProjectServices => scanProjectServices;
 
-        public QPJ ScanProjectVM => scanProjectServices.S;
+        public TwoDScanProjectEditorVM ScanProjectVM => scanProjectServices.S;
 
         public abstract YNJ EditorType { get; }
 

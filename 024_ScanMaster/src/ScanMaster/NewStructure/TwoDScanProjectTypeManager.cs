@@ -276,7 +276,7 @@ namespace ScanMaster.NewStructure
 
             foreach (IProjectEditor projectEditor in ProjectEditors)
             {
-                QPJ scanProjectEditor = projectEditor as QPJ;
+                TwoDScanProjectEditorVM scanProjectEditor = projectEditor as TwoDScanProjectEditorVM;
                 if (scanProjectEditor != null)
                 {
                     if (scanProjectEditor.ProjectName == projectName)
@@ -339,7 +339,7 @@ namespace ScanMaster.NewStructure
         /// open new project
         /// </summary>
         /// <param name="projectEditor">new project editor</param>
-        private void AddNew2DProject(QPJ projectEditor)
+        private void AddNew2DProject(TwoDScanProjectEditorVM projectEditor)
         {
             projectEditor.TwoDScanProjectService = this;
             this.applicationService.ProjectEditorManager.AddNewProjectEditor(projectEditor);
@@ -362,7 +362,7 @@ namespace ScanMaster.NewStructure
                 image.LaserProperties = LaserPropertyUtil.GetLaserProperties(laserProperty, scanProject.ProjectSettings.DefaultUnit);
                 image.DocumentName = "Image (1)";
                 scanProject.ScanImageList.Add(image);
-                QPJ projectEditor = new QPJ(scanProject, this, true);
+                TwoDScanProjectEditorVM projectEditor = new TwoDScanProjectEditorVM(scanProject, this, true);
                 projectEditor.ProjectEditorDirty = false;
                 projectEditor.ProjectName = applicationService.ProjectEditorManager.GetNameForNewProject();
                 projectEditor.IsRepeatMarking = this.automateScanning;
@@ -492,7 +492,7 @@ namespace ScanMaster.NewStructure
             {
                 // Editors are selected by type name and cast with "as"; an editor that is not a
                 // TwoDScanProjectEditor would be null here.
-                QPJ tsoe = projectEditor as QPJ;
+                TwoDScanProjectEditorVM tsoe = projectEditor as TwoDScanProjectEditorVM;
                 if (!string.IsNullOrEmpty(tsoe.Scan2DProjectFileManager.LastSavedFileName))
                 {
                     var savedPath = Path.GetFullPath(tsoe.Scan2DProjectFileManager.LastSavedFileName);
@@ -812,7 +812,7 @@ namespace ScanMaster.NewStructure
         /// Calls post load for scan image if n206 scan file is loaded.
         /// </summary>
         /// <param name="TwoDScanProjectEditor">The scan editor.</param>
-        private static void CallScanImagePostLoad(QPJ TwoDScanProjectEditor)
+        private static void CallScanImagePostLoad(TwoDScanProjectEditorVM TwoDScanProjectEditor)
         {
             for (int i = 0; i < TwoDScanProjectEditor.ScanImageVMCollection.Count; i++)
             {
@@ -860,7 +860,7 @@ namespace ScanMaster.NewStructure
         /// <param name="laserVariableName">Name of the laser variable.</param>
         /// <param name="editor">The N206 editor.</param>
         /// <returns>Laser variable.</returns>
-        private static LaserVariable GetLaserVariable(string laserVariableName, QPJ editor)
+        private static LaserVariable GetLaserVariable(string laserVariableName, TwoDScanProjectEditorVM editor)
         {
             LaserVariable laserVariable = null;
             if (!string.IsNullOrEmpty(laserVariableName))
@@ -923,7 +923,7 @@ namespace ScanMaster.NewStructure
                 return ProjectFileOpenStatus.Cancelled;
             }
 
-            QPJ n206ProjectEditor;
+            TwoDScanProjectEditorVM n206ProjectEditor;
             ScanMasterDesigner.Framework.RecentItem recentItem;
 
 
@@ -984,7 +984,7 @@ namespace ScanMaster.NewStructure
         /// <param name="updateLastSavedFileInformation">Update last saved file information.</param>
         /// <param name="twoDProjectEditor">Output project editor.</param>
         /// <returns>Open result.</returns>
-        public ProjectFileOpenStatus PerformProjectOpen(string fileName, bool updateLastSavedFileInformation, out QPJ twoDProjectEditor)
+        public ProjectFileOpenStatus PerformProjectOpen(string fileName, bool updateLastSavedFileInformation, out TwoDScanProjectEditorVM twoDProjectEditor)
         {
             FileInfo fileInfo = new FileInfo(fileName);
             twoDProjectEditor = null;
@@ -1025,7 +1025,7 @@ namespace ScanMaster.NewStructure
                 // The editor is built before any content is read so that imports and
                 // deserialization can write straight into its ScanProject and ThreeDCoreProject;
                 // on every failure path the caller gets Cancelled and the editor is discarded.
-                twoDProjectEditor = new QPJ(scanProject, this, false);
+                twoDProjectEditor = new TwoDScanProjectEditorVM(scanProject, this, false);
 
                 FileStream fileStream = null;
                 BinaryReader binaryReader = null;
@@ -1166,7 +1166,7 @@ namespace ScanMaster.NewStructure
         /// Post load operations
         /// </summary>
         /// <param name="editor">2D Editor</param>
-        private static void PostLoadUpdate(QPJ editor)
+        private static void PostLoadUpdate(TwoDScanProjectEditorVM editor)
         {
             // Mark the project as not dirty.
             editor.InitializeEditorForNewlyCreatedProject();
@@ -1419,7 +1419,7 @@ namespace ScanMaster.NewStructure
             //Update the ribbon for the selected project.
             foreach (IProjectEditor projectEditor in this.ProjectEditors)
             {
-                QPJ n206Editor = projectEditor as QPJ;
+                TwoDScanProjectEditorVM n206Editor = projectEditor as TwoDScanProjectEditorVM;
                 if (n206Editor != null)
                 {
                     n206Editor.OnPropertiesChanged();
@@ -1444,7 +1444,7 @@ namespace ScanMaster.NewStructure
             Collection<string> laserTypesInUse = new Collection<string>();
             // The foreach casts each editor to TwoDScanProjectEditor, so another editor type here
             // throws an InvalidCastException.
-            foreach (QPJ n206Editor in this.ProjectEditors)
+            foreach (TwoDScanProjectEditorVM n206Editor in this.ProjectEditors)
             {
                 laserTypesInUse.Add(n206Editor.ScanProject.ProjectSettings.LaserType);
             }
@@ -1489,7 +1489,7 @@ namespace ScanMaster.NewStructure
         public Collection<HardwareProfileIdentity> GetHardwareInUse()
         {
             Collection<HardwareProfileIdentity> unique = new Collection<HardwareProfileIdentity>();
-            foreach (QPJ editor in this.ProjectEditors)
+            foreach (TwoDScanProjectEditorVM editor in this.ProjectEditors)
             {
                 // Hardware profiles are deduplicated with IsEqual, giving one entry per distinct
                 // profile across all open 2D projects.
@@ -1872,7 +1872,7 @@ namespace ScanMaster.NewStructure
                             return;
                         }
 
-                        QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ ?? this.Workspace2DVM.ActiveScanProjectVM;
+                        TwoDScanProjectEditorVM projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as TwoDScanProjectEditorVM ?? this.Workspace2DVM.ActiveScanProjectVM;
                         projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.HardwareConnect, twoDPreference);
                         return;
                     }
@@ -1887,7 +1887,7 @@ namespace ScanMaster.NewStructure
 
                         if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle)
                         {
-                            QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ ?? this.Workspace2DVM.ActiveScanProjectVM;
+                            TwoDScanProjectEditorVM projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as TwoDScanProjectEditorVM ?? this.Workspace2DVM.ActiveScanProjectVM;
                             projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.HardwareDisconnect, null);
                             return;
                         }
@@ -1900,7 +1900,7 @@ namespace ScanMaster.NewStructure
                             return;
                         }
 
-                        QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ ?? this.Workspace2DVM.ActiveScanProjectVM;
+                        TwoDScanProjectEditorVM projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as TwoDScanProjectEditorVM ?? this.Workspace2DVM.ActiveScanProjectVM;
                         projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.Disarm, twoDPreference);
                         return;
                     }
@@ -1913,7 +1913,7 @@ namespace ScanMaster.NewStructure
                         }
 
                         //Always abort the project editor which is scanning...
-                        QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ ?? this.Workspace2DVM.ActiveScanProjectVM;
+                        TwoDScanProjectEditorVM projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as TwoDScanProjectEditorVM ?? this.Workspace2DVM.ActiveScanProjectVM;
                         projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.AbortAll, twoDPreference);
                         return;
                     }
@@ -1921,7 +1921,7 @@ namespace ScanMaster.NewStructure
                     {
                         if (scanningDevice.ScanningStatus == DocumentScanningStatus.Idle)
                         {
-                            QPJ projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as QPJ ?? this.Workspace2DVM.ActiveScanProjectVM;
+                            TwoDScanProjectEditorVM projectEditor = this.applicationService.ScanningService.SelectAcquiredProjectEditor(scanningDevice) as TwoDScanProjectEditorVM ?? this.Workspace2DVM.ActiveScanProjectVM;
                             if (projectEditor != null)
                             {
                                 projectEditor.PerformOpenScanImageShape(OpenEditorImageTypes.ScanProject, twoDPreference);
@@ -1968,7 +1968,7 @@ namespace ScanMaster.NewStructure
         {
         }
 
-        void ITwoDScanProjectService.SetProjectEditor(QPJ projectEditor)
+        void ITwoDScanProjectService.SetProjectEditor(TwoDScanProjectEditorVM projectEditor)
         {
             this.Workspace2DVM.ActiveScanProjectVM = projectEditor;
             this.applicationService.ProjectEditorManager.ActiveProjectEditor = projectEditor;
@@ -2054,7 +2054,7 @@ namespace ScanMaster.NewStructure
         /// Removes the specified editor.
         /// </summary>
         /// <param name="editor">The editor.</param>
-        public void Remove(QPJ editor)
+        public void Remove(TwoDScanProjectEditorVM editor)
         {
             this.applicationService.ProjectEditorManager.ProjectEditors.Remove(editor);
         }

@@ -16,7 +16,7 @@ namespace ScanMaster.Common
         private readonly TextBox tagNameBox;
         private readonly TextBox scriptBox;
 
-        public AutomationScriptEditor(string tagName, QPJ scanProject, string seedName)
+        public AutomationScriptEditor(string tagName, TwoDScanProjectEditorVM scanProject, string seedName)
         {
             string name = string.IsNullOrEmpty(tagName) ? seedName : tagName;
             ScriptChunk chunk = scanProject.ScanProject.UserScripts.FirstOrDefault(item => item.Name == name);

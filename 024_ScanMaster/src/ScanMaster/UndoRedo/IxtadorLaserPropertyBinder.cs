@@ -30,7 +30,7 @@ namespace ScanMaster.UndoRedo
         private ActionToken token;
         private UndoRedoStack undoRedoStack;
         private readonly IApplicationService appService;
-        private readonly A.QPJ designSpace;
+        private readonly A.TwoDScanProjectEditorVM designSpace;
         private int shapeDocSubjectId;
         private int scanImageSubjectId;
         private readonly ILaserVariableService laserVariableService;
@@ -45,7 +45,7 @@ namespace ScanMaster.UndoRedo
         /// </summary>
         public event EventHandler CloseCommandsForImageMaterialLibraryEditor;
 
-        public IxtadorLaserPropertyBinder(IApplicationService applicationService, A.QPJ designSpace, ILaserVariableService laserVariableService)
+        public IxtadorLaserPropertyBinder(IApplicationService applicationService, A.TwoDScanProjectEditorVM designSpace, ILaserVariableService laserVariableService)
         {
             appService = applicationService;
             this.designSpace = designSpace;

@@ -254,7 +254,7 @@ namespace ScanMaster.Common
             }
         }
 
-        public static string EditAutomationScript(string tagName, A.QPJ scanProject, string seedName)
+        public static string EditAutomationScript(string tagName, A.TwoDScanProjectEditorVM scanProject, string seedName)
         {
             AutomationScriptEditor _automationScriptEditor = null;
             string _script = null;

@@ -12,7 +12,7 @@ namespace ScanMaster.ViewModel
     /// </summary>
     class AutomationFolderVM : TreeItemVMBase
     {
-        public AutomationFolderVM(QPJ scanProjectVM,
+        public AutomationFolderVM(TwoDScanProjectEditorVM scanProjectVM,
             SyncedCollection<AutomationBase, AutomationObjectVM> automationObjectEditorVMCollection) : base(scanProjectVM)
         {
             this.AutomationObjectEditorVMCollection = automationObjectEditorVMCollection;

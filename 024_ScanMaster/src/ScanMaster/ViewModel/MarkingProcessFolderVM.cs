@@ -10,7 +10,7 @@ namespace ScanMaster.ViewModel
     /// </summary>
     class MarkingProcessFolderVM : TreeItemVMBase
     {
-        public MarkingProcessFolderVM(QPJ scanProjectVM,
+        public MarkingProcessFolderVM(TwoDScanProjectEditorVM scanProjectVM,
             SyncedCollection<MarkingProcess, FSJ> markingProcessVMCollection) : base(scanProjectVM)
         {
             this.MarkingProcessVMCollection = markingProcessVMCollection;

@@ -10,7 +10,7 @@ namespace ScanMaster.ViewModel
     /// </summary>
     class Model3DFolderVM : TreeItemVMBase
     {
-        public Model3DFolderVM(QPJ scanProjectVM,
+        public Model3DFolderVM(TwoDScanProjectEditorVM scanProjectVM,
             SyncedCollection<Model3D, ScanMaster.AutoBuild.JSJ> model3DVMCollection) : base(scanProjectVM)
         {
             this.Model3DVMCollection = model3DVMCollection;

@@ -18,7 +18,7 @@ namespace ScanMaster.ViewModel
             ContentId = "ProjectExplorer";
         }
 
-        public QPJ ScanProjectVM
+        public TwoDScanProjectEditorVM ScanProjectVM
         {
             get { return GetFromStore(() => ScanProjectVM); }
             set

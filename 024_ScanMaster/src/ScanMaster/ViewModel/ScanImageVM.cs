@@ -57,7 +57,7 @@ namespace ScanMaster.ViewModel
         private PropertyPageTwoDViewModel m_shapePropertyPages;
 
         #region Constructor
-        public ScanImageVM(ScanImage scanImage, QPJ scanProjectVM)
+        public ScanImageVM(ScanImage scanImage, TwoDScanProjectEditorVM scanProjectVM)
             : base(scanProjectVM)
         {
             ScanImage = scanImage;
@@ -2160,7 +2160,7 @@ namespace ScanMaster.ViewModel
     /// </summary>
     internal abstract class ImageVM : XNJ, GKJ
     {
-        protected ImageVM(QPJ scanProjectVM)
+        protected ImageVM(TwoDScanProjectEditorVM scanProjectVM)
             : base(scanProjectVM)
         {
         }

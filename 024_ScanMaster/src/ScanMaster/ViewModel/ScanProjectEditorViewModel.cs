@@ -34,7 +34,7 @@ namespace ScanMaster.ViewModel
         /// </summary>
         private Boolean IsRTTracingEnabled = false;
 
-        private QPJ project;
+        private TwoDScanProjectEditorVM project;
 
         private RunningJobContext runningJobContext;
         private BiLookup<ScanDocument, ScanningDevice> deviceLookup;
@@ -55,7 +55,7 @@ namespace ScanMaster.ViewModel
         /// </summary>
         private OffsetVector RTTracingOffset = new OffsetVector(0f, 0f, 0f);
 
-        public ScanProjectEditorViewModel(QPJ project)
+        public ScanProjectEditorViewModel(TwoDScanProjectEditorVM project)
         {
             this.project = project;
             this.scanHelper = new ScanningHelper(project);

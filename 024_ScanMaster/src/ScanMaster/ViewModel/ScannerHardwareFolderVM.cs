@@ -10,7 +10,7 @@ namespace ScanMaster.ViewModel
     /// </summary>
     class ScannerHardwareFolderVM : TreeItemVMBase
     {
-        public ScannerHardwareFolderVM(QPJ scanProjectVM,
+        public ScannerHardwareFolderVM(TwoDScanProjectEditorVM scanProjectVM,
             SyncedCollection<HardwareProfileIdentity, FXJ> hardwareProfileIdentityVMCollection) : base(scanProjectVM)
         {
             this.HardwareProfileIdentityVMCollection = hardwareProfileIdentityVMCollection;

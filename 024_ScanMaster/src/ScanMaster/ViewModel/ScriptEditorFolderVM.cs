@@ -10,7 +10,7 @@ namespace ScanMaster.ViewModel
     /// </summary>
     class ScriptEditorFolderVM : TreeItemVMBase
     {
-        public ScriptEditorFolderVM(QPJ scanProjectVM,
+        public ScriptEditorFolderVM(TwoDScanProjectEditorVM scanProjectVM,
             SyncedCollection<ScriptChunk, SPJ> scriptEditorVMCollection) : base(scanProjectVM)
         {
             this.ScriptEditorVMCollection = scriptEditorVMCollection;

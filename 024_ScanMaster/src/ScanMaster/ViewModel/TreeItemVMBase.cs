@@ -11,9 +11,9 @@ namespace ScanMaster.ViewModel
 	{
 		public abstract string Name { get; }
 
-		private QPJ scanProjectVM;
+		private TwoDScanProjectEditorVM scanProjectVM;
 
-		public TreeItemVMBase(QPJ scanProjectVM)
+		public TreeItemVMBase(TwoDScanProjectEditorVM scanProjectVM)
 		{
 			this.scanProjectVM = scanProjectVM;
 		}

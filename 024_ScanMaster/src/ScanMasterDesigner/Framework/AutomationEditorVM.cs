@@ -17,7 +17,7 @@ namespace ScanMasterDesigner.Framework
     {
         private ScanMaster.Data.Automation.AutomationBase _automationBase;
 
-        public AutomationEditorVM(ScanMaster.Data.Automation.AutomationBase automationBase, QPJ scanProjectVM) : base(scanProjectVM)
+        public AutomationEditorVM(ScanMaster.Data.Automation.AutomationBase automationBase, TwoDScanProjectEditorVM scanProjectVM) : base(scanProjectVM)
         {
             AutomationBase = automationBase;
         }

@@ -367,7 +367,7 @@ using ScriptEditor;
         /// the project's default unit. Returns false, with both points at default, when no drawing
         /// has a bounding box.
         /// </summary>
-        private static bool TryGetLowerLeftAndUpperRight(TilingAutomationObject tilingAutomationObject, out IxtadorPoint lowerLeft, out IxtadorPoint upperRight, QPJ scanProject)
+        private static bool TryGetLowerLeftAndUpperRight(TilingAutomationObject tilingAutomationObject, out IxtadorPoint lowerLeft, out IxtadorPoint upperRight, TwoDScanProjectEditorVM scanProject)
         {
             bool retVal;
             IxtadorRectangle ixtadorRectangle;
@@ -413,7 +413,7 @@ using ScriptEditor;
         /// each cell is instead the scan field divided by the axis factor and the count, converted
         /// from millimetres.
         /// </summary>
-        private static void SetDefiningPoints(TilingAutomationObject tilingAutomationObject, RectangularCellTilingGrid rectangularCellTilingGrid, int cellColumns, int cellRows, QPJ scanProject)
+        private static void SetDefiningPoints(TilingAutomationObject tilingAutomationObject, RectangularCellTilingGrid rectangularCellTilingGrid, int cellColumns, int cellRows, TwoDScanProjectEditorVM scanProject)
         {
             IxtadorPoint pntLowerLeft = default;
             IxtadorPoint pntUpperRight = default;
@@ -450,7 +450,7 @@ using ScriptEditor;
         /// <summary>
         /// Use this method to update automation object
         /// </summary>
-        private static void SetDefiningPoints(TilingAutomationObject tilingAutomationObject, RectangularCellTilingGrid rectangularCellTilingGrid, float cellWidth, float cellHeight, QPJ scanProject, CellArrangeMode cellArrangeMode)
+        private static void SetDefiningPoints(TilingAutomationObject tilingAutomationObject, RectangularCellTilingGrid rectangularCellTilingGrid, float cellWidth, float cellHeight, TwoDScanProjectEditorVM scanProject, CellArrangeMode cellArrangeMode)
         {
             IxtadorPoint pntLowerLeft = default;
             IxtadorPoint pntUpperRight = default;
@@ -522,7 +522,7 @@ using ScriptEditor;
         /// <summary>
         /// Use this method to update 3D automation object. The unit is mm.
         /// </summary>
-        private static void Set3DDefiningPoints(TilingAutomationObject tilingAutomationObject, RectangularCellTilingGrid rectangularCellTilingGrid, float cellWidth, float cellHeight, QPJ scanProject, CellArrangeMode cellArrangeMode)
+        private static void Set3DDefiningPoints(TilingAutomationObject tilingAutomationObject, RectangularCellTilingGrid rectangularCellTilingGrid, float cellWidth, float cellHeight, TwoDScanProjectEditorVM scanProject, CellArrangeMode cellArrangeMode)
         {
             ProjectSettings projectSettings = default;
             float width = default;
@@ -636,7 +636,7 @@ using ScriptEditor;
         /// only leaves the shape loop of the current layer, so several such groups can raise
         /// several warnings.
         /// </summary>
-        internal static void CheckIsTilingGridLoadedFromAnotherProject(QPJ project)
+        internal static void CheckIsTilingGridLoadedFromAnotherProject(TwoDScanProjectEditorVM project)
         {
             foreach (var scanImage in project.ScanProject.ScanImageList)
             {

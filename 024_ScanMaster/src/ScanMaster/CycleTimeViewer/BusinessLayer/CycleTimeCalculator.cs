@@ -54,7 +54,7 @@ namespace ScanMaster.CycleTimeViewer.BusinessLayer
         private Semaphore requestSemaphore;
         private Semaphore calculationSemaphore;
         private ScanDocument scanDocument;
-        private QPJ projectViewModel;
+        private TwoDScanProjectEditorVM projectViewModel;
         private CycleTimeInfo cycleTimeInfoTotal;
         private CycleTimeInfo cycleTimeInfoSelectedShapes;
         private int selectedShapeCount;
@@ -69,7 +69,7 @@ namespace ScanMaster.CycleTimeViewer.BusinessLayer
         /// Initializes a new instance of the <see cref="CycleTimeCalculator"/> class.
         /// </summary>
         public CycleTimeCalculator(ScanImage scanImage,
-            QPJ parent, ScanMasterDesigner.Framework.Scanning.ScanningHelper scanningHelper)
+            TwoDScanProjectEditorVM parent, ScanMasterDesigner.Framework.Scanning.ScanningHelper scanningHelper)
         {
             ScanProject scanProject = parent.ScanProject;
             this.projectViewModel = parent;
@@ -567,7 +567,7 @@ namespace ScanMaster.CycleTimeViewer.BusinessLayer
         /// <param name="projectViewModel">the project holding the laser settings</param>
         /// <returns>the estimated cycle time info</returns>
         private static CycleTimeInfo GetShapeCycleTime(ref IxtadorPoint lastPoint, IxtadorShape shape, ShapeDocument shapeDocument,
-            LaserProperties laserProperties, ScanDocument scanDocument, bool variablePolyDelayEnable, QPJ projectViewModel)
+            LaserProperties laserProperties, ScanDocument scanDocument, bool variablePolyDelayEnable, TwoDScanProjectEditorVM projectViewModel)
         {
             CycleTimeInfo cycleTimeInfo = null;
 
@@ -1002,7 +1002,7 @@ namespace ScanMaster.CycleTimeViewer.BusinessLayer
         /// <param name="projectViewModel">the project holding the laser settings</param>
         /// <returns>the estimated time to mark the image.</returns>
         private static CycleTimeInfo GetImageCycleTime(IxtadorImage image, ScanDocument scanDoc, LaserProperties props,
-            Ixtador.Framework.Unit unit, QPJ projectViewModel)
+            Ixtador.Framework.Unit unit, TwoDScanProjectEditorVM projectViewModel)
         {
             CycleTimeInfo cycleTimeInfo = new CycleTimeInfo();
             RasterImageShape rasterImage = null;

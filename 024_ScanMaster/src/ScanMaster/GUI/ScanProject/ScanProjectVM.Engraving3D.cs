@@ -66,7 +66,7 @@ namespace ScanMaster.GUI.ScanProject
         private ScanMaster.Data.Image3D.Engraving.EngravingProcess _engravingProcess;
         private EngravingLayerTreeVM _engravingLayerTree;
         private bool _isModel3DModified;
-        public Engraving3DVM( ScanMaster.Data.Image3D.Engraving.EngravingProcess engravingProcess, QPJ scanProjectVM ) : base( engravingProcess, scanProjectVM )
+        public Engraving3DVM( ScanMaster.Data.Image3D.Engraving.EngravingProcess engravingProcess, TwoDScanProjectEditorVM scanProjectVM ) : base( engravingProcess, scanProjectVM )
         {
             this.laserPropertyPageVM = new LaserPropertyPageVM( this, ApplicationPreference.Instance.EnableReverseMappingFromFrequencyToWaveform );
             this.Units = scanProjectVM.ScanProject.ProjectSettings.DefaultUnit;

@@ -30,14 +30,14 @@ namespace ScanMaster.Service.Helper
         /// save.
         /// </summary>
         string autoSavedFile;
-        QPJ projectService;
+        TwoDScanProjectEditorVM projectService;
         /// <summary>
         /// Set only by SaveProjectWithPermission just before it calls SaveProject, so that
         /// SaveProject skips its own version warning; SaveProject always clears it again.
         /// </summary>
         bool isSavedWithNewFileVersionWithPermission;
 
-        public ProjectSaveHelper(QPJ scanProjectService)
+        public ProjectSaveHelper(TwoDScanProjectEditorVM scanProjectService)
         {
             this.projectService = scanProjectService;
 

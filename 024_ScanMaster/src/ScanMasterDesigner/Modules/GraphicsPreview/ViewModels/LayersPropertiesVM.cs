@@ -15,7 +15,7 @@ internal sealed class LayersPropertiesVM : ToolWindowVM
         this.Name = MJJ.ToolWindow_Name_EngravedLayers;
         this.ContentId = QOK.A(158997);
     }
-    public QPJ ScanProjectVM
+    public TwoDScanProjectEditorVM ScanProjectVM
     {
         // Failures reading or writing the store are logged with this view model, plus the assigned
         // value on set, then rethrown, so callers still see the original exception.

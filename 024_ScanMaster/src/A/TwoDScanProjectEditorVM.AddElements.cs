@@ -19,7 +19,7 @@ namespace A
     /// models, scripts, automation objects, marking processes, hardware), each becoming the active
     /// editor, and the deletion of the active editor.
     /// </summary>
-    internal partial class QPJ
+    internal partial class TwoDScanProjectEditorVM
     {
         /// <summary>
         /// A new empty image, named as a new project names its first one ("Image (n)").

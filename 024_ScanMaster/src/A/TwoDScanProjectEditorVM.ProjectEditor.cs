@@ -36,7 +36,7 @@ namespace A
     /// automation steps, marking processes) and the state the editors share. It is the project's
     /// editor for the designer (IProjectEditor) and the session its editors work in (HKJ).
     /// </summary>
-    internal partial class QPJ : IProjectEditor, HKJ, ISerialNumberServices
+    internal partial class TwoDScanProjectEditorVM : IProjectEditor, HKJ, ISerialNumberServices
     {
         private ProjectSaveHelper scan2DProjectFileManager;
         private Scan2DHelper scan2DHelper;
@@ -79,7 +79,7 @@ namespace A
         /// </summary>
         public ITwoDScanProjectService TwoDScanProjectService { get; set; }
 
-        QPJ HKJ.S
+        TwoDScanProjectEditorVM HKJ.S
         {
             get
             {
@@ -1851,7 +1851,7 @@ namespace A
     /// The project's laser settings, units and variable names, as the laser property pages of
     /// its images edit them.
     /// </summary>
-    internal partial class QPJ : ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.ILaserPropertyEditingHelperService
+    internal partial class TwoDScanProjectEditorVM : ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer.ILaserPropertyEditingHelperService
     {
         /// <summary>
         /// An automation object's script: the user script of that tag name takes it, or a new one

@@ -18,7 +18,7 @@ namespace A
     /// The project's 3D models, scripts and marking processes with their editors (JSJ, SPJ and
     /// the marking process editors FSJ), each kept in step with the project's list.
     /// </summary>
-    internal partial class QPJ
+    internal partial class TwoDScanProjectEditorVM
     {
         public SyncedCollection<Model3D, JSJ> Model3DVMCollection { get; private set; }
 

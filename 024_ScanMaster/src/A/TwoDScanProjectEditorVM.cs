@@ -9,13 +9,13 @@ namespace A
     /// View model of one opened scan project: its editors (images, models, scripts, wizards,
     /// automation steps, marking processes) and the state the editors share.
     /// </summary>
-    internal partial class QPJ : PropertyStoreViewModelBase
+    internal partial class TwoDScanProjectEditorVM : PropertyStoreViewModelBase
     {
         /// <summary>
         /// The 2D project type manager builds the editor over the project it creates or reads
         /// (isNewProject tells the two apart).
         /// </summary>
-        public QPJ(ScanProject scanProject, IProjectTypeManager projectTypeManager, bool isNewProject)
+        public TwoDScanProjectEditorVM(ScanProject scanProject, IProjectTypeManager projectTypeManager, bool isNewProject)
         {
             ScanProject = scanProject;
             ProjectTypeManager = projectTypeManager;
@@ -23,7 +23,7 @@ namespace A
         }
 
         /// <summary>
-        /// Builds the project's editors (QPJ.ProjectEditor.cs).
+        /// Builds the project's editors (TwoDScanProjectEditorVM.ProjectEditor.cs).
         /// </summary>
         partial void InitializeEditors(bool isNewProject);
 
