@@ -54,13 +54,13 @@ internal partial class AQJ : XNJ
 		}
 	}
 
-	public override YNJ EditorType
+	public override EditorKind EditorType
 	{
 		get
 		{
 			try
 			{
-				return (YNJ)ROK.A(28479);
+				return (EditorKind)ROK.A(28479);
 			}
 			catch (global::System.Exception b)
 			{

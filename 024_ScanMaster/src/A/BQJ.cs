@@ -24,11 +24,11 @@ namespace A
                 base.SetToStore<WizardVM>(() => this.Wizard, value);
             }
         }
-        public override YNJ EditorType
+        public override EditorKind EditorType
         {
             get
             {
-                return YNJ.QUJ;
+                return EditorKind.QUJ;
             }
         }
 

@@ -225,11 +225,11 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		}
 	}
 
-	public override YNJ EditorType
+	public override EditorKind EditorType
 	{
 		get
 		{
-			return YNJ.J;
+			return EditorKind.J;
 		}
 	}
 

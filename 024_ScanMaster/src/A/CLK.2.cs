@@ -124,9 +124,9 @@ namespace A
             get { return redoHistoryData; }
         }
 
-        public override YNJ EditorType
+        public override EditorKind EditorType
         {
-            get { return YNJ.F; }
+            get { return EditorKind.F; }
         }
 
         public override bool CodeViewSelected

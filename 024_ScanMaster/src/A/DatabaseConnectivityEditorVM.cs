@@ -82,9 +82,9 @@ namespace A
             RaisePropertyChanged(() => ConnectionString);
         }
 
-        public override YNJ EditorType
+        public override EditorKind EditorType
         {
-            get { return YNJ.G; }
+            get { return EditorKind.G; }
         }
 
         public override bool CodeViewSelected

@@ -20,9 +20,9 @@ namespace A
 
         public HardwareProfileItem HardwareProfileVM { get; }
 
-        public override YNJ EditorType
+        public override EditorKind EditorType
         {
-            get { return YNJ.D; }
+            get { return EditorKind.D; }
         }
 
         public override bool CodeViewSelected

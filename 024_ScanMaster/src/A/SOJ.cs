@@ -366,7 +366,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
     var index = 0;
     var targetIndex = 0;
     var count = 0;
-    var editorType = default(YNJ);
+    var editorType = default(EditorKind);
     try {
       next = null;
       index = ROK.A(25227);
@@ -378,7 +378,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
       // end of its list it steps backward, otherwise it steps forward. A target at or below the
       // threshold falls through to getFirstEditorFrom, or for images to the composite image.
       switch (editorType) {
-        case YNJ.A: {
+        case EditorKind.A: {
             // The image case puts the end test first and falls back to CompositeImageVM instead of
             // scanning other lists. This is unlike the other cases.
             index = projectVM.ScanImageVMCollection.IndexOf(editor as ScanImageVM);
@@ -395,7 +395,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
             else next = projectVM.CompositeImageVM;
             break;
           }
-        case YNJ.I: {
+        case EditorKind.I: {
             index = projectVM.Model3DVMCollection.IndexOf(editor as JSJ);
             count = projectVM.Model3DVMCollection.Count;
             targetIndex = (index < count - ROK.A(25251)) ? index + ROK.A(25259) : index - ROK.A(25255);
@@ -406,7 +406,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
             else next = getFirstEditorFrom(ROK.A(25267));
             break;
           }
-        case YNJ.C: {
+        case EditorKind.C: {
             index = projectVM.ScriptEditorVMCollection.IndexOf(editor as SPJ);
             count = projectVM.ScriptEditorVMCollection.Count;
             targetIndex = (index < count - ROK.A(25271)) ? index + ROK.A(25279) : index - ROK.A(25275);
@@ -418,10 +418,10 @@ internal partial class SOJ : PropertyStoreViewModelBase {
             break;
           }
         // All four automation editor types share one collection, so they share one branch.
-        case YNJ.E:
-        case YNJ.F:
-        case YNJ.G:
-        case YNJ.H: {
+        case EditorKind.E:
+        case EditorKind.F:
+        case EditorKind.G:
+        case EditorKind.H: {
             index = projectVM.AutomationObjectEditorVMCollection.IndexOf(editor as AutomationObjectVM);
             count = projectVM.AutomationObjectEditorVMCollection.Count;
             targetIndex = (index < count - ROK.A(25291)) ? index + ROK.A(25299) : index - ROK.A(25295);
@@ -432,9 +432,9 @@ internal partial class SOJ : PropertyStoreViewModelBase {
             else next = getFirstEditorFrom(ROK.A(25307));
             break;
           }
-        case YNJ.J:
-        case YNJ.K:
-        case YNJ.M: {
+        case EditorKind.J:
+        case EditorKind.K:
+        case EditorKind.M: {
             index = projectVM.MarkingProcessVMCollection.IndexOf(editor as FSJ);
             count = projectVM.MarkingProcessVMCollection.Count;
             targetIndex = (index < count - ROK.A(25311)) ? index + ROK.A(25319) : index - ROK.A(25315);
@@ -445,7 +445,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
             else next = getFirstEditorFrom(ROK.A(25327));
             break;
           }
-        case YNJ.D: {
+        case EditorKind.D: {
             index = projectVM.HardwareProfileIdentityVMCollection.IndexOf(editor as FXJ);
             count = projectVM.HardwareProfileIdentityVMCollection.Count;
             targetIndex = (index < count - ROK.A(25331)) ? index + ROK.A(25339) : index - ROK.A(25335);
@@ -778,7 +778,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
       }
 
       // when selecting a scan image
-      else if (editor.EditorType == YNJ.A) {
+      else if (editor.EditorType == EditorKind.A) {
         imageVM = (ScanImageVM)editor;
 
         setEditorSelected(editor, selecting);
@@ -1081,7 +1081,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   }
 
   internal bool exa() {
-    var p = default(YNJ);
+    var p = default(EditorKind);
     try {
       if (projectVM.ActiveEditor != null) {
         p = projectVM.ActiveEditor.EditorType;
@@ -1089,13 +1089,13 @@ internal partial class SOJ : PropertyStoreViewModelBase {
           // The first boundary test applies only to images, scripts, hardware and automation
           // objects. 3D models and marking processes fall to the default below, so they can never
           // be moved.
-          case YNJ.A: return projectVM.ScanImageVMCollection.IndexOf(projectVM.ActiveEditor as ScanImageVM) > ROK.A(25983);
-          case YNJ.C: return projectVM.ScriptEditorVMCollection.IndexOf(projectVM.ActiveEditor as SPJ) > ROK.A(25987);
-          case YNJ.D: return projectVM.HardwareProfileIdentityVMCollection.IndexOf(projectVM.ActiveEditor as FXJ) > ROK.A(25991);
-          case YNJ.E:
-          case YNJ.F:
-          case YNJ.G:
-          case YNJ.H: return projectVM.AutomationObjectEditorVMCollection.IndexOf(projectVM.ActiveEditor as AutomationObjectVM) > ROK.A(25995);
+          case EditorKind.A: return projectVM.ScanImageVMCollection.IndexOf(projectVM.ActiveEditor as ScanImageVM) > ROK.A(25983);
+          case EditorKind.C: return projectVM.ScriptEditorVMCollection.IndexOf(projectVM.ActiveEditor as SPJ) > ROK.A(25987);
+          case EditorKind.D: return projectVM.HardwareProfileIdentityVMCollection.IndexOf(projectVM.ActiveEditor as FXJ) > ROK.A(25991);
+          case EditorKind.E:
+          case EditorKind.F:
+          case EditorKind.G:
+          case EditorKind.H: return projectVM.AutomationObjectEditorVMCollection.IndexOf(projectVM.ActiveEditor as AutomationObjectVM) > ROK.A(25995);
         }
       }
 
@@ -1108,20 +1108,20 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   }
 
   internal bool exb() {
-    var p = default(YNJ);
+    var p = default(EditorKind);
     try {
       if (projectVM.ActiveEditor != null) {
         p = projectVM.ActiveEditor.EditorType;
         switch (p) {
           // Each case compares the position with the collection count minus a configured value. An
           // editor that is not found returns IndexOf -1.
-          case YNJ.A: return projectVM.ScanImageVMCollection.IndexOf(projectVM.ActiveEditor as ScanImageVM) < projectVM.ScanImageVMCollection.Count - ROK.A(26003);
-          case YNJ.C: return projectVM.ScriptEditorVMCollection.IndexOf(projectVM.ActiveEditor as SPJ) < projectVM.ScriptEditorVMCollection.Count - ROK.A(26007);
-          case YNJ.D: return projectVM.HardwareProfileIdentityVMCollection.IndexOf(projectVM.ActiveEditor as FXJ) < projectVM.HardwareProfileIdentityVMCollection.Count - ROK.A(26011);
-          case YNJ.E:
-          case YNJ.F:
-          case YNJ.G:
-          case YNJ.H: return projectVM.AutomationObjectEditorVMCollection.IndexOf(projectVM.ActiveEditor as AutomationObjectVM) < projectVM.AutomationObjectEditorVMCollection.Count - ROK.A(26015);
+          case EditorKind.A: return projectVM.ScanImageVMCollection.IndexOf(projectVM.ActiveEditor as ScanImageVM) < projectVM.ScanImageVMCollection.Count - ROK.A(26003);
+          case EditorKind.C: return projectVM.ScriptEditorVMCollection.IndexOf(projectVM.ActiveEditor as SPJ) < projectVM.ScriptEditorVMCollection.Count - ROK.A(26007);
+          case EditorKind.D: return projectVM.HardwareProfileIdentityVMCollection.IndexOf(projectVM.ActiveEditor as FXJ) < projectVM.HardwareProfileIdentityVMCollection.Count - ROK.A(26011);
+          case EditorKind.E:
+          case EditorKind.F:
+          case EditorKind.G:
+          case EditorKind.H: return projectVM.AutomationObjectEditorVMCollection.IndexOf(projectVM.ActiveEditor as AutomationObjectVM) < projectVM.AutomationObjectEditorVMCollection.Count - ROK.A(26015);
         }
       }
 
@@ -1134,7 +1134,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   }
 
   internal bool exc() {
-    var p = default(YNJ);
+    var p = default(EditorKind);
     try {
       if (projectVM.ActiveEditor != null) {
         p = projectVM.ActiveEditor.EditorType;
@@ -1142,19 +1142,19 @@ internal partial class SOJ : PropertyStoreViewModelBase {
           // Each case asks for the AddRemove permission only when its collection holds more than
           // the configured count. Otherwise it returns a fixed configured value without asking for
           // permission.
-          case YNJ.A: return (projectVM.ScanImageVMCollection.Count > ROK.A(26023)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.TwoDImage.AddRemove) : ROK.A(26027) != 0;
-          case YNJ.C: return (projectVM.ScriptEditorVMCollection.Count > ROK.A(26031)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.ScanScript.AddRemove) : ROK.A(26035) != 0;
-          case YNJ.D: return (projectVM.HardwareProfileIdentityVMCollection.Count > ROK.A(26039)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.Hardware.AddRemove) : ROK.A(26043) != 0;
+          case EditorKind.A: return (projectVM.ScanImageVMCollection.Count > ROK.A(26023)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.TwoDImage.AddRemove) : ROK.A(26027) != 0;
+          case EditorKind.C: return (projectVM.ScriptEditorVMCollection.Count > ROK.A(26031)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.ScanScript.AddRemove) : ROK.A(26035) != 0;
+          case EditorKind.D: return (projectVM.HardwareProfileIdentityVMCollection.Count > ROK.A(26039)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.Hardware.AddRemove) : ROK.A(26043) != 0;
           // The automation types share one collection but check different rules: Database,
           // DllViewer, Tiling and Tray.
-          case YNJ.G: return (projectVM.AutomationObjectEditorVMCollection.Count > ROK.A(26047)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.Database.AddRemove) : ROK.A(26051) != 0;
-          case YNJ.H: return (projectVM.AutomationObjectEditorVMCollection.Count > ROK.A(26055)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.DllViewer.AddRemove) : ROK.A(26059) != 0;
-          case YNJ.F: return (projectVM.AutomationObjectEditorVMCollection.Count > ROK.A(26063)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.Tiling.AddRemove) : ROK.A(26067) != 0;
-          case YNJ.E: return (projectVM.AutomationObjectEditorVMCollection.Count > ROK.A(26071)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.Tray.AddRemove) : ROK.A(26075) != 0;
-          case YNJ.I: return (projectVM.Model3DVMCollection.Count > ROK.A(26079)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.ThreeDImage.AddRemove) : ROK.A(26083) != 0;
-          case YNJ.J: return (projectVM.MarkingProcessVMCollection.Count > ROK.A(26087)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.SurfaceMarking.AddRemove) : ROK.A(26091) != 0;
-          case YNJ.K: return (projectVM.MarkingProcessVMCollection.Count > ROK.A(26095)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.Engraving.AddRemove) : ROK.A(26099) != 0;
-          case YNJ.M: return (projectVM.MarkingProcessVMCollection.Count > ROK.A(26103)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.ToolPath.AddRemove) : ROK.A(26107) != 0;
+          case EditorKind.G: return (projectVM.AutomationObjectEditorVMCollection.Count > ROK.A(26047)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.Database.AddRemove) : ROK.A(26051) != 0;
+          case EditorKind.H: return (projectVM.AutomationObjectEditorVMCollection.Count > ROK.A(26055)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.DllViewer.AddRemove) : ROK.A(26059) != 0;
+          case EditorKind.F: return (projectVM.AutomationObjectEditorVMCollection.Count > ROK.A(26063)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.Tiling.AddRemove) : ROK.A(26067) != 0;
+          case EditorKind.E: return (projectVM.AutomationObjectEditorVMCollection.Count > ROK.A(26071)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.Tray.AddRemove) : ROK.A(26075) != 0;
+          case EditorKind.I: return (projectVM.Model3DVMCollection.Count > ROK.A(26079)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.ThreeDImage.AddRemove) : ROK.A(26083) != 0;
+          case EditorKind.J: return (projectVM.MarkingProcessVMCollection.Count > ROK.A(26087)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.SurfaceMarking.AddRemove) : ROK.A(26091) != 0;
+          case EditorKind.K: return (projectVM.MarkingProcessVMCollection.Count > ROK.A(26095)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.Engraving.AddRemove) : ROK.A(26099) != 0;
+          case EditorKind.M: return (projectVM.MarkingProcessVMCollection.Count > ROK.A(26103)) ? ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.ToolPath.AddRemove) : ROK.A(26107) != 0;
         }
       }
 

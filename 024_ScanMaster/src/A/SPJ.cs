@@ -88,9 +88,9 @@ namespace A
             }
         }
 
-        public override YNJ EditorType
+        public override EditorKind EditorType
         {
-            get { return YNJ.C; }
+            get { return EditorKind.C; }
         }
                 
         public override bool IsSelected

@@ -54,9 +54,9 @@ namespace A
             get { return (TrayMarkingAutomationObject)AutomationBase; }
         }
 
-        public override YNJ EditorType
+        public override EditorKind EditorType
         {
-            get { return YNJ.E; }
+            get { return EditorKind.E; }
         }
 
         public override bool CodeViewSelected

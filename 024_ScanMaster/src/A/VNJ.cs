@@ -20,9 +20,9 @@ namespace A
 
         public ObservableCollection<ScanImageVM> ScanImageVMCollection => scanImageVMCollection;
 
-        public override YNJ EditorType
+        public override EditorKind EditorType
         {
-            get { return YNJ.B; }
+            get { return EditorKind.B; }
         }
 
         public override bool CodeViewSelected

@@ -22,7 +22,7 @@ namespace A
 
         public TwoDScanProjectEditorVM ScanProjectVM => scanProjectServices.S;
 
-        public abstract YNJ EditorType { get; }
+        public abstract EditorKind EditorType { get; }
 
         /// <summary>
         /// An editor that becomes selected while the project does not hold back its selecting (the

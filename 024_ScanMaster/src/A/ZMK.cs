@@ -139,11 +139,11 @@ namespace A
             }
         }
 
-        public override YNJ EditorType
+        public override EditorKind EditorType
         { 
             get
             {
-                return YNJ.H;
+                return EditorKind.H;
             }
         }
 

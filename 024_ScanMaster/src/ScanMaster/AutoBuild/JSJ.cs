@@ -443,13 +443,13 @@ namespace ScanMaster.AutoBuild
             }
         }
 
-        public override YNJ EditorType
+        public override EditorKind EditorType
         {
             get
             {
                 try
                 {
-                    return YNJ.I;
+                    return EditorKind.I;
                 }
                 catch (Exception ex)
                 {

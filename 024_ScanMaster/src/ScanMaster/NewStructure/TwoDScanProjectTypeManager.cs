@@ -726,7 +726,7 @@ namespace ScanMaster.NewStructure
             XNJ editor = Workspace2DVM.ActiveScanProjectVM.ActiveEditor;
             if (editor != null)
             {
-                if (editor.EditorType == YNJ.A)
+                if (editor.EditorType == EditorKind.A)
                 {
                     return ((ScanMaster.ViewModel.ScanImageVM)editor).CanvasHelper.ShapeDocument.GetEnumerator();
                 }

@@ -217,9 +217,9 @@ namespace ScanMaster.ViewModel
             IsStreamed = false;
         }
 
-        public override YNJ EditorType
+        public override EditorKind EditorType
         {
-            get { return YNJ.A; }
+            get { return EditorKind.A; }
         }
 
         public ScanImage ScanImage

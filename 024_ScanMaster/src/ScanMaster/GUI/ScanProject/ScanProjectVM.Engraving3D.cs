@@ -352,11 +352,11 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override YNJ EditorType
+        public override EditorKind EditorType
         {
             get
             {
-                return YNJ.K;
+                return EditorKind.K;
             }
         }
 

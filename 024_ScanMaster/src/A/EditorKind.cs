@@ -3,7 +3,7 @@ namespace A
     /// <summary>
     /// The kind of an editor of the project (its EditorType).
     /// </summary>
-    internal enum YNJ
+    internal enum EditorKind
     {
         A,
         C,
