@@ -177,7 +177,7 @@ namespace Tests.ScanMasterPart
         [Fact]
         public void AnImageOfTheCellCanvasIsMovedAndItsMoveHandedToItsImage()
         {
-            var image = (QIK)ShapeFactory.CreateShape((IxtadorShapeType)1255);
+            var image = (TrayCellImageShape)ShapeFactory.CreateShape((IxtadorShapeType)1255);
             var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
             line.EndPoint.Copy(10, 5, 0);
             image.ImageIndex = 2;

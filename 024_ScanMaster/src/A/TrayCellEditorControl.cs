@@ -186,7 +186,7 @@ namespace A
                     // shape. Shapes that are not image shapes are skipped.
                     while (index < layer.ShapeList.Count)
                     {
-                        QIK imageShape = layer.ShapeList[index] as QIK;
+                        TrayCellImageShape imageShape = layer.ShapeList[index] as TrayCellImageShape;
                         if (imageShape == null)
                         {
                             index += ROK.A(133538);
@@ -494,13 +494,13 @@ namespace A
 
         /// <summary>
         /// Returns early with the configured result on the first member of any selected image shape
-        /// that fails SNJ.B. Shapes that are not QIK are skipped. An empty selection falls through
+        /// that fails SNJ.B. Shapes that are not TrayCellImageShape are skipped. An empty selection falls through
         /// to the final result.
         /// </summary>
         private bool CheckSelectedImageShapes()
         {
             IEnumerator<IxtadorShape> shapeEnumerator = default(IEnumerator<IxtadorShape>);
-            QIK imageShape = default(QIK);
+            TrayCellImageShape imageShape = default(TrayCellImageShape);
             IEnumerator<IxtadorShape> memberEnumerator = default(IEnumerator<IxtadorShape>);
             bool result = default(bool);
             try
@@ -510,7 +510,7 @@ namespace A
                 {
                     while (shapeEnumerator.MoveNext())
                     {
-                        imageShape = shapeEnumerator.Current as QIK;
+                        imageShape = shapeEnumerator.Current as TrayCellImageShape;
                         if (imageShape != null)
                         {
                             memberEnumerator = imageShape.Shapes.GetEnumerator();
@@ -1018,7 +1018,7 @@ namespace A
             int index = default(int);
             ScanImage image = default(ScanImage);
             IList<IxtadorShape> imageShapes = default(IList<IxtadorShape>);
-            QIK imageShape = default(QIK);
+            TrayCellImageShape imageShape = default(TrayCellImageShape);
             try
             {
                 // The document and the selection are cleared before rebuilding, so no selected
@@ -1034,7 +1034,7 @@ namespace A
                     if (IEnumerableExtensions.Contains<Guid>(imageIds, image.Id))
                     {
                         imageShapes = OHK.A(image, projectContext.ScanProject.ProjectSettings.DefaultUnit);
-                        imageShape = (QIK)Ixtador.Framework.Factory.ShapeFactory.CreateShape((IxtadorShapeType)ROK.A(133814));
+                        imageShape = (TrayCellImageShape)Ixtador.Framework.Factory.ShapeFactory.CreateShape((IxtadorShapeType)ROK.A(133814));
                         // The shape records the image's position in ScanImageList, not its id. Any
                         // reordering of that list invalidates the stored index.
                         imageShape.ImageIndex = index;

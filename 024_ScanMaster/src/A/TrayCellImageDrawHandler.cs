@@ -6,7 +6,7 @@ using Ixtador.Framework.Shapes;
 namespace A
 {
     /// <summary>
-    /// Draws the scan images (QIK) of the tray cell editor's canvas as their shapes; the canvas
+    /// Draws the scan images (TrayCellImageShape) of the tray cell editor's canvas as their shapes; the canvas
     /// draws every other shape itself.
     /// </summary>
     internal class TrayCellImageDrawHandler : IShapeDrawCustom
@@ -15,7 +15,7 @@ namespace A
         {
             try
             {
-                return shape is QIK;
+                return shape is TrayCellImageShape;
             }
             catch (Exception ex)
             {
@@ -28,7 +28,7 @@ namespace A
         {
             try
             {
-                foreach (IxtadorShape member in ((QIK)shape).Shapes)
+                foreach (IxtadorShape member in ((TrayCellImageShape)shape).Shapes)
                 {
                     graphics.DrawShapesWithShapeColors(member);
                 }
@@ -44,7 +44,7 @@ namespace A
         {
             try
             {
-                graphics.DrawShapes(((QIK)shape).Shapes);
+                graphics.DrawShapes(((TrayCellImageShape)shape).Shapes);
             }
             catch (Exception ex)
             {

@@ -11,7 +11,7 @@ using ScanMaster.Service.ControllersAndCommands;
 namespace A
 {
     /// <summary>
-    /// Editing of a scan image (QIK) on the tray cell editor's canvas (TrayCellEditingActionFactory makes it): the image is
+    /// Editing of a scan image (TrayCellImageShape) on the tray cell editor's canvas (TrayCellEditingActionFactory makes it): the image is
     /// moved by dragging it, and each move is handed to its image in the project (AJK.L) with an
     /// undo step that undoes it there; it has no hotspots.
     /// </summary>
@@ -24,7 +24,7 @@ namespace A
             this.host = host;
         }
 
-        public QIK A { get; set; }
+        public TrayCellImageShape A { get; set; }
 
         public override bool OnShape(float x, float y)
         {

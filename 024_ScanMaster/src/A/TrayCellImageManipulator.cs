@@ -49,13 +49,13 @@ internal class TrayCellImageManipulator : IShapeManipulator
 
 	public void Move(IxtadorShape shape, float dx, float dy)
 	{
-		QIK composite = default(QIK);
+		TrayCellImageShape composite = default(TrayCellImageShape);
 		int index = default(int);
 		try
 		{
-			// The cast throws for any shape that is not a QIK; the catch logs the failure and
+			// The cast throws for any shape that is not a TrayCellImageShape; the catch logs the failure and
 			// rethrows it.
-			composite = (QIK)shape;
+			composite = (TrayCellImageShape)shape;
 			index = 0;
 			while (index < composite.Shapes.Count)
 			{
@@ -72,11 +72,11 @@ internal class TrayCellImageManipulator : IShapeManipulator
 
 	public void Rotate(IxtadorShape shape, float angle)
 	{
-		QIK composite = default(QIK);
+		TrayCellImageShape composite = default(TrayCellImageShape);
 		int index = default(int);
 		try
 		{
-			composite = (QIK)shape;
+			composite = (TrayCellImageShape)shape;
 			index = 0;
 			while (index < composite.Shapes.Count)
 			{
@@ -93,11 +93,11 @@ internal class TrayCellImageManipulator : IShapeManipulator
 
 	public void Rotate(IxtadorShape shape, float angle, IxtadorPoint refPoint)
 	{
-		QIK composite = default(QIK);
+		TrayCellImageShape composite = default(TrayCellImageShape);
 		int index = default(int);
 		try
 		{
-			composite = (QIK)shape;
+			composite = (TrayCellImageShape)shape;
 			index = 0;
 			while (index < composite.Shapes.Count)
 			{
@@ -114,11 +114,11 @@ internal class TrayCellImageManipulator : IShapeManipulator
 
 	public void Scale(IxtadorShape shape, float scaleFactor)
 	{
-		QIK composite = default(QIK);
+		TrayCellImageShape composite = default(TrayCellImageShape);
 		int index = default(int);
 		try
 		{
-			composite = (QIK)shape;
+			composite = (TrayCellImageShape)shape;
 			index = 0;
 			while (index < composite.Shapes.Count)
 			{
@@ -135,7 +135,7 @@ internal class TrayCellImageManipulator : IShapeManipulator
 
 	public void Scale(IxtadorShape shape, float scaleX, float scaleY)
 	{
-		QIK composite = default(QIK);
+		TrayCellImageShape composite = default(TrayCellImageShape);
 		int index = default(int);
 		try
 		{
@@ -144,7 +144,7 @@ internal class TrayCellImageManipulator : IShapeManipulator
 			// nothing.
 			if (Math.Abs(scaleX) == Math.Abs(scaleY))
 			{
-				composite = (QIK)shape;
+				composite = (TrayCellImageShape)shape;
 				index = 0;
 				while (index < composite.Shapes.Count)
 				{
@@ -162,14 +162,14 @@ internal class TrayCellImageManipulator : IShapeManipulator
 
 	public void Scale(IxtadorShape shape, float scaleX, float scaleY, IxtadorPoint refPoint)
 	{
-		QIK composite = default(QIK);
+		TrayCellImageShape composite = default(TrayCellImageShape);
 		int index = default(int);
 		try
 		{
 			// Same uniform-magnitude rule as the two-factor overload, here applied about refPoint.
 			if (Math.Abs(scaleX) == Math.Abs(scaleY))
 			{
-				composite = (QIK)shape;
+				composite = (TrayCellImageShape)shape;
 				index = 0;
 				while (index < composite.Shapes.Count)
 				{
@@ -202,13 +202,13 @@ internal class TrayCellImageManipulator : IShapeManipulator
 
 	public IxtadorShape Transform(IxtadorShape shape, float a, float b, float c, float d, float xShift, float yShift)
 	{
-		QIK composite = default(QIK);
-		QIK transformed = default(QIK);
+		TrayCellImageShape composite = default(TrayCellImageShape);
+		TrayCellImageShape transformed = default(TrayCellImageShape);
 		int index = default(int);
 		try
 		{
-			composite = (QIK)shape;
-			transformed = (QIK)ShapeFactory.CreateShape((IxtadorShapeType)1255);
+			composite = (TrayCellImageShape)shape;
+			transformed = (TrayCellImageShape)ShapeFactory.CreateShape((IxtadorShapeType)1255);
 			index = 0;
 			while (index < composite.Shapes.Count)
 			{
@@ -229,12 +229,12 @@ internal class TrayCellImageManipulator : IShapeManipulator
 	public bool IsPointOnTheShape(IxtadorShape shape, IxtadorPoint point)
 	{
 		bool result = default(bool);
-		QIK composite = default(QIK);
+		TrayCellImageShape composite = default(TrayCellImageShape);
 		int index = default(int);
 		try
 		{
 			result = false;
-			composite = (QIK)shape;
+			composite = (TrayCellImageShape)shape;
 			for (index = 0; index < composite.Shapes.Count; index++)
 			{
 				if (composite.Shapes[index].IsPointOnTheShape(point))
@@ -269,12 +269,12 @@ internal class TrayCellImageManipulator : IShapeManipulator
 	public bool CrossesRectangle(IxtadorShape shape, IxtadorRectangle rect)
 	{
 		bool result = default(bool);
-		QIK composite = default(QIK);
+		TrayCellImageShape composite = default(TrayCellImageShape);
 		int index = default(int);
 		try
 		{
 			result = false;
-			composite = (QIK)shape;
+			composite = (TrayCellImageShape)shape;
 			for (index = 0; index < composite.Shapes.Count; index++)
 			{
 				if (composite.Shapes[index].CrossesRectangle(rect))
@@ -295,12 +295,12 @@ internal class TrayCellImageManipulator : IShapeManipulator
 	public bool InsideRectangle(IxtadorShape shape, IxtadorRectangle rect)
 	{
 		bool result = default(bool);
-		QIK composite = default(QIK);
+		TrayCellImageShape composite = default(TrayCellImageShape);
 		int index = default(int);
 		try
 		{
 			result = false;
-			composite = (QIK)shape;
+			composite = (TrayCellImageShape)shape;
 			for (index = 0; index < composite.Shapes.Count; index++)
 			{
 				// True as soon as any one child lies inside rect, not only when all children do.
@@ -322,12 +322,12 @@ internal class TrayCellImageManipulator : IShapeManipulator
 	public bool CrossesOrInsideRectangle(IxtadorShape shape, IxtadorRectangle rect)
 	{
 		bool result = default(bool);
-		QIK composite = default(QIK);
+		TrayCellImageShape composite = default(TrayCellImageShape);
 		int index = default(int);
 		try
 		{
 			result = false;
-			composite = (QIK)shape;
+			composite = (TrayCellImageShape)shape;
 			for (index = 0; index < composite.Shapes.Count; index++)
 			{
 				if (composite.Shapes[index].CrossesOrInsideRectangle(rect))
@@ -347,13 +347,13 @@ internal class TrayCellImageManipulator : IShapeManipulator
 
 	public float ShortestDistanceFromPoint(IxtadorShape shape, IxtadorPoint point)
 	{
-		QIK composite = default(QIK);
+		TrayCellImageShape composite = default(TrayCellImageShape);
 		float distance = default(float);
 		float shortest = default(float);
 		int index = default(int);
 		try
 		{
-			composite = (QIK)shape;
+			composite = (TrayCellImageShape)shape;
 			// An empty composite reports -1, the same value as when no child yields a distance.
 			if (composite.Shapes.Count > 0)
 			{
@@ -390,7 +390,7 @@ internal class TrayCellImageManipulator : IShapeManipulator
 
 	public IxtadorPoint ClosestPointTo(IxtadorShape shape, IxtadorPoint point)
 	{
-		QIK composite = default(QIK);
+		TrayCellImageShape composite = default(TrayCellImageShape);
 		IxtadorPoint candidate = default(IxtadorPoint);
 		IxtadorPoint result = default(IxtadorPoint);
 		float distance = default(float);
@@ -398,7 +398,7 @@ internal class TrayCellImageManipulator : IShapeManipulator
 		int index = default(int);
 		try
 		{
-			composite = (QIK)shape;
+			composite = (TrayCellImageShape)shape;
 			if (composite.Shapes.Count > 0)
 			{
 				// Stays null if every child returns null, so callers must handle null even for a
@@ -437,7 +437,7 @@ internal class TrayCellImageManipulator : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryMinimumX(((QIK)shape).Shapes, ref minimumX);
+			return ShapeUtil.BoundaryMinimumX(((TrayCellImageShape)shape).Shapes, ref minimumX);
 		}
 		catch (Exception error)
 		{
@@ -450,7 +450,7 @@ internal class TrayCellImageManipulator : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryMinimumY(((QIK)shape).Shapes, ref minimumY);
+			return ShapeUtil.BoundaryMinimumY(((TrayCellImageShape)shape).Shapes, ref minimumY);
 		}
 		catch (Exception error)
 		{
@@ -463,7 +463,7 @@ internal class TrayCellImageManipulator : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryMaximumX(((QIK)shape).Shapes, ref maximumX);
+			return ShapeUtil.BoundaryMaximumX(((TrayCellImageShape)shape).Shapes, ref maximumX);
 		}
 		catch (Exception error)
 		{
@@ -476,7 +476,7 @@ internal class TrayCellImageManipulator : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryMaximumY(((QIK)shape).Shapes, ref maximumY);
+			return ShapeUtil.BoundaryMaximumY(((TrayCellImageShape)shape).Shapes, ref maximumY);
 		}
 		catch (Exception error)
 		{
@@ -489,7 +489,7 @@ internal class TrayCellImageManipulator : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryHeight(((QIK)shape).Shapes, ref height);
+			return ShapeUtil.BoundaryHeight(((TrayCellImageShape)shape).Shapes, ref height);
 		}
 		catch (Exception error)
 		{
@@ -502,7 +502,7 @@ internal class TrayCellImageManipulator : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryWidth(((QIK)shape).Shapes, ref width);
+			return ShapeUtil.BoundaryWidth(((TrayCellImageShape)shape).Shapes, ref width);
 		}
 		catch (Exception error)
 		{
@@ -515,7 +515,7 @@ internal class TrayCellImageManipulator : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryLowerLeftCorner(((QIK)shape).Shapes, lowerLeftCorner);
+			return ShapeUtil.BoundaryLowerLeftCorner(((TrayCellImageShape)shape).Shapes, lowerLeftCorner);
 		}
 		catch (Exception error)
 		{
@@ -528,7 +528,7 @@ internal class TrayCellImageManipulator : IShapeManipulator
 	{
 		try
 		{
-			return ShapeUtil.BoundaryUpperRightCorner(((QIK)shape).Shapes, upperRightCorner);
+			return ShapeUtil.BoundaryUpperRightCorner(((TrayCellImageShape)shape).Shapes, upperRightCorner);
 		}
 		catch (Exception error)
 		{
@@ -539,7 +539,7 @@ internal class TrayCellImageManipulator : IShapeManipulator
 
 	public bool Boundary(IxtadorShape shape, IxtadorRectangle shapeBoundary)
 	{
-		QIK composite = default(QIK);
+		TrayCellImageShape composite = default(TrayCellImageShape);
 		IxtadorPoint lowerLeft = default(IxtadorPoint);
 		float minX = default(float);
 		float minY = default(float);
@@ -549,7 +549,7 @@ internal class TrayCellImageManipulator : IShapeManipulator
 		int index = default(int);
 		try
 		{
-			composite = (QIK)shape;
+			composite = (TrayCellImageShape)shape;
 			if (composite.Shapes.Count > 0)
 			{
 				// The same two point objects are reused as out buffers for every child; only the

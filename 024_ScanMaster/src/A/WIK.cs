@@ -20,7 +20,7 @@ namespace A {
         private PointGettingAction pointGettingAction;
         private WIK.EditState state;
         private List<IxtadorShape> shapes;
-        private List<QIK> previewShapes;
+        private List<TrayCellImageShape> previewShapes;
         private float scaleX;
         private float scaleY;
         private IxtadorPoint referencePoint;
@@ -30,7 +30,7 @@ namespace A {
             this.state = EditState.Idle;
             this.boundingBox = new IxtadorRectangle();
             this.shapes = new List<IxtadorShape>();
-            this.previewShapes = new List<QIK>();
+            this.previewShapes = new List<TrayCellImageShape>();
             this.scaleX = 1f;
             this.scaleY = 1f;
         }
@@ -88,9 +88,9 @@ namespace A {
                     actReceiver.InvalidateView(InvalidateViewLevels.All);
                     return;
                 }
-                // The selection is assumed to contain only QIK items. Any other type fails the
+                // The selection is assumed to contain only TrayCellImageShape items. Any other type fails the
                 // cast in this loop.
-                foreach (QIK current in actReceiver.SelectedShapes) {
+                foreach (TrayCellImageShape current in actReceiver.SelectedShapes) {
                     this.shapes.Add(current);
                 }
             }
@@ -142,7 +142,7 @@ namespace A {
                 // because ScaleShape always keeps scaleX equal to scaleY.
                 float currentScale = this.scaleX;
                 for (int i = 0; i < this.previewShapes.Count; i++) {
-                    QIK shape = this.previewShapes[i];
+                    TrayCellImageShape shape = this.previewShapes[i];
                     this.ScalePreview(shape, this.pointGettingAction.AcquiredPoint, this.state, currentScale);
                 }
                 this.receiver.InvalidateView(InvalidateViewLevels.All);
@@ -174,7 +174,7 @@ namespace A {
         private void DrawShapes(IShapeDraw graphics, List<IxtadorShape> list) {
             List<IxtadorRectangle> rectangles = new List<IxtadorRectangle>();
             for (int i = 0; i < this.shapes.Count; i++) {
-                QIK shape = list[i] as QIK;
+                TrayCellImageShape shape = list[i] as TrayCellImageShape;
                 IxtadorRectangle shapeBounds = new IxtadorRectangle();
                 if (shape.Boundary(shapeBounds)) {
                     rectangles.Add(shapeBounds);
@@ -192,7 +192,7 @@ namespace A {
         private static IxtadorRectangle GetBoundingBox(List<IxtadorShape> list) {
             List<IxtadorRectangle> rectangles = new List<IxtadorRectangle>();
             foreach (IxtadorShape current in list) {
-                QIK shape = current as QIK;
+                TrayCellImageShape shape = current as TrayCellImageShape;
                 IxtadorRectangle item = new IxtadorRectangle();
                 if (shape.Boundary(item)) {
                     rectangles.Add(item);
@@ -228,13 +228,13 @@ namespace A {
             }
             return ixtadorRectangle;
         }
-        private void DrawPreviewShapes(IShapeDraw graphics, List<QIK> list) {
+        private void DrawPreviewShapes(IShapeDraw graphics, List<TrayCellImageShape> list) {
             List<IxtadorRectangle> rectangles = new List<IxtadorRectangle>();
             // The loop runs over the count of shapes and indexes the preview list. The two lists
             // have equal length because the previews are cloned from the shapes.
             for (int i = 0; i < this.shapes.Count; i++) {
                 IxtadorRectangle shapeBounds = new IxtadorRectangle();
-                QIK shape = list[i];
+                TrayCellImageShape shape = list[i];
                 if (shape.Boundary(shapeBounds)) {
                     rectangles.Add(shapeBounds);
                     graphics.SetDrawingColor(this.receiver.Environment.EditingShapeColor);
@@ -296,10 +296,10 @@ namespace A {
         private void CreatePreviewShapes() {
             this.previewShapes.Clear();
             for (int i = 0; i < this.shapes.Count; i++) {
-                this.previewShapes.Add((QIK)this.shapes[i].Clone());
+                this.previewShapes.Add((TrayCellImageShape)this.shapes[i].Clone());
             }
         }
-        private void ScalePreview(QIK shape, IxtadorPoint point, EditState dragState, float currentScale) {
+        private void ScalePreview(TrayCellImageShape shape, IxtadorPoint point, EditState dragState, float currentScale) {
             switch (dragState) {
                 case EditState.DragLowerLeft: {
                     this.ScaleFromLowerLeft(shape, point, currentScale);
@@ -319,7 +319,7 @@ namespace A {
                     }
             }
         }
-        private void ScaleShape(QIK shape, IxtadorPoint point, IxtadorPoint movingCorner, IxtadorPoint anchor, float currentScale) {
+        private void ScaleShape(TrayCellImageShape shape, IxtadorPoint point, IxtadorPoint movingCorner, IxtadorPoint anchor, float currentScale) {
             float factorX = 1f;
             float factorY = 1f;
             float deltaX = point.X - anchor.X;
@@ -419,22 +419,22 @@ namespace A {
         /// <summary>
         /// Each drag handle uses the opposite corner of the starting box as the fixed anchor.
         /// </summary>
-        private void ScaleFromLowerLeft(QIK shape, IxtadorPoint point, float currentScale) {
+        private void ScaleFromLowerLeft(TrayCellImageShape shape, IxtadorPoint point, float currentScale) {
             IxtadorPoint movingCorner = new IxtadorPoint(this.boundingBox.LowerLeftPoint.X, this.boundingBox.LowerLeftPoint.Y);
             IxtadorPoint anchor = new IxtadorPoint(this.boundingBox.UpperRightPoint.X, this.boundingBox.UpperRightPoint.Y);
             this.ScaleShape(shape, point, movingCorner, anchor, currentScale);
         }
-        private void ScaleFromUpperLeft(QIK shape, IxtadorPoint point, float currentScale) {
+        private void ScaleFromUpperLeft(TrayCellImageShape shape, IxtadorPoint point, float currentScale) {
             IxtadorPoint movingCorner = new IxtadorPoint(this.boundingBox.LowerLeftPoint.X, this.boundingBox.UpperRightPoint.Y);
             IxtadorPoint anchor = new IxtadorPoint(this.boundingBox.UpperRightPoint.X, this.boundingBox.LowerLeftPoint.Y);
             this.ScaleShape(shape, point, movingCorner, anchor, currentScale);
         }
-        private void ScaleFromUpperRight(QIK shape, IxtadorPoint point, float currentScale) {
+        private void ScaleFromUpperRight(TrayCellImageShape shape, IxtadorPoint point, float currentScale) {
             IxtadorPoint movingCorner = new IxtadorPoint(this.boundingBox.UpperRightPoint.X, this.boundingBox.UpperRightPoint.Y);
             IxtadorPoint anchor = new IxtadorPoint(this.boundingBox.LowerLeftPoint.X, this.boundingBox.LowerLeftPoint.Y);
             this.ScaleShape(shape, point, movingCorner, anchor, currentScale);
         }
-        private void ScaleFromLowerRight(QIK shape, IxtadorPoint point, float currentScale) {
+        private void ScaleFromLowerRight(TrayCellImageShape shape, IxtadorPoint point, float currentScale) {
             IxtadorPoint movingCorner = new IxtadorPoint(this.boundingBox.UpperRightPoint.X, this.boundingBox.LowerLeftPoint.Y);
             IxtadorPoint anchor = new IxtadorPoint(this.boundingBox.LowerLeftPoint.X, this.boundingBox.UpperRightPoint.Y);
             this.ScaleShape(shape, point, movingCorner, anchor, currentScale);
@@ -520,7 +520,7 @@ namespace A {
         private void ApplyScale(float factorX, float factorY) {
             ActionToken actionToken = this.receiver.UndoRedoStack.IssueNewToken(this.receiver.CanvasId, MJJ.DynamicUIData_ScanImageEditor_ImageScaleCmd);
             for (int i = 0; i < this.shapes.Count; i++) {
-                QIK shape = (QIK)this.shapes[i];
+                TrayCellImageShape shape = (TrayCellImageShape)this.shapes[i];
                 int imageIndex = shape.ImageIndex;
                 ImageExtensionParams change = new ImageExtensionParams();
                 change.ImageIndex = imageIndex;

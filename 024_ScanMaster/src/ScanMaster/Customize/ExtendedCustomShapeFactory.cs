@@ -31,7 +31,7 @@ namespace ScanMaster.Customize
 
         /// <summary>
         /// A drill shape gets the drill shape manipulator, a cutter compensated shape and a scan
-        /// image of the tray cell editor (A.QIK) their own; the other kinds are the framework's.
+        /// image of the tray cell editor (A.TrayCellImageShape) their own; the other kinds are the framework's.
         /// </summary>
         protected override IxtadorShape CreateShapeOfNewType(IxtadorShapeType shapeType)
         {
@@ -47,9 +47,9 @@ namespace ScanMaster.Customize
                 ShapeOperations.SetBaseManipulator(shape, cutterCompensatedShapeManipulator);
                 return shape;
             }
-            if (shapeType == A.QIK.CustomShapeType)
+            if (shapeType == A.TrayCellImageShape.CustomShapeType)
             {
-                IxtadorShape shape = new A.QIK();
+                IxtadorShape shape = new A.TrayCellImageShape();
                 ShapeOperations.SetBaseManipulator(shape, trayCellImageManipulator);
                 return shape;
             }

@@ -8,7 +8,7 @@ namespace A
     /// index in the project's image list, a shape of type 1255, which the cell editor's
     /// manipulator (TrayCellImageManipulator), editing factory (TrayCellEditingActionFactory) and draw handler (TrayCellImageDrawHandler) take.
     /// </summary>
-    internal class QIK : BoxGroupShape
+    internal class TrayCellImageShape : BoxGroupShape
     {
         public new const IxtadorShapeType CustomShapeType = (IxtadorShapeType)1255;
 
