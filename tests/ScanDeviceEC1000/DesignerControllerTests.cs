@@ -205,7 +205,7 @@ namespace Tests.ScanDeviceEC1000
                 SMCRequestTests.Until(() => device.ConnectionStatus, status => status == ConnectionStatus.Connected);
                 var helper = new ScanningHelper(null);
                 ScanDocument document = null;
-                foreach (A.PWJ scope in new[] { A.PWJ.A, A.PWJ.B, A.PWJ.C })
+                foreach (A.MarkingModeKey scope in new[] { A.MarkingModeKey.A, A.MarkingModeKey.B, A.MarkingModeKey.C })
                 {
                     Assert.Equal(TwoDConstants.UIShortcutCommand.GetScanOfProjectType(scope), TwoDConstants.UIShortcutCommand.GetStartOrStop(device.ScanningStatus, scope));
                     document = manager.CreateScanDocument(mac, DistanceUnit.Millimeters, true);
@@ -232,7 +232,7 @@ namespace Tests.ScanDeviceEC1000
                 }
                 // For the same reason the last one goes before the service's Close aborts the marks.
                 document.Dispose();
-                Assert.Equal(OpenEditorImageTypes.ScanProject, TwoDConstants.UIShortcutCommand.GetStartOrStop(device.ScanningStatus, A.PWJ.A));
+                Assert.Equal(OpenEditorImageTypes.ScanProject, TwoDConstants.UIShortcutCommand.GetStartOrStop(device.ScanningStatus, A.MarkingModeKey.A));
 
                 var interlocks = new List<DeviceInterlockEventArgs>();
                 manager.DeviceInterlockTriggered -= (EventHandler<DeviceInterlockEventArgs>)Delegate.CreateDelegate(typeof(EventHandler<DeviceInterlockEventArgs>), service, service.GetType().GetMethod("OnDeviceInterlockTriggered", Private));

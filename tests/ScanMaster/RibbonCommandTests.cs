@@ -64,9 +64,9 @@ namespace Tests.ScanMasterPart
         [Fact]
         public void StartMarksTheChosenScope()
         {
-            Assert.Equal(OpenEditorImageTypes.ScanProject, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(PWJ.A));
-            Assert.Equal(OpenEditorImageTypes.ScanActiveImage, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(PWJ.B));
-            Assert.Equal(OpenEditorImageTypes.ScanSelectedShapes, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(PWJ.C));
+            Assert.Equal(OpenEditorImageTypes.ScanProject, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(MarkingModeKey.A));
+            Assert.Equal(OpenEditorImageTypes.ScanActiveImage, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(MarkingModeKey.B));
+            Assert.Equal(OpenEditorImageTypes.ScanSelectedShapes, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(MarkingModeKey.C));
         }
 
         // The start/stop toggle stops a job that runs or is paused, and otherwise starts the scan
@@ -74,10 +74,10 @@ namespace Tests.ScanMasterPart
         [Fact]
         public void TheToggleStopsARunningJobAndStartsOtherwise()
         {
-            Assert.Equal(OpenEditorImageTypes.HardwareStop, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.Scanning, PWJ.A));
-            Assert.Equal(OpenEditorImageTypes.HardwareStop, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.Paused, PWJ.A));
-            Assert.Equal(OpenEditorImageTypes.ScanSelectedShapes, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.Idle, PWJ.C));
-            Assert.Equal(OpenEditorImageTypes.ScanProject, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.None, PWJ.A));
+            Assert.Equal(OpenEditorImageTypes.HardwareStop, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.Scanning, MarkingModeKey.A));
+            Assert.Equal(OpenEditorImageTypes.HardwareStop, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.Paused, MarkingModeKey.A));
+            Assert.Equal(OpenEditorImageTypes.ScanSelectedShapes, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.Idle, MarkingModeKey.C));
+            Assert.Equal(OpenEditorImageTypes.ScanProject, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.None, MarkingModeKey.A));
         }
     }
 }

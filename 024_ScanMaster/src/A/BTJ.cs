@@ -1390,15 +1390,15 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 			Names = 
 			{
 				{
-					PWJ.ProjectScanningMode,
+					MarkingModeKey.ProjectScanningMode,
 					MJJ.ScanningMode_ScanProject
 				},
 				{
-					PWJ.SurfaceMarkingScanningMode,
+					MarkingModeKey.SurfaceMarkingScanningMode,
 					MJJ.ScanningMode_ScanSurfaceMarking
 				},
 				{
-					PWJ.SelectedSurfaceMarkingScanningMode,
+					MarkingModeKey.SelectedSurfaceMarkingScanningMode,
 					MJJ.ScanningMode_ScanSelectedshapes
 				}
 			}

@@ -235,21 +235,21 @@ internal partial class HMJ
     /// Checks A first, then B, and returns C in every other case, including when no radio button is
     /// checked. Reading this before AddMarkGroup has run throws NullReferenceException.
     /// </summary>
-    public PWJ SelectedProjectType
+    public MarkingModeKey SelectedProjectType
     {
         get
         {
             if (projectTypeRadioA.IsChecked)
             {
-                return (PWJ)ROK.A(15432);
+                return (MarkingModeKey)ROK.A(15432);
             }
             else if (projectTypeRadioB.IsChecked)
             {
-                return (PWJ)ROK.A(15436);
+                return (MarkingModeKey)ROK.A(15436);
             }
             else
             {
-                return (PWJ)ROK.A(15440);
+                return (MarkingModeKey)ROK.A(15440);
             }
         }
     }
@@ -2001,7 +2001,7 @@ internal partial class HMJ
     /// gets its label from the dictionary, and its tooltip is then looked up through its command
     /// name.
     /// </summary>
-    private static void UpdateRadioButton(Dictionary<PWJ, string> labels, RibbonRadioButtonData radioButton, PWJ projectType)
+    private static void UpdateRadioButton(Dictionary<MarkingModeKey, string> labels, RibbonRadioButtonData radioButton, MarkingModeKey projectType)
     {
         if (labels.ContainsKey(projectType) && !string.IsNullOrEmpty(labels[projectType]))
         {
@@ -2245,21 +2245,21 @@ internal partial class HMJ
     /// Sets all three radio states explicitly in every branch, so the result does not depend on the
     /// previous state. Values outside A, B and C take the default branch.
     /// </summary>
-    public void SetProjectType(PWJ projectType)
+    public void SetProjectType(MarkingModeKey projectType)
     {
         switch (projectType)
         {
-            case PWJ.A:
+            case MarkingModeKey.A:
                 projectTypeRadioA.IsChecked = ROK.A(17315) != 0;
                 projectTypeRadioB.IsChecked = ROK.A(17319) != 0;
                 projectTypeRadioC.IsChecked = ROK.A(17323) != 0;
                 break;
-            case PWJ.B:
+            case MarkingModeKey.B:
                 projectTypeRadioA.IsChecked = ROK.A(17327) != 0;
                 projectTypeRadioB.IsChecked = ROK.A(17331) != 0;
                 projectTypeRadioC.IsChecked = ROK.A(17335) != 0;
                 break;
-            case PWJ.C:
+            case MarkingModeKey.C:
                 projectTypeRadioA.IsChecked = ROK.A(17339) != 0;
                 projectTypeRadioB.IsChecked = ROK.A(17343) != 0;
                 projectTypeRadioC.IsChecked = ROK.A(17347) != 0;

@@ -5,13 +5,13 @@ using ScanMaster.Data.Project;
 namespace A
 {
 	/// <summary>
-	/// Holds a per-project name for each PWJ key; duplicate keys are rejected by the dictionary.
+	/// Holds a per-project name for each MarkingModeKey key; duplicate keys are rejected by the dictionary.
 	/// </summary>
 	internal class ItemNameMap
 	{
-		private Dictionary<PWJ, string> names;
+		private Dictionary<MarkingModeKey, string> names;
 
-		internal Dictionary<PWJ, string> Names
+		internal Dictionary<MarkingModeKey, string> Names
 		{
 			get
 			{
@@ -30,7 +30,7 @@ namespace A
 
 		public ItemNameMap()
 		{
-			names = new Dictionary<PWJ, string>();
+			names = new Dictionary<MarkingModeKey, string>();
 		}
 	}
 }

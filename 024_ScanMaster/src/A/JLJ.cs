@@ -65,7 +65,7 @@ namespace A
 
         #region Methods
 
-        private void BuildDocument(PWJ markingMode, PLJ documentType, bool ignoreMarginCheck)
+        private void BuildDocument(MarkingModeKey markingMode, PLJ documentType, bool ignoreMarginCheck)
         {
             MessageBoxOptions options = default;
             try
@@ -167,7 +167,7 @@ namespace A
             }
         }
 
-        private void AddUserScriptChunk(PWJ markingMode)
+        private void AddUserScriptChunk(MarkingModeKey markingMode)
         {
             try
             {
@@ -181,7 +181,7 @@ namespace A
             }
         }
 
-        private void AddDefaultMarkScript(PWJ markingMode)
+        private void AddDefaultMarkScript(MarkingModeKey markingMode)
         {
             string template = default, scriptId = default;
             StringBuilder markScripts = default;
@@ -199,7 +199,7 @@ namespace A
 
                 switch (markingMode)
                 {
-                    case PWJ.A:
+                    case MarkingModeKey.A:
                         markScripts.AppendLine(string.Format(CultureInfo.InvariantCulture, Constants.ScriptPreTag, scriptId, 0));
                         markScripts.AppendLine(string.Format(CultureInfo.InvariantCulture, Constants.ScriptMarkCommentTag, scriptId, 0, Constants.LaserMarkScript));
                         markScripts.AppendLine(string.Format(CultureInfo.InvariantCulture, Constants.ScriptMarkTag, scriptId, 0, Constants.MarkinscriptReplace));
@@ -208,8 +208,8 @@ namespace A
                         markScript = string.Format(CultureInfo.InvariantCulture, template, scriptId, markScripts.ToString(), (int)markingViewModel.ScanProject.ProjectSettings.TraceAlignMarkingCount);
                         this.scanDocument.Scripts.Add(CreateScriptChunk(Constants.Markscript, markScript));
                         break;
-                    case PWJ.B:
-                    case PWJ.C:
+                    case MarkingModeKey.B:
+                    case MarkingModeKey.C:
                         markScripts.AppendLine(string.Format(CultureInfo.InvariantCulture, Constants.ScriptPreTag, scriptId, 0));
                         markScripts.AppendLine(string.Format(CultureInfo.InvariantCulture, Constants.ScriptMarkCommentTag, scriptId, 0, Constants.LaserMarkScript));
                         markScripts.AppendLine(string.Format(CultureInfo.InvariantCulture, Constants.ScriptMarkTag, scriptId, 0, Constants.MarkinscriptReplace));
@@ -229,7 +229,7 @@ namespace A
             }
         }
 
-        private bool AddPrescript(PWJ markingMode, PLJ documentType)
+        private bool AddPrescript(MarkingModeKey markingMode, PLJ documentType)
         {
             bool result = default;
             try
@@ -240,13 +240,13 @@ namespace A
                 {
                     switch (markingMode)
                     {
-                        case PWJ.A:
+                        case MarkingModeKey.A:
                             this.scanDocument.Scripts.Add(
                                 new ScanningScriptChunk(Constants.PreScriptChunkName, this.scanProject.ProjectSettings.Prescript));
                             result = true;
                             break;
-                        case PWJ.B:
-                        case PWJ.C:
+                        case MarkingModeKey.B:
+                        case MarkingModeKey.C:
                             // For batch and job modes, the prescript is left out when the
                             // preference limits it to single-project marking.
                             if (!ApplicationPreference.Instance.PreScriptEnabledOnlyWhenScanProjectMarking)
@@ -269,7 +269,7 @@ namespace A
             }
         }
 
-        private bool AddPostscript(PWJ markingMode, PLJ documentType)
+        private bool AddPostscript(MarkingModeKey markingMode, PLJ documentType)
         {
             bool result = default;
             try
@@ -280,13 +280,13 @@ namespace A
                 {
                     switch (markingMode)
                     {
-                        case PWJ.A:
+                        case MarkingModeKey.A:
                             this.scanDocument.Scripts.Add(
                                 new ScanningScriptChunk(Constants.PostScriptChunkName, this.scanProject.ProjectSettings.Postscript));
                             result = true;
                             break;
-                        case PWJ.B:
-                        case PWJ.C:
+                        case MarkingModeKey.B:
+                        case MarkingModeKey.C:
                             // For batch and job modes, the postscript is left out when the
                             // preference limits it to single-project marking.
                             if (!ApplicationPreference.Instance.PostScriptEnabledOnlyWhenScanProjectMarking)
@@ -309,7 +309,7 @@ namespace A
             }
         }
 
-        private bool CreateImages(PWJ markingMode, PLJ documentType, bool ignoreMarginCheck)
+        private bool CreateImages(MarkingModeKey markingMode, PLJ documentType, bool ignoreMarginCheck)
         {
             bool result = default;
             try
@@ -317,7 +317,7 @@ namespace A
                 result = true;
                 switch (markingMode)
                 {
-                    case PWJ.A:
+                    case MarkingModeKey.A:
                         // Type B builds an outline of the content. Other types build the full
                         // marking images.
                         if (documentType == PLJ.B)
@@ -330,7 +330,7 @@ namespace A
                         }
 
                         break;
-                    case PWJ.B:
+                    case MarkingModeKey.B:
                         if (documentType == PLJ.B)
                         {
                             result = this.CreateVisibleBatchAlignImage(ignoreMarginCheck);
@@ -341,7 +341,7 @@ namespace A
                         }
 
                         break;
-                    case PWJ.C:
+                    case MarkingModeKey.C:
                         if (documentType == PLJ.B)
                         {
                             result = this.CreateVisibleJobAlignImage(ignoreMarginCheck);
@@ -363,7 +363,7 @@ namespace A
             }
         }
 
-        private bool ValidateTexts(PWJ markingMode, PLJ documentType)
+        private bool ValidateTexts(MarkingModeKey markingMode, PLJ documentType)
         {
             bool result = default;
             try
@@ -378,10 +378,10 @@ namespace A
                 result = true;
                 switch (markingMode)
                 {
-                    case PWJ.A:
+                    case MarkingModeKey.A:
                         result = this.ValidateScanImageTexts();
                         break;
-                    case PWJ.B:
+                    case MarkingModeKey.B:
                         // Batch mode fails validation when there is no align view model.
                         if (alignViewModel != null)
                         {
@@ -393,7 +393,7 @@ namespace A
                         }
 
                         break;
-                    case PWJ.C:
+                    case MarkingModeKey.C:
                         // Job mode passes validation when there is no align view model.
                         if (alignViewModel != null)
                         {
@@ -1504,7 +1504,7 @@ namespace A
             }
         }
 
-        private void AddScripts(PWJ markingMode, PLJ documentType)
+        private void AddScripts(MarkingModeKey markingMode, PLJ documentType)
         {
             LaserSettings laserSettings = default;
             string simmerFormat = default;
@@ -1544,7 +1544,7 @@ namespace A
                 switch (documentType)
                 {
                     case PLJ.A:
-                        if (markingMode == PWJ.A)
+                        if (markingMode == MarkingModeKey.A)
                         {
                             userScripts = this.scanProject.UserScripts.GetEnumerator();
                             try
@@ -1583,7 +1583,7 @@ namespace A
                         markScript = string.Empty;
                         switch (markingMode)
                         {
-                            case PWJ.A:
+                            case MarkingModeKey.A:
                                 // For each script to be marked create commented markscript
                                 userScripts = this.scanProject.UserScripts.GetEnumerator();
                                 try
@@ -1613,8 +1613,8 @@ namespace A
                                 markScript = string.Format(CultureInfo.InvariantCulture, template, scriptId, markScripts.ToString(), (int)this.markingViewModel.ScanProject.ProjectSettings.TraceAlignMarkingCount);
                                 this.scanDocument.Scripts.Add(CreateScriptChunk(Constants.Markscript, markScript));
                                 break;
-                            case PWJ.B:
-                            case PWJ.C:
+                            case MarkingModeKey.B:
+                            case MarkingModeKey.C:
                                 preChunk = null;
                                 postChunk = null;
 
@@ -1895,7 +1895,7 @@ namespace A
         /// Creates a new document in the project's default unit and builds it for the given mode
         /// and type. The document returned can be null if building stopped.
         /// </summary>
-        public ScanDocument A(PWJ markingMode, PLJ documentType, bool ignoreMarginCheck, bool isSimulation)
+        public ScanDocument A(MarkingModeKey markingMode, PLJ documentType, bool ignoreMarginCheck, bool isSimulation)
         {
             Unit unit = default;
             try
@@ -1928,7 +1928,7 @@ namespace A
                 this.scanDocument = this.scanningHelper.CreateOfflineScanDocument(fileName, VectorDocumentUtil.ConvertSourceUnitType(unit.UnitType), isSimulation);
                 // Offline documents use fixed mode and type, so callers cannot request align or
                 // job output here.
-                this.BuildDocument(PWJ.B, PLJ.A, ignoreMarginCheck);
+                this.BuildDocument(MarkingModeKey.B, PLJ.A, ignoreMarginCheck);
                 return this.scanDocument;
             }
             catch (Exception ex)

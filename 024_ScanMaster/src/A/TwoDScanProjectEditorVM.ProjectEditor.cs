@@ -688,7 +688,7 @@ namespace A
                     case OpenEditorImageTypes.TraceAlignActiveImage:
                     case OpenEditorImageTypes.TraceAlignProject:
                         ScanMasterDesigner.Framework.ApplicationPreference preference = TwoDScanProjectService.ApplicationService.ApplicationPreference;
-                        PWJ markingMode = imageType == OpenEditorImageTypes.ScanSelectedShapes ? PWJ.C : imageType == OpenEditorImageTypes.ScanProject || imageType == OpenEditorImageTypes.TraceAlignProject ? PWJ.A : PWJ.B;
+                        MarkingModeKey markingMode = imageType == OpenEditorImageTypes.ScanSelectedShapes ? MarkingModeKey.C : imageType == OpenEditorImageTypes.ScanProject || imageType == OpenEditorImageTypes.TraceAlignProject ? MarkingModeKey.A : MarkingModeKey.B;
                         PLJ documentType = imageType == OpenEditorImageTypes.TraceAlignActiveImage || imageType == OpenEditorImageTypes.TraceAlignProject ? PLJ.B : PLJ.A;
                         UpdateScriptChunks();
                         WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
@@ -818,7 +818,7 @@ namespace A
                         try
                         {
                             UpdateScriptChunks();
-                            WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(PWJ.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
+                            WelveVex.ScanDevice.ScanDocument scanDocument = new JLJ(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(MarkingModeKey.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                             if (scanDocument != null)
                             {
                                 scanDocument.StoreScanDocument(new WelveVex.ScanDevice.Base.StoredScanDocumentEntry(dialog.UploadingFile, dialog.DestinationStorageLocation));

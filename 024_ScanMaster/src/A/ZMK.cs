@@ -867,7 +867,7 @@ namespace A
         {
             return new ItemNameMap()
             {
-                Names = { { PWJ.ScanningMode, MJJ.ScanningMode_ScanProject }, { PWJ.MenuHeader, string.Empty }, { PWJ.AutomationObjectPropertyName, string.Empty } }
+                Names = { { MarkingModeKey.ScanningMode, MJJ.ScanningMode_ScanProject }, { MarkingModeKey.MenuHeader, string.Empty }, { MarkingModeKey.AutomationObjectPropertyName, string.Empty } }
             };
         }
 

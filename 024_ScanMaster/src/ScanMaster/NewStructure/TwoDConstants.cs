@@ -286,13 +286,13 @@ namespace ScanMaster.NewStructure
             /// The scan that the Mark group's start runs in the marking mode its scope buttons
             /// select: the project (A), the active element (B) or its selected shapes (C).
             /// </summary>
-            public static OpenEditorImageTypes GetScanOfProjectType(PWJ projectType)
+            public static OpenEditorImageTypes GetScanOfProjectType(MarkingModeKey projectType)
             {
                 switch (projectType)
                 {
-                    case PWJ.A:
+                    case MarkingModeKey.A:
                         return OpenEditorImageTypes.ScanProject;
-                    case PWJ.C:
+                    case MarkingModeKey.C:
                         return OpenEditorImageTypes.ScanSelectedShapes;
                     default:
                         return OpenEditorImageTypes.ScanActiveImage;
@@ -303,7 +303,7 @@ namespace ScanMaster.NewStructure
             /// What the start/stop toggle runs: the stop while the device scans or is paused, else
             /// the scan the Mark group's scope buttons select.
             /// </summary>
-            public static OpenEditorImageTypes GetStartOrStop(DocumentScanningStatus scanningStatus, PWJ projectType)
+            public static OpenEditorImageTypes GetStartOrStop(DocumentScanningStatus scanningStatus, MarkingModeKey projectType)
             {
                 if (scanningStatus == DocumentScanningStatus.Scanning || scanningStatus == DocumentScanningStatus.Paused)
                 {

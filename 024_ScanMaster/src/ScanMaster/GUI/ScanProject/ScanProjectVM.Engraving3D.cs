@@ -2061,9 +2061,9 @@ namespace ScanMaster.GUI.ScanProject
             {
                 Names =
                 {
-                    { PWJ.ProjectScanningMode, MJJ.ScanningMode_ScanProject },
-                    { PWJ.EngravingScanningMode, MJJ.ScanningMode_ScanEngraving },
-                    { PWJ.LayerScanningMode, MJJ.ScanningMode_ScanLayers }
+                    { MarkingModeKey.ProjectScanningMode, MJJ.ScanningMode_ScanProject },
+                    { MarkingModeKey.EngravingScanningMode, MJJ.ScanningMode_ScanEngraving },
+                    { MarkingModeKey.LayerScanningMode, MJJ.ScanningMode_ScanLayers }
                 }
             };
             return retScanningMode;

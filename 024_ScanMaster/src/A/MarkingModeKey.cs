@@ -3,7 +3,7 @@ namespace A
     /// <summary>
     /// Keys of the project's marking modes and of the names shown for its items (ItemNameMap).
     /// </summary>
-    internal enum PWJ
+    internal enum MarkingModeKey
     {
         A,
         B,
