@@ -3,7 +3,7 @@ namespace A
     using System.Collections.Generic;
     using Ixtador.Framework.Shapes;
 
-    internal partial class XLK
+    internal partial class CellBoundarySplitter
     {
         /// <summary>
         /// Whether the polyline lies in the shapes, judged at the middle of its edge from the

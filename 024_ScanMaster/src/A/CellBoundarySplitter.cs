@@ -9,9 +9,9 @@ namespace A
     using Ixtador.Framework.Util;
     using ScanMaster.Automation.Tiling;
 
-    internal partial class XLK
+    internal partial class CellBoundarySplitter
     {
-        private XLK()
+        private CellBoundarySplitter()
         {
         }
 
@@ -77,14 +77,14 @@ namespace A
                     index = ROK.A(150246);
                     location = (PointLocation)ROK.A(150250);
                     location = (PointLocation)ROK.A(150254);
-                    result = XLK.A(shape, shapes, ref index, ROK.A(150258), ROK.A(150262) != 0, ref location);
+                    result = CellBoundarySplitter.A(shape, shapes, ref index, ROK.A(150258), ROK.A(150262) != 0, ref location);
                     // The retry needs at least the configured number of vertices and an index
                     // still within range. Otherwise the first answer stands.
                     if (!result && location == default(PointLocation) && index < vertexCount + ROK.A(150266) && vertexCount > ROK.A(150270))
                     {
                         index += ROK.A(150274);
                         location = (PointLocation)ROK.A(150278);
-                        result = XLK.A(shape, shapes, ref index, ROK.A(150282), ROK.A(150286) != 0, ref location);
+                        result = CellBoundarySplitter.A(shape, shapes, ref index, ROK.A(150282), ROK.A(150286) != 0, ref location);
                     }
                 }
                 return result;
