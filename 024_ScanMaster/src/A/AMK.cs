@@ -1070,7 +1070,7 @@ internal partial class AMK
                             // This step receives the boundary, its sectioned pieces and the shared
                             // boundary cells, and fills boundaryCells with per-cell boundary
                             // geometry from those pieces.
-                            CellBoundarySplitter.A(boundaryShape, boundaryShapeCells, boundaryCells, this.cellStructure);
+                            CellBoundarySplitter.SplitIntoCells(boundaryShape, boundaryShapeCells, boundaryCells, this.cellStructure);
                         }
 
                         for (int index = 0; index < boundaryCells.Count; index++)

@@ -11,7 +11,7 @@ namespace A
         /// where the point lies for the last shape asked. While the point falls on a shape's
         /// outline and moveOn holds, the test steps on by step edges (index follows it).
         /// </summary>
-        private static bool A(IxtadorShape shape, List<IxtadorShape> shapes, ref int index, int step, bool moveOn, ref PointLocation location)
+        private static bool IsEdgeMiddleInShapes(IxtadorShape shape, List<IxtadorShape> shapes, ref int index, int step, bool moveOn, ref PointLocation location)
         {
             IList<IxtadorPoint> vertices = ((IxtadorPolyline)shape).Vertices;
             while (index >= 0 && index < vertices.Count)

@@ -77,14 +77,14 @@ namespace A
                     index = ROK.A(150246);
                     location = (PointLocation)ROK.A(150250);
                     location = (PointLocation)ROK.A(150254);
-                    result = CellBoundarySplitter.A(shape, shapes, ref index, ROK.A(150258), ROK.A(150262) != 0, ref location);
+                    result = CellBoundarySplitter.IsEdgeMiddleInShapes(shape, shapes, ref index, ROK.A(150258), ROK.A(150262) != 0, ref location);
                     // The retry needs at least the configured number of vertices and an index
                     // still within range. Otherwise the first answer stands.
                     if (!result && location == default(PointLocation) && index < vertexCount + ROK.A(150266) && vertexCount > ROK.A(150270))
                     {
                         index += ROK.A(150274);
                         location = (PointLocation)ROK.A(150278);
-                        result = CellBoundarySplitter.A(shape, shapes, ref index, ROK.A(150282), ROK.A(150286) != 0, ref location);
+                        result = CellBoundarySplitter.IsEdgeMiddleInShapes(shape, shapes, ref index, ROK.A(150282), ROK.A(150286) != 0, ref location);
                     }
                 }
                 return result;
@@ -440,7 +440,7 @@ namespace A
         /// entry i of each must describe the same cell. `C` receives the results and `B` supplies
         /// each cell's existing shapes.
         /// </summary>
-        public static void A(IxtadorShape A, List<SectionedCellContent> B, List<SectionedCellContent> C, HalfEdgeStructure D)
+        public static void SplitIntoCells(IxtadorShape A, List<SectionedCellContent> B, List<SectionedCellContent> C, HalfEdgeStructure D)
         {
             float tolerance = default(float);
             List<IxtadorPolyline> faceBoundaries = default(List<IxtadorPolyline>);
