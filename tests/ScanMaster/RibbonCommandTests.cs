@@ -21,9 +21,9 @@ namespace Tests.ScanMasterPart
             Assert.Equal(InsertingAction.LineSLA, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.ShapesLine));
             Assert.Equal(CanvasOperation.Explode, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.ModifyExplode));
             Assert.Equal(OpenEditorImageTypes.Import, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.BasicElementsImport));
-            Assert.Equal(OWJ.Undo, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.StandardUndo));
+            Assert.Equal(EditorCommandType.Undo, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.StandardUndo));
             Assert.Null(TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.StandardUndo));
-            Assert.Equal(OWJ.Add3DShape, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.PrimitivesBox));
+            Assert.Equal(EditorCommandType.Add3DShape, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.PrimitivesBox));
             Assert.Equal(Primitive3DShape.Box, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.PrimitivesBox));
             // No part holds a SyncMaster element and no editor a new tool path: their buttons
             // start nothing, so they read as disabled.
@@ -38,9 +38,9 @@ namespace Tests.ScanMasterPart
         [Fact]
         public void TheTilingTabsNamesReachThePanelsCommands()
         {
-            Assert.Equal(OWJ.TilingToolbar, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.TilingPathOptimization));
+            Assert.Equal(EditorCommandType.TilingToolbar, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.TilingPathOptimization));
             Assert.Equal(CMK.PathOptimization, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.TilingPathOptimization));
-            Assert.Equal(OWJ.TilingToolbar, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.TilingCellModeExplode));
+            Assert.Equal(EditorCommandType.TilingToolbar, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.TilingCellModeExplode));
             Assert.Equal(CMK.CellModeExplode, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.TilingCellModeExplode));
             Assert.Equal(CMK.CellModeShowJumps, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.TilingCellModeShowJumps));
         }

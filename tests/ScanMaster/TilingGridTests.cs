@@ -89,14 +89,14 @@ namespace Tests.ScanMasterPart
             int expected = CellHolding(FMK.GetCellPolygons(mosaic), point);
 
             CLK panel = Panel(mosaic);
-            Assert.True(panel.IC(OWJ.TilingToolbar, CMK.PathOptimization));
-            Assert.False(panel.IC(OWJ.TilingToolbar, CMK.CellModeExplode));
+            Assert.True(panel.IC(EditorCommandType.TilingToolbar, CMK.PathOptimization));
+            Assert.False(panel.IC(EditorCommandType.TilingToolbar, CMK.CellModeExplode));
 
             ChooseCellAt(panel, point);
             Assert.Equal(expected, panel.CellEditingVM.SelectedCellData.CellIndex);
             Assert.Same(mosaic.TilingGridCellList[expected], panel.CellEditingVM.SelectedCellData.Document);
             Assert.Same(mosaic.TilingGridCellList[expected], panel.CellEditingVM.TilingCellEditorControl.Canvas.Document);
-            Assert.True(panel.IC(OWJ.TilingToolbar, CMK.CellModeExplode));
+            Assert.True(panel.IC(EditorCommandType.TilingToolbar, CMK.CellModeExplode));
 
             // A point outside every cell chooses none.
             panel = Panel(mosaic);

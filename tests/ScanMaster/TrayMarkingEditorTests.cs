@@ -144,15 +144,15 @@ namespace Tests.ScanMasterPart
             tray.MarkingTray.CellList[0].Marking = false;
             editor.RecordChange("Cell", tray, before);
             Assert.False(editor.Cells[0].Marking);
-            Assert.False(editor.IC(OWJ.Redo, null));
+            Assert.False(editor.IC(EditorCommandType.Redo, null));
 
-            Assert.True(editor.IC(OWJ.Undo, null));
-            editor.JC(OWJ.Undo, null);
+            Assert.True(editor.IC(EditorCommandType.Undo, null));
+            editor.JC(EditorCommandType.Undo, null);
             Assert.Equal(0f, tray.MarkingTray.CellList[0].OffsetX);
             Assert.True(editor.Cells[0].Marking);
             Assert.True(services.Dirty);
 
-            editor.JC(OWJ.Redo, null);
+            editor.JC(EditorCommandType.Redo, null);
             Assert.Equal(2f, tray.MarkingTray.CellList[0].OffsetX);
             Assert.False(editor.Cells[0].Marking);
             Assert.Equal(-3f, editor.Cells[0].Outline.Vertices[0].X);

@@ -974,7 +974,7 @@ internal partial class AQJ : XNJ
 		}
 	}
 
-	public override bool IC(OWJ item, object parameter)
+	public override bool IC(EditorCommandType item, object parameter)
 	{
 		try
 		{
@@ -987,7 +987,7 @@ internal partial class AQJ : XNJ
 		}
 	}
 
-	public override void JC(OWJ item, object parameter)
+	public override void JC(EditorCommandType item, object parameter)
 	{
 		try
 		{

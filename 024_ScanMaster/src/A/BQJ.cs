@@ -63,11 +63,11 @@ namespace A
         /// <summary>
         /// Every command type is reported as available. JC does nothing with it.
         /// </summary>
-        public override bool IC(OWJ type, object arg)
+        public override bool IC(EditorCommandType type, object arg)
         {
             return true;
         }
-        public override void JC(OWJ type, object arg)
+        public override void JC(EditorCommandType type, object arg)
         {
         }
         public override bool CodeViewSelected

@@ -1091,34 +1091,34 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		add2DImageWindow = null;
 	}
 
-	public override bool IC(OWJ command, object parameter)
+	public override bool IC(EditorCommandType command, object parameter)
 	{
 		switch (command)
 		{
-		case OWJ.Undo:
+		case EditorCommandType.Undo:
 			return UndoRedoStack.CanUndo;
-		case OWJ.Redo:
+		case EditorCommandType.Redo:
 			return UndoRedoStack.CanRedo;
-		case OWJ.ZoomIn:
-		case OWJ.ZoomOut:
-		case OWJ.RotateView:
-		case OWJ.FitToScreen:
-		case OWJ.ZoomWindow:
-		case OWJ.PanView:
-		case OWJ.ShowField:
+		case EditorCommandType.ZoomIn:
+		case EditorCommandType.ZoomOut:
+		case EditorCommandType.RotateView:
+		case EditorCommandType.FitToScreen:
+		case EditorCommandType.ZoomWindow:
+		case EditorCommandType.PanView:
+		case EditorCommandType.ShowField:
 			// View commands work only on the first tab.
 			return SelectedTab == 0;
-		case OWJ.Copy:
-		case OWJ.Find:
-		case OWJ.GoTo:
+		case EditorCommandType.Copy:
+		case EditorCommandType.Find:
+		case EditorCommandType.GoTo:
 			return CodeViewSelected;
-		case OWJ.Delete:
+		case EditorCommandType.Delete:
 			if (SelectedTab == 0)
 			{
 				return !CodeViewSelected;
 			}
 			return false;
-		case OWJ.SurfaceMarkingToolbar:
+		case EditorCommandType.SurfaceMarkingToolbar:
 			if (SelectedTab == 0)
 			{
 				return UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectContentRule.SurfaceMarking);
@@ -1129,13 +1129,13 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 		}
 	}
 
-	public override void JC(OWJ command, object parameter)
+	public override void JC(EditorCommandType command, object parameter)
 	{
 		if (SelectedTab == 0)
 		{
 			switch (command)
 			{
-			case OWJ.Undo:
+			case EditorCommandType.Undo:
 			{
 				// The action name is read before Undo, which moves it off the undo history.
 				string lastAction = UndoRedoStack.UndoHistory[0];
@@ -1147,7 +1147,7 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 				}
 				break;
 			}
-			case OWJ.Redo:
+			case EditorCommandType.Redo:
 			{
 				string lastAction = UndoRedoStack.RedoHistory[0];
 				UndoRedoStack.Redo();
@@ -1157,48 +1157,48 @@ internal sealed class BTJ : FSJ, IDisposable, ILaserPropertyViewService, YSJ, IS
 				}
 				break;
 			}
-			case OWJ.ZoomIn:
+			case EditorCommandType.ZoomIn:
 				ThreeDViewerControl.ZoomIn();
 				break;
-			case OWJ.ZoomOut:
+			case EditorCommandType.ZoomOut:
 				ThreeDViewerControl.ZoomOut();
 				break;
-			case OWJ.FitToScreen:
+			case EditorCommandType.FitToScreen:
 				ThreeDViewerControl.FitToScreen();
 				break;
-			case OWJ.RotateView:
+			case EditorCommandType.RotateView:
 				ThreeDViewerControl.StartOperation(OperationMode.ViewRotation);
 				break;
-			case OWJ.ZoomWindow:
+			case EditorCommandType.ZoomWindow:
 				ThreeDViewerControl.StartOperation(OperationMode.WindowZooming);
 				break;
-			case OWJ.PanView:
+			case EditorCommandType.PanView:
 				ThreeDViewerControl.StartOperation(OperationMode.Pan);
 				break;
-			case OWJ.Delete:
+			case EditorCommandType.Delete:
 				DeleteSurfaceMarkingData(CurrentSurfaceMarkingDataVM);
 				break;
-			case OWJ.Copy:
+			case EditorCommandType.Copy:
 				ScriptEditorControlVM.CopyText();
 				break;
-			case OWJ.Find:
+			case EditorCommandType.Find:
 				ScriptEditorControlVM.StartFind();
 				break;
-			case OWJ.GoTo:
+			case EditorCommandType.GoTo:
 				ScriptEditorControlVM.StartGoTo();
 				break;
-			case OWJ.ShowField:
+			case EditorCommandType.ShowField:
 				ThreeDViewerControl.ShowField();
 				ThreeDViewerControl.RedrawModel();
 				RedrawImages(false);
 				break;
-			case OWJ.ReImageCmd:
+			case EditorCommandType.ReImageCmd:
 				RedrawImages(true);
 				break;
-			case OWJ.RedrawCmd:
+			case EditorCommandType.RedrawCmd:
 				RedrawImages(false);
 				break;
-			case OWJ.SurfaceMarkingToolbar:
+			case EditorCommandType.SurfaceMarkingToolbar:
 				// The parameter for this command must be a SurfaceMarkingOperation; any other type
 				// throws here.
 				switch ((SurfaceMarkingOperation)parameter)

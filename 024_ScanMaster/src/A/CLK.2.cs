@@ -171,32 +171,32 @@ namespace A
             GF();
         }
 
-        public override bool IC(OWJ command, object parameter)
+        public override bool IC(EditorCommandType command, object parameter)
         {
             switch (command)
             {
-                case OWJ.Undo:
+                case EditorCommandType.Undo:
                     return dlg.UndoHistory.Length > 0;
-                case OWJ.Redo:
+                case EditorCommandType.Redo:
                     return dlg.RedoHistory.Length > 0;
-                case OWJ.TilingToolbar:
+                case EditorCommandType.TilingToolbar:
                     return IsTilingCommandEnabled((CMK)parameter);
                 default:
                     return false;
             }
         }
 
-        public override void JC(OWJ command, object parameter)
+        public override void JC(EditorCommandType command, object parameter)
         {
             switch (command)
             {
-                case OWJ.Undo:
+                case EditorCommandType.Undo:
                     OF();
                     break;
-                case OWJ.Redo:
+                case EditorCommandType.Redo:
                     PF();
                     break;
-                case OWJ.TilingToolbar:
+                case EditorCommandType.TilingToolbar:
                     RunTilingCommand((CMK)parameter);
                     break;
             }

@@ -2,7 +2,7 @@ namespace A
 {
     /// <summary>
     /// The commands of the tiling tab that the tiling panel (CLK) runs as its editor command
-    /// OWJ.TilingToolbar: the optimisations, the join and the views of all the cells, and in cell
+    /// EditorCommandType.TilingToolbar: the optimisations, the join and the views of all the cells, and in cell
     /// mode the same of the cell chosen for editing, and its explode. The cell mode commands come
     /// last.
     /// </summary>

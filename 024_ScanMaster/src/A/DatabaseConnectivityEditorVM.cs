@@ -114,12 +114,12 @@ namespace A
         /// <summary>
         /// The connection takes no canvas command.
         /// </summary>
-        public override bool IC(OWJ command, object parameter)
+        public override bool IC(EditorCommandType command, object parameter)
         {
             return false;
         }
 
-        public override void JC(OWJ command, object parameter)
+        public override void JC(EditorCommandType command, object parameter)
         {
         }
     }

@@ -164,42 +164,42 @@ namespace A
 				// Each value from ROK.A is cast straight to Key, ModifierKeys or the target's enum
 				// type. A cast to an enum never checks that the value is defined, so an undefined
 				// value still reaches the gesture unchanged.
-				Register(QOK.A(128305), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52375), (ModifierKeys)ROK.A(52379)), ROK.A(52383) != 0, (OWJ)ROK.A(52387), null);
+				Register(QOK.A(128305), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52375), (ModifierKeys)ROK.A(52379)), ROK.A(52383) != 0, (EditorCommandType)ROK.A(52387), null);
 				// Gestures built without a modifier argument use the single-argument
 				// CustomKeyGesture constructor.
-				Register(QOK.A(128332), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52391)), ROK.A(52395) != 0, (OWJ)ROK.A(52399), null);
+				Register(QOK.A(128332), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52391)), ROK.A(52395) != 0, (EditorCommandType)ROK.A(52399), null);
 				// This shortcut is registered with a null command. A therefore returns null for
 				// it, just as it does for an unknown name.
 				Register(QOK.A(203006), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52403), (ModifierKeys)ROK.A(52407)), ROK.A(52411) != 0, null, null);
-				Register(QOK.A(128423), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52415), (ModifierKeys)ROK.A(52419)), ROK.A(52423) != 0, (OWJ)ROK.A(52427), null);
-				Register(QOK.A(128448), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52431), (ModifierKeys)ROK.A(52435)), ROK.A(52439) != 0, (OWJ)ROK.A(52443), null);
-				Register(QOK.A(128394), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52447), (ModifierKeys)ROK.A(52451)), ROK.A(52455) != 0, (OWJ)ROK.A(52459), null);
-				Register(QOK.A(128475), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52463)), ROK.A(52467) != 0, (OWJ)ROK.A(52471), null);
-				Register(QOK.A(128547), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52475), (ModifierKeys)ROK.A(52479)), ROK.A(52483) != 0, (OWJ)ROK.A(52487), null);
-				Register(QOK.A(128574), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52491), (ModifierKeys)ROK.A(52495)), ROK.A(52499) != 0, (OWJ)ROK.A(52503), null);
-				Register(QOK.A(128363), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52507)), ROK.A(52511) != 0, (OWJ)ROK.A(52515), null);
-				// The command here is an LAK value, not an OWJ value. Callers of A must not assume
+				Register(QOK.A(128423), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52415), (ModifierKeys)ROK.A(52419)), ROK.A(52423) != 0, (EditorCommandType)ROK.A(52427), null);
+				Register(QOK.A(128448), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52431), (ModifierKeys)ROK.A(52435)), ROK.A(52439) != 0, (EditorCommandType)ROK.A(52443), null);
+				Register(QOK.A(128394), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52447), (ModifierKeys)ROK.A(52451)), ROK.A(52455) != 0, (EditorCommandType)ROK.A(52459), null);
+				Register(QOK.A(128475), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52463)), ROK.A(52467) != 0, (EditorCommandType)ROK.A(52471), null);
+				Register(QOK.A(128547), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52475), (ModifierKeys)ROK.A(52479)), ROK.A(52483) != 0, (EditorCommandType)ROK.A(52487), null);
+				Register(QOK.A(128574), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52491), (ModifierKeys)ROK.A(52495)), ROK.A(52499) != 0, (EditorCommandType)ROK.A(52503), null);
+				Register(QOK.A(128363), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52507)), ROK.A(52511) != 0, (EditorCommandType)ROK.A(52515), null);
+				// The command here is an LAK value, not an EditorCommandType value. Callers of A must not assume
 				// every command has the same enum type.
 				Register(QOK.A(128506), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52519)), ROK.A(52523) != 0, (LAK)ROK.A(52527), null);
-				Register(QOK.A(128601), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52531), (ModifierKeys)ROK.A(52535)), ROK.A(52539) != 0, (OWJ)ROK.A(52543), null);
-				Register(QOK.A(128624), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52547), (ModifierKeys)ROK.A(52551)), ROK.A(52555) != 0, (OWJ)ROK.A(52559), null);
-				Register(QOK.A(128749), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52563)), ROK.A(52567) != 0, (OWJ)ROK.A(52571), null);
-				Register(QOK.A(128776), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52575)), ROK.A(52579) != 0, (OWJ)ROK.A(52583), null);
-				Register(QOK.A(128689), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52587)), ROK.A(52591) != 0, (OWJ)ROK.A(52595), null);
-				Register(QOK.A(128718), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52599)), ROK.A(52603) != 0, (OWJ)ROK.A(52607), null);
-				Register(QOK.A(128649), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52611)), ROK.A(52615) != 0, (OWJ)ROK.A(52619), null);
-				Register(QOK.A(128666), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52623)), ROK.A(52627) != 0, (OWJ)ROK.A(52631), null);
-				Register(QOK.A(128813), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52635)), ROK.A(52639) != 0, (OWJ)ROK.A(52643), null);
-				Register(QOK.A(128867), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52647)), ROK.A(52651) != 0, (OWJ)ROK.A(52655), null);
-				Register(QOK.A(203035), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52659)), ROK.A(52663) != 0, (OWJ)ROK.A(52667), null);
-				Register(QOK.A(128840), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52671)), ROK.A(52675) != 0, (OWJ)ROK.A(52679), null);
-				Register(QOK.A(128919), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52683)), ROK.A(52687) != 0, (OWJ)ROK.A(52691), null);
-				Register(QOK.A(128892), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52695)), ROK.A(52699) != 0, (OWJ)ROK.A(52703), null);
-				Register(QOK.A(128946), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52707)), ROK.A(52711) != 0, (OWJ)ROK.A(52715), null);
-				Register(QOK.A(128979), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52719)), ROK.A(52723) != 0, (OWJ)ROK.A(52727), null);
-				Register(QOK.A(129055), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52731)), ROK.A(52735) != 0, (OWJ)ROK.A(52739), null);
-				Register(QOK.A(129070), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52743)), ROK.A(52747) != 0, (OWJ)ROK.A(52751), null);
-				Register(QOK.A(129115), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52755)), ROK.A(52759) != 0, (OWJ)ROK.A(52763), null);
+				Register(QOK.A(128601), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52531), (ModifierKeys)ROK.A(52535)), ROK.A(52539) != 0, (EditorCommandType)ROK.A(52543), null);
+				Register(QOK.A(128624), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52547), (ModifierKeys)ROK.A(52551)), ROK.A(52555) != 0, (EditorCommandType)ROK.A(52559), null);
+				Register(QOK.A(128749), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52563)), ROK.A(52567) != 0, (EditorCommandType)ROK.A(52571), null);
+				Register(QOK.A(128776), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52575)), ROK.A(52579) != 0, (EditorCommandType)ROK.A(52583), null);
+				Register(QOK.A(128689), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52587)), ROK.A(52591) != 0, (EditorCommandType)ROK.A(52595), null);
+				Register(QOK.A(128718), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52599)), ROK.A(52603) != 0, (EditorCommandType)ROK.A(52607), null);
+				Register(QOK.A(128649), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52611)), ROK.A(52615) != 0, (EditorCommandType)ROK.A(52619), null);
+				Register(QOK.A(128666), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52623)), ROK.A(52627) != 0, (EditorCommandType)ROK.A(52631), null);
+				Register(QOK.A(128813), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52635)), ROK.A(52639) != 0, (EditorCommandType)ROK.A(52643), null);
+				Register(QOK.A(128867), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52647)), ROK.A(52651) != 0, (EditorCommandType)ROK.A(52655), null);
+				Register(QOK.A(203035), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52659)), ROK.A(52663) != 0, (EditorCommandType)ROK.A(52667), null);
+				Register(QOK.A(128840), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52671)), ROK.A(52675) != 0, (EditorCommandType)ROK.A(52679), null);
+				Register(QOK.A(128919), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52683)), ROK.A(52687) != 0, (EditorCommandType)ROK.A(52691), null);
+				Register(QOK.A(128892), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52695)), ROK.A(52699) != 0, (EditorCommandType)ROK.A(52703), null);
+				Register(QOK.A(128946), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52707)), ROK.A(52711) != 0, (EditorCommandType)ROK.A(52715), null);
+				Register(QOK.A(128979), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52719)), ROK.A(52723) != 0, (EditorCommandType)ROK.A(52727), null);
+				Register(QOK.A(129055), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52731)), ROK.A(52735) != 0, (EditorCommandType)ROK.A(52739), null);
+				Register(QOK.A(129070), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52743)), ROK.A(52747) != 0, (EditorCommandType)ROK.A(52751), null);
+				Register(QOK.A(129115), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52755)), ROK.A(52759) != 0, (EditorCommandType)ROK.A(52763), null);
 				// From here on, some commands are CanvasOperation, InsertingAction or
 				// CustomInsertingType values. The command's type tells which handler the shortcut
 				// belongs to.
@@ -223,7 +223,7 @@ namespace A
 				Register(QOK.A(131098), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52971)), ROK.A(52975) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(52979), null);
 				Register(QOK.A(131167), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52983)), ROK.A(52987) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(52991), null);
 				Register(QOK.A(131222), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52995)), ROK.A(52999) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53003), null);
-				Register(QOK.A(203082), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53007), (ModifierKeys)ROK.A(53011)), ROK.A(53015) != 0, (OWJ)ROK.A(53019), null);
+				Register(QOK.A(203082), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53007), (ModifierKeys)ROK.A(53011)), ROK.A(53015) != 0, (EditorCommandType)ROK.A(53019), null);
 				Register(QOK.A(130771), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53023)), ROK.A(53027) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53031), null);
 				Register(QOK.A(130802), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53035)), ROK.A(53039) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53043), null);
 				Register(QOK.A(130837), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53047)), ROK.A(53051) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53055), null);
@@ -232,7 +232,7 @@ namespace A
 				Register(QOK.A(130636), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53083)), ROK.A(53087) != 0, (LAK)ROK.A(53091), null);
 				Register(QOK.A(130364), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53095)), ROK.A(53099) != 0, (LAK)ROK.A(53103), null);
 				Register(QOK.A(130493), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53107)), ROK.A(53111) != 0, (LAK)ROK.A(53115), null);
-				Register(QOK.A(130456), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53119)), ROK.A(53123) != 0, (OWJ)ROK.A(53127), null);
+				Register(QOK.A(130456), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53119)), ROK.A(53123) != 0, (EditorCommandType)ROK.A(53127), null);
 				Register(QOK.A(130536), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53131)), ROK.A(53135) != 0, (LAK)ROK.A(53139), null);
 				Register(QOK.A(130262), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53143)), ROK.A(53147) != 0, (LAK)ROK.A(53151), null);
 				Register(QOK.A(130579), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53155)), ROK.A(53159) != 0, (LAK)ROK.A(53163), null);
@@ -257,20 +257,20 @@ namespace A
 				Register(QOK.A(203532), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53383)), ROK.A(53387) != 0, (global::Ixtador.Forms.Cad.InsertingAction)ROK.A(53391), null);
 				Register(QOK.A(203561), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53395)), ROK.A(53399) != 0, (global::Ixtador.Forms.Cad.InsertingAction)ROK.A(53403), null);
 				Register(QOK.A(203586), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53407)), ROK.A(53411) != 0, (ScanMaster.Customize.CustomInsertingType)ROK.A(53415), null);
-				// These entries pair an OWJ command with a sub-operation. B returns that
+				// These entries pair an EditorCommandType command with a sub-operation. B returns that
 				// sub-operation, boxed as KWJ here and as other enum types further down.
-				Register(QOK.A(127478), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53419)), ROK.A(53423) != 0, (OWJ)ROK.A(53427), (KWJ)ROK.A(53431));
-				Register(QOK.A(127525), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53435)), ROK.A(53439) != 0, (OWJ)ROK.A(53443), (KWJ)ROK.A(53447));
-				Register(QOK.A(127568), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53451)), ROK.A(53455) != 0, (OWJ)ROK.A(53459), (KWJ)ROK.A(53463));
-				Register(QOK.A(127650), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53467)), ROK.A(53471) != 0, (OWJ)ROK.A(53475), (KWJ)ROK.A(53479));
-				Register(QOK.A(127760), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53483)), ROK.A(53487) != 0, (OWJ)ROK.A(53491), (KWJ)ROK.A(53495));
-				Register(QOK.A(127705), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53499)), ROK.A(53503) != 0, (OWJ)ROK.A(53507), (KWJ)ROK.A(53511));
-				Register(QOK.A(127813), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53515)), ROK.A(53519) != 0, (OWJ)ROK.A(53523), (JWJ)ROK.A(53527));
-				Register(QOK.A(127848), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53531)), ROK.A(53535) != 0, (OWJ)ROK.A(53539), (JWJ)ROK.A(53543));
-				Register(QOK.A(127893), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53547)), ROK.A(53551) != 0, (OWJ)ROK.A(53555), (JWJ)ROK.A(53559));
-				Register(QOK.A(127956), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53563)), ROK.A(53567) != 0, (OWJ)ROK.A(53571), (JWJ)ROK.A(53575));
-				Register(QOK.A(128058), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53579)), ROK.A(53583) != 0, (OWJ)ROK.A(53587), null);
-				Register(QOK.A(128101), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53591)), ROK.A(53595) != 0, (OWJ)ROK.A(53599), null);
+				Register(QOK.A(127478), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53419)), ROK.A(53423) != 0, (EditorCommandType)ROK.A(53427), (KWJ)ROK.A(53431));
+				Register(QOK.A(127525), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53435)), ROK.A(53439) != 0, (EditorCommandType)ROK.A(53443), (KWJ)ROK.A(53447));
+				Register(QOK.A(127568), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53451)), ROK.A(53455) != 0, (EditorCommandType)ROK.A(53459), (KWJ)ROK.A(53463));
+				Register(QOK.A(127650), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53467)), ROK.A(53471) != 0, (EditorCommandType)ROK.A(53475), (KWJ)ROK.A(53479));
+				Register(QOK.A(127760), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53483)), ROK.A(53487) != 0, (EditorCommandType)ROK.A(53491), (KWJ)ROK.A(53495));
+				Register(QOK.A(127705), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53499)), ROK.A(53503) != 0, (EditorCommandType)ROK.A(53507), (KWJ)ROK.A(53511));
+				Register(QOK.A(127813), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53515)), ROK.A(53519) != 0, (EditorCommandType)ROK.A(53523), (JWJ)ROK.A(53527));
+				Register(QOK.A(127848), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53531)), ROK.A(53535) != 0, (EditorCommandType)ROK.A(53539), (JWJ)ROK.A(53543));
+				Register(QOK.A(127893), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53547)), ROK.A(53551) != 0, (EditorCommandType)ROK.A(53555), (JWJ)ROK.A(53559));
+				Register(QOK.A(127956), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53563)), ROK.A(53567) != 0, (EditorCommandType)ROK.A(53571), (JWJ)ROK.A(53575));
+				Register(QOK.A(128058), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53579)), ROK.A(53583) != 0, (EditorCommandType)ROK.A(53587), null);
+				Register(QOK.A(128101), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53591)), ROK.A(53595) != 0, (EditorCommandType)ROK.A(53599), null);
 				Register(QOK.A(131586), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53603)), ROK.A(53607) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53611), null);
 				Register(QOK.A(131619), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53615)), ROK.A(53619) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53623), null);
 				Register(QOK.A(131680), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53627)), ROK.A(53631) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53635), null);
@@ -296,79 +296,79 @@ namespace A
 				Register(QOK.A(129348), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53867)), ROK.A(53871) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53875), null);
 				Register(QOK.A(129401), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53879)), ROK.A(53883) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53887), null);
 				Register(QOK.A(129319), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53891)), ROK.A(53895) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53899), null);
-				Register(QOK.A(129182), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53903)), ROK.A(53907) != 0, (OWJ)ROK.A(53911), null);
-				Register(QOK.A(129211), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53915)), ROK.A(53919) != 0, (OWJ)ROK.A(53923), null);
-				Register(QOK.A(129244), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53927), (ModifierKeys)ROK.A(53931)), ROK.A(53935) != 0, (OWJ)ROK.A(53939), null);
-				Register(QOK.A(129267), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53943), (ModifierKeys)ROK.A(53947)), ROK.A(53951) != 0, (OWJ)ROK.A(53955), null);
-				Register(QOK.A(129296), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53959), (ModifierKeys)ROK.A(53963)), ROK.A(53967) != 0, (OWJ)ROK.A(53971), null);
-				Register(QOK.A(126716), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53975)), ROK.A(53979) != 0, (OWJ)ROK.A(53983), null);
+				Register(QOK.A(129182), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53903)), ROK.A(53907) != 0, (EditorCommandType)ROK.A(53911), null);
+				Register(QOK.A(129211), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53915)), ROK.A(53919) != 0, (EditorCommandType)ROK.A(53923), null);
+				Register(QOK.A(129244), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53927), (ModifierKeys)ROK.A(53931)), ROK.A(53935) != 0, (EditorCommandType)ROK.A(53939), null);
+				Register(QOK.A(129267), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53943), (ModifierKeys)ROK.A(53947)), ROK.A(53951) != 0, (EditorCommandType)ROK.A(53955), null);
+				Register(QOK.A(129296), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53959), (ModifierKeys)ROK.A(53963)), ROK.A(53967) != 0, (EditorCommandType)ROK.A(53971), null);
+				Register(QOK.A(126716), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53975)), ROK.A(53979) != 0, (EditorCommandType)ROK.A(53983), null);
 				// Commands for the 3D shortcuts carry their shape or operation in the argument.
 				// Two shortcuts with the same command differ only in that argument.
-				Register(QOK.A(203621), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53987)), ROK.A(53991) != 0, (OWJ)ROK.A(53995), (ScanMaster.Scan3D.Misc.Primitive3DShape)ROK.A(53999));
-				Register(QOK.A(203650), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54003)), ROK.A(54007) != 0, (OWJ)ROK.A(54011), (ScanMaster.Scan3D.Misc.Primitive3DShape)ROK.A(54015));
-				Register(QOK.A(203689), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54019)), ROK.A(54023) != 0, (OWJ)ROK.A(54027), (ScanMaster.Scan3D.Misc.Primitive3DShape)ROK.A(54031));
-				Register(QOK.A(203720), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54035)), ROK.A(54039) != 0, (OWJ)ROK.A(54043), (ScanMaster.Scan3D.Misc.Primitive3DShape)ROK.A(54047));
-				Register(QOK.A(126204), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54051)), ROK.A(54055) != 0, (OWJ)ROK.A(54059), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54063));
-				Register(QOK.A(126259), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54067)), ROK.A(54071) != 0, (OWJ)ROK.A(54075), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54079));
-				Register(QOK.A(126318), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54083)), ROK.A(54087) != 0, (OWJ)ROK.A(54091), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54095));
-				Register(QOK.A(126422), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54099)), ROK.A(54103) != 0, (OWJ)ROK.A(54107), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54111));
-				Register(QOK.A(126499), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54115)), ROK.A(54119) != 0, (OWJ)ROK.A(54123), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54127));
-				Register(QOK.A(126570), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54131)), ROK.A(54135) != 0, (OWJ)ROK.A(54139), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54143));
-				Register(QOK.A(126641), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54147)), ROK.A(54151) != 0, (OWJ)ROK.A(54155), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54159));
-				Register(QOK.A(124575), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54163)), ROK.A(54167) != 0, (OWJ)ROK.A(54171), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54175));
-				Register(QOK.A(124620), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54179)), ROK.A(54183) != 0, (OWJ)ROK.A(54187), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54191));
-				Register(QOK.A(124681), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54195)), ROK.A(54199) != 0, (OWJ)ROK.A(54203), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54207));
-				Register(QOK.A(124724), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54211)), ROK.A(54215) != 0, (OWJ)ROK.A(54219), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54223));
-				Register(QOK.A(124769), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54227)), ROK.A(54231) != 0, (OWJ)ROK.A(54235), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54239));
-				Register(QOK.A(124810), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54243)), ROK.A(54247) != 0, (OWJ)ROK.A(54251), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54255));
-				Register(QOK.A(124924), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54259)), ROK.A(54263) != 0, (OWJ)ROK.A(54267), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54271));
-				Register(QOK.A(125021), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54275)), ROK.A(54279) != 0, (OWJ)ROK.A(54283), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54287));
-				Register(QOK.A(125106), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54291)), ROK.A(54295) != 0, (OWJ)ROK.A(54299), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54303));
-				Register(QOK.A(125189), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54307)), ROK.A(54311) != 0, (OWJ)ROK.A(54315), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54319));
-				Register(QOK.A(125274), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54323)), ROK.A(54327) != 0, (OWJ)ROK.A(54331), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54335));
-				Register(QOK.A(125357), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54339)), ROK.A(54343) != 0, (OWJ)ROK.A(54347), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54351));
-				Register(QOK.A(125438), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54355)), ROK.A(54359) != 0, (OWJ)ROK.A(54363), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54367));
-				Register(QOK.A(126129), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54371)), ROK.A(54375) != 0, (OWJ)ROK.A(54379), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54383));
-				Register(QOK.A(125574), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54387)), ROK.A(54391) != 0, (OWJ)ROK.A(54395), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54399));
-				Register(QOK.A(125631), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54403)), ROK.A(54407) != 0, (OWJ)ROK.A(54411), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54415));
-				Register(QOK.A(125694), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54419)), ROK.A(54423) != 0, (OWJ)ROK.A(54427), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54431));
-				Register(QOK.A(125753), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54435)), ROK.A(54439) != 0, (OWJ)ROK.A(54443), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54447));
-				Register(QOK.A(125814), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54451)), ROK.A(54455) != 0, (OWJ)ROK.A(54459), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54463));
-				Register(QOK.A(125875), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54467)), ROK.A(54471) != 0, (OWJ)ROK.A(54475), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54479));
-				Register(QOK.A(125934), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54483)), ROK.A(54487) != 0, (OWJ)ROK.A(54491), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54495));
-				Register(QOK.A(125999), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54499)), ROK.A(54503) != 0, (OWJ)ROK.A(54507), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54511));
-				Register(QOK.A(126064), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54515)), ROK.A(54519) != 0, (OWJ)ROK.A(54523), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54527));
-				Register(QOK.A(124468), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54531)), ROK.A(54535) != 0, (OWJ)ROK.A(54539), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54543));
-				Register(QOK.A(124501), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54547)), ROK.A(54551) != 0, (OWJ)ROK.A(54555), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54559));
-				Register(QOK.A(124536), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54563)), ROK.A(54567) != 0, (OWJ)ROK.A(54571), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54575));
-				Register(QOK.A(124018), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54579)), ROK.A(54583) != 0, (OWJ)ROK.A(54587), (CMK)ROK.A(54591));
-				Register(QOK.A(124329), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54595)), ROK.A(54599) != 0, (OWJ)ROK.A(54603), (CMK)ROK.A(54607));
-				Register(QOK.A(123971), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54611)), ROK.A(54615) != 0, (OWJ)ROK.A(54619), (CMK)ROK.A(54623));
-				Register(QOK.A(123930), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54627)), ROK.A(54631) != 0, (OWJ)ROK.A(54635), (CMK)ROK.A(54639));
-				Register(QOK.A(124409), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54643)), ROK.A(54647) != 0, (OWJ)ROK.A(54651), (CMK)ROK.A(54655));
-				Register(QOK.A(124362), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54659)), ROK.A(54663) != 0, (OWJ)ROK.A(54667), (CMK)ROK.A(54671));
-				Register(QOK.A(124250), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54675)), ROK.A(54679) != 0, (OWJ)ROK.A(54683), (CMK)ROK.A(54687));
-				Register(QOK.A(203755), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54691)), ROK.A(54695) != 0, (OWJ)ROK.A(54699), (CMK)ROK.A(54703));
-				Register(QOK.A(124185), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54707)), ROK.A(54711) != 0, (OWJ)ROK.A(54715), (CMK)ROK.A(54719));
-				Register(QOK.A(124079), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54723)), ROK.A(54727) != 0, (OWJ)ROK.A(54731), (CMK)ROK.A(54735));
-				Register(QOK.A(203806), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54739)), ROK.A(54743) != 0, (OWJ)ROK.A(54747), (CMK)ROK.A(54751));
-				Register(QOK.A(203883), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54755)), ROK.A(54759) != 0, (OWJ)ROK.A(54763), (CMK)ROK.A(54767));
-				Register(QOK.A(124138), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54771)), ROK.A(54775) != 0, (OWJ)ROK.A(54779), (CMK)ROK.A(54783));
-				// In these entries the argument is itself an OWJ value, boxed just like the
+				Register(QOK.A(203621), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53987)), ROK.A(53991) != 0, (EditorCommandType)ROK.A(53995), (ScanMaster.Scan3D.Misc.Primitive3DShape)ROK.A(53999));
+				Register(QOK.A(203650), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54003)), ROK.A(54007) != 0, (EditorCommandType)ROK.A(54011), (ScanMaster.Scan3D.Misc.Primitive3DShape)ROK.A(54015));
+				Register(QOK.A(203689), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54019)), ROK.A(54023) != 0, (EditorCommandType)ROK.A(54027), (ScanMaster.Scan3D.Misc.Primitive3DShape)ROK.A(54031));
+				Register(QOK.A(203720), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54035)), ROK.A(54039) != 0, (EditorCommandType)ROK.A(54043), (ScanMaster.Scan3D.Misc.Primitive3DShape)ROK.A(54047));
+				Register(QOK.A(126204), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54051)), ROK.A(54055) != 0, (EditorCommandType)ROK.A(54059), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54063));
+				Register(QOK.A(126259), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54067)), ROK.A(54071) != 0, (EditorCommandType)ROK.A(54075), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54079));
+				Register(QOK.A(126318), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54083)), ROK.A(54087) != 0, (EditorCommandType)ROK.A(54091), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54095));
+				Register(QOK.A(126422), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54099)), ROK.A(54103) != 0, (EditorCommandType)ROK.A(54107), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54111));
+				Register(QOK.A(126499), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54115)), ROK.A(54119) != 0, (EditorCommandType)ROK.A(54123), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54127));
+				Register(QOK.A(126570), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54131)), ROK.A(54135) != 0, (EditorCommandType)ROK.A(54139), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54143));
+				Register(QOK.A(126641), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54147)), ROK.A(54151) != 0, (EditorCommandType)ROK.A(54155), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54159));
+				Register(QOK.A(124575), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54163)), ROK.A(54167) != 0, (EditorCommandType)ROK.A(54171), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54175));
+				Register(QOK.A(124620), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54179)), ROK.A(54183) != 0, (EditorCommandType)ROK.A(54187), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54191));
+				Register(QOK.A(124681), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54195)), ROK.A(54199) != 0, (EditorCommandType)ROK.A(54203), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54207));
+				Register(QOK.A(124724), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54211)), ROK.A(54215) != 0, (EditorCommandType)ROK.A(54219), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54223));
+				Register(QOK.A(124769), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54227)), ROK.A(54231) != 0, (EditorCommandType)ROK.A(54235), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54239));
+				Register(QOK.A(124810), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54243)), ROK.A(54247) != 0, (EditorCommandType)ROK.A(54251), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54255));
+				Register(QOK.A(124924), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54259)), ROK.A(54263) != 0, (EditorCommandType)ROK.A(54267), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54271));
+				Register(QOK.A(125021), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54275)), ROK.A(54279) != 0, (EditorCommandType)ROK.A(54283), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54287));
+				Register(QOK.A(125106), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54291)), ROK.A(54295) != 0, (EditorCommandType)ROK.A(54299), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54303));
+				Register(QOK.A(125189), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54307)), ROK.A(54311) != 0, (EditorCommandType)ROK.A(54315), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54319));
+				Register(QOK.A(125274), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54323)), ROK.A(54327) != 0, (EditorCommandType)ROK.A(54331), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54335));
+				Register(QOK.A(125357), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54339)), ROK.A(54343) != 0, (EditorCommandType)ROK.A(54347), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54351));
+				Register(QOK.A(125438), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54355)), ROK.A(54359) != 0, (EditorCommandType)ROK.A(54363), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54367));
+				Register(QOK.A(126129), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54371)), ROK.A(54375) != 0, (EditorCommandType)ROK.A(54379), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54383));
+				Register(QOK.A(125574), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54387)), ROK.A(54391) != 0, (EditorCommandType)ROK.A(54395), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54399));
+				Register(QOK.A(125631), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54403)), ROK.A(54407) != 0, (EditorCommandType)ROK.A(54411), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54415));
+				Register(QOK.A(125694), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54419)), ROK.A(54423) != 0, (EditorCommandType)ROK.A(54427), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54431));
+				Register(QOK.A(125753), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54435)), ROK.A(54439) != 0, (EditorCommandType)ROK.A(54443), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54447));
+				Register(QOK.A(125814), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54451)), ROK.A(54455) != 0, (EditorCommandType)ROK.A(54459), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54463));
+				Register(QOK.A(125875), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54467)), ROK.A(54471) != 0, (EditorCommandType)ROK.A(54475), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54479));
+				Register(QOK.A(125934), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54483)), ROK.A(54487) != 0, (EditorCommandType)ROK.A(54491), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54495));
+				Register(QOK.A(125999), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54499)), ROK.A(54503) != 0, (EditorCommandType)ROK.A(54507), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54511));
+				Register(QOK.A(126064), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54515)), ROK.A(54519) != 0, (EditorCommandType)ROK.A(54523), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54527));
+				Register(QOK.A(124468), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54531)), ROK.A(54535) != 0, (EditorCommandType)ROK.A(54539), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54543));
+				Register(QOK.A(124501), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54547)), ROK.A(54551) != 0, (EditorCommandType)ROK.A(54555), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54559));
+				Register(QOK.A(124536), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54563)), ROK.A(54567) != 0, (EditorCommandType)ROK.A(54571), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54575));
+				Register(QOK.A(124018), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54579)), ROK.A(54583) != 0, (EditorCommandType)ROK.A(54587), (CMK)ROK.A(54591));
+				Register(QOK.A(124329), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54595)), ROK.A(54599) != 0, (EditorCommandType)ROK.A(54603), (CMK)ROK.A(54607));
+				Register(QOK.A(123971), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54611)), ROK.A(54615) != 0, (EditorCommandType)ROK.A(54619), (CMK)ROK.A(54623));
+				Register(QOK.A(123930), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54627)), ROK.A(54631) != 0, (EditorCommandType)ROK.A(54635), (CMK)ROK.A(54639));
+				Register(QOK.A(124409), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54643)), ROK.A(54647) != 0, (EditorCommandType)ROK.A(54651), (CMK)ROK.A(54655));
+				Register(QOK.A(124362), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54659)), ROK.A(54663) != 0, (EditorCommandType)ROK.A(54667), (CMK)ROK.A(54671));
+				Register(QOK.A(124250), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54675)), ROK.A(54679) != 0, (EditorCommandType)ROK.A(54683), (CMK)ROK.A(54687));
+				Register(QOK.A(203755), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54691)), ROK.A(54695) != 0, (EditorCommandType)ROK.A(54699), (CMK)ROK.A(54703));
+				Register(QOK.A(124185), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54707)), ROK.A(54711) != 0, (EditorCommandType)ROK.A(54715), (CMK)ROK.A(54719));
+				Register(QOK.A(124079), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54723)), ROK.A(54727) != 0, (EditorCommandType)ROK.A(54731), (CMK)ROK.A(54735));
+				Register(QOK.A(203806), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54739)), ROK.A(54743) != 0, (EditorCommandType)ROK.A(54747), (CMK)ROK.A(54751));
+				Register(QOK.A(203883), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54755)), ROK.A(54759) != 0, (EditorCommandType)ROK.A(54763), (CMK)ROK.A(54767));
+				Register(QOK.A(124138), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54771)), ROK.A(54775) != 0, (EditorCommandType)ROK.A(54779), (CMK)ROK.A(54783));
+				// In these entries the argument is itself an EditorCommandType value, boxed just like the
 				// command.
-				Register(QOK.A(128136), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54787)), ROK.A(54791) != 0, (OWJ)ROK.A(54795), (OWJ)ROK.A(54799));
-				Register(QOK.A(128192), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54803)), ROK.A(54807) != 0, (OWJ)ROK.A(54811), (OWJ)ROK.A(54815));
-				Register(QOK.A(128241), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54819)), ROK.A(54823) != 0, (OWJ)ROK.A(54827), (OWJ)ROK.A(54831));
-				Register(QOK.A(127323), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54835)), ROK.A(54839) != 0, (OWJ)ROK.A(54843), (ScanMaster.Scan3D.Misc.EngravingMarkingOperation)ROK.A(54847));
-				Register(QOK.A(127374), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54851)), ROK.A(54855) != 0, (OWJ)ROK.A(54859), (ScanMaster.Scan3D.Misc.EngravingMarkingOperation)ROK.A(54863));
-				Register(QOK.A(127120), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54867)), ROK.A(54871) != 0, (OWJ)ROK.A(54875), (ScanMaster.Scan3D.Misc.EngravingMarkingOperation)ROK.A(54879));
-				Register(QOK.A(127187), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54883)), ROK.A(54887) != 0, (OWJ)ROK.A(54891), (ScanMaster.Scan3D.Misc.EngravingMarkingOperation)ROK.A(54895));
-				Register(QOK.A(127248), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54899)), ROK.A(54903) != 0, (OWJ)ROK.A(54907), (ScanMaster.Scan3D.Misc.EngravingMarkingOperation)ROK.A(54911));
-				Register(QOK.A(127028), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54915)), ROK.A(54919) != 0, (OWJ)ROK.A(54923), (ScanMaster.Scan3D.Misc.SurfaceMarkingOperation)ROK.A(54927));
-				Register(QOK.A(127079), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54931)), ROK.A(54935) != 0, (OWJ)ROK.A(54939), (ScanMaster.Scan3D.Misc.SurfaceMarkingOperation)ROK.A(54943));
-				Register(QOK.A(126757), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54947)), ROK.A(54951) != 0, (OWJ)ROK.A(54955), (ScanMaster.Scan3D.Misc.SurfaceMarkingOperation)ROK.A(54959));
-				Register(QOK.A(126850), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54963)), ROK.A(54967) != 0, (OWJ)ROK.A(54971), (ScanMaster.Scan3D.Misc.SurfaceMarkingOperation)ROK.A(54975));
-				Register(QOK.A(126943), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54979)), ROK.A(54983) != 0, (OWJ)ROK.A(54987), (ScanMaster.Scan3D.Misc.SurfaceMarkingOperation)ROK.A(54991));
+				Register(QOK.A(128136), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54787)), ROK.A(54791) != 0, (EditorCommandType)ROK.A(54795), (EditorCommandType)ROK.A(54799));
+				Register(QOK.A(128192), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54803)), ROK.A(54807) != 0, (EditorCommandType)ROK.A(54811), (EditorCommandType)ROK.A(54815));
+				Register(QOK.A(128241), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54819)), ROK.A(54823) != 0, (EditorCommandType)ROK.A(54827), (EditorCommandType)ROK.A(54831));
+				Register(QOK.A(127323), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54835)), ROK.A(54839) != 0, (EditorCommandType)ROK.A(54843), (ScanMaster.Scan3D.Misc.EngravingMarkingOperation)ROK.A(54847));
+				Register(QOK.A(127374), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54851)), ROK.A(54855) != 0, (EditorCommandType)ROK.A(54859), (ScanMaster.Scan3D.Misc.EngravingMarkingOperation)ROK.A(54863));
+				Register(QOK.A(127120), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54867)), ROK.A(54871) != 0, (EditorCommandType)ROK.A(54875), (ScanMaster.Scan3D.Misc.EngravingMarkingOperation)ROK.A(54879));
+				Register(QOK.A(127187), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54883)), ROK.A(54887) != 0, (EditorCommandType)ROK.A(54891), (ScanMaster.Scan3D.Misc.EngravingMarkingOperation)ROK.A(54895));
+				Register(QOK.A(127248), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54899)), ROK.A(54903) != 0, (EditorCommandType)ROK.A(54907), (ScanMaster.Scan3D.Misc.EngravingMarkingOperation)ROK.A(54911));
+				Register(QOK.A(127028), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54915)), ROK.A(54919) != 0, (EditorCommandType)ROK.A(54923), (ScanMaster.Scan3D.Misc.SurfaceMarkingOperation)ROK.A(54927));
+				Register(QOK.A(127079), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54931)), ROK.A(54935) != 0, (EditorCommandType)ROK.A(54939), (ScanMaster.Scan3D.Misc.SurfaceMarkingOperation)ROK.A(54943));
+				Register(QOK.A(126757), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54947)), ROK.A(54951) != 0, (EditorCommandType)ROK.A(54955), (ScanMaster.Scan3D.Misc.SurfaceMarkingOperation)ROK.A(54959));
+				Register(QOK.A(126850), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54963)), ROK.A(54967) != 0, (EditorCommandType)ROK.A(54971), (ScanMaster.Scan3D.Misc.SurfaceMarkingOperation)ROK.A(54975));
+				Register(QOK.A(126943), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54979)), ROK.A(54983) != 0, (EditorCommandType)ROK.A(54987), (ScanMaster.Scan3D.Misc.SurfaceMarkingOperation)ROK.A(54991));
 			}
 			catch(Exception ex)
 			{

@@ -411,59 +411,59 @@ namespace A
             this.ScriptEditorControlVM.ClearBookmarks();
         }
 
-        public override Boolean IC(OWJ commandId, Object arg)
+        public override Boolean IC(EditorCommandType commandId, Object arg)
         {
             switch (commandId)
             {
-                case OWJ.Undo: return this.CanUndo;
-                case OWJ.Redo: return this.CanRedo;
+                case EditorCommandType.Undo: return this.CanUndo;
+                case EditorCommandType.Redo: return this.CanRedo;
                 // PopupLicense is called during can-execute evaluation, so querying command state
                 // here may itself show the licence prompt.
-                case OWJ.Cut: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Cut) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
-                case OWJ.Copy: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Copy) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
-                case OWJ.Paste: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Paste) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
-                case OWJ.Delete: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Delete) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
-                case OWJ.Save: return UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
+                case EditorCommandType.Cut: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Cut) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
+                case EditorCommandType.Copy: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Copy) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
+                case EditorCommandType.Paste: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Paste) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
+                case EditorCommandType.Delete: return License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Delete) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
+                case EditorCommandType.Save: return UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
                 // Find and GoTo are always enabled here, but execution still requires the View
                 // permission.
-                case OWJ.Find:
-                case OWJ.GoTo: return true;
-                case OWJ.Comment:
-                case OWJ.Uncomment:
-                case OWJ.Replace: return UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
+                case EditorCommandType.Find:
+                case EditorCommandType.GoTo: return true;
+                case EditorCommandType.Comment:
+                case EditorCommandType.Uncomment:
+                case EditorCommandType.Replace: return UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify);
                 default: return false;
             }
         }
-        public override void JC(OWJ commandId, Object arg)
+        public override void JC(EditorCommandType commandId, Object arg)
         {
             switch (commandId)
             {
-                case OWJ.Copy:
+                case EditorCommandType.Copy:
                     if (License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Copy) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
                     {
                         this.ScriptEditorControlVM.CopyText();
                     }
                     break;
-                case OWJ.Cut:
+                case EditorCommandType.Cut:
                     if (License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Cut) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
                     {
                         this.ScriptEditorControlVM.CutText();
                     }
                     break;
-                case OWJ.Delete:
+                case EditorCommandType.Delete:
                     if (License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Delete) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
                     {
                         this.ScriptEditorControlVM.DeleteText();
                     }
                     break;
-                case OWJ.Paste:
+                case EditorCommandType.Paste:
                     if (License.FeatureManager.PopupLicense(License.FeatureMatrix.Marking.Standard.Paste) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
                     {
                         this.ScriptEditorControlVM.PasteText();
                     }
                     break;
 
-                case OWJ.Save:
+                case EditorCommandType.Save:
                     // Save checks the licence with Allows rather than PopupLicense, so no prompt
                     // appears, and here it requires the export feature rather than a save feature.
                     if (License.FeatureManager.Allows(License.FeatureMatrix.Marking.ImportExport.ExportSvi) && UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
@@ -472,41 +472,41 @@ namespace A
                     }
                     break;
 
-                case OWJ.Comment:
+                case EditorCommandType.Comment:
                     if (UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
                     {
                         this.ScriptEditorControlVM.CommentText();
                     }
                     break;
-                case OWJ.Uncomment:
+                case EditorCommandType.Uncomment:
                     if (UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
                     {
                         this.ScriptEditorControlVM.UncommentText();
                     }
                     break;
 
-                case OWJ.Find:
+                case EditorCommandType.Find:
                     if (UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.View))
                     {
                         this.ScriptEditorControlVM.StartFind();
                     }
                     break;
 
-                case OWJ.Replace:
+                case EditorCommandType.Replace:
                     if (UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.Modify))
                     {
                         this.ScriptEditorControlVM.StartReplace();
                     }
                     break;
 
-                case OWJ.GoTo:
+                case EditorCommandType.GoTo:
                     if (UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ScanScript.View))
                     {
                         this.ScriptEditorControlVM.StartGoTo();
                     }
                     break;
 
-                case OWJ.Undo:
+                case EditorCommandType.Undo:
                     if (this.CanUndo)
                     {
                         // Single-step undo and redo refresh the history lists directly, because
@@ -517,7 +517,7 @@ namespace A
                     }
                     break;
 
-                case OWJ.Redo:
+                case EditorCommandType.Redo:
                     if (this.CanRedo)
                     {
                         this.ScriptEditorControlVM.RedoText();

@@ -1159,7 +1159,7 @@ namespace A
             }
         }
 
-        internal void P(OWJ command)
+        internal void P(EditorCommandType command)
         {
             try
             {

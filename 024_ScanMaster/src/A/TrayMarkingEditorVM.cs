@@ -645,36 +645,36 @@ namespace A
         /// The tray takes undo and redo of its changes, and the view commands of its canvas once
         /// the canvas is shown.
         /// </summary>
-        public override bool IC(OWJ command, object parameter)
+        public override bool IC(EditorCommandType command, object parameter)
         {
             switch (command)
             {
-                case OWJ.Undo:
+                case EditorCommandType.Undo:
                     return undoRedoStack.CanUndo;
-                case OWJ.Redo:
+                case EditorCommandType.Redo:
                     return undoRedoStack.CanRedo;
-                case OWJ.ShowField:
-                case OWJ.ZoomIn:
-                case OWJ.ZoomOut:
-                case OWJ.ZoomWindow:
-                case OWJ.ZoomAll:
-                case OWJ.Pan:
+                case EditorCommandType.ShowField:
+                case EditorCommandType.ZoomIn:
+                case EditorCommandType.ZoomOut:
+                case EditorCommandType.ZoomWindow:
+                case EditorCommandType.ZoomAll:
+                case EditorCommandType.Pan:
                     return trayCanvas != null;
                 default:
                     return false;
             }
         }
 
-        public override void JC(OWJ command, object parameter)
+        public override void JC(EditorCommandType command, object parameter)
         {
             try
             {
                 switch (command)
                 {
-                    case OWJ.Undo:
+                    case EditorCommandType.Undo:
                         undoRedoStack.Undo();
                         break;
-                    case OWJ.Redo:
+                    case EditorCommandType.Redo:
                         undoRedoStack.Redo();
                         break;
                     default:

@@ -619,7 +619,7 @@ namespace A
         /// <summary>
         /// An editor command (undo, delete, zoom...) goes to the active editor.
         /// </summary>
-        public bool IC(OWJ command, object parameter)
+        public bool IC(EditorCommandType command, object parameter)
         {
             try
             {
@@ -632,7 +632,7 @@ namespace A
             }
         }
 
-        public void JC(OWJ command, object parameter)
+        public void JC(EditorCommandType command, object parameter)
         {
             try
             {

@@ -67,9 +67,9 @@ namespace A
         /// </summary>
         protected abstract void CC();
 
-        public abstract bool IC(OWJ command, object parameter);
+        public abstract bool IC(EditorCommandType command, object parameter);
 
-        public abstract void JC(OWJ command, object parameter);
+        public abstract void JC(EditorCommandType command, object parameter);
 
         /// <summary>
         /// The project's unit changed.

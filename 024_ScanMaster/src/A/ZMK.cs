@@ -735,14 +735,14 @@ namespace A
         /// Copy, Find and GoToLine are offered only while the code view is shown, because they act
         /// on the script editor. All other commands are reported as unavailable.
         /// </summary>
-        public override bool IC(OWJ command, object parameter)
+        public override bool IC(EditorCommandType command, object parameter)
         {
             bool flag;
             switch (command)
             {
-                case OWJ.Copy:
-                case OWJ.Find:
-                case OWJ.GoToLine:
+                case EditorCommandType.Copy:
+                case EditorCommandType.Find:
+                case EditorCommandType.GoToLine:
                     if (!this.CodeViewSelected)
                     {
                         break;
@@ -760,19 +760,19 @@ namespace A
         /// <summary>
         /// Runs the editor action for the three supported commands; any other command does nothing.
         /// </summary>
-        public override void JC(OWJ command, object parameter)
+        public override void JC(EditorCommandType command, object parameter)
         {
             switch (command)
             {
-                case OWJ.Copy:
+                case EditorCommandType.Copy:
                     this.ScriptEditorControlVM.CopyText();
                     return;
 
-                case OWJ.Find:
+                case EditorCommandType.Find:
                     this.ScriptEditorControlVM.StartFind();
                     return;
 
-                case OWJ.GoToLine:
+                case EditorCommandType.GoToLine:
                     this.ScriptEditorControlVM.StartGoTo();
                     return;
 

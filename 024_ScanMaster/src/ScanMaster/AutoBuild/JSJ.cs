@@ -628,32 +628,32 @@ namespace ScanMaster.AutoBuild
         /// Undo and Redo follow the stack. Clipboard and view commands are always on. Commands that
         /// change the model need the 3D image modify permission. Anything not listed is disabled.
         /// </summary>
-        public override bool IC(OWJ command, object parameter)
+        public override bool IC(EditorCommandType command, object parameter)
         {
             try
             {
                 switch (command)
                 {
-                    case OWJ.Undo:
+                    case EditorCommandType.Undo:
                         return undoRedoStack.CanUndo;
-                    case OWJ.Redo:
+                    case EditorCommandType.Redo:
                         return undoRedoStack.CanRedo;
-                    case OWJ.Cut:
-                    case OWJ.Copy:
-                    case OWJ.Paste:
-                    case OWJ.ZoomIn:
-                    case OWJ.ZoomOut:
-                    case OWJ.ZoomWindow:
-                    case OWJ.ZoomFit:
-                    case OWJ.Shape3DRotateViewport:
-                    case OWJ.Shape3DPanViewport:
-                    case OWJ.ShowField:
+                    case EditorCommandType.Cut:
+                    case EditorCommandType.Copy:
+                    case EditorCommandType.Paste:
+                    case EditorCommandType.ZoomIn:
+                    case EditorCommandType.ZoomOut:
+                    case EditorCommandType.ZoomWindow:
+                    case EditorCommandType.ZoomFit:
+                    case EditorCommandType.Shape3DRotateViewport:
+                    case EditorCommandType.Shape3DPanViewport:
+                    case EditorCommandType.ShowField:
                         return true;
-                    case OWJ.Shape3DDelete:
-                    case OWJ.Shape3DLighting:
-                    case OWJ.Shape3DCanvasOperation:
-                    case OWJ.Add3DShape:
-                    case OWJ.Shape3DSelectAll:
+                    case EditorCommandType.Shape3DDelete:
+                    case EditorCommandType.Shape3DLighting:
+                    case EditorCommandType.Shape3DCanvasOperation:
+                    case EditorCommandType.Add3DShape:
+                    case EditorCommandType.Shape3DSelectAll:
                         return UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.ThreeDImage.Modify);
                     default:
                         return false;
@@ -670,7 +670,7 @@ namespace ScanMaster.AutoBuild
         /// Runs a ribbon or menu command against the viewer. Nothing happens once the viewer is
         /// gone, which is the case after delete or dispose.
         /// </summary>
-        public override void JC(OWJ command, object parameter)
+        public override void JC(EditorCommandType command, object parameter)
         {
             bool stopOperation = default(bool);
             Primitive3DShape primitiveShape = default(Primitive3DShape);
@@ -697,22 +697,22 @@ namespace ScanMaster.AutoBuild
                     {
                         switch (command)
                         {
-                            case OWJ.Import3DModel:
+                            case EditorCommandType.Import3DModel:
                                 DF();
                                 break;
-                            case OWJ.Shape3DExport:
+                            case EditorCommandType.Shape3DExport:
                                 bool exported = eyr();
                                 break;
-                            case OWJ.Cut:
+                            case EditorCommandType.Cut:
                                 CutShapes();
                                 break;
-                            case OWJ.Copy:
+                            case EditorCommandType.Copy:
                                 CopyShapes();
                                 break;
-                            case OWJ.Paste:
+                            case EditorCommandType.Paste:
                                 PasteShapes();
                                 break;
-                            case OWJ.Shape3DDelete:
+                            case EditorCommandType.Shape3DDelete:
                                 // An undo entry is added only when at least one shape was actually
                                 // removed, so deleting with nothing selected leaves the history as
                                 // it was.
@@ -721,35 +721,35 @@ namespace ScanMaster.AutoBuild
                                     RecordModification(EMJ.UndoRedoToken_Model3D_ShapeDelete);
                                 }
                                 break;
-                            case OWJ.Undo:
+                            case EditorCommandType.Undo:
                                 undoRedoStack.Undo();
                                 break;
-                            case OWJ.Redo:
+                            case EditorCommandType.Redo:
                                 undoRedoStack.Redo();
                                 break;
-                            case OWJ.ZoomIn:
+                            case EditorCommandType.ZoomIn:
                                 ThreeDViewerControl.ZoomIn();
                                 break;
-                            case OWJ.ZoomOut:
+                            case EditorCommandType.ZoomOut:
                                 ThreeDViewerControl.ZoomOut();
                                 break;
-                            case OWJ.ZoomWindow:
+                            case EditorCommandType.ZoomWindow:
                                 ThreeDViewerControl.StartOperation(OperationMode.WindowZooming);
                                 break;
-                            case OWJ.ZoomFit:
+                            case EditorCommandType.ZoomFit:
                                 ThreeDViewerControl.FitToScreen();
                                 break;
-                            case OWJ.Shape3DRotateViewport:
+                            case EditorCommandType.Shape3DRotateViewport:
                                 ThreeDViewerControl.StartOperation(OperationMode.ViewRotation);
                                 break;
-                            case OWJ.Shape3DPanViewport:
+                            case EditorCommandType.Shape3DPanViewport:
                                 ThreeDViewerControl.StartOperation(OperationMode.Pan);
                                 break;
-                            case OWJ.ShowField:
+                            case EditorCommandType.ShowField:
                                 ThreeDViewerControl.ShowField();
                                 ThreeDViewerControl.RedrawModel();
                                 break;
-                            case OWJ.Shape3DLighting:
+                            case EditorCommandType.Shape3DLighting:
                                 vm = new LightingDialogVM(Model3D.LightList, Model3D.Unit);
                                 lightingDialog = new LightingDialog();
                                 lightingDialog.DataContext = vm;
@@ -788,7 +788,7 @@ namespace ScanMaster.AutoBuild
                                     }
                                 }
                                 break;
-                            case OWJ.Shape3DCanvasOperation:
+                            case EditorCommandType.Shape3DCanvasOperation:
                                 // An undo entry is added only when the operation actually ran. A
                                 // rejected selection, for example not exactly two visible shapes
                                 // for a boolean, adds nothing.
@@ -797,11 +797,11 @@ namespace ScanMaster.AutoBuild
                                     RecordCanvasOperation((Canvas3DOperation)parameter);
                                 }
                                 break;
-                            case OWJ.Add3DShape:
+                            case EditorCommandType.Add3DShape:
                                 primitiveShape = (Primitive3DShape)parameter;
                                 InsertPrimitiveShape(primitiveShape);
                                 break;
-                            case OWJ.Shape3DSelectAll:
+                            case EditorCommandType.Shape3DSelectAll:
                                 ThreeDViewerControl.SelectAll();
                                 break;
                         }

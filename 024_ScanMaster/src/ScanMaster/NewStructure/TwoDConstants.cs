@@ -19,7 +19,7 @@ namespace ScanMaster.NewStructure
         /// <summary>
         /// The 2D commands that the ribbon and the shortcut keys start by name (the names of
         /// Commands): each starts a device command or adds an element (OpenEditorImageTypes), a
-        /// canvas operation, a shape to insert, an editor command (OWJ, with the operation it hands
+        /// canvas operation, a shape to insert, an editor command (EditorCommandType, with the operation it hands
         /// on, a tiling tab's command CMK to the tiling panel) or the project's command of the
         /// application menu of the same action.
         /// </summary>
@@ -38,23 +38,23 @@ namespace ScanMaster.NewStructure
                 Add(Commands.StandardSaveAs, "SaveAsCommand");
                 Add(Commands.StandardExport, "ExportCommand");
                 Add(Commands.StandardClose, "CloseCommand");
-                Add(Commands.StandardCut, OWJ.Cut);
-                Add(Commands.StandardCopy, OWJ.Copy);
-                Add(Commands.StandardPaste, OWJ.Paste);
-                Add(Commands.StandardDelete, OWJ.Delete);
-                Add(Commands.StandardUndo, OWJ.Undo);
-                Add(Commands.StandardRedo, OWJ.Redo);
+                Add(Commands.StandardCut, EditorCommandType.Cut);
+                Add(Commands.StandardCopy, EditorCommandType.Copy);
+                Add(Commands.StandardPaste, EditorCommandType.Paste);
+                Add(Commands.StandardDelete, EditorCommandType.Delete);
+                Add(Commands.StandardUndo, EditorCommandType.Undo);
+                Add(Commands.StandardRedo, EditorCommandType.Redo);
                 Add(Commands.StandardSelectShape, CanvasOperation.Select);
-                Add(Commands.SelectAll, OWJ.SelectAll);
+                Add(Commands.SelectAll, EditorCommandType.SelectAll);
 
-                Add(Commands.ViewZoomIn, OWJ.ZoomIn);
-                Add(Commands.ViewZoomOut, OWJ.ZoomOut);
-                Add(Commands.ViewPan, OWJ.Pan);
-                Add(Commands.ViewRotate, OWJ.RotateView);
-                Add(Commands.ViewShowField, OWJ.ShowField);
-                Add(Commands.ViewFitToAll, OWJ.ZoomAll);
-                Add(Commands.ViewFitToSelectedShape, OWJ.ZoomToSelectedShape);
-                Add(Commands.ViewZoomWindow, OWJ.ZoomWindow);
+                Add(Commands.ViewZoomIn, EditorCommandType.ZoomIn);
+                Add(Commands.ViewZoomOut, EditorCommandType.ZoomOut);
+                Add(Commands.ViewPan, EditorCommandType.Pan);
+                Add(Commands.ViewRotate, EditorCommandType.RotateView);
+                Add(Commands.ViewShowField, EditorCommandType.ShowField);
+                Add(Commands.ViewFitToAll, EditorCommandType.ZoomAll);
+                Add(Commands.ViewFitToSelectedShape, EditorCommandType.ZoomToSelectedShape);
+                Add(Commands.ViewZoomWindow, EditorCommandType.ZoomWindow);
 
                 Add(Commands.MarkingStop, OpenEditorImageTypes.HardwareStop);
                 Add(Commands.MarkingTrace, OpenEditorImageTypes.TraceAlignActiveImage);
@@ -161,75 +161,75 @@ namespace ScanMaster.NewStructure
                 Add(Commands.SpacingVerticallyEvenly, CanvasOperation.DistributeVertically);
                 Add(Commands.MeasureLinear, CanvasOperation.LinearLengthMeasurement);
 
-                Add(Commands.TilingDirectionalOptimization, OWJ.TilingToolbar, CMK.DirectionalOptimization);
-                Add(Commands.TilingShowJumps, OWJ.TilingToolbar, CMK.ShowJumps);
-                Add(Commands.TilingPathOptimization, OWJ.TilingToolbar, CMK.PathOptimization);
-                Add(Commands.TilingJoinOperation, OWJ.TilingToolbar, CMK.JoinOperation);
-                Add(Commands.TilingShowCutterCompensation, OWJ.TilingToolbar, CMK.ShowCutterCompensation);
-                Add(Commands.TilingShowMarkingOrder, OWJ.TilingToolbar, CMK.ShowMarkingOrder);
-                Add(Commands.TilingCellModeDirectionalOptimization, OWJ.TilingToolbar, CMK.CellModeDirectionalOptimization);
-                Add(Commands.TilingCellModeShowJumps, OWJ.TilingToolbar, CMK.CellModeShowJumps);
-                Add(Commands.TilingCellModePathOptimization, OWJ.TilingToolbar, CMK.CellModePathOptimization);
-                Add(Commands.TilingCellModeJoinOperation, OWJ.TilingToolbar, CMK.CellModeJoinOperation);
-                Add(Commands.TilingCellModeShowCutterCompensation, OWJ.TilingToolbar, CMK.CellModeShowCutterCompensation);
-                Add(Commands.TilingCellModeShowMarkingOrder, OWJ.TilingToolbar, CMK.CellModeShowMarkingOrder);
-                Add(Commands.TilingCellModeExplode, OWJ.TilingToolbar, CMK.CellModeExplode);
+                Add(Commands.TilingDirectionalOptimization, EditorCommandType.TilingToolbar, CMK.DirectionalOptimization);
+                Add(Commands.TilingShowJumps, EditorCommandType.TilingToolbar, CMK.ShowJumps);
+                Add(Commands.TilingPathOptimization, EditorCommandType.TilingToolbar, CMK.PathOptimization);
+                Add(Commands.TilingJoinOperation, EditorCommandType.TilingToolbar, CMK.JoinOperation);
+                Add(Commands.TilingShowCutterCompensation, EditorCommandType.TilingToolbar, CMK.ShowCutterCompensation);
+                Add(Commands.TilingShowMarkingOrder, EditorCommandType.TilingToolbar, CMK.ShowMarkingOrder);
+                Add(Commands.TilingCellModeDirectionalOptimization, EditorCommandType.TilingToolbar, CMK.CellModeDirectionalOptimization);
+                Add(Commands.TilingCellModeShowJumps, EditorCommandType.TilingToolbar, CMK.CellModeShowJumps);
+                Add(Commands.TilingCellModePathOptimization, EditorCommandType.TilingToolbar, CMK.CellModePathOptimization);
+                Add(Commands.TilingCellModeJoinOperation, EditorCommandType.TilingToolbar, CMK.CellModeJoinOperation);
+                Add(Commands.TilingCellModeShowCutterCompensation, EditorCommandType.TilingToolbar, CMK.CellModeShowCutterCompensation);
+                Add(Commands.TilingCellModeShowMarkingOrder, EditorCommandType.TilingToolbar, CMK.CellModeShowMarkingOrder);
+                Add(Commands.TilingCellModeExplode, EditorCommandType.TilingToolbar, CMK.CellModeExplode);
 
-                Add(Commands.ScriptComment, OWJ.Comment);
-                Add(Commands.ScriptUncomment, OWJ.Uncomment);
-                Add(Commands.ScriptFind, OWJ.Find);
-                Add(Commands.ScriptReplace, OWJ.Replace);
-                Add(Commands.ScriptGoto, OWJ.GoTo);
+                Add(Commands.ScriptComment, EditorCommandType.Comment);
+                Add(Commands.ScriptUncomment, EditorCommandType.Uncomment);
+                Add(Commands.ScriptFind, EditorCommandType.Find);
+                Add(Commands.ScriptReplace, EditorCommandType.Replace);
+                Add(Commands.ScriptGoto, EditorCommandType.GoTo);
 
-                Add(Commands.PrimitivesBox, OWJ.Add3DShape, Primitive3DShape.Box);
-                Add(Commands.PrimitivesCylinder, OWJ.Add3DShape, Primitive3DShape.Cylinder);
-                Add(Commands.PrimitivesCone, OWJ.Add3DShape, Primitive3DShape.Cone);
-                Add(Commands.PrimitivesSphere, OWJ.Add3DShape, Primitive3DShape.Sphere);
-                Add(Commands.ThreeDModelLighting, OWJ.Shape3DLighting);
-                Add(Commands.SolidEditingCut, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Cut);
-                Add(Commands.SolidEditingFuse, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Fuse);
-                Add(Commands.SolidEditingCommon, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Common);
-                Add(Commands.SolidOperationsFaceRevolve, OWJ.Shape3DCanvasOperation, Canvas3DOperation.FaceRevolve);
-                Add(Commands.SolidOperationsFaceExtrusion, OWJ.Shape3DCanvasOperation, Canvas3DOperation.FaceExtrusion);
-                Add(Commands.SolidOperationsFillet, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Fillet);
-                Add(Commands.SolidOperationsSelectionModeVertices, OWJ.Shape3DCanvasOperation, Canvas3DOperation.VerticesSelection);
-                Add(Commands.SolidOperationsSelectionModeEdges, OWJ.Shape3DCanvasOperation, Canvas3DOperation.EdgesSelection);
-                Add(Commands.SolidOperationsSelectionModeFaces, OWJ.Shape3DCanvasOperation, Canvas3DOperation.FacesSelection);
-                Add(Commands.SolidOperationsSelectionModeNeutral, OWJ.Shape3DCanvasOperation, Canvas3DOperation.NeutralSelection);
-                Add(Commands.TransformationsRotate, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Rotate);
-                Add(Commands.TransformationsRotateOnCanvas, OWJ.Shape3DCanvasOperation, Canvas3DOperation.RotateOnCanvas);
-                Add(Commands.TransformationsScale, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Scale);
-                Add(Commands.TransformationsMirror, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Mirror);
-                Add(Commands.TransformationsMove, OWJ.Shape3DCanvasOperation, Canvas3DOperation.Move);
-                Add(Commands.TransformationsMoveOnCanvas, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveOnCanvas);
-                Add(Commands.TransformationsMoveToOriginCenterOfBoundingBox, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfBoundingBox);
-                Add(Commands.TransformationsMoveToOriginCenterOfFront, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfFront);
-                Add(Commands.TransformationsMoveToOriginCenterOfLeft, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfLeft);
-                Add(Commands.TransformationsMoveToOriginCenterOfRight, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfRight);
-                Add(Commands.TransformationsMoveToOriginCenterOfBack, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfBack);
-                Add(Commands.TransformationsMoveToOriginCenterOfTop, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfTop);
-                Add(Commands.TransformationsMoveToOriginCenterOfBottom, OWJ.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfBottom);
-                Add(Commands.TransformationsAligningTop, OWJ.Shape3DCanvasOperation, Canvas3DOperation.TopAlign);
-                Add(Commands.TransformationsAligningBottom, OWJ.Shape3DCanvasOperation, Canvas3DOperation.BottomAlign);
-                Add(Commands.TransformationsAligningLeft, OWJ.Shape3DCanvasOperation, Canvas3DOperation.LeftAlign);
-                Add(Commands.TransformationsAligningRight, OWJ.Shape3DCanvasOperation, Canvas3DOperation.RightAlign);
-                Add(Commands.TransformationsAligningFront, OWJ.Shape3DCanvasOperation, Canvas3DOperation.FrontAlign);
-                Add(Commands.TransformationsAligningBack, OWJ.Shape3DCanvasOperation, Canvas3DOperation.BackAlign);
-                Add(Commands.TransformationsAligningCenterX, OWJ.Shape3DCanvasOperation, Canvas3DOperation.CenterXAlign);
-                Add(Commands.TransformationsAligningCenterY, OWJ.Shape3DCanvasOperation, Canvas3DOperation.CenterYAlign);
-                Add(Commands.TransformationsAligningCenterZ, OWJ.Shape3DCanvasOperation, Canvas3DOperation.CenterZAlign);
-                Add(Commands.TransformationsFaceOrientedAlignment, OWJ.Shape3DCanvasOperation, Canvas3DOperation.FaceOrientedAlignment);
+                Add(Commands.PrimitivesBox, EditorCommandType.Add3DShape, Primitive3DShape.Box);
+                Add(Commands.PrimitivesCylinder, EditorCommandType.Add3DShape, Primitive3DShape.Cylinder);
+                Add(Commands.PrimitivesCone, EditorCommandType.Add3DShape, Primitive3DShape.Cone);
+                Add(Commands.PrimitivesSphere, EditorCommandType.Add3DShape, Primitive3DShape.Sphere);
+                Add(Commands.ThreeDModelLighting, EditorCommandType.Shape3DLighting);
+                Add(Commands.SolidEditingCut, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.Cut);
+                Add(Commands.SolidEditingFuse, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.Fuse);
+                Add(Commands.SolidEditingCommon, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.Common);
+                Add(Commands.SolidOperationsFaceRevolve, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.FaceRevolve);
+                Add(Commands.SolidOperationsFaceExtrusion, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.FaceExtrusion);
+                Add(Commands.SolidOperationsFillet, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.Fillet);
+                Add(Commands.SolidOperationsSelectionModeVertices, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.VerticesSelection);
+                Add(Commands.SolidOperationsSelectionModeEdges, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.EdgesSelection);
+                Add(Commands.SolidOperationsSelectionModeFaces, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.FacesSelection);
+                Add(Commands.SolidOperationsSelectionModeNeutral, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.NeutralSelection);
+                Add(Commands.TransformationsRotate, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.Rotate);
+                Add(Commands.TransformationsRotateOnCanvas, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.RotateOnCanvas);
+                Add(Commands.TransformationsScale, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.Scale);
+                Add(Commands.TransformationsMirror, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.Mirror);
+                Add(Commands.TransformationsMove, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.Move);
+                Add(Commands.TransformationsMoveOnCanvas, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.MoveOnCanvas);
+                Add(Commands.TransformationsMoveToOriginCenterOfBoundingBox, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfBoundingBox);
+                Add(Commands.TransformationsMoveToOriginCenterOfFront, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfFront);
+                Add(Commands.TransformationsMoveToOriginCenterOfLeft, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfLeft);
+                Add(Commands.TransformationsMoveToOriginCenterOfRight, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfRight);
+                Add(Commands.TransformationsMoveToOriginCenterOfBack, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfBack);
+                Add(Commands.TransformationsMoveToOriginCenterOfTop, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfTop);
+                Add(Commands.TransformationsMoveToOriginCenterOfBottom, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.MoveToOriginCenterOfBottom);
+                Add(Commands.TransformationsAligningTop, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.TopAlign);
+                Add(Commands.TransformationsAligningBottom, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.BottomAlign);
+                Add(Commands.TransformationsAligningLeft, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.LeftAlign);
+                Add(Commands.TransformationsAligningRight, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.RightAlign);
+                Add(Commands.TransformationsAligningFront, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.FrontAlign);
+                Add(Commands.TransformationsAligningBack, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.BackAlign);
+                Add(Commands.TransformationsAligningCenterX, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.CenterXAlign);
+                Add(Commands.TransformationsAligningCenterY, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.CenterYAlign);
+                Add(Commands.TransformationsAligningCenterZ, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.CenterZAlign);
+                Add(Commands.TransformationsFaceOrientedAlignment, EditorCommandType.Shape3DCanvasOperation, Canvas3DOperation.FaceOrientedAlignment);
 
-                Add(Commands.SurfaceMarkingAdd2DImage, OWJ.SurfaceMarkingToolbar, SurfaceMarkingOperation.Insert2DImage);
-                Add(Commands.SurfaceMarkingApply, OWJ.SurfaceMarkingToolbar, SurfaceMarkingOperation.Apply);
-                Add(Commands.ViewSurfaceMarkingObjectsShapeAndMappedImage, OWJ.SurfaceMarkingToolbar, SurfaceMarkingOperation.ShapeAndMappedImage);
-                Add(Commands.ViewSurfaceMarkingObjectsShapeAndBoundingBox, OWJ.SurfaceMarkingToolbar, SurfaceMarkingOperation.ShapeAndBoundingBox);
-                Add(Commands.ViewSurfaceMarkingObjectsMappedImageOnly, OWJ.SurfaceMarkingToolbar, SurfaceMarkingOperation.ThreeDImageOnly);
-                Add(Commands.ViewEngravedObjectsBoundaryOnly, OWJ.EngravingMarking, EngravingMarkingOperation.BoundaryOnly);
-                Add(Commands.ViewEngravedObjectsHatchOnly, OWJ.EngravingMarking, EngravingMarkingOperation.HatchOnly);
-                Add(Commands.ViewEngravedObjectsBoundaryAndHatch, OWJ.EngravingMarking, EngravingMarkingOperation.BoundaryAndHatch);
-                Add(Commands.EngravingSimulationStart, OWJ.EngravingMarking, EngravingMarkingOperation.StartSimulation);
-                Add(Commands.EngravingSimulationStop, OWJ.EngravingMarking, EngravingMarkingOperation.StopSimulation);
+                Add(Commands.SurfaceMarkingAdd2DImage, EditorCommandType.SurfaceMarkingToolbar, SurfaceMarkingOperation.Insert2DImage);
+                Add(Commands.SurfaceMarkingApply, EditorCommandType.SurfaceMarkingToolbar, SurfaceMarkingOperation.Apply);
+                Add(Commands.ViewSurfaceMarkingObjectsShapeAndMappedImage, EditorCommandType.SurfaceMarkingToolbar, SurfaceMarkingOperation.ShapeAndMappedImage);
+                Add(Commands.ViewSurfaceMarkingObjectsShapeAndBoundingBox, EditorCommandType.SurfaceMarkingToolbar, SurfaceMarkingOperation.ShapeAndBoundingBox);
+                Add(Commands.ViewSurfaceMarkingObjectsMappedImageOnly, EditorCommandType.SurfaceMarkingToolbar, SurfaceMarkingOperation.ThreeDImageOnly);
+                Add(Commands.ViewEngravedObjectsBoundaryOnly, EditorCommandType.EngravingMarking, EngravingMarkingOperation.BoundaryOnly);
+                Add(Commands.ViewEngravedObjectsHatchOnly, EditorCommandType.EngravingMarking, EngravingMarkingOperation.HatchOnly);
+                Add(Commands.ViewEngravedObjectsBoundaryAndHatch, EditorCommandType.EngravingMarking, EngravingMarkingOperation.BoundaryAndHatch);
+                Add(Commands.EngravingSimulationStart, EditorCommandType.EngravingMarking, EngravingMarkingOperation.StartSimulation);
+                Add(Commands.EngravingSimulationStop, EditorCommandType.EngravingMarking, EngravingMarkingOperation.StopSimulation);
             }
 
             /// <summary>

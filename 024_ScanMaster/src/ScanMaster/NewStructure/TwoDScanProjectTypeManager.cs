@@ -1590,9 +1590,9 @@ namespace ScanMaster.NewStructure
                     InsertingAction insertingAction = (InsertingAction)image;
                     this.Workspace2DVM.ActiveScanProjectVM.PerformInsertingAction(insertingAction);
                 }
-                else if (image is OWJ)
+                else if (image is EditorCommandType)
                 {
-                    this.Workspace2DVM.ActiveScanProjectVM.JC((OWJ)image, insertType);
+                    this.Workspace2DVM.ActiveScanProjectVM.JC((EditorCommandType)image, insertType);
                 }
                 else if (image is string)
                 {
@@ -1656,9 +1656,9 @@ namespace ScanMaster.NewStructure
                 {
                     return this.Workspace2DVM.ActiveScanProjectVM.IsInsertingActionSelected();
                 }
-                else if (image is OWJ)
+                else if (image is EditorCommandType)
                 {
-                    return this.Workspace2DVM.ActiveScanProjectVM.IC((OWJ)image, insertType);
+                    return this.Workspace2DVM.ActiveScanProjectVM.IC((EditorCommandType)image, insertType);
                 }
                 else if (image is string)
                 {

@@ -950,22 +950,22 @@ namespace ScanMaster.ViewModel
             Canvas.TerminateCurrentActions();
         }
 
-        public override bool CanExecuteCommand(OWJ commandType, object parameter)
+        public override bool CanExecuteCommand(EditorCommandType commandType, object parameter)
         {
             switch (commandType)
             {
-                case OWJ.Undo:
+                case EditorCommandType.Undo:
                     return CanUndo;
-                case OWJ.Redo:
+                case EditorCommandType.Redo:
                     return CanRedo;
-                case OWJ.Cut:
+                case EditorCommandType.Cut:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.Standard.Cut) &&
                         UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case OWJ.Copy:
+                case EditorCommandType.Copy:
                     if (CodeViewSelected)
                     {
                         return true;
@@ -975,74 +975,74 @@ namespace ScanMaster.ViewModel
                         return UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify);
                     }
                     return false;
-                case OWJ.Paste:
+                case EditorCommandType.Paste:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.Standard.Paste) &&
                         UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case OWJ.Delete:
+                case EditorCommandType.Delete:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.Standard.Delete) &&
                         UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case OWJ.ZoomAll:
+                case EditorCommandType.ZoomAll:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomAll))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case OWJ.ZoomToSelectedShape:
+                case EditorCommandType.ZoomToSelectedShape:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomToSelectedShape))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case OWJ.ZoomIn:
-                case OWJ.ZoomOut:
+                case EditorCommandType.ZoomIn:
+                case EditorCommandType.ZoomOut:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomInOut))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case OWJ.ZoomWindow:
+                case EditorCommandType.ZoomWindow:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomWindow))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case OWJ.Pan:
-                case OWJ.ShowField:
+                case EditorCommandType.Pan:
+                case EditorCommandType.ShowField:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.Pan))
                     {
                         return !CodeViewSelected;
                     }
                     return false;
-                case OWJ.RefreshView:
+                case EditorCommandType.RefreshView:
                     return true;
-                case OWJ.Export:
+                case EditorCommandType.Export:
                     if (FeatureManager.Allows(FeatureMatrix.Marking.ImportExport.ExportSvi))
                     {
                         return UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.TwoDImage.Export);
                     }
                     return false;
-                case OWJ.Find:
-                case OWJ.GoTo:
-                case OWJ.SelectAll:
+                case EditorCommandType.Find:
+                case EditorCommandType.GoTo:
+                case EditorCommandType.SelectAll:
                     return true;
                 default:
                     return false;
             }
         }
 
-        public override void ExecuteCommand(OWJ commandType, object parameter)
+        public override void ExecuteCommand(EditorCommandType commandType, object parameter)
         {
             switch (commandType)
             {
-                case OWJ.Copy:
+                case EditorCommandType.Copy:
                     if (CodeViewSelected)
                     {
                         ScriptEditorControlVM.CopyText();
@@ -1054,7 +1054,7 @@ namespace ScanMaster.ViewModel
                         Canvas.Copy();
                     }
                     break;
-                case OWJ.Cut:
+                case EditorCommandType.Cut:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.Standard.Cut) &&
                         UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify))
                     {
@@ -1062,7 +1062,7 @@ namespace ScanMaster.ViewModel
                         Canvas.Cut();
                     }
                     break;
-                case OWJ.Delete:
+                case EditorCommandType.Delete:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.Standard.Delete) &&
                         UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify))
                     {
@@ -1070,7 +1070,7 @@ namespace ScanMaster.ViewModel
                         Canvas.Delete();
                     }
                     break;
-                case OWJ.Export:
+                case EditorCommandType.Export:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.ImportExport.ExportSvi) &&
                         UserManager.IsFeatureAllowed(RuleMatrix.ProjectContentRule.TwoDImage.Export))
                     {
@@ -1078,7 +1078,7 @@ namespace ScanMaster.ViewModel
                         ExportImage();
                     }
                     break;
-                case OWJ.Paste:
+                case EditorCommandType.Paste:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.Standard.Paste) &&
                         UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.Modify))
                     {
@@ -1086,61 +1086,61 @@ namespace ScanMaster.ViewModel
                         Canvas.Paste();
                     }
                     break;
-                case OWJ.ShowField:
+                case EditorCommandType.ShowField:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.Pan))
                     {
                         CanvasConfigurationUtility.ShowField(Canvas, 0f, 0f);
                     }
                     break;
-                case OWJ.Pan:
+                case EditorCommandType.Pan:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.Pan))
                     {
                         Canvas.Pan();
                     }
                     break;
-                case OWJ.ZoomAll:
+                case EditorCommandType.ZoomAll:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomAll))
                     {
                         Canvas.ZoomAll();
                     }
                     break;
-                case OWJ.ZoomIn:
+                case EditorCommandType.ZoomIn:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomInOut))
                     {
                         Canvas.ZoomIn();
                     }
                     break;
-                case OWJ.ZoomOut:
+                case EditorCommandType.ZoomOut:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomInOut))
                     {
                         Canvas.ZoomOut();
                     }
                     break;
-                case OWJ.ZoomWindow:
+                case EditorCommandType.ZoomWindow:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomWindow))
                     {
                         Canvas.ZoomWindow();
                     }
                     break;
-                case OWJ.ZoomToSelectedShape:
+                case EditorCommandType.ZoomToSelectedShape:
                     if (FeatureManager.PopupLicense(FeatureMatrix.Marking.View.ZoomToSelectedShape))
                     {
                         Canvas.FitViewToSelectedShapes();
                     }
                     break;
-                case OWJ.Undo:
+                case EditorCommandType.Undo:
                     if (CanUndo)
                     {
                         UndoLastAction();
                     }
                     break;
-                case OWJ.Redo:
+                case EditorCommandType.Redo:
                     if (CanRedo)
                     {
                         RedoLastAction();
                     }
                     break;
-                case OWJ.RefreshView:
+                case EditorCommandType.RefreshView:
                     // The ribbon reads the active tool again.
                     ScanProjectServices.TwoDScanProjectService.RefreshRibbon();
                     if (UserManager.IsFeatureAllowed(RuleMatrix.DesignCanvasRule.ChangeCanvasView))
@@ -1148,19 +1148,19 @@ namespace ScanMaster.ViewModel
                         CanvasHelper.UpdateCanvas();
                     }
                     break;
-                case OWJ.Find:
+                case EditorCommandType.Find:
                     if (CodeViewSelected)
                     {
                         ScriptEditorControlVM.StartFind();
                     }
                     break;
-                case OWJ.GoTo:
+                case EditorCommandType.GoTo:
                     if (CodeViewSelected)
                     {
                         ScriptEditorControlVM.StartGoTo();
                     }
                     break;
-                case OWJ.SelectAll:
+                case EditorCommandType.SelectAll:
                     SelectAll();
                     break;
             }
@@ -2184,9 +2184,9 @@ namespace ScanMaster.ViewModel
 
         public abstract void TerminateCurrentActions();
 
-        public abstract bool CanExecuteCommand(OWJ commandType, object parameter);
+        public abstract bool CanExecuteCommand(EditorCommandType commandType, object parameter);
 
-        public abstract void ExecuteCommand(OWJ commandType, object parameter);
+        public abstract void ExecuteCommand(EditorCommandType commandType, object parameter);
 
         public abstract void UpdateCanvas();
 
@@ -2242,12 +2242,12 @@ namespace ScanMaster.ViewModel
             Rename();
         }
 
-        public override bool IC(OWJ command, object parameter)
+        public override bool IC(EditorCommandType command, object parameter)
         {
             return CanExecuteCommand(command, parameter);
         }
 
-        public override void JC(OWJ command, object parameter)
+        public override void JC(EditorCommandType command, object parameter)
         {
             ExecuteCommand(command, parameter);
         }

@@ -793,27 +793,27 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override bool IC( OWJ command, object parameter )
+        public override bool IC( EditorCommandType command, object parameter )
         {
             switch( command )
             {
-                case OWJ.Undo:
+                case EditorCommandType.Undo:
                     return this.UndoRedoStack.CanUndo;
-                case OWJ.Redo:
+                case EditorCommandType.Redo:
                     return this.UndoRedoStack.CanRedo;
-                case OWJ.ZoomIn:
-                case OWJ.ZoomOut:
-                case OWJ.PanView:
-                case OWJ.FitToScreen:
-                case OWJ.RotateView:
-                case OWJ.ZoomWindow:
-                case OWJ.ShowField:
-                case OWJ.EngravingMarking:
+                case EditorCommandType.ZoomIn:
+                case EditorCommandType.ZoomOut:
+                case EditorCommandType.PanView:
+                case EditorCommandType.FitToScreen:
+                case EditorCommandType.RotateView:
+                case EditorCommandType.ZoomWindow:
+                case EditorCommandType.ShowField:
+                case EditorCommandType.EngravingMarking:
                     // View commands are available only in the engraving view.
                     return this.IsEngravingViewAcive;
-                case OWJ.Copy:
-                case OWJ.Find:
-                case OWJ.GoTo:
+                case EditorCommandType.Copy:
+                case EditorCommandType.Find:
+                case EditorCommandType.GoTo:
                     if( !this.CodeViewSelected )
                     {
                         return false;
@@ -824,53 +824,53 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override void JC( OWJ command, object parameter )
+        public override void JC( EditorCommandType command, object parameter )
         {
             // Outside the engraving view only Undo and Redo are handled.
             if( this.IsEngravingViewAcive )
             {
                 switch( command )
                 {
-                    case OWJ.Undo:
+                    case EditorCommandType.Undo:
                         this.UndoRedoStack.Undo();
                         this.ED();
                         break;
-                    case OWJ.Redo:
+                    case EditorCommandType.Redo:
                         this.UndoRedoStack.Redo();
                         this.ED();
                         break;
-                    case OWJ.ZoomIn:
+                    case EditorCommandType.ZoomIn:
                         this.ThreeDViewerControl.ZoomIn();
                         break;
-                    case OWJ.ZoomOut:
+                    case EditorCommandType.ZoomOut:
                         this.ThreeDViewerControl.ZoomOut();
                         break;
-                    case OWJ.FitToScreen:
+                    case EditorCommandType.FitToScreen:
                         this.ThreeDViewerControl.FitToScreen();
                         break;
-                    case OWJ.PanView:
+                    case EditorCommandType.PanView:
                         this.ThreeDViewerControl.StartOperation( OperationMode.Pan );
                         break;
-                    case OWJ.RotateView:
+                    case EditorCommandType.RotateView:
                         this.ThreeDViewerControl.StartOperation( OperationMode.ViewRotation );
                         break;
-                    case OWJ.ZoomWindow:
+                    case EditorCommandType.ZoomWindow:
                         this.ThreeDViewerControl.StartOperation( OperationMode.WindowZooming );
                         break;
-                    case OWJ.Copy:
+                    case EditorCommandType.Copy:
                         this.ScriptEditorControlVM.CopyText();
                         break;
-                    case OWJ.Find:
+                    case EditorCommandType.Find:
                         this.ScriptEditorControlVM.StartFind();
                         break;
-                    case OWJ.GoTo:
+                    case EditorCommandType.GoTo:
                         this.ScriptEditorControlVM.StartGoTo();
                         break;
-                    case OWJ.ShowField:
+                    case EditorCommandType.ShowField:
                         this.ThreeDViewerControl.ShowField();
                         this.ShowAllLayerAndSetToActive( false );
                         break;
-                    case OWJ.EngravingMarking:
+                    case EditorCommandType.EngravingMarking:
                         // The parameter must be an EngravingMarkingOperation; any other type
                         // throws on the cast.
                         switch( ( EngravingMarkingOperation )parameter )
@@ -898,12 +898,12 @@ namespace ScanMaster.GUI.ScanProject
                         break;
                 }
             }
-            else if( command == OWJ.Undo )
+            else if( command == EditorCommandType.Undo )
             {
                 this.UndoRedoStack.Undo();
                 this.ED();
             }
-            else if( command == OWJ.Redo )
+            else if( command == EditorCommandType.Redo )
             {
                 this.UndoRedoStack.Redo();
                 this.ED();

@@ -4,7 +4,7 @@ namespace A
     /// The commands an editor is asked whether it supports (IC) and to run (JC), and that the
     /// shortcut table registers; the shortcut table casts stored command codes to it.
     /// </summary>
-    internal enum OWJ
+    internal enum EditorCommandType
     {
         Undo,
         Redo,
