@@ -384,9 +384,9 @@ namespace A
                 subpartsTextBox.TextBoxBackgroundColor = SystemColors.Window;
                 subpartsTextBox.TextBoxValue = ROK.esw(115718);
                 subpartsTextBox.TextFormat = QOK.A(83010);
-                subpartsTextBox.Tooltip = VMJ.SolidOperations_SelectionMode_Neutral;
+                subpartsTextBox.Tooltip = UIStrings.SolidOperations_SelectionMode_Neutral;
                 subpartsTextBox.UseDefaultTabOrder = ROK.A(115722) != 0;
-                subpartsTextBox.WatermarkText = VMJ.SolidOperations_SelectionMode_Neutral;
+                subpartsTextBox.WatermarkText = UIStrings.SolidOperations_SelectionMode_Neutral;
                 subpartsTextBox.ZeroNotAllowed = ROK.A(115726) != 0;
                 subpartsTextBox.TextChanged += new EventHandler(SubpartsTextBox_TextChanged);
 

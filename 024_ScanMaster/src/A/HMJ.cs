@@ -1552,7 +1552,7 @@ internal partial class HMJ
 
     /// <summary>
     /// Uses the same transformed key as ApplyLabel. The title comes from TMJ and the description
-    /// from VMJ, and each is set only if its property exists. A name with only a title gets no
+    /// from UIStrings, and each is set only if its property exists. A name with only a title gets no
     /// description, and the reverse.
     /// </summary>
     private static void ApplyToolTip(RibbonItemData item)
@@ -1565,7 +1565,7 @@ internal partial class HMJ
             item.ToolTipTitle = pi.GetValue(null, null) as string;
         }
 
-        PropertyInfo pi1 = typeof(VMJ).GetProperty(s, (BindingFlags)ROK.A(16542));
+        PropertyInfo pi1 = typeof(UIStrings).GetProperty(s, (BindingFlags)ROK.A(16542));
 
         if (pi1 != null)
         {

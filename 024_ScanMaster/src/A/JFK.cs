@@ -737,7 +737,7 @@ namespace A
                 this.acceptButton.BackColor = System.Drawing.Color.Transparent;
                 this.acceptButton.ColorTable = DevComponents.DotNetBar.eButtonColor.Office2007WithBackground;
                 this.acceptButton.Name = "btnAccept";
-                this.acceptButton.Tooltip = VMJ.SolidOperations_SelectionMode_Edges;
+                this.acceptButton.Tooltip = UIStrings.SolidOperations_SelectionMode_Edges;
                 this.acceptButton.Click += new System.EventHandler(this.OnAcceptClick);
                 // btnCancel
                 resources.ApplyResources(this.cancelButton, "btnCancel");
@@ -746,7 +746,7 @@ namespace A
                 this.cancelButton.ColorTable = DevComponents.DotNetBar.eButtonColor.Office2007WithBackground;
                 this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
                 this.cancelButton.Name = "btnCancel";
-                this.cancelButton.Tooltip = VMJ.SolidOperations_SelectionMode_Edges;
+                this.cancelButton.Tooltip = UIStrings.SolidOperations_SelectionMode_Edges;
                 this.cancelButton.Click += new System.EventHandler(this.OnCancelClick);
                 // gridSpacingTextBox
                 resources.ApplyResources(this.heightTextBox, "gridSpacingTextBox");
@@ -767,9 +767,9 @@ namespace A
                 this.heightTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.heightTextBox.TextBoxValue = 0F;
                 this.heightTextBox.TextFormat = "0.00";
-                this.heightTextBox.Tooltip = VMJ.SolidOperations_SelectionMode_Edges;
+                this.heightTextBox.Tooltip = UIStrings.SolidOperations_SelectionMode_Edges;
                 this.heightTextBox.UseDefaultTabOrder = false;
-                this.heightTextBox.WatermarkText = VMJ.SolidOperations_SelectionMode_Edges;
+                this.heightTextBox.WatermarkText = UIStrings.SolidOperations_SelectionMode_Edges;
                 this.heightTextBox.ZeroNotAllowed = false;
                 this.heightTextBox.TextChanged += new System.EventHandler(this.OnHeightTextChanged);
                 // labelX4
@@ -795,9 +795,9 @@ namespace A
                 this.widthTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.widthTextBox.TextBoxValue = 0.5F;
                 this.widthTextBox.TextFormat = "0.00";
-                this.widthTextBox.Tooltip = VMJ.SolidOperations_SelectionMode_Edges;
+                this.widthTextBox.Tooltip = UIStrings.SolidOperations_SelectionMode_Edges;
                 this.widthTextBox.UseDefaultTabOrder = false;
-                this.widthTextBox.WatermarkText = VMJ.SolidOperations_SelectionMode_Edges;
+                this.widthTextBox.WatermarkText = UIStrings.SolidOperations_SelectionMode_Edges;
                 this.widthTextBox.ZeroNotAllowed = false;
                 this.widthTextBox.TextChanged += new System.EventHandler(this.OnWidthTextChanged);
                 // xScaleFactorTextBox
@@ -819,9 +819,9 @@ namespace A
                 this.xScaleFactorTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.xScaleFactorTextBox.TextBoxValue = 0F;
                 this.xScaleFactorTextBox.TextFormat = "0.00";
-                this.xScaleFactorTextBox.Tooltip = VMJ.SolidOperations_SelectionMode_Edges;
+                this.xScaleFactorTextBox.Tooltip = UIStrings.SolidOperations_SelectionMode_Edges;
                 this.xScaleFactorTextBox.UseDefaultTabOrder = false;
-                this.xScaleFactorTextBox.WatermarkText = VMJ.SolidOperations_SelectionMode_Edges;
+                this.xScaleFactorTextBox.WatermarkText = UIStrings.SolidOperations_SelectionMode_Edges;
                 this.xScaleFactorTextBox.ZeroNotAllowed = false;
                 this.xScaleFactorTextBox.TextChanged += new System.EventHandler(this.OnXScaleFactorTextChanged);
                 // labelX3
@@ -847,9 +847,9 @@ namespace A
                 this.yScaleFactorTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.yScaleFactorTextBox.TextBoxValue = 0F;
                 this.yScaleFactorTextBox.TextFormat = "0.00";
-                this.yScaleFactorTextBox.Tooltip = VMJ.SolidOperations_SelectionMode_Edges;
+                this.yScaleFactorTextBox.Tooltip = UIStrings.SolidOperations_SelectionMode_Edges;
                 this.yScaleFactorTextBox.UseDefaultTabOrder = false;
-                this.yScaleFactorTextBox.WatermarkText = VMJ.SolidOperations_SelectionMode_Edges;
+                this.yScaleFactorTextBox.WatermarkText = UIStrings.SolidOperations_SelectionMode_Edges;
                 this.yScaleFactorTextBox.ZeroNotAllowed = false;
                 this.yScaleFactorTextBox.TextChanged += new System.EventHandler(this.OnYScaleFactorTextChanged);
                 // unifyAxisScaleFactorCheckBox
@@ -911,7 +911,7 @@ namespace A
                 this.ControlBox = false;
                 this.Controls.Add(this.basePanel);
                 this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-                this.IconTooltip = VMJ.SolidOperations_SelectionMode_Edges;
+                this.IconTooltip = UIStrings.SolidOperations_SelectionMode_Edges;
                 this.MaximizeBox = false;
                 this.MinimizeBox = false;
                 this.Name = "SetScaleDialog";

@@ -355,11 +355,11 @@ namespace A {
 
                 this.numericTextBox4.TextFormat = QOK.A(157738);
 
-                this.numericTextBox4.Tooltip = VMJ.SolidOperations_SelectionMode_Neutral;
+                this.numericTextBox4.Tooltip = UIStrings.SolidOperations_SelectionMode_Neutral;
 
                 this.numericTextBox4.UseDefaultTabOrder = ((ROK.A(124350) ) !=0);
 
-                this.numericTextBox4.WatermarkText = VMJ.SolidOperations_SelectionMode_Neutral;
+                this.numericTextBox4.WatermarkText = UIStrings.SolidOperations_SelectionMode_Neutral;
 
                 this.numericTextBox4.ZeroNotAllowed = ((ROK.A(124354) ) !=0);
 
@@ -397,11 +397,11 @@ namespace A {
 
                 this.numericTextBox3.TextFormat = QOK.A(157738);
 
-                this.numericTextBox3.Tooltip = VMJ.SolidOperations_SelectionMode_Neutral;
+                this.numericTextBox3.Tooltip = UIStrings.SolidOperations_SelectionMode_Neutral;
 
                 this.numericTextBox3.UseDefaultTabOrder = ((ROK.A(124406) ) !=0);
 
-                this.numericTextBox3.WatermarkText = VMJ.SolidOperations_SelectionMode_Neutral;
+                this.numericTextBox3.WatermarkText = UIStrings.SolidOperations_SelectionMode_Neutral;
 
                 this.numericTextBox3.ZeroNotAllowed = ((ROK.A(124410) ) !=0);
 
@@ -492,11 +492,11 @@ namespace A {
 
                 this.numericTextBox2.TextFormat = QOK.A(157738);
 
-                this.numericTextBox2.Tooltip = VMJ.SolidOperations_SelectionMode_Neutral;
+                this.numericTextBox2.Tooltip = UIStrings.SolidOperations_SelectionMode_Neutral;
 
                 this.numericTextBox2.UseDefaultTabOrder = ((ROK.A(124534) ) !=0);
 
-                this.numericTextBox2.WatermarkText = VMJ.SolidOperations_SelectionMode_Neutral;
+                this.numericTextBox2.WatermarkText = UIStrings.SolidOperations_SelectionMode_Neutral;
 
                 this.numericTextBox2.ZeroNotAllowed = ((ROK.A(124538) ) !=0);
 
@@ -534,11 +534,11 @@ namespace A {
 
                 this.numericTextBox1.TextFormat = QOK.A(157738);
 
-               this.numericTextBox1.Tooltip = VMJ.SolidOperations_SelectionMode_Neutral;
+               this.numericTextBox1.Tooltip = UIStrings.SolidOperations_SelectionMode_Neutral;
 
                 this.numericTextBox1.UseDefaultTabOrder = ((ROK.A(124590) ) !=0);
 
-                this.numericTextBox1.WatermarkText = VMJ.SolidOperations_SelectionMode_Neutral;
+                this.numericTextBox1.WatermarkText = UIStrings.SolidOperations_SelectionMode_Neutral;
 
                 this.numericTextBox1.ZeroNotAllowed = ((ROK.A(124594) ) !=0);
 
@@ -571,7 +571,7 @@ namespace A {
                 this.okButton.ColorTable = DevComponents.DotNetBar.eButtonColor.BlueOrb;
                 this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
                 this.okButton.Name = QOK.A(83097);
-                this.okButton.Tooltip = VMJ.SolidOperations_SelectionMode_Neutral;
+                this.okButton.Tooltip = UIStrings.SolidOperations_SelectionMode_Neutral;
                 this.okButton.Click += new System.EventHandler(this.okButton_Click);
 
                 resources.ApplyResources(this.cancelButton, QOK.A(83113));
@@ -579,7 +579,7 @@ namespace A {
                 this.cancelButton.ColorTable = DevComponents.DotNetBar.eButtonColor.Orange;
                 this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
                 this.cancelButton.Name = QOK.A(83113);
-                this.cancelButton.Tooltip = VMJ.SolidOperations_SelectionMode_Neutral;
+                this.cancelButton.Tooltip = UIStrings.SolidOperations_SelectionMode_Neutral;
                 this.cancelButton.Click += new System.EventHandler(this.cancelButton_Click);
 
                 resources.ApplyResources(this.panelEx1, QOK.A(83145));
@@ -604,7 +604,7 @@ namespace A {
                 this.CancelButton = this.cancelButton;
                 this.Controls.Add(this.panelEx1);
                 this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-                this.IconTooltip = VMJ.SolidOperations_SelectionMode_Neutral;
+                this.IconTooltip = UIStrings.SolidOperations_SelectionMode_Neutral;
                 this.MaximizeBox = ((ROK.A(124662) ) !=0);
                 this.MinimizeBox = ((ROK.A(124666) ) !=0);
                 this.Name = QOK.A(237757);

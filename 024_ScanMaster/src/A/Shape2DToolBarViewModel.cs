@@ -92,14 +92,14 @@ namespace A
 		}
 
 		/// <summary>
-		/// Same lookup as GetToolTipTitle, against VMJ (the tool tip descriptions). A missing key gives
+		/// Same lookup as GetToolTipTitle, against UIStrings (the tool tip descriptions). A missing key gives
 		/// string.Empty; a non-string property gives null.
 		/// </summary>
 		static string GetToolTipDescription(string key)
 		{
 			string result = string.Empty;
 
-			Type resType = typeof(VMJ);
+			Type resType = typeof(UIStrings);
 			PropertyInfo resProperty = resType.GetProperty(key, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
 			if (resProperty != null)
 			{

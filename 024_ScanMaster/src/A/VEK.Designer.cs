@@ -365,7 +365,7 @@ namespace A
                 this.cic.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cic.TextBoxValue = ROK.esw(110658);
                 this.cic.TextFormat = QOK.A(83010);
-                this.cic.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cic.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cjz.SetToolTip(this.cic, resources.GetString(QOK.A(222422)));
                 this.cic.UseDefaultTabOrder = ROK.A(110662) != 0;
                 this.cic.WatermarkText = "";
@@ -393,7 +393,7 @@ namespace A
                 this.cid.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cid.TextBoxValue = ROK.esw(110714);
                 this.cid.TextFormat = QOK.A(83010);
-                this.cid.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cid.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cjz.SetToolTip(this.cid, resources.GetString(QOK.A(222476)));
                 this.cid.UseDefaultTabOrder = ROK.A(110718) != 0;
                 this.cid.WatermarkText = "";
@@ -421,7 +421,7 @@ namespace A
                 this.cif.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cif.TextBoxValue = ROK.esw(110770);
                 this.cif.TextFormat = QOK.A(83010);
-                this.cif.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cif.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cjz.SetToolTip(this.cif, resources.GetString(QOK.A(222534)));
                 this.cif.UseDefaultTabOrder = ROK.A(110774) != 0;
                 this.cif.WatermarkText = "";
@@ -449,7 +449,7 @@ namespace A
                 this.cie.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cie.TextBoxValue = ROK.esw(110826);
                 this.cie.TextFormat = QOK.A(83010);
-                this.cie.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cie.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cjz.SetToolTip(this.cie, resources.GetString(QOK.A(222604)));
                 this.cie.UseDefaultTabOrder = ROK.A(110830) != 0;
                 this.cie.WatermarkText = "";
@@ -597,7 +597,7 @@ namespace A
                 this.cfz.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cfz.TextBoxValue = ROK.esw(110978);
                 this.cfz.TextFormat = QOK.A(83010);
-                this.cfz.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cfz.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cfz.UseDefaultTabOrder = ROK.A(110982) != 0;
                 this.cfz.WatermarkText = "";
                 this.cfz.ZeroNotAllowed = ROK.A(110986) != 0;
@@ -870,7 +870,7 @@ namespace A
                 this.cme.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cme.TextBoxValue = ROK.esw(111450);
                 this.cme.TextFormat = QOK.A(220450);
-                this.cme.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cme.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cme.UseDefaultTabOrder = ROK.A(111454) != 0;
                 this.cme.WatermarkText = "";
                 this.cme.ZeroNotAllowed = ROK.A(111458) != 0;
@@ -929,7 +929,7 @@ namespace A
                 this.ciy.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.ciy.TextBoxValue = ROK.esw(111550);
                 this.ciy.TextFormat = QOK.A(220450);
-                this.ciy.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.ciy.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.ciy.UseDefaultTabOrder = ROK.A(111554) != 0;
                 this.ciy.WatermarkText = "";
                 this.ciy.ZeroNotAllowed = ROK.A(111558) != 0;
@@ -1008,7 +1008,7 @@ namespace A
                 this.cmk.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cmk.TextBoxValue = ROK.esw(111650);
                 this.cmk.TextFormat = QOK.A(220450);
-                this.cmk.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cmk.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cmk.UseDefaultTabOrder = ROK.A(111654) != 0;
                 this.cmk.WatermarkText = "";
                 this.cmk.ZeroNotAllowed = ROK.A(111658) != 0;
@@ -1038,7 +1038,7 @@ namespace A
                 this.cmm.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cmm.TextBoxValue = ROK.esw(111706);
                 this.cmm.TextFormat = QOK.A(220450);
-                this.cmm.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cmm.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cmm.UseDefaultTabOrder = ROK.A(111710) != 0;
                 this.cmm.WatermarkText = "";
                 this.cmm.ZeroNotAllowed = ROK.A(111714) != 0;
@@ -1068,7 +1068,7 @@ namespace A
                 this.cmo.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cmo.TextBoxValue = ROK.esw(111762);
                 this.cmo.TextFormat = QOK.A(220450);
-                this.cmo.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cmo.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cmo.UseDefaultTabOrder = ROK.A(111766) != 0;
                 this.cmo.WatermarkText = "";
                 this.cmo.ZeroNotAllowed = ROK.A(111770) != 0;
@@ -1108,7 +1108,7 @@ namespace A
                 this.cmc.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cmc.TextBoxValue = ROK.esw(111826);
                 this.cmc.TextFormat = QOK.A(82983);
-                this.cmc.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cmc.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cmc.UseDefaultTabOrder = ROK.A(111830) != 0;
                 this.cmc.WatermarkText = "";
                 this.cmc.ZeroNotAllowed = ROK.A(111834) != 0;
@@ -1157,7 +1157,7 @@ namespace A
                 this.cdq.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cdq.TextBoxValue = ROK.esw(111902);
                 this.cdq.TextFormat = QOK.A(220450);
-                this.cdq.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cdq.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cdq.UseDefaultTabOrder = ROK.A(111906) != 0;
                 this.cdq.WatermarkText = "";
                 this.cdq.ZeroNotAllowed = ROK.A(111910) != 0;
@@ -1227,7 +1227,7 @@ namespace A
                 this.cds.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cds.TextBoxValue = ROK.esw(111990);
                 this.cds.TextFormat = QOK.A(220450);
-                this.cds.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cds.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cds.UseDefaultTabOrder = ROK.A(111994) != 0;
                 this.cds.WatermarkText = "";
                 this.cds.ZeroNotAllowed = ROK.A(111998) != 0;
@@ -1251,7 +1251,7 @@ namespace A
                 this.chd.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.chd.TextBoxValue = ROK.esw(112046);
                 this.chd.TextFormat = QOK.A(82983);
-                this.chd.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.chd.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.chd.UseDefaultTabOrder = ROK.A(112050) != 0;
                 this.chd.WatermarkText = "";
                 this.chd.ZeroNotAllowed = ROK.A(112054) != 0;
@@ -1275,7 +1275,7 @@ namespace A
                 this.che.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.che.TextBoxValue = ROK.esw(112102);
                 this.che.TextFormat = QOK.A(82983);
-                this.che.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.che.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.che.UseDefaultTabOrder = ROK.A(112106) != 0;
                 this.che.WatermarkText = "";
                 this.che.ZeroNotAllowed = ROK.A(112110) != 0;
@@ -1299,7 +1299,7 @@ namespace A
                 this.chf.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.chf.TextBoxValue = ROK.esw(112158);
                 this.chf.TextFormat = QOK.A(82983);
-                this.chf.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.chf.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.chf.UseDefaultTabOrder = ROK.A(112162) != 0;
                 this.chf.WatermarkText = "";
                 this.chf.ZeroNotAllowed = ROK.A(112166) != 0;
@@ -1407,7 +1407,7 @@ namespace A
                 this.cmh.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cmh.TextBoxValue = ROK.esw(112302);
                 this.cmh.TextFormat = QOK.A(220450);
-                this.cmh.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cmh.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cmh.UseDefaultTabOrder = ROK.A(112306) != 0;
                 this.cmh.WatermarkText = "";
                 this.cmh.ZeroNotAllowed = ROK.A(112310) != 0;
@@ -1443,7 +1443,7 @@ namespace A
                 this.chp.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.chp.TextBoxValue = ROK.esw(112358);
                 this.chp.TextFormat = QOK.A(220450);
-                this.chp.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.chp.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.chp.UseDefaultTabOrder = ROK.A(112362) != 0;
                 this.chp.WatermarkText = "";
                 this.chp.ZeroNotAllowed = ROK.A(112366) != 0;
@@ -1504,7 +1504,7 @@ namespace A
                 this.cmb.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cmb.TextBoxValue = ROK.esw(112458);
                 this.cmb.TextFormat = QOK.A(220450);
-                this.cmb.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cmb.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cmb.UseDefaultTabOrder = ROK.A(112462) != 0;
                 this.cmb.WatermarkText = "";
                 this.cmb.ZeroNotAllowed = ROK.A(112466) != 0;
@@ -1534,7 +1534,7 @@ namespace A
                 this.cho.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cho.TextBoxValue = ROK.esw(112514);
                 this.cho.TextFormat = QOK.A(220450);
-                this.cho.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cho.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cho.UseDefaultTabOrder = ROK.A(112518) != 0;
                 this.cho.WatermarkText = "";
                 this.cho.ZeroNotAllowed = ROK.A(112522) != 0;
@@ -1564,7 +1564,7 @@ namespace A
                 this.chg.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.chg.TextBoxValue = ROK.esw(112570);
                 this.chg.TextFormat = QOK.A(220450);
-                this.chg.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.chg.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.chg.UseDefaultTabOrder = ROK.A(112574) != 0;
                 this.chg.WatermarkText = "";
                 this.chg.ZeroNotAllowed = ROK.A(112578) != 0;
@@ -1605,7 +1605,7 @@ namespace A
                 this.chc.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.chc.TextBoxValue = ROK.esw(112646);
                 this.chc.TextFormat = QOK.A(157738);
-                this.chc.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.chc.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.chc.UseDefaultTabOrder = ROK.A(112650) != 0;
                 this.chc.WatermarkText = "";
                 this.chc.ZeroNotAllowed = ROK.A(112654) != 0;
@@ -1641,7 +1641,7 @@ namespace A
                 this.chh.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.chh.TextBoxValue = ROK.esw(112702);
                 this.chh.TextFormat = QOK.A(157738);
-                this.chh.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.chh.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.chh.UseDefaultTabOrder = ROK.A(112706) != 0;
                 this.chh.WatermarkText = "";
                 this.chh.ZeroNotAllowed = ROK.A(112710) != 0;
@@ -1671,7 +1671,7 @@ namespace A
                 this.cir.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cir.TextBoxValue = ROK.esw(112762);
                 this.cir.TextFormat = QOK.A(220450);
-                this.cir.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cir.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cir.UseDefaultTabOrder = ROK.A(112766) != 0;
                 this.cir.WatermarkText = "";
                 this.cir.ZeroNotAllowed = ROK.A(112770) != 0;
@@ -1781,7 +1781,7 @@ namespace A
                 this.cky.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cky.TextBoxValue = ROK.esw(112970);
                 this.cky.TextFormat = QOK.A(83010);
-                this.cky.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cky.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cky.UseDefaultTabOrder = ROK.A(112974) != 0;
                 this.cky.WatermarkText = "";
                 this.cky.ZeroNotAllowed = ROK.A(112978) != 0;
@@ -1816,7 +1816,7 @@ namespace A
                 this.clb.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.clb.TextBoxValue = ROK.esw(113026);
                 this.clb.TextFormat = QOK.A(83010);
-                this.clb.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.clb.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.clb.UseDefaultTabOrder = ROK.A(113030) != 0;
                 this.clb.WatermarkText = "";
                 this.clb.ZeroNotAllowed = ROK.A(113034) != 0;
@@ -1864,7 +1864,7 @@ namespace A
                 this.clg.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.clg.TextBoxValue = ROK.esw(113082);
                 this.clg.TextFormat = QOK.A(83010);
-                this.clg.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.clg.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.clg.UseDefaultTabOrder = ROK.A(113086) != 0;
                 this.clg.WatermarkText = "";
                 this.clg.ZeroNotAllowed = ROK.A(113090) != 0;
@@ -2248,7 +2248,7 @@ namespace A
                 this.cmi.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.cmi.TextBoxValue = ROK.esw(113722);
                 this.cmi.TextFormat = QOK.A(220450);
-                this.cmi.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.cmi.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.cmi.UseDefaultTabOrder = ROK.A(113726) != 0;
                 this.cmi.WatermarkText = "";
                 this.cmi.ZeroNotAllowed = ROK.A(113730) != 0;
@@ -2278,7 +2278,7 @@ namespace A
                 this.ckj.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.ckj.TextBoxValue = ROK.esw(113782);
                 this.ckj.TextFormat = QOK.A(220450);
-                this.ckj.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.ckj.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.ckj.UseDefaultTabOrder = ROK.A(113786) != 0;
                 this.ckj.WatermarkText = "";
                 this.ckj.ZeroNotAllowed = ROK.A(113790) != 0;
@@ -2326,7 +2326,7 @@ namespace A
                 this.ckm.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
                 this.ckm.TextBoxValue = ROK.esw(113850);
                 this.ckm.TextFormat = QOK.A(82983);
-                this.ckm.Tooltip = VMJ.VerticallyDistribute_Centers;
+                this.ckm.Tooltip = UIStrings.VerticallyDistribute_Centers;
                 this.ckm.UseDefaultTabOrder = ROK.A(113854) != 0;
                 this.ckm.WatermarkText = "";
                 this.ckm.ZeroNotAllowed = ROK.A(113858) != 0;

@@ -410,7 +410,7 @@ namespace A
 
 			// Smoothing and with-offset can be changed only while the border gap text differs from
 			// this resource string. BorderGap_Leave repeats the same rule.
-			lineSmoothingCheckBox.Enabled = withOffsetCheckBox.Enabled = (borderGapTextBox.Text != VMJ.Transformations_MoveToOrigin_CenterOfBack);
+			lineSmoothingCheckBox.Enabled = withOffsetCheckBox.Enabled = (borderGapTextBox.Text != UIStrings.Transformations_MoveToOrigin_CenterOfBack);
 		}
 
 		/// <summary>
@@ -1001,7 +1001,7 @@ namespace A
 		/// </summary>
 		private void BorderGap_Leave(object sender, EventArgs e)
 		{
-			lineSmoothingCheckBox.Enabled = withOffsetCheckBox.Enabled = (borderGapTextBox.Text != VMJ.Transformations_MoveToOrigin_CenterOfBack);
+			lineSmoothingCheckBox.Enabled = withOffsetCheckBox.Enabled = (borderGapTextBox.Text != UIStrings.Transformations_MoveToOrigin_CenterOfBack);
 		}
 
         protected override void Dispose(bool disposing)
@@ -1233,9 +1233,9 @@ namespace A
             this.endOffsetTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
             this.endOffsetTextBox.TextBoxValue = 0F;
             this.endOffsetTextBox.TextFormat = "0.0000";
-            this.endOffsetTextBox.Tooltip = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.endOffsetTextBox.Tooltip = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.endOffsetTextBox.UseDefaultTabOrder = false;
-            this.endOffsetTextBox.WatermarkText = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.endOffsetTextBox.WatermarkText = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.endOffsetTextBox.ZeroNotAllowed = false;
             // 
             // startOffsetTextBox
@@ -1258,9 +1258,9 @@ namespace A
             this.startOffsetTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
             this.startOffsetTextBox.TextBoxValue = 0F;
             this.startOffsetTextBox.TextFormat = "0.0000";
-            this.startOffsetTextBox.Tooltip = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.startOffsetTextBox.Tooltip = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.startOffsetTextBox.UseDefaultTabOrder = false;
-            this.startOffsetTextBox.WatermarkText = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.startOffsetTextBox.WatermarkText = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.startOffsetTextBox.ZeroNotAllowed = false;
             // 
             // lineReductionTextBox
@@ -1283,9 +1283,9 @@ namespace A
             this.lineReductionTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
             this.lineReductionTextBox.TextBoxValue = 0F;
             this.lineReductionTextBox.TextFormat = "0.0000";
-            this.lineReductionTextBox.Tooltip = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.lineReductionTextBox.Tooltip = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.lineReductionTextBox.UseDefaultTabOrder = false;
-            this.lineReductionTextBox.WatermarkText = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.lineReductionTextBox.WatermarkText = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.lineReductionTextBox.ZeroNotAllowed = false;
             // 
             // endOffsetLabel
@@ -1338,9 +1338,9 @@ namespace A
             this.spacingTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
             this.spacingTextBox.TextBoxValue = 0F;
             this.spacingTextBox.TextFormat = "E";
-            this.spacingTextBox.Tooltip = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.spacingTextBox.Tooltip = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.spacingTextBox.UseDefaultTabOrder = false;
-            this.spacingTextBox.WatermarkText = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.spacingTextBox.WatermarkText = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.spacingTextBox.ZeroNotAllowed = false;
             // 
             // spacingLabel
@@ -1380,9 +1380,9 @@ namespace A
             this.borderGapTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
             this.borderGapTextBox.TextBoxValue = 0F;
             this.borderGapTextBox.TextFormat = "E";
-            this.borderGapTextBox.Tooltip = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.borderGapTextBox.Tooltip = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.borderGapTextBox.UseDefaultTabOrder = false;
-            this.borderGapTextBox.WatermarkText = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.borderGapTextBox.WatermarkText = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.borderGapTextBox.ZeroNotAllowed = false;
             this.borderGapTextBox.Leave += new System.EventHandler(this.BorderGap_Leave);
             // 
@@ -1435,9 +1435,9 @@ namespace A
             this.baseYTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
             this.baseYTextBox.TextBoxValue = 0F;
             this.baseYTextBox.TextFormat = "0.0";
-            this.baseYTextBox.Tooltip = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.baseYTextBox.Tooltip = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.baseYTextBox.UseDefaultTabOrder = false;
-            this.baseYTextBox.WatermarkText = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.baseYTextBox.WatermarkText = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.baseYTextBox.ZeroNotAllowed = false;
             // 
             // baseYLabel
@@ -1465,9 +1465,9 @@ namespace A
             this.baseXTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
             this.baseXTextBox.TextBoxValue = 0F;
             this.baseXTextBox.TextFormat = "0.0";
-            this.baseXTextBox.Tooltip = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.baseXTextBox.Tooltip = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.baseXTextBox.UseDefaultTabOrder = false;
-            this.baseXTextBox.WatermarkText = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.baseXTextBox.WatermarkText = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.baseXTextBox.ZeroNotAllowed = false;
             // 
             // baseXLabel
@@ -1495,9 +1495,9 @@ namespace A
             this.angleTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
             this.angleTextBox.TextBoxValue = 0F;
             this.angleTextBox.TextFormat = "0.0";
-            this.angleTextBox.Tooltip = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.angleTextBox.Tooltip = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.angleTextBox.UseDefaultTabOrder = false;
-            this.angleTextBox.WatermarkText = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.angleTextBox.WatermarkText = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.angleTextBox.ZeroNotAllowed = false;
             // 
             // angleLabel
@@ -1530,9 +1530,9 @@ namespace A
             this.lineValueTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
             this.lineValueTextBox.TextBoxValue = 0F;
             this.lineValueTextBox.TextFormat = "0.0000";
-            this.lineValueTextBox.Tooltip = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.lineValueTextBox.Tooltip = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.lineValueTextBox.UseDefaultTabOrder = false;
-            this.lineValueTextBox.WatermarkText = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.lineValueTextBox.WatermarkText = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.lineValueTextBox.ZeroNotAllowed = false;
             // 
             // lineValueLabel
@@ -1601,9 +1601,9 @@ namespace A
             this.outsideOffsetCountTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
             this.outsideOffsetCountTextBox.TextBoxValue = 0F;
             this.outsideOffsetCountTextBox.TextFormat = "0.0.";
-            this.outsideOffsetCountTextBox.Tooltip = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.outsideOffsetCountTextBox.Tooltip = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.outsideOffsetCountTextBox.UseDefaultTabOrder = false;
-            this.outsideOffsetCountTextBox.WatermarkText = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.outsideOffsetCountTextBox.WatermarkText = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.outsideOffsetCountTextBox.ZeroNotAllowed = false;
             // 
             // outsideOffsetCountLabel
@@ -1631,9 +1631,9 @@ namespace A
             this.outsideOffsetGapTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
             this.outsideOffsetGapTextBox.TextBoxValue = 0F;
             this.outsideOffsetGapTextBox.TextFormat = "E";
-            this.outsideOffsetGapTextBox.Tooltip = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.outsideOffsetGapTextBox.Tooltip = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.outsideOffsetGapTextBox.UseDefaultTabOrder = false;
-            this.outsideOffsetGapTextBox.WatermarkText = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.outsideOffsetGapTextBox.WatermarkText = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.outsideOffsetGapTextBox.ZeroNotAllowed = false;
             // 
             // outsideOffsetGapLabel
@@ -1661,9 +1661,9 @@ namespace A
             this.insideOffsetCountTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
             this.insideOffsetCountTextBox.TextBoxValue = 0F;
             this.insideOffsetCountTextBox.TextFormat = "0.0.";
-            this.insideOffsetCountTextBox.Tooltip = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.insideOffsetCountTextBox.Tooltip = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.insideOffsetCountTextBox.UseDefaultTabOrder = false;
-            this.insideOffsetCountTextBox.WatermarkText = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.insideOffsetCountTextBox.WatermarkText = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.insideOffsetCountTextBox.ZeroNotAllowed = false;
             // 
             // insideOffsetCountLabel
@@ -1691,9 +1691,9 @@ namespace A
             this.insideOffsetGapTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
             this.insideOffsetGapTextBox.TextBoxValue = 0F;
             this.insideOffsetGapTextBox.TextFormat = "E";
-            this.insideOffsetGapTextBox.Tooltip = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.insideOffsetGapTextBox.Tooltip = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.insideOffsetGapTextBox.UseDefaultTabOrder = false;
-            this.insideOffsetGapTextBox.WatermarkText = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.insideOffsetGapTextBox.WatermarkText = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.insideOffsetGapTextBox.ZeroNotAllowed = false;
             // 
             // helixPanel
@@ -1766,9 +1766,9 @@ namespace A
             this.helixGapTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
             this.helixGapTextBox.TextBoxValue = 0F;
             this.helixGapTextBox.TextFormat = "E";
-            this.helixGapTextBox.Tooltip = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.helixGapTextBox.Tooltip = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.helixGapTextBox.UseDefaultTabOrder = false;
-            this.helixGapTextBox.WatermarkText = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.helixGapTextBox.WatermarkText = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.helixGapTextBox.ZeroNotAllowed = false;
             // 
             // offsetPanel
@@ -1841,9 +1841,9 @@ namespace A
             this.offsetGapTextBox.TextBoxBackgroundColor = System.Drawing.SystemColors.Window;
             this.offsetGapTextBox.TextBoxValue = 0F;
             this.offsetGapTextBox.TextFormat = "E";
-            this.offsetGapTextBox.Tooltip = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.offsetGapTextBox.Tooltip = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.offsetGapTextBox.UseDefaultTabOrder = false;
-            this.offsetGapTextBox.WatermarkText = VMJ.Transformations_MoveToOrigin_CenterOfBack;
+            this.offsetGapTextBox.WatermarkText = UIStrings.Transformations_MoveToOrigin_CenterOfBack;
             this.offsetGapTextBox.ZeroNotAllowed = false;
             // 
             // barBehavior

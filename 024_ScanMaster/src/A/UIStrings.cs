@@ -12,13 +12,13 @@ namespace A {
     /// </summary>
     [GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [DebuggerNonUserCodeAttribute()]
-    internal class VMJ {
+    internal class UIStrings {
         
         private static ResourceManager resourceMan;
         
         private static CultureInfo resourceCulture;
         
-        internal VMJ() {
+        internal UIStrings() {
         }
         
         /// <summary>
@@ -29,7 +29,7 @@ namespace A {
             get {
                 try {
                     if ((resourceMan == null)) {
-                        ResourceManager temp = new ResourceManager(QOK.A(153742), typeof(VMJ).Assembly);
+                        ResourceManager temp = new ResourceManager(QOK.A(153742), typeof(UIStrings).Assembly);
                         resourceMan = temp;
                     }
                     return resourceMan;
