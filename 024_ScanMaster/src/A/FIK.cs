@@ -103,7 +103,7 @@ namespace A
             {
                 // The visual must be rebuilt before the serial steps below, because
                 // UpdateScanProgress writes text into this new visual's cell shapes.
-                trayVisual = OHK.fgm(automationObject, viewModel);
+                trayVisual = TrayMarkingHelper.fgm(automationObject, viewModel);
 
                 // Serial variables are initialized before any text is filled, so the walk through
                 // the cells starts from the initial variable state each rebuild.
@@ -511,9 +511,9 @@ namespace A
         private void UpdateScanProgress()
         {
             IList<SentinelArguments> listCell = trayVisual.Cells;
-            // OHK.A groups the scanned entries by cell Index. Cells whose Index is not a key in
+            // TrayMarkingHelper.A groups the scanned entries by cell Index. Cells whose Index is not a key in
             // this dictionary are left unchanged.
-            Dictionary<string, List<TraySerialUpdateItem>> scanCellDict = OHK.A(automationObject, viewModel, listCell);
+            Dictionary<string, List<TraySerialUpdateItem>> scanCellDict = TrayMarkingHelper.A(automationObject, viewModel, listCell);
 
             ApplyScanResults(scanCellDict);
         }
@@ -972,7 +972,7 @@ namespace A
             // nothing is hit.
             float pixelSize = actionReceiver.DistanceToReal(actionReceiver.Environment.SelectionPixelDistance); // 픽셀 사이즈
             if (trayVisual != null)
-                return OHK.A(pixelSize, new IxtadorPoint(x, y), trayVisual);
+                return TrayMarkingHelper.A(pixelSize, new IxtadorPoint(x, y), trayVisual);
 
             return false;
         }
@@ -1019,7 +1019,7 @@ namespace A
         {
             if (trayVisual != null)
             {
-                return OHK.A(new IxtadorPoint(x, y), trayVisual, out index);
+                return TrayMarkingHelper.A(new IxtadorPoint(x, y), trayVisual, out index);
             }
 
             // -1 is returned as the index when there is no visual, so callers must check the

@@ -1790,7 +1790,7 @@ namespace A
                                 // without error.
                                 if (trayMarking != null)
                                 {
-                                    OHK.A(trayMarking, this.markingViewModel, this.scanDocument);
+                                    TrayMarkingHelper.A(trayMarking, this.markingViewModel, this.scanDocument);
                                 }
 
                                 break;

@@ -238,7 +238,7 @@ namespace A
                 {
                     if (layout == null)
                     {
-                        layout = OHK.fgm(TrayMarkingObject, ScanProjectServices);
+                        layout = TrayMarkingHelper.fgm(TrayMarkingObject, ScanProjectServices);
                     }
                     return layout;
                 }

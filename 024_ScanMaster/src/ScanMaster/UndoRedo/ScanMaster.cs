@@ -630,7 +630,7 @@ namespace ScanMaster.Common
         }
 
         /// <summary>
-        /// What the tray script (A.OHK) does with the variable at the item's cell: the Increment
+        /// What the tray script (A.TrayMarkingHelper) does with the variable at the item's cell: the Increment
         /// update increments it, the cell criteria the tray script sets step it.
         /// </summary>
         public TraySerialUpdateOperation Operation

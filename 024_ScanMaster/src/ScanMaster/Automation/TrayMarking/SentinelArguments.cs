@@ -104,7 +104,7 @@ namespace ScanMaster.Automation.TrayMarking
 
         /// <summary>
         /// The cell's row-major index in the tray's cell list, as text: the key the tray script's
-        /// serial update criteria (A.OHK) look cells up by.
+        /// serial update criteria (A.TrayMarkingHelper) look cells up by.
         /// </summary>
         public string Key { get; set; }
     }

@@ -30,7 +30,7 @@ namespace A
 	using HatchPatternOffsetInOut = Ixtador.Framework.Hatch.HatchPatternOffsetInOut;
 	using HatchPatternHelix = Ixtador.Framework.Hatch.HatchPatternHelix;
 
-	internal static class OHK
+	internal static class TrayMarkingHelper
 	{
 		public static IList<IxtadorShape> A(ScanImage scanImage, Unit targetUnit)
 		{
@@ -46,7 +46,7 @@ namespace A
 						// set; the same test applies to shapes.
 						if ((layer.LayerFlag & IxtadorLayerFlags.NotMarkable) <= 0 && (layer.LayerFlag & IxtadorLayerFlags.Hidden) <= 0)
 						{
-							foreach (IxtadorShape item in OHK.A(layer.ShapeList, scanImage.ShapeDocument.Units, targetUnit))
+							foreach (IxtadorShape item in TrayMarkingHelper.A(layer.ShapeList, scanImage.ShapeDocument.Units, targetUnit))
 							{
 								if ((item.ShapeFlag & IxtadorShapeFlags.Hidden) <= 0 && (item.ShapeFlag & IxtadorShapeFlags.NotMarkable) <= 0)
 								{
@@ -88,12 +88,12 @@ namespace A
 				string groupLines = string.Empty;
 				string cellLines = string.Empty;
 				string groupingMode = string.Empty;
-				OHK.fgp(trayObject, project);
+				TrayMarkingHelper.fgp(trayObject, project);
 				// The out strings come from the row/column grouping decision and land in slots 4
 				// and 35–38 of args.
-				OHK.A(trayObject, project, variableName, out cellName, out imageAssignments, out groupingMode, out groupLines, out cellLines);
-				string[] rowColumnShifts = OHK.fgq(trayObject);
-				string[] cellSettings = OHK.B(trayObject);
+				TrayMarkingHelper.A(trayObject, project, variableName, out cellName, out imageAssignments, out groupingMode, out groupLines, out cellLines);
+				string[] rowColumnShifts = TrayMarkingHelper.fgq(trayObject);
+				string[] cellSettings = TrayMarkingHelper.B(trayObject);
 				string scriptPart1 = QOK.A(240351);
 				string scriptPart2 = QOK.A(240380);
 				string beforeCellCall = string.Empty;
@@ -128,10 +128,10 @@ namespace A
 					afterTrayCall = string.Format(CultureInfo.InvariantCulture, QOK.A(241341), trayObject.AfterTrayFunctionName);
 				}
 				string serialNumberVariableNamesString = trayObject.SerialNumberVariableNamesString;
-				HHK layout = OHK.fgm(trayObject, project);
+				HHK layout = TrayMarkingHelper.fgm(trayObject, project);
 				// Only the StepAll entries of the criteria returned by B are rendered into the
 				// script.
-				string updateCriteriaText = OHK.A(OHK.B(trayObject, project, layout.Cells));
+				string updateCriteriaText = TrayMarkingHelper.A(TrayMarkingHelper.B(trayObject, project, layout.Cells));
 				string format = ZFK.A(QOK.A(241599), QOK.A(241622));
 				object[] args = new object[50]
 				{
@@ -162,8 +162,8 @@ namespace A
 		{
 			try
 			{
-				string scriptName = QOK.A(241665) + OHK.A();
-				document.Scripts.Add(new ScanningScriptChunk(scriptName, OHK.A(trayObject, project)));
+				string scriptName = QOK.A(241665) + TrayMarkingHelper.A();
+				document.Scripts.Add(new ScanningScriptChunk(scriptName, TrayMarkingHelper.A(trayObject, project)));
 				int index = 0;
 				MethodInfo method = document.GetType().GetMethod(QOK.A(84345), BindingFlags.Instance | BindingFlags.Public);
 				method.Invoke(document, new object[2]
@@ -188,7 +188,7 @@ namespace A
 			try
 			{
 				hatch.Extender.SetProperty(QOK.A(82505), hatch.Extender.GetProperty<float>(QOK.A(82505)) * factor);
-				OHK.B(hatch, factor);
+				TrayMarkingHelper.B(hatch, factor);
 			}
 			catch (Exception ex)
 			{
@@ -276,7 +276,7 @@ namespace A
 			{
 				if (tray.MarkingCellType == CellType.Rectangular)
 				{
-					foreach (IxtadorShape item in OHK.B(tray))
+					foreach (IxtadorShape item in TrayMarkingHelper.B(tray))
 					{
 						if (item.ShortestDistanceFromPoint(point) <= tolerance)
 						{
@@ -286,7 +286,7 @@ namespace A
 				}
 				else if (tray.MarkingCellType == CellType.Circular)
 				{
-					foreach (IxtadorShape item2 in OHK.A(tray))
+					foreach (IxtadorShape item2 in TrayMarkingHelper.A(tray))
 					{
 						if (item2.ShortestDistanceFromPoint(point) <= tolerance)
 						{
@@ -361,12 +361,12 @@ namespace A
 				{
 					if (markingCellType == CellType.Circular)
 					{
-						return OHK.A(trayObject.MarkingTray);
+						return TrayMarkingHelper.A(trayObject.MarkingTray);
 					}
 				}
 				else
 				{
-					return OHK.B(trayObject.MarkingTray);
+					return TrayMarkingHelper.B(trayObject.MarkingTray);
 				}
 				return null;
 			}
@@ -443,7 +443,7 @@ namespace A
 				{
 					if (trayObject.ScanImageIds.Contains(scanImage.Id))
 					{
-						list.AddRange(OHK.A(scanImage, project.ScanProject.ProjectSettings.DefaultUnit));
+						list.AddRange(TrayMarkingHelper.A(scanImage, project.ScanProject.ProjectSettings.DefaultUnit));
 					}
 				}
 				return list;
@@ -466,8 +466,8 @@ namespace A
 			{
 				// Throws NullReferenceException when the tray's cell type is neither Grid nor
 				// Polar, because A returns null.
-				List<IxtadorShape> list = OHK.A(trayObject);
-				list.AddRange(OHK.fgn(trayObject, project));
+				List<IxtadorShape> list = TrayMarkingHelper.A(trayObject);
+				list.AddRange(TrayMarkingHelper.fgn(trayObject, project));
 				IxtadorRectangle ixtadorRectangle = new IxtadorRectangle();
 				foreach (IxtadorShape item in list)
 				{
@@ -650,7 +650,7 @@ namespace A
 				Dictionary<string, List<TraySerialUpdateItem>> dictionary = new Dictionary<string, List<TraySerialUpdateItem>>();
 				// columnMarking[c] is false when column c has exactly columnCount unmarked cells
 				// across all rows. The comparison is against columnCount, not the row count.
-				List<bool> columnMarking = OHK.A(cells, columnCount);
+				List<bool> columnMarking = TrayMarkingHelper.A(cells, columnCount);
 				foreach (SentinelArguments cell in cells)
 				{
 					if (!cell.Marking)
@@ -742,8 +742,8 @@ namespace A
 		{
 			try
 			{
-				Dictionary<string, List<TraySerialUpdateItem>> dictionary = OHK.A(cells);
-				OHK.A(dictionary, project, cells);
+				Dictionary<string, List<TraySerialUpdateItem>> dictionary = TrayMarkingHelper.A(cells);
+				TrayMarkingHelper.A(dictionary, project, cells);
 				return dictionary;
 			}
 			catch (Exception ex)
@@ -827,13 +827,13 @@ namespace A
 				Dictionary<string, List<TraySerialUpdateItem>> dictionary = null;
 				if (trayObject.MarkingTray.ScanDirection == CellScanDirection.Horizontal || trayObject.MarkingTray.ScanDirection == CellScanDirection.HorizontalSerpentine)
 				{
-					dictionary = OHK.D(trayObject, project, cells);
-					OHK.B(dictionary, trayObject);
+					dictionary = TrayMarkingHelper.D(trayObject, project, cells);
+					TrayMarkingHelper.B(dictionary, trayObject);
 				}
 				else if (trayObject.MarkingTray.ScanDirection == CellScanDirection.Vertical || trayObject.MarkingTray.ScanDirection == CellScanDirection.VerticalSerpentine)
 				{
-					dictionary = OHK.C(trayObject, project, cells);
-					OHK.A(dictionary, trayObject);
+					dictionary = TrayMarkingHelper.C(trayObject, project, cells);
+					TrayMarkingHelper.A(dictionary, trayObject);
 				}
 				if (dictionary == null)
 				{
@@ -1113,7 +1113,7 @@ namespace A
 				int unmarkedCount = 1;
 				int rowCount = trayObject.MarkingTray.RowCount;
 				int columnCount = trayObject.MarkingTray.ColumnCount;
-				Dictionary<string, List<TraySerialUpdateItem>> dictionary = OHK.A(cells);
+				Dictionary<string, List<TraySerialUpdateItem>> dictionary = TrayMarkingHelper.A(cells);
 				Dictionary<string, List<TraySerialUpdateItem>> dictionary2 = new Dictionary<string, List<TraySerialUpdateItem>>();
 				// Rebuilds the dictionary in numeric key order "0" through rowCount*columnCount-1,
 				// so later ElementAt access follows cell index. It throws KeyNotFoundException if
@@ -1187,7 +1187,7 @@ namespace A
 				int unmarkedCount = 1;
 				_ = trayObject.MarkingTray.RowCount;
 				int columnCount = trayObject.MarkingTray.ColumnCount;
-				Dictionary<string, List<TraySerialUpdateItem>> dictionary = OHK.A(cells);
+				Dictionary<string, List<TraySerialUpdateItem>> dictionary = TrayMarkingHelper.A(cells);
 				foreach (SentinelArguments cell in cells)
 				{
 					if (!cell.Marking)
@@ -1230,7 +1230,7 @@ namespace A
 								for (int remaining = columnCount; remaining > 0; remaining--)
 								{
 									index--;
-									if (OHK.A(cells, index.ToString()))
+									if (TrayMarkingHelper.A(cells, index.ToString()))
 									{
 										dictionary[index.ToString()].Add(new TraySerialUpdateItem(TraySerialUpdateCriteria.StartOfNextRowOrTillThis, serialVariable));
 										break;
@@ -1487,12 +1487,12 @@ namespace A
 				List<int> uniformColumns = new List<int>();
 				List<Collection<Guid>> imageGroups = new List<Collection<Guid>>();
 				int commonGroup = 0;
-				int[][] cells = OHK.A(trayObject, out imageGroups, out commonGroup);
+				int[][] cells = TrayMarkingHelper.A(trayObject, out imageGroups, out commonGroup);
 				int group;
 				// Chooses between grouping by rows and grouping by columns by comparing the cost
 				// scores of each; a tie goes to rows. Only every second row or column is scored
 				// and grouped.
-				if (OHK.A(cells, trayObject.MarkingTray.RowCount, trayObject.MarkingTray.ColumnCount, commonGroup) <= OHK.B(cells, trayObject.MarkingTray.RowCount, trayObject.MarkingTray.ColumnCount, commonGroup))
+				if (TrayMarkingHelper.A(cells, trayObject.MarkingTray.RowCount, trayObject.MarkingTray.ColumnCount, commonGroup) <= TrayMarkingHelper.B(cells, trayObject.MarkingTray.RowCount, trayObject.MarkingTray.ColumnCount, commonGroup))
 				{
 					groupingMode = QOK.A(191770);
 					groupLines = string.Empty;
@@ -1728,7 +1728,7 @@ namespace A
 						for (int l = 0; l < imageGroups.Count; l++)
 						{
 							Collection<Guid> imageIds = imageGroups[l];
-							if (OHK.A(cellBase.GetInclusionList(trayObject), imageIds))
+							if (TrayMarkingHelper.A(cellBase.GetInclusionList(trayObject), imageIds))
 							{
 								found = true;
 								array[j][k] = l;
