@@ -1310,7 +1310,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// The four flags together with the row and column indexes choose the cells. PHK does the
+		/// The four flags together with the row and column indexes choose the cells. TrayCellSelectionRules does the
 		/// writing and ApplyImageSelection tests the cells with the same arguments, so offsets and
 		/// images reach the same cells.
 		/// </summary>
@@ -1325,24 +1325,24 @@ namespace A
 				value = this.HorizontalOffset;
 				if (value != null)
 				{
-					// PHK.A is overloaded: the float call sets the angle and the bool call sets
+					// TrayCellSelectionRules.A is overloaded: the float call sets the angle and the bool call sets
 					// the marking switch.
-					PHK.C(this.TrayMarkingObject, this.HorizontalOffset.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
+					TrayCellSelectionRules.C(this.TrayMarkingObject, this.HorizontalOffset.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				}
 				value = this.VerticalOffset;
 				if (value != null)
 				{
-					PHK.B(this.TrayMarkingObject, this.VerticalOffset.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
+					TrayCellSelectionRules.B(this.TrayMarkingObject, this.VerticalOffset.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				}
 				value = this.CellAngle;
 				if (value != null)
 				{
-					PHK.A(this.TrayMarkingObject, this.CellAngle.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
+					TrayCellSelectionRules.A(this.TrayMarkingObject, this.CellAngle.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				}
 				flag = this.MarkingEnabled;
 				if (flag != null)
 				{
-					PHK.A(this.TrayMarkingObject, this.MarkingEnabled.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
+					TrayCellSelectionRules.A(this.TrayMarkingObject, this.MarkingEnabled.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				}
 				this.ApplyImageSelection(firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				this.TrayMarkingEditorServices.RedrawRequired = ROK.A(131074) != 0;
@@ -1372,7 +1372,7 @@ namespace A
 					for (column = ROK.A(131086); column < this.TrayMarkingObject.MarkingTray.ColumnCount; column += ROK.A(131098))
 					{
 						cellBase = this.TrayMarkingObject.MarkingTray.CellList[column + row * this.TrayMarkingObject.MarkingTray.ColumnCount];
-						if (PHK.A(row, column, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex))
+						if (TrayCellSelectionRules.A(row, column, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex))
 						{
 							for (i = ROK.A(131090); i < this.TrayCellImageDataCollection.Count; i += ROK.A(131094))
 							{

@@ -4,7 +4,7 @@ using ScanMaster.Data.Automation.TrayMarking;
 
 namespace A
 {
-	internal static class PHK
+	internal static class TrayCellSelectionRules
 	{
 		/// <summary>
 		/// Decides whether one tray position is picked. Any odd/even flag wins outright: when one
