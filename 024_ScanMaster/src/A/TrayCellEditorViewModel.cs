@@ -1325,24 +1325,24 @@ namespace A
 				value = this.HorizontalOffset;
 				if (value != null)
 				{
-					// TrayCellSelectionRules.A is overloaded: the float call sets the angle and the bool call sets
+					// TrayCellSelectionRules.SetAngle sets the angle and SetMarkingEnabled sets
 					// the marking switch.
-					TrayCellSelectionRules.C(this.TrayMarkingObject, this.HorizontalOffset.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
+					TrayCellSelectionRules.ShiftHorizontally(this.TrayMarkingObject, this.HorizontalOffset.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				}
 				value = this.VerticalOffset;
 				if (value != null)
 				{
-					TrayCellSelectionRules.B(this.TrayMarkingObject, this.VerticalOffset.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
+					TrayCellSelectionRules.ShiftVertically(this.TrayMarkingObject, this.VerticalOffset.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				}
 				value = this.CellAngle;
 				if (value != null)
 				{
-					TrayCellSelectionRules.A(this.TrayMarkingObject, this.CellAngle.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
+					TrayCellSelectionRules.SetAngle(this.TrayMarkingObject, this.CellAngle.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				}
 				flag = this.MarkingEnabled;
 				if (flag != null)
 				{
-					TrayCellSelectionRules.A(this.TrayMarkingObject, this.MarkingEnabled.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
+					TrayCellSelectionRules.SetMarkingEnabled(this.TrayMarkingObject, this.MarkingEnabled.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				}
 				this.ApplyImageSelection(firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				this.TrayMarkingEditorServices.RedrawRequired = ROK.A(131074) != 0;
@@ -1372,7 +1372,7 @@ namespace A
 					for (column = ROK.A(131086); column < this.TrayMarkingObject.MarkingTray.ColumnCount; column += ROK.A(131098))
 					{
 						cellBase = this.TrayMarkingObject.MarkingTray.CellList[column + row * this.TrayMarkingObject.MarkingTray.ColumnCount];
-						if (TrayCellSelectionRules.A(row, column, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex))
+						if (TrayCellSelectionRules.IsCellPicked(row, column, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex))
 						{
 							for (i = ROK.A(131090); i < this.TrayCellImageDataCollection.Count; i += ROK.A(131094))
 							{

@@ -10,7 +10,7 @@ namespace A
 		/// Decides whether one tray position is picked. Any odd/even flag wins outright: when one
 		/// is set, the chosen row and column are never consulted.
 		/// </summary>
-		public static bool A(int row, int column, bool oddRows, bool oddColumns, bool evenRows, bool evenColumns, int selectedRow, int selectedColumn)
+		public static bool IsCellPicked(int row, int column, bool oddRows, bool oddColumns, bool evenRows, bool evenColumns, int selectedRow, int selectedColumn)
 		{
 			try
 			{
@@ -68,7 +68,7 @@ namespace A
 		/// and the chosen row and column are both applied here. They do not exclude each other, so
 		/// a row can be set twice with the same value.
 		/// </summary>
-		public static void A(TrayMarkingAutomationObject automation, bool enabled, bool oddRows, bool oddColumns, bool evenRows, bool evenColumns, int selectedRow, int selectedColumn)
+		public static void SetMarkingEnabled(TrayMarkingAutomationObject automation, bool enabled, bool oddRows, bool oddColumns, bool evenRows, bool evenColumns, int selectedRow, int selectedColumn)
 		{
 			// Declared before the try so the catch block can log them. If the failure comes before
 			// assignment, they are still at their defaults.
@@ -161,7 +161,7 @@ namespace A
 		/// Same selection rules as the on/off overload, but it sets a numeric value on the matching
 		/// rows and columns instead.
 		/// </summary>
-		public static void A(TrayMarkingAutomationObject automation, float value, bool oddRows, bool oddColumns, bool evenRows, bool evenColumns, int selectedRow, int selectedColumn)
+		public static void SetAngle(TrayMarkingAutomationObject automation, float value, bool oddRows, bool oddColumns, bool evenRows, bool evenColumns, int selectedRow, int selectedColumn)
 		{
 			IEnumerator<TrayRow> enumerator = default(IEnumerator<TrayRow>);
 			TrayRow current = default(TrayRow);
@@ -250,7 +250,7 @@ namespace A
 		/// row or column object before the tray is told to refresh that index, so the refresh sees
 		/// the new value.
 		/// </summary>
-		public static void B(TrayMarkingAutomationObject automation, float shift, bool oddRows, bool oddColumns, bool evenRows, bool evenColumns, int selectedRow, int selectedColumn)
+		public static void ShiftVertically(TrayMarkingAutomationObject automation, float shift, bool oddRows, bool oddColumns, bool evenRows, bool evenColumns, int selectedRow, int selectedColumn)
 		{
 			IEnumerator<TrayRow> enumerator = default(IEnumerator<TrayRow>);
 			TrayRow current = default(TrayRow);
@@ -344,7 +344,7 @@ namespace A
 		/// Horizontal counterpart of the vertical shift method, with identical selection and
 		/// refresh order.
 		/// </summary>
-		public static void C(TrayMarkingAutomationObject automation, float shift, bool oddRows, bool oddColumns, bool evenRows, bool evenColumns, int selectedRow, int selectedColumn)
+		public static void ShiftHorizontally(TrayMarkingAutomationObject automation, float shift, bool oddRows, bool oddColumns, bool evenRows, bool evenColumns, int selectedRow, int selectedColumn)
 		{
 			IEnumerator<TrayRow> enumerator = default(IEnumerator<TrayRow>);
 			TrayRow current = default(TrayRow);
