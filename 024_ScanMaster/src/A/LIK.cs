@@ -6,7 +6,7 @@ namespace A
 {
     /// <summary>
     /// The tray cell editor's (TrayCellEditorControl) canvas operations: scaling scales its selected scan images
-    /// (WIK) and hands each scale to its image; the other operations are the canvas's own.
+    /// (TrayCellScalingAction) and hands each scale to its image; the other operations are the canvas's own.
     /// </summary>
     internal class LIK : CanvasOperationActionFactory
     {
@@ -23,7 +23,7 @@ namespace A
             {
                 if (operationType == CanvasOperation.Scale)
                 {
-                    return new WIK(owner);
+                    return new TrayCellScalingAction(owner);
                 }
                 return null;
             }

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using ScanMaster.Service;
 using ScanMaster.Service.ControllersAndCommands;
 namespace A {
-    internal class WIK : IAction {
+    internal class TrayCellScalingAction : IAction {
         private enum EditState {
             Idle, DragLowerLeft, DragLowerRight, DragUpperRight, DragUpperLeft, Finished
         }
@@ -18,14 +18,14 @@ namespace A {
         private AJK owner;
         private IxtadorRectangle boundingBox;
         private PointGettingAction pointGettingAction;
-        private WIK.EditState state;
+        private TrayCellScalingAction.EditState state;
         private List<IxtadorShape> shapes;
         private List<TrayCellImageShape> previewShapes;
         private float scaleX;
         private float scaleY;
         private IxtadorPoint referencePoint;
         private EventHandler<ActionResultEventArgs> actionCompleted;
-        internal WIK(AJK owner) {
+        internal TrayCellScalingAction(AJK owner) {
             this.owner = owner;
             this.state = EditState.Idle;
             this.boundingBox = new IxtadorRectangle();
@@ -182,7 +182,7 @@ namespace A {
                     graphics.DrawShapes(shape.Shapes);
                 }
             }
-            IxtadorRectangle outline = WIK.MergeRectangles(rectangles);
+            IxtadorRectangle outline = TrayCellScalingAction.MergeRectangles(rectangles);
             graphics.SetDrawingColor(this.receiver.Environment.ActionGuidesAndTextColor);
             graphics.EnableDashMode();
             graphics.DrawRectangle(outline);
@@ -198,7 +198,7 @@ namespace A {
                     rectangles.Add(item);
                 }
             }
-            return WIK.MergeRectangles(rectangles);
+            return TrayCellScalingAction.MergeRectangles(rectangles);
         }
         /// <summary>
         /// An empty list yields a default rectangle. Otherwise the result is the union of all the
@@ -241,7 +241,7 @@ namespace A {
                     graphics.DrawShapes(shape.Shapes);
                 }
             }
-            IxtadorRectangle outline = WIK.MergeRectangles(rectangles);
+            IxtadorRectangle outline = TrayCellScalingAction.MergeRectangles(rectangles);
             graphics.SetDrawingColor(this.receiver.Environment.ActionGuidesAndTextColor);
             graphics.EnableDashMode();
             graphics.DrawRectangle(outline);
@@ -486,7 +486,7 @@ namespace A {
         /// </summary>
         private void StartScaling() {
             this.CreatePreviewShapes();
-            this.boundingBox = WIK.GetBoundingBox(this.shapes);
+            this.boundingBox = TrayCellScalingAction.GetBoundingBox(this.shapes);
             this.pointGettingAction = this.receiver.CreatePointGettingAction();
             this.receiver.PushAction(this.pointGettingAction);
             // The handler is attached before Initialize so that a completion raised during
