@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.ScanMasterPart
 {
     // The 2D ribbon's buttons and the shortcut keys hand the command's name to the type manager
-    // (Ribbon2DManager.ExecuteCommand, QPJ.DispatchShortcutKeyCommand), which starts what the name's lookup
+    // (Ribbon2DManager.ExecuteCommand, TwoDScanProjectEditorVM.DispatchShortcutKeyCommand), which starts what the name's lookup
     // gives: a shape to insert, a canvas operation, a new element of the project, an editor
     // command. The type manager and the project editor are WPF view models that do not load here,
     // so the lookup they dispatch on is run.
@@ -21,9 +21,9 @@ namespace Tests.ScanMasterPart
             Assert.Equal(InsertingAction.LineSLA, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.ShapesLine));
             Assert.Equal(CanvasOperation.Explode, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.ModifyExplode));
             Assert.Equal(OpenEditorImageTypes.Import, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.BasicElementsImport));
-            Assert.Equal(OWJ.Undo, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.StandardUndo));
+            Assert.Equal(EditorCommandType.Undo, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.StandardUndo));
             Assert.Null(TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.StandardUndo));
-            Assert.Equal(OWJ.Add3DShape, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.PrimitivesBox));
+            Assert.Equal(EditorCommandType.Add3DShape, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.PrimitivesBox));
             Assert.Equal(Primitive3DShape.Box, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.PrimitivesBox));
             // No part holds a SyncMaster element and no editor a new tool path: their buttons
             // start nothing, so they read as disabled.
@@ -38,9 +38,9 @@ namespace Tests.ScanMasterPart
         [Fact]
         public void TheTilingTabsNamesReachThePanelsCommands()
         {
-            Assert.Equal(OWJ.TilingToolbar, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.TilingPathOptimization));
+            Assert.Equal(EditorCommandType.TilingToolbar, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.TilingPathOptimization));
             Assert.Equal(CMK.PathOptimization, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.TilingPathOptimization));
-            Assert.Equal(OWJ.TilingToolbar, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.TilingCellModeExplode));
+            Assert.Equal(EditorCommandType.TilingToolbar, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.TilingCellModeExplode));
             Assert.Equal(CMK.CellModeExplode, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.TilingCellModeExplode));
             Assert.Equal(CMK.CellModeShowJumps, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.TilingCellModeShowJumps));
         }
@@ -64,9 +64,9 @@ namespace Tests.ScanMasterPart
         [Fact]
         public void StartMarksTheChosenScope()
         {
-            Assert.Equal(OpenEditorImageTypes.ScanProject, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(PWJ.A));
-            Assert.Equal(OpenEditorImageTypes.ScanActiveImage, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(PWJ.B));
-            Assert.Equal(OpenEditorImageTypes.ScanSelectedShapes, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(PWJ.C));
+            Assert.Equal(OpenEditorImageTypes.ScanProject, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(MarkingModeKey.A));
+            Assert.Equal(OpenEditorImageTypes.ScanActiveImage, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(MarkingModeKey.B));
+            Assert.Equal(OpenEditorImageTypes.ScanSelectedShapes, TwoDConstants.UIShortcutCommand.GetScanOfProjectType(MarkingModeKey.C));
         }
 
         // The start/stop toggle stops a job that runs or is paused, and otherwise starts the scan
@@ -74,10 +74,10 @@ namespace Tests.ScanMasterPart
         [Fact]
         public void TheToggleStopsARunningJobAndStartsOtherwise()
         {
-            Assert.Equal(OpenEditorImageTypes.HardwareStop, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.Scanning, PWJ.A));
-            Assert.Equal(OpenEditorImageTypes.HardwareStop, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.Paused, PWJ.A));
-            Assert.Equal(OpenEditorImageTypes.ScanSelectedShapes, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.Idle, PWJ.C));
-            Assert.Equal(OpenEditorImageTypes.ScanProject, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.None, PWJ.A));
+            Assert.Equal(OpenEditorImageTypes.HardwareStop, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.Scanning, MarkingModeKey.A));
+            Assert.Equal(OpenEditorImageTypes.HardwareStop, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.Paused, MarkingModeKey.A));
+            Assert.Equal(OpenEditorImageTypes.ScanSelectedShapes, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.Idle, MarkingModeKey.C));
+            Assert.Equal(OpenEditorImageTypes.ScanProject, TwoDConstants.UIShortcutCommand.GetStartOrStop(DocumentScanningStatus.None, MarkingModeKey.A));
         }
     }
 }

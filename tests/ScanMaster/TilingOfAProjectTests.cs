@@ -65,7 +65,7 @@ namespace Tests.ScanMasterPart
             Assert.Equal(new[] { "", "", "", "", "15,5", "25,15 25,15" }, middles.OrderBy(text => text.Length).ThenBy(text => text));
         }
 
-        // A tiling added to a new project (as QPJ.AddAutomationObject adds it) takes the tiling
+        // A tiling added to a new project (as TwoDScanProjectEditorVM.AddAutomationObject adds it) takes the tiling
         // preference's initial grid on the project's canvas (here 200 x 100 inches about the
         // origin): 4 x 2 cells filling it, each with its document, so its panel's commands are
         // enabled and the marking writes the tiling's script with each cell. A linear initial
@@ -88,7 +88,7 @@ namespace Tests.ScanMasterPart
             tiling.VariableName = "Plate";
             var panel = (PartSizeTilingPanelVM)FormatterServices.GetUninitializedObject(typeof(PartSizeTilingPanelVM));
             typeof(AutomationObjectVM).GetField("A", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(panel, tiling);
-            Assert.False(panel.IC(OWJ.TilingToolbar, CMK.PathOptimization));
+            Assert.False(panel.IC(EditorCommandType.TilingToolbar, CMK.PathOptimization));
 
             TilingCellDocumentBuilder.TakeInitialGrid(tiling, preference, context);
 
@@ -96,7 +96,7 @@ namespace Tests.ScanMasterPart
             Assert.Equal(new[] { -100f, -50f, 0f, 50f, 100f }, grid.XPositions);
             Assert.Equal(new[] { -50f, 0f, 50f }, grid.YPositions);
             Assert.Equal(8, grid.TilingGridCellList.Count);
-            Assert.True(panel.IC(OWJ.TilingToolbar, CMK.PathOptimization));
+            Assert.True(panel.IC(EditorCommandType.TilingToolbar, CMK.PathOptimization));
             ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(VectorDocumentUtil.ConvertSourceUnitType(UnitType.Inch), true);
             TilingCellDocumentBuilder.A(tiling, context, null, new LaserSettings(), scanDocument);
             Assert.Equal(8, scanDocument.GetVectorImages().Count);

@@ -54,13 +54,13 @@ internal partial class AQJ : XNJ
 		}
 	}
 
-	public override YNJ EditorType
+	public override EditorKind EditorType
 	{
 		get
 		{
 			try
 			{
-				return (YNJ)ROK.A(28479);
+				return (EditorKind)ROK.A(28479);
 			}
 			catch (global::System.Exception b)
 			{
@@ -974,7 +974,7 @@ internal partial class AQJ : XNJ
 		}
 	}
 
-	public override bool IC(OWJ item, object parameter)
+	public override bool IC(EditorCommandType item, object parameter)
 	{
 		try
 		{
@@ -987,7 +987,7 @@ internal partial class AQJ : XNJ
 		}
 	}
 
-	public override void JC(OWJ item, object parameter)
+	public override void JC(EditorCommandType item, object parameter)
 	{
 		try
 		{

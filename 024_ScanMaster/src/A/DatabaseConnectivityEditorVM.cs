@@ -14,9 +14,9 @@ namespace A
     /// project.
     /// </summary>
     [DataTemplateView(typeof(DatabaseConnectivityEditorView))]
-    internal sealed class DatabaseConnectivityEditorVM : AutomationObjectVM, ONK
+    internal sealed class DatabaseConnectivityEditorVM : AutomationObjectVM, IDatabaseConnectivityEditor
     {
-        public DatabaseConnectivityEditorVM(DatabaseConnectionAutomationObject databaseConnectionAutomationObject, QPJ scanProjectVM)
+        public DatabaseConnectivityEditorVM(DatabaseConnectionAutomationObject databaseConnectionAutomationObject, TwoDScanProjectEditorVM scanProjectVM)
             : base(databaseConnectionAutomationObject, scanProjectVM)
         {
             Name = databaseConnectionAutomationObject.VariableName;
@@ -82,9 +82,9 @@ namespace A
             RaisePropertyChanged(() => ConnectionString);
         }
 
-        public override YNJ EditorType
+        public override EditorKind EditorType
         {
-            get { return YNJ.G; }
+            get { return EditorKind.G; }
         }
 
         public override bool CodeViewSelected
@@ -114,12 +114,12 @@ namespace A
         /// <summary>
         /// The connection takes no canvas command.
         /// </summary>
-        public override bool IC(OWJ command, object parameter)
+        public override bool IC(EditorCommandType command, object parameter)
         {
             return false;
         }
 
-        public override void JC(OWJ command, object parameter)
+        public override void JC(EditorCommandType command, object parameter)
         {
         }
     }

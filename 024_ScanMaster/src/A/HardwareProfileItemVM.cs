@@ -20,9 +20,9 @@ namespace A
 
         public HardwareProfileItem HardwareProfileVM { get; }
 
-        public override YNJ EditorType
+        public override EditorKind EditorType
         {
-            get { return YNJ.D; }
+            get { return EditorKind.D; }
         }
 
         public override bool CodeViewSelected
@@ -51,12 +51,12 @@ namespace A
         /// <summary>
         /// A hardware profile takes no editor command.
         /// </summary>
-        public override bool IC(OWJ command, object parameter)
+        public override bool IC(EditorCommandType command, object parameter)
         {
             return false;
         }
 
-        public override void JC(OWJ command, object parameter)
+        public override void JC(EditorCommandType command, object parameter)
         {
         }
 

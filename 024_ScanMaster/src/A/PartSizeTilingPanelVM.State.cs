@@ -18,7 +18,7 @@ namespace A
     /// </summary>
     internal sealed partial class PartSizeTilingPanelVM
     {
-        private readonly QPJ A;
+        private readonly TwoDScanProjectEditorVM A;
 
         private readonly Ixtador.Forms.Canvas dkw;
 
@@ -32,7 +32,7 @@ namespace A
 
         private bool disposed;
 
-        private TLK jumpsOverlay;
+        private TilingJumpsOverlay jumpsOverlay;
 
         private OriginalOutlineOverlay originalShapesOverlay;
 
@@ -42,7 +42,7 @@ namespace A
 
         private TilingGridEditAction gridEditAction;
 
-        public PartSizeTilingPanelVM(TilingAutomationObject tilingAutomationObject, QPJ scanProjectVM)
+        public PartSizeTilingPanelVM(TilingAutomationObject tilingAutomationObject, TwoDScanProjectEditorVM scanProjectVM)
             : base(tilingAutomationObject, scanProjectVM)
         {
             A = scanProjectVM;
@@ -124,9 +124,9 @@ namespace A
             get { return redoHistoryData; }
         }
 
-        public override YNJ EditorType
+        public override EditorKind EditorType
         {
-            get { return YNJ.F; }
+            get { return EditorKind.F; }
         }
 
         public override bool CodeViewSelected
@@ -171,32 +171,32 @@ namespace A
             GF();
         }
 
-        public override bool IC(OWJ command, object parameter)
+        public override bool IC(EditorCommandType command, object parameter)
         {
             switch (command)
             {
-                case OWJ.Undo:
+                case EditorCommandType.Undo:
                     return dlg.UndoHistory.Length > 0;
-                case OWJ.Redo:
+                case EditorCommandType.Redo:
                     return dlg.RedoHistory.Length > 0;
-                case OWJ.TilingToolbar:
+                case EditorCommandType.TilingToolbar:
                     return IsTilingCommandEnabled((CMK)parameter);
                 default:
                     return false;
             }
         }
 
-        public override void JC(OWJ command, object parameter)
+        public override void JC(EditorCommandType command, object parameter)
         {
             switch (command)
             {
-                case OWJ.Undo:
+                case EditorCommandType.Undo:
                     OF();
                     break;
-                case OWJ.Redo:
+                case EditorCommandType.Redo:
                     PF();
                     break;
-                case OWJ.TilingToolbar:
+                case EditorCommandType.TilingToolbar:
                     RunTilingCommand((CMK)parameter);
                     break;
             }
@@ -310,7 +310,7 @@ namespace A
         {
             if (jumpsOverlay == null)
             {
-                jumpsOverlay = new TLK(this, A);
+                jumpsOverlay = new TilingJumpsOverlay(this, A);
                 originalShapesOverlay = new OriginalOutlineOverlay(this, A);
                 dkw.AddCustomShape(jumpsOverlay);
                 dkw.AddCustomShape(originalShapesOverlay);

@@ -28,14 +28,14 @@ namespace A
         /// pages also get this view model so they can raise setting changes through LD. The order
         /// of construction here does not set the save order, which CommitSettings fixes.
         /// </summary>
-        public WVJ(QPJ projectContext, IApplicationService applicationService)
+        public WVJ(TwoDScanProjectEditorVM projectContext, IApplicationService applicationService)
         {
             ProjectSettings = projectContext.ScanProject.ProjectSettings;
             UpdateProjectSettingsCommand = new DelegateCommand(OnUpdateProjectSettings);
             TraceAlignProjectSettingsVM = new TraceAlignProjectSettingsVM(ProjectSettings, this, applicationService);
             TransformationProjectSettingsVM = new TransformationVM(ProjectSettings, this);
             MarkingAreaProjectSettingsVM = new OVJ(ProjectSettings, this, applicationService);
-            LaserProjectSettingsVM = new NVJ(ProjectSettings, this, applicationService);
+            LaserProjectSettingsVM = new LaserProjectSettingsVM(ProjectSettings, this, applicationService);
             ScriptingProjectSettingsVM = new ScriptingProjectSettingsVM(ProjectSettings);
             TextEmbedProjectSettingsVM = new TVJ(projectContext);
             GeneralProjectSettingsVM = new LVJ(projectContext, ProjectSettings, this, applicationService);
@@ -58,7 +58,7 @@ namespace A
             get => base.GetFromStore(() => MarkingAreaProjectSettingsVM);
             set => base.SetToStore(() => MarkingAreaProjectSettingsVM, value);
         }
-        public NVJ LaserProjectSettingsVM
+        public LaserProjectSettingsVM LaserProjectSettingsVM
         {
             get => base.GetFromStore(() => LaserProjectSettingsVM);
             set => base.SetToStore(() => LaserProjectSettingsVM, value);

@@ -1070,7 +1070,7 @@ internal partial class TilingScriptWriter
                             // This step receives the boundary, its sectioned pieces and the shared
                             // boundary cells, and fills boundaryCells with per-cell boundary
                             // geometry from those pieces.
-                            XLK.A(boundaryShape, boundaryShapeCells, boundaryCells, this.cellStructure);
+                            CellBoundarySplitter.SplitIntoCells(boundaryShape, boundaryShapeCells, boundaryCells, this.cellStructure);
                         }
 
                         for (int index = 0; index < boundaryCells.Count; index++)
@@ -2059,7 +2059,7 @@ internal partial class TilingScriptWriter
     /// released when scanning completes or when starting fails. An unavailable or disconnected
     /// device gets an error message instead.
     /// </summary>
-    public static void A(IScanningService scanningService, QPJ projectEditor, XYTableProfile profile, ScanningScriptChunk tilingScript)
+    public static void A(IScanningService scanningService, TwoDScanProjectEditorVM projectEditor, XYTableProfile profile, ScanningScriptChunk tilingScript)
     {
         ScanningDevice device = scanningService.SelectedDevice;
 

@@ -186,7 +186,7 @@ namespace A
                     // shape. Shapes that are not image shapes are skipped.
                     while (index < layer.ShapeList.Count)
                     {
-                        QIK imageShape = layer.ShapeList[index] as QIK;
+                        TrayCellImageShape imageShape = layer.ShapeList[index] as TrayCellImageShape;
                         if (imageShape == null)
                         {
                             index += ROK.A(133538);
@@ -426,7 +426,7 @@ namespace A
         }
 
         /// <summary>
-        /// Every viewport change, whether zoom or pan, goes through J(), so whatever RNJ.KE derives
+        /// Every viewport change, whether zoom or pan, goes through J(), so whatever ScanImageCanvasUtility.KE derives
         /// from the view is refreshed each time.
         /// </summary>
         private void OnViewportChanged(object sender, ViewportChangeEventArgs e)
@@ -494,13 +494,13 @@ namespace A
 
         /// <summary>
         /// Returns early with the configured result on the first member of any selected image shape
-        /// that fails SNJ.B. Shapes that are not QIK are skipped. An empty selection falls through
+        /// that fails SNJ.B. Shapes that are not TrayCellImageShape are skipped. An empty selection falls through
         /// to the final result.
         /// </summary>
         private bool CheckSelectedImageShapes()
         {
             IEnumerator<IxtadorShape> shapeEnumerator = default(IEnumerator<IxtadorShape>);
-            QIK imageShape = default(QIK);
+            TrayCellImageShape imageShape = default(TrayCellImageShape);
             IEnumerator<IxtadorShape> memberEnumerator = default(IEnumerator<IxtadorShape>);
             bool result = default(bool);
             try
@@ -510,7 +510,7 @@ namespace A
                 {
                     while (shapeEnumerator.MoveNext())
                     {
-                        imageShape = shapeEnumerator.Current as QIK;
+                        imageShape = shapeEnumerator.Current as TrayCellImageShape;
                         if (imageShape != null)
                         {
                             memberEnumerator = imageShape.Shapes.GetEnumerator();
@@ -591,7 +591,7 @@ namespace A
                         shapesToScale.Add(current);
                         if ((int)current.ShapeType == ROK.A(133710))
                         {
-                            OHK.A(scaleFactor, (IxtadorHatch)current);
+                            TrayMarkingHelper.A(scaleFactor, (IxtadorHatch)current);
                         }
                     }
                 }
@@ -659,7 +659,7 @@ namespace A
                         current = enumerator.Current;
                         if ((int)current.ShapeType == ROK.A(133718))
                         {
-                            OHK.A(factor, (IxtadorHatch)current);
+                            TrayMarkingHelper.A(factor, (IxtadorHatch)current);
                         }
                         ScaleTextProperties(current, factor);
                         current.Scale(factor);
@@ -921,7 +921,7 @@ namespace A
             float zoom = default(float);
             try
             {
-                trayBounds = OHK.fgo(trayMarking, projectContext);
+                trayBounds = TrayMarkingHelper.fgo(trayMarking, projectContext);
                 // The current visible size in world units is the clipping rectangle times the zoom
                 // factor. Both dimensions use the same zoom.
                 float viewHeight = H.ClippingRectangle.Height * H.ZoomFactor;
@@ -1018,7 +1018,7 @@ namespace A
             int index = default(int);
             ScanImage image = default(ScanImage);
             IList<IxtadorShape> imageShapes = default(IList<IxtadorShape>);
-            QIK imageShape = default(QIK);
+            TrayCellImageShape imageShape = default(TrayCellImageShape);
             try
             {
                 // The document and the selection are cleared before rebuilding, so no selected
@@ -1033,8 +1033,8 @@ namespace A
                     // being enumerated repeatedly.
                     if (IEnumerableExtensions.Contains<Guid>(imageIds, image.Id))
                     {
-                        imageShapes = OHK.A(image, projectContext.ScanProject.ProjectSettings.DefaultUnit);
-                        imageShape = (QIK)Ixtador.Framework.Factory.ShapeFactory.CreateShape((IxtadorShapeType)ROK.A(133814));
+                        imageShapes = TrayMarkingHelper.A(image, projectContext.ScanProject.ProjectSettings.DefaultUnit);
+                        imageShape = (TrayCellImageShape)Ixtador.Framework.Factory.ShapeFactory.CreateShape((IxtadorShapeType)ROK.A(133814));
                         // The shape records the image's position in ScanImageList, not its id. Any
                         // reordering of that list invalidates the stored index.
                         imageShape.ImageIndex = index;
@@ -1159,7 +1159,7 @@ namespace A
             }
         }
 
-        internal void P(OWJ command)
+        internal void P(EditorCommandType command)
         {
             try
             {
@@ -1454,7 +1454,7 @@ namespace A
         {
             try
             {
-                RNJ.NC(value, H, projectContext);
+                ScanImageCanvasUtility.NC(value, H, projectContext);
             }
             catch (Exception ex)
             {
@@ -1467,7 +1467,7 @@ namespace A
         {
             try
             {
-                RNJ.KE(projectContext, H);
+                ScanImageCanvasUtility.KE(projectContext, H);
             }
             catch (Exception ex)
             {

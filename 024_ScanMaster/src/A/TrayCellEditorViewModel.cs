@@ -677,7 +677,7 @@ namespace A
 				{
 					this.SelectedCellIndexes.AddRange(this.TrayMarkingObject.MarkingTray.CellList
 						.Where(cell => this.IsCellAffected(cell))
-						.Select(cell => OHK.A(this.TrayMarkingObject, cell))
+						.Select(cell => TrayMarkingHelper.A(this.TrayMarkingObject, cell))
 						.Where(added => !this.SelectedCellIndexes.Any(selected => selected.RowIndex == added.RowIndex && selected.ColumnIndex == added.ColumnIndex))
 						.ToList());
 				}
@@ -993,7 +993,7 @@ namespace A
 			try
 			{
 				// Converts the cell into its row and column so the index-based overload decides.
-				cellIndex = OHK.A(this.TrayMarkingObject, cell);
+				cellIndex = TrayMarkingHelper.A(this.TrayMarkingObject, cell);
 				return this.IsCellAffected(cellIndex);
 			}
 			catch (Exception exception)
@@ -1082,7 +1082,7 @@ namespace A
 			CellIndex cellIndex = default(CellIndex);
 			try
 			{
-				cellIndex = OHK.A(this.TrayMarkingObject, cell);
+				cellIndex = TrayMarkingHelper.A(this.TrayMarkingObject, cell);
 				// Total = own offset + column shift + row shift. For example, 1.5 + 2 + 0.5 = 4.
 				return cell.OffsetX + TrayExtensions.fgh(this.TrayMarkingObject.MarkingTray, cellIndex.ColumnIndex).HorizontalShift + TrayExtensions.A(this.TrayMarkingObject.MarkingTray, cellIndex.RowIndex).HorizontalShift;
 			}
@@ -1098,7 +1098,7 @@ namespace A
 			CellIndex cellIndex = default(CellIndex);
 			try
 			{
-				cellIndex = OHK.A(this.TrayMarkingObject, cell);
+				cellIndex = TrayMarkingHelper.A(this.TrayMarkingObject, cell);
 				return cell.OffsetY + TrayExtensions.fgh(this.TrayMarkingObject.MarkingTray, cellIndex.ColumnIndex).VerticalShift + TrayExtensions.A(this.TrayMarkingObject.MarkingTray, cellIndex.RowIndex).VerticalShift;
 			}
 			catch (Exception exception)
@@ -1310,7 +1310,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// The four flags together with the row and column indexes choose the cells. PHK does the
+		/// The four flags together with the row and column indexes choose the cells. TrayCellSelectionRules does the
 		/// writing and ApplyImageSelection tests the cells with the same arguments, so offsets and
 		/// images reach the same cells.
 		/// </summary>
@@ -1325,24 +1325,24 @@ namespace A
 				value = this.HorizontalOffset;
 				if (value != null)
 				{
-					// PHK.A is overloaded: the float call sets the angle and the bool call sets
+					// TrayCellSelectionRules.SetAngle sets the angle and SetMarkingEnabled sets
 					// the marking switch.
-					PHK.C(this.TrayMarkingObject, this.HorizontalOffset.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
+					TrayCellSelectionRules.ShiftHorizontally(this.TrayMarkingObject, this.HorizontalOffset.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				}
 				value = this.VerticalOffset;
 				if (value != null)
 				{
-					PHK.B(this.TrayMarkingObject, this.VerticalOffset.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
+					TrayCellSelectionRules.ShiftVertically(this.TrayMarkingObject, this.VerticalOffset.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				}
 				value = this.CellAngle;
 				if (value != null)
 				{
-					PHK.A(this.TrayMarkingObject, this.CellAngle.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
+					TrayCellSelectionRules.SetAngle(this.TrayMarkingObject, this.CellAngle.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				}
 				flag = this.MarkingEnabled;
 				if (flag != null)
 				{
-					PHK.A(this.TrayMarkingObject, this.MarkingEnabled.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
+					TrayCellSelectionRules.SetMarkingEnabled(this.TrayMarkingObject, this.MarkingEnabled.Value, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				}
 				this.ApplyImageSelection(firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex);
 				this.TrayMarkingEditorServices.RedrawRequired = ROK.A(131074) != 0;
@@ -1372,7 +1372,7 @@ namespace A
 					for (column = ROK.A(131086); column < this.TrayMarkingObject.MarkingTray.ColumnCount; column += ROK.A(131098))
 					{
 						cellBase = this.TrayMarkingObject.MarkingTray.CellList[column + row * this.TrayMarkingObject.MarkingTray.ColumnCount];
-						if (PHK.A(row, column, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex))
+						if (TrayCellSelectionRules.IsCellPicked(row, column, firstPattern, secondPattern, thirdPattern, fourthPattern, rowIndex, columnIndex))
 						{
 							for (i = ROK.A(131090); i < this.TrayCellImageDataCollection.Count; i += ROK.A(131094))
 							{
@@ -1451,7 +1451,7 @@ namespace A
 			ImageTemplateColumnItem imageData = default(ImageTemplateColumnItem);
 			try
 			{
-				CellIndex cellIndex = OHK.A(this.TrayMarkingObject, cell);
+				CellIndex cellIndex = TrayMarkingHelper.A(this.TrayMarkingObject, cell);
 				row = cellIndex.RowIndex;
 				column = cellIndex.ColumnIndex;
 				value = this.HorizontalOffset;

@@ -54,9 +54,9 @@ namespace A
             get { return (TrayMarkingAutomationObject)AutomationBase; }
         }
 
-        public override YNJ EditorType
+        public override EditorKind EditorType
         {
-            get { return YNJ.E; }
+            get { return EditorKind.E; }
         }
 
         public override bool CodeViewSelected
@@ -238,7 +238,7 @@ namespace A
                 {
                     if (layout == null)
                     {
-                        layout = OHK.fgm(TrayMarkingObject, ScanProjectServices);
+                        layout = TrayMarkingHelper.fgm(TrayMarkingObject, ScanProjectServices);
                     }
                     return layout;
                 }
@@ -645,36 +645,36 @@ namespace A
         /// The tray takes undo and redo of its changes, and the view commands of its canvas once
         /// the canvas is shown.
         /// </summary>
-        public override bool IC(OWJ command, object parameter)
+        public override bool IC(EditorCommandType command, object parameter)
         {
             switch (command)
             {
-                case OWJ.Undo:
+                case EditorCommandType.Undo:
                     return undoRedoStack.CanUndo;
-                case OWJ.Redo:
+                case EditorCommandType.Redo:
                     return undoRedoStack.CanRedo;
-                case OWJ.ShowField:
-                case OWJ.ZoomIn:
-                case OWJ.ZoomOut:
-                case OWJ.ZoomWindow:
-                case OWJ.ZoomAll:
-                case OWJ.Pan:
+                case EditorCommandType.ShowField:
+                case EditorCommandType.ZoomIn:
+                case EditorCommandType.ZoomOut:
+                case EditorCommandType.ZoomWindow:
+                case EditorCommandType.ZoomAll:
+                case EditorCommandType.Pan:
                     return trayCanvas != null;
                 default:
                     return false;
             }
         }
 
-        public override void JC(OWJ command, object parameter)
+        public override void JC(EditorCommandType command, object parameter)
         {
             try
             {
                 switch (command)
                 {
-                    case OWJ.Undo:
+                    case EditorCommandType.Undo:
                         undoRedoStack.Undo();
                         break;
-                    case OWJ.Redo:
+                    case EditorCommandType.Redo:
                         undoRedoStack.Redo();
                         break;
                     default:

@@ -20,9 +20,9 @@ namespace A
 
         public ObservableCollection<ScanImageVM> ScanImageVMCollection => scanImageVMCollection;
 
-        public override YNJ EditorType
+        public override EditorKind EditorType
         {
-            get { return YNJ.B; }
+            get { return EditorKind.B; }
         }
 
         public override bool CodeViewSelected
@@ -55,12 +55,12 @@ namespace A
         {
         }
 
-        public override bool IC(OWJ command, object parameter)
+        public override bool IC(EditorCommandType command, object parameter)
         {
             return false;
         }
 
-        public override void JC(OWJ command, object parameter)
+        public override void JC(EditorCommandType command, object parameter)
         {
         }
     }

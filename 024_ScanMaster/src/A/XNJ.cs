@@ -20,9 +20,9 @@ namespace A
 
         public HKJ ScanProjectServices => scanProjectServices;
 
-        public QPJ ScanProjectVM => scanProjectServices.S;
+        public TwoDScanProjectEditorVM ScanProjectVM => scanProjectServices.S;
 
-        public abstract YNJ EditorType { get; }
+        public abstract EditorKind EditorType { get; }
 
         /// <summary>
         /// An editor that becomes selected while the project does not hold back its selecting (the
@@ -67,9 +67,9 @@ namespace A
         /// </summary>
         protected abstract void CC();
 
-        public abstract bool IC(OWJ command, object parameter);
+        public abstract bool IC(EditorCommandType command, object parameter);
 
-        public abstract void JC(OWJ command, object parameter);
+        public abstract void JC(EditorCommandType command, object parameter);
 
         /// <summary>
         /// The project's unit changed.

@@ -254,7 +254,7 @@ namespace ScanMaster.Common
             }
         }
 
-        public static string EditAutomationScript(string tagName, A.QPJ scanProject, string seedName)
+        public static string EditAutomationScript(string tagName, A.TwoDScanProjectEditorVM scanProject, string seedName)
         {
             AutomationScriptEditor _automationScriptEditor = null;
             string _script = null;
@@ -630,7 +630,7 @@ namespace ScanMaster.Common
         }
 
         /// <summary>
-        /// What the tray script (A.OHK) does with the variable at the item's cell: the Increment
+        /// What the tray script (A.TrayMarkingHelper) does with the variable at the item's cell: the Increment
         /// update increments it, the cell criteria the tray script sets step it.
         /// </summary>
         public TraySerialUpdateOperation Operation
