@@ -16,10 +16,10 @@ namespace A
     /// Base of the editors of a project's marking processes (surface marking SurfaceMarkingEditorVM, 3D engraving):
     /// the process, its undo stack and history lists, the zoom, the rename and delete the project
     /// tree asks for, and what the scan document builder (ScanDocumentBuilder) asks of them: FD writes the
-    /// process's images and script into a project marking, the GKJ members its batch and job
+    /// process's images and script into a project marking, the IMarkableEditor members its batch and job
     /// marking.
     /// </summary>
-    internal abstract class FSJ : XNJ, GKJ
+    internal abstract class FSJ : XNJ, IMarkableEditor
     {
         private readonly MarkingProcess markingProcess;
 

@@ -691,7 +691,7 @@ namespace A
                         PWJ markingMode = imageType == OpenEditorImageTypes.ScanSelectedShapes ? PWJ.C : imageType == OpenEditorImageTypes.ScanProject || imageType == OpenEditorImageTypes.TraceAlignProject ? PWJ.A : PWJ.B;
                         PLJ documentType = imageType == OpenEditorImageTypes.TraceAlignActiveImage || imageType == OpenEditorImageTypes.TraceAlignProject ? PLJ.B : PLJ.A;
                         UpdateScriptChunks();
-                        WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
+                        WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as IMarkableEditor, scanningHelper, this).A(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                         if (scanDocument != null)
                         {
                             scanDocument.ScriptMessageReceived += OnScriptMessageReceived;
@@ -818,7 +818,7 @@ namespace A
                         try
                         {
                             UpdateScriptChunks();
-                            WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(PWJ.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
+                            WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as IMarkableEditor, scanningHelper, this).A(PWJ.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                             if (scanDocument != null)
                             {
                                 scanDocument.StoreScanDocument(new WelveVex.ScanDevice.Base.StoredScanDocumentEntry(dialog.UploadingFile, dialog.DestinationStorageLocation));

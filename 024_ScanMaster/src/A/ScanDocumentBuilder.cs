@@ -43,7 +43,7 @@ namespace A
 
         private readonly ITwoDScanProjectService mainViewModel;
 
-        private readonly GKJ alignViewModel;
+        private readonly IMarkableEditor alignViewModel;
 
         private readonly HKJ markingViewModel;
 
@@ -51,7 +51,7 @@ namespace A
 
         #region Constructors
 
-        public ScanDocumentBuilder(ITwoDScanProjectService mainViewModel, ScanProject scanProject, GKJ alignViewModel, ScanningHelper scanningHelper, HKJ markingViewModel)
+        public ScanDocumentBuilder(ITwoDScanProjectService mainViewModel, ScanProject scanProject, IMarkableEditor alignViewModel, ScanningHelper scanningHelper, HKJ markingViewModel)
         {
             this.mainViewModel = mainViewModel;
 

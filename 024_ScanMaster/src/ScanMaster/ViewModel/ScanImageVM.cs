@@ -2158,7 +2158,7 @@ namespace ScanMaster.ViewModel
     /// on to the image's own members, and declares what marking asks of an image (its modes, areas,
     /// bounds, units and the marking script it writes into a scan document).
     /// </summary>
-    internal abstract class ImageVM : XNJ, GKJ
+    internal abstract class ImageVM : XNJ, IMarkableEditor
     {
         protected ImageVM(QPJ scanProjectVM)
             : base(scanProjectVM)
@@ -2274,34 +2274,34 @@ namespace ScanMaster.ViewModel
         }
 
         // The scan document builder (ScanDocumentBuilder) marks the active image in batch mode (the whole image)
-        // and job mode (its selected shapes) through GKJ.
-        bool GKJ.E(ITwoDScanProjectService scanMode, HKJ services) => IsLaserMarkingExecutionModeTypeEnabled(scanMode, services);
+        // and job mode (its selected shapes) through IMarkableEditor.
+        bool IMarkableEditor.E(ITwoDScanProjectService scanMode, HKJ services) => IsLaserMarkingExecutionModeTypeEnabled(scanMode, services);
 
-        bool GKJ.F(ITwoDScanProjectService scanMode, HKJ services) => AreShapesSelectedForLaserMarkingExecutionType(scanMode, services);
+        bool IMarkableEditor.F(ITwoDScanProjectService scanMode, HKJ services) => AreShapesSelectedForLaserMarkingExecutionType(scanMode, services);
 
-        IxtadorRectangle GKJ.G(ITwoDScanProjectService scanMode, HKJ services) => RetrieveMarkingArea(scanMode, services);
+        IxtadorRectangle IMarkableEditor.G(ITwoDScanProjectService scanMode, HKJ services) => RetrieveMarkingArea(scanMode, services);
 
-        IxtadorRectangle GKJ.H(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => RetrieveMarkingArea(scanMode, services, flags);
+        IxtadorRectangle IMarkableEditor.H(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => RetrieveMarkingArea(scanMode, services, flags);
 
-        IxtadorRectangle GKJ.I(ITwoDScanProjectService scanMode, HKJ services) => RetrieveLaserMarkingBoundingBox(scanMode, services);
+        IxtadorRectangle IMarkableEditor.I(ITwoDScanProjectService scanMode, HKJ services) => RetrieveLaserMarkingBoundingBox(scanMode, services);
 
-        IxtadorRectangle GKJ.J(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => RetrieveLaserMarkingBoundingBox(scanMode, services, flags);
+        IxtadorRectangle IMarkableEditor.J(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => RetrieveLaserMarkingBoundingBox(scanMode, services, flags);
 
-        Unit GKJ.K(ITwoDScanProjectService scanMode, HKJ services) => RetrieveShapeDocumentUnit(scanMode, services);
+        Unit IMarkableEditor.K(ITwoDScanProjectService scanMode, HKJ services) => RetrieveShapeDocumentUnit(scanMode, services);
 
-        Unit GKJ.L(ITwoDScanProjectService scanMode, HKJ services) => RetrieveLaserMarkingBoundingBoxUnit(scanMode, services);
+        Unit IMarkableEditor.L(ITwoDScanProjectService scanMode, HKJ services) => RetrieveLaserMarkingBoundingBoxUnit(scanMode, services);
 
-        void GKJ.M(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteMarkScripting(document, scanMode, services);
+        void IMarkableEditor.M(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteMarkScripting(document, scanMode, services);
 
-        void GKJ.N(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteArrowMarkScripting(document, scanMode, services);
+        void IMarkableEditor.N(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteArrowMarkScripting(document, scanMode, services);
 
-        void GKJ.O(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => WriteArrowMarkScripting(document, scanMode, services, flags);
+        void IMarkableEditor.O(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => WriteArrowMarkScripting(document, scanMode, services, flags);
 
-        void GKJ.P(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteMarkScriptingForSelectedShapes(document, scanMode, services);
+        void IMarkableEditor.P(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteMarkScriptingForSelectedShapes(document, scanMode, services);
 
-        void GKJ.Q(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services);
+        void IMarkableEditor.Q(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services);
 
-        void GKJ.R(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services, flags);
+        void IMarkableEditor.R(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services, flags);
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ namespace A
     /// mode the selected part (I, L, P; outline Q, R); the flags overloads pass the shape flags
     /// the outline skips.
     /// </summary>
-    internal interface GKJ
+    internal interface IMarkableEditor
     {
         /// <summary>
         /// The content can be marked in batch mode.
