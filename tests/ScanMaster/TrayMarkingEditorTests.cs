@@ -160,7 +160,7 @@ namespace Tests.ScanMasterPart
         }
 
         /// <summary>The tray cell editor's canvas as its actions see it.</summary>
-        private class CellCanvas : AJK
+        private class CellCanvas : ITrayCellEditor
         {
             public readonly List<ImageExtensionParams> Changes = new List<ImageExtensionParams>();
             public int CellsChanged;

@@ -24,7 +24,7 @@ namespace A
         enum EditState { Idle, MovingPivot, Rotating, PivotMoved }
 
         IActionReceiver receiver;
-        AJK owner;
+        ITrayCellEditor owner;
 
         ZIK rotation;    //  회전을 위한 클래스
 
@@ -49,7 +49,7 @@ namespace A
         /// Lists and pivot are created here so Draw and the mouse handlers can run before
         /// Initialize fills them.
         /// </summary>
-        internal BoxGroupRotateAction(AJK owner)
+        internal BoxGroupRotateAction(ITrayCellEditor owner)
         {
             this.owner = owner;
             state = (EditState)ROK.A(134678);

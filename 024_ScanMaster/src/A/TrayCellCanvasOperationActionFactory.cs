@@ -10,9 +10,9 @@ namespace A
     /// </summary>
     internal class TrayCellCanvasOperationActionFactory : CanvasOperationActionFactory
     {
-        private AJK owner;
+        private ITrayCellEditor owner;
 
-        public TrayCellCanvasOperationActionFactory(AJK owner)
+        public TrayCellCanvasOperationActionFactory(ITrayCellEditor owner)
         {
             this.owner = owner;
         }

@@ -11,9 +11,9 @@ using System;
 /// </summary>
 internal class TrayCellEditingActionFactory : EditingActionFactory
 {
-	private AJK host;
+	private ITrayCellEditor host;
 
-	public TrayCellEditingActionFactory(AJK host)
+	public TrayCellEditingActionFactory(ITrayCellEditor host)
 	{
 		this.host = host;
 	}

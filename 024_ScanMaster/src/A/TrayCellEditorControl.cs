@@ -19,7 +19,7 @@ using ScanMaster.Service.ControllersAndCommands;
 
 namespace A
 {
-    internal partial class TrayCellEditorControl : UserControl, AJK, ITrayCellEditorCanvasHost
+    internal partial class TrayCellEditorControl : UserControl, ITrayCellEditor, ITrayCellEditorCanvasHost
     {
         /// <summary>
         /// Each member below wraps its body in try/catch, passes the exception and the current

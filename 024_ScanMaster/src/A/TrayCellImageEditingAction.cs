@@ -12,14 +12,14 @@ namespace A
 {
     /// <summary>
     /// Editing of a scan image (QIK) on the tray cell editor's canvas (TrayCellEditingActionFactory makes it): the image is
-    /// moved by dragging it, and each move is handed to its image in the project (AJK.L) with an
+    /// moved by dragging it, and each move is handed to its image in the project (ITrayCellEditor.L) with an
     /// undo step that undoes it there; it has no hotspots.
     /// </summary>
     internal class TrayCellImageEditingAction : ShapeEditingAction
     {
-        private AJK host;
+        private ITrayCellEditor host;
 
-        public TrayCellImageEditingAction(AJK host)
+        public TrayCellImageEditingAction(ITrayCellEditor host)
         {
             this.host = host;
         }

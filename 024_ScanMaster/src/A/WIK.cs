@@ -15,7 +15,7 @@ namespace A {
             Idle, DragLowerLeft, DragLowerRight, DragUpperRight, DragUpperLeft, Finished
         }
         private IActionReceiver receiver;
-        private AJK owner;
+        private ITrayCellEditor owner;
         private IxtadorRectangle boundingBox;
         private PointGettingAction pointGettingAction;
         private WIK.EditState state;
@@ -25,7 +25,7 @@ namespace A {
         private float scaleY;
         private IxtadorPoint referencePoint;
         private EventHandler<ActionResultEventArgs> actionCompleted;
-        internal WIK(AJK owner) {
+        internal WIK(ITrayCellEditor owner) {
             this.owner = owner;
             this.state = EditState.Idle;
             this.boundingBox = new IxtadorRectangle();

@@ -547,7 +547,7 @@ namespace ScanMaster.Automation.TrayMarking.CellViewer
 
     /// <summary>
     /// An undo/redo entry for a cell editor image change. It records only the target document id
-    /// and the image index; undo and redo act on the tray cell editor (AJK) resolved from that id.
+    /// and the image index; undo and redo act on the tray cell editor (ITrayCellEditor) resolved from that id.
     /// </summary>
     [Serializable]
     internal class CellEditorImageChangedCmd : ICommand, System.Runtime.Serialization.ISerializable
@@ -576,16 +576,16 @@ namespace ScanMaster.Automation.TrayMarking.CellViewer
         #region ICommand Members
 
         /// <summary>
-        /// The target must resolve to the tray cell editor (AJK); otherwise the cast throws.
+        /// The target must resolve to the tray cell editor (ITrayCellEditor); otherwise the cast throws.
         /// </summary>
         public void Undo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            ((global::A.AJK)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId)).N(imageIndex);
+            ((global::A.ITrayCellEditor)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId)).N(imageIndex);
         }
 
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            ((global::A.AJK)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId)).O(imageIndex);
+            ((global::A.ITrayCellEditor)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId)).O(imageIndex);
         }
 
         /// <summary>

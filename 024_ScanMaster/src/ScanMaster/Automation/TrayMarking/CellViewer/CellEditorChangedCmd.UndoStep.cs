@@ -49,7 +49,7 @@ namespace ScanMaster.Automation.TrayMarking.CellViewer
             try
             {
                 //get the document...
-                global::A.AJK document = (global::A.AJK)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId);
+                global::A.ITrayCellEditor document = (global::A.ITrayCellEditor)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId);
 
                 //revert to the undo buffer
                 document.N(imageIndex);
@@ -68,7 +68,7 @@ namespace ScanMaster.Automation.TrayMarking.CellViewer
             try
             {
                 //get the document...
-                global::A.AJK document = (global::A.AJK)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId);
+                global::A.ITrayCellEditor document = (global::A.ITrayCellEditor)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId);
 
                 //reapply the redo buffer
                 document.O(imageIndex);

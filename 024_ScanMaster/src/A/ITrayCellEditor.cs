@@ -6,7 +6,7 @@ namespace A
     /// The tray cell editor (TrayCellEditorControl) as its canvas actions see it: K is the id of its undo/redo
     /// target document, L takes an image change, M tells that the cells changed.
     /// </summary>
-    internal interface AJK
+    internal interface ITrayCellEditor
     {
         int K { get; }
 
