@@ -223,7 +223,7 @@ namespace Tests.ScanMasterPart
         // A tray on its canvas: a tray added to a project gets its cells (TrayLayout, which
         // reads hidden constants, so it stops there, as do the factory's choice of the layout
         // action, the tray's rebuild after a move and its layout values' rebuild); the layout
-        // action FIK, as the factory makes it, draws each cell in place and numbered with the
+        // action TrayLayoutAction, as the factory makes it, draws each cell in place and numbered with the
         // marked image's shapes, picks a cell, and takes the tray at its edge to move it.
         [Fact]
         public void ATrayIsLaidOutOnItsCanvasWhereItsCellsArePickedAndItIsMoved()
@@ -244,7 +244,7 @@ namespace Tests.ScanMasterPart
             var factory = new TrayMarkingOperationActionFactory(tray, (HKJ)services.GetTransparentProxy(), editor.TrayMarkingEditorUndoRedoStack, editor.UndoRedoStackTargetDocumentID, editor);
             Assert.Contains("ConstantTable", Assert.ThrowsAny<Exception>(() => factory.CreateOperationAction(CanvasOperation.Move)).StackTrace);
 
-            var action = new FIK(tray, editor, (HKJ)services.GetTransparentProxy(), editor.TrayMarkingEditorUndoRedoStack, editor.UndoRedoStackTargetDocumentID);
+            var action = new TrayLayoutAction(tray, editor, (HKJ)services.GetTransparentProxy(), editor.TrayMarkingEditorUndoRedoStack, editor.UndoRedoStackTargetDocumentID);
             var receiver = new CanvasPart(typeof(IActionReceiver));
             action.Initialize((IActionReceiver)receiver.GetTransparentProxy());
             var drawing = new CanvasPart(typeof(IShapeDraw));

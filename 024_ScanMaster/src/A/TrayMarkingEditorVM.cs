@@ -92,7 +92,7 @@ namespace A
 
         /// <summary>
         /// The tray laid out on its canvas, made when the view first shows it: the tray layout
-        /// action (FIK, of TrayMarkingOperationActionFactory) draws the cells in place and
+        /// action (TrayLayoutAction, of TrayMarkingOperationActionFactory) draws the cells in place and
         /// numbered, picks them, and moves and turns the tray and sets its reference point, each
         /// an undo step on this editor's stack.
         /// </summary>

@@ -23,7 +23,7 @@ namespace A
 
         /// <summary>
         /// All arguments are stored as given without null checks and are handed unchanged to each
-        /// FIK created.
+        /// TrayLayoutAction created.
         /// </summary>
         public TrayMarkingOperationActionFactory(TrayMarkingAutomationObject trayMarking, HKJ editor, UndoRedoStack undoRedoStack, int index, ITrayMarkingEditorServices listener)
         {
@@ -38,11 +38,11 @@ namespace A
         {
             try
             {
-                // Only the operation matching ROK.A(132850) gets an action; a new FIK is built on
+                // Only the operation matching ROK.A(132850) gets an action; a new TrayLayoutAction is built on
                 // every call.
                 if (operationType == (CanvasOperation)ROK.A(132850))
                 {
-                    return new FIK(trayMarking, listener, editor, undoRedoStack, index);
+                    return new TrayLayoutAction(trayMarking, listener, editor, undoRedoStack, index);
                 }
                 return null;
             }

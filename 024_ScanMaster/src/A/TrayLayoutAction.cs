@@ -21,7 +21,7 @@ namespace A
     /// <summary>
     /// 트레이 마킹 속성 액션을 정의합니다.
     /// </summary>
-    internal class FIK : IAction
+    internal class TrayLayoutAction : IAction
     {
         // 마킹 트레이 자동화 객체
         private TrayMarkingAutomationObject automationObject;
@@ -38,7 +38,7 @@ namespace A
         // 액션 리시버
         private IActionReceiver actionReceiver;
         // 현재 액션 상태
-        private IIK actionState;
+        private TrayLayoutActionState actionState;
         // 점
         private IxtadorPoint lastMousePoint;
         // 점 획득 액션
@@ -58,7 +58,7 @@ namespace A
         /// <param name="viewModel">트레이 마킹 객체 속성 뷰 모델</param>
         /// <param name="undoStack">실행 취소/ 다시 실행 스택</param>
         /// <param name="index">인덱스</param>
-        public FIK(TrayMarkingAutomationObject automationObject, ITrayMarkingEditorServices itemViewModel, HKJ viewModel, UndoRedoStack undoStack, int index)
+        public TrayLayoutAction(TrayMarkingAutomationObject automationObject, ITrayMarkingEditorServices itemViewModel, HKJ viewModel, UndoRedoStack undoStack, int index)
         {
             this.automationObject = automationObject;
             this.viewModel = viewModel;
@@ -99,7 +99,7 @@ namespace A
             {
                 /// Do nothing.
             }
-            else if (actionState == IIK.Dk)
+            else if (actionState == TrayLayoutActionState.Dk)
             {
                 // The visual must be rebuilt before the serial steps below, because
                 // UpdateScanProgress writes text into this new visual's cell shapes.
@@ -172,7 +172,7 @@ namespace A
             graphics.DisableDashMode();
 
             //마킹 트레이 오프셋
-            if (actionState == IIK.Ek)
+            if (actionState == TrayLayoutActionState.Ek)
             {
                 // EMs[4] is cloned so the preview can be moved without shifting the tray's own
                 // end-point square. It is then shifted so its vertex 1 X and vertex 0 Y line up
@@ -186,16 +186,16 @@ namespace A
                 graphics.DisableDashMode();
             }
             // 오프셋 포인트 히트 스팟
-            else if (actionState == IIK.Dk ||
-                     actionState == IIK.mu ||
-                     actionState == IIK.su)
+            else if (actionState == TrayLayoutActionState.Dk ||
+                     actionState == TrayLayoutActionState.mu ||
+                     actionState == TrayLayoutActionState.su)
             {
                 IxtadorPoint pt = new IxtadorPoint(itemViewModel.ReferencePoint.X, itemViewModel.ReferencePoint.Y);
                 int normalHotspotColor = actionReceiver.Environment.EditableHotspotColor;
                 int selectedHotspotColor = actionReceiver.Environment.EditingSelectedHotspotColor;
                 float realHotspotSize = actionReceiver.DistanceToReal(actionReceiver.Environment.HotspotPixelSize);
                 int shapeColor = actionReceiver.Environment.EditingShapeColor;
-                int hotspotColor = actionState == IIK.vu || actionState == IIK.tu ? selectedHotspotColor : normalHotspotColor;
+                int hotspotColor = actionState == TrayLayoutActionState.vu || actionState == TrayLayoutActionState.tu ? selectedHotspotColor : normalHotspotColor;
                 // Worked numbers for radius 90: the arc's last two arguments are 240 × 90 / 360 =
                 // 60 and 60 × 90 / 360 = 15, and the arrow length is 90 / 5 = 18.
                 float radius = 90;
@@ -212,7 +212,7 @@ namespace A
             }
 
             // 트레이 회전 핫 스팟
-            if (actionState == IIK.lu)
+            if (actionState == TrayLayoutActionState.lu)
             {
                 // The rotation preview uses half the hotspot size as circle radius and a quarter
                 // as the hotspot marker size.
@@ -248,14 +248,14 @@ namespace A
             {
                 // Escape ends the sub-action belonging to the current state, then always returns
                 // to state Dk with the default cursor.
-                if (actionState == IIK.vu)
+                if (actionState == TrayLayoutActionState.vu)
                     angleGettingAction.Terminate();
-                else if (actionState == IIK.mu)
+                else if (actionState == TrayLayoutActionState.mu)
                     pointGettingAction.Terminate();
-                else if (actionState == IIK.Dk)
+                else if (actionState == TrayLayoutActionState.Dk)
                     itemViewModel.RefreshCells();
 
-                actionState = IIK.Dk;
+                actionState = TrayLayoutActionState.Dk;
                 actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                 keyEventArgs.Handled = true;
@@ -290,18 +290,18 @@ namespace A
             if (mouseEventArgs.Button == leftButtonClicked)
             {
                 // A left click in state su moves straight to mu without any hit testing.
-                if (actionState == IIK.su)
+                if (actionState == TrayLayoutActionState.su)
                 {
-                    actionState = IIK.mu;
+                    actionState = TrayLayoutActionState.mu;
                     mouseEventArgs.Handled = true;
                 }
-                else if (actionState == IIK.Dk)
+                else if (actionState == TrayLayoutActionState.Dk)
                 {
                     int index = -1;
 
                     if (HitTestTray(mouseEventArgs.X, mouseEventArgs.Y))
                     {
-                        actionState = IIK.vu;
+                        actionState = TrayLayoutActionState.vu;
                         lastMousePoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                         // The tray is snapshotted before dragging starts. MouseUp records the
                         // change against this snapshot for undo.
@@ -338,7 +338,7 @@ namespace A
                     // overrides the state set above.
                     if (HitTestReferencePoint(mouseEventArgs.X, mouseEventArgs.Y))
                     {
-                        actionState = IIK.mu;
+                        actionState = TrayLayoutActionState.mu;
 
                         // 점 선택 액션을 생성합니다.
                         pointGettingAction = actionReceiver.CreatePointGettingAction();
@@ -381,7 +381,7 @@ namespace A
 
                     if (HitTestAngleHotspot(mouseEventArgs.X, mouseEventArgs.Y))
                     {
-                        actionState = IIK.vu;
+                        actionState = TrayLayoutActionState.vu;
 
                         // 액션을 생성합니다.
                         angleGettingAction = actionReceiver.CreateAngleGettingAction();
@@ -417,7 +417,7 @@ namespace A
             float mouseMoveX = 0;
             float mouseMoveY = 0;
 
-            if (actionState == IIK.Dk)
+            if (actionState == TrayLayoutActionState.Dk)
             {
                 if (HitTestTray(mouseEventArgs.X, mouseEventArgs.Y))
                     actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.OpenHand);
@@ -431,7 +431,7 @@ namespace A
 
             if (mouseEventArgs.Button == MouseButtons.Left)
             {
-                if (actionState == IIK.vu)
+                if (actionState == TrayLayoutActionState.vu)
                 {
                     actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.ClosedHand);
                     // Only the movement since the previous event is applied. lastMousePoint is
@@ -459,7 +459,7 @@ namespace A
 
             // A drag is committed on button release. Per the existing comment, MouseUp can also
             // arrive in state vu when a sub-action ends.
-            if (actionState == IIK.vu)
+            if (actionState == TrayLayoutActionState.vu)
             {
                 // 마킹 트레이 오프셋 액션 하위 액션이 종료됬을 때 mouse up이 호출되여 여기에 추가시킴
                 TrayLayout.Rebuild(automationObject);
@@ -479,7 +479,7 @@ namespace A
 
                 itemViewModel.UpdateTrayLayout();
 
-                actionState = IIK.Dk;
+                actionState = TrayLayoutActionState.Dk;
                 actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, false);
             }
@@ -1057,7 +1057,7 @@ namespace A
                 actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, false);
 
                 // 전체 액션 종료
-                actionState = IIK.Dk;
+                actionState = TrayLayoutActionState.Dk;
             }
         }
 
@@ -1082,7 +1082,7 @@ namespace A
 
                 actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, false);
-                actionState = IIK.Dk;
+                actionState = TrayLayoutActionState.Dk;
             }
         }
 

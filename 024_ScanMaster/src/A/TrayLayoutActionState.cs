@@ -1,9 +1,9 @@
 namespace A
 {
     /// <summary>
-    /// The states of the tray layout action FIK on the tray editor's canvas.
+    /// The states of the tray layout action TrayLayoutAction on the tray editor's canvas.
     /// </summary>
-    internal enum IIK
+    internal enum TrayLayoutActionState
     {
         /// <summary>Idle: cells are picked, the tray and its hotspots are hit-tested.</summary>
         Dk,
