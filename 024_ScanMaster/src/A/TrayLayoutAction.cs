@@ -92,14 +92,14 @@ namespace A
             if (pixelSize > 25)
                 pixelSize = 25;
             // The tray visual is rebuilt only when the view model asks for a redraw or none exists
-            // yet, and only in the idle state Dk, not while the tray is dragged or a point or an
+            // yet, and only in the state Idle, not while the tray is dragged or a point or an
             // angle is taken. Rebuilding also refills serial text, so it must not run on every
             // paint.
             if (!itemViewModel.RedrawRequired && trayVisual != null)
             {
                 /// Do nothing.
             }
-            else if (actionState == TrayLayoutActionState.Dk)
+            else if (actionState == TrayLayoutActionState.Idle)
             {
                 // The visual must be rebuilt before the serial steps below, because
                 // UpdateScanProgress writes text into this new visual's cell shapes.
@@ -172,7 +172,7 @@ namespace A
             graphics.DisableDashMode();
 
             //마킹 트레이 오프셋
-            if (actionState == TrayLayoutActionState.Ek)
+            if (actionState == TrayLayoutActionState.PreviewingOffset)
             {
                 // EMs[4] is cloned so the preview can be moved without shifting the tray's own
                 // end-point square. It is then shifted so its vertex 1 X and vertex 0 Y line up
@@ -186,16 +186,16 @@ namespace A
                 graphics.DisableDashMode();
             }
             // 오프셋 포인트 히트 스팟
-            else if (actionState == TrayLayoutActionState.Dk ||
-                     actionState == TrayLayoutActionState.mu ||
-                     actionState == TrayLayoutActionState.su)
+            else if (actionState == TrayLayoutActionState.Idle ||
+                     actionState == TrayLayoutActionState.TakingReferencePoint ||
+                     actionState == TrayLayoutActionState.AwaitingReferencePoint)
             {
                 IxtadorPoint pt = new IxtadorPoint(itemViewModel.ReferencePoint.X, itemViewModel.ReferencePoint.Y);
                 int normalHotspotColor = actionReceiver.Environment.EditableHotspotColor;
                 int selectedHotspotColor = actionReceiver.Environment.EditingSelectedHotspotColor;
                 float realHotspotSize = actionReceiver.DistanceToReal(actionReceiver.Environment.HotspotPixelSize);
                 int shapeColor = actionReceiver.Environment.EditingShapeColor;
-                int hotspotColor = actionState == TrayLayoutActionState.vu || actionState == TrayLayoutActionState.tu ? selectedHotspotColor : normalHotspotColor;
+                int hotspotColor = actionState == TrayLayoutActionState.Moving || actionState == TrayLayoutActionState.ReferencePointSelected ? selectedHotspotColor : normalHotspotColor;
                 // Worked numbers for radius 90: the arc's last two arguments are 240 × 90 / 360 =
                 // 60 and 60 × 90 / 360 = 15, and the arrow length is 90 / 5 = 18.
                 float radius = 90;
@@ -212,7 +212,7 @@ namespace A
             }
 
             // 트레이 회전 핫 스팟
-            if (actionState == TrayLayoutActionState.lu)
+            if (actionState == TrayLayoutActionState.PreviewingTurn)
             {
                 // The rotation preview uses half the hotspot size as circle radius and a quarter
                 // as the hotspot marker size.
@@ -247,15 +247,15 @@ namespace A
             if (keyEventArgs.KeyCode == Keys.Escape)
             {
                 // Escape ends the sub-action belonging to the current state, then always returns
-                // to state Dk with the default cursor.
-                if (actionState == TrayLayoutActionState.vu)
+                // to state Idle with the default cursor.
+                if (actionState == TrayLayoutActionState.Moving)
                     angleGettingAction.Terminate();
-                else if (actionState == TrayLayoutActionState.mu)
+                else if (actionState == TrayLayoutActionState.TakingReferencePoint)
                     pointGettingAction.Terminate();
-                else if (actionState == TrayLayoutActionState.Dk)
+                else if (actionState == TrayLayoutActionState.Idle)
                     itemViewModel.RefreshCells();
 
-                actionState = TrayLayoutActionState.Dk;
+                actionState = TrayLayoutActionState.Idle;
                 actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
                 keyEventArgs.Handled = true;
@@ -263,7 +263,7 @@ namespace A
 
             if (keyEventArgs.KeyCode == Keys.M)
             {
-                // Ctrl+M triggers the same view-model call that Escape makes in state Dk.
+                // Ctrl+M triggers the same view-model call that Escape makes in state Idle.
                 if (keyEventArgs.Control)
                 {
                     itemViewModel.RefreshCells();
@@ -289,19 +289,19 @@ namespace A
             const MouseButtons leftButtonClicked = MouseButtons.Left;
             if (mouseEventArgs.Button == leftButtonClicked)
             {
-                // A left click in state su moves straight to mu without any hit testing.
-                if (actionState == TrayLayoutActionState.su)
+                // A left click in state AwaitingReferencePoint moves straight to TakingReferencePoint without any hit testing.
+                if (actionState == TrayLayoutActionState.AwaitingReferencePoint)
                 {
-                    actionState = TrayLayoutActionState.mu;
+                    actionState = TrayLayoutActionState.TakingReferencePoint;
                     mouseEventArgs.Handled = true;
                 }
-                else if (actionState == TrayLayoutActionState.Dk)
+                else if (actionState == TrayLayoutActionState.Idle)
                 {
                     int index = -1;
 
                     if (HitTestTray(mouseEventArgs.X, mouseEventArgs.Y))
                     {
-                        actionState = TrayLayoutActionState.vu;
+                        actionState = TrayLayoutActionState.Moving;
                         lastMousePoint = new IxtadorPoint(mouseEventArgs.X, mouseEventArgs.Y);
                         // The tray is snapshotted before dragging starts. MouseUp records the
                         // change against this snapshot for undo.
@@ -338,7 +338,7 @@ namespace A
                     // overrides the state set above.
                     if (HitTestReferencePoint(mouseEventArgs.X, mouseEventArgs.Y))
                     {
-                        actionState = TrayLayoutActionState.mu;
+                        actionState = TrayLayoutActionState.TakingReferencePoint;
 
                         // 점 선택 액션을 생성합니다.
                         pointGettingAction = actionReceiver.CreatePointGettingAction();
@@ -381,7 +381,7 @@ namespace A
 
                     if (HitTestAngleHotspot(mouseEventArgs.X, mouseEventArgs.Y))
                     {
-                        actionState = TrayLayoutActionState.vu;
+                        actionState = TrayLayoutActionState.Moving;
 
                         // 액션을 생성합니다.
                         angleGettingAction = actionReceiver.CreateAngleGettingAction();
@@ -417,7 +417,7 @@ namespace A
             float mouseMoveX = 0;
             float mouseMoveY = 0;
 
-            if (actionState == TrayLayoutActionState.Dk)
+            if (actionState == TrayLayoutActionState.Idle)
             {
                 if (HitTestTray(mouseEventArgs.X, mouseEventArgs.Y))
                     actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.OpenHand);
@@ -431,7 +431,7 @@ namespace A
 
             if (mouseEventArgs.Button == MouseButtons.Left)
             {
-                if (actionState == TrayLayoutActionState.vu)
+                if (actionState == TrayLayoutActionState.Moving)
                 {
                     actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.ClosedHand);
                     // Only the movement since the previous event is applied. lastMousePoint is
@@ -458,8 +458,8 @@ namespace A
             mouseEventArgs.Handled = true;
 
             // A drag is committed on button release. Per the existing comment, MouseUp can also
-            // arrive in state vu when a sub-action ends.
-            if (actionState == TrayLayoutActionState.vu)
+            // arrive in state Moving when a sub-action ends.
+            if (actionState == TrayLayoutActionState.Moving)
             {
                 // 마킹 트레이 오프셋 액션 하위 액션이 종료됬을 때 mouse up이 호출되여 여기에 추가시킴
                 TrayLayout.Rebuild(automationObject);
@@ -479,7 +479,7 @@ namespace A
 
                 itemViewModel.UpdateTrayLayout();
 
-                actionState = TrayLayoutActionState.Dk;
+                actionState = TrayLayoutActionState.Idle;
                 actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, false);
             }
@@ -1057,7 +1057,7 @@ namespace A
                 actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, false);
 
                 // 전체 액션 종료
-                actionState = TrayLayoutActionState.Dk;
+                actionState = TrayLayoutActionState.Idle;
             }
         }
 
@@ -1082,7 +1082,7 @@ namespace A
 
                 actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Selecting);
                 actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers, false);
-                actionState = TrayLayoutActionState.Dk;
+                actionState = TrayLayoutActionState.Idle;
             }
         }
 

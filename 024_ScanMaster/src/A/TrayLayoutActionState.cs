@@ -6,18 +6,18 @@ namespace A
     internal enum TrayLayoutActionState
     {
         /// <summary>Idle: cells are picked, the tray and its hotspots are hit-tested.</summary>
-        Dk,
+        Idle,
         /// <summary>The tray is dragged, or turned about the reference point.</summary>
-        vu,
+        Moving,
         /// <summary>The reference point is being taken.</summary>
-        mu,
+        TakingReferencePoint,
         /// <summary>The reference point waits for the click that takes it.</summary>
-        su,
+        AwaitingReferencePoint,
         /// <summary>The reference point's hotspot is selected.</summary>
-        tu,
+        ReferencePointSelected,
         /// <summary>The tray's turn is shown before it is taken.</summary>
-        lu,
+        PreviewingTurn,
         /// <summary>The tray's offset is shown before it is taken.</summary>
-        Ek
+        PreviewingOffset
     }
 }
