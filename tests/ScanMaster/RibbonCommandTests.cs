@@ -39,10 +39,10 @@ namespace Tests.ScanMasterPart
         public void TheTilingTabsNamesReachThePanelsCommands()
         {
             Assert.Equal(OWJ.TilingToolbar, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.TilingPathOptimization));
-            Assert.Equal(CMK.PathOptimization, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.TilingPathOptimization));
+            Assert.Equal(TilingCommand.PathOptimization, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.TilingPathOptimization));
             Assert.Equal(OWJ.TilingToolbar, TwoDConstants.UIShortcutCommand.GetAddShapeFromShortcut(Commands.TilingCellModeExplode));
-            Assert.Equal(CMK.CellModeExplode, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.TilingCellModeExplode));
-            Assert.Equal(CMK.CellModeShowJumps, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.TilingCellModeShowJumps));
+            Assert.Equal(TilingCommand.CellModeExplode, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.TilingCellModeExplode));
+            Assert.Equal(TilingCommand.CellModeShowJumps, TwoDConstants.UIShortcutCommand.GetValueFromShortcut(Commands.TilingCellModeShowJumps));
         }
 
         // Every shortcut the type manager offers must have a gesture (the ribbon manager keys its

@@ -341,19 +341,19 @@ namespace A
 				Register(QOK.A(124468), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54531)), ROK.A(54535) != 0, (OWJ)ROK.A(54539), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54543));
 				Register(QOK.A(124501), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54547)), ROK.A(54551) != 0, (OWJ)ROK.A(54555), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54559));
 				Register(QOK.A(124536), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54563)), ROK.A(54567) != 0, (OWJ)ROK.A(54571), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54575));
-				Register(QOK.A(124018), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54579)), ROK.A(54583) != 0, (OWJ)ROK.A(54587), (CMK)ROK.A(54591));
-				Register(QOK.A(124329), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54595)), ROK.A(54599) != 0, (OWJ)ROK.A(54603), (CMK)ROK.A(54607));
-				Register(QOK.A(123971), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54611)), ROK.A(54615) != 0, (OWJ)ROK.A(54619), (CMK)ROK.A(54623));
-				Register(QOK.A(123930), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54627)), ROK.A(54631) != 0, (OWJ)ROK.A(54635), (CMK)ROK.A(54639));
-				Register(QOK.A(124409), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54643)), ROK.A(54647) != 0, (OWJ)ROK.A(54651), (CMK)ROK.A(54655));
-				Register(QOK.A(124362), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54659)), ROK.A(54663) != 0, (OWJ)ROK.A(54667), (CMK)ROK.A(54671));
-				Register(QOK.A(124250), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54675)), ROK.A(54679) != 0, (OWJ)ROK.A(54683), (CMK)ROK.A(54687));
-				Register(QOK.A(203755), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54691)), ROK.A(54695) != 0, (OWJ)ROK.A(54699), (CMK)ROK.A(54703));
-				Register(QOK.A(124185), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54707)), ROK.A(54711) != 0, (OWJ)ROK.A(54715), (CMK)ROK.A(54719));
-				Register(QOK.A(124079), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54723)), ROK.A(54727) != 0, (OWJ)ROK.A(54731), (CMK)ROK.A(54735));
-				Register(QOK.A(203806), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54739)), ROK.A(54743) != 0, (OWJ)ROK.A(54747), (CMK)ROK.A(54751));
-				Register(QOK.A(203883), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54755)), ROK.A(54759) != 0, (OWJ)ROK.A(54763), (CMK)ROK.A(54767));
-				Register(QOK.A(124138), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54771)), ROK.A(54775) != 0, (OWJ)ROK.A(54779), (CMK)ROK.A(54783));
+				Register(QOK.A(124018), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54579)), ROK.A(54583) != 0, (OWJ)ROK.A(54587), (TilingCommand)ROK.A(54591));
+				Register(QOK.A(124329), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54595)), ROK.A(54599) != 0, (OWJ)ROK.A(54603), (TilingCommand)ROK.A(54607));
+				Register(QOK.A(123971), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54611)), ROK.A(54615) != 0, (OWJ)ROK.A(54619), (TilingCommand)ROK.A(54623));
+				Register(QOK.A(123930), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54627)), ROK.A(54631) != 0, (OWJ)ROK.A(54635), (TilingCommand)ROK.A(54639));
+				Register(QOK.A(124409), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54643)), ROK.A(54647) != 0, (OWJ)ROK.A(54651), (TilingCommand)ROK.A(54655));
+				Register(QOK.A(124362), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54659)), ROK.A(54663) != 0, (OWJ)ROK.A(54667), (TilingCommand)ROK.A(54671));
+				Register(QOK.A(124250), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54675)), ROK.A(54679) != 0, (OWJ)ROK.A(54683), (TilingCommand)ROK.A(54687));
+				Register(QOK.A(203755), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54691)), ROK.A(54695) != 0, (OWJ)ROK.A(54699), (TilingCommand)ROK.A(54703));
+				Register(QOK.A(124185), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54707)), ROK.A(54711) != 0, (OWJ)ROK.A(54715), (TilingCommand)ROK.A(54719));
+				Register(QOK.A(124079), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54723)), ROK.A(54727) != 0, (OWJ)ROK.A(54731), (TilingCommand)ROK.A(54735));
+				Register(QOK.A(203806), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54739)), ROK.A(54743) != 0, (OWJ)ROK.A(54747), (TilingCommand)ROK.A(54751));
+				Register(QOK.A(203883), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54755)), ROK.A(54759) != 0, (OWJ)ROK.A(54763), (TilingCommand)ROK.A(54767));
+				Register(QOK.A(124138), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54771)), ROK.A(54775) != 0, (OWJ)ROK.A(54779), (TilingCommand)ROK.A(54783));
 				// In these entries the argument is itself an OWJ value, boxed just like the
 				// command.
 				Register(QOK.A(128136), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54787)), ROK.A(54791) != 0, (OWJ)ROK.A(54795), (OWJ)ROK.A(54799));

@@ -180,7 +180,7 @@ namespace A
                 case OWJ.Redo:
                     return dlg.RedoHistory.Length > 0;
                 case OWJ.TilingToolbar:
-                    return IsTilingCommandEnabled((CMK)parameter);
+                    return IsTilingCommandEnabled((TilingCommand)parameter);
                 default:
                     return false;
             }
@@ -197,7 +197,7 @@ namespace A
                     PF();
                     break;
                 case OWJ.TilingToolbar:
-                    RunTilingCommand((CMK)parameter);
+                    RunTilingCommand((TilingCommand)parameter);
                     break;
             }
         }
@@ -206,20 +206,20 @@ namespace A
         /// The views can always be switched; the other commands need the tiling's grid, and in
         /// cell mode the cell chosen for editing.
         /// </summary>
-        private bool IsTilingCommandEnabled(CMK command)
+        private bool IsTilingCommandEnabled(TilingCommand command)
         {
             switch (command)
             {
-                case CMK.ShowJumps:
-                case CMK.ShowCutterCompensation:
-                case CMK.ShowMarkingOrder:
-                case CMK.CellModeShowJumps:
-                case CMK.CellModeShowCutterCompensation:
-                case CMK.CellModeShowMarkingOrder:
+                case TilingCommand.ShowJumps:
+                case TilingCommand.ShowCutterCompensation:
+                case TilingCommand.ShowMarkingOrder:
+                case TilingCommand.CellModeShowJumps:
+                case TilingCommand.CellModeShowCutterCompensation:
+                case TilingCommand.CellModeShowMarkingOrder:
                     return true;
-                case CMK.DirectionalOptimization:
-                case CMK.PathOptimization:
-                case CMK.JoinOperation:
+                case TilingCommand.DirectionalOptimization:
+                case TilingCommand.PathOptimization:
+                case TilingCommand.JoinOperation:
                     return TilingAutomationObject.TilingGrid != null;
                 default:
                     return TilingAutomationObject.TilingGrid != null && CellEditingVM.SelectedCellData != null;
@@ -231,44 +231,44 @@ namespace A
         /// on its editor's canvas, the others on all the cells, on the panel's canvas. The views
         /// switch the ribbon's tiling view toggles.
         /// </summary>
-        private void RunTilingCommand(CMK command)
+        private void RunTilingCommand(TilingCommand command)
         {
-            bool cellMode = command >= CMK.CellModeDirectionalOptimization;
+            bool cellMode = command >= TilingCommand.CellModeDirectionalOptimization;
             Ixtador.Forms.Canvas canvas = cellMode ? CellEditingVM.TilingCellEditorControl.Canvas : dkw;
             TilingViewMode = cellMode ? TilingEditMode.CellEditMode : TilingEditMode.GeneralMode;
             switch (command)
             {
-                case CMK.DirectionalOptimization:
-                case CMK.CellModeDirectionalOptimization:
+                case TilingCommand.DirectionalOptimization:
+                case TilingCommand.CellModeDirectionalOptimization:
                     RunDirectionalOptimization(canvas);
                     break;
-                case CMK.PathOptimization:
-                case CMK.CellModePathOptimization:
+                case TilingCommand.PathOptimization:
+                case TilingCommand.CellModePathOptimization:
                     RunPathOptimization(canvas);
                     break;
-                case CMK.JoinOperation:
-                case CMK.CellModeJoinOperation:
+                case TilingCommand.JoinOperation:
+                case TilingCommand.CellModeJoinOperation:
                     RunJoinOperation(canvas);
                     break;
-                case CMK.CellModeExplode:
+                case TilingCommand.CellModeExplode:
                     canvas.StartOperation(CanvasOperation.Explode);
                     break;
-                case CMK.ShowJumps:
-                case CMK.CellModeShowJumps:
+                case TilingCommand.ShowJumps:
+                case TilingCommand.CellModeShowJumps:
                     Ribbon2DManager ribbon = A.TwoDScanProjectService.Ribbon2DManager;
                     ribbon.TilingViewFirstEnabled = !ribbon.TilingViewFirstEnabled;
                     AddOverlays();
                     AD();
                     break;
-                case CMK.ShowCutterCompensation:
-                case CMK.CellModeShowCutterCompensation:
+                case TilingCommand.ShowCutterCompensation:
+                case TilingCommand.CellModeShowCutterCompensation:
                     ribbon = A.TwoDScanProjectService.Ribbon2DManager;
                     ribbon.TilingViewSecondEnabled = !ribbon.TilingViewSecondEnabled;
                     AddOverlays();
                     AD();
                     break;
-                case CMK.ShowMarkingOrder:
-                case CMK.CellModeShowMarkingOrder:
+                case TilingCommand.ShowMarkingOrder:
+                case TilingCommand.CellModeShowMarkingOrder:
                     ribbon = A.TwoDScanProjectService.Ribbon2DManager;
                     ribbon.TilingViewThirdEnabled = !ribbon.TilingViewThirdEnabled;
                     AddOverlays();

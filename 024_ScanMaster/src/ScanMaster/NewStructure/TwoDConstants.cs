@@ -20,7 +20,7 @@ namespace ScanMaster.NewStructure
         /// The 2D commands that the ribbon and the shortcut keys start by name (the names of
         /// Commands): each starts a device command or adds an element (OpenEditorImageTypes), a
         /// canvas operation, a shape to insert, an editor command (OWJ, with the operation it hands
-        /// on, a tiling tab's command CMK to the tiling panel) or the project's command of the
+        /// on, a tiling tab's command TilingCommand to the tiling panel) or the project's command of the
         /// application menu of the same action.
         /// </summary>
         internal static class UIShortcutCommand
@@ -161,19 +161,19 @@ namespace ScanMaster.NewStructure
                 Add(Commands.SpacingVerticallyEvenly, CanvasOperation.DistributeVertically);
                 Add(Commands.MeasureLinear, CanvasOperation.LinearLengthMeasurement);
 
-                Add(Commands.TilingDirectionalOptimization, OWJ.TilingToolbar, CMK.DirectionalOptimization);
-                Add(Commands.TilingShowJumps, OWJ.TilingToolbar, CMK.ShowJumps);
-                Add(Commands.TilingPathOptimization, OWJ.TilingToolbar, CMK.PathOptimization);
-                Add(Commands.TilingJoinOperation, OWJ.TilingToolbar, CMK.JoinOperation);
-                Add(Commands.TilingShowCutterCompensation, OWJ.TilingToolbar, CMK.ShowCutterCompensation);
-                Add(Commands.TilingShowMarkingOrder, OWJ.TilingToolbar, CMK.ShowMarkingOrder);
-                Add(Commands.TilingCellModeDirectionalOptimization, OWJ.TilingToolbar, CMK.CellModeDirectionalOptimization);
-                Add(Commands.TilingCellModeShowJumps, OWJ.TilingToolbar, CMK.CellModeShowJumps);
-                Add(Commands.TilingCellModePathOptimization, OWJ.TilingToolbar, CMK.CellModePathOptimization);
-                Add(Commands.TilingCellModeJoinOperation, OWJ.TilingToolbar, CMK.CellModeJoinOperation);
-                Add(Commands.TilingCellModeShowCutterCompensation, OWJ.TilingToolbar, CMK.CellModeShowCutterCompensation);
-                Add(Commands.TilingCellModeShowMarkingOrder, OWJ.TilingToolbar, CMK.CellModeShowMarkingOrder);
-                Add(Commands.TilingCellModeExplode, OWJ.TilingToolbar, CMK.CellModeExplode);
+                Add(Commands.TilingDirectionalOptimization, OWJ.TilingToolbar, TilingCommand.DirectionalOptimization);
+                Add(Commands.TilingShowJumps, OWJ.TilingToolbar, TilingCommand.ShowJumps);
+                Add(Commands.TilingPathOptimization, OWJ.TilingToolbar, TilingCommand.PathOptimization);
+                Add(Commands.TilingJoinOperation, OWJ.TilingToolbar, TilingCommand.JoinOperation);
+                Add(Commands.TilingShowCutterCompensation, OWJ.TilingToolbar, TilingCommand.ShowCutterCompensation);
+                Add(Commands.TilingShowMarkingOrder, OWJ.TilingToolbar, TilingCommand.ShowMarkingOrder);
+                Add(Commands.TilingCellModeDirectionalOptimization, OWJ.TilingToolbar, TilingCommand.CellModeDirectionalOptimization);
+                Add(Commands.TilingCellModeShowJumps, OWJ.TilingToolbar, TilingCommand.CellModeShowJumps);
+                Add(Commands.TilingCellModePathOptimization, OWJ.TilingToolbar, TilingCommand.CellModePathOptimization);
+                Add(Commands.TilingCellModeJoinOperation, OWJ.TilingToolbar, TilingCommand.CellModeJoinOperation);
+                Add(Commands.TilingCellModeShowCutterCompensation, OWJ.TilingToolbar, TilingCommand.CellModeShowCutterCompensation);
+                Add(Commands.TilingCellModeShowMarkingOrder, OWJ.TilingToolbar, TilingCommand.CellModeShowMarkingOrder);
+                Add(Commands.TilingCellModeExplode, OWJ.TilingToolbar, TilingCommand.CellModeExplode);
 
                 Add(Commands.ScriptComment, OWJ.Comment);
                 Add(Commands.ScriptUncomment, OWJ.Uncomment);

@@ -6,7 +6,7 @@ namespace A
     /// mode the same of the cell chosen for editing, and its explode. The cell mode commands come
     /// last.
     /// </summary>
-    internal enum CMK
+    internal enum TilingCommand
     {
         DirectionalOptimization,
         ShowJumps,
