@@ -178,9 +178,9 @@ namespace A
 				Register(QOK.A(128547), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52475), (ModifierKeys)ROK.A(52479)), ROK.A(52483) != 0, (OWJ)ROK.A(52487), null);
 				Register(QOK.A(128574), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52491), (ModifierKeys)ROK.A(52495)), ROK.A(52499) != 0, (OWJ)ROK.A(52503), null);
 				Register(QOK.A(128363), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52507)), ROK.A(52511) != 0, (OWJ)ROK.A(52515), null);
-				// The command here is an LAK value, not an OWJ value. Callers of A must not assume
+				// The command here is a ScanImageEditorCommand value, not an OWJ value. Callers of A must not assume
 				// every command has the same enum type.
-				Register(QOK.A(128506), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52519)), ROK.A(52523) != 0, (LAK)ROK.A(52527), null);
+				Register(QOK.A(128506), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52519)), ROK.A(52523) != 0, (ScanImageEditorCommand)ROK.A(52527), null);
 				Register(QOK.A(128601), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52531), (ModifierKeys)ROK.A(52535)), ROK.A(52539) != 0, (OWJ)ROK.A(52543), null);
 				Register(QOK.A(128624), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52547), (ModifierKeys)ROK.A(52551)), ROK.A(52555) != 0, (OWJ)ROK.A(52559), null);
 				Register(QOK.A(128749), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52563)), ROK.A(52567) != 0, (OWJ)ROK.A(52571), null);
@@ -229,16 +229,16 @@ namespace A
 				Register(QOK.A(130837), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53047)), ROK.A(53051) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53055), null);
 				Register(QOK.A(130872), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53059)), ROK.A(53063) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53067), null);
 				Register(QOK.A(130317), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53071)), ROK.A(53075) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53079), null);
-				Register(QOK.A(130636), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53083)), ROK.A(53087) != 0, (LAK)ROK.A(53091), null);
-				Register(QOK.A(130364), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53095)), ROK.A(53099) != 0, (LAK)ROK.A(53103), null);
-				Register(QOK.A(130493), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53107)), ROK.A(53111) != 0, (LAK)ROK.A(53115), null);
+				Register(QOK.A(130636), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53083)), ROK.A(53087) != 0, (ScanImageEditorCommand)ROK.A(53091), null);
+				Register(QOK.A(130364), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53095)), ROK.A(53099) != 0, (ScanImageEditorCommand)ROK.A(53103), null);
+				Register(QOK.A(130493), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53107)), ROK.A(53111) != 0, (ScanImageEditorCommand)ROK.A(53115), null);
 				Register(QOK.A(130456), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53119)), ROK.A(53123) != 0, (OWJ)ROK.A(53127), null);
-				Register(QOK.A(130536), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53131)), ROK.A(53135) != 0, (LAK)ROK.A(53139), null);
-				Register(QOK.A(130262), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53143)), ROK.A(53147) != 0, (LAK)ROK.A(53151), null);
-				Register(QOK.A(130579), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53155)), ROK.A(53159) != 0, (LAK)ROK.A(53163), null);
-				Register(QOK.A(130411), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53167)), ROK.A(53171) != 0, (LAK)ROK.A(53175), null);
-				Register(QOK.A(130689), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53179)), ROK.A(53183) != 0, (LAK)ROK.A(53187), null);
-				Register(QOK.A(130730), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53191)), ROK.A(53195) != 0, (LAK)ROK.A(53199), null);
+				Register(QOK.A(130536), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53131)), ROK.A(53135) != 0, (ScanImageEditorCommand)ROK.A(53139), null);
+				Register(QOK.A(130262), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53143)), ROK.A(53147) != 0, (ScanImageEditorCommand)ROK.A(53151), null);
+				Register(QOK.A(130579), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53155)), ROK.A(53159) != 0, (ScanImageEditorCommand)ROK.A(53163), null);
+				Register(QOK.A(130411), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53167)), ROK.A(53171) != 0, (ScanImageEditorCommand)ROK.A(53175), null);
+				Register(QOK.A(130689), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53179)), ROK.A(53183) != 0, (ScanImageEditorCommand)ROK.A(53187), null);
+				Register(QOK.A(130730), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53191)), ROK.A(53195) != 0, (ScanImageEditorCommand)ROK.A(53199), null);
 				Register(QOK.A(203115), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53203)), ROK.A(53207) != 0, (global::Ixtador.Forms.Cad.InsertingAction)ROK.A(53211), null);
 				Register(QOK.A(203136), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53215)), ROK.A(53219) != 0, (global::Ixtador.Forms.Cad.InsertingAction)ROK.A(53223), null);
 				Register(QOK.A(203159), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53227)), ROK.A(53231) != 0, (global::Ixtador.Forms.Cad.InsertingAction)ROK.A(53235), null);

@@ -677,7 +677,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
   private void WE(object sender, EventArgs evnt)
   {
     ContextMenuItemInfo menuItem = default(ContextMenuItemInfo);
-    LAK jumpsAction = default(LAK);
+    ScanImageEditorCommand jumpsAction = default(ScanImageEditorCommand);
     try
     {
       menuItem = sender as ContextMenuItemInfo;
@@ -694,7 +694,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
         return;
       }
       string tagText = menuItem.Tag.ToString();
-      jumpsAction = (LAK)ROK.A(19479);
+      jumpsAction = (ScanImageEditorCommand)ROK.A(19479);
       if (tagText == jumpsAction.ToString())
       {
         // Toggles the jumps-inside-shapes setting, then refreshes the project view and the laser
@@ -707,7 +707,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
       {
         Canvas.StartOperation((CanvasOperation)menuItem.Tag);
       }
-      else if (menuItem.Tag is LAK && UWJ.far((CanvasOperation)menuItem.Tag))
+      else if (menuItem.Tag is ScanImageEditorCommand && UWJ.far((CanvasOperation)menuItem.Tag))
       {
         Canvas.StartOperation((CanvasOperation)menuItem.Tag);
       }
@@ -764,7 +764,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
     ContextMenuItemInfo menuItem = default(ContextMenuItemInfo);
     List<IxtadorShape> changedShapes = default(List<IxtadorShape>);
     ActionToken actionToken = default(ActionToken);
-    LAK imageAction = default(LAK);
+    ScanImageEditorCommand imageAction = default(ScanImageEditorCommand);
     IEnumerator<IxtadorShape> enumerator = default(IEnumerator<IxtadorShape>);
     IxtadorImage image = default(IxtadorImage);
     ICommand command = default(ICommand);
@@ -774,7 +774,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
     ImageResolutionView resolutionView = default(ImageResolutionView);
     List<IxtadorImage> images = default(List<IxtadorImage>);
     ImageResizeViewModel resolutionViewModel = default(ImageResizeViewModel);
-    LAK selectedAction = default(LAK);
+    ScanImageEditorCommand selectedAction = default(ScanImageEditorCommand);
     bool? dialogResult = default(bool?);
     IxtadorImage contrastImage = default(IxtadorImage);
     ICommand contrastCommand = default(ICommand);
@@ -799,7 +799,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
         // One undo token covers every image changed by this menu action, so a multi-image
         // adjustment is undone in a single step.
         actionToken = Canvas.UndoRedoStack.IssueNewToken(Canvas.CanvasId, EMJ.UndoRedoTokan_ScanImageEditor_ImagePropertyChange);
-        imageAction = (LAK)menuItem.Tag;
+        imageAction = (ScanImageEditorCommand)menuItem.Tag;
         // The two quick actions with no dialog are applied to every selected shape, which are cast
         // to IxtadorImage. The menu is expected to offer them only for image selections.
         if ((int)imageAction == ROK.A(19487) || (int)imageAction == ROK.A(19491))
@@ -832,7 +832,7 @@ internal sealed partial class RNJ : PropertyStoreViewModelBase, IDisposable, ISh
             }
           }
         }
-        selectedAction = (LAK)menuItem.Tag;
+        selectedAction = (ScanImageEditorCommand)menuItem.Tag;
         switch ((int)selectedAction - ROK.A(19503))
         {
           case 0:

@@ -799,7 +799,7 @@ namespace A
                 pz = new JumpPathOverlay(scanImageVM, pv.TwoDScanProjectService);
                 Canvas.AddCustomShape(pz);
                 W = new ContextMenuItemInfo(string.Empty, string.Empty, new EventHandler(WE));
-                W.Tag = (LAK)ROK.A(19479);
+                W.Tag = (ScanImageEditorCommand)ROK.A(19479);
                 canvas.MouseMove += WE;
                 canvas.KeyDown += WE;
                 canvas.ViewportChanged += WE;

@@ -5,7 +5,7 @@ namespace A
     /// adjustments of the context menu, the jumps toggle), as its menu items and shortcuts tag
     /// them. Their values come from the part's hidden constants.
     /// </summary>
-    internal enum LAK
+    internal enum ScanImageEditorCommand
     {
     }
 }
