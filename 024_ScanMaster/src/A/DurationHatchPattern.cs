@@ -6,7 +6,7 @@ namespace A
 	/// Duration hatch pattern. Both the name and the duration are fixed at construction, and the
 	/// duration is a whole number.
 	/// </summary>
-	internal class DurationHatchPattern : GDJ
+	internal class DurationHatchPattern : INamedHatchPattern
 	{
 		private string pattern;
 

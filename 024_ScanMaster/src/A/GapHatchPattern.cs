@@ -5,7 +5,7 @@ namespace A
 	/// <summary>
 	/// Gap hatch pattern. Unlike the line pattern, its gap can only be set here, at construction.
 	/// </summary>
-	internal class GapHatchPattern : GDJ
+	internal class GapHatchPattern : INamedHatchPattern
 	{
 		private string pattern;
 

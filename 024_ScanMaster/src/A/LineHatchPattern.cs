@@ -6,7 +6,7 @@ namespace A
 	/// Line hatch settings with defaults. Gap, direction and serpentine can be changed later, but
 	/// the pattern name cannot.
 	/// </summary>
-	internal class LineHatchPattern : GDJ
+	internal class LineHatchPattern : INamedHatchPattern
 	{
 		private string pattern;
 

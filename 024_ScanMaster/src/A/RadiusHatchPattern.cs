@@ -5,7 +5,7 @@ namespace A
 	/// <summary>
 	/// Radius hatch pattern. Both the name and the radius are set only in the constructor.
 	/// </summary>
-	internal class RadiusHatchPattern : GDJ
+	internal class RadiusHatchPattern : INamedHatchPattern
 	{
 		private string pattern;
 

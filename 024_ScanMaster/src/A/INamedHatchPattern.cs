@@ -4,7 +4,7 @@ namespace A
 	/// A hatch pattern of the 2D output models, known by its pattern name (the hatch patterns
 	/// implement it).
 	/// </summary>
-	internal interface GDJ
+	internal interface INamedHatchPattern
 	{
 		string Pattern { get; }
 	}
