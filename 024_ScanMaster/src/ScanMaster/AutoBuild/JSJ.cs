@@ -1538,14 +1538,14 @@ namespace ScanMaster.AutoBuild
         /// Extrudes each glyph group by depth, all under one undo token. The token takes one modify
         /// command for each glyph that has outlines. Each glyph runs in its own native command.
         /// </summary>
-        public void WE(IList<AZJ> glyphs, double depth)
+        public void WE(IList<ExtrusionGlyph> glyphs, double depth)
         {
             string tokenString = default(string);
             ActionToken token = default(ActionToken);
             ThreeDViewer myCanvas = default(ThreeDViewer);
             ObjectSelectionMode objectSelectionMode = default(ObjectSelectionMode);
-            IEnumerator<AZJ> enumerator = default(IEnumerator<AZJ>);
-            AZJ glyphItem = default(AZJ);
+            IEnumerator<ExtrusionGlyph> enumerator = default(IEnumerator<ExtrusionGlyph>);
+            ExtrusionGlyph glyphItem = default(ExtrusionGlyph);
             Model3DModifyCommand item = default(Model3DModifyCommand);
             try
             {
@@ -1563,18 +1563,18 @@ namespace ScanMaster.AutoBuild
                     while (enumerator.MoveNext())
                     {
                         glyphItem = enumerator.Current;
-                        if (glyphItem.A.Count > 0)
+                        if (glyphItem.Outlines.Count > 0)
                         {
                             ThreeDCore.ThreeDCoreMain.NewCommand(DataModel);
                             if (glyphItem.ExtrudeAsSingleUnit)
                             {
                                 // A glyph that is extruded as a single unit uses all its outlines
                                 // together. Otherwise only the first outline is extruded.
-                                ExtrudeShapes3D(glyphItem.A, depth, myCanvas);
+                                ExtrudeShapes3D(glyphItem.Outlines, depth, myCanvas);
                             }
                             else
                             {
-                                ExtrudeShapes3D(glyphItem.A.FirstOrDefault(), depth, myCanvas);
+                                ExtrudeShapes3D(glyphItem.Outlines.FirstOrDefault(), depth, myCanvas);
                             }
                             item = new Model3DModifyCommand(stackId);
                             token.AddCommand(item);

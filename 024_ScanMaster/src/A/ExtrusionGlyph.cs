@@ -6,9 +6,9 @@ namespace A
     /// <summary>
     /// One glyph of a text to extrude in 3D: its outlines, extruded together or only the first.
     /// </summary>
-    internal class AZJ
+    internal class ExtrusionGlyph
     {
-        public List<IxtadorPolyline> A { get; } = new List<IxtadorPolyline>();
+        public List<IxtadorPolyline> Outlines { get; } = new List<IxtadorPolyline>();
 
         public bool ExtrudeAsSingleUnit { get; set; }
     }
