@@ -9,13 +9,13 @@ internal static class ConnectionEditorFactory
     /// Returns an editor only for the one supported provider name; any other name, including null,
     /// gives null.
     /// </summary>
-    public static BOK Create(string providerName)
+    public static IConnectionStringEditor Create(string providerName)
     {
         try
         {
             if (providerName == QOK.A(257342))
             {
-                return new DOK();
+                return new OdbcConnectionEditor();
             }
             return null;
         }

@@ -9,7 +9,7 @@ namespace A;
 
 internal class DatabaseConnectionDialog : Office2007Form
 {
-    private BOK editor;
+    private IConnectionStringEditor editor;
 
     private string invariantProviderText;
 
@@ -147,7 +147,7 @@ internal class DatabaseConnectionDialog : Office2007Form
             // and the OK and Test handlers skip reading editor.
             if (editor != null)
             {
-                editorPanel.Controls.Add((Control)editor.B);
+                editorPanel.Controls.Add(editor.EditorControl);
             }
         }
         catch (Exception ex)
@@ -178,7 +178,7 @@ internal class DatabaseConnectionDialog : Office2007Form
             // final value after the dialog returns.
             if (editor != null)
             {
-                ConnectionString = editor.A;
+                ConnectionString = editor.ConnectionString;
             }
             base.DialogResult = (DialogResult)ROK.A(164389);
         }
@@ -205,14 +205,14 @@ internal class DatabaseConnectionDialog : Office2007Form
             // mirrored text.
             options = (MessageBoxOptions)(global::System.Globalization.CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? ROK.A(164397) : ROK.A(164393));
             connection = null;
-            if (editor != null && !string.IsNullOrEmpty(editor.A))
+            if (editor != null && !string.IsNullOrEmpty(editor.ConnectionString))
             {
                 try
                 {
                     // The factory lookup uses InvariantProviderName, so that property must be set
                     // before the test runs or the lookup fails inside the inner try.
                     connection = DbProviderFactories.GetFactory(InvariantProviderName).CreateConnection();
-                    connection.ConnectionString = editor.A;
+                    connection.ConnectionString = editor.ConnectionString;
                     connection.Open();
                     DialogResult dialogResult = global::System.Windows.Forms.MessageBox.Show(MJJ.DatabaseConnection_ConnectionSuccess, ApplicationInformation.ApplicationName, (MessageBoxButtons)ROK.A(164401), (MessageBoxIcon)ROK.A(164405), (MessageBoxDefaultButton)ROK.A(164409), options);
                 }

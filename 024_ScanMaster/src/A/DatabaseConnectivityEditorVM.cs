@@ -38,7 +38,7 @@ namespace A
         }
 
         /// <summary>
-        /// The provider of the connections the dialog's editor (the ODBC editor DOK) builds.
+        /// The provider of the connections the dialog's editor (the ODBC editor OdbcConnectionEditor) builds.
         /// </summary>
         internal const string OdbcProviderName = "System.Data.Odbc";
 

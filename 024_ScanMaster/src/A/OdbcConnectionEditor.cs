@@ -11,7 +11,7 @@ namespace A
     using DevComponents.DotNetBar.Controls;
     using Ixtador.Framework;
 
-    internal class DOK : UserControl, BOK
+    internal class OdbcConnectionEditor : UserControl, IConnectionStringEditor
     {
         private object[] dataSourceNames;
         private bool suppressEvents;
@@ -35,7 +35,7 @@ namespace A
         private TableLayoutPanel connectionStringTable;
         private TableLayoutPanel dataSourceTable;
 
-        public DOK()
+        public OdbcConnectionEditor()
         {
             this.InitializeComponent();
             this.LoadDataSources();
@@ -45,7 +45,7 @@ namespace A
         /// In data-source mode the string is rebuilt from the controls on every read. Otherwise the
         /// text box is returned exactly as typed.
         /// </summary>
-        public string A
+        public string ConnectionString
         { get { try { 
             if (this.dataSourceRadio.Checked)
             {
@@ -54,7 +54,7 @@ namespace A
             return this.connectionStringTextBox.Text;
          } catch (Exception ex) { QPK.A(ex, this); throw; } } }
 
-        public UserControl B
+        public UserControl EditorControl
         { get { try { 
             return this;
          } catch (Exception ex) { QPK.A(ex, this); throw; } } }
