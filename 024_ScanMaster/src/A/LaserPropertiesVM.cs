@@ -65,7 +65,7 @@ namespace A
         /// a shape's laser properties. DataProperty holds the loaded state that the bound
         /// properties read from.
         /// </summary>
-        public KKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<T0>> getter, Action<IxtadorShape, LaserProperties, T0> setter, GJJ<T0> dataProperty)
+        public KKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<T0>> getter, Action<IxtadorShape, LaserProperties, T0> setter, LaserRowState<T0> dataProperty)
         {
             LaserPropertiesVM = laserPropertiesVM;
             Name = name;
@@ -78,7 +78,7 @@ namespace A
 
         protected Action<IxtadorShape, LaserProperties, T0> Setter { get; private set; }
 
-        protected GJJ<T0> DataProperty { get; private set; }
+        protected LaserRowState<T0> DataProperty { get; private set; }
 
         protected YKJ LaserPropertiesVM { get; private set; }
 
@@ -142,9 +142,9 @@ namespace A
     /// </summary>
     internal class LKJ : KKJ<bool>
     {
-        public LKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new JJJ())
+        public LKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new BoolLaserRowState())
         {
-            this.boolPropertyData = (DataProperty as JJJ);
+            this.boolPropertyData = (DataProperty as BoolLaserRowState);
         }
 
         public bool? Value
@@ -165,7 +165,7 @@ namespace A
             base.RaisePropertyChanged<bool?>(() => this.Value);
         }
 
-        private JJJ boolPropertyData;
+        private BoolLaserRowState boolPropertyData;
     }
 
     /// <summary>
@@ -174,9 +174,9 @@ namespace A
     /// </summary>
     internal class MKJ : KKJ<float>
     {
-        public MKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter) : base(laserPropertiesVM, name, getter, setter, new HJJ())
+        public MKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter) : base(laserPropertiesVM, name, getter, setter, new FloatLaserRowState())
         {
-            this.floatPropertyData = (DataProperty as HJJ);
+            this.floatPropertyData = (DataProperty as FloatLaserRowState);
         }
 
         public float Min
@@ -242,7 +242,7 @@ namespace A
             this.Name = name;
         }
 
-        private HJJ floatPropertyData;
+        private FloatLaserRowState floatPropertyData;
     }
 
     /// <summary>
@@ -281,12 +281,12 @@ namespace A
 
     internal class OKJ : KKJ<int>
     {
-        public OKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IJJ())
+        public OKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IntLaserRowState())
         {
-            this.IntPropertyData = (DataProperty as IJJ);
+            this.IntPropertyData = (DataProperty as IntLaserRowState);
         }
 
-        protected IJJ IntPropertyData { get; private set; }
+        protected IntLaserRowState IntPropertyData { get; private set; }
 
         public int Min
         {
@@ -353,12 +353,12 @@ namespace A
     /// </summary>
     internal class PKJ : KKJ<int>
     {
-        public PKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IJJ())
+        public PKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IntLaserRowState())
         {
-            this.IntPropertyData = (DataProperty as IJJ);
+            this.IntPropertyData = (DataProperty as IntLaserRowState);
         }
 
-        private IJJ IntPropertyData { get; set; }
+        private IntLaserRowState IntPropertyData { get; set; }
 
         private bool CWModeChecked { get; set; }
 
@@ -483,7 +483,7 @@ namespace A
     /// </summary>
     internal class RKJ : KKJ<VelocityCompensationMode>
     {
-        public RKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<VelocityCompensationMode>> getter, Action<IxtadorShape, LaserProperties, VelocityCompensationMode> setter) : base(laserPropertiesVM, name, getter, setter, new GJJ<VelocityCompensationMode>())
+        public RKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<VelocityCompensationMode>> getter, Action<IxtadorShape, LaserProperties, VelocityCompensationMode> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<VelocityCompensationMode>())
         {
         }
 
@@ -511,7 +511,7 @@ namespace A
     /// </summary>
     internal class SKJ : KKJ<WobblePatternType>
     {
-        public SKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<WobblePatternType>> getter, Action<IxtadorShape, LaserProperties, WobblePatternType> setter) : base(laserPropertiesVM, name, getter, setter, new GJJ<WobblePatternType>())
+        public SKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<WobblePatternType>> getter, Action<IxtadorShape, LaserProperties, WobblePatternType> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<WobblePatternType>())
         {
         }
 
@@ -539,7 +539,7 @@ namespace A
     /// </summary>
     internal class TKJ : KKJ<bool>
     {
-        public TKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new JJJ())
+        public TKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new BoolLaserRowState())
         {
         }
 
@@ -567,7 +567,7 @@ namespace A
     /// </summary>
     internal class UKJ : KKJ<CircularWobbleSubType>
     {
-        public UKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<CircularWobbleSubType>> getter, Action<IxtadorShape, LaserProperties, CircularWobbleSubType> setter) : base(laserPropertiesVM, name, getter, setter, new GJJ<CircularWobbleSubType>())
+        public UKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<CircularWobbleSubType>> getter, Action<IxtadorShape, LaserProperties, CircularWobbleSubType> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<CircularWobbleSubType>())
         {
         }
 

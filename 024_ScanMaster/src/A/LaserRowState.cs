@@ -7,7 +7,7 @@ namespace A
     /// row's configuration of one of them in, B starts over): the value they share or null when
     /// they differ, enabled and visible when it is for all of them.
     /// </summary>
-    internal class GJJ<T> where T : struct
+    internal class LaserRowState<T> where T : struct
     {
         protected bool Empty { get; private set; } = true;
 
@@ -49,7 +49,7 @@ namespace A
     /// <summary>
     /// A numeric row: the limits are those of the first item folded in.
     /// </summary>
-    internal class GJJWithLimits<T> : GJJ<T> where T : struct
+    internal class LaserRowStateWithLimits<T> : LaserRowState<T> where T : struct
     {
         public T Min { get; private set; }
 
@@ -75,21 +75,21 @@ namespace A
     /// <summary>
     /// A decimal row (speeds, frequencies, widths).
     /// </summary>
-    internal class HJJ : GJJWithLimits<float>
+    internal class FloatLaserRowState : LaserRowStateWithLimits<float>
     {
     }
 
     /// <summary>
     /// A whole-number row (delays, counts, waveforms).
     /// </summary>
-    internal class IJJ : GJJWithLimits<int>
+    internal class IntLaserRowState : LaserRowStateWithLimits<int>
     {
     }
 
     /// <summary>
     /// A yes/no row.
     /// </summary>
-    internal class JJJ : GJJ<bool>
+    internal class BoolLaserRowState : LaserRowState<bool>
     {
     }
 }
