@@ -283,7 +283,7 @@ namespace Tests.ScanMasterPart
             Set(typeof(PropertyStoreViewModelBase), panel, "_store", new Dictionary<string, object>());
             foreach (FieldInfo field in typeof(YKJ).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
             {
-                if (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(ObservableCollection<>) || field.FieldType == typeof(EJJ) || field.FieldType == typeof(FJJ))
+                if (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(ObservableCollection<>) || field.FieldType == typeof(SharedFlagState) || field.FieldType == typeof(SharedTextState))
                 {
                     field.SetValue(panel, Activator.CreateInstance(field.FieldType));
                 }

@@ -40,9 +40,9 @@ namespace A
             this.CircularWobbleLaserProperties = new ObservableCollection<JKJ>();
             this.TableWobbleLaserProperties = new ObservableCollection<JKJ>();
             this.WobbleSelectionLaserProperties = new ObservableCollection<JKJ>();
-            this.useParentSettingsState = new EJJ();
-            this.useVariableState = new EJJ();
-            this.laserVariableState = new FJJ();
+            this.useParentSettingsState = new SharedFlagState();
+            this.useVariableState = new SharedFlagState();
+            this.laserVariableState = new SharedTextState();
             this.Items = new ObservableCollection<MaterialLibraryMenuItemVM>();
             this.FolderItems = new ObservableCollection<MaterialLibraryFolderVM>();
             this.CanShowLaserProperties = ROK.A(4072) != 0;
@@ -2223,11 +2223,11 @@ namespace A
 
         private bool isRefreshing;
 
-        private EJJ useParentSettingsState;
+        private SharedFlagState useParentSettingsState;
 
-        private EJJ useVariableState;
+        private SharedFlagState useVariableState;
 
-        private FJJ laserVariableState;
+        private SharedTextState laserVariableState;
 
         private string materialLibraryPath;
     }

@@ -4,7 +4,7 @@ namespace A
     /// A yes/no state folded over the selected shapes and layers: the value they share, or null
     /// when they differ (A folds one in, A() starts over).
     /// </summary>
-    internal class EJJ
+    internal class SharedFlagState
     {
         private bool empty = true;
 
@@ -34,7 +34,7 @@ namespace A
     /// A text (the laser variable's name) folded over the selected shapes and layers: the one they
     /// share, or null when they differ.
     /// </summary>
-    internal class FJJ
+    internal class SharedTextState
     {
         private bool empty = true;
 
