@@ -16,7 +16,7 @@ namespace A
 
     /// <summary>
     /// The project's 3D models, scripts and marking processes with their editors (JSJ, SPJ and
-    /// the marking process editors FSJ), each kept in step with the project's list.
+    /// the marking process editors MarkingProcessVM), each kept in step with the project's list.
     /// </summary>
     internal partial class QPJ
     {
@@ -24,7 +24,7 @@ namespace A
 
         public SyncedCollection<ScriptChunk, SPJ> ScriptEditorVMCollection { get; private set; }
 
-        public SyncedCollection<MarkingProcess, FSJ> MarkingProcessVMCollection { get; private set; }
+        public SyncedCollection<MarkingProcess, MarkingProcessVM> MarkingProcessVMCollection { get; private set; }
 
         /// <summary>
         /// The editors of the project's automation objects: a tiling's is the tiling panel (PartSizeTilingPanelVM), a
@@ -54,7 +54,7 @@ namespace A
                 Model3DEditorGroupVM = new Model3DFolderVM(this, Model3DVMCollection);
                 ScriptEditorVMCollection = new SyncedCollection<ScriptChunk, SPJ>(ScanProject.UserScripts, script => new SPJ(script, this));
                 ScriptEditorGroupVM = new ScriptEditorFolderVM(this, ScriptEditorVMCollection);
-                MarkingProcessVMCollection = new SyncedCollection<MarkingProcess, FSJ>(ScanProject.MarkingProcessList, CreateMarkingProcessEditor);
+                MarkingProcessVMCollection = new SyncedCollection<MarkingProcess, MarkingProcessVM>(ScanProject.MarkingProcessList, CreateMarkingProcessEditor);
                 MarkingProcessEditorGroupVM = new MarkingProcessFolderVM(this, MarkingProcessVMCollection);
                 AutomationObjectEditorVMCollection = new SyncedCollection<AutomationBase, AutomationObjectVM>(ScanProject.AutomationObjects, CreateAutomationEditor);
                 AutomationObjectEditorGroupVM = new AutomationObjectEditorGroupVM(this, AutomationObjectEditorVMCollection);
@@ -99,7 +99,7 @@ namespace A
         /// A surface marking process gets the surface marking editor, an engraving the engraving
         /// editor (a process of any other kind fails the cast).
         /// </summary>
-        private FSJ CreateMarkingProcessEditor(MarkingProcess process)
+        private MarkingProcessVM CreateMarkingProcessEditor(MarkingProcess process)
         {
             try
             {
@@ -141,7 +141,7 @@ namespace A
                 }
                 if (MarkingProcessVMCollection != null)
                 {
-                    foreach (FSJ editor in MarkingProcessVMCollection)
+                    foreach (MarkingProcessVM editor in MarkingProcessVMCollection)
                     {
                         editors.Add(editor);
                     }
@@ -172,7 +172,7 @@ namespace A
         {
             try
             {
-                foreach (FSJ process in MarkingProcessVMCollection)
+                foreach (MarkingProcessVM process in MarkingProcessVMCollection)
                 {
                     process.ID(model);
                 }
@@ -216,7 +216,7 @@ namespace A
             try
             {
                 List<IntellisenseDataBlock> dataBlocks = new List<IntellisenseDataBlock>();
-                foreach (FSJ process in MarkingProcessVMCollection)
+                foreach (MarkingProcessVM process in MarkingProcessVMCollection)
                 {
                     dataBlocks.Add(process.GD());
                 }

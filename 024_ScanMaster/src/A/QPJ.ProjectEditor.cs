@@ -334,12 +334,12 @@ namespace A
         /// The surface marking processes that place the image on a model (a surface marking data
         /// whose associated 2D image is the image).
         /// </summary>
-        public IEnumerable<FSJ> GetAssociatedImageVMs(ScanImage scanImage)
+        public IEnumerable<MarkingProcessVM> GetAssociatedImageVMs(ScanImage scanImage)
         {
             try
             {
-                List<FSJ> associatedProcesses = new List<FSJ>();
-                foreach (FSJ process in MarkingProcessVMCollection)
+                List<MarkingProcessVM> associatedProcesses = new List<MarkingProcessVM>();
+                foreach (MarkingProcessVM process in MarkingProcessVMCollection)
                 {
                     SurfaceMarkingEditorVM surfaceMarkingProcess = process as SurfaceMarkingEditorVM;
                     if (surfaceMarkingProcess != null && GetAssociatedModelData(surfaceMarkingProcess.SurfaceMarkingProcess, scanImage).Count > 0)
@@ -363,7 +363,7 @@ namespace A
         {
             try
             {
-                foreach (FSJ process in MarkingProcessVMCollection)
+                foreach (MarkingProcessVM process in MarkingProcessVMCollection)
                 {
                     SurfaceMarkingEditorVM surfaceMarkingProcess = process as SurfaceMarkingEditorVM;
                     if (surfaceMarkingProcess != null)

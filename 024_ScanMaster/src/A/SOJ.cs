@@ -268,7 +268,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   public bool HasMarkingProcesses {
     get {
       try {
-        return projectVM.MarkingProcessVMCollection.Any<FSJ>();
+        return projectVM.MarkingProcessVMCollection.Any<MarkingProcessVM>();
       }
       catch (Exception e) {
         QPK.A(e, this);
@@ -435,7 +435,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
         case YNJ.J:
         case YNJ.K:
         case YNJ.M: {
-            index = projectVM.MarkingProcessVMCollection.IndexOf(editor as FSJ);
+            index = projectVM.MarkingProcessVMCollection.IndexOf(editor as MarkingProcessVM);
             count = projectVM.MarkingProcessVMCollection.Count;
             targetIndex = (index < count - ROK.A(25311)) ? index + ROK.A(25319) : index - ROK.A(25315);
 

@@ -2793,7 +2793,7 @@ namespace ScanMaster.AutoBuild
             }
         }
 
-        private bool IsUsedByMarkingProcess(FSJ markingProcess)
+        private bool IsUsedByMarkingProcess(MarkingProcessVM markingProcess)
         {
             try
             {

@@ -11,7 +11,7 @@ namespace ScanMaster.ViewModel
     class MarkingProcessFolderVM : TreeItemVMBase
     {
         public MarkingProcessFolderVM(QPJ scanProjectVM,
-            SyncedCollection<MarkingProcess, FSJ> markingProcessVMCollection) : base(scanProjectVM)
+            SyncedCollection<MarkingProcess, MarkingProcessVM> markingProcessVMCollection) : base(scanProjectVM)
         {
             this.MarkingProcessVMCollection = markingProcessVMCollection;
         }
@@ -21,6 +21,6 @@ namespace ScanMaster.ViewModel
         /// </summary>
         public override string Name => StringTable.Get(159639);
 
-        public SyncedCollection<MarkingProcess, FSJ> MarkingProcessVMCollection { get; private set; }
+        public SyncedCollection<MarkingProcess, MarkingProcessVM> MarkingProcessVMCollection { get; private set; }
     }
 }

@@ -892,7 +892,7 @@ namespace ScanMaster.ViewModel
         public override void Delete()
         {
             DialogResult userSelection = DialogResult.None;
-            List<FSJ> associatedImageVMList = ScanProjectVM.GetAssociatedImageVMs(ScanImage).ToList();
+            List<MarkingProcessVM> associatedImageVMList = ScanProjectVM.GetAssociatedImageVMs(ScanImage).ToList();
             bool deleteConfirmed = SuppressDeleteMessageShowToUser;
 
             if (!SuppressDeleteMessageShowToUser)

@@ -46,7 +46,7 @@ using Resources = ScanMaster.Properties.Resources;
 namespace ScanMaster.GUI.ScanProject
 {
     [DataTemplateView( typeof( Engraving3DView ) )]
-    internal sealed class Engraving3DVM : FSJ, ILaserPropertyViewService
+    internal sealed class Engraving3DVM : MarkingProcessVM, ILaserPropertyViewService
     {
         private RALVELIO.EngravedLayerVisibility _engravedLayerVisibility;
         private string _scriptId;

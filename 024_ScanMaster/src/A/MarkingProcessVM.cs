@@ -19,11 +19,11 @@ namespace A
     /// process's images and script into a project marking, the IMarkableEditor members its batch and job
     /// marking.
     /// </summary>
-    internal abstract class FSJ : XNJ, IMarkableEditor
+    internal abstract class MarkingProcessVM : XNJ, IMarkableEditor
     {
         private readonly MarkingProcess markingProcess;
 
-        protected FSJ(MarkingProcess markingProcess, HKJ services)
+        protected MarkingProcessVM(MarkingProcess markingProcess, HKJ services)
             : base(services)
         {
             this.markingProcess = markingProcess;
