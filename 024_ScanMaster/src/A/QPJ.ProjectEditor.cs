@@ -149,7 +149,7 @@ namespace A
         /// </summary>
         public VNJ CompositeImageVM { get; private set; }
 
-        public AQJ VariableEditorVM { get; private set; }
+        public VariableEditorVM VariableEditorVM { get; private set; }
 
         public SOJ ScanProjectTreeVM { get; private set; }
 
@@ -244,7 +244,7 @@ namespace A
                 CompositeImageVM = new VNJ(ScanImageVMCollection, this);
                 HardwareProfileIdentityVMCollection = new SyncedCollection<HardwareProfileIdentity, HardwareProfileItemVM>(ScanProject.Hardware, identity => new HardwareProfileItemVM(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity), this));
                 HardwareProfileIdentityGroupVM = new ScannerHardwareFolderVM(this, HardwareProfileIdentityVMCollection);
-                VariableEditorVM = new AQJ(this);
+                VariableEditorVM = new VariableEditorVM(this);
                 InitializeEditors3D();
                 ActiveEditor = FirstScanImageVM();
             }

@@ -18,7 +18,7 @@ using ScanMaster.View;
 namespace A;
 
 [DataTemplateView(typeof(VariableEditorView))]
-internal partial class AQJ : XNJ
+internal partial class VariableEditorVM : XNJ
 {
 	private ObservableCollection<Variable> variables;
 
@@ -166,7 +166,7 @@ internal partial class AQJ : XNJ
 		{
 			try
 			{
-				return GetFromStore<Variable>(Expression.Lambda<Func<Variable>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(AQJ)), typeof(AQJ).GetMethod("get_SelectedVariable", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]));
+				return GetFromStore<Variable>(Expression.Lambda<Func<Variable>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(VariableEditorVM)), typeof(VariableEditorVM).GetMethod("get_SelectedVariable", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]));
 			}
 			catch (global::System.Exception x)
 			{
@@ -178,7 +178,7 @@ internal partial class AQJ : XNJ
 		{
 			try
 			{
-				bool num = SetToStore<Variable>(Expression.Lambda<Func<Variable>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(AQJ)), typeof(AQJ).GetMethod("get_SelectedVariable", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]), value);
+				bool num = SetToStore<Variable>(Expression.Lambda<Func<Variable>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(VariableEditorVM)), typeof(VariableEditorVM).GetMethod("get_SelectedVariable", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]), value);
 				UpdateScript();
 			}
 			catch (global::System.Exception s)
@@ -259,7 +259,7 @@ internal partial class AQJ : XNJ
 		{
 			try
 			{
-				return GetFromStore<VariableEditorSortType>(Expression.Lambda<Func<VariableEditorSortType>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(AQJ)), typeof(AQJ).GetMethod("get_SelectedVariableSortType", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]));
+				return GetFromStore<VariableEditorSortType>(Expression.Lambda<Func<VariableEditorSortType>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(VariableEditorVM)), typeof(VariableEditorVM).GetMethod("get_SelectedVariableSortType", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]));
 			}
 			catch (global::System.Exception ar)
 			{
@@ -271,7 +271,7 @@ internal partial class AQJ : XNJ
 		{
 			try
 			{
-				bool x = SetToStore<VariableEditorSortType>(Expression.Lambda<Func<VariableEditorSortType>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(AQJ)), typeof(AQJ).GetMethod("get_SelectedVariableSortType", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]), value);
+				bool x = SetToStore<VariableEditorSortType>(Expression.Lambda<Func<VariableEditorSortType>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(VariableEditorVM)), typeof(VariableEditorVM).GetMethod("get_SelectedVariableSortType", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]), value);
 				RefreshVariableList();
 			}
 			catch (global::System.Exception y)
@@ -358,7 +358,7 @@ internal partial class AQJ : XNJ
 		{
 			try
 			{
-				return GetFromStore<string>(Expression.Lambda<Func<string>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(AQJ)), typeof(AQJ).GetMethod("get_VariableFilterTypeText", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]));
+				return GetFromStore<string>(Expression.Lambda<Func<string>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(VariableEditorVM)), typeof(VariableEditorVM).GetMethod("get_VariableFilterTypeText", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]));
 			}
 			catch (global::System.Exception s)
 			{
@@ -370,7 +370,7 @@ internal partial class AQJ : XNJ
 		{
 			try
 			{
-				SetToStore<string>(Expression.Lambda<Func<string>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(AQJ)), typeof(AQJ).GetMethod("get_VariableFilterTypeText", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]), value);
+				SetToStore<string>(Expression.Lambda<Func<string>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(VariableEditorVM)), typeof(VariableEditorVM).GetMethod("get_VariableFilterTypeText", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]), value);
 			}
 			catch (global::System.Exception x)
 			{
@@ -386,7 +386,7 @@ internal partial class AQJ : XNJ
 		{
 			try
 			{
-				return GetFromStore<Uri>(Expression.Lambda<Func<Uri>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(AQJ)), typeof(AQJ).GetMethod("get_VariableFilterUri", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]));
+				return GetFromStore<Uri>(Expression.Lambda<Func<Uri>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(VariableEditorVM)), typeof(VariableEditorVM).GetMethod("get_VariableFilterUri", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]));
 			}
 			catch (global::System.Exception x)
 			{
@@ -398,7 +398,7 @@ internal partial class AQJ : XNJ
 		{
 			try
 			{
-				SetToStore<Uri>(Expression.Lambda<Func<Uri>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(AQJ)), typeof(AQJ).GetMethod("get_VariableFilterUri", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]), value);
+				SetToStore<Uri>(Expression.Lambda<Func<Uri>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(VariableEditorVM)), typeof(VariableEditorVM).GetMethod("get_VariableFilterUri", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]), value);
 			}
 			catch (global::System.Exception x)
 			{
@@ -414,7 +414,7 @@ internal partial class AQJ : XNJ
 		{
 			try
 			{
-				return GetFromStore<ScriptEditorControlVM>(Expression.Lambda<Func<ScriptEditorControlVM>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(AQJ)), typeof(AQJ).GetMethod("get_ScriptEditorControlVM", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]));
+				return GetFromStore<ScriptEditorControlVM>(Expression.Lambda<Func<ScriptEditorControlVM>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(VariableEditorVM)), typeof(VariableEditorVM).GetMethod("get_ScriptEditorControlVM", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]));
 			}
 			catch (global::System.Exception x)
 			{
@@ -426,7 +426,7 @@ internal partial class AQJ : XNJ
 		{
 			try
 			{
-				SetToStore<ScriptEditorControlVM>(Expression.Lambda<Func<ScriptEditorControlVM>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(AQJ)), typeof(AQJ).GetMethod("get_ScriptEditorControlVM", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]), value);
+				SetToStore<ScriptEditorControlVM>(Expression.Lambda<Func<ScriptEditorControlVM>>((Expression)Expression.Property((Expression)Expression.Constant(this, typeof(VariableEditorVM)), typeof(VariableEditorVM).GetMethod("get_ScriptEditorControlVM", new global::System.Type[0])), new global::System.Linq.Expressions.ParameterExpression[0]), value);
 			}
 			catch (global::System.Exception e)
 			{
@@ -436,7 +436,7 @@ internal partial class AQJ : XNJ
 		}
 	}
 
-	public AQJ(HKJ editor)
+	public VariableEditorVM(HKJ editor)
 		: base(editor)
 	{
 		projectEditor = editor;
