@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// An array dialog whose OK is allowed or refused by the array view model it hosts (GEK/CEK):
+    /// An array dialog whose OK is allowed or refused by the array view model it hosts (RectangularArrayPageVM/CEK):
     /// the view model sets CanCommitChanges from its error state.
     /// </summary>
     internal interface ICommittableArrayDialog

@@ -11,14 +11,14 @@ namespace A;
 
 /// <summary>
 /// Dialog view model for a rectangular array: counts, offsets, angle and scan order are held in the
-/// GEK child and exposed read-only here, and the edited values are read back through those getters
+/// RectangularArrayPageVM child and exposed read-only here, and the edited values are read back through those getters
 /// once the dialog closes.
 /// </summary>
 internal class VFK : PropertyStoreViewModelBase, IRectangularArrayEditingDialog, ICanvasDialog, ICommittableArrayDialog
 {
 	private FEK A;
 
-	public GEK RectangularArrayVM
+	public RectangularArrayPageVM RectangularArrayVM
 	{
 		get
 		{
@@ -119,8 +119,8 @@ internal class VFK : PropertyStoreViewModelBase, IRectangularArrayEditingDialog,
 
 	public VFK(HKJ A)
 	{
-		// The GEK instance is created once per dialog and receives this view model as its owner.
-		RectangularArrayVM = new GEK(A, includeNonCompactCountTypes: true, this);
+		// The RectangularArrayPageVM instance is created once per dialog and receives this view model as its owner.
+		RectangularArrayVM = new RectangularArrayPageVM(A, includeNonCompactCountTypes: true, this);
 	}
 
 	public void CloseForm()
@@ -191,7 +191,7 @@ internal class VFK : PropertyStoreViewModelBase, IRectangularArrayEditingDialog,
 	}
 
 	/// <summary>
-	/// Both direction getters ask GEK for the pair and return one half of it.
+	/// Both direction getters ask RectangularArrayPageVM for the pair and return one half of it.
 	/// </summary>
 	public RectangularArrayCellScanningDirection RectangularArrayCellScanningDirection
 	{

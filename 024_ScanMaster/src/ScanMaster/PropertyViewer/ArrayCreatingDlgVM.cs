@@ -27,7 +27,7 @@ namespace ScanMaster.PropertyViewer
         public ArrayCreatingDlgVM(HKJ host)
         {
             PolarArrayVM = new CEK(host, ROK.A(98955) != 0, this);
-            RectangularArrayVM = new GEK(host, ROK.A(98959) != 0, this);
+            RectangularArrayVM = new RectangularArrayPageVM(host, ROK.A(98959) != 0, this);
         }
 
         public event EventHandler Terminated;
@@ -193,7 +193,7 @@ namespace ScanMaster.PropertyViewer
             }
         }
 
-        public GEK RectangularArrayVM
+        public RectangularArrayPageVM RectangularArrayVM
         {
             get
             {

@@ -12,7 +12,7 @@ using ScanMaster.Data;
 
 namespace A
 {
-    class GEK : PropertyStoreViewModelBase
+    class RectangularArrayPageVM : PropertyStoreViewModelBase
     {
         
         private HKJ _kbase;
@@ -22,7 +22,7 @@ namespace A
         /// The error handler reads _ucsc. No error-container change should arrive before _ucsc is
         /// assigned below, or the handler fails on a null reference.
         /// </summary>
-        public GEK(HKJ p_kbase, bool p_isSourceRemovedTHKBarVisible, ICommittableArrayDialog p_ucsc)
+        public RectangularArrayPageVM(HKJ p_kbase, bool p_isSourceRemovedTHKBarVisible, ICommittableArrayDialog p_ucsc)
         {
             this._kbase = p_kbase;
 
