@@ -162,7 +162,7 @@ namespace A
 			for (int i = 0; i < shapes.Count; i = i + 1)
 			{
 				IxtadorShape shape1 = shapes[i];
-				HXJ.C(shape1, markingSpeed);
+				ShapeExtenderExtensions.C(shape1, markingSpeed);
 			}
 		}
 
@@ -439,7 +439,7 @@ namespace A
 			ShapeExplodeResult explodeResult = null;
 			// The speed passed to ApplyMarkingSpeed is taken from the original shape before it is
 			// exploded.
-			float num = HXJ.B(shape);
+			float num = ShapeExtenderExtensions.B(shape);
 
 			if (shape.ShapeType == IxtadorShapeType.Arc || shape.ShapeType == IxtadorShapeType.Ellipse)
 			{

@@ -7,7 +7,7 @@ using ScanMaster.Data.Shapes;
 
 namespace A
 {
-    internal static class HXJ
+    internal static class ShapeExtenderExtensions
 	{
 		/// <summary>
 		/// Returns the stored size value when the extender has it, otherwise a value computed from
@@ -414,7 +414,7 @@ namespace A
 				{
 					// Reads the current height through B first so a shape with no stored height is
 					// shifted from B's starting value rather than from zero.
-					num = HXJ.B(shape) + offset;
+					num = ShapeExtenderExtensions.B(shape) + offset;
 					if (shape.Extender != null)
 					{
 						if (shape.Extender.IsPropertyRegistered(QOK.A(82505)))
