@@ -696,7 +696,7 @@ namespace A
 
 			LaserProperties laserProperties = null;
 
-			LJJ.A(this.imageDocument, laserProperties, this.scanMaster);
+			LaserVariableColorHelper.ApplyVariableColors(this.imageDocument, laserProperties, this.scanMaster);
 		}
 		
 		private IList<IxtadorHatch> CreateMappedHatches(ShapeDocument document, Dictionary<string, LaserToolMapDetails> toolMap, LaserToolMapMode mapMode)

@@ -9,9 +9,9 @@ namespace A
     using Ixtador.Framework.Shapes;
     using ScanMasterDesigner.Framework;
 
-    internal static class LJJ
+    internal static class LaserVariableColorHelper
     {
-        public static void A(HKJ context)
+        public static void ApplyVariableColors(HKJ context)
         {
             IEnumerator<ScanImage> enumerator1 = null;
             LaserProperties imageProperties = null;
@@ -25,7 +25,7 @@ namespace A
                         // Kept outside the loop so the exception handler can report the image that
                         // was being processed when the failure happened.
                         imageProperties = current.LaserProperties;
-                        A(current.ShapeDocument, imageProperties, context);
+                        ApplyVariableColors(current.ShapeDocument, imageProperties, context);
                     }
                 }
             }
@@ -38,7 +38,7 @@ namespace A
             }
         }
 
-        public static void A(ShapeDocument document, LaserProperties imageProperties, HKJ context)
+        public static void ApplyVariableColors(ShapeDocument document, LaserProperties imageProperties, HKJ context)
         {
             var layerIndex = default(int);
             var layerProperties = default(LaserProperties);
