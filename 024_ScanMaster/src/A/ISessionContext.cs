@@ -56,7 +56,7 @@ namespace A
         /// <summary>
         /// 2D 프로젝트가 사용하는 보정객체(Bean).
         /// </summary>
-        CBJ Correction { get; }
+        CorrectionContext Correction { get; }
 
         /// <summary>
         /// 2D 프로젝트 서비스.

@@ -46,7 +46,7 @@ namespace A
         /// <summary>
         /// Apply current z-offset to lens correction.
         /// </summary>
-        void ApplyCurrentZOffset(CBJ correctionContext);
+        void ApplyCurrentZOffset(CorrectionContext correctionContext);
 
         /// <summary>
         /// Brings the dual-head state of the 2D scan project up to date.

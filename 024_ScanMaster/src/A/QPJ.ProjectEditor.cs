@@ -41,7 +41,7 @@ namespace A
         private ProjectSaveHelper scan2DProjectFileManager;
         private Scan2DHelper scan2DHelper;
         private ThreeDCoreMain threeDCoreProject;
-        private CBJ correction;
+        private CorrectionContext correction;
         private Collection<ScanScriptFunction> userScriptFunctions;
         private Collection<OJJ> projectVariableList;
         private List<ProjectContextMenuItem> contextMenuItems;
@@ -55,7 +55,7 @@ namespace A
                 TwoDScanProjectService = ProjectTypeManager as ITwoDScanProjectService;
                 this.scan2DProjectFileManager = new ProjectSaveHelper(this);
                 this.threeDCoreProject = new ThreeDCoreMain();
-                this.correction = new CBJ();
+                this.correction = new CorrectionContext();
                 this.userScriptFunctions = new Collection<ScanScriptFunction>();
                 this.projectVariableList = new Collection<OJJ>();
                 this.contextMenuItems = new List<ProjectContextMenuItem>();
@@ -1139,7 +1139,7 @@ namespace A
             }
         }
 
-        public CBJ Correction
+        public CorrectionContext Correction
         {
             get
             {
