@@ -135,7 +135,7 @@ namespace A
         /// Same signature as IUndoTargetManager.ShowWindow, so a window can be shown from the
         /// session itself.
         /// </summary>
-        void ShowWindow(BAJ windowTag);
+        void ShowWindow(WindowTag windowTag);
 
         /// <summary>
         /// 프로젝트가 hard-stop되기 직전에 호출되는 사용자 코드.

@@ -15,7 +15,7 @@ namespace A
         /// 원하는 창을 표시합니다.
         /// </summary>
         /// <param name="windowTag">표시할 창의 태그.</param>
-        void ShowWindow(BAJ windowTag);
+        void ShowWindow(WindowTag windowTag);
 
         /// <summary>
         /// 플로팅 창을 Undo 대상으로 추가합니다.

@@ -1346,7 +1346,7 @@ namespace A
             }
         }
 
-        public void ShowWindow(BAJ windowTag)
+        public void ShowWindow(WindowTag windowTag)
         {
             try
             {
