@@ -38,7 +38,7 @@ namespace A
             LaserProjectSettingsVM = new NVJ(ProjectSettings, this, applicationService);
             ScriptingProjectSettingsVM = new ScriptingProjectSettingsVM(ProjectSettings);
             TextEmbedProjectSettingsVM = new TVJ(projectContext);
-            GeneralProjectSettingsVM = new LVJ(projectContext, ProjectSettings, this, applicationService);
+            GeneralProjectSettingsVM = new GeneralProjectSettingsVM(projectContext, ProjectSettings, this, applicationService);
             PolygonScanningHeadSettingsVM = new PolygonScanningHeadSettingsVM(projectContext, ProjectSettings, this, applicationService);
         }
 
@@ -73,7 +73,7 @@ namespace A
             get => base.GetFromStore(() => ScriptingProjectSettingsVM);
             set => base.SetToStore(() => ScriptingProjectSettingsVM, value);
         }
-        public LVJ GeneralProjectSettingsVM
+        public GeneralProjectSettingsVM GeneralProjectSettingsVM
         {
             get => base.GetFromStore(() => GeneralProjectSettingsVM);
             set => base.SetToStore(() => GeneralProjectSettingsVM, value);

@@ -15,13 +15,13 @@ using ScanMaster.ViewModel;
 /// View model for the project's general settings; edits are held in its property store and only
 /// reach the ProjectSettings when WE runs.
 /// </summary>
-internal class LVJ : PropertyStoreViewModelBase {
+internal class GeneralProjectSettingsVM : PropertyStoreViewModelBase {
 
     private ProjectSettings settings;
     private MVJ scanProjectModel;
     private IApplicationService applicationService;
     private QPJ projectProperties;
-    public LVJ(QPJ ProjectProperties,ProjectSettings Properties, MVJ scanProject, IApplicationService appService) {
+    public GeneralProjectSettingsVM(QPJ ProjectProperties,ProjectSettings Properties, MVJ scanProject, IApplicationService appService) {
         
        
         projectProperties = ProjectProperties;
