@@ -164,11 +164,11 @@ namespace Tests.ScanMasterPart
         {
             public readonly List<ImageExtensionParams> Changes = new List<ImageExtensionParams>();
             public int CellsChanged;
-            public int K { get { return 7; } }
-            public void L(ImageExtensionParams request) { Changes.Add(request); }
-            public void M() { CellsChanged++; }
-            public void N(int imageIndex) { }
-            public void O(int imageIndex) { }
+            public int UndoRedoTargetId { get { return 7; } }
+            public void ApplyImageChange(ImageExtensionParams request) { Changes.Add(request); }
+            public void NotifyCellsChanged() { CellsChanged++; }
+            public void UndoImageEdit(int imageIndex) { }
+            public void RedoImageEdit(int imageIndex) { }
         }
 
         // A scan image on the tray cell editor's canvas is a shape of type 1255 that the 2D

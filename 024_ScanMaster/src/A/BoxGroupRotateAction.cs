@@ -82,7 +82,7 @@ namespace A
 
                     // The owner is told only after the shapes have been rotated and the view
                     // invalidated.
-                    owner.M();
+                    owner.NotifyCellsChanged();
                 }
             }
             catch (Exception ex)
@@ -134,10 +134,10 @@ namespace A
                     change.ReferencePoint = pivot.Clone2D();
 
 
-                    command = new ScanMaster.Automation.TrayMarking.CellViewer.CellEditorChangedCmd(owner.K, rotation.A);
+                    command = new ScanMaster.Automation.TrayMarking.CellViewer.CellEditorChangedCmd(owner.UndoRedoTargetId, rotation.A);
 
                     shape.Rotate(rotation.A, pivot);
-                    owner.L(change);
+                    owner.ApplyImageChange(change);
 
                     receiver.InvalidateView((InvalidateViewLevels)ROK.A(134238));
 

@@ -108,7 +108,7 @@ namespace A
             // control. U() clears that shared stack.
             H.UndoRedoStack = editorHost.TrayMarkingEditorUndoRedoStack;
             H.Document.Units = project.ScanProject.ProjectSettings.DefaultUnit;
-            // The id returned here is kept for the life of the control and exposed through K, so
+            // The id returned here is kept for the life of the control and exposed through UndoRedoTargetId, so
             // recorded edits can be routed back to this target.
             undoRedoTargetId = H.UndoRedoStack.RegisterTarget(this);
             // This runs after InitializeComponent, so it overrides the AllowDeletion value the
@@ -1261,7 +1261,7 @@ namespace A
             }
         }
 
-        public int K
+        public int UndoRedoTargetId
         {
             get
             {
@@ -1277,7 +1277,7 @@ namespace A
             }
         }
 
-        public void L(ImageExtensionParams request)
+        public void ApplyImageChange(ImageExtensionParams request)
         {
             try
             {
@@ -1290,7 +1290,7 @@ namespace A
             }
         }
 
-        public void M()
+        public void NotifyCellsChanged()
         {
             try
             {
@@ -1304,10 +1304,10 @@ namespace A
         }
 
         /// <summary>
-        /// N and O differ only in the action code sent with the request. Both send imageIndex, a
+        /// UndoImageEdit and RedoImageEdit differ only in the action code sent with the request. Both send imageIndex, a
         /// position in ScanImageList, to the project.
         /// </summary>
-        public void N(int imageIndex)
+        public void UndoImageEdit(int imageIndex)
         {
             ImageExtensionParams request = default(ImageExtensionParams);
             try
@@ -1324,7 +1324,7 @@ namespace A
             }
         }
 
-        public void O(int imageIndex)
+        public void RedoImageEdit(int imageIndex)
         {
             ImageExtensionParams request = default(ImageExtensionParams);
             try

@@ -12,7 +12,7 @@ namespace A
 {
     /// <summary>
     /// Editing of a scan image (QIK) on the tray cell editor's canvas (TrayCellEditingActionFactory makes it): the image is
-    /// moved by dragging it, and each move is handed to its image in the project (ITrayCellEditor.L) with an
+    /// moved by dragging it, and each move is handed to its image in the project (ITrayCellEditor.ApplyImageChange) with an
     /// undo step that undoes it there; it has no hotspots.
     /// </summary>
     internal class TrayCellImageEditingAction : ShapeEditingAction
@@ -82,9 +82,9 @@ namespace A
                 change.Action = ImageExtensionAction.Move;
                 change.XOffset = dx;
                 change.YOffset = dy;
-                host.L(change);
-                undoCommands.Add(new CellEditorChangedCmd(host.K, A.ImageIndex));
-                host.M();
+                host.ApplyImageChange(change);
+                undoCommands.Add(new CellEditorChangedCmd(host.UndoRedoTargetId, A.ImageIndex));
+                host.NotifyCellsChanged();
             }
             catch (Exception ex)
             {

@@ -510,7 +510,7 @@ namespace A {
                 this.receiver.InvalidateView(InvalidateViewLevels.All);
                 // The owning editor is notified only after every shape and its change record have
                 // been updated.
-                this.owner.M();
+                this.owner.NotifyCellsChanged();
             }
         }
         /// <summary>
@@ -530,11 +530,11 @@ namespace A {
                 // The point is cloned so that a later drag, which replaces referencePoint, cannot
                 // change a change record already handed to the owner.
                 change.ReferencePoint = this.referencePoint.Clone();
-                CellEditorChangedCmd item = new CellEditorChangedCmd(this.owner.K, imageIndex);
+                CellEditorChangedCmd item = new CellEditorChangedCmd(this.owner.UndoRedoTargetId, imageIndex);
                 shape.Scale(factorX, factorY, this.referencePoint);
                 // The owner receives the same factors and reference point that were applied to the
                 // shape, so its stored image data matches the canvas.
-                this.owner.L(change);
+                this.owner.ApplyImageChange(change);
                 this.receiver.InvalidateView(InvalidateViewLevels.All);
                 actionToken.AddCommand(item);
             }

@@ -580,12 +580,12 @@ namespace ScanMaster.Automation.TrayMarking.CellViewer
         /// </summary>
         public void Undo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            ((global::A.ITrayCellEditor)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId)).N(imageIndex);
+            ((global::A.ITrayCellEditor)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId)).UndoImageEdit(imageIndex);
         }
 
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            ((global::A.ITrayCellEditor)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId)).O(imageIndex);
+            ((global::A.ITrayCellEditor)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId)).RedoImageEdit(imageIndex);
         }
 
         /// <summary>

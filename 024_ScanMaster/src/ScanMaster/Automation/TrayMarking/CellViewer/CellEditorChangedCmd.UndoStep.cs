@@ -52,7 +52,7 @@ namespace ScanMaster.Automation.TrayMarking.CellViewer
                 global::A.ITrayCellEditor document = (global::A.ITrayCellEditor)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId);
 
                 //revert to the undo buffer
-                document.N(imageIndex);
+                document.UndoImageEdit(imageIndex);
             }
             catch (Exception ex)
             {
@@ -71,7 +71,7 @@ namespace ScanMaster.Automation.TrayMarking.CellViewer
                 global::A.ITrayCellEditor document = (global::A.ITrayCellEditor)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId);
 
                 //reapply the redo buffer
-                document.O(imageIndex);
+                document.RedoImageEdit(imageIndex);
             }
             catch (Exception ex)
             {
