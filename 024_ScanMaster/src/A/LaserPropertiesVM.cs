@@ -122,12 +122,12 @@ namespace A
         /// </summary>
         internal override void EB(LaserPropertiesVM source)
         {
-            this.DataProperty.A(this.Getter(source));
+            this.DataProperty.Add(this.Getter(source));
         }
 
         internal override void CB()
         {
-            this.DataProperty.B();
+            this.DataProperty.Reset();
         }
 
         internal override void BB()

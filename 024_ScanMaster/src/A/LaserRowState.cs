@@ -3,8 +3,8 @@ namespace A
     using ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer;
 
     /// <summary>
-    /// One laser property row's state folded over the selected shapes and layers (A folds the
-    /// row's configuration of one of them in, B starts over): the value they share or null when
+    /// One laser property row's state folded over the selected shapes and layers (Add folds the
+    /// row's configuration of one of them in, Reset starts over): the value they share or null when
     /// they differ, enabled and visible when it is for all of them.
     /// </summary>
     internal class LaserRowState<T> where T : struct
@@ -17,7 +17,7 @@ namespace A
 
         public bool IsVisible { get; private set; }
 
-        public virtual void A(LaserPropertyUIConfig<T> config)
+        public virtual void Add(LaserPropertyUIConfig<T> config)
         {
             if (Empty)
             {
@@ -37,7 +37,7 @@ namespace A
             }
         }
 
-        public virtual void B()
+        public virtual void Reset()
         {
             Empty = true;
             Value = null;
@@ -59,7 +59,7 @@ namespace A
 
         public bool CanSetMaximum { get; private set; }
 
-        public override void A(LaserPropertyUIConfig<T> config)
+        public override void Add(LaserPropertyUIConfig<T> config)
         {
             if (Empty)
             {
@@ -68,7 +68,7 @@ namespace A
                 CanSetMinimum = config.CanSetMinimum;
                 CanSetMaximum = config.CanSetMaximum;
             }
-            base.A(config);
+            base.Add(config);
         }
     }
 

@@ -2,7 +2,7 @@ namespace A
 {
     /// <summary>
     /// A yes/no state folded over the selected shapes and layers: the value they share, or null
-    /// when they differ (A folds one in, A() starts over).
+    /// when they differ (Add folds one in, Reset starts over).
     /// </summary>
     internal class SharedFlagState
     {
@@ -10,7 +10,7 @@ namespace A
 
         public bool? Value { get; private set; }
 
-        public void A(bool value)
+        public void Add(bool value)
         {
             if (empty)
             {
@@ -23,7 +23,7 @@ namespace A
             }
         }
 
-        public void A()
+        public void Reset()
         {
             empty = true;
             Value = null;
@@ -40,7 +40,7 @@ namespace A
 
         public string Value { get; private set; }
 
-        public void A(string value)
+        public void Add(string value)
         {
             if (empty)
             {
@@ -53,7 +53,7 @@ namespace A
             }
         }
 
-        public void A()
+        public void Reset()
         {
             empty = true;
             Value = null;

@@ -1926,9 +1926,9 @@ namespace A
             {
                 property.EB(aggregate);
             }
-            this.useParentSettingsState.A(aggregate.UseParentSettings);
-            this.useVariableState.A(!string.IsNullOrEmpty(aggregate.LaserVariable));
-            this.laserVariableState.A(aggregate.LaserVariable);
+            this.useParentSettingsState.Add(aggregate.UseParentSettings);
+            this.useVariableState.Add(!string.IsNullOrEmpty(aggregate.LaserVariable));
+            this.laserVariableState.Add(aggregate.LaserVariable);
         }
 
         private void ResetPropertyValues()
@@ -1965,9 +1965,9 @@ namespace A
             {
                 property.CB();
             }
-            this.useParentSettingsState.A();
-            this.useVariableState.A();
-            this.laserVariableState.A();
+            this.useParentSettingsState.Reset();
+            this.useVariableState.Reset();
+            this.laserVariableState.Reset();
         }
 
         /// <summary>
