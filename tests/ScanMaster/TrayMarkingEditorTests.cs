@@ -160,15 +160,15 @@ namespace Tests.ScanMasterPart
         }
 
         /// <summary>The tray cell editor's canvas as its actions see it.</summary>
-        private class CellCanvas : AJK
+        private class CellCanvas : ITrayCellEditor
         {
             public readonly List<ImageExtensionParams> Changes = new List<ImageExtensionParams>();
             public int CellsChanged;
-            public int K { get { return 7; } }
-            public void L(ImageExtensionParams request) { Changes.Add(request); }
-            public void M() { CellsChanged++; }
-            public void N(int imageIndex) { }
-            public void O(int imageIndex) { }
+            public int UndoRedoTargetId { get { return 7; } }
+            public void ApplyImageChange(ImageExtensionParams request) { Changes.Add(request); }
+            public void NotifyCellsChanged() { CellsChanged++; }
+            public void UndoImageEdit(int imageIndex) { }
+            public void RedoImageEdit(int imageIndex) { }
         }
 
         // A scan image on the tray cell editor's canvas is a shape of type 1255 that the 2D
@@ -223,7 +223,7 @@ namespace Tests.ScanMasterPart
         // A tray on its canvas: a tray added to a project gets its cells (TrayLayout, which
         // reads hidden constants, so it stops there, as do the factory's choice of the layout
         // action, the tray's rebuild after a move and its layout values' rebuild); the layout
-        // action FIK, as the factory makes it, draws each cell in place and numbered with the
+        // action TrayLayoutAction, as the factory makes it, draws each cell in place and numbered with the
         // marked image's shapes, picks a cell, and takes the tray at its edge to move it.
         [Fact]
         public void ATrayIsLaidOutOnItsCanvasWhereItsCellsArePickedAndItIsMoved()
@@ -244,7 +244,7 @@ namespace Tests.ScanMasterPart
             var factory = new TrayMarkingOperationActionFactory(tray, (HKJ)services.GetTransparentProxy(), editor.TrayMarkingEditorUndoRedoStack, editor.UndoRedoStackTargetDocumentID, editor);
             Assert.Contains("ConstantTable", Assert.ThrowsAny<Exception>(() => factory.CreateOperationAction(CanvasOperation.Move)).StackTrace);
 
-            var action = new FIK(tray, editor, (HKJ)services.GetTransparentProxy(), editor.TrayMarkingEditorUndoRedoStack, editor.UndoRedoStackTargetDocumentID);
+            var action = new TrayLayoutAction(tray, editor, (HKJ)services.GetTransparentProxy(), editor.TrayMarkingEditorUndoRedoStack, editor.UndoRedoStackTargetDocumentID);
             var receiver = new CanvasPart(typeof(IActionReceiver));
             action.Initialize((IActionReceiver)receiver.GetTransparentProxy());
             var drawing = new CanvasPart(typeof(IShapeDraw));

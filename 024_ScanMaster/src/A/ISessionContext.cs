@@ -56,7 +56,7 @@ namespace A
         /// <summary>
         /// 2D 프로젝트가 사용하는 보정객체(Bean).
         /// </summary>
-        CBJ Correction { get; }
+        CorrectionContext Correction { get; }
 
         /// <summary>
         /// 2D 프로젝트 서비스.
@@ -135,7 +135,7 @@ namespace A
         /// Same signature as IUndoTargetManager.ShowWindow, so a window can be shown from the
         /// session itself.
         /// </summary>
-        void ShowWindow(BAJ windowTag);
+        void ShowWindow(WindowTag windowTag);
 
         /// <summary>
         /// 프로젝트가 hard-stop되기 직전에 호출되는 사용자 코드.

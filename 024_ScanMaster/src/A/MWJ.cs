@@ -178,9 +178,9 @@ namespace A
 				Register(QOK.A(128547), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52475), (ModifierKeys)ROK.A(52479)), ROK.A(52483) != 0, (EditorCommandType)ROK.A(52487), null);
 				Register(QOK.A(128574), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52491), (ModifierKeys)ROK.A(52495)), ROK.A(52499) != 0, (EditorCommandType)ROK.A(52503), null);
 				Register(QOK.A(128363), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52507)), ROK.A(52511) != 0, (EditorCommandType)ROK.A(52515), null);
-				// The command here is an LAK value, not an EditorCommandType value. Callers of A must not assume
+				// The command here is a ScanImageEditorCommand value, not an EditorCommandType value. Callers of A must not assume
 				// every command has the same enum type.
-				Register(QOK.A(128506), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52519)), ROK.A(52523) != 0, (LAK)ROK.A(52527), null);
+				Register(QOK.A(128506), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52519)), ROK.A(52523) != 0, (ScanImageEditorCommand)ROK.A(52527), null);
 				Register(QOK.A(128601), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52531), (ModifierKeys)ROK.A(52535)), ROK.A(52539) != 0, (EditorCommandType)ROK.A(52543), null);
 				Register(QOK.A(128624), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52547), (ModifierKeys)ROK.A(52551)), ROK.A(52555) != 0, (EditorCommandType)ROK.A(52559), null);
 				Register(QOK.A(128749), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(52563)), ROK.A(52567) != 0, (EditorCommandType)ROK.A(52571), null);
@@ -229,16 +229,16 @@ namespace A
 				Register(QOK.A(130837), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53047)), ROK.A(53051) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53055), null);
 				Register(QOK.A(130872), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53059)), ROK.A(53063) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53067), null);
 				Register(QOK.A(130317), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53071)), ROK.A(53075) != 0, (global::Ixtador.Forms.Cad.CanvasOperation)ROK.A(53079), null);
-				Register(QOK.A(130636), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53083)), ROK.A(53087) != 0, (LAK)ROK.A(53091), null);
-				Register(QOK.A(130364), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53095)), ROK.A(53099) != 0, (LAK)ROK.A(53103), null);
-				Register(QOK.A(130493), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53107)), ROK.A(53111) != 0, (LAK)ROK.A(53115), null);
+				Register(QOK.A(130636), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53083)), ROK.A(53087) != 0, (ScanImageEditorCommand)ROK.A(53091), null);
+				Register(QOK.A(130364), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53095)), ROK.A(53099) != 0, (ScanImageEditorCommand)ROK.A(53103), null);
+				Register(QOK.A(130493), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53107)), ROK.A(53111) != 0, (ScanImageEditorCommand)ROK.A(53115), null);
 				Register(QOK.A(130456), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53119)), ROK.A(53123) != 0, (EditorCommandType)ROK.A(53127), null);
-				Register(QOK.A(130536), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53131)), ROK.A(53135) != 0, (LAK)ROK.A(53139), null);
-				Register(QOK.A(130262), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53143)), ROK.A(53147) != 0, (LAK)ROK.A(53151), null);
-				Register(QOK.A(130579), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53155)), ROK.A(53159) != 0, (LAK)ROK.A(53163), null);
-				Register(QOK.A(130411), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53167)), ROK.A(53171) != 0, (LAK)ROK.A(53175), null);
-				Register(QOK.A(130689), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53179)), ROK.A(53183) != 0, (LAK)ROK.A(53187), null);
-				Register(QOK.A(130730), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53191)), ROK.A(53195) != 0, (LAK)ROK.A(53199), null);
+				Register(QOK.A(130536), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53131)), ROK.A(53135) != 0, (ScanImageEditorCommand)ROK.A(53139), null);
+				Register(QOK.A(130262), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53143)), ROK.A(53147) != 0, (ScanImageEditorCommand)ROK.A(53151), null);
+				Register(QOK.A(130579), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53155)), ROK.A(53159) != 0, (ScanImageEditorCommand)ROK.A(53163), null);
+				Register(QOK.A(130411), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53167)), ROK.A(53171) != 0, (ScanImageEditorCommand)ROK.A(53175), null);
+				Register(QOK.A(130689), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53179)), ROK.A(53183) != 0, (ScanImageEditorCommand)ROK.A(53187), null);
+				Register(QOK.A(130730), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53191)), ROK.A(53195) != 0, (ScanImageEditorCommand)ROK.A(53199), null);
 				Register(QOK.A(203115), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53203)), ROK.A(53207) != 0, (global::Ixtador.Forms.Cad.InsertingAction)ROK.A(53211), null);
 				Register(QOK.A(203136), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53215)), ROK.A(53219) != 0, (global::Ixtador.Forms.Cad.InsertingAction)ROK.A(53223), null);
 				Register(QOK.A(203159), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(53227)), ROK.A(53231) != 0, (global::Ixtador.Forms.Cad.InsertingAction)ROK.A(53235), null);
@@ -341,19 +341,19 @@ namespace A
 				Register(QOK.A(124468), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54531)), ROK.A(54535) != 0, (EditorCommandType)ROK.A(54539), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54543));
 				Register(QOK.A(124501), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54547)), ROK.A(54551) != 0, (EditorCommandType)ROK.A(54555), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54559));
 				Register(QOK.A(124536), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54563)), ROK.A(54567) != 0, (EditorCommandType)ROK.A(54571), (ScanMaster.Scan3D.Misc.Canvas3DOperation)ROK.A(54575));
-				Register(QOK.A(124018), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54579)), ROK.A(54583) != 0, (EditorCommandType)ROK.A(54587), (CMK)ROK.A(54591));
-				Register(QOK.A(124329), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54595)), ROK.A(54599) != 0, (EditorCommandType)ROK.A(54603), (CMK)ROK.A(54607));
-				Register(QOK.A(123971), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54611)), ROK.A(54615) != 0, (EditorCommandType)ROK.A(54619), (CMK)ROK.A(54623));
-				Register(QOK.A(123930), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54627)), ROK.A(54631) != 0, (EditorCommandType)ROK.A(54635), (CMK)ROK.A(54639));
-				Register(QOK.A(124409), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54643)), ROK.A(54647) != 0, (EditorCommandType)ROK.A(54651), (CMK)ROK.A(54655));
-				Register(QOK.A(124362), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54659)), ROK.A(54663) != 0, (EditorCommandType)ROK.A(54667), (CMK)ROK.A(54671));
-				Register(QOK.A(124250), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54675)), ROK.A(54679) != 0, (EditorCommandType)ROK.A(54683), (CMK)ROK.A(54687));
-				Register(QOK.A(203755), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54691)), ROK.A(54695) != 0, (EditorCommandType)ROK.A(54699), (CMK)ROK.A(54703));
-				Register(QOK.A(124185), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54707)), ROK.A(54711) != 0, (EditorCommandType)ROK.A(54715), (CMK)ROK.A(54719));
-				Register(QOK.A(124079), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54723)), ROK.A(54727) != 0, (EditorCommandType)ROK.A(54731), (CMK)ROK.A(54735));
-				Register(QOK.A(203806), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54739)), ROK.A(54743) != 0, (EditorCommandType)ROK.A(54747), (CMK)ROK.A(54751));
-				Register(QOK.A(203883), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54755)), ROK.A(54759) != 0, (EditorCommandType)ROK.A(54763), (CMK)ROK.A(54767));
-				Register(QOK.A(124138), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54771)), ROK.A(54775) != 0, (EditorCommandType)ROK.A(54779), (CMK)ROK.A(54783));
+				Register(QOK.A(124018), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54579)), ROK.A(54583) != 0, (EditorCommandType)ROK.A(54587), (TilingCommand)ROK.A(54591));
+				Register(QOK.A(124329), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54595)), ROK.A(54599) != 0, (EditorCommandType)ROK.A(54603), (TilingCommand)ROK.A(54607));
+				Register(QOK.A(123971), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54611)), ROK.A(54615) != 0, (EditorCommandType)ROK.A(54619), (TilingCommand)ROK.A(54623));
+				Register(QOK.A(123930), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54627)), ROK.A(54631) != 0, (EditorCommandType)ROK.A(54635), (TilingCommand)ROK.A(54639));
+				Register(QOK.A(124409), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54643)), ROK.A(54647) != 0, (EditorCommandType)ROK.A(54651), (TilingCommand)ROK.A(54655));
+				Register(QOK.A(124362), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54659)), ROK.A(54663) != 0, (EditorCommandType)ROK.A(54667), (TilingCommand)ROK.A(54671));
+				Register(QOK.A(124250), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54675)), ROK.A(54679) != 0, (EditorCommandType)ROK.A(54683), (TilingCommand)ROK.A(54687));
+				Register(QOK.A(203755), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54691)), ROK.A(54695) != 0, (EditorCommandType)ROK.A(54699), (TilingCommand)ROK.A(54703));
+				Register(QOK.A(124185), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54707)), ROK.A(54711) != 0, (EditorCommandType)ROK.A(54715), (TilingCommand)ROK.A(54719));
+				Register(QOK.A(124079), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54723)), ROK.A(54727) != 0, (EditorCommandType)ROK.A(54731), (TilingCommand)ROK.A(54735));
+				Register(QOK.A(203806), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54739)), ROK.A(54743) != 0, (EditorCommandType)ROK.A(54747), (TilingCommand)ROK.A(54751));
+				Register(QOK.A(203883), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54755)), ROK.A(54759) != 0, (EditorCommandType)ROK.A(54763), (TilingCommand)ROK.A(54767));
+				Register(QOK.A(124138), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54771)), ROK.A(54775) != 0, (EditorCommandType)ROK.A(54779), (TilingCommand)ROK.A(54783));
 				// In these entries the argument is itself an EditorCommandType value, boxed just like the
 				// command.
 				Register(QOK.A(128136), new ScanMasterDesigner.Framework.Wpf.CustomKeyGesture((Key)ROK.A(54787)), ROK.A(54791) != 0, (EditorCommandType)ROK.A(54795), (EditorCommandType)ROK.A(54799));

@@ -41,7 +41,7 @@ namespace A
         private ProjectSaveHelper scan2DProjectFileManager;
         private Scan2DHelper scan2DHelper;
         private ThreeDCoreMain threeDCoreProject;
-        private CBJ correction;
+        private CorrectionContext correction;
         private Collection<ScanScriptFunction> userScriptFunctions;
         private Collection<OJJ> projectVariableList;
         private List<ProjectContextMenuItem> contextMenuItems;
@@ -55,7 +55,7 @@ namespace A
                 TwoDScanProjectService = ProjectTypeManager as ITwoDScanProjectService;
                 this.scan2DProjectFileManager = new ProjectSaveHelper(this);
                 this.threeDCoreProject = new ThreeDCoreMain();
-                this.correction = new CBJ();
+                this.correction = new CorrectionContext();
                 this.userScriptFunctions = new Collection<ScanScriptFunction>();
                 this.projectVariableList = new Collection<OJJ>();
                 this.contextMenuItems = new List<ProjectContextMenuItem>();
@@ -149,7 +149,7 @@ namespace A
         /// </summary>
         public VNJ CompositeImageVM { get; private set; }
 
-        public AQJ VariableEditorVM { get; private set; }
+        public VariableEditorVM VariableEditorVM { get; private set; }
 
         public SOJ ScanProjectTreeVM { get; private set; }
 
@@ -244,7 +244,7 @@ namespace A
                 CompositeImageVM = new VNJ(ScanImageVMCollection, this);
                 HardwareProfileIdentityVMCollection = new SyncedCollection<HardwareProfileIdentity, HardwareProfileItemVM>(ScanProject.Hardware, identity => new HardwareProfileItemVM(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity), this));
                 HardwareProfileIdentityGroupVM = new ScannerHardwareFolderVM(this, HardwareProfileIdentityVMCollection);
-                VariableEditorVM = new AQJ(this);
+                VariableEditorVM = new VariableEditorVM(this);
                 InitializeEditors3D();
                 ActiveEditor = FirstScanImageVM();
             }
@@ -334,12 +334,12 @@ namespace A
         /// The surface marking processes that place the image on a model (a surface marking data
         /// whose associated 2D image is the image).
         /// </summary>
-        public IEnumerable<FSJ> GetAssociatedImageVMs(ScanImage scanImage)
+        public IEnumerable<MarkingProcessVM> GetAssociatedImageVMs(ScanImage scanImage)
         {
             try
             {
-                List<FSJ> associatedProcesses = new List<FSJ>();
-                foreach (FSJ process in MarkingProcessVMCollection)
+                List<MarkingProcessVM> associatedProcesses = new List<MarkingProcessVM>();
+                foreach (MarkingProcessVM process in MarkingProcessVMCollection)
                 {
                     SurfaceMarkingEditorVM surfaceMarkingProcess = process as SurfaceMarkingEditorVM;
                     if (surfaceMarkingProcess != null && GetAssociatedModelData(surfaceMarkingProcess.SurfaceMarkingProcess, scanImage).Count > 0)
@@ -363,7 +363,7 @@ namespace A
         {
             try
             {
-                foreach (FSJ process in MarkingProcessVMCollection)
+                foreach (MarkingProcessVM process in MarkingProcessVMCollection)
                 {
                     SurfaceMarkingEditorVM surfaceMarkingProcess = process as SurfaceMarkingEditorVM;
                     if (surfaceMarkingProcess != null)
@@ -691,7 +691,7 @@ namespace A
                         MarkingModeKey markingMode = imageType == OpenEditorImageTypes.ScanSelectedShapes ? MarkingModeKey.C : imageType == OpenEditorImageTypes.ScanProject || imageType == OpenEditorImageTypes.TraceAlignProject ? MarkingModeKey.A : MarkingModeKey.B;
                         PLJ documentType = imageType == OpenEditorImageTypes.TraceAlignActiveImage || imageType == OpenEditorImageTypes.TraceAlignProject ? PLJ.B : PLJ.A;
                         UpdateScriptChunks();
-                        WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
+                        WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as IMarkableEditor, scanningHelper, this).A(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                         if (scanDocument != null)
                         {
                             scanDocument.ScriptMessageReceived += OnScriptMessageReceived;
@@ -818,7 +818,7 @@ namespace A
                         try
                         {
                             UpdateScriptChunks();
-                            WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as GKJ, scanningHelper, this).A(MarkingModeKey.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
+                            WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as IMarkableEditor, scanningHelper, this).A(MarkingModeKey.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                             if (scanDocument != null)
                             {
                                 scanDocument.StoreScanDocument(new WelveVex.ScanDevice.Base.StoredScanDocumentEntry(dialog.UploadingFile, dialog.DestinationStorageLocation));
@@ -1139,7 +1139,7 @@ namespace A
             }
         }
 
-        public CBJ Correction
+        public CorrectionContext Correction
         {
             get
             {
@@ -1346,7 +1346,7 @@ namespace A
             }
         }
 
-        public void ShowWindow(BAJ windowTag)
+        public void ShowWindow(WindowTag windowTag)
         {
             try
             {

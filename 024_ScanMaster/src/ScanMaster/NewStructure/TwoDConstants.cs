@@ -20,7 +20,7 @@ namespace ScanMaster.NewStructure
         /// The 2D commands that the ribbon and the shortcut keys start by name (the names of
         /// Commands): each starts a device command or adds an element (OpenEditorImageTypes), a
         /// canvas operation, a shape to insert, an editor command (EditorCommandType, with the operation it hands
-        /// on, a tiling tab's command CMK to the tiling panel) or the project's command of the
+        /// on, a tiling tab's command TilingCommand to the tiling panel) or the project's command of the
         /// application menu of the same action.
         /// </summary>
         internal static class UIShortcutCommand
@@ -161,19 +161,19 @@ namespace ScanMaster.NewStructure
                 Add(Commands.SpacingVerticallyEvenly, CanvasOperation.DistributeVertically);
                 Add(Commands.MeasureLinear, CanvasOperation.LinearLengthMeasurement);
 
-                Add(Commands.TilingDirectionalOptimization, EditorCommandType.TilingToolbar, CMK.DirectionalOptimization);
-                Add(Commands.TilingShowJumps, EditorCommandType.TilingToolbar, CMK.ShowJumps);
-                Add(Commands.TilingPathOptimization, EditorCommandType.TilingToolbar, CMK.PathOptimization);
-                Add(Commands.TilingJoinOperation, EditorCommandType.TilingToolbar, CMK.JoinOperation);
-                Add(Commands.TilingShowCutterCompensation, EditorCommandType.TilingToolbar, CMK.ShowCutterCompensation);
-                Add(Commands.TilingShowMarkingOrder, EditorCommandType.TilingToolbar, CMK.ShowMarkingOrder);
-                Add(Commands.TilingCellModeDirectionalOptimization, EditorCommandType.TilingToolbar, CMK.CellModeDirectionalOptimization);
-                Add(Commands.TilingCellModeShowJumps, EditorCommandType.TilingToolbar, CMK.CellModeShowJumps);
-                Add(Commands.TilingCellModePathOptimization, EditorCommandType.TilingToolbar, CMK.CellModePathOptimization);
-                Add(Commands.TilingCellModeJoinOperation, EditorCommandType.TilingToolbar, CMK.CellModeJoinOperation);
-                Add(Commands.TilingCellModeShowCutterCompensation, EditorCommandType.TilingToolbar, CMK.CellModeShowCutterCompensation);
-                Add(Commands.TilingCellModeShowMarkingOrder, EditorCommandType.TilingToolbar, CMK.CellModeShowMarkingOrder);
-                Add(Commands.TilingCellModeExplode, EditorCommandType.TilingToolbar, CMK.CellModeExplode);
+                Add(Commands.TilingDirectionalOptimization, EditorCommandType.TilingToolbar, TilingCommand.DirectionalOptimization);
+                Add(Commands.TilingShowJumps, EditorCommandType.TilingToolbar, TilingCommand.ShowJumps);
+                Add(Commands.TilingPathOptimization, EditorCommandType.TilingToolbar, TilingCommand.PathOptimization);
+                Add(Commands.TilingJoinOperation, EditorCommandType.TilingToolbar, TilingCommand.JoinOperation);
+                Add(Commands.TilingShowCutterCompensation, EditorCommandType.TilingToolbar, TilingCommand.ShowCutterCompensation);
+                Add(Commands.TilingShowMarkingOrder, EditorCommandType.TilingToolbar, TilingCommand.ShowMarkingOrder);
+                Add(Commands.TilingCellModeDirectionalOptimization, EditorCommandType.TilingToolbar, TilingCommand.CellModeDirectionalOptimization);
+                Add(Commands.TilingCellModeShowJumps, EditorCommandType.TilingToolbar, TilingCommand.CellModeShowJumps);
+                Add(Commands.TilingCellModePathOptimization, EditorCommandType.TilingToolbar, TilingCommand.CellModePathOptimization);
+                Add(Commands.TilingCellModeJoinOperation, EditorCommandType.TilingToolbar, TilingCommand.CellModeJoinOperation);
+                Add(Commands.TilingCellModeShowCutterCompensation, EditorCommandType.TilingToolbar, TilingCommand.CellModeShowCutterCompensation);
+                Add(Commands.TilingCellModeShowMarkingOrder, EditorCommandType.TilingToolbar, TilingCommand.CellModeShowMarkingOrder);
+                Add(Commands.TilingCellModeExplode, EditorCommandType.TilingToolbar, TilingCommand.CellModeExplode);
 
                 Add(Commands.ScriptComment, EditorCommandType.Comment);
                 Add(Commands.ScriptUncomment, EditorCommandType.Uncomment);

@@ -49,10 +49,10 @@ namespace ScanMaster.Automation.TrayMarking.CellViewer
             try
             {
                 //get the document...
-                global::A.AJK document = (global::A.AJK)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId);
+                global::A.ITrayCellEditor document = (global::A.ITrayCellEditor)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId);
 
                 //revert to the undo buffer
-                document.N(imageIndex);
+                document.UndoImageEdit(imageIndex);
             }
             catch (Exception ex)
             {
@@ -68,10 +68,10 @@ namespace ScanMaster.Automation.TrayMarking.CellViewer
             try
             {
                 //get the document...
-                global::A.AJK document = (global::A.AJK)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId);
+                global::A.ITrayCellEditor document = (global::A.ITrayCellEditor)undoRedoInfoProvider.GetTargetById(this.undoRedoTargetDocumentId);
 
                 //reapply the redo buffer
-                document.O(imageIndex);
+                document.RedoImageEdit(imageIndex);
             }
             catch (Exception ex)
             {

@@ -3,11 +3,11 @@ namespace A
     using ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer;
 
     /// <summary>
-    /// One laser property row's state folded over the selected shapes and layers (A folds the
-    /// row's configuration of one of them in, B starts over): the value they share or null when
+    /// One laser property row's state folded over the selected shapes and layers (Add folds the
+    /// row's configuration of one of them in, Reset starts over): the value they share or null when
     /// they differ, enabled and visible when it is for all of them.
     /// </summary>
-    internal class GJJ<T> where T : struct
+    internal class LaserRowState<T> where T : struct
     {
         protected bool Empty { get; private set; } = true;
 
@@ -17,7 +17,7 @@ namespace A
 
         public bool IsVisible { get; private set; }
 
-        public virtual void A(LaserPropertyUIConfig<T> config)
+        public virtual void Add(LaserPropertyUIConfig<T> config)
         {
             if (Empty)
             {
@@ -37,7 +37,7 @@ namespace A
             }
         }
 
-        public virtual void B()
+        public virtual void Reset()
         {
             Empty = true;
             Value = null;
@@ -49,7 +49,7 @@ namespace A
     /// <summary>
     /// A numeric row: the limits are those of the first item folded in.
     /// </summary>
-    internal class GJJWithLimits<T> : GJJ<T> where T : struct
+    internal class LaserRowStateWithLimits<T> : LaserRowState<T> where T : struct
     {
         public T Min { get; private set; }
 
@@ -59,7 +59,7 @@ namespace A
 
         public bool CanSetMaximum { get; private set; }
 
-        public override void A(LaserPropertyUIConfig<T> config)
+        public override void Add(LaserPropertyUIConfig<T> config)
         {
             if (Empty)
             {
@@ -68,28 +68,28 @@ namespace A
                 CanSetMinimum = config.CanSetMinimum;
                 CanSetMaximum = config.CanSetMaximum;
             }
-            base.A(config);
+            base.Add(config);
         }
     }
 
     /// <summary>
     /// A decimal row (speeds, frequencies, widths).
     /// </summary>
-    internal class HJJ : GJJWithLimits<float>
+    internal class FloatLaserRowState : LaserRowStateWithLimits<float>
     {
     }
 
     /// <summary>
     /// A whole-number row (delays, counts, waveforms).
     /// </summary>
-    internal class IJJ : GJJWithLimits<int>
+    internal class IntLaserRowState : LaserRowStateWithLimits<int>
     {
     }
 
     /// <summary>
     /// A yes/no row.
     /// </summary>
-    internal class JJJ : GJJ<bool>
+    internal class BoolLaserRowState : LaserRowState<bool>
     {
     }
 }

@@ -2,15 +2,15 @@ namespace A
 {
     /// <summary>
     /// A yes/no state folded over the selected shapes and layers: the value they share, or null
-    /// when they differ (A folds one in, A() starts over).
+    /// when they differ (Add folds one in, Reset starts over).
     /// </summary>
-    internal class EJJ
+    internal class SharedFlagState
     {
         private bool empty = true;
 
         public bool? Value { get; private set; }
 
-        public void A(bool value)
+        public void Add(bool value)
         {
             if (empty)
             {
@@ -23,7 +23,7 @@ namespace A
             }
         }
 
-        public void A()
+        public void Reset()
         {
             empty = true;
             Value = null;
@@ -34,13 +34,13 @@ namespace A
     /// A text (the laser variable's name) folded over the selected shapes and layers: the one they
     /// share, or null when they differ.
     /// </summary>
-    internal class FJJ
+    internal class SharedTextState
     {
         private bool empty = true;
 
         public string Value { get; private set; }
 
-        public void A(string value)
+        public void Add(string value)
         {
             if (empty)
             {
@@ -53,7 +53,7 @@ namespace A
             }
         }
 
-        public void A()
+        public void Reset()
         {
             empty = true;
             Value = null;
