@@ -2775,7 +2775,7 @@ namespace A
 								{
 									dialog = (BarcodeDialogVM)IActionReceiver.CanvasDialogFactory.CreateDialog(CanvasDialogType.BarcodePropertyDialog);
 									dialog.WE(IActionReceiver.Document.Units, barcode);
-									dialogResult = WindowHelper.ShowDialog(new BELTARA(dialog));
+									dialogResult = WindowHelper.ShowDialog(new BarcodeInsertWindow(dialog));
 									if (dialogResult.Value)
 									{
 										// The token is issued and the original is cloned before

@@ -146,7 +146,7 @@ namespace ScanMaster.Plugin.Action
                 m_barcodeInsertDialog = new BarcodeDialogVM(this.m_context);
                 m_barcodeInsertDialog.ActiveUnit = m_actionReceiever.Document.Units;
                
-                if (WindowHelper.ShowDialog(new BELTARA(m_barcodeInsertDialog)).Value) {
+                if (WindowHelper.ShowDialog(new BarcodeInsertWindow(m_barcodeInsertDialog)).Value) {
                     //barcode setting 가져오기
                     this.m_barcodeSettings = m_barcodeInsertDialog.ffg();
                     //높이와 폭 수정해주기

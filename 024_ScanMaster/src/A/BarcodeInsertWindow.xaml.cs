@@ -2,14 +2,14 @@ using System.Windows;
 
 namespace A
 {
-	internal partial class BELTARA : Window
+	internal partial class BarcodeInsertWindow : Window
 	{
-		public BELTARA()
+		public BarcodeInsertWindow()
 		{
 			this.InitializeComponent();
 		}
 
-		public BELTARA(BarcodeDialogVM A)
+		public BarcodeInsertWindow(BarcodeDialogVM A)
 		{
 			this.InitializeComponent();
 			// Bindings in the window's XAML resolve against this object; null leaves them
