@@ -441,7 +441,7 @@ namespace A
 		{
 			try
 			{
-				return ((IxtadorText)(shape as IxtadorText)).Extender.GetProperty<TextProperties>(TextProperties.PropertyName).IsSerializationSupport;
+				return (shape as IxtadorText).Extender.GetProperty<TextProperties>(TextProperties.PropertyName).IsSerializationSupport;
 			}
 			catch (Exception exception)
 			{
@@ -470,7 +470,7 @@ namespace A
 		{
 			try
 			{
-				return ((IxtadorText)(shape as IxtadorText)).Extender.GetProperty<TextProperties>(TextProperties.PropertyName).IsIgnoreNewLineInSerailizationText;
+				return (shape as IxtadorText).Extender.GetProperty<TextProperties>(TextProperties.PropertyName).IsIgnoreNewLineInSerailizationText;
 			}
 			catch (Exception exception)
 			{
@@ -490,7 +490,7 @@ namespace A
 			SerialNumberVariableSettings current = default(SerialNumberVariableSettings);
 			try
 			{
-				property = ((IxtadorText)(shape as IxtadorText)).Extender.GetProperty<TextProperties>(TextProperties.PropertyName);
+				property = (shape as IxtadorText).Extender.GetProperty<TextProperties>(TextProperties.PropertyName);
 				settings = null;
 				enumerator = SerializationVariableList.GetEnumerator();
 				try

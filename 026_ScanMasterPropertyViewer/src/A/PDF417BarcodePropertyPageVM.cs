@@ -34,8 +34,8 @@ namespace A {
         try {
           if(value.HasValue) {
           // Values that fail length validation are dropped without notice.
-          if(ValidateLengthProperty((float)value.Value)) {
-            if(SetFloatPropertyValue(this.SetWidth, (float)value.Value, false)) {
+          if(ValidateLengthProperty(value.Value)) {
+            if(SetFloatPropertyValue(this.SetWidth, value.Value, false)) {
               SetToStore(() => Width, value);
               // Changing the width resizes the barcode, so the displayed reference position has to
               // be refreshed.

@@ -68,7 +68,7 @@ namespace A {
           // A null value, shown for a mixed selection, is ignored so that clearing the field
           // leaves every shape unchanged.
           if(value.HasValue) {
-          if(SetFloatPropertyValue(this.SetElevation, (float)value.Value, false)) {
+          if(SetFloatPropertyValue(this.SetElevation, value.Value, false)) {
             SetToStore(() => Elevation, value);
           }
         }

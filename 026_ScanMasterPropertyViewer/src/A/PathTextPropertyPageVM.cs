@@ -36,9 +36,9 @@ namespace A {
           if(value.HasValue) {
           // A value failing ValidateLocationProperty is dropped silently and the stored value
           // stays as it was.
-          if(ValidateLocationProperty((float)value.Value)) {
+          if(ValidateLocationProperty(value.Value)) {
 
-            if(SetFloatPropertyValue(this.SetPathTextSpace, (float)value.Value, false)) {
+            if(SetFloatPropertyValue(this.SetPathTextSpace, value.Value, false)) {
               SetToStore(() => PathTextSpace, value);
             }
           }
