@@ -30,7 +30,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // The cast assumes every selected pattern is a HatchPatternOffsetInOut; any
                     // other pattern type throws InvalidCastException, which is logged and
                     // rethrown.
-                    return this.GetFloatPropertyValue((Func<HatchPattern, float>)(hatchPattern => ((HatchPatternOffsetInOut)hatchPattern).InsideOffsetGap));
+                    return this.GetFloatPropertyValue(hatchPattern => ((HatchPatternOffsetInOut)hatchPattern).InsideOffsetGap);
                 }
                 catch (Exception ex)
                 {
@@ -49,12 +49,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // is written.
                     if (nullable.HasValue)
                     {
-                        if (this.SetFloatPropertyValue((Action<HatchPattern, float>)((hatchPattern, gapValue) => ((HatchPatternOffsetInOut)hatchPattern).InsideOffsetGap = gapValue), nullable.Value))
+                        if (this.SetFloatPropertyValue((hatchPattern, gapValue) => ((HatchPatternOffsetInOut)hatchPattern).InsideOffsetGap = gapValue, nullable.Value))
                         {
                             // Changing the absolute gap also changes the percentage derived from
                             // it in absolute mode, so the percentage binding is refreshed as well.
-                            this.RaisePropertyChanged<float?>((Expression<Func<float?>>)(() => this.InsideOffsetGap));
-                            this.RaisePropertyChanged<float?>((Expression<Func<float?>>)(() => this.InsideBeamOverlapPercentage));
+                            this.RaisePropertyChanged<float?>(() => this.InsideOffsetGap);
+                            this.RaisePropertyChanged<float?>(() => this.InsideBeamOverlapPercentage);
                         }
                     }
                 }
@@ -72,7 +72,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 try
                 {
-                    return this.GetIntPropertyValue((Func<HatchPattern, int>)(hatchPattern => ((HatchPatternOffsetInOut)hatchPattern).InsideOffsetCount));
+                    return this.GetIntPropertyValue(hatchPattern => ((HatchPatternOffsetInOut)hatchPattern).InsideOffsetCount);
                 }
                 catch (Exception ex)
                 {
@@ -89,8 +89,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // base setter reports a change.
                     if (nullable.HasValue)
                     {
-                        if (this.SetIntPropertyValue((Action<HatchPattern, int>)((hatchPattern, countValue) => ((HatchPatternOffsetInOut)hatchPattern).InsideOffsetCount = countValue), nullable.Value))
-                            this.RaisePropertyChanged<int?>((Expression<Func<int?>>)(() => this.InsideOffsetCount));
+                        if (this.SetIntPropertyValue((hatchPattern, countValue) => ((HatchPatternOffsetInOut)hatchPattern).InsideOffsetCount = countValue, nullable.Value))
+                            this.RaisePropertyChanged<int?>(() => this.InsideOffsetCount);
                     }
                 }
                 catch (Exception ex)
@@ -107,7 +107,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 try
                 {
-                    return this.GetFloatPropertyValue((Func<HatchPattern, float>)(hatchPattern => ((HatchPatternOffsetInOut)hatchPattern).OutsideOffsetGap));
+                    return this.GetFloatPropertyValue(hatchPattern => ((HatchPatternOffsetInOut)hatchPattern).OutsideOffsetGap);
                 }
                 catch (Exception ex)
                 {
@@ -122,12 +122,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     float? nullable = value;
                     if (nullable.HasValue)
                     {
-                        if (this.SetFloatPropertyValue((Action<HatchPattern, float>)((hatchPattern, gapValue) => ((HatchPatternOffsetInOut)hatchPattern).OutsideOffsetGap = gapValue), nullable.Value))
+                        if (this.SetFloatPropertyValue((hatchPattern, gapValue) => ((HatchPatternOffsetInOut)hatchPattern).OutsideOffsetGap = gapValue, nullable.Value))
                         {
                             // The outside counterpart of the inside gap setter: the derived
                             // percentage binding is refreshed with the gap.
-                            this.RaisePropertyChanged<float?>((Expression<Func<float?>>)(() => this.OutsideOffsetGap));
-                            this.RaisePropertyChanged<float?>((Expression<Func<float?>>)(() => this.OutsideBeamOverlapPercentage));
+                            this.RaisePropertyChanged<float?>(() => this.OutsideOffsetGap);
+                            this.RaisePropertyChanged<float?>(() => this.OutsideBeamOverlapPercentage);
                         }
                     }
                 }
@@ -145,7 +145,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 try
                 {
-                    return this.GetIntPropertyValue((Func<HatchPattern, int>)(hatchPattern => ((HatchPatternOffsetInOut)hatchPattern).OutsideOffsetCount));
+                    return this.GetIntPropertyValue(hatchPattern => ((HatchPatternOffsetInOut)hatchPattern).OutsideOffsetCount);
                 }
                 catch (Exception ex)
                 {
@@ -161,8 +161,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // A null count is ignored in the same way as the inside count.
                     if (nullable.HasValue)
                     {
-                        if (this.SetIntPropertyValue((Action<HatchPattern, int>)((hatchPattern, countValue) => ((HatchPatternOffsetInOut)hatchPattern).OutsideOffsetCount = countValue), nullable.Value))
-                            this.RaisePropertyChanged<int?>((Expression<Func<int?>>)(() => this.OutsideOffsetCount));
+                        if (this.SetIntPropertyValue((hatchPattern, countValue) => ((HatchPatternOffsetInOut)hatchPattern).OutsideOffsetCount = countValue, nullable.Value))
+                            this.RaisePropertyChanged<int?>(() => this.OutsideOffsetCount);
                     }
                 }
                 catch (Exception ex)
@@ -183,7 +183,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 try
                 {
-                    return this.GetEnumPropertyValue<HatchCornerStyle>((Func<HatchPattern, object>)(hatchPattern => (object)((HatchPatternOffsetInOut)hatchPattern).CornerStyle));
+                    return this.GetEnumPropertyValue<HatchCornerStyle>(hatchPattern => ((HatchPatternOffsetInOut)hatchPattern).CornerStyle);
                 }
                 catch (Exception ex)
                 {
@@ -197,7 +197,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     // A null selection, as from a mixed multi-selection, leaves the patterns
                     // untouched and raises no change.
-                    if (value != null && this.SetEnumPropertyValue((Action<HatchPattern, object>)((hatchPattern, cornerStyle) =>
+                    if (value != null && this.SetEnumPropertyValue((hatchPattern, cornerStyle) =>
                     {
                         try
                         {
@@ -208,8 +208,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             ZWK.B(ex, this, hatchPattern, cornerStyle);
                             throw;
                         }
-                    }), value))
-                        this.RaisePropertyChanged<object>((Expression<Func<object>>)(() => this.CornerStyle));
+                    }, value))
+                        this.RaisePropertyChanged<object>(() => this.CornerStyle);
                 }
                 catch (Exception ex)
                 {
@@ -228,7 +228,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 try
                 {
-                    return this.GetFloatPropertyValue((Func<HatchPattern, float>)(hatchPattern =>
+                    return this.GetFloatPropertyValue(hatchPattern =>
                     {
                         try
                         {
@@ -253,7 +253,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             ZWK.D(ex, (object)this, hatchPattern);
                             throw;
                         }
-                    }));
+                    });
                 }
                 catch (Exception ex)
                 {
@@ -268,7 +268,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     float? nullable = value;
                     if (nullable.HasValue)
                     {
-                        if (this.SetFloatPropertyValue((Action<HatchPattern, float>)((hatchPattern, percentageGapValue) =>
+                        if (this.SetFloatPropertyValue((hatchPattern, percentageGapValue) =>
                         {
                             try
                             {
@@ -292,12 +292,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                 ZWK.B(ex, this, hatchPattern, percentageGapValue);
                                 throw;
                             }
-                        }), nullable.Value))
+                        }, nullable.Value))
                         {
                             // Both the gap and the percentage change together, so both bindings
                             // are refreshed.
-                            this.RaisePropertyChanged<float?>((Expression<Func<float?>>)(() => this.InsideOffsetGap));
-                            this.RaisePropertyChanged<float?>((Expression<Func<float?>>)(() => this.InsideBeamOverlapPercentage));
+                            this.RaisePropertyChanged<float?>(() => this.InsideOffsetGap);
+                            this.RaisePropertyChanged<float?>(() => this.InsideBeamOverlapPercentage);
                         }
                     }
                 }
@@ -319,7 +319,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 try
                 {
-                    return this.GetEnumPropertyValue<HatchGapMode>((Func<HatchPattern, object>)(hatchPattern =>
+                    return this.GetEnumPropertyValue<HatchGapMode>(hatchPattern =>
                     {
                         try
                         {
@@ -335,14 +335,14 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                 gapMode = property.InsideOffsetGapMode;
                                 hatchPattern.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, property);
                             }
-                            return (object)gapMode;
+                            return gapMode;
                         }
                         catch (Exception ex)
                         {
                             ZWK.D(ex, (object)this, hatchPattern);
                             throw;
                         }
-                    }));
+                    });
                 }
                 catch (Exception ex)
                 {
@@ -356,7 +356,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     // A null value is ignored. Otherwise it is cast to HatchGapMode before it
                     // reaches the per-pattern action, so a value of any other type throws here.
-                    if (value != null && this.SetEnumPropertyValue((Action<HatchPattern, object>)((hatchPattern, hatchGapMode) =>
+                    if (value != null && this.SetEnumPropertyValue((hatchPattern, hatchGapMode) =>
                     {
                         try
                         {
@@ -408,8 +408,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             ZWK.B(ex, this, hatchPattern, hatchGapMode);
                             throw;
                         }
-                    }), (object)(HatchGapMode)value))
-                        this.RaisePropertyChanged<object>((Expression<Func<object>>)(() => this.InsideOffsetHatchGapMode));
+                    }, (HatchGapMode)value))
+                        this.RaisePropertyChanged<object>(() => this.InsideOffsetHatchGapMode);
                 }
                 catch (Exception ex)
                 {
@@ -428,7 +428,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 try
                 {
-                    return this.GetFloatPropertyValue((Func<HatchPattern, float>)(hatchPattern =>
+                    return this.GetFloatPropertyValue(hatchPattern =>
                     {
                         try
                         {
@@ -452,7 +452,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             ZWK.D(ex, (object)this, hatchPattern);
                             throw;
                         }
-                    }));
+                    });
                 }
                 catch (Exception ex)
                 {
@@ -467,7 +467,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     float? nullable = value;
                     if (nullable.HasValue)
                     {
-                        if (this.SetFloatPropertyValue((Action<HatchPattern, float>)((hatchPattern, percentageGapValue) =>
+                        if (this.SetFloatPropertyValue((hatchPattern, percentageGapValue) =>
                         {
                             try
                             {
@@ -490,11 +490,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                 ZWK.B(ex, this, hatchPattern, percentageGapValue);
                                 throw;
                             }
-                        }), nullable.Value))
+                        }, nullable.Value))
                         {
                             // Gap and percentage are refreshed together because both change.
-                            this.RaisePropertyChanged<float?>((Expression<Func<float?>>)(() => this.OutsideOffsetGap));
-                            this.RaisePropertyChanged<float?>((Expression<Func<float?>>)(() => this.OutsideBeamOverlapPercentage));
+                            this.RaisePropertyChanged<float?>(() => this.OutsideOffsetGap);
+                            this.RaisePropertyChanged<float?>(() => this.OutsideBeamOverlapPercentage);
                         }
                     }
                 }
@@ -515,7 +515,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 try
                 {
-                    return this.GetEnumPropertyValue<HatchGapMode>((Func<HatchPattern, object>)(hatchPattern =>
+                    return this.GetEnumPropertyValue<HatchGapMode>(hatchPattern =>
                     {
                         try
                         {
@@ -531,14 +531,14 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                                 gapMode = property.OutsideOffsetGapMode;
                                 hatchPattern.Extender.SetProperty(ExtendedPropertyNames.HatchPatternGap, property);
                             }
-                            return (object)gapMode;
+                            return gapMode;
                         }
                         catch (Exception ex)
                         {
                             ZWK.D(ex, (object)this, hatchPattern);
                             throw;
                         }
-                    }));
+                    });
                 }
                 catch (Exception ex)
                 {
@@ -552,7 +552,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                 {
                     // Null is ignored, and the value is cast to HatchGapMode before it is applied
                     // to each pattern.
-                    if (value != null && this.SetEnumPropertyValue((Action<HatchPattern, object>)((hatchPattern, hatchGapMode) =>
+                    if (value != null && this.SetEnumPropertyValue((hatchPattern, hatchGapMode) =>
                     {
                         try
                         {
@@ -595,8 +595,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             ZWK.B(ex, this, hatchPattern, hatchGapMode);
                             throw;
                         }
-                    }), (object)(HatchGapMode)value))
-                        this.RaisePropertyChanged<object>((Expression<Func<object>>)(() => this.OutsideOffsetHatchGapMode));
+                    }, (HatchGapMode)value))
+                        this.RaisePropertyChanged<object>(() => this.OutsideOffsetHatchGapMode);
                 }
                 catch (Exception ex)
                 {
@@ -612,7 +612,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 try
                 {
-                    return this.GetBoolPropertyValue((Func<HatchPattern, bool>)(hatchPattern => ((HatchPatternOffsetInOut)hatchPattern).ApplySmoothing));
+                    return this.GetBoolPropertyValue(hatchPattern => ((HatchPatternOffsetInOut)hatchPattern).ApplySmoothing);
                 }
                 catch (Exception ex)
                 {
@@ -627,7 +627,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // Unlike the other setters, a null value is still passed to
                     // SetBoolPropertyValue. PropertyChanged is raised only when that call reports
                     // a change.
-                    if (!this.SetBoolPropertyValue((Action<HatchPattern, bool>)((hatchPattern, applySmoothing) =>
+                    if (!this.SetBoolPropertyValue((hatchPattern, applySmoothing) =>
                     {
                         try
                         {
@@ -638,9 +638,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                             ZWK.B(ex, this, hatchPattern, applySmoothing);
                             throw;
                         }
-                    }), value))
+                    }, value))
                         return;
-                    this.RaisePropertyChanged<bool?>((Expression<Func<bool?>>)(() => this.ApplySmoothing));
+                    this.RaisePropertyChanged<bool?>(() => this.ApplySmoothing);
                 }
                 catch (Exception ex)
                 {
@@ -656,7 +656,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
             {
                 try
                 {
-                    return this.GetIntPropertyValue((Func<HatchPattern, int>)(hatchPattern => ((HatchPatternOffsetInOut)hatchPattern).IndividualHatchLineRepeatCount));
+                    return this.GetIntPropertyValue(hatchPattern => ((HatchPatternOffsetInOut)hatchPattern).IndividualHatchLineRepeatCount);
                 }
                 catch (Exception ex)
                 {
@@ -672,8 +672,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.PropertyPages2D
                     // A null repeat count leaves the patterns unchanged.
                     if (nullable.HasValue)
                     {
-                        if (this.SetIntPropertyValue((Action<HatchPattern, int>)((hatchPattern, repeatCountValue) => ((HatchPatternOffsetInOut)hatchPattern).IndividualHatchLineRepeatCount = repeatCountValue), nullable.Value))
-                            this.RaisePropertyChanged<int?>((Expression<Func<int?>>)(() => this.IndividualLineRepeatCount));
+                        if (this.SetIntPropertyValue((hatchPattern, repeatCountValue) => ((HatchPatternOffsetInOut)hatchPattern).IndividualHatchLineRepeatCount = repeatCountValue, nullable.Value))
+                            this.RaisePropertyChanged<int?>(() => this.IndividualLineRepeatCount);
                     }
                 }
                 catch (Exception ex)
