@@ -491,7 +491,7 @@ namespace ScanMaster.PropertyViewer
 			string result;
             try
             {
-                result = GetAddingDrillRecipeName((IList<string>)GenerateDrillingRecipeNameList());
+                result = GetAddingDrillRecipeName(GenerateDrillingRecipeNameList());
             }
             catch (Exception err)
             {

@@ -564,7 +564,7 @@ namespace A
             {
                 polyline = shape as IxtadorPolyline;
                 // Degrees from the page are turned into radians; 90 becomes π/2.
-                double newAngle = ((double)value * Math.PI) / (double)180;
+                double newAngle = ((double)value * Math.PI) / 180;
                 
                 previousAngle = 0.0;
                 // Which edge gives the angle depends on the winding, and it matches the edge used
@@ -616,7 +616,7 @@ namespace A
                 }
 
                 // Radians back to degrees for display; π/2 gives 90.
-                return (float)((double)(directionAngle) * (double)180 / (Math.PI));
+                return (float)((double)(directionAngle) * 180 / (Math.PI));
             }
             catch (Exception e)
             {
