@@ -21,52 +21,52 @@ namespace ThreeDCore
             switch ( operation )
             {
                 case Operation3DType.Scale:
-                    return (Operation3D)( new ScaleOperation3D() );
+                    return new ScaleOperation3D();
 
                 case Operation3DType.Move:
-                    return (Operation3D)( new MoveOperation3D() );
+                    return new MoveOperation3D();
 
                 case Operation3DType.Rotate:
-                    return (Operation3D)( new RotateOperation3D() );
+                    return new RotateOperation3D();
 
                 case Operation3DType.Mirror:
-                    return (Operation3D)( new MirrorOperation3D() );
+                    return new MirrorOperation3D();
 
                 case Operation3DType.Fillet:
-                    return (Operation3D)( new FilletOperation3D() );
+                    return new FilletOperation3D();
 
                 case Operation3DType.Delete:
-                    return (Operation3D)( new DeleteOperation3D() );
+                    return new DeleteOperation3D();
 
                 case Operation3DType.Fuse:
-                    return (Operation3D)( new FuseOperation3D() );
+                    return new FuseOperation3D();
 
                 case Operation3DType.Cut:
-                    return (Operation3D)( new CutOperation3D() );
+                    return new CutOperation3D();
 
                 // Added for Align Creation
                 case Operation3DType.Align:
-                    return (Operation3D)( new AlignOperation3D() );
+                    return new AlignOperation3D();
 
                 // Added for Modify Shape
                 case Operation3DType.Modify:
-                    return (Operation3D)( new ModifyOperation3D() );
+                    return new ModifyOperation3D();
 
 
                 // Added for Common Operation
                 case Operation3DType.Common:
-                    return (Operation3D)( new CommonOperation3D() );
+                    return new CommonOperation3D();
 
 
                 // Added for Extrude, Revolve, FaceOrientation
                 case Operation3DType.Extrude:
-                    return (Operation3D)( new ExtrudeOperation3D() );
+                    return new ExtrudeOperation3D();
 
                 case Operation3DType.Revolve:
-                    return (Operation3D)( new RevolveOperation3D() );
+                    return new RevolveOperation3D();
 
                 case Operation3DType.FaceOrientation:
-                    return (Operation3D)( new FaceOrientOperation3D() );
+                    return new FaceOrientOperation3D();
 
                 // Unlisted types return null rather than throwing, so callers must check the
                 // result.

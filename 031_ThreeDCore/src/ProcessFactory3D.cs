@@ -27,13 +27,13 @@ namespace ThreeDCore
             switch ( process )
             {
                 case Process3DType.Engraving:
-                    return ( Process3D )( new EngravingProcess3D() );
+                    return new EngravingProcess3D();
 
                 case Process3DType.SurfaceMarking:
-                    return ( Process3D )( new SurfaceMarkingProcess3D() );
+                    return new SurfaceMarkingProcess3D();
 
                 case Process3DType.ToolPath:
-                    return ( Process3D )( new ToolPathProcess3D() );
+                    return new ToolPathProcess3D();
 
                 default:
                     {
