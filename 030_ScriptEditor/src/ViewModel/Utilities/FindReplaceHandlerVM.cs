@@ -479,12 +479,12 @@ namespace ScriptEditor.ViewModel.Utilities
 
             bool elementFound = false;
 
-            var currentSelectionStart = (int)editor.SelectionStart;
-            var carretPosition = (int)editor.SelectionLength;
+            var currentSelectionStart = editor.SelectionStart;
+            var carretPosition = editor.SelectionLength;
 
             // Moves the caret to the selection start so the next search finds the current
             // selection again if it still matches.
-            editor.CaretOffset = (int)editor.SelectionStart;
+            editor.CaretOffset = editor.SelectionStart;
 
             if (this.TryToSelectNextString(false))
             {
@@ -507,7 +507,7 @@ namespace ScriptEditor.ViewModel.Utilities
 
         private bool ReplaceSelectedString()
         {
-            int selectionStart = (int)editor.SelectionStart;
+            int selectionStart = editor.SelectionStart;
             Editor.TextArea.Document.Replace(selectionStart, TextToFind.Length, TextToReplace);
             // Puts the caret after the inserted text so the next search does not match inside the
             // replacement.
