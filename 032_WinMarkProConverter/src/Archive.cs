@@ -218,7 +218,7 @@ namespace WinMarkProConverter
             if (_ch < 256)
             {
                 this.isUnicodeFile = false;
-                _ch = (Int16)this.reader.ReadByte();
+                _ch = this.reader.ReadByte();
                 if (_ch == 0xFF)
                 {
                     Read(out _ch);

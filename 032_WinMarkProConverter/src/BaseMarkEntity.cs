@@ -655,7 +655,7 @@ namespace WinMarkProConverter
                         return shapeList;
                 }
 
-                nScCadVer = (uint)(nScCadVer - 1);
+                nScCadVer = nScCadVer - 1;
             }
 
             return shapeList;

@@ -477,8 +477,8 @@ namespace WinMarkProConverter
                         ar.Read(out Y);
                         this.point3Dlist.Add(new Point3D(X, -Y, 0));
                     }
-                    originalX = (float)this.point3Dlist[0].X;
-                    originalY = (float)this.point3Dlist[0].Y;
+                    originalX = this.point3Dlist[0].X;
+                    originalY = this.point3Dlist[0].Y;
                     break;
                 case 2:
                 case 3:
@@ -491,8 +491,8 @@ namespace WinMarkProConverter
                     this.centerOfShape = new List<float>();
                     // Versions 2 and up require at least one point; the first point is kept as the
                     // output location.
-                    originalX = (float)this.point3Dlist[0].X;
-                    originalY = (float)this.point3Dlist[0].Y;
+                    originalX = this.point3Dlist[0].X;
+                    originalY = this.point3Dlist[0].Y;
                     ar.Read(out _m_bMirrored);
                     ar.Read(out _m_eM11);
                     ar.Read(out _m_eM12);
@@ -508,8 +508,8 @@ namespace WinMarkProConverter
                         this.point3Dlist.Add(new Point3D(X, -Y, Z));
                     }
                     this.centerOfShape = new List<float>();
-                    originalX = (float)this.point3Dlist[0].X;
-                    originalY = (float)this.point3Dlist[0].Y;
+                    originalX = this.point3Dlist[0].X;
+                    originalY = this.point3Dlist[0].Y;
                     ar.Read(out _m_bMirrored);
                     ar.Read(out _m_eM11);
                     ar.Read(out _m_eM12);
@@ -683,7 +683,7 @@ namespace WinMarkProConverter
         public IShape MultiText(TextEntity textEnity, int index)
         {
             TextEntity obj = new TextEntity();
-            obj = (TextEntity)textEnity.DeepCopy();
+            obj = textEnity.DeepCopy();
             obj.Text = this.multiLineText[index-1];
             // The copy shares this entity's Text_Box list, so setting the width below also changes
             // this entity's box.

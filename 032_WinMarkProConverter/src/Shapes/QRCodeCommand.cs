@@ -192,7 +192,7 @@ namespace WinMarkProConverter.Shapes
             qrcode.Text = this.Text;
 
             // Exactly one shape is added for each call.
-            iShapeBase.Add((ScanShape)qrcode);
+            iShapeBase.Add(qrcode);
         }
 
         #endregion

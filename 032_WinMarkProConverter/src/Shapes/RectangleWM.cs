@@ -94,9 +94,9 @@ namespace WinMarkProConverter.Shapes
             float pX = ((polyE.ListOfPoint3D[0].X + polyE.ListOfPoint3D[1].X) * inchTommConvFactor) / 2;
             float pY = ((polyE.ListOfPoint3D[0].Y + polyE.ListOfPoint3D[3].Y) * inchTommConvFactor) / 2;
             
-            ((ScanShape)polyLine).Rotate(Angle * ((float)Math.PI) / 180, new Point3D(pX, pY, 0));
+            polyLine.Rotate(Angle * ((float)Math.PI) / 180, new Point3D(pX, pY, 0));
 
-            iShapeBase.Add((ScanShape)polyLine);
+            iShapeBase.Add(polyLine);
         }
 
         #endregion
