@@ -545,12 +545,12 @@ namespace HelpViewer
                         matchOffset = (uint)(PositionBase[slot] - 2);
                         if (blockType == 2 && extra >= 3)
                         {
-                            matchOffset += (uint)(ReadBits(extra - 3) << 3);
+                            matchOffset += ReadBits(extra - 3) << 3;
                             matchOffset += (uint)alignedTree.Decode(this);
                         }
                         else
                         {
-                            matchOffset += (uint)ReadBits(extra);
+                            matchOffset += ReadBits(extra);
                         }
 
                         r2 = r1;
