@@ -1002,7 +1002,7 @@ namespace WelveVex.ScanDevice.Base
             // bytes of Int32 3 read back as 3.0f in this branch.
             if (version < Version4000)
             {
-                PipelineDelay = (float)reader.ReadInt32();
+                PipelineDelay = reader.ReadInt32();
             }
             else
             {

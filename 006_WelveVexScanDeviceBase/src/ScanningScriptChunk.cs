@@ -130,8 +130,8 @@ namespace WelveVex.ScanDevice.Base
             // remember the current position of the target stream, it is added to the offsets at the end.
             int initialPosition = (int)writer.BaseStream.Position;
             // moves forward two int of stream, which is the holds position of script length we needs to fix.
-            wx.Write((int)0);
-            wx.Write((int)0);
+            wx.Write(0);
+            wx.Write(0);
 
             int scriptNameStartPostion = (int)wx.BaseStream.Position;
             byte[] data = System.Text.Encoding.UTF8.GetBytes(name);

@@ -271,7 +271,7 @@ namespace WelveVex.ScanDevice.Base
 			}
 			else
 			{
-				writer.Write ((int) 0);
+				writer.Write (0);
 			}
 		}
 
