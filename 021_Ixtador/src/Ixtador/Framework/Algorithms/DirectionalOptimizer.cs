@@ -215,7 +215,7 @@ namespace Ixtador.Framework.Algorithms
 
             //Get the starting value for comparing against the initial shape in the list.
             segmentList.Clear();
-            PathOptimizerShapeDetail startValue = (PathOptimizerShapeDetail)shapeList[startIndex];
+            PathOptimizerShapeDetail startValue = shapeList[startIndex];
             float startBaseValue = GetSortBaseValueFromShape(startValue.ShapeForProcessing, sortDirection);
 
             segmentList.Add(startValue);
@@ -225,7 +225,7 @@ namespace Ixtador.Framework.Algorithms
             // and 10.6 stops it.
             while (++i < shapeList.Count)
             {
-                PathOptimizerShapeDetail contrastValue = (PathOptimizerShapeDetail)shapeList[i];
+                PathOptimizerShapeDetail contrastValue = shapeList[i];
 
                 float contrastBaseValue = GetSortBaseValueFromShape(contrastValue.ShapeForProcessing, sortDirection);
 
@@ -282,7 +282,7 @@ namespace Ixtador.Framework.Algorithms
 
                 for (int i = index; i < shapeDetailList.Count; i++)
                 {
-                    PathOptimizerShapeDetail s2 = (PathOptimizerShapeDetail)shapeDetailList[i];
+                    PathOptimizerShapeDetail s2 = shapeDetailList[i];
 
                     IxtadorPoint s2FirstPoint = s2.FirstPoint;
                     IxtadorPoint s2LastPoint = s2.LastPoint;
@@ -315,7 +315,7 @@ namespace Ixtador.Framework.Algorithms
                     // moved out takes position i and may be examined again later in the same pass.
                     if (backupClosestDistance < closestDistance)
                     {
-                        PathOptimizerShapeDetail pointReference = (PathOptimizerShapeDetail)shapeDetailList[index];
+                        PathOptimizerShapeDetail pointReference = shapeDetailList[index];
                         shapeDetailList[index] = shapeDetailList[i];
                         shapeDetailList[i] = pointReference;
                         closestDistance = backupClosestDistance;
@@ -324,7 +324,7 @@ namespace Ixtador.Framework.Algorithms
 
                 // The shape placed in this slot becomes the starting point for filling the next
                 // slot.
-                startPoint = (PathOptimizerShapeDetail)shapeDetailList[index];
+                startPoint = shapeDetailList[index];
             }
         }
 

@@ -26,16 +26,16 @@ namespace Ixtador.Framework.Algorithms
             int i = 0;
             while (i < shapes.Count)
             {
-                IxtadorShape shape = (IxtadorShape)shapes[i].Clone();
+                IxtadorShape shape = shapes[i].Clone();
                 if (shape.ShapeType == IxtadorShapeType.Polyline ||
                     shape.ShapeType == IxtadorShapeType.EllipticalArc ||
                     shape.ShapeType == IxtadorShapeType.Line)
                 {
-                    curveShapes.Add((IxtadorShape)shapes[i].Clone());
+                    curveShapes.Add(shapes[i].Clone());
                 }
                 else
                 {
-                    otherShapes.Add((IxtadorShape)shapes[i].Clone());
+                    otherShapes.Add(shapes[i].Clone());
                 }
                 i += 1;
             }
@@ -143,7 +143,7 @@ namespace Ixtador.Framework.Algorithms
                                     continue;
                                 }
                             }
-                            remainingPoints.Add((IxtadorPoint)points[j % points.Count].Clone());
+                            remainingPoints.Add(points[j % points.Count].Clone());
                             closingCornerFound = true;
                             continue;
                         }
@@ -157,13 +157,13 @@ namespace Ixtador.Framework.Algorithms
                         float nextAngle = IxtadorPoint.Angle(points[j % points.Count], points[(j + 1) % points.Count]);
                         if (MathUtil.FloatEq(angle + (float)(Math.PI / 2), nextAngle, 0.001f))
                         {
-                            remainingPoints.Add((IxtadorPoint)points[j % points.Count].Clone());
+                            remainingPoints.Add(points[j % points.Count].Clone());
                             startsWithCorner = true;
                         }
                     }
                     else
                     {
-                        remainingPoints.Add((IxtadorPoint)points[j % points.Count].Clone());
+                        remainingPoints.Add(points[j % points.Count].Clone());
                     }
                 }
                 // Behandler avklippet mellom to hjørner som et element.
@@ -219,7 +219,7 @@ namespace Ixtador.Framework.Algorithms
                     if (polyline.IsClosed && freeParts[0].ShapeType == IxtadorShapeType.Polyline)
                     {
                         freeParts.RemoveAt(0);
-                        freeParts.Insert(0, (IxtadorShape)polyline.Clone());
+                        freeParts.Insert(0, polyline.Clone());
                     }
                     return;
                 }
@@ -241,7 +241,7 @@ namespace Ixtador.Framework.Algorithms
                             // point as the first point of the first part.
                             for (int i = 0; i < lastPoints.Count - 1; i += 1)
                             {
-                                firstPoints.Insert(i, (IxtadorPoint)lastPoints[i].Clone());
+                                firstPoints.Insert(i, lastPoints[i].Clone());
                             }
                             ((IxtadorPolyline)freeParts[0]).Points = firstPoints;
                             freeParts.RemoveAt(last);
@@ -335,7 +335,7 @@ namespace Ixtador.Framework.Algorithms
                 remainingPoints.Clear();
                 for (int j = k + 2; j <= segmentCount; j += 1)
                 {
-                    remainingPoints.Add((IxtadorPoint)points[j % points.Count].Clone());
+                    remainingPoints.Add(points[j % points.Count].Clone());
                 }
                 if (remainingPoints.Count > 1)
                 {
@@ -1148,7 +1148,7 @@ namespace Ixtador.Framework.Algorithms
             {
                 if (freeLines.Count == 0)
                 {
-                    result.Add((IxtadorShape)line.Clone());
+                    result.Add(line.Clone());
                 }
             }
         }
@@ -1219,7 +1219,7 @@ namespace Ixtador.Framework.Algorithms
                 IxtadorLine part = (IxtadorLine)line.Clone();
                 Interval interval = intervals[i];
                 part.X0Y0 = Interpolate(interval.Start, line.X0Y0, line.X1Y1);
-                part.X1Y1 = Interpolate((double)intervals[i].End, line.X0Y0, line.X1Y1);
+                part.X1Y1 = Interpolate(intervals[i].End, line.X0Y0, line.X1Y1);
                 result.Add(part);
             }
             return result;
@@ -1526,7 +1526,7 @@ namespace Ixtador.Framework.Algorithms
             {
                 if (freeArcs.Count == 0)
                 {
-                    result.Add((IxtadorShape)arc.Clone());
+                    result.Add(arc.Clone());
                 }
             }
         }
@@ -1881,9 +1881,9 @@ namespace Ixtador.Framework.Algorithms
             if (arc.RatioMinorMajor == 1f)
             {
                 float inverseRotation = -rotation;
-                IxtadorPoint rotatedStart = (IxtadorPoint)start.Clone();
-                IxtadorPoint rotatedEnd = (IxtadorPoint)end.Clone();
-                IxtadorPoint rotatedCenter = (IxtadorPoint)center.Clone();
+                IxtadorPoint rotatedStart = start.Clone();
+                IxtadorPoint rotatedEnd = end.Clone();
+                IxtadorPoint rotatedCenter = center.Clone();
                 rotatedStart.Rotate(inverseRotation);
                 rotatedEnd.Rotate(inverseRotation);
                 rotatedCenter.Rotate(inverseRotation);
@@ -2226,7 +2226,7 @@ namespace Ixtador.Framework.Algorithms
             {
                 if (freeParts.Count == 0)
                 {
-                    result.Add((IxtadorShape)polyline.Clone());
+                    result.Add(polyline.Clone());
                 }
             }
         }
@@ -2276,12 +2276,12 @@ namespace Ixtador.Framework.Algorithms
                     int i = fromSegment + 1;
                     while (i < polyline.Points.Count)
                     {
-                        partPoints.Add((IxtadorPoint)points[i].Clone());
+                        partPoints.Add(points[i].Clone());
                         i += 1;
                     }
                     for (int j = 0; j <= toSegment; j += 1)
                     {
-                        partPoints.Add((IxtadorPoint)points[j].Clone());
+                        partPoints.Add(points[j].Clone());
                     }
                     partPoints.Add(end);
                 }
@@ -2291,7 +2291,7 @@ namespace Ixtador.Framework.Algorithms
                 partPoints.Add(start);
                 for (int k = fromSegment + 1; k <= toSegment; k += 1)
                 {
-                    partPoints.Add((IxtadorPoint)points[k].Clone());
+                    partPoints.Add(points[k].Clone());
                 }
                 partPoints.Add(end);
             }
@@ -2301,12 +2301,12 @@ namespace Ixtador.Framework.Algorithms
                 int m = fromSegment + 1;
                 while (m < polyline.Points.Count)
                 {
-                    partPoints.Add((IxtadorPoint)points[m].Clone());
+                    partPoints.Add(points[m].Clone());
                     m += 1;
                 }
                 for (int n = 0; n <= toSegment; n += 1)
                 {
-                    partPoints.Add((IxtadorPoint)points[n].Clone());
+                    partPoints.Add(points[n].Clone());
                 }
                 partPoints.Add(end);
             }
@@ -2488,14 +2488,14 @@ namespace Ixtador.Framework.Algorithms
             IxtadorPoint center = arc.CenterPoint;
             float halfWidth = beamWidth / 2f;
             float inverseRotation = -rotation;
-            IxtadorPoint rotatedStart = (IxtadorPoint)start.Clone();
-            IxtadorPoint rotatedEnd = (IxtadorPoint)end.Clone();
+            IxtadorPoint rotatedStart = start.Clone();
+            IxtadorPoint rotatedEnd = end.Clone();
             rotatedStart.Rotate(inverseRotation);
             rotatedEnd.Rotate(inverseRotation);
             float angle = IxtadorPoint.Angle(rotatedStart, rotatedEnd);
             float xImpact = halfWidth * (float)Math.Cos(angle);
             float yImpact = halfWidth * (float)Math.Sin(angle);
-            IxtadorPoint rotatedCenter = (IxtadorPoint)center.Clone();
+            IxtadorPoint rotatedCenter = center.Clone();
             rotatedCenter.Rotate(inverseRotation);
             float upperX0 = rotatedStart.X - (float)yImpact;
             float upperY0 = rotatedStart.Y + (float)xImpact;
@@ -2583,7 +2583,7 @@ namespace Ixtador.Framework.Algorithms
             float inverseRotation = -rotation;
             startPoint.Rotate(inverseRotation);
             endPoint.Rotate(inverseRotation);
-            IxtadorPoint rotatedCenter = (IxtadorPoint)center.Clone();
+            IxtadorPoint rotatedCenter = center.Clone();
             rotatedCenter.Rotate(inverseRotation);
             float pi = (float)Math.PI;
             float outerRadius = radius + halfWidth;
@@ -2642,7 +2642,7 @@ namespace Ixtador.Framework.Algorithms
         private static void AddEllipseCircleAngles(IxtadorEllipticalArc arc, float radius, IxtadorPoint center, float startAngle, float angleSpan, List<float> angles)
         {
             float equalTolerance = tolerance < 0.001f ? tolerance : 0.001f;
-            IxtadorPoint ellipseCenter = (IxtadorPoint)arc.CenterPoint.Clone();
+            IxtadorPoint ellipseCenter = arc.CenterPoint.Clone();
             ellipseCenter.Rotate(-arc.AxisAngle);
             float radiusX = arc.MajorLength;
             float radiusY = arc.RatioMinorMajor * radiusX;
