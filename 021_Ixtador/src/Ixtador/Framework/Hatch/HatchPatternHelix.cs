@@ -265,7 +265,7 @@ public class HatchPatternHelix : HatchPattern
 			else
 			{
 				writer.Write(true);
-				((Ixtador.Framework.Serialize.IBinarySerializable)extender).Serialize(writer, serializeVersion);
+				extender.Serialize(writer, serializeVersion);
 			}
 		}
 		else if (serializeVersion >= ConstantTable.GetSingle(20052))
@@ -282,7 +282,7 @@ public class HatchPatternHelix : HatchPattern
 			else
 			{
 				writer.Write(true);
-				((Ixtador.Framework.Serialize.IBinarySerializable)extender).Serialize(writer, serializeVersion);
+				extender.Serialize(writer, serializeVersion);
 			}
 		}
 		if (serializeVersion >= ConstantTable.GetSingle(20064))
@@ -327,7 +327,7 @@ public class HatchPatternHelix : HatchPattern
 				{
 					extender = new Ixtador.Framework.Shapes.PropertyExtender();
 				}
-				((Ixtador.Framework.Serialize.IBinarySerializable)extender).Deserialize(reader, deserializeVersion);
+				extender.Deserialize(reader, deserializeVersion);
 			}
 		}
 		else if (deserializeVersion >= ConstantTable.GetSingle(20080))
@@ -343,7 +343,7 @@ public class HatchPatternHelix : HatchPattern
 				{
 					extender = new Ixtador.Framework.Shapes.PropertyExtender();
 				}
-				((Ixtador.Framework.Serialize.IBinarySerializable)extender).Deserialize(reader, deserializeVersion);
+				extender.Deserialize(reader, deserializeVersion);
 			}
 		}
 		if (deserializeVersion >= ConstantTable.GetSingle(20084))

@@ -486,14 +486,14 @@ namespace Ixtador.Framework.Hatch
 
             // The repeat count follows the version block so that older layouts stay unchanged.
             if (serializeVersion >= 0.77f)
-                writer.Write((int)IndividualHatchLineRepeatCount);
+                writer.Write(IndividualHatchLineRepeatCount);
 
             if (serializeVersion >= 0.781f)
             {
                 writer.Write(IsIncrementalRotationEnabled);
                 writer.Write((float)IncrementalStartAngle);
                 writer.Write((float)IncrementalStepAngle);
-                writer.Write((int)IncrementalStepCount);
+                writer.Write(IncrementalStepCount);
 
                 // BinaryWriter.Write(string) throws on null, so a null description is replaced by
                 // an empty string. This changes the object being saved.
@@ -592,7 +592,7 @@ namespace Ixtador.Framework.Hatch
             // OffsetAlgorithm has already been read at this point, so a stored count other than 1
             // under Type_2 or Type_3 makes the setter throw.
             if (deserializeVersion >= 0.77f)
-                IndividualHatchLineRepeatCount = (int)reader.ReadInt32();
+                IndividualHatchLineRepeatCount = reader.ReadInt32();
 
             if (deserializeVersion >= 0.781f)
             {

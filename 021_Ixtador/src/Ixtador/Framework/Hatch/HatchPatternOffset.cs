@@ -218,7 +218,7 @@ namespace Ixtador.Framework.Hatch
 
             if (serializeVersion >= 0.78f)
             {
-                writer.Write((int)IndividualHatchLineRepeatCount);
+                writer.Write(IndividualHatchLineRepeatCount);
 
                 // BinaryWriter cannot write a null string, so null becomes empty. This changes the
                 // object itself.

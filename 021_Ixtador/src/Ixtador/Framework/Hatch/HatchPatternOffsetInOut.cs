@@ -337,7 +337,7 @@ public class HatchPatternOffsetInOut : HatchPattern
 			else
 			{
 				writer.Write(true);
-				((Ixtador.Framework.Serialize.IBinarySerializable)extender).Serialize(writer, serializeVersion);
+				extender.Serialize(writer, serializeVersion);
 			}
 		}
 		else if (serializeVersion >= ConstantTable.GetSingle(19936))
@@ -356,7 +356,7 @@ public class HatchPatternOffsetInOut : HatchPattern
 			else
 			{
 				writer.Write(true);
-				((Ixtador.Framework.Serialize.IBinarySerializable)extender).Serialize(writer, serializeVersion);
+				extender.Serialize(writer, serializeVersion);
 			}
 		}
 		if (serializeVersion >= ConstantTable.GetSingle(19948))
@@ -405,7 +405,7 @@ public class HatchPatternOffsetInOut : HatchPattern
 				{
 					extender = new Ixtador.Framework.Shapes.PropertyExtender();
 				}
-				((Ixtador.Framework.Serialize.IBinarySerializable)extender).Deserialize(reader, deserializeVersion);
+				extender.Deserialize(reader, deserializeVersion);
 			}
 		}
 		else if (deserializeVersion >= ConstantTable.GetSingle(19964))
@@ -423,7 +423,7 @@ public class HatchPatternOffsetInOut : HatchPattern
 				{
 					extender = new Ixtador.Framework.Shapes.PropertyExtender();
 				}
-				((Ixtador.Framework.Serialize.IBinarySerializable)extender).Deserialize(reader, deserializeVersion);
+				extender.Deserialize(reader, deserializeVersion);
 			}
 		}
 		if (deserializeVersion >= ConstantTable.GetSingle(19968))
