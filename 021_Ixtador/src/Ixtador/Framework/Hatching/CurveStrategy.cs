@@ -901,7 +901,7 @@ namespace Ixtador.Framework.Hatching
 
 		public static bool FindIntersections(IList<Contour> contours, List<SweepEdge> edges)
 		{
-			CurveStrategy.BuildEdges(contours, (IList<SweepEdge>)edges);
+			CurveStrategy.BuildEdges(contours, edges);
 			return CurveStrategy.SplitAtIntersections(edges);
 		}
 

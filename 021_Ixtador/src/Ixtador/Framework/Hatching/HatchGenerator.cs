@@ -24,7 +24,7 @@ namespace Ixtador.Framework.Hatching
 			SB.A(contours, current);
 			// The pass cap is derived from a size measure of the input divided by the step; a zero
 			// step divides by zero.
-			int maxPasses = (int)(SB.A((IList<HatchContour>)current) / 1E+06 / SP.A(step));
+			int maxPasses = (int)(SB.A(current) / 1E+06 / SP.A(step));
 			int pass = 0;
 			do
 			{
