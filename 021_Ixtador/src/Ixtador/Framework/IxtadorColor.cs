@@ -109,7 +109,7 @@ namespace Ixtador.Framework
 		{
 			// With alpha 128 or more the int product passes int.MaxValue. In an unchecked build it
 			// wraps to the same bits, e.g. alpha 255 gives -16777216.
-			return (int)(alpha * 0x1000000 + red * 65536 + green * 256 + blue);
+			return alpha * 0x1000000 + red * 65536 + green * 256 + blue;
 		}
 
 		/// <summary>
@@ -134,9 +134,9 @@ namespace Ixtador.Framework
 		{
 			// Masking before shifting stops the sign bit of a negative colour from reaching the
 			// channels. Alpha is ignored.
-			redComponent = (float)((color & 0x00FF0000) >> 16);
-			greenComponent = (float)((color & 0x0000FF00) >> 8);
-			blueComponent = (float)(color & 0x000000FF);
+			redComponent = (color & 0x00FF0000) >> 16;
+			greenComponent = (color & 0x0000FF00) >> 8;
+			blueComponent = color & 0x000000FF;
 		}
 
 		/// <summary>
@@ -153,9 +153,9 @@ namespace Ixtador.Framework
 			// The uint cast makes the shift logical, so 0xFF000000 gives 255. A signed shift would
 			// give -1.
 			alphaComponent = unchecked((uint)color >> 24);
-			redComponent = (float)((color & 0x00FF0000) >> 16);
-			greenComponent = (float)((color & 0x0000FF00) >> 8);
-			blueComponent = (float)(color & 0x000000FF);
+			redComponent = (color & 0x00FF0000) >> 16;
+			greenComponent = (color & 0x0000FF00) >> 8;
+			blueComponent = color & 0x000000FF;
 		}
 
 		/// <summary>
@@ -163,9 +163,9 @@ namespace Ixtador.Framework
 		/// </summary>
 		public static void DecomposeColor(int color, out int redComponent, out int greenComponent, out int blueComponent)
 		{
-			redComponent = (int)((color & 0x00FF0000) >> 16);
-			greenComponent = (int)((color & 0x0000FF00) >> 8);
-			blueComponent = (int)(color & 0x000000FF);
+			redComponent = (color & 0x00FF0000) >> 16;
+			greenComponent = (color & 0x0000FF00) >> 8;
+			blueComponent = color & 0x000000FF;
 		}
 	}
 }
