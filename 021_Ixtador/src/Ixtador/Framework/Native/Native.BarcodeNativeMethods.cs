@@ -196,7 +196,7 @@ namespace Ixtador.Framework.Native
         structure.value = num3;
         structure.Size = semiT70516Settings.Size;
         structure.EnableAngles = semiT70516Settings.EnableAngles ? 1 : 0;
-        BarcodeNativeMethods.SetHatchPatternInfo((DataMatrixSettings) semiT70516Settings, structure);
+        BarcodeNativeMethods.SetHatchPatternInfo(semiT70516Settings, structure);
         structure.BackgroundColor = semiT70516Settings.BackgroundColor;
         structure.BarColor = semiT70516Settings.BarColor;
         structure.ModuleColor = semiT70516Settings.ModuleColor;
@@ -505,8 +505,8 @@ namespace Ixtador.Framework.Native
               Marshal.Copy(structure.groupRects, numArray, 0, structure.groupRectsSize);
             }
             data.ModuleRectFloats = BarcodeNativeMethods.ConvertTo32BitRects(destination, numArray);
-            double[] moduleRects2 = (double[]) null;
-            double[] moduleRects3 = (double[]) null;
+            double[] moduleRects2 = null;
+            double[] moduleRects3 = null;
             if (structure.humanReadableRectsSize > 0)
             {
               moduleRects2 = new double[structure.humanReadableRectsSize];
@@ -866,8 +866,8 @@ namespace Ixtador.Framework.Native
             int integerLength = 0;
             int integerLength2 = destination.Length;
             data.ModuleRectFloats = BarcodeNativeMethods.ConvertTo32BitRects(destination, numArray);
-            double[] numArray2 = (double[]) null;
-            double[] numArray3 = (double[]) null;
+            double[] numArray2 = null;
+            double[] numArray3 = null;
             if (structure.humanReadableRectsSize > 0)
             {
               numArray2 = new double[structure.humanReadableRectsSize];
