@@ -596,7 +596,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                         // even; an odd length would read one past the end.
                         for (Int32 loop = 0; loop < barcodeTargetArray.Length; loop = loop + 2)
                         {
-                            points.Add(new PointF((float)barcodeTargetArray[loop], (float)barcodeTargetArray[loop + 1]));
+                            points.Add(new PointF(barcodeTargetArray[loop], barcodeTargetArray[loop + 1]));
                         }
 
                         PointF[] polyPoints = points.ToArray();
@@ -649,7 +649,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                     List<PointF> barcodePoints = new List<PointF>();
                     for (Int32 loop = 0; loop < barcodeArray.Length; loop = loop + 2)
                     {
-                        barcodePoints.Add(new PointF((float)barcodeArray[loop], (float)barcodeArray[loop + 1]));
+                        barcodePoints.Add(new PointF(barcodeArray[loop], barcodeArray[loop + 1]));
                     }
 
                     PointF[] barcodePolyPoints = barcodePoints.ToArray();
@@ -767,11 +767,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // or position is applied here.
                 for (Int32 loop = 0; loop < barcodeTargetArray.Length; loop = loop + 4)
                 {
-                    newLine.StartPoint.X = (float)barcodeTargetArray[loop];
-                    newLine.StartPoint.Y = (float)barcodeTargetArray[loop + 1];
+                    newLine.StartPoint.X = barcodeTargetArray[loop];
+                    newLine.StartPoint.Y = barcodeTargetArray[loop + 1];
 
-                    newLine.EndPoint.X = (float)barcodeTargetArray[loop + 2];
-                    newLine.EndPoint.Y = (float)barcodeTargetArray[loop + 3];
+                    newLine.EndPoint.X = barcodeTargetArray[loop + 2];
+                    newLine.EndPoint.Y = barcodeTargetArray[loop + 3];
 
                     shortestPoint = newLine.ClosestPointTo(point);
 

@@ -130,9 +130,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float Cc = -A * A * B * B;
             float[] a =
             {
-          (float) Aa,
-          (float) Bb,
-          (float) Cc
+          Aa,
+          Bb,
+          Cc
         };
 
 

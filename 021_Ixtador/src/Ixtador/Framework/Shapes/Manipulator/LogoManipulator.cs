@@ -149,7 +149,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         float newX, newY;
         for (int i = 0; i < path.Length; i++)
         {
-          if (path[i] == (float)LogoUtil.LogoDraw)
+          if (path[i] == LogoUtil.LogoDraw)
           {
             moveX += path[i + 1];
             moveY += path[i + 2];
@@ -162,14 +162,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
             lastX = newX;
             lastY = newY;
           }
-          else if (path[i] == (float)LogoUtil.LogoMove)
+          else if (path[i] == LogoUtil.LogoMove)
           {
             moveX += path[i + 1];
             moveY += path[i + 2];
             lastX = moveX * m11 + moveY * m21 + dx;
             lastY = moveX * m12 + moveY * m22 + dy;
           }
-          else if (path[i] == (float)LogoUtil.LogoArc)
+          else if (path[i] == LogoUtil.LogoArc)
           {
             // Arc operands are four values after the opcode. The centre is at the current position
             // plus (xe, ye). The end point is at the current position plus (xc, yc). The start
@@ -224,7 +224,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             moveY += path[i + 4];
             i += 4;
           }
-          else if (path[i] == (float)LogoUtil.LogoPoint)
+          else if (path[i] == LogoUtil.LogoPoint)
           {
             moveX += path[i + 1];
             moveY += path[i + 2];

@@ -66,7 +66,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             for (int i = 0; i < asPolyline.Points.Count; i += 1)
             {
-                IxtadorPointHelper.Set((IxtadorPoint)asPolyline.Points.ElementAt(i), dx, dy);
+                IxtadorPointHelper.Set(asPolyline.Points.ElementAt(i), dx, dy);
             }
         }
 
@@ -82,7 +82,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             for (int i = 0; i < asPolyline.Points.Count; i++)
             {
                 // Rotation is about the origin (0,0), not about the shape's centre.
-                IxtadorPointHelper.RotateAroundToZero((IxtadorPoint)asPolyline.Points.ElementAt(i), angle);
+                IxtadorPointHelper.RotateAroundToZero(asPolyline.Points.ElementAt(i), angle);
             }
         }
 
@@ -98,7 +98,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             for (int i = 0; i < asPolyline.Points.Count; i++)
             {
-                IxtadorPointHelper.RotateAroundReferencePoint((IxtadorPoint)asPolyline.Points.ElementAt(i), angle, refPoint);
+                IxtadorPointHelper.RotateAroundReferencePoint(asPolyline.Points.ElementAt(i), angle, refPoint);
             }
         }
 
@@ -113,7 +113,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             for (int i = 0; i < asPolyline.Points.Count; i++)
             {
-                IxtadorPointHelper.Scale((IxtadorPoint)asPolyline.Points.ElementAt(i), scaleFactor);
+                IxtadorPointHelper.Scale(asPolyline.Points.ElementAt(i), scaleFactor);
             }
         }
 
@@ -129,7 +129,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             for (int i = 0; i < asPolyline.Points.Count; i++)
             {
-                IxtadorPointHelper.Scale((IxtadorPoint)asPolyline.Points.ElementAt(i), scaleX, scaleY);
+                IxtadorPointHelper.Scale(asPolyline.Points.ElementAt(i), scaleX, scaleY);
             }
         }
 
@@ -146,7 +146,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             for (int i = 0; i < asPolyline.Points.Count; i++)
             {
-                IxtadorPointHelper.Scale((IxtadorPoint)asPolyline.Points.ElementAt(i), scaleX, scaleY, refPoint);
+                IxtadorPointHelper.Scale(asPolyline.Points.ElementAt(i), scaleX, scaleY, refPoint);
             }
         }
 

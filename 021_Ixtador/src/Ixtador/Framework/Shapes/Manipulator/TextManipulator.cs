@@ -45,7 +45,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 				// The font, em size and text height all take the same absolute factor so they stay
 				// in step; a negative scale only mirrors and never shrinks the font.
 				thisText.Text = TextUtil.ScaleRtfText(thisText.Text, scale, true);
-				if ((FontSizeType)thisText.FontSizeType == FontSizeType.CharacterHeightInViewport)
+				if (thisText.FontSizeType == FontSizeType.CharacterHeightInViewport)
 				{
 					thisText.CharacterHeightInViewPort = thisText.CharacterHeightInViewPort * scale;
 				}
@@ -69,7 +69,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 				float scale = Math.Abs(scaleY);
 				// Same font update as the X branch, but driven by the Y factor.
 				thisText.Text = TextUtil.ScaleRtfText(thisText.Text, scale, true);
-				if ((FontSizeType)thisText.FontSizeType == FontSizeType.CharacterHeightInViewport)
+				if (thisText.FontSizeType == FontSizeType.CharacterHeightInViewport)
 				{
 					thisText.CharacterHeightInViewPort = thisText.CharacterHeightInViewPort * scale;
 				}
@@ -246,7 +246,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 			float scale = Math.Abs(scaleFactor);
 			// A uniform scale changes font size, em size and height by the same absolute factor.
 			thisText.Text = TextUtil.ScaleRtfText(thisText.Text, scale, true);
-			if ((FontSizeType)thisText.FontSizeType == FontSizeType.CharacterHeightInViewport)
+			if (thisText.FontSizeType == FontSizeType.CharacterHeightInViewport)
 			{
 				thisText.CharacterHeightInViewPort = thisText.CharacterHeightInViewPort * scale;
 			}
@@ -300,7 +300,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
 				// With equal factors the font just grows uniformly, like the one-factor Scale.
 				float scale = Math.Abs(scaleX);
 				thisText.Text = TextUtil.ScaleRtfText(thisText.Text, scale, true);
-				if ((FontSizeType)thisText.FontSizeType == FontSizeType.CharacterHeightInViewport)
+				if (thisText.FontSizeType == FontSizeType.CharacterHeightInViewport)
 				{
 					thisText.CharacterHeightInViewPort = thisText.CharacterHeightInViewPort * scale;
 				}
