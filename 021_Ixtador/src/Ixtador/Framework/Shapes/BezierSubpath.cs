@@ -61,7 +61,7 @@ namespace Ixtador.Framework.Shapes
         public override Subpath Clone()
         {
             BezierSubpath bezierSubpath = new BezierSubpath();
-            Subpath.Copy(bezierSubpath, this as Subpath);
+            Subpath.Copy(bezierSubpath, this);
             bezierSubpath.p1 = this.p1.Clone();
             bezierSubpath.p2 = this.p2.Clone();
             bezierSubpath.p3 = this.p3.Clone();

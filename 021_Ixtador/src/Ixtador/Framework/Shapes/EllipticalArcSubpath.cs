@@ -68,8 +68,8 @@ namespace Ixtador.Framework.Shapes
             this.endPoint = new IxtadorPoint();
             float endAngle = startAngle + sweepAngle;
             // End point = center + R(axisAngle) * (a cos θ, b sin θ), with θ = start + sweep.
-            this.endPoint.Xc = (float)((double)this.a * Math.Cos((double)endAngle) * Math.Cos((double)this.axisAngle) - (double)this.b * Math.Sin((double)endAngle) * Math.Sin((double)this.axisAngle) + center.Xc);
-            this.endPoint.Yc = (float)((double)this.a * Math.Cos((double)endAngle) * Math.Sin((double)this.axisAngle) + (double)this.b * Math.Sin((double)endAngle) * Math.Cos((double)this.axisAngle) + center.Yc);
+            this.endPoint.Xc = (float)(this.a * Math.Cos((double)endAngle) * Math.Cos(this.axisAngle) - this.b * Math.Sin((double)endAngle) * Math.Sin(this.axisAngle) + center.Xc);
+            this.endPoint.Yc = (float)(this.a * Math.Cos((double)endAngle) * Math.Sin(this.axisAngle) + this.b * Math.Sin((double)endAngle) * Math.Cos(this.axisAngle) + center.Yc);
             if ((double)sweepAngle > 0)
             {
                 this.sweepPositive = true;
@@ -111,10 +111,10 @@ namespace Ixtador.Framework.Shapes
             // Half the chord, rotated into the ellipse's axis frame (x1', y1').
             double halfDx = ((double)midPoint.Xc - (double)this.endPoint.Xc) / 2;
             double halfDy = ((double)midPoint.Yc - (double)this.endPoint.Yc) / 2;
-            double rotatedX = halfDx * Math.Cos((double)this.axisAngle) + halfDy * Math.Sin((double)this.axisAngle);
-            double rotatedY = -halfDx * Math.Sin((double)this.axisAngle) + halfDy * Math.Cos((double)this.axisAngle);
-            double radiusX = (double)this.a;
-            double radiusY = (double)this.b;
+            double rotatedX = halfDx * Math.Cos(this.axisAngle) + halfDy * Math.Sin(this.axisAngle);
+            double rotatedY = -halfDx * Math.Sin(this.axisAngle) + halfDy * Math.Cos(this.axisAngle);
+            double radiusX = this.a;
+            double radiusY = this.b;
             double tolerance = 0.01;
             // Start and end within 0.01 on both axes give a full 2π ellipse. The center is placed
             // one major radius back along the axis from the start.
@@ -132,7 +132,7 @@ namespace Ixtador.Framework.Shapes
                     fullArc.AxisAngle = this.axisAngle;
                     IxtadorPoint centerPoint = midPoint.Clone();
                     float major = fullArc.MajorLength;
-                    centerPoint.Move((float)(-(double)major * Math.Cos((double)this.axisAngle)), (float)(-(double)major * Math.Sin((double)this.axisAngle)));
+                    centerPoint.Move((float)(-(double)major * Math.Cos(this.axisAngle)), (float)(-(double)major * Math.Sin(this.axisAngle)));
                     IxtadorPoint.Copy(fullArc.CenterPoint, centerPoint);
                     resultShape = fullArc;
                     return resultShape;
@@ -190,8 +190,8 @@ namespace Ixtador.Framework.Shapes
                 offsetY = coefficient * (-radiusY * rotatedX / radiusX);
             }
             // The center is rotated back out of the axis frame and shifted to the chord midpoint.
-            double centerX = offsetX * Math.Cos((double)this.axisAngle) - offsetY * Math.Sin((double)this.axisAngle) + ((double)midPoint.Xc + (double)this.endPoint.Xc) / 2;
-            double centerY = offsetX * Math.Sin((double)this.axisAngle) + offsetY * Math.Cos((double)this.axisAngle) + ((double)midPoint.Yc + (double)this.endPoint.Yc) / 2;
+            double centerX = offsetX * Math.Cos(this.axisAngle) - offsetY * Math.Sin(this.axisAngle) + ((double)midPoint.Xc + (double)this.endPoint.Xc) / 2;
+            double centerY = offsetX * Math.Sin(this.axisAngle) + offsetY * Math.Cos(this.axisAngle) + ((double)midPoint.Yc + (double)this.endPoint.Yc) / 2;
             double startCosine = (rotatedX - offsetX) / radiusX;
             double startLength = Math.Sqrt((rotatedX - offsetX) / radiusX * ((rotatedX - offsetX) / radiusX) + (rotatedY - offsetY) / radiusY * ((rotatedY - offsetY) / radiusY));
             // Acos gives only 0..π, so the sign of the y component picks the lower half.
@@ -289,8 +289,8 @@ namespace Ixtador.Framework.Shapes
             this.axisAngle = arc.AxisAngle;
             this.endPoint = new IxtadorPoint();
             float startAngle = arc.StartAngle + arc.SweepAngle;
-            this.endPoint.Xc = (float)((double)this.a * Math.Cos((double)startAngle) * Math.Cos((double)this.axisAngle) - (double)this.b * Math.Sin((double)startAngle) * Math.Sin((double)this.axisAngle) + (double)arc.CenterPoint.Xc);
-            this.endPoint.Yc = (float)((double)this.a * Math.Cos((double)startAngle) * Math.Sin((double)this.axisAngle) + (double)this.b * Math.Sin((double)startAngle) * Math.Cos((double)this.axisAngle) + (double)arc.CenterPoint.Yc);
+            this.endPoint.Xc = (float)(this.a * Math.Cos((double)startAngle) * Math.Cos(this.axisAngle) - this.b * Math.Sin((double)startAngle) * Math.Sin(this.axisAngle) + (double)arc.CenterPoint.Xc);
+            this.endPoint.Yc = (float)(this.a * Math.Cos((double)startAngle) * Math.Sin(this.axisAngle) + this.b * Math.Sin((double)startAngle) * Math.Cos(this.axisAngle) + (double)arc.CenterPoint.Yc);
             if ((double)arc.SweepAngle > 0)
             {
                 this.sweepPositive = true;
@@ -359,7 +359,7 @@ namespace Ixtador.Framework.Shapes
         public override Subpath Clone()
         {
             EllipticalArcSubpath ellipticalArcSubpath = new EllipticalArcSubpath();
-            Subpath.Copy(ellipticalArcSubpath, this as Subpath);
+            Subpath.Copy(ellipticalArcSubpath, this);
             ellipticalArcSubpath.a = this.a;
             ellipticalArcSubpath.b = this.b;
             ellipticalArcSubpath.axisAngle = this.axisAngle;
@@ -425,9 +425,9 @@ namespace Ixtador.Framework.Shapes
         /// </summary>
         public override void Scale(float scaleX, float scaleY)
         {
-            double major = (double)this.a;
-            double minor = (double)this.b;
-            double angle = (double)this.axisAngle;
+            double major = this.a;
+            double minor = this.b;
+            double angle = this.axisAngle;
             double cosTerm = minor * minor - (minor * minor + major * major) * Math.Cos(angle) * Math.Cos(angle);
             double sinTerm = minor * minor - (minor * minor + major * major) * Math.Sin(angle) * Math.Sin(angle);
             double numerator = major * minor * Math.Sin(2 * angle) * (Math.Pow((double)scaleX, 2) - Math.Pow((double)scaleY, 2));
@@ -461,9 +461,9 @@ namespace Ixtador.Framework.Shapes
         /// </summary>
         public override void Scale(float scaleX, float scaleY, IxtadorPoint refPoint)
         {
-            double major = (double)this.a;
-            double minor = (double)this.b;
-            double angle = (double)this.axisAngle;
+            double major = this.a;
+            double minor = this.b;
+            double angle = this.axisAngle;
             double cosTerm = minor * minor - (minor * minor + major * major) * Math.Cos(angle) * Math.Cos(angle);
             double sinTerm = minor * minor - (minor * minor + major * major) * Math.Sin(angle) * Math.Sin(angle);
             double numerator = major * minor * Math.Sin(2 * angle) * (Math.Pow((double)scaleX, 2) - Math.Pow((double)scaleY, 2));

@@ -188,7 +188,7 @@ namespace Ixtador.Framework.Shapes
                 base.Serialize(writer, serializeVersion);
                 writer.Write(_flipHorizontally);
                 writer.Write(_flipVertically);
-                writer.Write((float)_angle);
+                writer.Write(_angle);
                 if (_location != null)
                 {
                     writer.Write(true);

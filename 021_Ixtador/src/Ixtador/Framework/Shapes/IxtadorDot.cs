@@ -72,9 +72,9 @@ namespace Ixtador.Framework.Shapes
             // in the same X, Y, Z order.
             base.Serialize(writer, serializeVersion);
             {
-                writer.Write((float)_x);
-                writer.Write((float)_y);
-                writer.Write((float)_z);
+                writer.Write(_x);
+                writer.Write(_y);
+                writer.Write(_z);
             }
         }
 

@@ -781,7 +781,7 @@ namespace Ixtador.Framework.Shapes
             IxtadorPathText pathText = (IxtadorPathText)sourceShape;
             // A missing path stays null. Otherwise the clone keeps the two shapes from sharing
             // one path object.
-            this.Path = pathText.Path == null ? null : (IxtadorShape)pathText.Path.Clone();
+            this.Path = pathText.Path == null ? null : pathText.Path.Clone();
             this.Text = pathText.Text;
             this.TextAngle = pathText.TextAngle;
             this.ScaleX = pathText.ScaleX;

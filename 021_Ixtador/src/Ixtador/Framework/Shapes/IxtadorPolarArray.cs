@@ -229,7 +229,7 @@ namespace Ixtador.Framework.Shapes
                             // is kept. For example, a base point at (10,0) with the centre at
                             // (0,0) and 90 degrees moves to (0,10), a translation of (-10,10).
                             IxtadorPoint rotatedBasePoint = new IxtadorPoint(this.collectBaseOrigin);
-                            rotatedBasePoint.Rotate((float)indexItemCont * angleBetweenItems, this.Center);
+                            rotatedBasePoint.Rotate(indexItemCont * angleBetweenItems, this.Center);
                             IList<IxtadorShape> basicShape = ShapeUtil.CreateDeepClone(this.basicShapes);
                             ShapeUtil.Move(basicShape, rotatedBasePoint.X - this.collectBaseOrigin.X, rotatedBasePoint.Y - this.collectBaseOrigin.Y);
                             this.expandedArrayShape.AddRange(basicShape);

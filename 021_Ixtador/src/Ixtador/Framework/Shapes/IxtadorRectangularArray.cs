@@ -417,7 +417,7 @@ namespace Ixtador.Framework.Shapes
 				{
 					if (basicShapes [i] == null)
 					{
-						writer.Write ((int) 0);
+						writer.Write (0);
 					}
 					else
 					{

@@ -534,7 +534,7 @@ namespace Ixtador.Framework.Shapes
         {
             // Reads the first-version layout, in which there are no ScaleX and ScaleY values, so
             // those keep their current values.
-            if (deserializeVersion <= (float)IxtadorVersions.FIRST)
+            if (deserializeVersion <= IxtadorVersions.FIRST)
             {
                 base.Deserialize(reader, deserializeVersion);
 
@@ -626,7 +626,7 @@ namespace Ixtador.Framework.Shapes
         {
             // Writes the first-version layout. Its field order must match Deserialize_Ver1, and it
             // has no scale values.
-            if (serializeVersion <= (float)IxtadorVersions.FIRST)
+            if (serializeVersion <= IxtadorVersions.FIRST)
             {
                 base.Serialize(writer, serializeVersion);
 
@@ -824,7 +824,7 @@ namespace Ixtador.Framework.Shapes
         {
             // Versions up to FIRST use the layout without ScaleX and ScaleY. Versions above FIRST
             // but below TEXT_STRING write nothing at all.
-            if (serializeVersion <= (float)IxtadorVersions.FIRST)
+            if (serializeVersion <= IxtadorVersions.FIRST)
             {
                 this.Serialize_Ver1(writer, serializeVersion);
                 return;
@@ -832,7 +832,7 @@ namespace Ixtador.Framework.Shapes
 
             // The field order here must match Deserialize exactly. ScaleX and ScaleY come right
             // after the text height, which is the only difference from the version 1 layout.
-            if (serializeVersion >= (float)IxtadorVersions.TEXT_STRING)
+            if (serializeVersion >= IxtadorVersions.TEXT_STRING)
             {
                 base.Serialize(writer, serializeVersion);
 
@@ -918,13 +918,13 @@ namespace Ixtador.Framework.Shapes
         {
             // Loading mirrors Serialize: FIRST and older go through Deserialize_Ver1. Versions in
             // between read nothing and leave the shape unchanged.
-            if (deserializeVersion <= (float)IxtadorVersions.FIRST)
+            if (deserializeVersion <= IxtadorVersions.FIRST)
             {
                 this.Deserialize_Ver1(reader, deserializeVersion);
                 return;
             }
 
-            if (deserializeVersion >= (float)IxtadorVersions.TEXT_STRING)
+            if (deserializeVersion >= IxtadorVersions.TEXT_STRING)
             {
                 base.Deserialize(reader, deserializeVersion);
 

@@ -791,7 +791,7 @@ namespace Ixtador.Framework.Shapes
                 m_wordWrap = reader.ReadBoolean();
                 m_lineSpace = reader.ReadSingle();
                 m_lineSpaceStyle = (TextLineSpaceStyle)reader.ReadInt32();
-                MarkingOrder = (MarkingOrder)(int)reader.ReadInt32();
+                MarkingOrder = (MarkingOrder)reader.ReadInt32();
             }
             // Read Transformation Matrix
             if (deserializeVersion >= SERIALIZE_VERSION7)
@@ -814,7 +814,7 @@ namespace Ixtador.Framework.Shapes
             {
                 // This is the only marking order read for versions 8 and up, because the "6"
                 // branch is never reached.
-                MarkingOrder = (MarkingOrder)(int)reader.ReadInt32();
+                MarkingOrder = (MarkingOrder)reader.ReadInt32();
             }
         }
 

@@ -180,7 +180,7 @@ namespace Ixtador.Framework.Shapes
             }
 
             writer.Write(true);
-            writer.Write((int)SelectedPin.PinIndex);
+            writer.Write(SelectedPin.PinIndex);
 
             writer.Write(true);
             // Writing a null PinName throws, so a deserialized pin without a stored name cannot be
@@ -188,16 +188,16 @@ namespace Ixtador.Framework.Shapes
             writer.Write(SelectedPin.PinName);
 
             writer.Write(true);
-            writer.Write((int)SelectedPin.PinValue);
+            writer.Write(SelectedPin.PinValue);
 
             writer.Write(true);
-            writer.Write((int)SelectedTrigger.TriggerIndex);
+            writer.Write(SelectedTrigger.TriggerIndex);
 
             writer.Write(true);
             writer.Write(SelectedTrigger.TriggerName);
 
             writer.Write(true);
-            writer.Write((int)SelectedTrigger.TriggerValue);
+            writer.Write(SelectedTrigger.TriggerValue);
 
             writer.Write(true);
             // Times are truncated to whole numbers on save, so 2.7 is read back as 2.

@@ -124,10 +124,10 @@ namespace Ixtador.Framework.Shapes
             // none match.
             for (int IxtadorALayerCounter = 0; IxtadorALayerCounter < LayerList.Count && !foundShape; IxtadorALayerCounter++)
             {
-                IList<IxtadorShape> shapeList = ((IxtadorLayer)(LayerList[IxtadorALayerCounter])).ShapeList;
+                IList<IxtadorShape> shapeList = LayerList[IxtadorALayerCounter].ShapeList;
                 for (int shapeCounter = 0; shapeCounter < shapeList.Count; shapeCounter += 1)
                 {
-                    if (((IxtadorShape)(shapeList[shapeCounter])).Id == shapeId)
+                    if (shapeList[shapeCounter].Id == shapeId)
                     {
                         returnShape = shapeList[shapeCounter];
                         foundShape = true;

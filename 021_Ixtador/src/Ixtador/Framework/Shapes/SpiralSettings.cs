@@ -232,8 +232,8 @@ public class SpiralSettings
 			// inner >= outer yields an empty array.
 			for (double num6 = num; num6 < (double)num2; num6 += num3)
 			{
-				double num7 = (double)pitch * num6 * Math.Cos(Math.PI / 2.0 * num6 + num5);
-				double num8 = (double)pitch * num6 * Math.Sin(Math.PI / 2.0 * num6 + num5);
+				double num7 = pitch * num6 * Math.Cos(Math.PI / 2.0 * num6 + num5);
+				double num8 = pitch * num6 * Math.Sin(Math.PI / 2.0 * num6 + num5);
 				list.Add(new IxtadorPoint((float)num7 + centerPoint.X, (float)num8 + centerPoint.Y, centerPoint.Depth));
 			}
 		}
@@ -243,7 +243,7 @@ public class SpiralSettings
 			float num10 = (float)(Math.Atan2(outerRadius * (float)Math.Sin(angle) / pitch / num2, num9 / pitch / num2) - Math.PI / 2.0 * (double)num2);
 			for (double num11 = num; num11 < (double)num2; num11 += num3)
 			{
-				double num12 = (double)pitch * num11 * Math.Cos(Math.PI / 2.0 * num11 + num10);
+				double num12 = pitch * num11 * Math.Cos(Math.PI / 2.0 * num11 + num10);
 				// Negating Y mirrors the curve for clockwise; the phase is unchanged, so the
 				// mirrored end lies at -Angle, not Angle.
 				double num13 = (double)(-pitch) * num11 * Math.Sin(Math.PI / 2.0 * num11 + num10);
