@@ -109,14 +109,14 @@ namespace Ixtador.Framework.Text
                     case Ixtador.Framework.Hatch.HatchingStyle.Line:
                         var hpl = (Ixtador.Framework.Hatch.HatchPatternLine)hp;
                         this.AppendValue("\\filetype", hpl.HatchLineType);
-                        this.AppendValue("\\filename", (int)hpl.PatternFileName);
+                        this.AppendValue("\\filename", hpl.PatternFileName);
                         this.AppendValue("\\fileangle", hpl.PatternAngle);
                         this.AppendValue("\\filerotationangle", hpl.PatternRotationAngle);
                         this.AppendValue("\\filelineangle", hpl.PatternLineAngle);
                         this.AppendValue("\\filefacesize", hpl.PatternFaceSize);
-                        this.AppendValue("\\filelinesmax", (int)hpl.MaximumNumberOfLines);
-                        this.AppendValue("\\filelinespacing", (int)hpl.MinimumLineSpacing);
-                        this.AppendValue("\\filesegmentsperline", (int)hpl.MinimumNumberOfSegmentsPerLine);
+                        this.AppendValue("\\filelinesmax", hpl.MaximumNumberOfLines);
+                        this.AppendValue("\\filelinespacing", hpl.MinimumLineSpacing);
+                        this.AppendValue("\\filesegmentsperline", hpl.MinimumNumberOfSegmentsPerLine);
                         this.AppendValue("\\filepropertyid", hpl.AddInteriorBoundaries);
                         this.AppendValue("\\filesolidfill", hpl.IsSolidFill ? 1 : 0);
                         this.AppendValue("\\filebackgroundcolor", hpl.BackgroundColor);
@@ -129,8 +129,8 @@ namespace Ixtador.Framework.Text
                         var hpo = (Ixtador.Framework.Hatch.HatchPatternOffset)hp;
                         this.AppendValue("\\fileguid", hpo.ReferenceId);
                         this.AppendValue("\\filestyle", (int)hpo.Style);
-                        this.AppendValue("\\filedirection", (int)hpo.OffsetDirection);
-                        this.AppendValue("\\filestart", (int)hpo.OffsetStart);
+                        this.AppendValue("\\filedirection", hpo.OffsetDirection);
+                        this.AppendValue("\\filestart", hpo.OffsetStart);
                         this.AppendValue("\\fileboundary", hpo.AddInteriorBoundaries);
                         // This flag is inverted: hidden boundary loops write 0, and visible ones
                         // write 1.
@@ -150,8 +150,8 @@ namespace Ixtador.Framework.Text
                         this.AppendValue("\\fileoutgoingangle", hpoio.OutgoingAngle);
                         this.AppendValue("\\fileanglenoise", hpoio.AngleNoise);
                         this.AppendValue("\\filedistancenoise", hpoio.DistanceNoise);
-                        this.AppendValue("\\filestart", (int)hpoio.OffsetStart);
-                        this.AppendValue("\\filedepthlimit", (int)hpoio.DepthLimit);
+                        this.AppendValue("\\filestart", hpoio.OffsetStart);
+                        this.AppendValue("\\filedepthlimit", hpoio.DepthLimit);
                         this.AppendValue("\\fileboundary", hpoio.AddInteriorBoundaries);
                         if (hpoio.IsAssociative)
                         {
@@ -165,8 +165,8 @@ namespace Ixtador.Framework.Text
                     case Ixtador.Framework.Hatch.HatchingStyle.Helix:
                         var hph = (Ixtador.Framework.Hatch.HatchPatternHelix)hp;
                         this.AppendValue("\\filedensity", hph.InstanceDensity);
-                        this.AppendValue("\\filestrategy", (int)hph.VerticalPlacementStrategy);
-                        this.AppendValue("\\fileisflip", (int)hph.IsFlip);
+                        this.AppendValue("\\filestrategy", hph.VerticalPlacementStrategy);
+                        this.AppendValue("\\fileisflip", hph.IsFlip);
                         this.AppendValue("\\fileboundary", hph.AddInteriorBoundaries);
                         if (hph.IsAssociative)
                         {
@@ -237,21 +237,21 @@ namespace Ixtador.Framework.Text
                         this.characters[i].CharacterCode == (int)RtfSpecialCharacter.Semicolon)
                     {
                         this.builder.Append("\\");
-                        this.builder.Append((char)this.characters[i].CharacterCode);
+                        this.builder.Append(this.characters[i].CharacterCode);
                     }
                     else
                     {
                         int characterCode = this.characters[i].CharacterCode;
                         // Codes at or above the StackSeparator value are written with a \' prefix
                         // and their hex digits; lower codes are appended as the character itself.
-                        if (characterCode >= (int)CharacterSetting.StackSeparator)
+                        if (characterCode >= CharacterSetting.StackSeparator)
                         {
                             var escaped = "\\\'" + characterCode.ToString("x2", CultureInfo.InvariantCulture);
                             this.builder.Append(escaped);
                         }
                         else
                         {
-                            this.builder.Append((char)this.characters[i].CharacterCode);
+                            this.builder.Append(this.characters[i].CharacterCode);
                         }
                     } 
                 }
