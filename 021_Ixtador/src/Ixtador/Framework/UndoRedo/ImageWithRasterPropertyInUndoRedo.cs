@@ -78,7 +78,7 @@ namespace Ixtador.Framework.UndoRedo
                 
                 dataBytes = new byte[count];
                 IntPtr imagePtr = bitmapData.Scan0;
-                Marshal.Copy(((IntPtr)(imagePtr)), dataBytes, 0, count);
+                Marshal.Copy(imagePtr, dataBytes, 0, count);
                 // The pixels are copied out before UnlockBits, after which Scan0 must not be read.
                 bmp.UnlockBits(bitmapData);
 

@@ -87,7 +87,7 @@ namespace Ixtador.Framework.UndoRedo
             {
                 referenceMappingInvalid = false;
                 ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
-                indexChangedLayer = (IxtadorLayer)document.Layers[layerAfterIndex];
+                indexChangedLayer = document.Layers[layerAfterIndex];
                 // The flag is set back to true, so the lookup repeats on every later Undo or Redo
                 // rather than only once.
                 referenceMappingInvalid = true;
@@ -117,7 +117,7 @@ namespace Ixtador.Framework.UndoRedo
                 ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 // Before redo the layer sits at layerBeforeIndex, so that is where the live
                 // instance is looked up.
-                indexChangedLayer = (IxtadorLayer)document.Layers[layerBeforeIndex];
+                indexChangedLayer = document.Layers[layerBeforeIndex];
                 referenceMappingInvalid = true;
             }
 

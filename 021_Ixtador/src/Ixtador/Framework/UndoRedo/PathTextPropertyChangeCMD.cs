@@ -69,7 +69,7 @@ namespace Ixtador.Framework.UndoRedo
             target.IsSelected = wasSelected;
             if (!target.IsSelected)
             {
-                target.ReferenceCell = (IxtadorShape)old.ReferenceCell.Clone();
+                target.ReferenceCell = old.ReferenceCell.Clone();
             }
             else
             {

@@ -87,7 +87,7 @@ namespace Ixtador.Framework.UndoRedo
                 ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 // The live shape is taken from its current position rather than the stored
                 // reference, so a deserialized copy is never inserted.
-                indexChangedShape = (IxtadorShape)(document.Layers[layerAfterIndex].ShapeList[shapeAfterIndex]);
+                indexChangedShape = document.Layers[layerAfterIndex].ShapeList[shapeAfterIndex];
                 document.Layers[layerAfterIndex].ShapeList.RemoveAt(shapeAfterIndex);
                 // Works across layers: the shape leaves layerAfterIndex and goes back into
                 // layerBeforeIndex at shapeBeforeIndex.
@@ -104,7 +104,7 @@ namespace Ixtador.Framework.UndoRedo
             {
                 undoExecuted = false;
                 ShapeDocument document = (ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
-                indexChangedShape = (IxtadorShape)(document.Layers[layerBeforeIndex].ShapeList[shapeBeforeIndex]);
+                indexChangedShape = document.Layers[layerBeforeIndex].ShapeList[shapeBeforeIndex];
                 document.Layers[layerBeforeIndex].ShapeList.RemoveAt(shapeBeforeIndex);
                 document.Layers[layerAfterIndex].ShapeList.Insert(shapeAfterIndex, indexChangedShape);
             }

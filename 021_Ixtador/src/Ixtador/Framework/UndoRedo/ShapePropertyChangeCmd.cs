@@ -38,7 +38,7 @@ namespace Ixtador.Framework.UndoRedo
             this.shapeBeforeState = snapshotOfShapeBeforeChange;
             // The after state is cloned at construction, so the command must be created only once
             // the change has been applied.
-            this.shapeAfterState = (IxtadorShape)changedShape.Clone();
+            this.shapeAfterState = changedShape.Clone();
         }
         /// <summary>
         /// Both snapshots share one stream and one shape type. The before state is read first, then
