@@ -599,7 +599,7 @@ namespace Ixtador.Framework.Util
                 if (distance < minimumDistance)
                 {
                     minimumDistance = distance;
-                    index = (int)i / 3;
+                    index = i / 3;
                     u = segmentU;
                 }
                 i += 3;

@@ -453,7 +453,7 @@ namespace Ixtador.Framework.Util
 			int num = coefficients.Length - 1 - degree;
 			for(int i = 0; i <= degree; i++)
 			{
-				array[i] = (double)coefficients[num + i];
+				array[i] = coefficients[num + i];
 			}
 			return array;
 		}
@@ -940,7 +940,7 @@ namespace Ixtador.Framework.Util
 				float num3 = array[i];
 				num2 += (num3 - num) * (num3 - num);
 			}
-			return (float)TP.A((double)(num2 / (float)values.Length));
+			return (float)TP.A((double)(num2 / values.Length));
 		}
 
 		public static float Sum(params float[] values)
@@ -965,7 +965,7 @@ namespace Ixtador.Framework.Util
 				num += num2;
 			}
 			// An empty array gives 0/0, which is NaN.
-			return num / (float)values.Length;
+			return num / values.Length;
 		}
 
 		/// <summary>

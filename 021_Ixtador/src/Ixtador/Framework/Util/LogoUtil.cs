@@ -154,7 +154,7 @@ namespace Ixtador.Framework.Util
 
 			Ixtador.Framework.Shapes.IxtadorPoint center = new IxtadorPoint(currentLocation.X + centerX, currentLocation.Y + centerY);
 
-			double startAngle = (double)Math.PI;
+			double startAngle = Math.PI;
 			double endAngle = (double)0.0f;
 
 			currentArc.Center = center;
@@ -171,7 +171,7 @@ namespace Ixtador.Framework.Util
 					// (-pi, pi].
 					while (startAngle < 0.0f)
 					{
-						startAngle += 2.0f * (double)Math.PI;
+						startAngle += 2.0f * Math.PI;
 					}
 
 					endAngle = Math.Atan2(endY - centerY, endX - centerX);
@@ -180,12 +180,12 @@ namespace Ixtador.Framework.Util
 					// the clockwise sweep is negative or zero.
 					while (startAngle > endAngle)
 					{
-						endAngle += 2.0f * (double)Math.PI;
+						endAngle += 2.0f * Math.PI;
 					}
 
 					while (startAngle < endAngle)
 					{
-						endAngle -= 2.0f * (double)Math.PI;
+						endAngle -= 2.0f * Math.PI;
 					}
 
 					currentArc.StartAngle = (float)startAngle;
@@ -195,7 +195,7 @@ namespace Ixtador.Framework.Util
 					startAngle = Math.Atan2(-centerY, -centerX);
 					while (startAngle < 0.0f)
 					{
-						startAngle += 2.0f * (double)Math.PI;
+						startAngle += 2.0f * Math.PI;
 					}
 
 					endAngle = Math.Atan2(endY - centerY, endX - centerX);
@@ -203,7 +203,7 @@ namespace Ixtador.Framework.Util
 					// startAngle, which gives a sweep in [0, 2pi).
 					while (endAngle < startAngle)
 					{
-						endAngle += 2.0f * (double)Math.PI;
+						endAngle += 2.0f * Math.PI;
 					}
 
 					currentArc.StartAngle = (float)startAngle;

@@ -560,7 +560,7 @@ namespace Ixtador.Framework.Util
 			float tValue = 0f;
 			// For a gradient between -1 and 1 the line is closer to horizontal, so t is
 			// taken from the X change.
-			if (gradientValue > (float)(-1) && gradientValue < (float)1.0)
+			if (gradientValue > -1 && gradientValue < (float)1.0)
 			{
 				tValue = (float)(pointToGetTValue.X - startPointOfLine.X) / (endPointOfLine.X - startPointOfLine.X);
 			}
@@ -587,7 +587,7 @@ namespace Ixtador.Framework.Util
 			float gradientValue = (float)(endPointOfLineY - startPointOfLineY) / (float)(endPointOfLineX - startPointOfLineX);
 
 			float tValue = 0f;
-			if (gradientValue > (float)(-1) && gradientValue < (float)1.0)
+			if (gradientValue > -1 && gradientValue < (float)1.0)
 			{
 				tValue = (float)(xOfPointToGetTValue - startPointOfLineX) / (endPointOfLineX - startPointOfLineX);
 			}

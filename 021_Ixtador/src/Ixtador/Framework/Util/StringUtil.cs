@@ -30,7 +30,7 @@ namespace Ixtador.Framework.Util
                 converted[i] = (sbyte)text[i];
             }
 
-            converted[text.Length] = (sbyte)0;
+            converted[text.Length] = 0;
 
             return converted;
         }

@@ -594,7 +594,7 @@ namespace Ixtador.Framework.Util
       {
         case TextStateProperty.FontStyle:
           settingInformation.FontStyle = (FontStyle)value;
-          int fontStyle = PROSetFontStyle(textHandle, (TtfFontStyle)settingInformation.TtfFontStyle);
+          int fontStyle = PROSetFontStyle(textHandle, settingInformation.TtfFontStyle);
           break;
 
         case TextStateProperty.FontFace:
@@ -1322,7 +1322,7 @@ namespace Ixtador.Framework.Util
       // Coordinates accumulate, so every record must be read in order.
       for (int i = 0; i < textData.Length; i += 5)
       {
-        if ((int)textData[i] == (int)IxtadorShapeType.Polyline)
+        if (textData[i] == (int)IxtadorShapeType.Polyline)
         {
           // Each polyline record produces a separate two-point segment (start and end), so
           // pointList always has an even count.
@@ -1337,12 +1337,12 @@ namespace Ixtador.Framework.Util
           y = currentX * yt + currentY * yp + yo;
           pointList.Add(new PointF(x, y));
         }
-        else if ((int)textData[i] == LIFT)
+        else if (textData[i] == LIFT)
         {
           currentX += textData[i + 1];
           currentY += textData[i + 2];
         }
-        else if ((int)textData[i] == (int)IxtadorShapeType.Dot)
+        else if (textData[i] == (int)IxtadorShapeType.Dot)
         {
           currentX += textData[i + 1];
           currentY += textData[i + 2];
@@ -1350,7 +1350,7 @@ namespace Ixtador.Framework.Util
           float y = currentX * yt + currentY * yp + yo;
           dotList.Add(new PointF(x, y));
         }
-        else if ((int)textData[i] == (int)IxtadorShapeType.EllipticalArc)
+        else if (textData[i] == (int)IxtadorShapeType.EllipticalArc)
         {
           IxtadorEllipticalArc arc = Ixtador.Framework.Util.ShapeUtil.GetEllipticalArcFromTextData(currentX, currentY, textData[i + 1], textData[i + 2], textData[i + 3], textData[i + 4]);
           currentX += textData[i + 1];
@@ -1450,7 +1450,7 @@ namespace Ixtador.Framework.Util
       // position.
       for (int i = 0; i < textData.Length; i += 5)
       {
-        if ((int)textData[i] == (int)IxtadorShapeType.Polyline)
+        if (textData[i] == (int)IxtadorShapeType.Polyline)
         {
           if (targetLine == null)
           {
@@ -1472,13 +1472,13 @@ namespace Ixtador.Framework.Util
 
           targetLine.PointCollection.Add(new IxtadorPoint(x, y));
         }
-        else if ((int)textData[i] == LIFT)
+        else if (textData[i] == LIFT)
         {
           targetLine = null;
           currentX += textData[i + 1];
           currentY += textData[i + 2];
         }
-        else if ((int)textData[i] == ARC)
+        else if (textData[i] == ARC)
         {
           targetLine = null;
           IxtadorEllipticalArc arc = Ixtador.Framework.Util.ShapeUtil.GetEllipticalArcFromTextData(currentX, currentY, textData[i + 1], textData[i + 2], textData[i + 3], textData[i + 4]);
@@ -1493,7 +1493,7 @@ namespace Ixtador.Framework.Util
           // Arc records take ten ints, so five more are skipped here.
           i += 5;
         }
-        else if ((int)textData[i] == (int)IxtadorShapeType.Dot)
+        else if (textData[i] == (int)IxtadorShapeType.Dot)
         {
           targetLine = null;
           currentX += textData[i + 1];
