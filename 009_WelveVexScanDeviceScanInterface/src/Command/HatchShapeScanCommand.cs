@@ -214,11 +214,11 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
          {
             // Writing 1 or 0 as Int32 keeps each boolean 4 bytes wide, matching
             // ReadBooleanProperty.
-            writer.Write((int)1);
+            writer.Write(1);
          }
          else
          {
-            writer.Write((int)0);
+            writer.Write(0);
          }
       }
 

@@ -258,7 +258,7 @@ namespace WelveVex.ScanDevice.ScanInterface.Command {
       Width = reader.ReadSingle();
       Angle = reader.ReadSingle();
       Location = new Point3D(reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle());
-      SciBarcodeHatchPatternType hatchPatternType = (SciBarcodeHatchPatternType)((int)reader.ReadInt32());
+      SciBarcodeHatchPatternType hatchPatternType = (SciBarcodeHatchPatternType)reader.ReadInt32();
       // When the type id is unknown, CreateBarcodeHatchPattern returns null, and the Deserialize
       // call on the next line then throws.
       HatchPattern = CreateBarcodeHatchPattern(hatchPatternType);
@@ -285,9 +285,9 @@ namespace WelveVex.ScanDevice.ScanInterface.Command {
       QuietZone = reader.ReadBoolean();
       AutoExpand = reader.ReadBoolean();
       IncludeOutline = reader.ReadBoolean();
-      CompactionMode = (MacroPdf417CompactionMode)((int)reader.ReadInt32());
-      ErrorCorrectionLevel = (MacroPdf417ErrorCorrectionLevel)((int)reader.ReadInt32());
-      MarkingOrder = (MarkingOrder)((int)reader.ReadInt32());
+      CompactionMode = (MacroPdf417CompactionMode)reader.ReadInt32();
+      ErrorCorrectionLevel = (MacroPdf417ErrorCorrectionLevel)reader.ReadInt32();
+      MarkingOrder = (MarkingOrder)reader.ReadInt32();
       int variableNameLength = reader.ReadInt32();
       if (variableNameLength == 0)
       {
@@ -302,8 +302,8 @@ namespace WelveVex.ScanDevice.ScanInterface.Command {
       // keep their current values.
       if (version >= 24f)
       {
-        HatchingDirection = (BarcodeScanDirection)((int)reader.ReadInt32());
-        HatchLineDirection = (BarcodeScanDirection)((int)reader.ReadInt32());
+        HatchingDirection = (BarcodeScanDirection)reader.ReadInt32();
+        HatchLineDirection = (BarcodeScanDirection)reader.ReadInt32();
       }
       // The serial number variable name and the newline flag first appear at version 24.02. Older
       // streams leave them unchanged.

@@ -385,14 +385,14 @@ namespace WelveVex.ScanDevice.ScanInterface.Command {
       location.Y = reader.ReadSingle();
       location.Z = reader.ReadSingle();
 
-      errorCorrectionLevel = (MicroQRCodeErrorCorrectionLevel)((int)reader.ReadInt32());
-      codeSize = (MicroQRCodeSize)((int)reader.ReadInt32());
-      encodingMode = (MicroQRCodeEncodingMode)((int)reader.ReadInt32());
-      maskPattern = (MicroQRCodeMaskPattern)((int)reader.ReadInt32());
+      errorCorrectionLevel = (MicroQRCodeErrorCorrectionLevel)reader.ReadInt32();
+      codeSize = (MicroQRCodeSize)reader.ReadInt32();
+      encodingMode = (MicroQRCodeEncodingMode)reader.ReadInt32();
+      maskPattern = (MicroQRCodeMaskPattern)reader.ReadInt32();
       quietZone = reader.ReadBoolean();
       autoExpand = reader.ReadBoolean();
 
-      SciBarcodeHatchPatternType hatchPatternType = (SciBarcodeHatchPatternType)((int)reader.ReadInt32());
+      SciBarcodeHatchPatternType hatchPatternType = (SciBarcodeHatchPatternType)reader.ReadInt32();
       hatchPattern = CreateBarcodeHatchPattern(hatchPatternType);
       // The version is passed down so the hatch pattern can read its own older layouts.
       hatchPattern.Deserialize(reader, version);
@@ -426,15 +426,15 @@ namespace WelveVex.ScanDevice.ScanInterface.Command {
       // unchanged, so it keeps its default unless it was set before this call.
       if (version >= 13.08f)
       {
-        markingOrder = (MarkingOrder)((int)reader.ReadInt32());
+        markingOrder = (MarkingOrder)reader.ReadInt32();
       }
 
       // Streams older than version 24 do not have the two hatch direction ints. The hatching
       // direction is read first, then the hatch line direction.
       if (version >= 24f)
       {
-        hatchingDirection = (BarcodeScanDirection)((int)reader.ReadInt32());
-        hatchLineDirection = (BarcodeScanDirection)((int)reader.ReadInt32());
+        hatchingDirection = (BarcodeScanDirection)reader.ReadInt32();
+        hatchLineDirection = (BarcodeScanDirection)reader.ReadInt32();
       }
 
       // The serial number variable name and the newline flag first appear at version 24.02. Older
