@@ -171,7 +171,7 @@ namespace WelveVex.ScanDevice
       // shape.
       CircleShape clone = new CircleShape();
       clone.Copy(this);
-      return clone as ScanShape;
+      return clone;
     }
     /// <summary>
     /// Copies only the data in the Circle class, doesn't 

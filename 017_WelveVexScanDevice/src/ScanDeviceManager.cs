@@ -1798,7 +1798,7 @@ namespace WelveVex.ScanDevice
                     {
                         // Files below version 12 have no stream table and no scan information
                         // stream, so they are rejected rather than parsed.
-                        if (version >= (float)12)
+                        if (version >= 12)
                         {
                             binaryReader.ReadInt32(); //projectId
                             binaryReader.ReadInt32(); //designId

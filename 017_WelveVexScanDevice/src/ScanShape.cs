@@ -79,7 +79,7 @@ namespace WelveVex.ScanDevice
 				foreach (KeyValuePair<string, IPropertyExtender> customizedProperty in ((IScanShape)sourceShape).CustomizedProperties)
 				{
 					string key = customizedProperty.Key;
-					IPropertyExtender value = (IPropertyExtender)customizedProperty.Value.Clone();
+					IPropertyExtender value = customizedProperty.Value.Clone();
 					customizedProperties.Add(key, value);
 				}
 			}

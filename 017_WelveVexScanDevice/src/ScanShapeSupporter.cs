@@ -1022,21 +1022,21 @@ namespace WelveVex.ScanDevice
                                 writer.Write(circleDrillShapePattern.DeltaRadius);
                                 //Use PointRadius as MaxRadius
                                 if (circleDrillShapePattern.UsePointRadiusAsMaxRadius)
-                                    writer.Write((int)1);
+                                    writer.Write(1);
                                 else
-                                    writer.Write((int)0);
+                                    writer.Write(0);
                                 writer.Write(circleDrillShapePattern.MaxRadius);
                                 writer.Write(circleDrillShapePattern.RevsPerCircle);
                                 if (circleDrillShapePattern.IsClockwise)
-                                    writer.Write((int)1);
+                                    writer.Write(1);
                                 else
-                                    writer.Write((int)0);
+                                    writer.Write(0);
 
                                 //True means Concentric circles in the outward direction. False: Concentric circles in the inward direction
                                 if (circleDrillShapePattern.IsConcentricCirclesEnabled)
-                                    writer.Write((int)1);
+                                    writer.Write(1);
                                 else
-                                    writer.Write((int)0);
+                                    writer.Write(0);
                                 circleDrillShapePattern.LaserParameters.Serialize(writer);
                                 break;
                             case WelveVex.ScanDevice.Base.DrillPatternType.SpiralShape:
