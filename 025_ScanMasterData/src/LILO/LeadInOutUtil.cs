@@ -2083,7 +2083,7 @@ namespace ScanMaster.Data.LILO
                         // that sub-path.
                         for ( int j = (pathLILOProperties.StartParameter.SegmentIndex + 1); j < pointlist.Count; j++ )
                         {
-                            IxtadorPoint add = (IxtadorPoint)pointlist[j];
+                            IxtadorPoint add = pointlist[j];
                             AddVertexToPolylineShape( newPartPolyline, add.X, add.Y, add.Z + elevationToAddToExistingElevation );
                         }
                         AddShapeToShapeList( newPartPolyline, createdShapeList );
@@ -2163,7 +2163,7 @@ namespace ScanMaster.Data.LILO
                         List<IxtadorPoint> pointlist = ((IxtadorPolyline)PathUtil.FindSubShapeOfPath( path, endSubPathIndex )).Vertices;
                         for ( int j = 0; j <= pathLILOProperties.EndParameter.SegmentIndex; j++ )
                         {
-                            IxtadorPoint add = (IxtadorPoint)pointlist[j];
+                            IxtadorPoint add = pointlist[j];
                             AddVertexToPolylineShape( newPartPolyline, add.X, add.Y, add.Z + elevationToAddToExistingElevation );
                         }
 
@@ -2344,8 +2344,8 @@ namespace ScanMaster.Data.LILO
 
                 IxtadorLine endLineOutOne = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
 
-                ((IxtadorLine)endLineOutOne).StartPoint.Copy( endLILOPoint.X, endLILOPoint.Y, endLILOPoint.Z );
-                ((IxtadorLine)endLineOutOne).EndPoint.Copy( endLILOEndPoint.X, endLILOEndPoint.Y, endLILOEndPoint.Z );
+                endLineOutOne.StartPoint.Copy( endLILOPoint.X, endLILOPoint.Y, endLILOPoint.Z );
+                endLineOutOne.EndPoint.Copy( endLILOEndPoint.X, endLILOEndPoint.Y, endLILOEndPoint.Z );
 
                 createdShape = endLineOutOne;
 
@@ -2380,8 +2380,8 @@ namespace ScanMaster.Data.LILO
                 startLILOEndPoint.Y = (float)(startLILOPoint.Y + lineInfo.StartLILOLength * Math.Sin(firstLineAngle2));
 
                 IxtadorLine startLineOutOne = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
-                ((IxtadorLine)startLineOutOne).StartPoint.Copy( startLILOEndPoint.X, startLILOEndPoint.Y, startLILOEndPoint.Z );
-                ((IxtadorLine)startLineOutOne).EndPoint.Copy( startLILOPoint.X, startLILOPoint.Y, startLILOPoint.Z );
+                startLineOutOne.StartPoint.Copy( startLILOEndPoint.X, startLILOEndPoint.Y, startLILOEndPoint.Z );
+                startLineOutOne.EndPoint.Copy( startLILOPoint.X, startLILOPoint.Y, startLILOPoint.Z );
                 createdShape = startLineOutOne;
             }
             else if (shapeLILOProperties.ResultLeadInOutData.ShapeType == LILOType.Arc)
