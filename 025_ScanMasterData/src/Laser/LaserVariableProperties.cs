@@ -208,25 +208,25 @@ namespace ScanMaster.Data.Laser
 							if (subTypeCircular == (int)CircularWobbleSubType.ConstantFluence)
 							{
 								ConstantFluenceCircularWobblePattern pattern = new ConstantFluenceCircularWobblePattern(0, 0);
-								((WobblePattern)pattern).Deserialize(reader, deserializeVersion);
+								pattern.Deserialize(reader, deserializeVersion);
 								WobblePattern = pattern;
 							}
 							else if (subTypeCircular == (int)CircularWobbleSubType.ConstantOverlap)
 							{
 								ConstantOverlapCircularWobblePattern pattern = new ConstantOverlapCircularWobblePattern(0, 0);
-								((WobblePattern)pattern).Deserialize(reader, deserializeVersion);
+								pattern.Deserialize(reader, deserializeVersion);
 								WobblePattern = pattern;
 							}
 							else if (subTypeCircular == (int)CircularWobbleSubType.ConstantPeriod)
 							{
 								ConstantPeriodCircularWobblePattern pattern = new ConstantPeriodCircularWobblePattern(0, 0);
-								((WobblePattern)pattern).Deserialize(reader, deserializeVersion);
+								pattern.Deserialize(reader, deserializeVersion);
 								WobblePattern = pattern;
 							}
 							break;
 						case WobblePatternType.Lissajous:
 							LissajousWobblePattern lissajousPattern = new LissajousWobblePattern(0, 0, 0, 0, 0);
-							((WobblePattern)lissajousPattern).Deserialize(reader, deserializeVersion);
+							lissajousPattern.Deserialize(reader, deserializeVersion);
 							WobblePattern = lissajousPattern;
 							break;
 						case WobblePatternType.Custom:
@@ -235,7 +235,7 @@ namespace ScanMaster.Data.Laser
 							float[] xPoints = new float[1024];
 							float[] yPoints = new float[1024];
 							CustomWobblePattern customWobble = new CustomWobblePattern(xPoints, yPoints, 0, 0);
-							((WobblePattern)customWobble).Deserialize(reader, deserializeVersion);
+							customWobble.Deserialize(reader, deserializeVersion);
 							WobblePattern = customWobble;
 							break;
 						// An unknown pattern type leaves the pattern data unread, so any following
