@@ -508,7 +508,7 @@ namespace ScanMaster.Data.Project
 			{
 				// A count of zero keeps the section readable by Deserialize, which always reads a
 				// count for files at or above Version2403.
-				writer.Write((int)0); // 0 length
+				writer.Write(0); // 0 length
 			}
 
 			//2nd ScanImage

@@ -1374,7 +1374,7 @@ namespace ScanMaster.Data.Shapes
 			}
 			else
 			{
-				writer.Write((int)0);
+				writer.Write(0);
 			}
 
 			if (CutterCompensationInfo != null)

@@ -145,7 +145,7 @@ namespace ScanMaster.Data.Shapes
 
         public override IxtadorShapeType ShapeType
         {
-            get { return (IxtadorShapeType)DrillShapeType; }
+            get { return DrillShapeType; }
         }
 
         protected override void CopyShape(IxtadorShape sourceShape)

@@ -230,16 +230,16 @@ namespace ScanMaster.Data.Shapes {
 			} else {
 				// Zero marks a missing original shape. Deserialize passes it to ShapeFactory, and
 				// a null result skips reading the body.
-				writer.Write((int)0);
+				writer.Write(0);
 			}
 
 			if (null != leadInOutProperties) {
 				// A presence flag goes ahead of the properties so a null value survives a round
 				// trip.
-				writer.Write((bool)true);
+				writer.Write(true);
 				leadInOutProperties.Serialize(writer, serializeVersion);
 			} else {
-				writer.Write((bool)false);
+				writer.Write(false);
 			}
 		} // Serialize
 
