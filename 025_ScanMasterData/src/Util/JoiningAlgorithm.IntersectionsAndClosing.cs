@@ -348,7 +348,7 @@ namespace ScanMaster.Data.Util
             {
                 // The same point objects are added back in reverse order, so the reversed path
                 // shares point instances with its clone.
-                reversedBezierPath.ControlPoints.Add((IxtadorPoint)reversedControlPoints[i]);
+                reversedBezierPath.ControlPoints.Add(reversedControlPoints[i]);
             }
 
             // The connection modes are reversed as well, so each mode stays paired with its
@@ -402,12 +402,12 @@ namespace ScanMaster.Data.Util
                 // are dropped from the reversed path.
                 if (subpathList[i].SubpathType == Ixtador.Framework.Shapes.SubpathType.Polyline)
                 {
-                    PolylineSubpath reversedPSubpath = new PolylineSubpath((IxtadorPolyline)GetReversedPolyline((IxtadorPolyline)currentShape));
+                    PolylineSubpath reversedPSubpath = new PolylineSubpath(GetReversedPolyline((IxtadorPolyline)currentShape));
                     reversedSubpathList.Add(reversedPSubpath);
                 }
                 else if (subpathList[i].SubpathType == Ixtador.Framework.Shapes.SubpathType.EllipticalArc)
                 {
-                    EllipticalArcSubpath reversedESubpath = new EllipticalArcSubpath((IxtadorEllipticalArc)GetReversedArc((IxtadorEllipticalArc)currentShape));
+                    EllipticalArcSubpath reversedESubpath = new EllipticalArcSubpath(GetReversedArc((IxtadorEllipticalArc)currentShape));
                     reversedSubpathList.Add(reversedESubpath);
                 }
                 else if (subpathList[i].SubpathType == Ixtador.Framework.Shapes.SubpathType.BezierPath)

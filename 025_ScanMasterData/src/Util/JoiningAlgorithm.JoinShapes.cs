@@ -186,7 +186,7 @@ namespace ScanMaster.Data.Util
             {
                 if (shape.Extender == null)
                 {
-                    shape.Extender = (IPropertyExtender)new PropertyExtender();
+                    shape.Extender = new PropertyExtender();
                 }
 
                 if (shape.Extender.IsPropertyRegistered(LaserProperties.LaserPropertiesPropertyName))

@@ -54,7 +54,7 @@ namespace ScanMaster.Data.Util
                     PolylineSubpath polyLineSubPath = new PolylineSubpath(pointList);
                     subPathList.Add(polyLineSubPath);
                     EllipticalArcSubpath ellipticalArcSubPath = new EllipticalArcSubpath((IxtadorEllipticalArc)
-                        ((IxtadorShape)ellipticalArc).Clone());
+                        ellipticalArc.Clone());
                     subPathList.Add(ellipticalArcSubPath);
                     resultPath.AddSubpaths(subPathList);
                 }
@@ -70,7 +70,7 @@ namespace ScanMaster.Data.Util
                     PolylineSubpath polyLineSubPath = new PolylineSubpath(pointList);
                     subPathList.Add(polyLineSubPath);
                     EllipticalArcSubpath ellipticalArcSubPath = new EllipticalArcSubpath((IxtadorEllipticalArc)
-                        ((IxtadorShape)ellipticalArc).Clone());
+                        ellipticalArc.Clone());
                     subPathList.Add(ellipticalArcSubPath);
                     resultPath.AddSubpaths(subPathList);
                 }
@@ -91,7 +91,7 @@ namespace ScanMaster.Data.Util
                     resultPath.StartPointOfPath = ellipticalArcStartPoint.Clone();
 
                     EllipticalArcSubpath ellipticalArcSubPath = new EllipticalArcSubpath((IxtadorEllipticalArc)
-                        ((IxtadorShape)ellipticalArc).Clone());
+                        ellipticalArc.Clone());
                     subPathList.Add(ellipticalArcSubPath);
                     pointList.Add(ellipticalArcEndPoint.Clone());
                     pointList.Add(line.EndPoint.Clone());
@@ -106,7 +106,7 @@ namespace ScanMaster.Data.Util
                     resultPath.StartPointOfPath = ellipticalArcStartPoint.Clone();
 
                     EllipticalArcSubpath ellipticalArcSubPath = new EllipticalArcSubpath((IxtadorEllipticalArc)
-                        ((IxtadorShape)ellipticalArc).Clone());
+                        ellipticalArc.Clone());
                     subPathList.Add(ellipticalArcSubPath);
                     pointList.Add(ellipticalArcEndPoint.Clone());
                     // In the extend layout the line's end is replaced by the arc's end, so the
@@ -132,7 +132,7 @@ namespace ScanMaster.Data.Util
                     resultPath.StartPointOfPath = ellipticalArcStartPoint.Clone();
 
                     EllipticalArcSubpath ellipticalArcSubPath = new EllipticalArcSubpath((IxtadorEllipticalArc)
-                        ((IxtadorShape)ellipticalArc).Clone());
+                        ellipticalArc.Clone());
                     subPathList.Add(ellipticalArcSubPath);
                     pointList.Add(ellipticalArcEndPoint.Clone());
                     pointList.Add(line.StartPoint.Clone());
@@ -147,7 +147,7 @@ namespace ScanMaster.Data.Util
                     resultPath.StartPointOfPath = ellipticalArcStartPoint.Clone();
 
                     EllipticalArcSubpath ellipticalArcSubPath = new EllipticalArcSubpath((IxtadorEllipticalArc)
-                        ((IxtadorShape)ellipticalArc).Clone());
+                        ellipticalArc.Clone());
                     subPathList.Add(ellipticalArcSubPath);
                     pointList.Add(ellipticalArcEndPoint.Clone());
                     // In the extend layout the line's start is dropped, so the segment runs from
@@ -178,7 +178,7 @@ namespace ScanMaster.Data.Util
                     PolylineSubpath polyLineSubPath = new PolylineSubpath(pointList);
                     subPathList.Add(polyLineSubPath);
                     EllipticalArcSubpath ellipticalArcSubPath = new EllipticalArcSubpath((IxtadorEllipticalArc)
-                        ((IxtadorShape)ellipticalArc).Clone());
+                        ellipticalArc.Clone());
                     subPathList.Add(ellipticalArcSubPath);
                     resultPath.AddSubpaths(subPathList);
                 }
@@ -194,7 +194,7 @@ namespace ScanMaster.Data.Util
                     PolylineSubpath polyLineSubPath = new PolylineSubpath(pointList);
                     subPathList.Add(polyLineSubPath);
                     EllipticalArcSubpath ellipticalArcSubPath = new EllipticalArcSubpath((IxtadorEllipticalArc)
-                        ((IxtadorShape)ellipticalArc).Clone());
+                        ellipticalArc.Clone());
                     subPathList.Add(ellipticalArcSubPath);
                     resultPath.AddSubpaths(subPathList);
                 }
@@ -228,7 +228,7 @@ namespace ScanMaster.Data.Util
                 case IxtadorShapeType.Path:
                     // Both shapes are paths here, so the order and the closest type are kept as
                     // given.
-                    return JoinPathWithPath((IxtadorPath)path, (IxtadorPath)shape, pathToShapeClosestType,
+                    return JoinPathWithPath(path, (IxtadorPath)shape, pathToShapeClosestType,
                         closingTolerance, option, conflictDataInfo);
                 default:
                     // Shape types with no join defined here give null, which callers must treat as
@@ -269,7 +269,7 @@ namespace ScanMaster.Data.Util
                             // start-start case into end-to-start: path1 reversed, then path2 as
                             // is.
                             IxtadorPath reversedPath1 = GetReversedPath(path1);
-                            IxtadorPath clonedPath2 = (IxtadorPath)((IxtadorShape)path2).Clone();
+                            IxtadorPath clonedPath2 = (IxtadorPath)path2.Clone();
                             resultPath = FindResultPathOfPathPathIntersectionAsShortestDistanceAtEndStart(reversedPath1, clonedPath2, option);
                         }
                     }
@@ -285,8 +285,8 @@ namespace ScanMaster.Data.Util
                     {
                         if (path1ToPath2ClosestType == ShapesClosestType.StartEnd)
                         {
-                            IxtadorPath clonedPath1 = (IxtadorPath)((IxtadorShape)path1).Clone();
-                            IxtadorPath clonedPath2 = (IxtadorPath)((IxtadorShape)path2).Clone();
+                            IxtadorPath clonedPath1 = (IxtadorPath)path1.Clone();
+                            IxtadorPath clonedPath2 = (IxtadorPath)path2.Clone();
                             // The arguments are swapped on purpose: path2's end meets path1's
                             // start, so path2 comes first and no reversal is needed.
                             resultPath = FindResultPathOfPathPathIntersectionAsShortestDistanceAtEndStart(clonedPath2, clonedPath1, option);
@@ -304,8 +304,8 @@ namespace ScanMaster.Data.Util
                     {
                         if (path1ToPath2ClosestType == ShapesClosestType.EndStart)
                         {
-                            IxtadorPath clonedPath1 = (IxtadorPath)((IxtadorShape)path1).Clone();
-                            IxtadorPath clonedPath2 = (IxtadorPath)((IxtadorShape)path2).Clone();
+                            IxtadorPath clonedPath1 = (IxtadorPath)path1.Clone();
+                            IxtadorPath clonedPath2 = (IxtadorPath)path2.Clone();
                             resultPath = FindResultPathOfPathPathIntersectionAsShortestDistanceAtEndStart(clonedPath1, clonedPath2, option);
                         }
                     }
@@ -321,7 +321,7 @@ namespace ScanMaster.Data.Util
                     {
                         if (path1ToPath2ClosestType == ShapesClosestType.EndEnd)
                         {
-                            IxtadorPath clonedPath1 = (IxtadorPath)((IxtadorShape)path1).Clone();
+                            IxtadorPath clonedPath1 = (IxtadorPath)path1.Clone();
                             // Reversing path2 turns its end into its start, so path1's end meets
                             // path2's new start.
                             IxtadorPath reversedPath2 = GetReversedPath(path2);
