@@ -49,7 +49,7 @@ namespace ScanMaster.Data.Util
 
 			PolylineSimplifier.SimplifyPolyline(controlPoints, 0.01F);
 
-			float step = (float)1 / (float)255;
+			float step = (float)1 / 255;
 
 			float[] energyValues = new float[256];
 
@@ -78,16 +78,16 @@ namespace ScanMaster.Data.Util
 							{
 								// Linear interpolation between the two neighbouring points. For
 								// example, x1=0.2, y1=0.4, x2=0.3, y2=0.6 and i=0.25 gives 0.5.
-								energyValues[nCount++] = (float)Math.Max((y2 - y1) * (i - x1) / (x2 - x1) + y1, 0);
+								energyValues[nCount++] = Math.Max((y2 - y1) * (i - x1) / (x2 - x1) + y1, 0);
 							}
 							else
 							{
-								energyValues[nCount++] = (float)0;
+								energyValues[nCount++] = 0;
 							}
 						}
 						else
 						{
-							energyValues[nCount++] = (float)Math.Max((y2 - y1) * (i - x1) / (x2 - x1) + y1, 0);
+							energyValues[nCount++] = Math.Max((y2 - y1) * (i - x1) / (x2 - x1) + y1, 0);
 						}
 
 						break;
