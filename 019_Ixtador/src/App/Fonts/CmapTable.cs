@@ -197,7 +197,7 @@ namespace App.Fonts
             {
                 throw new FileReadingException(MessageStrings.TableCmapFlop);
             }
-            v1 = (double)((2 * segCount) - unknown);
+            v1 = (2 * segCount) - unknown;
             if (rangeShift != (int)v1)
             {
                 throw new FileReadingException(MessageStrings.TableCmapFlop);
@@ -226,7 +226,7 @@ namespace App.Fonts
 
         public int GetGlyphIndex(char charCode)
         {
-            int intChar = (int)charCode;
+            int intChar = charCode;
             int gliph = 0;
             int rangeInd = GetEncodingIndex();
             if (intChar < 255)

@@ -333,7 +333,7 @@ namespace App.Fonts
                             }
                             else
                             {
-                                int num5 = (int)c;
+                                int num5 = c;
                                 // A value above 127 is cast to a byte and decoded through the
                                 // system ANSI code page (Encoding.GetEncoding(0)), or through Mac
                                 // Roman when the text encoding says so. char.Parse throws if the

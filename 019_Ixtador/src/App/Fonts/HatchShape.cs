@@ -397,7 +397,7 @@ namespace App.Fonts
 					List<LorderiaDxfShape> boundaryEdgesList = (List<LorderiaDxfShape>)hatchBoundary.Edges;
 					foreach (LorderiaDxfShape edgeShape in boundaryEdgesList)
 					{
-						hatchEdgesList.Add((LorderiaDxfShape)edgeShape.Clone());
+						hatchEdgesList.Add(edgeShape.Clone());
 					}
 				}
 			}

@@ -534,7 +534,7 @@ namespace App.Fonts
             // Coordinates are stored y first, then x. This order is used by every point record
             // below.
             this.mvarCurPos.Y = this.YCoordinate(ConvertByteValueToInt(src, 2, 2));
-            this.mvarCurPos.X = (float)ConvertByteValueToInt(src, 4, 2);
+            this.mvarCurPos.X = ConvertByteValueToInt(src, 4, 2);
             this.mvarMoveToPos.Y = this.mvarCurPos.Y;
             this.mvarMoveToPos.X = this.mvarCurPos.X;
         }
@@ -552,7 +552,7 @@ namespace App.Fonts
             aLine.StartPoint.X = this.mvarCurPos.X;
             aLine.StartPoint.Y = this.mvarCurPos.Y;
             float aYCoodinate1 = this.YCoordinate(ConvertByteValueToInt(src, 2, 2));
-            aLine.EndPoint.X = (float)ConvertByteValueToInt(src, 4, 2);
+            aLine.EndPoint.X = ConvertByteValueToInt(src, 4, 2);
             aLine.EndPoint.Y = aYCoodinate1;
             this.mvarCurPos.X = aLine.EndPoint.X;
             this.mvarCurPos.Y = aLine.EndPoint.Y;
@@ -948,9 +948,9 @@ namespace App.Fonts
             // point.
             aArc = this.Arc(src);
             aEndPoint.Y = this.YCoordinate(ConvertByteValueToInt(src, 2, 2));
-            aEndPoint.X = (float)ConvertByteValueToInt(src, 4, 2);
+            aEndPoint.X = ConvertByteValueToInt(src, 4, 2);
             aStartPoint.Y = this.YCoordinate(ConvertByteValueToInt(src, 6, 2));
-            aStartPoint.X = (float)ConvertByteValueToInt(src, 8, 2);
+            aStartPoint.X = ConvertByteValueToInt(src, 8, 2);
             aBottom = this.YCoordinate(ConvertByteValueToInt(src, 10, 2));
             aRight = ConvertByteValueToInt(src, 12, 2);
             aTop = this.YCoordinate(ConvertByteValueToInt(src, 14, 2));
@@ -985,9 +985,9 @@ namespace App.Fonts
             // point.
             IxtadorEllipticalArc aArc = this.Arc(src);
             aStartPoint.Y = this.YCoordinate(ConvertByteValueToInt(src, 6, 2));
-            aStartPoint.X = (float)ConvertByteValueToInt(src, 8, 2);
+            aStartPoint.X = ConvertByteValueToInt(src, 8, 2);
             aEndPoint.Y = this.YCoordinate(ConvertByteValueToInt(src, 2, 2));
-            aEndPoint.X = (float)ConvertByteValueToInt(src, 4, 2);
+            aEndPoint.X = ConvertByteValueToInt(src, 4, 2);
             aPath.StartPointOfPath = aStartPoint.Clone();
             IxtadorPolyline aPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             aPolyline.Vertices.Add(new IxtadorPoint(aStartPoint.X, aStartPoint.Y));
@@ -1690,7 +1690,7 @@ namespace App.Fonts
                 anInfo.TextHeight = (float)this.mvarFontDetails.Height;
                 anInfo.FontStyle = this.mvarFontDetails.TextFontStyle;
                 anInfo.CharacterRotation = 0;
-                anInfo.HorizontalCharGap = (float)this.mvarExtraCharSpace;
+                anInfo.HorizontalCharGap = this.mvarExtraCharSpace;
                 anIandT.Add(anInfo);
             }
             // Each face is looked up on the system once. The result is cached in either the found

@@ -93,7 +93,7 @@ namespace App.Fonts
             position += 2;
             int fractionPart = (data[position] & 255) * 256 + (data[position + 1] & 255);
             position += 2;
-            float result = (float)integerPart + (float)fractionPart / 65536f;
+            float result = integerPart + fractionPart / 65536f;
             return result;
         }
 
@@ -161,13 +161,13 @@ namespace App.Fonts
                 return 1f;
             }
 
-            bool isNegative = (float)(value & 32768) == 32768f;
+            bool isNegative = (value & 32768) == 32768f;
             if (isNegative)
             {
-                return (float)(value - 65536) / 16384f;
+                return (value - 65536) / 16384f;
             }
 
-            return (float)value / 16384f;
+            return value / 16384f;
         }
 
         public string ReadString(int length)
@@ -398,8 +398,8 @@ namespace App.Fonts
 
         public static void GetBounds(IList<IxtadorShape> shapes, ref IxtadorPoint lowerLeft, ref IxtadorPoint upperRight)
         {
-            bool hasLowerLeft = ShapeUtil.BoundaryLowerLeftCorner((IEnumerable<IxtadorShape>)shapes, lowerLeft);
-            bool hasUpperRight = ShapeUtil.BoundaryUpperRightCorner((IEnumerable<IxtadorShape>)shapes, upperRight);
+            bool hasLowerLeft = ShapeUtil.BoundaryLowerLeftCorner(shapes, lowerLeft);
+            bool hasUpperRight = ShapeUtil.BoundaryUpperRightCorner(shapes, upperRight);
         }
 
         public static void Reset()
@@ -812,14 +812,14 @@ namespace App.Fonts
             PdfDictionaryEntry firstCharEntry = (PdfDictionaryEntry)fontDictionary.ObjectList[StringTable.Get(8932)];
             if (firstCharEntry != null)
             {
-                first = (int)((PdfNumber)(Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject)firstCharEntry.CurrentPdfObject).Value;
+                first = (int)((PdfNumber)firstCharEntry.CurrentPdfObject).Value;
                 firstChar = first;
             }
 
             PdfDictionaryEntry lastCharEntry = (PdfDictionaryEntry)fontDictionary.ObjectList[StringTable.Get(8951)];
             if (lastCharEntry != null)
             {
-                lastChar = (int)((PdfNumber)(Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject)lastCharEntry.CurrentPdfObject).Value;
+                lastChar = (int)((PdfNumber)lastCharEntry.CurrentPdfObject).Value;
             }
 
             PdfDictionaryEntry widthsEntry = (PdfDictionaryEntry)fontDictionary.ObjectList[StringTable.Get(8968)];
@@ -841,7 +841,7 @@ namespace App.Fonts
                                 int index = i + first;
                                 if (index >= 0 && index < array.Length)
                                 {
-                                    array[index] = ((PdfNumber)(Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject)list[i]).Value;
+                                    array[index] = ((PdfNumber)list[i]).Value;
                                 }
                             }
                         }
@@ -856,7 +856,7 @@ namespace App.Fonts
                         int index = j + first;
                         if (index >= 0 && index < array.Length)
                         {
-                            array[index] = ((PdfNumber)(Ixtador.Conversion.Files.Readers.PS.Pdf.PdfObject)list[j]).Value;
+                            array[index] = ((PdfNumber)list[j]).Value;
                         }
                     }
                 }

@@ -41,7 +41,7 @@ namespace App.Fonts
             this.sourceIndexes = sourceIndexes;
             for (int i = 0; i < xCoordinates.Length; i++)
             {
-                points.Add(new IxtadorPoint((float)xCoordinates[i], (float)yCoordinates[i]));
+                points.Add(new IxtadorPoint(xCoordinates[i], yCoordinates[i]));
             }
             this.onCurve = onCurve;
             this.endIndexes = endIndexes;

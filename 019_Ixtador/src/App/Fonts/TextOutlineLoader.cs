@@ -188,14 +188,14 @@ namespace App.Fonts
                         // preceding moves as its start vertex.
                         if (currPolyline.Vertices.Count == 0)
                         {
-                            currPolyline.Vertices.Add(new IxtadorPoint((float)prevX / kPixelToPointConv,
-                                (float)prevY / kPixelToPointConv));
+                            currPolyline.Vertices.Add(new IxtadorPoint(prevX / kPixelToPointConv,
+                                prevY / kPixelToPointConv));
                         }
                         prevX += offX;
                         prevY += offY;
                         currPolyline.Vertices.Add(new IxtadorPoint(
-                            (float)prevX / kPixelToPointConv,
-                            (float)prevY / kPixelToPointConv));
+                            prevX / kPixelToPointConv,
+                            prevY / kPixelToPointConv));
                         previousBeginType = false;
                         break;
                     default:
@@ -307,7 +307,7 @@ namespace App.Fonts
             // read metrics from font
             uint rc2 = Gdi32NativeMethods.GetGlyphOutline(hdc, 'A', GlyphOutlineFormat.GGO_NATIVE,
                out glyphMetrics, 0, IntPtr.Zero, ref transformationMatrix);
-            offsetFactor = ((double)glyphMetrics.GMGlyphOriginPoint.Y.Fract) /
+            offsetFactor = glyphMetrics.GMGlyphOriginPoint.Y.Fract /
                   ((double)(textMetric.TMAscent + textMetric.TMDescent -
                   textMetric.TMInternalLeading));
 
