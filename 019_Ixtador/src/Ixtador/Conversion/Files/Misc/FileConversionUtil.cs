@@ -481,7 +481,7 @@ namespace Ixtador.Conversion.Files.Misc
 
             // If ascent + descent equals the internal leading, this divides by zero and the result
             // is infinity or NaN.
-            var mappedHeight = ((float)glyphMetrics.GMGlyphOriginPoint.Y.Fract /
+            var mappedHeight = (glyphMetrics.GMGlyphOriginPoint.Y.Fract /
                                 (float)(textMetric.TMAscent + textMetric.TMDescent - textMetric.TMInternalLeading));
 
             // The old font must be selected back before DeleteObject, because a font that is still
@@ -749,7 +749,7 @@ namespace Ixtador.Conversion.Files.Misc
             float alf1, alf2;
 
             bool evenParam;
-            if (((int)p % 2.0) == 0)
+            if ((p % 2.0) == 0)
             {
                 evenParam = true;
             }
@@ -790,10 +790,10 @@ namespace Ixtador.Conversion.Files.Misc
                     Qw[0].Y = Pw[0].Y;
                     Qw[0].Z = Pw[0].Z;
 
-                    Qw[(int)p - 1] = new IxtadorPoint();
-                    Qw[(int)p - 1].X = Pw[(int)p].X;
-                    Qw[(int)p - 1].Y = Pw[(int)p].Y;
-                    Qw[(int)p - 1].Z = Pw[(int)p].Z;
+                    Qw[p - 1] = new IxtadorPoint();
+                    Qw[p - 1].X = Pw[p].X;
+                    Qw[p - 1].Y = Pw[p].Y;
+                    Qw[p - 1].Z = Pw[p].Z;
 
                     // This is the forward solve. Each point depends on the one before it, so the
                     // order of the loop matters.
@@ -1227,7 +1227,7 @@ namespace Ixtador.Conversion.Files.Misc
                                 // read from where the record list continues.
                                 var savedPos = fStream.Position;
                                 fStream.Seek(
-                                    (long)tableDirectory.Offset + (long)nameRecord.StringOffset +
+                                    (long)tableDirectory.Offset + nameRecord.StringOffset +
                                     nameTableheader.StorageOffset, SeekOrigin.Begin);
                                 // Strings longer than 100 bytes overflow tempBuff. Each byte is
                                 // taken as one character, so a two-byte-per-character string that
@@ -1342,7 +1342,7 @@ namespace Ixtador.Conversion.Files.Misc
             for (int i = iStart; i <= iEnd; i++)
             {
                 lOutVal <<= 8;
-                lOutVal |= (ulong)(arBytes[i]);
+                lOutVal |= arBytes[i];
             }
             return lOutVal;
         }
@@ -1352,7 +1352,7 @@ namespace Ixtador.Conversion.Files.Misc
         /// </summary>
         private static ushort ConvertBytesToShort(Byte b1, Byte b2)
         {
-            var classGroup = (ushort)(((ushort)(b1) << 8) | (ushort)b2);
+            var classGroup = (ushort)((b1 << 8) | b2);
             return classGroup;
         }
 
@@ -1960,9 +1960,9 @@ namespace Ixtador.Conversion.Files.Misc
                             {
                                 long savedPos = fStream.Position;
                                 var seeked3 = fStream.Seek(
-                                    (long)tableDirectory.Offset + (long)nameRecord.StringOffset +
-                                    (long)nameTableheader.StorageOffset, SeekOrigin.Begin);
-                                var read2 = fStream.Read(tempBuff, 0, (int)nameRecord.StringLength);
+                                    (long)tableDirectory.Offset + nameRecord.StringOffset +
+                                    nameTableheader.StorageOffset, SeekOrigin.Begin);
+                                var read2 = fStream.Read(tempBuff, 0, nameRecord.StringLength);
                                 if (tempBuff[0] != 0)
                                 {
                                     for (var iTemp = 0; iTemp < nameRecord.StringLength; ++iTemp)
@@ -1970,7 +1970,7 @@ namespace Ixtador.Conversion.Files.Misc
                                         szUniTag[iTemp] = (char)(tempBuff[iTemp]);
                                     }
 
-                                    sTag = new string(szUniTag, 0, (int)nameRecord.StringLength);
+                                    sTag = new string(szUniTag, 0, nameRecord.StringLength);
                                     switch (nameRecord.NameId)
                                     {
                                         case FONT_FAMILY_NAME_TAG:
