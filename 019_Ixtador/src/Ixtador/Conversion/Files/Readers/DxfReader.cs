@@ -2969,12 +2969,12 @@ namespace Ixtador.Conversion.Files.Readers
                             group.ShapeList.Add(shape);
                         }
 
-                        block.DrawingBlock = (IxtadorGroup)((IxtadorShape)group).Clone();
+                        block.DrawingBlock = (IxtadorGroup)group.Clone();
                     }
                 }
                 else if (block.DrawingBlock != null)
                 {
-                    group = (IxtadorGroup)((IxtadorShape)block.DrawingBlock).Clone();
+                    group = (IxtadorGroup)block.DrawingBlock.Clone();
                 }
                 else
                 {
@@ -3073,7 +3073,7 @@ namespace Ixtador.Conversion.Files.Readers
                 text.SetLocation(new IxtadorPoint(dxfText.FirstAlignmentPoint.X, locationY));
                 if (dxfText.TextRotation != 0f)
                 {
-                    ((IxtadorShape)text).Rotate(dxfText.TextRotation, dxfText.FirstAlignmentPoint);
+                    text.Rotate(dxfText.TextRotation, dxfText.FirstAlignmentPoint);
                 }
             }
             else
@@ -3402,7 +3402,7 @@ namespace Ixtador.Conversion.Files.Readers
         private static void ApplyDxfTextDirection(IxtadorText shape, MtextShape attributes)
         {
             float textBoxWidth = 0f;
-            if (((IxtadorShape)shape).BoundaryWidth(ref textBoxWidth))
+            if (shape.BoundaryWidth(ref textBoxWidth))
             {
                 if ((attributes.RectangleWidth != 0f) && (attributes.RectangleWidth < textBoxWidth))
                 {
@@ -3413,7 +3413,7 @@ namespace Ixtador.Conversion.Files.Readers
 
             if (attributes.RotationAngle != 0f)
             {
-                ((IxtadorShape)shape).Rotate(attributes.RotationAngle, attributes.InsertionPoint);
+                shape.Rotate(attributes.RotationAngle, attributes.InsertionPoint);
             }
         }
 
@@ -3559,7 +3559,7 @@ namespace Ixtador.Conversion.Files.Readers
                     text.SetLocation(new IxtadorPoint(textData.FirstAlignmentPoint.X, locationY));
                     if (textData.TextRotation != 0f)
                     {
-                        ((IxtadorShape)text).Rotate(textData.TextRotation, textData.FirstAlignmentPoint);
+                        text.Rotate(textData.TextRotation, textData.FirstAlignmentPoint);
                     }
                 }
 

@@ -901,7 +901,7 @@ namespace Ixtador.Conversion.Files.Readers {
             // Orientation 0 flips the axis against the drawing height: with a height of 500, an
             // input of 120 becomes 380. Any other orientation passes the value through unchanged,
             // so the height must be set before this is called.
-            if((int)this._yAxisOrientation == 0)
+            if(this._yAxisOrientation == 0)
             {
                 yCoordinate = this._heightOfDrawing - realYCoordinate;
             }
@@ -1175,10 +1175,10 @@ namespace Ixtador.Conversion.Files.Readers {
             bool isCLP = true;
             List<byte> clpFlag = new List<byte>(); // clpFlag
 
-            clpFlag.Add((byte)215);
-            clpFlag.Add((byte)205);
-            clpFlag.Add((byte)198);
-            clpFlag.Add((byte)154);
+            clpFlag.Add(215);
+            clpFlag.Add(205);
+            clpFlag.Add(198);
+            clpFlag.Add(154);
 
             for (int i = 0; i < judgeBuff.Length; i++)
             {

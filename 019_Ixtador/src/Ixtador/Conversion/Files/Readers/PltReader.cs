@@ -289,19 +289,19 @@ namespace Ixtador.Conversion.Files.Readers
             int ch = reader.Peek();
             switch (ch)
             {
-                case (int)'@':
-                case (int)'H':
-                case (int)'I':
-                case (int)'M':
-                case (int)'N':
-                case (int)'P':
-                case (int)'Q':
-                case (int)'S':
-                case (int)'T':
+                case '@':
+                case 'H':
+                case 'I':
+                case 'M':
+                case 'N':
+                case 'P':
+                case 'Q':
+                case 'S':
+                case 'T':
                     do
                     {
                         ch = reader.Read();
-                        if (ch == (int)':')
+                        if (ch == ':')
                         {
                             break;
                         }
@@ -591,7 +591,7 @@ namespace Ixtador.Conversion.Files.Readers
 
             switch (ch)
             {
-                case (int)'.':
+                case '.':
                     SkipEscapeSequence();
                     break;
                 default:
@@ -1044,7 +1044,7 @@ namespace Ixtador.Conversion.Files.Readers
             yAxis.X = center.X;
             yAxis.Y = center.Y - radius;
             double startRad = Math.Atan2(currentPosition.Y - center.Y, currentPosition.X - center.X);
-            double endRad = startRad + (((double)fArray[2]) * 3.1415926535897931) / 180.0;
+            double endRad = startRad + (fArray[2] * 3.1415926535897931) / 180.0;
             currentPosition.X = (float)(center.X + (((double)radius) * Math.Cos(endRad)));
             currentPosition.Y = (float)(center.Y + (((double)radius) * Math.Sin(endRad)));
             IxtadorEllipticalArc ellipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
@@ -1097,16 +1097,16 @@ namespace Ixtador.Conversion.Files.Readers
             {
                 if (ellipse.SweepAngle == (float)Math.PI * 2f)
                 {
-                    ((IxtadorShape)ellipse).Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
+                    ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
                 }
                 else
                 {
-                    ((IxtadorShape)ellipse).Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
+                    ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                 }
             }
 
             IxtadorRectangle boundary = new IxtadorRectangle();
-            if (((IxtadorShape)ellipse).Boundary(boundary))
+            if (ellipse.Boundary(boundary))
             {
                 minX = Math.Min(minX, boundary.LowerLeftPoint.X);
                 minY = Math.Min(minY, boundary.LowerLeftPoint.Y);
@@ -1178,7 +1178,7 @@ namespace Ixtador.Conversion.Files.Readers
             if (ellipse.RatioMinorMajor == 1f
                 && ellipse.SweepAngle == twoPi)
             {
-                ((IxtadorShape)ellipse).Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
+                ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
             }
 
             // バウンダリは軸の長さから算出する
@@ -1717,7 +1717,7 @@ namespace Ixtador.Conversion.Files.Readers
         {
             IxtadorHatch ret = (IxtadorHatch)(ShapeFactory.CreateShape(IxtadorShapeType.Hatch));
             List<IxtadorShape> shapeList = new List<IxtadorShape>();
-            shapeList.Add(((IxtadorShape)polygon).Clone());
+            shapeList.Add(polygon.Clone());
             ret.AddBoundaryShapes(shapeList);
 
             List<HatchPattern> patList = CreateHatchPatterns();
@@ -1913,11 +1913,11 @@ namespace Ixtador.Conversion.Files.Readers
             {
                 if (ellipse.SweepAngle == (float)Math.PI * 2f)
                 {
-                    ((IxtadorShape)ellipse).Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
+                    ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
                 }
                 else
                 {
-                    ((IxtadorShape)ellipse).Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
+                    ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
                 }
             }
             // 楕円上の始点・終点を計算
@@ -1945,7 +1945,7 @@ namespace Ixtador.Conversion.Files.Readers
 
             shapes.Add(path);
             IxtadorRectangle boundary = new IxtadorRectangle();
-            if (((IxtadorShape)ellipse).Boundary(boundary))
+            if (ellipse.Boundary(boundary))
             {
                 minX = Math.Min(minX, boundary.LowerLeftPoint.X);
                 minY = Math.Min(minY, boundary.LowerLeftPoint.Y);
@@ -2286,7 +2286,7 @@ namespace Ixtador.Conversion.Files.Readers
             shapes.Add(path2);
             shapes.Add(path1);
             IxtadorRectangle boundary = new IxtadorRectangle();
-            if (((IxtadorShape)ellipse).Boundary(boundary))
+            if (ellipse.Boundary(boundary))
             {
                 minX = Math.Min(minX, boundary.LowerLeftPoint.X);
                 minY = Math.Min(minY, boundary.LowerLeftPoint.Y);

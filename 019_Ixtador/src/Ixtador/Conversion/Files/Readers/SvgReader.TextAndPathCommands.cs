@@ -620,7 +620,7 @@ namespace Ixtador.Conversion.Files.Readers
 		/// </summary>
 		private static float ToNegativeRadians(float num)
 		{
-			float rads = (float)(-((num * Math.PI) / (float)180));
+			float rads = (float)(-((num * Math.PI) / 180));
 			return rads;
 		}
 

@@ -180,7 +180,7 @@ namespace Ixtador.Conversion.Files.Readers
                     // one leaves the shape unchanged.
                     if (values.Count == 1)
                     {
-                        shape = shape.Transform((float)1, (float)Math.Tan(values[0]), 0, (float)1, 0, 0);
+                        shape = shape.Transform(1, (float)Math.Tan(values[0]), 0, 1, 0, 0);
                     }
                 }
 
@@ -194,7 +194,7 @@ namespace Ixtador.Conversion.Files.Readers
                     {
                         // Same as the other skew branch, but the tangent goes into the third
                         // matrix slot.
-                        shape = shape.Transform((float)1, 0, (float)Math.Tan(values[0]), (float)1, 0, 0);
+                        shape = shape.Transform(1, 0, (float)Math.Tan(values[0]), 1, 0, 0);
                     }
                 }
 

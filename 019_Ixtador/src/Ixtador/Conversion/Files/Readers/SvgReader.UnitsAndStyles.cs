@@ -542,26 +542,26 @@ namespace Ixtador.Conversion.Files.Readers
 			switch (stringOfUnit)
 			{
 				case "":
-					unitOfFile = new Unit(UnitType.USStandard, (float)90, SvgConstants.DefaultUnitName);
+					unitOfFile = new Unit(UnitType.USStandard, 90, SvgConstants.DefaultUnitName);
 					DocumentOfShapes.Units = unitOfFile;
 					break;
 				case SvgConstants.PercentageUnit:
-					unitOfFile = new Unit(UnitType.USStandard, (float)90, SvgConstants.DefaultUnitName);
+					unitOfFile = new Unit(UnitType.USStandard, 90, SvgConstants.DefaultUnitName);
 					DocumentOfShapes.Units = unitOfFile;
 					break;
 				case SvgConstants.InchUnit:
 					DocumentOfShapes.Units = new Unit(UnitType.Metric);
 					break;
 				case SvgConstants.PixelUnit:
-					unitOfFile = new Unit(UnitType.USStandard, (float)90, SvgConstants.PixelUnitName);
+					unitOfFile = new Unit(UnitType.USStandard, 90, SvgConstants.PixelUnitName);
 					DocumentOfShapes.Units = unitOfFile;
 					break;
 				case SvgConstants.PointUnit:
-					unitOfFile = new Unit(UnitType.USStandard, (float)72, SvgConstants.PointUnitName);
+					unitOfFile = new Unit(UnitType.USStandard, 72, SvgConstants.PointUnitName);
 					DocumentOfShapes.Units = unitOfFile;
 					break;
 				case SvgConstants.PicaUnit:
-					unitOfFile = new Unit(UnitType.USStandard, (float)6, SvgConstants.PicaUnitName);
+					unitOfFile = new Unit(UnitType.USStandard, 6, SvgConstants.PicaUnitName);
 					DocumentOfShapes.Units = unitOfFile;
 					break;
 				case SvgConstants.MillimeterUnit:
@@ -643,13 +643,13 @@ namespace Ixtador.Conversion.Files.Readers
 							value = (float) 25.38071;
 							break;
 						case SvgConstants.PixelUnitName:
-							value = (float) 90;
+							value = 90;
 							break;
 						case SvgConstants.PicaUnitName:
-							value = (float) 6;
+							value = 6;
 							break;
 						case SvgConstants.PointUnitName:
-							value = (float) 72;
+							value = 72;
 							break;
 					}
 					break;
@@ -690,7 +690,7 @@ namespace Ixtador.Conversion.Files.Readers
 							value = (float) 15.0;
 							break;
 						case SvgConstants.PointUnitName:
-							value = (float) 12;
+							value = 12;
 							break;
 					}
 					break;
