@@ -244,7 +244,7 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                 {
                     //Check current character to find the particular command to be processed
 
-                    char cmdChar = (char)Char.ToUpper(stringBuilderString[indexCounter]);
+                    char cmdChar = Char.ToUpper(stringBuilderString[indexCounter]);
                     switch (cmdChar)
                     {
                         case 'A':
@@ -1492,12 +1492,12 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                 int strCount = 0;
                 for (int index = indexCounter; index < sourceLine.Length; index++)
                 {
-                    if ((char)sourceLine[index] == '-')
+                    if (sourceLine[index] == '-')
                     {
                         sb = dataStrbuilder.Append('-');
                         strCount++;
                     }
-                    else if (Char.IsDigit(sourceLine[index]) || (char)sourceLine[index] == '.')
+                    else if (Char.IsDigit(sourceLine[index]) || sourceLine[index] == '.')
                     {
                         sb = dataStrbuilder.Append(sourceLine[index]);
                         strCount++;
@@ -1538,12 +1538,12 @@ namespace Ixtador.Conversion.Files.Readers.DrillFile
                 tempIndx = indexCounter;
                 for (tempIndx = indexCounter; tempIndx < sourceLine.Length; tempIndx++)
                 {
-                    if ((char)sourceLine[tempIndx] == '-')
+                    if (sourceLine[tempIndx] == '-')
                     {
                         StringBuilder sb = dataStrbuilder.Append('-');
                         strCount++;
                     }
-                    else if ((Char.IsDigit(sourceLine[tempIndx])) || ((char)sourceLine[tempIndx] == '.'))
+                    else if ((Char.IsDigit(sourceLine[tempIndx])) || (sourceLine[tempIndx] == '.'))
                     {
                         StringBuilder sb1 = dataStrbuilder.Append(sourceLine[tempIndx]);
                         strCount++;
