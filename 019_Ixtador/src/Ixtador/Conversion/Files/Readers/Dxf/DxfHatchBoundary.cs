@@ -31,7 +31,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
       {
         // Returns a new list on each call. Adding to or removing from it does not change the
         // boundary, but the edge objects inside are shared.
-        return (IList<LorderiaDxfShape>) new List<LorderiaDxfShape>((IEnumerable<LorderiaDxfShape>) this.edgesList);
+        return new List<LorderiaDxfShape>(this.edgesList);
       }
     }
 
@@ -100,24 +100,24 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
           switch (this.Edges[index].ShapeType)
           {
             case DxfShapeType.Line:
-              ixtadorShapeList.Add((IxtadorShape) DxfHatchBoundary.getHatchLine((LineShape) this.Edges[index]));
+              ixtadorShapeList.Add(DxfHatchBoundary.getHatchLine((LineShape) this.Edges[index]));
               continue;
             case DxfShapeType.Polyline:
-              ixtadorShapeList.AddRange((IEnumerable<IxtadorShape>) this.BuildPolylineShapes((PolylineEdge) this.Edges[index]));
+              ixtadorShapeList.AddRange(this.BuildPolylineShapes((PolylineEdge) this.Edges[index]));
               continue;
             case DxfShapeType.EllipticArc:
-              ixtadorShapeList.Add((IxtadorShape) DxfHatchBoundary.getHatchEllipticArcFromArc((EllipticArcShape) this.Edges[index]));
+              ixtadorShapeList.Add(DxfHatchBoundary.getHatchEllipticArcFromArc((EllipticArcShape) this.Edges[index]));
               continue;
             case DxfShapeType.Insert:
               continue;
             case DxfShapeType.Spline:
-              ixtadorShapeList.Add((IxtadorShape) DxfHatchBoundary.getHatchSplinedPath((SplineEdge) this.Edges[index]));
+              ixtadorShapeList.Add(DxfHatchBoundary.getHatchSplinedPath((SplineEdge) this.Edges[index]));
               continue;
             default:
               continue;
           }
         }
-        return (IList<IxtadorShape>) ixtadorShapeList;
+        return ixtadorShapeList;
       }
     }
 
@@ -226,7 +226,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
       // Returns null when both points coincide, because the radius formula would divide by zero.
       // Callers skip null results.
       if (chord == 0.0)
-        return (IxtadorEllipticalArc) null;
+        return null;
       double sagitta = Math.Abs(v1.Bulge * chord / 2.0);
       ixtadorEllipticalArc.MajorLength = (float) ((sagitta * sagitta + chord / 2.0 * (chord / 2.0)) / (2.0 * sagitta));
       ixtadorEllipticalArc.RatioMinorMajor = 1f;
@@ -387,7 +387,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
     public IList<IxtadorShape> BuildPolylineShapes(PolylineEdge polyline)
     {
       List<DxfGroupValue> edgeVertices = new List<DxfGroupValue>();
-      edgeVertices.AddRange((IEnumerable<DxfGroupValue>) polyline.Vertices);
+      edgeVertices.AddRange(polyline.Vertices);
       List<IxtadorShape> ixtadorShapeList = new List<IxtadorShape>();
       IxtadorPolyline shape = (IxtadorPolyline) ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
       DxfHatchBoundary.applyOCStoEdgePoints(edgeVertices, polyline);
@@ -399,7 +399,7 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
           DxfGroupValue v2 = edgeVertices[index + 1];
           if ((double) v1.Bulge == 0.0)
           {
-            shape.Vertices.Add(((IxtadorPoint) v1.Location).Clone());
+            shape.Vertices.Add(v1.Location.Clone());
           }
           else
           {
@@ -407,13 +407,13 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
             // shapes stay in path order.
             if (shape.Vertices.Count != 0)
             {
-              shape.Vertices.Add(((IxtadorPoint) v1.Location).Clone());
-              ixtadorShapeList.Add((IxtadorShape) shape);
+              shape.Vertices.Add(v1.Location.Clone());
+              ixtadorShapeList.Add(shape);
               shape = (IxtadorPolyline) ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             }
             IxtadorEllipticalArc ellipticalArc = DxfHatchBoundary.getHatchEllipticArc(v1, v2);
             if (ellipticalArc != null)
-              ixtadorShapeList.Add((IxtadorShape) ellipticalArc);
+              ixtadorShapeList.Add(ellipticalArc);
           }
         }
         // Polyface 1 is taken as a closed loop, adding the segment from the last vertex back to
@@ -424,30 +424,30 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
           DxfGroupValue v2 = edgeVertices[0];
           if ((double) v1.Bulge == 0.0)
           {
-            shape.Vertices.Add(((IxtadorPoint) v1.Location).Clone());
-            shape.Vertices.Add(((IxtadorPoint) v2.Location).Clone());
-            ixtadorShapeList.Add((IxtadorShape) shape);
+            shape.Vertices.Add(v1.Location.Clone());
+            shape.Vertices.Add(v2.Location.Clone());
+            ixtadorShapeList.Add(shape);
           }
           else
           {
             if (shape.Vertices.Count > 0)
             {
-              shape.Vertices.Add(((IxtadorPoint) v1.Location).Clone());
-              ixtadorShapeList.Add((IxtadorShape) shape);
+              shape.Vertices.Add(v1.Location.Clone());
+              ixtadorShapeList.Add(shape);
             }
             IxtadorEllipticalArc ellipticalArc = DxfHatchBoundary.getHatchEllipticArc(v1, v2);
             if (ellipticalArc != null)
-              ixtadorShapeList.Add((IxtadorShape) ellipticalArc);
+              ixtadorShapeList.Add(ellipticalArc);
           }
         }
         else if (shape.Vertices.Count > 0)
         {
-          shape.Vertices.Add(((IxtadorPoint) edgeVertices[edgeVertices.Count - 1].Location).Clone());
-          ixtadorShapeList.Add((IxtadorShape) shape);
+          shape.Vertices.Add(edgeVertices[edgeVertices.Count - 1].Location.Clone());
+          ixtadorShapeList.Add(shape);
         }
         this.shapeListConstructed = true;
       }
-      return (IList<IxtadorShape>) ixtadorShapeList;
+      return ixtadorShapeList;
     }
 
     /// <summary>
@@ -460,22 +460,22 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
       switch (edgeType)
       {
         case 1:
-          this.edgesList[edgeNo] = (LorderiaDxfShape) new LineShape();
+          this.edgesList[edgeNo] = new LineShape();
           break;
         case 2:
           EllipticArcShape ellipticArc = new EllipticArcShape();
           ellipticArc.ElipticalArcType = ShapeManipulatingType.CircularArc;
           ellipticArc.AxisRatio = 1f;
-          this.edgesList[edgeNo] = (LorderiaDxfShape) ellipticArc;
+          this.edgesList[edgeNo] = ellipticArc;
           break;
         case 3:
-          this.edgesList[edgeNo] = (LorderiaDxfShape) new EllipticArcShape();
+          this.edgesList[edgeNo] = new EllipticArcShape();
           break;
         case 4:
-          this.edgesList[edgeNo] = (LorderiaDxfShape) new SplineEdge();
+          this.edgesList[edgeNo] = new SplineEdge();
           break;
         case 5:
-          this.edgesList[edgeNo] = (LorderiaDxfShape) new PolylineEdge();
+          this.edgesList[edgeNo] = new PolylineEdge();
           break;
       }
     }
@@ -499,12 +499,12 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
       DxfHatchBoundary dxfHatchBoundary = new DxfHatchBoundary();
       dxfHatchBoundary.hatchBoundaryType = this.hatchBoundaryType;
       dxfHatchBoundary.edgesCount = this.edgesCount;
-      return (object) dxfHatchBoundary;
+      return dxfHatchBoundary;
     }
 
     public void SerializeFields(SerializationInfo info)
     {
-      info.AddValue("HatchBoundaryArray", (object) this.edgesList);
+      info.AddValue("HatchBoundaryArray", this.edgesList);
       info.AddValue("HatchEdgesCount", this.edgesCount);
       info.AddValue("HatchBoundaryType", this.hatchBoundaryType);
     }
