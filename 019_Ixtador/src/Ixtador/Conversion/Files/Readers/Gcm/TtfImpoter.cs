@@ -69,7 +69,7 @@ namespace Ixtador.Conversion.Files.Readers.Gcm
                         // changed.
                         for (int i = textStringInArray.Length - 1; i >= 0; i--)
                         {
-                            char c = (char)textStringInArray[i];
+                            char c = textStringInArray[i];
                             textString += c.ToString();
                         }
                         gcmText.TextString = textString;
@@ -276,14 +276,14 @@ namespace Ixtador.Conversion.Files.Readers.Gcm
             // yMove is negative as the text grows downward, so the top corners end up below the
             // start Y.
             eBoxUpperRightY = sBoxLowerLeftY + yMove;
-            boundingBox[0] = (float)sBoxLowerLeftX;
-            boundingBox[1] = (float)sBoxLowerLeftY;
-            boundingBox[2] = (float)eBoxUpperRightX;
-            boundingBox[3] = (float)sBoxLowerLeftY;
-            boundingBox[4] = (float)eBoxUpperRightX;
-            boundingBox[5] = (float)eBoxUpperRightY;
-            boundingBox[6] = (float)sBoxLowerLeftX;
-            boundingBox[7] = (float)eBoxUpperRightY;
+            boundingBox[0] = sBoxLowerLeftX;
+            boundingBox[1] = sBoxLowerLeftY;
+            boundingBox[2] = eBoxUpperRightX;
+            boundingBox[3] = sBoxLowerLeftY;
+            boundingBox[4] = eBoxUpperRightX;
+            boundingBox[5] = eBoxUpperRightY;
+            boundingBox[6] = sBoxLowerLeftX;
+            boundingBox[7] = eBoxUpperRightY;
             return shapeList;
         }
         /// <summary>
