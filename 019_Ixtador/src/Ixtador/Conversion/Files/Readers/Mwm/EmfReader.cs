@@ -460,9 +460,9 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             blue = MwmReader.ConvertByteValueToInt(buffer, 18, 1);
             clr = Color.FromArgb(red, green, blue);
             this.penColor = clr.ToArgb();
-            if (red == (int)(Color.White.R) &&
-                green == (int)(Color.White.G) &&
-                blue == (int)(Color.White.B))
+            if (red == Color.White.R &&
+                green == Color.White.G &&
+                blue == Color.White.B)
             {
                 invisiblePen = true;
             }
@@ -490,9 +490,9 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 color = Color.FromArgb(red, green, blue);
                 penColor = color.ToArgb();
             }
-            if (red == (int)(Color.White.R) &&
-                  green == (int)(Color.White.G) &&
-                  blue == (int)(Color.White.B))
+            if (red == Color.White.R &&
+                  green == Color.White.G &&
+                  blue == Color.White.B)
             {
                 invisiblePen = true;
             }
@@ -517,9 +517,9 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             red = MwmReader.ConvertByteValueToInt(buffer, 8, 1);
             green = MwmReader.ConvertByteValueToInt(buffer, 9, 1);
             blue = MwmReader.ConvertByteValueToInt(buffer, 10, 1);
-            if (red == (int)(Color.White.R) &&
-                  green == (int)(Color.White.G) &&
-                  blue == (int)(Color.White.B))
+            if (red == Color.White.R &&
+                  green == Color.White.G &&
+                  blue == Color.White.B)
             {
                 invisibleBrush = true;
                 filledPolygon = false;

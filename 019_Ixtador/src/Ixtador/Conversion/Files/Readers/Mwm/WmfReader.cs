@@ -1306,16 +1306,16 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
         private void ReadSetWindowOrg(byte[] buffer)
         {
-            this.windowOrg.X = (float)ConvertByteValueToInt(buffer, 4, 2);
-            this.windowOrg.Y = (float)ConvertByteValueToInt(buffer, 2, 2);
+            this.windowOrg.X = ConvertByteValueToInt(buffer, 4, 2);
+            this.windowOrg.Y = ConvertByteValueToInt(buffer, 2, 2);
             xMove = (-1f * this.windowOrg.X * xScale) + this.viewportOrg.X / 96.0f;
             yMove = (-1f * this.windowOrg.Y * yScale) + this.viewportOrg.Y / 96.0f;
         }
 
         private void ReadSetViewportOrg(byte[] buffer)
         {
-            this.viewportOrg.X = (float)ConvertByteValueToInt(buffer, 4, 2);
-            this.viewportOrg.Y = (float)ConvertByteValueToInt(buffer, 2, 2);
+            this.viewportOrg.X = ConvertByteValueToInt(buffer, 4, 2);
+            this.viewportOrg.Y = ConvertByteValueToInt(buffer, 2, 2);
             xMove = (-1f * this.windowOrg.X * xScale) + this.viewportOrg.X / 96.0f;
             yMove = (-1f * this.windowOrg.Y * yScale) + this.viewportOrg.Y / 96.0f;
         }
@@ -1580,7 +1580,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 characterSetting.TextHeight = (float)this.createFontIndirect.Height;
                 characterSetting.FontStyle = this.createFontIndirect.TextFontStyle;
                 characterSetting.CharacterRotation = 0.0f;
-                characterSetting.HorizontalCharGap = (float)this.interCharacterGap;
+                characterSetting.HorizontalCharGap = this.interCharacterGap;
                 settingList.Add(characterSetting);
             }
 
