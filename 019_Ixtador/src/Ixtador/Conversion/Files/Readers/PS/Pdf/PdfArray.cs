@@ -25,7 +25,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
 			for (; i < cData.Length; ++i)
 			{
 				int length;
-				char c = (char)cData[i];
+				char c = cData[i];
 				// Only a space is skipped here; other separators go to CreateObject.
 				if (c == ' ')
 					continue;

@@ -15,7 +15,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
 
         public PdfIndirectObject Object
         {
-            get { return (PdfIndirectObject)pdfObject; }
+            get { return pdfObject; }
         }
 
         public PdfObjectListNode(PdfIndirectReference indirectRef, PdfIndirectObject objectValue)

@@ -262,7 +262,7 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
 
             if (defaultUserUnitObject != null)
             {
-                PdfObject objUnit = (PdfObject)((PdfDictionaryNode)defaultUserUnitObject).Object;
+                PdfObject objUnit = ((PdfDictionaryNode)defaultUserUnitObject).Object;
                 if (objUnit.TypeOfPdfObject == PdfObjectType.Number)
                 {
                     // A fractional UserUnit is truncated; for example, 2.5 becomes 2, giving 144

@@ -52,13 +52,13 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
         /// <param name="horiDisplacement">A value from character Display Coordinate</param>
         public static Image GetOutlines(char characterValue, ref int horiDisplacement)
         {
-            int desiredByte = (int)characterValue;
+            int desiredByte = characterValue;
             string charString = string.Empty;
             
             if (!_CharacterDictionary.CharProcs.ContainsKey(desiredByte.ToString(CultureInfo.InvariantCulture)))
             {
                 string[] encoding = _CharacterDictionary.Differences;
-                Object characterValueObject = (object)encoding.GetValue(desiredByte);
+                Object characterValueObject = encoding.GetValue(desiredByte);
 
                 charString = characterValueObject.ToString();
             }
