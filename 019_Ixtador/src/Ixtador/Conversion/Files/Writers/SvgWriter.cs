@@ -451,7 +451,7 @@ namespace Ixtador.Conversion.Files.Writers
       // The unflipped Y is kept because onePointBottomLeft is flipped in place. Each later row's Y
       // has to be derived from this drawing-direction value and then flipped again.
       Single firstShapeBottomleftpntIdx_Y = firstShapeBottomleftpntIdx.Y;
-      IxtadorPoint onePointBottomLeft = firstShapeBottomleftpntIdx.Clone() as IxtadorPoint;
+      IxtadorPoint onePointBottomLeft = firstShapeBottomleftpntIdx.Clone();
       // SVG Y axis Transform.
       this.AdjustYCoordinateOfPoint(onePointBottomLeft);
 
