@@ -372,14 +372,14 @@ namespace Ixtador.Forms
                     // then short ticks again.
                     for (i = 1; i < 5; i++)
                     {
-                        tickX = (float)(position + minorStep * (double)i + offset);
+                        tickX = (float)(position + minorStep * i + offset);
                         graphics.DrawLine(pen, tickX, 0.0f, tickX, PixelsToUnits(2));
                     }
-                    tickX = (float)(position + minorStep * (double)i + offset);
+                    tickX = (float)(position + minorStep * i + offset);
                     graphics.DrawLine(pen, tickX, 0.0f, tickX, PixelsToUnits(6));
                     for (i = 6; i < 10; i++)
                     {
-                        tickX = (float)(position + minorStep * (double)i + offset);
+                        tickX = (float)(position + minorStep * i + offset);
                         graphics.DrawLine(pen, tickX, 0.0f, tickX, PixelsToUnits(2));
                     }
                     position += step;

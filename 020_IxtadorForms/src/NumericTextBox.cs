@@ -204,7 +204,7 @@ namespace Ixtador.Forms
                 }
                 else
                 {
-                    return (float)0;
+                    return 0;
                 }
             }
             set
@@ -751,7 +751,7 @@ namespace Ixtador.Forms
             //Reject the key by default
             e.Handled = true;
 
-            if (AllowedKeyval((char)e.KeyChar) == true)
+            if (AllowedKeyval(e.KeyChar) == true)
             {
                 if (e.KeyChar == CtrlZ)
                 {
