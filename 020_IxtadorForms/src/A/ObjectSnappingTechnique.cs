@@ -246,7 +246,7 @@ namespace A
             Ixtador.Framework.Shapes.IxtadorDot dot = (Ixtador.Framework.Shapes.IxtadorDot)shape;
             if (((int)settings.ObjectSnappingTypesEnabled & 16) > 0)
             {
-                this.AddCandidate(area, GM.A(MPC.A(dot), LPC.A(dot)), (Ixtador.Framework.Shapes.IxtadorShape)dot, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
+                this.AddCandidate(area, GM.A(MPC.A(dot), LPC.A(dot)), dot, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
             }
         }
 
@@ -258,13 +258,13 @@ namespace A
             mid = GM.A((LK.A(JS.A(line)) + LK.A(GS.A(line))) / 2f, (KK.A(JS.A(line)) + KK.A(GS.A(line))) / 2f);
             if (((int)settings.ObjectSnappingTypesEnabled & 1) > 0)
             {
-                this.AddCandidate(area, JS.A(line), (Ixtador.Framework.Shapes.IxtadorShape)line, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
-                this.AddCandidate(area, GS.A(line), (Ixtador.Framework.Shapes.IxtadorShape)line, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
+                this.AddCandidate(area, JS.A(line), line, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
+                this.AddCandidate(area, GS.A(line), line, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
             }
 
             if (((int)settings.ObjectSnappingTypesEnabled & 2) > 0)
             {
-                this.AddCandidate(area, mid, (Ixtador.Framework.Shapes.IxtadorShape)line, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.MidPoint);
+                this.AddCandidate(area, mid, line, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.MidPoint);
             }
         }
 
@@ -293,18 +293,18 @@ namespace A
                     float endY = direction * MRC.A(spiral) * turns * (float)WL.A(2 * Math.PI * turns + theta) +
                                  KK.A(IRC.A(spiral));
                     this.AddCandidate(area, GM.A(endX, endY),
-                        (Ixtador.Framework.Shapes.IxtadorShape)spiral, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
+                        spiral, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
                 }
 
                 // The start point is offset from the centre by IRC, the same offset applied to the
                 // far end above.
                 this.AddCandidate(area, GM.A(x + LK.A(IRC.A(spiral)), y + KK.A(IRC.A(spiral))),
-                    (Ixtador.Framework.Shapes.IxtadorShape)spiral, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
+                    spiral, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
             }
 
             if (((int)settings.ObjectSnappingTypesEnabled & 4) > 0)
             {
-                this.AddCandidate(area, IRC.A(spiral), (Ixtador.Framework.Shapes.IxtadorShape)spiral, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Center);
+                this.AddCandidate(area, IRC.A(spiral), spiral, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Center);
             }
         }
 
@@ -352,7 +352,7 @@ namespace A
                             WOC.A(XOC.A(subpaths, SKC.A(subpaths) - 1)));
                         if (((int)settings.ObjectSnappingTypesEnabled & 2) > 0)
                         {
-                            this.AddCandidate(area, mid, (Ixtador.Framework.Shapes.IxtadorShape)path,
+                            this.AddCandidate(area, mid, path,
                                 Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.MidPoint);
                         }
                     }
@@ -375,7 +375,7 @@ namespace A
                 int i = 0;
                 while (i < lastIndex)
                 {
-                    this.AddCandidate(area, ZJC.A(AKC.A(bezierPath), i), (Ixtador.Framework.Shapes.IxtadorShape)bezierPath,
+                    this.AddCandidate(area, ZJC.A(AKC.A(bezierPath), i), bezierPath,
                         Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
                     i += 3;
                 }
@@ -392,7 +392,7 @@ namespace A
             Ixtador.Framework.Shapes.IxtadorEllipticalArc arc = (Ixtador.Framework.Shapes.IxtadorEllipticalArc)shape;
             if (((int)settings.ObjectSnappingTypesEnabled & 4) > 0)
             {
-                this.AddCandidate(area, QJC.A(arc), (Ixtador.Framework.Shapes.IxtadorShape)arc,
+                this.AddCandidate(area, QJC.A(arc), arc,
                     Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Center);
             }
 
@@ -405,9 +405,9 @@ namespace A
                         SJC.A(arc), SJC.A(arc) * RJC.A(arc), IKC.A(arc));
                     Ixtador.Framework.Shapes.IxtadorPoint endPointOnArc = GetEllipsePoint(FJC.A(arc) + CHC.A(arc),
                         QJC.A(arc), SJC.A(arc), SJC.A(arc) * RJC.A(arc), IKC.A(arc));
-                    this.AddCandidate(area, startPointOnArc, (Ixtador.Framework.Shapes.IxtadorShape)arc,
+                    this.AddCandidate(area, startPointOnArc, arc,
                         Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
-                    this.AddCandidate(area, endPointOnArc, (Ixtador.Framework.Shapes.IxtadorShape)arc,
+                    this.AddCandidate(area, endPointOnArc, arc,
                         Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
                 }
                 else
@@ -415,7 +415,7 @@ namespace A
                     Ixtador.Framework.Shapes.IxtadorPoint startPointOnArc =
                         GetEllipsePoint(FJC.A(arc), QJC.A(arc), SJC.A(arc), SJC.A(arc) * RJC.A(arc),
                             IKC.A(arc));
-                    this.AddCandidate(area, startPointOnArc, (Ixtador.Framework.Shapes.IxtadorShape)arc,
+                    this.AddCandidate(area, startPointOnArc, arc,
                         Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
                 }
             }
@@ -437,39 +437,39 @@ namespace A
                     // within the sweep CHC starting at FJC + IKC.
                     if (ESD.A(0 + IKC.A(arc), FJC.A(arc) + IKC.A(arc), CHC.A(arc)))
                     {
-                        this.AddCandidate(area, quadrant0, (Ixtador.Framework.Shapes.IxtadorShape)arc,
+                        this.AddCandidate(area, quadrant0, arc,
                             Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Quadrant);
                     }
 
                     if (ESD.A((float)(Math.PI / 2 + IKC.A(arc)), FJC.A(arc) + IKC.A(arc),
                             CHC.A(arc)))
                     {
-                        this.AddCandidate(area, quadrant90, (Ixtador.Framework.Shapes.IxtadorShape)arc,
+                        this.AddCandidate(area, quadrant90, arc,
                             Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Quadrant);
                     }
 
                     if (ESD.A((float)(Math.PI + IKC.A(arc)), FJC.A(arc) + IKC.A(arc), CHC.A(arc)))
                     {
-                        this.AddCandidate(area, quadrant180, (Ixtador.Framework.Shapes.IxtadorShape)arc,
+                        this.AddCandidate(area, quadrant180, arc,
                             Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Quadrant);
                     }
 
                     if (ESD.A((float)(3 * Math.PI / 2 + IKC.A(arc)), FJC.A(arc) + IKC.A(arc),
                             CHC.A(arc)))
                     {
-                        this.AddCandidate(area, quadrant270, (Ixtador.Framework.Shapes.IxtadorShape)arc,
+                        this.AddCandidate(area, quadrant270, arc,
                             Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Quadrant);
                     }
                 }
                 else
                 {
-                    this.AddCandidate(area, quadrant0, (Ixtador.Framework.Shapes.IxtadorShape)arc,
+                    this.AddCandidate(area, quadrant0, arc,
                         Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Quadrant);
-                    this.AddCandidate(area, quadrant90, (Ixtador.Framework.Shapes.IxtadorShape)arc,
+                    this.AddCandidate(area, quadrant90, arc,
                         Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Quadrant);
-                    this.AddCandidate(area, quadrant180, (Ixtador.Framework.Shapes.IxtadorShape)arc,
+                    this.AddCandidate(area, quadrant180, arc,
                         Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Quadrant);
-                    this.AddCandidate(area, quadrant270, (Ixtador.Framework.Shapes.IxtadorShape)arc,
+                    this.AddCandidate(area, quadrant270, arc,
                         Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Quadrant);
                 }
             }
@@ -490,7 +490,7 @@ namespace A
 
                 while (i < ZIC.A(GKC.A(polyline)))
                 {
-                    this.AddCandidate(area, DKC.A(GKC.A(polyline), i), (Ixtador.Framework.Shapes.IxtadorShape)polyline,
+                    this.AddCandidate(area, DKC.A(GKC.A(polyline), i), polyline,
                         Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.EndPoint);
                     i++;
                 }
@@ -505,7 +505,7 @@ namespace A
                     mid = GM.A((LK.A(DKC.A(GKC.A(polyline), k - 1)) +
                                 LK.A(DKC.A(GKC.A(polyline), k))) / 2f,
                         (KK.A(DKC.A(GKC.A(polyline), k - 1)) + KK.A(DKC.A(GKC.A(polyline), k))) / 2f);
-                    this.AddCandidate(area, mid, (Ixtador.Framework.Shapes.IxtadorShape)polyline,
+                    this.AddCandidate(area, mid, polyline,
                         Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.MidPoint);
                     k++;
                 }
@@ -516,7 +516,7 @@ namespace A
                                 LK.A(DKC.A(GKC.A(polyline), 0))) / 2f,
                         (KK.A(DKC.A(GKC.A(polyline), ZIC.A(GKC.A(polyline)) - 1)) +
                          KK.A(DKC.A(GKC.A(polyline), 0))) / 2f);
-                    this.AddCandidate(area, mid, (Ixtador.Framework.Shapes.IxtadorShape)polyline,
+                    this.AddCandidate(area, mid, polyline,
                         Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.MidPoint);
                 }
             }
@@ -529,7 +529,7 @@ namespace A
                     // (1,1). A closed list that repeats its first vertex would weight that vertex
                     // twice.
                     Ixtador.Framework.Shapes.IxtadorPoint centroid = GetCentroid(polyline);
-                    this.AddCandidate(area, centroid, (Ixtador.Framework.Shapes.IxtadorShape)polyline,
+                    this.AddCandidate(area, centroid, polyline,
                         Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Center);
                 }
             }
@@ -552,18 +552,18 @@ namespace A
                     Ixtador.Framework.Shapes.IxtadorPoint corner1 = corners[1];
                     Ixtador.Framework.Shapes.IxtadorPoint corner2 = corners[2];
                     Ixtador.Framework.Shapes.IxtadorPoint corner3 = corners[3];
-                    this.AddCandidate(area, corner0, (Ixtador.Framework.Shapes.IxtadorShape)text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
-                    this.AddCandidate(area, corner1, (Ixtador.Framework.Shapes.IxtadorShape)text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
-                    this.AddCandidate(area, corner2, (Ixtador.Framework.Shapes.IxtadorShape)text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
-                    this.AddCandidate(area, corner3, (Ixtador.Framework.Shapes.IxtadorShape)text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
+                    this.AddCandidate(area, corner0, text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
+                    this.AddCandidate(area, corner1, text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
+                    this.AddCandidate(area, corner2, text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
+                    this.AddCandidate(area, corner3, text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
                     this.AddCandidate(area, GM.A((LK.A(corner0) + LK.A(corner1)) / 2f, (KK.A(corner0) + KK.A(corner1)) / 2f),
-                        (Ixtador.Framework.Shapes.IxtadorShape)text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
+                        text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
                     this.AddCandidate(area, GM.A((LK.A(corner1) + LK.A(corner2)) / 2f, (KK.A(corner1) + KK.A(corner2)) / 2f),
-                        (Ixtador.Framework.Shapes.IxtadorShape)text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
+                        text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
                     this.AddCandidate(area, GM.A((LK.A(corner2) + LK.A(corner3)) / 2f, (KK.A(corner2) + KK.A(corner3)) / 2f),
-                        (Ixtador.Framework.Shapes.IxtadorShape)text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
+                        text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
                     this.AddCandidate(area, GM.A((LK.A(corner3) + LK.A(corner0)) / 2f, (KK.A(corner3) + KK.A(corner0)) / 2f),
-                        (Ixtador.Framework.Shapes.IxtadorShape)text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
+                        text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
                     System.Collections.Generic.List<Ixtador.Framework.Shapes.IxtadorPoint> linePoints = GetTextLinePoints(text);
                     int i = 0;
                     // linePoints holds triples in the order line start, middle, line end. Each
@@ -573,12 +573,12 @@ namespace A
                     while (i < ZIC.A(linePoints) - 2)
                     {
                         this.AddCandidate(area, GM.A(LK.A(corners[0]), KK.A(DKC.A(linePoints, i))),
-                            (Ixtador.Framework.Shapes.IxtadorShape)text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
+                            text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
                         this.AddCandidate(area, GM.A((LK.A(corners[0]) + LK.A(corners[1])) / 2f,
                                 KK.A(DKC.A(linePoints, i + 1))),
-                            (Ixtador.Framework.Shapes.IxtadorShape)text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
+                            text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
                         this.AddCandidate(area, GM.A(LK.A(corners[1]), KK.A(DKC.A(linePoints, i + 2))),
-                            (Ixtador.Framework.Shapes.IxtadorShape)text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
+                            text, Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Node);
                         i += 3;
                     }
                 }
@@ -1188,7 +1188,7 @@ namespace A
             while (k < RM.A(parameters))
             {
                 Ixtador.Framework.Shapes.IxtadorPoint point = Interpolate(QM.A(parameters, k), JS.A(line), GS.A(line));
-                this.AddCandidate(area, point, (Ixtador.Framework.Shapes.IxtadorShape)line,
+                this.AddCandidate(area, point, line,
                     Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Intersection);
                 k++;
             }
@@ -1358,7 +1358,7 @@ namespace A
             {
                 Ixtador.Framework.Shapes.IxtadorPoint point = GetEllipsePoint(QM.A(angles, k), QJC.A(arc), SJC.A(arc),
                     RJC.A(arc) * SJC.A(arc), IKC.A(arc));
-                this.AddCandidate(area, point, (Ixtador.Framework.Shapes.IxtadorShape)arc,
+                this.AddCandidate(area, point, arc,
                     Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Intersection);
                 k++;
             }
@@ -1787,7 +1787,7 @@ namespace A
             while (m < DTD.A(parameters))
             {
                 Ixtador.Framework.Shapes.IxtadorPoint point = GetSegmentPoint(ETD.A(parameters, m), copy);
-                this.AddCandidate(area, point, (Ixtador.Framework.Shapes.IxtadorShape)copy,
+                this.AddCandidate(area, point, copy,
                     Ixtador.Forms.Cad.Snap.ObjectSnappingTypes.Intersection);
                 m++;
             }
