@@ -169,7 +169,7 @@ namespace Ixtador.Forms.Cad.CustomShape.Camera
 			counterSave = -1;
 			circleCount = 0;
 
-			double slope = (double)(rightPoint.Y - leftPoint.Y) / 
+			double slope = (rightPoint.Y - leftPoint.Y) / 
 				(double)(rightPoint.X - leftPoint.X);
 			double intercept = rightPoint.Y - slope * rightPoint.X;
 
