@@ -307,7 +307,7 @@ namespace Ixtador.Forms.Cad.Dialog
         {
             _errorValueTextBox.Minimum = 0;
             _errorValueTextBox.Maximum = 
-                ((float)int.MaxValue);
+                int.MaxValue;
         }
 
         #endregion

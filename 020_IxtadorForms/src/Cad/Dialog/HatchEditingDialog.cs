@@ -403,7 +403,7 @@ namespace Ixtador.Forms.Cad.Dialog
                 Int32 localeFlags = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft
                     ? (Int32)MessageBoxOptions.RtlReading
                     | (Int32)MessageBoxOptions.RightAlign
-                    : (Int32)0;
+                    : 0;
                 DialogResult result = MessageBox.Show("Необходимо использовать хотя бы один шаблон штриховки",
                                                                     "Ошибка создания поверхности",
                                                                      MessageBoxButtons.OK,

@@ -290,7 +290,7 @@ namespace Ixtador.Forms.Cad.Dialog
                         hatchAttrNumericUpDown_OriginY.Value = ((float)fatch.BaseY);
                         hatchAttrNumericUpDown_OffsetY.Value = ((float)fatch.OffsetY);
                         cmbHatchCornerStyle.SelectedIndex = ((int)fatch.CornerStyle);
-                        checkBox_Relative.Checked = ((bool)fatch.Relative);
+                        checkBox_Relative.Checked = fatch.Relative;
                         break;
 
                     case HatchingStyle.Offset:
@@ -315,9 +315,9 @@ namespace Ixtador.Forms.Cad.Dialog
                         panel_Helix.Visible = false;
 
                         hatchAttrNumericUpDown_OutsideOffset.Value = ((float)foffsetinout.OutsideOffsetGap);
-                        hatchAttrNumericUpDown_OutsideCount.Value = ((float)foffsetinout.OutsideOffsetCount);
+                        hatchAttrNumericUpDown_OutsideCount.Value = foffsetinout.OutsideOffsetCount;
                         hatchAttrNumericUpDown_InsideOffset.Value = ((float)foffsetinout.InsideOffsetGap);
-                        hatchAttrNumericUpDown_InsideCount.Value = ((float)foffsetinout.InsideOffsetCount);
+                        hatchAttrNumericUpDown_InsideCount.Value = foffsetinout.InsideOffsetCount;
                         comboBox_HatchCornerStyle.SelectedIndex = ((int)foffsetinout.CornerStyle);
                         break;
 
@@ -444,7 +444,7 @@ namespace Ixtador.Forms.Cad.Dialog
                     fHpatternline.Angle = ((float)((double)hatchAttrNumericUpDown_Angle.Value * 3.1415926535897931 / 180.0));
                     fHpatternline.BaseX = ((float)hatchAttrNumericUpDown_OriginX.Value);
                     fHpatternline.LineStyle = (HatchLineStyle)Enum.Parse(typeof(HatchLineStyle), (string)cmbHatchStyle.SelectedItem);
-                    fHpatternline.Relative = (bool)checkBox_Relative.Checked;
+                    fHpatternline.Relative = checkBox_Relative.Checked;
                     fHpatternline.BaseY = ((float)hatchAttrNumericUpDown_OriginY.Value);
                     fHpatternline.CornerStyle = ((HatchCornerStyle)cmbHatchCornerStyle.SelectedIndex);
                 }

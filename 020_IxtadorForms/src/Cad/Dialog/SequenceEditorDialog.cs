@@ -79,7 +79,7 @@ namespace Ixtador.Forms.Cad.Dialog
             {
                 foreach (T item in items)
                 {
-                    list.Items.Add(item is SequenceEditorLayer layer ? (object)layer.LayerName : item);
+                    list.Items.Add(item is SequenceEditorLayer layer ? layer.LayerName : item);
                 }
             }
             filling = false;

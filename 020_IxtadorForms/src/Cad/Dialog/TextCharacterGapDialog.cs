@@ -45,7 +45,7 @@ public class TextCharacterGapDialog : Form
         // Invalid text while typing leaves the last valid gap in place, so Cancel or an abandoned
         // entry still returns a value within range.
         if (tb_CharacterGap.ValueIsValid)
-            _characterGap = (float)tb_CharacterGap.Value;
+            _characterGap = tb_CharacterGap.Value;
     }
 
 
@@ -56,7 +56,7 @@ public class TextCharacterGapDialog : Form
             // Setting DialogResult is what closes a modal dialog. If the input is invalid the
             // dialog stays open and the previous gap is kept.
             DialogResult = DialogResult.OK;
-            _characterGap = (float)tb_CharacterGap.Value;
+            _characterGap = tb_CharacterGap.Value;
         }
     }
 
