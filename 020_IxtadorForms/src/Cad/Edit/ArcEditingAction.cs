@@ -841,36 +841,36 @@ namespace Ixtador.Forms.Cad.Edit
 					thirdPoint.SetLocation((float)(centerX + radius * Math.Cos(startAngle + angle + sweepAngle / 2f)), (float)(centerY + radius * Math.Sin(startAngle + angle + sweepAngle / 2f)));
 
 					//move start point selected
-					if ((int)(hotspotSelectionMask ^ ArcEditingState.FirstPointDrag) == 0)
+					if ((hotspotSelectionMask ^ ArcEditingState.FirstPointDrag) == 0)
 					{
 						firstPoint.Offset(dx, dy);
 						success = SetThreePointArc(secondPoint, thirdPoint, firstPoint, ref centerX, ref centerY, ref radius, ref startAngle, ref sweepAngle, ref angle);
 					}
 					//move end point selected
-					else if ((int)(hotspotSelectionMask ^ ArcEditingState.LastPointDrag) == 0)
+					else if ((hotspotSelectionMask ^ ArcEditingState.LastPointDrag) == 0)
 					{
 						secondPoint.Offset(dx, dy);
 						success = SetFirstPointArc(firstPoint, thirdPoint, secondPoint, ref centerX, ref centerY, ref radius, ref startAngle, ref sweepAngle, ref angle);
 					}
 					//move middle point selected
-					else if ((int)(hotspotSelectionMask ^ ArcEditingState.MidPointDrag) == 0)
+					else if ((hotspotSelectionMask ^ ArcEditingState.MidPointDrag) == 0)
 					{
 						thirdPoint.Offset(dx, dy);
 						success = SetSecondPointArc(firstPoint, secondPoint, thirdPoint, ref centerX, ref centerY, ref radius, ref startAngle, ref sweepAngle, ref angle);
 					}
 					//move start angle handle selected
-					else if ((int)(hotspotSelectionMask ^ ArcEditingState.StartAngleHotspotDrag) == 0)
+					else if ((hotspotSelectionMask ^ ArcEditingState.StartAngleHotspotDrag) == 0)
 					{
 						float newAngle = (float)Math.Atan2(firstPoint.Y + dy - centerY, firstPoint.X + dx - centerX);
 						success = this.SetStartAngle(newAngle, ref startAngle, ref sweepAngle, ref angle);
 					}
 					//move end angle handle selected
-					else if ((int)(hotspotSelectionMask ^ ArcEditingState.EndAngleHotspotDrag) == 0)
+					else if ((hotspotSelectionMask ^ ArcEditingState.EndAngleHotspotDrag) == 0)
 					{
 						success = ArcEditingAction.SetSweepAngle((float)Math.Atan2(secondPoint.Y + dy - centerY, secondPoint.X + dx - centerX), startAngle, ref sweepAngle, ref angle);
 					}
 					//move radius hotspot handle selected
-					else if ((int)(hotspotSelectionMask ^ ArcEditingState.RadiusHotspotDrag) == 0)
+					else if ((hotspotSelectionMask ^ ArcEditingState.RadiusHotspotDrag) == 0)
 					{
 						thirdPoint.Offset(dx, dy);
 						// The radius is measured from the stored center, not from centerX/centerY.
@@ -1089,7 +1089,7 @@ namespace Ixtador.Forms.Cad.Edit
 				hotspotSelectionMask |= (ArcEditingState)this.SelectedHotspots[i].Id;
 			}
 
-			if ((int)hotspotSelectionMask == 0)
+			if (hotspotSelectionMask == 0)
 			{
 				graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
 				graphics.DrawEllipticalArc(centerX, centerY, radius, 1f, angle, startAngle, sweepAngle);
@@ -1110,25 +1110,25 @@ namespace Ixtador.Forms.Cad.Edit
 				thirdPoint.SetLocation((float)(centerX + radius * Math.Cos(startAngle + angle + sweepAngle / 2f)), (float)(centerY + radius * Math.Sin(startAngle + angle + sweepAngle / 2f)));
 
 				// drag start point
-				if ((int)(hotspotSelectionMask ^ ArcEditingState.FirstPointDrag) == 0)
+				if ((hotspotSelectionMask ^ ArcEditingState.FirstPointDrag) == 0)
 				{
 					this.firstPoint.Offset(dx, dy);
 					ArcEditingAction.SetThreePointArc(secondPoint, thirdPoint, firstPoint, ref centerX, ref centerY, ref radius, ref startAngle, ref sweepAngle, ref angle);
 				}
 				// drag end point
-				else if ((int)(hotspotSelectionMask ^ ArcEditingState.LastPointDrag) == 0)
+				else if ((hotspotSelectionMask ^ ArcEditingState.LastPointDrag) == 0)
 				{
 					this.secondPoint.Offset(dx, dy);
 					ArcEditingAction.SetFirstPointArc(firstPoint, thirdPoint, secondPoint, ref centerX, ref centerY, ref radius, ref startAngle, ref sweepAngle, ref angle);
 				}
 				// drag middle point
-				else if ((int)(hotspotSelectionMask ^ ArcEditingState.MidPointDrag) == 0)
+				else if ((hotspotSelectionMask ^ ArcEditingState.MidPointDrag) == 0)
 				{
 					this.thirdPoint.Offset(dx, dy);
 					ArcEditingAction.SetSecondPointArc(firstPoint, secondPoint, thirdPoint, ref centerX, ref centerY, ref radius, ref startAngle, ref sweepAngle, ref angle);
 				}
 				// drag start angle pivot
-				else if ((int)(hotspotSelectionMask ^ ArcEditingState.StartAngleHotspotDrag) == 0)
+				else if ((hotspotSelectionMask ^ ArcEditingState.StartAngleHotspotDrag) == 0)
 				{
 					float newAngle = (float)Math.Atan2(this.firstPoint.Y + dy - centerY, this.firstPoint.X + dx - centerX);
 					this.SetStartAngle(newAngle, ref startAngle, ref sweepAngle, ref angle);
@@ -1139,7 +1139,7 @@ namespace Ixtador.Forms.Cad.Edit
 					graphics.DrawLine(centerX, centerY, tempX, tempY);
 				}
 				// drag end angle pivot
-				else if ((int)(hotspotSelectionMask ^ ArcEditingState.EndAngleHotspotDrag) == 0)
+				else if ((hotspotSelectionMask ^ ArcEditingState.EndAngleHotspotDrag) == 0)
 				{
 					ArcEditingAction.SetSweepAngle((float)Math.Atan2(this.secondPoint.Y + dy - centerY, this.secondPoint.X + dx - centerX), startAngle, ref sweepAngle, ref angle);
 					tempX = centerX + (float)(radius * Math.Cos(startAngle + angle + sweepAngle));
@@ -1148,7 +1148,7 @@ namespace Ixtador.Forms.Cad.Edit
 					graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
 					graphics.DrawLine(centerX, centerY, tempX, tempY);
 				}
-				else if ((int)(hotspotSelectionMask ^ ArcEditingState.RadiusHotspotDrag) == 0)
+				else if ((hotspotSelectionMask ^ ArcEditingState.RadiusHotspotDrag) == 0)
 				{
 					this.thirdPoint.Offset(dx, dy);
 

@@ -124,7 +124,7 @@ namespace Ixtador.Forms.Cad.Edit
         
             // Snapshot taken before any change. The undo command needs both the old state and the
             // new state of the shape.
-            IxtadorShape oldEntity = editingCircle.Clone() as IxtadorShape;
+            IxtadorShape oldEntity = editingCircle.Clone();
             
             if (!e.Cancelled)
             {
@@ -324,7 +324,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// <param name="undoCommands">撤销命令列表。</param>
         public override void MoveSelectedHotspots(float dx, float dy, IList<ICommand> undoCommands)
         {
-            IxtadorShape oldEntity = editingCircle.Clone() as IxtadorShape;
+            IxtadorShape oldEntity = editingCircle.Clone();
             
             if (MoveEditingCircle(dx, dy))
             {
@@ -669,7 +669,7 @@ namespace Ixtador.Forms.Cad.Edit
         {
             if (IsShapeEditable(editingCircle))
             {
-                IxtadorShape oldEntity = editingCircle.Clone() as IxtadorShape;
+                IxtadorShape oldEntity = editingCircle.Clone();
                 editingCircle.Move(dx, dy);
 
                 ICommand editingCommand = CreateShapePropertyChangedCmd(oldEntity, editingCircle);
@@ -701,7 +701,7 @@ namespace Ixtador.Forms.Cad.Edit
             hotspotType = EditType.HOVERROTATESHAPE;
             ActionToken token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, "ROTATE_CIRCLE");
 
-            IxtadorShape oldEntity = editingCircle.Clone() as IxtadorShape;
+            IxtadorShape oldEntity = editingCircle.Clone();
             editingCircle.Rotate(rotationAngle, RotationRefPoint);
             
             IActionReceiver.InvalidateView(InvalidateViewLevels.ShapeLayers);
@@ -753,7 +753,7 @@ namespace Ixtador.Forms.Cad.Edit
                 // shape is rotated only when the editor allows rotation.
                 if (ShapeRotatable)
                 {
-                    IxtadorShape oldEntity = editingCircle.Clone() as IxtadorShape;
+                    IxtadorShape oldEntity = editingCircle.Clone();
                     editingCircle.Rotate(rotationAngle, rotationRefPoint);
 
                     ICommand editingCommand = CreateShapePropertyChangedCmd(oldEntity, editingCircle);
@@ -1069,7 +1069,7 @@ namespace Ixtador.Forms.Cad.Edit
                 float moveX = mouseEventArgs.X - startingPoint.X;
                 float moveY = mouseEventArgs.Y - startingPoint.Y;
 
-                IxtadorShape oldEntity = editingCircle.Clone() as IxtadorShape;
+                IxtadorShape oldEntity = editingCircle.Clone();
                 ActionToken token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, "MOVE_ELLIPTICALARC");
 
                 editingCircle.Move(moveX, moveY);

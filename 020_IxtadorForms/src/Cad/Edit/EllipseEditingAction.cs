@@ -755,7 +755,7 @@ namespace Ixtador.Forms.Cad.Edit
                     this.SelectedHotspots[i]);
             }
             // With nothing selected, the unchanged shape is drawn with every hotspot.
-            if ((int)multipleState == (int)RadiusEditingState.Idle)
+            if (multipleState == (int)RadiusEditingState.Idle)
             {
                 graphics.SetDrawingColor(this.IActionReceiver.Environment.EditingShapeColor);
                 // DrawArc takes the minor axis as a ratio, so the absolute minorR is divided by

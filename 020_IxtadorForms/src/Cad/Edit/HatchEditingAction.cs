@@ -546,7 +546,7 @@ public class HatchEditingAction : ShapeEditingAction
 		// dy. Positions build up from the origin, so every offset is relative to the end of the
 		// previous segment.
 		for( int i = 0; i < boundaries.Length; i += 4 ) {
-			if (boundaries[i] == (float)LogoUtil.LogoDraw) {
+			if (boundaries[i] == LogoUtil.LogoDraw) {
 				endX = startX + boundaries[i + 1];
 				endY = startY + boundaries[i + 2];
 				var unitEndX = endX - startX;
@@ -576,7 +576,7 @@ public class HatchEditingAction : ShapeEditingAction
 				}
         		startX = endX;
 				startY = endY;
-			}else if(boundaries[i] == (float)LogoUtil.LogoMove) {
+			}else if(boundaries[i] == LogoUtil.LogoMove) {
 				startX += boundaries[i + 1];
 				startY += boundaries[i + 2];
 			}

@@ -398,22 +398,22 @@ namespace Ixtador.Forms.Cad.Edit
                 float num7 = 2f * num3;
                 graphics.SetDrawingColor(num4);
                 graphics.SetDrawingColor(num5);
-                graphics.DrawCircle(rotationMarkCenter.X, rotationMarkCenter.Y, num3 / (float)2);
+                graphics.DrawCircle(rotationMarkCenter.X, rotationMarkCenter.Y, num3 / 2);
                 graphics.SetDrawingColor(num4);
                 // The arc has a radius of two mark sizes and spans from -3π/8 to +3π/8, which is
                 // 67.5 degrees each side of the positive X axis.
                 graphics.DrawEllipticalArc(rotationMarkCenter.X, rotationMarkCenter.Y, num7, 1f, 0f, 0f - (float)Math.PI * 3f / 8f, (float)Math.PI * 3f / 8f);
-                float start = num6 / (float)2;
+                float start = num6 / 2;
                 float x = rotationMarkCenter.X + num7;
                 float y = rotationMarkCenter.Y;
                 // The arrow stub starts at the handle point at angle π/2 and is three quarters of
                 // a mark size long.
-                graphics.DrawHotspotArrow(x, y, start, 3f * num3 / (float)4, num5);
+                graphics.DrawHotspotArrow(x, y, start, 3f * num3 / 4, num5);
                 // The centre dot and shape previews are drawn only while a rotation action exists,
                 // so Rotating without one draws only the mark.
                 if (rotating && rotationAction != null)
                 {
-                    float radius = num3 / (float)2;
+                    float radius = num3 / 2;
                     graphics.SetDrawingColor(num2);
                     graphics.DrawCircle(rotationCenter.X, rotationCenter.Y, radius / 5f);
                     graphics.DrawCircle(rotationCenter.X, rotationCenter.Y, radius);

@@ -377,7 +377,7 @@ namespace Ixtador.Forms.Cad.Edit
             List<Subpath> copy = new List<Subpath>();
             for (int i = 0; i < subpaths.Count; i++)
             {
-                copy.Add((Subpath)subpaths[i].Clone());
+                copy.Add(subpaths[i].Clone());
             }
             return copy;
         }

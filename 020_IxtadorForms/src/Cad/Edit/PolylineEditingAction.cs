@@ -412,7 +412,7 @@ namespace Ixtador.Forms.Cad.Edit
 
             // Cloned before the edit branch so undo holds the state before the vertex change. When
             // the action is cancelled the clone is simply discarded.
-            IxtadorShape bsShapeDria = (IxtadorShape)this.polyline.Clone();
+            IxtadorShape bsShapeDria = this.polyline.Clone();
 
             // キャンセルでないなら
             if (!e.IsCanceled)
@@ -494,7 +494,7 @@ namespace Ixtador.Forms.Cad.Edit
                 }
 
                 // undoマネージャに履歴を登録       
-                IxtadorShape bsShapeDria = (IxtadorShape)this.polyline.Clone();
+                IxtadorShape bsShapeDria = this.polyline.Clone();
 
                 ActionToken action = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "ポリライン編集");
 
@@ -534,7 +534,7 @@ namespace Ixtador.Forms.Cad.Edit
                 }
 
                 // undoマネージャに履歴を登録       
-                IxtadorShape bsShapeDria = (IxtadorShape)this.polyline.Clone();
+                IxtadorShape bsShapeDria = this.polyline.Clone();
 
                 ActionToken action = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "ポリライン編集");
 
@@ -592,7 +592,7 @@ namespace Ixtador.Forms.Cad.Edit
 
             // The snapshot is taken before any change, so the undo command restores the shape as
             // it was before the removal or insertion.
-            IxtadorShape bsShapeDria = (IxtadorShape)this.polyline.Clone();
+            IxtadorShape bsShapeDria = this.polyline.Clone();
 
             // A vertex is removed only while more than two remain, so the line always keeps at
             // least two vertices. When there are two, the click falls through to the insertion
@@ -1013,7 +1013,7 @@ namespace Ixtador.Forms.Cad.Edit
             ActionToken action = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "ポリライン回転");
 
             // Cloned before Rotate so undo restores the orientation before rotation.
-            IxtadorShape bsShapeDria = (IxtadorShape)this.polyline.Clone();
+            IxtadorShape bsShapeDria = this.polyline.Clone();
 
             // Rotation uses the first vertex as its centre, the same point that RotationPoint and
             // RotationRefPoint return.
@@ -1510,7 +1510,7 @@ namespace Ixtador.Forms.Cad.Edit
                 this.editMode = editModeEnum.NotEditing;
 
                 // Cloned before Move so the undo command holds the position before the drag.
-                IxtadorShape bsShapeDria = (IxtadorShape)this.polyline.Clone();
+                IxtadorShape bsShapeDria = this.polyline.Clone();
 
                 Ixtador.Framework.UndoRedo.ActionToken action = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, "ポリライン移動");
 
