@@ -219,14 +219,14 @@ namespace Ixtador.Forms.Cad.Insert
                         }
                         else
                         {
-                            MessageBoxOptions options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? (MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign) : (MessageBoxOptions)0;
+                            MessageBoxOptions options = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? (MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign) : 0;
                             DialogResult dialogResult = MessageBox.Show("Scale can not be zero please delete the logo and retry.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options);
                         }
                     }
                 }
                 else
                 {
-                    MessageBoxOptions options2 = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? (MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign) : (MessageBoxOptions)0;
+                    MessageBoxOptions options2 = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? (MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign) : 0;
                     MessageBox.Show("The selected image file is not supported.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options2);
                 }
             }
