@@ -383,7 +383,7 @@ namespace Ixtador.Forms.Cad.Operation
                 if (StartBreak == true)
                 {
                     addParameter.Position = 0;
-                    addParameter.CubicNumber = (int)cubicNumber;
+                    addParameter.CubicNumber = cubicNumber;
                     polylineParameterList.Add(addParameter);
                 }
             }
@@ -392,14 +392,14 @@ namespace Ixtador.Forms.Cad.Operation
                 if (EndBreak == true )
                 {
                     addParameter.Position = 1;
-                    addParameter.CubicNumber = (int)cubicNumber;
+                    addParameter.CubicNumber = cubicNumber;
                     polylineParameterList.Add(addParameter);
                 }
             }
             else if (t > 0 && t < 1)
             {
 				addParameter.Position = t;
-                addParameter.CubicNumber = (int)cubicNumber;
+                addParameter.CubicNumber = cubicNumber;
                 polylineParameterList.Add(addParameter);
             }
 		}
@@ -508,7 +508,7 @@ namespace Ixtador.Forms.Cad.Operation
 
                 // The corner points are cloned, so the result never shares point objects with the
                 // source curve.
-                dpt[0][k] = (IxtadorPoint)cubicBezierLine[k].Clone();
+                dpt[0][k] = cubicBezierLine[k].Clone();
             }
 
             for (int i = 1; i < 4; i++)
@@ -622,14 +622,14 @@ namespace Ixtador.Forms.Cad.Operation
 					resultBezier1.Points.Clear();
 					resultBezier1.BezierModeList.Clear();
 
-					i = ((int)polylineParameterList[2].CubicNumber) * 3;
+					i = polylineParameterList[2].CubicNumber * 3;
 
 					resultPointList1.AddRange(SplitBezier((float)polylineParameterList[2].Position,
 						pointList[i], pointList[i + 1], pointList[i + 2], pointList[i + 3], false));
 
 					// Copies the whole cubics after the split one. The split already supplied the
 					// first four points of the kept part, so copying starts at 3n + 4.
-					for (int k = ((int)polylineParameterList[2].CubicNumber) * 3 + 4; k < pointList.Count; k++)
+					for (int k = polylineParameterList[2].CubicNumber * 3 + 4; k < pointList.Count; k++)
 					{
 						resultPointList1.Add(pointList[k]);
 					}
@@ -638,7 +638,7 @@ namespace Ixtador.Forms.Cad.Operation
 
 					// Connection modes are taken per cubic from the split cubic through the last
 					// one, matching the points kept.
-					AddBezierModesToClosedBezier(resultBezier1, bezierModeList, (int)polylineParameterList[2].CubicNumber, bezierModeList.Count - 1);
+					AddBezierModesToClosedBezier(resultBezier1, bezierModeList, polylineParameterList[2].CubicNumber, bezierModeList.Count - 1);
 
 					resultBezier2 = null;
 					isEdited = true;
@@ -680,11 +680,11 @@ namespace Ixtador.Forms.Cad.Operation
 						resultBezier1.Points.Clear();
 						resultBezier1.BezierModeList.Clear();
 
-						i = ((int)polylineParameterList[polylineParameterList.Count - 3].CubicNumber) * 3;
+						i = polylineParameterList[polylineParameterList.Count - 3].CubicNumber * 3;
 
 						// Copies whole cubics before the split one. The left split then adds that
 						// cubic's start point and the three new points.
-						for (int k = 0; k < ((int)polylineParameterList[polylineParameterList.Count - 3].CubicNumber) * 3; k++)
+						for (int k = 0; k < polylineParameterList[polylineParameterList.Count - 3].CubicNumber * 3; k++)
 						{
 							resultPointList1.Add(pointList[k]);
 						}
@@ -694,7 +694,7 @@ namespace Ixtador.Forms.Cad.Operation
 
 						AddPointsToClosedBezier(resultBezier1, resultPointList1);
 
-						AddBezierModesToClosedBezier(resultBezier1, bezierModeList, 0, (int)polylineParameterList[polylineParameterList.Count - 3].CubicNumber);
+						AddBezierModesToClosedBezier(resultBezier1, bezierModeList, 0, polylineParameterList[polylineParameterList.Count - 3].CubicNumber);
 
 						resultBezier2 = null;
 
@@ -718,18 +718,18 @@ namespace Ixtador.Forms.Cad.Operation
 				resultBezier1.Points.Clear();
 				resultBezier1.BezierModeList.Clear();
 
-				i = ((int)polylineParameterList[1].CubicNumber) * 3;
+				i = polylineParameterList[1].CubicNumber * 3;
 
 				resultPointList1.AddRange(SplitBezier((float)polylineParameterList[1].Position,
 					pointList[i], pointList[i + 1], pointList[i + 2], pointList[i + 3], false));
 
-				for (int k = ((int)polylineParameterList[1].CubicNumber) * 3 + 4; k < pointList.Count; k++)
+				for (int k = polylineParameterList[1].CubicNumber * 3 + 4; k < pointList.Count; k++)
 				{
 					resultPointList1.Add(pointList[k]);
 				}
 
 				AddPointsToClosedBezier(resultBezier1, resultPointList1);
-				AddBezierModesToClosedBezier(resultBezier1, bezierModeList, (int)polylineParameterList[1].CubicNumber, bezierModeList.Count - 1);
+				AddBezierModesToClosedBezier(resultBezier1, bezierModeList, polylineParameterList[1].CubicNumber, bezierModeList.Count - 1);
 
 				resultBezier2 = null;
 				isEdited = true;
@@ -746,9 +746,9 @@ namespace Ixtador.Forms.Cad.Operation
 				resultBezier1.Points.Clear();
 				resultBezier1.BezierModeList.Clear();
 
-				i = ((int)polylineParameterList[polylineParameterList.Count - 2].CubicNumber) * 3;
+				i = polylineParameterList[polylineParameterList.Count - 2].CubicNumber * 3;
 
-				for (int k = 0; k < ((int)polylineParameterList[polylineParameterList.Count - 2].CubicNumber) * 3; k++)
+				for (int k = 0; k < polylineParameterList[polylineParameterList.Count - 2].CubicNumber * 3; k++)
 				{
 					resultPointList1.Add(pointList[k]);
 				}
@@ -758,7 +758,7 @@ namespace Ixtador.Forms.Cad.Operation
 
 
 				AddPointsToClosedBezier(resultBezier1, resultPointList1);
-				AddBezierModesToClosedBezier(resultBezier1, bezierModeList, 0, (int)polylineParameterList[polylineParameterList.Count - 2].CubicNumber);
+				AddBezierModesToClosedBezier(resultBezier1, bezierModeList, 0, polylineParameterList[polylineParameterList.Count - 2].CubicNumber);
 
 				resultBezier2 = null;
 
@@ -784,37 +784,37 @@ namespace Ixtador.Forms.Cad.Operation
 							resultBezier1.Points.Clear();
 							resultBezier1.BezierModeList.Clear();
 
-							i = ((int)polylineParameterList[findNumber].CubicNumber) * 3;
+							i = polylineParameterList[findNumber].CubicNumber * 3;
 
 							resultPointList1.AddRange(SplitBezier((float)polylineParameterList[findNumber].Position,
 								pointList[i], pointList[i + 1], pointList[i + 2], pointList[i + 3], false));
 
-							for (int k = ((int)polylineParameterList[findNumber].CubicNumber) * 3 + 4; k < pointList.Count; k++)
+							for (int k = polylineParameterList[findNumber].CubicNumber * 3 + 4; k < pointList.Count; k++)
 							{
 								resultPointList1.Add(pointList[k]);
 							}
 
 							AddPointsToClosedBezier(resultBezier1, resultPointList1);
-							AddBezierModesToClosedBezier(resultBezier1, bezierModeList, (int)polylineParameterList[findNumber].CubicNumber, bezierModeList.Count - 1);
+							AddBezierModesToClosedBezier(resultBezier1, bezierModeList, polylineParameterList[findNumber].CubicNumber, bezierModeList.Count - 1);
 						}
 						else if (findNumber == 2)
 						{
 							resultBezier1 = (IxtadorBezierPath)currentBezierPath.Clone();
 							resultBezier1.Points.Clear();
 							resultBezier1.BezierModeList.Clear();
-							for (int k = 0; k < ((int)polylineParameterList[findNumber - 1].CubicNumber) * 3; k++)
+							for (int k = 0; k < polylineParameterList[findNumber - 1].CubicNumber * 3; k++)
 							{
 								resultPointList1.Add(pointList[k]);
 							}
 
-							i = ((int)polylineParameterList[findNumber - 1].CubicNumber) * 3;
+							i = polylineParameterList[findNumber - 1].CubicNumber * 3;
 
 							resultPointList1.AddRange(SplitBezier((float)polylineParameterList[findNumber - 1].Position,
 								pointList[i], pointList[i + 1], pointList[i + 2], pointList[i + 3], true));
 
 							AddPointsToClosedBezier(resultBezier1, resultPointList1);
 
-							AddBezierModesToClosedBezier(resultBezier1, bezierModeList, 0, (int)polylineParameterList[findNumber - 1].CubicNumber);
+							AddBezierModesToClosedBezier(resultBezier1, bezierModeList, 0, polylineParameterList[findNumber - 1].CubicNumber);
 						}
 
 						resultBezier2 = null;
@@ -842,16 +842,16 @@ namespace Ixtador.Forms.Cad.Operation
 
 							// Whole cubics before the left crossing's cubic go first, then the
 							// left half of that cubic ending at the crossing.
-							for (int k = 0; k < ((int)polylineParameterList[findNumber - 1].CubicNumber) * 3; k++)
+							for (int k = 0; k < polylineParameterList[findNumber - 1].CubicNumber * 3; k++)
 							{
 								resultPointList1.Add(pointList[k]);
 							}
 
-							i = ((int)polylineParameterList[findNumber - 1].CubicNumber) * 3;
+							i = polylineParameterList[findNumber - 1].CubicNumber * 3;
 							resultPointList1.AddRange(SplitBezier((float)polylineParameterList[findNumber - 1].Position,
 								pointList[i], pointList[i + 1], pointList[i + 2], pointList[i + 3], true));
 							AddPointsToClosedBezier(resultBezier1, resultPointList1);
-							AddBezierModesToClosedBezier(resultBezier1, bezierModeList, 0, (int)polylineParameterList[findNumber - 1].CubicNumber);
+							AddBezierModesToClosedBezier(resultBezier1, bezierModeList, 0, polylineParameterList[findNumber - 1].CubicNumber);
 
 							resultBezier2 = (IxtadorBezierPath)currentBezierPath.Clone();
 							resultBezier2.Points.Clear();
@@ -860,18 +860,18 @@ namespace Ixtador.Forms.Cad.Operation
 
 							// The second piece starts at the right crossing and runs to the
 							// original end.
-							i = ((int)polylineParameterList[findNumber].CubicNumber) * 3;
+							i = polylineParameterList[findNumber].CubicNumber * 3;
 
 							resultPointList2.AddRange(SplitBezier((float)polylineParameterList[findNumber].Position,
 								pointList[i], pointList[i + 1], pointList[i + 2], pointList[i + 3], false));
 
-							for (int k = ((int)polylineParameterList[findNumber].CubicNumber) * 3 + 4; k < pointList.Count; k++)
+							for (int k = polylineParameterList[findNumber].CubicNumber * 3 + 4; k < pointList.Count; k++)
 							{
 								resultPointList2.Add(pointList[k]);
 							}
 
 							AddPointsToClosedBezier(resultBezier2, resultPointList2);
-							AddBezierModesToClosedBezier(resultBezier2, bezierModeList, (int)polylineParameterList[findNumber].CubicNumber, bezierModeList.Count - 1);
+							AddBezierModesToClosedBezier(resultBezier2, bezierModeList, polylineParameterList[findNumber].CubicNumber, bezierModeList.Count - 1);
 
 
 							isEdited = true;
@@ -924,8 +924,8 @@ namespace Ixtador.Forms.Cad.Operation
                 {
                     resultBezier1 = null;
                     resultBezier2 = null;
-					int startCubicNumber = (int)parameter1.CubicNumber;
-					int endCubicNumber = (int)parameter2.CubicNumber;
+					int startCubicNumber = parameter1.CubicNumber;
+					int endCubicNumber = parameter2.CubicNumber;
 
 					// Both crossings are on one cubic. Splitting at the first crossing keeps its
 					// right half. Then the second crossing is found again on that half by
@@ -969,8 +969,8 @@ namespace Ixtador.Forms.Cad.Operation
                     {
                         PolylineParameter parameter21 = polylineParameterList[1];
                         PolylineParameter parameter11 = polylineParameterList[result - 1];
-                        int startCubicNumber = (int)parameter21.CubicNumber;
-                        int endCubicNumber = (int)parameter11.CubicNumber;
+                        int startCubicNumber = parameter21.CubicNumber;
+                        int endCubicNumber = parameter11.CubicNumber;
                         int startNum;
                         int endNum;
                         resultBezier1 = (IxtadorBezierPath)currentBezierPath.Clone();
@@ -997,7 +997,7 @@ namespace Ixtador.Forms.Cad.Operation
                         // there are none, the right half of the start cubic already ends on the
                         // end cubic's start point, which the end split adds again. The RemoveAt
                         // drops that duplicate.
-                        for (int iii = (int)startCubicNumber * 3 + 4; iii < (int)endCubicNumber * 3; iii++)
+                        for (int iii = startCubicNumber * 3 + 4; iii < endCubicNumber * 3; iii++)
                         {
                             resultPointList1.Add(bezierPointList[iii]); ;
                             newLinecheck = true;
@@ -1006,12 +1006,12 @@ namespace Ixtador.Forms.Cad.Operation
                             resultPointList1.RemoveAt(resultPointList1.Count - 1);
                         resultPointList1.AddRange(SplitBezier(
                             (float)parameter11.Position,
-                            bezierPointList[(int)endCubicNumber * 3],
+                            bezierPointList[endCubicNumber * 3],
                             bezierPointList[endNum],
                             bezierPointList[endNum + 1],
                             bezierPointList[endNum + 2], true));
                         AddPointsToClosedBezier(resultBezier1, resultPointList1);
-                        AddBezierModesToClosedBezier(resultBezier1, bezierModeList, (int)startCubicNumber, (int)endCubicNumber);
+                        AddBezierModesToClosedBezier(resultBezier1, bezierModeList, startCubicNumber, endCubicNumber);
 
                         resultBezier2 = null;
 
@@ -1021,8 +1021,8 @@ namespace Ixtador.Forms.Cad.Operation
                     {
                         PolylineParameter parameter21 = polylineParameterList[result];
                         PolylineParameter parameter11 = polylineParameterList[polylineParameterList.Count - 2];
-                        int startCubicNumber = (int)parameter21.CubicNumber;
-                        int endCubicNumber = (int)parameter11.CubicNumber;
+                        int startCubicNumber = parameter21.CubicNumber;
+                        int endCubicNumber = parameter11.CubicNumber;
                         int startNum;
                         int endNum;
                         if (startCubicNumber == endNumber)
@@ -1049,7 +1049,7 @@ namespace Ixtador.Forms.Cad.Operation
                             bezierPointList[startNum],
                             bezierPointList[startNum + 1],
                             bezierPointList[startNum + 2], false));
-                        for (int iii = (int)startCubicNumber * 3 + 4; iii < (int)endCubicNumber * 3; iii++)
+                        for (int iii = startCubicNumber * 3 + 4; iii < endCubicNumber * 3; iii++)
                         {
                             resultPointList1.Add(bezierPointList[iii]); ;
                             newLinecheck = true;
@@ -1058,12 +1058,12 @@ namespace Ixtador.Forms.Cad.Operation
                             resultPointList1.RemoveAt(resultPointList1.Count - 1);
                         resultPointList1.AddRange(SplitBezier(
                             (float)parameter11.Position,
-                            bezierPointList[(int)endCubicNumber * 3],
+                            bezierPointList[endCubicNumber * 3],
                             bezierPointList[endNum],
                             bezierPointList[endNum + 1],
                             bezierPointList[endNum + 2], true));
                         AddPointsToClosedBezier(resultBezier1, resultPointList1);
-                        AddBezierModesToClosedBezier(resultBezier1, bezierModeList, (int)startCubicNumber, (int)endCubicNumber);
+                        AddBezierModesToClosedBezier(resultBezier1, bezierModeList, startCubicNumber, endCubicNumber);
                         resultBezier2 = null;
                         isEdited = true;
                     }
@@ -1071,8 +1071,8 @@ namespace Ixtador.Forms.Cad.Operation
                     {
                         PolylineParameter parameter21 = polylineParameterList[result];
                         PolylineParameter parameter11 = polylineParameterList[result - 1];
-                        int startCubicNumber = (int)parameter21.CubicNumber;
-                        int endCubicNumber = (int)parameter11.CubicNumber;
+                        int startCubicNumber = parameter21.CubicNumber;
+                        int endCubicNumber = parameter11.CubicNumber;
                         int startNum = startCubicNumber * 3 + 1;
                         int endNum = endCubicNumber * 3 + 1;
 
@@ -1088,21 +1088,21 @@ namespace Ixtador.Forms.Cad.Operation
                         // Wrap-around span: it runs from the start crossing to the point before
                         // the closing point, which equals point 0. It then restarts at 0 and goes
                         // up to the end crossing. The modes are added in the same two runs.
-                        for (int iii = (int)startCubicNumber * 3 + 4; iii < bezierPointList.Count - 1; iii++)
+                        for (int iii = startCubicNumber * 3 + 4; iii < bezierPointList.Count - 1; iii++)
                         {
                             resultPointList1.Add(bezierPointList[iii]);
                             newLinecheck = true;
                         }
                         if (newLinecheck == false)
                             resultPointList1.RemoveAt(resultPointList1.Count - 1);
-                        for (int iii = 0; iii < (int)endCubicNumber * 3; iii++)
+                        for (int iii = 0; iii < endCubicNumber * 3; iii++)
                         {
                             resultPointList1.Add(bezierPointList[iii]);
                             newLinecheck = true;
                         }
                         resultPointList1.AddRange(SplitBezier(
                             (float)parameter11.Position,
-                            bezierPointList[(int)endCubicNumber * 3],
+                            bezierPointList[endCubicNumber * 3],
                             bezierPointList[endNum],
                             bezierPointList[endNum + 1],
                             bezierPointList[endNum + 2], true));
@@ -1110,8 +1110,8 @@ namespace Ixtador.Forms.Cad.Operation
                         AddPointsToClosedBezier(resultBezier1, resultPointList1);
                         // Modes from the start cubic to the last cubic, then from cubic 0 to the
                         // end cubic, follow the wrapped point order.
-                        AddBezierModesToClosedBezier(resultBezier1, bezierModeList, (int)startCubicNumber, bezierModeList.Count - 1);
-                        AddBezierModesToClosedBezier(resultBezier1, bezierModeList, 0, (int)endCubicNumber);
+                        AddBezierModesToClosedBezier(resultBezier1, bezierModeList, startCubicNumber, bezierModeList.Count - 1);
+                        AddBezierModesToClosedBezier(resultBezier1, bezierModeList, 0, endCubicNumber);
 
                         resultBezier2 = null;
 
@@ -1122,8 +1122,8 @@ namespace Ixtador.Forms.Cad.Operation
                         PolylineParameter parameter21 = polylineParameterList[result - 1];
                         PolylineParameter parameter11 = polylineParameterList[result];
 
-                        int startCubicNumber = (int)parameter21.CubicNumber;
-                        int endCubicNumber = (int)parameter11.CubicNumber;
+                        int startCubicNumber = parameter21.CubicNumber;
+                        int endCubicNumber = parameter11.CubicNumber;
                         int startNum;
                         int endNum;
                         // Crossings on the last cubic use index 0 in place of 3n + 1, the same as
@@ -1152,7 +1152,7 @@ namespace Ixtador.Forms.Cad.Operation
                             bezierPointList[startNum],
                             bezierPointList[startNum + 1],
                             bezierPointList[startNum + 2], false));
-                        for (int iii = (int)startCubicNumber * 3 + 4; iii < (int)endCubicNumber * 3; iii++)
+                        for (int iii = startCubicNumber * 3 + 4; iii < endCubicNumber * 3; iii++)
                         {
                             resultPointList1.Add(bezierPointList[iii]); ;
                             newLinecheck = true;
@@ -1163,13 +1163,13 @@ namespace Ixtador.Forms.Cad.Operation
                         }
                         resultPointList1.AddRange(SplitBezier(
                             (float)parameter11.Position,
-                            bezierPointList[(int)endCubicNumber * 3],
+                            bezierPointList[endCubicNumber * 3],
                             bezierPointList[endNum],
                             bezierPointList[endNum + 1],
                             bezierPointList[endNum + 2], true));
 
                         AddPointsToClosedBezier(resultBezier1, resultPointList1);
-                        AddBezierModesToClosedBezier(resultBezier1, bezierModeList, (int)startCubicNumber, (int)endCubicNumber);
+                        AddBezierModesToClosedBezier(resultBezier1, bezierModeList, startCubicNumber, endCubicNumber);
 
                         resultBezier2 = null;
 

@@ -66,7 +66,7 @@ namespace Ixtador.Forms.Cad.Operation
                     {
                         // The algorithms are handed a clone, so pickShape[0] stays unmodified
                         // until the undo command is built.
-                        IxtadorShape shape = pickShape[0].Clone() as IxtadorShape;
+                        IxtadorShape shape = pickShape[0].Clone();
 
                         // 선을 클릭 하였을때 
                         switch (shape.ShapeType)
@@ -141,7 +141,7 @@ namespace Ixtador.Forms.Cad.Operation
                             // undoable. The clone holds the pre-edit state for that command.
                             if (newShape.Manipulator.ManipulatorType == pickShape[0].Manipulator.ManipulatorType)
                             {
-                                IxtadorShape shapeClone = pickShape[0].Clone() as IxtadorShape;
+                                IxtadorShape shapeClone = pickShape[0].Clone();
 
                                 pickShape[0].Copy(newShape);
                                 _actionReceiver.ShapePropertyChanged(pickShape[0]);

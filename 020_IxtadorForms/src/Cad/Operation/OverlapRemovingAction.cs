@@ -155,7 +155,7 @@ namespace Ixtador.Forms.Cad.Operation
 			// Clearing the previous result keeps CommitResult from writing stale shapes if the new
 			// run does not finish.
 			this.resultShapes = null;
-			this.tolerance = (float)this.dialog.BeamWidth;
+			this.tolerance = this.dialog.BeamWidth;
 			this.includeSelectedShapes = this.dialog.RemoveCornerIntersection;
 			// The worker fills overlapShapes while Draw reads it on the UI thread; both use the
 			// same list.
