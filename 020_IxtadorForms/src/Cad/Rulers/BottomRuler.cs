@@ -284,7 +284,7 @@ namespace Ixtador.Forms.Cad.Rulers
 		{
 			// Only the position is stored here. The marker is drawn on the next redraw that the
 			// manager triggers.
-			positionX = (float)mouseEventArgs.X;
+			positionX = mouseEventArgs.X;
 			rulerManager.SetRedrawInvalid(true);
 		}
 

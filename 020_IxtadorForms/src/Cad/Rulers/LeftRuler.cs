@@ -101,7 +101,7 @@ namespace Ixtador.Forms.Cad.Rulers
 					this.sideBitmap.Dispose();
 				// The bitmap height is the rounded pixel height, while the cache test compares
 				// against the unrounded value.
-				this.sideBitmap = new Bitmap((int)rulerWidth, (int)Math.Round(actHeight));
+				this.sideBitmap = new Bitmap(rulerWidth, (int)Math.Round(actHeight));
 
 				System.Drawing.Graphics canvasSideRulerGdi = System.Drawing.Graphics.FromImage(this.sideBitmap);
 				
@@ -271,7 +271,7 @@ namespace Ixtador.Forms.Cad.Rulers
 				throw new ArgumentNullException("args");
 			}
 
-			this.positionY = (float)mouseEventArgs.Y;
+			this.positionY = mouseEventArgs.Y;
 			this.rulerManager.SetRedrawInvalid(true);
 		}
 

@@ -117,7 +117,7 @@ namespace Ixtador.Forms.Cad.Rulers
 
 				if (this.sideBitmap != null)
 					this.sideBitmap.Dispose();
-				this.sideBitmap = new Bitmap((int)rulerWidth, (int)Math.Round(totalPixelsHeight));
+				this.sideBitmap = new Bitmap(rulerWidth, (int)Math.Round(totalPixelsHeight));
 
 				System.Drawing.Graphics canvasSideRulerGdi = System.Drawing.Graphics.FromImage(sideBitmap);
 				
@@ -275,7 +275,7 @@ namespace Ixtador.Forms.Cad.Rulers
 		public override void MouseMove(CanvasMouseEventArgs mouseEventArgs)
 		{
 
-			this.positionY = (float)mouseEventArgs.Y;
+			this.positionY = mouseEventArgs.Y;
 			this.rulerManager.SetRedrawInvalid(true);
 		}
 

@@ -182,7 +182,7 @@ namespace Ixtador.Forms.Cad.Rulers
 
         public override void MouseMove(CanvasMouseEventArgs mouseEventArgs)
         {
-            lastMouseX=(float)mouseEventArgs.X;
+            lastMouseX=mouseEventArgs.X;
             rManager.SetRedrawInvalid(true);
         }
 
