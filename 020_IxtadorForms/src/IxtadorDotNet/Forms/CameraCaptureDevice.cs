@@ -601,7 +601,7 @@ namespace IxtadorDotNet.Forms
 				// AverageTimePerFrame is in 100-nanosecond units, so 333333 gives 10000000 /
 				// 333333, about 30 frames per second.
 				long rate = vi.AverageTimePerFrame;
-				double result = 10000000.0 / (double)rate;
+				double result = 10000000.0 / rate;
 				return result;
 			}
 			catch (Exception ex)
@@ -719,8 +719,8 @@ namespace IxtadorDotNet.Forms
 				config = (VideoStreamConfigCaps)Marshal.PtrToStructure(scc, typeof(VideoStreamConfigCaps));
 				// The longest frame interval gives the lowest rate: a MaxFrameInterval of 2000000
 				// yields 5 fps, and a MinFrameInterval of 333333 yields about 30 fps.
-				min = 10000000.0 / (double)config.MaxFrameInterval;
-				max = 10000000.0 / (double)config.MinFrameInterval;
+				min = 10000000.0 / config.MaxFrameInterval;
+				max = 10000000.0 / config.MinFrameInterval;
 				return true;
 			}
 			catch (Exception ex)
