@@ -56,7 +56,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
         public void SetMarkDelay(int markDelay)
         {
             // The cast keeps the opcode a 4-byte int, matching the other commands.
-            binaryWriter.Write((int)0xD002); // Set Mark Delay command
+            binaryWriter.Write(0xD002); // Set Mark Delay command
             binaryWriter.Write(markDelay);
         }
 
@@ -66,7 +66,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
         /// <param name="jumpDelay">The jump delay.</param>
         public void SetJumpDelay(int jumpDelay)
         {
-            binaryWriter.Write((int)0xD001); // Set Jump Delay command
+            binaryWriter.Write(0xD001); // Set Jump Delay command
             binaryWriter.Write(jumpDelay);
         }
 
@@ -76,7 +76,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
         /// <param name="laserOnDelay">The laser on delay.</param>
         public void SetLaserOnDelay(int laserOnDelay)
         {
-            binaryWriter.Write((int)0x2104); // Set Laser On Delay command
+            binaryWriter.Write(0x2104); // Set Laser On Delay command
             binaryWriter.Write(laserOnDelay);
         }
 
@@ -86,7 +86,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
         /// <param name="laserOffDelay">The laser off delay.</param>
         public void SetLaserOffDelay(int laserOffDelay)
         {
-            binaryWriter.Write((int)0x1103); // Set Laser Off Delay command
+            binaryWriter.Write(0x1103); // Set Laser Off Delay command
             binaryWriter.Write(laserOffDelay);
         }
 
@@ -122,7 +122,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
         /// <param name="polyDelay">The poly delay.</param>
         public void SetPolyDelay(int polyDelay)
         {
-            binaryWriter.Write((int)0xD003); // Set Poly Delay command
+            binaryWriter.Write(0xD003); // Set Poly Delay command
             binaryWriter.Write(polyDelay);
         }
 
@@ -160,7 +160,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
         /// <param name="enabled">if set to <c>true</c> [enabled].</param>
         public void SetVariablePolyDelayEnabled(bool enabled)
         {
-            binaryWriter.Write((int)0xD004); // Set Variable PolyDelay command
+            binaryWriter.Write(0xD004); // Set Variable PolyDelay command
             // Booleans go on the wire as 32-bit 0 or 1, never as a 1-byte bool.
             int iEnable = enabled ? 1 : 0; // have to convert bool to integer 0==false, 1==true
             binaryWriter.Write(iEnable);
@@ -187,8 +187,8 @@ namespace WelveVex.ScanDevice.LightningII.Job
         public void SetPulseWaveform(int pulseWaveform)
         {
             // This uses the same opcode as SetWriteDigitalIO, with port fixed at 102.
-            binaryWriter.Write((int)0x400C); // Write Port Bits command
-            binaryWriter.Write((int)102); // The port to write bits to (0=Axis0, etc.)
+            binaryWriter.Write(0x400C); // Write Port Bits command
+            binaryWriter.Write(102); // The port to write bits to (0=Axis0, etc.)
             binaryWriter.Write(pulseWaveform); // Bits to write to selected port number
         }
 
@@ -241,7 +241,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
         /// <param name="portValue">The port value.</param>
         public void SetWriteDigitalIO(int portNumber, int portValue)
         {
-            binaryWriter.Write((int)0x400C); // Write Port
+            binaryWriter.Write(0x400C); // Write Port
             binaryWriter.Write(portNumber);
             binaryWriter.Write(portValue);
         }
@@ -253,7 +253,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
         /// <param name="portValue">The port value.</param>
         public void SetWriteAnalogOut(int portNumber, int portValue)
         {
-            binaryWriter.Write((int)0x400D); // Write Analog Port
+            binaryWriter.Write(0x400D); // Write Analog Port
             binaryWriter.Write(portNumber);
             binaryWriter.Write(portValue);
         }
@@ -321,7 +321,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
         /// <param name="durationOfStay">The duration of stay.</param>
         public void LaserOn(int durationOfStay)
         {
-            binaryWriter.Write((int)0x3001); // Laser On command
+            binaryWriter.Write(0x3001); // Laser On command
             binaryWriter.Write(durationOfStay);
         }
 
@@ -349,11 +349,11 @@ namespace WelveVex.ScanDevice.LightningII.Job
             encodedBytes.CopyTo(data, 0);
             for (int i = encodedBytes.Length; i < encodedBytes.Length + count; i++)
             {
-                data[i] = (byte)0;
+                data[i] = 0;
             }
 
             // write length of string followed by string to binary buffer.
-            binaryWriter.Write((Int32)data.Length);
+            binaryWriter.Write(data.Length);
             // The length prefix counts the padded bytes, not the original string length.
             binaryWriter.Write(data);
         }

@@ -2185,8 +2185,8 @@ namespace WelveVex.ScanDevice.LightningII.Job
 		{
 			foreach (SkippingColorRange skippingColorRange in rasterImageScanCommand.SkippingColorRanges)
 			{
-				int lowbound = (int)Math.Min(skippingColorRange.LowValue, skippingColorRange.HighValue);
-				int highBound = (int)Math.Max(skippingColorRange.LowValue, skippingColorRange.HighValue);
+				int lowbound = Math.Min(skippingColorRange.LowValue, skippingColorRange.HighValue);
+				int highBound = Math.Max(skippingColorRange.LowValue, skippingColorRange.HighValue);
 
 				scriptBuilder.Append(string.Format(System.Globalization.CultureInfo.InvariantCulture,
 					"{0}.addSkippingColorRange({1}, {2})\n", rasterImageScanCommand.VariableName, lowbound, highBound));

@@ -540,7 +540,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
 
             if (minLength != 0)
             {
-                var arcExplosionResult = ShapeExploder.ExplodeShapes((IxtadorShape)clonedArc,
+                var arcExplosionResult = ShapeExploder.ExplodeShapes(clonedArc,
                                                                      ExplodeOption.DotsAndPolylines,
                                                                      true,
                                                                      minLength);
@@ -814,11 +814,11 @@ namespace WelveVex.ScanDevice.LightningII.Job
             IntPtr dIc = Gdi32NativeMethods.CreateCompatibleDC(IntPtr.Zero);
             IntPtr oldFontH = Gdi32NativeMethods.SelectObject(dIc, fontH);
 
-            fixedData1.Fract = (ushort)1;
-            fixedData1.FixedValue = (short)1;//1.0
+            fixedData1.Fract = 1;
+            fixedData1.FixedValue = 1;//1.0
 
-            fixedData2.Fract = (ushort)1;
-            fixedData2.FixedValue = (short)0;
+            fixedData2.Fract = 1;
+            fixedData2.FixedValue = 0;
             mat.SetEM11(fixedData1);
             mat.SetEM22(fixedData1);
             mat.SetEM12(fixedData2);
