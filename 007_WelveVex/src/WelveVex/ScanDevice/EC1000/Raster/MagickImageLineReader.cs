@@ -163,12 +163,12 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
                 GetGridCell(column1, row1, row2, column2, cellSize, correctionGrid, gridColumns, ref row1Pixel, ref row2Pixel, ref column1Pixel, ref column2Pixel, ref r1c1X, ref r1c1Y, ref r1c1Z, ref r1c2X, ref r1c2Y, ref r1c2Z, ref r2c2X, ref r2c2Y, ref r2c2Z, ref r2c1X, ref r2c1Y, ref r2c1Z);
                 // First interpolate across the column along both bounding grid rows. The per-pixel
                 // loop then interpolates between those two results.
-                var row1X = (r1c2X - r1c1X) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r1c1X;
-                var row1Y = (r1c2Y - r1c1Y) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r1c1Y;
-                var row1Z = (r1c2Z - r1c1Z) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r1c1Z;
-                var row2X = (r2c2X - r2c1X) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1X;
-                var row2Y = (r2c2Y - r2c1Y) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1Y;
-                var row2Z = (r2c2Z - r2c1Z) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1Z;
+                var row1X = (r1c2X - r1c1X) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r1c1X;
+                var row1Y = (r1c2Y - r1c1Y) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r1c1Y;
+                var row1Z = (r1c2Z - r1c1Z) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r1c1Z;
+                var row2X = (r2c2X - r2c1X) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r2c1X;
+                var row2Y = (r2c2Y - r2c1Y) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r2c1Y;
+                var row2Z = (r2c2Z - r2c1Z) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r2c1Z;
                 var lastPixel = image.Height - 1;
                 byte[] columnData = pixels.GetArea(LineIndex, 0, 1, (uint)PixelsPerLine);
 
@@ -177,9 +177,9 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
                 for (var i = lastPixel; i >= 0 && column2 < gridColumns; i--) {
                     try {
                         PixelValues[i] = columnData[((lastPixel - i) * channelCount)];
-                        float x = (row2X - row1X) * (i - row1Pixel) / (float)(row2Pixel - row1Pixel) + row1X;
-                        float y = (row2Y - row1Y) * (i - row1Pixel) / (float)(row2Pixel - row1Pixel) + row1Y;
-                        float z = (row2Z - row1Z) * (i - row1Pixel) / (float)(row2Pixel - row1Pixel) + row1Z;
+                        float x = (row2X - row1X) * (i - row1Pixel) / (row2Pixel - row1Pixel) + row1X;
+                        float y = (row2Y - row1Y) * (i - row1Pixel) / (row2Pixel - row1Pixel) + row1Y;
+                        float z = (row2Z - row1Z) * (i - row1Pixel) / (row2Pixel - row1Pixel) + row1Z;
                         corrections.Add(x);
                         corrections.Add(y);
                         corrections.Add(z);
@@ -196,12 +196,12 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
                         }
 
                         GetGridCell(column1, row1, row2, column2, cellSize, correctionGrid, gridColumns, ref row1Pixel, ref row2Pixel, ref column1Pixel, ref column2Pixel, ref r1c1X, ref r1c1Y, ref r1c1Z, ref r1c2X, ref r1c2Y, ref r1c2Z, ref r2c2X, ref r2c2Y, ref r2c2Z, ref r2c1X, ref r2c1Y, ref r2c1Z);
-                        row1X = (r1c2X - r1c1X) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r1c1X;
-                        row1Y = (r1c2Y - r1c1Y) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r1c1Y;
-                        row1Z = (r1c2Z - r1c1Z) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r1c1Z;
-                        row2X = (r2c2X - r2c1X) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1X;
-                        row2Y = (r2c2Y - r2c1Y) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1Y;
-                        row2Z = (r2c2Z - r2c1Z) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1Z;
+                        row1X = (r1c2X - r1c1X) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r1c1X;
+                        row1Y = (r1c2Y - r1c1Y) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r1c1Y;
+                        row1Z = (r1c2Z - r1c1Z) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r1c1Z;
+                        row2X = (r2c2X - r2c1X) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r2c1X;
+                        row2Y = (r2c2Y - r2c1Y) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r2c1Y;
+                        row2Z = (r2c2Z - r2c1Z) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r2c1Z;
                         continue;
                     } catch (System.Exception) {
                         System.Console.WriteLine("");
@@ -247,12 +247,12 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
             var r2c1Y = default(float);
             var r2c1Z = default(float);
             GetGridCell(column1, row1, row2, column2, cellSize, correctionGrid, gridColumns, ref row1Pixel, ref row2Pixel, ref column1Pixel, ref column2Pixel, ref r1c1X, ref r1c1Y, ref r1c1Z, ref r1c2X, ref r1c2Y, ref r1c2Z, ref r2c2X, ref r2c2Y, ref r2c2Z, ref r2c1X, ref r2c1Y, ref r2c1Z);
-            var row1X = (r1c2X - r1c1X) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r1c1X;
-            var row1Y = (r1c2Y - r1c1Y) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r1c1Y;
-            var row1Z = (r1c2Z - r1c1Z) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r1c1Z;
-            var row2X = (r2c2X - r2c1X) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1X;
-            var row2Y = (r2c2Y - r2c1Y) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1Y;
-            var row2Z = (r2c2Z - r2c1Z) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1Z;
+            var row1X = (r1c2X - r1c1X) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r1c1X;
+            var row1Y = (r1c2Y - r1c1Y) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r1c1Y;
+            var row1Z = (r1c2Z - r1c1Z) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r1c1Z;
+            var row2X = (r2c2X - r2c1X) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r2c1X;
+            var row2Y = (r2c2Y - r2c1Y) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r2c1Y;
+            var row2Z = (r2c2Z - r2c1Z) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r2c1Z;
 
             byte[] columnData = pixels.GetArea(LineIndex, 0, 1, (uint)PixelsPerLine);
             // The cell moves down one grid row each time the pixel index reaches the next row
@@ -260,9 +260,9 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
             for (var i = 0; i < image.Height && column2 < gridColumns; i++) {
                 try {
                     PixelValues[i] = columnData[(i * channelCount)];
-                    var x = (row2X - row1X) * (i - row1Pixel) / (float)(row2Pixel - row1Pixel) + row1X;
-                    var y = (row2Y - row1Y) * (i - row1Pixel) / (float)(row2Pixel - row1Pixel) + row1Y;
-                    var z = (row2Z - row1Z) * (i - row1Pixel) / (float)(row2Pixel - row1Pixel) + row1Z;
+                    var x = (row2X - row1X) * (i - row1Pixel) / (row2Pixel - row1Pixel) + row1X;
+                    var y = (row2Y - row1Y) * (i - row1Pixel) / (row2Pixel - row1Pixel) + row1Y;
+                    var z = (row2Z - row1Z) * (i - row1Pixel) / (row2Pixel - row1Pixel) + row1Z;
                     corrections.Add(x);
                     corrections.Add(y);
                     corrections.Add(z);
@@ -279,12 +279,12 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
                     }
 
                     GetGridCell(column1, row1, row2, column2, cellSize, correctionGrid, gridColumns, ref row1Pixel, ref row2Pixel, ref column1Pixel, ref column2Pixel, ref r1c1X, ref r1c1Y, ref r1c1Z, ref r1c2X, ref r1c2Y, ref r1c2Z, ref r2c2X, ref r2c2Y, ref r2c2Z, ref r2c1X, ref r2c1Y, ref r2c1Z);
-                    row1X = (r1c2X - r1c1X) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r1c1X;
-                    row1Y = (r1c2Y - r1c1Y) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r1c1Y;
-                    row1Z = (r1c2Z - r1c1Z) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r1c1Z;
-                    row2X = (r2c2X - r2c1X) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1X;
-                    row2Y = (r2c2Y - r2c1Y) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1Y;
-                    row2Z = (r2c2Z - r2c1Z) * (LineIndex - column1Pixel) / (float)(column2Pixel - column1Pixel) + r2c1Z;
+                    row1X = (r1c2X - r1c1X) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r1c1X;
+                    row1Y = (r1c2Y - r1c1Y) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r1c1Y;
+                    row1Z = (r1c2Z - r1c1Z) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r1c1Z;
+                    row2X = (r2c2X - r2c1X) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r2c1X;
+                    row2Y = (r2c2Y - r2c1Y) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r2c1Y;
+                    row2Z = (r2c2Z - r2c1Z) * (LineIndex - column1Pixel) / (column2Pixel - column1Pixel) + r2c1Z;
                     continue;
                 } catch (System.Exception) {
                     System.Console.WriteLine("");
@@ -339,18 +339,18 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
                 GetGridCell(column1, row1, row2, column2, cellSize, correctionGrid, gridColumns, ref row1Pixel, ref row2Pixel, ref column1Pixel, ref column2Pixel, ref r1c1X, ref r1c1Y, ref r1c1Z, ref r1c2X, ref r1c2Y, ref r1c2Z, ref r2c2X, ref r2c2Y, ref r2c2Z, ref r2c1X, ref r2c1Y, ref r2c1Z);
                 // Interpolate down both bounding grid columns at this row, then across between
                 // them for each pixel.
-                var column1X = (r2c1X - r1c1X) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c1X;
-                var column1Y = (r2c1Y - r1c1Y) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c1Y;
-                var column1Z = (r2c1Z - r1c1Z) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c1Z;
-                var column2X = (r2c2X - r1c2X) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2X;
-                var column2Y = (r2c2Y - r1c2Y) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2Y;
-                var column2Z = (r2c2Z - r1c2Z) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2Z;
+                var column1X = (r2c1X - r1c1X) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c1X;
+                var column1Y = (r2c1Y - r1c1Y) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c1Y;
+                var column1Z = (r2c1Z - r1c1Z) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c1Z;
+                var column2X = (r2c2X - r1c2X) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c2X;
+                var column2Y = (r2c2Y - r1c2Y) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c2Y;
+                var column2Z = (r2c2Z - r1c2Z) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c2Z;
                 byte[] rowData = pixels.GetArea(0, LineIndex, (uint)PixelsPerLine, 1);
                 for (var i = 0; i < PixelsPerLine; i++) {
                     PixelValues[i] = rowData[i * channelCount];
-                    float x = (column2X - column1X) * (i - column1Pixel) / (float)(column2Pixel - column1Pixel) + column1X;
-                    float y = (column2Y - column1Y) * (i - column1Pixel) / (float)(column2Pixel - column1Pixel) + column1Y;
-                    float z = (column2Z - column1Z) * (i - column1Pixel) / (float)(column2Pixel - column1Pixel) + column1Z;
+                    float x = (column2X - column1X) * (i - column1Pixel) / (column2Pixel - column1Pixel) + column1X;
+                    float y = (column2Y - column1Y) * (i - column1Pixel) / (column2Pixel - column1Pixel) + column1Y;
+                    float z = (column2Z - column1Z) * (i - column1Pixel) / (column2Pixel - column1Pixel) + column1Z;
                     corrections.Add(x);
                     corrections.Add(y);
                     corrections.Add(z);
@@ -367,12 +367,12 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
                     }
 
                     GetGridCell(column1, row1, row2, column2, cellSize, correctionGrid, gridColumns, ref row1Pixel, ref row2Pixel, ref column1Pixel, ref column2Pixel, ref r1c1X, ref r1c1Y, ref r1c1Z, ref r1c2X, ref r1c2Y, ref r1c2Z, ref r2c2X, ref r2c2Y, ref r2c2Z, ref r2c1X, ref r2c1Y, ref r2c1Z);
-                    column1X = (r2c1X - r1c1X) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c1X;
-                    column1Y = (r2c1Y - r1c1Y) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c1Y;
-                    column1Z = (r2c1Z - r1c1Z) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c1Z;
-                    column2X = (r2c2X - r1c2X) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2X;
-                    column2Y = (r2c2Y - r1c2Y) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2Y;
-                    column2Z = (r2c2Z - r1c2Z) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2Z;
+                    column1X = (r2c1X - r1c1X) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c1X;
+                    column1Y = (r2c1Y - r1c1Y) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c1Y;
+                    column1Z = (r2c1Z - r1c1Z) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c1Z;
+                    column2X = (r2c2X - r1c2X) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c2X;
+                    column2Y = (r2c2Y - r1c2Y) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c2Y;
+                    column2Z = (r2c2Z - r1c2Z) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c2Z;
                     continue;
                 }
             }
@@ -421,12 +421,12 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
                 var r2c1Y = default(float);
                 var r2c1Z = default(float);
                 GetGridCell(column1, row1, row2, column2, cellSize, correctionGrid, gridColumns, ref row1Pixel, ref row2Pixel, ref column1Pixel, ref column2Pixel, ref r1c1X, ref r1c1Y, ref r1c1Z, ref r1c2X, ref r1c2Y, ref r1c2Z, ref r2c2X, ref r2c2Y, ref r2c2Z, ref r2c1X, ref r2c1Y, ref r2c1Z);
-                var column1X = (r2c1X - r1c1X) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c1X;
-                var column1Y = (r2c1Y - r1c1Y) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c1Y;
-                var column1Z = (r2c1Z - r1c1Z) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c1Z;
-                var column2X = (r2c2X - r1c2X) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2X;
-                var column2Y = (r2c2Y - r1c2Y) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2Y;
-                var column2Z = (r2c2Z - r1c2Z) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2Z;
+                var column1X = (r2c1X - r1c1X) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c1X;
+                var column1Y = (r2c1Y - r1c1Y) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c1Y;
+                var column1Z = (r2c1Z - r1c1Z) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c1Z;
+                var column2X = (r2c2X - r1c2X) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c2X;
+                var column2Y = (r2c2Y - r1c2Y) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c2Y;
+                var column2Z = (r2c2Z - r1c2Z) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c2Z;
                 var lastPixel = image.Width - 1;
 
                 byte[] rowData = pixels.GetArea(0, LineIndex, (uint)PixelsPerLine, 1);
@@ -434,9 +434,9 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
                 // Pixels fill from the last index down while rowData is read from the left.
                 for (var i = lastPixel; i >= 0; i--) {
                     PixelValues[i] = rowData[((lastPixel - i) * channelCount)];
-                    var x = (column2X - column1X) * (i - column1Pixel) / (float)(column2Pixel - column1Pixel) + column1X;
-                    var y = (column2Y - column1Y) * (i - column1Pixel) / (float)(column2Pixel - column1Pixel) + column1Y;
-                    var z = (column2Z - column1Z) * (i - column1Pixel) / (float)(column2Pixel - column1Pixel) + column1Z;
+                    var x = (column2X - column1X) * (i - column1Pixel) / (column2Pixel - column1Pixel) + column1X;
+                    var y = (column2Y - column1Y) * (i - column1Pixel) / (column2Pixel - column1Pixel) + column1Y;
+                    var z = (column2Z - column1Z) * (i - column1Pixel) / (column2Pixel - column1Pixel) + column1Z;
                     corrections.Add(x);
                     corrections.Add(y);
                     corrections.Add(z);
@@ -451,12 +451,12 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
                     }
 
                     GetGridCell(column1, row1, row2, column2, cellSize, correctionGrid, gridColumns, ref row1Pixel, ref row2Pixel, ref column1Pixel, ref column2Pixel, ref r1c1X, ref r1c1Y, ref r1c1Z, ref r1c2X, ref r1c2Y, ref r1c2Z, ref r2c2X, ref r2c2Y, ref r2c2Z, ref r2c1X, ref r2c1Y, ref r2c1Z);
-                    column1X = (r2c1X - r1c1X) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c1X;
-                    column1Y = (r2c1Y - r1c1Y) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c1Y;
-                    column1Z = (r2c1Z - r1c1Z) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c1Z;
-                    column2X = (r2c2X - r1c2X) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2X;
-                    column2Y = (r2c2Y - r1c2Y) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2Y;
-                    column2Z = (r2c2Z - r1c2Z) * (LineIndex - row1Pixel) / (float)(row2Pixel - row1Pixel) + r1c2Z;
+                    column1X = (r2c1X - r1c1X) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c1X;
+                    column1Y = (r2c1Y - r1c1Y) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c1Y;
+                    column1Z = (r2c1Z - r1c1Z) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c1Z;
+                    column2X = (r2c2X - r1c2X) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c2X;
+                    column2Y = (r2c2Y - r1c2Y) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c2Y;
+                    column2Z = (r2c2Z - r1c2Z) * (LineIndex - row1Pixel) / (row2Pixel - row1Pixel) + r1c2Z;
                 }
             }
         }

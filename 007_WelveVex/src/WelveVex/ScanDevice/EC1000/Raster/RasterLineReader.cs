@@ -107,7 +107,7 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
                     endPoint.Copy(command.Location.X + (float)command.Width, y, command.Location.Z);
                 }
             } else {
-                float x = command.Location.X + lineSpacingX * ((float)(lineIndex % linesPerBlock));
+                float x = command.Location.X + lineSpacingX * (lineIndex % linesPerBlock);
                 if (reversed) {
                     startPoint.Copy(x, command.Location.Y, command.Location.Z);
                     endPoint.Copy(x, command.Location.Y + (float)command.Height, command.Location.Z);
@@ -177,8 +177,8 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
             } else {
                 // Example: Width 10 across 5 lines gives lines 2.5 apart, so the first and last
                 // lines land on the edges.
-                lineSpacingX = command.Width / (float)(lineCount - 1);
-                lineSpacingY = command.Height / (float)(lineCount - 1);
+                lineSpacingX = command.Width / (lineCount - 1);
+                lineSpacingY = command.Height / (lineCount - 1);
             }
 
             // In non-progressive mode, the line positions repeat every command.LineCount lines.
