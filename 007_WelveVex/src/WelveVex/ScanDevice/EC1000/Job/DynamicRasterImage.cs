@@ -31,7 +31,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
         public void Serialize(BinaryWriter writer, System.Version version)
         {
             // Record tag written before the image data. Readers rely on it coming first.
-            writer.Write((int)0xd005);
+            writer.Write(0xd005);
 
             byte[] bitmaparray= null;
             int width;

@@ -64,12 +64,12 @@ namespace WelveVex.ScanDevice.EC1000.Job
                     if (ThisLineIsBackward)
                     {
                         for (var i = LineLength - 1; i >= 0; i--)
-                            LineData[LineLength - 1 - i] = bytes[(int)(i * srcPixelIndexMultiplier)];
+                            LineData[LineLength - 1 - i] = bytes[i * srcPixelIndexMultiplier];
                     }
                     else
                     {
                         for (var i = 0; i < LineLength; i++)
-                            LineData[i] = bytes[(int)(i * srcPixelIndexMultiplier)];
+                            LineData[i] = bytes[i * srcPixelIndexMultiplier];
                     }
                 }
                 else
@@ -81,12 +81,12 @@ namespace WelveVex.ScanDevice.EC1000.Job
                     if (ThisLineIsBackward)
                     {
                         for (var i = LineLength - 1; i >= 0; i--)
-                            LineData[LineLength - 1 - i] = bytes[(int)(i * srcPixelIndexMultiplier)];
+                            LineData[LineLength - 1 - i] = bytes[i * srcPixelIndexMultiplier];
                     }
                     else
                     {
                         for (var i = 0; i <= LineLength - 1; i++)
-                            LineData[i] = bytes[(int)(i * srcPixelIndexMultiplier)];
+                            LineData[i] = bytes[i * srcPixelIndexMultiplier];
                     }
                 }
                 lastScannedLine = ScanLineIndex;

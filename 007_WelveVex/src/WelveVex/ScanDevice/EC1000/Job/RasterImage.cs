@@ -639,7 +639,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
 
                 // The lead-pixel energy is scaled to 0-255. In 1-bit output, lead pixels are on
                 // only above 0x80.
-                int toEnergy = (int)(energyProfile[leadPixelsColor] * ((float)0xFF));
+                int toEnergy = (int)(energyProfile[leadPixelsColor] * 0xFF);
                 if (rasterScanCommand.RawImageData != null)
                 {
                     // Raw data is written as 16-bit values per pixel, with no energy mapping.
@@ -667,7 +667,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
                     {
                         // In 1-bit output, bits are packed LSB first across the lead-in, the line
                         // and the lead-out. A partial last byte is written after the lead-out.
-                        byte data = (byte)0;
+                        byte data = 0;
                         int index = 0;
 
                         for (int i = 0; i < leadInPixelCount; ++i)
@@ -679,7 +679,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
                                 {
                                     index = 0;
                                     writer.Write(data);
-                                    data = (byte)0;
+                                    data = 0;
                                 }
                             }
                             else
@@ -707,13 +707,13 @@ namespace WelveVex.ScanDevice.EC1000.Job
 
                             if (outputImageColorDepthStyle == OutputImageColorDepthStyle.OneBpp)
                             {
-                                colorCodeOfIndex = (byte)(energyProfile[(int)colorCodeOfIndex] * ((float)0xFF));
+                                colorCodeOfIndex = (byte)(energyProfile[colorCodeOfIndex] * 0xFF);
                                 data |= (byte)((colorCodeOfIndex > 0x80 ? 1 : 0) << index++);
                                 if (index == 8)
                                 {
                                     index = 0;
                                     writer.Write(data);
-                                    data = (byte)0;
+                                    data = 0;
                                 }
                             }
                             else
@@ -732,7 +732,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
                                 {
                                     index = 0;
                                     writer.Write(data);
-                                    data = (byte)0;
+                                    data = 0;
                                 }
                             }
                             else

@@ -217,8 +217,8 @@ namespace WelveVex.ScanDevice.EC1000.Job
             {
                 // Lines span the full width with end lines on both edges: 11 lines across a width
                 // of 10 are 1 apart.
-                this.dx = rasterScanCommand.Width / (float)(totalLineCount - 1);
-                this.dy = rasterScanCommand.Height / (float)(totalLineCount - 1);
+                this.dx = rasterScanCommand.Width / (totalLineCount - 1);
+                this.dy = rasterScanCommand.Height / (totalLineCount - 1);
             }
 
             // Outside non-progressive mode one group covers every line, so the modulo never wraps.

@@ -323,7 +323,7 @@ namespace WelveVex.ScanDevice.EC1000.Job
 
                 for (int j = 0; j < LineLength; j++)
                 {
-                    LineData[j] = pixelBytes[(int)(j * srcPixelIndexMultiplier)]; //Get the color of the pixel
+                    LineData[j] = pixelBytes[j * srcPixelIndexMultiplier]; //Get the color of the pixel
 
                     float x = (x23 - x01) * (j - w0) / (w1 - w0) + x01;
                     float y = (y23 - y01) * (j - w0) / (w1 - w0) + y01;

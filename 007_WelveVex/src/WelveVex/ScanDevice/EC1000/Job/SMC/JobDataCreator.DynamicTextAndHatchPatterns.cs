@@ -68,7 +68,7 @@ namespace WelveVex.ScanDevice.EC1000.Job.SMC
                     // not the .NET enum text.
                     scriptBuilder.Append(string.Format(CultureInfo.InvariantCulture, "{0}.markingorder = {1}\n", variableName, GetMarkingOrder(dynTextScanCommand.MarkingOrder)));
                     scriptBuilder.Append(string.Format(CultureInfo.InvariantCulture, "{0}.referencepositionstyle = {1}\n", variableName,
-                        WelveVex.ScanDevice.Base.ScriptFieldAttribute.GetName((Enum)dynTextScanCommand.ReferencePosition)));
+                        WelveVex.ScanDevice.Base.ScriptFieldAttribute.GetName(dynTextScanCommand.ReferencePosition)));
 
                     // Matrix.Elements returns six values, m11, m12, m21, m22, dx, dy, and all six
                     // are written in that order as one brace list.
