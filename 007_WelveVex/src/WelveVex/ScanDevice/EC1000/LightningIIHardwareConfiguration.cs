@@ -318,7 +318,7 @@ namespace WelveVex.ScanDevice.EC1000
             element.AppendChild(text);
             root.AppendChild(element);
 
-            element = (XmlElement)doc.CreateElement("IoConfigurationFile");
+            element = doc.CreateElement("IoConfigurationFile");
             doc.DocumentElement.AppendChild(element);
             // Throws if IoConfigurationFile is null, so it must be set before serializing.
             text = doc.CreateTextNode(IoConfigurationFile.ToString(CultureInfo.InvariantCulture));
@@ -326,19 +326,19 @@ namespace WelveVex.ScanDevice.EC1000
             root.AppendChild(element);
 
 
-            element = (XmlElement)doc.CreateElement("Transformation");
+            element = doc.CreateElement("Transformation");
 
-            childElement = (XmlElement)doc.CreateElement("FocalLength");
+            childElement = doc.CreateElement("FocalLength");
             text = doc.CreateTextNode(FocalLength.ToString(CultureInfo.InvariantCulture));
             childElement.AppendChild(text);
             element.AppendChild(childElement);
 
-            childElement = (XmlElement)doc.CreateElement("FullFieldAngle");
+            childElement = doc.CreateElement("FullFieldAngle");
             text = doc.CreateTextNode(FullFieldAngle.ToString(CultureInfo.InvariantCulture));
             childElement.AppendChild(text);
             element.AppendChild(childElement);
 
-            childElement = (XmlElement)doc.CreateElement("CorrectionTableFile");
+            childElement = doc.CreateElement("CorrectionTableFile");
             // Throws if CorrectionFilePath is null, so it must be set before serializing.
             text = doc.CreateTextNode(CorrectionFilePath.ToString(CultureInfo.InvariantCulture));
             childElement.AppendChild(text);

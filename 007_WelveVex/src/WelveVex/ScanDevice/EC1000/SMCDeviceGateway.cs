@@ -548,7 +548,7 @@ namespace WelveVex.ScanDevice.EC1000
                     {
                         if (!this.HasNetDevice(netDevice))
                         {
-                            SMCDevice ecDevice = (SMCDevice)this.FindDevice(netDevice);
+                            SMCDevice ecDevice = this.FindDevice(netDevice);
                             if (ecDevice != null)
                             {
                                 this.mDeviceList.Add(ecDevice);

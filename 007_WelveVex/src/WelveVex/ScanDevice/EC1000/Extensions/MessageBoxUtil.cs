@@ -18,7 +18,7 @@ public static class MessageBoxUtil
 	/// </summary>
 	private static MessageBoxOptions MessageBoxOptions => CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft
 		? MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign
-		: (MessageBoxOptions) 0;
+		: 0;
 
 	/// <summary>
 	/// Uses the current culture, so numbers and dates in the arguments are formatted for the user's

@@ -1044,7 +1044,7 @@ namespace WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel
             // The uint is widened to long before formatting. This keeps values with bit 31 set
             // positive, so no two's-complement sign string is produced. The result is left-padded
             // to 16 characters, so index i holds bit (15 - i).
-            var digitalOIPolarityBinaryStr = Convert.ToString((long)digitalOIPolarity, 2);
+            var digitalOIPolarityBinaryStr = Convert.ToString(digitalOIPolarity, 2);
             if (digitalOIPolarityBinaryStr.Length != 16)
             {
                 digitalOIPolarityBinaryStr = digitalOIPolarityBinaryStr.PadLeft(16, '0');
