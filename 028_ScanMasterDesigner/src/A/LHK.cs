@@ -171,7 +171,7 @@ namespace A
 							catch( StoredScanDocumentOperationFailedException ex )
 							{
 								failure = ex;
-								System.Windows.Forms.DialogResult result = MessageBox.Show( ((Exception)failure).Message, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options );
+								System.Windows.Forms.DialogResult result = MessageBox.Show( failure.Message, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, options );
 							}
 							// The list is reloaded after both success and a reported failure, so
 							// the rows match what the device now holds. Exceptions of other types

@@ -358,7 +358,7 @@ namespace A {
                 }
 
                 xmlDocument = new XmlDocument();
-                stringWriter = new StringWriter((IFormatProvider)CultureInfo.InvariantCulture);
+                stringWriter = new StringWriter(CultureInfo.InvariantCulture);
                 xmlWriterSettings = new XmlWriterSettings();
                 xmlWriterSettings.Indent = true;
                 xmlWriterSettings.Encoding = Encoding.UTF8;

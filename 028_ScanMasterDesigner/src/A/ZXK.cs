@@ -190,7 +190,7 @@ namespace A
 					{
 						MessageBox.Show(LocalizingResources.ErrorMsg_General_DeviceIsNotConected, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, options);
 					}
-					else if ((int)deviceStatusSnapshot.ConnectionStatus == 0)
+					else if (deviceStatusSnapshot.ConnectionStatus == 0)
 					{
 						if (jobListView.SelectedItems != null && jobListView.SelectedItems.Count > 0)
 						{
@@ -246,7 +246,7 @@ namespace A
 					{
 						MessageBox.Show(LocalizingResources.ErrorMsg_General_DeviceIsNotConected, ApplicationInformation.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, options);
 					}
-					else if ((int)deviceStatusSnapshot.ConnectionStatus == 0)
+					else if (deviceStatusSnapshot.ConnectionStatus == 0)
 					{
 						if (jobListView.SelectedItems != null && jobListView.SelectedItems.Count > 0)
 						{
