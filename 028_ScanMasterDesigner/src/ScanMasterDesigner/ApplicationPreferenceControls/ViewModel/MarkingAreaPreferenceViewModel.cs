@@ -51,11 +51,11 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel {
         /// </summary>
         /// <value>The <see cref="T:System.Single" /></value>
         public Single BaseFieldWidth {
-            get { return base.GetFromStore<Single>((Expression<Func<Single>>)(() => this.BaseFieldWidth)); }
+            get { return base.GetFromStore<Single>(() => this.BaseFieldWidth); }
             set
             {
                 Boolean bl = base.SetToStore<Single>(
-                    (Expression<Func<Single>>)(() => this.BaseFieldWidth), value);
+                    () => this.BaseFieldWidth, value);
                 // Only a real change recomputes the top and bottom sizes and notifies the service,
                 // so assigning the same value does nothing.
                 if (bl)
@@ -73,11 +73,11 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel {
         /// </summary>
         /// <value>The <see cref="T:System.Single" /></value>
         public Single BaseFieldLength {
-            get { return base.GetFromStore<Single>((Expression<Func<Single>>)(() => this.BaseFieldLength)); }
+            get { return base.GetFromStore<Single>(() => this.BaseFieldLength); }
             set
             {
                 Boolean bl = base.SetToStore<Single>(
-                    (Expression<Func<Single>>)(() => this.BaseFieldLength), value);
+                    () => this.BaseFieldLength, value);
                 if (bl)
                 {
                     this.SetTopAndBottom();
@@ -90,7 +90,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel {
         /// <summary>
         /// Gets the Z value of the base plane.
         /// </summary>
-        public Single BaseZValue { get { return (Single)0; } }
+        public Single BaseZValue { get { return 0; } }
         /// <summary>
         /// Gets a value indicating whether the property is editable
         /// </summary>
@@ -105,50 +105,50 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel {
         /// <summary>
         /// Gets the Z plus margin in the application unit
         /// </summary>
-        public Single ZPlusMargin { get { return base.GetFromStore<Single>((Expression<Func<Single>>)(() => this.ZPlusMargin)); }
-            private set { base.SetToStore<Single>((Expression<Func<Single>>)(() => this.ZPlusMargin), value); } }
+        public Single ZPlusMargin { get { return base.GetFromStore<Single>(() => this.ZPlusMargin); }
+            private set { base.SetToStore<Single>(() => this.ZPlusMargin, value); } }
         /// <summary>
         /// Gets the Z minus margin in the application unit
         /// </summary>
-        public Single ZMinusMargin { get { return base.GetFromStore<Single>((Expression<Func<Single>>)(() => this.ZMinusMargin)); }
-            private set { base.SetToStore<Single>((Expression<Func<Single>>)(() => this.ZMinusMargin), value); } }
+        public Single ZMinusMargin { get { return base.GetFromStore<Single>(() => this.ZMinusMargin); }
+            private set { base.SetToStore<Single>(() => this.ZMinusMargin, value); } }
         /// <summary>
         /// Gets the width of the surface on which the laser can mark shapes on the top side of the card
         /// </summary>
         /// <value>The <see cref="T:System.Single" /></value>
-        public Single TopFieldWidth { get { return base.GetFromStore<Single>((Expression<Func<Single>>)(() => this.TopFieldWidth)); }
-            private set { base.SetToStore<Single>((Expression<Func<Single>>)(() => this.TopFieldWidth), value); } }
+        public Single TopFieldWidth { get { return base.GetFromStore<Single>(() => this.TopFieldWidth); }
+            private set { base.SetToStore<Single>(() => this.TopFieldWidth, value); } }
         /// <summary>
         /// Gets the length of the surface on which the laser can mark shapes on the top side of the card
         /// </summary>
         /// <value>The <see cref="T:System.Single" /></value>
-        public Single TopFieldLength { get { return base.GetFromStore<Single>((Expression<Func<Single>>)(() => this.TopFieldLength)); }
-            private set { base.SetToStore<Single>((Expression<Func<Single>>)(() => this.TopFieldLength), value); } }
+        public Single TopFieldLength { get { return base.GetFromStore<Single>(() => this.TopFieldLength); }
+            private set { base.SetToStore<Single>(() => this.TopFieldLength, value); } }
         /// <summary>
         /// Gets the width of the surface on which the laser can mark shapes on the bottom side of the card
         /// </summary>
         /// <value>The <see cref="T:System.Single" /></value>
-        public Single BottomFieldWidth { get { return base.GetFromStore<Single>((Expression<Func<Single>>)(() => this.BottomFieldWidth)); }
-            private set { base.SetToStore<Single>((Expression<Func<Single>>)(() => this.BottomFieldWidth), value); } }
+        public Single BottomFieldWidth { get { return base.GetFromStore<Single>(() => this.BottomFieldWidth); }
+            private set { base.SetToStore<Single>(() => this.BottomFieldWidth, value); } }
         /// <summary>
         /// Gets the length of the surface on which the laser can mark shapes on the bottom side of the card
         /// </summary>
         /// <value>The <see cref="T:System.Single" /></value>
-        public Single BottomFieldLength { get { return base.GetFromStore<Single>((Expression<Func<Single>>)(() => this.BottomFieldLength)); }
-            private set { base.SetToStore<Single>((Expression<Func<Single>>)(() => this.BottomFieldLength), value); } }
+        public Single BottomFieldLength { get { return base.GetFromStore<Single>(() => this.BottomFieldLength); }
+            private set { base.SetToStore<Single>(() => this.BottomFieldLength, value); } }
         /// <summary>
         /// Gets or sets the unit used to display and enter the scan head values.
         /// </summary>
         /// <value>The application unit.</value>
         public Unit ApplicationUnit {
-            get { return base.GetFromStore<Unit>((Expression<Func<Unit>>)(() => this.ApplicationUnit)); }
+            get { return base.GetFromStore<Unit>(() => this.ApplicationUnit); }
             set
             {
                 // The previous unit is read before the store is updated because the conversions
                 // below start from it.
                 Unit unit = this.ApplicationUnit;
                 Boolean property_changed = base.SetToStore<Unit>(
-                    (Expression<Func<Unit>>)(() => this.ApplicationUnit), value);
+                    () => this.ApplicationUnit, value);
                 if (property_changed && !this.isCreating)
                 {
                     // Each base size setter also recomputes the top and bottom sizes. Example: 100
@@ -159,10 +159,10 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel {
                     this.ZMinusMargin = Unit.ConvertToUnits(unit, this.ApplicationUnit, this.ZMinusMargin);
                     // The limits are computed from the unit and have no stored value, so their
                     // change is raised here.
-                    base.RaisePropertyChanged((Expression<Func<Single>>)(() => this.MaximumWidth));
-                    base.RaisePropertyChanged((Expression<Func<Single>>)(() => this.MaximumLength));
-                    base.RaisePropertyChanged((Expression<Func<Single>>)(() => this.MaximumZValue));
-                    base.RaisePropertyChanged((Expression<Func<Single>>)(() => this.MinimumZValue));
+                    base.RaisePropertyChanged(() => this.MaximumWidth);
+                    base.RaisePropertyChanged(() => this.MaximumLength);
+                    base.RaisePropertyChanged(() => this.MaximumZValue);
+                    base.RaisePropertyChanged(() => this.MinimumZValue);
                 }
             }
         }
@@ -194,8 +194,8 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel {
         /// <summary>
         /// Gets the unit text
         /// </summary>
-        public String UnitText { get { return base.GetFromStore<String>((Expression<Func<String>>)(() => this.UnitText)); }
-            private set { base.SetToStore<String>((Expression<Func<String>>)(() => this.UnitText), value); } }
+        public String UnitText { get { return base.GetFromStore<String>(() => this.UnitText); }
+            private set { base.SetToStore<String>(() => this.UnitText, value); } }
         public Boolean WarnWhenShapesOutsideMarkingField {
             get { return this.GetFromStore<Boolean>(() => this.WarnWhenShapesOutsideMarkingField); }
             set { this.SetToStore<Boolean>(() => this.WarnWhenShapesOutsideMarkingField, value); }
