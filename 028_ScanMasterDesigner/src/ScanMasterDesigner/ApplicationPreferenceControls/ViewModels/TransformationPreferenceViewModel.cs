@@ -60,12 +60,12 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModels
                 bool isTransformEnabled = this.SetToStore(() => TransformEnabled, value);
                 if ((value == true))
                 {
-                    OffsetX = ((float)(0));
-                    OffsetY = ((float)(0));
-                    OffsetZ = ((float)(0));
-                    RotationAngle = ((float)(0));
-                    RotationReferenceX = ((float)(0));
-                    RotationReferenceY = ((float)(0));
+                    OffsetX = 0;
+                    OffsetY = 0;
+                    OffsetZ = 0;
+                    RotationAngle = 0;
+                    RotationReferenceX = 0;
+                    RotationReferenceY = 0;
                     InvertX = (false);
                     InvertY = (false);
                 }
@@ -367,11 +367,11 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModels
             // The X limit is 200 mm divided by the field factor, then converted to the application
             // unit. With XFactor 2 the limit is 100 mm, or about 3.94 in inches. A factor of zero
             // makes the quotient infinite.
-            MaximumOffsetX = Ixtador.Framework.Unit.ConvertToUnits(mmUnit, ApplicationUnit, ((float)(200)) / ApplicationServices.ApplicationPreference.XFactor);
+            MaximumOffsetX = Ixtador.Framework.Unit.ConvertToUnits(mmUnit, ApplicationUnit, 200 / ApplicationServices.ApplicationPreference.XFactor);
             // Ranges are symmetric around zero: the minimum is always the negated maximum.
-            MinimumOffsetX = MaximumOffsetX * ((float)(-1));
-            MaximumOffsetY = Ixtador.Framework.Unit.ConvertToUnits(mmUnit, ApplicationUnit, ((float)(200)) / ApplicationServices.ApplicationPreference.YFactor);
-            MinimumOffsetY = MaximumOffsetY * ((float)(-1));
+            MinimumOffsetX = MaximumOffsetX * (-1);
+            MaximumOffsetY = Ixtador.Framework.Unit.ConvertToUnits(mmUnit, ApplicationUnit, 200 / ApplicationServices.ApplicationPreference.YFactor);
+            MinimumOffsetY = MaximumOffsetY * (-1);
             // Z limits come straight from the millimetre margins, and no field factor applies to
             // them.
             MaximumOffsetZ = Ixtador.Framework.Unit.ConvertToUnits(mmUnit, ApplicationServices.ApplicationPreference.ApplicationDefaultUnit, ApplicationServices.ApplicationPreference.ZPlusMarginMM);
@@ -407,9 +407,9 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModels
                     MaximumOffsetX = Ixtador.Framework.Unit.ConvertToUnits(ApplicationUnit, unit, MaximumOffsetX);
                     // The minimum is taken from the already converted maximum, which keeps the
                     // range symmetric.
-                    MinimumOffsetX = MaximumOffsetX * ((float)(-1));
+                    MinimumOffsetX = MaximumOffsetX * (-1);
                     MaximumOffsetY = Ixtador.Framework.Unit.ConvertToUnits(ApplicationUnit, unit, MaximumOffsetY);
-                    MinimumOffsetY = MaximumOffsetY * ((float)(-1));
+                    MinimumOffsetY = MaximumOffsetY * (-1);
                     // Z limits are rebuilt from the millimetre margins in the new unit rather than
                     // converted from their previous values.
                     MaximumOffsetZ = Ixtador.Framework.Unit.ConvertToUnits(new Ixtador.Framework.Unit(UnitType.Millimeter), unit, ApplicationServices.ApplicationPreference.ZPlusMarginMM);
@@ -427,8 +427,8 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModels
                     height = ((float)(e.ChangedProperty));
                     // Only the X limits depend on XFactor. Offsets already entered are not
                     // rechecked or clamped here; ValidateValues catches them later.
-                    MaximumOffsetX = Ixtador.Framework.Unit.ConvertToUnits(new Ixtador.Framework.Unit(UnitType.Millimeter), ApplicationUnit, ((float)(200)) / height);
-                    MinimumOffsetX = MaximumOffsetX * ((float)(-1));
+                    MaximumOffsetX = Ixtador.Framework.Unit.ConvertToUnits(new Ixtador.Framework.Unit(UnitType.Millimeter), ApplicationUnit, 200 / height);
+                    MinimumOffsetX = MaximumOffsetX * (-1);
                 }
                 else
                 {
@@ -438,8 +438,8 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModels
                         height = ((float)(e.ChangedProperty));
                         // Same rule as for XFactor: 200 mm divided by YFactor, expressed in the
                         // current unit, with the minimum mirrored.
-                        MaximumOffsetY = Ixtador.Framework.Unit.ConvertToUnits(new Ixtador.Framework.Unit(UnitType.Millimeter), ApplicationUnit, ((float)(200)) / height);
-                        MinimumOffsetY = MaximumOffsetY * ((float)(-1));
+                        MaximumOffsetY = Ixtador.Framework.Unit.ConvertToUnits(new Ixtador.Framework.Unit(UnitType.Millimeter), ApplicationUnit, 200 / height);
+                        MinimumOffsetY = MaximumOffsetY * (-1);
                     }
                 }
             }
