@@ -96,7 +96,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                 {
                     // Loads the item's gesture into the editor so edits start from its current
                     // assignment. Setting null keeps the previous SelectedKeyGesture.
-                    SelectedKeyGesture = (value as ShortcutKeyVM).KeyGesture;
+                    SelectedKeyGesture = value.KeyGesture;
                     RaisePropertyChanged(() => SelectedKeyGesture);
                 }
                 RaisePropertyChanged(() => CurrentlyAssignedShortcutCommand);
@@ -116,7 +116,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
 
                 if (SelectedShortcut != null)
                 {
-                    skey = ((SelectedShortcut as ShortcutKeyVM).ShortcutKey as ShortcutKey);
+                    skey = SelectedShortcut.ShortcutKey;
 
                     //check if the shortcut key exists in main Keyboard shortcut settings or its empty
                     if (skey.Customizable == true)
@@ -321,11 +321,11 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         {
             if (SelectedShortcut != null)
             {
-                if ((SelectedShortcut as ShortcutKeyVM).ShortcutKey.Customizable == true)
+                if (SelectedShortcut.ShortcutKey.Customizable == true)
                 {
                     if (SelectedKeyGesture != null)
                     {
-                        if (!(SelectedShortcut as ShortcutKeyVM).KeyGesture.AreEqual(SelectedKeyGesture))
+                        if (!SelectedShortcut.KeyGesture.AreEqual(SelectedKeyGesture))
                         {
                             // Clearing a shortcut (Key.None) is always allowed. Any other gesture
                             // must differ from the item's current one and must not belong to
@@ -352,7 +352,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         /// </summary>
         private void HandleChangeShortcutCommand()
         {
-            ShortcutKey selectedShortcut = (SelectedShortcut as ShortcutKeyVM).ShortcutKey as ShortcutKey;
+            ShortcutKey selectedShortcut = SelectedShortcut.ShortcutKey;
             if (this._ShortcutCommands.ContainsKey(selectedShortcut.Command))
             {
                 if (SelectedKeyGesture.AreEqual(new CustomKeyGesture(Key.None, ModifierKeys.None)))
