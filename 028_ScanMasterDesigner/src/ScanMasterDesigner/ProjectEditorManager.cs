@@ -123,7 +123,7 @@ namespace ScanMasterDesigner
             {
                 try
                 {
-                    return GetFromStore<global::ScanMasterDesigner.Framework.IProjectEditor>((Expression<Func<global::ScanMasterDesigner.Framework.IProjectEditor>>)(() => ActiveProjectEditor)
+                    return GetFromStore<global::ScanMasterDesigner.Framework.IProjectEditor>(() => ActiveProjectEditor
                                                                                             );
                 }
                 catch (global::System.Exception ex)
@@ -154,7 +154,7 @@ namespace ScanMasterDesigner
                         {
                             value.Selecting();
                         }
-                        SetToStore<global::ScanMasterDesigner.Framework.IProjectEditor>((Expression<Func<global::ScanMasterDesigner.Framework.IProjectEditor>>)(() => ActiveProjectEditor), 
+                        SetToStore<global::ScanMasterDesigner.Framework.IProjectEditor>(() => ActiveProjectEditor, 
                                                                                        value);
                         ApplicationService.RibbonManager.UpdateRibbonTabs();
                         ApplicationService.RibbonManager.SetQatItems(null);
@@ -738,7 +738,7 @@ namespace ScanMasterDesigner
                     target.Candidate = StringExtensions.FormatInvariant(format, args);
                     // Enumerable.All is true on an empty sequence, so with no open editors the
                     // first candidate is returned at once.
-                    if (global::System.Linq.Enumerable.All<global::ScanMasterDesigner.Framework.IProjectEditor>((global::System.Collections.Generic.IEnumerable<global::ScanMasterDesigner.Framework.IProjectEditor>)ProjectEditors, 
+                    if (global::System.Linq.Enumerable.All<global::ScanMasterDesigner.Framework.IProjectEditor>(ProjectEditors, 
                                                                                                                new global::System.Func<global::ScanMasterDesigner.Framework.IProjectEditor, bool>(matcher.IsNameUnused)))
                     {
                         name = matcher.Candidate;

@@ -248,7 +248,7 @@ namespace ScanMasterDesigner.ProjectType
 			XmlWriter writer = XmlWriter.Create(stringwriter, settings);
 			try
 			{
-				XmlElement el = (XmlElement)xmlDoc.CreateElement("EclView");
+				XmlElement el = xmlDoc.CreateElement("EclView");
 				el.InnerText = fileContent;
 				xmlDoc.AppendChild(el);
 				xmlDoc.WriteTo(writer);
