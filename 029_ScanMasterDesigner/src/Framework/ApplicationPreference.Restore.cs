@@ -106,22 +106,22 @@ namespace ScanMasterDesigner.Framework
                                     // XmlConvert uses invariant, XML-schema formats, so values do
                                     // not depend on the current culture. An invalid number throws
                                     // FormatException, which is not in the catch list.
-                                    this.AutoSaveInterval = (System.Int32)XmlConvert.ToInt32(node.InnerText);
+                                    this.AutoSaveInterval = XmlConvert.ToInt32(node.InnerText);
                                     break;
                                 case "SaveWithDeviceIndependentScanningData":
                                     // XmlConvert.ToBoolean accepts only "true", "false", "1" or
                                     // "0", trimmed of whitespace. Any other text throws
                                     // FormatException.
-                                    this.SaveWithDeviceIndependentScanningData = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.SaveWithDeviceIndependentScanningData = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "AreReopenedLastOpenedFiles":
-                                    this.AreReopenedLastOpenedFiles = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.AreReopenedLastOpenedFiles = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "ShowQuickAccessToolsOnTop":
-                                    this.ShowQuickAccessToolsOnTop = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.ShowQuickAccessToolsOnTop = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "RibbonExpanded":
-                                    this.RibbonExpanded = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.RibbonExpanded = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "ExtendedSettings":
                                     // The instance already held in extendedSettings is filled in
@@ -149,7 +149,7 @@ namespace ScanMasterDesigner.Framework
                                     bool zoomDirection = false;
                                     if (bool.TryParse(node.InnerText, out zoomDirection))
                                     {
-                                        this.CanvasZoomDirectionIn3D = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                        this.CanvasZoomDirectionIn3D = XmlConvert.ToBoolean(node.InnerText);
                                     }
                                     else
                                     {
@@ -175,7 +175,7 @@ namespace ScanMasterDesigner.Framework
                                     this.RestoreScanningEventLogSettings(node);
                                     break;         
                                 case "OutputWindowFont":
-                                    this.OutputWindowFont = (System.String)node.InnerText;
+                                    this.OutputWindowFont = node.InnerText;
                                     break;
                                 case "OutputWindowFontSize":
                                     this.OutputWindowFontSize = (System.Single)XmlConvert.ToSingle(node.InnerText);
@@ -183,24 +183,24 @@ namespace ScanMasterDesigner.Framework
                                 case "OutputWindowDisplayItemLimit":
                                     // ToInt16 caps this value at 32767. A larger stored number
                                     // throws OverflowException, which is not caught here.
-                                    this.OutputWindowDisplayItemLimit = (System.Int16)XmlConvert.ToInt16(node.InnerText);
+                                    this.OutputWindowDisplayItemLimit = XmlConvert.ToInt16(node.InnerText);
                                     break;
                                 case "ApplyOutputWindowDisplayItemLimit":
-                                    this.ApplyOutputWindowDisplayItemLimit = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.ApplyOutputWindowDisplayItemLimit = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                                                                                                                                                   
                                 case "ScriptEditorFont":
-                                    this.ScriptEditorFont = (System.String)node.InnerText;
+                                    this.ScriptEditorFont = node.InnerText;
                                     break;
                                 case "ScriptEditorFontSize":
                                     this.ScriptEditorFontSize = (System.Single)XmlConvert.ToSingle(node.InnerText);
                                     break;                                                                                                                                                                                                                                                                                                                           
                                    
                                 case "ShowModulationAsFrequency":
-                                    this.ShowModulationAsFrequency = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.ShowModulationAsFrequency = XmlConvert.ToBoolean(node.InnerText);
                                     break;                      
                                 case "EnableVariablePolyDelay":
-                                    this.EnableVariablePolyDelay = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.EnableVariablePolyDelay = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                    
                                 case "DefaultScriptFolder":
@@ -212,7 +212,7 @@ namespace ScanMasterDesigner.Framework
                                     this.RestoreUserScriptToleratePollingTimeoutCount(node);
                                     break;                            
                                 case "ExcludeUserScripts":
-                                    this.ExcludeUserScripts = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.ExcludeUserScripts = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "CameraDevice":
                                     // This replaces the camera settings object with whatever
@@ -221,13 +221,13 @@ namespace ScanMasterDesigner.Framework
                                     this.cameraDeviceSettings = this.RestoreCameraDevice(node);
                                     break;
                                 case "cbRTTracing":
-                                    this.cbRTTracing = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.cbRTTracing = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "MaximumSegmentationError":
                                     this.MaximumSegmentationError = (System.Single)XmlConvert.ToSingle(node.InnerText);
                                     break;
                                 case "EnableImageStreamingByDefault":
-                                    this.EnableImageStreamingByDefault = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.EnableImageStreamingByDefault = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "RandomPositionModulationSettings":
                                     this.RestoreRandomPositionModulationSettings(node);
@@ -240,10 +240,10 @@ namespace ScanMasterDesigner.Framework
                                     break;
                                 
                                 case "HideLargeVectorImageContent":
-                                    this.HideLargeVectorImageContent = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.HideLargeVectorImageContent = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "ShowCircleDrillPatternFullContent":
-                                    this.ShowCircleDrillPatternFullContent = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.ShowCircleDrillPatternFullContent = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "ShapeDefaultReferencePosition":
                                     // The integer is cast straight to the enum with no range
@@ -254,11 +254,11 @@ namespace ScanMasterDesigner.Framework
                                     this.ShapeDefaultEditingStyle = (ShapeEditingStyle)XmlConvert.ToInt32(node.InnerText);
                                     break;
                                 case "ScriptAssistantPort":
-                                    this.ScriptAssistantPort = (System.Int32)XmlConvert.ToInt32(node.InnerText);
+                                    this.ScriptAssistantPort = XmlConvert.ToInt32(node.InnerText);
                                     break;   
                                                              
                                 case "NumericTextBoxDecimalPlacesToShow":
-                                    this.NumericTextBoxDecimalPlacesToShow = (System.Int32)XmlConvert.ToInt32(node.InnerText);
+                                    this.NumericTextBoxDecimalPlacesToShow = XmlConvert.ToInt32(node.InnerText);
                                     break;
                                 
                                 case "LaserBeamWidth":
@@ -268,7 +268,7 @@ namespace ScanMasterDesigner.Framework
                                     this.LastOpenProjectFileDirectory = node.InnerText;
                                     break;
                                 case "LastOpenProjectFileFilterIndex":
-                                    this.LastOpenProjectFileFilterIndex = (System.Int32)XmlConvert.ToInt32(node.InnerText);
+                                    this.LastOpenProjectFileFilterIndex = XmlConvert.ToInt32(node.InnerText);
                                     break;
                                 case "PrescriptFile":
                                     this.PrescriptFile = node.InnerText;
@@ -277,10 +277,10 @@ namespace ScanMasterDesigner.Framework
                                     this.PostscriptFile = node.InnerText;
                                     break;
                                 case "PreScriptEnabledOnlyWhenScanProjectMarking":
-                                    this.PreScriptEnabledOnlyWhenScanProjectMarking = (Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.PreScriptEnabledOnlyWhenScanProjectMarking = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "PostScriptEnabledOnlyWhenScanProjectMarking":
-                                    this.PostScriptEnabledOnlyWhenScanProjectMarking = (Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.PostScriptEnabledOnlyWhenScanProjectMarking = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "DefaultUserScriptFile":
                                     this.DefaultUserScriptFile = node.InnerText;
@@ -310,7 +310,7 @@ namespace ScanMasterDesigner.Framework
                                    
                                    
                                 case "ShowInitializeHatchWindow":
-                                    this.ShowInitializeHatchWindow = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.ShowInitializeHatchWindow = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 
                                     
@@ -365,22 +365,22 @@ namespace ScanMasterDesigner.Framework
                                    
                                        
                                 case "ApplyDefaultFillToTextWhenImportingFiles":
-                                    this.ApplyDefaultFillToTextWhenImportingFiles = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.ApplyDefaultFillToTextWhenImportingFiles = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "ExplodeNJoinShapesPriorToHatch":
-                                    this.ExplodeNJoinShapesPriorToHatch = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.ExplodeNJoinShapesPriorToHatch = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "GenerateHatchInScanDevice":
-                                    this.GenerateHatchInScanDevice = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.GenerateHatchInScanDevice = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "ImportIntoMultipleDrillShapes":
-                                    this.ImportIntoMultipleDrillShapes = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.ImportIntoMultipleDrillShapes = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "SimulatedSkyWritingEnabled":
-                                    this.SimulatedSkyWritingEnabled = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.SimulatedSkyWritingEnabled = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                 case "KeepScanShapesWithLsjFile":
-                                    this.KeepScanShapesWithLsjFile = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.KeepScanShapesWithLsjFile = XmlConvert.ToBoolean(node.InnerText);
                                     break;                                                                   
                                 case "ResolutionUnit":
                                     this.ResolutionUnit = (RasterResolutionUnitStyle)XmlConvert.ToInt32(node.InnerText);
@@ -389,7 +389,7 @@ namespace ScanMasterDesigner.Framework
                                     this.RestoreMarkingLayerSkippingSettings(node);
                                     break;
                                 case "EnableReverseMappingFromFrequencyToWaveform":
-                                    this.EnableReverseMappingFromFrequencyToWaveform = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.EnableReverseMappingFromFrequencyToWaveform = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                    
                                 case "DashLineDashDistance":
@@ -401,26 +401,26 @@ namespace ScanMasterDesigner.Framework
                                    
                                    
                                 case "DefaultRasterProfileName":
-                                    this.DefaultRasterProfileName = (System.String)node.InnerText;
+                                    this.DefaultRasterProfileName = node.InnerText;
                                     break;
                                 case "IsDefaultRasterProfileUse":
-                                    this.IsDefaultRasterProfileUse = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.IsDefaultRasterProfileUse = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                    
                                 
                                 case "DefaultVectorMappingFileName":
-                                    this.DefaultVectorMappingFileName = (System.String)node.InnerText;
+                                    this.DefaultVectorMappingFileName = node.InnerText;
                                     break;
                                 case "IsDefaultVectorMappingFileUse":
-                                    this.IsDefaultVectorMappingFileUse = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.IsDefaultVectorMappingFileUse = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                    
                                 case "IsDefaultHatchProfileUse":
-                                    this.IsDefaultHatchProfileUse = (System.Boolean)XmlConvert.ToBoolean(node.InnerText);
+                                    this.IsDefaultHatchProfileUse = XmlConvert.ToBoolean(node.InnerText);
                                     break;
                                    
                                 case "DefaultHatchProfileName":
-                                    this.DefaultHatchProfileName = (System.String)node.InnerText;
+                                    this.DefaultHatchProfileName = node.InnerText;
                                     break;
                                 case XmlStringRes.PreferenceUnitElemName:
                                     this.ApplicationDefaultUnit = LoadUnitPreferenceFromXML(node);

@@ -445,7 +445,7 @@ namespace ScanMasterDesigner.Framework
 			var prefUnit = new Unit();
 			// Starts at the default units per inch. It is replaced only when a valid value is
 			// parsed, so a missing or bad value falls back to this default.
-			var unitsPerInch = (float)IxtadorString.DefaultUnitsPerInch;
+			var unitsPerInch = IxtadorString.DefaultUnitsPerInch;
 
 			IEnumerator ienum = unitPreferenceNode.ChildNodes.GetEnumerator();
 			XmlNode childNode;
@@ -476,7 +476,7 @@ namespace ScanMasterDesigner.Framework
 						break;
 
 					case XmlStringRes.CustomUnitsPerInchTagName:
-						localUnitsPerInch = (float)IxtadorString.DefaultUnitsPerInch;
+						localUnitsPerInch = IxtadorString.DefaultUnitsPerInch;
 						// Uses the invariant culture with only a decimal point allowed, so "25.4"
 						// parses but "-1", "1,000" and exponent forms like "1E+30" fail and keep
 						// the default.
