@@ -17,7 +17,7 @@ namespace ScanMasterDesigner.Framework.Wpf
 			if (value == null) {
 				// A null source gives the indeterminate state when IsThreeState is set, otherwise
 				// unchecked.
-				return IsThreeState ? (bool?)null : (object)false;
+				return IsThreeState ? null : (object)false;
 			}
 
 			if (IsInvert == false) {

@@ -82,7 +82,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Converters
             {
                 // Invariant culture lets the strings "True" and "False" parse in any locale; null
                 // converts to false and gets FalseState.
-                return (Visibility)((System.Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture) ^ Invert) == false ? FalseState : Visibility.Visible);
+                return (System.Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture) ^ Invert) == false ? FalseState : Visibility.Visible;
             }
             catch (System.Exception ex)
             {

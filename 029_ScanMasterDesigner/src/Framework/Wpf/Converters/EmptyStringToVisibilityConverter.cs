@@ -53,7 +53,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Converters
                 {
                     // Whitespace-only text counts as not empty and stays visible; a value that is
                     // not a string throws on the cast.
-                    return (Visibility)(((string.IsNullOrEmpty((string)value) ^ Invert) == true) ? Visibility.Collapsed : Visibility.Visible);
+                    return ((string.IsNullOrEmpty((string)value) ^ Invert) == true) ? Visibility.Collapsed : Visibility.Visible;
                 }
             catch (System.Exception ex)
             {

@@ -50,7 +50,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Converters
                 // A direct type test, so an int or a float is not scaled and yields the boxed
                 // integer 0, and so does null.
                 if (value is double) return (double)value * Factor;
-                return (object)0;
+                return 0;
             }
             catch (System.Exception ex)
             {

@@ -50,7 +50,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Converters
             try
             {
                 // Null returns Invert as it is: false Invert gives false.
-                if (value == null) return (object)Invert;
+                if (value == null) return Invert;
                 // Any value that is not null gives the opposite of Invert, so with Invert false it
                 // yields true.
                 return (value == null ? Invert : Invert == true) == false;
