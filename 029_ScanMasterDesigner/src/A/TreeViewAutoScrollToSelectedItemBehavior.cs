@@ -18,7 +18,7 @@ namespace A
 			{
 				try
 				{
-					return (bool)((DependencyObject)this).GetValue(TreeViewAutoScrollToSelectedItemBehavior.SuppressBehaviorProperty);
+					return (bool)this.GetValue(TreeViewAutoScrollToSelectedItemBehavior.SuppressBehaviorProperty);
 				}
 				catch (Exception exception)
 				{

@@ -95,7 +95,7 @@ namespace ScanMasterDesigner.Framework.Wpf
 				foreach (object curChildItem in itemsControl.Items)
 				{
 					bool newlyRealized;
-					var curChildGenerator = itemContainerGenerator.GenerateNext(out newlyRealized) as DependencyObject;
+					var curChildGenerator = itemContainerGenerator.GenerateNext(out newlyRealized);
 					// A fresh container has to be prepared before its own items and generator can
 					// be used in the nested search.
 					if (newlyRealized)

@@ -24,7 +24,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
 			{
 				try
 				{
-					return (bool)((DependencyObject)this).GetValue(AutoScrollToBottomBehavior.SuppressBehaviorProperty);
+					return (bool)this.GetValue(AutoScrollToBottomBehavior.SuppressBehaviorProperty);
 				}
 				catch (Exception exception)
 				{

@@ -27,7 +27,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
 
         public object Header
         {
-            get { return (object)GetValue(HeaderProperty); }
+            get { return GetValue(HeaderProperty); }
             set { SetValue(HeaderProperty, value); }
         }
     }

@@ -397,7 +397,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
 				index = A.IDL.A(18968);
 				// The loop reads four bytes per step in blue, green, red, alpha order and keeps
 				// alpha unchanged, so it assumes a four-byte pixel format.
-				while (index < (int)pixels.Length)
+				while (index < pixels.Length)
 				{
 					byte blue = pixels[index];
 					green = pixels[index + A.IDL.A(18972)];
@@ -457,7 +457,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
 				contrast = (contrast + (double)A.IDL.afy(19112)) / (double)A.IDL.afy(19120);
 				contrast = contrast * contrast;
 				index = A.IDL.A(19128);
-				while (index < (int)pixels.Length)
+				while (index < pixels.Length)
 				{
 					byte blue = pixels[index];
 					byte green = pixels[index + A.IDL.A(19132)];
@@ -465,7 +465,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
 					alpha = pixels[index + A.IDL.A(19140)];
 					// Each channel is normalised, shifted about a midpoint, scaled by the factor,
 					// shifted back and rescaled, then clamped so the byte cast cannot wrap around.
-					redValue = (double)red;
+					redValue = red;
 					redValue = redValue / (double)A.IDL.afy(19144);
 					redValue = redValue - (double)A.IDL.afy(19152);
 					redValue = redValue * contrast;
@@ -479,7 +479,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
 					{
 						redValue = (double)A.IDL.afy(19200);
 					}
-					greenValue = (double)green;
+					greenValue = green;
 					greenValue = greenValue / (double)A.IDL.afy(19208);
 					greenValue = greenValue - (double)A.IDL.afy(19216);
 					greenValue = greenValue * contrast;
@@ -493,7 +493,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
 					{
 						greenValue = (double)A.IDL.afy(19264);
 					}
-					blueValue = (double)blue;
+					blueValue = blue;
 					blueValue = blueValue / (double)A.IDL.afy(19272);
 					blueValue = blueValue - (double)A.IDL.afy(19280);
 					blueValue = blueValue * contrast;

@@ -18,7 +18,7 @@ namespace ScanMasterDesigner.Framework.Wpf.Controls
 			{
 				try
 				{
-					return (string)((DependencyObject)this).GetValue(TextBoxTypedTextCaptureBehavior.TypedTextProperty);
+					return (string)this.GetValue(TextBoxTypedTextCaptureBehavior.TypedTextProperty);
 				}
 				catch (Exception exception)
 				{
