@@ -74,7 +74,7 @@ namespace ScanMasterDesigner.Framework
                 return ContinuousWavePulseWaveform;
             }
             List<KeyValuePair<int, string>> waveforms = GetPulseWaveforms(null, laserSettings, true);
-            return waveforms.Count == 0 ? (int?)null : waveforms[0].Key;
+            return waveforms.Count == 0 ? null : waveforms[0].Key;
         }
 
         /// <summary>

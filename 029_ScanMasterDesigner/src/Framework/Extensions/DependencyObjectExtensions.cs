@@ -123,7 +123,7 @@ namespace ScanMasterDesigner.Framework.Extensions
 
                 if (child != null)
                 {
-                    return (T)child;
+                    return child;
                 }
             }
 

@@ -23,7 +23,7 @@ namespace ScanMasterDesigner.Framework.Extensions
             {
                 // We have to return a different set of options depending on the UI culture.
                 if ( !CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft )
-                    return ( MessageBoxOptions ) 0;
+                    return 0;
 
                 // RtlReading alone would not right-align the text, so both flags are combined.
                 return MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading;

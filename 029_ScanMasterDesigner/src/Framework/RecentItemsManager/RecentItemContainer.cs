@@ -128,7 +128,7 @@ namespace ScanMasterDesigner.Framework.RecentItemsManager
                 // This walks up two container levels, from the name button to its row and then to
                 // the outer row, and takes the second child, which is the pin button. It depends
                 // on the nesting built in AddRecentItem.
-                var container1 = ((chartButtonInfo as BaseItem).ContainerControl as ItemContainer).ContainerControl as ItemContainer;
+                var container1 = (chartButtonInfo.ContainerControl as ItemContainer).ContainerControl as ItemContainer;
 
                 return container1.SubItems[1] as ButtonItem;
             }
