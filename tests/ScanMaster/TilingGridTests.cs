@@ -134,7 +134,7 @@ namespace Tests.ScanMasterPart
             Assert.Equal(CellSelectionMode.None, mosaic.MarkingHeadSelectionMode);
         }
 
-        // The tiling panel refreshes its settings as it is activated (PartSizeTilingPanelVM.LF), each read from its
+        // The tiling panel refreshes its settings as it is activated (PartSizeTilingPanelVM.RaiseAllPropertiesChanged), each read from its
         // tiling as the panel's view binds it: the XY table among the project's, the grid's
         // offsets and lower left, the lengths' limits, the scan images ticked as the tiling takes
         // them; reading them changes nothing.
@@ -152,7 +152,7 @@ namespace Tests.ScanMasterPart
             var values = new Dictionary<string, object>();
             panel.PropertyChanged += (sender, e) => values[e.PropertyName] = typeof(PartSizeTilingPanelVM).GetProperty(e.PropertyName).GetValue(panel);
 
-            panel.LF();
+            panel.RaiseAllPropertiesChanged();
 
             Assert.Equal(18, values.Count);
             Assert.Equal(new[] { project.Hardware[1] }, values["XYTables"]);
@@ -356,7 +356,7 @@ namespace Tests.ScanMasterPart
             Set(typeof(PartSizeTilingPanelVM), panel, "scanImageItems", new List<ImageTemplateColumnItem>());
             Canvas canvas = Canvas();
             Set(typeof(Canvas), canvas, "undoRedoStack", new UndoRedoStack());
-            Set(typeof(PartSizeTilingPanelVM), panel, "dkw", canvas);
+            Set(typeof(PartSizeTilingPanelVM), panel, "panelCanvas", canvas);
             return panel;
         }
 
@@ -378,7 +378,7 @@ namespace Tests.ScanMasterPart
             var cellEditing = Uninitialized<TilingCellEditingVM>();
             Set(typeof(TilingCellEditingVM), cellEditing, "<TilingCellEditorControl>k__BackingField", cellEditor);
             Set(typeof(PartSizeTilingPanelVM), panel, "<CellEditingVM>k__BackingField", cellEditing);
-            Set(typeof(PartSizeTilingPanelVM), panel, "dkw", Canvas());
+            Set(typeof(PartSizeTilingPanelVM), panel, "panelCanvas", Canvas());
             var edit = new TilingGridEditAction(panel, null, panel.Canvas, 0);
             Set(typeof(PartSizeTilingPanelVM), panel, "gridEditAction", edit);
             for (int i = 0; i < TilingCellDocumentBuilder.GetCellPolygons(tiling.TilingGrid).Count; i++)

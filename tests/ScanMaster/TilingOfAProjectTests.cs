@@ -120,7 +120,7 @@ namespace Tests.ScanMasterPart
         // Two 3 x 5 tilings of an empty image saved in their project and opened: the file keeps
         // the cells only of the one with PreservePathOrderingNParamEdits (with a shape the user
         // added to a cell). The marking (ScanDocumentBuilder) rebuilds a tiling's cells first when due (its
-        // panel's WE, then YE): the other tiling's cells are built again and each is written as
+        // panel's IsRecalculationDue, then RecalculateNow): the other tiling's cells are built again and each is written as
         // an image; the kept cells stay as they were saved. (The image's shapes would be marked
         // with laser properties, whose constants are hidden.)
         [Fact]
@@ -158,11 +158,11 @@ namespace Tests.ScanMasterPart
                 Set(typeof(XNJ), panel, "scanProjectServices", context);
                 var canvas = (global::Ixtador.Forms.Canvas)FormatterServices.GetUninitializedObject(typeof(global::Ixtador.Forms.Canvas));
                 System.GC.SuppressFinalize(canvas);
-                Set(typeof(PartSizeTilingPanelVM), panel, "dkw", canvas);
+                Set(typeof(PartSizeTilingPanelVM), panel, "panelCanvas", canvas);
                 Set(typeof(PartSizeTilingPanelVM), panel, "<TilingCacheDataHolder>k__BackingField", new TilingCacheDataHolder(panel));
-                if (panel.WE())
+                if (panel.IsRecalculationDue())
                 {
-                    panel.YE();
+                    panel.RecalculateNow();
                 }
                 ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(VectorDocumentUtil.ConvertSourceUnitType(opened.ProjectSettings.DefaultUnit.UnitType), true);
                 TilingCellDocumentBuilder.A(tiling, context, null, new LaserSettings(), scanDocument);

@@ -135,7 +135,7 @@ namespace ScanMaster.Automation.Tiling
                         // Every cell on all sheets is processed inside the delegate passed to WE.
                         // This branch issues no undo token, so the layout-wide optimization cannot
                         // be undone through the undo stack.
-                        cmlCell.WE(() =>
+                        cmlCell.ChangeScanOrder(() =>
                         {
                             foreach (ShapeDocument shapeDocument in TilingUtil.GetCellDocumentListIfNotSynchronized(cmlCell))
                             {
@@ -164,7 +164,7 @@ namespace ScanMaster.Automation.Tiling
 
             // This runs on every path, whether the user cancelled, only settings were stored, or
             // shapes were changed. After it, listeners are notified and AD is called.
-            cmlCell.BF(true);
+            cmlCell.RecalculateIfDueAndRefresh(true);
 
             // The event is raised before AD so that the canvas regains control with the action
             // already reported as finished.
@@ -173,7 +173,7 @@ namespace ScanMaster.Automation.Tiling
                 ActionCompleted(this, new ActionResultEventArgs());
             }
 
-            cmlCell.AD();
+            cmlCell.OnTilingActionEnded();
         }
 
         /// <summary>
@@ -242,7 +242,7 @@ namespace ScanMaster.Automation.Tiling
                 {
                     // Every cell on all sheets is processed inside the delegate passed to WE. No
                     // undo token is issued here, unlike the cell-editor branch.
-                    cmlCell.WE(() =>
+                    cmlCell.ChangeScanOrder(() =>
                     {
                         foreach (ShapeDocument shapeDocument in TilingUtil.GetCellDocumentListIfNotSynchronized(cmlCell))
                         {
@@ -263,14 +263,14 @@ namespace ScanMaster.Automation.Tiling
 
             // This runs on every path, including a cancelled dialog. It is followed by the
             // completion event and AD.
-            cmlCell.BF(true);
+            cmlCell.RecalculateIfDueAndRefresh(true);
 
             if (ActionCompleted != null)
             {
                 ActionCompleted(this, new ActionResultEventArgs());
             }
 
-            cmlCell.AD();
+            cmlCell.OnTilingActionEnded();
         }
 
         #region CAD Event Handlers
@@ -288,7 +288,7 @@ namespace ScanMaster.Automation.Tiling
                     ActionCompleted(this, new ActionResultEventArgs());
                 }
 
-                cmlCell.AD();
+                cmlCell.OnTilingActionEnded();
             }
         }
 
@@ -323,7 +323,7 @@ namespace ScanMaster.Automation.Tiling
                 ActionCompleted(this, new ActionResultEventArgs());
             }
 
-            cmlCell.AD();
+            cmlCell.OnTilingActionEnded();
         }
         #endregion
         #endregion

@@ -25,7 +25,7 @@ namespace A
             }
             set
             {
-                _viewModel.WE(() => 
+                _viewModel.ChangeScanOrder(() => 
                 {
                     var grid = _viewModel.TilingAutomationObject.TilingGrid as MosaicCellTilingGrid;
                     // The setter assumes a non-null value; a null from the editor would throw
@@ -46,7 +46,7 @@ namespace A
                 base.RaisePropertyChanged(() => StartingCellNonCustomized);
                 
                 
-                _viewModel.ZF();
+                _viewModel.OnScanOrderChanged();
             }
         }
 
@@ -73,7 +73,7 @@ namespace A
             }
             set
             {
-                _viewModel.WE(() =>
+                _viewModel.ChangeScanOrder(() =>
                 {
                     var grid = _viewModel.TilingAutomationObject.TilingGrid as MosaicCellTilingGrid;
                     // Assumes a non-null value and clears the customized flag, so both nullable
@@ -87,7 +87,7 @@ namespace A
                 base.RaisePropertyChanged(() => CellScanDirection);
                 base.RaisePropertyChanged(() => StartingCell);
                 base.RaisePropertyChanged(() => StartingCellNonCustomized);
-                _viewModel.ZF();
+                _viewModel.OnScanOrderChanged();
             }
         }
 

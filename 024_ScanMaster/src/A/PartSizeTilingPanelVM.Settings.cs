@@ -105,13 +105,13 @@ namespace A
                 {
                     return null;
                 }
-                return fij().X;
+                return GetGridLowerLeftPoint().X;
             }
             set
             {
                 if (TilingAutomationObject.TilingGrid != null && value.HasValue)
                 {
-                    MoveGrid(value.Value - fij().X, 0f);
+                    MoveGrid(value.Value - GetGridLowerLeftPoint().X, 0f);
                 }
             }
         }
@@ -124,13 +124,13 @@ namespace A
                 {
                     return null;
                 }
-                return fij().Y;
+                return GetGridLowerLeftPoint().Y;
             }
             set
             {
                 if (TilingAutomationObject.TilingGrid != null && value.HasValue)
                 {
-                    MoveGrid(0f, value.Value - fij().Y);
+                    MoveGrid(0f, value.Value - GetGridLowerLeftPoint().Y);
                 }
             }
         }
@@ -328,14 +328,14 @@ namespace A
             }
             else
             {
-                int targetId = dlg.RegisterTarget(this);
-                ActionToken token = dlg.IssueNewToken(targetId, description);
+                int targetId = CanvasUndoRedoStack.RegisterTarget(this);
+                ActionToken token = CanvasUndoRedoStack.IssueNewToken(targetId, description);
                 TilingAutomationObject previous = (TilingAutomationObject)TilingAutomationObject.Clone();
                 change();
                 token.AddCommand(new TilingObjectPropertyChangedCommand(targetId, TilingAutomationObject, previous));
-                dlg.ReturnToken(token);
+                CanvasUndoRedoStack.ReturnToken(token);
             }
-            FF(true);
+            MarkProjectChanged(true);
         }
     }
 }

@@ -13,22 +13,22 @@ namespace A
     /// <summary>
     /// The tiling panel's state: the project it edits a tiling of, its canvas (whose undo stack
     /// holds the panel's grid edits), the cells' cache and editor, the grid's and the cells'
-    /// names' view models, and the change counter (dlk) against the one of the last
-    /// recalculation (C).
+    /// names' view models, and the change counter (changeCount) against the one of the last
+    /// recalculation (recalculatedChangeCount).
     /// </summary>
     internal sealed partial class PartSizeTilingPanelVM
     {
-        private readonly TwoDScanProjectEditorVM A;
+        private readonly TwoDScanProjectEditorVM scanProjectEditor;
 
-        private readonly Ixtador.Forms.Canvas dkw;
+        private readonly Ixtador.Forms.Canvas panelCanvas;
 
         private readonly UndoRedoHistoryVM undoHistoryData = new UndoRedoHistoryVM();
 
         private readonly UndoRedoHistoryVM redoHistoryData = new UndoRedoHistoryVM();
 
-        private int dlk;
+        private int changeCount;
 
-        private int C;
+        private int recalculatedChangeCount;
 
         private bool disposed;
 
@@ -45,17 +45,17 @@ namespace A
         public PartSizeTilingPanelVM(TilingAutomationObject tilingAutomationObject, TwoDScanProjectEditorVM scanProjectVM)
             : base(tilingAutomationObject, scanProjectVM)
         {
-            A = scanProjectVM;
+            scanProjectEditor = scanProjectVM;
             Name = tilingAutomationObject.VariableName;
-            dkw = new Ixtador.Forms.Canvas();
+            panelCanvas = new Ixtador.Forms.Canvas();
             CellEditingVM = new TilingCellEditingVM();
             GridVM = tilingAutomationObject.TilingGrid is MosaicCellTilingGrid ? new OJK(this) : new WJK();
             TilingCacheDataHolder = new TilingCacheDataHolder(this);
             TilingFrindlyNameData = new TilingCellFriendlyNameVM(this);
-            dlg.AfterUndoAction += WE;
-            dlg.AfterRedoAction += XE;
-            dlg.ActionTokenIssued += WE;
-            dkw.ContextMenuRequested += WE;
+            CanvasUndoRedoStack.AfterUndoAction += OnAfterUndoAction;
+            CanvasUndoRedoStack.AfterRedoAction += OnAfterRedoAction;
+            CanvasUndoRedoStack.ActionTokenIssued += OnActionTokenIssued;
+            panelCanvas.ContextMenuRequested += OnContextMenuRequested;
             StartGridEditing();
         }
 
@@ -104,14 +104,14 @@ namespace A
             get { return TilingAutomationObject.TilingGrid != null && TilingAutomationObject.TilingGrid.IsSynchronizedWithScanImages; }
         }
 
-        private UndoRedoStack dlg
+        private UndoRedoStack CanvasUndoRedoStack
         {
-            get { return dkw.UndoRedoStack; }
+            get { return panelCanvas.UndoRedoStack; }
         }
 
         public override ICanvas Canvas
         {
-            get { return dkw; }
+            get { return panelCanvas; }
         }
 
         public override UndoRedoHistoryVM UndoHistoryData
@@ -145,7 +145,7 @@ namespace A
         /// </summary>
         public float GetDistanceScaleFactor()
         {
-            return Unit.ConvertToUnits(ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit, dkw.Document.Units, 1);
+            return Unit.ConvertToUnits(ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit, panelCanvas.Document.Units, 1);
         }
 
         /// <summary>
@@ -153,8 +153,8 @@ namespace A
         /// </summary>
         public override void KC()
         {
-            IF();
-            CF(true);
+            RecalculateIfDue();
+            RefreshPanel(true);
             UpdateTilingToggles();
         }
 
@@ -168,7 +168,7 @@ namespace A
 
         protected override void CC()
         {
-            GF();
+            RaiseNameChanged();
         }
 
         public override bool IC(EditorCommandType command, object parameter)
@@ -176,9 +176,9 @@ namespace A
             switch (command)
             {
                 case EditorCommandType.Undo:
-                    return dlg.UndoHistory.Length > 0;
+                    return CanvasUndoRedoStack.UndoHistory.Length > 0;
                 case EditorCommandType.Redo:
-                    return dlg.RedoHistory.Length > 0;
+                    return CanvasUndoRedoStack.RedoHistory.Length > 0;
                 case EditorCommandType.TilingToolbar:
                     return IsTilingCommandEnabled((TilingCommand)parameter);
                 default:
@@ -191,10 +191,10 @@ namespace A
             switch (command)
             {
                 case EditorCommandType.Undo:
-                    OF();
+                    UndoLastAction();
                     break;
                 case EditorCommandType.Redo:
-                    PF();
+                    RedoLastAction();
                     break;
                 case EditorCommandType.TilingToolbar:
                     RunTilingCommand((TilingCommand)parameter);
@@ -234,7 +234,7 @@ namespace A
         private void RunTilingCommand(TilingCommand command)
         {
             bool cellMode = command >= TilingCommand.CellModeDirectionalOptimization;
-            Ixtador.Forms.Canvas canvas = cellMode ? CellEditingVM.TilingCellEditorControl.Canvas : dkw;
+            Ixtador.Forms.Canvas canvas = cellMode ? CellEditingVM.TilingCellEditorControl.Canvas : panelCanvas;
             TilingViewMode = cellMode ? TilingEditMode.CellEditMode : TilingEditMode.GeneralMode;
             switch (command)
             {
@@ -255,24 +255,24 @@ namespace A
                     break;
                 case TilingCommand.ShowJumps:
                 case TilingCommand.CellModeShowJumps:
-                    Ribbon2DManager ribbon = A.TwoDScanProjectService.Ribbon2DManager;
+                    Ribbon2DManager ribbon = scanProjectEditor.TwoDScanProjectService.Ribbon2DManager;
                     ribbon.TilingViewFirstEnabled = !ribbon.TilingViewFirstEnabled;
                     AddOverlays();
-                    AD();
+                    OnTilingActionEnded();
                     break;
                 case TilingCommand.ShowCutterCompensation:
                 case TilingCommand.CellModeShowCutterCompensation:
-                    ribbon = A.TwoDScanProjectService.Ribbon2DManager;
+                    ribbon = scanProjectEditor.TwoDScanProjectService.Ribbon2DManager;
                     ribbon.TilingViewSecondEnabled = !ribbon.TilingViewSecondEnabled;
                     AddOverlays();
-                    AD();
+                    OnTilingActionEnded();
                     break;
                 case TilingCommand.ShowMarkingOrder:
                 case TilingCommand.CellModeShowMarkingOrder:
-                    ribbon = A.TwoDScanProjectService.Ribbon2DManager;
+                    ribbon = scanProjectEditor.TwoDScanProjectService.Ribbon2DManager;
                     ribbon.TilingViewThirdEnabled = !ribbon.TilingViewThirdEnabled;
                     AddOverlays();
-                    AD();
+                    OnTilingActionEnded();
                     break;
             }
         }
@@ -297,7 +297,7 @@ namespace A
 
         private void RunJoinOperation(Ixtador.Forms.Canvas canvas)
         {
-            TilingJoinShapesAction action = new TilingJoinShapesAction(this, A);
+            TilingJoinShapesAction action = new TilingJoinShapesAction(this, scanProjectEditor);
             StartAction(canvas, action);
             action.Initialize(canvas);
         }
@@ -310,16 +310,16 @@ namespace A
         {
             if (jumpsOverlay == null)
             {
-                jumpsOverlay = new TilingJumpsOverlay(this, A);
-                originalShapesOverlay = new OriginalOutlineOverlay(this, A);
-                dkw.AddCustomShape(jumpsOverlay);
-                dkw.AddCustomShape(originalShapesOverlay);
-                dkw.AddCustomShape(new TilingMarkingOrderOverlay(this, A));
+                jumpsOverlay = new TilingJumpsOverlay(this, scanProjectEditor);
+                originalShapesOverlay = new OriginalOutlineOverlay(this, scanProjectEditor);
+                panelCanvas.AddCustomShape(jumpsOverlay);
+                panelCanvas.AddCustomShape(originalShapesOverlay);
+                panelCanvas.AddCustomShape(new TilingMarkingOrderOverlay(this, scanProjectEditor));
             }
         }
 
         /// <summary>
-        /// A tiling action takes the canvas it works on until it ends (AD).
+        /// A tiling action takes the canvas it works on until it ends (OnTilingActionEnded).
         /// </summary>
         private void StartAction(Ixtador.Forms.Canvas canvas, IAction action)
         {
@@ -333,13 +333,13 @@ namespace A
         /// The tiling action ended or a view was switched: the action's canvas goes back to
         /// picking shapes, and the panel, its overlays and the cell are redrawn.
         /// </summary>
-        internal void AD()
+        internal void OnTilingActionEnded()
         {
             if (runningAction != null)
             {
                 runningAction = null;
                 runningActionCanvas.TerminatePanOrZoom();
-                if (runningActionCanvas == dkw)
+                if (runningActionCanvas == panelCanvas)
                 {
                     StartGridEditing();
                 }
@@ -349,7 +349,7 @@ namespace A
                 jumpsOverlay.C();
                 originalShapesOverlay.RequestRefresh();
             }
-            EG();
+            RedrawCanvas();
             CellEditingVM.TilingCellEditorControl.WE();
             UpdateTilingToggles();
         }
@@ -360,7 +360,7 @@ namespace A
         /// </summary>
         private void UpdateTilingToggles()
         {
-            Ribbon2DManager ribbon = A.TwoDScanProjectService.Ribbon2DManager;
+            Ribbon2DManager ribbon = scanProjectEditor.TwoDScanProjectService.Ribbon2DManager;
             ribbon.TilingEditChecked = TilingAutomationObject.IsJoinOperationApplied;
             ribbon.TilingOptimizeFirstChecked = TilingAutomationObject.IsDirectionalOptimizationApplied;
             ribbon.TilingOptimizeSecondChecked = TilingAutomationObject.IsPathOptimizationApplied;
@@ -369,18 +369,18 @@ namespace A
         /// <summary>
         /// Redraws the panel's canvas.
         /// </summary>
-        private void EG()
+        private void RedrawCanvas()
         {
-            dkw.InvalidateView(InvalidateViewLevels.All);
+            panelCanvas.InvalidateView(InvalidateViewLevels.All);
         }
 
         /// <summary>
         /// An undo or redo changed the grid: its lines' and cells' names' views and its edit on
         /// the panel's canvas follow it.
         /// </summary>
-        private void EF()
+        private void RefreshGridAfterUndoRedo()
         {
-            DF(true);
+            RefreshGridViews(true);
             StartGridEditing();
         }
 
@@ -394,15 +394,15 @@ namespace A
         {
             if (gridEditAction != null)
             {
-                dkw.TerminatePanOrZoom();
+                panelCanvas.TerminatePanOrZoom();
                 gridEditAction = null;
             }
             if (TilingAutomationObject.TilingGrid is MosaicCellTilingGrid)
             {
-                dkw.TerminatePanOrZoom();
-                gridEditAction = new TilingGridEditAction(this, A, dkw, dlg.RegisterTarget(this));
-                dkw.PushAction(gridEditAction);
-                gridEditAction.Initialize(dkw);
+                panelCanvas.TerminatePanOrZoom();
+                gridEditAction = new TilingGridEditAction(this, scanProjectEditor, panelCanvas, CanvasUndoRedoStack.RegisterTarget(this));
+                panelCanvas.PushAction(gridEditAction);
+                gridEditAction.Initialize(panelCanvas);
             }
         }
 
@@ -410,15 +410,15 @@ namespace A
         /// The grid was edited on the panel's canvas: its page and its cells' names are read
         /// again.
         /// </summary>
-        internal void ZC()
+        internal void OnGridEdited()
         {
-            DF(true);
+            RefreshGridViews(true);
         }
 
         /// <summary>
         /// Adds a cell to the cells chosen for the marking head.
         /// </summary>
-        internal void XE(int cellNumber, List<int> cells)
+        internal void AddMarkingHeadCell(int cellNumber, List<int> cells)
         {
             if (!cells.Contains(cellNumber))
             {
@@ -429,7 +429,7 @@ namespace A
         /// <summary>
         /// Takes a cell out of the cells chosen for the marking head.
         /// </summary>
-        internal void WE(int cellNumber, List<int> cells)
+        internal void RemoveMarkingHeadCell(int cellNumber, List<int> cells)
         {
             cells.Remove(cellNumber);
         }
@@ -437,7 +437,7 @@ namespace A
         /// <summary>
         /// No cell is chosen for the marking head any more.
         /// </summary>
-        internal void WE(IList<int> cells)
+        internal void ClearMarkingHeadCells(IList<int> cells)
         {
             cells.Clear();
         }
@@ -446,7 +446,7 @@ namespace A
         /// The cells chosen for the marking head: the tiling's grid keeps them, and so does the
         /// copy the grid's edit works on.
         /// </summary>
-        internal void WE(CellSelctionData selection)
+        internal void SetMarkingHeadSelection(CellSelctionData selection)
         {
             if (!selection.SelectionDataIgnore)
             {
@@ -479,67 +479,67 @@ namespace A
         /// <summary>
         /// The cells chosen for the marking head changed: the panel's canvas shows them.
         /// </summary>
-        internal void DG()
+        internal void OnMarkingHeadSelectionChanged()
         {
-            EG();
+            RedrawCanvas();
         }
 
         /// <summary>
         /// Marks the project changed, and refreshes the panel's values when asked to.
         /// </summary>
-        internal void FF(bool refreshValues)
+        internal void MarkProjectChanged(bool refreshValues)
         {
             ScanProjectServices.ProjectEditorDirty = true;
             if (refreshValues)
             {
-                LF();
+                RaiseAllPropertiesChanged();
             }
         }
 
         /// <summary>
         /// After the XY table script: recalculates when due and refreshes the panel.
         /// </summary>
-        internal void BF(bool refreshFriendlyNames)
+        internal void RecalculateIfDueAndRefresh(bool refreshFriendlyNames)
         {
             JF();
-            CF(refreshFriendlyNames);
+            RefreshPanel(refreshFriendlyNames);
         }
 
         /// <summary>
         /// A recalculation is due: the grid changed since the last one, or it has no cells yet (a
         /// tiling opened from a file keeps its cells only with PreservePathOrderingNParamEdits).
         /// </summary>
-        public bool WE()
+        public bool IsRecalculationDue()
         {
-            return dlk != C || (TilingAutomationObject.TilingGrid != null && TilingAutomationObject.TilingGrid.TilingGridCellList.Count == 0);
+            return changeCount != recalculatedChangeCount || (TilingAutomationObject.TilingGrid != null && TilingAutomationObject.TilingGrid.TilingGridCellList.Count == 0);
         }
 
         /// <summary>
         /// Recalculates the tiling now.
         /// </summary>
-        public void YE()
+        public void RecalculateNow()
         {
-            KF();
-            C = dlk;
+            RecalculateTiling();
+            recalculatedChangeCount = changeCount;
         }
 
         /// <summary>
         /// After an undo or redo command: recalculates when due and redraws.
         /// </summary>
-        private void FG()
+        private void RecalculateIfDueAndRedraw()
         {
-            IF();
-            EG();
+            RecalculateIfDue();
+            RedrawCanvas();
         }
 
         /// <summary>
         /// The XY table reported where it stands: the grid's offsets to its origin.
         /// </summary>
-        private void YF(float x, float y)
+        private void SetXYTableOffset(float x, float y)
         {
             TilingAutomationObject.TilingGrid.XYTableXOffset = x;
             TilingAutomationObject.TilingGrid.XYTableYOffset = y;
-            FF(true);
+            MarkProjectChanged(true);
         }
 
         public void Dispose()
@@ -547,11 +547,11 @@ namespace A
             if (!disposed)
             {
                 disposed = true;
-                dlg.AfterUndoAction -= WE;
-                dlg.AfterRedoAction -= XE;
-                dlg.ActionTokenIssued -= WE;
-                dkw.ContextMenuRequested -= WE;
-                dkw.Dispose();
+                CanvasUndoRedoStack.AfterUndoAction -= OnAfterUndoAction;
+                CanvasUndoRedoStack.AfterRedoAction -= OnAfterRedoAction;
+                CanvasUndoRedoStack.ActionTokenIssued -= OnActionTokenIssued;
+                panelCanvas.ContextMenuRequested -= OnContextMenuRequested;
+                panelCanvas.Dispose();
                 CellEditingVM.TilingCellEditorControl.Canvas.Dispose();
             }
         }
@@ -560,19 +560,19 @@ namespace A
         /// A change of the mosaic grid's scan order (OJK): made, the project marked changed and
         /// a recalculation due.
         /// </summary>
-        internal void WE(System.Action change)
+        internal void ChangeScanOrder(System.Action change)
         {
             change();
-            dlk++;
-            FF(false);
+            changeCount++;
+            MarkProjectChanged(false);
         }
 
         /// <summary>
         /// After a scan order change (OJK): recalculates when due and refreshes the panel.
         /// </summary>
-        internal void ZF()
+        internal void OnScanOrderChanged()
         {
-            BF(false);
+            RecalculateIfDueAndRefresh(false);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace A
     /// </summary>
     internal sealed partial class PartSizeTilingPanelVM : AutomationObjectVM, ITilingPanel, ILaserVariableService, IDisposable
     {
-        internal void GF()
+        internal void RaiseNameChanged()
         {
             try
             {
@@ -39,15 +39,15 @@ namespace A
             }
         }
 
-        internal void CF(bool refreshFriendlyNames)
+        internal void RefreshPanel(bool refreshFriendlyNames)
         {
             try
             {
-                // The steps run in order: EG, then the grid and friendly-name refresh, then
+                // The steps run in order: RedrawCanvas, then the grid and friendly-name refresh, then
                 // notification of all bound properties.
-                EG();
-                DF(refreshFriendlyNames);
-                LF();
+                RedrawCanvas();
+                RefreshGridViews(refreshFriendlyNames);
+                RaiseAllPropertiesChanged();
             }
             catch
             {
@@ -55,7 +55,7 @@ namespace A
             }
         }
 
-        internal void DF(bool refreshFriendlyNames)
+        internal void RefreshGridViews(bool refreshFriendlyNames)
         {
             try
             {
@@ -81,14 +81,14 @@ namespace A
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="Ixtador.Framework.UndoRedo.UndoRedoEventArgs"/> instance containing the event data.</param>
-        private void WE(object sender, UndoRedoEventArgs e)
+        private void OnAfterUndoAction(object sender, UndoRedoEventArgs e)
         {
             try
             {
-                this.EF();
-                this.GF();
-                this.HF();
-                this.FF(true);
+                this.RefreshGridAfterUndoRedo();
+                this.RaiseNameChanged();
+                this.OnUndoRedoStackChanged();
+                this.MarkProjectChanged(true);
             }
             catch
             {
@@ -101,13 +101,13 @@ namespace A
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="Ixtador.Framework.UndoRedo.UndoRedoEventArgs"/> instance containing the event data.</param>
-        private void XE(object sender, UndoRedoEventArgs e)
+        private void OnAfterRedoAction(object sender, UndoRedoEventArgs e)
         {
             try
             {
-                this.EF();
-                this.HF();
-                this.FF(true);
+                this.RefreshGridAfterUndoRedo();
+                this.OnUndoRedoStackChanged();
+                this.MarkProjectChanged(true);
             }
             catch
             {
@@ -118,11 +118,11 @@ namespace A
         /// <summary>
         /// A new action token on the undo/redo stack needs only the history and counter refresh.
         /// </summary>
-        private void WE(object sender, ActionTokenIssueEventArgs e)
+        private void OnActionTokenIssued(object sender, ActionTokenIssueEventArgs e)
         {
             try
             {
-                this.HF();
+                this.OnUndoRedoStackChanged();
             }
             catch
             {
@@ -132,18 +132,18 @@ namespace A
 
         /// <summary>
         /// Called after undo, redo or a new action token. It refreshes the history lists and bumps
-        /// the change counter dlk, so the next IF or JF knows a recalculation is due.
+        /// the change counter changeCount, so the next RecalculateIfDue or JF knows a recalculation is due.
         /// </summary>
-        private void HF()
+        private void OnUndoRedoStackChanged()
         {
             try
             {
-                NF();
+                UpdateUndoRedoHistory();
                 CellEditingVM.TilingCellEditorControl.JF();
-                // Incrementing dlk marks the cached tiling as stale relative to C.
-                dlk++;
-                TilingCellDocumentBuilder.A(this, this.A, this, true);
-                EG();
+                // Incrementing changeCount marks the cached tiling as stale relative to recalculatedChangeCount.
+                changeCount++;
+                TilingCellDocumentBuilder.A(this, this.scanProjectEditor, this, true);
+                RedrawCanvas();
             }
             catch
             {
@@ -151,19 +151,19 @@ namespace A
             }
         }
 
-        private void IF()
+        private void RecalculateIfDue()
         {
             try
             {
-                // KF runs only when a recalculation is due (WE): dlk differs from the value
-                // recorded in C, or the grid has no cells yet. Several changes therefore trigger
+                // RecalculateTiling runs only when a recalculation is due (IsRecalculationDue): changeCount differs from the value
+                // recorded in recalculatedChangeCount, or the grid has no cells yet. Several changes therefore trigger
                 // one recalculation, and an unchanged state triggers none.
-                if (WE())
+                if (IsRecalculationDue())
                 {
-                    KF();
-                    // C is recorded after KF succeeds. If KF throws, the counters stay different
+                    RecalculateTiling();
+                    // recalculatedChangeCount is recorded after RecalculateTiling succeeds. If RecalculateTiling throws, the counters stay different
                     // and the next call retries.
-                    C = dlk;
+                    recalculatedChangeCount = changeCount;
                 }
             }
             catch
@@ -176,10 +176,10 @@ namespace A
         {
             try
             {
-                if (WE())
+                if (IsRecalculationDue())
                 {
-                    KF();
-                    C = dlk;
+                    RecalculateTiling();
+                    recalculatedChangeCount = changeCount;
                 }
             }
             catch
@@ -191,15 +191,15 @@ namespace A
         /// <summary>
         /// Clears the tiling cache and recomputes under a wait cursor.
         /// </summary>
-        private void KF()
+        private void RecalculateTiling()
         {
             try
             {
                 Cursor current = Cursor.Current;
                 Cursor.Current = Cursors.WaitCursor;
                 TilingCacheDataHolder.A();
-                TilingCellDocumentBuilder.A(this, this.A, this, true);
-                EG();
+                TilingCellDocumentBuilder.A(this, this.scanProjectEditor, this, true);
+                RedrawCanvas();
                 // The cursor is restored only on the normal path. If a step above throws, the wait
                 // cursor stays.
                 Cursor.Current = current;
@@ -215,7 +215,7 @@ namespace A
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="Ixtador.Forms.Cad.ContextMenuRequestedEventArgs"/> instance containing the event data.</param>
-        private void WE(object sender, ContextMenuRequestedEventArgs e)
+        private void OnContextMenuRequested(object sender, ContextMenuRequestedEventArgs e)
         {
             // A menu is shown even when the request carries no items, and the request is marked
             // handled so no other menu opens.
@@ -224,7 +224,7 @@ namespace A
                 ContextMenuStrip contextMenuStrip2 = new ContextMenuStrip();
                 if (e.Menus.Count > 0)
                 {
-                    List<ToolStripItem> collection = this.WE(e.Menus);
+                    List<ToolStripItem> collection = this.ToToolStripItems(e.Menus);
                     contextMenuStrip2.Items.AddRange(collection.ToArray());
                 }
                 contextMenuStrip2.Show(e.Control, e.Point);
@@ -239,7 +239,7 @@ namespace A
         /// <summary>
         /// This event is fired if a context menu item is clicked.
         /// </summary>
-        private void WE(object sender, EventArgs e)
+        private void OnContextMenuItemClick(object sender, EventArgs e)
         {
             ToolStripMenuItem toolStripMenuItem = default(ToolStripMenuItem);
             try
@@ -263,7 +263,7 @@ namespace A
         /// </summary>
         /// <param name="items">List of context menu items for cad control.</param>
         /// <returns>List of tool strip menu items.</returns>
-        private List<ToolStripItem> WE(IList<ContextMenuItemInfo> items)
+        private List<ToolStripItem> ToToolStripItems(IList<ContextMenuItemInfo> items)
         {
             List<ToolStripItem> list = default(List<ToolStripItem>);
             int num = default(int);
@@ -296,11 +296,11 @@ namespace A
                         val.Visible = contextMenuItemInfo.Visible;
                         // Every real item, including one with submenus, uses the same click
                         // handler, which dispatches through Tag.
-                        val.Click += WE;
+                        val.Click += OnContextMenuItemClick;
                         if (contextMenuItemInfo.SubMenuItems != null)
                         {
                             // Submenus are converted recursively with the same rules.
-                            List<ToolStripItem> collection = this.WE(contextMenuItemInfo.SubMenuItems);
+                            List<ToolStripItem> collection = this.ToToolStripItems(contextMenuItemInfo.SubMenuItems);
                             val.DropDownItems.AddRange(collection.ToArray());
                         }
                         val.Tag = contextMenuItemInfo;
@@ -319,7 +319,7 @@ namespace A
         /// <summary>
         /// This method will update all properties of this view model
         /// </summary>
-        internal void LF()
+        internal void RaiseAllPropertiesChanged()
         {
             try
             {
@@ -382,9 +382,9 @@ namespace A
                             if (float.TryParse(e.Args[1], out num2))
                             {
                                 // Same parsing rules as the ScriptCommandReceived handler: two
-                                // floats in the current culture are passed to YF on the main
+                                // floats in the current culture are passed to SetXYTableOffset on the main
                                 // thread.
-                                DispatcherHelper.BeginInvokeOnMain(new Action<float, float>(this.YF), new object[]
+                                DispatcherHelper.BeginInvokeOnMain(new Action<float, float>(this.SetXYTableOffset), new object[]
                                 {
                                     num,
                                     num2
@@ -410,7 +410,7 @@ namespace A
         /// <summary>
         /// Runs the location script of the selected XY table, or shows an error if no XY table is selected.
         /// </summary>
-        private void MF()
+        private void RunXYTableLocationScript()
         {
             XYTableProfile xYTableProfile = default(XYTableProfile);
             string text = default(string);
@@ -423,7 +423,7 @@ namespace A
                 // error box is shown instead.
                 if (this.TilingAutomationObject.XYTableIdentity != null)
                 {
-                    xYTableProfile = (this.A.TwoDScanProjectService.ApplicationService.GetHardwareProfile(this.TilingAutomationObject.XYTableIdentity) as XYTableProfile);
+                    xYTableProfile = (this.scanProjectEditor.TwoDScanProjectService.ApplicationService.GetHardwareProfile(this.TilingAutomationObject.XYTableIdentity) as XYTableProfile);
                     // Random.Next excludes its upper bound, so the suffix is in 1..10000000. For
                     // example, 4821 gives "tempGetLocation_4821" and "tempInitialize_4821".
                     num = new Random().Next(1, 10000001);
@@ -445,9 +445,9 @@ namespace A
                     // ends up in it.
                     scanningScriptChunk = new ScanningScriptChunk(string.Format(CultureInfo.CurrentCulture, "(set-tiling-functions \"tempGetLocation_{0}\"\"tempInitialize_{0}\")", text, this.TilingAutomationObject.VariableName), text3);
                     // The XY-table scripts and the generated chunk run together on the selected
-                    // scan device. The tiling state is refreshed afterwards through BF(true).
-                    this.WE(this.A.TwoDScanProjectService.ApplicationService.ScanningService, scanningScriptChunk, xYTableProfile);
-                    this.BF(true);
+                    // scan device. The tiling state is refreshed afterwards through RecalculateIfDueAndRefresh(true).
+                    this.RunWithXYTableScripts(this.scanProjectEditor.TwoDScanProjectService.ApplicationService.ScanningService, scanningScriptChunk, xYTableProfile);
+                    this.RecalculateIfDueAndRefresh(true);
                 }
                 else
                 {
@@ -471,7 +471,7 @@ namespace A
         /// <summary>
         /// Executes the given script together with the XY table scripts on the selected device.
         /// </summary>
-        internal void WE(IScanningService scanningService, ScanningScriptChunk scriptChunk, XYTableProfile profile)
+        internal void RunWithXYTableScripts(IScanningService scanningService, ScanningScriptChunk scriptChunk, XYTableProfile profile)
         {
             TilingDeviceReleaser rKK = new TilingDeviceReleaser();
             rKK.epe = scanningService;
@@ -505,8 +505,8 @@ namespace A
                         // Handlers are attached before StartScanning, so status changes, commands
                         // and messages raised during the run are not missed.
                         scanDocument.DocumentScanningStatusChanged += rKK.A;
-                        scanDocument.ScriptCommandReceived += this.WE;
-                        scanDocument.ScriptMessageReceived += this.WE;
+                        scanDocument.ScriptCommandReceived += this.OnScriptCommandReceived;
+                        scanDocument.ScriptMessageReceived += this.OnScriptMessageReceived;
                         int num = new Random().Next(1, 10000001);
                         string text = num.ToString(CultureInfo.InvariantCulture);
                         // A random suffix is appended to the profile name so that the two chunks
@@ -560,7 +560,7 @@ namespace A
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void WE(object sender, ScriptCommandEventArgs e)
+        private void OnScriptCommandReceived(object sender, ScriptCommandEventArgs e)
         {
             // For right-to-left UI cultures the message boxes use RTL reading and right alignment.
             // Otherwise no options are set.
@@ -579,8 +579,8 @@ namespace A
                         if (float.TryParse(e.Args[1], out num2))
                         {
                             // The advance runs on the main thread through an asynchronous invoke,
-                            // so this handler returns without waiting for YF.
-                            DispatcherHelper.BeginInvokeOnMain(new Action<float, float>(this.YF), new object[]
+                            // so this handler returns without waiting for SetXYTableOffset.
+                            DispatcherHelper.BeginInvokeOnMain(new Action<float, float>(this.SetXYTableOffset), new object[]
                             {
                                 num,
                                 num2
@@ -602,7 +602,7 @@ namespace A
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void WE(object sender, ScriptMessageEventArgs e)
+        private void OnScriptMessageReceived(object sender, ScriptMessageEventArgs e)
         {
             try
             {
@@ -617,14 +617,14 @@ namespace A
         /// <summary>
         /// Called by the undo command, this method will undo the last action(s) in the undo stack.
         /// </summary>
-        private void XE(int count)
+        private void UndoMultiple(int count)
         {
             try
             {
-                // The count is passed straight to the stack. RF then marks the project dirty and
+                // The count is passed straight to the stack. OnUndoOrRedoCommand then marks the project dirty and
                 // refreshes dependent views.
-                dlg.UndoMultiple(count);
-                RF();
+                CanvasUndoRedoStack.UndoMultiple(count);
+                OnUndoOrRedoCommand();
             }
             catch
             {
@@ -635,12 +635,12 @@ namespace A
         /// <summary>
         /// Called by the redo command, this method will redo the last action(s) in the redo stack.
         /// </summary>
-        private void YE(int count)
+        private void RedoMultiple(int count)
         {
             try
             {
-                dlg.RedoMultiple(count);
-                RF();
+                CanvasUndoRedoStack.RedoMultiple(count);
+                OnUndoOrRedoCommand();
             }
             catch
             {
@@ -648,13 +648,13 @@ namespace A
             }
         }
 
-        internal void NF()
+        internal void UpdateUndoRedoHistory()
         {
             try
             {
                 // The undo and redo lists are rebuilt from the current stack contents.
-                UndoHistoryData.UpdateHistory(dlg.UndoHistory);
-                RedoHistoryData.UpdateHistory(dlg.RedoHistory);
+                UndoHistoryData.UpdateHistory(CanvasUndoRedoStack.UndoHistory);
+                RedoHistoryData.UpdateHistory(CanvasUndoRedoStack.RedoHistory);
             }
             catch
             {
@@ -662,12 +662,12 @@ namespace A
             }
         }
 
-        private void OF()
+        private void UndoLastAction()
         {
             try
             {
-                dlg.Undo();
-                RF();
+                CanvasUndoRedoStack.Undo();
+                OnUndoOrRedoCommand();
             }
             catch
             {
@@ -675,12 +675,12 @@ namespace A
             }
         }
 
-        private void PF()
+        private void RedoLastAction()
         {
             try
             {
-                dlg.Redo();
-                RF();
+                CanvasUndoRedoStack.Redo();
+                OnUndoOrRedoCommand();
             }
             catch
             {
@@ -688,13 +688,13 @@ namespace A
             }
         }
 
-        private void QF()
+        private void ClearUndoRedoStacks()
         {
             try
             {
                 // The panel stack and the cell-editor stack are cleared together, so neither keeps
                 // entries that refer to the other's discarded state.
-                dkw.UndoRedoStack.ClearUndoRedoStack();
+                panelCanvas.UndoRedoStack.ClearUndoRedoStack();
                 CellEditingVM.UndoRedoStack.ClearUndoRedoStack();
             }
             catch
@@ -703,7 +703,7 @@ namespace A
             }
         }
 
-        private IxtadorPoint fij()
+        private IxtadorPoint GetGridLowerLeftPoint()
         {
             try
             {
@@ -739,14 +739,14 @@ namespace A
             }
         }
 
-        private void RF()
+        private void OnUndoOrRedoCommand()
         {
             try
             {
                 // Any undo or redo marks the project as modified.
-                this.A.ProjectEditorDirty = true;
+                this.scanProjectEditor.ProjectEditorDirty = true;
                 this.TilingFrindlyNameData.AF();
-                this.FG();
+                this.RecalculateIfDueAndRedraw();
                 this.CellEditingVM.TilingCellEditorControl.WE();
             }
             catch

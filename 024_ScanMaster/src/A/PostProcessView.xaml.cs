@@ -145,7 +145,7 @@ namespace A
         {
             // Skipped during a refresh from the model, so loading values never counts as an edit.
             if(!_isRefreshingFromModel)
-                _modellingViewModel.FF(ROK.A(140078) != 0);
+                _modellingViewModel.MarkProjectChanged(ROK.A(140078) != 0);
         }
 
         public void ZC()

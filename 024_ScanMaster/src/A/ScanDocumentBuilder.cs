@@ -1777,9 +1777,9 @@ namespace A
                                 // The editor is cast to PartSizeTilingPanelVM through object, so a tiling editor of
                                 // another type throws InvalidCastException, which the catch logs
                                 // and rethrows.
-                                if (((PartSizeTilingPanelVM)(object)editor).WE())
+                                if (((PartSizeTilingPanelVM)(object)editor).IsRecalculationDue())
                                 {
-                                    ((PartSizeTilingPanelVM)(object)editor).YE();
+                                    ((PartSizeTilingPanelVM)(object)editor).RecalculateNow();
                                 }
 
                                 TilingCellDocumentBuilder.A(automation as TilingAutomationObject, this.markingViewModel, (ILaserVariableService)((object)editor as PartSizeTilingPanelVM), laserSettings, this.scanDocument);

@@ -33,9 +33,9 @@ namespace A
             if (faceNumber > 0)
             {
                 // The cells' documents are brought up to date first, as for adding cells.
-                if (tilingController.WE())
+                if (tilingController.IsRecalculationDue())
                 {
-                    tilingController.YE();
+                    tilingController.RecalculateNow();
                 }
 
                 IList<ShapeDocument> documents = tilingAutomationObject.TilingGrid.TilingGridCellList;

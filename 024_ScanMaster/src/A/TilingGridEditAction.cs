@@ -602,7 +602,7 @@ namespace A
             string suffix = suffixNumber.ToString(CultureInfo.InvariantCulture);
             ScanningScriptChunk chunk = new ScanningScriptChunk(string.Format(CultureInfo.CurrentCulture, "{0}_{1}", tilingAutomationObject.VariableName, suffix), script);
 
-            tilingController.WE(projectEditor.TwoDScanProjectService.ApplicationService.ScanningService, chunk, profile);
+            tilingController.RunWithXYTableScripts(projectEditor.TwoDScanProjectService.ApplicationService.ScanningService, chunk, profile);
         }
 
         /// <summary>
@@ -612,9 +612,9 @@ namespace A
         /// <param name="e">The event args</param>
         private void OnAddSelectedCells(object sender, EventArgs e)
         {
-            if (tilingController.WE())
+            if (tilingController.IsRecalculationDue())
             {
-                tilingController.YE();
+                tilingController.RecalculateNow();
             }
 
             // The list holds cell numbers; it is copied and sorted so cells are added in ascending
@@ -663,9 +663,9 @@ namespace A
         /// <param name="e">The event args</param>
         private void OnAddAllCells(object sender, EventArgs e)
         {
-            if (tilingController.WE())
+            if (tilingController.IsRecalculationDue())
             {
-                tilingController.YE();
+                tilingController.RecalculateNow();
             }
 
             AddCellsToProject(false);
@@ -793,9 +793,9 @@ namespace A
         /// <param name="e">The event args</param>
         private void OnAddNonEmptyCells(object sender, EventArgs e)
         {
-            if (tilingController.WE())
+            if (tilingController.IsRecalculationDue())
             {
-                tilingController.YE();
+                tilingController.RecalculateNow();
             }
 
             AddCellsToProject(true);
@@ -1766,11 +1766,11 @@ namespace A
         private void MarkDirty(bool refreshCellFilter = false)
         {
             projectEditor.ProjectEditorDirty = true;
-            tilingController.ZC();
+            tilingController.OnGridEdited();
 
             if (refreshCellFilter)
             {
-                tilingController.FF(false);
+                tilingController.MarkProjectChanged(false);
             }
         }
 
@@ -2293,11 +2293,11 @@ namespace A
                 {
                     if (!selectedCells.Contains(selectedCellNumber))
                     {
-                        tilingController.XE(selectedCellNumber, selectedCells);
+                        tilingController.AddMarkingHeadCell(selectedCellNumber, selectedCells);
                     }
                     else
                     {
-                        tilingController.WE(selectedCellNumber, selectedCells);
+                        tilingController.RemoveMarkingHeadCell(selectedCellNumber, selectedCells);
                     }
                 }
                 else
@@ -2305,7 +2305,7 @@ namespace A
                     // A single click first clears the controller selection and then adds only this
                     // cell.
                     UpdateSelectedCells(selectedCells);
-                    tilingController.XE(selectedCellNumber, selectedCells);
+                    tilingController.AddMarkingHeadCell(selectedCellNumber, selectedCells);
                 }
             }
             else
@@ -2314,7 +2314,7 @@ namespace A
             }
 
             ApplyCellSelection(selectedCells);
-            tilingController.DG();
+            tilingController.OnMarkingHeadSelectionChanged();
         }
 
         /// <summary>
@@ -2349,7 +2349,7 @@ namespace A
                 selection.SelectionMode = CellSelectionMode.All;
             }
 
-            tilingController.WE(selection);
+            tilingController.SetMarkingHeadSelection(selection);
         }
 
         /// <summary>
@@ -2358,7 +2358,7 @@ namespace A
         private void RefreshCellSelection()
         {
             List<int> selectedCells = new List<int>(editingGrid.MarkingHeadSelectedFaceNumberList);
-            tilingController.WE((IList<int>)selectedCells);
+            tilingController.ClearMarkingHeadCells((IList<int>)selectedCells);
             ApplyCellSelection(selectedCells);
         }
 
@@ -2368,7 +2368,7 @@ namespace A
         /// <param name="tileNumbers">The selected tile numbers.</param>
         private void UpdateSelectedCells(List<int> tileNumbers)
         {
-            tilingController.WE((IList<int>)tileNumbers);
+            tilingController.ClearMarkingHeadCells((IList<int>)tileNumbers);
         }
 
         /// <summary>
@@ -2636,7 +2636,7 @@ namespace A
                 {
                     // Ctrl+Z is handed to the tiling controller and marked handled so the canvas
                     // does not act on it too.
-                    tilingController.AD();
+                    tilingController.OnTilingActionEnded();
                     keyEventArgs.Handled = true;
                     return;
                 }
@@ -2860,7 +2860,7 @@ namespace A
 
                     if (changed)
                     {
-                        tilingController.FF(false); // since we cleared cell filter, let's update
+                        tilingController.MarkProjectChanged(false); // since we cleared cell filter, let's update
                     }
                 }
             }

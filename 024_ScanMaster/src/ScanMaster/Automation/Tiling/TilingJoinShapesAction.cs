@@ -75,7 +75,7 @@ namespace ScanMaster.Automation.Tiling
                     ActionCompleted(this, new ActionResultEventArgs());
                 }
 
-                _tilingControlManager.AD();
+                _tilingControlManager.OnTilingActionEnded();
             }
             catch (Exception exc)
             {
@@ -166,7 +166,7 @@ namespace ScanMaster.Automation.Tiling
                 {                
                     // Every cell of the grid is joined inside the cell editor's action process.
                     // This branch issues no undo token of its own.
-                    _tilingControlManager.WE(new Action(
+                    _tilingControlManager.ChangeScanOrder(new Action(
                     delegate
                     {
                         try
@@ -724,7 +724,7 @@ namespace ScanMaster.Automation.Tiling
                         ActionCompleted(this, new ActionResultEventArgs());
                     }
 
-                    _tilingControlManager.AD();
+                    _tilingControlManager.OnTilingActionEnded();
                 }
             }
             catch (Exception exc)
@@ -804,7 +804,7 @@ namespace ScanMaster.Automation.Tiling
                     ActionCompleted(this, new ActionResultEventArgs());
                 }
 
-                _tilingControlManager.AD();
+                _tilingControlManager.OnTilingActionEnded();
             }
             catch (Exception exc)
             {

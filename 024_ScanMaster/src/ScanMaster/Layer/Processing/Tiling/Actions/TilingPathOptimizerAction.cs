@@ -145,7 +145,7 @@ namespace ScanMaster.Layer.Processing.Tiling.Actions
                         {
                             // All view mode rewrites every cell on the UI thread, with no undo
                             // command.
-                            this._layer.WE(() =>
+                            this._layer.ChangeScanOrder(() =>
                             {
                                 foreach (var shapeDoc in TilingUtil.GetCellDocumentList(this._layer))
                                 {
@@ -180,7 +180,7 @@ namespace ScanMaster.Layer.Processing.Tiling.Actions
                 // Listeners are notified before the action detaches from the layer.
                 _actionCompleted(this, new ActionResultEventArgs());
             }
-            this._layer.AD();
+            this._layer.OnTilingActionEnded();
         }
 
         /// <summary>
@@ -195,7 +195,7 @@ namespace ScanMaster.Layer.Processing.Tiling.Actions
                 {
                     _actionCompleted(this, new ActionResultEventArgs());
                 }
-                this._layer.AD();
+                this._layer.OnTilingActionEnded();
             }
         }
 
@@ -225,7 +225,7 @@ namespace ScanMaster.Layer.Processing.Tiling.Actions
             {
                 _actionCompleted(this, new ActionResultEventArgs());
             }
-            this._layer.AD();
+            this._layer.OnTilingActionEnded();
         }
         #endregion
     }
