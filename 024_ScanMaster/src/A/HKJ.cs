@@ -51,7 +51,7 @@ namespace A
 
     /// <summary>
     /// Services the surface marking process gives its models (SurfaceMarkingImageVM): the 3D viewer, the view type,
-    /// the laser variables and the break length; JD runs an action against a model and tells
+    /// the laser variables and the break length; ApplyImageChange runs an action against a model and tells
     /// whether it ran (the surface marking editor SurfaceMarkingEditorVM implements it).
     /// </summary>
     internal interface YSJ
@@ -66,7 +66,7 @@ namespace A
 
         ScanMaster.Data.Laser.ILaserVariableService LaserVariableService { get; }
 
-        bool JD(Action change, SurfaceMarkingImageVM dataVM);
+        bool ApplyImageChange(Action change, SurfaceMarkingImageVM dataVM);
     }
 
     /// <summary>

@@ -548,7 +548,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 			{
 				// Sums a count from every image; the reselection below runs only when at least one
 				// image reports one.
-				count += item.WE();
+				count += item.SyncSelectionFromViewer();
 			}
 			if (count > 0)
 			{
@@ -559,7 +559,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 				SurfaceMarkingModelDataCollection[0].IsSelected = true;
 				foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 				{
-					item.WE(false);
+					item.SetSelected(false);
 				}
 			}
 		}
@@ -597,7 +597,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		string result = string.Empty;
 		try
 		{
-			// The template is a format string filled by XE with thirteen arguments, so its
+			// The template is a format string filled by BuildScript with thirteen arguments, so its
 			// placeholders must match that order.
 			stream = GetType().Assembly.GetManifestResourceStream("ScanMaster.Scan3D.Resources.MarkingProcessTemplate_FreeStyle.txt");
 			streamReader = new StreamReader(stream);
@@ -620,14 +620,14 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 
 	public void eze()
 	{
-		ScriptEditorControlVM.Script = XE();
+		ScriptEditorControlVM.Script = BuildScript();
 	}
 
 	/// <summary>
 	/// Builds the script text from the template; every list holds one entry per image in collection
 	/// order, so entry i of each list belongs to the same image.
 	/// </summary>
-	public string XE()
+	public string BuildScript()
 	{
 		StringBuilder imageNames = new StringBuilder();
 		StringBuilder directionsX = new StringBuilder();
@@ -714,7 +714,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		{
 			// The view model is released before its data leaves the process collection, which
 			// records the delete as one undo step.
-			dataVM.HF();
+			dataVM.RemoveShapesAndRedraw();
 			RemoveSurfaceMarkingModelData(dataVM.SurfaceMarkingModelData);
 			SurfaceMarkingModelDataCollection.Remove(dataVM);
 			CurrentSurfaceMarkingDataVM = null;
@@ -771,7 +771,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 			// A projection image that is not yet applied is prepared as soon as it is selected.
 			if (!aTJ.IsApplied && aTJ.SurfaceMarkingModelData.Method == SurfaceMarkingMethod.Projection)
 			{
-				aTJ.FF();
+				aTJ.ShowProjectedShapes();
 			}
 		}
 		else
@@ -781,7 +781,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		}
 		if (!isSyncingSelection)
 		{
-			aTJ.WE(selected);
+			aTJ.SetSelected(selected);
 		}
 	}
 
@@ -808,11 +808,11 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 			if (!CurrentSurfaceMarkingDataVM.IsApplied)
 			{
 				ThreeDViewerControl.SetSelectionModeNeutral();
-				CurrentSurfaceMarkingDataVM.AF();
-				CurrentSurfaceMarkingDataVM.CF();
+				CurrentSurfaceMarkingDataVM.CaptureCameraProjection();
+				CurrentSurfaceMarkingDataVM.IntersectWithModel();
 				ThreeDViewerControl.Clear2DImageInlayer();
 				RedrawImages(true);
-				CurrentSurfaceMarkingDataVM.WE(true);
+				CurrentSurfaceMarkingDataVM.SetSelected(true);
 			}
 		}
 		IsModel3DModified = false;
@@ -829,7 +829,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly;
 		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 		{
-			item.GF(redraw, isImageView);
+			item.RefreshInViewer(redraw, isImageView);
 		}
 	}
 
@@ -842,7 +842,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		ThreeDViewerControl.RedrawModel();
 		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 		{
-			item.EF();
+			item.UpdateArtworkBoundary();
 			item.IsSelected = false;
 		}
 		RedrawImages(true);
@@ -854,7 +854,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		ThreeDViewerControl.RedrawModel();
 		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 		{
-			item.EF();
+			item.UpdateArtworkBoundary();
 			item.IsSelected = false;
 		}
 		RedrawImages(true);
@@ -883,7 +883,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		// taken before it; the command keeps both.
 		SurfaceMarkingModelData oldData = SurfaceMarkingProcess.SurfaceMarkingModelDataCollection[index];
 		ActionToken actionToken = UndoRedoStack.IssueNewToken(UndoRedoTargetId, EMJ.SurfaceMarkingProcess_ModelPropertyChanged);
-		SurfaceMarkingModelDataCollection[index].ZE();
+		SurfaceMarkingModelDataCollection[index].ApplyTotalTransformation();
 		SurfaceMarkingImagePropertyChangeCommand surfaceMarkingImagePropertyChangeCommand = new SurfaceMarkingImagePropertyChangeCommand(UndoRedoTargetId, oldData, previousData, index);
 		actionToken.AddCommand(surfaceMarkingImagePropertyChangeCommand);
 		UndoRedoStack.ReturnToken(actionToken);
@@ -940,7 +940,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		{
 			if (item.IsApplied)
 			{
-				item.CF();
+				item.IntersectWithModel();
 			}
 			// When the loop ends the last image is current; with no images the current image stays
 			// as it was.
@@ -1065,7 +1065,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 					bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly;
 					foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 					{
-						item.GF(keepApplied, isImageView);
+						item.RefreshInViewer(keepApplied, isImageView);
 					}
 				}
 			}
@@ -1321,8 +1321,8 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 				if (added)
 				{
 					// Runs on the data just added, which AddSurfaceMarkingModelData made current.
-					CurrentSurfaceMarkingDataVM.ZE();
-					CurrentSurfaceMarkingDataVM.XE();
+					CurrentSurfaceMarkingDataVM.ApplyTotalTransformation();
+					CurrentSurfaceMarkingDataVM.RecordCanvasModificationCount();
 				}
 			}
 		}
@@ -1358,7 +1358,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 			{
 				if (item != null)
 				{
-					item.BB();
+					item.RebuildIfModified();
 				}
 			}
 			ClearSelection();
@@ -1488,16 +1488,16 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		method.Invoke(document, new object[] { ScanMaster.Properties.Resources.Strings_Script.ScanDocument_StartScriptBlock_Method_Arg, scriptBlockType.ToString(CultureInfo.InvariantCulture) });
 		Unit units = Units;
 		DistanceUnit distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(units.UnitType);
-		// Vector images are created in collection order with the same names XE writes, so the
+		// Vector images are created in collection order with the same names BuildScript writes, so the
 		// script matches the document.
 		for (int index = 0; index < SurfaceMarkingModelDataCollection.Count; index++)
 		{
 			SurfaceMarkingImageVM dataVM = SurfaceMarkingModelDataCollection[index];
 			string name = GetVectorImageName(dataVM, index);
 			VectorImage vectorImage = document.CreateVectorImage(name, distanceUnit);
-			dataVM.WE(vectorImage);
+			dataVM.WriteToVectorImage(vectorImage);
 		}
-		string script = XE();
+		string script = BuildScript();
 		document.Scripts.Add(new ScanningScriptChunk(Name + "_MSoS", script));
 	}
 
@@ -1549,7 +1549,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		VectorImage testImage = document.CreateVectorImage("SurfaceMarkingTestImage", distanceUnit);
 		if (SelectedViewModel is SurfaceMarkingImageVM)
 		{
-			(SelectedViewModel as SurfaceMarkingImageVM).WE(testImage);
+			(SelectedViewModel as SurfaceMarkingImageVM).WriteToVectorImage(testImage);
 		}
 		else if (SelectedViewModel is SurfaceMarkingShapeVM)
 		{
@@ -1731,11 +1731,11 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		return intellisenseDataBlock;
 	}
 
-	public bool JD(Action change, SurfaceMarkingImageVM dataVM)
+	public bool ApplyImageChange(Action change, SurfaceMarkingImageVM dataVM)
 	{
 		// The snapshot and index are taken before change runs, so the undo command can restore the
 		// earlier state.
-		dataVM.ZE();
+		dataVM.ApplyTotalTransformation();
 		SurfaceMarkingModelData previousData = dataVM.SurfaceMarkingModelData.Clone();
 		int index = SurfaceMarkingProcess.SurfaceMarkingModelDataCollection.IndexOf(dataVM.SurfaceMarkingModelData);
 		change();
@@ -1744,7 +1744,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		ScanProjectVM.ProjectEditorDirty = true;
 		bool isImageView = SurfaceMarkingViewType == SurfaceMarkingViewType.ThreeDImageOnly;
 		bool redraw = false;
-		CurrentSurfaceMarkingDataVM.GF(redraw, isImageView);
+		CurrentSurfaceMarkingDataVM.RefreshInViewer(redraw, isImageView);
 		ThreeDViewerControl.RedrawThreeDView();
 		return true;
 	}

@@ -326,7 +326,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// True when the 2D canvas modification count differs from the count saved by XE at the
+		/// True when the 2D canvas modification count differs from the count saved by RecordCanvasModificationCount at the
 		/// last apply.
 		/// </summary>
 		public Boolean Is2DImageModified
@@ -664,9 +664,9 @@ namespace A
 			this.modificationCount = ROK.A(41911);
 			this.associatedScanImageVM = null;
 			this.boundary = new IxtadorRectangle();
-			// IF must run before CreatePropertyPage. It fills the shape collection and computes
+			// RebuildShapeData must run before CreatePropertyPage. It fills the shape collection and computes
 			// the boundary, and the property page may read both.
-			this.IF();
+			this.RebuildShapeData();
 			this.CreatePropertyPage();
 		}
 
@@ -701,17 +701,17 @@ namespace A
 		}
 
 		/// <summary>
-		/// After undo, the model collection has changed under the viewer. EF recomputes the
-		/// boundary, CF reprojects, and FF redraws, in that order, because CF needs the
-		/// boundary-updated shapes and FF shows the result.
+		/// After undo, the model collection has changed under the viewer. UpdateArtworkBoundary recomputes the
+		/// boundary, IntersectWithModel reprojects, and ShowProjectedShapes redraws, in that order, because IntersectWithModel needs the
+		/// boundary-updated shapes and ShowProjectedShapes shows the result.
 		/// </summary>
 		protected void OnAfterUndo(object sender, UndoRedoEventArgs e)
 		{
 			try
 			{
-				this.EF();
-				this.CF();
-				this.FF();
+				this.UpdateArtworkBoundary();
+				this.IntersectWithModel();
+				this.ShowProjectedShapes();
 				this.SurfaceMarkingProcessServices.ThreeDViewerControl.Refresh();
 			}
 			catch (Exception exception)
@@ -726,9 +726,9 @@ namespace A
 		{
 			try
 			{
-				this.EF();
-				this.CF();
-				this.FF();
+				this.UpdateArtworkBoundary();
+				this.IntersectWithModel();
+				this.ShowProjectedShapes();
 				this.SurfaceMarkingProcessServices.ThreeDViewerControl.Refresh();
 			}
 			catch (Exception exception)
@@ -830,7 +830,7 @@ namespace A
 		/// vectors. If the 2D artwork or the 3D model changed since the last apply, the shapes are
 		/// rebuilt and reprojected first so the head never gets stale geometry.
 		/// </summary>
-		public void WE(VectorImage vectorImage)
+		public void WriteToVectorImage(VectorImage vectorImage)
 		{
 			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
@@ -859,11 +859,11 @@ namespace A
 					// when the 3D model changed. Projection keeps its shapes and only reprojects.
 					if (this.Is2DImageModified || this.SurfaceMarkingModelData is WrappingModelData)
 					{
-						this.IF();
+						this.RebuildShapeData();
 					}
 					if (this.IsApplied)
 					{
-						this.CF();
+						this.IntersectWithModel();
 					}
 				}
 				enumerator = this.SurfaceMarkingShapeVMCollection.GetEnumerator();
@@ -897,7 +897,7 @@ namespace A
 		/// whose flags mark them as excluded. Existing per-shape data is reused when the shape id
 		/// matches; otherwise new data is created with a clone of the image-wide laser settings.
 		/// </summary>
-		public void IF()
+		public void RebuildShapeData()
 		{
 			ObservableCollection<SurfaceMarkingShapeData> surfaceMarkingShapeData = null;
 			IEnumerator<IxtadorLayer> enumerator = null;
@@ -988,7 +988,7 @@ namespace A
 					}
 				}
 				// Shapes are new at this point, so the boundary has to be pushed to them again.
-				this.EF();
+				this.UpdateArtworkBoundary();
 			}
 			catch (Exception exception)
 			{
@@ -1002,7 +1002,7 @@ namespace A
 		/// The viewer highlight is updated only when the image is applied, because unapplied shapes
 		/// have no projected geometry to select.
 		/// </summary>
-		public void WE(System.Boolean isSelected)
+		public void SetSelected(System.Boolean isSelected)
 		{
 			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			SurfaceMarkingShapeVM current = null;
@@ -1041,7 +1041,7 @@ namespace A
 		/// Records the canvas modification count so that Is2DImageModified reads false until the 2D
 		/// image is edited again.
 		/// </summary>
-		public void XE()
+		public void RecordCanvasModificationCount()
 		{
 			try
 			{
@@ -1096,7 +1096,7 @@ namespace A
 			}
 		}
 
-		public void YE()
+		public void ApplyShapeTransformations()
 		{
 			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
@@ -1361,7 +1361,7 @@ namespace A
 		/// are always stored into the model data, even for other methods, where they keep their
 		/// initial values.
 		/// </summary>
-		public void AF()
+		public void CaptureCameraProjection()
 		{
 			Double viewX = 0;
 			Double viewY = 0;
@@ -1418,7 +1418,7 @@ namespace A
 		/// For the method checked here, and only if at least one shape exists, the projection axes
 		/// are read back from the first shape into the model data.
 		/// </summary>
-		public void BF()
+		public void ReadProjectionAxesFromFirstShape()
 		{
 			Double viewX = 0;
 			Double viewY = 0;
@@ -1453,7 +1453,7 @@ namespace A
 		/// array is built from the first shape's data, shared by all shapes, and freed afterwards.
 		/// Shapes must not keep it after this call.
 		/// </summary>
-		public void CF()
+		public void IntersectWithModel()
 		{
 			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try
@@ -1484,12 +1484,12 @@ namespace A
 						ThreeDCoreMain.FreeShapeIntersectorArray(this.ShapeIntersectorHolder);
 					}
 				}
-				this.XE();
+				this.RecordCanvasModificationCount();
 				// The total transformation is applied after intersection, because it works on the
 				// projected result held by the first shape.
-				this.ZE();
-				// BF reads the projection axes back from the shape, so it must follow ZE.
-				this.BF();
+				this.ApplyTotalTransformation();
+				// ReadProjectionAxesFromFirstShape reads the projection axes back from the shape, so it must follow ApplyTotalTransformation.
+				this.ReadProjectionAxesFromFirstShape();
 				this.IsApplied = ROK.A(41519) != 0;
 			}
 			catch (Exception exception)
@@ -1565,9 +1565,9 @@ namespace A
 		{
 			try
 			{
-				// Every edit goes through JD with this image as context. The returned flag is
+				// Every edit goes through ApplyImageChange with this image as context. The returned flag is
 				// ignored, so a refused action is dropped silently.
-				Boolean flag = this.SurfaceMarkingProcessServices.JD(new System.Action(this.StartMouseMoveOperation), this);
+				Boolean flag = this.SurfaceMarkingProcessServices.ApplyImageChange(new System.Action(this.StartMouseMoveOperation), this);
 			}
 			catch (Exception exception)
 			{
@@ -1583,7 +1583,7 @@ namespace A
 			{
 				YSJ processServices = this.SurfaceMarkingProcessServices;
 				Action action = new Action(this.ApplyVerticalFlip);
-				Boolean flag = processServices.JD(action, this);
+				Boolean flag = processServices.ApplyImageChange(action, this);
 			}
 			catch (Exception exception)
 			{
@@ -1599,7 +1599,7 @@ namespace A
 			{
 				YSJ processServices = this.SurfaceMarkingProcessServices;
 				Action action = new Action(this.ApplyHorizontalFlip);
-				Boolean flag = processServices.JD(action, this);
+				Boolean flag = processServices.ApplyImageChange(action, this);
 			}
 			catch (Exception exception)
 			{
@@ -1615,7 +1615,7 @@ namespace A
 			{
 				YSJ processServices = this.SurfaceMarkingProcessServices;
 				Action action = new Action(this.ApplyScale);
-				Boolean flag = processServices.JD(action, this);
+				Boolean flag = processServices.ApplyImageChange(action, this);
 			}
 			catch (Exception exception)
 			{
@@ -1631,7 +1631,7 @@ namespace A
 			{
 				YSJ processServices = this.SurfaceMarkingProcessServices;
 				Action action = new Action(this.ApplyMove);
-				Boolean flag = processServices.JD(action, this);
+				Boolean flag = processServices.ApplyImageChange(action, this);
 			}
 			catch (Exception exception)
 			{
@@ -1647,7 +1647,7 @@ namespace A
 			{
 				YSJ processServices = this.SurfaceMarkingProcessServices;
 				Action action = new Action(this.ApplyRotation);
-				Boolean flag = processServices.JD(action, this);
+				Boolean flag = processServices.ApplyImageChange(action, this);
 			}
 			catch (Exception exception)
 			{
@@ -1663,7 +1663,7 @@ namespace A
 			{
 				YSJ processServices = this.SurfaceMarkingProcessServices;
 				Action action = new Action(this.ApplyKeystone);
-				Boolean flag = processServices.JD(action, this);
+				Boolean flag = processServices.ApplyImageChange(action, this);
 			}
 			catch (Exception exception)
 			{
@@ -1848,7 +1848,7 @@ namespace A
 		/// counts as selected only when some shape is unselected and the count is above the
 		/// threshold; the return value is then the count, or a fixed value.
 		/// </summary>
-		public int WE()
+		public int SyncSelectionFromViewer()
 		{
 			Int32 num = 0;
 			Boolean flag = false;
@@ -1921,7 +1921,7 @@ namespace A
 			{
 				if (this.IsSelected)
 				{
-					this.WE(ROK.A(41387) != 0);
+					this.SetSelected(ROK.A(41387) != 0);
 					return;
 				}
 				enumerator = this.SurfaceMarkingShapeVMCollection.GetEnumerator();
@@ -1983,7 +1983,7 @@ namespace A
 		/// The transformation is applied through the first shape's data holder only, which implies
 		/// the native side treats the shapes' data as one group.
 		/// </summary>
-		public void ZE()
+		public void ApplyTotalTransformation()
 		{
 			Boolean flag = false;
 			try
@@ -2004,9 +2004,9 @@ namespace A
 
 		/// <summary>
 		/// Reapplies without re-intersecting. Only the first shape is asked to update, followed by
-		/// the same bookkeeping as CF.
+		/// the same bookkeeping as IntersectWithModel.
 		/// </summary>
-		public void DF()
+		public void ReapplyWithoutIntersecting()
 		{
 			try
 			{
@@ -2014,9 +2014,9 @@ namespace A
 				{
 					this.SurfaceMarkingShapeVMCollection[ROK.A(41527)].ProjectBoundary();
 				}
-				this.XE();
-				this.ZE();
-				this.BF();
+				this.RecordCanvasModificationCount();
+				this.ApplyTotalTransformation();
+				this.ReadProjectionAxesFromFirstShape();
 				this.IsApplied = ROK.A(41531) != 0;
 			}
 			catch (Exception exception)
@@ -2028,10 +2028,10 @@ namespace A
 		}
 
 		/// <summary>
-		/// The same rebuild rule as in WE(VectorImage). When nothing changed, only the current
+		/// The same rebuild rule as in WriteToVectorImage. When nothing changed, only the current
 		/// shapes are shown again.
 		/// </summary>
-		public void BB()
+		public void RebuildIfModified()
 		{
 			try
 			{
@@ -2039,16 +2039,16 @@ namespace A
 				{
 					if (this.Is2DImageModified || this.SurfaceMarkingModelData is WrappingModelData)
 					{
-						this.IF();
+						this.RebuildShapeData();
 					}
 					if (this.IsApplied)
 					{
-						this.CF();
+						this.IntersectWithModel();
 					}
 				}
 				else
 				{
-					this.FF();
+					this.ShowProjectedShapes();
 				}
 			}
 			catch (Exception exception)
@@ -2059,7 +2059,7 @@ namespace A
 			}
 		}
 
-		public void FF()
+		public void ShowProjectedShapes()
 		{
 			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			SurfaceMarkingShapeVM current = null;
@@ -2102,7 +2102,7 @@ namespace A
 		/// refreshes the preview. The conversion factor scales both corners. For example, a factor
 		/// of 25.4 turns a corner at (1, 2) into (25.4, 50.8).
 		/// </summary>
-		public void EF()
+		public void UpdateArtworkBoundary()
 		{
 			Single scale = 0f;
 			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
@@ -2142,13 +2142,13 @@ namespace A
 		/// are removed first. Then an unapplied image shows its preview according to reapply, and
 		/// an applied one is reapplied (reapply) or re-intersected.
 		/// </summary>
-		public void GF(System.Boolean refresh, System.Boolean reapply)
+		public void RefreshInViewer(System.Boolean refresh, System.Boolean reapply)
 		{
 			try
 			{
 				if (!refresh)
 				{
-					this.FF();
+					this.ShowProjectedShapes();
 				}
 				else
 				{
@@ -2159,11 +2159,11 @@ namespace A
 					}
 					else if (reapply)
 					{
-						this.DF();
+						this.ReapplyWithoutIntersecting();
 					}
 					else
 					{
-						this.CF();
+						this.IntersectWithModel();
 					}
 				}
 			}
@@ -2175,7 +2175,7 @@ namespace A
 			}
 		}
 
-		public void HF()
+		public void RemoveShapesAndRedraw()
 		{
 			try
 			{
@@ -2196,7 +2196,7 @@ namespace A
 		/// and y as they were, when there are no shapes or no extents. A base point not listed in
 		/// the switch returns true without setting x or y.
 		/// </summary>
-		public bool WE(LogoBasePoint basePoint, ref double x, ref double y, ThreeDCore.Unit unit)
+		public bool GetBasePoint(LogoBasePoint basePoint, ref double x, ref double y, ThreeDCore.Unit unit)
 		{
 			Boolean flag = false;
 			Double xMin = 0;
@@ -2212,7 +2212,7 @@ namespace A
 					yMin = ROK.esx(41595);
 					xMax = ROK.esx(41603);
 					yMax = ROK.esx(41611);
-					if (this.WE(ref xMin, ref yMin, ref xMax, ref yMax, unit))
+					if (this.GetExtents(ref xMin, ref yMin, ref xMax, ref yMax, unit))
 					{
 						flag = ROK.A(41619) != 0;
 						switch (basePoint)
@@ -2264,7 +2264,7 @@ namespace A
 		/// Unions the extents of all shapes in the given unit, seeded from the first shape so that
 		/// no sentinel values are needed. The ref outputs change only when shapes exist.
 		/// </summary>
-		public Boolean WE(ref Double xMin, ref Double yMin, ref Double xMax, ref Double yMax, ThreeDCore.Unit unit)
+		public Boolean GetExtents(ref Double xMin, ref Double yMin, ref Double xMax, ref Double yMax, ThreeDCore.Unit unit)
 		{
 			Boolean flag = false;
 			Double minX = 0;
@@ -2353,7 +2353,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// Holds the shape for the id lookup in IF. One instance is made per shape, so each
+		/// Holds the shape for the id lookup in RebuildShapeData. One instance is made per shape, so each
 		/// predicate compares against its own shape.
 		/// </summary>
 		private sealed class ShapeIdMatcher

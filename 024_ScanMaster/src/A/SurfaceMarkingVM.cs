@@ -164,7 +164,7 @@ namespace A
 			{
 				if (marking.IsApplied)
 				{
-					marking.FF();
+					marking.ShowProjectedShapes();
 				}
 			}
 		}

@@ -113,21 +113,21 @@ namespace A
         }
         private void OnActiveScanProjectChanged(TwoDScanProjectEditorVM scanProject)
         {
-            // Each tool window lookup uses WE, which returns null for a type not in ToolWindows.
+            // Each tool window lookup uses GetToolWindow, which returns null for a type not in ToolWindows.
             // Every type used here must therefore be created in CreateToolWindows, or this line
             // throws.
-            this.WE<PropertiesToolWindowVM>().ScanProjectVM = scanProject;
-            this.WE<OutputToolWindowVM>().ScanProjectVM = scanProject;
-            this.WE<ShapeTreeViewToolWindowVM>().ScanProjectVM = scanProject;
-            this.WE<LaserPropertiesToolWindowVM>().ScanProjectVM = scanProject;
-            this.WE<ShapeTreeToolWindowVM>().ScanProjectVM = scanProject;
-            this.WE<ScanMasterDesigner.Modules.GraphicsPreview.ViewModels.LayersPropertiesVM>().ScanProjectVM = scanProject;
-            this.WE<EngravingSectionLaserPropertiesVM>().ScanProjectVM = scanProject;
-            this.WE<DTJ>().ScanProjectVM = scanProject;
-            this.WE<XSJ>().ScanProjectVM = scanProject;
-            this.WE<GTJ>().ScanProjectVM = scanProject;
-            this.WE<global::ScanMaster.ViewModel.ProjectExplorerViewModel>().ScanProjectVM = scanProject;
-            this.WE<MSJ>().ScanProjectVM = scanProject;
+            this.GetToolWindow<PropertiesToolWindowVM>().ScanProjectVM = scanProject;
+            this.GetToolWindow<OutputToolWindowVM>().ScanProjectVM = scanProject;
+            this.GetToolWindow<ShapeTreeViewToolWindowVM>().ScanProjectVM = scanProject;
+            this.GetToolWindow<LaserPropertiesToolWindowVM>().ScanProjectVM = scanProject;
+            this.GetToolWindow<ShapeTreeToolWindowVM>().ScanProjectVM = scanProject;
+            this.GetToolWindow<ScanMasterDesigner.Modules.GraphicsPreview.ViewModels.LayersPropertiesVM>().ScanProjectVM = scanProject;
+            this.GetToolWindow<EngravingSectionLaserPropertiesVM>().ScanProjectVM = scanProject;
+            this.GetToolWindow<DTJ>().ScanProjectVM = scanProject;
+            this.GetToolWindow<XSJ>().ScanProjectVM = scanProject;
+            this.GetToolWindow<GTJ>().ScanProjectVM = scanProject;
+            this.GetToolWindow<global::ScanMaster.ViewModel.ProjectExplorerViewModel>().ScanProjectVM = scanProject;
+            this.GetToolWindow<MSJ>().ScanProjectVM = scanProject;
             base.RaisePropertyChanged<ObservableCollection<ToolWindowVM>>(() => this.ToolWindows);
             // A null project still clears every tool window above. Only the repeat-marking push
             // and PF are skipped.
@@ -184,10 +184,10 @@ namespace A
             }
             // These two windows take the project service directly on every load, whether or not a
             // layout was applied.
-            this.WE<ScriptHelpToolWindowVM>().LoadScriptHelpView(this.projectService);
-            this.WE<DevicesToolWindowVM>().WE(this.projectService);
+            this.GetToolWindow<ScriptHelpToolWindowVM>().LoadScriptHelpView(this.projectService);
+            this.GetToolWindow<DevicesToolWindowVM>().WE(this.projectService);
         }
-        public T WE<T>() where T : ToolWindowVM
+        public T GetToolWindow<T>() where T : ToolWindowVM
         {
             // Returns the first tool window of type T, or null if none matches.
             return this.ToolWindows.OfType<T>().FirstOrDefault<T>();
