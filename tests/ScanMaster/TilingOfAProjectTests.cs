@@ -57,7 +57,7 @@ namespace Tests.ScanMasterPart
             var tiling = new TilingAutomationObject(project) { TilingGrid = grid };
             tiling.ScanImageIds.Add(image.Id);
 
-            var documents = TilingCellDocumentBuilder.A(TilingCellDocumentBuilder.B(tiling, project, null, false), project, null);
+            var documents = TilingCellDocumentBuilder.CreateCellDocuments(TilingCellDocumentBuilder.SectionShapesIntoCells(tiling, project, null, false), project, null);
 
             Assert.Equal(6, documents.Count);
             var middles = documents.Select(document => string.Join(" ", document.LayerList[0].ShapeList.Cast<IxtadorLine>()
@@ -98,7 +98,7 @@ namespace Tests.ScanMasterPart
             Assert.Equal(8, grid.TilingGridCellList.Count);
             Assert.True(panel.IC(EditorCommandType.TilingToolbar, TilingCommand.PathOptimization));
             ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(VectorDocumentUtil.ConvertSourceUnitType(UnitType.Inch), true);
-            TilingCellDocumentBuilder.A(tiling, context, null, new LaserSettings(), scanDocument);
+            TilingCellDocumentBuilder.WriteToScanDocument(tiling, context, null, new LaserSettings(), scanDocument);
             Assert.Equal(8, scanDocument.GetVectorImages().Count);
             var script = scanDocument.Scripts.Single();
             var suffix = script.Name.Substring("hostJobProperties.scriptPlate".Length);
@@ -136,7 +136,7 @@ namespace Tests.ScanMasterPart
                 grid.fhn();
                 var tiling = new TilingAutomationObject(project) { TilingGrid = grid, VariableName = preserve ? "Kept" : "Plate" };
                 tiling.ScanImageIds.Add(image.Id);
-                grid.TilingGridCellList = TilingCellDocumentBuilder.A(TilingCellDocumentBuilder.B(tiling, project, null, false), project, null);
+                grid.TilingGridCellList = TilingCellDocumentBuilder.CreateCellDocuments(TilingCellDocumentBuilder.SectionShapesIntoCells(tiling, project, null, false), project, null);
                 project.AutomationObjects.Add(tiling);
             }
             project.AutomationObjects.OfType<TilingAutomationObject>().Last().TilingGrid.TilingGridCellList[0].LayerList[0].AddShapes(new IxtadorShape[] { Line(1, 1, 2, 2) });
@@ -165,7 +165,7 @@ namespace Tests.ScanMasterPart
                     panel.RecalculateNow();
                 }
                 ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(VectorDocumentUtil.ConvertSourceUnitType(opened.ProjectSettings.DefaultUnit.UnitType), true);
-                TilingCellDocumentBuilder.A(tiling, context, null, new LaserSettings(), scanDocument);
+                TilingCellDocumentBuilder.WriteToScanDocument(tiling, context, null, new LaserSettings(), scanDocument);
                 return saved + " " + scanDocument.GetVectorImages().Count + " " + tiling.TilingGrid.TilingGridCellList.Sum(cell => cell.LayerList.Sum(layer => layer.ShapeList.Count));
             });
 
@@ -195,7 +195,7 @@ namespace Tests.ScanMasterPart
             var unit = VectorDocumentUtil.ConvertSourceUnitType(project.ProjectSettings.DefaultUnit.UnitType);
             ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(unit, true);
 
-            TilingCellDocumentBuilder.A(tiling, (HKJ)new ProjectServices(project).GetTransparentProxy(), null, new LaserSettings(), scanDocument);
+            TilingCellDocumentBuilder.WriteToScanDocument(tiling, (HKJ)new ProjectServices(project).GetTransparentProxy(), null, new LaserSettings(), scanDocument);
 
             var images = scanDocument.GetVectorImages();
             Assert.Equal(2, images.Count);

@@ -123,10 +123,10 @@ namespace A
             {
                 // The grid update goes through the window's WE wrapper before property
                 // notifications, so bound views read the updated scan info.
-                this.window.WE(new Action(this.UpdateCellScanInfo));
+                this.window.ChangeScanOrder(new Action(this.UpdateCellScanInfo));
                 base.RaisePropertyChanged(() => this.ScanDirection);
                 base.RaisePropertyChanged(() => this.CellMode);
-                this.window.ZF();
+                this.window.OnScanOrderChanged();
             }
             catch (Exception exception)
             {

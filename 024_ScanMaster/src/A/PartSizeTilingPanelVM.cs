@@ -142,7 +142,7 @@ namespace A
                 CellEditingVM.TilingCellEditorControl.JF();
                 // Incrementing changeCount marks the cached tiling as stale relative to recalculatedChangeCount.
                 changeCount++;
-                TilingCellDocumentBuilder.A(this, this.scanProjectEditor, this, true);
+                TilingCellDocumentBuilder.UpdateGridCells(this, this.scanProjectEditor, this, true);
                 RedrawCanvas();
             }
             catch
@@ -198,7 +198,7 @@ namespace A
                 Cursor current = Cursor.Current;
                 Cursor.Current = Cursors.WaitCursor;
                 TilingCacheDataHolder.A();
-                TilingCellDocumentBuilder.A(this, this.scanProjectEditor, this, true);
+                TilingCellDocumentBuilder.UpdateGridCells(this, this.scanProjectEditor, this, true);
                 RedrawCanvas();
                 // The cursor is restored only on the normal path. If a step above throws, the wait
                 // cursor stays.

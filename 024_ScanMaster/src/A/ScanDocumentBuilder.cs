@@ -1782,7 +1782,7 @@ namespace A
                                     ((PartSizeTilingPanelVM)(object)editor).RecalculateNow();
                                 }
 
-                                TilingCellDocumentBuilder.A(automation as TilingAutomationObject, this.markingViewModel, (ILaserVariableService)((object)editor as PartSizeTilingPanelVM), laserSettings, this.scanDocument);
+                                TilingCellDocumentBuilder.WriteToScanDocument(automation as TilingAutomationObject, this.markingViewModel, (ILaserVariableService)((object)editor as PartSizeTilingPanelVM), laserSettings, this.scanDocument);
                                 break;
                             case AutomationObjectType.TrayMarking:
                                 trayMarking = automation as TrayMarkingAutomationObject;

@@ -118,7 +118,7 @@ namespace A
             float num = default;
             try
             {
-                this.SectionedCellContentListWithoutOrder = TilingCellDocumentBuilder.B(this.parent.TilingAutomationObject, this.parent.ScanProjectServices.ScanProject, (ILaserVariableService)this.parent, this.parent.PreservePathOrderingNParamEdits);
+                this.SectionedCellContentListWithoutOrder = TilingCellDocumentBuilder.SectionShapesIntoCells(this.parent.TilingAutomationObject, this.parent.ScanProjectServices.ScanProject, (ILaserVariableService)this.parent, this.parent.PreservePathOrderingNParamEdits);
                 if (this.parent.PreservePathOrderingNParamEdits)
                 {
                     // The selection pixel distance is the tolerance for matching content to grid
@@ -127,12 +127,12 @@ namespace A
                     num = (object)this.parent.Canvas != null ? this.parent.Canvas.Environment.SelectionPixelDistance : ROK.esw(157710);
                     // The match only runs when earlier path order and parameter edits are to be
                     // kept. Otherwise the freshly split content is used as it stands.
-                    this.SectionedCellContentListWithoutOrder = TilingCellDocumentBuilder.A(this.parent.TilingAutomationObject.TilingGrid.TilingGridCellList, this.SectionedCellContentListWithoutOrder, num);
+                    this.SectionedCellContentListWithoutOrder = TilingCellDocumentBuilder.KeepCellEdits(this.parent.TilingAutomationObject.TilingGrid.TilingGridCellList, this.SectionedCellContentListWithoutOrder, num);
                 }
                 // Documents are built from whichever content list survived the optional match. If
                 // the split yields an empty list, this should give an empty document list.
                 // OrderedDocumentList is left untouched here.
-                this.DocumentListWithoutOrder = TilingCellDocumentBuilder.A(this.SectionedCellContentListWithoutOrder, this.parent.ScanProjectServices.ScanProject, (ILaserVariableService)this.parent);
+                this.DocumentListWithoutOrder = TilingCellDocumentBuilder.CreateCellDocuments(this.SectionedCellContentListWithoutOrder, this.parent.ScanProjectServices.ScanProject, (ILaserVariableService)this.parent);
             }
             catch (Exception ex)
             {

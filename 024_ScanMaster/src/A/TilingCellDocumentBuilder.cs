@@ -30,7 +30,7 @@ namespace A
         /// Gives the grid its cells' documents from the panel's cache: only when the grid needs a
         /// recalculation, or when forced while the grid follows the scan images.
         /// </summary>
-        internal static void A(PartSizeTilingPanelVM cache, HKJ context, ILaserVariableService laserVariableService, bool forceUpdate)
+        internal static void UpdateGridCells(PartSizeTilingPanelVM cache, HKJ context, ILaserVariableService laserVariableService, bool forceUpdate)
         {
             TilingAutomationObject tiling = cache.TilingAutomationObject;
             if (!(tiling.TilingGrid.IsSynchronizedWithScanImages && forceUpdate) && !tiling.RecalculateTilingGridNeed)
@@ -52,7 +52,7 @@ namespace A
         /// cells' borders. With tracking, a copy keeps its shape's tracking number, a shape without
         /// one getting the next free number first.
         /// </summary>
-        internal static List<SectionedCellContent> B(TilingAutomationObject tiling, ScanProject project, ILaserVariableService laserVariableService, bool assignTrackingIds)
+        internal static List<SectionedCellContent> SectionShapesIntoCells(TilingAutomationObject tiling, ScanProject project, ILaserVariableService laserVariableService, bool assignTrackingIds)
         {
             IList<IxtadorPolyline> cells = GetCellPolygons(tiling.TilingGrid);
             List<SectionedCellContent> result = cells.Select(cell => new SectionedCellContent()).ToList();
@@ -100,7 +100,7 @@ namespace A
         /// properties on to it and puts it first, in the edited order; the fresh shapes left follow.
         /// When the counts differ the fresh contents stay as they are.
         /// </summary>
-        internal static List<SectionedCellContent> A(IList<ShapeDocument> editedDocuments, List<SectionedCellContent> sectionedCells, float tolerance)
+        internal static List<SectionedCellContent> KeepCellEdits(IList<ShapeDocument> editedDocuments, List<SectionedCellContent> sectionedCells, float tolerance)
         {
             if (editedDocuments == null || sectionedCells == null || editedDocuments.Count != sectionedCells.Count)
             {
@@ -134,7 +134,7 @@ namespace A
         /// <summary>
         /// One document per cell content, in the project's unit, its shapes on the first layer.
         /// </summary>
-        internal static List<ShapeDocument> A(List<SectionedCellContent> sectionedCells, ScanProject project, ILaserVariableService laserVariableService)
+        internal static List<ShapeDocument> CreateCellDocuments(List<SectionedCellContent> sectionedCells, ScanProject project, ILaserVariableService laserVariableService)
         {
             List<ShapeDocument> documents = new List<ShapeDocument>();
             foreach (SectionedCellContent cell in sectionedCells)
@@ -156,7 +156,7 @@ namespace A
         /// when the tiling drives one) filled with the cells' middles, bounds, names, estimated
         /// cycle times and the tiling's hooks. The script's comment on the cycle times is MJJ's text.
         /// </summary>
-        internal static void A(TilingAutomationObject tiling, HKJ context, ILaserVariableService laserVariableService, LaserSettings laserSettings, ScanDocument scanDocument)
+        internal static void WriteToScanDocument(TilingAutomationObject tiling, HKJ context, ILaserVariableService laserVariableService, LaserSettings laserSettings, ScanDocument scanDocument)
         {
             if (tiling.TilingGrid == null)
             {
@@ -259,12 +259,12 @@ namespace A
         }
 
         /// <summary>
-        /// The cells' documents of a tiling: the contents its scan images give its cells (B), one
-        /// document each (A), in the project's unit.
+        /// The cells' documents of a tiling: the contents its scan images give its cells (SectionShapesIntoCells), one
+        /// document each (CreateCellDocuments), in the project's unit.
         /// </summary>
-        internal static IList<ShapeDocument> A(TilingAutomationObject tiling, HKJ context, ILaserVariableService laserVariableService, bool assignTrackingIds)
+        internal static IList<ShapeDocument> GetCellDocuments(TilingAutomationObject tiling, HKJ context, ILaserVariableService laserVariableService, bool assignTrackingIds)
         {
-            return A(B(tiling, context.ScanProject, laserVariableService, assignTrackingIds), context.ScanProject, laserVariableService);
+            return CreateCellDocuments(SectionShapesIntoCells(tiling, context.ScanProject, laserVariableService, assignTrackingIds), context.ScanProject, laserVariableService);
         }
 
         /// <summary>
@@ -304,7 +304,7 @@ namespace A
                 tiling.TilingGrid = grid.fhr();
                 tiling.TilingGrid.CellGridInfo = grid.CellGridInfo;
             }
-            tiling.TilingGrid.TilingGridCellList = A(tiling, context, null, false);
+            tiling.TilingGrid.TilingGridCellList = GetCellDocuments(tiling, context, null, false);
         }
 
         /// <summary>

@@ -625,7 +625,7 @@ namespace A
             sortedFaces.Sort();
 
             // generate booleans
-            IList<ShapeDocument> documents = TilingCellDocumentBuilder.A(tilingAutomationObject, projectEditor, tilingController, false);
+            IList<ShapeDocument> documents = TilingCellDocumentBuilder.GetCellDocuments(tilingAutomationObject, projectEditor, tilingController, false);
 
             int index = 0;
             while (index < sortedFaces.Count)
@@ -737,7 +737,7 @@ namespace A
             // generate booleans
             if (proceed)
             {
-                IList<ShapeDocument> documents = TilingCellDocumentBuilder.A(tilingAutomationObject, projectEditor, tilingController, false);
+                IList<ShapeDocument> documents = TilingCellDocumentBuilder.GetCellDocuments(tilingAutomationObject, projectEditor, tilingController, false);
 
                 if (excludeEmpty)
                 {

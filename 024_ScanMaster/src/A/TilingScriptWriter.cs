@@ -1808,7 +1808,7 @@ internal partial class TilingScriptWriter
 
         if (automation.TilingGrid != null)
         {
-            IList<ShapeDocument> cellDocuments = TilingCellDocumentBuilder.A(automation, projectContext, this.laserVariableService, true);
+            IList<ShapeDocument> cellDocuments = TilingCellDocumentBuilder.GetCellDocuments(automation, projectContext, this.laserVariableService, true);
             StringBuilder builder = new StringBuilder();
             this.BuildTilingScript(automation, cellDocuments, projectContext.ScanProject, document, settings, builder);
 
@@ -1858,7 +1858,7 @@ internal partial class TilingScriptWriter
     /// </summary>
     public ShapeDocument A(TilingAutomationObject automation, HKJ projectContext, int cellIndex)
     {
-        ShapeDocument cellDocument = TilingCellDocumentBuilder.A(automation, projectContext, this.laserVariableService, true)[cellIndex];
+        ShapeDocument cellDocument = TilingCellDocumentBuilder.GetCellDocuments(automation, projectContext, this.laserVariableService, true)[cellIndex];
         LaserProperties documentLaserProperties = this.GetDocumentLaserProperties(cellDocument);
 
         List<float> xPositions = null;

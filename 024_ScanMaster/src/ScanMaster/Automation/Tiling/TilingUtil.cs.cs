@@ -599,7 +599,7 @@ namespace ScanMaster.Automation.Tiling
             IEnumerator<IxtadorShape> enumerator = null;
             try
             {
-                documentList = TilingCellDocumentBuilder.A(tilingAutomationObject, cellSettings, laserVariableService, optionEnabled);
+                documentList = TilingCellDocumentBuilder.GetCellDocuments(tilingAutomationObject, cellSettings, laserVariableService, optionEnabled);
                 offsetX = EncodedValues.esw(157998);
                 offsetY = EncodedValues.esw(158002);
                 index = EncodedValues.A(158006);
