@@ -47,23 +47,23 @@ namespace A
         /// <summary>
         /// The undo stack undid a step or took a new one: the history lists follow it.
         /// </summary>
-        protected void WE(object sender, EventArgs e)
+        protected void OnUndoStackChanged(object sender, EventArgs e)
         {
-            WE();
+            UpdateUndoRedoHistory();
         }
 
         /// <summary>
         /// The undo stack redid a step.
         /// </summary>
-        protected void XE(object sender, EventArgs e)
+        protected void OnAfterRedoAction(object sender, EventArgs e)
         {
-            WE();
+            UpdateUndoRedoHistory();
         }
 
         /// <summary>
         /// The undo and redo history lists show the undo stack's.
         /// </summary>
-        protected void WE()
+        protected void UpdateUndoRedoHistory()
         {
             if (UndoHistoryData != null)
             {

@@ -1895,7 +1895,7 @@ namespace A
         /// Creates a new document in the project's default unit and builds it for the given mode
         /// and type. The document returned can be null if building stopped.
         /// </summary>
-        public ScanDocument A(MarkingModeKey markingMode, PLJ documentType, bool ignoreMarginCheck, bool isSimulation)
+        public ScanDocument BuildScanDocument(MarkingModeKey markingMode, PLJ documentType, bool ignoreMarginCheck, bool isSimulation)
         {
             Unit unit = default;
             try
@@ -1918,7 +1918,7 @@ namespace A
         /// Builds an offline document written to the given file. It always uses batch mode and the
         /// normal document type.
         /// </summary>
-        public ScanDocument A(string fileName, bool ignoreMarginCheck, bool isSimulation)
+        public ScanDocument BuildOfflineScanDocument(string fileName, bool ignoreMarginCheck, bool isSimulation)
         {
             Unit unit = default;
             try

@@ -499,9 +499,9 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		isSyncingSelection = false;
 		IsFileOpening = false;
 		ScanProjectVM.ProjectEditorDirty = false;
-		UndoRedoStack.AfterUndoAction += WE;
-		UndoRedoStack.AfterRedoAction += XE;
-		UndoRedoStack.ActionTokenReturned += WE;
+		UndoRedoStack.AfterUndoAction += OnUndoStackChanged;
+		UndoRedoStack.AfterRedoAction += OnAfterRedoAction;
+		UndoRedoStack.ActionTokenReturned += OnUndoStackChanged;
 		// Undo commands find the collection through this id, so it is registered on the process
 		// collection itself.
 		UndoRedoTargetId = UndoRedoStack.RegisterTarget(process.SurfaceMarkingModelDataCollection);
@@ -1720,7 +1720,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		// Recorded undo steps still hold values in the old unit, so the history is dropped after a
 		// unit change.
 		UndoRedoStack.ClearUndoRedoStack();
-		base.WE();
+		base.UpdateUndoRedoHistory();
 	}
 
 	internal override IntellisenseDataBlock ZB()

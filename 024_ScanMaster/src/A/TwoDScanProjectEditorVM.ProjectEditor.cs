@@ -691,7 +691,7 @@ namespace A
                         MarkingModeKey markingMode = imageType == OpenEditorImageTypes.ScanSelectedShapes ? MarkingModeKey.C : imageType == OpenEditorImageTypes.ScanProject || imageType == OpenEditorImageTypes.TraceAlignProject ? MarkingModeKey.A : MarkingModeKey.B;
                         PLJ documentType = imageType == OpenEditorImageTypes.TraceAlignActiveImage || imageType == OpenEditorImageTypes.TraceAlignProject ? PLJ.B : PLJ.A;
                         UpdateScriptChunks();
-                        WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as IMarkableEditor, scanningHelper, this).A(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
+                        WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as IMarkableEditor, scanningHelper, this).BuildScanDocument(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                         if (scanDocument != null)
                         {
                             scanDocument.ScriptMessageReceived += OnScriptMessageReceived;
@@ -818,7 +818,7 @@ namespace A
                         try
                         {
                             UpdateScriptChunks();
-                            WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as IMarkableEditor, scanningHelper, this).A(MarkingModeKey.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
+                            WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as IMarkableEditor, scanningHelper, this).BuildScanDocument(MarkingModeKey.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                             if (scanDocument != null)
                             {
                                 scanDocument.StoreScanDocument(new WelveVex.ScanDevice.Base.StoredScanDocumentEntry(dialog.UploadingFile, dialog.DestinationStorageLocation));

@@ -119,9 +119,9 @@ namespace ScanMaster.GUI.ScanProject
                 // The undo stack is created after the initial setup, so DoCommand calls made
                 // during construction are not recorded.
                 this.UndoRedoStack = new UndoRedoStack();
-                this.UndoRedoStack.AfterUndoAction += new EventHandler<UndoRedoEventArgs>( this.WE );
-                this.UndoRedoStack.AfterRedoAction += new EventHandler<UndoRedoEventArgs>( this.XE );
-                this.UndoRedoStack.ActionTokenReturned += new EventHandler<ActionTokenIssueEventArgs>( this.WE );
+                this.UndoRedoStack.AfterUndoAction += new EventHandler<UndoRedoEventArgs>( this.OnUndoStackChanged );
+                this.UndoRedoStack.AfterRedoAction += new EventHandler<UndoRedoEventArgs>( this.OnAfterRedoAction );
+                this.UndoRedoStack.ActionTokenReturned += new EventHandler<ActionTokenIssueEventArgs>( this.OnUndoStackChanged );
                 this.UndoRedoTargetId = this.UndoRedoStack.RegisterTarget( engravingProcess );
                 // Baseline snapshot for the first undoable change.
                 this._oldEngravingProcess = engravingProcess.Clone() as ScanMaster.Data.Image3D.Engraving.EngravingProcess;
@@ -2127,7 +2127,7 @@ namespace ScanMaster.GUI.ScanProject
                 // the old unit and would restore them unconverted.
                 this._oldEngravingProcess = this.EngravingProcess.Clone() as ScanMaster.Data.Image3D.Engraving.EngravingProcess;
                 this.UndoRedoStack.ClearUndoRedoStack();
-                this.WE();
+                this.UpdateUndoRedoHistory();
             }
             catch( Exception ex )
             {
