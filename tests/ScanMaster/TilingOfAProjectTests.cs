@@ -57,7 +57,7 @@ namespace Tests.ScanMasterPart
             var tiling = new TilingAutomationObject(project) { TilingGrid = grid };
             tiling.ScanImageIds.Add(image.Id);
 
-            var documents = TilingCellDocumentBuilder.A(TilingCellDocumentBuilder.B(tiling, project, null, false), project, null);
+            var documents = TilingCellDocumentBuilder.CreateCellDocuments(TilingCellDocumentBuilder.SectionShapesIntoCells(tiling, project, null, false), project, null);
 
             Assert.Equal(6, documents.Count);
             var middles = documents.Select(document => string.Join(" ", document.LayerList[0].ShapeList.Cast<IxtadorLine>()
@@ -98,7 +98,7 @@ namespace Tests.ScanMasterPart
             Assert.Equal(8, grid.TilingGridCellList.Count);
             Assert.True(panel.IC(EditorCommandType.TilingToolbar, TilingCommand.PathOptimization));
             ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(VectorDocumentUtil.ConvertSourceUnitType(UnitType.Inch), true);
-            TilingCellDocumentBuilder.A(tiling, context, null, new LaserSettings(), scanDocument);
+            TilingCellDocumentBuilder.WriteToScanDocument(tiling, context, null, new LaserSettings(), scanDocument);
             Assert.Equal(8, scanDocument.GetVectorImages().Count);
             var script = scanDocument.Scripts.Single();
             var suffix = script.Name.Substring("hostJobProperties.scriptPlate".Length);
@@ -120,7 +120,7 @@ namespace Tests.ScanMasterPart
         // Two 3 x 5 tilings of an empty image saved in their project and opened: the file keeps
         // the cells only of the one with PreservePathOrderingNParamEdits (with a shape the user
         // added to a cell). The marking (ScanDocumentBuilder) rebuilds a tiling's cells first when due (its
-        // panel's WE, then YE): the other tiling's cells are built again and each is written as
+        // panel's IsRecalculationDue, then RecalculateNow): the other tiling's cells are built again and each is written as
         // an image; the kept cells stay as they were saved. (The image's shapes would be marked
         // with laser properties, whose constants are hidden.)
         [Fact]
@@ -136,7 +136,7 @@ namespace Tests.ScanMasterPart
                 grid.fhn();
                 var tiling = new TilingAutomationObject(project) { TilingGrid = grid, VariableName = preserve ? "Kept" : "Plate" };
                 tiling.ScanImageIds.Add(image.Id);
-                grid.TilingGridCellList = TilingCellDocumentBuilder.A(TilingCellDocumentBuilder.B(tiling, project, null, false), project, null);
+                grid.TilingGridCellList = TilingCellDocumentBuilder.CreateCellDocuments(TilingCellDocumentBuilder.SectionShapesIntoCells(tiling, project, null, false), project, null);
                 project.AutomationObjects.Add(tiling);
             }
             project.AutomationObjects.OfType<TilingAutomationObject>().Last().TilingGrid.TilingGridCellList[0].LayerList[0].AddShapes(new IxtadorShape[] { Line(1, 1, 2, 2) });
@@ -158,14 +158,14 @@ namespace Tests.ScanMasterPart
                 Set(typeof(XNJ), panel, "scanProjectServices", context);
                 var canvas = (global::Ixtador.Forms.Canvas)FormatterServices.GetUninitializedObject(typeof(global::Ixtador.Forms.Canvas));
                 System.GC.SuppressFinalize(canvas);
-                Set(typeof(PartSizeTilingPanelVM), panel, "dkw", canvas);
+                Set(typeof(PartSizeTilingPanelVM), panel, "panelCanvas", canvas);
                 Set(typeof(PartSizeTilingPanelVM), panel, "<TilingCacheDataHolder>k__BackingField", new TilingCacheDataHolder(panel));
-                if (panel.WE())
+                if (panel.IsRecalculationDue())
                 {
-                    panel.YE();
+                    panel.RecalculateNow();
                 }
                 ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(VectorDocumentUtil.ConvertSourceUnitType(opened.ProjectSettings.DefaultUnit.UnitType), true);
-                TilingCellDocumentBuilder.A(tiling, context, null, new LaserSettings(), scanDocument);
+                TilingCellDocumentBuilder.WriteToScanDocument(tiling, context, null, new LaserSettings(), scanDocument);
                 return saved + " " + scanDocument.GetVectorImages().Count + " " + tiling.TilingGrid.TilingGridCellList.Sum(cell => cell.LayerList.Sum(layer => layer.ShapeList.Count));
             });
 
@@ -195,7 +195,7 @@ namespace Tests.ScanMasterPart
             var unit = VectorDocumentUtil.ConvertSourceUnitType(project.ProjectSettings.DefaultUnit.UnitType);
             ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(unit, true);
 
-            TilingCellDocumentBuilder.A(tiling, (HKJ)new ProjectServices(project).GetTransparentProxy(), null, new LaserSettings(), scanDocument);
+            TilingCellDocumentBuilder.WriteToScanDocument(tiling, (HKJ)new ProjectServices(project).GetTransparentProxy(), null, new LaserSettings(), scanDocument);
 
             var images = scanDocument.GetVectorImages();
             Assert.Equal(2, images.Count);

@@ -1777,12 +1777,12 @@ namespace A
                                 // The editor is cast to PartSizeTilingPanelVM through object, so a tiling editor of
                                 // another type throws InvalidCastException, which the catch logs
                                 // and rethrows.
-                                if (((PartSizeTilingPanelVM)(object)editor).WE())
+                                if (((PartSizeTilingPanelVM)(object)editor).IsRecalculationDue())
                                 {
-                                    ((PartSizeTilingPanelVM)(object)editor).YE();
+                                    ((PartSizeTilingPanelVM)(object)editor).RecalculateNow();
                                 }
 
-                                TilingCellDocumentBuilder.A(automation as TilingAutomationObject, this.markingViewModel, (ILaserVariableService)((object)editor as PartSizeTilingPanelVM), laserSettings, this.scanDocument);
+                                TilingCellDocumentBuilder.WriteToScanDocument(automation as TilingAutomationObject, this.markingViewModel, (ILaserVariableService)((object)editor as PartSizeTilingPanelVM), laserSettings, this.scanDocument);
                                 break;
                             case AutomationObjectType.TrayMarking:
                                 trayMarking = automation as TrayMarkingAutomationObject;
@@ -1895,7 +1895,7 @@ namespace A
         /// Creates a new document in the project's default unit and builds it for the given mode
         /// and type. The document returned can be null if building stopped.
         /// </summary>
-        public ScanDocument A(MarkingModeKey markingMode, PLJ documentType, bool ignoreMarginCheck, bool isSimulation)
+        public ScanDocument BuildScanDocument(MarkingModeKey markingMode, PLJ documentType, bool ignoreMarginCheck, bool isSimulation)
         {
             Unit unit = default;
             try
@@ -1918,7 +1918,7 @@ namespace A
         /// Builds an offline document written to the given file. It always uses batch mode and the
         /// normal document type.
         /// </summary>
-        public ScanDocument A(string fileName, bool ignoreMarginCheck, bool isSimulation)
+        public ScanDocument BuildOfflineScanDocument(string fileName, bool ignoreMarginCheck, bool isSimulation)
         {
             Unit unit = default;
             try
