@@ -11,7 +11,7 @@ namespace Tests.ScanMasterPart
 {
     /// <summary>
     /// Barcodes: Shapes.Barcode's insert takes its barcode's settings from the barcode
-    /// dialog A.BarcodeDialogVM (ffg). The dialog's constructor, its family and kind setters and its lists
+    /// dialog A.BarcodeDialogVM (GetBarcodeSettings). The dialog's constructor, its family and kind setters and its lists
     /// read the part's hidden constants and texts (not shipped), and its window is WPF, so the
     /// dialog is made here without its constructor, with the picked kind in its store.
     /// </summary>
@@ -39,7 +39,7 @@ namespace Tests.ScanMasterPart
             dialog.QRCodeSize = QRCodeSize.Version03;
             dialog.QRCodeErrorCorrectionLevel = QRCodeErrorCorrectionLevel.H;
 
-            QRCodeSettings settings = Assert.IsType<QRCodeSettings>(dialog.ffg());
+            QRCodeSettings settings = Assert.IsType<QRCodeSettings>(dialog.GetBarcodeSettings());
 
             Assert.Equal(BarcodeType.QRCode, settings.BarcodeType);
             Assert.Equal("SN-0042", settings.Text);
@@ -61,7 +61,7 @@ namespace Tests.ScanMasterPart
             dataMatrix.HatchStyle = BarcodeHatchPatternType.DotCircle;
             dataMatrix.HatchCircleRadius = 0.2f;
             dataMatrix.DotsPerCircle = 6;
-            DataMatrixSettings dataMatrixSettings = Assert.IsType<DataMatrixSettings>(dataMatrix.ffg());
+            DataMatrixSettings dataMatrixSettings = Assert.IsType<DataMatrixSettings>(dataMatrix.GetBarcodeSettings());
             Assert.Equal((int)WelveVex.ScanDevice.Base.DataMatrixSize.S16x16, dataMatrixSettings.Size);
             var dots = Assert.IsType<DotCircleBarcodeHatchPattern>(dataMatrixSettings.HatchPattern);
             Assert.Equal(0.2f, dots.CircleRadius);
@@ -72,13 +72,13 @@ namespace Tests.ScanMasterPart
             A.BarcodeDialogVM semi = DialogWithKind(BarcodeType.SEMI_T7_0516);
             semi.DataMatrixSize = WelveVex.ScanDevice.Base.DataMatrixSize.S16x16;
             semi.SEMI_T7_0516Size = SEMI_T7_0516Size.S8x32;
-            DataMatrixSettings semiSettings = Assert.IsType<SEMI_T7_0516Settings>(semi.ffg());
+            DataMatrixSettings semiSettings = Assert.IsType<SEMI_T7_0516Settings>(semi.GetBarcodeSettings());
             Assert.Equal((int)WelveVex.ScanDevice.Base.DataMatrixSize.S8x32, semiSettings.Size);
 
             A.BarcodeDialogVM macro = DialogWithKind(BarcodeType.MacroPDF417);
             macro.NumberOfRows = 12;
             macro.NumberOfColumns = 4;
-            PDF417BarcodeSetting pdf = Assert.IsType<MacroPDF417BarcodeSetting>(macro.ffg());
+            PDF417BarcodeSetting pdf = Assert.IsType<MacroPDF417BarcodeSetting>(macro.GetBarcodeSettings());
             Assert.Equal(12, pdf.Rows);
             Assert.Equal(4, pdf.Columns);
         }

@@ -731,7 +731,7 @@ namespace A
             BarcodeSettings settings = null;
             try
             {
-                settings = this.ffg();
+                settings = this.GetBarcodeSettings();
                 if (settings != null)
                 {
                     BarcodePropertyUtil.UpdateBarcodeSettingsDimensions(settings);
@@ -1001,7 +1001,7 @@ namespace A
         /// The settings of the selected kind as the dialog holds them, or null while no kind is
         /// selected. A linear barcode also takes the readable text page's settings.
         /// </summary>
-        public BarcodeSettings ffg()
+        public BarcodeSettings GetBarcodeSettings()
         {
             BarcodeHatchPattern hatchPattern = null;
             BarcodeType? subType = null;
@@ -1107,7 +1107,7 @@ namespace A
         /// The barcode's properties that the dialog holds beside its settings: the readable text's
         /// embedded font ranges of a linear barcode.
         /// </summary>
-        public void WE(BarcodeProperties barcodeProperties)
+        public void SetBarcodeProperties(BarcodeProperties barcodeProperties)
         {
             try
             {

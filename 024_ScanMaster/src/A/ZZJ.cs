@@ -2783,7 +2783,7 @@ namespace A
 										// everything the dialog alters.
 										token = IActionReceiver.UndoRedoStack.IssueNewToken(IActionReceiver.CanvasId, EMJ.UndoRedoToken_BarcodeEditingAction_BarcodePropertyChange);
 										original = (IxtadorBarcode)barcode.Clone();
-										settings = dialog.ffg();
+										settings = dialog.GetBarcodeSettings();
 										// The dimensions are refreshed before the data check and
 										// before the settings are assigned, so the barcode never
 										// receives stale derived sizes.

@@ -148,7 +148,7 @@ namespace ScanMaster.Plugin.Action
                
                 if (WindowHelper.ShowDialog(new BarcodeInsertWindow(m_barcodeInsertDialog)).Value) {
                     //barcode setting 가져오기
-                    this.m_barcodeSettings = m_barcodeInsertDialog.ffg();
+                    this.m_barcodeSettings = m_barcodeInsertDialog.GetBarcodeSettings();
                     //높이와 폭 수정해주기
                     BarcodePropertyUtil.UpdateBarcodeSettingsDimensions(m_barcodeSettings);
 
@@ -204,7 +204,7 @@ namespace ScanMaster.Plugin.Action
                 barcode.FlipVertically = this.m_barcodeInsertDialog.FlipVertically;
 
                 BarcodeProperties barcodeProperties = barcode.Extender.GetProperty<BarcodeProperties>(BarcodeProperties.PropertyName);
-                this.m_barcodeInsertDialog.WE(barcodeProperties);
+                this.m_barcodeInsertDialog.SetBarcodeProperties(barcodeProperties);
                 barcodeProperties.IsDynamic = this.m_barcodeInsertDialog.IsDynamic;
                 barcodeProperties.VariableName = this.m_barcodeInsertDialog.VariableName;
                 
