@@ -24,7 +24,7 @@ namespace A
         /// Puts every barcode, hatching and code-size setting back to its default and clears the
         /// text.
         /// </summary>
-        private void WE()
+        private void ResetToDefaults()
         {
             float unitsPerInch = default;
             float defaultHeight = default;
@@ -70,7 +70,7 @@ namespace A
                 // The human-readable settings and the final step run only after all barcode fields
                 // are set, so they see the complete default state.
                 this.HumanReadableDataVM.SetDefaults();
-                this.NF();
+                this.OnSettingsReset();
             }
             catch (Exception ex)
             {
@@ -85,7 +85,7 @@ namespace A
         /// Builds the list of barcode types the dialog offers, each paired with its display string;
         /// duplicate keys would make the initializer throw.
         /// </summary>
-        private void XE()
+        private void InitBarcodeTypes()
         {
             try
             {
@@ -121,7 +121,7 @@ namespace A
         /// Builds the list of Data Matrix sizes with their display strings; any repeated key makes
         /// the initializer throw, which is logged and rethrown.
         /// </summary>
-        private void YE()
+        private void InitDataMatrixSizes()
         {
             try
             {
@@ -169,7 +169,7 @@ namespace A
         /// <summary>
         /// The SEMI T7 size list has a single entry, so only one size can ever be chosen.
         /// </summary>
-        private void ZE()
+        private void InitSEMI_T7_0516Sizes()
         {
             try
             {
@@ -189,7 +189,7 @@ namespace A
         /// Fills the QR code size list from every value of the enum, so new enum members appear
         /// without further changes here.
         /// </summary>
-        private void AF()
+        private void InitQRCodeSizes()
         {
             var enumerator = default(System.Collections.IEnumerator);
             QRCodeSize size = default(QRCodeSize);
@@ -237,7 +237,7 @@ namespace A
         /// Fills the QR code encoding mode list from the enum, renaming the default mode and
         /// leaving one mode out.
         /// </summary>
-        private void BF()
+        private void InitQRCodeEncodingModes()
         {
             var enumerator = default(System.Collections.IEnumerator);
             QRCodeEncodingMode mode = default(QRCodeEncodingMode);
@@ -284,7 +284,7 @@ namespace A
         /// <summary>
         /// Fills the Micro QR code size list from the enum in the same way as the QR code sizes.
         /// </summary>
-        private void CF()
+        private void InitMicroQRCodeSizes()
         {
             var enumerator = default(System.Collections.IEnumerator);
             MicroQRCodeSize size = default(MicroQRCodeSize);
@@ -327,7 +327,7 @@ namespace A
         /// <summary>
         /// QR codes offer a default mask plus eight numbered masks.
         /// </summary>
-        private void DF()
+        private void InitQRCodeMaskPatterns()
         {
             try
             {
@@ -355,7 +355,7 @@ namespace A
         /// Micro QR codes offer a default mask plus only four numbered masks, reusing the QR mask
         /// display strings.
         /// </summary>
-        private void EF()
+        private void InitMicroQRCodeMaskPatterns()
         {
             try
             {
@@ -505,7 +505,7 @@ namespace A
                         value
                     );
 
-                    this.OF();
+                    this.UpdateSerializedText();
                     this.RaisePropertyChanged(() => this.IsIgnoreNewLineEditable);
                     this.RaisePropertyChanged(() => this.IsIgnoreNewLineInSerailizationText);
                     // Turning serialization on also sets the dynamic flag from a fixed value;
@@ -571,7 +571,7 @@ namespace A
 
                     // Changing this choice refreshes the same dependent state as toggling
                     // serialization.
-                    this.OF();
+                    this.UpdateSerializedText();
                 }
                 catch (Exception ex)
                 {
@@ -609,7 +609,7 @@ namespace A
                     // setting the same list again does nothing more.
                     if (flag)
                     {
-                        this.QF();
+                        this.RaiseVariableCommandsChanged();
                         // The commit state is re-announced because replacing the list can change
                         // whether the dialog may be committed.
                         this.RaisePropertyChanged(() => this.CanCommit);
@@ -651,8 +651,8 @@ namespace A
                     // triggers neither.
                     if (b0)
                     {
-                        this.OF();
-                        this.QF();
+                        this.UpdateSerializedText();
+                        this.RaiseVariableCommandsChanged();
                     }
                 }
                 catch (Exception ex)
@@ -671,7 +671,7 @@ namespace A
                 {
                     // A new command object is built on every read, so bindings that read this
                     // property again get a different instance.
-                    var ed = new DelegateCommand(this.RF);
+                    var ed = new DelegateCommand(this.AddSerializationVariable);
                     return ed;
                 }
                 catch (Exception ex)
@@ -690,7 +690,7 @@ namespace A
                 {
                     // Editing is allowed only when the paired predicate approves it; a new command
                     // is created on every read.
-                    var ed = new DelegateCommand(this.SF, this.ffh);
+                    var ed = new DelegateCommand(this.EditSerializationVariable, this.CanEditSerializationVariable);
                     return ed;
                 }
                 catch (Exception ex)
@@ -709,7 +709,7 @@ namespace A
                 {
                     // Deleting is guarded by its own predicate; a new command is created on every
                     // read.
-                    var ed = new DelegateCommand(this.TF, this.ffi);
+                    var ed = new DelegateCommand(this.DeleteSerializationVariable, this.CanDeleteSerializationVariable);
                     return ed;
                 }
                 catch (Exception ex)

@@ -32,11 +32,11 @@ namespace A
     internal partial class BarcodeDialogVM : PropertyStoreViewModelBase, ICanvasDialog
     {
         // The variable name the dialog was given; while it is empty a dynamic barcode gets a new
-        // one (fff).
-        private string cbl;
+        // one (CreateUniqueVariableName).
+        private string m_variableName;
 
         // The readable text page of the linear barcodes.
-        private BarcodeHumanReadableVM cbo;
+        private BarcodeHumanReadableVM m_humanReadableDataVM;
 
         #region Setup
 
@@ -48,7 +48,7 @@ namespace A
             try
             {
                 this.m_variable = string.Empty;
-                this.cbl = string.Empty;
+                this.m_variableName = string.Empty;
             }
             catch (Exception ex)
             {
@@ -61,8 +61,8 @@ namespace A
         {
             try
             {
-                this.cbo = new BarcodeHumanReadableVM();
-                this.cbo.Initialize(this);
+                this.m_humanReadableDataVM = new BarcodeHumanReadableVM();
+                this.m_humanReadableDataVM.Initialize(this);
             }
             catch (Exception ex)
             {
@@ -92,14 +92,14 @@ namespace A
         {
             try
             {
-                this.XE();
-                this.YE();
-                this.ZE();
-                this.AF();
-                this.BF();
-                this.CF();
-                this.DF();
-                this.EF();
+                this.InitBarcodeTypes();
+                this.InitDataMatrixSizes();
+                this.InitSEMI_T7_0516Sizes();
+                this.InitQRCodeSizes();
+                this.InitQRCodeEncodingModes();
+                this.InitMicroQRCodeSizes();
+                this.InitQRCodeMaskPatterns();
+                this.InitMicroQRCodeMaskPatterns();
             }
             catch (Exception ex)
             {
@@ -166,10 +166,10 @@ namespace A
         {
             try
             {
-                this.HorizontalHatchLineDirectionItems = this.WE(BarcodeScanDirection.LeftToRight, BarcodeScanDirection.RightToLeft);
-                this.HorizontalHatchingDirectionItems = this.WE(BarcodeScanDirection.TopToBottom, BarcodeScanDirection.BottomToTop);
-                this.VerticalHatchLineDirectionItems = this.WE(BarcodeScanDirection.TopToBottom, BarcodeScanDirection.BottomToTop);
-                this.VerticalHatchingDirectionItems = this.WE(BarcodeScanDirection.LeftToRight, BarcodeScanDirection.RightToLeft);
+                this.HorizontalHatchLineDirectionItems = this.CreateDirectionItems(BarcodeScanDirection.LeftToRight, BarcodeScanDirection.RightToLeft);
+                this.HorizontalHatchingDirectionItems = this.CreateDirectionItems(BarcodeScanDirection.TopToBottom, BarcodeScanDirection.BottomToTop);
+                this.VerticalHatchLineDirectionItems = this.CreateDirectionItems(BarcodeScanDirection.TopToBottom, BarcodeScanDirection.BottomToTop);
+                this.VerticalHatchingDirectionItems = this.CreateDirectionItems(BarcodeScanDirection.LeftToRight, BarcodeScanDirection.RightToLeft);
             }
             catch (Exception ex)
             {
@@ -178,7 +178,7 @@ namespace A
             }
         }
 
-        private Dictionary<BarcodeScanDirection, string> WE(BarcodeScanDirection first, BarcodeScanDirection second)
+        private Dictionary<BarcodeScanDirection, string> CreateDirectionItems(BarcodeScanDirection first, BarcodeScanDirection second)
         {
             try
             {
@@ -202,7 +202,7 @@ namespace A
         {
             try
             {
-                this.QF();
+                this.RaiseVariableCommandsChanged();
             }
             catch (Exception ex)
             {
@@ -260,7 +260,7 @@ namespace A
                     {
                         SerializationUtil.UpdateSerializationNameList(this.SerializationVariableList, this.ScanProjectServices.SerialNumberServices);
                     }
-                    this.WE();
+                    this.ResetToDefaults();
                 }
                 catch (Exception ex)
                 {
@@ -748,7 +748,7 @@ namespace A
         /// <summary>
         /// After the settings were reset: the preview and whether the dialog can be accepted.
         /// </summary>
-        private void NF()
+        private void OnSettingsReset()
         {
             try
             {
@@ -766,7 +766,7 @@ namespace A
         /// <summary>
         /// While serialization is on, the barcode shows the selected variable's current value.
         /// </summary>
-        private void OF()
+        private void UpdateSerializedText()
         {
             string serializedText = null;
             try
@@ -790,7 +790,7 @@ namespace A
         /// <summary>
         /// The edit and delete commands depend on the selected variable.
         /// </summary>
-        private void QF()
+        private void RaiseVariableCommandsChanged()
         {
             try
             {
@@ -808,7 +808,7 @@ namespace A
         /// Adds a serialization variable to the project through the variable dialog and selects
         /// it.
         /// </summary>
-        private void RF()
+        private void AddSerializationVariable()
         {
             try
             {
@@ -828,7 +828,7 @@ namespace A
             }
         }
 
-        private void SF()
+        private void EditSerializationVariable()
         {
             SerialNumberVariableSettings variable = null;
             try
@@ -836,7 +836,7 @@ namespace A
                 variable = this.SelectedSerializationVariable;
                 if (ZTJ.A(this.SerializationVariableList, variable, this.IsIgnoreNewLineInSerailizationText, this.ScanProjectServices))
                 {
-                    this.OF();
+                    this.UpdateSerializedText();
                 }
             }
             catch (Exception ex)
@@ -846,7 +846,7 @@ namespace A
             }
         }
 
-        private bool ffh()
+        private bool CanEditSerializationVariable()
         {
             try
             {
@@ -863,7 +863,7 @@ namespace A
         /// Deletes the selected variable from the project and selects the one the variable dialog
         /// gives next.
         /// </summary>
-        private void TF()
+        private void DeleteSerializationVariable()
         {
             try
             {
@@ -876,7 +876,7 @@ namespace A
             }
         }
 
-        private bool ffi()
+        private bool CanDeleteSerializationVariable()
         {
             try
             {
@@ -893,7 +893,7 @@ namespace A
         /// The first name of the barcode node's name and a number that no variable of the project
         /// has.
         /// </summary>
-        private string fff()
+        private string CreateUniqueVariableName()
         {
             string name = null;
             int index = 0;
@@ -950,7 +950,7 @@ namespace A
         /// <summary>
         /// The rows of a PDF417 symbol: 0 lets the generator choose, else 3 to 90.
         /// </summary>
-        private void YE(InputValidationArgs<int> args)
+        private void ValidateNumberOfRows(InputValidationArgs<int> args)
         {
             int rows = 0;
             try
@@ -975,7 +975,7 @@ namespace A
         /// <summary>
         /// The data columns of a PDF417 symbol: 0 lets the generator choose, else 1 to 30.
         /// </summary>
-        private void ZE(InputValidationArgs<int> args)
+        private void ValidateNumberOfColumns(InputValidationArgs<int> args)
         {
             int columns = 0;
             try
@@ -1035,7 +1035,7 @@ namespace A
                         dataMatrixSettings.HatchingDirection = this.HorizontalHatchingDirection;
                         dataMatrixSettings.HatchLineDirection = this.HorizontalHatchLineDirection;
                     }
-                    return this.WE(dataMatrixSettings, hatchPattern);
+                    return this.ApplyCommonSettings(dataMatrixSettings, hatchPattern);
                 }
                 if (this.IsQRCodeSelected)
                 {
@@ -1045,7 +1045,7 @@ namespace A
                     qrCodeSettings.QRCodeSize = this.QRCodeSize;
                     qrCodeSettings.EncodingMode = this.QRCodeEncodingMode;
                     qrCodeSettings.MaskPattern = this.QRCodeMaskPattern;
-                    return this.WE(qrCodeSettings, hatchPattern);
+                    return this.ApplyCommonSettings(qrCodeSettings, hatchPattern);
                 }
                 if (this.IsMicroQRCodeSelected)
                 {
@@ -1055,7 +1055,7 @@ namespace A
                     microQRCodeSettings.Version = (int)this.MicroQRCodeSize;
                     microQRCodeSettings.EncodeMode = (int)this.QRCodeEncodingMode;
                     microQRCodeSettings.Mask = (int)this.MicroQRCodeMaskPattern;
-                    return this.WE(microQRCodeSettings, hatchPattern);
+                    return this.ApplyCommonSettings(microQRCodeSettings, hatchPattern);
                 }
                 if (this.IsPDF417CommonSelected)
                 {
@@ -1064,13 +1064,13 @@ namespace A
                     pdf417BarcodeSetting.AutoExpand = this.AutoExpand;
                     pdf417BarcodeSetting.Rows = this.NumberOfRows;
                     pdf417BarcodeSetting.Columns = this.NumberOfColumns;
-                    return this.WE(pdf417BarcodeSetting, hatchPattern);
+                    return this.ApplyCommonSettings(pdf417BarcodeSetting, hatchPattern);
                 }
                 linearBarcodeSettings = new LinearBarcodeSettings();
                 linearBarcodeSettings.BarcodeType = subType.Value;
                 linearBarcodeSettings.Width = this.Width;
                 linearBarcodeSettings.PrintRatio = this.PrintRatio;
-                this.WE(linearBarcodeSettings, hatchPattern);
+                this.ApplyCommonSettings(linearBarcodeSettings, hatchPattern);
                 this.HumanReadableDataVM.SaveSettings(linearBarcodeSettings);
                 return linearBarcodeSettings;
             }
@@ -1084,7 +1084,7 @@ namespace A
         /// <summary>
         /// The values every kind takes from the dialog.
         /// </summary>
-        private BarcodeSettings WE(BarcodeSettings settings, BarcodeHatchPattern hatchPattern)
+        private BarcodeSettings ApplyCommonSettings(BarcodeSettings settings, BarcodeHatchPattern hatchPattern)
         {
             try
             {
@@ -1127,7 +1127,7 @@ namespace A
         /// Fits the matrix so that the points fill the preview with y upwards; a code of the
         /// stretched kinds fills its width and height, the others keep their proportions.
         /// </summary>
-        private void WE(List<PointF> points, bool stretch, Matrix matrix)
+        private void FitPreviewMatrix(List<PointF> points, bool stretch, Matrix matrix)
         {
             float minX = float.MaxValue;
             float minY = float.MaxValue;
@@ -1176,7 +1176,7 @@ namespace A
         /// <summary>
         /// Draws the outline's segments, a start and an end point each.
         /// </summary>
-        private void WE(PointF[] segments, Pen pen, Graphics graphics)
+        private void DrawSegments(PointF[] segments, Pen pen, Graphics graphics)
         {
             int index = 0;
             try
@@ -1197,7 +1197,7 @@ namespace A
         /// Fills the modules, two opposite corners each: round ones of a dot or round fill as
         /// ellipses, the others as rectangles.
         /// </summary>
-        private void WE(PointF[] modules, float cellRadius, BarcodeFilledDataType filledDataType, Pen pen, Graphics graphics)
+        private void FillModules(PointF[] modules, float cellRadius, BarcodeFilledDataType filledDataType, Pen pen, Graphics graphics)
         {
             Brush brush = null;
             RectangleF cell = RectangleF.Empty;

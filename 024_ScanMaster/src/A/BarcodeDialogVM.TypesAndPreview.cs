@@ -363,7 +363,7 @@ namespace A
 
                 barOutlineArray = new PointF[barOutlinePoints.Count];
                 barOutlinePoints.CopyTo(barOutlineArray);
-                // Only Code2Of5Interleaved, Code128 and Code128A set this flag; WE receives it
+                // Only Code2Of5Interleaved, Code128 and Code128A set this flag; FitPreviewMatrix receives it
                 // when it fits the matrix.
                 adjustTransform = settings.BarcodeType == BarcodeType.Code2Of5Interleaved || settings.BarcodeType == BarcodeType.Code128 || settings.BarcodeType == BarcodeType.Code128A;
                 linearSettings = (settings as LinearBarcodeSettings);
@@ -405,7 +405,7 @@ namespace A
 
                             // The matrix must be fitted before any TransformPoints call. Every
                             // array below is mapped with this same matrix.
-                            WE(boundsPoints, adjustTransform, matrix);
+                            FitPreviewMatrix(boundsPoints, adjustTransform, matrix);
                             if (barOutlineArray.Length != 0)
                             {
                                 matrix.TransformPoints(barOutlineArray);
@@ -422,21 +422,21 @@ namespace A
                             // four cases draws no bars here.
                             if (barcodeMarkingOrder == MarkingOrder.OutlineBeforeHatch)
                             {
-                                WE(barOutlineArray, pen, graphics);
-                                WE(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
+                                DrawSegments(barOutlineArray, pen, graphics);
+                                FillModules(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
                             }
                             else if (barcodeMarkingOrder == MarkingOrder.HatchBeforeOutline)
                             {
-                                WE(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
-                                WE(barOutlineArray, pen, graphics);
+                                FillModules(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
+                                DrawSegments(barOutlineArray, pen, graphics);
                             }
                             else if (barcodeMarkingOrder == MarkingOrder.OutlineOnly)
                             {
-                                WE(barOutlineArray, pen, graphics);
+                                DrawSegments(barOutlineArray, pen, graphics);
                             }
                             else if (barcodeMarkingOrder == MarkingOrder.HatchOnly)
                             {
-                                WE(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
+                                FillModules(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
                             }
 
                             textOutlinePoints = new List<PointF>();
@@ -470,21 +470,21 @@ namespace A
                             // the default fill type, not the barcode's own fill type.
                             if (textMarkingOrder == MarkingOrder.OutlineBeforeHatch)
                             {
-                                WE(textOutlineArray, pen, graphics);
-                                WE(textFilledArray, data.CellRadius, default(BarcodeFilledDataType), pen, graphics);
+                                DrawSegments(textOutlineArray, pen, graphics);
+                                FillModules(textFilledArray, data.CellRadius, default(BarcodeFilledDataType), pen, graphics);
                             }
                             else if (textMarkingOrder == MarkingOrder.HatchBeforeOutline)
                             {
-                                WE(textFilledArray, data.CellRadius, default(BarcodeFilledDataType), pen, graphics);
-                                WE(textOutlineArray, pen, graphics);
+                                FillModules(textFilledArray, data.CellRadius, default(BarcodeFilledDataType), pen, graphics);
+                                DrawSegments(textOutlineArray, pen, graphics);
                             }
                             else if (textMarkingOrder == MarkingOrder.OutlineOnly)
                             {
-                                WE(textOutlineArray, pen, graphics);
+                                DrawSegments(textOutlineArray, pen, graphics);
                             }
                             else
                             {
-                                WE(textFilledArray, data.CellRadius, default(BarcodeFilledDataType), pen, graphics);
+                                FillModules(textFilledArray, data.CellRadius, default(BarcodeFilledDataType), pen, graphics);
                             }
                         }
                         else
@@ -503,7 +503,7 @@ namespace A
                                 filledBoundsPoints.Add(new PointF(textFilledData[filledBoundsTextIndex], textFilledData[filledBoundsTextIndex + 1]));
                             }
 
-                            WE(filledBoundsPoints, adjustTransform, matrix);
+                            FitPreviewMatrix(filledBoundsPoints, adjustTransform, matrix);
                             if (barFilledArray.Length != 0)
                             {
                                 matrix.TransformPoints(barFilledArray);
@@ -522,14 +522,14 @@ namespace A
                                 matrix.TransformPoints(filledTextArray);
                             }
 
-                            WE(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
-                            WE(filledTextArray, data.CellRadius, default(BarcodeFilledDataType), pen, graphics);
+                            FillModules(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
+                            FillModules(filledTextArray, data.CellRadius, default(BarcodeFilledDataType), pen, graphics);
                         }
                     }
                 }
                 else if (data.OutlineData != null && data.OutlineData.Length != 0)
                 {
-                    WE(barOutlinePoints, adjustTransform, matrix);
+                    FitPreviewMatrix(barOutlinePoints, adjustTransform, matrix);
                     if (barOutlineArray.Length != 0)
                     {
                         matrix.TransformPoints(barOutlineArray);
@@ -543,34 +543,34 @@ namespace A
                     outlineMarkingOrder = settings.MarkingOrder;
                     if (outlineMarkingOrder == MarkingOrder.OutlineBeforeHatch)
                     {
-                        WE(barOutlineArray, pen, graphics);
-                        WE(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
+                        DrawSegments(barOutlineArray, pen, graphics);
+                        FillModules(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
                     }
                     else if (outlineMarkingOrder == MarkingOrder.HatchBeforeOutline)
                     {
-                        WE(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
-                        WE(barOutlineArray, pen, graphics);
+                        FillModules(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
+                        DrawSegments(barOutlineArray, pen, graphics);
                     }
                     else if (outlineMarkingOrder == MarkingOrder.OutlineOnly)
                     {
-                        WE(barOutlineArray, pen, graphics);
+                        DrawSegments(barOutlineArray, pen, graphics);
                     }
                     else if (outlineMarkingOrder == MarkingOrder.HatchOnly)
                     {
-                        WE(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
+                        FillModules(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
                     }
                 }
                 else
                 {
                     // Without any outline, the fill points alone set the matrix and the fill is
                     // drawn regardless of marking order.
-                    WE(barFilledPoints, adjustTransform, matrix);
+                    FitPreviewMatrix(barFilledPoints, adjustTransform, matrix);
                     if (barFilledArray.Length != 0)
                     {
                         matrix.TransformPoints(barFilledArray);
                     }
 
-                    WE(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
+                    FillModules(barFilledArray, data.CellRadius, data.FilledDataType, pen, graphics);
                 }
                 // These are disposed only on success. If a drawing step throws, the graphics, pen
                 // and matrix are left for the finalizer.

@@ -85,13 +85,13 @@ namespace A
                 String text = default(String);
                 try
                 {
-                    text = this.cbl;
+                    text = this.m_variableName;
                     // A stored name wins when the barcode is dynamic. An empty or null stored name
-                    // falls back to fff(). A static barcode always reports an empty name, even if
+                    // falls back to CreateUniqueVariableName(). A static barcode always reports an empty name, even if
                     // one is stored.
                     if (String.IsNullOrEmpty(text) && IsDynamic)
                     {
-                        text = this.fff();
+                        text = this.CreateUniqueVariableName();
                     }
                     else if (!IsDynamic)
                     {
@@ -621,7 +621,7 @@ namespace A
                 {
                     // Each read builds a new delegate bound to this instance. Bindings comparing
                     // delegates by reference will see a different object every time.
-                    return new Action<InputValidationArgs<Int32>>(this.YE);
+                    return new Action<InputValidationArgs<Int32>>(this.ValidateNumberOfRows);
                 }
                 catch (Exception ex)
                 {
@@ -636,8 +636,8 @@ namespace A
             {
                 try
                 {
-                    // Same as CustomRowValidationCommand, but bound to ZE.
-                    return new Action<InputValidationArgs<Int32>>(this.ZE);
+                    // Same as CustomRowValidationCommand, but bound to ValidateNumberOfColumns.
+                    return new Action<InputValidationArgs<Int32>>(this.ValidateNumberOfColumns);
                 }
                 catch (Exception ex)
                 {
@@ -654,7 +654,7 @@ namespace A
                 {
                     // Held in a plain field, not the property store. Assigning it raises no change
                     // notification.
-                    return this.cbo;
+                    return this.m_humanReadableDataVM;
                 }
                 catch (Exception ex)
                 {
@@ -666,7 +666,7 @@ namespace A
             {
                 try
                 {
-                    this.cbo = value;
+                    this.m_humanReadableDataVM = value;
                 }
                 catch (Exception ex)
                 {
