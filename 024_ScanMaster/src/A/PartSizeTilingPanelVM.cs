@@ -606,7 +606,7 @@ namespace A
         {
             try
             {
-                ScanProjectVM.WE(e.ScriptMessage);
+                ScanProjectVM.AddScriptMessage(e.ScriptMessage);
             }
             catch
             {

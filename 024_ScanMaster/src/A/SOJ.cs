@@ -711,9 +711,9 @@ internal partial class SOJ : PropertyStoreViewModelBase {
       SuppressParentPropertyUpdate = ROK.A(25655) != 0;
       projectVM.SuspendActiveEditorSelecting = ROK.A(25659) != 0;
 
-      // exk() is used here and in isOtherEditorSelected as the full set of editors in the tree.
+      // AllEditors() is used here and in isOtherEditorSelected as the full set of editors in the tree.
       // `editor` is tracked only so the catch can log the item that failed.
-      foreach (var item in projectVM.exk()) {
+      foreach (var item in projectVM.AllEditors()) {
         editor = item;
         item.IsSelected = ROK.A(25663) != 0;
       }
@@ -1060,7 +1060,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
     XNJ editor = null;
     try {
       m = ROK.A(25975) != 0;
-      foreach (var item in projectVM.exk()) {
+      foreach (var item in projectVM.AllEditors()) {
         editor = item;
         if (item.IsSelected) {
           // The active editor is skipped on purpose. A lone active editor does not count as
@@ -1270,7 +1270,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
     try {
       // Delete forwards to the project VM's parameterless WE. This is a different method from this
       // class's WE(bool).
-      projectVM.WE();
+      projectVM.DeleteActiveEditor();
     }
     catch (Exception e) {
       QPK.A(e, this);
@@ -1343,7 +1343,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
 
   void createNew2DImage() {
     try {
-      projectVM.DF();
+      projectVM.AddNewImage();
     }
     catch (Exception e) {
       QPK.A(e, this);
@@ -1353,7 +1353,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
 
   void createNew3DModel() {
     try {
-      projectVM.EF();
+      projectVM.AddNewModel();
     }
     catch (Exception e) {
       QPK.A(e, this);
@@ -1363,7 +1363,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
 
   void addExisting3DModel() {
     try {
-      projectVM.FF();
+      projectVM.ImportModel();
     }
     catch (Exception e) {
       QPK.A(e, this);
@@ -1374,7 +1374,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
 
   void import2DImage() {
     try {
-      projectVM.GF();
+      projectVM.ImportImage();
     }
     catch (Exception e) {
       QPK.A(e, this);
@@ -1384,7 +1384,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
 
   private void createNewScript() {
     try {
-      projectVM.HF();
+      projectVM.AddNewScript();
     }
     catch (Exception e) {
       QPK.A(e, this);
@@ -1394,7 +1394,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
 
   private void importScript() {
     try {
-      projectVM.IF();
+      projectVM.ImportScript();
     }
     catch (Exception e) {
       QPK.A(e, this);

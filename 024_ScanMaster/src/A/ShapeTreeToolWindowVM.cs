@@ -83,7 +83,7 @@ namespace A
             {
                 // Deletion goes through the shared project view model, so the shape tree holds no
                 // shape state of its own.
-                this.ScanProjectVM.JC((EditorCommandType)ROK.A(40619), null);
+                this.ScanProjectVM.ExecuteEditorCommand((EditorCommandType)ROK.A(40619), null);
             }
             catch (global::System.Exception _exception_)
             {

@@ -24,7 +24,7 @@ namespace A
         /// <summary>
         /// A new empty image, named as a new project names its first one ("Image (n)").
         /// </summary>
-        public void DF()
+        public void AddNewImage()
         {
             try
             {
@@ -50,7 +50,7 @@ namespace A
         /// <summary>
         /// A new 3D model: the wizard editor on its first page, where the user names a blank model.
         /// </summary>
-        public void EF()
+        public void AddNewModel()
         {
             try
             {
@@ -67,7 +67,7 @@ namespace A
         /// A 3D model read from a file: the same wizard with the file import chosen, whose next page
         /// selects the file.
         /// </summary>
-        public void FF()
+        public void ImportModel()
         {
             try
             {
@@ -86,7 +86,7 @@ namespace A
         /// <summary>
         /// A drawing file the user chooses is read into a new image.
         /// </summary>
-        public void GF()
+        public void ImportImage()
         {
             try
             {
@@ -108,7 +108,7 @@ namespace A
         /// <summary>
         /// A new empty script.
         /// </summary>
-        public void HF()
+        public void AddNewScript()
         {
             try
             {
@@ -124,7 +124,7 @@ namespace A
         /// <summary>
         /// A script file the user chooses becomes a new script under the file's name.
         /// </summary>
-        public void IF()
+        public void ImportScript()
         {
             try
             {
@@ -178,7 +178,7 @@ namespace A
         /// <summary>
         /// The project tree's delete: the active editor is deleted from the project.
         /// </summary>
-        public void WE()
+        public void DeleteActiveEditor()
         {
             try
             {

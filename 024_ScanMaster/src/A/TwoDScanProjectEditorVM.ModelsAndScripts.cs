@@ -168,7 +168,7 @@ namespace A
         /// <summary>
         /// A model changed: the marking processes on it are told.
         /// </summary>
-        public void ID(Model3D model)
+        public void OnModelChanged(Model3D model)
         {
             try
             {
@@ -232,7 +232,7 @@ namespace A
         /// <summary>
         /// The editor of a 3D model of the project (null when the model has none yet).
         /// </summary>
-        public XNJ WE(ScanMaster.Data.Image3D.Model3D model)
+        public XNJ GetModelEditor(ScanMaster.Data.Image3D.Model3D model)
         {
             try
             {

@@ -208,7 +208,7 @@ namespace A
         /// <summary>
         /// Every editor of the project.
         /// </summary>
-        public IEnumerable<XNJ> exk()
+        public IEnumerable<XNJ> AllEditors()
         {
             try
             {
@@ -274,7 +274,7 @@ namespace A
         /// <summary>
         /// Called when the workspace makes this project the active one.
         /// </summary>
-        public void PF()
+        public void OnProjectActivated()
         {
             try
             {
@@ -619,7 +619,7 @@ namespace A
         /// <summary>
         /// An editor command (undo, delete, zoom...) goes to the active editor.
         /// </summary>
-        public bool IC(EditorCommandType command, object parameter)
+        public bool CanExecuteEditorCommand(EditorCommandType command, object parameter)
         {
             try
             {
@@ -632,7 +632,7 @@ namespace A
             }
         }
 
-        public void JC(EditorCommandType command, object parameter)
+        public void ExecuteEditorCommand(EditorCommandType command, object parameter)
         {
             try
             {
@@ -718,22 +718,22 @@ namespace A
                         DownloadJob(scanningHelper);
                         break;
                     case OpenEditorImageTypes.TwoDImage:
-                        DF();
+                        AddNewImage();
                         break;
                     case OpenEditorImageTypes.Model3D:
-                        EF();
+                        AddNewModel();
                         break;
                     case OpenEditorImageTypes.Script:
-                        HF();
+                        AddNewScript();
                         break;
                     case OpenEditorImageTypes.Import2DImage:
-                        GF();
+                        ImportImage();
                         break;
                     case OpenEditorImageTypes.Import3DModel:
-                        FF();
+                        ImportModel();
                         break;
                     case OpenEditorImageTypes.ImportScript:
-                        IF();
+                        ImportScript();
                         break;
                     case OpenEditorImageTypes.Tiling:
                         AddAutomationObject(ScanMaster.Data.Automation.AutomationObjectType.Tiling);
@@ -748,7 +748,7 @@ namespace A
                         AddAutomationObject(ScanMaster.Data.Automation.AutomationObjectType.DllManipulation);
                         break;
                     case OpenEditorImageTypes.Import:
-                        GF();
+                        ImportImage();
                         break;
                     case OpenEditorImageTypes.ScriptAssistant:
                         TwoDScanProjectService.ApplicationService.StartScriptAssistant();
@@ -1495,7 +1495,7 @@ namespace A
         {
             try
             {
-                PF();
+                OnProjectActivated();
             }
             catch (Exception ex)
             {
@@ -1565,7 +1565,7 @@ namespace A
                         return false;
                     }
                 }
-                foreach (XNJ editor in exk())
+                foreach (XNJ editor in AllEditors())
                 {
                     editor.PC();
                 }

@@ -229,7 +229,7 @@ namespace A
         /// error) goes to the output, as the device errors of such a run do. The scan document
         /// raises it on its own thread, so the list is added to on the main thread.
         /// </summary>
-        internal void WE(WelveVex.ScanDevice.Base.ScriptMessage scriptMessage)
+        internal void AddScriptMessage(WelveVex.ScanDevice.Base.ScriptMessage scriptMessage)
         {
             try
             {
@@ -249,7 +249,7 @@ namespace A
         {
             try
             {
-                WE(e.ScriptMessage);
+                AddScriptMessage(e.ScriptMessage);
             }
             catch (Exception ex)
             {

@@ -134,7 +134,7 @@ namespace A
             if (scanProject != null)
             {
                 scanProject.IsRepeatMarking = this.IsRepeatMarking;
-                scanProject.PF();
+                scanProject.OnProjectActivated();
             }
         }
         private void CreateToolWindows()

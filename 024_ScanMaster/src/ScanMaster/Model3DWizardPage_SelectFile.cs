@@ -423,7 +423,7 @@ namespace ScanMaster
                 // Shapes load only when the model's entry is a JSJ; an S3M model, not yet in the
                 // project, has none and is read and added by its own arm below. Otherwise the page
                 // still navigates without importing anything.
-                var db = vm.S.WE(this.model) as AutoBuild.JSJ;
+                var db = vm.S.GetModelEditor(this.model) as AutoBuild.JSJ;
                 if (db != null || this.fileType == FileType3D.SM3DMFile)
                 {
                     switch (this.fileType)

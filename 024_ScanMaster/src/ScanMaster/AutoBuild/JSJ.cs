@@ -1812,7 +1812,7 @@ namespace ScanMaster.AutoBuild
                     {
                         XE();
                     }
-                    ScanProjectVM.ID(Model3D);
+                    ScanProjectVM.OnModelChanged(Model3D);
                     // Set by operations whose result arrives through this event, such as rotate
                     // and the move after a paste. The undo entry is made here and the flag is then
                     // cleared.
@@ -1945,7 +1945,7 @@ namespace ScanMaster.AutoBuild
             try
             {
                 shape3D = (ThreeDCore.Shape3D)sender;
-                ScanProjectVM.ID(Model3D);
+                ScanProjectVM.OnModelChanged(Model3D);
                 RecordShapePropertyChange(shape3D);
                 ThreeDViewerControl.RedrawModel();
             }

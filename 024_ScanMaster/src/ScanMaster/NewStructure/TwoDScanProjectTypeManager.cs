@@ -1592,7 +1592,7 @@ namespace ScanMaster.NewStructure
                 }
                 else if (image is EditorCommandType)
                 {
-                    this.Workspace2DVM.ActiveScanProjectVM.JC((EditorCommandType)image, insertType);
+                    this.Workspace2DVM.ActiveScanProjectVM.ExecuteEditorCommand((EditorCommandType)image, insertType);
                 }
                 else if (image is string)
                 {
@@ -1658,7 +1658,7 @@ namespace ScanMaster.NewStructure
                 }
                 else if (image is EditorCommandType)
                 {
-                    return this.Workspace2DVM.ActiveScanProjectVM.IC((EditorCommandType)image, insertType);
+                    return this.Workspace2DVM.ActiveScanProjectVM.CanExecuteEditorCommand((EditorCommandType)image, insertType);
                 }
                 else if (image is string)
                 {
