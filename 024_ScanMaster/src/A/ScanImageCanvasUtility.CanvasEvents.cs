@@ -33,7 +33,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="sender">The source of the event.</param>
   /// <param name="evnt">The <see cref="T:System.Windows.Forms.MouseEventArgs" /> instance containing the event data.</param>
-  private void WE(object sender, System.Windows.Forms.MouseEventArgs evnt)
+  private void OnCanvasMouseMove(object sender, System.Windows.Forms.MouseEventArgs evnt)
   {
     try
     {
@@ -52,7 +52,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="sender">The source of the event.</param>
   /// <param name="evnt">The <see cref="T:Ixtador.Forms.Cad.ShapeEventArgs" /> instance containing the event data.</param>
-  private void XE(object sender, ShapeEventArgs evnt)
+  private void OnCanvasShapesDeleted(object sender, ShapeEventArgs evnt)
   {
     try
     {
@@ -86,7 +86,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="sender">The source of the event.</param>
   /// <param name="evnt">The <see cref="T:Ixtador.Forms.Cad.ViewportChangeEventArgs" /> instance containing the event data.</param>
-  private void WE(object sender, ViewportChangeEventArgs evnt)
+  private void OnCanvasViewportChanged(object sender, ViewportChangeEventArgs evnt)
   {
     try
     {
@@ -104,7 +104,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="sender">The source of the event.</param>
   /// <param name="evnt">The <see cref="T:System.Windows.Forms.KeyEventArgs" /> instance containing the event data.</param>
-  private void WE(object sender, System.Windows.Forms.KeyEventArgs evnt)
+  private void OnCanvasKeyDown(object sender, System.Windows.Forms.KeyEventArgs evnt)
   {
     try
     {
@@ -121,7 +121,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="sender">The sender.</param>
   /// <param name="evnt">The evnt.</param>
-  private void YE(object sender, ShapeEventArgs evnt)
+  private void OnCanvasShapesSelected(object sender, ShapeEventArgs evnt)
   {
     try
     {
@@ -151,7 +151,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     }
   }
 
-  private void ZE(object sender, ShapeEventArgs evnt)
+  private void OnCanvasShapesAdded(object sender, ShapeEventArgs evnt)
   {
     try
     {
@@ -179,7 +179,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     }
   }
 
-  private void AF(object sender, ShapeEventArgs evnt)
+  private void OnCanvasShapeDocumentChanged(object sender, ShapeEventArgs evnt)
   {
     try
     {
@@ -204,7 +204,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// <summary>
   /// Shapes the canvas ixtador shape on double click.
   /// </summary>
-  private void BF(object sender, ShapeEventArgs evnt)
+  private void OnCanvasShapePropertyEditDialogRequested(object sender, ShapeEventArgs evnt)
   {
     try
     {

@@ -521,7 +521,7 @@ namespace A
             {
                 // The same handler method must be removed as the one that was added. Removing a
                 // handler that is not attached does nothing.
-                this.Canvas.ViewportChanged -= new EventHandler<ViewportChangeEventArgs>(this.WE);
+                this.Canvas.ViewportChanged -= new EventHandler<ViewportChangeEventArgs>(this.OnCanvasViewportChanged);
             }
             catch (Exception ex)
             {

@@ -138,7 +138,7 @@ namespace A
         /// Forwards the event's shapes together with a constant flag, then calls pz.RequestRebuild(). Keep this
         /// order: pz.RequestRebuild() runs only after the shapes have been handled.
         /// </summary>
-        private void WE(object sender, ShapeEventArgs e)
+        private void OnCanvasShapePropertyChanged(object sender, ShapeEventArgs e)
         {
             try
             {
@@ -800,16 +800,16 @@ namespace A
                 Canvas.AddCustomShape(pz);
                 W = new ContextMenuItemInfo(string.Empty, string.Empty, new EventHandler(WE));
                 W.Tag = (ScanImageEditorCommand)ROK.A(19479);
-                canvas.MouseMove += WE;
-                canvas.KeyDown += WE;
-                canvas.ViewportChanged += WE;
-                canvas.ShapesDeleted += XE;
-                canvas.ShapesSelected += YE;
-                canvas.ShapesAdded += ZE;
-                canvas.ShapeDocumentChanged += AF;
-                canvas.ShapePropertyEditDialogRequested += BF;
-                canvas.ShapePropertyChanged += WE;
-                canvas.ContextMenuRequested += WE;
+                canvas.MouseMove += OnCanvasMouseMove;
+                canvas.KeyDown += OnCanvasKeyDown;
+                canvas.ViewportChanged += OnCanvasViewportChanged;
+                canvas.ShapesDeleted += OnCanvasShapesDeleted;
+                canvas.ShapesSelected += OnCanvasShapesSelected;
+                canvas.ShapesAdded += OnCanvasShapesAdded;
+                canvas.ShapeDocumentChanged += OnCanvasShapeDocumentChanged;
+                canvas.ShapePropertyEditDialogRequested += OnCanvasShapePropertyEditDialogRequested;
+                canvas.ShapePropertyChanged += OnCanvasShapePropertyChanged;
+                canvas.ContextMenuRequested += OnCanvasContextMenuRequested;
                 canvas.UndoRedoStack.ActionTokenIssued += OnActionTokenIssued;
                 canvas.UndoRedoStack.AfterUndoAction += OnUndoPerformed;
                 canvas.UndoRedoStack.AfterRedoAction += OnRedoPerformed;
@@ -832,7 +832,7 @@ namespace A
         /// The canvas's context menu: the items of its running actions and the jumps toggle, made
         /// into a menu shown where it was asked for.
         /// </summary>
-        private void WE(object sender, ContextMenuRequestedEventArgs evnt)
+        private void OnCanvasContextMenuRequested(object sender, ContextMenuRequestedEventArgs evnt)
         {
             try
             {
