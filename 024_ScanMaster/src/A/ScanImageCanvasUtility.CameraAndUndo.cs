@@ -764,10 +764,10 @@ namespace A {
         public void KC() {
             try {
                 this.ApplySnappingInfo();
-                this.BF();
+                this.RaiseSnappingChanged();
                 this.Canvas.ShowAllActionDialogs(true);
                 this.RefreshCamera();
-                this.KE();
+                this.UpdateRibbonZoom();
             }
             catch (Exception ex) {
                 ApplicationLog.AddException(ex, this);

@@ -90,7 +90,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   {
     try
     {
-      KE();
+      UpdateRibbonZoom();
     }
     catch (Exception ex)
     {
@@ -134,7 +134,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
       qo = ROK.A(19287) != 0;
       // The property page is refreshed from the canvas selection first. The laser panel and the
       // tree are then synced to the same selection.
-      WE();
+      UpdateShapePropertyPage();
       A.LaserPropertiesVM.WE(Canvas.SelectedShapes);
       // The tree takes the shapes named in the event for property refresh, but its selection comes
       // from the canvas, which may hold more shapes than the event does.
@@ -165,9 +165,9 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
       qo = ROK.A(19295) != 0;
       UpdateSerializationStates(evnt.Shapes);
       UpdatePastedShapeVariables(evnt);
-      YE(evnt);
-      XE(evnt);
-      WE(evnt);
+      SetDefaultExtenders(evnt);
+      CopyLayerFlagsToShapes(evnt);
+      UpdateShapeLaserProperties(evnt);
       A.Shape2DTreeVM.OnAddShapes(evnt.Shapes);
       pz.RequestRebuild();
       qo = ROK.A(19299) != 0;
@@ -222,7 +222,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="shape">The shape.</param>
   /// <param name="offData">The off data.</param>
-  private static void WE(IxtadorShape shape, List<ShapeOffsetHolder> offData)
+  private static void RecalculateLeadInOut(IxtadorShape shape, List<ShapeOffsetHolder> offData)
   {
     LILOProperties liloProperties = default(LILOProperties);
     LILOProperties clonedProperties = default(LILOProperties);
@@ -258,7 +258,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// <summary>
   /// Updates the shape property page.
   /// </summary>
-  private void WE()
+  private void UpdateShapePropertyPage()
   {
     try
     {
@@ -278,7 +278,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// <returns>
   ///   <c>true</c> if [is laser property equal variable] [the specified laser property]; otherwise, <c>false</c>.
   /// </returns>
-  private bool WE(LaserProperties laserProperty)
+  private bool IsLaserPropertyEqualVariable(LaserProperties laserProperty)
   {
     try
     {
@@ -302,7 +302,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// Updates the shape laser properties.
   /// </summary>
   /// <param name="instanceArgs">The instance args.</param>
-  private void WE(ShapeEventArgs instanceArgs)
+  private void UpdateShapeLaserProperties(ShapeEventArgs instanceArgs)
   {
     // The locals are declared outside the try so that the catch can pass their last values to
     // QPK.A, recording which shape and property failed.
@@ -375,12 +375,12 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
             inheritedProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape, searcher, A.ScanImageVM.ScanImage.LaserProperties, A.ScanImageVM.ScanImage.ShapeDocument);
             // An inheriting shape whose resolved properties name an active project variable uses
             // that variable's current settings, so its colour follows later edits to the variable.
-            variableProperties = XE(inheritedProperties);
+            variableProperties = GetActiveVariableProperties(inheritedProperties);
             if (variableProperties != null)
             {
               inheritedProperties = variableProperties;
             }
-            if (!string.IsNullOrEmpty(inheritedProperties.VariableName) && WE(inheritedProperties))
+            if (!string.IsNullOrEmpty(inheritedProperties.VariableName) && IsLaserPropertyEqualVariable(inheritedProperties))
             {
               inheritedVariable = pv.ScanProject.LaserVariables[inheritedProperties.VariableName];
               color = inheritedVariable.Color;
@@ -416,7 +416,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// Updates for ui layers.
   /// </summary>
   /// <param name="instanceArgs">The instance args.</param>
-  private static void XE(ShapeEventArgs instanceArgs)
+  private static void CopyLayerFlagsToShapes(ShapeEventArgs instanceArgs)
   {
     IxtadorLayer layer = default(IxtadorLayer);
     IEnumerator<IxtadorShape> enumerator = default(IEnumerator<IxtadorShape>);
@@ -466,7 +466,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     }
   }
 
-  private LaserProperties XE(LaserProperties laserProperties)
+  private LaserProperties GetActiveVariableProperties(LaserProperties laserProperties)
   {
     LaserVariable variable = default(LaserVariable);
     try
@@ -496,7 +496,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// <summary>
   /// Updates for logo view.
   /// </summary>
-  private void XE()
+  private void UpdateLogoView()
   {
     try
     {
@@ -520,7 +520,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// Recalculates the default laser property extender for each shape of the event.
   /// </summary>
   /// <param name="instanceArgs">The instance args.</param>
-  private void YE(ShapeEventArgs instanceArgs)
+  private void SetDefaultExtenders(ShapeEventArgs instanceArgs)
   {
     float segmentationError = default(float);
     IEnumerator<IxtadorShape> enumerator = default(IEnumerator<IxtadorShape>);
@@ -534,7 +534,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
       {
         while (enumerator.MoveNext())
         {
-          WE(enumerator.Current, segmentationError);
+          SetDefaultExtender(enumerator.Current, segmentationError);
         }
       }
       finally
@@ -557,7 +557,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="shape">The shape.</param>
   /// <param name="segmentationError">The segmentation error.</param>
-  private static void WE(IxtadorShape shape, float segmentationError)
+  private static void SetDefaultExtender(IxtadorShape shape, float segmentationError)
   {
     try
     {
@@ -574,11 +574,11 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// Zooms the view by.
   /// </summary>
   /// <param name="zoomText">The zoom text.</param>
-  internal void NC(string zoomText)
+  internal void ZoomTo(string zoomText)
   {
     try
     {
-      NC(zoomText, pw, pv);
+      ZoomTo(zoomText, pw, pv);
     }
     catch (Exception ex)
     {
@@ -593,7 +593,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// <param name="zoomText">The zoom text.</param>
   /// <param name="canvas">The canvas.</param>
   /// <param name="viewModel">The view model.</param>
-  internal static void NC(string zoomText, ICanvas canvas, HKJ viewModel)
+  internal static void ZoomTo(string zoomText, ICanvas canvas, HKJ viewModel)
   {
     float zoom = default(float);
     bool parsed = default(bool);
@@ -623,18 +623,18 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
         // out-of-range input goes to the nearest limit instead of being rejected.
         zoom = Math.Min(zoom, max);
         zoom = Math.Max(zoom, min);
-        format = WE(zoom);
+        format = GetZoomFormat(zoom);
         // The value is rounded through a format string chosen by size and the invariant culture.
         // The applied zoom then matches what the display shows.
         zoom = float.Parse(zoom.ToString(format, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
         canvas.UpdateViewport(canvas.ViewOriginX, canvas.ViewOriginY, zoom / ROK.esw(19459));
-        KE(viewModel, canvas);
+        UpdateRibbonZoom(viewModel, canvas);
       }
       else
       {
         // On empty or unparsable input, no viewport change is made. The zoom display is still
         // refreshed, so the user's text is replaced with the current zoom.
-        KE(viewModel, canvas);
+        UpdateRibbonZoom(viewModel, canvas);
       }
     }
     catch (Exception ex)
@@ -648,7 +648,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// The format string is chosen by zoom size. Larger values get a different format from smaller
   /// ones, so the displayed precision depends on the magnitude.
   /// </summary>
-  private static string WE(float zoom)
+  private static string GetZoomFormat(float zoom)
   {
     try
     {
@@ -719,7 +719,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     }
   }
 
-  private void YE()
+  private void UpdateJumpsMenuItem()
   {
     try
     {
@@ -741,7 +741,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     }
   }
 
-  private void XE(object sender, EventArgs evnt)
+  private void OnDeleteMenuItemClick(object sender, EventArgs evnt)
   {
     try
     {
@@ -1012,7 +1012,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
           Canvas.SelectShapes(new List<IxtadorShape>());
           Canvas.SelectShapes(changedShapes);
           Canvas.UpdateDrawing();
-          WE(Canvas.SelectedShapes, ROK.A(19527) != 0);
+          SyncPanelsWithSelection(Canvas.SelectedShapes, ROK.A(19527) != 0);
           Canvas.UndoRedoStack.ReturnToken(actionToken);
           A.ScanImageVM.ScanProjectServices.Y();
         }

@@ -727,7 +727,7 @@ namespace A
                 this.Canvas.UndoRedoStack.ReturnToken(token);
                 // This runs after the token is returned and uses the document's new Units.
                 CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(this.Canvas, this.pv.ScanProject.ProjectSettings.XFactor, this.pv.ScanProject.ProjectSettings.YFactor, this.Canvas.Document.Units);
-                this.DF();
+                this.RaiseCursorPositionChanged();
                 this.A.LaserPropertiesVM.IF();
             }
             catch (Exception ex)

@@ -203,7 +203,7 @@ namespace A
                     }
                 case "Zoom To All":
                     {
-                        this.XE();
+                        this.UpdateLogoView();
 
                         break;
                     }

@@ -416,7 +416,7 @@ namespace A
         {
             try
             {
-                SF();
+                EditSelectedShape();
             }
             catch (Exception ex)
             {
@@ -555,7 +555,7 @@ namespace A
                 qa.AddCommand(layerCommand);
                 // The copy is used only once. The next LayerPropertyChanging makes a new one.
                 qc = null;
-                WE();
+                UpdateShapePropertyPage();
             }
             catch (Exception ex)
             {

@@ -37,7 +37,7 @@ namespace A
         /// Returns the resource string for the key, or whatever the resource manager gives for a
         /// missing key. The menu builder treats a null or empty result as "no translation".
         /// </summary>
-        private static string WE(string locKey)
+        private static string GetLocalizedMenuText(string locKey)
         {
             try
             {
@@ -55,7 +55,7 @@ namespace A
         /// SubMenuItems so nested menus come out as drop-down items. The result holds one entry per
         /// input item, in input order, hidden ones included.
         /// </summary>
-        private List<ToolStripItem> WE(IList<ContextMenuItemInfo> items)
+        private List<ToolStripItem> CreateMenuItems(IList<ContextMenuItemInfo> items)
         {
             List<ToolStripItem> result = default;
             int index = default;
@@ -84,7 +84,7 @@ namespace A
                         // The localized text is looked up by Key. When the lookup returns null or
                         // empty, the item's own Text is shown instead, so every item needs a
                         // usable Text even if its Key is set.
-                        localizedText = WE(info.Key);
+                        localizedText = GetLocalizedMenuText(info.Key);
                         if (!string.IsNullOrEmpty(localizedText))
                         {
                             menuItem.Text = localizedText;
@@ -112,7 +112,7 @@ namespace A
                         // never run an action.
                         if (info.SubMenuItems.Count > ROK.A(19267))
                         {
-                            subItems = WE(info.SubMenuItems);
+                            subItems = CreateMenuItems(info.SubMenuItems);
                             menuItem.DropDownItems.AddRange(subItems.ToArray());
                         }
                         else
@@ -142,7 +142,7 @@ namespace A
         {
             try
             {
-                WE(e.Shapes, ROK.A(19275) != 0);
+                SyncPanelsWithSelection(e.Shapes, ROK.A(19275) != 0);
                 pz.RequestRebuild();
             }
             catch (Exception ex)
@@ -819,7 +819,7 @@ namespace A
                 ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasProperties(Canvas);
                 ApplyGridStyle();
                 ApplySnappingInfo();
-                XE();
+                UpdateLogoView();
             }
             catch (Exception ex)
             {
@@ -840,11 +840,11 @@ namespace A
                 {
                     return;
                 }
-                YE();
+                UpdateJumpsMenuItem();
                 evnt.Menus.Add(W);
                 KF();
                 py = new ContextMenuStrip();
-                py.Items.AddRange(WE(evnt.Menus).ToArray());
+                py.Items.AddRange(CreateMenuItems(evnt.Menus).ToArray());
                 py.Show(evnt.Control, evnt.Point);
                 evnt.Handled = true;
             }
@@ -858,11 +858,11 @@ namespace A
         /// <summary>
         /// The zoom shown on the ribbon follows the canvas's.
         /// </summary>
-        private void KE()
+        private void UpdateRibbonZoom()
         {
             try
             {
-                KE(pv, pw);
+                UpdateRibbonZoom(pv, pw);
             }
             catch (Exception ex)
             {
@@ -872,16 +872,16 @@ namespace A
         }
 
         /// <summary>
-        /// The canvas's zoom factor scaled as NC scales the typed zoom down, shown in the ribbon's
+        /// The canvas's zoom factor scaled as ZoomTo scales the typed zoom down, shown in the ribbon's
         /// zoom box with the precision chosen for its size.
         /// </summary>
-        internal static void KE(HKJ viewModel, ICanvas canvas)
+        internal static void UpdateRibbonZoom(HKJ viewModel, ICanvas canvas)
         {
             float zoom = default(float);
             try
             {
                 zoom = canvas.ZoomFactor * ROK.esw(19459);
-                viewModel.TwoDScanProjectService.Ribbon2DManager.UpdateZoomValue(zoom, WE(zoom));
+                viewModel.TwoDScanProjectService.Ribbon2DManager.UpdateZoomValue(zoom, GetZoomFormat(zoom));
             }
             catch (Exception ex)
             {
@@ -894,7 +894,7 @@ namespace A
         /// The snapping and grid switches read the canvas live: bindings are told they may have
         /// changed (the project's snapping is applied to the canvas when it becomes active).
         /// </summary>
-        private void BF()
+        private void RaiseSnappingChanged()
         {
             try
             {
@@ -923,7 +923,7 @@ namespace A
         /// <summary>
         /// After a change of the document's unit the cursor coordinates read in the new unit.
         /// </summary>
-        private void DF()
+        private void RaiseCursorPositionChanged()
         {
             try
             {
@@ -942,7 +942,7 @@ namespace A
         /// whole document in the tree when isFull is set), or its current layer when nothing is
         /// selected.
         /// </summary>
-        private void WE(IEnumerable<IxtadorShape> selectedShapes, bool isFull)
+        private void SyncPanelsWithSelection(IEnumerable<IxtadorShape> selectedShapes, bool isFull)
         {
             try
             {
@@ -1001,7 +1001,7 @@ namespace A
         /// (hatch, polar array, rectangular array). On OK the dialog's values are applied and the
         /// change is recorded as one undo step; reselecting pushes it to the panels.
         /// </summary>
-        private void SF()
+        private void EditSelectedShape()
         {
             IxtadorShape shape = default(IxtadorShape);
             IxtadorShape original = default(IxtadorShape);

@@ -426,7 +426,7 @@ namespace A
         }
 
         /// <summary>
-        /// Every viewport change, whether zoom or pan, goes through J(), so whatever ScanImageCanvasUtility.KE derives
+        /// Every viewport change, whether zoom or pan, goes through J(), so whatever ScanImageCanvasUtility.UpdateRibbonZoom derives
         /// from the view is refreshed each time.
         /// </summary>
         private void OnViewportChanged(object sender, ViewportChangeEventArgs e)
@@ -1454,7 +1454,7 @@ namespace A
         {
             try
             {
-                ScanImageCanvasUtility.NC(value, H, projectContext);
+                ScanImageCanvasUtility.ZoomTo(value, H, projectContext);
             }
             catch (Exception ex)
             {
@@ -1467,7 +1467,7 @@ namespace A
         {
             try
             {
-                ScanImageCanvasUtility.KE(projectContext, H);
+                ScanImageCanvasUtility.UpdateRibbonZoom(projectContext, H);
             }
             catch (Exception ex)
             {

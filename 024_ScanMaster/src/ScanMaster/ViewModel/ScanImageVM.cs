@@ -2262,7 +2262,7 @@ namespace ScanMaster.ViewModel
         /// </summary>
         public override void NC(string zoomText)
         {
-            ((ScanImageVM)this).CanvasHelper.NC(zoomText);
+            ((ScanImageVM)this).CanvasHelper.ZoomTo(zoomText);
         }
 
         /// <summary>
