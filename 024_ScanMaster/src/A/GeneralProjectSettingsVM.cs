@@ -204,7 +204,7 @@ catch(Exception E){QPK.A(E, this);throw;}
             Selectedunit = selectedUnit.Key;
             n.WE(Selectedunit);
             // The canvas helper is called after the image takes its new unit.
-            n.CanvasHelper.JF();
+            n.CanvasHelper.UpdateGridBoxLimits();
         }
         // XF runs only when at least one 3D model exists, once and before any model gets its unit.
         if(projectProperties.Model3DVMCollection.Count > ROK.A(49027)) {

@@ -441,7 +441,7 @@ namespace A {
                             this.CanEnableVideo = CameraManager.IsCameraAvailable(ApplicationPreference.Instance.CameraPreferences.CameraName);
                             RaisePropertyChanged(() => CanEnableVideo);
                         }
-                        this.UC();
+                        this.ReinitializeCamera();
                     }
                     canvas.UpdateDrawing();
                 }
@@ -572,7 +572,7 @@ namespace A {
         private void RefreshCamera() {
             try {
                 this.ApplyVideoVisibility(false);
-                this.UC();
+                this.ReinitializeCamera();
             }
             catch (Exception ex) {
                 ApplicationLog.AddException(ex, this);
@@ -584,7 +584,7 @@ namespace A {
         /// camera is disposed and video is switched off, and the view boundary is applied in either
         /// case.
         /// </summary>
-        public void UC() {
+        public void ReinitializeCamera() {
             try {
                 this.InitializeCamera(this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences);
                 if (!this.CanEnableVideo) {
@@ -604,7 +604,7 @@ namespace A {
         /// Laser settings that name a project variable are relinked at three levels: the image,
         /// each layer, and each shape in a layer. Shapes nested in groups are not visited.
         /// </summary>
-        public void IF() {
+        public void RelinkLaserVariables() {
             TwoDScanProjectEditorVM projectVM = null;
             Boolean modified = false;
             Int32 index = 0;
@@ -732,7 +732,7 @@ namespace A {
         /// Grid limits depend on the document units and both project scale factors, so this is
         /// rerun when any of them change.
         /// </summary>
-        public void JF() {
+        public void UpdateGridBoxLimits() {
             try {
                 CanvasConfigurationUtility.UpdateGridBoxLimits(this.pw, this.Canvas.Document.Units, this.pv.ScanProject.ProjectSettings.XFactor, this.pv.ScanProject.ProjectSettings.YFactor);
             }
@@ -744,7 +744,7 @@ namespace A {
         /// <summary>
         /// The popup is hidden, closed and disposed in that order. The field itself is not cleared.
         /// </summary>
-        public void KF() {
+        public void CloseContextMenu() {
             try {
                 if (this.py != null) {
                     this.py.Hide();
@@ -761,7 +761,7 @@ namespace A {
         /// The order of these steps matters, because the camera is refreshed only after the action
         /// dialogs are shown.
         /// </summary>
-        public void KC() {
+        public void RefreshSettings() {
             try {
                 this.ApplySnappingInfo();
                 this.RaiseSnappingChanged();

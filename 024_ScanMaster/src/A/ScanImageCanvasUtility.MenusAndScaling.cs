@@ -68,7 +68,7 @@ namespace A
 
             this.UpdateUndoRedoHistory();
 
-            this.WF();
+            this.UpdateAllPathTextElevations();
 
             numOfM = NumberOfModifications;
             NumberOfModifications = numOfM + 1;
@@ -90,9 +90,9 @@ namespace A
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(this.Canvas,
                 this.pv.ScanProject.ProjectSettings.XFactor, this.pv.ScanProject.ProjectSettings.YFactor, this.Canvas.Document.Units);
 
-            this.IF();
+            this.RelinkLaserVariables();
 
-            this.WF();
+            this.UpdateAllPathTextElevations();
 
             this.A.GC();
 
@@ -124,9 +124,9 @@ namespace A
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(this.Canvas,
                 this.pv.ScanProject.ProjectSettings.XFactor, this.pv.ScanProject.ProjectSettings.YFactor, this.Canvas.Document.Units);
 
-            this.IF();
+            this.RelinkLaserVariables();
 
-            this.WF();
+            this.UpdateAllPathTextElevations();
 
             this.A.GC();
 

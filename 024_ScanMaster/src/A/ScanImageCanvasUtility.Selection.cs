@@ -136,7 +136,7 @@ namespace A
         /// Refreshes the stored elevation of each path text linked to this shape through a
         /// PathTextPathAssociationHandler. Handlers of any other type are ignored.
         /// </summary>
-        public void XE(IxtadorShape shape)
+        public void UpdateAssociatedPathTextElevations(IxtadorShape shape)
         {
             IEnumerator<IShapeAssociationHandler> handlerEnumerator = default(IEnumerator<IShapeAssociationHandler>);
             PathTextPathAssociationHandler pathTextHandler = default(PathTextPathAssociationHandler);
@@ -144,7 +144,7 @@ namespace A
             try
             {
                 // The enumerator is disposed in the finally block, so the handler collection is
-                // released even if WE throws partway through.
+                // released even if UpdatePathTextElevation throws partway through.
                 handlerEnumerator = Canvas.Document.ShapeAssociations.GetHandlers(shape).GetEnumerator();
                 try
                 {
@@ -154,7 +154,7 @@ namespace A
                         if (pathTextHandler != null)
                         {
                             pathText = pathTextHandler.AssociatedShape as IxtadorPathText;
-                            WE(pathText);
+                            UpdatePathTextElevation(pathText);
                         }
                     }
                 }
@@ -177,7 +177,7 @@ namespace A
         /// layers are skipped. Shapes inside a layer are not null-checked, so a null entry would
         /// throw.
         /// </summary>
-        private void WF()
+        private void UpdateAllPathTextElevations()
         {
             IEnumerator<IxtadorLayer> layerEnumerator = default(IEnumerator<IxtadorLayer>);
             IxtadorLayer layer = default(IxtadorLayer);
@@ -203,7 +203,7 @@ namespace A
                                     if (shape.ShapeType == IxtadorShapeType.PathText)
                                     {
                                         pathText = (IxtadorPathText)shape;
-                                        WE(pathText);
+                                        UpdatePathTextElevation(pathText);
                                     }
                                 }
                             }
@@ -235,7 +235,7 @@ namespace A
         /// Keeps the path text's "Elevation" extender property in step with its path. This is done
         /// only for associative path text. Non-associative or null path text is left unchanged.
         /// </summary>
-        private void WE(IxtadorPathText pathText)
+        private void UpdatePathTextElevation(IxtadorPathText pathText)
         {
             float elevation = default(float);
             try
@@ -1032,7 +1032,7 @@ namespace A
                 }
             }
         }
-        private void YE(Int32 value)
+        private void OnUndoHistoryClick(Int32 value)
         {
             try
             {
@@ -1044,7 +1044,7 @@ namespace A
                 throw;
             }
         }
-        private void ZE(Int32 value)
+        private void OnRedoHistoryClick(Int32 value)
         {
             try
             {

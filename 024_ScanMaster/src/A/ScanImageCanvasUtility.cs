@@ -721,7 +721,7 @@ namespace A
             {
                 try
                 {
-                    return new DelegateCommand<int>(new Action<int>(YE));
+                    return new DelegateCommand<int>(new Action<int>(OnUndoHistoryClick));
                 }
                 catch (Exception ex)
                 {
@@ -737,7 +737,7 @@ namespace A
             {
                 try
                 {
-                    return new DelegateCommand<int>(new Action<int>(ZE));
+                    return new DelegateCommand<int>(new Action<int>(OnRedoHistoryClick));
                 }
                 catch (Exception ex)
                 {
@@ -815,7 +815,7 @@ namespace A
                 canvas.UndoRedoStack.AfterRedoAction += OnRedoPerformed;
                 pv.TwoDScanProjectService.ProjectTypePreference.ApplicationPreferenceChanged += OnApplicationPreferenceChanged;
                 pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged += OnCanvasPreferenceChanged;
-                JF();
+                UpdateGridBoxLimits();
                 ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasProperties(Canvas);
                 ApplyGridStyle();
                 ApplySnappingInfo();
@@ -842,7 +842,7 @@ namespace A
                 }
                 UpdateJumpsMenuItem();
                 evnt.Menus.Add(W);
-                KF();
+                CloseContextMenu();
                 py = new ContextMenuStrip();
                 py.Items.AddRange(CreateMenuItems(evnt.Menus).ToArray());
                 py.Show(evnt.Control, evnt.Point);

@@ -816,7 +816,7 @@ namespace ScanMaster.NewStructure
         {
             for (int i = 0; i < TwoDScanProjectEditor.ScanImageVMCollection.Count; i++)
             {
-                TwoDScanProjectEditor.ScanImageVMCollection[i].CanvasHelper.IF();
+                TwoDScanProjectEditor.ScanImageVMCollection[i].CanvasHelper.RelinkLaserVariables();
             }
         }
 

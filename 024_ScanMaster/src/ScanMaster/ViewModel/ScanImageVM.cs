@@ -1309,7 +1309,7 @@ namespace ScanMaster.ViewModel
             try
             {
                 Canvas.TerminateCurrentActions();
-                m_scanImageCanvasUtilityClass.KF();
+                m_scanImageCanvasUtilityClass.CloseContextMenu();
             }
             catch (Exception exc)
             {
@@ -1539,7 +1539,7 @@ namespace ScanMaster.ViewModel
 
         public override void RefreshSettings()
         {
-            m_scanImageCanvasUtilityClass.KC();
+            m_scanImageCanvasUtilityClass.RefreshSettings();
         }
 
         #region Polygon Scanning Head Functionality
