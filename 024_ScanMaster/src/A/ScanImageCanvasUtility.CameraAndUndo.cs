@@ -301,7 +301,7 @@ namespace A {
             String calibrationPath = null;
             CameraElement camera = null;
             try {
-                if (this.qq == null) {
+                if (this.cameraElement == null) {
                     if (preferences != null) {
                         if (!String.IsNullOrEmpty(preferences.CameraName)) {
                             if (preferences.CameraCapabilityIndex > -1) {
@@ -372,7 +372,7 @@ namespace A {
                 // Accepting the start event lets the camera run. The stored visibility flag is
                 // then reapplied so a restarted camera keeps the user's show or hide choice.
                 e.Accepted = true;
-                this.ApplyVideoVisibility(this.qr);
+                this.ApplyVideoVisibility(this.isVideoEnabled);
             }
             catch (Exception ex) {
                 ApplicationLog.AddException(ex, this, sender, e);
@@ -385,13 +385,13 @@ namespace A {
         /// </summary>
         private void AttachCamera(CameraElement camera) {
             try {
-                this.qq = camera;
-                if (this.qq != null) {
-                    this.qq.CameraClosing += this.OnCameraClosing;
-                    this.qq.CameraPropertyChanged += this.OnCameraPropertyChanged;
-                    this.qq.CameraStarted += this.OnCameraStarted;
-                    this.qq.CameraStopped += this.OnCameraStopped;
-                    (this.pw as Ixtador.Forms.Cad.ICanvas).AddCustomShape(this.qq);
+                this.cameraElement = camera;
+                if (this.cameraElement != null) {
+                    this.cameraElement.CameraClosing += this.OnCameraClosing;
+                    this.cameraElement.CameraPropertyChanged += this.OnCameraPropertyChanged;
+                    this.cameraElement.CameraStarted += this.OnCameraStarted;
+                    this.cameraElement.CameraStopped += this.OnCameraStopped;
+                    (this.pw as Ixtador.Forms.Cad.ICanvas).AddCustomShape(this.cameraElement);
                 }
             }
             catch (Exception ex) {
@@ -405,15 +405,15 @@ namespace A {
         /// </summary>
         private void DetachCamera() {
             try {
-                if (this.qq != null) {
+                if (this.cameraElement != null) {
                     this.ApplyVideoVisibility(false);
-                    this.qq.CameraClosing -= this.OnCameraClosing;
-                    this.qq.CameraPropertyChanged -= this.OnCameraPropertyChanged;
-                    this.qq.CameraStarted -= this.OnCameraStarted;
-                    this.qq.CameraStopped -= this.OnCameraStopped;
-                    (this.pw as Ixtador.Forms.Cad.ICanvas).RemoveCustomShape(this.qq);
+                    this.cameraElement.CameraClosing -= this.OnCameraClosing;
+                    this.cameraElement.CameraPropertyChanged -= this.OnCameraPropertyChanged;
+                    this.cameraElement.CameraStarted -= this.OnCameraStarted;
+                    this.cameraElement.CameraStopped -= this.OnCameraStopped;
+                    (this.pw as Ixtador.Forms.Cad.ICanvas).RemoveCustomShape(this.cameraElement);
                     // Clearing the field is what lets InitializeCamera open a camera again.
-                    this.qq = null;
+                    this.cameraElement = null;
                 }
             }
             catch (Exception ex) {
@@ -434,8 +434,8 @@ namespace A {
                     if (!String.IsNullOrEmpty(preferences.CameraName)) {
                         // An attached camera is renamed in place. Without one, only availability
                         // is refreshed before the camera is reinitialized.
-                        if (this.qq != null) {
-                            this.pv.TwoDScanProjectService.CameraManager.ChangeCameraName(this.qq, preferences.CameraName);
+                        if (this.cameraElement != null) {
+                            this.pv.TwoDScanProjectService.CameraManager.ChangeCameraName(this.cameraElement, preferences.CameraName);
                         }
                         else {
                             this.CanEnableVideo = CameraManager.IsCameraAvailable(ApplicationPreference.Instance.CameraPreferences.CameraName);
@@ -449,13 +449,13 @@ namespace A {
                     this.SetVideoEnabled(this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences.ShowVideo);
                 }
                 else if (propertyName == nameof(CameraPreferences.CameraCapabilityIndex)) {
-                    if (this.qq != null) {
-                        this.pv.TwoDScanProjectService.CameraManager.ChangeCameraCapabilityIndex(this.qq, this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences.CameraCapabilityIndex, true);
+                    if (this.cameraElement != null) {
+                        this.pv.TwoDScanProjectService.CameraManager.ChangeCameraCapabilityIndex(this.cameraElement, this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences.CameraCapabilityIndex, true);
                     }
                 }
                 else if (propertyName == nameof(CameraPreferences.VideoRefreshRate)) {
-                    if (this.qq != null) {
-                        this.pv.TwoDScanProjectService.CameraManager.ChangeCameraFrameRate(this.qq, this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences.VideoRefreshRate, true);
+                    if (this.cameraElement != null) {
+                        this.pv.TwoDScanProjectService.CameraManager.ChangeCameraFrameRate(this.cameraElement, this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences.VideoRefreshRate, true);
                     }
                 }
             }
@@ -505,7 +505,7 @@ namespace A {
             Single lowerLeftY = 0;
             Single upperRightY = 0;
             try {
-                if (this.qq != null) {
+                if (this.cameraElement != null) {
                     CameraPreferences preferences = ApplicationPreference.Instance.CameraPreferences;
                     lowerLeftX = 0;
                     upperRightX = 0;
@@ -513,10 +513,10 @@ namespace A {
                     upperRightY = 0;
                     // Raw preference values are passed here, not the unit-converted points.
                     GetVideoBoundary(preferences, ref lowerLeftX, ref lowerLeftY, ref upperRightX, ref upperRightY);
-                    this.pv.TwoDScanProjectService.CameraManager.UpdateCameraViewBoundary(this.qq, lowerLeftX, lowerLeftY, upperRightX, upperRightY, true);
+                    this.pv.TwoDScanProjectService.CameraManager.UpdateCameraViewBoundary(this.cameraElement, lowerLeftX, lowerLeftY, upperRightX, upperRightY, true);
                     // After the boundary moves, the stored visibility flag is reapplied and the
                     // canvas is redrawn.
-                    this.ApplyVideoVisibility(this.qr);
+                    this.ApplyVideoVisibility(this.isVideoEnabled);
                     this.Canvas.UpdateDrawing();
                 }
             }
@@ -531,11 +531,11 @@ namespace A {
         /// </summary>
         private void SetVideoEnabled(Boolean enabled) {
             try {
-                if (this.qq != null) {
+                if (this.cameraElement != null) {
                     // Visibility is applied before the stored flag and the property notification
                     // are updated.
                     this.ApplyVideoVisibility(enabled);
-                    this.qr = enabled;
+                    this.isVideoEnabled = enabled;
                     RaisePropertyChanged(() => IsVideoEnabled);
                 }
             }
@@ -550,12 +550,12 @@ namespace A {
         /// </summary>
         private void ApplyVideoVisibility(Boolean visible) {
             try {
-                if (this.qq != null) {
+                if (this.cameraElement != null) {
                     if (visible) {
-                        this.qq.ShowVideo = true;
+                        this.cameraElement.ShowVideo = true;
                     }
                     else {
-                        this.qq.ShowVideo = false;
+                        this.cameraElement.ShowVideo = false;
                     }
                     (this.pw as Ixtador.Forms.Cad.IActionReceiver).InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.All, false);
                     this.Canvas.UpdateDrawing();
@@ -588,8 +588,8 @@ namespace A {
             try {
                 this.InitializeCamera(this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences);
                 if (!this.CanEnableVideo) {
-                    if (this.qq != null) {
-                        this.pv.TwoDScanProjectService.CameraManager.DisposeCameraElement(this.qq);
+                    if (this.cameraElement != null) {
+                        this.pv.TwoDScanProjectService.CameraManager.DisposeCameraElement(this.cameraElement);
                         this.SetVideoEnabled(false);
                     }
                 }
@@ -746,10 +746,10 @@ namespace A {
         /// </summary>
         public void CloseContextMenu() {
             try {
-                if (this.py != null) {
-                    this.py.Hide();
-                    this.py.Close(ToolStripDropDownCloseReason.Keyboard);
-                    this.py.Dispose();
+                if (this.contextMenu != null) {
+                    this.contextMenu.Hide();
+                    this.contextMenu.Close(ToolStripDropDownCloseReason.Keyboard);
+                    this.contextMenu.Dispose();
                 }
             }
             catch (Exception ex) {

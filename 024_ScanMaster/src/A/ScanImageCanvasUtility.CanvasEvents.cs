@@ -56,23 +56,23 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   {
     try
     {
-      if (qo)
+      if (isHandlingCanvasEvent)
       {
         return;
       }
       // Set the re-entrancy guard before touching the tree, property page or laser panel, so
       // canvas events raised by those updates return early instead of recursing into this handler.
-      qo = ROK.A(19279) != 0;
+      isHandlingCanvasEvent = ROK.A(19279) != 0;
       UpdateSerializationStates(evnt.Shapes);
       // The tree drops the deleted shapes before the laser panel is refreshed for the current
       // layer, so the panel never reads nodes that are gone.
       A.Shape2DTreeVM.OnDeleteShapes(evnt.Shapes);
       UpdatePastedShapeVariables(evnt);
-      pz.RequestRebuild();
+      jumpPathOverlay.RequestRebuild();
       A.LaserPropertiesVM.WE(Canvas.CurrentLayer);
       // The guard must be cleared on the normal path. If a step throws, the flag is not reset
       // here, and later guarded handlers keep returning early.
-      qo = ROK.A(19283) != 0;
+      isHandlingCanvasEvent = ROK.A(19283) != 0;
     }
     catch (Exception ex)
     {
@@ -125,13 +125,13 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   {
     try
     {
-      if (qo)
+      if (isHandlingCanvasEvent)
       {
         return;
       }
       // While the guard is set, a selection change raised by the property page or the tree during
       // this update is ignored.
-      qo = ROK.A(19287) != 0;
+      isHandlingCanvasEvent = ROK.A(19287) != 0;
       // The property page is refreshed from the canvas selection first. The laser panel and the
       // tree are then synced to the same selection.
       UpdateShapePropertyPage();
@@ -140,9 +140,9 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
       // from the canvas, which may hold more shapes than the event does.
       A.Shape2DTreeVM.SetShapePropertyChange(evnt.Shapes);
       A.Shape2DTreeVM.SetSelectedShapes(Canvas.SelectedShapes);
-      pz.RequestRebuild();
+      jumpPathOverlay.RequestRebuild();
       A.GC();
-      qo = ROK.A(19291) != 0;
+      isHandlingCanvasEvent = ROK.A(19291) != 0;
     }
     catch (Exception ex)
     {
@@ -155,22 +155,22 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   {
     try
     {
-      if (qo)
+      if (isHandlingCanvasEvent)
       {
         return;
       }
       // Order matters for added shapes. Laser colours and cleanup run first, then lead-in/out and
       // default extenders, then layer lock and disable flags. The tree is told last, so it shows
       // shapes that are already fully set up.
-      qo = ROK.A(19295) != 0;
+      isHandlingCanvasEvent = ROK.A(19295) != 0;
       UpdateSerializationStates(evnt.Shapes);
       UpdatePastedShapeVariables(evnt);
       SetDefaultExtenders(evnt);
       CopyLayerFlagsToShapes(evnt);
       UpdateShapeLaserProperties(evnt);
       A.Shape2DTreeVM.OnAddShapes(evnt.Shapes);
-      pz.RequestRebuild();
-      qo = ROK.A(19299) != 0;
+      jumpPathOverlay.RequestRebuild();
+      isHandlingCanvasEvent = ROK.A(19299) != 0;
     }
     catch (Exception ex)
     {
@@ -183,16 +183,16 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   {
     try
     {
-      if (qo)
+      if (isHandlingCanvasEvent)
       {
         return;
       }
       // The guard keeps the shape-tree rebuild and the image reselection from re-entering the
       // canvas event handlers.
-      qo = ROK.A(19303) != 0;
+      isHandlingCanvasEvent = ROK.A(19303) != 0;
       A.Shape2DTreeVM.UpdateShapeTree();
       SelectImage();
-      qo = ROK.A(19307) != 0;
+      isHandlingCanvasEvent = ROK.A(19307) != 0;
     }
     catch (Exception ex)
     {
@@ -701,7 +701,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
         // panel so the drawing and the menu text match the new state.
         A.ScanImageVM.ScanProjectVM.ShowJumpsInsideShapes = (A.ScanImageVM.ScanProjectVM.ShowJumpsInsideShapes ? 1 : 0) == ROK.A(19483);
         A.ScanImageVM.ScanProjectVM.RefreshDesign();
-        pz.RequestRebuild();
+        jumpPathOverlay.RequestRebuild();
       }
       else if (menuItem.Tag is CanvasOperation && UWJ.far((CanvasOperation)menuItem.Tag))
       {

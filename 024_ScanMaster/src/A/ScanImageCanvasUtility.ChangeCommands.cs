@@ -60,14 +60,14 @@ namespace A
             {
                 this.pv.TwoDScanProjectService.ProjectTypePreference.ApplicationPreferenceChanged -= OnApplicationPreferenceChanged;
                 this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged -= OnCanvasPreferenceChanged;
-                if (this.py != null)
+                if (this.contextMenu != null)
                 {
                     // Items are cleared before the container itself is disposed.
-                    this.py.Items.Clear();
-                    this.py.Dispose();
+                    this.contextMenu.Items.Clear();
+                    this.contextMenu.Dispose();
                 }
-                if (this.qq != null)
-                    this.pv.TwoDScanProjectService.CameraManager.DisposeCameraElement(this.qq);
+                if (this.cameraElement != null)
+                    this.pv.TwoDScanProjectService.CameraManager.DisposeCameraElement(this.cameraElement);
                 if (this.qs != null)
                 {
                     this.qs.Stop();
@@ -91,7 +91,7 @@ namespace A
         {
             try
             {
-                this.pz.RequestRebuild();
+                this.jumpPathOverlay.RequestRebuild();
             }
             catch (Exception ex)
             {
@@ -106,12 +106,12 @@ namespace A
             CompositeIndex index = default(CompositeIndex);
             try
             {
-                index = this.qp.FindShapeIndex((IxtadorShape) newHatch);
+                index = this.shapeIndexSearcher.FindShapeIndex((IxtadorShape) newHatch);
                 if (index == null)
                     throw new ArgumentException(ScanMasterDesignerMessage.ErrorMsg_ScanImageEditor_ChangedShapeDoesNotExist, ScanMasterDesignerMessage.ExceptionParam_ScanImageEditor_InternalExpChangedShape);
                 // Throws when the hatch is not in the document, so the returned command is never
                 // null.
-                return (ICommand) new HatchShapePropertyChangeCmd(this.qd, newHatch, oldHatch, index.ShapeIndex, index.LayerIndex);
+                return (ICommand) new HatchShapePropertyChangeCmd(this.documentTargetId, newHatch, oldHatch, index.ShapeIndex, index.LayerIndex);
             }
             catch (Exception ex)
             {
@@ -130,7 +130,7 @@ namespace A
             ICommand command = default(ICommand);
             try
             {
-                index = this.qp.FindShapeIndex(newShape);
+                index = this.shapeIndexSearcher.FindShapeIndex(newShape);
                 // A shape that is not in the document gets no command and causes an exception
                 // instead of a null return.
                 if (index == null)
@@ -139,13 +139,13 @@ namespace A
                 // The command type is chosen from the old shape's type. For PathText both shapes
                 // are cast, so both must be IxtadorPathText.
                 if (oldShape.ShapeType == IxtadorShapeType.Barcode)
-                    command = (ICommand) new BarcodeShapePropertyChangeCmd(this.qf, this.qd, newShape, oldShape, index.ShapeIndex, index.LayerIndex);
+                    command = (ICommand) new BarcodeShapePropertyChangeCmd(this.projectTargetId, this.documentTargetId, newShape, oldShape, index.ShapeIndex, index.LayerIndex);
                 else if (oldShape.ShapeType == IxtadorShapeType.Text)
-                    command = (ICommand) new TextShapePropertyChangeCmd(this.qf, this.qd, newShape, oldShape, index.ShapeIndex, index.LayerIndex);
+                    command = (ICommand) new TextShapePropertyChangeCmd(this.projectTargetId, this.documentTargetId, newShape, oldShape, index.ShapeIndex, index.LayerIndex);
                 else if (oldShape.ShapeType == IxtadorShapeType.PathText)
-                    command = (ICommand) new CustomPathTextPropertyChangeCmd(this.qf, this.qd, (IxtadorPathText) newShape, (IxtadorPathText) oldShape, index.ShapeIndex, index.LayerIndex);
+                    command = (ICommand) new CustomPathTextPropertyChangeCmd(this.projectTargetId, this.documentTargetId, (IxtadorPathText) newShape, (IxtadorPathText) oldShape, index.ShapeIndex, index.LayerIndex);
                 else
-                    command = (ICommand) new ShapePropertyChangeCmd(this.qd, newShape, oldShape, index.ShapeIndex, index.LayerIndex);
+                    command = (ICommand) new ShapePropertyChangeCmd(this.documentTargetId, newShape, oldShape, index.ShapeIndex, index.LayerIndex);
                 return command;
             }
             catch (Exception ex)
@@ -163,10 +163,10 @@ namespace A
             CompositeIndex index = default(CompositeIndex);
             try
             {
-                index = this.qp.FindShapeIndex((IxtadorShape) image);
+                index = this.shapeIndexSearcher.FindShapeIndex((IxtadorShape) image);
                 if (index == null)
                     throw new ArgumentException(ScanMasterDesignerMessage.ErrorMsg_CanvasHelper_CreateImageWithRasterImageChanged, QOK.A(158489));
-                return (ICommand) new ImageWithRasterPropertyChangeCmd(this.qd, image, index.ShapeIndex, index.LayerIndex);
+                return (ICommand) new ImageWithRasterPropertyChangeCmd(this.documentTargetId, image, index.ShapeIndex, index.LayerIndex);
             }
             catch (Exception ex)
             {
@@ -180,10 +180,10 @@ namespace A
             CompositeIndex index = default(CompositeIndex);
             try
             {
-                index = this.qp.FindShapeIndex((IxtadorShape) image);
+                index = this.shapeIndexSearcher.FindShapeIndex((IxtadorShape) image);
                 if (index == null)
                     throw new ArgumentException(ScanMasterDesignerMessage.ErrorMsg_CanvasHelper_CreateImageWithRasterImageChanged, QOK.A(158489));
-                return (ICommand) new ImageWithoutRasterPropertyChangeCmd(this.qd, image, index.ShapeIndex, index.LayerIndex);
+                return (ICommand) new ImageWithoutRasterPropertyChangeCmd(this.documentTargetId, image, index.ShapeIndex, index.LayerIndex);
             }
             catch (Exception ex)
             {
@@ -201,10 +201,10 @@ namespace A
             CompositeIndex index = default(CompositeIndex);
             try
             {
-                index = this.qp.FindShapeIndex((IxtadorShape) drillShape);
+                index = this.shapeIndexSearcher.FindShapeIndex((IxtadorShape) drillShape);
                 if (index == null)
                     throw new ArgumentException(ScanMasterDesignerMessage.ErrorMsg_CanvasHelper_CreateImageWithRasterImageChanged, QOK.A(158524));
-                return (ICommand) new DrillShapeWithoutDrillPointsChangeCmd(this.qd, drillShape, index.ShapeIndex, index.LayerIndex);
+                return (ICommand) new DrillShapeWithoutDrillPointsChangeCmd(this.documentTargetId, drillShape, index.ShapeIndex, index.LayerIndex);
             }
             catch (Exception ex)
             {
@@ -281,7 +281,7 @@ namespace A
             try
             {
                 commands = new List<ICommand>();
-                index = this.qp.FindShapeIndex((IxtadorShape) newHatch);
+                index = this.shapeIndexSearcher.FindShapeIndex((IxtadorShape) newHatch);
                 if (index == null)
                     throw new ArgumentException(ScanMasterDesignerMessage.ErrorMsg_ScanImageEditor_ChangedShapeDoesNotExist, ScanMasterDesignerMessage.ExceptionParam_ScanImageEditor_InternalExpChangedShape);
                 // The association is removed only when it goes from on to off. The unregister
@@ -289,14 +289,14 @@ namespace A
                 // property-change command.
                 if (oldHatch.Associativity && !newHatch.Associativity)
                 {
-                    unregisterCommands = this.Canvas.Document.ShapeAssociations.UnregisterAssociatedShape((IxtadorShape) newHatch, this.qd);
-                    removeCommand = (ICommand) new HatchAssociationRemoveCmd(this.qd, this.Canvas.Document, newHatch, (IEnumerable<IxtadorShape>) this.ql, (IEnumerable<IxtadorShape>) newHatch.BoundaryShapeList);
+                    unregisterCommands = this.Canvas.Document.ShapeAssociations.UnregisterAssociatedShape((IxtadorShape) newHatch, this.documentTargetId);
+                    removeCommand = (ICommand) new HatchAssociationRemoveCmd(this.documentTargetId, this.Canvas.Document, newHatch, (IEnumerable<IxtadorShape>) this.hatchBoundaryShapes, (IEnumerable<IxtadorShape>) newHatch.BoundaryShapeList);
                     commands.AddRange((IEnumerable<ICommand>) unregisterCommands);
                     commands.Add(removeCommand);
                 }
                 else
                 {
-                    changeCommand = new HatchPropertyChangeCmd(this.qd, newHatch, oldHatch, index.ShapeIndex, index.LayerIndex);
+                    changeCommand = new HatchPropertyChangeCmd(this.documentTargetId, newHatch, oldHatch, index.ShapeIndex, index.LayerIndex);
                     commands.Add((ICommand) changeCommand);
                 }
                 return (IList<ICommand>) commands;
@@ -320,7 +320,7 @@ namespace A
             CustomPathTextPropertyChangeCmd changeCommand = default(CustomPathTextPropertyChangeCmd);
             try
             {
-                index = this.qp.FindShapeIndex((IxtadorShape) newPathText);
+                index = this.shapeIndexSearcher.FindShapeIndex((IxtadorShape) newPathText);
                 commands = new List<ICommand>();
                 if (index == null)
                     throw new ArgumentException(ScanMasterDesignerMessage.ErrorMsg_ScanImageEditor_ChangedShapeDoesNotExist, ScanMasterDesignerMessage.ExceptionParam_ScanImageEditor_InternalExpChangedShape);
@@ -328,17 +328,17 @@ namespace A
                 // off. Otherwise a single change command is built.
                 if (oldPathText.Associativity && !newPathText.Associativity)
                 {
-                    unregisterCommands = this.Canvas.Document.ShapeAssociations.UnregisterAssociatedShape((IxtadorShape) newPathText, this.qd);
-                    removeCommand = (ICommand) new PathTextAssociationRemoveCmd(this.qd, this.Canvas.Document, newPathText, this.qk, newPathText.Path);
+                    unregisterCommands = this.Canvas.Document.ShapeAssociations.UnregisterAssociatedShape((IxtadorShape) newPathText, this.documentTargetId);
+                    removeCommand = (ICommand) new PathTextAssociationRemoveCmd(this.documentTargetId, this.Canvas.Document, newPathText, this.pathTextPath, newPathText.Path);
                     commands.AddRange((IEnumerable<ICommand>) unregisterCommands);
                     commands.Add(removeCommand);
                     // The stored path shape is cleared only after the removal command has been
                     // built with it.
-                    this.qk = (IxtadorShape) null;
+                    this.pathTextPath = (IxtadorShape) null;
                 }
                 else
                 {
-                    changeCommand = new CustomPathTextPropertyChangeCmd(this.qf, this.qd, newPathText, oldPathText, index.ShapeIndex, index.LayerIndex);
+                    changeCommand = new CustomPathTextPropertyChangeCmd(this.projectTargetId, this.documentTargetId, newPathText, oldPathText, index.ShapeIndex, index.LayerIndex);
                     commands.Add((ICommand) changeCommand);
                 }
                 return (IEnumerable<ICommand>) commands;
@@ -356,7 +356,7 @@ namespace A
             {
                 // The returned commands are not added to any token here; the caller must record
                 // them.
-                return this.Canvas.Document.ShapeAssociations.ShapePropertyChanged(shapes, this.qd);
+                return this.Canvas.Document.ShapeAssociations.ShapePropertyChanged(shapes, this.documentTargetId);
             }
             catch (Exception ex)
             {
@@ -371,7 +371,7 @@ namespace A
             {
                 // The layer index comes from the caller and is not looked up, so it must match the
                 // layer's position in the document.
-                return (ICommand)new LayerPropertyChangeCmd(this.qd, newLayer, oldLayer, layerIndex);
+                return (ICommand)new LayerPropertyChangeCmd(this.documentTargetId, newLayer, oldLayer, layerIndex);
             }
             catch (Exception ex)
             {
@@ -453,11 +453,11 @@ namespace A
                 // updated patterns.
                 hatch.InvalidateLoadedData();
                 index = new ShapeCompositeIndexSearcher(this.Canvas.Document).FindShapeIndex((IxtadorShape)hatch);
-                command = new HatchPropertyChangeCmd(this.qd, hatch, (IxtadorHatch)originalHatch, index.ShapeIndex, index.LayerIndex);
+                command = new HatchPropertyChangeCmd(this.documentTargetId, hatch, (IxtadorHatch)originalHatch, index.ShapeIndex, index.LayerIndex);
                 token.AddCommand((ICommand)command);
                 // The association commands come after the hatch's own change command within the
                 // same token.
-                token.AddCommand((IEnumerable<ICommand>)this.Canvas.Document.ShapeAssociations.ShapePropertyChanged((IxtadorShape)hatch, this.qd));
+                token.AddCommand((IEnumerable<ICommand>)this.Canvas.Document.ShapeAssociations.ShapePropertyChanged((IxtadorShape)hatch, this.documentTargetId));
                 originalHatch = ((IxtadorShape)hatch).Clone();
             }
             catch (Exception ex)
@@ -695,7 +695,7 @@ namespace A
                             // Association commands are built once per layer, after all of that
                             // layer's shapes are scaled, so dependants are updated from final
                             // geometry.
-                            associationCommands = this.Canvas.Document.ShapeAssociations.ShapePropertyChanged((IEnumerable<IxtadorShape>)layerShapes, this.qd);
+                            associationCommands = this.Canvas.Document.ShapeAssociations.ShapePropertyChanged((IEnumerable<IxtadorShape>)layerShapes, this.documentTargetId);
                             token.AddCommand((IEnumerable<ICommand>)associationCommands);
                         }
                         // The layer index advances even for null layers, so it always equals the
@@ -722,7 +722,7 @@ namespace A
                 this.RefreshProperties();
                 this.Canvas.UpdateDrawing();
                 // The viewport command is the last one added to the token.
-                viewportCommand = (ICommand)new ViewPortChangedCmd(this.qg, factor);
+                viewportCommand = (ICommand)new ViewPortChangedCmd(this.canvasTargetId, factor);
                 token.AddCommand(viewportCommand);
                 this.Canvas.UndoRedoStack.ReturnToken(token);
                 // This runs after the token is returned and uses the document's new Units.

@@ -50,9 +50,9 @@ namespace A
                 itemInfo.PerformClick();
             }
 
-            this.py.Items.Clear();
-            this.py.Dispose();
-            this.py = null;
+            this.contextMenu.Items.Clear();
+            this.contextMenu.Dispose();
+            this.contextMenu = null;
         }
 
         /// <summary>
@@ -82,9 +82,9 @@ namespace A
         private void OnUndoPerformed(object sender, Ixtador.Framework.UndoRedo.UndoRedoEventArgs e)
         {
             int numOfM;
-            if (this.pz != null)
+            if (this.jumpPathOverlay != null)
             {
-                this.pz.RequestRebuild();
+                this.jumpPathOverlay.RequestRebuild();
             }
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasGridSpacingAndNudgeDistance(this.Canvas, this.Canvas.Document.Units);
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(this.Canvas,
@@ -115,9 +115,9 @@ namespace A
         private void OnRedoPerformed(object sender, Ixtador.Framework.UndoRedo.UndoRedoEventArgs e)
         {
             int numOfM;
-            if (this.pz != null)
+            if (this.jumpPathOverlay != null)
             {
-                this.pz.RequestRebuild();
+                this.jumpPathOverlay.RequestRebuild();
             }
 
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasGridSpacingAndNudgeDistance(this.Canvas, this.Canvas.Document.Units);
@@ -143,9 +143,9 @@ namespace A
 
         private void HideContextMenu()
         {
-            if (py != null)
+            if (contextMenu != null)
             {
-                py.Hide();
+                contextMenu.Hide();
             }
         }
 
@@ -209,7 +209,7 @@ namespace A
                     }
                 case "Canvas Grid Style":
                     {
-                        this.pz.RequestRebuild();
+                        this.jumpPathOverlay.RequestRebuild();
 
                         break;
                     }
@@ -338,14 +338,14 @@ namespace A
 
         /// <summary>
         /// Registers the scan image, the canvas, the document and the project view model as undo
-        /// targets. qe is used later by the units-changed command.
+        /// targets. imageTargetId is used later by the units-changed command.
         /// </summary>
         private void RegisterUndoRedoTargets()
         {
-            qe = this.Canvas.UndoRedoStack.RegisterTarget(this.A.ScanImageVM.ScanImage);
-            qg = this.Canvas.UndoRedoStack.RegisterTarget(this.Canvas);
-            qd = this.Canvas.UndoRedoStack.RegisterTarget(this.Canvas.Document);
-            qf = this.Canvas.UndoRedoStack.RegisterTarget(this.A.ScanImageVM.ScanProjectVM);
+            imageTargetId = this.Canvas.UndoRedoStack.RegisterTarget(this.A.ScanImageVM.ScanImage);
+            canvasTargetId = this.Canvas.UndoRedoStack.RegisterTarget(this.Canvas);
+            documentTargetId = this.Canvas.UndoRedoStack.RegisterTarget(this.Canvas.Document);
+            projectTargetId = this.Canvas.UndoRedoStack.RegisterTarget(this.A.ScanImageVM.ScanProjectVM);
         }
 
         /// <summary>
@@ -357,7 +357,7 @@ namespace A
             float aiG = float.NaN;
             ScanMasterDesigner.Framework.LaserPropertyUtil.ScaleLaserProperties(this.A.ScanImageVM.ScanImage.LaserProperties, factor);
 
-            var cmd = new ScanMaster.UndoRedo.UnitsChangedCmd(this.qe, oldUnit, newUnit, factor, aiG);
+            var cmd = new ScanMaster.UndoRedo.UnitsChangedCmd(this.imageTargetId, oldUnit, newUnit, factor, aiG);
             token.AddCommand(cmd);
         }
 

@@ -34,19 +34,19 @@ namespace A
         {
             try
             {
-                if (qa != null)
+                if (propertyChangeToken != null)
                 {
-                    // The token must be returned before qa is cleared. Otherwise the commands
+                    // The token must be returned before propertyChangeToken is cleared. Otherwise the commands
                     // added during the edit are never committed as a unit, and the next edit would
                     // add its commands to this same token.
-                    Canvas.UndoRedoStack.ReturnToken(qa);
+                    Canvas.UndoRedoStack.ReturnToken(propertyChangeToken);
                     // Selecting the already selected shapes again makes the canvas redraw their
                     // handles and bounds after the property change.
                     Canvas.SelectShapes(Canvas.SelectedShapes);
                     A.LaserPropertiesVM.WE(Canvas.SelectedShapes);
                     // Clearing the token makes the next OnEachShapePropertyChanging open a fresh
                     // one.
-                    qa = null;
+                    propertyChangeToken = null;
                 }
                 else
                 {
@@ -63,7 +63,7 @@ namespace A
         }
         /// <summary>
         /// Runs once per shape after an edit. It turns the before-snapshot taken in
-        /// OnEachShapePropertyChanging into undo commands on the open token qa. Nothing is recorded
+        /// OnEachShapePropertyChanging into undo commands on the open token propertyChangeToken. Nothing is recorded
         /// when no token is open.
         /// </summary>
         public void OnEachShapePropertyChanged(IxtadorShape shapeAfterChange)
@@ -75,55 +75,55 @@ namespace A
             ICommand shapeCommand = default(ICommand);
             try
             {
-                if (qa != null)
+                if (propertyChangeToken != null)
                 {
-                    // Images and drills keep their own snapshots, qm and qn, instead of the clone
-                    // in qb. They are checked first so the generic clone path never handles them.
-                    if (shapeAfterChange.ShapeType == IxtadorShapeType.Image && qm != null)
+                    // Images and drills keep their own snapshots, imageChangeCommand and drillShapeChangeCommand, instead of the clone
+                    // in shapeSnapshot. They are checked first so the generic clone path never handles them.
+                    if (shapeAfterChange.ShapeType == IxtadorShapeType.Image && imageChangeCommand != null)
                     {
-                        UpdateImageWithoutRasterCommand((IxtadorImage)shapeAfterChange, qm);
-                        qa.AddCommand(qm);
+                        UpdateImageWithoutRasterCommand((IxtadorImage)shapeAfterChange, imageChangeCommand);
+                        propertyChangeToken.AddCommand(imageChangeCommand);
                     }
-                    else if (shapeAfterChange.ShapeType == DrillShape.DrillShapeType && qn != null)
+                    else if (shapeAfterChange.ShapeType == DrillShape.DrillShapeType && drillShapeChangeCommand != null)
                     {
-                        UpdateDrillShapeCommand((DrillShape)shapeAfterChange, qn);
-                        qa.AddCommand(qn);
+                        UpdateDrillShapeCommand((DrillShape)shapeAfterChange, drillShapeChangeCommand);
+                        propertyChangeToken.AddCommand(drillShapeChangeCommand);
                     }
-                    else if (qb != null)
+                    else if (shapeSnapshot != null)
                     {
                         // Hatch and path-text shapes depend on other shapes, a boundary or a path.
                         // Their commands come from dedicated builders that compare the cloned
-                        // state in qb with the new state.
+                        // state in shapeSnapshot with the new state.
                         if (shapeAfterChange.ShapeType == IxtadorShapeType.Hatch)
                         {
-                            hatchCommands = CreateHatchPropertyChangeCommands((IxtadorHatch)qb, (IxtadorHatch)shapeAfterChange);
-                            qa.AddCommand(hatchCommands);
+                            hatchCommands = CreateHatchPropertyChangeCommands((IxtadorHatch)shapeSnapshot, (IxtadorHatch)shapeAfterChange);
+                            propertyChangeToken.AddCommand(hatchCommands);
                         }
                         else if (shapeAfterChange.ShapeType == IxtadorShapeType.PathText)
                         {
-                            pathTextCommands = CreatePathTextPropertyChangeCommands((IxtadorPathText)qb, (IxtadorPathText)shapeAfterChange);
-                            qa.AddCommand(pathTextCommands);
+                            pathTextCommands = CreatePathTextPropertyChangeCommands((IxtadorPathText)shapeSnapshot, (IxtadorPathText)shapeAfterChange);
+                            propertyChangeToken.AddCommand(pathTextCommands);
                         }
                         else
                         {
                             // For ordinary shapes, association commands come first and the shape's
                             // own command second. This fixes the order in which they are replayed
                             // within the token.
-                            shapeAssociationCommands = Canvas.Document.ShapeAssociations.ShapePropertyChanged(shapeAfterChange, qd);
-                            qa.AddCommand(shapeAssociationCommands);
-                            shapeCommand = CreateShapePropertyChangeCommand(qb, shapeAfterChange);
-                            qa.AddCommand(shapeCommand);
+                            shapeAssociationCommands = Canvas.Document.ShapeAssociations.ShapePropertyChanged(shapeAfterChange, documentTargetId);
+                            propertyChangeToken.AddCommand(shapeAssociationCommands);
+                            shapeCommand = CreateShapePropertyChangeCommand(shapeSnapshot, shapeAfterChange);
+                            propertyChangeToken.AddCommand(shapeCommand);
                         }
                         // The snapshot is used only once. Clearing it lets the next Changing call
-                        // take a new clone, because that call only clones while qb is null.
-                        qb = null;
+                        // take a new clone, because that call only clones while shapeSnapshot is null.
+                        shapeSnapshot = null;
                     }
                     // This runs for every shape while a token is open, including the hatch,
                     // path-text, image and drill branches. So associated shapes follow every edit.
                     // In the generic branch, ShapePropertyChanged is therefore called a second
                     // time for the same shape.
-                    associationCommands = Canvas.Document.ShapeAssociations.ShapePropertyChanged(shapeAfterChange, qd);
-                    qa.AddCommand(associationCommands);
+                    associationCommands = Canvas.Document.ShapeAssociations.ShapePropertyChanged(shapeAfterChange, documentTargetId);
+                    propertyChangeToken.AddCommand(associationCommands);
                 }
             }
             catch (Exception ex)
@@ -279,51 +279,51 @@ namespace A
             IxtadorPathText pathText = default(IxtadorPathText);
             try
             {
-                if (qb == null)
+                if (shapeSnapshot == null)
                 {
-                    // Images are not cloned. XE produces a separate image snapshot in qm, which
+                    // Images are not cloned. XE produces a separate image snapshot in imageChangeCommand, which
                     // OnEachShapePropertyChanged consumes.
                     if (shapeBeforeChange.ShapeType == IxtadorShapeType.Image)
                     {
-                        qm = CreateImageWithoutRasterChangeCommand((IxtadorImage)shapeBeforeChange);
+                        imageChangeCommand = CreateImageWithoutRasterChangeCommand((IxtadorImage)shapeBeforeChange);
                     }
                     else
                     {
-                        qb = shapeBeforeChange.Clone();
+                        shapeSnapshot = shapeBeforeChange.Clone();
                         if (shapeBeforeChange.ShapeType == IxtadorShapeType.Hatch)
                         {
                             hatch = shapeBeforeChange as IxtadorHatch;
-                            ((IxtadorHatch)qb).Associativity = hatch.Associativity;
+                            ((IxtadorHatch)shapeSnapshot).Associativity = hatch.Associativity;
                             // The boundary list is copied into a new list, so later changes to
                             // hatch.BoundaryShapeList do not change the saved state.
-                            ql = new List<IxtadorShape>();
-                            ql.AddRange(hatch.BoundaryShapeList);
+                            hatchBoundaryShapes = new List<IxtadorShape>();
+                            hatchBoundaryShapes.AddRange(hatch.BoundaryShapeList);
                         }
                         else if (shapeBeforeChange.ShapeType == IxtadorShapeType.PathText)
                         {
                             pathText = shapeBeforeChange as IxtadorPathText;
-                            ((IxtadorPathText)qb).Associativity = pathText.Associativity;
+                            ((IxtadorPathText)shapeSnapshot).Associativity = pathText.Associativity;
                             // The path reference is saved so the original path can be restored
                             // later.
-                            qk = pathText.Path;
+                            pathTextPath = pathText.Path;
                         }
                     }
                 }
                 // The token label depends on the first shape that changes in the transaction.
                 // Later shapes reuse the token whatever their type.
-                if (qa == null)
+                if (propertyChangeToken == null)
                 {
                     if (shapeBeforeChange.ShapeType == IxtadorShapeType.Hatch)
                     {
-                        qa = Canvas.UndoRedoStack.IssueNewToken(qh, EMJ.CanvasHelper_HatchPropertyChanged);
+                        propertyChangeToken = Canvas.UndoRedoStack.IssueNewToken(canvasId, EMJ.CanvasHelper_HatchPropertyChanged);
                     }
                     else if (shapeBeforeChange.ShapeType == IxtadorShapeType.PathText)
                     {
-                        qa = Canvas.UndoRedoStack.IssueNewToken(qh, EMJ.CanvasHelper_PathTextPropertyChanged);
+                        propertyChangeToken = Canvas.UndoRedoStack.IssueNewToken(canvasId, EMJ.CanvasHelper_PathTextPropertyChanged);
                     }
                     else
                     {
-                        qa = Canvas.UndoRedoStack.IssueNewToken(qh, EMJ.UndoRedoToken_TreeExplorer_ShapePropertyChanged);
+                        propertyChangeToken = Canvas.UndoRedoStack.IssueNewToken(canvasId, EMJ.UndoRedoToken_TreeExplorer_ShapePropertyChanged);
                     }
                 }
             }
@@ -335,7 +335,7 @@ namespace A
         }
         /// <summary>
         /// Mirrors a selection made in the shape tree onto the canvas, then pushes the canvas's
-        /// resulting selection back to the tree. The qo flag blocks the re-entrant callback this
+        /// resulting selection back to the tree. The isHandlingCanvasEvent flag blocks the re-entrant callback this
         /// round trip would otherwise cause. A null collection clears the selection.
         /// </summary>
         public void OnSelectedShapeChanged(ObservableCollection<IxtadorShape> selectedShapes)
@@ -343,13 +343,13 @@ namespace A
             ShapeCollector collector = default(ShapeCollector);
             try
             {
-                if (!qo)
+                if (!isHandlingCanvasEvent)
                 {
                     collector = new ShapeCollector();
-                    // qo is raised before the canvas is touched, because Canvas.SelectShapes can
-                    // notify back into this view model. If an exception is thrown, qo stays true
+                    // isHandlingCanvasEvent is raised before the canvas is touched, because Canvas.SelectShapes can
+                    // notify back into this view model. If an exception is thrown, isHandlingCanvasEvent stays true
                     // and later selection calls are ignored.
-                    qo = true;
+                    isHandlingCanvasEvent = true;
                     collector.shapes = new List<IxtadorShape>();
                     if (selectedShapes != null)
                     {
@@ -359,7 +359,7 @@ namespace A
                     // The tree receives Canvas.SelectedShapes rather than the input list. This way
                     // it shows what the canvas actually accepted.
                     A.Shape2DTreeVM.SetSelectedShapes(Canvas.SelectedShapes);
-                    qo = false;
+                    isHandlingCanvasEvent = false;
                 }
             }
             catch (Exception ex)
@@ -372,7 +372,7 @@ namespace A
         {
             try
             {
-                pz.RequestRebuild();
+                jumpPathOverlay.RequestRebuild();
                 Canvas.UpdateDrawing();
             }
             catch (Exception ex)
@@ -540,7 +540,7 @@ namespace A
         /// <summary>
         /// Records a layer edit on the token opened by LayerPropertyChanging. The command keeps the
         /// copy from before the change and the layer's index. A call without a preceding
-        /// LayerPropertyChanging leaves qa null and throws here.
+        /// LayerPropertyChanging leaves propertyChangeToken null and throws here.
         /// </summary>
         public void LayerPropertyChanged(IxtadorLayer layerAfterChange)
         {
@@ -551,10 +551,10 @@ namespace A
                 // The index is captured now so undo can find the layer by position. IndexOf
                 // returns -1 if the layer is not in the document.
                 layerIndex = Canvas.Document.LayerList.IndexOf(layerAfterChange);
-                layerCommand = new LayerPropertyChangeCmd(qd, layerAfterChange, qc, layerIndex);
-                qa.AddCommand(layerCommand);
+                layerCommand = new LayerPropertyChangeCmd(documentTargetId, layerAfterChange, layerSnapshot, layerIndex);
+                propertyChangeToken.AddCommand(layerCommand);
                 // The copy is used only once. The next LayerPropertyChanging makes a new one.
-                qc = null;
+                layerSnapshot = null;
                 UpdateShapePropertyPage();
             }
             catch (Exception ex)
@@ -571,14 +571,14 @@ namespace A
         {
             try
             {
-                if (qa == null)
+                if (propertyChangeToken == null)
                 {
-                    qa = Canvas.UndoRedoStack.IssueNewToken(qh, EMJ.UndoRedoToken_TreeExplorer_LayerPropertyChanged);
+                    propertyChangeToken = Canvas.UndoRedoStack.IssueNewToken(canvasId, EMJ.UndoRedoToken_TreeExplorer_LayerPropertyChanged);
                 }
                 // A new IxtadorLayer is filled with Copy, so later edits to the live layer do not
                 // reach the saved state.
-                qc = new IxtadorLayer();
-                qc.Copy(layerBeforeChange);
+                layerSnapshot = new IxtadorLayer();
+                layerSnapshot.Copy(layerBeforeChange);
             }
             catch (Exception ex)
             {
@@ -817,18 +817,18 @@ namespace A
         {
             try
             {
-                if (!qo)
+                if (!isHandlingCanvasEvent)
                 {
                     if (!multiSelectionEnabled)
                     {
-                        qo = true;
+                        isHandlingCanvasEvent = true;
                         Canvas.SelectShapes(new IxtadorShape[0]);
                         A.PropertyPage.SetShapeList(new List<IxtadorShape>());
                         Canvas.SelectLayer(layer);
                         A.LaserPropertiesVM.CanShowLaserProperties = true;
                         A.LaserPropertiesVM.WE(layer);
                         A.GC();
-                        qo = false;
+                        isHandlingCanvasEvent = false;
                     }
                 }
             }
@@ -840,16 +840,16 @@ namespace A
         }
         /// <summary>
         /// Single selection replaces the canvas selection with this shape. Multi selection adds it.
-        /// In both cases the panels read back what the canvas now holds, while qo blocks echo
+        /// In both cases the panels read back what the canvas now holds, while isHandlingCanvasEvent blocks echo
         /// notifications.
         /// </summary>
         public void SelectShape(IxtadorLayer layer, IxtadorShape shape, Boolean multiSelectionEnabled)
         {
             try
             {
-                if (!qo)
+                if (!isHandlingCanvasEvent)
                 {
-                    qo = true;
+                    isHandlingCanvasEvent = true;
                     if (!multiSelectionEnabled)
                     {
                         Canvas.SelectShapes(new[] { shape });
@@ -866,7 +866,7 @@ namespace A
                         A.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                         A.GC();
                     }
-                    qo = false;
+                    isHandlingCanvasEvent = false;
                 }
             }
             catch (Exception ex)
@@ -876,15 +876,15 @@ namespace A
             }
         }
         /// <summary>
-        /// Same as SelectShape for a whole list. It also calls pz.B afterwards.
+        /// Same as SelectShape for a whole list. It also calls jumpPathOverlay.B afterwards.
         /// </summary>
         public void SelectShapes(IxtadorLayer layer, IList<IxtadorShape> shapeList, Boolean multiSelectionEnabled)
         {
             try
             {
-                if (!qo)
+                if (!isHandlingCanvasEvent)
                 {
-                    qo = true;
+                    isHandlingCanvasEvent = true;
                     if (!multiSelectionEnabled)
                     {
                         Canvas.SelectShapes(shapeList);
@@ -897,8 +897,8 @@ namespace A
                     A.LaserPropertiesVM.WE(Canvas.SelectedShapes);
                     A.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                     A.GC();
-                    pz.RequestRebuild();
-                    qo = false;
+                    jumpPathOverlay.RequestRebuild();
+                    isHandlingCanvasEvent = false;
                 }
             }
             catch (Exception ex)
@@ -915,9 +915,9 @@ namespace A
         {
             try
             {
-                if (!qo)
+                if (!isHandlingCanvasEvent)
                 {
-                    qo = true;
+                    isHandlingCanvasEvent = true;
                     if (multiSelectionEnabled)
                     {
                         Canvas.RemoveFromSelectedShapes(shape);
@@ -932,7 +932,7 @@ namespace A
                         A.PropertyPage.SetShapeList(new List<IxtadorShape>());
                         A.LaserPropertiesVM.CanShowLaserProperties = true;
                     }
-                    qo = false;
+                    isHandlingCanvasEvent = false;
                 }
             }
             catch (Exception ex)
@@ -945,9 +945,9 @@ namespace A
         {
             try
             {
-                if (!qo)
+                if (!isHandlingCanvasEvent)
                 {
-                    qo = true;
+                    isHandlingCanvasEvent = true;
                     if (multiSelectionEnabled)
                     {
                         Canvas.RemoveFromSelectedShapes(shapeList);
@@ -962,7 +962,7 @@ namespace A
                         A.PropertyPage.SetShapeList(new List<IxtadorShape>());
                         A.LaserPropertiesVM.CanShowLaserProperties = true;
                     }
-                    qo = false;
+                    isHandlingCanvasEvent = false;
                 }
             }
             catch (Exception ex)
@@ -975,13 +975,13 @@ namespace A
         {
             try
             {
-                if (!qo)
+                if (!isHandlingCanvasEvent)
                 {
-                    qo = true;
+                    isHandlingCanvasEvent = true;
                     Canvas.SelectShapes(new IxtadorShape[0]);
                     A.PropertyPage.SetShapeList(new List<IxtadorShape>());
                     A.LaserPropertiesVM.CanShowLaserProperties = true;
-                    qo = false;
+                    isHandlingCanvasEvent = false;
                 }
             }
             catch (Exception ex)
@@ -998,17 +998,17 @@ namespace A
         {
             try
             {
-                if (!qo)
+                if (!isHandlingCanvasEvent)
                 {
-                    qo = true;
+                    isHandlingCanvasEvent = true;
                     Canvas.SelectShapes(new IxtadorShape[0]);
                     A.PropertyPage.SetShapeList(new List<IxtadorShape>());
                     A.LaserPropertiesVM.CanShowLaserProperties = true;
                     A.LaserPropertiesVM.IF();
                     A.Shape2DTreeVM.SelectScanImage();
-                    pz.RequestRebuild();
+                    jumpPathOverlay.RequestRebuild();
                     A.GC();
-                    qo = false;
+                    isHandlingCanvasEvent = false;
                 }
             }
             catch (Exception ex)

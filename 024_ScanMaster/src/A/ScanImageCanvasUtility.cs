@@ -135,15 +135,15 @@ namespace A
             }
         }
         /// <summary>
-        /// Forwards the event's shapes together with a constant flag, then calls pz.RequestRebuild(). Keep this
-        /// order: pz.RequestRebuild() runs only after the shapes have been handled.
+        /// Forwards the event's shapes together with a constant flag, then calls jumpPathOverlay.RequestRebuild(). Keep this
+        /// order: jumpPathOverlay.RequestRebuild() runs only after the shapes have been handled.
         /// </summary>
         private void OnCanvasShapePropertyChanged(object sender, ShapeEventArgs e)
         {
             try
             {
                 SyncPanelsWithSelection(e.Shapes, ROK.A(19275) != 0);
-                pz.RequestRebuild();
+                jumpPathOverlay.RequestRebuild();
             }
             catch (Exception ex)
             {
@@ -189,7 +189,7 @@ namespace A
             {
                 try
                 {
-                    return qr;
+                    return isVideoEnabled;
                 }
                 catch (Exception ex)
                 {
@@ -219,7 +219,7 @@ namespace A
             {
                 try
                 {
-                    return qu;
+                    return canEnableVideo;
                 }
                 catch (Exception ex)
                 {
@@ -233,7 +233,7 @@ namespace A
             {
                 try
                 {
-                    qu = value;
+                    canEnableVideo = value;
                 }
                 catch (Exception ex)
                 {
@@ -686,7 +686,7 @@ namespace A
             {
                 try
                 {
-                    return qi;
+                    return undoHistoryVM;
                 }
                 catch (Exception ex)
                 {
@@ -702,7 +702,7 @@ namespace A
             {
                 try
                 {
-                    return qj;
+                    return redoHistoryVM;
                 }
                 catch (Exception ex)
                 {
@@ -756,7 +756,7 @@ namespace A
             {
                 try
                 {
-                    return qv;
+                    return numberOfModifications;
                 }
                 catch (Exception ex)
                 {
@@ -768,7 +768,7 @@ namespace A
             {
                 try
                 {
-                    qv = value;
+                    numberOfModifications = value;
                 }
                 catch (Exception ex)
                 {
@@ -791,13 +791,13 @@ namespace A
                 pv = services;
                 pw = canvas;
                 A = new ONJ(scanImageVM);
-                qh = canvas.CanvasId;
-                qp = new ShapeCompositeIndexSearcher(canvas.Document);
+                canvasId = canvas.CanvasId;
+                shapeIndexSearcher = new ShapeCompositeIndexSearcher(canvas.Document);
                 RegisterUndoRedoTargets();
-                qi = new UndoRedoHistoryVM { UndoRedoHistoryClickCommand = UndoHistoryClickCommand };
-                qj = new UndoRedoHistoryVM { UndoRedoHistoryClickCommand = RedoHistoryClickCommand };
-                pz = new JumpPathOverlay(scanImageVM, pv.TwoDScanProjectService);
-                Canvas.AddCustomShape(pz);
+                undoHistoryVM = new UndoRedoHistoryVM { UndoRedoHistoryClickCommand = UndoHistoryClickCommand };
+                redoHistoryVM = new UndoRedoHistoryVM { UndoRedoHistoryClickCommand = RedoHistoryClickCommand };
+                jumpPathOverlay = new JumpPathOverlay(scanImageVM, pv.TwoDScanProjectService);
+                Canvas.AddCustomShape(jumpPathOverlay);
                 W = new ContextMenuItemInfo(string.Empty, string.Empty, new EventHandler(WE));
                 W.Tag = (ScanImageEditorCommand)ROK.A(19479);
                 canvas.MouseMove += OnCanvasMouseMove;
@@ -843,9 +843,9 @@ namespace A
                 UpdateJumpsMenuItem();
                 evnt.Menus.Add(W);
                 CloseContextMenu();
-                py = new ContextMenuStrip();
-                py.Items.AddRange(CreateMenuItems(evnt.Menus).ToArray());
-                py.Show(evnt.Control, evnt.Point);
+                contextMenu = new ContextMenuStrip();
+                contextMenu.Items.AddRange(CreateMenuItems(evnt.Menus).ToArray());
+                contextMenu.Show(evnt.Control, evnt.Point);
                 evnt.Handled = true;
             }
             catch (Exception ex)
@@ -946,11 +946,11 @@ namespace A
         {
             try
             {
-                if (qo)
+                if (isHandlingCanvasEvent)
                 {
                     return;
                 }
-                qo = true;
+                isHandlingCanvasEvent = true;
                 A.LaserPropertiesVM.CanShowLaserProperties = true;
                 if (Canvas.SelectedShapes.Count > 0)
                 {
@@ -971,7 +971,7 @@ namespace A
                 }
                 A.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                 A.GC();
-                qo = false;
+                isHandlingCanvasEvent = false;
             }
             catch (Exception ex)
             {
@@ -1024,7 +1024,7 @@ namespace A
                         return;
                     }
                     ((IxtadorHatch)original).Associativity = hatch.Associativity;
-                    token = Canvas.UndoRedoStack.IssueNewToken(qh, EMJ.CanvasHelper_HatchPropertyChanged);
+                    token = Canvas.UndoRedoStack.IssueNewToken(canvasId, EMJ.CanvasHelper_HatchPropertyChanged);
                     hatch.ClearHatchPatterns();
                     hatch.AddHatchPatterns(Ixtador.Framework.Util.HatchUtil.CreateDeepClone(dialog.PatternList));
                     hatch.InvalidateLoadedData();
@@ -1041,7 +1041,7 @@ namespace A
                     {
                         return;
                     }
-                    token = Canvas.UndoRedoStack.IssueNewToken(qh, EMJ.UndoRedoToken_TreeExplorer_ShapePropertyChanged);
+                    token = Canvas.UndoRedoStack.IssueNewToken(canvasId, EMJ.UndoRedoToken_TreeExplorer_ShapePropertyChanged);
                     polarArray.AngleBetweenItems = dialog.AngleBetweenItems;
                     polarArray.NumberOfItems = dialog.NumberOfItems;
                     polarArray.ShapeListBasePoint.X = dialog.BasePointX;
@@ -1061,7 +1061,7 @@ namespace A
                     {
                         return;
                     }
-                    token = Canvas.UndoRedoStack.IssueNewToken(qh, EMJ.UndoRedoToken_TreeExplorer_ShapePropertyChanged);
+                    token = Canvas.UndoRedoStack.IssueNewToken(canvasId, EMJ.UndoRedoToken_TreeExplorer_ShapePropertyChanged);
                     array.ArrayAngle = dialog.ArrayAngle;
                     array.ColumnCount = dialog.ColumnCount;
                     array.ColumnOffset = dialog.ColumnOffset;
@@ -1120,30 +1120,30 @@ namespace A
         private ContextMenuItemInfo BB;
         private ContextMenuItemInfo CB;
         private ContextMenuItemInfo DB;
-        private ContextMenuStrip py;
-        private JumpPathOverlay pz;
-        private ActionToken qa;
-        private IxtadorShape qb;
-        private IxtadorLayer qc;
-        private int qd;
-        private int qe;
-        private int qf;
-        private int qg;
-        private int qh;
-        private UndoRedoHistoryVM qi;
-        private UndoRedoHistoryVM qj;
-        private IxtadorShape qk;
-        private List<IxtadorShape> ql;
-        private Ixtador.Framework.UndoRedo.ICommand qm;
-        private Ixtador.Framework.UndoRedo.ICommand qn;
-        private bool qo;
-        private ShapeCompositeIndexSearcher qp;
-        private CameraElement qq;
-        private bool qr;
+        private ContextMenuStrip contextMenu;
+        private JumpPathOverlay jumpPathOverlay;
+        private ActionToken propertyChangeToken;
+        private IxtadorShape shapeSnapshot;
+        private IxtadorLayer layerSnapshot;
+        private int documentTargetId;
+        private int imageTargetId;
+        private int projectTargetId;
+        private int canvasTargetId;
+        private int canvasId;
+        private UndoRedoHistoryVM undoHistoryVM;
+        private UndoRedoHistoryVM redoHistoryVM;
+        private IxtadorShape pathTextPath;
+        private List<IxtadorShape> hatchBoundaryShapes;
+        private Ixtador.Framework.UndoRedo.ICommand imageChangeCommand;
+        private Ixtador.Framework.UndoRedo.ICommand drillShapeChangeCommand;
+        private bool isHandlingCanvasEvent;
+        private ShapeCompositeIndexSearcher shapeIndexSearcher;
+        private CameraElement cameraElement;
+        private bool isVideoEnabled;
         private ManagementEventWatcher qs;
         private ManagementEventWatcher qt;
-        private bool qu;
-        private int qv;
+        private bool canEnableVideo;
+        private int numberOfModifications;
     }
 
     /// <summary>
