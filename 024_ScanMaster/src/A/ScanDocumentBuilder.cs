@@ -1790,7 +1790,7 @@ namespace A
                                 // without error.
                                 if (trayMarking != null)
                                 {
-                                    TrayMarkingHelper.A(trayMarking, this.markingViewModel, this.scanDocument);
+                                    TrayMarkingHelper.AddTrayScript(trayMarking, this.markingViewModel, this.scanDocument);
                                 }
 
                                 break;

@@ -591,7 +591,7 @@ namespace A
                         shapesToScale.Add(current);
                         if ((int)current.ShapeType == ROK.A(133710))
                         {
-                            TrayMarkingHelper.A(scaleFactor, (IxtadorHatch)current);
+                            TrayMarkingHelper.ScaleHatch(scaleFactor, (IxtadorHatch)current);
                         }
                     }
                 }
@@ -659,7 +659,7 @@ namespace A
                         current = enumerator.Current;
                         if ((int)current.ShapeType == ROK.A(133718))
                         {
-                            TrayMarkingHelper.A(factor, (IxtadorHatch)current);
+                            TrayMarkingHelper.ScaleHatch(factor, (IxtadorHatch)current);
                         }
                         ScaleTextProperties(current, factor);
                         current.Scale(factor);
@@ -921,7 +921,7 @@ namespace A
             float zoom = default(float);
             try
             {
-                trayBounds = TrayMarkingHelper.fgo(trayMarking, projectContext);
+                trayBounds = TrayMarkingHelper.GetBounds(trayMarking, projectContext);
                 // The current visible size in world units is the clipping rectangle times the zoom
                 // factor. Both dimensions use the same zoom.
                 float viewHeight = H.ClippingRectangle.Height * H.ZoomFactor;
@@ -1033,7 +1033,7 @@ namespace A
                     // being enumerated repeatedly.
                     if (IEnumerableExtensions.Contains<Guid>(imageIds, image.Id))
                     {
-                        imageShapes = TrayMarkingHelper.A(image, projectContext.ScanProject.ProjectSettings.DefaultUnit);
+                        imageShapes = TrayMarkingHelper.GetMarkableShapes(image, projectContext.ScanProject.ProjectSettings.DefaultUnit);
                         imageShape = (TrayCellImageShape)Ixtador.Framework.Factory.ShapeFactory.CreateShape((IxtadorShapeType)ROK.A(133814));
                         // The shape records the image's position in ScanImageList, not its id. Any
                         // reordering of that list invalidates the stored index.

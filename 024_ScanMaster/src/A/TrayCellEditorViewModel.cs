@@ -677,7 +677,7 @@ namespace A
 				{
 					this.SelectedCellIndexes.AddRange(this.TrayMarkingObject.MarkingTray.CellList
 						.Where(cell => this.IsCellAffected(cell))
-						.Select(cell => TrayMarkingHelper.A(this.TrayMarkingObject, cell))
+						.Select(cell => TrayMarkingHelper.GetCellIndex(this.TrayMarkingObject, cell))
 						.Where(added => !this.SelectedCellIndexes.Any(selected => selected.RowIndex == added.RowIndex && selected.ColumnIndex == added.ColumnIndex))
 						.ToList());
 				}
@@ -993,7 +993,7 @@ namespace A
 			try
 			{
 				// Converts the cell into its row and column so the index-based overload decides.
-				cellIndex = TrayMarkingHelper.A(this.TrayMarkingObject, cell);
+				cellIndex = TrayMarkingHelper.GetCellIndex(this.TrayMarkingObject, cell);
 				return this.IsCellAffected(cellIndex);
 			}
 			catch (Exception exception)
@@ -1082,7 +1082,7 @@ namespace A
 			CellIndex cellIndex = default(CellIndex);
 			try
 			{
-				cellIndex = TrayMarkingHelper.A(this.TrayMarkingObject, cell);
+				cellIndex = TrayMarkingHelper.GetCellIndex(this.TrayMarkingObject, cell);
 				// Total = own offset + column shift + row shift. For example, 1.5 + 2 + 0.5 = 4.
 				return cell.OffsetX + TrayExtensions.fgh(this.TrayMarkingObject.MarkingTray, cellIndex.ColumnIndex).HorizontalShift + TrayExtensions.A(this.TrayMarkingObject.MarkingTray, cellIndex.RowIndex).HorizontalShift;
 			}
@@ -1098,7 +1098,7 @@ namespace A
 			CellIndex cellIndex = default(CellIndex);
 			try
 			{
-				cellIndex = TrayMarkingHelper.A(this.TrayMarkingObject, cell);
+				cellIndex = TrayMarkingHelper.GetCellIndex(this.TrayMarkingObject, cell);
 				return cell.OffsetY + TrayExtensions.fgh(this.TrayMarkingObject.MarkingTray, cellIndex.ColumnIndex).VerticalShift + TrayExtensions.A(this.TrayMarkingObject.MarkingTray, cellIndex.RowIndex).VerticalShift;
 			}
 			catch (Exception exception)
@@ -1451,7 +1451,7 @@ namespace A
 			ImageTemplateColumnItem imageData = default(ImageTemplateColumnItem);
 			try
 			{
-				CellIndex cellIndex = TrayMarkingHelper.A(this.TrayMarkingObject, cell);
+				CellIndex cellIndex = TrayMarkingHelper.GetCellIndex(this.TrayMarkingObject, cell);
 				row = cellIndex.RowIndex;
 				column = cellIndex.ColumnIndex;
 				value = this.HorizontalOffset;

@@ -103,7 +103,7 @@ namespace A
             {
                 // The visual must be rebuilt before the serial steps below, because
                 // UpdateScanProgress writes text into this new visual's cell shapes.
-                trayVisual = TrayMarkingHelper.fgm(automationObject, viewModel);
+                trayVisual = TrayMarkingHelper.CreateLayout(automationObject, viewModel);
 
                 // Serial variables are initialized before any text is filled, so the walk through
                 // the cells starts from the initial variable state each rebuild.
@@ -972,7 +972,7 @@ namespace A
             // nothing is hit.
             float pixelSize = actionReceiver.DistanceToReal(actionReceiver.Environment.SelectionPixelDistance); // 픽셀 사이즈
             if (trayVisual != null)
-                return TrayMarkingHelper.A(pixelSize, new IxtadorPoint(x, y), trayVisual);
+                return TrayMarkingHelper.IsNearCellOutline(pixelSize, new IxtadorPoint(x, y), trayVisual);
 
             return false;
         }
@@ -1019,7 +1019,7 @@ namespace A
         {
             if (trayVisual != null)
             {
-                return TrayMarkingHelper.A(new IxtadorPoint(x, y), trayVisual, out index);
+                return TrayMarkingHelper.FindCellContaining(new IxtadorPoint(x, y), trayVisual, out index);
             }
 
             // -1 is returned as the index when there is no visual, so callers must check the

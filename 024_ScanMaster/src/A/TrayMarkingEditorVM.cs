@@ -238,7 +238,7 @@ namespace A
                 {
                     if (layout == null)
                     {
-                        layout = TrayMarkingHelper.fgm(TrayMarkingObject, ScanProjectServices);
+                        layout = TrayMarkingHelper.CreateLayout(TrayMarkingObject, ScanProjectServices);
                     }
                     return layout;
                 }

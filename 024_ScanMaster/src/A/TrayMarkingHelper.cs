@@ -32,7 +32,7 @@ namespace A
 
 	internal static class TrayMarkingHelper
 	{
-		public static IList<IxtadorShape> A(ScanImage scanImage, Unit targetUnit)
+		public static IList<IxtadorShape> GetMarkableShapes(ScanImage scanImage, Unit targetUnit)
 		{
 			try
 			{
@@ -46,7 +46,7 @@ namespace A
 						// set; the same test applies to shapes.
 						if ((layer.LayerFlag & IxtadorLayerFlags.NotMarkable) <= 0 && (layer.LayerFlag & IxtadorLayerFlags.Hidden) <= 0)
 						{
-							foreach (IxtadorShape item in TrayMarkingHelper.A(layer.ShapeList, scanImage.ShapeDocument.Units, targetUnit))
+							foreach (IxtadorShape item in TrayMarkingHelper.CloneInUnits(layer.ShapeList, scanImage.ShapeDocument.Units, targetUnit))
 							{
 								if ((item.ShapeFlag & IxtadorShapeFlags.Hidden) <= 0 && (item.ShapeFlag & IxtadorShapeFlags.NotMarkable) <= 0)
 								{
@@ -70,7 +70,7 @@ namespace A
 		/// match the placeholders in the 241599/241622 format exactly, and moving or removing an
 		/// entry shifts every later placeholder.
 		/// </summary>
-		public static string A(TrayMarkingAutomationObject trayObject, HKJ project)
+		public static string CreateTrayScript(TrayMarkingAutomationObject trayObject, HKJ project)
 		{
 			try
 			{
@@ -128,7 +128,7 @@ namespace A
 					afterTrayCall = string.Format(CultureInfo.InvariantCulture, QOK.A(241341), trayObject.AfterTrayFunctionName);
 				}
 				string serialNumberVariableNamesString = trayObject.SerialNumberVariableNamesString;
-				TrayMarkingLayout layout = TrayMarkingHelper.fgm(trayObject, project);
+				TrayMarkingLayout layout = TrayMarkingHelper.CreateLayout(trayObject, project);
 				// Only the StepAll entries of the criteria returned by B are rendered into the
 				// script.
 				string updateCriteriaText = TrayMarkingHelper.A(TrayMarkingHelper.B(trayObject, project, layout.Cells));
@@ -158,12 +158,12 @@ namespace A
 		/// suffix, then calls a public instance method by name through reflection. GetMethod
 		/// returns null if no such method exists, and the Invoke call then throws.
 		/// </summary>
-		public static void A(TrayMarkingAutomationObject trayObject, HKJ project, ScanDocument document)
+		public static void AddTrayScript(TrayMarkingAutomationObject trayObject, HKJ project, ScanDocument document)
 		{
 			try
 			{
-				string scriptName = QOK.A(241665) + TrayMarkingHelper.A();
-				document.Scripts.Add(new ScanningScriptChunk(scriptName, TrayMarkingHelper.A(trayObject, project)));
+				string scriptName = QOK.A(241665) + TrayMarkingHelper.CreateGuidSuffix();
+				document.Scripts.Add(new ScanningScriptChunk(scriptName, TrayMarkingHelper.CreateTrayScript(trayObject, project)));
 				int index = 0;
 				MethodInfo method = document.GetType().GetMethod(QOK.A(84345), BindingFlags.Instance | BindingFlags.Public);
 				method.Invoke(document, new object[2]
@@ -183,12 +183,12 @@ namespace A
 		/// Scales the hatch property named by 82505 and every pattern's distance settings by
 		/// factor. Factor 0.5 halves spacing, gaps and offsets; angles are left as they are.
 		/// </summary>
-		public static void A(float factor, IxtadorHatch hatch)
+		public static void ScaleHatch(float factor, IxtadorHatch hatch)
 		{
 			try
 			{
 				hatch.Extender.SetProperty(QOK.A(82505), hatch.Extender.GetProperty<float>(QOK.A(82505)) * factor);
-				TrayMarkingHelper.B(hatch, factor);
+				TrayMarkingHelper.ScaleHatchPatterns(hatch, factor);
 			}
 			catch (Exception ex)
 			{
@@ -197,7 +197,7 @@ namespace A
 			}
 		}
 
-		public static void B(IxtadorHatch hatch, float factor)
+		public static void ScaleHatchPatterns(IxtadorHatch hatch, float factor)
 		{
 			try
 			{
@@ -250,7 +250,7 @@ namespace A
 			}
 		}
 
-		public static bool A(float tolerance, IxtadorPoint point, TrayMarkingLayout layout)
+		public static bool IsNearCellOutline(float tolerance, IxtadorPoint point, TrayMarkingLayout layout)
 		{
 			try
 			{
@@ -270,13 +270,13 @@ namespace A
 			}
 		}
 
-		public static bool A(Tray tray, float tolerance, IxtadorPoint point)
+		public static bool IsNearCellShape(Tray tray, float tolerance, IxtadorPoint point)
 		{
 			try
 			{
 				if (tray.MarkingCellType == CellType.Rectangular)
 				{
-					foreach (IxtadorShape item in TrayMarkingHelper.B(tray))
+					foreach (IxtadorShape item in TrayMarkingHelper.CreateRectangularCellShapes(tray))
 					{
 						if (item.ShortestDistanceFromPoint(point) <= tolerance)
 						{
@@ -286,7 +286,7 @@ namespace A
 				}
 				else if (tray.MarkingCellType == CellType.Circular)
 				{
-					foreach (IxtadorShape item2 in TrayMarkingHelper.A(tray))
+					foreach (IxtadorShape item2 in TrayMarkingHelper.CreateCircularCellShapes(tray))
 					{
 						if (item2.ShortestDistanceFromPoint(point) <= tolerance)
 						{
@@ -307,7 +307,7 @@ namespace A
 		/// index ends as the position of the first cell containing the point. When nothing matches
 		/// it equals the cell count.
 		/// </summary>
-		internal static bool A(IxtadorPoint point, TrayMarkingLayout layout, out int index)
+		internal static bool FindCellContaining(IxtadorPoint point, TrayMarkingLayout layout, out int index)
 		{
 			try
 			{
@@ -329,7 +329,7 @@ namespace A
 			}
 		}
 
-		public static TrayMarkingLayout fgm(TrayMarkingAutomationObject trayObject, HKJ project)
+		public static TrayMarkingLayout CreateLayout(TrayMarkingAutomationObject trayObject, HKJ project)
 		{
 			try
 			{
@@ -352,7 +352,7 @@ namespace A
 		/// <summary>
 		/// Returns null for cell types other than Grid and Polar.
 		/// </summary>
-		public static List<IxtadorShape> A(TrayMarkingAutomationObject trayObject)
+		public static List<IxtadorShape> GetCellShapes(TrayMarkingAutomationObject trayObject)
 		{
 			try
 			{
@@ -361,12 +361,12 @@ namespace A
 				{
 					if (markingCellType == CellType.Circular)
 					{
-						return TrayMarkingHelper.A(trayObject.MarkingTray);
+						return TrayMarkingHelper.CreateCircularCellShapes(trayObject.MarkingTray);
 					}
 				}
 				else
 				{
-					return TrayMarkingHelper.B(trayObject.MarkingTray);
+					return TrayMarkingHelper.CreateRectangularCellShapes(trayObject.MarkingTray);
 				}
 				return null;
 			}
@@ -377,7 +377,7 @@ namespace A
 			}
 		}
 
-		public static List<IxtadorShape> A(Tray tray)
+		public static List<IxtadorShape> CreateCircularCellShapes(Tray tray)
 		{
 			try
 			{
@@ -396,7 +396,7 @@ namespace A
 			}
 		}
 
-		public static List<IxtadorShape> B(Tray tray)
+		public static List<IxtadorShape> CreateRectangularCellShapes(Tray tray)
 		{
 			try
 			{
@@ -420,7 +420,7 @@ namespace A
 			}
 		}
 
-		public static void A(TrayMarkingAutomationObject trayObject, Unit fromUnit, Unit toUnit)
+		public static void ConvertUnits(TrayMarkingAutomationObject trayObject, Unit fromUnit, Unit toUnit)
 		{
 			try
 			{
@@ -434,7 +434,7 @@ namespace A
 			}
 		}
 
-		public static IList<IxtadorShape> fgn(TrayMarkingAutomationObject trayObject, HKJ project)
+		public static IList<IxtadorShape> GetImageShapes(TrayMarkingAutomationObject trayObject, HKJ project)
 		{
 			try
 			{
@@ -443,7 +443,7 @@ namespace A
 				{
 					if (trayObject.ScanImageIds.Contains(scanImage.Id))
 					{
-						list.AddRange(TrayMarkingHelper.A(scanImage, project.ScanProject.ProjectSettings.DefaultUnit));
+						list.AddRange(TrayMarkingHelper.GetMarkableShapes(scanImage, project.ScanProject.ProjectSettings.DefaultUnit));
 					}
 				}
 				return list;
@@ -460,14 +460,14 @@ namespace A
 		/// initial corners as well as the shapes' bounds. Shapes whose corner query fails are
 		/// skipped.
 		/// </summary>
-		public static IxtadorRectangle fgo(TrayMarkingAutomationObject trayObject, HKJ project)
+		public static IxtadorRectangle GetBounds(TrayMarkingAutomationObject trayObject, HKJ project)
 		{
 			try
 			{
 				// Throws NullReferenceException when the tray's cell type is neither Grid nor
-				// Polar, because A returns null.
-				List<IxtadorShape> list = TrayMarkingHelper.A(trayObject);
-				list.AddRange(TrayMarkingHelper.fgn(trayObject, project));
+				// Polar, because GetCellShapes returns null.
+				List<IxtadorShape> list = TrayMarkingHelper.GetCellShapes(trayObject);
+				list.AddRange(TrayMarkingHelper.GetImageShapes(trayObject, project));
 				IxtadorRectangle ixtadorRectangle = new IxtadorRectangle();
 				foreach (IxtadorShape item in list)
 				{
@@ -511,7 +511,7 @@ namespace A
 			}
 		}
 
-		public static string A()
+		public static string CreateGuidSuffix()
 		{
 			Guid guid = default(Guid);
 			try
@@ -530,7 +530,7 @@ namespace A
 		/// Null for an empty list or a degenerate box. The extremes start at 0, so the box always
 		/// contains the origin: shapes spanning x 5..10 yield a min x of 0.
 		/// </summary>
-		public static IxtadorRectangle A(List<IxtadorShape> shapes)
+		public static IxtadorRectangle GetBoundingBox(List<IxtadorShape> shapes)
 		{
 			try
 			{
@@ -1342,7 +1342,7 @@ namespace A
 		/// Returns clones and never modifies the input shapes. Print boundaries are dropped.
 		/// Scaling happens only when the unit types differ.
 		/// </summary>
-		private static List<IxtadorShape> A(IList<IxtadorShape> shapes, Unit fromUnit, Unit toUnit)
+		private static List<IxtadorShape> CloneInUnits(IList<IxtadorShape> shapes, Unit fromUnit, Unit toUnit)
 		{
 			try
 			{
@@ -1796,7 +1796,7 @@ namespace A
 			}
 		}
 
-		internal static CellIndex A(TrayMarkingAutomationObject trayObject, CellBase cell)
+		internal static CellIndex GetCellIndex(TrayMarkingAutomationObject trayObject, CellBase cell)
 		{
 			try
 			{

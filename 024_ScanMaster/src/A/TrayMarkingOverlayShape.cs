@@ -90,7 +90,7 @@ namespace A
                 hotspotSize = receiver.DistanceToReal(receiver.Environment.HotspotPixelSize);
                 graphics.SetLineThickness(hotspotSize / ROK.esw(134214));
 
-                graphics.DrawShapes(TrayMarkingHelper.A(automationObject));
+                graphics.DrawShapes(TrayMarkingHelper.GetCellShapes(automationObject));
                 // Thickness is put back after drawing so later drawing on the same graphics is not
                 // left with the tray outline width.
                 graphics.SetLineThickness(ROK.esw(134218));
@@ -157,7 +157,7 @@ namespace A
             try
             {
                 selectionDistance = receiver.DistanceToReal(receiver.Environment.SelectionPixelDistance);
-                return TrayMarkingHelper.A(automationObject.MarkingTray, selectionDistance, point);
+                return TrayMarkingHelper.IsNearCellShape(automationObject.MarkingTray, selectionDistance, point);
             }
             catch (Exception ex)
             {
