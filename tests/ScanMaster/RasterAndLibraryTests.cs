@@ -25,7 +25,7 @@ namespace Tests.ScanMasterPart
             string error = null;
 
             // 25.4 dots per inch in millimetres: one pixel a millimetre.
-            Bitmap bitmap = ShapeRasterRenderer.A(new List<IxtadorShape> { square }.GetEnumerator(), bounds, new Unit(UnitType.Millimeter), 0.01f, 25.4f, true, 1, ref error);
+            Bitmap bitmap = ShapeRasterRenderer.Render(new List<IxtadorShape> { square }.GetEnumerator(), bounds, new Unit(UnitType.Millimeter), 0.01f, 25.4f, true, 1, ref error);
 
             Assert.Null(error);
             Assert.Equal(10, bitmap.Width);
@@ -38,8 +38,8 @@ namespace Tests.ScanMasterPart
         {
             var reader = new DllLibraryReader();
 
-            Assert.True(reader.A(typeof(global::DLLReader.ConversionUtil).Assembly.Location));
-            var library = reader.A().Single(item => item.Name == "DLLReader");
+            Assert.True(reader.Load(typeof(global::DLLReader.ConversionUtil).Assembly.Location));
+            var library = reader.GetNamespaces().Single(item => item.Name == "DLLReader");
             var conversion = library.ClassList.Single(item => item.ClassName == "DLLReader.ConversionUtil");
 
             Assert.Contains(conversion.Methods, method => method.Name == "TypeConvert" && method.IsStatic);

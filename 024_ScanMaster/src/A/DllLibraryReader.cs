@@ -21,7 +21,7 @@ namespace A
         /// <summary>
         /// Loads the library; a file that cannot be loaded is reported and gives false.
         /// </summary>
-        public bool A(string path)
+        public bool Load(string path)
         {
             try
             {
@@ -38,7 +38,7 @@ namespace A
         /// <summary>
         /// The loaded library's namespaces that hold public classes, in name order.
         /// </summary>
-        public ObservableCollection<QMK> A()
+        public ObservableCollection<QMK> GetNamespaces()
         {
             Type[] types;
             try

@@ -18,7 +18,7 @@ namespace A {
     /// <summary>
     /// Converts the image to the gray colour space in place.
     /// </summary>
-    public static void A(IxtadorImage image) {
+    public static void ConvertToGray(IxtadorImage image) {
       try {
         // If this throws, the sequence id is left as it was, because the assignment below is never
         // reached.
@@ -32,7 +32,7 @@ namespace A {
     }
 
     [SecurityPermission(SecurityAction.LinkDemand, Flags=SecurityPermissionFlag.UnmanagedCode)]
-    public static void B(IxtadorImage image) {
+    public static void Negate(IxtadorImage image) {
       try {
         // Only the RGB channels are inverted, so alpha is left as it is.
         image.ImageMagickImageData.Negate(Channels.RGB);
@@ -45,7 +45,7 @@ namespace A {
     }
 
     [SecurityPermission(SecurityAction.LinkDemand, Flags=SecurityPermissionFlag.UnmanagedCode)]
-    public static void A(IxtadorImage image, int brightness) {
+    public static void AdjustBrightness(IxtadorImage image, int brightness) {
       try {
         // Brightness is a percentage with contrast held at 0, so only brightness changes. Calls
         // add up, because each one works on the already edited pixels.
@@ -59,7 +59,7 @@ namespace A {
     }
 
     [SecurityPermission(SecurityAction.LinkDemand, Flags=SecurityPermissionFlag.UnmanagedCode)]
-    public static void B(IxtadorImage image, int contrast) {
+    public static void AdjustContrast(IxtadorImage image, int contrast) {
       try {
         // Contrast is a percentage with brightness held at 0.
         image.ImageMagickImageData.BrightnessContrast(new Percentage(0), new Percentage(contrast));
@@ -211,7 +211,7 @@ namespace A {
     }
 
     [SecurityPermission(SecurityAction.LinkDemand, Flags=SecurityPermissionFlag.UnmanagedCode)]
-		public static void C(IxtadorImage image, int levels) {
+		public static void DiffuseToGrayLevels(IxtadorImage image, int levels) {
       MagickColor[] array = default(MagickColor[]);
       QuantizeSettings quantizeSettings = default(QuantizeSettings);
       MagickImageCollection magickImageCollection = default(MagickImageCollection);
@@ -262,7 +262,7 @@ namespace A {
     /// with no DPI value keeps its current pixel count. Nothing happens when both values are null
     /// or the image has no ImageProperties.
     /// </summary>
-    public static void A(IxtadorImage image, float? dpiHorizontal, float? dpiVertical, PixelInterpolateMethod interpolateMethod, Unit unit) {
+    public static void Resample(IxtadorImage image, float? dpiHorizontal, float? dpiVertical, PixelInterpolateMethod interpolateMethod, Unit unit) {
       ImageProperties imageProperties = null;
       int width = 0;
       int height = 0;

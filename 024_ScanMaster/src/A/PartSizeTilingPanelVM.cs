@@ -474,22 +474,22 @@ namespace A
         internal void WE(IScanningService scanningService, ScanningScriptChunk scriptChunk, XYTableProfile profile)
         {
             TilingDeviceReleaser rKK = new TilingDeviceReleaser();
-            rKK.epe = scanningService;
-            rKK.epf = rKK.epe.SelectedDevice;
+            rKK.scanningService = scanningService;
+            rKK.device = rKK.scanningService.SelectedDevice;
             ScanDocument scanDocument = null;
-            if (rKK.epf != null)
+            if (rKK.device != null)
             {
-                DeviceStatusSnapshot deviceStatusSnapshot = rKK.epe.GetDeviceStatusSnapshot(rKK.epf);
+                DeviceStatusSnapshot deviceStatusSnapshot = rKK.scanningService.GetDeviceStatusSnapshot(rKK.device);
                 if (deviceStatusSnapshot != null)
                 {
                     if (deviceStatusSnapshot.ConnectionStatus == ConnectionStatus.Connected)
                     {
                         // The device is acquired only when a status snapshot exists and reports
                         // Connected. The scan document is then created in millimetres.
-                        DeviceLockInfo tag = rKK.epe.AcquireScanningDevice(rKK.epf, ScanProjectVM);
+                        DeviceLockInfo tag = rKK.scanningService.AcquireScanningDevice(rKK.device, ScanProjectVM);
                         try
                         {
-                            scanDocument = rKK.epe.CreateScanDocument(rKK.epf, tag, DistanceUnit.Millimeters, false);
+                            scanDocument = rKK.scanningService.CreateScanDocument(rKK.device, tag, DistanceUnit.Millimeters, false);
                         }
                         catch (DeviceNotFoundException)
                         {
@@ -499,12 +499,12 @@ namespace A
                         }
                         if (scanDocument == null)
                         {
-                            rKK.epe.ReleaseDevice(rKK.epf);
+                            rKK.scanningService.ReleaseDevice(rKK.device);
                             return;
                         }
                         // Handlers are attached before StartScanning, so status changes, commands
                         // and messages raised during the run are not missed.
-                        scanDocument.DocumentScanningStatusChanged += rKK.A;
+                        scanDocument.DocumentScanningStatusChanged += rKK.OnDocumentScanningStatusChanged;
                         scanDocument.ScriptCommandReceived += this.WE;
                         scanDocument.ScriptMessageReceived += this.WE;
                         int num = new Random().Next(1, 10000001);
@@ -531,26 +531,26 @@ namespace A
                         catch (DeviceNotConnectedException)
                         {
                             Console.WriteLine(ScanMasterDesignerMessage.TillingAutomation_DeviceIsNotConnected);
-                            rKK.epe.ReleaseDevice(rKK.epf);
+                            rKK.scanningService.ReleaseDevice(rKK.device);
                             return;
                         }
                         catch (DeviceCommunicationFailureException ex)
                         {
                             Console.WriteLine(ScanMasterDesignerMessage.TillingAutomation_ComFailure + ex.DeviceMessage);
-                            rKK.epe.ReleaseDevice(rKK.epf);
+                            rKK.scanningService.ReleaseDevice(rKK.device);
                             return;
                         }
                         catch (DeviceFailureException ex2)
                         {
                             Console.WriteLine(ScanMasterDesignerMessage.TillingAutomation_DeviceFailed + ex2.DeviceMessage);
-                            rKK.epe.ReleaseDevice(rKK.epf);
+                            rKK.scanningService.ReleaseDevice(rKK.device);
                             return;
                         }
                     }
                 }
                 // This point is reached when the snapshot is null or the device is not Connected.
                 // The device is released and an error is shown.
-                rKK.epe.ReleaseDevice(rKK.epf);
+                rKK.scanningService.ReleaseDevice(rKK.device);
                 DialogResult dialogResult = MessageBoxUtil.ShowError(MJJ.TillingAutomation_ErrorMsg_DeviceNotConnected);
             }
         }

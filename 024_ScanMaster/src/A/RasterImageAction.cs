@@ -240,7 +240,7 @@ namespace A
 								selectionBounds.UpperRightPoint.X += margin;
 								image = (IxtadorImage)ShapeFactory.CreateShape((IxtadorShapeType)ROK.A(7220));
 								bitmap = CreateSelectionBitmap(selectionBounds, resolutionDialog.A, resolutionDialog.D, resolutionDialog.E);
-								bitmap = ShapeRasterRenderer.A(bitmap);
+								bitmap = ShapeRasterRenderer.ToGrayLevels(bitmap);
 								// A null bitmap means rendering reported an error or
 								// post-processing failed; nothing is added and no undo entry is
 								// made.
@@ -482,7 +482,7 @@ namespace A
 				// Segmentation error is stored in the project's default unit and must be converted
 				// to the document's unit before rendering.
 				maximumError = Unit.ConvertToUnits(this.owner.ScanProject.ProjectSettings.DefaultUnit, this.actionReceiver.Document.Units, this.owner.ScanProject.ProjectSettings.MaximumSegmentationError);
-				bitmap = ShapeRasterRenderer.A(this.actionReceiver.SelectedShapes.GetEnumerator(), bounds, this.actionReceiver.Document.Units, maximumError, resolution, renderOption, renderMode, ref errorMessage);
+				bitmap = ShapeRasterRenderer.Render(this.actionReceiver.SelectedShapes.GetEnumerator(), bounds, this.actionReceiver.Document.Units, maximumError, resolution, renderOption, renderMode, ref errorMessage);
 				return string.IsNullOrEmpty(errorMessage) ? bitmap : null;
 			}
 			catch (Exception ex)

@@ -815,11 +815,11 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
               command = CreateImageWithRasterChangeCommand(image);
               if ((int)imageAction == ROK.A(19495))
               {
-                ImageRasterUtil.A(image);
+                ImageRasterUtil.ConvertToGray(image);
               }
               else if ((int)imageAction == ROK.A(19499))
               {
-                ImageRasterUtil.B(image);
+                ImageRasterUtil.Negate(image);
               }
               AddImageCommand(image, actionToken, command, changedShapes);
             }
@@ -854,7 +854,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
               {
                 contrastImage = (IxtadorImage)enumerator.Current;
                 contrastCommand = CreateImageWithRasterChangeCommand(contrastImage);
-                ImageRasterUtil.B(contrastImage, contrastViewModel.ContrastValue);
+                ImageRasterUtil.AdjustContrast(contrastImage, contrastViewModel.ContrastValue);
                 AddImageCommand(contrastImage, actionToken, contrastCommand, changedShapes);
               }
             }
@@ -884,7 +884,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
               {
                 brightnessImage = (IxtadorImage)enumerator.Current;
                 brightnessCommand = CreateImageWithRasterChangeCommand(brightnessImage);
-                ImageRasterUtil.A(brightnessImage, brightnessViewModel.BrightnessValue);
+                ImageRasterUtil.AdjustBrightness(brightnessImage, brightnessViewModel.BrightnessValue);
                 AddImageCommand(brightnessImage, actionToken, brightnessCommand, changedShapes);
               }
             }
@@ -914,7 +914,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
               {
                 diffusionImage = (IxtadorImage)enumerator.Current;
                 diffusionCommand = CreateImageWithRasterChangeCommand(diffusionImage);
-                ImageRasterUtil.C(diffusionImage, diffusionViewModel.DiffusionValue);
+                ImageRasterUtil.DiffuseToGrayLevels(diffusionImage, diffusionViewModel.DiffusionValue);
                 AddImageCommand(diffusionImage, actionToken, diffusionCommand, changedShapes);
               }
             }
@@ -991,7 +991,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
                   if (horizontalPixels.HasValue && horizontalPixels.Value != resizedImage.ImageMagickImageData.Width || verticalPixels.HasValue && verticalPixels.Value != resizedImage.ImageMagickImageData.Height)
                   {
                     resizeCommand = CreateImageWithRasterChangeCommand(resizedImage);
-                    ImageRasterUtil.A(resizedImage, resolutionViewModel.HorizontalDpi, resolutionViewModel.VerticalDpi, resolutionViewModel.InterpolationMethod, Canvas.Document.Units);
+                    ImageRasterUtil.Resample(resizedImage, resolutionViewModel.HorizontalDpi, resolutionViewModel.VerticalDpi, resolutionViewModel.InterpolationMethod, Canvas.Document.Units);
                     AddImageCommand(resizedImage, actionToken, resizeCommand, changedShapes);
                   }
                 }

@@ -16,7 +16,7 @@ namespace A
         /// <summary>
         /// Puts the shapes on the clipboard with the unit of their model.
         /// </summary>
-        public static void A(List<Shape3D> shapes, Unit unit)
+        public static void Copy(List<Shape3D> shapes, Unit unit)
         {
             using (MemoryStream stream = new MemoryStream())
             {
@@ -39,7 +39,7 @@ namespace A
         /// Adds the shapes on the clipboard to the list; their unit (the first unit when the
         /// clipboard holds no 3D shapes).
         /// </summary>
-        public static Unit A(List<Shape3D> shapes)
+        public static Unit Paste(List<Shape3D> shapes)
         {
             IDataObject dataObject = Clipboard.GetDataObject();
             byte[] data = dataObject == null ? null : dataObject.GetData(Shape3DFormat) as byte[];

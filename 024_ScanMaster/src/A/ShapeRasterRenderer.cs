@@ -24,7 +24,7 @@ namespace A
         /// fill holds, lines lineWidth pixels wide. A bounds too large to draw gives no bitmap and
         /// says why in errorMessage.
         /// </summary>
-        public static Bitmap A(IEnumerator<IxtadorShape> shapes, IxtadorRectangle bounds, Unit units, float maximumError, float resolution, bool fill, int lineWidth, ref string errorMessage)
+        public static Bitmap Render(IEnumerator<IxtadorShape> shapes, IxtadorRectangle bounds, Unit units, float maximumError, float resolution, bool fill, int lineWidth, ref string errorMessage)
         {
             float pixelsPerUnit = resolution / units.CustomUnitsPerInch;
             int width = (int)Math.Ceiling(bounds.Width * pixelsPerUnit);
@@ -85,7 +85,7 @@ namespace A
         /// <summary>
         /// The drawn bitmap as the raster image keeps it: each pixel's grey level.
         /// </summary>
-        public static Bitmap A(Bitmap bitmap)
+        public static Bitmap ToGrayLevels(Bitmap bitmap)
         {
             if (bitmap == null)
             {

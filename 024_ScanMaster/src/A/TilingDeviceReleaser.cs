@@ -9,16 +9,16 @@ namespace A
     /// </summary>
     internal sealed class TilingDeviceReleaser
     {
-        internal IScanningService epe;
+        internal IScanningService scanningService;
 
-        internal ScanningDevice epf;
+        internal ScanningDevice device;
 
-        internal void A(object sender, DocumentScanningStatusEventArgs e)
+        internal void OnDocumentScanningStatusChanged(object sender, DocumentScanningStatusEventArgs e)
         {
             if (e.ScanningStatus != DocumentScanningStatus.Scanning)
             {
-                ((ScanDocument)sender).DocumentScanningStatusChanged -= A;
-                epe.ReleaseDevice(epf);
+                ((ScanDocument)sender).DocumentScanningStatusChanged -= OnDocumentScanningStatusChanged;
+                scanningService.ReleaseDevice(device);
             }
         }
     }

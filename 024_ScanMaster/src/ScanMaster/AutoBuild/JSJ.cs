@@ -2569,7 +2569,7 @@ namespace ScanMaster.AutoBuild
                 {
                     // Each shape whose id matches a selected id, without case, goes to the
                     // clipboard with the model's unit.
-                    Shape3DClipboard.A(new List<ThreeDCore.Shape3D>(
+                    Shape3DClipboard.Copy(new List<ThreeDCore.Shape3D>(
                         from shape in Model3D.Shape3DList
                         from id in selectedIds
                         where shape.ShapeId.Equals(id, StringComparison.OrdinalIgnoreCase)
@@ -2597,7 +2597,7 @@ namespace ScanMaster.AutoBuild
             try
             {
                 shapes = new List<ThreeDCore.Shape3D>();
-                ThreeDCore.Unit unit = Shape3DClipboard.A(shapes);
+                ThreeDCore.Unit unit = Shape3DClipboard.Paste(shapes);
                 if (shapes.Count > 0)
                 {
                     ids = new Collection<string>();

@@ -170,11 +170,11 @@ namespace ScanMaster.ExtensionElementChooserLogic
                 {
                     // The reader has to load the file before the parameterless A() can list its
                     // namespaces, so the order of these two calls matters.
-                    if (this.dllReader.A(this.reference))
+                    if (this.dllReader.Load(this.reference))
                     {
                         // Example: a reference of "C:\libs\Foo.dll" gives the DllName "Foo".
                         this.DllName = System.IO.Path.GetFileNameWithoutExtension(this.reference);
-                        this.NamespaceList = this.dllReader.A();
+                        this.NamespaceList = this.dllReader.GetNamespaces();
                         if (this.NamespaceList != null)
                         {
                             enumerator0 = this.NamespaceList.GetEnumerator();
