@@ -129,8 +129,8 @@ namespace A
             fieldSizeMenuItem = new ContextMenuItemInfo(string.Empty, QOK.A(242884), OnFieldSizeMenuItemClick);
             // The order is R, then T, then FitTrayInView. Canvas properties and grid limits are
             // applied first, so the initial fit uses the configured clipping rectangle and zoom.
-            R();
-            T();
+            UpdateCanvasProperties();
+            ApplyGridSettings();
             FitTrayInView();
             ((Ixtador.Forms.Cad.ICanvas)canvas).SetCanvasOperationActionFactory(new TrayCellCanvasOperationActionFactory(this));
             // Two different preference sources are subscribed. The first drives only the grid
@@ -996,7 +996,7 @@ namespace A
             }
         }
 
-        internal void R()
+        internal void UpdateCanvasProperties()
         {
             try
             {
@@ -1013,7 +1013,7 @@ namespace A
         /// Rebuilds the document from scratch with one image shape for each scan image whose id is
         /// in imageIds. Ids that match no scan image are ignored.
         /// </summary>
-        public void P(IEnumerable<Guid> imageIds)
+        public void RebuildImageShapes(IEnumerable<Guid> imageIds)
         {
             int index = default(int);
             ScanImage image = default(ScanImage);
@@ -1061,7 +1061,7 @@ namespace A
             }
         }
 
-        public void P(ICustomShape customShape)
+        public void AddCustomShape(ICustomShape customShape)
         {
             try
             {
@@ -1074,7 +1074,7 @@ namespace A
             }
         }
 
-        public void S()
+        public void TerminateCurrentActions()
         {
             try
             {
@@ -1090,7 +1090,7 @@ namespace A
         /// <summary>
         /// Switches the canvas to another unit. Nothing happens when the unit type is unchanged.
         /// </summary>
-        public void P(Ixtador.Framework.Unit unit, float xFactor, float yFactor, IEnumerable<Guid> imageIds)
+        public void ChangeUnit(Ixtador.Framework.Unit unit, float xFactor, float yFactor, IEnumerable<Guid> imageIds)
         {
             Ixtador.Framework.Unit currentUnit = default(Ixtador.Framework.Unit);
             float conversion = default(float);
@@ -1107,14 +1107,14 @@ namespace A
                     // The shapes are regenerated, the view origin and grid box are scaled by the
                     // same factor, and the grid limits are then reapplied for the new unit. Undo
                     // history is cleared last, because recorded edits are in the old units.
-                    P(imageIds);
+                    RebuildImageShapes(imageIds);
                     originX = H.ViewOriginX * conversion;
                     originY = H.ViewOriginY * conversion;
                     H.Environment.GridInfo.GridBox.LowerLeftPoint.Scale(conversion);
                     H.Environment.GridInfo.GridBox.UpperRightPoint.Scale(conversion);
                     H.UpdateViewport(originX, originY, H.ZoomFactor);
                     CanvasConfigurationUtility.UpdateGridBoxLimits(H, unit, xFactor, yFactor);
-                    U();
+                    ClearUndoRedoStack();
                 }
             }
             catch (Exception ex)
@@ -1124,7 +1124,7 @@ namespace A
             }
         }
 
-        public void T()
+        public void ApplyGridSettings()
         {
             Ixtador.Framework.Unit defaultUnit = default(Ixtador.Framework.Unit);
             float xFactor = default(float);
@@ -1134,7 +1134,7 @@ namespace A
                 defaultUnit = projectContext.ScanProject.ProjectSettings.DefaultUnit;
                 xFactor = projectContext.ScanProject.ProjectSettings.XFactor;
                 yFactor = projectContext.ScanProject.ProjectSettings.YFactor;
-                // T() forces the configured grid style and recomputes the grid box limits from the
+                // ApplyGridSettings() forces the configured grid style and recomputes the grid box limits from the
                 // project settings.
                 H.Environment.GridInfo.GridStyle = (GridStyle)ROK.A(133846);
                 CanvasConfigurationUtility.UpdateGridBoxLimits(H, defaultUnit, xFactor, yFactor);
@@ -1146,7 +1146,7 @@ namespace A
             }
         }
 
-        public void U()
+        public void ClearUndoRedoStack()
         {
             try
             {
@@ -1218,7 +1218,7 @@ namespace A
         /// A one-shot fit. The tray is fitted once, and the flag is then cleared so later calls do
         /// nothing until FitViewPending is set again.
         /// </summary>
-        internal void V()
+        internal void FitViewIfPending()
         {
             try
             {
@@ -1341,7 +1341,7 @@ namespace A
             }
         }
 
-        public void A(GridStyle gridStyle)
+        public void SetGridStyle(GridStyle gridStyle)
         {
             try
             {
@@ -1355,7 +1355,7 @@ namespace A
             }
         }
 
-        public void B()
+        public void Pan()
         {
             try
             {
@@ -1368,7 +1368,7 @@ namespace A
             }
         }
 
-        public void C()
+        public void ShowField()
         {
             try
             {
@@ -1411,7 +1411,7 @@ namespace A
             }
         }
 
-        public void E()
+        public void ZoomIn()
         {
             try
             {
@@ -1424,7 +1424,7 @@ namespace A
             }
         }
 
-        public void F()
+        public void ZoomOut()
         {
             try
             {
@@ -1437,7 +1437,7 @@ namespace A
             }
         }
 
-        public void G()
+        public void ZoomWindow()
         {
             try
             {

@@ -77,8 +77,8 @@ namespace A
                     if (trayCanvas == null)
                     {
                         trayCanvas = new TrayCellEditorControl(ScanProjectServices, TrayMarkingObject, this);
-                        trayCanvas.P(new TrayMarkingOverlayShape(TrayMarkingObject));
-                        trayCanvas.P(TrayMarkingObject.ScanImageIds);
+                        trayCanvas.AddCustomShape(new TrayMarkingOverlayShape(TrayMarkingObject));
+                        trayCanvas.RebuildImageShapes(TrayMarkingObject.ScanImageIds);
                     }
                     return trayCanvas;
                 }
@@ -445,7 +445,7 @@ namespace A
             {
                 if (trayCanvas != null)
                 {
-                    trayCanvas.P(TrayMarkingObject.ScanImageIds);
+                    trayCanvas.RebuildImageShapes(TrayMarkingObject.ScanImageIds);
                 }
                 RedrawCanvas();
             }
@@ -563,7 +563,7 @@ namespace A
                 UpdateTrayLayout();
                 if (trayCanvas != null)
                 {
-                    trayCanvas.V();
+                    trayCanvas.FitViewIfPending();
                     ((ITrayCellEditorCanvasHost)trayCanvas).J();
                 }
             }
@@ -615,7 +615,7 @@ namespace A
             {
                 if (trayCanvas != null)
                 {
-                    trayCanvas.P(unit, ScanProjectServices.ScanProject.ProjectSettings.XFactor, ScanProjectServices.ScanProject.ProjectSettings.YFactor, TrayMarkingObject.ScanImageIds);
+                    trayCanvas.ChangeUnit(unit, ScanProjectServices.ScanProject.ProjectSettings.XFactor, ScanProjectServices.ScanProject.ProjectSettings.YFactor, TrayMarkingObject.ScanImageIds);
                 }
             }
             catch (Exception ex)
