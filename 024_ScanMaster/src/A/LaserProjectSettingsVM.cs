@@ -333,7 +333,7 @@ namespace A
 		/// Copies the page values back into the project settings. DefaultUnit is not written here,
 		/// and the unit-dependent limits are not stored.
 		/// </summary>
-		public void WE()
+		public void SaveSettings()
 		{
 			projectSettings.LaserType = PreferredLaserType;
 			projectSettings.VariablePolyDelayEnabled = EnableVariablePolyDelay;

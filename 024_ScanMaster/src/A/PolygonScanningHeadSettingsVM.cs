@@ -416,7 +416,7 @@ internal class PolygonScanningHeadSettingsVM : PropertyStoreViewModelBase
 		}
 	}
 
-	public void XE()
+	public void SaveSettings()
 	{
 		try
 		{

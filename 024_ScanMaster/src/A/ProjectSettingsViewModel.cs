@@ -145,14 +145,14 @@ namespace A
                 CommitDone = ROK.A(49999) != 0;
                 TransformationProjectSettingsVM.fah();
                 MarkingAreaProjectSettingsVM.ZE();
-                LaserProjectSettingsVM.WE();
-                ScriptingProjectSettingsVM.WE();
+                LaserProjectSettingsVM.SaveSettings();
+                ScriptingProjectSettingsVM.SaveSettings();
                 GeneralProjectSettingsVM.WE();
                 TextEmbedProjectSettingsVM.WE();
-                TraceAlignProjectSettingsVM.WE();
+                TraceAlignProjectSettingsVM.SaveSettings();
                 // GeneralProjectSettingsVM is saved twice, WE above and XE here, and XE runs after
                 // the polygon head page. Keep this order when adding or moving page saves.
-                PolygonScanningHeadSettingsVM.XE();
+                PolygonScanningHeadSettingsVM.SaveSettings();
                 GeneralProjectSettingsVM.XE();
                 return;
             }

@@ -214,7 +214,7 @@ internal class ScriptingProjectSettingsVM : PropertyStoreViewModelBase
 		LoadScripts();
 	}
 
-	public void WE()
+	public void SaveSettings()
 	{
 		try
 		{

@@ -238,7 +238,7 @@ namespace A
 		/// Writes the nine trace values and the defaults flag back to the job settings. ProjectUnit
 		/// and the two segmentation limits are not written back.
 		/// </summary>
-		public void WE()
+		public void SaveSettings()
 		{
 			try
 			{
