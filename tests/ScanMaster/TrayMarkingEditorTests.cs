@@ -185,7 +185,7 @@ namespace Tests.ScanMasterPart
             var canvas = new CellCanvas();
             var undoCommands = new List<ICommand>();
 
-            new TrayCellImageEditingAction(canvas) { A = image }.MoveShape(3, 1, undoCommands);
+            new TrayCellImageEditingAction(canvas) { ImageShape = image }.MoveShape(3, 1, undoCommands);
 
             Assert.Equal(3f, line.StartPoint.X);
             Assert.Equal(6f, line.EndPoint.Y);

@@ -37,7 +37,7 @@ namespace A
         /// <summary>
         /// Identifier under which this manipulator reports itself through ManipulatorType.
         /// </summary>
-        public const IxtadorManipulatorType bfz = (IxtadorManipulatorType)1258;
+        public const IxtadorManipulatorType TypeId = (IxtadorManipulatorType)1258;
         public IxtadorManipulatorType ManipulatorType
         {
             get
@@ -46,7 +46,7 @@ namespace A
                 // a constant cannot fail on its own.
                 try
                 {
-                    return bfz;
+                    return TypeId;
                 }
                 catch (Exception ex)
                 {

@@ -346,7 +346,7 @@ namespace A
             }
             if (jumpsOverlay != null)
             {
-                jumpsOverlay.C();
+                jumpsOverlay.RequestRebuild();
                 originalShapesOverlay.RequestRefresh();
             }
             EG();

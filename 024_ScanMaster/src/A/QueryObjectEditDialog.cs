@@ -303,7 +303,7 @@ namespace A
         /// QueryObject must be set before this is called, since loading reads its name and text; a
         /// null QueryObject makes this throw.
         /// </summary>
-        internal void B()
+        internal void LoadQueryObject()
         {
             try
             {

@@ -27,7 +27,7 @@ namespace A
 		private long headerPosition;
 		private HKJ scanProjectServices;
 		private bool disposed;
-		public static int A => 1000;
+		public static int FormatVersion => 1000;
 
 		public SviFileWriter()
 		{
@@ -60,7 +60,7 @@ namespace A
 			// The signature, the version and the key take the first 12 bytes. WriteHeader records
 			// that offset as headerPosition, and scrambling starts there.
 			writer.Write(4293895194u);
-			writer.Write(A);
+			writer.Write(FormatVersion);
 			writer.Write(key);
 			WriteHeader();
 			WriteLayers();

@@ -500,7 +500,7 @@ internal class TilingJumpsOverlay : ICustomShape
     /// Marks the path as stale. The owner has to call this whenever shapes, tiles or the selection
     /// change, or the old path keeps being drawn.
     /// </summary>
-    public void C()
+    public void RequestRebuild()
     {
         try
         {

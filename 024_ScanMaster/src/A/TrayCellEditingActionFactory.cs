@@ -28,7 +28,7 @@ internal class TrayCellEditingActionFactory : EditingActionFactory
 				noEditing = true;
 				return new TrayCellImageEditingAction(host)
 				{
-					A = shape as TrayCellImageShape
+					ImageShape = shape as TrayCellImageShape
 				};
 			}
 			noEditing = false;

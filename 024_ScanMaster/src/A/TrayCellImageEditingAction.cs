@@ -24,13 +24,13 @@ namespace A
             this.host = host;
         }
 
-        public TrayCellImageShape A { get; set; }
+        public TrayCellImageShape ImageShape { get; set; }
 
         public override bool OnShape(float x, float y)
         {
             try
             {
-                return A.ShortestDistanceFromPoint(new IxtadorPoint(x, y)) <= IActionReceiver.DistanceToReal(IActionReceiver.Environment.SelectionPixelDistance);
+                return ImageShape.ShortestDistanceFromPoint(new IxtadorPoint(x, y)) <= IActionReceiver.DistanceToReal(IActionReceiver.Environment.SelectionPixelDistance);
             }
             catch (Exception ex)
             {
@@ -76,14 +76,14 @@ namespace A
             ImageExtensionParams change = default(ImageExtensionParams);
             try
             {
-                A.Move(dx, dy);
+                ImageShape.Move(dx, dy);
                 change = new ImageExtensionParams();
-                change.ImageIndex = A.ImageIndex;
+                change.ImageIndex = ImageShape.ImageIndex;
                 change.Action = ImageExtensionAction.Move;
                 change.XOffset = dx;
                 change.YOffset = dy;
                 host.ApplyImageChange(change);
-                undoCommands.Add(new CellEditorChangedCmd(host.UndoRedoTargetId, A.ImageIndex));
+                undoCommands.Add(new CellEditorChangedCmd(host.UndoRedoTargetId, ImageShape.ImageIndex));
                 host.NotifyCellsChanged();
             }
             catch (Exception ex)
@@ -99,7 +99,7 @@ namespace A
             try
             {
                 graphics.SetDrawingColor(IActionReceiver.Environment.EditingShapeColor);
-                foreach (IxtadorShape shape in A.Shapes)
+                foreach (IxtadorShape shape in ImageShape.Shapes)
                 {
                     moved = shape.Clone();
                     moved.Move(dx, dy);

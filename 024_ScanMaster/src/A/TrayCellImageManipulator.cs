@@ -12,7 +12,7 @@ using System;
 /// </summary>
 internal class TrayCellImageManipulator : IShapeManipulator
 {
-	public const IxtadorManipulatorType A = (IxtadorManipulatorType)1255;
+	public const IxtadorManipulatorType TypeId = (IxtadorManipulatorType)1255;
 
 	public IxtadorManipulatorType ManipulatorType
 	{
@@ -20,7 +20,7 @@ internal class TrayCellImageManipulator : IShapeManipulator
 		{
 			try
 			{
-				return A;
+				return TypeId;
 			}
 			catch (Exception error)
 			{
