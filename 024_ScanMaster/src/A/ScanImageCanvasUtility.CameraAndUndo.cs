@@ -264,7 +264,7 @@ namespace A {
                 // The serialization variable states are updated at most once per call, however
                 // many shapes support it. An empty sequence triggers no update.
                 if (hasSerialization) {
-                    this.pv.SerialNumberServices.UpdateSerializationVariableStates();
+                    this.projectServices.SerialNumberServices.UpdateSerializationVariableStates();
                 }
             }
             catch (Exception ex) {
@@ -316,10 +316,10 @@ namespace A {
                                 // read above are not passed.
                                 calibrationPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Calibration.png");
                                 if (System.IO.File.Exists(calibrationPath)) {
-                                    camera = pv.TwoDScanProjectService.CameraManager.OpenCameraWithCalibrationData(this, calibrationPath);
+                                    camera = projectServices.TwoDScanProjectService.CameraManager.OpenCameraWithCalibrationData(this, calibrationPath);
                                 }
                                 else {
-                                    camera = pv.TwoDScanProjectService.CameraManager.OpenCamera(this, preferences.CameraName, preferences.CameraCapabilityIndex, preferences.VideoRefreshRate, lowerLeftX, lowerLeftY, upperRightX, upperRightY);
+                                    camera = projectServices.TwoDScanProjectService.CameraManager.OpenCamera(this, preferences.CameraName, preferences.CameraCapabilityIndex, preferences.VideoRefreshRate, lowerLeftX, lowerLeftY, upperRightX, upperRightY);
                                 }
                                 AttachCamera(camera);
                             }
@@ -391,7 +391,7 @@ namespace A {
                     this.cameraElement.CameraPropertyChanged += this.OnCameraPropertyChanged;
                     this.cameraElement.CameraStarted += this.OnCameraStarted;
                     this.cameraElement.CameraStopped += this.OnCameraStopped;
-                    (this.pw as Ixtador.Forms.Cad.ICanvas).AddCustomShape(this.cameraElement);
+                    (this.hostCanvas as Ixtador.Forms.Cad.ICanvas).AddCustomShape(this.cameraElement);
                 }
             }
             catch (Exception ex) {
@@ -411,7 +411,7 @@ namespace A {
                     this.cameraElement.CameraPropertyChanged -= this.OnCameraPropertyChanged;
                     this.cameraElement.CameraStarted -= this.OnCameraStarted;
                     this.cameraElement.CameraStopped -= this.OnCameraStopped;
-                    (this.pw as Ixtador.Forms.Cad.ICanvas).RemoveCustomShape(this.cameraElement);
+                    (this.hostCanvas as Ixtador.Forms.Cad.ICanvas).RemoveCustomShape(this.cameraElement);
                     // Clearing the field is what lets InitializeCamera open a camera again.
                     this.cameraElement = null;
                 }
@@ -435,7 +435,7 @@ namespace A {
                         // An attached camera is renamed in place. Without one, only availability
                         // is refreshed before the camera is reinitialized.
                         if (this.cameraElement != null) {
-                            this.pv.TwoDScanProjectService.CameraManager.ChangeCameraName(this.cameraElement, preferences.CameraName);
+                            this.projectServices.TwoDScanProjectService.CameraManager.ChangeCameraName(this.cameraElement, preferences.CameraName);
                         }
                         else {
                             this.CanEnableVideo = CameraManager.IsCameraAvailable(ApplicationPreference.Instance.CameraPreferences.CameraName);
@@ -446,16 +446,16 @@ namespace A {
                     canvas.UpdateDrawing();
                 }
                 else if (propertyName == nameof(CameraPreferences.ShowVideo)) {
-                    this.SetVideoEnabled(this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences.ShowVideo);
+                    this.SetVideoEnabled(this.projectServices.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences.ShowVideo);
                 }
                 else if (propertyName == nameof(CameraPreferences.CameraCapabilityIndex)) {
                     if (this.cameraElement != null) {
-                        this.pv.TwoDScanProjectService.CameraManager.ChangeCameraCapabilityIndex(this.cameraElement, this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences.CameraCapabilityIndex, true);
+                        this.projectServices.TwoDScanProjectService.CameraManager.ChangeCameraCapabilityIndex(this.cameraElement, this.projectServices.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences.CameraCapabilityIndex, true);
                     }
                 }
                 else if (propertyName == nameof(CameraPreferences.VideoRefreshRate)) {
                     if (this.cameraElement != null) {
-                        this.pv.TwoDScanProjectService.CameraManager.ChangeCameraFrameRate(this.cameraElement, this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences.VideoRefreshRate, true);
+                        this.projectServices.TwoDScanProjectService.CameraManager.ChangeCameraFrameRate(this.cameraElement, this.projectServices.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences.VideoRefreshRate, true);
                     }
                 }
             }
@@ -513,7 +513,7 @@ namespace A {
                     upperRightY = 0;
                     // Raw preference values are passed here, not the unit-converted points.
                     GetVideoBoundary(preferences, ref lowerLeftX, ref lowerLeftY, ref upperRightX, ref upperRightY);
-                    this.pv.TwoDScanProjectService.CameraManager.UpdateCameraViewBoundary(this.cameraElement, lowerLeftX, lowerLeftY, upperRightX, upperRightY, true);
+                    this.projectServices.TwoDScanProjectService.CameraManager.UpdateCameraViewBoundary(this.cameraElement, lowerLeftX, lowerLeftY, upperRightX, upperRightY, true);
                     // After the boundary moves, the stored visibility flag is reapplied and the
                     // canvas is redrawn.
                     this.ApplyVideoVisibility(this.isVideoEnabled);
@@ -557,7 +557,7 @@ namespace A {
                     else {
                         this.cameraElement.ShowVideo = false;
                     }
-                    (this.pw as Ixtador.Forms.Cad.IActionReceiver).InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.All, false);
+                    (this.hostCanvas as Ixtador.Forms.Cad.IActionReceiver).InvalidateView(Ixtador.Forms.Cad.InvalidateViewLevels.All, false);
                     this.Canvas.UpdateDrawing();
                 }
             }
@@ -586,10 +586,10 @@ namespace A {
         /// </summary>
         public void ReinitializeCamera() {
             try {
-                this.InitializeCamera(this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences);
+                this.InitializeCamera(this.projectServices.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences);
                 if (!this.CanEnableVideo) {
                     if (this.cameraElement != null) {
-                        this.pv.TwoDScanProjectService.CameraManager.DisposeCameraElement(this.cameraElement);
+                        this.projectServices.TwoDScanProjectService.CameraManager.DisposeCameraElement(this.cameraElement);
                         this.SetVideoEnabled(false);
                     }
                 }
@@ -734,7 +734,7 @@ namespace A {
         /// </summary>
         public void UpdateGridBoxLimits() {
             try {
-                CanvasConfigurationUtility.UpdateGridBoxLimits(this.pw, this.Canvas.Document.Units, this.pv.ScanProject.ProjectSettings.XFactor, this.pv.ScanProject.ProjectSettings.YFactor);
+                CanvasConfigurationUtility.UpdateGridBoxLimits(this.hostCanvas, this.Canvas.Document.Units, this.projectServices.ScanProject.ProjectSettings.XFactor, this.projectServices.ScanProject.ProjectSettings.YFactor);
             }
             catch (Exception ex) {
                 ApplicationLog.AddException(ex, this);

@@ -285,7 +285,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
       // A shape matches its variable only if the variable still exists in the project and its
       // settings equal the shape's own. A renamed or edited variable therefore gives false rather
       // than throwing.
-      if (pv.ScanProject.LaserVariables.ContainsKey(laserProperty.VariableName) && ((LaserPropertyBase)pv.ScanProject.LaserVariables[laserProperty.VariableName].LaserProperties).AreEqualLaserProperties((LaserPropertyBase)laserProperty))
+      if (projectServices.ScanProject.LaserVariables.ContainsKey(laserProperty.VariableName) && ((LaserPropertyBase)projectServices.ScanProject.LaserVariables[laserProperty.VariableName].LaserProperties).AreEqualLaserProperties((LaserPropertyBase)laserProperty))
       {
         return ROK.A(19319) != 0;
       }
@@ -338,9 +338,9 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
             {
               // A shape whose own properties name a variable missing from the project keeps the
               // black colour.
-              if (pv.ScanProject.LaserVariables.ContainsKey(shapeProperties.VariableName))
+              if (projectServices.ScanProject.LaserVariables.ContainsKey(shapeProperties.VariableName))
               {
-                variable = pv.ScanProject.LaserVariables[shapeProperties.VariableName];
+                variable = projectServices.ScanProject.LaserVariables[shapeProperties.VariableName];
                 color = variable.Color;
                 shape.Color = IxtadorColor.FromRgb(color.R, color.G, color.B);
               }
@@ -382,7 +382,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
             }
             if (!string.IsNullOrEmpty(inheritedProperties.VariableName) && IsLaserPropertyEqualVariable(inheritedProperties))
             {
-              inheritedVariable = pv.ScanProject.LaserVariables[inheritedProperties.VariableName];
+              inheritedVariable = projectServices.ScanProject.LaserVariables[inheritedProperties.VariableName];
               color = inheritedVariable.Color;
               shape.Color = IxtadorColor.FromRgb(color.R, color.G, color.B);
             }
@@ -473,9 +473,9 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     {
       if (laserProperties != null)
       {
-        if (!string.IsNullOrEmpty(laserProperties.VariableName) && pv.ScanProject.LaserVariables.ContainsKey(laserProperties.VariableName))
+        if (!string.IsNullOrEmpty(laserProperties.VariableName) && projectServices.ScanProject.LaserVariables.ContainsKey(laserProperties.VariableName))
         {
-          variable = pv.ScanProject.LaserVariables[laserProperties.VariableName];
+          variable = projectServices.ScanProject.LaserVariables[laserProperties.VariableName];
           if (variable.Active)
           {
             // Only an active variable yields properties. An inactive or missing variable returns
@@ -500,7 +500,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   {
     try
     {
-      if (!pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.HideLargeVectorImageContent)
+      if (!projectServices.TwoDScanProjectService.ApplicationService.ApplicationPreference.HideLargeVectorImageContent)
       {
         Canvas.Environment.LogoView = (LogoViewOptions)ROK.A(19427);
       }
@@ -528,7 +528,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     {
       // The project's maximum segmentation error is held in the project's default unit. It is
       // converted once into the drawing's units before being applied to each shape.
-      segmentationError = Unit.ConvertToUnits(pv.ScanProject.ProjectSettings.DefaultUnit, A.ScanImageVM.ScanImage.ShapeDocument.Units, pv.ScanProject.ProjectSettings.MaximumSegmentationError);
+      segmentationError = Unit.ConvertToUnits(projectServices.ScanProject.ProjectSettings.DefaultUnit, A.ScanImageVM.ScanImage.ShapeDocument.Units, projectServices.ScanProject.ProjectSettings.MaximumSegmentationError);
       enumerator = instanceArgs.Shapes.GetEnumerator();
       try
       {
@@ -578,7 +578,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   {
     try
     {
-      ZoomTo(zoomText, pw, pv);
+      ZoomTo(zoomText, hostCanvas, projectServices);
     }
     catch (Exception ex)
     {
@@ -725,13 +725,13 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     {
       if (A.ScanImageVM.ScanProjectVM.ShowJumpsInsideShapes)
       {
-        W.Text = MJJ.DynamicUIData_ScanImageEditor_MnuItemShowJumpsOutsideShapes;
-        W.Image = QMJ.HideJumpsMenuButton;
+        jumpsMenuItem.Text = MJJ.DynamicUIData_ScanImageEditor_MnuItemShowJumpsOutsideShapes;
+        jumpsMenuItem.Image = QMJ.HideJumpsMenuButton;
       }
       else
       {
-        W.Text = MJJ.DynamicUIData_ScanImageEditor_MnuItemShowJumpsInsideShapes;
-        W.Image = QMJ.ShowJumpsMenuButton;
+        jumpsMenuItem.Text = MJJ.DynamicUIData_ScanImageEditor_MnuItemShowJumpsInsideShapes;
+        jumpsMenuItem.Image = QMJ.ShowJumpsMenuButton;
       }
     }
     catch (Exception ex)

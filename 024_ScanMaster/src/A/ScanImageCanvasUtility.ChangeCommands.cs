@@ -38,7 +38,7 @@ namespace A
             SnappingInfo snappingInfo = default(SnappingInfo);
             try
             {
-                snappingInfo = this.pv.TwoDScanProjectService.ProjectTypePreference.SnappingInfo;
+                snappingInfo = this.projectServices.TwoDScanProjectService.ProjectTypePreference.SnappingInfo;
                 this.Canvas.Snap.SnappingTypesEnabled = snappingInfo.SnapTypes;
                 this.Canvas.Snap.ObjectSnappingTypesEnabled = snappingInfo.ObjectSnappingTypes;
                 // Enforced grid snapping is the canvas's grid snapping threshold mode.
@@ -58,8 +58,8 @@ namespace A
         {
             try
             {
-                this.pv.TwoDScanProjectService.ProjectTypePreference.ApplicationPreferenceChanged -= OnApplicationPreferenceChanged;
-                this.pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged -= OnCanvasPreferenceChanged;
+                this.projectServices.TwoDScanProjectService.ProjectTypePreference.ApplicationPreferenceChanged -= OnApplicationPreferenceChanged;
+                this.projectServices.TwoDScanProjectService.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged -= OnCanvasPreferenceChanged;
                 if (this.contextMenu != null)
                 {
                     // Items are cleared before the container itself is disposed.
@@ -67,7 +67,7 @@ namespace A
                     this.contextMenu.Dispose();
                 }
                 if (this.cameraElement != null)
-                    this.pv.TwoDScanProjectService.CameraManager.DisposeCameraElement(this.cameraElement);
+                    this.projectServices.TwoDScanProjectService.CameraManager.DisposeCameraElement(this.cameraElement);
                 if (this.qs != null)
                 {
                     this.qs.Stop();
@@ -726,7 +726,7 @@ namespace A
                 token.AddCommand(viewportCommand);
                 this.Canvas.UndoRedoStack.ReturnToken(token);
                 // This runs after the token is returned and uses the document's new Units.
-                CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(this.Canvas, this.pv.ScanProject.ProjectSettings.XFactor, this.pv.ScanProject.ProjectSettings.YFactor, this.Canvas.Document.Units);
+                CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(this.Canvas, this.projectServices.ScanProject.ProjectSettings.XFactor, this.projectServices.ScanProject.ProjectSettings.YFactor, this.Canvas.Document.Units);
                 this.RaiseCursorPositionChanged();
                 this.A.LaserPropertiesVM.IF();
             }

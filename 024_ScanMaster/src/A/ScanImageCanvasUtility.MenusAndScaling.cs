@@ -63,7 +63,7 @@ namespace A
         {
             int numOfM;
 
-            this.pv.Y();
+            this.projectServices.Y();
             this.A.GC();
 
             this.UpdateUndoRedoHistory();
@@ -88,7 +88,7 @@ namespace A
             }
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasGridSpacingAndNudgeDistance(this.Canvas, this.Canvas.Document.Units);
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(this.Canvas,
-                this.pv.ScanProject.ProjectSettings.XFactor, this.pv.ScanProject.ProjectSettings.YFactor, this.Canvas.Document.Units);
+                this.projectServices.ScanProject.ProjectSettings.XFactor, this.projectServices.ScanProject.ProjectSettings.YFactor, this.Canvas.Document.Units);
 
             this.RelinkLaserVariables();
 
@@ -122,7 +122,7 @@ namespace A
 
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasGridSpacingAndNudgeDistance(this.Canvas, this.Canvas.Document.Units);
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(this.Canvas,
-                this.pv.ScanProject.ProjectSettings.XFactor, this.pv.ScanProject.ProjectSettings.YFactor, this.Canvas.Document.Units);
+                this.projectServices.ScanProject.ProjectSettings.XFactor, this.projectServices.ScanProject.ProjectSettings.YFactor, this.Canvas.Document.Units);
 
             this.RelinkLaserVariables();
 
@@ -151,7 +151,7 @@ namespace A
 
         private void ApplyGridStyle()
         {
-            Canvas.Environment.GridInfo.GridStyle = pv.TwoDScanProjectService.ProjectTypePreference.GridStyle;
+            Canvas.Environment.GridInfo.GridStyle = projectServices.TwoDScanProjectService.ProjectTypePreference.GridStyle;
 
             this.Canvas.UpdateDrawing();
 
@@ -164,7 +164,7 @@ namespace A
         /// </summary>
         private void ApplyGridStyleAndSpacing()
         {
-            Canvas.Environment.GridInfo.GridStyle = pv.TwoDScanProjectService.ProjectTypePreference.GridStyle;
+            Canvas.Environment.GridInfo.GridStyle = projectServices.TwoDScanProjectService.ProjectTypePreference.GridStyle;
 
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasGridSpacingAndNudgeDistance(this.Canvas, this.Canvas.Document.Units);
 
@@ -197,7 +197,7 @@ namespace A
                 case "Canvas Snap":
                 case "Y Axis Origin":
                     {
-                        this.OnPreferenceChanged(pw, e.ChangedPropertyName);
+                        this.OnPreferenceChanged(hostCanvas, e.ChangedPropertyName);
 
                         break;
                     }
@@ -314,7 +314,7 @@ namespace A
         private string GetUniqueVariableName(string variableName)
         {
             int matchCount = 0;
-            var variables = pv.ProjectVariableList;
+            var variables = projectServices.ProjectVariableList;
 
             for (int i = 0; i < variables.Count; i++)
             {

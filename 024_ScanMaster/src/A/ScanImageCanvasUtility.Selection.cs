@@ -475,7 +475,7 @@ namespace A
         /// <summary>
         /// Checks name uniqueness case-insensitively, using an ordinal comparison, against two
         /// sets: the serial-number variable names and the keys of the project's laser variables.
-        /// For example, "Lot" collides with "LOT". When pv is null, no names are checked and the
+        /// For example, "Lot" collides with "LOT". When projectServices is null, no names are checked and the
         /// result is false.
         /// </summary>
         public Boolean VariableNameAlreadyExisting(String newName)
@@ -487,9 +487,9 @@ namespace A
             String laserVariableName = default(String);
             try
             {
-                if (pv != null)
+                if (projectServices != null)
                 {
-                    variableNameEnumerator = pv.VariableNames.GetEnumerator();
+                    variableNameEnumerator = projectServices.VariableNames.GetEnumerator();
                     try
                     {
                         while (variableNameEnumerator.MoveNext())
@@ -511,7 +511,7 @@ namespace A
                     }
                     // The dictionary key enumerator is a struct, so it is disposed without a null
                     // check.
-                    laserVariableEnumerator = pv.ScanProject.LaserVariables.Keys.GetEnumerator();
+                    laserVariableEnumerator = projectServices.ScanProject.LaserVariables.Keys.GetEnumerator();
                     try
                     {
                         while (laserVariableEnumerator.MoveNext())
@@ -647,8 +647,8 @@ namespace A
             }
         }
         /// <summary>
-        /// The three laser timing values are read from the project settings through pv. They throw
-        /// if pv or its project is null.
+        /// The three laser timing values are read from the project settings through projectServices. They throw
+        /// if projectServices or its project is null.
         /// </summary>
         public Single LaserModulationDelay
         {
@@ -656,7 +656,7 @@ namespace A
             {
                 try
                 {
-                    return pv.ScanProject.ProjectSettings.LaserModulationDelay;
+                    return projectServices.ScanProject.ProjectSettings.LaserModulationDelay;
                 }
                 catch (Exception ex)
                 {
@@ -671,7 +671,7 @@ namespace A
             {
                 try
                 {
-                    return pv.ScanProject.ProjectSettings.LaserPulseSkew;
+                    return projectServices.ScanProject.ProjectSettings.LaserPulseSkew;
                 }
                 catch (Exception ex)
                 {
@@ -686,7 +686,7 @@ namespace A
             {
                 try
                 {
-                    return pv.ScanProject.ProjectSettings.LaserOffLag;
+                    return projectServices.ScanProject.ProjectSettings.LaserOffLag;
                 }
                 catch (Exception ex)
                 {
@@ -784,7 +784,7 @@ namespace A
             {
                 try
                 {
-                    return pv.ScanProject.ProjectSettings.XFactor;
+                    return projectServices.ScanProject.ProjectSettings.XFactor;
                 }
                 catch (Exception ex)
                 {

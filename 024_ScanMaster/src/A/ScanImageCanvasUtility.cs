@@ -24,7 +24,7 @@ namespace A
             {
                 try
                 {
-                    return pw;
+                    return hostCanvas;
                 }
                 catch (Exception ex)
                 {
@@ -161,7 +161,7 @@ namespace A
             {
                 try
                 {
-                    return pv.TwoDScanProjectService.ProjectTypePreference.GridStyle;
+                    return projectServices.TwoDScanProjectService.ProjectTypePreference.GridStyle;
                 }
                 catch (Exception ex)
                 {
@@ -173,7 +173,7 @@ namespace A
             {
                 try
                 {
-                    pv.TwoDScanProjectService.ProjectTypePreference.GridStyle = value;
+                    projectServices.TwoDScanProjectService.ProjectTypePreference.GridStyle = value;
                     RaisePropertyChanged(() => CanvasGridStyle);
                 }
                 catch (Exception ex)
@@ -203,7 +203,7 @@ namespace A
             {
                 try
                 {
-                    InitializeCamera(pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences);
+                    InitializeCamera(projectServices.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences);
                     SetVideoEnabled(value);
                 }
                 catch (Exception ex)
@@ -788,18 +788,18 @@ namespace A
         {
             try
             {
-                pv = services;
-                pw = canvas;
+                projectServices = services;
+                hostCanvas = canvas;
                 A = new ONJ(scanImageVM);
                 canvasId = canvas.CanvasId;
                 shapeIndexSearcher = new ShapeCompositeIndexSearcher(canvas.Document);
                 RegisterUndoRedoTargets();
                 undoHistoryVM = new UndoRedoHistoryVM { UndoRedoHistoryClickCommand = UndoHistoryClickCommand };
                 redoHistoryVM = new UndoRedoHistoryVM { UndoRedoHistoryClickCommand = RedoHistoryClickCommand };
-                jumpPathOverlay = new JumpPathOverlay(scanImageVM, pv.TwoDScanProjectService);
+                jumpPathOverlay = new JumpPathOverlay(scanImageVM, projectServices.TwoDScanProjectService);
                 Canvas.AddCustomShape(jumpPathOverlay);
-                W = new ContextMenuItemInfo(string.Empty, string.Empty, new EventHandler(WE));
-                W.Tag = (ScanImageEditorCommand)ROK.A(19479);
+                jumpsMenuItem = new ContextMenuItemInfo(string.Empty, string.Empty, new EventHandler(WE));
+                jumpsMenuItem.Tag = (ScanImageEditorCommand)ROK.A(19479);
                 canvas.MouseMove += OnCanvasMouseMove;
                 canvas.KeyDown += OnCanvasKeyDown;
                 canvas.ViewportChanged += OnCanvasViewportChanged;
@@ -813,8 +813,8 @@ namespace A
                 canvas.UndoRedoStack.ActionTokenIssued += OnActionTokenIssued;
                 canvas.UndoRedoStack.AfterUndoAction += OnUndoPerformed;
                 canvas.UndoRedoStack.AfterRedoAction += OnRedoPerformed;
-                pv.TwoDScanProjectService.ProjectTypePreference.ApplicationPreferenceChanged += OnApplicationPreferenceChanged;
-                pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged += OnCanvasPreferenceChanged;
+                projectServices.TwoDScanProjectService.ProjectTypePreference.ApplicationPreferenceChanged += OnApplicationPreferenceChanged;
+                projectServices.TwoDScanProjectService.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged += OnCanvasPreferenceChanged;
                 UpdateGridBoxLimits();
                 ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasProperties(Canvas);
                 ApplyGridStyle();
@@ -841,7 +841,7 @@ namespace A
                     return;
                 }
                 UpdateJumpsMenuItem();
-                evnt.Menus.Add(W);
+                evnt.Menus.Add(jumpsMenuItem);
                 CloseContextMenu();
                 contextMenu = new ContextMenuStrip();
                 contextMenu.Items.AddRange(CreateMenuItems(evnt.Menus).ToArray());
@@ -862,7 +862,7 @@ namespace A
         {
             try
             {
-                UpdateRibbonZoom(pv, pw);
+                UpdateRibbonZoom(projectServices, hostCanvas);
             }
             catch (Exception ex)
             {
@@ -1017,8 +1017,8 @@ namespace A
                 if (shape.ShapeType == IxtadorShapeType.Hatch)
                 {
                     IxtadorHatch hatch = (IxtadorHatch)shape;
-                    IHatchEditingDialog dialog = (IHatchEditingDialog)pw.CanvasDialogFactory.CreateDialog(CanvasDialogType.HatchingEditing);
-                    dialog.Initialize(hatch, pw);
+                    IHatchEditingDialog dialog = (IHatchEditingDialog)hostCanvas.CanvasDialogFactory.CreateDialog(CanvasDialogType.HatchingEditing);
+                    dialog.Initialize(hatch, hostCanvas);
                     if (dialog.ShowFormModal() != DialogResult.OK)
                     {
                         return;
@@ -1028,15 +1028,15 @@ namespace A
                     hatch.ClearHatchPatterns();
                     hatch.AddHatchPatterns(Ixtador.Framework.Util.HatchUtil.CreateDeepClone(dialog.PatternList));
                     hatch.InvalidateLoadedData();
-                    pw.InvalidateView(InvalidateViewLevels.ShapeLayers);
-                    ((IActionReceiver)pw).ShapePropertyChanged(hatch);
+                    hostCanvas.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    ((IActionReceiver)hostCanvas).ShapePropertyChanged(hatch);
                     token.AddCommand(CreateHatchPropertyChangeCommands((IxtadorHatch)original, hatch));
                 }
                 else if (shape.ShapeType == IxtadorShapeType.PolarArray)
                 {
                     IxtadorPolarArray polarArray = (IxtadorPolarArray)shape;
-                    IPolarArrayEditingDialog dialog = (IPolarArrayEditingDialog)pw.CanvasDialogFactory.CreateDialog(CanvasDialogType.PolarArrayEditing);
-                    dialog.Initialize(pw, polarArray);
+                    IPolarArrayEditingDialog dialog = (IPolarArrayEditingDialog)hostCanvas.CanvasDialogFactory.CreateDialog(CanvasDialogType.PolarArrayEditing);
+                    dialog.Initialize(hostCanvas, polarArray);
                     if (dialog.ShowFormModal() != DialogResult.OK)
                     {
                         return;
@@ -1048,15 +1048,15 @@ namespace A
                     polarArray.ShapeListBasePoint.Y = dialog.BasePointY;
                     polarArray.RotateEachItem = dialog.RotateEachItem;
                     polarArray.Center.Copy(dialog.CenterX, dialog.CenterY);
-                    pw.InvalidateView(InvalidateViewLevels.ShapeLayers);
-                    ((IActionReceiver)pw).ShapePropertyChanged(polarArray);
+                    hostCanvas.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    ((IActionReceiver)hostCanvas).ShapePropertyChanged(polarArray);
                     token.AddCommand(CreateShapePropertyChangeCommand(original, polarArray));
                 }
                 else if (shape.ShapeType == IxtadorShapeType.RectangularArray)
                 {
                     IxtadorRectangularArray array = (IxtadorRectangularArray)shape;
-                    IRectangularArrayEditingDialog dialog = (IRectangularArrayEditingDialog)pw.CanvasDialogFactory.CreateDialog(CanvasDialogType.RectangularArrayEditing);
-                    dialog.Initialize(array, pw);
+                    IRectangularArrayEditingDialog dialog = (IRectangularArrayEditingDialog)hostCanvas.CanvasDialogFactory.CreateDialog(CanvasDialogType.RectangularArrayEditing);
+                    dialog.Initialize(array, hostCanvas);
                     if (dialog.ShowFormModal() != DialogResult.OK)
                     {
                         return;
@@ -1069,8 +1069,8 @@ namespace A
                     array.RowOffset = dialog.RowOffset;
                     array.ArrayScanDirection = dialog.RectangularArrayScanningDirection;
                     array.CellScanDirection = dialog.RectangularArrayCellScanningDirection;
-                    pw.InvalidateView(InvalidateViewLevels.ShapeLayers);
-                    ((IActionReceiver)pw).ShapePropertyChanged(array);
+                    hostCanvas.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    ((IActionReceiver)hostCanvas).ShapePropertyChanged(array);
                     token.AddCommand(CreateShapePropertyChangeCommand(original, array));
                 }
                 else
@@ -1088,8 +1088,8 @@ namespace A
         }
 
         private ONJ A;
-        private HKJ pv;
-        private Ixtador.Forms.Canvas pw;
+        private HKJ projectServices;
+        private Ixtador.Forms.Canvas hostCanvas;
         private ContextMenuItemInfo px;
         private ContextMenuItemInfo B;
         private ContextMenuItemInfo C;
@@ -1112,7 +1112,7 @@ namespace A
         private ContextMenuItemInfo T;
         private ContextMenuItemInfo U;
         private ContextMenuItemInfo V;
-        private ContextMenuItemInfo W;
+        private ContextMenuItemInfo jumpsMenuItem;
         private ContextMenuItemInfo X;
         private ContextMenuItemInfo Y;
         private ContextMenuItemInfo Z;
