@@ -759,7 +759,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="sender">The sender.</param>
   /// <param name="evnt">The evnt.</param>
-  private void YE(object sender, EventArgs evnt)
+  private void OnImageMenuItemClick(object sender, EventArgs evnt)
   {
     ContextMenuItemInfo menuItem = default(ContextMenuItemInfo);
     List<IxtadorShape> changedShapes = default(List<IxtadorShape>);

@@ -354,10 +354,10 @@ namespace A
         /// </summary>
         private void ScaleImageLaserProperties(float factor, Ixtador.Framework.Unit oldUnit, Ixtador.Framework.Unit newUnit, Ixtador.Framework.UndoRedo.ActionToken token)
         {
-            float aiG = float.NaN;
+            float timeScale = float.NaN;
             ScanMasterDesigner.Framework.LaserPropertyUtil.ScaleLaserProperties(this.A.ScanImageVM.ScanImage.LaserProperties, factor);
 
-            var cmd = new ScanMaster.UndoRedo.UnitsChangedCmd(this.imageTargetId, oldUnit, newUnit, factor, aiG);
+            var cmd = new ScanMaster.UndoRedo.UnitsChangedCmd(this.imageTargetId, oldUnit, newUnit, factor, timeScale);
             token.AddCommand(cmd);
         }
 
