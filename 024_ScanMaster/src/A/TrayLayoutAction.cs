@@ -511,9 +511,9 @@ namespace A
         private void UpdateScanProgress()
         {
             IList<SentinelArguments> listCell = trayVisual.Cells;
-            // TrayMarkingHelper.A groups the scanned entries by cell Index. Cells whose Index is not a key in
+            // TrayMarkingHelper.CreateSerialUpdateCriteria groups the scanned entries by cell Index. Cells whose Index is not a key in
             // this dictionary are left unchanged.
-            Dictionary<string, List<TraySerialUpdateItem>> scanCellDict = TrayMarkingHelper.A(automationObject, viewModel, listCell);
+            Dictionary<string, List<TraySerialUpdateItem>> scanCellDict = TrayMarkingHelper.CreateSerialUpdateCriteria(automationObject, viewModel, listCell);
 
             ApplyScanResults(scanCellDict);
         }

@@ -129,9 +129,9 @@ namespace A
 				}
 				string serialNumberVariableNamesString = trayObject.SerialNumberVariableNamesString;
 				TrayMarkingLayout layout = TrayMarkingHelper.CreateLayout(trayObject, project);
-				// Only the StepAll entries of the criteria returned by B are rendered into the
+				// Only the StepAll entries of the criteria returned by CreateCellSerialUpdateCriteria are rendered into the
 				// script.
-				string updateCriteriaText = TrayMarkingHelper.A(TrayMarkingHelper.B(trayObject, project, layout.Cells));
+				string updateCriteriaText = TrayMarkingHelper.FormatStepAllVariables(TrayMarkingHelper.CreateCellSerialUpdateCriteria(trayObject, project, layout.Cells));
 				string format = ZFK.A(QOK.A(241599), QOK.A(241622));
 				object[] args = new object[50]
 				{
@@ -571,7 +571,7 @@ namespace A
 		/// StepAll, each followed by the 114062 separator. An empty lookup yields just the opening
 		/// and closing text.
 		/// </summary>
-		public static string A(Dictionary<string, List<TraySerialUpdateItem>> lookup)
+		public static string FormatStepAllVariables(Dictionary<string, List<TraySerialUpdateItem>> lookup)
 		{
 			try
 			{
@@ -601,7 +601,7 @@ namespace A
 			}
 		}
 
-		public static string B(Dictionary<string, List<TraySerialUpdateItem>> lookup)
+		public static string FormatIncrementAllVariables(Dictionary<string, List<TraySerialUpdateItem>> lookup)
 		{
 			try
 			{
@@ -636,7 +636,7 @@ namespace A
 		/// counts from 1 to columnCount and wraps, so the list is treated as row-major. Only the
 		/// first TraySerialUpdateItem per serial variable per cell is kept.
 		/// </summary>
-		public static Dictionary<string, List<TraySerialUpdateItem>> A(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
+		public static Dictionary<string, List<TraySerialUpdateItem>> CreateSerialUpdateCriteria(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
 		{
 			try
 			{
@@ -650,7 +650,7 @@ namespace A
 				Dictionary<string, List<TraySerialUpdateItem>> dictionary = new Dictionary<string, List<TraySerialUpdateItem>>();
 				// columnMarking[c] is false when column c has exactly columnCount unmarked cells
 				// across all rows. The comparison is against columnCount, not the row count.
-				List<bool> columnMarking = TrayMarkingHelper.A(cells, columnCount);
+				List<bool> columnMarking = TrayMarkingHelper.GetColumnMarking(cells, columnCount);
 				foreach (SentinelArguments cell in cells)
 				{
 					if (!cell.Marking)
@@ -738,12 +738,12 @@ namespace A
 		/// Starts with an empty list for every cell, then adds FirstCellOnRow for serial variables
 		/// set to UpdateOnEachCell on marked cells.
 		/// </summary>
-		public static Dictionary<string, List<TraySerialUpdateItem>> B(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
+		public static Dictionary<string, List<TraySerialUpdateItem>> CreateCellSerialUpdateCriteria(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
 		{
 			try
 			{
-				Dictionary<string, List<TraySerialUpdateItem>> dictionary = TrayMarkingHelper.A(cells);
-				TrayMarkingHelper.A(dictionary, project, cells);
+				Dictionary<string, List<TraySerialUpdateItem>> dictionary = TrayMarkingHelper.CreateEmptyCriteria(cells);
+				TrayMarkingHelper.AddCellWiseCriteria(dictionary, project, cells);
 				return dictionary;
 			}
 			catch (Exception ex)
@@ -753,7 +753,7 @@ namespace A
 			}
 		}
 
-		private static Dictionary<string, List<TraySerialUpdateItem>> A(IList<SentinelArguments> cells)
+		private static Dictionary<string, List<TraySerialUpdateItem>> CreateEmptyCriteria(IList<SentinelArguments> cells)
 		{
 			try
 			{
@@ -773,7 +773,7 @@ namespace A
 			}
 		}
 
-		private static void A(Dictionary<string, List<TraySerialUpdateItem>> lookup, HKJ project, IList<SentinelArguments> cells)
+		private static void AddCellWiseCriteria(Dictionary<string, List<TraySerialUpdateItem>> lookup, HKJ project, IList<SentinelArguments> cells)
 		{
 			try
 			{
@@ -1113,7 +1113,7 @@ namespace A
 				int unmarkedCount = 1;
 				int rowCount = trayObject.MarkingTray.RowCount;
 				int columnCount = trayObject.MarkingTray.ColumnCount;
-				Dictionary<string, List<TraySerialUpdateItem>> dictionary = TrayMarkingHelper.A(cells);
+				Dictionary<string, List<TraySerialUpdateItem>> dictionary = TrayMarkingHelper.CreateEmptyCriteria(cells);
 				Dictionary<string, List<TraySerialUpdateItem>> dictionary2 = new Dictionary<string, List<TraySerialUpdateItem>>();
 				// Rebuilds the dictionary in numeric key order "0" through rowCount*columnCount-1,
 				// so later ElementAt access follows cell index. It throws KeyNotFoundException if
@@ -1187,7 +1187,7 @@ namespace A
 				int unmarkedCount = 1;
 				_ = trayObject.MarkingTray.RowCount;
 				int columnCount = trayObject.MarkingTray.ColumnCount;
-				Dictionary<string, List<TraySerialUpdateItem>> dictionary = TrayMarkingHelper.A(cells);
+				Dictionary<string, List<TraySerialUpdateItem>> dictionary = TrayMarkingHelper.CreateEmptyCriteria(cells);
 				foreach (SentinelArguments cell in cells)
 				{
 					if (!cell.Marking)
@@ -1287,7 +1287,7 @@ namespace A
 			}
 		}
 
-		private static List<bool> A(IList<SentinelArguments> cells, int columnCount)
+		private static List<bool> GetColumnMarking(IList<SentinelArguments> cells, int columnCount)
 		{
 			try
 			{
