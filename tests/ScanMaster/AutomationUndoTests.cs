@@ -17,7 +17,7 @@ namespace Tests.ScanMasterPart
 
             public int Refreshed { get; private set; }
 
-            public void IF() { Refreshed++; }
+            public void RefreshValues() { Refreshed++; }
         }
 
         [Fact]

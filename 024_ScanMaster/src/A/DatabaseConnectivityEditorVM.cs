@@ -57,7 +57,7 @@ namespace A
                 {
                     SetConnection(dialog.ConnectionString);
                     ScanProjectVM.ProjectEditorDirty = true;
-                    IF();
+                    RefreshValues();
                 }
             }
         }
@@ -77,7 +77,7 @@ namespace A
         /// <summary>
         /// The object's values changed (an edit, an undo or a redo): the view reads them again.
         /// </summary>
-        public void IF()
+        public void RefreshValues()
         {
             RaisePropertyChanged(() => ConnectionString);
         }

@@ -246,7 +246,7 @@ namespace A
 				}
 				// The duplicate lookup is skipped when the name equals the original, so an
 				// existing query can keep its own name.
-				if (string.Compare(textBoxQueryName.Text, originalQueryName, StringComparison.Ordinal) != 0 && ownerForm.PE(textBoxQueryName.Text))
+				if (string.Compare(textBoxQueryName.Text, originalQueryName, StringComparison.Ordinal) != 0 && ownerForm.QueryNameExists(textBoxQueryName.Text))
 				{
 					errorProviderName.SetError(textBoxQueryName, string.Format(CultureInfo.CurrentCulture, MJJ.Database_QueryEditorQueryNameAlreadyExist));
 					return false;

@@ -178,7 +178,7 @@ namespace A
                 {
                     // Asked only after the empty and validity checks pass, so the lookup never
                     // receives an empty or invalid name.
-                    if (this.DatabaseEditorServices.PE(this.queryNameTextBox.Text))
+                    if (this.DatabaseEditorServices.QueryNameExists(this.queryNameTextBox.Text))
                     {
                         this.errorProvider.SetError(this.queryNameTextBox, MJJ.QueryEditForm_AlreadyExists);
                         return false;

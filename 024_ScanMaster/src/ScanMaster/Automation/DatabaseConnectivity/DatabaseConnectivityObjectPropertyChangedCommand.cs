@@ -104,7 +104,7 @@ namespace ScanMaster.Automation.DatabaseConnectivity
                 RestorePropertyValuesFromState(databaseConnectivityAfterState, databaseConnectivityObject);
                 // Runs after the values are copied so the owning object reacts to the restored
                 // state.
-                restorable.IF();
+                restorable.RefreshValues();
             }
             catch (Exception ex)
             {
@@ -125,7 +125,7 @@ namespace ScanMaster.Automation.DatabaseConnectivity
                 global::A.IDatabaseConnectivityEditor restorable = (global::A.IDatabaseConnectivityEditor)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
                 databaseConnectivityObject = restorable.DatabaseConnectionAutomationObject;
                 RestorePropertyValuesFromState(databaseConnectivityBeforeState, databaseConnectivityObject);
-                restorable.IF();
+                restorable.RefreshValues();
             }
             catch (Exception ex)
             {
