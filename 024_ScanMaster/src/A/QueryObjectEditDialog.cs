@@ -178,7 +178,7 @@ namespace A
                 {
                     // Asked only after the empty and validity checks pass, so the lookup never
                     // receives an empty or invalid name.
-                    if (this.DatabaseEditorServices.PE(this.queryNameTextBox.Text))
+                    if (this.DatabaseEditorServices.QueryNameExists(this.queryNameTextBox.Text))
                     {
                         this.errorProvider.SetError(this.queryNameTextBox, MJJ.QueryEditForm_AlreadyExists);
                         return false;
@@ -303,7 +303,7 @@ namespace A
         /// QueryObject must be set before this is called, since loading reads its name and text; a
         /// null QueryObject makes this throw.
         /// </summary>
-        internal void B()
+        internal void LoadQueryObject()
         {
             try
             {

@@ -33,7 +33,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="sender">The source of the event.</param>
   /// <param name="evnt">The <see cref="T:System.Windows.Forms.MouseEventArgs" /> instance containing the event data.</param>
-  private void WE(object sender, System.Windows.Forms.MouseEventArgs evnt)
+  private void OnCanvasMouseMove(object sender, System.Windows.Forms.MouseEventArgs evnt)
   {
     try
     {
@@ -52,27 +52,27 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="sender">The source of the event.</param>
   /// <param name="evnt">The <see cref="T:Ixtador.Forms.Cad.ShapeEventArgs" /> instance containing the event data.</param>
-  private void XE(object sender, ShapeEventArgs evnt)
+  private void OnCanvasShapesDeleted(object sender, ShapeEventArgs evnt)
   {
     try
     {
-      if (qo)
+      if (isHandlingCanvasEvent)
       {
         return;
       }
       // Set the re-entrancy guard before touching the tree, property page or laser panel, so
       // canvas events raised by those updates return early instead of recursing into this handler.
-      qo = ROK.A(19279) != 0;
+      isHandlingCanvasEvent = ROK.A(19279) != 0;
       UpdateSerializationStates(evnt.Shapes);
       // The tree drops the deleted shapes before the laser panel is refreshed for the current
       // layer, so the panel never reads nodes that are gone.
       A.Shape2DTreeVM.OnDeleteShapes(evnt.Shapes);
       UpdatePastedShapeVariables(evnt);
-      pz.RequestRebuild();
+      jumpPathOverlay.RequestRebuild();
       A.LaserPropertiesVM.WE(Canvas.CurrentLayer);
       // The guard must be cleared on the normal path. If a step throws, the flag is not reset
       // here, and later guarded handlers keep returning early.
-      qo = ROK.A(19283) != 0;
+      isHandlingCanvasEvent = ROK.A(19283) != 0;
     }
     catch (Exception ex)
     {
@@ -86,11 +86,11 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="sender">The source of the event.</param>
   /// <param name="evnt">The <see cref="T:Ixtador.Forms.Cad.ViewportChangeEventArgs" /> instance containing the event data.</param>
-  private void WE(object sender, ViewportChangeEventArgs evnt)
+  private void OnCanvasViewportChanged(object sender, ViewportChangeEventArgs evnt)
   {
     try
     {
-      KE();
+      UpdateRibbonZoom();
     }
     catch (Exception ex)
     {
@@ -104,7 +104,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="sender">The source of the event.</param>
   /// <param name="evnt">The <see cref="T:System.Windows.Forms.KeyEventArgs" /> instance containing the event data.</param>
-  private void WE(object sender, System.Windows.Forms.KeyEventArgs evnt)
+  private void OnCanvasKeyDown(object sender, System.Windows.Forms.KeyEventArgs evnt)
   {
     try
     {
@@ -121,28 +121,28 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="sender">The sender.</param>
   /// <param name="evnt">The evnt.</param>
-  private void YE(object sender, ShapeEventArgs evnt)
+  private void OnCanvasShapesSelected(object sender, ShapeEventArgs evnt)
   {
     try
     {
-      if (qo)
+      if (isHandlingCanvasEvent)
       {
         return;
       }
       // While the guard is set, a selection change raised by the property page or the tree during
       // this update is ignored.
-      qo = ROK.A(19287) != 0;
+      isHandlingCanvasEvent = ROK.A(19287) != 0;
       // The property page is refreshed from the canvas selection first. The laser panel and the
       // tree are then synced to the same selection.
-      WE();
+      UpdateShapePropertyPage();
       A.LaserPropertiesVM.WE(Canvas.SelectedShapes);
       // The tree takes the shapes named in the event for property refresh, but its selection comes
       // from the canvas, which may hold more shapes than the event does.
       A.Shape2DTreeVM.SetShapePropertyChange(evnt.Shapes);
       A.Shape2DTreeVM.SetSelectedShapes(Canvas.SelectedShapes);
-      pz.RequestRebuild();
+      jumpPathOverlay.RequestRebuild();
       A.GC();
-      qo = ROK.A(19291) != 0;
+      isHandlingCanvasEvent = ROK.A(19291) != 0;
     }
     catch (Exception ex)
     {
@@ -151,26 +151,26 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     }
   }
 
-  private void ZE(object sender, ShapeEventArgs evnt)
+  private void OnCanvasShapesAdded(object sender, ShapeEventArgs evnt)
   {
     try
     {
-      if (qo)
+      if (isHandlingCanvasEvent)
       {
         return;
       }
       // Order matters for added shapes. Laser colours and cleanup run first, then lead-in/out and
       // default extenders, then layer lock and disable flags. The tree is told last, so it shows
       // shapes that are already fully set up.
-      qo = ROK.A(19295) != 0;
+      isHandlingCanvasEvent = ROK.A(19295) != 0;
       UpdateSerializationStates(evnt.Shapes);
       UpdatePastedShapeVariables(evnt);
-      YE(evnt);
-      XE(evnt);
-      WE(evnt);
+      SetDefaultExtenders(evnt);
+      CopyLayerFlagsToShapes(evnt);
+      UpdateShapeLaserProperties(evnt);
       A.Shape2DTreeVM.OnAddShapes(evnt.Shapes);
-      pz.RequestRebuild();
-      qo = ROK.A(19299) != 0;
+      jumpPathOverlay.RequestRebuild();
+      isHandlingCanvasEvent = ROK.A(19299) != 0;
     }
     catch (Exception ex)
     {
@@ -179,20 +179,20 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     }
   }
 
-  private void AF(object sender, ShapeEventArgs evnt)
+  private void OnCanvasShapeDocumentChanged(object sender, ShapeEventArgs evnt)
   {
     try
     {
-      if (qo)
+      if (isHandlingCanvasEvent)
       {
         return;
       }
       // The guard keeps the shape-tree rebuild and the image reselection from re-entering the
       // canvas event handlers.
-      qo = ROK.A(19303) != 0;
+      isHandlingCanvasEvent = ROK.A(19303) != 0;
       A.Shape2DTreeVM.UpdateShapeTree();
       SelectImage();
-      qo = ROK.A(19307) != 0;
+      isHandlingCanvasEvent = ROK.A(19307) != 0;
     }
     catch (Exception ex)
     {
@@ -204,7 +204,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// <summary>
   /// Shapes the canvas ixtador shape on double click.
   /// </summary>
-  private void BF(object sender, ShapeEventArgs evnt)
+  private void OnCanvasShapePropertyEditDialogRequested(object sender, ShapeEventArgs evnt)
   {
     try
     {
@@ -222,7 +222,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="shape">The shape.</param>
   /// <param name="offData">The off data.</param>
-  private static void WE(IxtadorShape shape, List<ShapeOffsetHolder> offData)
+  private static void RecalculateLeadInOut(IxtadorShape shape, List<ShapeOffsetHolder> offData)
   {
     LILOProperties liloProperties = default(LILOProperties);
     LILOProperties clonedProperties = default(LILOProperties);
@@ -258,7 +258,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// <summary>
   /// Updates the shape property page.
   /// </summary>
-  private void WE()
+  private void UpdateShapePropertyPage()
   {
     try
     {
@@ -278,14 +278,14 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// <returns>
   ///   <c>true</c> if [is laser property equal variable] [the specified laser property]; otherwise, <c>false</c>.
   /// </returns>
-  private bool WE(LaserProperties laserProperty)
+  private bool IsLaserPropertyEqualVariable(LaserProperties laserProperty)
   {
     try
     {
       // A shape matches its variable only if the variable still exists in the project and its
       // settings equal the shape's own. A renamed or edited variable therefore gives false rather
       // than throwing.
-      if (pv.ScanProject.LaserVariables.ContainsKey(laserProperty.VariableName) && ((LaserPropertyBase)pv.ScanProject.LaserVariables[laserProperty.VariableName].LaserProperties).AreEqualLaserProperties((LaserPropertyBase)laserProperty))
+      if (projectServices.ScanProject.LaserVariables.ContainsKey(laserProperty.VariableName) && ((LaserPropertyBase)projectServices.ScanProject.LaserVariables[laserProperty.VariableName].LaserProperties).AreEqualLaserProperties((LaserPropertyBase)laserProperty))
       {
         return ROK.A(19319) != 0;
       }
@@ -302,7 +302,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// Updates the shape laser properties.
   /// </summary>
   /// <param name="instanceArgs">The instance args.</param>
-  private void WE(ShapeEventArgs instanceArgs)
+  private void UpdateShapeLaserProperties(ShapeEventArgs instanceArgs)
   {
     // The locals are declared outside the try so that the catch can pass their last values to
     // QPK.A, recording which shape and property failed.
@@ -338,9 +338,9 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
             {
               // A shape whose own properties name a variable missing from the project keeps the
               // black colour.
-              if (pv.ScanProject.LaserVariables.ContainsKey(shapeProperties.VariableName))
+              if (projectServices.ScanProject.LaserVariables.ContainsKey(shapeProperties.VariableName))
               {
-                variable = pv.ScanProject.LaserVariables[shapeProperties.VariableName];
+                variable = projectServices.ScanProject.LaserVariables[shapeProperties.VariableName];
                 color = variable.Color;
                 shape.Color = IxtadorColor.FromRgb(color.R, color.G, color.B);
               }
@@ -375,14 +375,14 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
             inheritedProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape, searcher, A.ScanImageVM.ScanImage.LaserProperties, A.ScanImageVM.ScanImage.ShapeDocument);
             // An inheriting shape whose resolved properties name an active project variable uses
             // that variable's current settings, so its colour follows later edits to the variable.
-            variableProperties = XE(inheritedProperties);
+            variableProperties = GetActiveVariableProperties(inheritedProperties);
             if (variableProperties != null)
             {
               inheritedProperties = variableProperties;
             }
-            if (!string.IsNullOrEmpty(inheritedProperties.VariableName) && WE(inheritedProperties))
+            if (!string.IsNullOrEmpty(inheritedProperties.VariableName) && IsLaserPropertyEqualVariable(inheritedProperties))
             {
-              inheritedVariable = pv.ScanProject.LaserVariables[inheritedProperties.VariableName];
+              inheritedVariable = projectServices.ScanProject.LaserVariables[inheritedProperties.VariableName];
               color = inheritedVariable.Color;
               shape.Color = IxtadorColor.FromRgb(color.R, color.G, color.B);
             }
@@ -416,7 +416,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// Updates for ui layers.
   /// </summary>
   /// <param name="instanceArgs">The instance args.</param>
-  private static void XE(ShapeEventArgs instanceArgs)
+  private static void CopyLayerFlagsToShapes(ShapeEventArgs instanceArgs)
   {
     IxtadorLayer layer = default(IxtadorLayer);
     IEnumerator<IxtadorShape> enumerator = default(IEnumerator<IxtadorShape>);
@@ -466,16 +466,16 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     }
   }
 
-  private LaserProperties XE(LaserProperties laserProperties)
+  private LaserProperties GetActiveVariableProperties(LaserProperties laserProperties)
   {
     LaserVariable variable = default(LaserVariable);
     try
     {
       if (laserProperties != null)
       {
-        if (!string.IsNullOrEmpty(laserProperties.VariableName) && pv.ScanProject.LaserVariables.ContainsKey(laserProperties.VariableName))
+        if (!string.IsNullOrEmpty(laserProperties.VariableName) && projectServices.ScanProject.LaserVariables.ContainsKey(laserProperties.VariableName))
         {
-          variable = pv.ScanProject.LaserVariables[laserProperties.VariableName];
+          variable = projectServices.ScanProject.LaserVariables[laserProperties.VariableName];
           if (variable.Active)
           {
             // Only an active variable yields properties. An inactive or missing variable returns
@@ -496,11 +496,11 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// <summary>
   /// Updates for logo view.
   /// </summary>
-  private void XE()
+  private void UpdateLogoView()
   {
     try
     {
-      if (!pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.HideLargeVectorImageContent)
+      if (!projectServices.TwoDScanProjectService.ApplicationService.ApplicationPreference.HideLargeVectorImageContent)
       {
         Canvas.Environment.LogoView = (LogoViewOptions)ROK.A(19427);
       }
@@ -520,7 +520,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// Recalculates the default laser property extender for each shape of the event.
   /// </summary>
   /// <param name="instanceArgs">The instance args.</param>
-  private void YE(ShapeEventArgs instanceArgs)
+  private void SetDefaultExtenders(ShapeEventArgs instanceArgs)
   {
     float segmentationError = default(float);
     IEnumerator<IxtadorShape> enumerator = default(IEnumerator<IxtadorShape>);
@@ -528,13 +528,13 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     {
       // The project's maximum segmentation error is held in the project's default unit. It is
       // converted once into the drawing's units before being applied to each shape.
-      segmentationError = Unit.ConvertToUnits(pv.ScanProject.ProjectSettings.DefaultUnit, A.ScanImageVM.ScanImage.ShapeDocument.Units, pv.ScanProject.ProjectSettings.MaximumSegmentationError);
+      segmentationError = Unit.ConvertToUnits(projectServices.ScanProject.ProjectSettings.DefaultUnit, A.ScanImageVM.ScanImage.ShapeDocument.Units, projectServices.ScanProject.ProjectSettings.MaximumSegmentationError);
       enumerator = instanceArgs.Shapes.GetEnumerator();
       try
       {
         while (enumerator.MoveNext())
         {
-          WE(enumerator.Current, segmentationError);
+          SetDefaultExtender(enumerator.Current, segmentationError);
         }
       }
       finally
@@ -557,7 +557,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="shape">The shape.</param>
   /// <param name="segmentationError">The segmentation error.</param>
-  private static void WE(IxtadorShape shape, float segmentationError)
+  private static void SetDefaultExtender(IxtadorShape shape, float segmentationError)
   {
     try
     {
@@ -574,11 +574,11 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// Zooms the view by.
   /// </summary>
   /// <param name="zoomText">The zoom text.</param>
-  internal void NC(string zoomText)
+  internal void ZoomTo(string zoomText)
   {
     try
     {
-      NC(zoomText, pw, pv);
+      ZoomTo(zoomText, hostCanvas, projectServices);
     }
     catch (Exception ex)
     {
@@ -593,7 +593,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// <param name="zoomText">The zoom text.</param>
   /// <param name="canvas">The canvas.</param>
   /// <param name="viewModel">The view model.</param>
-  internal static void NC(string zoomText, ICanvas canvas, HKJ viewModel)
+  internal static void ZoomTo(string zoomText, ICanvas canvas, HKJ viewModel)
   {
     float zoom = default(float);
     bool parsed = default(bool);
@@ -623,18 +623,18 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
         // out-of-range input goes to the nearest limit instead of being rejected.
         zoom = Math.Min(zoom, max);
         zoom = Math.Max(zoom, min);
-        format = WE(zoom);
+        format = GetZoomFormat(zoom);
         // The value is rounded through a format string chosen by size and the invariant culture.
         // The applied zoom then matches what the display shows.
         zoom = float.Parse(zoom.ToString(format, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
         canvas.UpdateViewport(canvas.ViewOriginX, canvas.ViewOriginY, zoom / ROK.esw(19459));
-        KE(viewModel, canvas);
+        UpdateRibbonZoom(viewModel, canvas);
       }
       else
       {
         // On empty or unparsable input, no viewport change is made. The zoom display is still
         // refreshed, so the user's text is replaced with the current zoom.
-        KE(viewModel, canvas);
+        UpdateRibbonZoom(viewModel, canvas);
       }
     }
     catch (Exception ex)
@@ -648,7 +648,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// The format string is chosen by zoom size. Larger values get a different format from smaller
   /// ones, so the displayed precision depends on the magnitude.
   /// </summary>
-  private static string WE(float zoom)
+  private static string GetZoomFormat(float zoom)
   {
     try
     {
@@ -701,7 +701,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
         // panel so the drawing and the menu text match the new state.
         A.ScanImageVM.ScanProjectVM.ShowJumpsInsideShapes = (A.ScanImageVM.ScanProjectVM.ShowJumpsInsideShapes ? 1 : 0) == ROK.A(19483);
         A.ScanImageVM.ScanProjectVM.RefreshDesign();
-        pz.RequestRebuild();
+        jumpPathOverlay.RequestRebuild();
       }
       else if (menuItem.Tag is CanvasOperation && UWJ.far((CanvasOperation)menuItem.Tag))
       {
@@ -719,19 +719,19 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     }
   }
 
-  private void YE()
+  private void UpdateJumpsMenuItem()
   {
     try
     {
       if (A.ScanImageVM.ScanProjectVM.ShowJumpsInsideShapes)
       {
-        W.Text = MJJ.DynamicUIData_ScanImageEditor_MnuItemShowJumpsOutsideShapes;
-        W.Image = QMJ.HideJumpsMenuButton;
+        jumpsMenuItem.Text = MJJ.DynamicUIData_ScanImageEditor_MnuItemShowJumpsOutsideShapes;
+        jumpsMenuItem.Image = QMJ.HideJumpsMenuButton;
       }
       else
       {
-        W.Text = MJJ.DynamicUIData_ScanImageEditor_MnuItemShowJumpsInsideShapes;
-        W.Image = QMJ.ShowJumpsMenuButton;
+        jumpsMenuItem.Text = MJJ.DynamicUIData_ScanImageEditor_MnuItemShowJumpsInsideShapes;
+        jumpsMenuItem.Image = QMJ.ShowJumpsMenuButton;
       }
     }
     catch (Exception ex)
@@ -741,7 +741,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     }
   }
 
-  private void XE(object sender, EventArgs evnt)
+  private void OnDeleteMenuItemClick(object sender, EventArgs evnt)
   {
     try
     {
@@ -759,7 +759,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="sender">The sender.</param>
   /// <param name="evnt">The evnt.</param>
-  private void YE(object sender, EventArgs evnt)
+  private void OnImageMenuItemClick(object sender, EventArgs evnt)
   {
     ContextMenuItemInfo menuItem = default(ContextMenuItemInfo);
     List<IxtadorShape> changedShapes = default(List<IxtadorShape>);
@@ -815,11 +815,11 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
               command = CreateImageWithRasterChangeCommand(image);
               if ((int)imageAction == ROK.A(19495))
               {
-                ImageRasterUtil.A(image);
+                ImageRasterUtil.ConvertToGray(image);
               }
               else if ((int)imageAction == ROK.A(19499))
               {
-                ImageRasterUtil.B(image);
+                ImageRasterUtil.Negate(image);
               }
               AddImageCommand(image, actionToken, command, changedShapes);
             }
@@ -854,7 +854,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
               {
                 contrastImage = (IxtadorImage)enumerator.Current;
                 contrastCommand = CreateImageWithRasterChangeCommand(contrastImage);
-                ImageRasterUtil.B(contrastImage, contrastViewModel.ContrastValue);
+                ImageRasterUtil.AdjustContrast(contrastImage, contrastViewModel.ContrastValue);
                 AddImageCommand(contrastImage, actionToken, contrastCommand, changedShapes);
               }
             }
@@ -884,7 +884,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
               {
                 brightnessImage = (IxtadorImage)enumerator.Current;
                 brightnessCommand = CreateImageWithRasterChangeCommand(brightnessImage);
-                ImageRasterUtil.A(brightnessImage, brightnessViewModel.BrightnessValue);
+                ImageRasterUtil.AdjustBrightness(brightnessImage, brightnessViewModel.BrightnessValue);
                 AddImageCommand(brightnessImage, actionToken, brightnessCommand, changedShapes);
               }
             }
@@ -914,7 +914,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
               {
                 diffusionImage = (IxtadorImage)enumerator.Current;
                 diffusionCommand = CreateImageWithRasterChangeCommand(diffusionImage);
-                ImageRasterUtil.C(diffusionImage, diffusionViewModel.DiffusionValue);
+                ImageRasterUtil.DiffuseToGrayLevels(diffusionImage, diffusionViewModel.DiffusionValue);
                 AddImageCommand(diffusionImage, actionToken, diffusionCommand, changedShapes);
               }
             }
@@ -991,7 +991,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
                   if (horizontalPixels.HasValue && horizontalPixels.Value != resizedImage.ImageMagickImageData.Width || verticalPixels.HasValue && verticalPixels.Value != resizedImage.ImageMagickImageData.Height)
                   {
                     resizeCommand = CreateImageWithRasterChangeCommand(resizedImage);
-                    ImageRasterUtil.A(resizedImage, resolutionViewModel.HorizontalDpi, resolutionViewModel.VerticalDpi, resolutionViewModel.InterpolationMethod, Canvas.Document.Units);
+                    ImageRasterUtil.Resample(resizedImage, resolutionViewModel.HorizontalDpi, resolutionViewModel.VerticalDpi, resolutionViewModel.InterpolationMethod, Canvas.Document.Units);
                     AddImageCommand(resizedImage, actionToken, resizeCommand, changedShapes);
                   }
                 }
@@ -1012,7 +1012,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
           Canvas.SelectShapes(new List<IxtadorShape>());
           Canvas.SelectShapes(changedShapes);
           Canvas.UpdateDrawing();
-          WE(Canvas.SelectedShapes, ROK.A(19527) != 0);
+          SyncPanelsWithSelection(Canvas.SelectedShapes, ROK.A(19527) != 0);
           Canvas.UndoRedoStack.ReturnToken(actionToken);
           A.ScanImageVM.ScanProjectServices.Y();
         }

@@ -50,9 +50,9 @@ namespace A
                 itemInfo.PerformClick();
             }
 
-            this.py.Items.Clear();
-            this.py.Dispose();
-            this.py = null;
+            this.contextMenu.Items.Clear();
+            this.contextMenu.Dispose();
+            this.contextMenu = null;
         }
 
         /// <summary>
@@ -63,12 +63,12 @@ namespace A
         {
             int numOfM;
 
-            this.pv.Y();
+            this.projectServices.Y();
             this.A.GC();
 
             this.UpdateUndoRedoHistory();
 
-            this.WF();
+            this.UpdateAllPathTextElevations();
 
             numOfM = NumberOfModifications;
             NumberOfModifications = numOfM + 1;
@@ -82,17 +82,17 @@ namespace A
         private void OnUndoPerformed(object sender, Ixtador.Framework.UndoRedo.UndoRedoEventArgs e)
         {
             int numOfM;
-            if (this.pz != null)
+            if (this.jumpPathOverlay != null)
             {
-                this.pz.RequestRebuild();
+                this.jumpPathOverlay.RequestRebuild();
             }
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasGridSpacingAndNudgeDistance(this.Canvas, this.Canvas.Document.Units);
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(this.Canvas,
-                this.pv.ScanProject.ProjectSettings.XFactor, this.pv.ScanProject.ProjectSettings.YFactor, this.Canvas.Document.Units);
+                this.projectServices.ScanProject.ProjectSettings.XFactor, this.projectServices.ScanProject.ProjectSettings.YFactor, this.Canvas.Document.Units);
 
-            this.IF();
+            this.RelinkLaserVariables();
 
-            this.WF();
+            this.UpdateAllPathTextElevations();
 
             this.A.GC();
 
@@ -115,18 +115,18 @@ namespace A
         private void OnRedoPerformed(object sender, Ixtador.Framework.UndoRedo.UndoRedoEventArgs e)
         {
             int numOfM;
-            if (this.pz != null)
+            if (this.jumpPathOverlay != null)
             {
-                this.pz.RequestRebuild();
+                this.jumpPathOverlay.RequestRebuild();
             }
 
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasGridSpacingAndNudgeDistance(this.Canvas, this.Canvas.Document.Units);
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(this.Canvas,
-                this.pv.ScanProject.ProjectSettings.XFactor, this.pv.ScanProject.ProjectSettings.YFactor, this.Canvas.Document.Units);
+                this.projectServices.ScanProject.ProjectSettings.XFactor, this.projectServices.ScanProject.ProjectSettings.YFactor, this.Canvas.Document.Units);
 
-            this.IF();
+            this.RelinkLaserVariables();
 
-            this.WF();
+            this.UpdateAllPathTextElevations();
 
             this.A.GC();
 
@@ -143,15 +143,15 @@ namespace A
 
         private void HideContextMenu()
         {
-            if (py != null)
+            if (contextMenu != null)
             {
-                py.Hide();
+                contextMenu.Hide();
             }
         }
 
         private void ApplyGridStyle()
         {
-            Canvas.Environment.GridInfo.GridStyle = pv.TwoDScanProjectService.ProjectTypePreference.GridStyle;
+            Canvas.Environment.GridInfo.GridStyle = projectServices.TwoDScanProjectService.ProjectTypePreference.GridStyle;
 
             this.Canvas.UpdateDrawing();
 
@@ -164,7 +164,7 @@ namespace A
         /// </summary>
         private void ApplyGridStyleAndSpacing()
         {
-            Canvas.Environment.GridInfo.GridStyle = pv.TwoDScanProjectService.ProjectTypePreference.GridStyle;
+            Canvas.Environment.GridInfo.GridStyle = projectServices.TwoDScanProjectService.ProjectTypePreference.GridStyle;
 
             ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasGridSpacingAndNudgeDistance(this.Canvas, this.Canvas.Document.Units);
 
@@ -197,19 +197,19 @@ namespace A
                 case "Canvas Snap":
                 case "Y Axis Origin":
                     {
-                        this.OnPreferenceChanged(pw, e.ChangedPropertyName);
+                        this.OnPreferenceChanged(hostCanvas, e.ChangedPropertyName);
 
                         break;
                     }
                 case "Zoom To All":
                     {
-                        this.XE();
+                        this.UpdateLogoView();
 
                         break;
                     }
                 case "Canvas Grid Style":
                     {
-                        this.pz.RequestRebuild();
+                        this.jumpPathOverlay.RequestRebuild();
 
                         break;
                     }
@@ -314,7 +314,7 @@ namespace A
         private string GetUniqueVariableName(string variableName)
         {
             int matchCount = 0;
-            var variables = pv.ProjectVariableList;
+            var variables = projectServices.ProjectVariableList;
 
             for (int i = 0; i < variables.Count; i++)
             {
@@ -338,14 +338,14 @@ namespace A
 
         /// <summary>
         /// Registers the scan image, the canvas, the document and the project view model as undo
-        /// targets. qe is used later by the units-changed command.
+        /// targets. imageTargetId is used later by the units-changed command.
         /// </summary>
         private void RegisterUndoRedoTargets()
         {
-            qe = this.Canvas.UndoRedoStack.RegisterTarget(this.A.ScanImageVM.ScanImage);
-            qg = this.Canvas.UndoRedoStack.RegisterTarget(this.Canvas);
-            qd = this.Canvas.UndoRedoStack.RegisterTarget(this.Canvas.Document);
-            qf = this.Canvas.UndoRedoStack.RegisterTarget(this.A.ScanImageVM.ScanProjectVM);
+            imageTargetId = this.Canvas.UndoRedoStack.RegisterTarget(this.A.ScanImageVM.ScanImage);
+            canvasTargetId = this.Canvas.UndoRedoStack.RegisterTarget(this.Canvas);
+            documentTargetId = this.Canvas.UndoRedoStack.RegisterTarget(this.Canvas.Document);
+            projectTargetId = this.Canvas.UndoRedoStack.RegisterTarget(this.A.ScanImageVM.ScanProjectVM);
         }
 
         /// <summary>
@@ -354,10 +354,10 @@ namespace A
         /// </summary>
         private void ScaleImageLaserProperties(float factor, Ixtador.Framework.Unit oldUnit, Ixtador.Framework.Unit newUnit, Ixtador.Framework.UndoRedo.ActionToken token)
         {
-            float aiG = float.NaN;
+            float timeScale = float.NaN;
             ScanMasterDesigner.Framework.LaserPropertyUtil.ScaleLaserProperties(this.A.ScanImageVM.ScanImage.LaserProperties, factor);
 
-            var cmd = new ScanMaster.UndoRedo.UnitsChangedCmd(this.qe, oldUnit, newUnit, factor, aiG);
+            var cmd = new ScanMaster.UndoRedo.UnitsChangedCmd(this.imageTargetId, oldUnit, newUnit, factor, timeScale);
             token.AddCommand(cmd);
         }
 

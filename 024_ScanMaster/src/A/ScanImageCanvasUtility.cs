@@ -24,7 +24,7 @@ namespace A
             {
                 try
                 {
-                    return pw;
+                    return hostCanvas;
                 }
                 catch (Exception ex)
                 {
@@ -37,7 +37,7 @@ namespace A
         /// Returns the resource string for the key, or whatever the resource manager gives for a
         /// missing key. The menu builder treats a null or empty result as "no translation".
         /// </summary>
-        private static string WE(string locKey)
+        private static string GetLocalizedMenuText(string locKey)
         {
             try
             {
@@ -55,7 +55,7 @@ namespace A
         /// SubMenuItems so nested menus come out as drop-down items. The result holds one entry per
         /// input item, in input order, hidden ones included.
         /// </summary>
-        private List<ToolStripItem> WE(IList<ContextMenuItemInfo> items)
+        private List<ToolStripItem> CreateMenuItems(IList<ContextMenuItemInfo> items)
         {
             List<ToolStripItem> result = default;
             int index = default;
@@ -84,7 +84,7 @@ namespace A
                         // The localized text is looked up by Key. When the lookup returns null or
                         // empty, the item's own Text is shown instead, so every item needs a
                         // usable Text even if its Key is set.
-                        localizedText = WE(info.Key);
+                        localizedText = GetLocalizedMenuText(info.Key);
                         if (!string.IsNullOrEmpty(localizedText))
                         {
                             menuItem.Text = localizedText;
@@ -112,7 +112,7 @@ namespace A
                         // never run an action.
                         if (info.SubMenuItems.Count > ROK.A(19267))
                         {
-                            subItems = WE(info.SubMenuItems);
+                            subItems = CreateMenuItems(info.SubMenuItems);
                             menuItem.DropDownItems.AddRange(subItems.ToArray());
                         }
                         else
@@ -135,15 +135,15 @@ namespace A
             }
         }
         /// <summary>
-        /// Forwards the event's shapes together with a constant flag, then calls pz.RequestRebuild(). Keep this
-        /// order: pz.RequestRebuild() runs only after the shapes have been handled.
+        /// Forwards the event's shapes together with a constant flag, then calls jumpPathOverlay.RequestRebuild(). Keep this
+        /// order: jumpPathOverlay.RequestRebuild() runs only after the shapes have been handled.
         /// </summary>
-        private void WE(object sender, ShapeEventArgs e)
+        private void OnCanvasShapePropertyChanged(object sender, ShapeEventArgs e)
         {
             try
             {
-                WE(e.Shapes, ROK.A(19275) != 0);
-                pz.RequestRebuild();
+                SyncPanelsWithSelection(e.Shapes, ROK.A(19275) != 0);
+                jumpPathOverlay.RequestRebuild();
             }
             catch (Exception ex)
             {
@@ -161,7 +161,7 @@ namespace A
             {
                 try
                 {
-                    return pv.TwoDScanProjectService.ProjectTypePreference.GridStyle;
+                    return projectServices.TwoDScanProjectService.ProjectTypePreference.GridStyle;
                 }
                 catch (Exception ex)
                 {
@@ -173,7 +173,7 @@ namespace A
             {
                 try
                 {
-                    pv.TwoDScanProjectService.ProjectTypePreference.GridStyle = value;
+                    projectServices.TwoDScanProjectService.ProjectTypePreference.GridStyle = value;
                     RaisePropertyChanged(() => CanvasGridStyle);
                 }
                 catch (Exception ex)
@@ -189,7 +189,7 @@ namespace A
             {
                 try
                 {
-                    return qr;
+                    return isVideoEnabled;
                 }
                 catch (Exception ex)
                 {
@@ -203,7 +203,7 @@ namespace A
             {
                 try
                 {
-                    InitializeCamera(pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences);
+                    InitializeCamera(projectServices.TwoDScanProjectService.ApplicationService.ApplicationPreference.CameraPreferences);
                     SetVideoEnabled(value);
                 }
                 catch (Exception ex)
@@ -219,7 +219,7 @@ namespace A
             {
                 try
                 {
-                    return qu;
+                    return canEnableVideo;
                 }
                 catch (Exception ex)
                 {
@@ -233,7 +233,7 @@ namespace A
             {
                 try
                 {
-                    qu = value;
+                    canEnableVideo = value;
                 }
                 catch (Exception ex)
                 {
@@ -686,7 +686,7 @@ namespace A
             {
                 try
                 {
-                    return qi;
+                    return undoHistoryVM;
                 }
                 catch (Exception ex)
                 {
@@ -702,7 +702,7 @@ namespace A
             {
                 try
                 {
-                    return qj;
+                    return redoHistoryVM;
                 }
                 catch (Exception ex)
                 {
@@ -721,7 +721,7 @@ namespace A
             {
                 try
                 {
-                    return new DelegateCommand<int>(new Action<int>(YE));
+                    return new DelegateCommand<int>(new Action<int>(OnUndoHistoryClick));
                 }
                 catch (Exception ex)
                 {
@@ -737,7 +737,7 @@ namespace A
             {
                 try
                 {
-                    return new DelegateCommand<int>(new Action<int>(ZE));
+                    return new DelegateCommand<int>(new Action<int>(OnRedoHistoryClick));
                 }
                 catch (Exception ex)
                 {
@@ -756,7 +756,7 @@ namespace A
             {
                 try
                 {
-                    return qv;
+                    return numberOfModifications;
                 }
                 catch (Exception ex)
                 {
@@ -768,7 +768,7 @@ namespace A
             {
                 try
                 {
-                    qv = value;
+                    numberOfModifications = value;
                 }
                 catch (Exception ex)
                 {
@@ -788,38 +788,38 @@ namespace A
         {
             try
             {
-                pv = services;
-                pw = canvas;
+                projectServices = services;
+                hostCanvas = canvas;
                 A = new ONJ(scanImageVM);
-                qh = canvas.CanvasId;
-                qp = new ShapeCompositeIndexSearcher(canvas.Document);
+                canvasId = canvas.CanvasId;
+                shapeIndexSearcher = new ShapeCompositeIndexSearcher(canvas.Document);
                 RegisterUndoRedoTargets();
-                qi = new UndoRedoHistoryVM { UndoRedoHistoryClickCommand = UndoHistoryClickCommand };
-                qj = new UndoRedoHistoryVM { UndoRedoHistoryClickCommand = RedoHistoryClickCommand };
-                pz = new JumpPathOverlay(scanImageVM, pv.TwoDScanProjectService);
-                Canvas.AddCustomShape(pz);
-                W = new ContextMenuItemInfo(string.Empty, string.Empty, new EventHandler(WE));
-                W.Tag = (ScanImageEditorCommand)ROK.A(19479);
-                canvas.MouseMove += WE;
-                canvas.KeyDown += WE;
-                canvas.ViewportChanged += WE;
-                canvas.ShapesDeleted += XE;
-                canvas.ShapesSelected += YE;
-                canvas.ShapesAdded += ZE;
-                canvas.ShapeDocumentChanged += AF;
-                canvas.ShapePropertyEditDialogRequested += BF;
-                canvas.ShapePropertyChanged += WE;
-                canvas.ContextMenuRequested += WE;
+                undoHistoryVM = new UndoRedoHistoryVM { UndoRedoHistoryClickCommand = UndoHistoryClickCommand };
+                redoHistoryVM = new UndoRedoHistoryVM { UndoRedoHistoryClickCommand = RedoHistoryClickCommand };
+                jumpPathOverlay = new JumpPathOverlay(scanImageVM, projectServices.TwoDScanProjectService);
+                Canvas.AddCustomShape(jumpPathOverlay);
+                jumpsMenuItem = new ContextMenuItemInfo(string.Empty, string.Empty, new EventHandler(WE));
+                jumpsMenuItem.Tag = (ScanImageEditorCommand)ROK.A(19479);
+                canvas.MouseMove += OnCanvasMouseMove;
+                canvas.KeyDown += OnCanvasKeyDown;
+                canvas.ViewportChanged += OnCanvasViewportChanged;
+                canvas.ShapesDeleted += OnCanvasShapesDeleted;
+                canvas.ShapesSelected += OnCanvasShapesSelected;
+                canvas.ShapesAdded += OnCanvasShapesAdded;
+                canvas.ShapeDocumentChanged += OnCanvasShapeDocumentChanged;
+                canvas.ShapePropertyEditDialogRequested += OnCanvasShapePropertyEditDialogRequested;
+                canvas.ShapePropertyChanged += OnCanvasShapePropertyChanged;
+                canvas.ContextMenuRequested += OnCanvasContextMenuRequested;
                 canvas.UndoRedoStack.ActionTokenIssued += OnActionTokenIssued;
                 canvas.UndoRedoStack.AfterUndoAction += OnUndoPerformed;
                 canvas.UndoRedoStack.AfterRedoAction += OnRedoPerformed;
-                pv.TwoDScanProjectService.ProjectTypePreference.ApplicationPreferenceChanged += OnApplicationPreferenceChanged;
-                pv.TwoDScanProjectService.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged += OnCanvasPreferenceChanged;
-                JF();
+                projectServices.TwoDScanProjectService.ProjectTypePreference.ApplicationPreferenceChanged += OnApplicationPreferenceChanged;
+                projectServices.TwoDScanProjectService.ApplicationService.ApplicationPreference.ApplicationPreferenceChanged += OnCanvasPreferenceChanged;
+                UpdateGridBoxLimits();
                 ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasProperties(Canvas);
                 ApplyGridStyle();
                 ApplySnappingInfo();
-                XE();
+                UpdateLogoView();
             }
             catch (Exception ex)
             {
@@ -832,7 +832,7 @@ namespace A
         /// The canvas's context menu: the items of its running actions and the jumps toggle, made
         /// into a menu shown where it was asked for.
         /// </summary>
-        private void WE(object sender, ContextMenuRequestedEventArgs evnt)
+        private void OnCanvasContextMenuRequested(object sender, ContextMenuRequestedEventArgs evnt)
         {
             try
             {
@@ -840,12 +840,12 @@ namespace A
                 {
                     return;
                 }
-                YE();
-                evnt.Menus.Add(W);
-                KF();
-                py = new ContextMenuStrip();
-                py.Items.AddRange(WE(evnt.Menus).ToArray());
-                py.Show(evnt.Control, evnt.Point);
+                UpdateJumpsMenuItem();
+                evnt.Menus.Add(jumpsMenuItem);
+                CloseContextMenu();
+                contextMenu = new ContextMenuStrip();
+                contextMenu.Items.AddRange(CreateMenuItems(evnt.Menus).ToArray());
+                contextMenu.Show(evnt.Control, evnt.Point);
                 evnt.Handled = true;
             }
             catch (Exception ex)
@@ -858,11 +858,11 @@ namespace A
         /// <summary>
         /// The zoom shown on the ribbon follows the canvas's.
         /// </summary>
-        private void KE()
+        private void UpdateRibbonZoom()
         {
             try
             {
-                KE(pv, pw);
+                UpdateRibbonZoom(projectServices, hostCanvas);
             }
             catch (Exception ex)
             {
@@ -872,16 +872,16 @@ namespace A
         }
 
         /// <summary>
-        /// The canvas's zoom factor scaled as NC scales the typed zoom down, shown in the ribbon's
+        /// The canvas's zoom factor scaled as ZoomTo scales the typed zoom down, shown in the ribbon's
         /// zoom box with the precision chosen for its size.
         /// </summary>
-        internal static void KE(HKJ viewModel, ICanvas canvas)
+        internal static void UpdateRibbonZoom(HKJ viewModel, ICanvas canvas)
         {
             float zoom = default(float);
             try
             {
                 zoom = canvas.ZoomFactor * ROK.esw(19459);
-                viewModel.TwoDScanProjectService.Ribbon2DManager.UpdateZoomValue(zoom, WE(zoom));
+                viewModel.TwoDScanProjectService.Ribbon2DManager.UpdateZoomValue(zoom, GetZoomFormat(zoom));
             }
             catch (Exception ex)
             {
@@ -894,7 +894,7 @@ namespace A
         /// The snapping and grid switches read the canvas live: bindings are told they may have
         /// changed (the project's snapping is applied to the canvas when it becomes active).
         /// </summary>
-        private void BF()
+        private void RaiseSnappingChanged()
         {
             try
             {
@@ -923,7 +923,7 @@ namespace A
         /// <summary>
         /// After a change of the document's unit the cursor coordinates read in the new unit.
         /// </summary>
-        private void DF()
+        private void RaiseCursorPositionChanged()
         {
             try
             {
@@ -942,15 +942,15 @@ namespace A
         /// whole document in the tree when isFull is set), or its current layer when nothing is
         /// selected.
         /// </summary>
-        private void WE(IEnumerable<IxtadorShape> selectedShapes, bool isFull)
+        private void SyncPanelsWithSelection(IEnumerable<IxtadorShape> selectedShapes, bool isFull)
         {
             try
             {
-                if (qo)
+                if (isHandlingCanvasEvent)
                 {
                     return;
                 }
-                qo = true;
+                isHandlingCanvasEvent = true;
                 A.LaserPropertiesVM.CanShowLaserProperties = true;
                 if (Canvas.SelectedShapes.Count > 0)
                 {
@@ -971,7 +971,7 @@ namespace A
                 }
                 A.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                 A.GC();
-                qo = false;
+                isHandlingCanvasEvent = false;
             }
             catch (Exception ex)
             {
@@ -1001,7 +1001,7 @@ namespace A
         /// (hatch, polar array, rectangular array). On OK the dialog's values are applied and the
         /// change is recorded as one undo step; reselecting pushes it to the panels.
         /// </summary>
-        private void SF()
+        private void EditSelectedShape()
         {
             IxtadorShape shape = default(IxtadorShape);
             IxtadorShape original = default(IxtadorShape);
@@ -1017,51 +1017,51 @@ namespace A
                 if (shape.ShapeType == IxtadorShapeType.Hatch)
                 {
                     IxtadorHatch hatch = (IxtadorHatch)shape;
-                    IHatchEditingDialog dialog = (IHatchEditingDialog)pw.CanvasDialogFactory.CreateDialog(CanvasDialogType.HatchingEditing);
-                    dialog.Initialize(hatch, pw);
+                    IHatchEditingDialog dialog = (IHatchEditingDialog)hostCanvas.CanvasDialogFactory.CreateDialog(CanvasDialogType.HatchingEditing);
+                    dialog.Initialize(hatch, hostCanvas);
                     if (dialog.ShowFormModal() != DialogResult.OK)
                     {
                         return;
                     }
                     ((IxtadorHatch)original).Associativity = hatch.Associativity;
-                    token = Canvas.UndoRedoStack.IssueNewToken(qh, EMJ.CanvasHelper_HatchPropertyChanged);
+                    token = Canvas.UndoRedoStack.IssueNewToken(canvasId, EMJ.CanvasHelper_HatchPropertyChanged);
                     hatch.ClearHatchPatterns();
                     hatch.AddHatchPatterns(Ixtador.Framework.Util.HatchUtil.CreateDeepClone(dialog.PatternList));
                     hatch.InvalidateLoadedData();
-                    pw.InvalidateView(InvalidateViewLevels.ShapeLayers);
-                    ((IActionReceiver)pw).ShapePropertyChanged(hatch);
+                    hostCanvas.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    ((IActionReceiver)hostCanvas).ShapePropertyChanged(hatch);
                     token.AddCommand(CreateHatchPropertyChangeCommands((IxtadorHatch)original, hatch));
                 }
                 else if (shape.ShapeType == IxtadorShapeType.PolarArray)
                 {
                     IxtadorPolarArray polarArray = (IxtadorPolarArray)shape;
-                    IPolarArrayEditingDialog dialog = (IPolarArrayEditingDialog)pw.CanvasDialogFactory.CreateDialog(CanvasDialogType.PolarArrayEditing);
-                    dialog.Initialize(pw, polarArray);
+                    IPolarArrayEditingDialog dialog = (IPolarArrayEditingDialog)hostCanvas.CanvasDialogFactory.CreateDialog(CanvasDialogType.PolarArrayEditing);
+                    dialog.Initialize(hostCanvas, polarArray);
                     if (dialog.ShowFormModal() != DialogResult.OK)
                     {
                         return;
                     }
-                    token = Canvas.UndoRedoStack.IssueNewToken(qh, EMJ.UndoRedoToken_TreeExplorer_ShapePropertyChanged);
+                    token = Canvas.UndoRedoStack.IssueNewToken(canvasId, EMJ.UndoRedoToken_TreeExplorer_ShapePropertyChanged);
                     polarArray.AngleBetweenItems = dialog.AngleBetweenItems;
                     polarArray.NumberOfItems = dialog.NumberOfItems;
                     polarArray.ShapeListBasePoint.X = dialog.BasePointX;
                     polarArray.ShapeListBasePoint.Y = dialog.BasePointY;
                     polarArray.RotateEachItem = dialog.RotateEachItem;
                     polarArray.Center.Copy(dialog.CenterX, dialog.CenterY);
-                    pw.InvalidateView(InvalidateViewLevels.ShapeLayers);
-                    ((IActionReceiver)pw).ShapePropertyChanged(polarArray);
+                    hostCanvas.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    ((IActionReceiver)hostCanvas).ShapePropertyChanged(polarArray);
                     token.AddCommand(CreateShapePropertyChangeCommand(original, polarArray));
                 }
                 else if (shape.ShapeType == IxtadorShapeType.RectangularArray)
                 {
                     IxtadorRectangularArray array = (IxtadorRectangularArray)shape;
-                    IRectangularArrayEditingDialog dialog = (IRectangularArrayEditingDialog)pw.CanvasDialogFactory.CreateDialog(CanvasDialogType.RectangularArrayEditing);
-                    dialog.Initialize(array, pw);
+                    IRectangularArrayEditingDialog dialog = (IRectangularArrayEditingDialog)hostCanvas.CanvasDialogFactory.CreateDialog(CanvasDialogType.RectangularArrayEditing);
+                    dialog.Initialize(array, hostCanvas);
                     if (dialog.ShowFormModal() != DialogResult.OK)
                     {
                         return;
                     }
-                    token = Canvas.UndoRedoStack.IssueNewToken(qh, EMJ.UndoRedoToken_TreeExplorer_ShapePropertyChanged);
+                    token = Canvas.UndoRedoStack.IssueNewToken(canvasId, EMJ.UndoRedoToken_TreeExplorer_ShapePropertyChanged);
                     array.ArrayAngle = dialog.ArrayAngle;
                     array.ColumnCount = dialog.ColumnCount;
                     array.ColumnOffset = dialog.ColumnOffset;
@@ -1069,8 +1069,8 @@ namespace A
                     array.RowOffset = dialog.RowOffset;
                     array.ArrayScanDirection = dialog.RectangularArrayScanningDirection;
                     array.CellScanDirection = dialog.RectangularArrayCellScanningDirection;
-                    pw.InvalidateView(InvalidateViewLevels.ShapeLayers);
-                    ((IActionReceiver)pw).ShapePropertyChanged(array);
+                    hostCanvas.InvalidateView(InvalidateViewLevels.ShapeLayers);
+                    ((IActionReceiver)hostCanvas).ShapePropertyChanged(array);
                     token.AddCommand(CreateShapePropertyChangeCommand(original, array));
                 }
                 else
@@ -1088,8 +1088,8 @@ namespace A
         }
 
         private ONJ A;
-        private HKJ pv;
-        private Ixtador.Forms.Canvas pw;
+        private HKJ projectServices;
+        private Ixtador.Forms.Canvas hostCanvas;
         private ContextMenuItemInfo px;
         private ContextMenuItemInfo B;
         private ContextMenuItemInfo C;
@@ -1112,7 +1112,7 @@ namespace A
         private ContextMenuItemInfo T;
         private ContextMenuItemInfo U;
         private ContextMenuItemInfo V;
-        private ContextMenuItemInfo W;
+        private ContextMenuItemInfo jumpsMenuItem;
         private ContextMenuItemInfo X;
         private ContextMenuItemInfo Y;
         private ContextMenuItemInfo Z;
@@ -1120,30 +1120,30 @@ namespace A
         private ContextMenuItemInfo BB;
         private ContextMenuItemInfo CB;
         private ContextMenuItemInfo DB;
-        private ContextMenuStrip py;
-        private JumpPathOverlay pz;
-        private ActionToken qa;
-        private IxtadorShape qb;
-        private IxtadorLayer qc;
-        private int qd;
-        private int qe;
-        private int qf;
-        private int qg;
-        private int qh;
-        private UndoRedoHistoryVM qi;
-        private UndoRedoHistoryVM qj;
-        private IxtadorShape qk;
-        private List<IxtadorShape> ql;
-        private Ixtador.Framework.UndoRedo.ICommand qm;
-        private Ixtador.Framework.UndoRedo.ICommand qn;
-        private bool qo;
-        private ShapeCompositeIndexSearcher qp;
-        private CameraElement qq;
-        private bool qr;
+        private ContextMenuStrip contextMenu;
+        private JumpPathOverlay jumpPathOverlay;
+        private ActionToken propertyChangeToken;
+        private IxtadorShape shapeSnapshot;
+        private IxtadorLayer layerSnapshot;
+        private int documentTargetId;
+        private int imageTargetId;
+        private int projectTargetId;
+        private int canvasTargetId;
+        private int canvasId;
+        private UndoRedoHistoryVM undoHistoryVM;
+        private UndoRedoHistoryVM redoHistoryVM;
+        private IxtadorShape pathTextPath;
+        private List<IxtadorShape> hatchBoundaryShapes;
+        private Ixtador.Framework.UndoRedo.ICommand imageChangeCommand;
+        private Ixtador.Framework.UndoRedo.ICommand drillShapeChangeCommand;
+        private bool isHandlingCanvasEvent;
+        private ShapeCompositeIndexSearcher shapeIndexSearcher;
+        private CameraElement cameraElement;
+        private bool isVideoEnabled;
         private ManagementEventWatcher qs;
         private ManagementEventWatcher qt;
-        private bool qu;
-        private int qv;
+        private bool canEnableVideo;
+        private int numberOfModifications;
     }
 
     /// <summary>

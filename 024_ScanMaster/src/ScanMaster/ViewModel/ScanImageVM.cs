@@ -1309,7 +1309,7 @@ namespace ScanMaster.ViewModel
             try
             {
                 Canvas.TerminateCurrentActions();
-                m_scanImageCanvasUtilityClass.KF();
+                m_scanImageCanvasUtilityClass.CloseContextMenu();
             }
             catch (Exception exc)
             {
@@ -1539,7 +1539,7 @@ namespace ScanMaster.ViewModel
 
         public override void RefreshSettings()
         {
-            m_scanImageCanvasUtilityClass.KC();
+            m_scanImageCanvasUtilityClass.RefreshSettings();
         }
 
         #region Polygon Scanning Head Functionality
@@ -2262,7 +2262,7 @@ namespace ScanMaster.ViewModel
         /// </summary>
         public override void NC(string zoomText)
         {
-            ((ScanImageVM)this).CanvasHelper.NC(zoomText);
+            ((ScanImageVM)this).CanvasHelper.ZoomTo(zoomText);
         }
 
         /// <summary>
