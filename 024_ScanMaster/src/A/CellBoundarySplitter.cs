@@ -436,11 +436,11 @@ namespace A
         }
 
         /// <summary>
-        /// Gives shape `A` to the cells. `B`, `C` and the faces of `D` are indexed in parallel, so
-        /// entry i of each must describe the same cell. `C` receives the results and `B` supplies
+        /// Gives `shape` to the cells. `sectionedCells`, `resultCells` and the faces of `cellStructure` are indexed in parallel, so
+        /// entry i of each must describe the same cell. `resultCells` receives the results and `sectionedCells` supplies
         /// each cell's existing shapes.
         /// </summary>
-        public static void SplitIntoCells(IxtadorShape A, List<SectionedCellContent> B, List<SectionedCellContent> C, HalfEdgeStructure D)
+        public static void SplitIntoCells(IxtadorShape shape, List<SectionedCellContent> sectionedCells, List<SectionedCellContent> resultCells, HalfEdgeStructure cellStructure)
         {
             float tolerance = default(float);
             List<IxtadorPolyline> faceBoundaries = default(List<IxtadorPolyline>);
@@ -481,28 +481,28 @@ namespace A
             {
                 tolerance = ROK.esw(150650);
                 faceBoundaries = new List<IxtadorPolyline>();
-                for (faceIndex = ROK.A(150654); faceIndex < D.FaceList.Count; faceIndex += ROK.A(150658))
+                for (faceIndex = ROK.A(150654); faceIndex < cellStructure.FaceList.Count; faceIndex += ROK.A(150658))
                 {
-                    // `faceBoundaries` is filled in the order of `D.FaceList`. `cellIndex` and
-                    // `sectionIndex` below rely on that order matching `B`.
-                    faceBoundary = HalfEdgeTools.ToPolyline(D.FaceList[faceIndex]);
+                    // `faceBoundaries` is filled in the order of `cellStructure.FaceList`. `cellIndex` and
+                    // `sectionIndex` below rely on that order matching `sectionedCells`.
+                    faceBoundary = HalfEdgeTools.ToPolyline(cellStructure.FaceList[faceIndex]);
                     faceBoundaries.Add(faceBoundary);
                 }
                 minSweepAngle = ROK.esw(150662);
                 assigned = ROK.A(150666) != 0;
                 shapeParts = new List<IxtadorShape>();
-                if ((int)A.ShapeType == ROK.A(150670))
+                if ((int)shape.ShapeType == ROK.A(150670))
                 {
                     // A shape of the configured type is tested as a single clone. Other shapes are
                     // exploded so the inside tests work on simpler parts.
-                    shapeParts.Add(A.Clone());
+                    shapeParts.Add(shape.Clone());
                 }
                 else
                 {
-                    explodeResult = ShapeExploder.ExplodeShapes(A, (ExplodeOption)ROK.A(150674), ROK.A(150678) != 0, tolerance);
+                    explodeResult = ShapeExploder.ExplodeShapes(shape, (ExplodeOption)ROK.A(150674), ROK.A(150678) != 0, tolerance);
                     shapeParts.AddRange(explodeResult.ResultShapes);
                 }
-                for (cellIndex = ROK.A(150682); cellIndex < B.Count; cellIndex += ROK.A(150690))
+                for (cellIndex = ROK.A(150682); cellIndex < sectionedCells.Count; cellIndex += ROK.A(150690))
                 {
                     cellBoundary = faceBoundaries[cellIndex];
                     cellBounds = new IxtadorRectangle();
@@ -520,7 +520,7 @@ namespace A
                                 {
                                     // The original shape, not a clone, goes to the first cell that
                                     // qualifies, and no other cell is tried.
-                                    C[cellIndex].Shapes.Add(A);
+                                    resultCells[cellIndex].Shapes.Add(shape);
                                     assigned = ROK.A(150686) != 0;
                                     break;
                                 }
@@ -532,10 +532,10 @@ namespace A
                 // regions.
                 if (!assigned)
                 {
-                    for (sectionIndex = ROK.A(150694); sectionIndex < B.Count; sectionIndex += ROK.A(150782))
+                    for (sectionIndex = ROK.A(150694); sectionIndex < sectionedCells.Count; sectionIndex += ROK.A(150782))
                     {
                         cellLines = new List<IxtadorShape>();
-                        enumerator = B[sectionIndex].Shapes.GetEnumerator();
+                        enumerator = sectionedCells[sectionIndex].Shapes.GetEnumerator();
                         try
                         {
                             while (enumerator.MoveNext())
@@ -670,7 +670,7 @@ namespace A
                                 }
                             }
                             // Only faces that lie within the shape's parts are added to this cell.
-                            C[sectionIndex].Shapes.AddRange(cellRegions);
+                            resultCells[sectionIndex].Shapes.AddRange(cellRegions);
                         }
                     }
                 }
@@ -678,10 +678,10 @@ namespace A
             catch (Exception ex)
             {
                 object[] values = new object[ROK.A(150786)];
-                values[ROK.A(150790)] = A;
-                values[ROK.A(150794)] = B;
-                values[ROK.A(150798)] = C;
-                values[ROK.A(150802)] = D;
+                values[ROK.A(150790)] = shape;
+                values[ROK.A(150794)] = sectionedCells;
+                values[ROK.A(150798)] = resultCells;
+                values[ROK.A(150802)] = cellStructure;
                 values[ROK.A(150806)] = tolerance;
                 values[ROK.A(150810)] = faceBoundaries;
                 values[ROK.A(150814)] = minSweepAngle;
