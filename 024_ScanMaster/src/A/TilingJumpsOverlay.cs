@@ -558,7 +558,7 @@ internal class TilingJumpsOverlay : ICustomShape
 
     /// <summary>
     /// Draws the scanning path once per repaint, and only while the path is switched on. The path
-    /// is rebuilt lazily here, not when C() is called, so several invalidations between repaints
+    /// is rebuilt lazily here, not when RequestRebuild() is called, so several invalidations between repaints
     /// cost one rebuild. While the path is hidden, it stays stale until it is shown again.
     /// </summary>
     public void DrawOnTopOfShapes(IShapeDraw graphics)
