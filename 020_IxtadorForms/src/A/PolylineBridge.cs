@@ -1261,11 +1261,11 @@ namespace A {
                     arc_portion = KFE.A(arcEnd, IKC.A(arc), SJC.A(arc), SJC.A(arc) * RJC.A(arc), QJC.A(arc));
                     ls.Add(arc_portion);
 
-                    var ram = GetPointsFromParameter(polyEnd, !forceBeginning, polyline);
-                    DUD.A(ls, ram);
+                    var pointsFromEnd = GetPointsFromParameter(polyEnd, !forceBeginning, polyline);
+                    DUD.A(ls, pointsFromEnd);
 
-                    var ree = GetPointsToParameter(polyStart, forceBeginning, polyline);
-                    DUD.A(ls, ree);
+                    var pointsToStart = GetPointsToParameter(polyStart, forceBeginning, polyline);
+                    DUD.A(ls, pointsToStart);
 
                     arc_portion = KFE.A(arcStart, IKC.A(arc), SJC.A(arc), SJC.A(arc) * RJC.A(arc), QJC.A(arc));
                     ls.Add(arc_portion);
@@ -1281,8 +1281,8 @@ namespace A {
                     arc_portion = KFE.A(arcEnd, IKC.A(arc), SJC.A(arc), SJC.A(arc) * RJC.A(arc), QJC.A(arc));
                     ls.Add(arc_portion);
 
-                    var ecd = GetPointsFromParameter(polyEnd, !forceBeginning, polyline);
-                    DUD.A(ls, ecd);
+                    var pointsFromEnd = GetPointsFromParameter(polyEnd, !forceBeginning, polyline);
+                    DUD.A(ls, pointsFromEnd);
 
                     p_1.Subpaths.Add(XZD.A(ls));
 
@@ -1294,8 +1294,8 @@ namespace A {
                     pip.StartPoint = arc_portion;
 
                     var p1 = new List<IxtadorPoint>();
-                    var ipm = GetPointsToParameter(polyStart, forceBeginning, polyline);
-                    DUD.A(p1, ipm);
+                    var pointsToStart = GetPointsToParameter(polyStart, forceBeginning, polyline);
+                    DUD.A(p1, pointsToStart);
 
                     arc_portion = KFE.A(arcStart, IKC.A(arc), SJC.A(arc), SJC.A(arc) * RJC.A(arc), QJC.A(arc));
                     p1.Add(arc_portion);
