@@ -177,8 +177,8 @@ namespace Ixtador.Forms.Cad.Edit
                     // edited rectangle.
                     IActionReceiver.ShapePropertyChanged(editingRectangle);
 
-                    ICommand ahc = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
-                    cmdToken.AddCommand(ahc);
+                    ICommand cmd = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
+                    cmdToken.AddCommand(cmd);
                     IActionReceiver.UndoRedoStack.ReturnToken(cmdToken);
                 }
                 else
@@ -1171,8 +1171,8 @@ namespace Ixtador.Forms.Cad.Edit
                 IActionReceiver.ShapePropertyChanged(editingRectangle);
 
                 // The history command is added last, after the hatch commands.
-                ICommand ahc = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
-                cmdToken.AddCommand(ahc);
+                ICommand cmd = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
+                cmdToken.AddCommand(cmd);
                 IActionReceiver.UndoRedoStack.ReturnToken(cmdToken);
             }
         }
@@ -1660,8 +1660,8 @@ namespace Ixtador.Forms.Cad.Edit
 
                 IActionReceiver.ShapePropertyChanged(editingRectangle);
 
-                ICommand ahc = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
-                cmdToken.AddCommand(ahc);
+                ICommand cmd = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
+                cmdToken.AddCommand(cmd);
                 IActionReceiver.UndoRedoStack.ReturnToken(cmdToken);
 
             }
@@ -1710,8 +1710,8 @@ namespace Ixtador.Forms.Cad.Edit
             if (AdjustHotspotsPosition(dx, dy))
 
             {
-                ICommand ahc = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
-                undoCommands.Add(ahc);
+                ICommand cmd = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
+                undoCommands.Add(cmd);
             }
         }
 
@@ -2101,8 +2101,8 @@ namespace Ixtador.Forms.Cad.Edit
                 IxtadorShape oldShape = editingRectangle.Clone();
                 editingRectangle.Move(dx, dy);
 
-                ICommand ahc = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
-                undoCommands.Add(ahc);
+                ICommand cmd = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
+                undoCommands.Add(cmd);
             }
         }
 
@@ -2147,8 +2147,8 @@ namespace Ixtador.Forms.Cad.Edit
 
             IActionReceiver.ShapePropertyChanged(editingRectangle);
 
-            ICommand ahc = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
-            cmdToken.AddCommand(ahc);
+            ICommand cmd = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
+            cmdToken.AddCommand(cmd);
             IActionReceiver.UndoRedoStack.ReturnToken(cmdToken);
 
         }
@@ -2190,8 +2190,8 @@ namespace Ixtador.Forms.Cad.Edit
                     IxtadorShape oldShape = editingRectangle.Clone();
                     editingRectangle.Rotate(rotationAngle, rotationRefPoint);
 
-                    ICommand ahc = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
-                    undoCommands.Add(ahc);
+                    ICommand cmd = CreateShapePropertyChangedCmd(oldShape, editingRectangle);
+                    undoCommands.Add(cmd);
                 }
             }
         }
