@@ -745,8 +745,8 @@ namespace Ixtador.Forms.Cad.Edit
             float e = 1e-05f;
             if (boundingBox.Height <= e || boundingBox.Width <= e)
             {
-                float azx = boundingBox.TopLeftPoint.X;
-                float azy = boundingBox.TopLeftPoint.Y;
+                float topLeftX = boundingBox.TopLeftPoint.X;
+                float topLeftY = boundingBox.TopLeftPoint.Y;
                 float bottomRightX = boundingBox.BottomRightPoint.X;
                 float bottomRightY = boundingBox.BottomRightPoint.Y;
                 // Offset of the drag point from the middle of the box. Middle anchors mirror it to
@@ -815,11 +815,11 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         edited = true;
                         bottomRightX = dx;
-                        azx = (boundingBox.TopLeftPoint.X + boundingBox.BottomRightPoint.X) / 2f - offsetX;
+                        topLeftX = (boundingBox.TopLeftPoint.X + boundingBox.BottomRightPoint.X) / 2f - offsetX;
                         bottomRightY = dy;
-                        azy = (boundingBox.TopLeftPoint.Y + boundingBox.BottomRightPoint.Y) / 2f - offsetY;
-                        l.P1.X = azx;
-                        l.P1.Y = azy;
+                        topLeftY = (boundingBox.TopLeftPoint.Y + boundingBox.BottomRightPoint.Y) / 2f - offsetY;
+                        l.P1.X = topLeftX;
+                        l.P1.Y = topLeftY;
                         l.P2.X = bottomRightX;
                         l.P2.Y = bottomRightY;
                     }
@@ -884,11 +884,11 @@ namespace Ixtador.Forms.Cad.Edit
                     {
                         edited = true;
                         bottomRightX = dx;
-                        azx = (boundingBox.TopLeftPoint.X + boundingBox.BottomRightPoint.X) / 2f - offsetX;
+                        topLeftX = (boundingBox.TopLeftPoint.X + boundingBox.BottomRightPoint.X) / 2f - offsetX;
                         bottomRightY = dy;
-                        azy = (boundingBox.TopLeftPoint.Y + boundingBox.BottomRightPoint.Y) / 2f - offsetY;
-                        l.P1.X = azx;
-                        l.P1.Y = azy;
+                        topLeftY = (boundingBox.TopLeftPoint.Y + boundingBox.BottomRightPoint.Y) / 2f - offsetY;
+                        l.P1.X = topLeftX;
+                        l.P1.Y = topLeftY;
                         l.P2.X = bottomRightX;
                         l.P2.Y = bottomRightY;
                     }
