@@ -296,10 +296,10 @@ namespace A
             RIF.A(newShape, PathBridge.GetSubpathsFromParameter(endP, false, pathP, ref endPoint));
 
             // closing segment of the positive path
-            Subpath cis = TIF.A(RKC.A(pathP, SKC.A(UKC.A(pathP))));
+            Subpath closingSubpath = TIF.A(RKC.A(pathP, SKC.A(UKC.A(pathP))));
             // The positive path's closing segment is added in full. The piece then runs from endP
             // around to startP across the path's start point.
-            TZD.A(newShape, cis);
+            TZD.A(newShape, closingSubpath);
 
             // part one of the shape
             RIF.A(newShape, PathBridge.GetSubpathsToParameter(startP, true, pathP, ref endPoint));
@@ -350,8 +350,8 @@ namespace A
             RIF.A(newShape, PathBridge.GetSubpathsFromParameter(endP, false, pathP, ref endPoint));
 
             // closing segment of the positive path
-            Subpath cis = TIF.A(RKC.A(pathP, SKC.A(UKC.A(pathP))));
-            TZD.A(newShape, cis);
+            Subpath closingSubpath = TIF.A(RKC.A(pathP, SKC.A(UKC.A(pathP))));
+            TZD.A(newShape, closingSubpath);
 
             // part two of the shape
             RIF.A(newShape, PathBridge.GetSubpathsToParameter(startP, true, pathP, ref endPoint));
@@ -520,11 +520,11 @@ namespace A
             {
                 // both parameters lie on the same subpath
                 nextInd = CKF.A(ref end);
-                IxtadorShape tso = RKC.A(inPath, nextInd);
-                switch (XR.A(tso))
+                IxtadorShape subpathShape = RKC.A(inPath, nextInd);
+                switch (XR.A(subpathShape))
                 {
                     case IxtadorShapeType.Polyline:
-                        IxtadorPolyline pl = (IxtadorPolyline)(tso);
+                        IxtadorPolyline pl = (IxtadorPolyline)(subpathShape);
                         List<IxtadorPoint> plpoints = GKC.A(pl);
                         List<IxtadorPoint> pp = CPC.A();
                         // The polyline stretch is the point at end on its segment, the vertices
@@ -557,7 +557,7 @@ namespace A
 
                     case IxtadorShapeType.EllipticalArc:
                         {
-                            IxtadorEllipticalArc arc = (IxtadorEllipticalArc)(tso);
+                            IxtadorEllipticalArc arc = (IxtadorEllipticalArc)(subpathShape);
                             float start1 = (float)GKF.A(ref end);
                             float end2 = EJC.A(FJC.A(arc));
                             // Both angles are shifted by whole turns (2π) past the arc's start
@@ -605,16 +605,16 @@ namespace A
                         break;
 
                     case IxtadorShapeType.BezierPath:
-                        IxtadorBezierPath b = (IxtadorBezierPath)(tso);
-                        IList<IxtadorPoint> pcp = AKC.A(b);
+                        IxtadorBezierPath b = (IxtadorBezierPath)(subpathShape);
+                        IList<IxtadorPoint> controlPoints = AKC.A(b);
                         float startPara = (float)GKF.A(ref end);
-                        if (YJC.A(pcp) > 3)
+                        if (YJC.A(controlPoints) > 3)
                         {
                             List<IxtadorPoint> rem = CPC.A();
                             // The Bezier is split at end's parameter and the part after it is
                             // kept. That remaining part is then cut again where the route crosses
                             // it.
-                            DUD.A(rem, BezierPathBridge.SplitHalfInPathOrder((float)startPara, ZJC.A(pcp, 0), ZJC.A(pcp, 1), ZJC.A(pcp, 2), ZJC.A(pcp, 3), false));
+                            DUD.A(rem, BezierPathBridge.SplitHalfInPathOrder((float)startPara, ZJC.A(controlPoints, 0), ZJC.A(controlPoints, 1), ZJC.A(controlPoints, 2), ZJC.A(controlPoints, 3), false));
                             if (ZIC.A(rem) == 4)
                             {
                                 // bezier of the remaining part
