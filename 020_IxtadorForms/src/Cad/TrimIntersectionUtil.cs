@@ -33,7 +33,7 @@ namespace Ixtador.Forms.Cad
         /// <summary>
         /// 1.0E-06
         /// </summary>
-        private static float _ppp = 1.0E-06f;
+        private static float _tolerance = 1.0E-06f;
 
         #endregion constant
 
@@ -123,11 +123,11 @@ namespace Ixtador.Forms.Cad
         /// <returns>T after being bounded.</returns>
         private static float BoundParameter(float t)
         {
-            if (IxtadorMath.EqualsFloat(t, 0.0f, _ppp))
+            if (IxtadorMath.EqualsFloat(t, 0.0f, _tolerance))
             {
                 t = 0.0f;
             }
-            else if (IxtadorMath.EqualsFloat(t, 1.0f, _ppp))
+            else if (IxtadorMath.EqualsFloat(t, 1.0f, _tolerance))
             {
                 t = 1.0f;
             }
@@ -304,16 +304,16 @@ namespace Ixtador.Forms.Cad
                 tIsAlmost0 = true;
             }
 
-            // The end test uses the raw t with tolerance _ppp. A match stores the exact end angle,
+            // The end test uses the raw t with tolerance _tolerance. A match stores the exact end angle,
             // not t, so that repeated end hits are equal and get counted above.
-            if (IxtadorMath.EqualsFloat(t, thetaStart, _ppp))
+            if (IxtadorMath.EqualsFloat(t, thetaStart, _tolerance))
             {
                 if (tIsAlmost0)
                 {
                     parametricList.Add(thetaStart);
                 }
             }
-            else if (IxtadorMath.EqualsFloat(t, thetaEnd, _ppp))
+            else if (IxtadorMath.EqualsFloat(t, thetaEnd, _tolerance))
             {
                 if (tIsAlmost1)
                 {
@@ -358,7 +358,7 @@ namespace Ixtador.Forms.Cad
         private static void AddParameter(IList<BezierParameter> parametricList, float t, int segmentIndex, int lastSegmentIndex)
         {
             // Adds a parameter on a trim Bezier segment. Here the snapping to 0 or 1 is done
-            // inline with tolerance _ppp instead of through BoundParameter. Deduplication is per
+            // inline with tolerance _tolerance instead of through BoundParameter. Deduplication is per
             // SegmentIndex: segment 0 may hold two 0s and the last segment may hold two 1s, while
             // every other segment holds at most one of each.
             bool tIsAlmost0 = false;
@@ -405,7 +405,7 @@ namespace Ixtador.Forms.Cad
             }
 
             // t is between 0 and 1
-            if (t >= -_ppp && t <= _ppp)
+            if (t >= -_tolerance && t <= _tolerance)
             {
                 if (tIsAlmost0)
                 {
@@ -414,7 +414,7 @@ namespace Ixtador.Forms.Cad
                     parametricList.Add(temp);
                 }
             }
-            else if (t >= (1 - _ppp) && t <= (1 + _ppp))
+            else if (t >= (1 - _tolerance) && t <= (1 + _tolerance))
             {
                 if (tIsAlmost1)
                 {
@@ -464,7 +464,7 @@ namespace Ixtador.Forms.Cad
                 + (boundaryLine.StartPoint.Y - center.Y)) / radiusB, c2c4),
                 boundaryArcOriginal.StartAngle,
                 boundaryArcOriginal.SweepAngle,
-                _ppp))
+                _tolerance))
             {
                 AddParameter(parametricList, (double)alpha);
             }
@@ -511,11 +511,11 @@ namespace Ixtador.Forms.Cad
             {
                 float uvalue = intersectionCandidates[count];
 
-                // u is accepted with a margin of _ppp on each side. AddParameter then snaps it to
+                // u is accepted with a margin of _tolerance on each side. AddParameter then snaps it to
                 // 0 or 1 or drops it.
-                if (uvalue >= (0 - _ppp))
+                if (uvalue >= (0 - _tolerance))
                 {
-                    if (uvalue <= (1 + _ppp))
+                    if (uvalue <= (1 + _tolerance))
                     {
                         float alpha = 0;
 
@@ -523,14 +523,14 @@ namespace Ixtador.Forms.Cad
                         // The x extent is used unless the line is nearly vertical, in which case
                         // the y extent is used. For example, a line from x = 2 to x = 6 with the
                         // Bezier point at x = 5 gives alpha = (5 - 2) / 4 = 0.75.
-                        if (!(bx >= 0 - _ppp && bx <= 0 + _ppp))
+                        if (!(bx >= 0 - _tolerance && bx <= 0 + _tolerance))
                         {
                             alpha = ((1 - uvalue) * (1 - uvalue) * (1 - uvalue) * p0.X
                                 + 3 * uvalue * (1 - uvalue) * (1 - uvalue) * p1.X
                                 + 3 * uvalue * uvalue * (1 - uvalue) * p2.X
                                 + uvalue * uvalue * uvalue * p3.X - x1) / bx;
                         }
-                        else if (!(bm >= 0 - _ppp && bm <= 0 + _ppp))
+                        else if (!(bm >= 0 - _tolerance && bm <= 0 + _tolerance))
                         {
                             alpha = ((1 - uvalue) * (1 - uvalue) * (1 - uvalue) * p0.Y
                                 + 3 * uvalue * (1 - uvalue) * (1 - uvalue) * p1.Y
@@ -538,7 +538,7 @@ namespace Ixtador.Forms.Cad
                                 + uvalue * uvalue * uvalue * p3.Y - y1) / bm;
                         }
 
-                        if (alpha >= 0 - _ppp && alpha <= 1 + _ppp)
+                        if (alpha >= 0 - _tolerance && alpha <= 1 + _tolerance)
                         {
                             AddParameter(parametricList, uvalue, segmentIndex, lastSegmentIndex);
                         }
@@ -711,12 +711,12 @@ namespace Ixtador.Forms.Cad
             {
                 float uvalue = intersectionCandidates[count];
 
-                if ((uvalue >= (0 - _ppp)) && (uvalue <= (1 + _ppp)))
+                if ((uvalue >= (0 - _tolerance)) && (uvalue <= (1 + _tolerance)))
                 {
                     float alpha = 0;
 
                     // This uses exact tests against zero, whereas the segment-index overload tests
-                    // against _ppp. When both extents are zero, alpha stays 0.
+                    // against _tolerance. When both extents are zero, alpha stays 0.
                     if (bx != 0)
                     {
                         alpha = ((1 - uvalue) * (1 - uvalue) * (1 - uvalue) * p0.X
@@ -732,7 +732,7 @@ namespace Ixtador.Forms.Cad
                             + uvalue * uvalue * uvalue * p3.Y - y1) / bm;
                     }
 
-                    if ((alpha >= (0 - _ppp)) && (alpha <= (1 + _ppp)))
+                    if ((alpha >= (0 - _tolerance)) && (alpha <= (1 + _tolerance)))
                     {
                         // alpha is snapped before the add, because AddParameter compares against 0
                         // and 1 exactly.
@@ -906,13 +906,13 @@ namespace Ixtador.Forms.Cad
                         // it.
                         float discriminantRoot = (float)Math.Sqrt(qb * qb - 4f * qa * cubicValue);
 
-                        if (valve >= (0 - _ppp) && valve <= (1 + _ppp))
+                        if (valve >= (0 - _tolerance) && valve <= (1 + _tolerance))
                         {
-                            // t is kept if either root for s lies in [0, 1] (within _ppp), that
+                            // t is kept if either root for s lies in [0, 1] (within _tolerance), that
                             // is, if the point also lies on the boundary segment. The larger root
                             // is tried first, and the smaller one only if the larger root misses.
                             float ss = (-qb + discriminantRoot) / (2f * qa);
-                            if (ss >= (0 - _ppp) && ss <= (1 + _ppp))
+                            if (ss >= (0 - _tolerance) && ss <= (1 + _tolerance))
                             {
                                 // The segment index is always passed as 0 here, and the caller
                                 // then overwrites SegmentIndex. Because both indices are 0, this
@@ -923,7 +923,7 @@ namespace Ixtador.Forms.Cad
                             {
                                 float sl = (-qb - discriminantRoot) / (2f * qa);
 
-                                if (sl >= (0 - _ppp) && sl <= (1 + _ppp))
+                                if (sl >= (0 - _tolerance) && sl <= (1 + _tolerance))
                                 {
                                     AddParameter(parametricList, valve, 0, 0);
                                 }
@@ -1014,9 +1014,9 @@ namespace Ixtador.Forms.Cad
             {
                 float uvalue = intersectionCandidates[count];
 
-                if (uvalue >= (0 - _ppp))
+                if (uvalue >= (0 - _tolerance))
                 {
-                    if (uvalue <= (1 + _ppp))
+                    if (uvalue <= (1 + _tolerance))
                     {
                         float alpha = 0;
 
@@ -1035,7 +1035,7 @@ namespace Ixtador.Forms.Cad
                                 + uvalue * uvalue * uvalue * p3.Y - y1) / bm;
                         }
 
-                        if (alpha >= (0 - _ppp) && alpha <= (1 + _ppp))
+                        if (alpha >= (0 - _tolerance) && alpha <= (1 + _tolerance))
                         {
                             alpha = BoundParameter(alpha);
                             AddParameter(parametricList, alpha, p, polylinePointsList);
@@ -1092,11 +1092,11 @@ namespace Ixtador.Forms.Cad
                         boundaryLine.StartPoint,
                         boundaryLine.EndPoint);
 
-                    // The hit must lie on both finite segments, within a margin of _ppp. Only the
+                    // The hit must lie on both finite segments, within a margin of _tolerance. Only the
                     // trim-line parameter t1 is stored.
-                    if (t1Value >= (0 - _ppp) && t1Value <= (1 + _ppp))
+                    if (t1Value >= (0 - _tolerance) && t1Value <= (1 + _tolerance))
                     {
-                        if (t2Value >= (0 - _ppp) && t2Value <= (1 + _ppp))
+                        if (t2Value >= (0 - _tolerance) && t2Value <= (1 + _tolerance))
                         {
                             t1Value = BoundParameter(t1Value);
                             AddParameter(tList, (double)t1Value);
@@ -1149,9 +1149,9 @@ namespace Ixtador.Forms.Cad
                                 polylinePointsList[count - 1],
                                 polylinePointsList[count]);
 
-                            if (t1Value >= (0 - _ppp) && t1Value <= (1 + _ppp))
+                            if (t1Value >= (0 - _tolerance) && t1Value <= (1 + _tolerance))
                             {
-                                if (t2Value >= (0 - _ppp) && t2Value <= (1 + _ppp))
+                                if (t2Value >= (0 - _tolerance) && t2Value <= (1 + _tolerance))
                                 {
                                     t1Value = BoundParameter((float)t1Value);
 
@@ -1191,9 +1191,9 @@ namespace Ixtador.Forms.Cad
                                 polylinePointsList[count - 1],
                                 polylinePointsList[0]);
 
-                            if (lastT1Value >= (0 - _ppp) && lastT1Value <= (1 + _ppp))
+                            if (lastT1Value >= (0 - _tolerance) && lastT1Value <= (1 + _tolerance))
                             {
-                                if (lastT2Value >= (0 - _ppp) && lastT2Value <= (1 + _ppp))
+                                if (lastT2Value >= (0 - _tolerance) && lastT2Value <= (1 + _tolerance))
                                 {
                                     lastT1Value = BoundParameter((float)lastT1Value);
                                     AddParameter(tList, (double)(float)lastT1Value);
@@ -1300,12 +1300,12 @@ namespace Ixtador.Forms.Cad
                 if (ComplexNumber.GetIm(ref roots[count]) == 0.0)
                 {
                     // -1 marks "no hit". It is replaced only when the root lies in [0, 1] within
-                    // _ppp.
+                    // _tolerance.
                     float intersectParameter = -1.0f;
 
-                    if (ComplexNumber.GetRe(ref roots[count]) >= (0 - _ppp))
+                    if (ComplexNumber.GetRe(ref roots[count]) >= (0 - _tolerance))
                     {
-                        if (ComplexNumber.GetRe(ref roots[count]) <= (1 + _ppp))
+                        if (ComplexNumber.GetRe(ref roots[count]) <= (1 + _tolerance))
                         {
                             // put intersectParameter;
                             intersectParameter = (float)ComplexNumber.GetRe(ref roots[count]);
@@ -1482,9 +1482,9 @@ namespace Ixtador.Forms.Cad
                                 boundaryLine.StartPoint,
                                 boundaryLine.EndPoint);
 
-                            if (t1Value >= (0 - _ppp) && t1Value <= (1 + _ppp))
+                            if (t1Value >= (0 - _tolerance) && t1Value <= (1 + _tolerance))
                             {
-                                if (t2Value >= (0 - _ppp) && t2Value <= (1 + _ppp))
+                                if (t2Value >= (0 - _tolerance) && t2Value <= (1 + _tolerance))
                                 {
                                     // In polyline w=0, w=1 find.
                                     t1Value = BoundParameter((float)t1Value);
@@ -1524,9 +1524,9 @@ namespace Ixtador.Forms.Cad
                                 boundaryLine.StartPoint,
                                 boundaryLine.EndPoint);
 
-                            if (findT1Value >= (0 - _ppp) && findT1Value <= (1 + _ppp))
+                            if (findT1Value >= (0 - _tolerance) && findT1Value <= (1 + _tolerance))
                             {
-                                if (findT2Value >= (0 - _ppp) && findT2Value <= (1 + _ppp))
+                                if (findT2Value >= (0 - _tolerance) && findT2Value <= (1 + _tolerance))
                                 {
                                     findT1Value = BoundParameter((float)findT1Value);
                                     AddParameter(parametricList, (float)findT1Value, (count - 1), polylinePointsList);
@@ -1589,7 +1589,7 @@ namespace Ixtador.Forms.Cad
             IList<PolylineParameter> parametricList)
         {
             // Tests every boundary segment against every trim segment, then each closing segment
-            // if closed. The accepting tolerance here is 0.01, wider than _ppp.
+            // if closed. The accepting tolerance here is 0.01, wider than _tolerance.
             List<IxtadorPoint> trimPolylineList = trimPolyline.Points;
             List<IxtadorPoint> boundaryPolylineList = boundaryPolyline.Points;
             float internalCal;
@@ -1934,7 +1934,7 @@ namespace Ixtador.Forms.Cad
                             {
                                 float valve = (float)(ComplexNumber.GetRe(ref roots[i]));
 
-                                if (valve >= (0 - _ppp) && valve <= (1 + _ppp))
+                                if (valve >= (0 - _tolerance) && valve <= (1 + _tolerance))
                                 {
                                     double xs = (valve * n1 + d1) / radiusA;
 
@@ -1944,7 +1944,7 @@ namespace Ixtador.Forms.Cad
                                     float ys = (float)IxtadorMath.StandardizeAngle((valve * n2 + d2) / radiusB, xs);
 
                                     if (IxtadorMath.EqualsFloat(ys, boundaryArc.StartAngle,
-                                        boundaryArc.SweepAngle, _ppp))
+                                        boundaryArc.SweepAngle, _tolerance))
                                     {
                                         // the condition we must put intersection point to parametricList
 
@@ -1987,14 +1987,14 @@ namespace Ixtador.Forms.Cad
                             {
                                 float valve = (float)(ComplexNumber.GetRe(ref roots[i]));
 
-                                if ((valve >= 0 - _ppp) && (valve <= 1 + _ppp))
+                                if ((valve >= 0 - _tolerance) && (valve <= 1 + _tolerance))
                                 {
                                     double xs = (valve * n1 + d1) / radiusA;
 
                                     float ys = (float)IxtadorMath.StandardizeAngle((valve * n2 + d2) / radiusB, xs);
 
                                     if (IxtadorMath.EqualsFloat(ys, boundaryArc.StartAngle,
-                                        boundaryArc.SweepAngle, _ppp))
+                                        boundaryArc.SweepAngle, _tolerance))
                                     {
                                         // the condition we must put intersection point to parametricList
                                         valve = BoundParameter(valve);
@@ -2228,14 +2228,14 @@ namespace Ixtador.Forms.Cad
                     {
                         float t = (float)ComplexNumber.GetRe(ref roots[i]);
 
-                        // t in [0, 1] within _ppp means the hit is on the finite line.
-                        if (t >= (0 - _ppp) && t <= (1 + _ppp))
+                        // t in [0, 1] within _tolerance means the hit is on the finite line.
+                        if (t >= (0 - _tolerance) && t <= (1 + _tolerance))
                         {
                             double xs = (t * n1 + d1) / radiusA;
 
                             float ys = (float)IxtadorMath.StandardizeAngle((t * n2 + d2) / radiusB, xs);
 
-                            if (IxtadorMath.EqualsFloat(ys, trimArc.StartAngle, trimArc.SweepAngle, _ppp))
+                            if (IxtadorMath.EqualsFloat(ys, trimArc.StartAngle, trimArc.SweepAngle, _tolerance))
                             {
                                 // The angle is normalized to [0, 2π) and then unwrapped by
                                 // AddParameter into the sweep range of the arc.
@@ -2302,14 +2302,14 @@ namespace Ixtador.Forms.Cad
                             {
                                 float t = (float)ComplexNumber.GetRe(ref roots[i]);
 
-                                if ((t >= (0 - _ppp)) &&
-                                    (t <= (1 + _ppp)))
+                                if ((t >= (0 - _tolerance)) &&
+                                    (t <= (1 + _tolerance)))
                                 {
                                     double xs = (t * n1 + d1) / radiusA;
 
                                     float ys = (float)IxtadorMath.StandardizeAngle((t * n2 + d2) / radiusB, xs);
 
-                                    if (IxtadorMath.EqualsFloat(ys, trimArc.StartAngle, trimArc.SweepAngle, _ppp))
+                                    if (IxtadorMath.EqualsFloat(ys, trimArc.StartAngle, trimArc.SweepAngle, _tolerance))
                                     {
                                         ys = MathUtil.GetAngleInZeroTo2PI(ys);
 
@@ -2348,14 +2348,14 @@ namespace Ixtador.Forms.Cad
                             {
                                 float t = (float)ComplexNumber.GetRe(ref roots[i]);
 
-                                if ((t >= (0 - _ppp)) &&
-                                    (t <= (1 + _ppp)))
+                                if ((t >= (0 - _tolerance)) &&
+                                    (t <= (1 + _tolerance)))
                                 {
                                     double xs = (t * lastN1 + lastD1) / radiusA;
 
                                     float ys = (float)IxtadorMath.StandardizeAngle((t * lastN2 + lastD2) / radiusB, xs);
 
-                                    if (IxtadorMath.EqualsFloat(ys, trimArc.StartAngle, trimArc.SweepAngle, _ppp))
+                                    if (IxtadorMath.EqualsFloat(ys, trimArc.StartAngle, trimArc.SweepAngle, _tolerance))
                                     {
                                         ys = MathUtil.GetAngleInZeroTo2PI(ys);
 
