@@ -687,16 +687,16 @@ namespace Ixtador.Forms.Cad.Operation
             RebuildPreviewShapes();
             var rect = new IxtadorRectangle();
             var flag = ShapeUtil.Boundary(previewShapes, rect);
-            var yv = rectanglePointAction.Point.X - anchorPoint.X;
-            var yv2 = rectanglePointAction.Point.Y - anchorPoint.Y;
+            var offsetX = rectanglePointAction.Point.X - anchorPoint.X;
+            var offsetY = rectanglePointAction.Point.Y - anchorPoint.Y;
             // A zero-width or zero-height drag or box would give a zero ratio or a division by
             // zero, so the preview is left unscaled.
-            if (yv2 != 0f && yv != 0f && rect.Width != 0f && rect.Height != 0f)
+            if (offsetY != 0f && offsetX != 0f && rect.Width != 0f && rect.Height != 0f)
             {
                 var yv3 = anchorPoint.X - rect.MinPoint.X;
                 var yv4 = anchorPoint.Y - rect.MinPoint.Y;
-                var ratioX = yv / rect.Width;
-                var ratioY = yv2 / rect.Height;
+                var ratioX = offsetX / rect.Width;
+                var ratioY = offsetY / rect.Height;
                 if (flag)
                 {
                     for (var i = 0; i < previewShapes.Count; i++)
@@ -1016,14 +1016,14 @@ namespace Ixtador.Forms.Cad.Operation
                     // exploded path text instead.
                     if (ShapeUtil.Boundary(targetShapes, rect))
                     {
-                        var yv = rectanglePointAction.Point.X - anchorPoint.X;
-                        var yv2 = rectanglePointAction.Point.Y - anchorPoint.Y;
-                        if (yv2 != 0f && yv != 0f && rect.Width != 0f && rect.Height != 0f)
+                        var offsetX = rectanglePointAction.Point.X - anchorPoint.X;
+                        var offsetY = rectanglePointAction.Point.Y - anchorPoint.Y;
+                        if (offsetY != 0f && offsetX != 0f && rect.Width != 0f && rect.Height != 0f)
                         {
                             var yv3 = anchorPoint.X - rect.MinPoint.X;
                             var yv4 = anchorPoint.Y - rect.MinPoint.Y;
-                            var ratioX = yv / rect.Width;
-                            var ratioY = yv2 / rect.Height;
+                            var ratioX = offsetX / rect.Width;
+                            var ratioY = offsetY / rect.Height;
                             var token = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                             var scaleBoundingRect = new IxtadorRectangle(anchorPoint, rectanglePointAction.Point);
                             ApplyRectangleScaling(yv3, yv4, ratioX, ratioY, anchorPoint, scaleBoundingRect, token, rect);
@@ -1297,11 +1297,11 @@ namespace Ixtador.Forms.Cad.Operation
             }
             else if (state == ScalingState.EdgeMinY)
             {
-                var yv = boundingRect.MaxPoint.Y - currentPoint.Y;
-                if (yv != 0f && boundingRect.Height != 0f)
+                var distance = boundingRect.MaxPoint.Y - currentPoint.Y;
+                if (distance != 0f && boundingRect.Height != 0f)
                 {
-                    yv = (flag ? ApplyCenterOffset(yv, boundingRect.Height) : yv);
-                    ratioY = yv / boundingRect.Height;
+                    distance = (flag ? ApplyCenterOffset(distance, boundingRect.Height) : distance);
+                    ratioY = distance / boundingRect.Height;
                     ratioX = 1f;
                     var token2 = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                     ApplyScaling(ratioX, ratioY, boundingRect, pivot, token2);
@@ -1325,13 +1325,13 @@ namespace Ixtador.Forms.Cad.Operation
             }
             else if (state == ScalingState.EdgeMaxX)
             {
-                var yv = boundingRect.MinPoint.X - currentPoint.X;
-                if (yv != 0f && boundingRect.Width != 0f)
+                var distance = boundingRect.MinPoint.X - currentPoint.X;
+                if (distance != 0f && boundingRect.Width != 0f)
                 {
-                    yv = (flag ? ApplyCenterOffset(yv, boundingRect.Width) : yv);
+                    distance = (flag ? ApplyCenterOffset(distance, boundingRect.Width) : distance);
                     // The offset is measured from MinX toward the cursor and comes out negative
                     // for an outward drag, so it is negated.
-                    ratioX = (0f - yv) / boundingRect.Width;
+                    ratioX = (0f - distance) / boundingRect.Width;
                     ratioY = 1f;
                     var token4 = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                     ApplyScaling(ratioX, ratioY, boundingRect, pivot, token4);
@@ -1353,11 +1353,11 @@ namespace Ixtador.Forms.Cad.Operation
             }
             else if (state == ScalingState.EdgeMaxY)
             {
-                var yv = boundingRect.MinPoint.Y - currentPoint.Y;
-                if (yv != 0f && boundingRect.Height != 0f)
+                var distance = boundingRect.MinPoint.Y - currentPoint.Y;
+                if (distance != 0f && boundingRect.Height != 0f)
                 {
-                    yv = (flag ? ApplyCenterOffset(yv, boundingRect.Height) : yv);
-                    ratioY = (0f - yv) / boundingRect.Height;
+                    distance = (flag ? ApplyCenterOffset(distance, boundingRect.Height) : distance);
+                    ratioY = (0f - distance) / boundingRect.Height;
                     ratioX = 1f;
                     var token6 = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                     ApplyScaling(ratioX, ratioY, boundingRect, pivot, token6);
@@ -1378,11 +1378,11 @@ namespace Ixtador.Forms.Cad.Operation
             }
             else if (state == ScalingState.EdgeMinX)
             {
-                var yv = boundingRect.MaxPoint.X - currentPoint.X;
-                if (yv != 0f && boundingRect.Width != 0f)
+                var distance = boundingRect.MaxPoint.X - currentPoint.X;
+                if (distance != 0f && boundingRect.Width != 0f)
                 {
-                    yv = (flag ? ApplyCenterOffset(yv, boundingRect.Width) : yv);
-                    ratioX = yv / boundingRect.Width;
+                    distance = (flag ? ApplyCenterOffset(distance, boundingRect.Width) : distance);
+                    ratioX = distance / boundingRect.Width;
                     ratioY = 1f;
                     var token8 = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, global::A.VH.A(53623));
                     ApplyScaling(ratioX, ratioY, boundingRect, pivot, token8);
@@ -1423,11 +1423,11 @@ namespace Ixtador.Forms.Cad.Operation
             }
             else if (state == ScalingState.EdgeMinY)
             {
-                var yv = boundingRect.MaxPoint.Y - currentPoint.Y;
-                if (yv != 0f && boundingRect.Height != 0f)
+                var distance = boundingRect.MaxPoint.Y - currentPoint.Y;
+                if (distance != 0f && boundingRect.Height != 0f)
                 {
-                    yv = (flag ? ApplyCenterOffset(yv, boundingRect.Height) : yv);
-                    ratioY = yv / boundingRect.Height;
+                    distance = (flag ? ApplyCenterOffset(distance, boundingRect.Height) : distance);
+                    ratioY = distance / boundingRect.Height;
                     for (var j = 0; j < previewShapes.Count; j++)
                     {
                         previewShapes[j].Scale(1f, 1f / currentRatioY, lastPivot);
@@ -1454,11 +1454,11 @@ namespace Ixtador.Forms.Cad.Operation
             }
             else if (state == ScalingState.EdgeMaxX)
             {
-                var yv = boundingRect.MinPoint.X - currentPoint.X;
-                if (yv != 0f && boundingRect.Width != 0f)
+                var distance = boundingRect.MinPoint.X - currentPoint.X;
+                if (distance != 0f && boundingRect.Width != 0f)
                 {
-                    yv = (flag ? ApplyCenterOffset(yv, boundingRect.Width) : yv);
-                    ratioX = (0f - yv) / boundingRect.Width;
+                    distance = (flag ? ApplyCenterOffset(distance, boundingRect.Width) : distance);
+                    ratioX = (0f - distance) / boundingRect.Width;
                     for (var l = 0; l < previewShapes.Count; l++)
                     {
                         previewShapes[l].Scale(1f / currentRatioX, 1f, lastPivot);
@@ -1484,11 +1484,11 @@ namespace Ixtador.Forms.Cad.Operation
             }
             else if (state == ScalingState.EdgeMaxY)
             {
-                var yv = boundingRect.MinPoint.Y - currentPoint.Y;
-                if (yv != 0f && boundingRect.Height != 0f)
+                var distance = boundingRect.MinPoint.Y - currentPoint.Y;
+                if (distance != 0f && boundingRect.Height != 0f)
                 {
-                    yv = (flag ? ApplyCenterOffset(yv, boundingRect.Height) : yv);
-                    ratioY = (0f - yv) / boundingRect.Height;
+                    distance = (flag ? ApplyCenterOffset(distance, boundingRect.Height) : distance);
+                    ratioY = (0f - distance) / boundingRect.Height;
                     for (var n = 0; n < previewShapes.Count; n++)
                     {
                         previewShapes[n].Scale(1f, 1f / currentRatioY, lastPivot);
@@ -1515,11 +1515,11 @@ namespace Ixtador.Forms.Cad.Operation
             }
             else if (state == ScalingState.EdgeMinX)
             {
-                var yv = boundingRect.MaxPoint.X - currentPoint.X;
-                if (yv != 0f && boundingRect.Width != 0f)
+                var distance = boundingRect.MaxPoint.X - currentPoint.X;
+                if (distance != 0f && boundingRect.Width != 0f)
                 {
-                    yv = (flag ? ApplyCenterOffset(yv, boundingRect.Width) : yv);
-                    ratioX = yv / boundingRect.Width;
+                    distance = (flag ? ApplyCenterOffset(distance, boundingRect.Width) : distance);
+                    ratioX = distance / boundingRect.Width;
                     for (var num2 = 0; num2 < previewShapes.Count; num2++)
                     {
                         previewShapes[num2].Scale(1f / currentRatioX, 1f, lastPivot);
