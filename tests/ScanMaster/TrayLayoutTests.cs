@@ -24,10 +24,10 @@ namespace Tests.ScanMasterPart
                 tray.CellList.Add(new RectangularCell { Width = 10, Height = 4 });
             }
 
-            Assert.Equal(new SizeF(10, 4), tray.fgi());
-            Assert.Equal(new SizeF(38, 40), tray.A(tray.fgi()));
+            Assert.Equal(new SizeF(10, 4), tray.GetFirstCellSize());
+            Assert.Equal(new SizeF(38, 40), tray.GetTraySize(tray.GetFirstCellSize()));
 
-            var outline = (IxtadorPolyline)Assert.Single(tray.A());
+            var outline = (IxtadorPolyline)Assert.Single(tray.CreateOutline());
             Assert.True(outline.Closed);
             var corners = outline.Vertices.Select(v => (Math.Round(v.X, 3), Math.Round(v.Y, 3)));
             Assert.Equal(new[] { (100.0, 50.0), (100.0, 88.0), (60.0, 88.0), (60.0, 50.0) }, corners);
@@ -43,7 +43,7 @@ namespace Tests.ScanMasterPart
                 tray.CellList.Add(new RectangularCell { Width = 10, Height = 4 });
             }
 
-            TrayExtensions.B(tray, 1, 30f);
+            TrayExtensions.SetColumnAngle(tray, 1, 30f);
 
             Assert.Equal(new[] { 0f, 30f, 0f, 0f, 30f, 0f, 0f, 30f, 0f, 0f, 30f, 0f, 0f, 30f, 0f }, tray.CellList.Select(cell => cell.Angle));
         }

@@ -19,7 +19,7 @@ namespace Tests.ScanMasterPart
                 tray.CellList.Add(new RectangularCell { Width = 10f, Height = 5f });
             }
 
-            var outline = (IxtadorPolyline)Assert.Single(tray.A());
+            var outline = (IxtadorPolyline)Assert.Single(tray.CreateOutline());
 
             Assert.True(outline.Closed);
             Assert.Equal(new[] { 0f, 39f, 39f, 0f }, outline.Vertices.Select(v => v.X));

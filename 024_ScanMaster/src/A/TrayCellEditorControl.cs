@@ -1394,7 +1394,7 @@ namespace A
             float zoom = default(float);
             try
             {
-                traySize = TrayExtensions.fgi(trayMarking.MarkingTray);
+                traySize = TrayExtensions.GetFirstCellSize(trayMarking.MarkingTray);
                 trayBounds = new IxtadorRectangle(new IxtadorPoint(-traySize.Width / (float)ROK.esw(133886), -traySize.Height / (float)ROK.esw(133890)), new IxtadorPoint(traySize.Width / (float)ROK.esw(133894), traySize.Height / (float)ROK.esw(133898)));
                 float viewHeight = H.ClippingRectangle.Height * H.ZoomFactor;
                 widthZoom = H.ClippingRectangle.Width * H.ZoomFactor / (trayBounds.Width * (float)ROK.esw(133902));

@@ -1084,7 +1084,7 @@ namespace A
 			{
 				cellIndex = TrayMarkingHelper.GetCellIndex(this.TrayMarkingObject, cell);
 				// Total = own offset + column shift + row shift. For example, 1.5 + 2 + 0.5 = 4.
-				return cell.OffsetX + TrayExtensions.fgh(this.TrayMarkingObject.MarkingTray, cellIndex.ColumnIndex).HorizontalShift + TrayExtensions.A(this.TrayMarkingObject.MarkingTray, cellIndex.RowIndex).HorizontalShift;
+				return cell.OffsetX + TrayExtensions.GetColumn(this.TrayMarkingObject.MarkingTray, cellIndex.ColumnIndex).HorizontalShift + TrayExtensions.GetRow(this.TrayMarkingObject.MarkingTray, cellIndex.RowIndex).HorizontalShift;
 			}
 			catch (Exception exception)
 			{
@@ -1099,7 +1099,7 @@ namespace A
 			try
 			{
 				cellIndex = TrayMarkingHelper.GetCellIndex(this.TrayMarkingObject, cell);
-				return cell.OffsetY + TrayExtensions.fgh(this.TrayMarkingObject.MarkingTray, cellIndex.ColumnIndex).VerticalShift + TrayExtensions.A(this.TrayMarkingObject.MarkingTray, cellIndex.RowIndex).VerticalShift;
+				return cell.OffsetY + TrayExtensions.GetColumn(this.TrayMarkingObject.MarkingTray, cellIndex.ColumnIndex).VerticalShift + TrayExtensions.GetRow(this.TrayMarkingObject.MarkingTray, cellIndex.RowIndex).VerticalShift;
 			}
 			catch (Exception exception)
 			{
@@ -1427,7 +1427,7 @@ namespace A
 			{
 				previousState = (TrayMarkingAutomationObject)((AutomationBase)this.TrayMarkingObject).Clone();
 				// The cell is looked up by the selected row and column, not by a cell object.
-				cellBase = TrayExtensions.fgg(this.TrayMarkingObject.MarkingTray, row, column);
+				cellBase = TrayExtensions.GetCell(this.TrayMarkingObject.MarkingTray, row, column);
 				this.ApplyToCell(cellBase);
 				this.TrayMarkingEditorServices.RedrawRequired = ROK.A(131162) != 0;
 				this.projectServices.ProjectEditorDirty = ROK.A(131166) != 0;
@@ -1460,12 +1460,12 @@ namespace A
 					// The field holds the total, so the stored offset is the total minus the row
 					// and column shifts. For example, wanted 4, row 0.5, column 2 gives OffsetX
 					// 1.5.
-					cell.OffsetX = this.HorizontalOffset.Value - (TrayExtensions.A(this.TrayMarkingObject.MarkingTray, row).HorizontalShift + TrayExtensions.fgh(this.TrayMarkingObject.MarkingTray, column).HorizontalShift);
+					cell.OffsetX = this.HorizontalOffset.Value - (TrayExtensions.GetRow(this.TrayMarkingObject.MarkingTray, row).HorizontalShift + TrayExtensions.GetColumn(this.TrayMarkingObject.MarkingTray, column).HorizontalShift);
 				}
 				value = this.VerticalOffset;
 				if (value != null)
 				{
-					cell.OffsetY = this.VerticalOffset.Value - (TrayExtensions.A(this.TrayMarkingObject.MarkingTray, row).VerticalShift + TrayExtensions.fgh(this.TrayMarkingObject.MarkingTray, column).VerticalShift);
+					cell.OffsetY = this.VerticalOffset.Value - (TrayExtensions.GetRow(this.TrayMarkingObject.MarkingTray, row).VerticalShift + TrayExtensions.GetColumn(this.TrayMarkingObject.MarkingTray, column).VerticalShift);
 				}
 				flag = this.MarkingEnabled;
 				if (flag != null)

@@ -90,7 +90,7 @@ namespace A
 							// as with &&, because the modulo has no side effect.
 							if (((uint)(current.Index % ROK.A(129390)) > (uint)ROK.A(129394)) & oddRows || (current.Index % ROK.A(129398) == ROK.A(129402)) & evenRows)
 							{
-								TrayExtensions.A(automation.MarkingTray, current.Index, enabled);
+								TrayExtensions.SetRowMarking(automation.MarkingTray, current.Index, enabled);
 							}
 						}
 					}
@@ -112,7 +112,7 @@ namespace A
 							current2 = enumerator2.Current;
 							if (((uint)(current2.Index % ROK.A(129406)) > (uint)ROK.A(129410)) & oddColumns || (current2.Index % ROK.A(129414) == ROK.A(129418)) & evenColumns)
 							{
-								TrayExtensions.B(automation.MarkingTray, current2.Index, enabled);
+								TrayExtensions.SetColumnMarking(automation.MarkingTray, current2.Index, enabled);
 							}
 						}
 					}
@@ -128,11 +128,11 @@ namespace A
 				// tray's rows is not checked here.
 				if (selectedRow >= ROK.A(129422))
 				{
-					TrayExtensions.A(automation.MarkingTray, selectedRow, enabled);
+					TrayExtensions.SetRowMarking(automation.MarkingTray, selectedRow, enabled);
 				}
 				if (selectedColumn >= ROK.A(129426))
 				{
-					TrayExtensions.B(automation.MarkingTray, selectedColumn, enabled);
+					TrayExtensions.SetColumnMarking(automation.MarkingTray, selectedColumn, enabled);
 				}
 			}
 			catch (Exception ex)
@@ -179,7 +179,7 @@ namespace A
 							current = enumerator.Current;
 							if (((uint)(current.Index % ROK.A(129482)) > (uint)ROK.A(129486)) & oddRows || (current.Index % ROK.A(129490) == ROK.A(129494)) & evenRows)
 							{
-								TrayExtensions.A(automation.MarkingTray, current.Index, value);
+								TrayExtensions.SetRowAngle(automation.MarkingTray, current.Index, value);
 							}
 						}
 					}
@@ -205,7 +205,7 @@ namespace A
 							{
 								continue;
 							}
-							TrayExtensions.B(automation.MarkingTray, current2.Index, value);
+							TrayExtensions.SetColumnAngle(automation.MarkingTray, current2.Index, value);
 						}
 					}
 					finally
@@ -218,11 +218,11 @@ namespace A
 				}
 				if (selectedRow >= ROK.A(129514))
 				{
-					TrayExtensions.A(automation.MarkingTray, selectedRow, value);
+					TrayExtensions.SetRowAngle(automation.MarkingTray, selectedRow, value);
 				}
 				if (selectedColumn >= ROK.A(129518))
 				{
-					TrayExtensions.B(automation.MarkingTray, selectedColumn, value);
+					TrayExtensions.SetColumnAngle(automation.MarkingTray, selectedColumn, value);
 				}
 			}
 			catch (Exception ex)
@@ -273,7 +273,7 @@ namespace A
 								continue;
 							}
 							current.VerticalShift = shift;
-							TrayExtensions.A(automation.MarkingTray, current.Index, ROK.A(129590) != 0, ROK.A(129594) != 0);
+							TrayExtensions.ApplyRowShifts(automation.MarkingTray, current.Index, ROK.A(129590) != 0, ROK.A(129594) != 0);
 						}
 					}
 					finally
@@ -295,7 +295,7 @@ namespace A
 							if (((uint)(current2.Index % ROK.A(129598)) > (uint)ROK.A(129602)) & oddColumns || (current2.Index % ROK.A(129606) == ROK.A(129610)) & evenColumns)
 							{
 								current2.VerticalShift = shift;
-								TrayExtensions.B(automation.MarkingTray, current2.Index, ROK.A(129614) != 0, ROK.A(129618) != 0);
+								TrayExtensions.ApplyColumnShifts(automation.MarkingTray, current2.Index, ROK.A(129614) != 0, ROK.A(129618) != 0);
 							}
 						}
 					}
@@ -312,12 +312,12 @@ namespace A
 					// Reads through the indexer, so a chosen row outside RowData throws. That
 					// exception is then logged and rethrown by the catch below.
 					automation.MarkingTray.RowData[selectedRow].VerticalShift = shift;
-					TrayExtensions.A(automation.MarkingTray, selectedRow, ROK.A(129626) != 0, ROK.A(129630) != 0);
+					TrayExtensions.ApplyRowShifts(automation.MarkingTray, selectedRow, ROK.A(129626) != 0, ROK.A(129630) != 0);
 				}
 				if (selectedColumn >= ROK.A(129634))
 				{
 					automation.MarkingTray.ColumnData[selectedColumn].VerticalShift = shift;
-					TrayExtensions.B(automation.MarkingTray, selectedColumn, ROK.A(129638) != 0, ROK.A(129642) != 0);
+					TrayExtensions.ApplyColumnShifts(automation.MarkingTray, selectedColumn, ROK.A(129638) != 0, ROK.A(129642) != 0);
 				}
 			}
 			catch (Exception ex)
@@ -367,7 +367,7 @@ namespace A
 							// Set before the refresh call that follows, so the refresh works from
 							// the updated shift.
 							current.HorizontalShift = shift;
-							TrayExtensions.A(automation.MarkingTray, current.Index, ROK.A(129714) != 0, ROK.A(129718) != 0);
+							TrayExtensions.ApplyRowShifts(automation.MarkingTray, current.Index, ROK.A(129714) != 0, ROK.A(129718) != 0);
 						}
 					}
 					finally
@@ -389,7 +389,7 @@ namespace A
 							if (((uint)(current2.Index % ROK.A(129722)) > (uint)ROK.A(129726)) & oddColumns || (current2.Index % ROK.A(129730) == ROK.A(129734)) & evenColumns)
 							{
 								current2.HorizontalShift = shift;
-								TrayExtensions.B(automation.MarkingTray, current2.Index, ROK.A(129738) != 0, ROK.A(129742) != 0);
+								TrayExtensions.ApplyColumnShifts(automation.MarkingTray, current2.Index, ROK.A(129738) != 0, ROK.A(129742) != 0);
 							}
 						}
 					}
@@ -406,12 +406,12 @@ namespace A
 					// Indexer access throws for an out-of-range chosen row. The exception is
 					// logged and rethrown below.
 					automation.MarkingTray.RowData[selectedRow].HorizontalShift = shift;
-					TrayExtensions.A(automation.MarkingTray, selectedRow, ROK.A(129750) != 0, ROK.A(129754) != 0);
+					TrayExtensions.ApplyRowShifts(automation.MarkingTray, selectedRow, ROK.A(129750) != 0, ROK.A(129754) != 0);
 				}
 				if (selectedColumn >= ROK.A(129758))
 				{
 					automation.MarkingTray.ColumnData[selectedColumn].HorizontalShift = shift;
-					TrayExtensions.B(automation.MarkingTray, selectedColumn, ROK.A(129762) != 0, ROK.A(129766) != 0);
+					TrayExtensions.ApplyColumnShifts(automation.MarkingTray, selectedColumn, ROK.A(129762) != 0, ROK.A(129766) != 0);
 				}
 			}
 			catch (Exception ex)

@@ -18,7 +18,7 @@ internal static class TrayExtensions
 	/// Builds one item per cell plus the tray outline. The nested loops walk cells in the same
 	/// row-major order as CellList, which keeps cellIndex in step with row and column.
 	/// </summary>
-	internal static TrayMarkingLayout A(this TrayMarkingAutomationObject automationObject, HKJ options)
+	internal static TrayMarkingLayout CreateMarkingLayout(this TrayMarkingAutomationObject automationObject, HKJ options)
 	{
 		TrayMarkingLayout result = null;
 		List<SentinelArguments> cellItems = null;
@@ -39,13 +39,13 @@ internal static class TrayExtensions
 				{
 					// Each cell gets the tray angle, its row and column data and whether it sits
 					// on the tray border.
-					cellItems.Add(markingTray.CellList[cellIndex].GetMarkingAlgorithmShape(options, automationObject, markingTray.Angle, markingTray.A(row), markingTray.fgh(column), markingTray.IsEdgeCell(row, column)));
+					cellItems.Add(markingTray.CellList[cellIndex].GetMarkingAlgorithmShape(options, automationObject, markingTray.Angle, markingTray.GetRow(row), markingTray.GetColumn(column), markingTray.IsEdgeCell(row, column)));
 					cellIndex += 1;
 				}
 			}
-			result.A(cellItems);
-			outline = markingTray.A();
-			result.A(outline);
+			result.SetCells(cellItems);
+			outline = markingTray.CreateOutline();
+			result.SetOutline(outline);
 			return result;
 		}
 		catch (Exception ex)
@@ -61,7 +61,7 @@ internal static class TrayExtensions
 	/// Overall tray size for a given cell size. A per-group value of 0 or less means no grouping,
 	/// so no group gaps are added.
 	/// </summary>
-	internal static SizeF A(this Tray tray, SizeF cellSize)
+	internal static SizeF GetTraySize(this Tray tray, SizeF cellSize)
 	{
 		int rowGroupGaps = default(int);
 		int columnGroupGaps = default(int);
@@ -97,7 +97,7 @@ internal static class TrayExtensions
 	/// Sets the offsets of every cell in one row. Each cell takes the negated shift of its own
 	/// column, and only the axes that are flagged are changed.
 	/// </summary>
-	internal static void A(this Tray tray, int row, bool applyHorizontal, bool applyVertical)
+	internal static void ApplyRowShifts(this Tray tray, int row, bool applyHorizontal, bool applyVertical)
 	{
 		int column = default(int);
 		int index = default(int);
@@ -129,7 +129,7 @@ internal static class TrayExtensions
 	/// Sets the offsets of every cell in one column. Each cell takes the negated shift of its own
 	/// row.
 	/// </summary>
-	internal static void B(this Tray tray, int column, bool applyHorizontal, bool applyVertical)
+	internal static void ApplyColumnShifts(this Tray tray, int column, bool applyHorizontal, bool applyVertical)
 	{
 		int row = default(int);
 		int index = default(int);
@@ -163,7 +163,7 @@ internal static class TrayExtensions
 	/// Gives every cell in the row the same absolute angle. The angle replaces the cell's value; it
 	/// is not added to it.
 	/// </summary>
-	internal static void A(this Tray tray, int row, float angle)
+	internal static void SetRowAngle(this Tray tray, int row, float angle)
 	{
 		int column = default(int);
 		int index = default(int);
@@ -184,7 +184,7 @@ internal static class TrayExtensions
 		}
 	}
 
-	internal static void B(this Tray tray, int column, float angle)
+	internal static void SetColumnAngle(this Tray tray, int column, float angle)
 	{
 		int row = default(int);
 		int index = default(int);
@@ -208,7 +208,7 @@ internal static class TrayExtensions
 	/// <summary>
 	/// Turns marking on or off for every cell in the row.
 	/// </summary>
-	internal static void A(this Tray tray, int row, bool marking)
+	internal static void SetRowMarking(this Tray tray, int row, bool marking)
 	{
 		int column = default(int);
 		int index = default(int);
@@ -229,7 +229,7 @@ internal static class TrayExtensions
 		}
 	}
 
-	internal static void B(this Tray tray, int column, bool marking)
+	internal static void SetColumnMarking(this Tray tray, int column, bool marking)
 	{
 		int row = default(int);
 		int index = default(int);
@@ -271,7 +271,7 @@ internal static class TrayExtensions
 		}
 	}
 
-	internal static void A(this Tray tray, float deltaX, float deltaY)
+	internal static void MoveBy(this Tray tray, float deltaX, float deltaY)
 	{
 		try
 		{
@@ -287,7 +287,7 @@ internal static class TrayExtensions
 	/// <summary>
 	/// Adds angle to the tray's stored angle, so repeated calls accumulate.
 	/// </summary>
-	internal static void A(this Tray tray, float angle, IxtadorPoint center)
+	internal static void RotateBy(this Tray tray, float angle, IxtadorPoint center)
 	{
 		try
 		{
@@ -301,7 +301,7 @@ internal static class TrayExtensions
 		}
 	}
 
-	internal static CellBase fgg(this Tray tray, int row, int column)
+	internal static CellBase GetCell(this Tray tray, int row, int column)
 	{
 		int index = default(int);
 		try
@@ -319,7 +319,7 @@ internal static class TrayExtensions
 	/// <summary>
 	/// Returns null when row is at or beyond RowCount instead of indexing past the row data.
 	/// </summary>
-	internal static TrayRow A(this Tray tray, int row)
+	internal static TrayRow GetRow(this Tray tray, int row)
 	{
 		try
 		{
@@ -336,7 +336,7 @@ internal static class TrayExtensions
 		}
 	}
 
-	internal static TrayColumn fgh(this Tray tray, int column)
+	internal static TrayColumn GetColumn(this Tray tray, int column)
 	{
 		try
 		{
@@ -356,7 +356,7 @@ internal static class TrayExtensions
 	/// <summary>
 	/// Closed rectangle around the tray for display, turned by the tray angle.
 	/// </summary>
-	internal static List<IxtadorShape> A(this Tray tray)
+	internal static List<IxtadorShape> CreateOutline(this Tray tray)
 	{
 		SizeF cellSize = default(SizeF);
 		SizeF traySize = default(SizeF);
@@ -375,7 +375,7 @@ internal static class TrayExtensions
 				cellSize = new SizeF(10f, 10f);
 			}
 			List<IxtadorShape> list = new List<IxtadorShape>();
-			traySize = tray.A(cellSize);
+			traySize = tray.GetTraySize(cellSize);
 			ixtadorPolyline = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 			ixtadorPolyline.Vertices.Add(new IxtadorPoint(tray.Location.X, tray.Location.Y));
 			ixtadorPolyline.Vertices.Add(new IxtadorPoint(tray.Location.X + traySize.Width, tray.Location.Y));
@@ -393,7 +393,7 @@ internal static class TrayExtensions
 		}
 	}
 
-	internal static SizeF fgi(this Tray tray)
+	internal static SizeF GetFirstCellSize(this Tray tray)
 	{
 		SizeF result = default(SizeF);
 		int cellIndex = default(int);

@@ -81,15 +81,15 @@ namespace A
 			{
 				if ((int)target.MarkingCellType == ROK.A(129870))
 				{
-					size = TrayExtensions.fgi(target);
+					size = TrayExtensions.GetFirstCellSize(target);
 					circleSize = size.Height / ROK.esw(129874);
 					CopyLayout(source, target, circleSize);
 				}
 				else
 				{
-					size = TrayExtensions.fgi(target);
+					size = TrayExtensions.GetFirstCellSize(target);
 					float width = size.Width;
-					size = TrayExtensions.fgi(target);
+					size = TrayExtensions.GetFirstCellSize(target);
 					cellSize = new SizeF(width, size.Height);
 					CopyLayout(source, target, cellSize);
 				}
@@ -126,7 +126,7 @@ namespace A
 				{
 					// A null result means the source has no row at this index, so a default row is
 					// added in its place.
-					row = TrayExtensions.A(source, rowIndex);
+					row = TrayExtensions.GetRow(source, rowIndex);
 					if (row != null)
 					{
 						target.RowData.Add(row.Clone());
@@ -141,7 +141,7 @@ namespace A
 				columnIndex = ROK.A(129894);
 				while (columnIndex < target.ColumnCount)
 				{
-					column = TrayExtensions.fgh(source, columnIndex);
+					column = TrayExtensions.GetColumn(source, columnIndex);
 					if (column != null)
 					{
 						target.ColumnData.Add(column.Clone());
@@ -249,7 +249,7 @@ namespace A
 				tray.RowData.Clear();
 				for (rowIndex = ROK.A(129982); rowIndex < rowCount; rowIndex += ROK.A(129994))
 				{
-					row = TrayExtensions.A(original, rowIndex);
+					row = TrayExtensions.GetRow(original, rowIndex);
 					if (row != null)
 					{
 						tray.RowData.Add(row.Clone());
@@ -262,7 +262,7 @@ namespace A
 				tray.ColumnData.Clear();
 				for (columnIndex = ROK.A(129998); columnIndex < columnCount; columnIndex += ROK.A(130010))
 				{
-					column = TrayExtensions.fgh(original, columnIndex);
+					column = TrayExtensions.GetColumn(original, columnIndex);
 					if (column != null)
 					{
 						tray.ColumnData.Add(column.Clone());

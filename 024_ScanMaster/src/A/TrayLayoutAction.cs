@@ -348,8 +348,8 @@ namespace A
                         List<IxtadorPoint> listPoint = new List<IxtadorPoint>();
                         // x and y are the tray's full width and height. Example: 4 columns of
                         // width 10 gives x = 40.
-                        float x = automationObject.MarkingTray.ColumnCount * TrayExtensions.fgi(automationObject.MarkingTray).Width;
-                        float y = automationObject.MarkingTray.RowCount * TrayExtensions.fgi(automationObject.MarkingTray).Height;
+                        float x = automationObject.MarkingTray.ColumnCount * TrayExtensions.GetFirstCellSize(automationObject.MarkingTray).Width;
+                        float y = automationObject.MarkingTray.RowCount * TrayExtensions.GetFirstCellSize(automationObject.MarkingTray).Height;
                         IxtadorPoint firstPoint = automationObject.MarkingTray.Location;
                         IxtadorPoint diagonalLineFirstPoint = new IxtadorPoint(firstPoint.X, firstPoint.Y + y);
                         IxtadorPoint diagonalLineSecondPoint = new IxtadorPoint(firstPoint.X + x, firstPoint.Y + y);
@@ -439,7 +439,7 @@ namespace A
                     mouseMoveX = mouseEventArgs.X - lastMousePoint.X;
                     mouseMoveY = mouseEventArgs.Y - lastMousePoint.Y;
 
-                    TrayExtensions.A(automationObject.MarkingTray, mouseMoveX, mouseMoveY);
+                    TrayExtensions.MoveBy(automationObject.MarkingTray, mouseMoveX, mouseMoveY);
                     lastMousePoint.Copy(mouseEventArgs.X, mouseEventArgs.Y);
 
                     actionReceiver.InvalidateView(InvalidateViewLevels.ActionLayers);
@@ -1040,7 +1040,7 @@ namespace A
             if (e.TerminationOccurred == false)
             {
                 // 트레이 오프셋 회전
-                TrayExtensions.A(automationObject.MarkingTray, angleGettingAction.AcquiredAngle, itemViewModel.ReferencePoint);
+                TrayExtensions.RotateBy(automationObject.MarkingTray, angleGettingAction.AcquiredAngle, itemViewModel.ReferencePoint);
                 TrayLayout.Rebuild(automationObject);
                 itemViewModel.RedrawRequired = true;
 

@@ -136,7 +136,7 @@ namespace A
 				object[] args = new object[50]
 				{
 					variableName, markOnLine, prefixText, suffixText, imageAssignments, trayObject.MarkingTray.RowCount, trayObject.MarkingTray.ColumnCount, trayObject.MarkingTray.Angle * 360f / 6.28, trayObject.MarkingTray.Location.X, trayObject.MarkingTray.Location.Y,
-					trayObject.MarkingTray.RowGap, trayObject.MarkingTray.ColumnGap, trayObject.MarkingTray.MarginX, trayObject.MarkingTray.MarginY, trayDirectionLine, cellDirectionLine, 0, 0, TrayExtensions.fgi(trayObject.MarkingTray).Height, TrayExtensions.fgi(trayObject.MarkingTray).Width,
+					trayObject.MarkingTray.RowGap, trayObject.MarkingTray.ColumnGap, trayObject.MarkingTray.MarginX, trayObject.MarkingTray.MarginY, trayDirectionLine, cellDirectionLine, 0, 0, TrayExtensions.GetFirstCellSize(trayObject.MarkingTray).Height, TrayExtensions.GetFirstCellSize(trayObject.MarkingTray).Width,
 					rowColumnShifts[0], rowColumnShifts[1], rowColumnShifts[2], rowColumnShifts[3], cellSettings[0], cellSettings[1], cellSettings[2], cellSettings[3], scriptPart1, scriptPart2,
 					string.Empty, beforeCellCall, afterCellCall, beforeCellBlock, afterCellBlock, groupLines, cellLines, cellName, groupingMode, trayObject.MarkingTray.RowsPerGroup,
 					trayObject.MarkingTray.ColumnsPerGroup, trayObject.MarkingTray.GroupRowGap, trayObject.MarkingTray.GroupColumnGap, project.ScanProject.ProjectSettings.DefaultUnit.ToString(), beforeTrayCall, afterTrayCall, beforeTrayBlock, afterTrayBlock, serialNumberVariableNamesString, updateCriteriaText
@@ -333,7 +333,7 @@ namespace A
 		{
 			try
 			{
-				TrayMarkingLayout layout = TrayExtensions.A(trayObject, project);
+				TrayMarkingLayout layout = TrayExtensions.CreateMarkingLayout(trayObject, project);
 				for (int i = 0; i < layout.Cells.Count; i++)
 				{
 					// A cell's key is its row-major index in the tray's cell list, as the serial

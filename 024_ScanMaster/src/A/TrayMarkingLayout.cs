@@ -24,13 +24,13 @@ namespace A
             get { return outline; }
         }
 
-        internal void A(List<SentinelArguments> cellItems)
+        internal void SetCells(List<SentinelArguments> cellItems)
         {
             cells.Clear();
             cells.AddRange(cellItems);
         }
 
-        internal void A(List<IxtadorShape> outlineShapes)
+        internal void SetOutline(List<IxtadorShape> outlineShapes)
         {
             outline.Clear();
             outline.AddRange(outlineShapes);
