@@ -15,7 +15,7 @@ namespace A
     /// <summary>
     /// Base of the editors of a project's marking processes (surface marking SurfaceMarkingEditorVM, 3D engraving):
     /// the process, its undo stack and history lists, the zoom, the rename and delete the project
-    /// tree asks for, and what the scan document builder (ScanDocumentBuilder) asks of them: FD writes the
+    /// tree asks for, and what the scan document builder (ScanDocumentBuilder) asks of them: WriteProjectMarking writes the
     /// process's images and script into a project marking, the IMarkableEditor members its batch and job
     /// marking.
     /// </summary>
@@ -40,9 +40,9 @@ namespace A
         /// <summary>
         /// A step picked in the undo or redo history drop-down undoes or redoes that many steps.
         /// </summary>
-        protected DelegateCommand<int> UndoHistoryClickCommand => new DelegateCommand<int>(steps => { UndoRedoStack.UndoMultiple(steps); ED(); });
+        protected DelegateCommand<int> UndoHistoryClickCommand => new DelegateCommand<int>(steps => { UndoRedoStack.UndoMultiple(steps); OnUndoRedo(); });
 
-        protected DelegateCommand<int> RedoHistoryClickCommand => new DelegateCommand<int>(steps => { UndoRedoStack.RedoMultiple(steps); ED(); });
+        protected DelegateCommand<int> RedoHistoryClickCommand => new DelegateCommand<int>(steps => { UndoRedoStack.RedoMultiple(steps); OnUndoRedo(); });
 
         /// <summary>
         /// The undo stack undid a step or took a new one: the history lists follow it.
@@ -88,7 +88,7 @@ namespace A
         /// <summary>
         /// A name given in the project tree: a rejected one is shown and not taken.
         /// </summary>
-        protected bool ews(string name)
+        protected bool AcceptName(string name)
         {
             string errorMessage = GenerateProcessName(name);
             if (!string.IsNullOrEmpty(errorMessage))
@@ -139,53 +139,53 @@ namespace A
         /// <summary>
         /// The editor is no longer the active one.
         /// </summary>
-        public abstract void QC();
+        public abstract void OnEditorDeactivated();
 
         /// <summary>
         /// The scanning modes the process offers, with the names shown for them.
         /// </summary>
-        public abstract ItemNameMap D();
+        public abstract ItemNameMap GetScanningModeNames();
 
         /// <summary>
         /// A model of the project changed.
         /// </summary>
-        internal abstract void ID(Model3D model);
+        internal abstract void OnProjectModelChanged(Model3D model);
 
         /// <summary>
         /// The process marks on the model.
         /// </summary>
-        internal abstract bool HD(Model3D model);
+        internal abstract bool MarksOnModel(Model3D model);
 
         /// <summary>
         /// Runs after an undo or redo.
         /// </summary>
-        protected abstract void ED();
+        protected abstract void OnUndoRedo();
 
         /// <summary>
         /// Clears the process's before or after function.
         /// </summary>
-        protected abstract void DD(bool before);
+        protected abstract void ClearProcessFunction(bool before);
 
         /// <summary>
         /// Makes a new before or after function in the project's scripts; its name, empty when
         /// none was made.
         /// </summary>
-        protected abstract string CD(bool before);
+        protected abstract string CreateProcessFunction(bool before);
 
         /// <summary>
         /// The process's variable for the script editors' intellisense.
         /// </summary>
-        internal abstract IntellisenseDataBlock GD();
+        internal abstract IntellisenseDataBlock GetIntellisenseBlock();
 
         /// <summary>
         /// The process's variable in the interactive scripts.
         /// </summary>
-        internal abstract IntellisenseDataBlock ZB();
+        internal abstract IntellisenseDataBlock GetInteractiveIntellisenseBlock();
 
         /// <summary>
         /// Writes the process's images and script into a document that marks the project.
         /// </summary>
-        public abstract void FD(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+        public abstract void WriteProjectMarking(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
 
         /// <summary>
         /// A process has nothing to check before batch or job marking.

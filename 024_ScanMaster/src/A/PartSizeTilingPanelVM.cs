@@ -197,7 +197,7 @@ namespace A
             {
                 Cursor current = Cursor.Current;
                 Cursor.Current = Cursors.WaitCursor;
-                TilingCacheDataHolder.A();
+                TilingCacheDataHolder.BuildCellDocuments();
                 TilingCellDocumentBuilder.UpdateGridCells(this, this.scanProjectEditor, this, true);
                 RedrawCanvas();
                 // The cursor is restored only on the normal path. If a step above throws, the wait

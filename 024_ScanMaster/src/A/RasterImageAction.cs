@@ -233,13 +233,13 @@ namespace A
 							{
 								// Margin equals one pixel in document units at the chosen
 								// resolution, padding each side so edge strokes are not clipped.
-								margin = resolutionDialog.A / (resolutionDialog.A * pixelsPerUnit);
+								margin = resolutionDialog.Resolution / (resolutionDialog.Resolution * pixelsPerUnit);
 								selectionBounds.LowerLeftPoint.Y -= margin;
 								selectionBounds.UpperRightPoint.Y += margin;
 								selectionBounds.LowerLeftPoint.X -= margin;
 								selectionBounds.UpperRightPoint.X += margin;
 								image = (IxtadorImage)ShapeFactory.CreateShape((IxtadorShapeType)ROK.A(7220));
-								bitmap = CreateSelectionBitmap(selectionBounds, resolutionDialog.A, resolutionDialog.D, resolutionDialog.E);
+								bitmap = CreateSelectionBitmap(selectionBounds, resolutionDialog.Resolution, resolutionDialog.FillClosedShapes, resolutionDialog.LineWidth);
 								bitmap = ShapeRasterRenderer.ToGrayLevels(bitmap);
 								// A null bitmap means rendering reported an error or
 								// post-processing failed; nothing is added and no undo entry is
@@ -248,16 +248,16 @@ namespace A
 								{
 									// Physical size follows from pixel count and DPI, e.g. 500 px
 									// at 250 dpi is 2 inches, then converted to document units.
-									widthInInches = bitmap.Width / resolutionDialog.A;
-									heightInInches = bitmap.Height / resolutionDialog.A;
+									widthInInches = bitmap.Width / resolutionDialog.Resolution;
+									heightInInches = bitmap.Height / resolutionDialog.Resolution;
 									unitsPerInch = Unit.ConvertToUnits(Unit.Inches, actionReceiver.Document.Units, ROK.esw(7224));
 									image.ImageMagickImageData = ImageUtil.GetMagickImage(bitmap);
 									image.ImageHeight = heightInInches * unitsPerInch;
 									image.ImageWidth = widthInInches * unitsPerInch;
 									image.Location = selectionBounds.LowerLeftPoint;
 									imageProperties = (ImageProperties)PropertyFactory.CreateProperty(ROK.A(7228));
-									imageProperties.DpiHorizontal = resolutionDialog.A;
-									imageProperties.DpiVertical = resolutionDialog.A;
+									imageProperties.DpiHorizontal = resolutionDialog.Resolution;
+									imageProperties.DpiVertical = resolutionDialog.Resolution;
 									// Colour depth is only overridden when polygon-scanning
 									// support data exists and is enabled.
 									if (owner.ScanProject.ProjectSettings.PolygonScanningHeadSupportData != null)
@@ -304,14 +304,14 @@ namespace A
 									}
 									// New-document path: the originals are deleted under their own
 									// undo token only when the user did not ask to keep them.
-									if (resolutionDialog.B)
+									if (resolutionDialog.NewDocument)
 									{
 										document = new ShapeDocument();
 										documentUnits = actionReceiver.Document.Units;
 										document.Units = new Unit(documentUnits.UnitType);
 										document.LayerList[ROK.A(7240)].ShapeList.Add(image);
 										owner.Z(document, QOK.A(83734), new DeviceLicenseKey[ROK.A(7244)]);
-										if (!resolutionDialog.C)
+										if (!resolutionDialog.KeepShapes)
 										{
 											deleteToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, EMJ.UndoRedoToken_ConvertToRaster);
 											actionReceiver.DeleteShapes((IEnumerable<IxtadorShape>)actionReceiver.SelectedShapes);
@@ -326,7 +326,7 @@ namespace A
 										// one token so a single undo restores the original shapes.
 										convertToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, EMJ.UndoRedoToken_ConvertToRaster);
 										CanvasUtil.GetLayerFromUserAndActivateAsRequired(actionReceiver, (IList<IxtadorShape>)actionReceiver.SelectedShapes);
-										if (!resolutionDialog.C)
+										if (!resolutionDialog.KeepShapes)
 										{
 											actionReceiver.DeleteShapes((IEnumerable<IxtadorShape>)actionReceiver.SelectedShapes);
 										}

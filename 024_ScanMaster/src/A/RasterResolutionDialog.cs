@@ -34,27 +34,27 @@ namespace A
             CancelButton = cancel;
         }
 
-        public float A
+        public float Resolution
         {
             get { return (float)resolution.Value; }
         }
 
-        public bool B
+        public bool NewDocument
         {
             get { return newDocument.Checked; }
         }
 
-        public bool C
+        public bool KeepShapes
         {
             get { return keepShapes.Checked; }
         }
 
-        public bool D
+        public bool FillClosedShapes
         {
             get { return fill.Checked; }
         }
 
-        public int E
+        public int LineWidth
         {
             get { return (int)lineWidth.Value; }
         }

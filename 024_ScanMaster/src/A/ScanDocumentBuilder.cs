@@ -644,7 +644,7 @@ namespace A
                     // order.
                     while (processIndex < this.markingViewModel.S.MarkingProcessVMCollection.Count)
                     {
-                        this.markingViewModel.S.MarkingProcessVMCollection[processIndex].FD(this.scanDocument, this.mainViewModel, this.markingViewModel);
+                        this.markingViewModel.S.MarkingProcessVMCollection[processIndex].WriteProjectMarking(this.scanDocument, this.mainViewModel, this.markingViewModel);
                         processIndex++;
                     }
 

@@ -243,7 +243,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		{
 			if (SurfaceMarkingProcess.Name != value)
 			{
-				if (ews(value))
+				if (AcceptName(value))
 				{
 					SurfaceMarkingProcess.Name = value;
 					RaisePropertyChanged(() => Name);
@@ -652,7 +652,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 				screenDirectionsY.Append(",");
 				screenDirectionsZ.Append(",");
 			}
-			// Names come from GetVectorImageName, the same helper FD uses to create the vector
+			// Names come from GetVectorImageName, the same helper WriteProjectMarking uses to create the vector
 			// images, so script and document refer to the same names; for example, process "P"
 			// with images "A" and "B" gives "P_A_0","P_B_1".
 			imageNames.Append("\"" + imageName + "\"");
@@ -791,7 +791,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		DeleteSurfaceMarkingData(dataVM);
 	}
 
-	internal override void ID(Model3D model)
+	internal override void OnProjectModelChanged(Model3D model)
 	{
 		if (model.Id == SurfaceMarkingProcess.IdModel3D)
 		{
@@ -837,7 +837,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 	/// Runs after undo and redo: the model is drawn again, every image is refreshed and deselected,
 	/// and nothing stays selected.
 	/// </summary>
-	protected override void ED()
+	protected override void OnUndoRedo()
 	{
 		ThreeDViewerControl.RedrawModel();
 		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
@@ -948,7 +948,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		}
 	}
 
-	protected override void DD(bool before)
+	protected override void ClearProcessFunction(bool before)
 	{
 		if (before)
 		{
@@ -960,7 +960,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		}
 	}
 
-	protected override string CD(bool before)
+	protected override string CreateProcessFunction(bool before)
 	{
 		// The new function comes from the before or after resource template; the empty or
 		// whitespace name returned when nothing is created leaves the stored names unchanged.
@@ -1143,7 +1143,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 				// After undoing a shape delete the full redraw is skipped.
 				if (lastAction != SurfaceMarkingConstants.shapeDeleteActionName)
 				{
-					ED();
+					OnUndoRedo();
 				}
 				break;
 			}
@@ -1153,7 +1153,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 				UndoRedoStack.Redo();
 				if (lastAction != SurfaceMarkingConstants.shapeDeleteActionName)
 				{
-					ED();
+					OnUndoRedo();
 				}
 				break;
 			}
@@ -1375,7 +1375,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		}
 	}
 
-	public override void QC()
+	public override void OnEditorDeactivated()
 	{
 		if (add2DImageWindow != null)
 		{
@@ -1383,7 +1383,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		}
 	}
 
-	public override ItemNameMap D()
+	public override ItemNameMap GetScanningModeNames()
 	{
 		return new ItemNameMap
 		{
@@ -1479,7 +1479,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		return Units;
 	}
 
-	public override void FD(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
+	public override void WriteProjectMarking(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		// Opens the process's script block, of type 1, through the scan document's non-public
 		// metadata write, as the engraving opens its own.
@@ -1503,7 +1503,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 
 	public override void M(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
-		FD(document, scanMode, services);
+		WriteProjectMarking(document, scanMode, services);
 		// Adds a chunk that runs the "<Name>_MOS" script through ImageControl.ExecuteScript.
 		document.Scripts.Add(new ScanningScriptChunk("ExecuteMOSScriptsInSureceMarking_", string.Format(CultureInfo.InvariantCulture, "ImageControl.ExecuteScript(\"{0}_MOS\")", Name)));
 	}
@@ -1584,7 +1584,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		Q(document, scanMode, services);
 	}
 
-	internal override IntellisenseDataBlock GD()
+	internal override IntellisenseDataBlock GetIntellisenseBlock()
 	{
 		IntellisenseDataBlock intellisenseDataBlock = new IntellisenseDataBlock();
 		ScanScriptVariable scanScriptVariable = new ScanScriptVariable(Name, Scope.Local, 0, 0, false, "// Surface marking processes are stored in TwoDImageCollection.", "placeholder");
@@ -1665,7 +1665,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		}
 	}
 
-	internal override bool HD(Model3D model)
+	internal override bool MarksOnModel(Model3D model)
 	{
 		return model.Id == SurfaceMarkingProcess.IdModel3D;
 	}
@@ -1723,7 +1723,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		base.UpdateUndoRedoHistory();
 	}
 
-	internal override IntellisenseDataBlock ZB()
+	internal override IntellisenseDataBlock GetInteractiveIntellisenseBlock()
 	{
 		IntellisenseDataBlock intellisenseDataBlock = new IntellisenseDataBlock();
 		ScanScriptVariable scanScriptVariable = new ScanScriptVariable(Name, Scope.Local, 0, 0, false, "// Surface marking processes are stored in TwoDImageCollection.", "placeholder");

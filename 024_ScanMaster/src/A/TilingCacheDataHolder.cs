@@ -9,7 +9,7 @@ namespace A
     /// <summary>
     /// Holds the working lists for one tiling pass: cell content split from the project, and the
     /// shape documents built from it. All three lists start empty, never null, so readers can
-    /// enumerate them before A has run.
+    /// enumerate them before BuildCellDocuments has run.
     /// </summary>
     internal class TilingCacheDataHolder
     {
@@ -113,7 +113,7 @@ namespace A
             }
         }
 
-        public void A()
+        public void BuildCellDocuments()
         {
             float num = default;
             try

@@ -174,7 +174,7 @@ namespace A
             {
                 foreach (MarkingProcessVM process in MarkingProcessVMCollection)
                 {
-                    process.ID(model);
+                    process.OnProjectModelChanged(model);
                 }
             }
             catch (Exception ex)
@@ -218,7 +218,7 @@ namespace A
                 List<IntellisenseDataBlock> dataBlocks = new List<IntellisenseDataBlock>();
                 foreach (MarkingProcessVM process in MarkingProcessVMCollection)
                 {
-                    dataBlocks.Add(process.GD());
+                    dataBlocks.Add(process.GetIntellisenseBlock());
                 }
                 return dataBlocks;
             }

@@ -2797,7 +2797,7 @@ namespace ScanMaster.AutoBuild
         {
             try
             {
-                return markingProcess.HD(Model3D);
+                return markingProcess.MarksOnModel(Model3D);
             }
             catch (Exception ex)
             {

@@ -182,7 +182,7 @@ namespace ScanMaster.GUI.ScanProject
             {
                 if( this.EngravingProcess.Name != value )
                 {
-                    if( ews( value ) )
+                    if( AcceptName( value ) )
                     {
                         this.EngravingProcess.Name = value;
                         RaisePropertyChanged( () => Name );
@@ -833,11 +833,11 @@ namespace ScanMaster.GUI.ScanProject
                 {
                     case EditorCommandType.Undo:
                         this.UndoRedoStack.Undo();
-                        this.ED();
+                        this.OnUndoRedo();
                         break;
                     case EditorCommandType.Redo:
                         this.UndoRedoStack.Redo();
-                        this.ED();
+                        this.OnUndoRedo();
                         break;
                     case EditorCommandType.ZoomIn:
                         this.ThreeDViewerControl.ZoomIn();
@@ -901,12 +901,12 @@ namespace ScanMaster.GUI.ScanProject
             else if( command == EditorCommandType.Undo )
             {
                 this.UndoRedoStack.Undo();
-                this.ED();
+                this.OnUndoRedo();
             }
             else if( command == EditorCommandType.Redo )
             {
                 this.UndoRedoStack.Redo();
-                this.ED();
+                this.OnUndoRedo();
             }
         }
 
@@ -945,7 +945,7 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override void QC()
+        public override void OnEditorDeactivated()
         {
             // A running simulation is stopped when the editor loses focus.
             if( this.IsSimulationRunning )
@@ -1458,7 +1458,7 @@ namespace ScanMaster.GUI.ScanProject
         }
 
         #region Methods inherited
-        protected override void DD( bool isBefore )
+        protected override void ClearProcessFunction( bool isBefore )
         {
             if( isBefore )
             {
@@ -1469,7 +1469,7 @@ namespace ScanMaster.GUI.ScanProject
                 this.AfterLayerFunctionName = null;
             }
         }
-        protected override string CD( bool isBefore )
+        protected override string CreateProcessFunction( bool isBefore )
         {
             string viewFunctionTypeInfo, functionName;
             if( !isBefore )
@@ -1628,7 +1628,7 @@ namespace ScanMaster.GUI.ScanProject
             this.RaisePropertyChanged( () => this.IsEngravingPropertiesOk );
         }
 
-        protected override void ED()
+        protected override void OnUndoRedo()
         {
             // In the engraving view, undo and redo rebuild all native data. Otherwise only the
             // bound properties are refreshed and the first section is selected.
@@ -1768,7 +1768,7 @@ namespace ScanMaster.GUI.ScanProject
             return this.ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
         }
 
-        public override void FD( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
+        public override void WriteProjectMarking( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
             DistanceUnit distanceUnit;
             string script;
@@ -1802,7 +1802,7 @@ namespace ScanMaster.GUI.ScanProject
         }
         public override void M( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
-            this.FD( scanDocument, classificationType, items );
+            this.WriteProjectMarking( scanDocument, classificationType, items );
             scanDocument.Scripts.Add( new ScanningScriptChunk( Resources.Strings_Script.Main,
                     string.Format( System.Globalization.CultureInfo.InvariantCulture, Resources.Strings_Script.RunInvokationFormat, this.Name ) ) );
         }
@@ -1944,7 +1944,7 @@ namespace ScanMaster.GUI.ScanProject
             Q( scanDocument, classificationType, items );
         }
         #endregion
-        internal override IntellisenseDataBlock GD()
+        internal override IntellisenseDataBlock GetIntellisenseBlock()
         {
             ScanScriptVariable newVariable;
             IntellisenseDataBlock blockInfo = new IntellisenseDataBlock();
@@ -1994,7 +1994,7 @@ namespace ScanMaster.GUI.ScanProject
                 this._oldEngravingProcess = ( ( ScanMaster.Data.Image3D.MarkingProcess )this.EngravingProcess ).Clone() as ScanMaster.Data.Image3D.Engraving.EngravingProcess;
             }
         }
-        internal override bool HD( ScanMaster.Data.Image3D.Model3D updatedModel3D )
+        internal override bool MarksOnModel( ScanMaster.Data.Image3D.Model3D updatedModel3D )
         {
             bool ret = false;
             if( updatedModel3D.Id == this.EngravingProcess.IdModel3D )
@@ -2036,7 +2036,7 @@ namespace ScanMaster.GUI.ScanProject
                 this.SetZoomStatusBarValue();
             }
         }
-        internal override IntellisenseDataBlock ZB()
+        internal override IntellisenseDataBlock GetInteractiveIntellisenseBlock()
         {
             ScanScriptVariable newVariable;
             IntellisenseDataBlock blockInfo = new IntellisenseDataBlock();
@@ -2046,7 +2046,7 @@ namespace ScanMaster.GUI.ScanProject
             return blockInfo;
         }
 
-        internal override void ID( ScanMaster.Data.Image3D.Model3D updatedModel3D )
+        internal override void OnProjectModelChanged( ScanMaster.Data.Image3D.Model3D updatedModel3D )
         {
             // Only marks the model as changed. The rebuild happens on the next activation or when
             // MinimumZ or MaximumZ is read.
@@ -2055,7 +2055,7 @@ namespace ScanMaster.GUI.ScanProject
                 this.IsModel3DModified = true;
             }
         }
-        public override ItemNameMap D()
+        public override ItemNameMap GetScanningModeNames()
         {
             ItemNameMap retScanningMode = new ItemNameMap()
             {
