@@ -118,7 +118,7 @@ internal partial class VariableEditorVM : XNJ
 			{
 				// After selection changes, the project's variable editor rerenders its content.
 				base.IsSelected = value;
-				ScanProjectVM.VariableEditorVM.BF();
+				ScanProjectVM.VariableEditorVM.UpdateVariableScript();
 			}
 			catch (global::System.Exception a)
 			{
@@ -774,7 +774,7 @@ internal partial class VariableEditorVM : XNJ
 				{
 				case VariableType.SerialNumber:
 					serialNumberVariableSettings = (SerialNumberVariableSettings)(object)SelectedVariable;
-					WE(serialNumberVariableSettings, stringBuilder);
+					AppendSerialNumberConfig(serialNumberVariableSettings, stringBuilder);
 					break;
 				case VariableType.Laser:
 				case VariableType.DynamicBarcode:
@@ -799,7 +799,7 @@ internal partial class VariableEditorVM : XNJ
 	/// the kind and a one-based count per kind (a fixed text with its value), and the line adding
 	/// it to the variable. Only each item's kind and a fixed text's value are written here.
 	/// </summary>
-	private static void WE(SerialNumberVariableSettings variable, StringBuilder script)
+	private static void AppendSerialNumberConfig(SerialNumberVariableSettings variable, StringBuilder script)
 	{
 		Dictionary<SerialItemDataStyle, int> counts = new Dictionary<SerialItemDataStyle, int>();
 		script.Append(string.Format(CultureInfo.InvariantCulture, "// SerialNumber_{0} Config\r\n", variable.VariableName));
@@ -892,7 +892,7 @@ internal partial class VariableEditorVM : XNJ
 	/// <summary>
 	/// Releases resources and suppresses finalization of this instance.
 	/// </summary>
-	public void UE()
+	public void Dispose()
 	{
 		try
 		{
@@ -924,7 +924,7 @@ internal partial class VariableEditorVM : XNJ
 		}
 	}
 
-	public void BF()
+	public void UpdateVariableScript()
 	{
 		try
 		{

@@ -280,7 +280,7 @@ namespace ScanMaster.Service.Helper
                 LastSavedFileName = autoSaveFileInfo.SavedFilePath;
 
                 projectService.AfterSave();
-                projectService.VariableEditorVM.BF();
+                projectService.VariableEditorVM.UpdateVariableScript();
                 // The real file now holds the changes, so the autosave copy and its preference
                 // entry are dropped.
                 RemoveAutoSaveFile();
@@ -387,7 +387,7 @@ namespace ScanMaster.Service.Helper
                 LastSavedFileName = autoSaveFileInfo.SavedFilePath;
 
                 projectService.AfterSave();
-                projectService.VariableEditorVM.BF();
+                projectService.VariableEditorVM.UpdateVariableScript();
 
                 RemoveAutoSaveFile();
                 UpdateApplicationPreferenceForRecentlyCreatedFile();
