@@ -89,14 +89,14 @@ namespace Tests.ScanMasterPart
             int expected = CellHolding(TilingCellDocumentBuilder.GetCellPolygons(mosaic), point);
 
             PartSizeTilingPanelVM panel = Panel(mosaic);
-            Assert.True(panel.IC(EditorCommandType.TilingToolbar, TilingCommand.PathOptimization));
-            Assert.False(panel.IC(EditorCommandType.TilingToolbar, TilingCommand.CellModeExplode));
+            Assert.True(panel.CanExecuteEditorCommand(EditorCommandType.TilingToolbar, TilingCommand.PathOptimization));
+            Assert.False(panel.CanExecuteEditorCommand(EditorCommandType.TilingToolbar, TilingCommand.CellModeExplode));
 
             ChooseCellAt(panel, point);
             Assert.Equal(expected, panel.CellEditingVM.SelectedCellData.CellIndex);
             Assert.Same(mosaic.TilingGridCellList[expected], panel.CellEditingVM.SelectedCellData.Document);
             Assert.Same(mosaic.TilingGridCellList[expected], panel.CellEditingVM.TilingCellEditorControl.Canvas.Document);
-            Assert.True(panel.IC(EditorCommandType.TilingToolbar, TilingCommand.CellModeExplode));
+            Assert.True(panel.CanExecuteEditorCommand(EditorCommandType.TilingToolbar, TilingCommand.CellModeExplode));
 
             // A point outside every cell chooses none.
             panel = Panel(mosaic);

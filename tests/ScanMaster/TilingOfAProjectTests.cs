@@ -88,7 +88,7 @@ namespace Tests.ScanMasterPart
             tiling.VariableName = "Plate";
             var panel = (PartSizeTilingPanelVM)FormatterServices.GetUninitializedObject(typeof(PartSizeTilingPanelVM));
             typeof(AutomationObjectVM).GetField("A", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(panel, tiling);
-            Assert.False(panel.IC(EditorCommandType.TilingToolbar, TilingCommand.PathOptimization));
+            Assert.False(panel.CanExecuteEditorCommand(EditorCommandType.TilingToolbar, TilingCommand.PathOptimization));
 
             TilingCellDocumentBuilder.TakeInitialGrid(tiling, preference, context);
 
@@ -96,7 +96,7 @@ namespace Tests.ScanMasterPart
             Assert.Equal(new[] { -100f, -50f, 0f, 50f, 100f }, grid.XPositions);
             Assert.Equal(new[] { -50f, 0f, 50f }, grid.YPositions);
             Assert.Equal(8, grid.TilingGridCellList.Count);
-            Assert.True(panel.IC(EditorCommandType.TilingToolbar, TilingCommand.PathOptimization));
+            Assert.True(panel.CanExecuteEditorCommand(EditorCommandType.TilingToolbar, TilingCommand.PathOptimization));
             ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(VectorDocumentUtil.ConvertSourceUnitType(UnitType.Inch), true);
             TilingCellDocumentBuilder.WriteToScanDocument(tiling, context, null, new LaserSettings(), scanDocument);
             Assert.Equal(8, scanDocument.GetVectorImages().Count);

@@ -128,7 +128,7 @@ namespace Tests.ScanMasterPart
             Assert.False(editor.IsCellSelected(new CellIndex(1, 1)));
             editor.DeselectCell(2);
             Assert.Equal(-1, editor.SelectedCellIndex);
-            editor.OC();
+            editor.OnClosed();
         }
 
         // A change the cell editor records (the tray as changed, then its state before) is undone
@@ -144,19 +144,19 @@ namespace Tests.ScanMasterPart
             tray.MarkingTray.CellList[0].Marking = false;
             editor.RecordChange("Cell", tray, before);
             Assert.False(editor.Cells[0].Marking);
-            Assert.False(editor.IC(EditorCommandType.Redo, null));
+            Assert.False(editor.CanExecuteEditorCommand(EditorCommandType.Redo, null));
 
-            Assert.True(editor.IC(EditorCommandType.Undo, null));
-            editor.JC(EditorCommandType.Undo, null);
+            Assert.True(editor.CanExecuteEditorCommand(EditorCommandType.Undo, null));
+            editor.ExecuteEditorCommand(EditorCommandType.Undo, null);
             Assert.Equal(0f, tray.MarkingTray.CellList[0].OffsetX);
             Assert.True(editor.Cells[0].Marking);
             Assert.True(services.Dirty);
 
-            editor.JC(EditorCommandType.Redo, null);
+            editor.ExecuteEditorCommand(EditorCommandType.Redo, null);
             Assert.Equal(2f, tray.MarkingTray.CellList[0].OffsetX);
             Assert.False(editor.Cells[0].Marking);
             Assert.Equal(-3f, editor.Cells[0].Outline.Vertices[0].X);
-            editor.OC();
+            editor.OnClosed();
         }
 
         /// <summary>The tray cell editor's canvas as its actions see it.</summary>
@@ -265,7 +265,7 @@ namespace Tests.ScanMasterPart
             action.MouseDown(Mouse(System.Windows.Forms.MouseButtons.Left, -5, 0));
             Assert.Contains("ConstantTable", Assert.ThrowsAny<Exception>(() => action.MouseUp(Mouse(System.Windows.Forms.MouseButtons.Left, 0, 3))).StackTrace);
             Assert.Contains("ConstantTable", Assert.ThrowsAny<Exception>(() => editor.RowCount = 3).StackTrace);
-            editor.OC();
+            editor.OnClosed();
         }
     }
 }

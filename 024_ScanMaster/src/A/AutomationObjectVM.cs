@@ -214,7 +214,7 @@ namespace A
       }
     }
 
-    protected override void CC()
+    protected override void RenameEditor()
     {
       ScanMasterDesigner.Framework.Wpf.Controls.InputBoxStringDataItem boxStringDataItem = (ScanMasterDesigner.Framework.Wpf.Controls.InputBoxStringDataItem) null;
       bool? nullable = new bool?();

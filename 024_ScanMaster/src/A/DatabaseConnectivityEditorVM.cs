@@ -93,7 +93,7 @@ namespace A
             set { }
         }
 
-        public override void KC()
+        public override void OnActivated()
         {
         }
 
@@ -101,25 +101,25 @@ namespace A
         /// Asked first (unless the deletion is not to be shown), the object leaves the project and
         /// the editor closes.
         /// </summary>
-        public override void LC()
+        public override void DeleteEditor()
         {
             if (SuppressDeleteMessageShowToUser || MessageBoxUtil.ShowQuestion(MJJ.ScanMaster_DoYouWantToDelete, MessageBoxButtons.YesNo, new object[] { Name }) == DialogResult.Yes)
             {
                 ScanProjectVM.ScanProject.AutomationObjects.Remove(DatabaseConnectionAutomationObject);
                 ScanProjectVM.ProjectEditorDirty = true;
-                PC();
+                CloseEditor();
             }
         }
 
         /// <summary>
         /// The connection takes no canvas command.
         /// </summary>
-        public override bool IC(EditorCommandType command, object parameter)
+        public override bool CanExecuteEditorCommand(EditorCommandType command, object parameter)
         {
             return false;
         }
 
-        public override void JC(EditorCommandType command, object parameter)
+        public override void ExecuteEditorCommand(EditorCommandType command, object parameter)
         {
         }
     }

@@ -1,7 +1,7 @@
 namespace A
 {
     /// <summary>
-    /// The commands an editor is asked whether it supports (IC) and to run (JC), and that the
+    /// The commands an editor is asked whether it supports (CanExecuteEditorCommand) and to run (ExecuteEditorCommand), and that the
     /// shortcut table registers; the shortcut table casts stored command codes to it.
     /// </summary>
     internal enum EditorCommandType

@@ -31,32 +31,32 @@ namespace A
             set { }
         }
 
-        public override void KC()
+        public override void OnActivated()
         {
         }
 
         /// <summary>
         /// The profile no longer is one the project uses.
         /// </summary>
-        public override void LC()
+        public override void DeleteEditor()
         {
             ScanProjectVM.ScanProject.Hardware.Remove(HardwareProfileIdentity);
             ScanProjectVM.ProjectEditorDirty = true;
         }
 
-        protected override void CC()
+        protected override void RenameEditor()
         {
         }
 
         /// <summary>
         /// A hardware profile takes no editor command.
         /// </summary>
-        public override bool IC(EditorCommandType command, object parameter)
+        public override bool CanExecuteEditorCommand(EditorCommandType command, object parameter)
         {
             return false;
         }
 
-        public override void JC(EditorCommandType command, object parameter)
+        public override void ExecuteEditorCommand(EditorCommandType command, object parameter)
         {
         }
 

@@ -102,7 +102,7 @@ namespace A
         /// <summary>
         /// Rename dialog; GenerateProcessName rejects bad names before OK can be pressed.
         /// </summary>
-        protected override void CC()
+        protected override void RenameEditor()
         {
             InputBox inputBox = new InputBox
             {
@@ -121,7 +121,7 @@ namespace A
         /// Deletes the process from the project (its editor goes with it); suppressing the
         /// message counts as a yes.
         /// </summary>
-        public override void LC()
+        public override void DeleteEditor()
         {
             bool confirmed = SuppressDeleteMessageShowToUser;
             if (!SuppressDeleteMessageShowToUser)
@@ -131,7 +131,7 @@ namespace A
             if (confirmed)
             {
                 ScanProjectVM.ScanProject.MarkingProcessList.Remove(markingProcess);
-                PC();
+                CloseEditor();
                 ScanProjectVM.ProjectEditorDirty = true;
             }
         }

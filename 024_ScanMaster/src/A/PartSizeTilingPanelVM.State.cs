@@ -151,7 +151,7 @@ namespace A
         /// <summary>
         /// Activated, the panel is brought up to date with the project.
         /// </summary>
-        public override void KC()
+        public override void OnActivated()
         {
             RecalculateIfDue();
             RefreshPanel(true);
@@ -161,17 +161,17 @@ namespace A
         /// <summary>
         /// Deleted with its automation object, the panel lets go of what it holds.
         /// </summary>
-        public override void LC()
+        public override void DeleteEditor()
         {
             Dispose();
         }
 
-        protected override void CC()
+        protected override void RenameEditor()
         {
             RaiseNameChanged();
         }
 
-        public override bool IC(EditorCommandType command, object parameter)
+        public override bool CanExecuteEditorCommand(EditorCommandType command, object parameter)
         {
             switch (command)
             {
@@ -186,7 +186,7 @@ namespace A
             }
         }
 
-        public override void JC(EditorCommandType command, object parameter)
+        public override void ExecuteEditorCommand(EditorCommandType command, object parameter)
         {
             switch (command)
             {

@@ -277,14 +277,14 @@ namespace A
         {
             this.ScanProjectVM.ScanProjectTreeVM.FF();
             this.IsSelected = true;
-            this.LC();
+            this.DeleteEditor();
         }
 
         private void ExecuteRenameCommand()
         {
             this.ScanProjectVM.ScanProjectTreeVM.FF();
             this.IsSelected = true;
-            this.CC();
+            this.RenameEditor();
         }
 
         private void ExecuteUndoHistoryClick(Int32 steps)
@@ -310,7 +310,7 @@ namespace A
             return this.ScanProjectVM.ScriptEditorVMCollection.Count > 1;
         }
         
-        public override void LC()
+        public override void DeleteEditor()
         {
             // When the prompt is suppressed, deletion goes ahead without asking.
             Boolean confirmedToDelete = this.SuppressDeleteMessageShowToUser;
@@ -330,11 +330,11 @@ namespace A
                 // The chunk is removed and the project marked dirty before the editor is torn down
                 // and the document closed.
                 this.ScriptEditorControlVM.OnRemoving();
-                this.PC();
+                this.CloseEditor();
             }
         }
 
-        protected override void CC()
+        protected override void RenameEditor()
         {
             InputBox inputBox = new InputBox
             {
@@ -374,7 +374,7 @@ namespace A
         #endregion rotected Methods
 
         #region Public Methods
-        public override void KC()
+        public override void OnActivated()
         {
 
             // Intellisense data is fetched and handed to the editor each time content is rendered,
@@ -411,7 +411,7 @@ namespace A
             this.ScriptEditorControlVM.ClearBookmarks();
         }
 
-        public override Boolean IC(EditorCommandType commandId, Object arg)
+        public override Boolean CanExecuteEditorCommand(EditorCommandType commandId, Object arg)
         {
             switch (commandId)
             {
@@ -434,7 +434,7 @@ namespace A
                 default: return false;
             }
         }
-        public override void JC(EditorCommandType commandId, Object arg)
+        public override void ExecuteEditorCommand(EditorCommandType commandId, Object arg)
         {
             switch (commandId)
             {
@@ -527,7 +527,7 @@ namespace A
             }
         }
 
-        public override void OC()
+        public override void OnClosed()
         {
             this.ScriptEditorControlVM.OnRemoving();
         }

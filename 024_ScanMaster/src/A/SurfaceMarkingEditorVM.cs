@@ -1091,7 +1091,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		add2DImageWindow = null;
 	}
 
-	public override bool IC(EditorCommandType command, object parameter)
+	public override bool CanExecuteEditorCommand(EditorCommandType command, object parameter)
 	{
 		switch (command)
 		{
@@ -1129,7 +1129,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		}
 	}
 
-	public override void JC(EditorCommandType command, object parameter)
+	public override void ExecuteEditorCommand(EditorCommandType command, object parameter)
 	{
 		if (SelectedTab == 0)
 		{
@@ -1336,7 +1336,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 	/// drawn again for the current view type, selection is cleared and the add-image window returns
 	/// if it was open.
 	/// </summary>
-	public override void KC()
+	public override void OnActivated()
 	{
 		if (ThreeDViewerControl != null)
 		{
@@ -1670,7 +1670,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		return model.Id == SurfaceMarkingProcess.IdModel3D;
 	}
 
-	public override void NC(string zoomText)
+	public override void ApplyZoom(string zoomText)
 	{
 		double result = 1.0;
 		bool parsed = false;

@@ -556,7 +556,7 @@ namespace A
         /// Activated, the editor lays the tray out again, and its canvas fits the tray when asked
         /// to and shows its zoom on the ribbon.
         /// </summary>
-        public override void KC()
+        public override void OnActivated()
         {
             try
             {
@@ -578,20 +578,20 @@ namespace A
         /// Asked first (unless the deletion is not to be shown), the object leaves the project and
         /// the editor closes.
         /// </summary>
-        public override void LC()
+        public override void DeleteEditor()
         {
             if (SuppressDeleteMessageShowToUser || MessageBoxUtil.ShowQuestion(MJJ.ScanMaster_DoYouWantToDelete, System.Windows.Forms.MessageBoxButtons.YesNo, new object[] { Name }) == System.Windows.Forms.DialogResult.Yes)
             {
                 ScanProjectVM.ScanProject.AutomationObjects.Remove(TrayMarkingObject);
                 ScanProjectVM.ProjectEditorDirty = true;
-                PC();
+                CloseEditor();
             }
         }
 
         /// <summary>
         /// Closed, the editor lets go of its canvas and its undo stack (whose files it deletes).
         /// </summary>
-        public override void OC()
+        public override void OnClosed()
         {
             if (trayLayoutCanvas != null)
             {
@@ -625,7 +625,7 @@ namespace A
             }
         }
 
-        public override void NC(string zoomText)
+        public override void ApplyZoom(string zoomText)
         {
             try
             {
@@ -645,7 +645,7 @@ namespace A
         /// The tray takes undo and redo of its changes, and the view commands of its canvas once
         /// the canvas is shown.
         /// </summary>
-        public override bool IC(EditorCommandType command, object parameter)
+        public override bool CanExecuteEditorCommand(EditorCommandType command, object parameter)
         {
             switch (command)
             {
@@ -665,7 +665,7 @@ namespace A
             }
         }
 
-        public override void JC(EditorCommandType command, object parameter)
+        public override void ExecuteEditorCommand(EditorCommandType command, object parameter)
         {
             try
             {
@@ -678,7 +678,7 @@ namespace A
                         undoRedoStack.Redo();
                         break;
                     default:
-                        if (IC(command, parameter))
+                        if (CanExecuteEditorCommand(command, parameter))
                         {
                             trayCanvas.P(command);
                         }

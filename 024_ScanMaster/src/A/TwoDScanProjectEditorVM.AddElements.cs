@@ -184,7 +184,7 @@ namespace A
             {
                 if (ActiveEditor != null)
                 {
-                    ActiveEditor.LC();
+                    ActiveEditor.DeleteEditor();
                 }
             }
             catch (Exception ex)

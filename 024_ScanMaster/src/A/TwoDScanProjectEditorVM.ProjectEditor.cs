@@ -165,7 +165,7 @@ namespace A
 
         /// <summary>
         /// The editor the canvas, ribbon and commands act on. The new editor is told it became the
-        /// active one (KC), and the ribbon's tiling groups follow it.
+        /// active one (OnActivated), and the ribbon's tiling groups follow it.
         /// </summary>
         public XNJ ActiveEditor
         {
@@ -189,7 +189,7 @@ namespace A
                     {
                         if (value != null)
                         {
-                            value.KC();
+                            value.OnActivated();
                         }
                         if (TwoDScanProjectService != null)
                         {
@@ -280,7 +280,7 @@ namespace A
             {
                 if (ActiveEditor != null)
                 {
-                    ActiveEditor.KC();
+                    ActiveEditor.OnActivated();
                 }
             }
             catch (Exception ex)
@@ -623,7 +623,7 @@ namespace A
         {
             try
             {
-                return ActiveEditor != null && ActiveEditor.IC(command, parameter);
+                return ActiveEditor != null && ActiveEditor.CanExecuteEditorCommand(command, parameter);
             }
             catch (Exception ex)
             {
@@ -638,7 +638,7 @@ namespace A
             {
                 if (ActiveEditor != null)
                 {
-                    ActiveEditor.JC(command, parameter);
+                    ActiveEditor.ExecuteEditorCommand(command, parameter);
                 }
             }
             catch (Exception ex)
@@ -1567,7 +1567,7 @@ namespace A
                 }
                 foreach (XNJ editor in AllEditors())
                 {
-                    editor.PC();
+                    editor.CloseEditor();
                 }
                 Scan2DProjectFileManager.RemoveAutoSaveFile();
                 ProjectTypeManager.ApplicationService.ProjectEditorManager.RemoveProjectEditor(this);

@@ -40,27 +40,27 @@ namespace A
             SetToStore(() => IsSelected, scanImageVMCollection.Count > 0 && scanImageVMCollection.All(image => image.IsSelected));
         }
 
-        public override void KC()
+        public override void OnActivated()
         {
         }
 
         /// <summary>
         /// The project itself is not deleted from the tree.
         /// </summary>
-        public override void LC()
+        public override void DeleteEditor()
         {
         }
 
-        protected override void CC()
+        protected override void RenameEditor()
         {
         }
 
-        public override bool IC(EditorCommandType command, object parameter)
+        public override bool CanExecuteEditorCommand(EditorCommandType command, object parameter)
         {
             return false;
         }
 
-        public override void JC(EditorCommandType command, object parameter)
+        public override void ExecuteEditorCommand(EditorCommandType command, object parameter)
         {
         }
     }

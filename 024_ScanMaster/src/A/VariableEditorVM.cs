@@ -937,7 +937,7 @@ internal partial class VariableEditorVM : XNJ
 		}
 	}
 
-	public override void KC()
+	public override void OnActivated()
 	{
 		try
 		{
@@ -950,7 +950,7 @@ internal partial class VariableEditorVM : XNJ
 		}
 	}
 
-	public override void LC()
+	public override void DeleteEditor()
 	{
 		try
 		{
@@ -962,7 +962,7 @@ internal partial class VariableEditorVM : XNJ
 		}
 	}
 
-	protected override void CC()
+	protected override void RenameEditor()
 	{
 		try
 		{
@@ -974,7 +974,7 @@ internal partial class VariableEditorVM : XNJ
 		}
 	}
 
-	public override bool IC(EditorCommandType item, object parameter)
+	public override bool CanExecuteEditorCommand(EditorCommandType item, object parameter)
 	{
 		try
 		{
@@ -987,7 +987,7 @@ internal partial class VariableEditorVM : XNJ
 		}
 	}
 
-	public override void JC(EditorCommandType item, object parameter)
+	public override void ExecuteEditorCommand(EditorCommandType item, object parameter)
 	{
 		try
 		{

@@ -33,7 +33,7 @@ namespace A
         }
 
         /// <summary>
-        /// Completion of the wizard closes this editor through PC, so a finished wizard tab removes
+        /// Completion of the wizard closes this editor through CloseEditor, so a finished wizard tab removes
         /// itself.
         /// </summary>
         public WizardEditorVM(string name, WizardPageVM page, HKJ owner)
@@ -46,28 +46,28 @@ namespace A
         }
         private void OnWizardCompleted(object sender, EventArgs e)
         {
-            this.PC();
+            this.CloseEditor();
         }
-        public override void KC()
+        public override void OnActivated()
         {
             // Activating the editor re-activates only the current wizard page. The other pages are
             // not notified.
             this.Wizard.CurrentPage.OnActivated();
         }
-        public override void LC()
+        public override void DeleteEditor()
         {
         }
-        protected override void CC()
+        protected override void RenameEditor()
         {
         }
         /// <summary>
-        /// Every command type is reported as available. JC does nothing with it.
+        /// Every command type is reported as available. ExecuteEditorCommand does nothing with it.
         /// </summary>
-        public override bool IC(EditorCommandType type, object arg)
+        public override bool CanExecuteEditorCommand(EditorCommandType type, object arg)
         {
             return true;
         }
-        public override void JC(EditorCommandType type, object arg)
+        public override void ExecuteEditorCommand(EditorCommandType type, object arg)
         {
         }
         public override bool CodeViewSelected
@@ -85,9 +85,9 @@ namespace A
         {
             this.Wizard.CurrentPage.OnUnitChange(unit);
         }
-        public override void PC()
+        public override void CloseEditor()
         {
-            base.PC();
+            base.CloseEditor();
             int num = base.ScanProjectVM.WizardEditorVMCollection.IndexOf(this);
             // Removes this editor from the project's wizard editor list after the base close logic
             // has run. If the editor is not in the list, IndexOf returns -1 and RemoveAt throws.

@@ -55,21 +55,21 @@ namespace A
         /// <summary>
         /// The editor became the active one.
         /// </summary>
-        public abstract void KC();
+        public abstract void OnActivated();
 
         /// <summary>
         /// The editor is deleted from the project.
         /// </summary>
-        public abstract void LC();
+        public abstract void DeleteEditor();
 
         /// <summary>
         /// Renames the editor.
         /// </summary>
-        protected abstract void CC();
+        protected abstract void RenameEditor();
 
-        public abstract bool IC(EditorCommandType command, object parameter);
+        public abstract bool CanExecuteEditorCommand(EditorCommandType command, object parameter);
 
-        public abstract void JC(EditorCommandType command, object parameter);
+        public abstract void ExecuteEditorCommand(EditorCommandType command, object parameter);
 
         /// <summary>
         /// The project's unit changed.
@@ -79,25 +79,25 @@ namespace A
         }
 
         /// <summary>
-        /// Closes the editor: it is no longer selected and is released through OC.
+        /// Closes the editor: it is no longer selected and is released through OnClosed.
         /// </summary>
-        public virtual void PC()
+        public virtual void CloseEditor()
         {
             IsSelected = false;
-            OC();
+            OnClosed();
         }
 
         /// <summary>
         /// Releases what the editor holds when it closes.
         /// </summary>
-        public virtual void OC()
+        public virtual void OnClosed()
         {
         }
 
         /// <summary>
         /// Zoom typed into the status bar.
         /// </summary>
-        public virtual void NC(string zoomText)
+        public virtual void ApplyZoom(string zoomText)
         {
         }
 

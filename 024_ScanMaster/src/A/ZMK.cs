@@ -735,7 +735,7 @@ namespace A
         /// Copy, Find and GoToLine are offered only while the code view is shown, because they act
         /// on the script editor. All other commands are reported as unavailable.
         /// </summary>
-        public override bool IC(EditorCommandType command, object parameter)
+        public override bool CanExecuteEditorCommand(EditorCommandType command, object parameter)
         {
             bool flag;
             switch (command)
@@ -760,7 +760,7 @@ namespace A
         /// <summary>
         /// Runs the editor action for the three supported commands; any other command does nothing.
         /// </summary>
-        public override void JC(EditorCommandType command, object parameter)
+        public override void ExecuteEditorCommand(EditorCommandType command, object parameter)
         {
             switch (command)
             {
@@ -781,7 +781,7 @@ namespace A
             }
         }
 
-        public override void KC()
+        public override void OnActivated()
         {
         }
 
@@ -789,7 +789,7 @@ namespace A
         /// A true SuppressDeleteMessageShowToUser skips the question and deletes at once. Otherwise
         /// the local holds whether the user answered Yes, and only then does removal happen.
         /// </summary>
-        public override void LC()
+        public override void DeleteEditor()
         {
             bool SuppressDeleteMessageShowToUser = this.SuppressDeleteMessageShowToUser;
             if (!this.SuppressDeleteMessageShowToUser)
@@ -802,7 +802,7 @@ namespace A
                 // dirty so the change gets saved, and only after that is PC called.
                 base.ScanProjectVM.ScanProject.AutomationObjects.Remove(this.DllManipulationObject);
                 base.ScanProjectVM.ProjectEditorDirty = true;
-                this.PC();
+                this.CloseEditor();
             }
         }
 
@@ -953,7 +953,7 @@ namespace A
         /// <summary>
         /// The script editor is told this view is being removed.
         /// </summary>
-        public override void OC()
+        public override void OnClosed()
         {
             this.ScriptEditorControlVM.OnRemoving();
         }

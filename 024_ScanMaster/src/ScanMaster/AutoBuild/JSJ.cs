@@ -628,7 +628,7 @@ namespace ScanMaster.AutoBuild
         /// Undo and Redo follow the stack. Clipboard and view commands are always on. Commands that
         /// change the model need the 3D image modify permission. Anything not listed is disabled.
         /// </summary>
-        public override bool IC(EditorCommandType command, object parameter)
+        public override bool CanExecuteEditorCommand(EditorCommandType command, object parameter)
         {
             try
             {
@@ -670,7 +670,7 @@ namespace ScanMaster.AutoBuild
         /// Runs a ribbon or menu command against the viewer. Nothing happens once the viewer is
         /// gone, which is the case after delete or dispose.
         /// </summary>
-        public override void JC(EditorCommandType command, object parameter)
+        public override void ExecuteEditorCommand(EditorCommandType command, object parameter)
         {
             bool stopOperation = default(bool);
             Primitive3DShape primitiveShape = default(Primitive3DShape);
@@ -819,7 +819,7 @@ namespace ScanMaster.AutoBuild
         /// Runs when this editor becomes active. The viewer is shared or re-bound, so its events,
         /// grid, model and zoom are reapplied here.
         /// </summary>
-        public override void KC()
+        public override void OnActivated()
         {
             try
             {
@@ -1056,7 +1056,7 @@ namespace ScanMaster.AutoBuild
         /// Deletes this model from the project. The deletion is refused while any marking process
         /// uses the model. Suppressing the message counts as a yes.
         /// </summary>
-        public override void LC()
+        public override void DeleteEditor()
         {
             bool confirmed = default(bool);
             int index = default(int);
@@ -1081,7 +1081,7 @@ namespace ScanMaster.AutoBuild
                     // IndexOf returns -1 when the model is not in the list, and RemoveAt then
                     // throws.
                     ScanProjectVM.ScanProject.Model3DList.RemoveAt(index);
-                    PC();
+                    CloseEditor();
                     AF();
                     ThreeDViewerControl = null;
                     ScanProjectVM.ProjectEditorDirty = true;
@@ -1097,7 +1097,7 @@ namespace ScanMaster.AutoBuild
         /// <summary>
         /// Rename dialog. ValidateName rejects bad and duplicate names before OK can be pressed.
         /// </summary>
-        protected override void CC()
+        protected override void RenameEditor()
         {
             InputBoxStringDataItem nameItem = default(InputBoxStringDataItem);
             bool? nullable = default(bool?);
@@ -1129,7 +1129,7 @@ namespace ScanMaster.AutoBuild
         /// that cannot be parsed puts the status bar back to the current zoom instead of changing
         /// it.
         /// </summary>
-        public override void NC(string zoomText)
+        public override void ApplyZoom(string zoomText)
         {
             double percentageValue = default(double);
             bool flag = default(bool);
@@ -1221,7 +1221,7 @@ namespace ScanMaster.AutoBuild
         /// Close path. It calls Dispose(false), so the undo stack is left in place and only the
         /// viewer and native model are released.
         /// </summary>
-        public override void OC()
+        public override void OnClosed()
         {
             try
             {
@@ -1404,7 +1404,7 @@ namespace ScanMaster.AutoBuild
                     ConvertLightUnits(unit, newUnit);
                     XE();
                     // Redraws only when this editor is the active one. An inactive editor redraws
-                    // when KC activates it.
+                    // when OnActivated activates it.
                     if (base.ScanProjectServices.S.ActiveEditor.Equals(this))
                     {
                         ThreeDViewerControl.RedrawGrid();
@@ -2080,7 +2080,7 @@ namespace ScanMaster.AutoBuild
         }
 
         /// <summary>
-        /// Like NC, but it does not accept a trailing "%" and makes no status update when parsing
+        /// Like ApplyZoom, but it does not accept a trailing "%" and makes no status update when parsing
         /// fails.
         /// </summary>
         private void ZoomTo(object value)

@@ -2013,7 +2013,7 @@ namespace ScanMaster.NewStructure
         {
             if (this.Workspace2DVM.ActiveScanProjectVM != null && this.Workspace2DVM.ActiveScanProjectVM.ActiveEditor != null)
             {
-                this.Workspace2DVM.ActiveScanProjectVM.ActiveEditor.NC(zoomText);
+                this.Workspace2DVM.ActiveScanProjectVM.ActiveEditor.ApplyZoom(zoomText);
             }
         }
 

@@ -2227,32 +2227,32 @@ namespace ScanMaster.ViewModel
         /// <summary>
         /// The editor became the active one: it reads the settings that may have changed meanwhile.
         /// </summary>
-        public override void KC()
+        public override void OnActivated()
         {
             RefreshSettings();
         }
 
-        public override void LC()
+        public override void DeleteEditor()
         {
             Delete();
         }
 
-        protected override void CC()
+        protected override void RenameEditor()
         {
             Rename();
         }
 
-        public override bool IC(EditorCommandType command, object parameter)
+        public override bool CanExecuteEditorCommand(EditorCommandType command, object parameter)
         {
             return CanExecuteCommand(command, parameter);
         }
 
-        public override void JC(EditorCommandType command, object parameter)
+        public override void ExecuteEditorCommand(EditorCommandType command, object parameter)
         {
             ExecuteCommand(command, parameter);
         }
 
-        public override void OC()
+        public override void OnClosed()
         {
             OnRemoving();
         }
@@ -2260,7 +2260,7 @@ namespace ScanMaster.ViewModel
         /// <summary>
         /// The zoom typed on the ribbon goes to the image's canvas.
         /// </summary>
-        public override void NC(string zoomText)
+        public override void ApplyZoom(string zoomText)
         {
             ((ScanImageVM)this).CanvasHelper.ZoomTo(zoomText);
         }

@@ -773,7 +773,7 @@ namespace ScanMaster.GUI.ScanProject
         }
 
         #region Commands Impletations
-        protected override void CC()
+        protected override void RenameEditor()
         {
             ScanMasterDesigner.Framework.Wpf.Controls.InputBox dialog = 
                     new ScanMasterDesigner.Framework.Wpf.Controls.InputBox()
@@ -793,7 +793,7 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override bool IC( EditorCommandType command, object parameter )
+        public override bool CanExecuteEditorCommand( EditorCommandType command, object parameter )
         {
             switch( command )
             {
@@ -824,7 +824,7 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override void JC( EditorCommandType command, object parameter )
+        public override void ExecuteEditorCommand( EditorCommandType command, object parameter )
         {
             // Outside the engraving view only Undo and Redo are handled.
             if( this.IsEngravingViewAcive )
@@ -910,7 +910,7 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override void KC()
+        public override void OnActivated()
         {
             EngravingSectionVM sectionHasError;
             this.ThreeDViewerControl.BindEvents();
@@ -2004,7 +2004,7 @@ namespace ScanMaster.GUI.ScanProject
 
             return ret;
         }
-        public override void NC( string parameter )
+        public override void ApplyZoom( string parameter )
         {
             double zoomValue = 100;
             bool goToPostKeyUp = false;
