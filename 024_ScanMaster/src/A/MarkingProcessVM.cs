@@ -190,38 +190,38 @@ namespace A
         /// <summary>
         /// A process has nothing to check before batch or job marking.
         /// </summary>
-        public virtual bool E(ITwoDScanProjectService scanMode, HKJ services)
+        public virtual bool IsLaserMarkingExecutionModeTypeEnabled(ITwoDScanProjectService scanMode, HKJ services)
         {
             return true;
         }
 
-        public virtual bool F(ITwoDScanProjectService scanMode, HKJ services)
+        public virtual bool AreShapesSelectedForLaserMarkingExecutionType(ITwoDScanProjectService scanMode, HKJ services)
         {
             return true;
         }
 
-        public abstract IxtadorRectangle G(ITwoDScanProjectService scanMode, HKJ services);
+        public abstract IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, HKJ services);
 
-        public abstract IxtadorRectangle H(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+        public abstract IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
 
-        public abstract IxtadorRectangle I(ITwoDScanProjectService scanMode, HKJ services);
+        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, HKJ services);
 
-        public abstract IxtadorRectangle J(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
 
-        public abstract Unit K(ITwoDScanProjectService scanMode, HKJ services);
+        public abstract Unit RetrieveShapeDocumentUnit(ITwoDScanProjectService scanMode, HKJ services);
 
-        public abstract Unit L(ITwoDScanProjectService scanMode, HKJ services);
+        public abstract Unit RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService scanMode, HKJ services);
 
-        public abstract void M(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+        public abstract void WriteMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
 
-        public abstract void N(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+        public abstract void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
 
-        public abstract void O(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+        public abstract void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
 
-        public abstract void P(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+        public abstract void WriteMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
 
-        public abstract void Q(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
 
-        public abstract void R(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
     }
 }

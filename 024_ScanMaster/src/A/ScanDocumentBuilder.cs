@@ -385,7 +385,7 @@ namespace A
                         // Batch mode fails validation when there is no align view model.
                         if (alignViewModel != null)
                         {
-                            result = alignViewModel.E(mainViewModel, markingViewModel);
+                            result = alignViewModel.IsLaserMarkingExecutionModeTypeEnabled(mainViewModel, markingViewModel);
                         }
                         else
                         {
@@ -397,7 +397,7 @@ namespace A
                         // Job mode passes validation when there is no align view model.
                         if (alignViewModel != null)
                         {
-                            result = alignViewModel.F(mainViewModel, markingViewModel);
+                            result = alignViewModel.AreShapesSelectedForLaserMarkingExecutionType(mainViewModel, markingViewModel);
                         }
 
                         break;
@@ -944,8 +944,8 @@ namespace A
                     if (!ignoreMarginCheck)
                     {
                         // Check margin
-                        IxtadorRectangle bounds = this.alignViewModel.G(this.mainViewModel, this.markingViewModel);
-                        unit = this.alignViewModel.K(this.mainViewModel, this.markingViewModel);
+                        IxtadorRectangle bounds = this.alignViewModel.RetrieveMarkingArea(this.mainViewModel, this.markingViewModel);
+                        unit = this.alignViewModel.RetrieveShapeDocumentUnit(this.mainViewModel, this.markingViewModel);
                         if (!this.IsWithinMargins(bounds, unit.UnitType))
                         {
                             // The margin dialog has only OK, so the build continues after the
@@ -973,7 +973,7 @@ namespace A
                         VectorDocumentUtil.UpdateVectorDocumentSerialNumbers(this.scanDocument, this.scanProject);
 
                         // Create marking processes
-                        this.alignViewModel.M(this.scanDocument, this.mainViewModel, this.markingViewModel);
+                        this.alignViewModel.WriteMarkScripting(this.scanDocument, this.mainViewModel, this.markingViewModel);
                         result = true;
                     }
                 }
@@ -1004,10 +1004,10 @@ namespace A
                 if (!ignoreMarginCheck && this.alignViewModel != null)
                 {
                     // Check margin
-                    bounds = this.alignViewModel.G(this.mainViewModel, this.markingViewModel);
+                    bounds = this.alignViewModel.RetrieveMarkingArea(this.mainViewModel, this.markingViewModel);
                     if (bounds != null)
                     {
-                        unit = this.alignViewModel.K(this.mainViewModel, this.markingViewModel);
+                        unit = this.alignViewModel.RetrieveShapeDocumentUnit(this.mainViewModel, this.markingViewModel);
                         if (!this.IsWithinMargins(bounds, unit.UnitType))
                         {
                             proceed = System.Windows.Forms.MessageBox.Show(MJJ.ErrorMsg_ScanProjectEditor_ShapesExceedsMargins,
@@ -1027,7 +1027,7 @@ namespace A
                 if (proceed)
                 {
                     // This runs even when alignViewModel is null, provided no check blocked it.
-                    this.alignViewModel.N(this.scanDocument, this.mainViewModel, this.markingViewModel);
+                    this.alignViewModel.WriteArrowMarkScripting(this.scanDocument, this.mainViewModel, this.markingViewModel);
                     result = true;
                 }
 
@@ -1055,10 +1055,10 @@ namespace A
                 if (!ignoreMarginCheck && this.alignViewModel != null)
                 {
                     // Check margin with no shape flags
-                    bounds = this.alignViewModel.H(this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Hidden);
+                    bounds = this.alignViewModel.RetrieveMarkingArea(this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Hidden);
                     if (bounds != null)
                     {
-                        unit = this.alignViewModel.K(this.mainViewModel, this.markingViewModel);
+                        unit = this.alignViewModel.RetrieveShapeDocumentUnit(this.mainViewModel, this.markingViewModel);
                         if (!this.IsWithinMargins(bounds, unit.UnitType))
                         {
                             proceed = System.Windows.Forms.MessageBox.Show(MJJ.ErrorMsg_ScanProjectEditor_ShapesExceedsMargins,
@@ -1079,7 +1079,7 @@ namespace A
                 {
                     // Invisible shapes are excluded from both the margin bounds and the created
                     // outline.
-                    this.alignViewModel.O(this.scanDocument, this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Hidden);
+                    this.alignViewModel.WriteArrowMarkScripting(this.scanDocument, this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Hidden);
                     result = true;
                 }
 
@@ -1109,10 +1109,10 @@ namespace A
                 if (!ignoreMarginCheck && this.alignViewModel != null)
                 {
                     // Check margin
-                    bounds = this.alignViewModel.I(this.mainViewModel, this.markingViewModel);
+                    bounds = this.alignViewModel.RetrieveLaserMarkingBoundingBox(this.mainViewModel, this.markingViewModel);
                     if (bounds != null)
                     {
-                        unit = this.alignViewModel.L(this.mainViewModel, this.markingViewModel);
+                        unit = this.alignViewModel.RetrieveLaserMarkingBoundingBoxUnit(this.mainViewModel, this.markingViewModel);
                         if (!this.IsWithinMargins(bounds, unit.UnitType))
                         {
                             proceed = System.Windows.Forms.MessageBox.Show(MJJ.ErrorMsg_ScanProjectEditor_ImageMarginLimitExceed,
@@ -1143,7 +1143,7 @@ namespace A
                     VectorDocumentUtil.UpdateVectorDocumentSerialNumbers(this.scanDocument, this.scanProject);
 
                     // Create marking processes
-                    this.alignViewModel.P(this.scanDocument, this.mainViewModel, this.markingViewModel);
+                    this.alignViewModel.WriteMarkScriptingForSelectedShapes(this.scanDocument, this.mainViewModel, this.markingViewModel);
                     result = true;
                 }
 
@@ -1173,10 +1173,10 @@ namespace A
                     if (this.alignViewModel != null)
                     {
                         // Check margin
-                        bounds = this.alignViewModel.I(this.mainViewModel, this.markingViewModel);
+                        bounds = this.alignViewModel.RetrieveLaserMarkingBoundingBox(this.mainViewModel, this.markingViewModel);
                         if (bounds != null)
                         {
-                            unit = this.alignViewModel.L(this.mainViewModel, this.markingViewModel);
+                            unit = this.alignViewModel.RetrieveLaserMarkingBoundingBoxUnit(this.mainViewModel, this.markingViewModel);
                             if (!this.IsWithinMargins(bounds, unit.UnitType))
                             {
                                 proceed = System.Windows.Forms.MessageBox.Show(MJJ.ErrorMsg_ScanProjectEditor_ImageMarginLimitExceed,
@@ -1196,7 +1196,7 @@ namespace A
 
                 if (proceed)
                 {
-                    this.alignViewModel.Q(this.scanDocument, this.mainViewModel, this.markingViewModel);
+                    this.alignViewModel.WriteArrowMarkScriptingForSelectedShapes(this.scanDocument, this.mainViewModel, this.markingViewModel);
                     result = true;
                 }
 
@@ -1226,10 +1226,10 @@ namespace A
                     if (this.alignViewModel != null)
                     {
                         // Check margin with no shape flags
-                        bounds = this.alignViewModel.J(this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Hidden);
+                        bounds = this.alignViewModel.RetrieveLaserMarkingBoundingBox(this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Hidden);
                         if (bounds != null)
                         {
-                            unit = this.alignViewModel.L(this.mainViewModel, this.markingViewModel);
+                            unit = this.alignViewModel.RetrieveLaserMarkingBoundingBoxUnit(this.mainViewModel, this.markingViewModel);
                             if (!this.IsWithinMargins(bounds, unit.UnitType))
                             {
                                 proceed = System.Windows.Forms.MessageBox.Show(MJJ.ErrorMsg_ScanProjectEditor_ImageMarginLimitExceed,
@@ -1249,7 +1249,7 @@ namespace A
 
                 if (proceed)
                 {
-                    this.alignViewModel.R(this.scanDocument, this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Hidden);
+                    this.alignViewModel.WriteArrowMarkScriptingForSelectedShapes(this.scanDocument, this.mainViewModel, this.markingViewModel, IxtadorShapeFlags.Hidden);
                     result = true;
                 }
 

@@ -1408,7 +1408,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 	/// <summary>
 	/// Union of all image bounds in X and Y; null when no image has bounds.
 	/// </summary>
-	public override IxtadorRectangle G(ITwoDScanProjectService scanMode, HKJ services)
+	public override IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, HKJ services)
 	{
 		IxtadorRectangle bounds = null;
 		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
@@ -1446,12 +1446,12 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		return bounds;
 	}
 
-	public override IxtadorRectangle H(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
+	public override IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
 	{
-		return G(scanMode, services);
+		return RetrieveMarkingArea(scanMode, services);
 	}
 
-	public override IxtadorRectangle I(ITwoDScanProjectService scanMode, HKJ services)
+	public override IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, HKJ services)
 	{
 		if (SelectedViewModel is SurfaceMarkingImageVM)
 		{
@@ -1464,17 +1464,17 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		return null;
 	}
 
-	public override IxtadorRectangle J(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
+	public override IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
 	{
-		return I(scanMode, services);
+		return RetrieveLaserMarkingBoundingBox(scanMode, services);
 	}
 
-	public override Unit K(ITwoDScanProjectService scanMode, HKJ services)
+	public override Unit RetrieveShapeDocumentUnit(ITwoDScanProjectService scanMode, HKJ services)
 	{
 		return Units;
 	}
 
-	public override Unit L(ITwoDScanProjectService scanMode, HKJ services)
+	public override Unit RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService scanMode, HKJ services)
 	{
 		return Units;
 	}
@@ -1501,7 +1501,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		document.Scripts.Add(new ScanningScriptChunk(Name + "_MSoS", script));
 	}
 
-	public override void M(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
+	public override void WriteMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		WriteProjectMarking(document, scanMode, services);
 		// Adds a chunk that runs the "<Name>_MOS" script through ImageControl.ExecuteScript.
@@ -1512,16 +1512,16 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 	/// Writes the alignment outline of all images as a closed rectangle using the project's dry-run
 	/// repeat count and mark speed.
 	/// </summary>
-	public override void N(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
+	public override void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
-		Unit unit = K(scanMode, services);
+		Unit unit = RetrieveShapeDocumentUnit(scanMode, services);
 		DistanceUnit distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(unit.UnitType);
 		VectorImage alignImage = document.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, distanceUnit);
 		alignImage.VariablePolyDelayEnabled = services.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
 		alignImage.SkyWritingEnabled = services.ScanProject.ProjectSettings.SimulatedSkyWritingEnabled;
 		alignImage.SetMarkSpeed(VectorDocumentUtil.GetPolygonHeadSpeed(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
 		alignImage.SetRepeatCount(services.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount);
-		IxtadorRectangle bounds = G(scanMode, services);
+		IxtadorRectangle bounds = RetrieveMarkingArea(scanMode, services);
 		if (bounds == null)
 		{
 			return;
@@ -1537,12 +1537,12 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		((VectorBase)alignImage).AddPolyline(list);
 	}
 
-	public override void O(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
+	public override void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
 	{
-		N(document, scanMode, services);
+		WriteArrowMarkScripting(document, scanMode, services);
 	}
 
-	public override void P(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
+	public override void WriteMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
 		Unit units = Units;
 		DistanceUnit distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(units.UnitType);
@@ -1559,9 +1559,9 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		document.Scripts.Add(new ScanningScriptChunk("SurfaceMarkingTestImageCommands", script));
 	}
 
-	public override void Q(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
+	public override void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
 	{
-		Unit unit = K(scanMode, services);
+		Unit unit = RetrieveShapeDocumentUnit(scanMode, services);
 		DistanceUnit distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(unit.UnitType);
 		VectorImage alignImage = document.CreateVectorImage(ScanMasterDesignerMessage.AlignImageName, distanceUnit);
 		alignImage.VariablePolyDelayEnabled = services.ScanProject.ProjectSettings.VariablePolyDelayEnabled;
@@ -1569,7 +1569,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		alignImage.SetMarkSpeed(VectorDocumentUtil.GetPolygonHeadSpeed(services.TwoDScanProjectService.ApplicationService.ApplicationPreference, services.ScanProject));
 		alignImage.SetRepeatCount(services.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount);
 		// Same outline as N, but only around the selected image or shape.
-		IxtadorRectangle bounds = I(scanMode, services);
+		IxtadorRectangle bounds = RetrieveLaserMarkingBoundingBox(scanMode, services);
 		List<Point3D> list = new List<Point3D>();
 		list.Add(new Point3D(bounds.LowerLeftPoint.X, bounds.LowerLeftPoint.Y, bounds.LowerLeftPoint.Z));
 		list.Add(new Point3D(bounds.UpperRightPoint.X, bounds.LowerLeftPoint.Y, bounds.LowerLeftPoint.Z));
@@ -1579,9 +1579,9 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		((VectorBase)alignImage).AddPolyline(list);
 	}
 
-	public override void R(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
+	public override void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
 	{
-		Q(document, scanMode, services);
+		WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services);
 	}
 
 	internal override IntellisenseDataBlock GetIntellisenseBlock()

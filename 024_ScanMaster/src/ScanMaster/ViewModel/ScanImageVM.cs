@@ -2275,33 +2275,33 @@ namespace ScanMaster.ViewModel
 
         // The scan document builder (ScanDocumentBuilder) marks the active image in batch mode (the whole image)
         // and job mode (its selected shapes) through IMarkableEditor.
-        bool IMarkableEditor.E(ITwoDScanProjectService scanMode, HKJ services) => IsLaserMarkingExecutionModeTypeEnabled(scanMode, services);
+        bool IMarkableEditor.IsLaserMarkingExecutionModeTypeEnabled(ITwoDScanProjectService scanMode, HKJ services) => IsLaserMarkingExecutionModeTypeEnabled(scanMode, services);
 
-        bool IMarkableEditor.F(ITwoDScanProjectService scanMode, HKJ services) => AreShapesSelectedForLaserMarkingExecutionType(scanMode, services);
+        bool IMarkableEditor.AreShapesSelectedForLaserMarkingExecutionType(ITwoDScanProjectService scanMode, HKJ services) => AreShapesSelectedForLaserMarkingExecutionType(scanMode, services);
 
-        IxtadorRectangle IMarkableEditor.G(ITwoDScanProjectService scanMode, HKJ services) => RetrieveMarkingArea(scanMode, services);
+        IxtadorRectangle IMarkableEditor.RetrieveMarkingArea(ITwoDScanProjectService scanMode, HKJ services) => RetrieveMarkingArea(scanMode, services);
 
-        IxtadorRectangle IMarkableEditor.H(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => RetrieveMarkingArea(scanMode, services, flags);
+        IxtadorRectangle IMarkableEditor.RetrieveMarkingArea(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => RetrieveMarkingArea(scanMode, services, flags);
 
-        IxtadorRectangle IMarkableEditor.I(ITwoDScanProjectService scanMode, HKJ services) => RetrieveLaserMarkingBoundingBox(scanMode, services);
+        IxtadorRectangle IMarkableEditor.RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, HKJ services) => RetrieveLaserMarkingBoundingBox(scanMode, services);
 
-        IxtadorRectangle IMarkableEditor.J(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => RetrieveLaserMarkingBoundingBox(scanMode, services, flags);
+        IxtadorRectangle IMarkableEditor.RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => RetrieveLaserMarkingBoundingBox(scanMode, services, flags);
 
-        Unit IMarkableEditor.K(ITwoDScanProjectService scanMode, HKJ services) => RetrieveShapeDocumentUnit(scanMode, services);
+        Unit IMarkableEditor.RetrieveShapeDocumentUnit(ITwoDScanProjectService scanMode, HKJ services) => RetrieveShapeDocumentUnit(scanMode, services);
 
-        Unit IMarkableEditor.L(ITwoDScanProjectService scanMode, HKJ services) => RetrieveLaserMarkingBoundingBoxUnit(scanMode, services);
+        Unit IMarkableEditor.RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService scanMode, HKJ services) => RetrieveLaserMarkingBoundingBoxUnit(scanMode, services);
 
-        void IMarkableEditor.M(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteMarkScripting(document, scanMode, services);
+        void IMarkableEditor.WriteMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteMarkScripting(document, scanMode, services);
 
-        void IMarkableEditor.N(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteArrowMarkScripting(document, scanMode, services);
+        void IMarkableEditor.WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteArrowMarkScripting(document, scanMode, services);
 
-        void IMarkableEditor.O(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => WriteArrowMarkScripting(document, scanMode, services, flags);
+        void IMarkableEditor.WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => WriteArrowMarkScripting(document, scanMode, services, flags);
 
-        void IMarkableEditor.P(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteMarkScriptingForSelectedShapes(document, scanMode, services);
+        void IMarkableEditor.WriteMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteMarkScriptingForSelectedShapes(document, scanMode, services);
 
-        void IMarkableEditor.Q(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services);
+        void IMarkableEditor.WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services);
 
-        void IMarkableEditor.R(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services, flags);
+        void IMarkableEditor.WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services, flags);
     }
 
     /// <summary>

@@ -1682,12 +1682,12 @@ namespace ScanMaster.GUI.ScanProject
         #endregion
         #region Command stuff
 
-        public override Unit K( ITwoDScanProjectService classificationType, HKJ items )
+        public override Unit RetrieveShapeDocumentUnit( ITwoDScanProjectService classificationType, HKJ items )
         {
             return this.ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
         }
 
-        public override Ixtador.Framework.Shapes.IxtadorRectangle G( ITwoDScanProjectService classificationType, HKJ items )
+        public override Ixtador.Framework.Shapes.IxtadorRectangle RetrieveMarkingArea( ITwoDScanProjectService classificationType, HKJ items )
         {
             IxtadorRectangle retRect = null;
 
@@ -1728,12 +1728,12 @@ namespace ScanMaster.GUI.ScanProject
             return retRect;
         }
 
-        public override IxtadorRectangle H( ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
+        public override IxtadorRectangle RetrieveMarkingArea( ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
         {
-            return this.G( classificationType, items );
+            return this.RetrieveMarkingArea( classificationType, items );
         }
 
-        public override Ixtador.Framework.Shapes.IxtadorRectangle I( ITwoDScanProjectService classificationType, HKJ items )
+        public override Ixtador.Framework.Shapes.IxtadorRectangle RetrieveLaserMarkingBoundingBox( ITwoDScanProjectService classificationType, HKJ items )
         {
             IxtadorRectangle retRect = null;
             if( this.PropertyPage is EngravingSectionVM )
@@ -1758,12 +1758,12 @@ namespace ScanMaster.GUI.ScanProject
             return retRect;
         }
 
-        public override IxtadorRectangle J( ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
+        public override IxtadorRectangle RetrieveLaserMarkingBoundingBox( ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
         {
-            return this.I( classificationType, items );
+            return this.RetrieveLaserMarkingBoundingBox( classificationType, items );
         }
 
-        public override Unit L( ITwoDScanProjectService classificationType, HKJ items )
+        public override Unit RetrieveLaserMarkingBoundingBoxUnit( ITwoDScanProjectService classificationType, HKJ items )
         {
             return this.ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
         }
@@ -1800,17 +1800,17 @@ namespace ScanMaster.GUI.ScanProject
             script = GenerateScript();
             scanDocument.Scripts.Add( new ScanningScriptChunk( this.Name + Resources.Strings_Script.ScriptFileExtension, script ) );
         }
-        public override void M( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
+        public override void WriteMarkScripting( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
             this.WriteProjectMarking( scanDocument, classificationType, items );
             scanDocument.Scripts.Add( new ScanningScriptChunk( Resources.Strings_Script.Main,
                     string.Format( System.Globalization.CultureInfo.InvariantCulture, Resources.Strings_Script.RunInvokationFormat, this.Name ) ) );
         }
 
-        public override void N( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
+        public override void WriteArrowMarkScripting( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
             DistanceUnit distanceUnit;
-            Unit currentUnit = this.K( classificationType, items );
+            Unit currentUnit = this.RetrieveShapeDocumentUnit( classificationType, items );
             distanceUnit = VectorDocumentUtil.ConvertSourceUnitType( currentUnit.UnitType );
 
             VectorImage alignV = scanDocument.CreateVectorImage( ScanMaster.Designer.Framework.ScanMasterDesignerMessage.AlignImageName, distanceUnit );
@@ -1822,7 +1822,7 @@ namespace ScanMaster.GUI.ScanProject
             alignV.SetRepeatCount( items.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount );
 
             List<Point3D> pl = new List<Point3D>();
-            IxtadorRectangle rectBExtents = this.G( classificationType, items );
+            IxtadorRectangle rectBExtents = this.RetrieveMarkingArea( classificationType, items );
             pl.Add( new Point3D( rectBExtents.LowerLeftPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             pl.Add( new Point3D( rectBExtents.UpperRightPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             pl.Add( new Point3D( rectBExtents.UpperRightPoint.X, rectBExtents.UpperRightPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
@@ -1831,12 +1831,12 @@ namespace ScanMaster.GUI.ScanProject
             alignV.AddPolyline( pl );
         }
 
-        public override void O( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
+        public override void WriteArrowMarkScripting( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
         {
-            this.N( scanDocument, classificationType, items );
+            this.WriteArrowMarkScripting( scanDocument, classificationType, items );
         }
 
-        public override void P( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
+        public override void WriteMarkScriptingForSelectedShapes( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
             DistanceUnit distanceUnit;
             string script;
@@ -1847,7 +1847,7 @@ namespace ScanMaster.GUI.ScanProject
                 int scriptBlockType = 3;
                 mi.Invoke( scanDocument, new object[] { Resources.Strings_Script.ScanDocument_StartScriptBlock_Method_Arg, scriptBlockType.ToString( System.Globalization.CultureInfo.InvariantCulture ) } );
                 this.BreakPointCurrentThreeD();
-                Unit currentUnit = this.K( classificationType, items );
+                Unit currentUnit = this.RetrieveShapeDocumentUnit( classificationType, items );
                 distanceUnit = VectorDocumentUtil.ConvertSourceUnitType( currentUnit.UnitType );
 
                 StringBuilder layerNames = new StringBuilder();
@@ -1918,10 +1918,10 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override void Q( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
+        public override void WriteArrowMarkScriptingForSelectedShapes( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
         {
             DistanceUnit distanceUnit;
-            Unit currentUnit = this.K( classificationType, items );
+            Unit currentUnit = this.RetrieveShapeDocumentUnit( classificationType, items );
             distanceUnit = VectorDocumentUtil.ConvertSourceUnitType( currentUnit.UnitType );
 
             VectorImage alignV = scanDocument.CreateVectorImage( ScanMaster.Designer.Framework.ScanMasterDesignerMessage.AlignImageName, distanceUnit );
@@ -1931,7 +1931,7 @@ namespace ScanMaster.GUI.ScanProject
             alignV.SetRepeatCount( items.TwoDScanProjectService.ApplicationService.ApplicationPreference.DryRunCount );
 
             List<Point3D> pl = new List<Point3D>();
-            IxtadorRectangle rectBExtents = this.I( classificationType, items );
+            IxtadorRectangle rectBExtents = this.RetrieveLaserMarkingBoundingBox( classificationType, items );
             pl.Add( new Point3D( rectBExtents.LowerLeftPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             pl.Add( new Point3D( rectBExtents.UpperRightPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             pl.Add( new Point3D( rectBExtents.UpperRightPoint.X, rectBExtents.UpperRightPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
@@ -1939,9 +1939,9 @@ namespace ScanMaster.GUI.ScanProject
             pl.Add( new Point3D( rectBExtents.LowerLeftPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             alignV.AddPolyline( pl );
         }
-        public override void R( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
+        public override void WriteArrowMarkScriptingForSelectedShapes( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
         {
-            Q( scanDocument, classificationType, items );
+            WriteArrowMarkScriptingForSelectedShapes( scanDocument, classificationType, items );
         }
         #endregion
         internal override IntellisenseDataBlock GetIntellisenseBlock()
