@@ -160,7 +160,7 @@ namespace A {
         private void ResetSelectionToCurrentLayer() {
             try {
                 this.Canvas.SelectShapes(new List<IxtadorShape>());
-                this.A.PropertyPage.SetShapeList(new List<IxtadorShape>());
+                this.editorPanels.PropertyPage.SetShapeList(new List<IxtadorShape>());
                 // This guarantees a current layer exists. An empty document gets a fresh layer so
                 // that LayerList[0] is valid.
                 if (this.Canvas.CurrentLayer == null) {
@@ -169,7 +169,7 @@ namespace A {
                     }
                     this.Canvas.CurrentLayer = this.Canvas.Document.LayerList[0];
                 }
-                this.A.LaserPropertiesVM.WE(this.Canvas.CurrentLayer);
+                this.editorPanels.LaserPropertiesVM.WE(this.Canvas.CurrentLayer);
                 SelectTreeLayer(this.Canvas.CurrentLayer);
             }
             catch (Exception ex) {
@@ -616,7 +616,7 @@ namespace A {
             LaserProperties shapeLaser = null;
             Int32 modifications = 0;
             try {
-                projectVM = this.A.ScanImageVM.ScanProjectVM;
+                projectVM = this.editorPanels.ScanImageVM.ScanProjectVM;
                 modified = false;
                 index = 0;
                 while (index < projectVM.ScanImageVMCollection.Count) {

@@ -66,10 +66,10 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
       UpdateSerializationStates(evnt.Shapes);
       // The tree drops the deleted shapes before the laser panel is refreshed for the current
       // layer, so the panel never reads nodes that are gone.
-      A.Shape2DTreeVM.OnDeleteShapes(evnt.Shapes);
+      editorPanels.Shape2DTreeVM.OnDeleteShapes(evnt.Shapes);
       UpdatePastedShapeVariables(evnt);
       jumpPathOverlay.RequestRebuild();
-      A.LaserPropertiesVM.WE(Canvas.CurrentLayer);
+      editorPanels.LaserPropertiesVM.WE(Canvas.CurrentLayer);
       // The guard must be cleared on the normal path. If a step throws, the flag is not reset
       // here, and later guarded handlers keep returning early.
       isHandlingCanvasEvent = ROK.A(19283) != 0;
@@ -135,13 +135,13 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
       // The property page is refreshed from the canvas selection first. The laser panel and the
       // tree are then synced to the same selection.
       UpdateShapePropertyPage();
-      A.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+      editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
       // The tree takes the shapes named in the event for property refresh, but its selection comes
       // from the canvas, which may hold more shapes than the event does.
-      A.Shape2DTreeVM.SetShapePropertyChange(evnt.Shapes);
-      A.Shape2DTreeVM.SetSelectedShapes(Canvas.SelectedShapes);
+      editorPanels.Shape2DTreeVM.SetShapePropertyChange(evnt.Shapes);
+      editorPanels.Shape2DTreeVM.SetSelectedShapes(Canvas.SelectedShapes);
       jumpPathOverlay.RequestRebuild();
-      A.GC();
+      editorPanels.GC();
       isHandlingCanvasEvent = ROK.A(19291) != 0;
     }
     catch (Exception ex)
@@ -168,7 +168,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
       SetDefaultExtenders(evnt);
       CopyLayerFlagsToShapes(evnt);
       UpdateShapeLaserProperties(evnt);
-      A.Shape2DTreeVM.OnAddShapes(evnt.Shapes);
+      editorPanels.Shape2DTreeVM.OnAddShapes(evnt.Shapes);
       jumpPathOverlay.RequestRebuild();
       isHandlingCanvasEvent = ROK.A(19299) != 0;
     }
@@ -190,7 +190,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
       // The guard keeps the shape-tree rebuild and the image reselection from re-entering the
       // canvas event handlers.
       isHandlingCanvasEvent = ROK.A(19303) != 0;
-      A.Shape2DTreeVM.UpdateShapeTree();
+      editorPanels.Shape2DTreeVM.UpdateShapeTree();
       SelectImage();
       isHandlingCanvasEvent = ROK.A(19307) != 0;
     }
@@ -262,7 +262,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   {
     try
     {
-      A.PropertyPage.SetShapeList(Canvas.SelectedShapes);
+      editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
     }
     catch (Exception ex)
     {
@@ -321,7 +321,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     LaserProperties imageProperties = default(LaserProperties);
     try
     {
-      searcher = new ShapeCompositeIndexSearcher(A.ScanImageVM.ScanImage.ShapeDocument);
+      searcher = new ShapeCompositeIndexSearcher(editorPanels.ScanImageVM.ScanImage.ShapeDocument);
       enumerator = instanceArgs.Shapes.GetEnumerator();
       try
       {
@@ -358,7 +358,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
                 }
                 else
                 {
-                  parentProperties = A.ScanImageVM.ScanImage.LaserProperties;
+                  parentProperties = editorPanels.ScanImageVM.ScanImage.LaserProperties;
                 }
                 // If the shape's own settings equal what it would inherit from its layer or image,
                 // its extender is removed. The shape then follows the parent instead of holding a
@@ -372,7 +372,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
           }
           else
           {
-            inheritedProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape, searcher, A.ScanImageVM.ScanImage.LaserProperties, A.ScanImageVM.ScanImage.ShapeDocument);
+            inheritedProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape, searcher, editorPanels.ScanImageVM.ScanImage.LaserProperties, editorPanels.ScanImageVM.ScanImage.ShapeDocument);
             // An inheriting shape whose resolved properties name an active project variable uses
             // that variable's current settings, so its colour follows later edits to the variable.
             variableProperties = GetActiveVariableProperties(inheritedProperties);
@@ -392,7 +392,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
           // settings.
           if ((int)shape.ShapeType == ROK.A(19327) && LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape) == null)
           {
-            imageProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape, searcher, A.ScanImageVM.ScanImage.LaserProperties, A.ScanImageVM.ScanImage.ShapeDocument);
+            imageProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(shape, searcher, editorPanels.ScanImageVM.ScanImage.LaserProperties, editorPanels.ScanImageVM.ScanImage.ShapeDocument);
             LaserPropertiesUtilityFunctions.SetShapeLaserProperties(shape, (LaserProperties)imageProperties.Clone());
           }
         }
@@ -480,7 +480,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
           {
             // Only an active variable yields properties. An inactive or missing variable returns
             // null, and the caller then keeps the properties it already had.
-            return new LaserProperties(variable, (ILaserVariableService)A.ScanImageVM);
+            return new LaserProperties(variable, (ILaserVariableService)editorPanels.ScanImageVM);
           }
         }
       }
@@ -528,7 +528,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     {
       // The project's maximum segmentation error is held in the project's default unit. It is
       // converted once into the drawing's units before being applied to each shape.
-      segmentationError = Unit.ConvertToUnits(projectServices.ScanProject.ProjectSettings.DefaultUnit, A.ScanImageVM.ScanImage.ShapeDocument.Units, projectServices.ScanProject.ProjectSettings.MaximumSegmentationError);
+      segmentationError = Unit.ConvertToUnits(projectServices.ScanProject.ProjectSettings.DefaultUnit, editorPanels.ScanImageVM.ScanImage.ShapeDocument.Units, projectServices.ScanProject.ProjectSettings.MaximumSegmentationError);
       enumerator = instanceArgs.Shapes.GetEnumerator();
       try
       {
@@ -699,8 +699,8 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
       {
         // Toggles the jumps-inside-shapes setting, then refreshes the project view and the laser
         // panel so the drawing and the menu text match the new state.
-        A.ScanImageVM.ScanProjectVM.ShowJumpsInsideShapes = (A.ScanImageVM.ScanProjectVM.ShowJumpsInsideShapes ? 1 : 0) == ROK.A(19483);
-        A.ScanImageVM.ScanProjectVM.RefreshDesign();
+        editorPanels.ScanImageVM.ScanProjectVM.ShowJumpsInsideShapes = (editorPanels.ScanImageVM.ScanProjectVM.ShowJumpsInsideShapes ? 1 : 0) == ROK.A(19483);
+        editorPanels.ScanImageVM.ScanProjectVM.RefreshDesign();
         jumpPathOverlay.RequestRebuild();
       }
       else if (menuItem.Tag is CanvasOperation && UWJ.far((CanvasOperation)menuItem.Tag))
@@ -723,7 +723,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   {
     try
     {
-      if (A.ScanImageVM.ScanProjectVM.ShowJumpsInsideShapes)
+      if (editorPanels.ScanImageVM.ScanProjectVM.ShowJumpsInsideShapes)
       {
         jumpsMenuItem.Text = MJJ.DynamicUIData_ScanImageEditor_MnuItemShowJumpsOutsideShapes;
         jumpsMenuItem.Image = QMJ.HideJumpsMenuButton;
@@ -1014,7 +1014,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
           Canvas.UpdateDrawing();
           SyncPanelsWithSelection(Canvas.SelectedShapes, ROK.A(19527) != 0);
           Canvas.UndoRedoStack.ReturnToken(actionToken);
-          A.ScanImageVM.ScanProjectServices.Y();
+          editorPanels.ScanImageVM.ScanProjectServices.Y();
         }
         else
         {

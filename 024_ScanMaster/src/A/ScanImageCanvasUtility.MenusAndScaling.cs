@@ -64,7 +64,7 @@ namespace A
             int numOfM;
 
             this.projectServices.Y();
-            this.A.GC();
+            this.editorPanels.GC();
 
             this.UpdateUndoRedoHistory();
 
@@ -94,7 +94,7 @@ namespace A
 
             this.UpdateAllPathTextElevations();
 
-            this.A.GC();
+            this.editorPanels.GC();
 
             this.ApplyGridStyleAndSpacing();
 
@@ -128,7 +128,7 @@ namespace A
 
             this.UpdateAllPathTextElevations();
 
-            this.A.GC();
+            this.editorPanels.GC();
 
             this.ApplyGridStyleAndSpacing();
 
@@ -216,7 +216,7 @@ namespace A
                 case "Flip X":
                 case "Flip Y":
                     {
-                        this.A.PropertyPage.SetShapeList(this.Canvas.SelectedShapes);
+                        this.editorPanels.PropertyPage.SetShapeList(this.Canvas.SelectedShapes);
                         break;
                     }
                 default:
@@ -342,10 +342,10 @@ namespace A
         /// </summary>
         private void RegisterUndoRedoTargets()
         {
-            imageTargetId = this.Canvas.UndoRedoStack.RegisterTarget(this.A.ScanImageVM.ScanImage);
+            imageTargetId = this.Canvas.UndoRedoStack.RegisterTarget(this.editorPanels.ScanImageVM.ScanImage);
             canvasTargetId = this.Canvas.UndoRedoStack.RegisterTarget(this.Canvas);
             documentTargetId = this.Canvas.UndoRedoStack.RegisterTarget(this.Canvas.Document);
-            projectTargetId = this.Canvas.UndoRedoStack.RegisterTarget(this.A.ScanImageVM.ScanProjectVM);
+            projectTargetId = this.Canvas.UndoRedoStack.RegisterTarget(this.editorPanels.ScanImageVM.ScanProjectVM);
         }
 
         /// <summary>
@@ -355,7 +355,7 @@ namespace A
         private void ScaleImageLaserProperties(float factor, Ixtador.Framework.Unit oldUnit, Ixtador.Framework.Unit newUnit, Ixtador.Framework.UndoRedo.ActionToken token)
         {
             float timeScale = float.NaN;
-            ScanMasterDesigner.Framework.LaserPropertyUtil.ScaleLaserProperties(this.A.ScanImageVM.ScanImage.LaserProperties, factor);
+            ScanMasterDesigner.Framework.LaserPropertyUtil.ScaleLaserProperties(this.editorPanels.ScanImageVM.ScanImage.LaserProperties, factor);
 
             var cmd = new ScanMaster.UndoRedo.UnitsChangedCmd(this.imageTargetId, oldUnit, newUnit, factor, timeScale);
             token.AddCommand(cmd);

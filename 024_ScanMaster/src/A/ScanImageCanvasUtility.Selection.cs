@@ -43,16 +43,16 @@ namespace A
                     // Selecting the already selected shapes again makes the canvas redraw their
                     // handles and bounds after the property change.
                     Canvas.SelectShapes(Canvas.SelectedShapes);
-                    A.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                    editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
                     // Clearing the token makes the next OnEachShapePropertyChanging open a fresh
                     // one.
                     propertyChangeToken = null;
                 }
                 else
                 {
-                    A.PropertyPage.SetShapeList(Canvas.SelectedShapes);
+                    editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                     Canvas.SelectShapes(Canvas.SelectedShapes);
-                    A.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                    editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
                 }
             }
             catch (Exception ex)
@@ -358,7 +358,7 @@ namespace A
                     Canvas.SelectShapes(collector.shapes);
                     // The tree receives Canvas.SelectedShapes rather than the input list. This way
                     // it shows what the canvas actually accepted.
-                    A.Shape2DTreeVM.SetSelectedShapes(Canvas.SelectedShapes);
+                    editorPanels.Shape2DTreeVM.SetSelectedShapes(Canvas.SelectedShapes);
                     isHandlingCanvasEvent = false;
                 }
             }
@@ -436,7 +436,7 @@ namespace A
             try
             {
                 result = false;
-                projectViewModel = A.ScanImageVM.ScanProjectVM;
+                projectViewModel = editorPanels.ScanImageVM.ScanProjectVM;
                 if (addNewVaraible)
                 {
                     result = ZTJ.A(serializationVariableList, isIgnoreNewLineInSerailizationText, projectViewModel);
@@ -463,7 +463,7 @@ namespace A
             HKJ projectViewModel = default(HKJ);
             try
             {
-                projectViewModel = A.ScanImageVM.ScanProjectVM;
+                projectViewModel = editorPanels.ScanImageVM.ScanProjectVM;
                 return ZTJ.B(serializationVariableList, selectedSerializationVariable, projectViewModel);
             }
             catch (Exception ex)
@@ -592,7 +592,7 @@ namespace A
             {
                 try
                 {
-                    return A.ScanImageVM.ScanProjectVM;
+                    return editorPanels.ScanImageVM.ScanProjectVM;
                 }
                 catch (Exception ex)
                 {
@@ -607,7 +607,7 @@ namespace A
             {
                 try
                 {
-                    return A.ScanImageVM.ScanImage;
+                    return editorPanels.ScanImageVM.ScanImage;
                 }
                 catch (Exception ex)
                 {
@@ -622,7 +622,7 @@ namespace A
             {
                 try
                 {
-                    return A.ScanImageVM.ScanProjectVM.ScanProject;
+                    return editorPanels.ScanImageVM.ScanProjectVM.ScanProject;
                 }
                 catch (Exception ex)
                 {
@@ -716,7 +716,7 @@ namespace A
             {
                 try
                 {
-                    return A.ScanImageVM.ScanProjectVM;
+                    return editorPanels.ScanImageVM.ScanProjectVM;
                 }
                 catch (Exception ex)
                 {
@@ -823,11 +823,11 @@ namespace A
                     {
                         isHandlingCanvasEvent = true;
                         Canvas.SelectShapes(new IxtadorShape[0]);
-                        A.PropertyPage.SetShapeList(new List<IxtadorShape>());
+                        editorPanels.PropertyPage.SetShapeList(new List<IxtadorShape>());
                         Canvas.SelectLayer(layer);
-                        A.LaserPropertiesVM.CanShowLaserProperties = true;
-                        A.LaserPropertiesVM.WE(layer);
-                        A.GC();
+                        editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
+                        editorPanels.LaserPropertiesVM.WE(layer);
+                        editorPanels.GC();
                         isHandlingCanvasEvent = false;
                     }
                 }
@@ -853,18 +853,18 @@ namespace A
                     if (!multiSelectionEnabled)
                     {
                         Canvas.SelectShapes(new[] { shape });
-                        A.LaserPropertiesVM.CanShowLaserProperties = true;
-                        A.LaserPropertiesVM.WE(new[] { shape });
-                        A.PropertyPage.SetShapeList(new List<IxtadorShape> { shape });
-                        A.GC();
+                        editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
+                        editorPanels.LaserPropertiesVM.WE(new[] { shape });
+                        editorPanels.PropertyPage.SetShapeList(new List<IxtadorShape> { shape });
+                        editorPanels.GC();
                     }
                     else
                     {
                         Canvas.AddToSelectedShapes(shape);
-                        A.LaserPropertiesVM.CanShowLaserProperties = true;
-                        A.LaserPropertiesVM.WE(Canvas.SelectedShapes);
-                        A.PropertyPage.SetShapeList(Canvas.SelectedShapes);
-                        A.GC();
+                        editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
+                        editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                        editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
+                        editorPanels.GC();
                     }
                     isHandlingCanvasEvent = false;
                 }
@@ -893,10 +893,10 @@ namespace A
                     {
                         Canvas.AddToSelectedShapes(shapeList);
                     }
-                    A.LaserPropertiesVM.CanShowLaserProperties = true;
-                    A.LaserPropertiesVM.WE(Canvas.SelectedShapes);
-                    A.PropertyPage.SetShapeList(Canvas.SelectedShapes);
-                    A.GC();
+                    editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
+                    editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                    editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
+                    editorPanels.GC();
                     jumpPathOverlay.RequestRebuild();
                     isHandlingCanvasEvent = false;
                 }
@@ -921,16 +921,16 @@ namespace A
                     if (multiSelectionEnabled)
                     {
                         Canvas.RemoveFromSelectedShapes(shape);
-                        A.LaserPropertiesVM.CanShowLaserProperties = true;
-                        A.LaserPropertiesVM.WE(Canvas.SelectedShapes);
-                        A.PropertyPage.SetShapeList(Canvas.SelectedShapes);
-                        A.GC();
+                        editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
+                        editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                        editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
+                        editorPanels.GC();
                     }
                     else
                     {
                         Canvas.SelectShapes(new IxtadorShape[0]);
-                        A.PropertyPage.SetShapeList(new List<IxtadorShape>());
-                        A.LaserPropertiesVM.CanShowLaserProperties = true;
+                        editorPanels.PropertyPage.SetShapeList(new List<IxtadorShape>());
+                        editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
                     }
                     isHandlingCanvasEvent = false;
                 }
@@ -951,16 +951,16 @@ namespace A
                     if (multiSelectionEnabled)
                     {
                         Canvas.RemoveFromSelectedShapes(shapeList);
-                        A.LaserPropertiesVM.CanShowLaserProperties = true;
-                        A.LaserPropertiesVM.WE(Canvas.SelectedShapes);
-                        A.PropertyPage.SetShapeList(Canvas.SelectedShapes);
-                        A.GC();
+                        editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
+                        editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                        editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
+                        editorPanels.GC();
                     }
                     else
                     {
                         Canvas.SelectShapes(new IxtadorShape[0]);
-                        A.PropertyPage.SetShapeList(new List<IxtadorShape>());
-                        A.LaserPropertiesVM.CanShowLaserProperties = true;
+                        editorPanels.PropertyPage.SetShapeList(new List<IxtadorShape>());
+                        editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
                     }
                     isHandlingCanvasEvent = false;
                 }
@@ -979,8 +979,8 @@ namespace A
                 {
                     isHandlingCanvasEvent = true;
                     Canvas.SelectShapes(new IxtadorShape[0]);
-                    A.PropertyPage.SetShapeList(new List<IxtadorShape>());
-                    A.LaserPropertiesVM.CanShowLaserProperties = true;
+                    editorPanels.PropertyPage.SetShapeList(new List<IxtadorShape>());
+                    editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
                     isHandlingCanvasEvent = false;
                 }
             }
@@ -1002,12 +1002,12 @@ namespace A
                 {
                     isHandlingCanvasEvent = true;
                     Canvas.SelectShapes(new IxtadorShape[0]);
-                    A.PropertyPage.SetShapeList(new List<IxtadorShape>());
-                    A.LaserPropertiesVM.CanShowLaserProperties = true;
-                    A.LaserPropertiesVM.IF();
-                    A.Shape2DTreeVM.SelectScanImage();
+                    editorPanels.PropertyPage.SetShapeList(new List<IxtadorShape>());
+                    editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
+                    editorPanels.LaserPropertiesVM.IF();
+                    editorPanels.Shape2DTreeVM.SelectScanImage();
                     jumpPathOverlay.RequestRebuild();
-                    A.GC();
+                    editorPanels.GC();
                     isHandlingCanvasEvent = false;
                 }
             }
@@ -1023,7 +1023,7 @@ namespace A
             {
                 try
                 {
-                    return A.ScanImageVM.Name;
+                    return editorPanels.ScanImageVM.Name;
                 }
                 catch (Exception ex)
                 {

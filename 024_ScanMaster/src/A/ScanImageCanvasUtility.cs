@@ -790,7 +790,7 @@ namespace A
             {
                 projectServices = services;
                 hostCanvas = canvas;
-                A = new ONJ(scanImageVM);
+                editorPanels = new ONJ(scanImageVM);
                 canvasId = canvas.CanvasId;
                 shapeIndexSearcher = new ShapeCompositeIndexSearcher(canvas.Document);
                 RegisterUndoRedoTargets();
@@ -951,26 +951,26 @@ namespace A
                     return;
                 }
                 isHandlingCanvasEvent = true;
-                A.LaserPropertiesVM.CanShowLaserProperties = true;
+                editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
                 if (Canvas.SelectedShapes.Count > 0)
                 {
                     if (!isFull)
                     {
-                        A.Shape2DTreeVM.SetSelectedShapes(Canvas.SelectedShapes);
+                        editorPanels.Shape2DTreeVM.SetSelectedShapes(Canvas.SelectedShapes);
                     }
                     else
                     {
-                        A.Shape2DTreeVM.SetShapeDocumentFullySelect();
+                        editorPanels.Shape2DTreeVM.SetShapeDocumentFullySelect();
                     }
-                    A.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                    editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
                 }
                 else
                 {
-                    A.Shape2DTreeVM.SetSelectedLayer(Canvas.CurrentLayer);
-                    A.LaserPropertiesVM.WE(Canvas.CurrentLayer);
+                    editorPanels.Shape2DTreeVM.SetSelectedLayer(Canvas.CurrentLayer);
+                    editorPanels.LaserPropertiesVM.WE(Canvas.CurrentLayer);
                 }
-                A.PropertyPage.SetShapeList(Canvas.SelectedShapes);
-                A.GC();
+                editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
+                editorPanels.GC();
                 isHandlingCanvasEvent = false;
             }
             catch (Exception ex)
@@ -987,7 +987,7 @@ namespace A
         {
             try
             {
-                A.Shape2DTreeVM.SetSelectedLayer(layer);
+                editorPanels.Shape2DTreeVM.SetSelectedLayer(layer);
             }
             catch (Exception ex)
             {
@@ -1087,7 +1087,7 @@ namespace A
             }
         }
 
-        private ONJ A;
+        private ONJ editorPanels;
         private HKJ projectServices;
         private Ixtador.Forms.Canvas hostCanvas;
         private ContextMenuItemInfo px;
