@@ -196,10 +196,10 @@ namespace A
                 {
                     // The scale is read before exploding and reapplied to every piece so the
                     // pieces keep the source shape's scale.
-                    float scale = ShapeExtenderExtensions.B(shape);
+                    float scale = ShapeExtenderExtensions.GetZ(shape);
                     foreach (IxtadorShape ixtadorShape in ShapeExploder.ExplodeShapes(shape, (ExplodeOption)ROK.A(83091), ROK.A(83095) != 0, ROK.esw(83099)).ResultShapes)
                     {
-                        ShapeExtenderExtensions.C(ixtadorShape, scale);
+                        ShapeExtenderExtensions.ShiftZ(ixtadorShape, scale);
                         CustomGroupingAction.CollectShapes(ixtadorShape, result);
                     }
                     return;

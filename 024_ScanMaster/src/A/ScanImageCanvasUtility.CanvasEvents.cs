@@ -228,7 +228,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     LILOProperties clonedProperties = default(LILOProperties);
     try
     {
-      liloProperties = ShapeExtenderExtensions.fbe(shape);
+      liloProperties = ShapeExtenderExtensions.GetLILOProperties(shape);
       if (liloProperties != null)
       {
         // Lead-in/out is only built for closed polylines and closed paths that carry user input.
@@ -236,7 +236,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
         // data.
         if (liloProperties.UserInputData != null && (((int)shape.ShapeType == ROK.A(19311) && ((IxtadorPolyline)shape).Closed) || ((int)shape.ShapeType == ROK.A(19315) && ((IxtadorPath)shape).Closed)))
         {
-          // The lead is built on a clone, so the user-entered properties returned by ShapeExtenderExtensions.fbe are
+          // The lead is built on a clone, so the user-entered properties returned by ShapeExtenderExtensions.GetLILOProperties are
           // left unchanged when CreateLeadInOut fills in the computed data.
           clonedProperties = (LILOProperties)liloProperties.Clone();
           LeadInOutUtil.CreateLeadInOut(shape, clonedProperties, offData);

@@ -13,7 +13,7 @@ namespace A
 		/// Returns the stored size value when the extender has it, otherwise a value computed from
 		/// the shape's bounds.
 		/// </summary>
-		public static float A(this IxtadorShape shape)
+		public static float GetMaximumSegmentationError(this IxtadorShape shape)
 		{
 			IxtadorRectangle ixtadorRectangle = null;
 			try
@@ -42,7 +42,7 @@ namespace A
 		/// <summary>
 		/// Returns null when the shape has no extender or no compensation settings stored.
 		/// </summary>
-		public static CutterCompensationProperties fbd(this IxtadorShape shape)
+		public static CutterCompensationProperties GetCutterCompensation(this IxtadorShape shape)
 		{
 			CutterCompensationProperties cutterCompensationProperties = null;
 			try
@@ -68,7 +68,7 @@ namespace A
 		/// Stores the size value, creating the extender when the shape has none and replacing any
 		/// value already registered.
 		/// </summary>
-		public static void A(this IxtadorShape shape, float value)
+		public static void SetMaximumSegmentationError(this IxtadorShape shape, float value)
 		{
 			try
 			{
@@ -96,7 +96,7 @@ namespace A
 			}
 		}
 
-		public static void A(this IxtadorShape shape, CutterCompensationProperties properties)
+		public static void SetCutterCompensation(this IxtadorShape shape, CutterCompensationProperties properties)
 		{
 			try
 			{
@@ -129,7 +129,7 @@ namespace A
 			}
 		}
 
-		public static float B(this IxtadorShape shape)
+		public static float GetZ(this IxtadorShape shape)
 		{
 			float num = 0f;
 			IxtadorPolyline ixtadorPolyline = null;
@@ -218,7 +218,7 @@ namespace A
 			return num;
 		}
 
-		public static void B(this IxtadorShape shape, float value)
+		public static void SetZ(this IxtadorShape shape, float value)
 		{
 			IxtadorPoint ixtadorPoint = null;
 			IxtadorPoint ixtadorPoint2 = null;
@@ -330,7 +330,7 @@ namespace A
 			}
 		}
 
-		public static void C(this IxtadorShape shape, float offset)
+		public static void ShiftZ(this IxtadorShape shape, float offset)
 		{
 			IxtadorPoint ixtadorPoint = null;
 			IxtadorPoint ixtadorPoint2 = null;
@@ -412,9 +412,9 @@ namespace A
 					return;
 				default:
 				{
-					// Reads the current height through B first so a shape with no stored height is
-					// shifted from B's starting value rather than from zero.
-					num = ShapeExtenderExtensions.B(shape) + offset;
+					// Reads the current height through GetZ first so a shape with no stored height is
+					// shifted from GetZ's starting value rather than from zero.
+					num = ShapeExtenderExtensions.GetZ(shape) + offset;
 					if (shape.Extender != null)
 					{
 						if (shape.Extender.IsPropertyRegistered(QOK.A(82505)))
@@ -442,7 +442,7 @@ namespace A
 			}
 		}
 
-		public static bool A(this IxtadorShape shape, string propertyName)
+		public static bool HasExtenderProperty(this IxtadorShape shape, string propertyName)
 		{
 			try
 			{
@@ -461,7 +461,7 @@ namespace A
 			}
 		}
 
-		public static void A(this IxtadorShape shape, string propertyName, object value)
+		public static void SetExtenderProperty(this IxtadorShape shape, string propertyName, object value)
 		{
 			try
 			{
@@ -487,7 +487,7 @@ namespace A
 			}
 		}
 
-		public static T A<T>(this IxtadorShape shape, string propertyName)
+		public static T GetExtenderProperty<T>(this IxtadorShape shape, string propertyName)
 		{
 			T result = default(T);
 			try
@@ -514,7 +514,7 @@ namespace A
 		/// <summary>
 		/// Returns the stored lead-in/lead-out settings, or null when none are stored.
 		/// </summary>
-		public static LILOProperties fbe(this IxtadorShape shape)
+		public static LILOProperties GetLILOProperties(this IxtadorShape shape)
 		{
 			LILOProperties liloproperties = null;
 			try
@@ -539,7 +539,7 @@ namespace A
 		/// <summary>
 		/// Unlike the compensation setter, this one also stores a null value.
 		/// </summary>
-		public static void A(this IxtadorShape shape, LaserProperties properties)
+		public static void SetLaserProperties(this IxtadorShape shape, LaserProperties properties)
 		{
 			try
 			{
@@ -570,7 +570,7 @@ namespace A
 		/// <summary>
 		/// Returns the stored laser settings, or null when none are stored.
 		/// </summary>
-		public static LaserProperties fbf(this IxtadorShape shape)
+		public static LaserProperties GetLaserProperties(this IxtadorShape shape)
 		{
 			LaserProperties laserProperties = null;
 			try

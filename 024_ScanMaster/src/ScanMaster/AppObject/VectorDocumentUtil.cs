@@ -140,7 +140,7 @@ namespace ScanMaster.AppObject {
 						break;
 					case IxtadorShapeType.EllipticalArc:
 						IxtadorEllipticalArc eA = shape as IxtadorEllipticalArc;
-						ScanDeviceShapeConverter.AddShape(vectorDocument, eA, drawingZ, ShapeExtenderExtensions.A((IxtadorShape)eA));
+						ScanDeviceShapeConverter.AddShape(vectorDocument, eA, drawingZ, ShapeExtenderExtensions.GetMaximumSegmentationError((IxtadorShape)eA));
 						break;
 					case IxtadorShapeType.Polyline:
 						ScanDeviceShapeConverter.AddShape(vectorDocument, shape as IxtadorPolyline, drawingZ);
@@ -189,13 +189,13 @@ namespace ScanMaster.AppObject {
 						ret = ScanDeviceShapeConverter.AddShape(vectorDocument, shape as IxtadorBarcode, serialNumberVariableSettings, drawingZ);
 						break;
 					case IxtadorShapeType.BezierPath:
-						ScanDeviceShapeConverter.AddShape(vectorDocument, shape as IxtadorBezierPath, drawingZ, ShapeExtenderExtensions.A((IxtadorShape)shape));
+						ScanDeviceShapeConverter.AddShape(vectorDocument, shape as IxtadorBezierPath, drawingZ, ShapeExtenderExtensions.GetMaximumSegmentationError((IxtadorShape)shape));
 						break;
 					case IxtadorShapeType.Path:
 						IxtadorPath ixtadorPath = shape as IxtadorPath;
 
-						CutterCompensationProperties cutterCompensationProperties = ShapeExtenderExtensions.fbd(ixtadorPath);
-						LILOProperties liLoProperties = ShapeExtenderExtensions.fbe(ixtadorPath);
+						CutterCompensationProperties cutterCompensationProperties = ShapeExtenderExtensions.GetCutterCompensation(ixtadorPath);
+						LILOProperties liLoProperties = ShapeExtenderExtensions.GetLILOProperties(ixtadorPath);
 
 						/// LAYER LEADIN/LEADOUT
 						if (liLoProperties != null) {
@@ -203,8 +203,8 @@ namespace ScanMaster.AppObject {
 																	drawingZ, vectorDocument, projectSettings, stageViewUnit, isDryRun);
 						} else if (cutterCompensationProperties != null && cutterCompensationProperties.Width > 0) {
 							/// LAYER CUTTER COMPPENSATION orientation
-							float resolution = ShapeExtenderExtensions.A((IxtadorShape)ixtadorPath);
-							float shapeZ = ShapeExtenderExtensions.B((IxtadorShape)ixtadorPath);
+							float resolution = ShapeExtenderExtensions.GetMaximumSegmentationError((IxtadorShape)ixtadorPath);
+							float shapeZ = ShapeExtenderExtensions.GetZ((IxtadorShape)ixtadorPath);
 							IEnumerator<IxtadorShape> enumerator = ShapeExploder.ExplodeShapes(ixtadorPath,
 																						   ExplodeOption.DotsLinesPolylinesAndArcs,
 																						   false, resolution).ResultShapes.GetEnumerator();
@@ -212,23 +212,23 @@ namespace ScanMaster.AppObject {
 								IxtadorShape s = enumerator.Current;
 								// Each exploded piece gets Z 0 while the path's Z is added to
 								// drawingZ. This way the path height is counted exactly once.
-								ShapeExtenderExtensions.B(s, 0f);
+								ShapeExtenderExtensions.SetZ(s, 0f);
 								// Every piece carries the path's compensation settings, so the
 								// recursive call handles each piece as a compensated shape.
-								ShapeExtenderExtensions.A(s, cutterCompensationProperties);
+								ShapeExtenderExtensions.SetCutterCompensation(s, cutterCompensationProperties);
 								ProcessMarkingAShape(s, laserSettings, laserProperties,
 													 serialNumberVariableSettings, drawingZ + shapeZ, vectorDocument, projectSettings,
 													 stageViewUnit, isDryRun);
 							}
 						} else {
-							float resolution = ShapeExtenderExtensions.A((IxtadorShape)ixtadorPath);
-							float shapeZ = ShapeExtenderExtensions.B((IxtadorShape)ixtadorPath);
+							float resolution = ShapeExtenderExtensions.GetMaximumSegmentationError((IxtadorShape)ixtadorPath);
+							float shapeZ = ShapeExtenderExtensions.GetZ((IxtadorShape)ixtadorPath);
 							IEnumerator<IxtadorShape> enumerator =
 								ShapeExploder.ExplodeShapes((IxtadorShape)ixtadorPath, ExplodeOption.DotsLinesPolylinesAndArcs,
 															false, resolution).ResultShapes.GetEnumerator();
 							while (enumerator.MoveNext()) {
 								IxtadorShape s = enumerator.Current;
-								ShapeExtenderExtensions.B(s, 0f);
+								ShapeExtenderExtensions.SetZ(s, 0f);
 								ProcessMarkingAShape(s, laserSettings, laserProperties,
 													 serialNumberVariableSettings, drawingZ + shapeZ, vectorDocument, projectSettings,
 													 stageViewUnit, isDryRun);
@@ -246,7 +246,7 @@ namespace ScanMaster.AppObject {
 						} else {
 							// Only this branch adds the group's own Z. ProcessMarkingAGroupShape
 							// adds it itself.
-							float z = ShapeExtenderExtensions.B((IxtadorShape)ixtadorGroup);
+							float z = ShapeExtenderExtensions.GetZ((IxtadorShape)ixtadorGroup);
 							IEnumerator<IxtadorShape> enumerator = ixtadorGroup.ShapeList.GetEnumerator();
 							while(enumerator.MoveNext()) {
 								ProcessMarkingAShape(enumerator.Current, laserSettings, laserProperties,
@@ -256,11 +256,11 @@ namespace ScanMaster.AppObject {
 						break;
 					case IxtadorShapeType.Spiral:
 						IxtadorSpiral spiral = shape as IxtadorSpiral;
-						VectorDocumentUtil.ProcessMarkingAShape2D_IxtadorSpiral(shape, drawingZ, vectorDocument, ShapeExtenderExtensions.A((IxtadorShape)spiral));
+						VectorDocumentUtil.ProcessMarkingAShape2D_IxtadorSpiral(shape, drawingZ, vectorDocument, ShapeExtenderExtensions.GetMaximumSegmentationError((IxtadorShape)spiral));
 						break;
 					case IxtadorShapeType.RectangularArray: 
 						IxtadorRectangularArray rectangularArrayShape = shape as IxtadorRectangularArray;
-						float rectangularShapeLocationZ = ShapeExtenderExtensions.B((IxtadorShape)(shape as IxtadorRectangularArray));
+						float rectangularShapeLocationZ = ShapeExtenderExtensions.GetZ((IxtadorShape)(shape as IxtadorRectangularArray));
 						IEnumerator<IxtadorShape> rectangularArrayShapeEnumerator = rectangularArrayShape.ExplodedArrayShapes.GetEnumerator();
 						while(rectangularArrayShapeEnumerator.MoveNext()) {
 							ProcessMarkingAShape(rectangularArrayShapeEnumerator.Current, laserSettings, laserProperties,
@@ -270,7 +270,7 @@ namespace ScanMaster.AppObject {
 						break;
 					case IxtadorShapeType.PolarArray: 
 						IxtadorPolarArray polarArrayShape = shape as IxtadorPolarArray;
-						float polarShapeLocationZ = ShapeExtenderExtensions.B((IxtadorShape)(shape as IxtadorPolarArray));
+						float polarShapeLocationZ = ShapeExtenderExtensions.GetZ((IxtadorShape)(shape as IxtadorPolarArray));
 						IEnumerator<IxtadorShape> polarArrayShapeEnumerator = polarArrayShape.ExplodedArrayShapes.GetEnumerator();
 						while (polarArrayShapeEnumerator.MoveNext()) {
 							ProcessMarkingAShape(polarArrayShapeEnumerator.Current, laserSettings, laserProperties,
@@ -284,7 +284,7 @@ namespace ScanMaster.AppObject {
 						// The boundary result is not used to build the raster image.
 						bool res = ixtadorImage.Boundary(ixtadorImageRect);
 						RasterImageShape rasterImageShape = ShapeImageUtil.GetRasterImageShape(ixtadorImage, laserProperties, drawingZ, stageViewUnit, isDryRun);
-						if (ShapeExtenderExtensions.A((IxtadorShape)ixtadorImage, ImageProperties.ImagePropertiesPropertyName) &&
+						if (ShapeExtenderExtensions.HasExtenderProperty((IxtadorShape)ixtadorImage, ImageProperties.ImagePropertiesPropertyName) &&
 							ixtadorImage.Extender.GetProperty<ImageProperties>(ImageProperties.ImagePropertiesPropertyName).IsDynamic) {
 							vectorDocument.AddDynamicRasterImage(rasterImageShape);
 						}
@@ -338,12 +338,12 @@ namespace ScanMaster.AppObject {
 														  ProjectSettings projectSettings, Unit stageViewUnit, bool isDryRun) {
 			// Exploded pieces have their Z reset to 0 and the source shape's Z is folded into
 			// drawingZ. This keeps nested offsets from adding up twice.
-			float shapeZ = ShapeExtenderExtensions.B((IxtadorShape)shape);
+			float shapeZ = ShapeExtenderExtensions.GetZ((IxtadorShape)shape);
 			IEnumerator<IxtadorShape> enumerator = ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsLinesPolylinesAndArcs,
-																		   false, ShapeExtenderExtensions.A((IxtadorShape)shape)).ResultShapes.GetEnumerator();
+																		   false, ShapeExtenderExtensions.GetMaximumSegmentationError((IxtadorShape)shape)).ResultShapes.GetEnumerator();
 			while (enumerator.MoveNext()) {
 				IxtadorShape s = enumerator.Current;
-				ShapeExtenderExtensions.B(s, 0f);
+				ShapeExtenderExtensions.SetZ(s, 0f);
 				ProcessMarkingAShape(s, laserSettings, laserProperties, serialNumberVariableSettings, shapeZ + drawingZ, vectorDocument,
 									 projectSettings, stageViewUnit, isDryRun);
 			}
@@ -946,7 +946,7 @@ namespace ScanMaster.AppObject {
                     return;
                 }
 
-                float groupLocationZ = ShapeExtenderExtensions.B((IxtadorShape)group);
+                float groupLocationZ = ShapeExtenderExtensions.GetZ((IxtadorShape)group);
 
                 // The whole group is marked repeatCount times. With a repeat count of 0 nothing in
                 // the group is marked.
@@ -987,7 +987,7 @@ namespace ScanMaster.AppObject {
             // Prepares lead-in/out for one shape and stores a working copy under the
             // lead-in/out entity key. The key is removed when there is no input data or the shape is
             // not supported, so no earlier lead-in/out data is left behind.
-            LILOProperties liloProperty = ShapeExtenderExtensions.fbe(shape);
+            LILOProperties liloProperty = ShapeExtenderExtensions.GetLILOProperties(shape);
             if (liloProperty == null) {
                 return;
             }
@@ -1024,7 +1024,7 @@ namespace ScanMaster.AppObject {
 												 LaserProperties laserProperties, ScanMaster.Data.SerialNumber.SerialNumberVariableSettings serialNumberVariableSettings,
 												 float drawingZ, VectorImage vectorDocument, ProjectSettings projectSettings,
 												 Unit stageViewUnit, bool isDryRun) {
-			float shapeZ = ShapeExtenderExtensions.B((IxtadorShape)shape);
+			float shapeZ = ShapeExtenderExtensions.GetZ((IxtadorShape)shape);
 			// The lead-in/out pieces are built with drawingZ, and the recursive call adds the
 			// path's Z again.
 			IEnumerator<IxtadorShape> enumerator = LeadInOutUtil.CreateResultedShapes(shape, properties, drawingZ).GetEnumerator();
