@@ -91,9 +91,9 @@ namespace A
 				TrayMarkingHelper.fgp(trayObject, project);
 				// The out strings come from the row/column grouping decision and land in slots 4
 				// and 35–38 of args.
-				TrayMarkingHelper.A(trayObject, project, variableName, out cellName, out imageAssignments, out groupingMode, out groupLines, out cellLines);
-				string[] rowColumnShifts = TrayMarkingHelper.fgq(trayObject);
-				string[] cellSettings = TrayMarkingHelper.B(trayObject);
+				TrayMarkingHelper.BuildImageGrouping(trayObject, project, variableName, out cellName, out imageAssignments, out groupingMode, out groupLines, out cellLines);
+				string[] rowColumnShifts = TrayMarkingHelper.FormatRowColumnShifts(trayObject);
+				string[] cellSettings = TrayMarkingHelper.FormatCellSettings(trayObject);
 				string scriptPart1 = QOK.A(240351);
 				string scriptPart2 = QOK.A(240380);
 				string beforeCellCall = string.Empty;
@@ -818,7 +818,7 @@ namespace A
 			}
 		}
 
-		private static void A(Dictionary<string, List<TraySerialUpdateItem>> lookup, TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
+		private static void AddScanOrderCriteria(Dictionary<string, List<TraySerialUpdateItem>> lookup, TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
 		{
 			try
 			{
@@ -827,13 +827,13 @@ namespace A
 				Dictionary<string, List<TraySerialUpdateItem>> dictionary = null;
 				if (trayObject.MarkingTray.ScanDirection == CellScanDirection.Horizontal || trayObject.MarkingTray.ScanDirection == CellScanDirection.HorizontalSerpentine)
 				{
-					dictionary = TrayMarkingHelper.D(trayObject, project, cells);
-					TrayMarkingHelper.B(dictionary, trayObject);
+					dictionary = TrayMarkingHelper.CreateRowCriteria(trayObject, project, cells);
+					TrayMarkingHelper.ReorderRowCriteria(dictionary, trayObject);
 				}
 				else if (trayObject.MarkingTray.ScanDirection == CellScanDirection.Vertical || trayObject.MarkingTray.ScanDirection == CellScanDirection.VerticalSerpentine)
 				{
-					dictionary = TrayMarkingHelper.C(trayObject, project, cells);
-					TrayMarkingHelper.A(dictionary, trayObject);
+					dictionary = TrayMarkingHelper.CreateColumnCriteria(trayObject, project, cells);
+					TrayMarkingHelper.ReorderColumnCriteria(dictionary, trayObject);
 				}
 				if (dictionary == null)
 				{
@@ -859,7 +859,7 @@ namespace A
 			}
 		}
 
-		private static void A(Dictionary<string, List<TraySerialUpdateItem>> lookup, TrayMarkingAutomationObject trayObject)
+		private static void ReorderColumnCriteria(Dictionary<string, List<TraySerialUpdateItem>> lookup, TrayMarkingAutomationObject trayObject)
 		{
 			try
 			{
@@ -883,7 +883,7 @@ namespace A
 		/// enumeration order matching cell index order. Any start or direction combination not
 		/// handled here clears every list.
 		/// </summary>
-		private static void B(Dictionary<string, List<TraySerialUpdateItem>> lookup, TrayMarkingAutomationObject trayObject)
+		private static void ReorderRowCriteria(Dictionary<string, List<TraySerialUpdateItem>> lookup, TrayMarkingAutomationObject trayObject)
 		{
 			try
 			{
@@ -1105,7 +1105,7 @@ namespace A
 			}
 		}
 
-		private static Dictionary<string, List<TraySerialUpdateItem>> C(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
+		private static Dictionary<string, List<TraySerialUpdateItem>> CreateColumnCriteria(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
 		{
 			try
 			{
@@ -1179,7 +1179,7 @@ namespace A
 			}
 		}
 
-		private static Dictionary<string, List<TraySerialUpdateItem>> D(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
+		private static Dictionary<string, List<TraySerialUpdateItem>> CreateRowCriteria(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
 		{
 			try
 			{
@@ -1230,7 +1230,7 @@ namespace A
 								for (int remaining = columnCount; remaining > 0; remaining--)
 								{
 									index--;
-									if (TrayMarkingHelper.A(cells, index.ToString()))
+									if (TrayMarkingHelper.IsCellMarked(cells, index.ToString()))
 									{
 										dictionary[index.ToString()].Add(new TraySerialUpdateItem(TraySerialUpdateCriteria.StartOfNextRowOrTillThis, serialVariable));
 										break;
@@ -1266,7 +1266,7 @@ namespace A
 			}
 		}
 
-		private static bool A(IList<SentinelArguments> cells, string key)
+		private static bool IsCellMarked(IList<SentinelArguments> cells, string key)
 		{
 			try
 			{
@@ -1382,7 +1382,7 @@ namespace A
 			}
 		}
 
-		private static string[] fgq(TrayMarkingAutomationObject trayObject)
+		private static string[] FormatRowColumnShifts(TrayMarkingAutomationObject trayObject)
 		{
 			try
 			{
@@ -1428,7 +1428,7 @@ namespace A
 			}
 		}
 
-		private static string[] B(TrayMarkingAutomationObject trayObject)
+		private static string[] FormatCellSettings(TrayMarkingAutomationObject trayObject)
 		{
 			try
 			{
@@ -1474,7 +1474,7 @@ namespace A
 			}
 		}
 
-		private static void A(TrayMarkingAutomationObject trayObject, HKJ project, string variableName, out string cellName, out string imageAssignments, out string groupingMode, out string groupLines, out string cellLines)
+		private static void BuildImageGrouping(TrayMarkingAutomationObject trayObject, HKJ project, string variableName, out string cellName, out string imageAssignments, out string groupingMode, out string groupLines, out string cellLines)
 		{
 			try
 			{
@@ -1487,12 +1487,12 @@ namespace A
 				List<int> uniformColumns = new List<int>();
 				List<Collection<Guid>> imageGroups = new List<Collection<Guid>>();
 				int commonGroup = 0;
-				int[][] cells = TrayMarkingHelper.A(trayObject, out imageGroups, out commonGroup);
+				int[][] cells = TrayMarkingHelper.GroupCellsByImages(trayObject, out imageGroups, out commonGroup);
 				int group;
 				// Chooses between grouping by rows and grouping by columns by comparing the cost
 				// scores of each; a tie goes to rows. Only every second row or column is scored
 				// and grouped.
-				if (TrayMarkingHelper.A(cells, trayObject.MarkingTray.RowCount, trayObject.MarkingTray.ColumnCount, commonGroup) <= TrayMarkingHelper.B(cells, trayObject.MarkingTray.RowCount, trayObject.MarkingTray.ColumnCount, commonGroup))
+				if (TrayMarkingHelper.ScoreRowGrouping(cells, trayObject.MarkingTray.RowCount, trayObject.MarkingTray.ColumnCount, commonGroup) <= TrayMarkingHelper.ScoreColumnGrouping(cells, trayObject.MarkingTray.RowCount, trayObject.MarkingTray.ColumnCount, commonGroup))
 				{
 					groupingMode = QOK.A(191770);
 					groupLines = string.Empty;
@@ -1625,7 +1625,7 @@ namespace A
 			}
 		}
 
-		private static int A(int[][] cells, int rowCount, int columnCount, int commonGroup)
+		private static int ScoreRowGrouping(int[][] cells, int rowCount, int columnCount, int commonGroup)
 		{
 			try
 			{
@@ -1665,7 +1665,7 @@ namespace A
 			}
 		}
 
-		private static int B(int[][] cells, int rowCount, int columnCount, int commonGroup)
+		private static int ScoreColumnGrouping(int[][] cells, int rowCount, int columnCount, int commonGroup)
 		{
 			try
 			{
@@ -1706,7 +1706,7 @@ namespace A
 		/// appearance. commonGroup is the group with the most cells; ties go to the lower index, so
 		/// the earliest group wins.
 		/// </summary>
-		private static int[][] A(TrayMarkingAutomationObject trayObject, out List<Collection<Guid>> imageGroups, out int commonGroup)
+		private static int[][] GroupCellsByImages(TrayMarkingAutomationObject trayObject, out List<Collection<Guid>> imageGroups, out int commonGroup)
 		{
 			try
 			{
@@ -1728,7 +1728,7 @@ namespace A
 						for (int l = 0; l < imageGroups.Count; l++)
 						{
 							Collection<Guid> imageIds = imageGroups[l];
-							if (TrayMarkingHelper.A(cellBase.GetInclusionList(trayObject), imageIds))
+							if (TrayMarkingHelper.HaveSameImageIds(cellBase.GetInclusionList(trayObject), imageIds))
 							{
 								found = true;
 								array[j][k] = l;
@@ -1767,7 +1767,7 @@ namespace A
 		/// Set equality by count plus containment. Duplicates can fool it: {a,a,b} and {a,b,b} both
 		/// have three items and every item of the first is in the second, so they compare equal.
 		/// </summary>
-		private static bool A(Collection<Guid> first, Collection<Guid> second)
+		private static bool HaveSameImageIds(Collection<Guid> first, Collection<Guid> second)
 		{
 			try
 			{
