@@ -141,7 +141,7 @@ namespace A
                 // SetApartmentState must come before Start, because it throws once the thread has
                 // started.
                 thread = new Thread(new ThreadStart(launcher.ShowViewer));
-                thread.Name = MHK.ThreadName_CrashLogHelper_SaveAllOpenedFilesAndErrorMessageThread;
+                thread.Name = NonLocalizingResources.ThreadName_CrashLogHelper_SaveAllOpenedFilesAndErrorMessageThread;
                 thread.SetApartmentState((ApartmentState)PJK.A(7916));
                 thread.IsBackground = PJK.A(7920) != 0;
                 thread.Start();

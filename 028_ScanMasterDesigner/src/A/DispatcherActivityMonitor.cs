@@ -301,7 +301,7 @@ namespace A
             try
             {
                 bthread = new Thread(this.RunNotificationThread);
-                bthread.Name = MHK.ThreadName_ApplicationActivityMonitor_UpdateUINotificationThread;
+                bthread.Name = NonLocalizingResources.ThreadName_ApplicationActivityMonitor_UpdateUINotificationThread;
                 // The WPF notifier window and the Windows Forms NotifyIcon both need an STA
                 // thread.
                 bthread.SetApartmentState(ApartmentState.STA);
@@ -479,7 +479,7 @@ namespace A
                 this.StartNotificationThread();
 
                 this.threadMonitoring = new Thread(this.MonitorApplication);
-                this.threadMonitoring.Name = MHK.ThreadName_ApplicationActivityMonitor_ApplicationMonitorThread;
+                this.threadMonitoring.Name = NonLocalizingResources.ThreadName_ApplicationActivityMonitor_ApplicationMonitorThread;
                 this.threadMonitoring.Start();
 
                 // A DispatcherTimer ticks on the dispatcher of the thread that creates it. Start must

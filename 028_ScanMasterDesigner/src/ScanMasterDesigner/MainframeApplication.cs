@@ -694,7 +694,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
   {
     string path = Path.Combine(ApplicationFolders.ProfileFolder, OJK.A(2560));
     string str1 = recipe.DrillingName;
-    string str2 = str1 + MHK.DrillShape_RecipeFileExtension;
+    string str2 = str1 + NonLocalizingResources.DrillShape_RecipeFileExtension;
     string str3 = Path.Combine(path, str2);
     recipe.SetDirtyFlag(false);
     recipe.SaveDrillRecipe(str3);
@@ -703,7 +703,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
   private void MigrateLaserProfiles(string folder)
   {
     string[] directories = Directory.GetDirectories(folder);
-    string[] files = Directory.GetFiles(folder, "*" + MHK.Laser_RecipeFileExtension);
+    string[] files = Directory.GetFiles(folder, "*" + NonLocalizingResources.Laser_RecipeFileExtension);
     foreach (string directory in directories)
       this.MigrateLaserProfiles(directory);
     if (files.Length != 0)
@@ -728,7 +728,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
           string profileName = laserProfile.ProfileName;
           // The target file is named after ProfileName, not after the source file name. Profiles
           // that fail to load are skipped.
-          string str4 = profileName + MHK.Laser_RecipeFileExtension;
+          string str4 = profileName + NonLocalizingResources.Laser_RecipeFileExtension;
           string path = Path.Combine(path3, str4);
           MainframeApplication.SaveLaserProfile(laserProfile, path);
         }
@@ -743,7 +743,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
   private static void MigrateDrillingRecipes(string folder)
   {
     string[] directories = Directory.GetDirectories(folder);
-    string[] files = Directory.GetFiles(folder, "*" + MHK.DrillShape_RecipeFileExtension);
+    string[] files = Directory.GetFiles(folder, "*" + NonLocalizingResources.DrillShape_RecipeFileExtension);
     foreach (string directory in directories)
       MainframeApplication.MigrateDrillingRecipes(directory);
     foreach (string file in files)
@@ -759,7 +759,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
     string[] directories = Directory.GetDirectories(folder);
     // Laser types are written to the same Laser folder LoadLaserTypes reads, named after
     // Laser.Name. Equal names from different subfolders target the same file.
-    string[] files = Directory.GetFiles(folder, "*" + MHK.LaserType_FileExtension);
+    string[] files = Directory.GetFiles(folder, "*" + NonLocalizingResources.LaserType_FileExtension);
     foreach (string directory in directories)
       this.MigrateLaserTypes(directory);
     foreach (string file in files)
@@ -774,7 +774,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
   {
     string str1 = Path.Combine(ApplicationFolders.ProfileFolder, "Laser");
     string str2 = settings.Laser.Name;
-    string str3 = str2 + MHK.LaserType_FileExtension;
+    string str3 = str2 + NonLocalizingResources.LaserType_FileExtension;
     string path = Path.Combine(str1, str3);
     settings.Serialize(path);
   }
@@ -782,7 +782,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
   private void MigrateRasterProfiles(string folder)
   {
     string[] directories = Directory.GetDirectories(folder);
-    string[] files = Directory.GetFiles(folder, "*" + MHK.Raster_RecipeFileExtension);
+    string[] files = Directory.GetFiles(folder, "*" + NonLocalizingResources.Raster_RecipeFileExtension);
     foreach (string directory in directories)
       this.MigrateRasterProfiles(directory);
     foreach (string fileName in files)
@@ -801,7 +801,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
   {
     string str1 = Path.Combine(ApplicationFolders.ProfileFolder, OJK.A(2616));
     string str2 = parameters.Name;
-    string str3 = str2 + MHK.Raster_RecipeFileExtension;
+    string str3 = str2 + NonLocalizingResources.Raster_RecipeFileExtension;
     string path = Path.Combine(str1, str3);
     parameters.SetDirtyFlag(false);
     parameters.SaveRasterProfile(path);
@@ -810,7 +810,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
   private void MigratePresets(string folder)
   {
     string[] directories = Directory.GetDirectories(folder);
-    string[] files = Directory.GetFiles(folder, "*" + MHK.RasterPresets_FileExtension);
+    string[] files = Directory.GetFiles(folder, "*" + NonLocalizingResources.RasterPresets_FileExtension);
     foreach (string directory in directories)
       this.MigratePresets(directory);
     foreach (string name in files)
@@ -844,7 +844,7 @@ internal partial class MainframeApplication : PropertyStoreViewModelBase, IAppli
   {
     string str1 = Path.Combine(ApplicationFolders.ProfileFolder, OJK.A(2643));
     string str2 = preset.DisplayName;
-    string str3 = str2 + MHK.RasterPresets_FileExtension;
+    string str3 = str2 + NonLocalizingResources.RasterPresets_FileExtension;
     string str4 = Path.Combine(str1, str3);
     FileStream fileStream = null;
     try

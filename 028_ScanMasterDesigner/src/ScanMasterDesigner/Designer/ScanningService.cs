@@ -577,7 +577,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 						current = enumerator.Current;
 						new Thread(AutoConnect)
 						{
-							Name = MHK.ThreadName_ScanningDevice_StartAutoConnectThread,
+							Name = NonLocalizingResources.ThreadName_ScanningDevice_StartAutoConnectThread,
 							IsBackground = true
 						}.Start(current);
 					}
@@ -827,7 +827,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 		{
 			new Thread(ConnectToDevice)
 			{
-				Name = MHK.ThreadName_ScanningDevice_ConnectToDeviceTryingThread
+				Name = NonLocalizingResources.ThreadName_ScanningDevice_ConnectToDeviceTryingThread
 			}.Start(uniqueName);
 		}
 		catch (Exception ex)
@@ -1121,7 +1121,7 @@ internal class ScanningService : ScanMasterDesigner.Framework.IScanningService
 			{
 				new Thread(LoadConfigurationFromDevice)
 				{
-					Name = MHK.ThreadName_ScanningDevice_LoadConfigurationFromDeviceTryingThread
+					Name = NonLocalizingResources.ThreadName_ScanningDevice_LoadConfigurationFromDeviceTryingThread
 				}.Start();
 			}
 		}

@@ -336,7 +336,7 @@ namespace ScanMasterDesigner.Framework
         foreach (ScanningDeviceAutoConnectInfo autoConnectDevice in m_ApplicationService.ApplicationPreference.AutoConnectDeviceList)
         {
           Thread thread = new Thread(AutoconnectDevice);
-          thread.Name = MHK.ThreadName_ScanningDevice_StartAutoConnectThread;
+          thread.Name = NonLocalizingResources.ThreadName_ScanningDevice_StartAutoConnectThread;
           thread.IsBackground = true;
           thread.Start(autoConnectDevice);
         }
@@ -472,7 +472,7 @@ namespace ScanMasterDesigner.Framework
     public void ConnectToDeviceTrying(string deviceUniqueName)
     {
       Thread thread = new Thread(ConnectToDevice);
-      thread.Name = MHK.ThreadName_ScanningDevice_ConnectToDeviceTryingThread;
+      thread.Name = NonLocalizingResources.ThreadName_ScanningDevice_ConnectToDeviceTryingThread;
       thread.Start(deviceUniqueName);
     }
 
@@ -606,7 +606,7 @@ namespace ScanMasterDesigner.Framework
       if (m_SelectedDevice != null)
       {
         Thread thread = new Thread(LoadConfigurationFromDevice);
-        thread.Name = MHK.ThreadName_ScanningDevice_LoadConfigurationFromDeviceTryingThread;
+        thread.Name = NonLocalizingResources.ThreadName_ScanningDevice_LoadConfigurationFromDeviceTryingThread;
         thread.Start();
       }
     }

@@ -629,8 +629,8 @@ namespace Ixtador.ScanMaster.DigitalAlignment
                 string deviceClass = this._parent.ScanningService.GetDeviceClass(selectedDevice.ScanningDevice);
                 // The device class is matched against resource strings, ignoring case, so any
                 // other class never gets job management.
-                bool isSC500 = string.Compare(ScanMasterDesigner.Resources.MHK.DeviceExplorerDeviceTypeSC500, deviceClass, StringComparison.OrdinalIgnoreCase) == 0;
-                bool isLightningII = string.Compare(ScanMasterDesigner.Resources.MHK.DeviceExplorerDeviceTypeLightningII, deviceClass, StringComparison.OrdinalIgnoreCase) == 0;
+                bool isSC500 = string.Compare(ScanMasterDesigner.Resources.NonLocalizingResources.DeviceExplorerDeviceTypeSC500, deviceClass, StringComparison.OrdinalIgnoreCase) == 0;
+                bool isLightningII = string.Compare(ScanMasterDesigner.Resources.NonLocalizingResources.DeviceExplorerDeviceTypeLightningII, deviceClass, StringComparison.OrdinalIgnoreCase) == 0;
                 if (isSC500 | isLightningII)
                 {
                     result = true;

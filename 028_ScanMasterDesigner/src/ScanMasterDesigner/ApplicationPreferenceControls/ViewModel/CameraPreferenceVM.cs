@@ -33,7 +33,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         {
             try
             {
-                CameraCalibration form = new CameraCalibration(Path.Combine(ApplicationFolders.AllUsersProfilePath, ScanMasterDesigner.Resources.MHK.CameraCalibrationFileName));
+                CameraCalibration form = new CameraCalibration(Path.Combine(ApplicationFolders.AllUsersProfilePath, ScanMasterDesigner.Resources.NonLocalizingResources.CameraCalibrationFileName));
                 form.ShowDialog();
             }
             catch (Exception ex)

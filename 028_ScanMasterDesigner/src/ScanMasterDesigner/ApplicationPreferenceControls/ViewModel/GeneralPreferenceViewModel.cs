@@ -1011,7 +1011,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
                     string profileFilePath = item;
                     if (Path.IsPathRooted(item) == false)
                     {
-                        string profileName = Path.GetFileNameWithoutExtension(item) + ScanMasterDesigner.Resources.MHK.Raster_RecipeFileExtension;
+                        string profileName = Path.GetFileNameWithoutExtension(item) + ScanMasterDesigner.Resources.NonLocalizingResources.Raster_RecipeFileExtension;
                         profileFilePath = Path.Combine(ApplicationFolders.ProfileFolder, "RasterProfiles", profileName);
                     }
 
@@ -1033,7 +1033,7 @@ namespace ScanMasterDesigner.ApplicationPreferenceControls.ViewModel
         {
             try
             {
-                string extension = ScanMasterDesigner.Resources.MHK.Raster_RecipeFileExtension;
+                string extension = ScanMasterDesigner.Resources.NonLocalizingResources.Raster_RecipeFileExtension;
                 string workDir = System.IO.Path.Combine(ApplicationFolders.ProfileFolder, "RasterProfiles");
                 // A missing RasterProfiles folder throws here and is rethrown the same way.
                 string[] workDirList = System.IO.Directory.GetFiles(workDir, "*" + extension);

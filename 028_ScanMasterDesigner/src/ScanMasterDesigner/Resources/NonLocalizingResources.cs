@@ -10,7 +10,7 @@ namespace ScanMasterDesigner.Resources {
     /// </summary>
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal class MHK {
+    internal class NonLocalizingResources {
         
         /// <summary>
         /// Created on the first ResourceManager read and reused for every lookup after that.
@@ -27,7 +27,7 @@ namespace ScanMasterDesigner.Resources {
         /// Every member is static, so lookups never need an instance.
         /// </summary>
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal MHK() {
+        internal NonLocalizingResources() {
         }
         
         /// <summary>
@@ -47,8 +47,8 @@ namespace ScanMasterDesigner.Resources {
                     isNull = object.ReferenceEquals(resourceMan, null);
                     if (isNull) {
                         // The base name comes from OJK.A. It is resolved against the resources
-                        // embedded in the assembly that contains MHK.
-                        manager = new global::System.Resources.ResourceManager(OJK.A(17064), typeof(MHK).Assembly);
+                        // embedded in the assembly that contains NonLocalizingResources.
+                        manager = new global::System.Resources.ResourceManager(OJK.A(17064), typeof(NonLocalizingResources).Assembly);
                         resourceMan = manager;
                     }
 
