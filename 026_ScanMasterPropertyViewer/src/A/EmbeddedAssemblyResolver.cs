@@ -20,7 +20,7 @@ namespace A
         }
     }
 
-    internal class BWK
+    internal class EmbeddedAssemblyResolver
     {
         #region Private Fields
 
@@ -30,7 +30,7 @@ namespace A
 
         #region Static Constructors
 
-        static BWK()
+        static EmbeddedAssemblyResolver()
         {
             // Both handlers are registered before the Assembly.Load call below, so that load can
             // be answered by CurrentDomain_AssemblyResolve.
