@@ -86,7 +86,7 @@ namespace Tests.ScanMasterDesigner
         }
 
         // The upload dialog and the controller's configuration page go on, after their layout, to
-        // read hidden strings (the upload texts PMJKeys, the page's list texts A.WEJ), where their
+        // read hidden strings (the upload texts PMJKeys, the page's list texts A.LocalizingResources), where their
         // constructors stop: the test runs their base constructor and their InitializeComponent.
         private static Control LaidOut(Type type, params object[] baseArguments)
         {

@@ -113,7 +113,7 @@ namespace A
                     MessageBoxOptions messageBoxOptions = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading : 0;
                     // The second button (No) is the default, so pressing Enter does not overwrite
                     // an existing file.
-                    if (MessageBox.Show(WEJ.ErrorMsg_General_FileAlreadyExisting, WEJ.MsgBoxTitle_ConfigurationEditor, MessageBoxButtons.YesNo, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button2, messageBoxOptions) == DialogResult.Yes)
+                    if (MessageBox.Show(LocalizingResources.ErrorMsg_General_FileAlreadyExisting, LocalizingResources.MsgBoxTitle_ConfigurationEditor, MessageBoxButtons.YesNo, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button2, messageBoxOptions) == DialogResult.Yes)
                     {
                         this.DeviceConfigVM.ControlDisplayName = System.IO.Path.ChangeExtension(txtControlName.Text, YEJ.xmlFileExtention);
                         this.DialogResult = DialogResult.OK;
@@ -125,7 +125,7 @@ namespace A
                 // An invalid name shows the validator's message. The dialog stays open so the user
                 // can correct the name.
                 MessageBoxOptions messageBoxOptions = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading : 0;
-                DialogResult resPopup = MessageBox.Show(errMsg, WEJ.MsgBoxTitle_ConfigurationEditor, MessageBoxButtons.OK, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button1, messageBoxOptions);
+                DialogResult resPopup = MessageBox.Show(errMsg, LocalizingResources.MsgBoxTitle_ConfigurationEditor, MessageBoxButtons.OK, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button1, messageBoxOptions);
             }
         }
         #endregion Private Methods

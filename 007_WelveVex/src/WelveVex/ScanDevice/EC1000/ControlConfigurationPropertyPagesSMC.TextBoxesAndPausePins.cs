@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using LocalizingResources = A.WEJ;
+using LocalizingResources = A.LocalizingResources;
 
 namespace WelveVex.ScanDevice.EC1000
 {

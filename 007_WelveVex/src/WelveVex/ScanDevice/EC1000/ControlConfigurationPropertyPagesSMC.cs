@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using LocalizingResources = A.WEJ;
+using LocalizingResources = A.LocalizingResources;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages;
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
 using static WelveVex.ScanDevice.EC1000.DevicePropertyPages.UiControlPropertyManipulator;

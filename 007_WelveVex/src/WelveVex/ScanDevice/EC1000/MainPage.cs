@@ -32,43 +32,43 @@ namespace WelveVex.ScanDevice.EC1000
             switch (category)
             {
                 case ConfigurationCategory.AdminConfigurationMain:
-                    lblTitle.Text = WEJ.DynamicUIData_MainPage_LblText_AdministrationConfiguration;
+                    lblTitle.Text = LocalizingResources.DynamicUIData_MainPage_LblText_AdministrationConfiguration;
                     break;
                 case ConfigurationCategory.ControllerConfigurationMain:
-                    lblTitle.Text = WEJ.DynamicUIData_MainPage_LblText_ControllerConfiguration;
+                    lblTitle.Text = LocalizingResources.DynamicUIData_MainPage_LblText_ControllerConfiguration;
                     break;
                 case ConfigurationCategory.CorrectionTableMain:
-                    lblTitle.Text = WEJ.DynamicUIData_MainPage_LblText_CorrectionTables;
+                    lblTitle.Text = LocalizingResources.DynamicUIData_MainPage_LblText_CorrectionTables;
                     break;
                 case ConfigurationCategory.LaserConfigurationMain:
-                    lblTitle.Text = WEJ.DynamicUIData_MainPage_LblText_LaserConfiguration;
+                    lblTitle.Text = LocalizingResources.DynamicUIData_MainPage_LblText_LaserConfiguration;
                     break;
                 case ConfigurationCategory.LensConfigurationMain:
-                    lblTitle.Text = WEJ.DynamicUIData_MainPage_LblText_LensConfiguration;
+                    lblTitle.Text = LocalizingResources.DynamicUIData_MainPage_LblText_LensConfiguration;
                     break;
                 case ConfigurationCategory.UserConfigurationMain:
-                    lblTitle.Text = WEJ.DynamicUIData_MainPage_LblText_UserConfiguration;
+                    lblTitle.Text = LocalizingResources.DynamicUIData_MainPage_LblText_UserConfiguration;
                     break;
                 case ConfigurationCategory.PerformanceAdjustmentsMain:
-                    lblTitle.Text = WEJ.DynamicUIData_MainPage_LblText_PerformanceAdjustments;
+                    lblTitle.Text = LocalizingResources.DynamicUIData_MainPage_LblText_PerformanceAdjustments;
                     break;
                 case ConfigurationCategory.InterlockConfigurationMain:
-                    lblTitle.Text = WEJ.DynamicUIData_MainPage_LblText_InterlockConfiguration;
+                    lblTitle.Text = LocalizingResources.DynamicUIData_MainPage_LblText_InterlockConfiguration;
                     break;
                 case ConfigurationCategory.ServoConfigurationMain:
-                    lblTitle.Text = WEJ.DynamicUIData_MainPage_LblText_ServoConfiguration;
+                    lblTitle.Text = LocalizingResources.DynamicUIData_MainPage_LblText_ServoConfiguration;
                     break;
                 case ConfigurationCategory.LightningIIHardwareConfigurationMain:
-                    lblTitle.Text = WEJ.DynamicUIData_MainPage_LblText_LightningIIConfiguration;
+                    lblTitle.Text = LocalizingResources.DynamicUIData_MainPage_LblText_LightningIIConfiguration;
                     break;
                 case ConfigurationCategory.SyncMasterConfigurationMain:
-                    lblTitle.Text = WEJ.DynamicUIData_MainPage_LblText_SyncMasterConfiguration;
+                    lblTitle.Text = LocalizingResources.DynamicUIData_MainPage_LblText_SyncMasterConfiguration;
                     break;
                 case ConfigurationCategory.PolygonConfigurationMain:
-                    lblTitle.Text = WEJ.DynamicUIData_MainPage_LblText_PolygonConfiguration;
+                    lblTitle.Text = LocalizingResources.DynamicUIData_MainPage_LblText_PolygonConfiguration;
                     break;
                 case ConfigurationCategory.MotionConfigurationMain:
-                    lblTitle.Text = WEJ.DynamicUIData_MainPage_LblText_PolygonConfiguration;
+                    lblTitle.Text = LocalizingResources.DynamicUIData_MainPage_LblText_PolygonConfiguration;
                     break;
             }
             // The description and image are set for every category. For an unlisted one they
@@ -86,31 +86,31 @@ namespace WelveVex.ScanDevice.EC1000
             switch (category)
             {
                 case ConfigurationCategory.AdminConfigurationMain:
-                    return WEJ.ConfigurationEditor_AdminConfigDes;
+                    return LocalizingResources.ConfigurationEditor_AdminConfigDes;
                 case ConfigurationCategory.ControllerConfigurationMain:
-                    return WEJ.ConfigurationEditor_ControlConfigDes;
+                    return LocalizingResources.ConfigurationEditor_ControlConfigDes;
                 case ConfigurationCategory.CorrectionTableMain:
-                    return WEJ.ConfigurationEditor_CorrectionTableDes;
+                    return LocalizingResources.ConfigurationEditor_CorrectionTableDes;
                 case ConfigurationCategory.LaserConfigurationMain:
-                    return WEJ.ConfigurationEditor_LaserConfigDes;
+                    return LocalizingResources.ConfigurationEditor_LaserConfigDes;
                 case ConfigurationCategory.LensConfigurationMain:
-                    return WEJ.ConfigurationEditor_LensConfig;
+                    return LocalizingResources.ConfigurationEditor_LensConfig;
                 case ConfigurationCategory.UserConfigurationMain:
-                    return WEJ.ConfigurationEditor_UserConfigDes;
+                    return LocalizingResources.ConfigurationEditor_UserConfigDes;
                 case ConfigurationCategory.PerformanceAdjustmentsMain:
-                    return WEJ.ConfigurationEditor_PerformanceConfigDes;
+                    return LocalizingResources.ConfigurationEditor_PerformanceConfigDes;
                 case ConfigurationCategory.InterlockConfigurationMain:
-                    return WEJ.ConfigurationEditor_InterlockConfigDes;
+                    return LocalizingResources.ConfigurationEditor_InterlockConfigDes;
                 case ConfigurationCategory.ServoConfigurationMain:
-                    return WEJ.ConfigurationEditor_ScannerParameterConfigDes;
+                    return LocalizingResources.ConfigurationEditor_ScannerParameterConfigDes;
                 case ConfigurationCategory.LightningIIHardwareConfigurationMain:
-                    return WEJ.ConfigurationEditor_ScanPackParameterConfigDes;
+                    return LocalizingResources.ConfigurationEditor_ScanPackParameterConfigDes;
                 case ConfigurationCategory.SyncMasterConfigurationMain:
-                    return WEJ.ConfigurationEditor_SyncMasterConfigurationDes;
+                    return LocalizingResources.ConfigurationEditor_SyncMasterConfigurationDes;
                 case ConfigurationCategory.PolygonConfigurationMain:
-                    return WEJ.ConfigurationEditor_PolygonConfigurationDes;
+                    return LocalizingResources.ConfigurationEditor_PolygonConfigurationDes;
                 case ConfigurationCategory.MotionConfigurationMain:
-                    return WEJ.ConfigurationEditor_MotionConfigurationDes;
+                    return LocalizingResources.ConfigurationEditor_MotionConfigurationDes;
                 default:
                     return string.Empty;
             }

@@ -7,7 +7,7 @@ namespace WelveVex.ScanDevice.EC1000
     using System.Globalization;
     using System.Linq;
     using WelveVex.ScanDevice.ScanInterface;
-    using ErrorMsg = A.WEJ;
+    using ErrorMsg = A.LocalizingResources;
 
     /// <summary>
     /// Defines the <see cref="SMCDeviceGateway" />.

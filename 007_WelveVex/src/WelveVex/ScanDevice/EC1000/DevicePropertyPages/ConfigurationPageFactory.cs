@@ -1,5 +1,5 @@
 using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
-using LocalizingResources = A.WEJ;
+using LocalizingResources = A.LocalizingResources;
 using MotionConfigurationVM = A.MotionConfigVM;
 using LorneLor.CommonLib.Protocol;
 

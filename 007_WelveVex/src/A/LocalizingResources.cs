@@ -16,14 +16,14 @@ namespace A
     // with the /str option, or rebuild your VS project.
     [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
     [DebuggerNonUserCode]
-    internal class WEJ
+    internal class LocalizingResources
     {
 
         private static global::System.Resources.ResourceManager resourceMan;
 
         private static global::System.Globalization.CultureInfo resourceCulture;
 
-        internal WEJ()
+        internal LocalizingResources()
         {
         }
 
@@ -34,7 +34,7 @@ namespace A
             {
                 if (object.ReferenceEquals(resourceMan, null))
                 {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(BJJ.A(68059), typeof(WEJ).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(BJJ.A(68059), typeof(LocalizingResources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
