@@ -933,13 +933,13 @@ namespace A
 			return laserVariable.Name == this.jobLaserParameters.Name;
 		}
 
-		private partial class FGJ
+		private partial class SkyJumpState
 		{
 			/// <summary>
 			/// Holds a run of points from StartIndex to EndIndex, together with lead-out
 			/// coordinates and two values passed through unchanged.
 			/// </summary>
-			public FGJ(IList<Point3D> points, float leadOutX, float leadOutY, float leadOutZ, float firstValue, float secondValue, int startIndex, int endIndex)
+			public SkyJumpState(IList<Point3D> points, float leadOutX, float leadOutY, float leadOutZ, float firstValue, float secondValue, int startIndex, int endIndex)
 			{
 				this.Points = points;
 				this.LeadOutX = leadOutX;

@@ -151,7 +151,7 @@ namespace IxtadorTranslated.Implementation
                     float q1z = endZ + t * dZ;
                     // The lead-out is not written here; it is stored so the next path can either
                     // join this one at a shared corner or flush it.
-                    lastSkyJumpState = new FGJ(vertexPoints, q1x, q1y, q1z, RoundSpeed, DistanceOfWobbleWave, WobbleShape, WobbleFrequency);
+                    lastSkyJumpState = new SkyJumpState(vertexPoints, q1x, q1y, q1z, RoundSpeed, DistanceOfWobbleWave, WobbleShape, WobbleFrequency);
                 }
             }
         }
