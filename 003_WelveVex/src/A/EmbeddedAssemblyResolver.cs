@@ -4,19 +4,19 @@ namespace A
   using System.IO;
   using System.Reflection;
 
-  internal class SI
+  internal class EmbeddedAssemblyResolver
   {
     private static readonly Assembly resourceAssembly;
 
-    static SI()
+    static EmbeddedAssemblyResolver()
     {
       // Both handlers are registered before resourceAssembly is loaded. A resolve raised by that
       // load therefore sees a null resourceAssembly and gets null back.
-      MIE.A(LIE.A(), new ResolveEventHandler(SI.ResolveFromResourceAssembly));
-      KIE.A(LIE.A(), new ResolveEventHandler(SI.ResolveEmbeddedAssembly));
+      MIE.A(LIE.A(), new ResolveEventHandler(EmbeddedAssemblyResolver.ResolveFromResourceAssembly));
+      KIE.A(LIE.A(), new ResolveEventHandler(EmbeddedAssemblyResolver.ResolveEmbeddedAssembly));
       Assembly assembly = FL.A();
-      string resourceName = SI.GetResourceName(assembly);
-      SI.resourceAssembly = JIE.A(resourceName);
+      string resourceName = EmbeddedAssemblyResolver.GetResourceName(assembly);
+      EmbeddedAssemblyResolver.resourceAssembly = JIE.A(resourceName);
     }
 
     /// <summary>
@@ -44,7 +44,7 @@ namespace A
       try
       {
         assembly = FL.A();
-        resourceName = SI.GetResourceName(assembly);
+        resourceName = EmbeddedAssemblyResolver.GetResourceName(assembly);
         // Only the request whose name matches the resource name is served. Any other request
         // returns null so that further resolvers can try.
         if (ZXD.A(OIE.A(args), resourceName))
@@ -94,22 +94,22 @@ namespace A
       int index = 0;
       try
       {
-        if ((object) SI.resourceAssembly != null)
+        if ((object) EmbeddedAssemblyResolver.resourceAssembly != null)
         {
-          names = HBE.A(SI.resourceAssembly);
+          names = HBE.A(EmbeddedAssemblyResolver.resourceAssembly);
           for (index = 0; index < names.Length; index++)
           {
             name = names[index];
             // The resource assembly is returned if any of its names matches the requested one.
             if (GLC.A(name, OIE.A(args)))
             {
-              result = SI.resourceAssembly;
+              result = EmbeddedAssemblyResolver.resourceAssembly;
               return result;
             }
           }
           return (Assembly) null;
         }
-        return SI.resourceAssembly;
+        return EmbeddedAssemblyResolver.resourceAssembly;
       }
       catch (Exception ex)
       {
