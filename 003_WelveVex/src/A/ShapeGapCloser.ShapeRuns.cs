@@ -23,7 +23,7 @@ namespace A
             bool addedToTree = default;
             IEnumerator<IxtadorShape> enumerator = default;
             IxtadorShape shape = default;
-            AD startElement = default, endElement = default;
+            TreeElement startElement = default, endElement = default;
             try
             {
                 tree = JPD.A();
@@ -44,8 +44,8 @@ namespace A
                             // false for it.
                             if (IPD.A(shape, startPoint, endPoint))
                             {
-                                startElement = new AD(startPoint, shape, (ZC)RI.A(26892));
-                                endElement = new AD(endPoint, shape, (ZC)RI.A(26896));
+                                startElement = new TreeElement(startPoint, shape, (ZC)RI.A(26892));
+                                endElement = new TreeElement(endPoint, shape, (ZC)RI.A(26896));
                                 // Each element is linked to the other end of the same shape. The
                                 // links are made only after both elements exist, so flagging one
                                 // end can reach its partner.
@@ -158,11 +158,11 @@ namespace A
         {
             BD result = default;
             IxtadorShape closestShape = default;
-            AD closestElement = default;
+            TreeElement closestElement = default;
             float distance = default, closestDistance = default;
             ITwoDTreeElement[] candidates = default;
             int index = default;
-            AD candidate = default;
+            TreeElement candidate = default;
             YC connectionType = default;
             try
             {
@@ -174,7 +174,7 @@ namespace A
                 index = RI.A(26992);
                 for (; index < candidates.Length; index += RI.A(26996))
                 {
-                    candidate = (AD)candidates[index];
+                    candidate = (TreeElement)candidates[index];
                     if (!EPD.A(candidate))
                     {
                         distance = MPD.A(point, OPD.A(candidate), NPD.A(candidate));
@@ -242,7 +242,7 @@ namespace A
         /// Applies the same flag to an element and its partner, so both ends of the matched shape
         /// leave the search together.
         /// </summary>
-        private static void MarkPairAdded(AD element)
+        private static void MarkPairAdded(TreeElement element)
         {
             try
             {
@@ -454,15 +454,15 @@ namespace A
                     // Flagged elements are skipped, so the first run starts at the first element
                     // that is still free. If the tree is empty or every element is flagged,
                     // nextStart stays null and only the shapes kept aside are returned.
-                    if (EPD.A((AD)CPD.A(treeEnumerator)))
+                    if (EPD.A((TreeElement)CPD.A(treeEnumerator)))
                     {
                         continue;
                     }
-                    nextStart = DPD.A((AD)CPD.A(treeEnumerator));
+                    nextStart = DPD.A((TreeElement)CPD.A(treeEnumerator));
                     // Both ends of the chosen start are flagged together, using the same two calls
                     // MarkPairAdded makes for a matched end and its partner.
-                    APD.A((AD)CPD.A(treeEnumerator), RI.A(27108) != 0);
-                    APD.A(BPD.A((AD)CPD.A(treeEnumerator)), RI.A(27112) != 0);
+                    APD.A((TreeElement)CPD.A(treeEnumerator), RI.A(27108) != 0);
+                    APD.A(BPD.A((TreeElement)CPD.A(treeEnumerator)), RI.A(27112) != 0);
                     break;
                 }
                 if (nextStart == null)
@@ -656,15 +656,15 @@ namespace A
         /// One endpoint of a shape as stored in the tree. The shape, its end and its position never
         /// change; the partner link and the added flag are the only mutable state.
         /// </summary>
-        private class AD : ITwoDTreeElement
+        private class TreeElement : ITwoDTreeElement
         {
-            private AD pair;
+            private TreeElement pair;
             private readonly IxtadorShape shape;
             private readonly ZC pointType;
             private bool shapeAdded;
             private readonly float x;
             private readonly float y;
-            public AD(IxtadorPoint point, IxtadorShape shape, ZC pointType)
+            public TreeElement(IxtadorPoint point, IxtadorShape shape, ZC pointType)
             {
                 // The coordinates are copied out because the caller refills the same two point
                 // objects for every shape. Keeping the point itself would move every element to
@@ -679,7 +679,7 @@ namespace A
             /// This is set after construction, because the partner element does not exist yet when
             /// this one is built.
             /// </summary>
-            public AD Pair
+            public TreeElement Pair
             {
                 get
                 {
@@ -806,12 +806,12 @@ namespace A
             private readonly YC closestType;
             private readonly bool closestShapeFound;
             private readonly float closestDistance;
-            private readonly AD treeElement;
+            private readonly TreeElement treeElement;
             /// <summary>
             /// The tree element comes third here, before the connection type, which is not the
             /// order of the fields. Callers must pass arguments in this order.
             /// </summary>
-            public BD(IxtadorShape shape1, IxtadorShape shape2, AD treeElement, YC closestType, float closestDistance, bool closestShapeFound)
+            public BD(IxtadorShape shape1, IxtadorShape shape2, TreeElement treeElement, YC closestType, float closestDistance, bool closestShapeFound)
             {
                 this.shape1 = shape1;
                 this.shape2 = shape2;
@@ -896,7 +896,7 @@ namespace A
                     }
                 }
             }
-            public AD TreeElementOfShape2
+            public TreeElement TreeElementOfShape2
             {
                 get
                 {

@@ -733,14 +733,14 @@ namespace IxtadorFragments
                     {
                         // Elements for which EPD.A is true are skipped; continue relies on KM.A
                         // advancing the enumerator, otherwise this would spin on the same element.
-                        if (EPD.A((AD)CPD.A(elements)))
+                        if (EPD.A((TreeElement)CPD.A(elements)))
                         {
                             continue;
                         }
-                        ixtadorShape = DPD.A((AD)CPD.A(elements));
+                        ixtadorShape = DPD.A((TreeElement)CPD.A(elements));
                         // Both the element and its BPD.A partner are flagged before leaving.
-                        APD.A((AD)CPD.A(elements), RI.A(26876) != 0);
-                        APD.A(BPD.A((AD)CPD.A(elements)), RI.A(26880) != 0);
+                        APD.A((TreeElement)CPD.A(elements), RI.A(26876) != 0);
+                        APD.A(BPD.A((TreeElement)CPD.A(elements)), RI.A(26880) != 0);
                         break;
                     }
                     if (restarted)
