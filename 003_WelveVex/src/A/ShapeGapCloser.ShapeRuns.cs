@@ -154,9 +154,9 @@ namespace A
         /// Finds the nearest unflagged tree element within maxDistance of point and reports how the
         /// two ends meet.
         /// </summary>
-        private static BD FindClosestShape(TwoDTree tree, IxtadorShape shape, IxtadorPoint point, ZC pointType, float maxDistance)
+        private static ClosestShapeDetail FindClosestShape(TwoDTree tree, IxtadorShape shape, IxtadorPoint point, ZC pointType, float maxDistance)
         {
-            BD result = default;
+            ClosestShapeDetail result = default;
             IxtadorShape closestShape = default;
             TreeElement closestElement = default;
             float distance = default, closestDistance = default;
@@ -166,7 +166,7 @@ namespace A
             YC connectionType = default;
             try
             {
-                result = default(BD);
+                result = default(ClosestShapeDetail);
                 closestShape = null;
                 closestElement = null;
                 closestDistance = RI.eiu(26988);
@@ -189,7 +189,7 @@ namespace A
                     }
                 }
                 // This second bound drops a candidate lying exactly at maxDistance, which the
-                // radius query may still return. With no candidate at all, the default BD is
+                // radius query may still return. With no candidate at all, the default ClosestShapeDetail is
                 // returned.
                 if (closestShape != null && closestDistance < maxDistance)
                 {
@@ -213,7 +213,7 @@ namespace A
                     {
                         connectionType = (YC)RI.A(27032);
                     }
-                    result = new BD(shape, closestShape, closestElement, connectionType, closestDistance, RI.A(27036) != 0);
+                    result = new ClosestShapeDetail(shape, closestShape, closestElement, connectionType, closestDistance, RI.A(27036) != 0);
                 }
                 return result;
             }
@@ -415,7 +415,7 @@ namespace A
             bool applyParameters = default;
             IEnumerator<IxtadorShape> otherEnumerator = default;
             IxtadorShape otherShape = default, nextShape = default, pairedShape = default, shape = default;
-            BD closestToStart = default, closestToEnd = default;
+            ClosestShapeDetail closestToStart = default, closestToEnd = default;
             WC direction = default;
             YC connectionType = default;
             try
@@ -796,10 +796,10 @@ namespace A
         }
 
         /// <summary>
-        /// Outcome of one neighbour search. default(BD) has every field null, zero or false, and
+        /// Outcome of one neighbour search. default(ClosestShapeDetail) has every field null, zero or false, and
         /// that is what a search with no match returns.
         /// </summary>
-        private struct BD
+        private struct ClosestShapeDetail
         {
             private readonly IxtadorShape shape1;
             private readonly IxtadorShape shape2;
@@ -811,7 +811,7 @@ namespace A
             /// The tree element comes third here, before the connection type, which is not the
             /// order of the fields. Callers must pass arguments in this order.
             /// </summary>
-            public BD(IxtadorShape shape1, IxtadorShape shape2, TreeElement treeElement, YC closestType, float closestDistance, bool closestShapeFound)
+            public ClosestShapeDetail(IxtadorShape shape1, IxtadorShape shape2, TreeElement treeElement, YC closestType, float closestDistance, bool closestShapeFound)
             {
                 this.shape1 = shape1;
                 this.shape2 = shape2;
