@@ -416,7 +416,7 @@ namespace A
             IEnumerator<IxtadorShape> otherEnumerator = default;
             IxtadorShape otherShape = default, nextShape = default, pairedShape = default, shape = default;
             ClosestShapeDetail closestToStart = default, closestToEnd = default;
-            WC direction = default;
+            JoinStatus direction = default;
             YC connectionType = default;
             try
             {
@@ -492,24 +492,24 @@ namespace A
                             // at the start and 2.0 at the end take the second branch.
                             if (WPD.A(ref closestToStart) < WPD.A(ref closestToEnd))
                             {
-                                direction = (WC)RI.A(27136);
+                                direction = (JoinStatus)RI.A(27136);
                             }
                             else
                             {
-                                direction = (WC)RI.A(27140);
+                                direction = (JoinStatus)RI.A(27140);
                             }
                         }
                         else if (VPD.A(ref closestToStart))
                         {
-                            direction = (WC)RI.A(27144);
+                            direction = (JoinStatus)RI.A(27144);
                         }
                         else if (VPD.A(ref closestToEnd))
                         {
-                            direction = (WC)RI.A(27148);
+                            direction = (JoinStatus)RI.A(27148);
                         }
                         else
                         {
-                            direction = (WC)RI.A(27152);
+                            direction = (JoinStatus)RI.A(27152);
                             nextShape = null;
                         }
                         // This is read from the start-side result before the direction is known.
@@ -913,7 +913,7 @@ namespace A
             }
         }
 
-        private enum WC
+        private enum JoinStatus
         {
             A, B, C
         }
