@@ -44,8 +44,8 @@ namespace A
                             // false for it.
                             if (IPD.A(shape, startPoint, endPoint))
                             {
-                                startElement = new TreeElement(startPoint, shape, (ZC)RI.A(26892));
-                                endElement = new TreeElement(endPoint, shape, (ZC)RI.A(26896));
+                                startElement = new TreeElement(startPoint, shape, (PointType)RI.A(26892));
+                                endElement = new TreeElement(endPoint, shape, (PointType)RI.A(26896));
                                 // Each element is linked to the other end of the same shape. The
                                 // links are made only after both elements exist, so flagging one
                                 // end can reach its partner.
@@ -154,7 +154,7 @@ namespace A
         /// Finds the nearest unflagged tree element within maxDistance of point and reports how the
         /// two ends meet.
         /// </summary>
-        private static ClosestShapeDetail FindClosestShape(TwoDTree tree, IxtadorShape shape, IxtadorPoint point, ZC pointType, float maxDistance)
+        private static ClosestShapeDetail FindClosestShape(TwoDTree tree, IxtadorShape shape, IxtadorPoint point, PointType pointType, float maxDistance)
         {
             ClosestShapeDetail result = default;
             IxtadorShape closestShape = default;
@@ -197,11 +197,11 @@ namespace A
                     // which end was found. A pairing outside the four tested below keeps this
                     // first value.
                     connectionType = (YC)RI.A(27000);
-                    if (pointType == ZC.A && (int)LPD.A(closestElement) == 0)
+                    if (pointType == PointType.A && (int)LPD.A(closestElement) == 0)
                     {
                         connectionType = (YC)RI.A(27004);
                     }
-                    else if (pointType == ZC.A && (int)LPD.A(closestElement) == RI.A(27008))
+                    else if (pointType == PointType.A && (int)LPD.A(closestElement) == RI.A(27008))
                     {
                         connectionType = (YC)RI.A(27012);
                     }
@@ -483,8 +483,8 @@ namespace A
                     ShapeGapCloser.A(state);
                     if (IPD.A(shape, startPoint, endPoint))
                     {
-                        closestToStart = FindClosestShape(tree, shape, startPoint, (ZC)RI.A(27128), maxDistance);
-                        closestToEnd = FindClosestShape(tree, shape, endPoint, (ZC)RI.A(27132), maxDistance);
+                        closestToStart = FindClosestShape(tree, shape, startPoint, (PointType)RI.A(27128), maxDistance);
+                        closestToEnd = FindClosestShape(tree, shape, endPoint, (PointType)RI.A(27132), maxDistance);
                         if (VPD.A(ref closestToStart) && VPD.A(ref closestToEnd))
                         {
                             // When both ends have a match, the nearer one decides the direction.
@@ -660,11 +660,11 @@ namespace A
         {
             private TreeElement pair;
             private readonly IxtadorShape shape;
-            private readonly ZC pointType;
+            private readonly PointType pointType;
             private bool shapeAdded;
             private readonly float x;
             private readonly float y;
-            public TreeElement(IxtadorPoint point, IxtadorShape shape, ZC pointType)
+            public TreeElement(IxtadorPoint point, IxtadorShape shape, PointType pointType)
             {
                 // The coordinates are copied out because the caller refills the same two point
                 // objects for every shape. Keeping the point itself would move every element to
@@ -721,7 +721,7 @@ namespace A
                     }
                 }
             }
-            public ZC PointType
+            public PointType PointType
             {
                 get
                 {
@@ -928,7 +928,7 @@ namespace A
             A, B, C, D
         }
 
-        private enum ZC
+        private enum PointType
         {
             A, B
         }
