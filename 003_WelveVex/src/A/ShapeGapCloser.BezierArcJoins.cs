@@ -11,7 +11,7 @@ namespace A
          /// point from direction. Returns null when either point list is too short or when
          /// direction and closingOption match none of the branches below.
          /// </summary>
-         private static gsy.IxtadorShape A(gsy.IxtadorBezierPath first, gsy.IxtadorBezierPath second, YC direction, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
+         private static gsy.IxtadorShape A(gsy.IxtadorBezierPath first, gsy.IxtadorBezierPath second, ShapesClosestType direction, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
         {
             gsy.IxtadorPath path = default(gsy.IxtadorPath);
             IList<ixtador::IxtadorPoint> firstPoints = default(IList<ixtador::IxtadorPoint>);
@@ -246,7 +246,7 @@ namespace A
          /// Dispatches on the type of shape, offset by a constant. Any type not listed returns
          /// null.
          /// </summary>
-         private static gsy.IxtadorShape A(gsy.IxtadorEllipticalArc arc, gsy.IxtadorShape shape, YC direction, float tolerance, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
+         private static gsy.IxtadorShape A(gsy.IxtadorEllipticalArc arc, gsy.IxtadorShape shape, ShapesClosestType direction, float tolerance, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
         {
             ixtador::IxtadorShapeType shapeType = default(ixtador::IxtadorShapeType);
             try
@@ -284,7 +284,7 @@ namespace A
          /// by inserting a straight join. Returns null when the path has too few subpaths or when
          /// no branch matches.
          /// </summary>
-         private static gsy.IxtadorShape A(gsy.IxtadorEllipticalArc arc, gsy.IxtadorPath sourcePath, YC direction, float tolerance, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
+         private static gsy.IxtadorShape A(gsy.IxtadorEllipticalArc arc, gsy.IxtadorPath sourcePath, ShapesClosestType direction, float tolerance, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
         {
             ixtador::IxtadorPoint arcStart = default(ixtador::IxtadorPoint);
             ixtador::IxtadorPoint arcEnd = default(ixtador::IxtadorPoint);
@@ -498,7 +498,7 @@ namespace A
          /// straight join. All three accepted closing options build the same outline here, and
          /// there is no join-free variant.
          /// </summary>
-         private static gsy.IxtadorShape A(gsy.IxtadorEllipticalArc arc, gsy.IxtadorBezierPath bezierPath, YC direction, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
+         private static gsy.IxtadorShape A(gsy.IxtadorEllipticalArc arc, gsy.IxtadorBezierPath bezierPath, ShapesClosestType direction, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
         {
             ixtador::IxtadorPath path = default(ixtador::IxtadorPath);
             IList<ixtador::IxtadorPoint> bezierPoints = default(IList<ixtador::IxtadorPoint>);

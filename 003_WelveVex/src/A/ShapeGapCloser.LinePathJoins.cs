@@ -14,7 +14,7 @@ namespace A
 		/// too few subpaths or when no branch matches side and closingOption. distance and options
 		/// are used only by the B offset join.
 		/// </summary>
-		private static IxtadorShape A(IxtadorLine line, IxtadorPath path, YC side, float distance, ClosingOption closingOption, QC options)
+		private static IxtadorShape A(IxtadorLine line, IxtadorPath path, ShapesClosestType side, float distance, ClosingOption closingOption, QC options)
 		{
 			// Every working value is declared before the try so the catch block can report how far
 			// the build got; a branch that was never reached leaves its values null or default.
@@ -52,7 +52,7 @@ namespace A
 					// index and insert there. They differ only in which line end (KZ or MZ) goes
 					// first. The second and fourth sides work on the subpath counted back from the
 					// count and append instead.
-					if (side == default(YC))
+					if (side == default(ShapesClosestType))
 					{
 						if (closingOption == (ClosingOption)RI.A(20132))
 						{
@@ -130,7 +130,7 @@ namespace A
 							}
 						}
 					}
-					else if (side == (YC)RI.A(20216))
+					else if (side == (ShapesClosestType)RI.A(20216))
 					{
 						if (closingOption == (ClosingOption)RI.A(20220))
 						{
@@ -187,7 +187,7 @@ namespace A
 							}
 						}
 					}
-					else if (side == (YC)RI.A(20268))
+					else if (side == (ShapesClosestType)RI.A(20268))
 					{
 						// Mirror of the default side with KZ and MZ swapped.
 						if (closingOption == (ClosingOption)RI.A(20272))
@@ -241,7 +241,7 @@ namespace A
 							}
 						}
 					}
-					else if (side == (YC)RI.A(20356))
+					else if (side == (ShapesClosestType)RI.A(20356))
 					{
 						if (closingOption == (ClosingOption)RI.A(20360))
 						{
@@ -336,7 +336,7 @@ namespace A
 		/// the given side. Returns null when there are too few points or when nothing matches side
 		/// and closingOption.
 		/// </summary>
-		private static IxtadorShape A(IxtadorLine line, IxtadorBezierPath bezierPath, YC side, ClosingOption closingOption, QC options)
+		private static IxtadorShape A(IxtadorLine line, IxtadorBezierPath bezierPath, ShapesClosestType side, ClosingOption closingOption, QC options)
 		{
 			IxtadorPath ixtadorPath = null;
 			IList<IxtadorPoint> list = null;
@@ -376,7 +376,7 @@ namespace A
 				if (YBB.A(list) > RI.A(20516))
 				{
 					list2 = HND.A();
-					if (side == default(YC))
+					if (side == default(ShapesClosestType))
 					{
 						if (closingOption == (ClosingOption)RI.A(20520) || closingOption == (ClosingOption)RI.A(20524))
 						{
@@ -425,7 +425,7 @@ namespace A
 							}
 						}
 					}
-					else if (side == (YC)RI.A(20604))
+					else if (side == (ShapesClosestType)RI.A(20604))
 					{
 						if (closingOption == (ClosingOption)RI.A(20608) || closingOption == (ClosingOption)RI.A(20612))
 						{
@@ -475,7 +475,7 @@ namespace A
 							WMD.A(XMD.A(ixtadorPath), polylineSubpath4);
 						}
 					}
-					else if (side == (YC)RI.A(20692))
+					else if (side == (ShapesClosestType)RI.A(20692))
 					{
 						// Mirror of the default side with KZ and MZ swapped.
 						if (closingOption == (ClosingOption)RI.A(20696) || closingOption == (ClosingOption)RI.A(20700))
@@ -520,7 +520,7 @@ namespace A
 							}
 						}
 					}
-					else if (side == (YC)RI.A(20780))
+					else if (side == (ShapesClosestType)RI.A(20780))
 					{
 						if (closingOption == (ClosingOption)RI.A(20784) || closingOption == (ClosingOption)RI.A(20788))
 						{

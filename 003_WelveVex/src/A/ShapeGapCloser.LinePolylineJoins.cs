@@ -12,7 +12,7 @@ namespace A
         /// piece are added as subpaths in the order the connection value selects. The result is
         /// null when no branch builds a path.
         /// </summary>
-        private static IxtadorShape A(IxtadorPolyline polyline, IxtadorEllipticalArc arc, YC connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape A(IxtadorPolyline polyline, IxtadorEllipticalArc arc, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             // Every local is declared before the try block so the catch block can pass its current
             // value to QJ.A. Anything not reached yet is still null or default when an exception
@@ -118,7 +118,7 @@ namespace A
                                 JND.A(path, subpaths);
                             }
                         }
-                        else if (connection == (YC)RI.A(19424))
+                        else if (connection == (ShapesClosestType)RI.A(19424))
                         {
                             if (closingOption == (ClosingOption)RI.A(19428))
                             {
@@ -170,7 +170,7 @@ namespace A
                                 JND.A(path, subpaths);
                             }
                         }
-                        else if (connection == (YC)RI.A(19460))
+                        else if (connection == (ShapesClosestType)RI.A(19460))
                         {
                             if (closingOption == (ClosingOption)RI.A(19464))
                             {
@@ -221,7 +221,7 @@ namespace A
                                 JND.A(path, subpaths);
                             }
                         }
-                        else if (connection == (YC)RI.A(19496))
+                        else if (connection == (ShapesClosestType)RI.A(19496))
                         {
                             if (closingOption == (ClosingOption)RI.A(19500))
                             {
@@ -291,7 +291,7 @@ namespace A
         /// Chooses the join overload by the type of the neighbouring shape. Shape types outside the
         /// listed cases return null instead of throwing.
         /// </summary>
-        private static IxtadorShape A(IxtadorLine line, IxtadorShape shape, YC connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape A(IxtadorLine line, IxtadorShape shape, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             // Declared before the try block so the catch block can report it. It keeps its default
             // value if XAB.A throws.
@@ -330,7 +330,7 @@ namespace A
         /// Joins a line and a polyline into one IxtadorPolyline, or returns null when the polyline
         /// fails the count or HZ.A test, or when no connection branch matches.
         /// </summary>
-        private static IxtadorShape A(IxtadorLine line, IxtadorPolyline polyline, YC connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape A(IxtadorLine line, IxtadorPolyline polyline, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             IxtadorPolyline result = null;
             float gap1 = 0f;
@@ -426,7 +426,7 @@ namespace A
                                 }
                             }
                         }
-                        else if (connection == (YC)RI.A(19736))
+                        else if (connection == (ShapesClosestType)RI.A(19736))
                         {
                             if (gap2 != RI.eiu(19740))
                             {
@@ -479,7 +479,7 @@ namespace A
                                 }
                             }
                         }
-                        else if (connection == (YC)RI.A(19788))
+                        else if (connection == (ShapesClosestType)RI.A(19788))
                         {
                             if (gap3 != RI.eiu(19792))
                             {
@@ -529,7 +529,7 @@ namespace A
                                 }
                             }
                         }
-                        else if (connection == (YC)RI.A(19840))
+                        else if (connection == (ShapesClosestType)RI.A(19840))
                         {
                             if (gap4 != RI.eiu(19844))
                             {
@@ -601,7 +601,7 @@ namespace A
         /// Joins two lines into one IxtadorPolyline. Unlike the other overloads, the result is never
         /// null.
         /// </summary>
-        private static IxtadorShape B(IxtadorLine line, IxtadorLine other, YC connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape B(IxtadorLine line, IxtadorLine other, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             float firstToFirst = 0f;
             float firstToSecond = 0f;
@@ -658,7 +658,7 @@ namespace A
                     // option.
                     QW.A(LW.A(result), WBB.A(KZ.A(other)));
                 }
-                else if (connection == (YC)RI.A(20012))
+                else if (connection == (ShapesClosestType)RI.A(20012))
                 {
                     QW.A(LW.A(result), WBB.A(KZ.A(line)));
                     QW.A(LW.A(result), WBB.A(MZ.A(line)));
@@ -683,7 +683,7 @@ namespace A
 
                     QW.A(LW.A(result), WBB.A(MZ.A(other)));
                 }
-                else if (connection == (YC)RI.A(20032))
+                else if (connection == (ShapesClosestType)RI.A(20032))
                 {
                     // Connections RI.A(20032) and RI.A(20052) write the line starting from
                     // MZ.A(line), so KZ.A(line) is the joined end.
@@ -710,7 +710,7 @@ namespace A
 
                     QW.A(LW.A(result), WBB.A(KZ.A(other)));
                 }
-                else if (connection == (YC)RI.A(20052))
+                else if (connection == (ShapesClosestType)RI.A(20052))
                 {
                     QW.A(LW.A(result), WBB.A(MZ.A(line)));
                     QW.A(LW.A(result), WBB.A(KZ.A(line)));

@@ -18,7 +18,7 @@ namespace A
         /// and Rectangle build a path of arc, straight connector and arc. Any other style, or a
         /// helper that finds nothing, returns null.
         /// </summary>
-        static IxtadorShape D(IxtadorEllipticalArc firstArc, IxtadorEllipticalArc secondArc, YC position, float tolerance, ClosingOption closingOption, QC context)
+        static IxtadorShape D(IxtadorEllipticalArc firstArc, IxtadorEllipticalArc secondArc, ShapesClosestType position, float tolerance, ClosingOption closingOption, QC context)
         {
             IxtadorShape result = null;
             IxtadorPath path = null;
@@ -48,7 +48,7 @@ namespace A
                 #region FirstPointare
                 // Position A: first arc reversed, then a connector between the two start points,
                 // then the second arc forward. It passes XC.B to ShapeGapCloser.B and XC.C to the area helper.
-                if (position == YC.A)
+                if (position == ShapesClosestType.A)
                 {
                     if ((closingOption == ClosingOption.ClosingOptionAuto) || (closingOption == ClosingOption.ClosingOptionClosePath))
                     {
@@ -90,7 +90,7 @@ namespace A
                 }
                 #endregion FirstPointare
                 #region SecondPointare
-                else if (position == YC.B)
+                else if (position == ShapesClosestType.B)
                 {
                     // Position B: second arc forward, then a connector from secondEnd to
                     // firstStart, then the first arc forward.
@@ -126,7 +126,7 @@ namespace A
                 }
                 #endregion SecondPointare
                 #region ThirdPointare
-                else if (position == YC.C)
+                else if (position == ShapesClosestType.C)
                 {
                     // Position C: first arc forward, then a connector from firstEnd to
                     // secondStart, then the second arc forward.
@@ -162,7 +162,7 @@ namespace A
                 }
                 #endregion ThirdPointare
                 #region FourthPointare
-                else if (position == YC.D)
+                else if (position == ShapesClosestType.D)
                 {
                     // Position D: first arc forward, then a connector from firstEnd to secondEnd,
                     // then the second arc reversed so it runs back to secondStart.

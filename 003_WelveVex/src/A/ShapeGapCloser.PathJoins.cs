@@ -12,7 +12,7 @@ namespace A
         /// null when side or closingOption matches no branch. If a step throws, every input and
         /// working value is reported and the exception is rethrown.
         /// </summary>
-        private static IxtadorShape A(IxtadorLine line, IxtadorEllipticalArc arc, ShapeGapCloser.YC side, float distance, ClosingOption closingOption, QC context)
+        private static IxtadorShape A(IxtadorLine line, IxtadorEllipticalArc arc, ShapeGapCloser.ShapesClosestType side, float distance, ClosingOption closingOption, QC context)
         {
             // All working values are declared before the try so the catch block can report them.
             // Any value a failing step never reached is still null or default there.
@@ -246,7 +246,7 @@ namespace A
         /// <summary>
         /// Joins a path with a shape of any supported type by picking the overload for that type.
         /// </summary>
-        private static IxtadorShape A(IxtadorPath path, IxtadorShape shape, ShapeGapCloser.YC side, float distance, ClosingOption closingOption, QC context)
+        private static IxtadorShape A(IxtadorPath path, IxtadorShape shape, ShapeGapCloser.ShapesClosestType side, float distance, ClosingOption closingOption, QC context)
         {
             IxtadorShapeType shapeType = default(IxtadorShapeType);
 
@@ -287,7 +287,7 @@ namespace A
         /// Joins two paths. It returns null unless both have more subpaths than their RI.A
         /// thresholds, or when side or closingOption matches no branch.
         /// </summary>
-        private static IxtadorShape C(IxtadorPath sourcePath, IxtadorPath targetPath, ShapeGapCloser.YC side, float distance, ClosingOption closingOption, QC context)
+        private static IxtadorShape C(IxtadorPath sourcePath, IxtadorPath targetPath, ShapeGapCloser.ShapesClosestType side, float distance, ClosingOption closingOption, QC context)
         {
             IxtadorPath result = null;
             IList<Subpath> targetSubpaths = null;
@@ -381,7 +381,7 @@ namespace A
         /// <summary>
         /// Joins a Bezier path with a shape of any supported type. Unsupported types return null.
         /// </summary>
-        private static IxtadorShape A(IxtadorBezierPath bezierPath, IxtadorShape shape, ShapeGapCloser.YC side, ClosingOption closingOption, QC context)
+        private static IxtadorShape A(IxtadorBezierPath bezierPath, IxtadorShape shape, ShapeGapCloser.ShapesClosestType side, ClosingOption closingOption, QC context)
         {
             IxtadorShapeType shapeType = default(IxtadorShapeType);
 
@@ -419,7 +419,7 @@ namespace A
         /// Joins a Bezier path's points to a path. It returns null unless the path has more
         /// subpaths than RI.A(21356) and the Bezier has more points than RI.A(21360).
         /// </summary>
-        private static IxtadorShape A(IxtadorBezierPath bezierPath, IxtadorPath path, ShapeGapCloser.YC side, ClosingOption closingOption, QC context)
+        private static IxtadorShape A(IxtadorBezierPath bezierPath, IxtadorPath path, ShapeGapCloser.ShapesClosestType side, ClosingOption closingOption, QC context)
         {
             IList<IxtadorPoint> points = null;
             IxtadorPath result = null;

@@ -14,7 +14,7 @@ namespace A
 		/// name. Returns null when either guard below fails or when side and closing match no
 		/// branch.
 		/// </summary>
-		private static IxtadorShape A(IxtadorPolyline polyline, IxtadorPath path, ShapeGapCloser.YC side, float distance, ClosingOption closing, QC context)
+		private static IxtadorShape A(IxtadorPolyline polyline, IxtadorPath path, ShapeGapCloser.ShapesClosestType side, float distance, ClosingOption closing, QC context)
 		{
 			List<IxtadorPoint> points = default(List<IxtadorPoint>);
 			List<IxtadorPoint> extension = default(List<IxtadorPoint>);
@@ -54,7 +54,7 @@ namespace A
 						// before any edit. It is computed even when the chosen branch only uses
 						// firstPoint.
 						lastPoint = FND.A(AND.A(XMD.A(path), BND.A(XMD.A(path)) - RI.A(18452)));
-						if (side == default(ShapeGapCloser.YC))
+						if (side == default(ShapeGapCloser.ShapesClosestType))
 						{
 							if (closing == (ClosingOption)RI.A(18456))
 							{
@@ -118,7 +118,7 @@ namespace A
 								}
 							}
 						}
-						else if (side == (ShapeGapCloser.YC)RI.A(18540))
+						else if (side == (ShapeGapCloser.ShapesClosestType)RI.A(18540))
 						{
 							if (closing == (ClosingOption)RI.A(18544))
 							{
@@ -168,7 +168,7 @@ namespace A
 								}
 							}
 						}
-						else if (side == (ShapeGapCloser.YC)RI.A(18596))
+						else if (side == (ShapeGapCloser.ShapesClosestType)RI.A(18596))
 						{
 							if (closing == (ClosingOption)RI.A(18600))
 							{
@@ -220,7 +220,7 @@ namespace A
 								}
 							}
 						}
-						else if (side == (ShapeGapCloser.YC)RI.A(18684))
+						else if (side == (ShapeGapCloser.ShapesClosestType)RI.A(18684))
 						{
 							if (closing == (ClosingOption)RI.A(18688))
 							{
@@ -321,7 +321,7 @@ namespace A
 		/// start side, the polyline subpath is added before the curves; on the end side, it is
 		/// added after them. Returns null when either guard fails or no branch matches.
 		/// </summary>
-		private static IxtadorShape A(IxtadorPolyline polyline, IxtadorBezierPath bezierPath, ShapeGapCloser.YC side, ClosingOption closing, QC context)
+		private static IxtadorShape A(IxtadorPolyline polyline, IxtadorBezierPath bezierPath, ShapeGapCloser.ShapesClosestType side, ClosingOption closing, QC context)
 		{
 			IxtadorPath result = default(IxtadorPath);
 			IList<IxtadorPoint> bezierPoints = default(IList<IxtadorPoint>);
@@ -366,7 +366,7 @@ namespace A
 					if (IX.A(points) > RI.A(18860))
 					{
 						joined = HND.A();
-						if (side == default(ShapeGapCloser.YC))
+						if (side == default(ShapeGapCloser.ShapesClosestType))
 						{
 							// Two closing values share this branch. This overload has no distance
 							// and no path through ShapeGapCloser.B.
@@ -427,7 +427,7 @@ namespace A
 								}
 							}
 						}
-						else if (side == (ShapeGapCloser.YC)RI.A(18952))
+						else if (side == (ShapeGapCloser.ShapesClosestType)RI.A(18952))
 						{
 							if (closing == (ClosingOption)RI.A(18956) || closing == (ClosingOption)RI.A(18960))
 							{
@@ -477,7 +477,7 @@ namespace A
 								WMD.A(XMD.A(result), polylineSubpath4);
 							}
 						}
-						else if (side == (ShapeGapCloser.YC)RI.A(19044))
+						else if (side == (ShapeGapCloser.ShapesClosestType)RI.A(19044))
 						{
 							if (closing == (ClosingOption)RI.A(19048) || closing == (ClosingOption)RI.A(19052))
 							{
@@ -525,7 +525,7 @@ namespace A
 								}
 							}
 						}
-						else if (side == (ShapeGapCloser.YC)RI.A(19136))
+						else if (side == (ShapeGapCloser.ShapesClosestType)RI.A(19136))
 						{
 							if (closing == (ClosingOption)RI.A(19140) || closing == (ClosingOption)RI.A(19144))
 							{

@@ -163,7 +163,7 @@ namespace A
             ITwoDTreeElement[] candidates = default;
             int index = default;
             TreeElement candidate = default;
-            YC connectionType = default;
+            ShapesClosestType connectionType = default;
             try
             {
                 result = default(ClosestShapeDetail);
@@ -196,22 +196,22 @@ namespace A
                     // The connection type comes from which end of this shape was searched and
                     // which end was found. A pairing outside the four tested below keeps this
                     // first value.
-                    connectionType = (YC)RI.A(27000);
+                    connectionType = (ShapesClosestType)RI.A(27000);
                     if (pointType == PointType.A && (int)LPD.A(closestElement) == 0)
                     {
-                        connectionType = (YC)RI.A(27004);
+                        connectionType = (ShapesClosestType)RI.A(27004);
                     }
                     else if (pointType == PointType.A && (int)LPD.A(closestElement) == RI.A(27008))
                     {
-                        connectionType = (YC)RI.A(27012);
+                        connectionType = (ShapesClosestType)RI.A(27012);
                     }
                     else if ((int)pointType == RI.A(27016) && (int)LPD.A(closestElement) == 0)
                     {
-                        connectionType = (YC)RI.A(27020);
+                        connectionType = (ShapesClosestType)RI.A(27020);
                     }
                     else if ((int)pointType == RI.A(27024) && (int)LPD.A(closestElement) == RI.A(27028))
                     {
-                        connectionType = (YC)RI.A(27032);
+                        connectionType = (ShapesClosestType)RI.A(27032);
                     }
                     result = new ClosestShapeDetail(shape, closestShape, closestElement, connectionType, closestDistance, RI.A(27036) != 0);
                 }
@@ -417,7 +417,7 @@ namespace A
             IxtadorShape otherShape = default, nextShape = default, pairedShape = default, shape = default;
             ClosestShapeDetail closestToStart = default, closestToEnd = default;
             JoinStatus direction = default;
-            YC connectionType = default;
+            ShapesClosestType connectionType = default;
             try
             {
                 result = new RC();
@@ -569,7 +569,7 @@ namespace A
                                 if (applyParameters)
                                 {
                                     ShapeGapCloser.A(shape, isChainStart, closingOption, state);
-                                    ShapeGapCloser.A(nextShape, state, (YC)RI.A(27172), applyParameters);
+                                    ShapeGapCloser.A(nextShape, state, (ShapesClosestType)RI.A(27172), applyParameters);
                                 }
                                 ShapeGapCloser.B(state, ref firstFlag, ref secondFlag, options);
                                 ShapeGapCloser.A(nextShape, ref firstFlag, ref secondFlag, result.A);
@@ -803,7 +803,7 @@ namespace A
         {
             private readonly IxtadorShape shape1;
             private readonly IxtadorShape shape2;
-            private readonly YC closestType;
+            private readonly ShapesClosestType closestType;
             private readonly bool closestShapeFound;
             private readonly float closestDistance;
             private readonly TreeElement treeElement;
@@ -811,7 +811,7 @@ namespace A
             /// The tree element comes third here, before the connection type, which is not the
             /// order of the fields. Callers must pass arguments in this order.
             /// </summary>
-            public ClosestShapeDetail(IxtadorShape shape1, IxtadorShape shape2, TreeElement treeElement, YC closestType, float closestDistance, bool closestShapeFound)
+            public ClosestShapeDetail(IxtadorShape shape1, IxtadorShape shape2, TreeElement treeElement, ShapesClosestType closestType, float closestDistance, bool closestShapeFound)
             {
                 this.shape1 = shape1;
                 this.shape2 = shape2;
@@ -851,7 +851,7 @@ namespace A
                     }
                 }
             }
-            public YC Shape1ToShape2ClosestType
+            public ShapesClosestType Shape1ToShape2ClosestType
             {
                 get
                 {
@@ -923,7 +923,7 @@ namespace A
             A, B, C, D
         }
 
-        private enum YC
+        private enum ShapesClosestType
         {
             A, B, C, D
         }

@@ -156,7 +156,7 @@ namespace A
       /// from the other end of each side. An unlisted join type leaves KMD untouched and both
       /// parameters null, and ShapeGapCloser.A still runs with a null selection.
       /// </summary>
-      private static void A(IxtadorShape shape, QC item, YC joinType, bool enabled)
+      private static void A(IxtadorShape shape, QC item, ShapesClosestType joinType, bool enabled)
       {
          LaserParameters firstParameters = default(LaserParameters);
          LaserParameters secondParameters = default(LaserParameters);
@@ -169,28 +169,28 @@ namespace A
             {
                switch (joinType)
                {
-                  case YC.A:
+                  case ShapesClosestType.A:
                      JMD.A(KMD.A(item), true);
                      FLD.A(KMD.A(item)).A(ELD.A(BLD.A(LMD.A(item))));
                      ELD.A(KMD.A(item)).A(ELD.A(ALD.A(LMD.A(item))));
                      firstParameters = VKD.A(FLD.A(BLD.A(LMD.A(item))));
                      secondParameters = VKD.A(FLD.A(ALD.A(LMD.A(item))));
                      break;
-                  case YC.B:
+                  case ShapesClosestType.B:
                      JMD.A(KMD.A(item), true);
                      FLD.A(KMD.A(item)).A(ELD.A(BLD.A(LMD.A(item))));
                      ELD.A(KMD.A(item)).A(FLD.A(ALD.A(LMD.A(item))));
                      firstParameters = VKD.A(FLD.A(BLD.A(LMD.A(item))));
                      secondParameters = VKD.A(ELD.A(ALD.A(LMD.A(item))));
                      break;
-                  case YC.C:
+                  case ShapesClosestType.C:
                      JMD.A(KMD.A(item), true);
                      FLD.A(KMD.A(item)).A(FLD.A(BLD.A(LMD.A(item))));
                      ELD.A(KMD.A(item)).A(ELD.A(ALD.A(LMD.A(item))));
                      firstParameters = VKD.A(ELD.A(BLD.A(LMD.A(item))));
                      secondParameters = VKD.A(FLD.A(ALD.A(LMD.A(item))));
                      break;
-                  case YC.D:
+                  case ShapesClosestType.D:
                      JMD.A(KMD.A(item), true);
                      FLD.A(KMD.A(item)).A(FLD.A(BLD.A(LMD.A(item))));
                      ELD.A(KMD.A(item)).A(FLD.A(ALD.A(LMD.A(item))));
@@ -233,7 +233,7 @@ namespace A
       /// Both null gives null; when one is null, MMD.A of the other is returned. A first shape of
       /// an unlisted type gives null. The BezierPath overloads take no distance.
       /// </summary>
-      private static IxtadorShape A(IxtadorShape first, IxtadorShape second, bool flag, ref YC joinType, float distance, ClosingOption closingOption, QC item)
+      private static IxtadorShape A(IxtadorShape first, IxtadorShape second, bool flag, ref ShapesClosestType joinType, float distance, ClosingOption closingOption, QC item)
       {
          IxtadorShape result = default(IxtadorShape);
          IxtadorShapeType shapeType = default(IxtadorShapeType);
@@ -482,7 +482,7 @@ namespace A
          }
       }
 
-      private static IxtadorShape A(IxtadorPolyline polyline, IxtadorShape other, ref YC joinType, float distance, ClosingOption closingOption, QC item)
+      private static IxtadorShape A(IxtadorPolyline polyline, IxtadorShape other, ref ShapesClosestType joinType, float distance, ClosingOption closingOption, QC item)
       {
          IxtadorShapeType ixtadorShapeType = default(IxtadorShapeType);
          try
@@ -516,7 +516,7 @@ namespace A
          }
       }
 
-      private static IxtadorShape A(IxtadorPolyline first, IxtadorPolyline second, YC joinType, float distance, ClosingOption closingOption, QC item)
+      private static IxtadorShape A(IxtadorPolyline first, IxtadorPolyline second, ShapesClosestType joinType, float distance, ClosingOption closingOption, QC item)
       {
          IxtadorPoint firstEnd = default(IxtadorPoint);
          IxtadorPoint secondStart = default(IxtadorPoint);
@@ -550,7 +550,7 @@ namespace A
                      // Each join type reads only one of the four distances: A startToStart, B
                      // startToEnd, C endToStart, D endToEnd. The test is exact float equality with
                      // 0f, so a gap of 0.0001 keeps both joint points.
-                     if (joinType == YC.A)
+                     if (joinType == ShapesClosestType.A)
                      {
                         // Option A keeps whatever ShapeGapCloser.A builds, null included. Options B and D
                         // concatenate and drop the joint point only when the ends touch exactly.
@@ -585,7 +585,7 @@ namespace A
                            RFD.A(LW.A(ixtadorPolyline), TMD.A(LW.A(second)));
                         }
                      }
-                     else if (joinType == YC.B)
+                     else if (joinType == ShapesClosestType.B)
                      {
                         if (closingOption == ClosingOption.A)
                         {
@@ -619,7 +619,7 @@ namespace A
                            RFD.A(LW.A(ixtadorPolyline), list2);
                         }
                      }
-                     else if (joinType == YC.C)
+                     else if (joinType == ShapesClosestType.C)
                      {
                         if (closingOption == ClosingOption.A)
                         {
@@ -647,7 +647,7 @@ namespace A
                            RFD.A(LW.A(ixtadorPolyline), TMD.A(LW.A(second)));
                         }
                      }
-                     else if (joinType == YC.D)
+                     else if (joinType == ShapesClosestType.D)
                      {
                         if (closingOption == ClosingOption.A)
                         {
