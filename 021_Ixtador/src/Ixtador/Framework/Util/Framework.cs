@@ -48,29 +48,29 @@ namespace A
 	/// Resolves a type and a method from metadata tokens of this module, then fills every
 	/// non-public static field of that type with a delegate that calls the method.
 	/// </summary>
-	internal class QD
+	internal class MethodDelegateBuilder
 	{
 		private static readonly ModuleHandle moduleHandle = Assembly.GetExecutingAssembly().GetModules()[0].ModuleHandle;
 
-		public static void A(int typeToken, int methodToken, int genericTypeToken)
+		public static void FillDelegateFields(int typeToken, int methodToken, int genericTypeToken)
 		{
 			Type typeFromHandle;
 			MethodInfo methodInfo;
 			try
 			{
-				ModuleHandle handle = QD.moduleHandle;
+				ModuleHandle handle = MethodDelegateBuilder.moduleHandle;
 				typeFromHandle = Type.GetTypeFromHandle(handle.ResolveTypeHandle(typeToken));
 				// 16777215 marks "no generic context"; any other value is resolved as the type
 				// whose generic arguments close the method.
 				if(genericTypeToken == 16777215)
 				{
-					ModuleHandle handle2 = QD.moduleHandle;
+					ModuleHandle handle2 = MethodDelegateBuilder.moduleHandle;
 					methodInfo = (MethodInfo)MethodBase.GetMethodFromHandle(handle2.ResolveMethodHandle(methodToken));
 				}
 				else
 				{
-					ModuleHandle handle3 = QD.moduleHandle;
-					methodInfo = (MethodInfo)MethodBase.GetMethodFromHandle(handle3.ResolveMethodHandle(methodToken), QD.moduleHandle.ResolveTypeHandle(genericTypeToken));
+					ModuleHandle handle3 = MethodDelegateBuilder.moduleHandle;
+					methodInfo = (MethodInfo)MethodBase.GetMethodFromHandle(handle3.ResolveMethodHandle(methodToken), MethodDelegateBuilder.moduleHandle.ResolveTypeHandle(genericTypeToken));
 				}
 			}
 			catch(Exception)
@@ -158,7 +158,7 @@ namespace A
 		}
 	}
 	/// <summary>
-	/// Same scheme as QD, but each delegate constructs an instance through the resolved constructor
+	/// Same scheme as MethodDelegateBuilder, but each delegate constructs an instance through the resolved constructor
 	/// instead of calling a method.
 	/// </summary>
 	internal class RD
