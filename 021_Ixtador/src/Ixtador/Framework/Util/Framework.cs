@@ -161,27 +161,27 @@ namespace A
 	/// Same scheme as MethodDelegateBuilder, but each delegate constructs an instance through the resolved constructor
 	/// instead of calling a method.
 	/// </summary>
-	internal class RD
+	internal class ConstructorDelegateBuilder
 	{
 		private static readonly ModuleHandle moduleHandle = Assembly.GetExecutingAssembly().GetModules()[0].ModuleHandle;
 
-		public static void A(int typeToken, int constructorToken, int genericTypeToken)
+		public static void FillDelegateFields(int typeToken, int constructorToken, int genericTypeToken)
 		{
 			Type typeFromHandle;
 			ConstructorInfo constructorInfo;
 			try
 			{
-				ModuleHandle handle = RD.moduleHandle;
+				ModuleHandle handle = ConstructorDelegateBuilder.moduleHandle;
 				typeFromHandle = Type.GetTypeFromHandle(handle.ResolveTypeHandle(typeToken));
 				if(genericTypeToken == 16777215)
 				{
-					ModuleHandle handle2 = RD.moduleHandle;
+					ModuleHandle handle2 = ConstructorDelegateBuilder.moduleHandle;
 					constructorInfo = (ConstructorInfo)MethodBase.GetMethodFromHandle(handle2.ResolveMethodHandle(constructorToken));
 				}
 				else
 				{
-					ModuleHandle handle3 = RD.moduleHandle;
-					constructorInfo = (ConstructorInfo)MethodBase.GetMethodFromHandle(handle3.ResolveMethodHandle(constructorToken), RD.moduleHandle.ResolveTypeHandle(genericTypeToken));
+					ModuleHandle handle3 = ConstructorDelegateBuilder.moduleHandle;
+					constructorInfo = (ConstructorInfo)MethodBase.GetMethodFromHandle(handle3.ResolveMethodHandle(constructorToken), ConstructorDelegateBuilder.moduleHandle.ResolveTypeHandle(genericTypeToken));
 				}
 			}
 			catch(Exception)
