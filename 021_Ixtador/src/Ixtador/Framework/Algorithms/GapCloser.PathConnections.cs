@@ -11,7 +11,7 @@ namespace Ixtador.Framework.Algorithms
 		/// when the join fails. The input path is not edited here; every change goes to a copy made
 		/// by AL or by D.
 		/// </summary>
-		private static IxtadorPath B(IxtadorLine line, IxtadorPath path, float tolerance, GapCloserElevationInfo elevationInfo, GapCloser.ConnectionSide position)
+		private static IxtadorPath AttachLineToPath(IxtadorLine line, IxtadorPath path, float tolerance, GapCloserElevationInfo elevationInfo, GapCloser.ConnectionSide position)
 		{
 			IxtadorPath result = null;
 			IList<Subpath> subpaths = global::A.MT.A(path);
@@ -167,7 +167,7 @@ namespace Ixtador.Framework.Algorithms
 		/// branch layout, the size check on the joined polyline, and the AL or D copy rules are all
 		/// the same.
 		/// </summary>
-		private static IxtadorPath B(IxtadorPolyline source, IxtadorPath path, float tolerance, GapCloserElevationInfo elevationInfo, GapCloser.ConnectionSide position)
+		private static IxtadorPath AttachPolylineToPath(IxtadorPolyline source, IxtadorPath path, float tolerance, GapCloserElevationInfo elevationInfo, GapCloser.ConnectionSide position)
 		{
 			IxtadorPath result = null;
 			IList<Subpath> subpaths = global::A.MT.A(path);
@@ -301,7 +301,7 @@ namespace Ixtador.Framework.Algorithms
 		/// Attaches an elliptical arc to one end of a path. Returns null on any join failure or any
 		/// unhandled subpath kind. The arc may meet a polyline subpath or another arc.
 		/// </summary>
-		private static IxtadorPath A(IxtadorEllipticalArc arc, IxtadorPath path, float tolerance, ConnectionSide position)
+		private static IxtadorPath AttachArcToPath(IxtadorEllipticalArc arc, IxtadorPath path, float tolerance, ConnectionSide position)
 		{
 			IxtadorPath result = null;
 			IList<Subpath> subpaths = global::A.MT.A(path);
@@ -433,7 +433,7 @@ namespace Ixtador.Framework.Algorithms
 		/// overloads, which attach it to the second. Both paths must pass the count check;
 		/// otherwise null is returned.
 		/// </summary>
-		private static IxtadorPath A(IxtadorPath first, IxtadorPath second, float tolerance, GapCloserElevationInfo elevationInfo, GapCloser.ConnectionSide position)
+		private static IxtadorPath JoinPaths(IxtadorPath first, IxtadorPath second, float tolerance, GapCloserElevationInfo elevationInfo, GapCloser.ConnectionSide position)
 		{
 			IxtadorPath result = null;
 			// Both paths are checked before any copy is made, so a failed check costs no
@@ -455,7 +455,7 @@ namespace Ixtador.Framework.Algorithms
 						{
 							// The subpath passed on is read from source, not from first, so it
 							// matches the copy that D produced.
-							IxtadorPath joined = GapCloser.B((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57468)), second, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57472));
+							IxtadorPath joined = GapCloser.AttachPolylineToPath((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57468)), second, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57472));
 							if (joined != null)
 							{
 								// The result copies source, not first, so subpath indices stay
@@ -470,7 +470,7 @@ namespace Ixtador.Framework.Algorithms
 						}
 						else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57480))) == global::A.ID.A(57484))
 						{
-							IxtadorPath joined = GapCloser.A((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57488)), second, tolerance, (ConnectionSide)global::A.ID.A(57492));
+							IxtadorPath joined = GapCloser.AttachArcToPath((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57488)), second, tolerance, (ConnectionSide)global::A.ID.A(57492));
 							if (joined != null)
 							{
 								result = (IxtadorPath)global::A.AL.A(source);
@@ -485,7 +485,7 @@ namespace Ixtador.Framework.Algorithms
 						subpaths = global::A.MT.A(source);
 						if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57504))) == 0)
 						{
-							IxtadorPath joined = GapCloser.B((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57508)), second, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57512));
+							IxtadorPath joined = GapCloser.AttachPolylineToPath((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57508)), second, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57512));
 							if (joined != null)
 							{
 								result = (IxtadorPath)global::A.AL.A(source);
@@ -495,7 +495,7 @@ namespace Ixtador.Framework.Algorithms
 						}
 						else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57520))) == global::A.ID.A(57524))
 						{
-							IxtadorPath joined = GapCloser.A((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57528)), second, tolerance, (ConnectionSide)global::A.ID.A(57532));
+							IxtadorPath joined = GapCloser.AttachArcToPath((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57528)), second, tolerance, (ConnectionSide)global::A.ID.A(57532));
 							if (joined != null)
 							{
 								result = (IxtadorPath)global::A.AL.A(source);
@@ -514,7 +514,7 @@ namespace Ixtador.Framework.Algorithms
 						subpaths = global::A.MT.A(source);
 						if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57544))) == 0)
 						{
-							IxtadorPath joined = GapCloser.B((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57548)), second, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57552));
+							IxtadorPath joined = GapCloser.AttachPolylineToPath((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57548)), second, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57552));
 							if (joined != null)
 							{
 								result = (IxtadorPath)global::A.AL.A(source);
@@ -524,7 +524,7 @@ namespace Ixtador.Framework.Algorithms
 						}
 						else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57560))) == global::A.ID.A(57564))
 						{
-							IxtadorPath joined = GapCloser.A((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57568)), second, tolerance, (ConnectionSide)global::A.ID.A(57572));
+							IxtadorPath joined = GapCloser.AttachArcToPath((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57568)), second, tolerance, (ConnectionSide)global::A.ID.A(57572));
 							if (joined != null)
 							{
 								result = (IxtadorPath)global::A.AL.A(source);
@@ -539,7 +539,7 @@ namespace Ixtador.Framework.Algorithms
 						subpaths = global::A.MT.A(source);
 						if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57584))) == 0)
 						{
-							IxtadorPath joined = GapCloser.B((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57588)), second, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57592));
+							IxtadorPath joined = GapCloser.AttachPolylineToPath((IxtadorPolyline)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57588)), second, tolerance, elevationInfo, (GapCloser.ConnectionSide)global::A.ID.A(57592));
 							if (joined != null)
 							{
 								result = (IxtadorPath)global::A.AL.A(source);
@@ -549,7 +549,7 @@ namespace Ixtador.Framework.Algorithms
 						}
 						else if ((int)global::A.CU.A(global::A.DU.A(subpaths, global::A.KT.A(subpaths) - global::A.ID.A(57600))) == global::A.ID.A(57604))
 						{
-							IxtadorPath joined = GapCloser.A((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57608)), second, tolerance, (ConnectionSide)global::A.ID.A(57612));
+							IxtadorPath joined = GapCloser.AttachArcToPath((IxtadorEllipticalArc)gpm(source, global::A.KT.A(subpaths) - global::A.ID.A(57608)), second, tolerance, (ConnectionSide)global::A.ID.A(57612));
 							if (joined != null)
 							{
 								result = (IxtadorPath)global::A.AL.A(source);
