@@ -327,7 +327,7 @@ namespace A
                     {
                         // For this option a specialised builder is tried first.
                         if ((int)closingOption == RI.A(21940))
-                            path = ShapeGapCloser.A(arc, sourcePath, tolerance, (ShapeGapCloser.XC)RI.A(21944));
+                            path = ShapeGapCloser.A(arc, sourcePath, tolerance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21944));
                         // The last clause uses the straight-join construction as a fallback when
                         // the builder above returned null.
                         if ((int)closingOption == RI.A(21948) || (int)closingOption == RI.A(21952) || path == null && (int)closingOption == RI.A(21956))
@@ -368,7 +368,7 @@ namespace A
                         // Same pattern as above, but the arc is attached after the path's last
                         // subpath.
                         if ((int)closingOption == RI.A(21996))
-                            path = ShapeGapCloser.A(arc, sourcePath, tolerance, (ShapeGapCloser.XC)RI.A(22000));
+                            path = ShapeGapCloser.A(arc, sourcePath, tolerance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(22000));
                         if ((int)closingOption == RI.A(22004) || (int)closingOption == RI.A(22008) || path == null && (int)closingOption == RI.A(22012))
                         {
                             path = (gsy.IxtadorPath)SW.A((gsy.IxtadorShapeType)RI.A(22016));
@@ -402,7 +402,7 @@ namespace A
                     else if ((int)direction == RI.A(22032))
                     {
                         if ((int)closingOption == RI.A(22036))
-                            path = ShapeGapCloser.A(arc, sourcePath, tolerance, (ShapeGapCloser.XC)RI.A(22040));
+                            path = ShapeGapCloser.A(arc, sourcePath, tolerance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(22040));
                         if ((int)closingOption == RI.A(22044) || (int)closingOption == RI.A(22048) || path == null && (int)closingOption == RI.A(22052))
                         {
                             path = (gsy.IxtadorPath)SW.A((gsy.IxtadorShapeType)RI.A(22056));
@@ -431,7 +431,7 @@ namespace A
                     else if ((int)direction == RI.A(22088))
                     {
                         if ((int)closingOption == RI.A(22092))
-                            path = ShapeGapCloser.A(arc, sourcePath, tolerance, (ShapeGapCloser.XC)RI.A(22096));
+                            path = ShapeGapCloser.A(arc, sourcePath, tolerance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(22096));
                         if ((int)closingOption == RI.A(22100) || (int)closingOption == RI.A(22104) || path == null && (int)closingOption == RI.A(22108))
                         {
                             path = (gsy.IxtadorPath)SW.A((gsy.IxtadorShapeType)RI.A(22112));

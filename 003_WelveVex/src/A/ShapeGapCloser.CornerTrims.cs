@@ -12,7 +12,7 @@ namespace A
 		/// no intersection parameter passes the tolerance and sweep checks. Each corner code picks
 		/// which end of the polyline and which end of the arc must lie near the meeting point.
 		/// </summary>
-		private static IxtadorPath A(IxtadorPolyline polyline, IxtadorEllipticalArc arc, float tolerance, XC corner)
+		private static IxtadorPath A(IxtadorPolyline polyline, IxtadorEllipticalArc arc, float tolerance, GapClosingTypeOfLineArc corner)
 		{
 			// Every local is declared ahead of the try so the catch block can hand its current
 			// value to QJ.A. A local moved inside the try would drop out of that list.
@@ -249,7 +249,7 @@ namespace A
 		/// parameter on secondArc through ShapeGapCloser.B, trims both arcs, and keeps the lowest-scoring path
 		/// whose arcs both pass the sweep check. Returns null if none qualifies.
 		/// </summary>
-		private static IxtadorPath A(IxtadorEllipticalArc firstArc, IxtadorEllipticalArc secondArc, float tolerance, XC corner)
+		private static IxtadorPath A(IxtadorEllipticalArc firstArc, IxtadorEllipticalArc secondArc, float tolerance, GapClosingTypeOfLineArc corner)
 		{
 			List<float> parameters = null;
 			float firstDistance = 0f;
@@ -517,7 +517,7 @@ namespace A
 		/// through the arc join. Returns null in several cases: path has too few subpaths, the code
 		/// matches neither, the join returns null, or the joined polyline has too few points.
 		/// </summary>
-		private static IxtadorPath B(IxtadorLine line, IxtadorPath path, float tolerance, QC mode, XC corner)
+		private static IxtadorPath B(IxtadorLine line, IxtadorPath path, float tolerance, QC mode, GapClosingTypeOfLineArc corner)
 		{
 			IxtadorPath result = null;
 			IList<Subpath> subpaths = null;
@@ -550,7 +550,7 @@ namespace A
 						if (CND.A(AND.A(subpaths, RI.A(23748))) == 0)
 						{
 							sourcePolyline1 = (IxtadorPolyline)emm(path, RI.A(23752));
-							joinedPolyline1 = ShapeGapCloser.A(line, sourcePolyline1, tolerance, mode, (XC)RI.A(23756));
+							joinedPolyline1 = ShapeGapCloser.A(line, sourcePolyline1, tolerance, mode, (GapClosingTypeOfLineArc)RI.A(23756));
 							if (joinedPolyline1 != null)
 							{
 								// A joined polyline at or below this point count leaves result
@@ -565,7 +565,7 @@ namespace A
 						} else if ((int)CND.A(AND.A(subpaths, RI.A(23772))) == RI.A(23776))
 						{
 							sourceArc1 = (IxtadorEllipticalArc)emm(path, RI.A(23780));
-							joinedPath1 = ShapeGapCloser.A(line, sourceArc1, tolerance, (XC)RI.A(23784));
+							joinedPath1 = ShapeGapCloser.A(line, sourceArc1, tolerance, (GapClosingTypeOfLineArc)RI.A(23784));
 							if (joinedPath1 != null)
 							{
 								result = (IxtadorPath)MMD.A(path);
@@ -582,7 +582,7 @@ namespace A
 						if (CND.A(AND.A(subpaths, BND.A(subpaths) - RI.A(23800))) == 0)
 						{
 							sourcePolyline2 = (IxtadorPolyline)emm(path, BND.A(subpaths) - RI.A(23804));
-							joinedPolyline2 = ShapeGapCloser.A(line, sourcePolyline2, tolerance, mode, (XC)RI.A(23808));
+							joinedPolyline2 = ShapeGapCloser.A(line, sourcePolyline2, tolerance, mode, (GapClosingTypeOfLineArc)RI.A(23808));
 							if (joinedPolyline2 != null)
 							{
 								if (IX.A(LW.A(joinedPolyline2)) > RI.A(23812))
@@ -595,7 +595,7 @@ namespace A
 						} else if ((int)CND.A(AND.A(subpaths, BND.A(subpaths) - RI.A(23824))) == RI.A(23828))
 						{
 							sourceArc2 = (IxtadorEllipticalArc)emm(path, BND.A(subpaths) - RI.A(23832));
-							joinedPath2 = ShapeGapCloser.A(line, sourceArc2, tolerance, (XC)RI.A(23836));
+							joinedPath2 = ShapeGapCloser.A(line, sourceArc2, tolerance, (GapClosingTypeOfLineArc)RI.A(23836));
 							if (joinedPath2 != null)
 							{
 								result = ShapeGapCloser.D(path);
@@ -609,7 +609,7 @@ namespace A
 						if (CND.A(AND.A(subpaths, RI.A(23852))) == 0)
 						{
 							sourcePolyline3 = (IxtadorPolyline)emm(path, RI.A(23856));
-							joinedPolyline3 = ShapeGapCloser.A(line, sourcePolyline3, tolerance, mode, (XC)RI.A(23860));
+							joinedPolyline3 = ShapeGapCloser.A(line, sourcePolyline3, tolerance, mode, (GapClosingTypeOfLineArc)RI.A(23860));
 							if (joinedPolyline3 != null)
 							{
 								if (IX.A(LW.A(joinedPolyline3)) > RI.A(23864))
@@ -622,7 +622,7 @@ namespace A
 						} else if ((int)CND.A(AND.A(subpaths, RI.A(23876))) == RI.A(23880))
 						{
 							sourceArc3 = (IxtadorEllipticalArc)emm(path, RI.A(23884));
-							joinedPath3 = ShapeGapCloser.A(line, sourceArc3, tolerance, (XC)RI.A(23888));
+							joinedPath3 = ShapeGapCloser.A(line, sourceArc3, tolerance, (GapClosingTypeOfLineArc)RI.A(23888));
 							if (joinedPath3 != null)
 							{
 								result = (IxtadorPath)MMD.A(path);
@@ -636,7 +636,7 @@ namespace A
 						if (CND.A(AND.A(subpaths, BND.A(subpaths) - RI.A(23904))) == 0)
 						{
 							sourcePolyline4 = (IxtadorPolyline)emm(path, BND.A(subpaths) - RI.A(23908));
-							joinedPolyline4 = ShapeGapCloser.A(line, sourcePolyline4, tolerance, mode, (XC)RI.A(23912));
+							joinedPolyline4 = ShapeGapCloser.A(line, sourcePolyline4, tolerance, mode, (GapClosingTypeOfLineArc)RI.A(23912));
 							if (joinedPolyline4 != null)
 							{
 								if (IX.A(LW.A(joinedPolyline4)) > RI.A(23916))
@@ -649,7 +649,7 @@ namespace A
 						} else if ((int)CND.A(AND.A(subpaths, BND.A(subpaths) - RI.A(23928))) == RI.A(23932))
 						{
 							sourceArc4 = (IxtadorEllipticalArc)emm(path, BND.A(subpaths) - RI.A(23936));
-							joinedPath4 = ShapeGapCloser.A(line, sourceArc4, tolerance, (XC)RI.A(23940));
+							joinedPath4 = ShapeGapCloser.A(line, sourceArc4, tolerance, (GapClosingTypeOfLineArc)RI.A(23940));
 							if (joinedPath4 != null)
 							{
 								result = ShapeGapCloser.D(path);

@@ -47,18 +47,18 @@ namespace A
 
                 #region FirstPointare
                 // Position A: first arc reversed, then a connector between the two start points,
-                // then the second arc forward. It passes XC.B to ShapeGapCloser.B and XC.C to the area helper.
+                // then the second arc forward. It passes GapClosingTypeOfLineArc.B to ShapeGapCloser.B and GapClosingTypeOfLineArc.C to the area helper.
                 if (position == ShapesClosestType.A)
                 {
                     if ((closingOption == ClosingOption.ClosingOptionAuto) || (closingOption == ClosingOption.ClosingOptionClosePath))
                     {
-                        result = ShapeGapCloser.B(firstArc, secondArc, tolerance, XC.B);
+                        result = ShapeGapCloser.B(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.B);
                     }
                     if ((closingOption == ClosingOption.ClosingOptionAreaFilling) || (closingOption == ClosingOption.ClosingOptionBorder))
                     {
                         if (result == null)
                         {
-                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, XC.C);
+                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.C);
                         }
                     }
                     if (((closingOption == ClosingOption.ClosingOptionBracket) || (closingOption == ClosingOption.ClosingOptionPolygon) || (closingOption == ClosingOption.ClosingOptionRectangle)) && (result == null))
@@ -96,13 +96,13 @@ namespace A
                     // firstStart, then the first arc forward.
                     if ((closingOption == ClosingOption.ClosingOptionAuto) || (closingOption == ClosingOption.ClosingOptionClosePath))
                     {
-                        result = ShapeGapCloser.B(firstArc, secondArc, tolerance, XC.A);
+                        result = ShapeGapCloser.B(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.A);
                     }
                     if ((closingOption == ClosingOption.ClosingOptionAreaFilling) || (closingOption == ClosingOption.ClosingOptionBorder))
                     {
                         if (result == null)
                         {
-                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, XC.E);
+                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.E);
                         }
                     }
                     if (((closingOption == ClosingOption.ClosingOptionBracket) || (closingOption == ClosingOption.ClosingOptionPolygon) || (closingOption == ClosingOption.ClosingOptionRectangle)) && (result == null))
@@ -132,13 +132,13 @@ namespace A
                     // secondStart, then the second arc forward.
                     if ((closingOption == ClosingOption.ClosingOptionAuto) || (closingOption == ClosingOption.ClosingOptionClosePath))
                     {
-                        result = ShapeGapCloser.B(firstArc, secondArc, tolerance, XC.D);
+                        result = ShapeGapCloser.B(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.D);
                     }
                     if ((closingOption == ClosingOption.ClosingOptionAreaFilling) || (closingOption == ClosingOption.ClosingOptionBorder))
                     {
                         if (result == null)
                         {
-                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, XC.B);
+                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.B);
                         }
                     }
                     if (((closingOption == ClosingOption.ClosingOptionBracket) || (closingOption == ClosingOption.ClosingOptionPolygon) || (closingOption == ClosingOption.ClosingOptionRectangle)) && (result == null))
@@ -168,13 +168,13 @@ namespace A
                     // then the second arc reversed so it runs back to secondStart.
                     if ((closingOption == ClosingOption.ClosingOptionAuto) || (closingOption == ClosingOption.ClosingOptionClosePath))
                     {
-                        result = ShapeGapCloser.B(firstArc, secondArc, tolerance, XC.C);
+                        result = ShapeGapCloser.B(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.C);
                     }
                     if ((closingOption == ClosingOption.ClosingOptionAreaFilling) || (closingOption == ClosingOption.ClosingOptionBorder))
                     {
                         if (result == null)
                         {
-                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, XC.E);
+                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.E);
                         }
                     }
                     if (((closingOption == ClosingOption.ClosingOptionBracket) || (closingOption == ClosingOption.ClosingOptionPolygon) || (closingOption == ClosingOption.ClosingOptionRectangle)) && (result == null))
@@ -273,17 +273,17 @@ namespace A
             }
 
         }
-        static IxtadorPolyline A(IxtadorLine line, IxtadorPolyline polyline, float tolerance, QC context, XC area)
+        static IxtadorPolyline A(IxtadorLine line, IxtadorPolyline polyline, float tolerance, QC context, GapClosingTypeOfLineArc area)
         {
             IxtadorPolyline result = null;
             List<IxtadorPoint> startForward = null, startReversed = null, endForward = null, endReversed = null;
 
             try
             {
-                // XC.A and XC.B start the result at the line start, and XC.C and XC.D start it at
+                // GapClosingTypeOfLineArc.A and GapClosingTypeOfLineArc.B start the result at the line start, and GapClosingTypeOfLineArc.C and GapClosingTypeOfLineArc.D start it at
                 // the line end. A and C join the polyline at its first point, and B and D join it
                 // at its last point.
-                if (area == XC.A)
+                if (area == GapClosingTypeOfLineArc.A)
                 {
                     #region Area
 
@@ -298,7 +298,7 @@ namespace A
                     ShapeGapCloser.A(line.LineEnd, line.LineStart, polyline.Subpaths[0][0], polyline.Subpaths[0][1], startForward, tolerance, context, ref result);
                     #endregion Area
                 }
-                else if (area == XC.B)
+                else if (area == GapClosingTypeOfLineArc.B)
                 {
                     #region Area
                     result = (IxtadorPolyline)(new GpfShape(IxtadorShapeType.ShapeTypePolyline));
@@ -312,7 +312,7 @@ namespace A
                     ShapeGapCloser.A(line.LineEnd, line.LineStart, polyline.Subpaths[0][polyline.Subpaths[0].Count - 1], polyline.Subpaths[0][polyline.Subpaths[0].Count - 2], startReversed, tolerance, context, ref result);
                     #endregion Area
                 }
-                else if (area == XC.C)
+                else if (area == GapClosingTypeOfLineArc.C)
                 {
                     #region Area
 
@@ -323,7 +323,7 @@ namespace A
                     ShapeGapCloser.A(line.LineStart, line.LineEnd, polyline.Subpaths[0][0], polyline.Subpaths[0][1], endForward, tolerance, context, ref result);
                     #endregion Area
                 }
-                else if (area == XC.D)
+                else if (area == GapClosingTypeOfLineArc.D)
                 {
                     #region Area
 
@@ -354,7 +354,7 @@ namespace A
             }
 
         }
-        static IxtadorPolyline A(IxtadorPolyline first, IxtadorPolyline second, float tolerance, QC context, XC area)
+        static IxtadorPolyline A(IxtadorPolyline first, IxtadorPolyline second, float tolerance, QC context, GapClosingTypeOfLineArc area)
         {
             IxtadorLine line = null;
             IxtadorPolyline result = null;
@@ -375,7 +375,7 @@ namespace A
                     {
                         #region Polyline
 
-                        if (area == XC.A)
+                        if (area == GapClosingTypeOfLineArc.A)
                         {
                             #region Area
                             // The line is first's opening segment from points[0] to points[1], and
@@ -383,7 +383,7 @@ namespace A
                             line.LineEnd = points[1];
                             line.LineStart = points[0];
 
-                            result = A(line, second, tolerance, context, XC.A);
+                            result = A(line, second, tolerance, context, GapClosingTypeOfLineArc.A);
 
                             if (result != null)
                             {
@@ -401,12 +401,12 @@ namespace A
                             }
                             #endregion Area
                         }
-                        else if (area == XC.B)
+                        else if (area == GapClosingTypeOfLineArc.B)
                         {
                             #region Area
                             line.LineEnd = points[1];
                             line.LineStart = points[0];
-                            result = A(line, second, tolerance, context, XC.B);
+                            result = A(line, second, tolerance, context, GapClosingTypeOfLineArc.B);
 
                             if (result != null)
                             {
@@ -420,14 +420,14 @@ namespace A
                             }
                             #endregion Area
                         }
-                        else if (area == XC.C)
+                        else if (area == GapClosingTypeOfLineArc.C)
                         {
                             #region Area
                             // The line is first's closing segment, and the nested call starts the
                             // result at its end point, points[Count - 1].
                             line.LineEnd = points[points.Count - 1];
                             line.LineStart = points[points.Count - 2];
-                            result = A(line, second, tolerance, context, XC.C);
+                            result = A(line, second, tolerance, context, GapClosingTypeOfLineArc.C);
 
                             if (result != null)
                             {
@@ -444,19 +444,19 @@ namespace A
                             }
                             #endregion Area
                         }
-                        else if (area == XC.D)
+                        else if (area == GapClosingTypeOfLineArc.D)
                         {
                             #region Area
                             line.LineEnd = points[points.Count - 1];
                             line.LineStart = points[points.Count - 2];
-                            result = A(line, second, tolerance, context, XC.D);
+                            result = A(line, second, tolerance, context, GapClosingTypeOfLineArc.D);
 
                             if (result != null)
                             {
                                 if (points.Count > 2)
                                 {
                                     points.RemoveRange(points.Count - 1, 1);
-                                    // Same as for XC.C: the leading points of first are kept in
+                                    // Same as for GapClosingTypeOfLineArc.C: the leading points of first are kept in
                                     // their own order ahead of its last point.
                                     result.Subpaths[0].InsertRange(0, points);
                                 }
@@ -492,7 +492,7 @@ namespace A
         /// <param name="line">IxtadorLine</param>
         /// <param name="arc">IxtadorEllipticalArc</param>
         /// <returns>IxtadorPath</returns>
-        static IxtadorPath A(IxtadorLine line, IxtadorEllipticalArc arc, float tolerance, XC area)
+        static IxtadorPath A(IxtadorLine line, IxtadorEllipticalArc arc, float tolerance, GapClosingTypeOfLineArc area)
         {
             List<float> angles = null;
             float arcPointDistance = 0;
@@ -547,7 +547,7 @@ namespace A
                     // start, B the line start with the arc start, C the line end with the arc end,
                     // and D the line start with the arc end. The straight piece always runs from
                     // the other line end to the crossing, so it stops exactly on the arc.
-                    if (area == XC.A)
+                    if (area == GapClosingTypeOfLineArc.A)
                     {
                         #region Area
 
@@ -586,7 +586,7 @@ namespace A
                         }
                         #endregion Area
                     }
-                    else if (area == XC.B)
+                    else if (area == GapClosingTypeOfLineArc.B)
                     {
                         #region Area
 
@@ -617,7 +617,7 @@ namespace A
                         }
                         #endregion Area
                     }
-                    else if (area == XC.C)
+                    else if (area == GapClosingTypeOfLineArc.C)
                     {
                         #region Area
                         arcPoint = ShapeGapCloser.A(arc, arc.StartAngle + arc.SweepAngle);
@@ -647,7 +647,7 @@ namespace A
                         }
                         #endregion Area
                     }
-                    else if (area == XC.D)
+                    else if (area == GapClosingTypeOfLineArc.D)
                     {
                         #region Area
                         arcPoint = ShapeGapCloser.A(arc, arc.StartAngle + arc.SweepAngle);

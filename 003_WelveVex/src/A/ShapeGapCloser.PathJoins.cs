@@ -54,10 +54,10 @@ namespace A
                 if ((int)side == 0)
                 {
                     // This option hands the work to the ShapeGapCloser.A overload that takes distance and a
-                    // ShapeGapCloser.XC, and that call may return null.
+                    // ShapeGapCloser.GapClosingTypeOfLineArc, and that call may return null.
                     if ((int)closingOption == RI.A(21012))
                     {
-                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.XC)RI.A(21016));
+                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21016));
                     }
                     // result is still null here unless the call above ran and returned a shape. So
                     // the option tested second only falls back to the hand-built outline when no
@@ -98,7 +98,7 @@ namespace A
                 {
                     if ((int)closingOption == RI.A(21044))
                     {
-                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.XC)RI.A(21048));
+                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21048));
                     }
                     if ((int)closingOption == RI.A(21052) || (result == null && (int)closingOption == RI.A(21056)))
                     {
@@ -135,7 +135,7 @@ namespace A
                 {
                     if ((int)closingOption == RI.A(21076))
                     {
-                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.XC)RI.A(21080));
+                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21080));
                     }
                     if ((int)closingOption == RI.A(21084) || (result == null && (int)closingOption == RI.A(21088)))
                     {
@@ -170,7 +170,7 @@ namespace A
                 {
                     if ((int)closingOption == RI.A(21108))
                     {
-                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.XC)RI.A(21112));
+                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21112));
                     }
                     if ((int)closingOption == RI.A(21116) || (result == null && (int)closingOption == RI.A(21120)))
                     {
@@ -309,7 +309,7 @@ namespace A
                         {
                             if ((int)closingOption == RI.A(21260))
                             {
-                                result = ShapeGapCloser.A(sourcePath, targetPath, distance, context, (ShapeGapCloser.XC)RI.A(21264));
+                                result = ShapeGapCloser.A(sourcePath, targetPath, distance, context, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21264));
                             }
                             // Three options reach the combining call, and closingOption is passed
                             // on so it can tell them apart. The third option gets there only when
@@ -328,7 +328,7 @@ namespace A
                         {
                             if ((int)closingOption == RI.A(21284))
                             {
-                                result = ShapeGapCloser.A(sourcePath, targetPath, distance, context, (ShapeGapCloser.XC)RI.A(21288));
+                                result = ShapeGapCloser.A(sourcePath, targetPath, distance, context, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21288));
                             }
                             if ((int)closingOption == RI.A(21292) || (int)closingOption == RI.A(21296) || (result == null && (int)closingOption == RI.A(21300)))
                             {
@@ -343,7 +343,7 @@ namespace A
                         {
                             if ((int)closingOption == RI.A(21308))
                             {
-                                result = ShapeGapCloser.A(sourcePath, targetPath, distance, context, (ShapeGapCloser.XC)RI.A(21312));
+                                result = ShapeGapCloser.A(sourcePath, targetPath, distance, context, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21312));
                             }
                             if ((int)closingOption == RI.A(21316) || (int)closingOption == RI.A(21320) || (result == null && (int)closingOption == RI.A(21324)))
                             {
@@ -356,7 +356,7 @@ namespace A
                         {
                             if ((int)closingOption == RI.A(21332))
                             {
-                                result = ShapeGapCloser.A(sourcePath, targetPath, distance, context, (ShapeGapCloser.XC)RI.A(21336));
+                                result = ShapeGapCloser.A(sourcePath, targetPath, distance, context, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21336));
                             }
                             if ((int)closingOption == RI.A(21340) || (int)closingOption == RI.A(21344) || (result == null && (int)closingOption == RI.A(21348)))
                             {

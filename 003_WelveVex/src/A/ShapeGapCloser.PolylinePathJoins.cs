@@ -60,7 +60,7 @@ namespace A
 							{
 								// This closing value hands the whole job to ShapeGapCloser.B; only this call
 								// uses distance.
-								result = ShapeGapCloser.B(polyline, path, distance, context, (ShapeGapCloser.XC)RI.A(18460));
+								result = ShapeGapCloser.B(polyline, path, distance, context, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(18460));
 							}
 							else if (closing == (ClosingOption)RI.A(18464) || (result == null && closing == (ClosingOption)RI.A(18468)))
 							{
@@ -122,7 +122,7 @@ namespace A
 						{
 							if (closing == (ClosingOption)RI.A(18544))
 							{
-								result = ShapeGapCloser.B(polyline, path, distance, context, (ShapeGapCloser.XC)RI.A(18548));
+								result = ShapeGapCloser.B(polyline, path, distance, context, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(18548));
 							}
 							else if (closing == (ClosingOption)RI.A(18552) || (result == null && closing == (ClosingOption)RI.A(18556)))
 							{
@@ -172,7 +172,7 @@ namespace A
 						{
 							if (closing == (ClosingOption)RI.A(18600))
 							{
-								result = ShapeGapCloser.B(polyline, path, distance, context, (ShapeGapCloser.XC)RI.A(18604));
+								result = ShapeGapCloser.B(polyline, path, distance, context, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(18604));
 							}
 							else if (closing == (ClosingOption)RI.A(18608) || (result == null && closing == (ClosingOption)RI.A(18612)))
 							{
@@ -224,7 +224,7 @@ namespace A
 						{
 							if (closing == (ClosingOption)RI.A(18688))
 							{
-								result = ShapeGapCloser.B(polyline, path, distance, context, (ShapeGapCloser.XC)RI.A(18692));
+								result = ShapeGapCloser.B(polyline, path, distance, context, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(18692));
 							}
 							else if (closing == (ClosingOption)RI.A(18696) || (result == null && closing == (ClosingOption)RI.A(18700)))
 							{

@@ -918,7 +918,7 @@ namespace A
             A, B, C
         }
 
-        private enum XC
+        private enum GapClosingTypeOfLineArc
         {
             A, B, C, D
         }

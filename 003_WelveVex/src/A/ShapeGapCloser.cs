@@ -557,7 +557,7 @@ namespace A
                         // Option C always drops it. Any other option returns null.
                         if (closingOption == ClosingOption.A)
                         {
-                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, XC.A);
+                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, GapClosingTypeOfLineArc.A);
                         }
 
                         if (closingOption == ClosingOption.B || (ixtadorPolyline == null && closingOption == ClosingOption.D))
@@ -589,7 +589,7 @@ namespace A
                      {
                         if (closingOption == ClosingOption.A)
                         {
-                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, XC.B);
+                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, GapClosingTypeOfLineArc.B);
                         }
 
                         if (closingOption == ClosingOption.B || (ixtadorPolyline == null && closingOption == ClosingOption.D))
@@ -623,7 +623,7 @@ namespace A
                      {
                         if (closingOption == ClosingOption.A)
                         {
-                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, XC.C);
+                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, GapClosingTypeOfLineArc.C);
                         }
 
                         if (closingOption == ClosingOption.B || (ixtadorPolyline == null && closingOption == ClosingOption.D))
@@ -651,7 +651,7 @@ namespace A
                      {
                         if (closingOption == ClosingOption.A)
                         {
-                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, XC.D);
+                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, GapClosingTypeOfLineArc.D);
                         }
 
                         if (closingOption == ClosingOption.B || (ixtadorPolyline == null && closingOption == ClosingOption.D))

@@ -83,7 +83,7 @@ namespace IxtadorFragments
                                 VND.A(LW.A(ixtadorPolyline), IX.A(LW.A(ixtadorPolyline)) - RI.A(25988), RI.A(25992));
                                 // ShapeGapCloser.A returns null when it cannot extend; the null check below is
                                 // what lets the fallback step in.
-                                extendedPolyline = ShapeGapCloser.A(ixtadorLine, ixtadorPolyline, tolerance, context, (XC)RI.A(25996));
+                                extendedPolyline = ShapeGapCloser.A(ixtadorLine, ixtadorPolyline, tolerance, context, (GapClosingTypeOfLineArc)RI.A(25996));
                                 if ((object)extendedPolyline != null)
                                 {
                                     if (IX.A(LW.A(extendedPolyline)) > RI.A(26000))
