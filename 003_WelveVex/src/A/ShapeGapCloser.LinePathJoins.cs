@@ -14,7 +14,7 @@ namespace A
 		/// too few subpaths or when no branch matches side and closingOption. distance and options
 		/// are used only by the B offset join.
 		/// </summary>
-		private static IxtadorShape A(IxtadorLine line, IxtadorPath path, YC side, float distance, ClosingOption closingOption, QC options)
+		private static IxtadorShape A(IxtadorLine line, IxtadorPath path, ShapesClosestType side, float distance, ClosingOption closingOption, QC options)
 		{
 			// Every working value is declared before the try so the catch block can report how far
 			// the build got; a branch that was never reached leaves its values null or default.
@@ -52,12 +52,12 @@ namespace A
 					// index and insert there. They differ only in which line end (KZ or MZ) goes
 					// first. The second and fourth sides work on the subpath counted back from the
 					// count and append instead.
-					if (side == default(YC))
+					if (side == default(ShapesClosestType))
 					{
 						if (closingOption == (ClosingOption)RI.A(20132))
 						{
 							// Offset join; B may return null, which the next test relies on.
-							ixtadorPath = B(line, path, distance, options, (XC)RI.A(20136));
+							ixtadorPath = B(line, path, distance, options, (GapClosingTypeOfLineArc)RI.A(20136));
 						}
 						// The null test lets this branch also run, for the second option value,
 						// after B produced no path. Keep the B call above it, or that fallback
@@ -130,11 +130,11 @@ namespace A
 							}
 						}
 					}
-					else if (side == (YC)RI.A(20216))
+					else if (side == (ShapesClosestType)RI.A(20216))
 					{
 						if (closingOption == (ClosingOption)RI.A(20220))
 						{
-							ixtadorPath = B(line, path, distance, options, (XC)RI.A(20224));
+							ixtadorPath = B(line, path, distance, options, (GapClosingTypeOfLineArc)RI.A(20224));
 						}
 						if (closingOption == (ClosingOption)RI.A(20228) || (ixtadorPath == null && closingOption == (ClosingOption)RI.A(20232)))
 						{
@@ -187,12 +187,12 @@ namespace A
 							}
 						}
 					}
-					else if (side == (YC)RI.A(20268))
+					else if (side == (ShapesClosestType)RI.A(20268))
 					{
 						// Mirror of the default side with KZ and MZ swapped.
 						if (closingOption == (ClosingOption)RI.A(20272))
 						{
-							ixtadorPath = B(line, path, distance, options, (XC)RI.A(20276));
+							ixtadorPath = B(line, path, distance, options, (GapClosingTypeOfLineArc)RI.A(20276));
 						}
 						if (closingOption == (ClosingOption)RI.A(20280) || (ixtadorPath == null && closingOption == (ClosingOption)RI.A(20284)))
 						{
@@ -241,11 +241,11 @@ namespace A
 							}
 						}
 					}
-					else if (side == (YC)RI.A(20356))
+					else if (side == (ShapesClosestType)RI.A(20356))
 					{
 						if (closingOption == (ClosingOption)RI.A(20360))
 						{
-							ixtadorPath = B(line, path, distance, options, (XC)RI.A(20364));
+							ixtadorPath = B(line, path, distance, options, (GapClosingTypeOfLineArc)RI.A(20364));
 						}
 						if (closingOption == (ClosingOption)RI.A(20368) || (ixtadorPath == null && closingOption == (ClosingOption)RI.A(20372)))
 						{
@@ -336,7 +336,7 @@ namespace A
 		/// the given side. Returns null when there are too few points or when nothing matches side
 		/// and closingOption.
 		/// </summary>
-		private static IxtadorShape A(IxtadorLine line, IxtadorBezierPath bezierPath, YC side, ClosingOption closingOption, QC options)
+		private static IxtadorShape A(IxtadorLine line, IxtadorBezierPath bezierPath, ShapesClosestType side, ClosingOption closingOption, QC options)
 		{
 			IxtadorPath ixtadorPath = null;
 			IList<IxtadorPoint> list = null;
@@ -376,7 +376,7 @@ namespace A
 				if (YBB.A(list) > RI.A(20516))
 				{
 					list2 = HND.A();
-					if (side == default(YC))
+					if (side == default(ShapesClosestType))
 					{
 						if (closingOption == (ClosingOption)RI.A(20520) || closingOption == (ClosingOption)RI.A(20524))
 						{
@@ -425,7 +425,7 @@ namespace A
 							}
 						}
 					}
-					else if (side == (YC)RI.A(20604))
+					else if (side == (ShapesClosestType)RI.A(20604))
 					{
 						if (closingOption == (ClosingOption)RI.A(20608) || closingOption == (ClosingOption)RI.A(20612))
 						{
@@ -475,7 +475,7 @@ namespace A
 							WMD.A(XMD.A(ixtadorPath), polylineSubpath4);
 						}
 					}
-					else if (side == (YC)RI.A(20692))
+					else if (side == (ShapesClosestType)RI.A(20692))
 					{
 						// Mirror of the default side with KZ and MZ swapped.
 						if (closingOption == (ClosingOption)RI.A(20696) || closingOption == (ClosingOption)RI.A(20700))
@@ -520,7 +520,7 @@ namespace A
 							}
 						}
 					}
-					else if (side == (YC)RI.A(20780))
+					else if (side == (ShapesClosestType)RI.A(20780))
 					{
 						if (closingOption == (ClosingOption)RI.A(20784) || closingOption == (ClosingOption)RI.A(20788))
 						{

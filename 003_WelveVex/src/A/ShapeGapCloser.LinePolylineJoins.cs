@@ -12,7 +12,7 @@ namespace A
         /// piece are added as subpaths in the order the connection value selects. The result is
         /// null when no branch builds a path.
         /// </summary>
-        private static IxtadorShape A(IxtadorPolyline polyline, IxtadorEllipticalArc arc, YC connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape A(IxtadorPolyline polyline, IxtadorEllipticalArc arc, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             // Every local is declared before the try block so the catch block can pass its current
             // value to QJ.A. Anything not reached yet is still null or default when an exception
@@ -61,7 +61,7 @@ namespace A
                         {
                             if (closingOption == (ClosingOption)RI.A(19384))
                             {
-                                path = ShapeGapCloser.A(polyline, arc, distance, (XC)RI.A(19388));
+                                path = ShapeGapCloser.A(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19388));
                             }
 
                             // The second test is a fallback. When the closing option is
@@ -118,11 +118,11 @@ namespace A
                                 JND.A(path, subpaths);
                             }
                         }
-                        else if (connection == (YC)RI.A(19424))
+                        else if (connection == (ShapesClosestType)RI.A(19424))
                         {
                             if (closingOption == (ClosingOption)RI.A(19428))
                             {
-                                path = ShapeGapCloser.A(polyline, arc, distance, (XC)RI.A(19432));
+                                path = ShapeGapCloser.A(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19432));
                             }
 
                             if (closingOption == (ClosingOption)RI.A(19436) || (path is null && closingOption == (ClosingOption)RI.A(19440)))
@@ -170,11 +170,11 @@ namespace A
                                 JND.A(path, subpaths);
                             }
                         }
-                        else if (connection == (YC)RI.A(19460))
+                        else if (connection == (ShapesClosestType)RI.A(19460))
                         {
                             if (closingOption == (ClosingOption)RI.A(19464))
                             {
-                                path = ShapeGapCloser.A(polyline, arc, distance, (XC)RI.A(19468));
+                                path = ShapeGapCloser.A(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19468));
                             }
 
                             if (closingOption == (ClosingOption)RI.A(19472) || (path is null && closingOption == (ClosingOption)RI.A(19476)))
@@ -221,11 +221,11 @@ namespace A
                                 JND.A(path, subpaths);
                             }
                         }
-                        else if (connection == (YC)RI.A(19496))
+                        else if (connection == (ShapesClosestType)RI.A(19496))
                         {
                             if (closingOption == (ClosingOption)RI.A(19500))
                             {
-                                path = ShapeGapCloser.A(polyline, arc, distance, (XC)RI.A(19504));
+                                path = ShapeGapCloser.A(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19504));
                             }
 
                             if (closingOption == (ClosingOption)RI.A(19508) || (path is null && closingOption == (ClosingOption)RI.A(19512)))
@@ -291,7 +291,7 @@ namespace A
         /// Chooses the join overload by the type of the neighbouring shape. Shape types outside the
         /// listed cases return null instead of throwing.
         /// </summary>
-        private static IxtadorShape A(IxtadorLine line, IxtadorShape shape, YC connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape A(IxtadorLine line, IxtadorShape shape, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             // Declared before the try block so the catch block can report it. It keeps its default
             // value if XAB.A throws.
@@ -330,7 +330,7 @@ namespace A
         /// Joins a line and a polyline into one IxtadorPolyline, or returns null when the polyline
         /// fails the count or HZ.A test, or when no connection branch matches.
         /// </summary>
-        private static IxtadorShape A(IxtadorLine line, IxtadorPolyline polyline, YC connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape A(IxtadorLine line, IxtadorPolyline polyline, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             IxtadorPolyline result = null;
             float gap1 = 0f;
@@ -377,7 +377,7 @@ namespace A
                             {
                                 if (closingOption == (ClosingOption)RI.A(19692))
                                 {
-                                    result = ShapeGapCloser.A(line, polyline, distance, options, (XC)RI.A(19696));
+                                    result = ShapeGapCloser.A(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19696));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19700) || (result is null && closingOption == (ClosingOption)RI.A(19704)))
@@ -426,13 +426,13 @@ namespace A
                                 }
                             }
                         }
-                        else if (connection == (YC)RI.A(19736))
+                        else if (connection == (ShapesClosestType)RI.A(19736))
                         {
                             if (gap2 != RI.eiu(19740))
                             {
                                 if (closingOption == (ClosingOption)RI.A(19744))
                                 {
-                                    result = ShapeGapCloser.A(line, polyline, distance, options, (XC)RI.A(19748));
+                                    result = ShapeGapCloser.A(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19748));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19752) || (result is null && closingOption == (ClosingOption)RI.A(19756)))
@@ -479,13 +479,13 @@ namespace A
                                 }
                             }
                         }
-                        else if (connection == (YC)RI.A(19788))
+                        else if (connection == (ShapesClosestType)RI.A(19788))
                         {
                             if (gap3 != RI.eiu(19792))
                             {
                                 if (closingOption == (ClosingOption)RI.A(19796))
                                 {
-                                    result = ShapeGapCloser.A(line, polyline, distance, options, (XC)RI.A(19800));
+                                    result = ShapeGapCloser.A(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19800));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19804) || (result is null && closingOption == (ClosingOption)RI.A(19808)))
@@ -529,13 +529,13 @@ namespace A
                                 }
                             }
                         }
-                        else if (connection == (YC)RI.A(19840))
+                        else if (connection == (ShapesClosestType)RI.A(19840))
                         {
                             if (gap4 != RI.eiu(19844))
                             {
                                 if (closingOption == (ClosingOption)RI.A(19848))
                                 {
-                                    result = ShapeGapCloser.A(line, polyline, distance, options, (XC)RI.A(19852));
+                                    result = ShapeGapCloser.A(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19852));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19856) || (result is null && closingOption == (ClosingOption)RI.A(19860)))
@@ -601,7 +601,7 @@ namespace A
         /// Joins two lines into one IxtadorPolyline. Unlike the other overloads, the result is never
         /// null.
         /// </summary>
-        private static IxtadorShape B(IxtadorLine line, IxtadorLine other, YC connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape B(IxtadorLine line, IxtadorLine other, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             float firstToFirst = 0f;
             float firstToSecond = 0f;
@@ -658,7 +658,7 @@ namespace A
                     // option.
                     QW.A(LW.A(result), WBB.A(KZ.A(other)));
                 }
-                else if (connection == (YC)RI.A(20012))
+                else if (connection == (ShapesClosestType)RI.A(20012))
                 {
                     QW.A(LW.A(result), WBB.A(KZ.A(line)));
                     QW.A(LW.A(result), WBB.A(MZ.A(line)));
@@ -683,7 +683,7 @@ namespace A
 
                     QW.A(LW.A(result), WBB.A(MZ.A(other)));
                 }
-                else if (connection == (YC)RI.A(20032))
+                else if (connection == (ShapesClosestType)RI.A(20032))
                 {
                     // Connections RI.A(20032) and RI.A(20052) write the line starting from
                     // MZ.A(line), so KZ.A(line) is the joined end.
@@ -710,7 +710,7 @@ namespace A
 
                     QW.A(LW.A(result), WBB.A(KZ.A(other)));
                 }
-                else if (connection == (YC)RI.A(20052))
+                else if (connection == (ShapesClosestType)RI.A(20052))
                 {
                     QW.A(LW.A(result), WBB.A(MZ.A(line)));
                     QW.A(LW.A(result), WBB.A(KZ.A(line)));

@@ -23,7 +23,7 @@ namespace A
             bool addedToTree = default;
             IEnumerator<IxtadorShape> enumerator = default;
             IxtadorShape shape = default;
-            AD startElement = default, endElement = default;
+            TreeElement startElement = default, endElement = default;
             try
             {
                 tree = JPD.A();
@@ -44,8 +44,8 @@ namespace A
                             // false for it.
                             if (IPD.A(shape, startPoint, endPoint))
                             {
-                                startElement = new AD(startPoint, shape, (ZC)RI.A(26892));
-                                endElement = new AD(endPoint, shape, (ZC)RI.A(26896));
+                                startElement = new TreeElement(startPoint, shape, (PointType)RI.A(26892));
+                                endElement = new TreeElement(endPoint, shape, (PointType)RI.A(26896));
                                 // Each element is linked to the other end of the same shape. The
                                 // links are made only after both elements exist, so flagging one
                                 // end can reach its partner.
@@ -154,19 +154,19 @@ namespace A
         /// Finds the nearest unflagged tree element within maxDistance of point and reports how the
         /// two ends meet.
         /// </summary>
-        private static BD FindClosestShape(TwoDTree tree, IxtadorShape shape, IxtadorPoint point, ZC pointType, float maxDistance)
+        private static ClosestShapeDetail FindClosestShape(TwoDTree tree, IxtadorShape shape, IxtadorPoint point, PointType pointType, float maxDistance)
         {
-            BD result = default;
+            ClosestShapeDetail result = default;
             IxtadorShape closestShape = default;
-            AD closestElement = default;
+            TreeElement closestElement = default;
             float distance = default, closestDistance = default;
             ITwoDTreeElement[] candidates = default;
             int index = default;
-            AD candidate = default;
-            YC connectionType = default;
+            TreeElement candidate = default;
+            ShapesClosestType connectionType = default;
             try
             {
-                result = default(BD);
+                result = default(ClosestShapeDetail);
                 closestShape = null;
                 closestElement = null;
                 closestDistance = RI.eiu(26988);
@@ -174,7 +174,7 @@ namespace A
                 index = RI.A(26992);
                 for (; index < candidates.Length; index += RI.A(26996))
                 {
-                    candidate = (AD)candidates[index];
+                    candidate = (TreeElement)candidates[index];
                     if (!EPD.A(candidate))
                     {
                         distance = MPD.A(point, OPD.A(candidate), NPD.A(candidate));
@@ -189,31 +189,31 @@ namespace A
                     }
                 }
                 // This second bound drops a candidate lying exactly at maxDistance, which the
-                // radius query may still return. With no candidate at all, the default BD is
+                // radius query may still return. With no candidate at all, the default ClosestShapeDetail is
                 // returned.
                 if (closestShape != null && closestDistance < maxDistance)
                 {
                     // The connection type comes from which end of this shape was searched and
                     // which end was found. A pairing outside the four tested below keeps this
                     // first value.
-                    connectionType = (YC)RI.A(27000);
-                    if (pointType == ZC.A && (int)LPD.A(closestElement) == 0)
+                    connectionType = (ShapesClosestType)RI.A(27000);
+                    if (pointType == PointType.A && (int)LPD.A(closestElement) == 0)
                     {
-                        connectionType = (YC)RI.A(27004);
+                        connectionType = (ShapesClosestType)RI.A(27004);
                     }
-                    else if (pointType == ZC.A && (int)LPD.A(closestElement) == RI.A(27008))
+                    else if (pointType == PointType.A && (int)LPD.A(closestElement) == RI.A(27008))
                     {
-                        connectionType = (YC)RI.A(27012);
+                        connectionType = (ShapesClosestType)RI.A(27012);
                     }
                     else if ((int)pointType == RI.A(27016) && (int)LPD.A(closestElement) == 0)
                     {
-                        connectionType = (YC)RI.A(27020);
+                        connectionType = (ShapesClosestType)RI.A(27020);
                     }
                     else if ((int)pointType == RI.A(27024) && (int)LPD.A(closestElement) == RI.A(27028))
                     {
-                        connectionType = (YC)RI.A(27032);
+                        connectionType = (ShapesClosestType)RI.A(27032);
                     }
-                    result = new BD(shape, closestShape, closestElement, connectionType, closestDistance, RI.A(27036) != 0);
+                    result = new ClosestShapeDetail(shape, closestShape, closestElement, connectionType, closestDistance, RI.A(27036) != 0);
                 }
                 return result;
             }
@@ -242,7 +242,7 @@ namespace A
         /// Applies the same flag to an element and its partner, so both ends of the matched shape
         /// leave the search together.
         /// </summary>
-        private static void MarkPairAdded(AD element)
+        private static void MarkPairAdded(TreeElement element)
         {
             try
             {
@@ -415,9 +415,9 @@ namespace A
             bool applyParameters = default;
             IEnumerator<IxtadorShape> otherEnumerator = default;
             IxtadorShape otherShape = default, nextShape = default, pairedShape = default, shape = default;
-            BD closestToStart = default, closestToEnd = default;
-            WC direction = default;
-            YC connectionType = default;
+            ClosestShapeDetail closestToStart = default, closestToEnd = default;
+            JoinStatus direction = default;
+            ShapesClosestType connectionType = default;
             try
             {
                 result = new RC();
@@ -454,15 +454,15 @@ namespace A
                     // Flagged elements are skipped, so the first run starts at the first element
                     // that is still free. If the tree is empty or every element is flagged,
                     // nextStart stays null and only the shapes kept aside are returned.
-                    if (EPD.A((AD)CPD.A(treeEnumerator)))
+                    if (EPD.A((TreeElement)CPD.A(treeEnumerator)))
                     {
                         continue;
                     }
-                    nextStart = DPD.A((AD)CPD.A(treeEnumerator));
+                    nextStart = DPD.A((TreeElement)CPD.A(treeEnumerator));
                     // Both ends of the chosen start are flagged together, using the same two calls
                     // MarkPairAdded makes for a matched end and its partner.
-                    APD.A((AD)CPD.A(treeEnumerator), RI.A(27108) != 0);
-                    APD.A(BPD.A((AD)CPD.A(treeEnumerator)), RI.A(27112) != 0);
+                    APD.A((TreeElement)CPD.A(treeEnumerator), RI.A(27108) != 0);
+                    APD.A(BPD.A((TreeElement)CPD.A(treeEnumerator)), RI.A(27112) != 0);
                     break;
                 }
                 if (nextStart == null)
@@ -483,8 +483,8 @@ namespace A
                     ShapeGapCloser.A(state);
                     if (IPD.A(shape, startPoint, endPoint))
                     {
-                        closestToStart = FindClosestShape(tree, shape, startPoint, (ZC)RI.A(27128), maxDistance);
-                        closestToEnd = FindClosestShape(tree, shape, endPoint, (ZC)RI.A(27132), maxDistance);
+                        closestToStart = FindClosestShape(tree, shape, startPoint, (PointType)RI.A(27128), maxDistance);
+                        closestToEnd = FindClosestShape(tree, shape, endPoint, (PointType)RI.A(27132), maxDistance);
                         if (VPD.A(ref closestToStart) && VPD.A(ref closestToEnd))
                         {
                             // When both ends have a match, the nearer one decides the direction.
@@ -492,24 +492,24 @@ namespace A
                             // at the start and 2.0 at the end take the second branch.
                             if (WPD.A(ref closestToStart) < WPD.A(ref closestToEnd))
                             {
-                                direction = (WC)RI.A(27136);
+                                direction = (JoinStatus)RI.A(27136);
                             }
                             else
                             {
-                                direction = (WC)RI.A(27140);
+                                direction = (JoinStatus)RI.A(27140);
                             }
                         }
                         else if (VPD.A(ref closestToStart))
                         {
-                            direction = (WC)RI.A(27144);
+                            direction = (JoinStatus)RI.A(27144);
                         }
                         else if (VPD.A(ref closestToEnd))
                         {
-                            direction = (WC)RI.A(27148);
+                            direction = (JoinStatus)RI.A(27148);
                         }
                         else
                         {
-                            direction = (WC)RI.A(27152);
+                            direction = (JoinStatus)RI.A(27152);
                             nextShape = null;
                         }
                         // This is read from the start-side result before the direction is known.
@@ -569,7 +569,7 @@ namespace A
                                 if (applyParameters)
                                 {
                                     ShapeGapCloser.A(shape, isChainStart, closingOption, state);
-                                    ShapeGapCloser.A(nextShape, state, (YC)RI.A(27172), applyParameters);
+                                    ShapeGapCloser.A(nextShape, state, (ShapesClosestType)RI.A(27172), applyParameters);
                                 }
                                 ShapeGapCloser.B(state, ref firstFlag, ref secondFlag, options);
                                 ShapeGapCloser.A(nextShape, ref firstFlag, ref secondFlag, result.A);
@@ -656,15 +656,15 @@ namespace A
         /// One endpoint of a shape as stored in the tree. The shape, its end and its position never
         /// change; the partner link and the added flag are the only mutable state.
         /// </summary>
-        private class AD : ITwoDTreeElement
+        private class TreeElement : ITwoDTreeElement
         {
-            private AD pair;
+            private TreeElement pair;
             private readonly IxtadorShape shape;
-            private readonly ZC pointType;
+            private readonly PointType pointType;
             private bool shapeAdded;
             private readonly float x;
             private readonly float y;
-            public AD(IxtadorPoint point, IxtadorShape shape, ZC pointType)
+            public TreeElement(IxtadorPoint point, IxtadorShape shape, PointType pointType)
             {
                 // The coordinates are copied out because the caller refills the same two point
                 // objects for every shape. Keeping the point itself would move every element to
@@ -679,7 +679,7 @@ namespace A
             /// This is set after construction, because the partner element does not exist yet when
             /// this one is built.
             /// </summary>
-            public AD Pair
+            public TreeElement Pair
             {
                 get
                 {
@@ -721,7 +721,7 @@ namespace A
                     }
                 }
             }
-            public ZC PointType
+            public PointType PointType
             {
                 get
                 {
@@ -796,22 +796,22 @@ namespace A
         }
 
         /// <summary>
-        /// Outcome of one neighbour search. default(BD) has every field null, zero or false, and
+        /// Outcome of one neighbour search. default(ClosestShapeDetail) has every field null, zero or false, and
         /// that is what a search with no match returns.
         /// </summary>
-        private struct BD
+        private struct ClosestShapeDetail
         {
             private readonly IxtadorShape shape1;
             private readonly IxtadorShape shape2;
-            private readonly YC closestType;
+            private readonly ShapesClosestType closestType;
             private readonly bool closestShapeFound;
             private readonly float closestDistance;
-            private readonly AD treeElement;
+            private readonly TreeElement treeElement;
             /// <summary>
             /// The tree element comes third here, before the connection type, which is not the
             /// order of the fields. Callers must pass arguments in this order.
             /// </summary>
-            public BD(IxtadorShape shape1, IxtadorShape shape2, AD treeElement, YC closestType, float closestDistance, bool closestShapeFound)
+            public ClosestShapeDetail(IxtadorShape shape1, IxtadorShape shape2, TreeElement treeElement, ShapesClosestType closestType, float closestDistance, bool closestShapeFound)
             {
                 this.shape1 = shape1;
                 this.shape2 = shape2;
@@ -851,7 +851,7 @@ namespace A
                     }
                 }
             }
-            public YC Shape1ToShape2ClosestType
+            public ShapesClosestType Shape1ToShape2ClosestType
             {
                 get
                 {
@@ -896,7 +896,7 @@ namespace A
                     }
                 }
             }
-            public AD TreeElementOfShape2
+            public TreeElement TreeElementOfShape2
             {
                 get
                 {
@@ -913,22 +913,22 @@ namespace A
             }
         }
 
-        private enum WC
+        private enum JoinStatus
         {
             A, B, C
         }
 
-        private enum XC
+        private enum GapClosingTypeOfLineArc
         {
             A, B, C, D
         }
 
-        private enum YC
+        private enum ShapesClosestType
         {
             A, B, C, D
         }
 
-        private enum ZC
+        private enum PointType
         {
             A, B
         }
