@@ -352,7 +352,7 @@ namespace Tests.ScanMasterPart
             Set(typeof(AutomationObjectVM), panel, "A", tiling);
             Set(typeof(PropertyStoreViewModelBase), panel, "_store", new Dictionary<string, object>());
             services = new ProjectServices(project);
-            Set(typeof(XNJ), panel, "scanProjectServices", services.GetTransparentProxy());
+            Set(typeof(EditorVMBase), panel, "scanProjectServices", services.GetTransparentProxy());
             Set(typeof(PartSizeTilingPanelVM), panel, "scanImageItems", new List<ImageTemplateColumnItem>());
             Canvas canvas = Canvas();
             Set(typeof(Canvas), canvas, "undoRedoStack", new UndoRedoStack());

@@ -155,7 +155,7 @@ namespace Tests.ScanMasterPart
                 int saved = tiling.TilingGrid.TilingGridCellList.Count;
                 var panel = (PartSizeTilingPanelVM)FormatterServices.GetUninitializedObject(typeof(PartSizeTilingPanelVM));
                 Set(typeof(AutomationObjectVM), panel, "A", tiling);
-                Set(typeof(XNJ), panel, "scanProjectServices", context);
+                Set(typeof(EditorVMBase), panel, "scanProjectServices", context);
                 var canvas = (global::Ixtador.Forms.Canvas)FormatterServices.GetUninitializedObject(typeof(global::Ixtador.Forms.Canvas));
                 System.GC.SuppressFinalize(canvas);
                 Set(typeof(PartSizeTilingPanelVM), panel, "panelCanvas", canvas);

@@ -4,7 +4,7 @@ namespace A
   /// Wraps one automation step; derived steps override the virtual hooks, which default to doing
   /// nothing.
   /// </summary>
-  internal abstract class AutomationObjectVM : XNJ
+  internal abstract class AutomationObjectVM : EditorVMBase
   {
     private ScanMaster.Data.Automation.AutomationBase A;
 

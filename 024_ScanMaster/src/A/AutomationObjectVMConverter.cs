@@ -15,7 +15,7 @@ namespace A
       {
         // Binding.DoNothing leaves the target unchanged rather than clearing it, so a null or
         // foreign value keeps the last good one.
-        return value is XNJ ? value : (object) System.Windows.Data.Binding.DoNothing;
+        return value is EditorVMBase ? value : (object) System.Windows.Data.Binding.DoNothing;
       }
       catch (System.Exception ex)
       {
@@ -32,7 +32,7 @@ namespace A
     {
       try
       {
-        return value is XNJ ? value : (object) System.Windows.Data.Binding.DoNothing;
+        return value is EditorVMBase ? value : (object) System.Windows.Data.Binding.DoNothing;
       }
       catch (System.Exception ex)
       {

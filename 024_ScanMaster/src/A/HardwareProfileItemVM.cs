@@ -6,7 +6,7 @@ namespace A
     /// A hardware profile a project uses (its identity's name), with the profile the application
     /// holds under that name: a node of the project tree, selected and deleted as the editors are.
     /// </summary>
-    internal class HardwareProfileItemVM : XNJ
+    internal class HardwareProfileItemVM : EditorVMBase
     {
         public HardwareProfileItemVM(HardwareProfileIdentity identity, HardwareProfile profile, HKJ scanProjectServices)
             : base(scanProjectServices)

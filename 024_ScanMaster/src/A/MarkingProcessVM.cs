@@ -19,7 +19,7 @@ namespace A
     /// process's images and script into a project marking, the IMarkableEditor members its batch and job
     /// marking.
     /// </summary>
-    internal abstract class MarkingProcessVM : XNJ, IMarkableEditor
+    internal abstract class MarkingProcessVM : EditorVMBase, IMarkableEditor
     {
         private readonly MarkingProcess markingProcess;
 

@@ -2391,7 +2391,7 @@ internal partial class Ribbon2DManager
     /// </summary>
     public void Update3DGroups()
     {
-        XNJ editor = mainViewModel.Workspace2DVM.ActiveScanProjectVM == null ? null : mainViewModel.Workspace2DVM.ActiveScanProjectVM.ActiveEditor;
+        EditorVMBase editor = mainViewModel.Workspace2DVM.ActiveScanProjectVM == null ? null : mainViewModel.Workspace2DVM.ActiveScanProjectVM.ActiveEditor;
         modelingTabGroup.IsVisible = editor is ScanMaster.AutoBuild.JSJ;
         surfaceMarkingTabGroup.IsVisible = editor is SurfaceMarkingEditorVM;
         engravingTabGroup.IsVisible = editor is ScanMaster.GUI.ScanProject.Engraving3DVM;

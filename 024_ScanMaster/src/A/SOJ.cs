@@ -359,10 +359,10 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// Returns the next editor in the list of editors for the specified editor, checking all lists for the next editor
   /// vm when its end is reached (such that lists combine into one - 2d images, 3d models, scripts, etc).
   /// </summary>
-  private XNJ getNextEditor(XNJ editor) {
+  private EditorVMBase getNextEditor(EditorVMBase editor) {
     // Locals are declared before the try block so the catch can log them all, including partial
     // values at the point of failure.
-    XNJ next = null;
+    EditorVMBase next = null;
     var index = 0;
     var targetIndex = 0;
     var count = 0;
@@ -470,8 +470,8 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// Finds a view model for an item in the project tree, starting with index 0 of the given list in the tree,
   /// and ending with index 0 of the last list in the tree.
   /// </summary>
-  private XNJ getFirstEditorFrom(int start) {
-    XNJ next = null;
+  private EditorVMBase getFirstEditorFrom(int start) {
+    EditorVMBase next = null;
     var i = 0;
     try {
       next = null;
@@ -509,7 +509,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// Moves the active editor's item one position up in its project list.
   /// </summary>
   private void moveActiveEditorUp() {
-    XNJ xvm = null;
+    EditorVMBase xvm = null;
     ScanMaster.Data.Project.ScanProject scanProject = null;
     ScanImageVM ivm = null;
     var imageIndex = 0;
@@ -575,7 +575,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// Moves the active editor's item one position down in its project list.
   /// </summary>
   private void moveActiveEditorDown() {
-    XNJ xvm = null;
+    EditorVMBase xvm = null;
     ScanMaster.Data.Project.ScanProject scanProject = null;
     ScanImageVM ivm = null;
     var imageIndex = 0;
@@ -636,9 +636,9 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// </summary>
   private void handleTreeItemSelection(ProjectTreeItemSelectionInfo info) {
     TreeViewItem startItem = null;
-    XNJ editorVM = null;
+    EditorVMBase editorVM = null;
     TreeViewItem toggleItem = null;
-    XNJ toggleEditorVM = null;
+    EditorVMBase toggleEditorVM = null;
     var mode = default(TreeItemSelectionMode);
     TreeItemVMBase groupVM = null;
     ItemCollection items = null;
@@ -653,7 +653,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
             // get target item
             startItem = info.SelectionStartItem;
             // get item's data context - should be editorvm
-            editorVM = startItem.DataContext as XNJ;
+            editorVM = startItem.DataContext as EditorVMBase;
 
             if (editorVM != null) {
               clearSelection();
@@ -672,7 +672,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
             // get target item
             toggleItem = info.SelectionStartItem;
             // get item's data context - should be editorvm
-            toggleEditorVM = toggleItem.DataContext as XNJ;
+            toggleEditorVM = toggleItem.DataContext as EditorVMBase;
 
             if (toggleEditorVM != null) {
               // Toggle mode keeps the existing selection. Unlike SelectRange, it does not call
@@ -705,7 +705,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// Clears selection state of project control editors and resets select-for-edit flag.
   /// </summary>
   private void clearSelection() {
-    XNJ editor = null;
+    EditorVMBase editor = null;
     try {
       // clear selected state on project control editors and reset select-for-edit flags
       SuppressParentPropertyUpdate = ROK.A(25655) != 0;
@@ -741,7 +741,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// Handles selection of project tree items within a project tree item. Selects only one item if this
   /// tree item was selected by itself (without using the SHIFT or CTRL keys).
   /// </summary>
-  private void selectEditor(XNJ editor, bool toggle, bool multiSelect) {
+  private void selectEditor(EditorVMBase editor, bool toggle, bool multiSelect) {
     var selecting = false;
     VNJ projectEditorVM = null;
     ScanImageVM imageItem = null;
@@ -808,7 +808,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// </summary>
   private void selectGroup(TreeItemVMBase group, ItemCollection items, bool toggle, bool multiSelect) {
     var selecting = false;
-    XNJ editor = null;
+    EditorVMBase editor = null;
     try {
       // Multi-select is turned on only when requested. It is always turned off at the end.
       if (multiSelect) projectVM.MultiEditorSelectionModeEnabled = ROK.A(25743) != 0;
@@ -820,7 +820,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
 
       // Items that are not editor view models are skipped silently.
       foreach (var item in items) {
-        editor = item as XNJ;
+        editor = item as EditorVMBase;
         if (editor != null) setEditorSelected(editor, selecting);
       }
 
@@ -843,7 +843,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// Set the editor view model to selected state based on whether the editor previously was selected, and the
   /// flag whether this is a range selection activity is occurring.
   /// </summary>
-  private void setEditorSelected(XNJ editor, bool selecting) {
+  private void setEditorSelected(EditorVMBase editor, bool selecting) {
     try {
       if (selecting) {
         editor.IsSelected = ROK.A(25775) != 0;
@@ -881,7 +881,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// <summary>
   /// Used by some control editor view models to calculate value for IsSelectedForEdit.
   /// </summary>
-  private bool calculateSelectForEditorVM(XNJ editor, bool selecting) {
+  private bool calculateSelectForEditorVM(EditorVMBase editor, bool selecting) {
     var result = false;
     try {
       result = ROK.A(25791) != 0;
@@ -909,7 +909,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   private void selectItems(ProjectTreeItemSelectionInfo info, bool clearFirst) {
     List<TreeViewItem> selectedItems = null;
     var k = 0;
-    XNJ xvm = null;
+    EditorVMBase xvm = null;
     TreeViewItem treeItem = null;
     VNJ projectEditorVM = null;
     ScriptEditorFolderVM scriptGroupVM = null;
@@ -931,8 +931,8 @@ internal partial class SOJ : PropertyStoreViewModelBase {
         projectVM.SuspendActiveEditorSelecting = ROK.A(25815) != 0;
 
         foreach (var item in selectedItems) {
-          if (item.DataContext is XNJ)
-            (item.DataContext as XNJ).IsSelected = ROK.A(25819) != 0;
+          if (item.DataContext is EditorVMBase)
+            (item.DataContext as EditorVMBase).IsSelected = ROK.A(25819) != 0;
         }
 
         k = selectedItems.Count - ROK.A(25823);
@@ -945,7 +945,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
           treeItem = selectedItems[k];
 
           // if last element is an image
-          if (treeItem.DataContext is XNJ) {
+          if (treeItem.DataContext is EditorVMBase) {
             // The cast to VNJ succeeds only for the project editor. For that one, its scan images
             // are updated too, before it becomes the edit target.
             projectEditorVM = treeItem.DataContext as VNJ;
@@ -956,7 +956,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
             // The flag is changed right before selectForEdit. The suppression set above stays in
             // force for the bulk IsSelected writes but not for the chosen target.
             projectVM.SuspendActiveEditorSelecting = ROK.A(25831) != 0;
-            xvm = (XNJ)treeItem.DataContext;
+            xvm = (EditorVMBase)treeItem.DataContext;
             selectForEdit(xvm);
             break;
           }
@@ -1016,7 +1016,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// <summary>
   /// Sets IsSelected on the vm if it exists, with active editor selecting suspended.
   /// </summary>
-  private void selectForEdit(XNJ editor) {
+  private void selectForEdit(EditorVMBase editor) {
     try {
       if (editor != null) {
         // setting select for suspended edit
@@ -1057,7 +1057,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// </summary>
   private bool isOtherEditorSelected() {
     var m = false;
-    XNJ editor = null;
+    EditorVMBase editor = null;
     try {
       m = ROK.A(25975) != 0;
       foreach (var item in projectVM.AllEditors()) {
@@ -1240,7 +1240,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// <summary>
   /// Sets the initial selected editor of the project.
   /// </summary>
-  public void YE(XNJ editor) {
+  public void YE(EditorVMBase editor) {
     try {
       // A null editor is ignored, so the previous initial selection is kept.
       if (editor != null) {

@@ -25,7 +25,7 @@ namespace A
     /// script editor control, its undo/redo history lists and the tree commands.
     /// </summary>
     [DataTemplateView(typeof(ScriptEditorView))]
-    internal sealed class SPJ : XNJ
+    internal sealed class SPJ : EditorVMBase
     {
         #region Fields
         private UndoRedoHistoryVM undoHistoryData;

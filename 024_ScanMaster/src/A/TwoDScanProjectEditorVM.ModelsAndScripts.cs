@@ -120,11 +120,11 @@ namespace A
         /// <summary>
         /// The editors of the models, scripts, marking processes and automation objects.
         /// </summary>
-        private IEnumerable<XNJ> Editors3D()
+        private IEnumerable<EditorVMBase> Editors3D()
         {
             try
             {
-                List<XNJ> editors = new List<XNJ>();
+                List<EditorVMBase> editors = new List<EditorVMBase>();
                 if (Model3DVMCollection != null)
                 {
                     foreach (JSJ editor in Model3DVMCollection)
@@ -232,7 +232,7 @@ namespace A
         /// <summary>
         /// The editor of a 3D model of the project (null when the model has none yet).
         /// </summary>
-        public XNJ GetModelEditor(ScanMaster.Data.Image3D.Model3D model)
+        public EditorVMBase GetModelEditor(ScanMaster.Data.Image3D.Model3D model)
         {
             try
             {

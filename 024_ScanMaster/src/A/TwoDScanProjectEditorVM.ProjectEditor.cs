@@ -167,7 +167,7 @@ namespace A
         /// The editor the canvas, ribbon and commands act on. The new editor is told it became the
         /// active one (OnActivated), and the ribbon's tiling groups follow it.
         /// </summary>
-        public XNJ ActiveEditor
+        public EditorVMBase ActiveEditor
         {
             get
             {
@@ -208,11 +208,11 @@ namespace A
         /// <summary>
         /// Every editor of the project.
         /// </summary>
-        public IEnumerable<XNJ> AllEditors()
+        public IEnumerable<EditorVMBase> AllEditors()
         {
             try
             {
-                List<XNJ> editors = new List<XNJ>();
+                List<EditorVMBase> editors = new List<EditorVMBase>();
                 foreach (ScanImageVM editor in ScanImageVMCollection)
                 {
                     editors.Add(editor);
@@ -1565,7 +1565,7 @@ namespace A
                         return false;
                     }
                 }
-                foreach (XNJ editor in AllEditors())
+                foreach (EditorVMBase editor in AllEditors())
                 {
                     editor.CloseEditor();
                 }

@@ -8,7 +8,7 @@ namespace A
     /// The project's images seen together (the composite image): the project tree's node of the
     /// project, selected when all of its images are.
     /// </summary>
-    internal class VNJ : XNJ
+    internal class VNJ : EditorVMBase
     {
         private readonly ObservableCollection<ScanImageVM> scanImageVMCollection;
 

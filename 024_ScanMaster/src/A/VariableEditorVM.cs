@@ -18,7 +18,7 @@ using ScanMaster.View;
 namespace A;
 
 [DataTemplateView(typeof(VariableEditorView))]
-internal partial class VariableEditorVM : XNJ
+internal partial class VariableEditorVM : EditorVMBase
 {
 	private ObservableCollection<Variable> variables;
 

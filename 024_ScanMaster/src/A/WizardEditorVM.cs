@@ -9,7 +9,7 @@ using ScanMasterDesigner.Framework.Wizards;
 namespace A
 {
     [DataTemplateView(typeof(ScanMaster.View.RealMeasurementDocument))]
-    internal sealed class WizardEditorVM : XNJ
+    internal sealed class WizardEditorVM : EditorVMBase
     {
         public WizardVM Wizard
         {

@@ -35,7 +35,7 @@ namespace ScanMaster.AutoBuild
     /// then rethrows, so callers still see the original exception.
     /// </summary>
     [DataTemplateView(typeof(XMJ))]
-    internal class JSJ : XNJ, IDisposable
+    internal class JSJ : EditorVMBase, IDisposable
     {
         private double zoomFactor;
         private ViewerConfigurations viewerConfig;

@@ -723,7 +723,7 @@ namespace ScanMaster.NewStructure
         private IEnumerator<IxtadorShape> GetSelectedShape()
         {
             // ActiveScanProjectVM is dereferenced without a check, so this needs an open project.
-            XNJ editor = Workspace2DVM.ActiveScanProjectVM.ActiveEditor;
+            EditorVMBase editor = Workspace2DVM.ActiveScanProjectVM.ActiveEditor;
             if (editor != null)
             {
                 if (editor.EditorType == EditorKind.A)

@@ -2154,11 +2154,11 @@ namespace ScanMaster.ViewModel
 namespace ScanMaster.ViewModel
 {
     /// <summary>
-    /// Base of the project's image editors (the 2D scan image): it passes the editor's hooks (XNJ)
+    /// Base of the project's image editors (the 2D scan image): it passes the editor's hooks (EditorVMBase)
     /// on to the image's own members, and declares what marking asks of an image (its modes, areas,
     /// bounds, units and the marking script it writes into a scan document).
     /// </summary>
-    internal abstract class ImageVM : XNJ, IMarkableEditor
+    internal abstract class ImageVM : EditorVMBase, IMarkableEditor
     {
         protected ImageVM(TwoDScanProjectEditorVM scanProjectVM)
             : base(scanProjectVM)

@@ -9,11 +9,11 @@ namespace A
     /// steps), each a docked pane (DockAreaVM: the editor's name and selection): the project's
     /// services, and the hooks the project calls when the editor is activated, deleted, renamed, closed or sent a command.
     /// </summary>
-    internal abstract class XNJ : ScanMasterDesigner.Framework.Wpf.Controls.Docking.DockAreaVM
+    internal abstract class EditorVMBase : ScanMasterDesigner.Framework.Wpf.Controls.Docking.DockAreaVM
     {
         private readonly HKJ scanProjectServices;
 
-        protected XNJ(HKJ scanProjectServices)
+        protected EditorVMBase(HKJ scanProjectServices)
         {
             this.scanProjectServices = scanProjectServices;
         }
