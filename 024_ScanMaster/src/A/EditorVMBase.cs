@@ -74,7 +74,7 @@ namespace A
         /// <summary>
         /// The project's unit changed.
         /// </summary>
-        public virtual void YC(Unit unit)
+        public virtual void OnUnitChanged(Unit unit)
         {
         }
 

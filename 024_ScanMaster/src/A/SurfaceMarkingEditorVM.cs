@@ -1702,7 +1702,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		}
 	}
 
-	public override void YC(Unit newUnit)
+	public override void OnUnitChanged(Unit newUnit)
 	{
 		Unit oldUnit = Units;
 		Units = newUnit;
@@ -1711,7 +1711,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		RaisePropertyChanged(() => BreakLength);
 		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 		{
-			item.YC(oldUnit, newUnit);
+			item.ScaleShapesLaserProperties(oldUnit, newUnit);
 		}
 		if (ScanProjectServices.S.ActiveEditor.Equals(this))
 		{

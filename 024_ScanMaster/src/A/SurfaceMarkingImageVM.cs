@@ -1949,7 +1949,7 @@ namespace A
 			}
 		}
 
-		public void YC(Ixtador.Framework.Unit fromUnit, Ixtador.Framework.Unit toUnit)
+		public void ScaleShapesLaserProperties(Ixtador.Framework.Unit fromUnit, Ixtador.Framework.Unit toUnit)
 		{
 			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			try

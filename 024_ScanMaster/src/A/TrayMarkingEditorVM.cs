@@ -609,7 +609,7 @@ namespace A
         /// <summary>
         /// The project's unit changed: the canvas shows the tray's images in the new unit.
         /// </summary>
-        public override void YC(Unit unit)
+        public override void OnUnitChanged(Unit unit)
         {
             try
             {

@@ -81,7 +81,7 @@ namespace A
             }
         }
 
-        public override void YC(Unit unit)
+        public override void OnUnitChanged(Unit unit)
         {
             this.Wizard.CurrentPage.OnUnitChange(unit);
         }

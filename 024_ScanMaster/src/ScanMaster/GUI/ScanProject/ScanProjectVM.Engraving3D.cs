@@ -2090,7 +2090,7 @@ namespace ScanMaster.GUI.ScanProject
         {
         }
 
-        public override void YC( Unit newUnit )
+        public override void OnUnitChanged( Unit newUnit )
         {
             Unit eskiUnit;
             try
