@@ -270,7 +270,7 @@ namespace Tests.ScanMasterPart
             Assert.True(panel.TilingAutomationObject.TilingPostProcessData.AutoGenerateTilingNCellFunctions);
         }
 
-        // The mosaic grid's scan settings in the tiling panel (A.OJK) read back as chosen; the
+        // The mosaic grid's scan settings in the tiling panel (A.MosaicGridVM) read back as chosen; the
         // scan order's rebuild after that reads a hidden constant (ROK) and stops there.
         [Fact]
         public void TheMosaicGridsChosenScanSettingsReadBack()
@@ -278,7 +278,7 @@ namespace Tests.ScanMasterPart
             var mosaic = new MosaicCellTilingGrid();
             mosaic.HalfEdgeStructure.GridInitialize(new[] { 0f, 10f, 20f }, new[] { 0f, 4f });
             ProjectServices services;
-            var grid = new OJK(SettingsPanel(mosaic, Project(), out services));
+            var grid = new MosaicGridVM(SettingsPanel(mosaic, Project(), out services));
 
             Assert.Contains("ROK", Assert.ThrowsAny<Exception>(() => grid.StartingCell = StartingCell.UpperRight).ToString());
             Assert.Contains("ROK", Assert.ThrowsAny<Exception>(() => grid.CellScanDirection = CellScanDirection.HorizontalSerpentine).ToString());

@@ -49,7 +49,7 @@ namespace A
             Name = tilingAutomationObject.VariableName;
             panelCanvas = new Ixtador.Forms.Canvas();
             CellEditingVM = new TilingCellEditingVM();
-            GridVM = tilingAutomationObject.TilingGrid is MosaicCellTilingGrid ? new OJK(this) : new WJK();
+            GridVM = tilingAutomationObject.TilingGrid is MosaicCellTilingGrid ? new MosaicGridVM(this) : new TilingGridVM();
             TilingCacheDataHolder = new TilingCacheDataHolder(this);
             TilingFrindlyNameData = new TilingCellFriendlyNameVM(this);
             CanvasUndoRedoStack.AfterUndoAction += OnAfterUndoAction;
@@ -67,7 +67,7 @@ namespace A
         /// <summary>
         /// The view model of the grid's lines.
         /// </summary>
-        public WJK GridVM { get; private set; }
+        public TilingGridVM GridVM { get; private set; }
 
         /// <summary>
         /// The cells' names and their selection.
@@ -557,7 +557,7 @@ namespace A
         }
 
         /// <summary>
-        /// A change of the mosaic grid's scan order (OJK): made, the project marked changed and
+        /// A change of the mosaic grid's scan order (MosaicGridVM): made, the project marked changed and
         /// a recalculation due.
         /// </summary>
         internal void ChangeScanOrder(System.Action change)
@@ -568,7 +568,7 @@ namespace A
         }
 
         /// <summary>
-        /// After a scan order change (OJK): recalculates when due and refreshes the panel.
+        /// After a scan order change (MosaicGridVM): recalculates when due and refreshes the panel.
         /// </summary>
         internal void OnScanOrderChanged()
         {

@@ -14,7 +14,7 @@ using ScanMasterDesigner.Framework.Wpf.Controls;
 
 namespace A
 {
-    partial class OJK : WJK
+    partial class MosaicGridVM : TilingGridVM
 	{
         /// <summary>
         /// Re-raises the three scan properties so bindings re-read them from the grid; failures are

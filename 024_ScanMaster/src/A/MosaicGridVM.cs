@@ -4,11 +4,11 @@ using ScanMasterDesigner.Framework.UsersAndGroups;
 
 namespace A
 {
-    partial class OJK : WJK
+    partial class MosaicGridVM : TilingGridVM
     {
         private PartSizeTilingPanelVM _viewModel;
 
-        public OJK(PartSizeTilingPanelVM viewModel)
+        public MosaicGridVM(PartSizeTilingPanelVM viewModel)
         {
             _viewModel = viewModel;
         }

@@ -4,7 +4,7 @@ using ScanMaster.PropertyViewer;
 
 namespace A
 {
-    class WJK : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase
+    class TilingGridVM : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase
     {
         IList<int> selectedFaceNumberList;
         public IList<int> SelectedFaceNumberList
@@ -64,7 +64,7 @@ namespace A
             }
         }
 
-        public WJK()
+        public TilingGridVM()
             : base()
         {
             SelectedFaceNumberList = new List<int>();
