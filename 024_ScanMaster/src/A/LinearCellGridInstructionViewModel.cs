@@ -182,11 +182,11 @@ namespace A
             }
         }
 
-        public override void ZC()
+        public override void RefreshFromGrid()
         {
             try
             {
-                base.ZC();
+                base.RefreshFromGrid();
                 this.UpdateScanDirectionFromGrid();
                 base.RaisePropertyChanged(() => this.Directions);
                 base.RaisePropertyChanged(() => this.ScanDirection);

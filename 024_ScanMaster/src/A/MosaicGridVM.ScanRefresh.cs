@@ -37,7 +37,7 @@ namespace A
         /// <summary>
         /// Same refresh as ME, raising all three scan properties so the view picks up grid changes.
         /// </summary>
-        public override void ZC()
+        public override void RefreshFromGrid()
 		{
             try
             {

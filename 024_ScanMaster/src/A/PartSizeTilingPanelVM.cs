@@ -63,10 +63,10 @@ namespace A
                 // only on request.
                 if (this.TilingAutomationObject.TilingGrid != null)
                 {
-                    this.GridVM.ZC();
+                    this.GridVM.RefreshFromGrid();
                     if (refreshFriendlyNames)
                     {
-                        this.TilingFrindlyNameData.ZC();
+                        this.TilingFrindlyNameData.ReloadNames();
                     }
                 }
             }
@@ -745,7 +745,7 @@ namespace A
             {
                 // Any undo or redo marks the project as modified.
                 this.scanProjectEditor.ProjectEditorDirty = true;
-                this.TilingFrindlyNameData.AF();
+                this.TilingFrindlyNameData.OnUndoOrRedo();
                 this.RecalculateIfDueAndRedraw();
                 this.CellEditingVM.TilingCellEditorControl.WE();
             }

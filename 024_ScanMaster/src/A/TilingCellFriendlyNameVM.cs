@@ -24,7 +24,7 @@ namespace A
         /// <summary>
         /// Reads the names again from the tiling's grid.
         /// </summary>
-        public void ZC()
+        public void ReloadNames()
         {
             CellFriendlyNames.Clear();
             TilingGridBase grid = panel.TilingAutomationObject.TilingGrid;
@@ -52,9 +52,9 @@ namespace A
         /// <summary>
         /// An undo or redo may have renamed cells: the names are read again.
         /// </summary>
-        public void AF()
+        public void OnUndoOrRedo()
         {
-            ZC();
+            ReloadNames();
         }
     }
 }

@@ -52,7 +52,7 @@ namespace A
             }
         }
 
-        public virtual void ZC()
+        public virtual void RefreshFromGrid()
         {
             try
             {
