@@ -163,7 +163,7 @@ namespace Tests.ScanMasterPart
                 Delegate setCWMode = typeof(YKJ).GetMethod("SetCWMode", BindingFlags.NonPublic | BindingFlags.Instance).CreateDelegate(typeof(Action<IxtadorShape, LaserProperties, bool>), panel);
                 Call(panel, "AddGeneralBoolProperty", "CW", config, setCWMode);
                 StopsAtTheLibrarysHiddenNames(panel, () => panel.WE(new[] { third }));
-                LKJ continuousWave = panel.GeneralLaserProperties.OfType<LKJ>().Single();
+                BoolLaserRowVM continuousWave = panel.GeneralLaserProperties.OfType<BoolLaserRowVM>().Single();
                 Assert.False(continuousWave.Value);
                 StopsAtTheLibrarysHiddenNames(panel, () => continuousWave.Value = true);
                 Assert.Equal(LaserPropertyUtil.GetDefaultPulseWaveform(true, panel.LaserSettings), LaserPropertiesUtilityFunctions.GetShapeLaserProperties(third).PulseWaveform);

@@ -32,14 +32,14 @@ namespace A
             // the folder is read on creation.
             this.materialLibraryPath = System.IO.Path.Combine(ApplicationFolders.ProfileFolder, QOK.A(83582));
             this.LaserPropertyBinderService = A;
-            this.GeneralLaserProperties = new ObservableCollection<JKJ>();
-            this.DelayLaserProperties = new ObservableCollection<JKJ>();
-            this.VelocityCompensationLaserProperties = new ObservableCollection<JKJ>();
-            this.AccuracyLaserProperties = new ObservableCollection<JKJ>();
-            this.LissajousWobbleLaserProperties = new ObservableCollection<JKJ>();
-            this.CircularWobbleLaserProperties = new ObservableCollection<JKJ>();
-            this.TableWobbleLaserProperties = new ObservableCollection<JKJ>();
-            this.WobbleSelectionLaserProperties = new ObservableCollection<JKJ>();
+            this.GeneralLaserProperties = new ObservableCollection<LaserRowVM>();
+            this.DelayLaserProperties = new ObservableCollection<LaserRowVM>();
+            this.VelocityCompensationLaserProperties = new ObservableCollection<LaserRowVM>();
+            this.AccuracyLaserProperties = new ObservableCollection<LaserRowVM>();
+            this.LissajousWobbleLaserProperties = new ObservableCollection<LaserRowVM>();
+            this.CircularWobbleLaserProperties = new ObservableCollection<LaserRowVM>();
+            this.TableWobbleLaserProperties = new ObservableCollection<LaserRowVM>();
+            this.WobbleSelectionLaserProperties = new ObservableCollection<LaserRowVM>();
             this.useParentSettingsState = new SharedFlagState();
             this.useVariableState = new SharedFlagState();
             this.laserVariableState = new SharedTextState();
@@ -299,21 +299,21 @@ namespace A
             }
         }
 
-        public ObservableCollection<JKJ> GeneralLaserProperties { get; set; }
+        public ObservableCollection<LaserRowVM> GeneralLaserProperties { get; set; }
 
-        public ObservableCollection<JKJ> DelayLaserProperties { get; set; }
+        public ObservableCollection<LaserRowVM> DelayLaserProperties { get; set; }
 
-        public ObservableCollection<JKJ> VelocityCompensationLaserProperties { get; set; }
+        public ObservableCollection<LaserRowVM> VelocityCompensationLaserProperties { get; set; }
 
-        public ObservableCollection<JKJ> AccuracyLaserProperties { get; set; }
+        public ObservableCollection<LaserRowVM> AccuracyLaserProperties { get; set; }
 
-        public ObservableCollection<JKJ> LissajousWobbleLaserProperties { get; set; }
+        public ObservableCollection<LaserRowVM> LissajousWobbleLaserProperties { get; set; }
 
-        public ObservableCollection<JKJ> CircularWobbleLaserProperties { get; set; }
+        public ObservableCollection<LaserRowVM> CircularWobbleLaserProperties { get; set; }
 
-        public ObservableCollection<JKJ> TableWobbleLaserProperties { get; set; }
+        public ObservableCollection<LaserRowVM> TableWobbleLaserProperties { get; set; }
 
-        public ObservableCollection<JKJ> WobbleSelectionLaserProperties { get; set; }
+        public ObservableCollection<LaserRowVM> WobbleSelectionLaserProperties { get; set; }
 
         public DelegateCommand CopyLaserPropertiesCommand
         {
@@ -406,57 +406,57 @@ namespace A
 
         private void AddGeneralFloatProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
         {
-            GeneralLaserProperties.Add(new MKJ(this, name, config, setter));
+            GeneralLaserProperties.Add(new FloatLaserRowVM(this, name, config, setter));
         }
 
         private void AddLissajousWobbleProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
         {
-            LissajousWobbleLaserProperties.Add(new MKJ(this, name, config, setter));
+            LissajousWobbleLaserProperties.Add(new FloatLaserRowVM(this, name, config, setter));
         }
 
         private void AddCircularWobbleProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
         {
-            CircularWobbleLaserProperties.Add(new MKJ(this, name, config, setter));
+            CircularWobbleLaserProperties.Add(new FloatLaserRowVM(this, name, config, setter));
         }
 
         private void AddTableWobbleProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
         {
-            TableWobbleLaserProperties.Add(new MKJ(this, name, config, setter));
+            TableWobbleLaserProperties.Add(new FloatLaserRowVM(this, name, config, setter));
         }
 
         private void AddGeneralIntProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> config, Action<IxtadorShape, LaserProperties, int> setter)
         {
-            GeneralLaserProperties.Add(new OKJ(this, name, config, setter));
+            GeneralLaserProperties.Add(new IntLaserRowVM(this, name, config, setter));
         }
 
         private void AddPulseWaveformProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> config, Action<IxtadorShape, LaserProperties, int> setter)
         {
-            GeneralLaserProperties.Add(new PKJ(this, name, config, setter));
+            GeneralLaserProperties.Add(new PulseWaveformLaserRowVM(this, name, config, setter));
         }
 
         private void AddGeneralBoolProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> config, Action<IxtadorShape, LaserProperties, bool> setter)
         {
-            GeneralLaserProperties.Add(new LKJ(this, name, config, setter));
+            GeneralLaserProperties.Add(new BoolLaserRowVM(this, name, config, setter));
         }
 
-        private void AddGeneralSwitchableProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter, IKJ<string> nameSwitcher)
+        private void AddGeneralSwitchableProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter, ConditionalValue<string> nameSwitcher)
         {
-            GeneralLaserProperties.Add(new NKJ(this, name, config, setter, nameSwitcher));
+            GeneralLaserProperties.Add(new SwitchedNameFloatLaserRowVM(this, name, config, setter, nameSwitcher));
         }
 
         private void AddDelayIntProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> config, Action<IxtadorShape, LaserProperties, int> setter)
         {
-            DelayLaserProperties.Add(new OKJ(this, name, config, setter));
+            DelayLaserProperties.Add(new IntLaserRowVM(this, name, config, setter));
         }
 
         private void AddDelayFloatProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter, DelegateCommand helpCommand)
         {
-            DelayLaserProperties.Add(new MKJ(this, name, config, setter));
+            DelayLaserProperties.Add(new FloatLaserRowVM(this, name, config, setter));
         }
 
         private void AddDelayIntProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> config, Action<IxtadorShape, LaserProperties, int> setter, DelegateCommand helpCommand)
         {
-            DelayLaserProperties.Add(new OKJ(this, name, config, setter)
+            DelayLaserProperties.Add(new IntLaserRowVM(this, name, config, setter)
             {
                 HelpCommand = helpCommand
             });
@@ -464,7 +464,7 @@ namespace A
 
         private void AddWobbleTypeProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<WobblePatternType>> config, Action<IxtadorShape, LaserProperties, WobblePatternType> setter, DelegateCommand editCommand)
         {
-            WobbleSelectionLaserProperties.Add(new SKJ(this, name, config, setter)
+            WobbleSelectionLaserProperties.Add(new WobblePatternTypeLaserRowVM(this, name, config, setter)
             {
                 EditWobblePatternCommand = editCommand
             });
@@ -472,12 +472,12 @@ namespace A
 
         private void AddWobbleSelectionBoolProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> config, Action<IxtadorShape, LaserProperties, bool> setter)
         {
-            WobbleSelectionLaserProperties.Add(new LKJ(this, name, config, setter));
+            WobbleSelectionLaserProperties.Add(new BoolLaserRowVM(this, name, config, setter));
         }
 
         private void AddEnableWobbleProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> config, Action<IxtadorShape, LaserProperties, bool> setter, DelegateCommand showPatternsCommand)
         {
-            WobbleSelectionLaserProperties.Add(new TKJ(this, name, config, setter)
+            WobbleSelectionLaserProperties.Add(new EnableWobbleLaserRowVM(this, name, config, setter)
             {
                 ShowWobblePatternsCommand = showPatternsCommand
             });
@@ -485,12 +485,12 @@ namespace A
 
         private void AddCircularWobbleSubTypeProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<CircularWobbleSubType>> config, Action<IxtadorShape, LaserProperties, CircularWobbleSubType> setter)
         {
-            CircularWobbleLaserProperties.Add(new UKJ(this, name, config, setter));
+            CircularWobbleLaserProperties.Add(new CircularWobbleSubTypeLaserRowVM(this, name, config, setter));
         }
 
         private void AddVelocityCompensationModeProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<VelocityCompensationMode>> config, Action<IxtadorShape, LaserProperties, VelocityCompensationMode> setter, DelegateCommand helpCommand)
         {
-            VelocityCompensationLaserProperties.Add(new RKJ(this, name, config, setter)
+            VelocityCompensationLaserProperties.Add(new VelocityCompensationLaserRowVM(this, name, config, setter)
             {
                 HelpCommand = helpCommand
             });
@@ -498,45 +498,45 @@ namespace A
 
         private void AddVelocityCompensationProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
         {
-            VelocityCompensationLaserProperties.Add(new MKJ(this, name, config, setter));
+            VelocityCompensationLaserProperties.Add(new FloatLaserRowVM(this, name, config, setter));
         }
 
         private void AddAccuracyProperty(string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> config, Action<IxtadorShape, LaserProperties, float> setter)
         {
-            AccuracyLaserProperties.Add(new MKJ(this, name, config, setter));
+            AccuracyLaserProperties.Add(new FloatLaserRowVM(this, name, config, setter));
         }
 
         private void RefreshAllProperties()
         {
-            foreach (JKJ property in this.GeneralLaserProperties)
+            foreach (LaserRowVM property in this.GeneralLaserProperties)
             {
                 property.BB();
             }
-            foreach (JKJ property in this.LissajousWobbleLaserProperties)
+            foreach (LaserRowVM property in this.LissajousWobbleLaserProperties)
             {
                 property.BB();
             }
-            foreach (JKJ property in this.TableWobbleLaserProperties)
+            foreach (LaserRowVM property in this.TableWobbleLaserProperties)
             {
                 property.BB();
             }
-            foreach (JKJ property in this.CircularWobbleLaserProperties)
+            foreach (LaserRowVM property in this.CircularWobbleLaserProperties)
             {
                 property.BB();
             }
-            foreach (JKJ property in this.WobbleSelectionLaserProperties)
+            foreach (LaserRowVM property in this.WobbleSelectionLaserProperties)
             {
                 property.BB();
             }
-            foreach (JKJ property in this.DelayLaserProperties)
+            foreach (LaserRowVM property in this.DelayLaserProperties)
             {
                 property.BB();
             }
-            foreach (JKJ property in this.VelocityCompensationLaserProperties)
+            foreach (LaserRowVM property in this.VelocityCompensationLaserProperties)
             {
                 property.BB();
             }
-            foreach (JKJ property in this.AccuracyLaserProperties)
+            foreach (LaserRowVM property in this.AccuracyLaserProperties)
             {
                 property.BB();
             }
@@ -703,7 +703,7 @@ namespace A
         {
             if (wobblePattern.WobblePatternType == WobblePatternType.Circular)
             {
-                foreach (JKJ property in this.CircularWobbleLaserProperties)
+                foreach (LaserRowVM property in this.CircularWobbleLaserProperties)
                 {
                     this.UpdateCircularWobbleLabels(((CircularWobblePattern)wobblePattern).CircularWobbleSubType);
                 }
@@ -1040,12 +1040,12 @@ namespace A
             {
                 case CircularWobbleSubType.ConstantFluence:
                 case CircularWobbleSubType.ConstantOverlap:
-                    foreach (JKJ property in this.CircularWobbleLaserProperties)
+                    foreach (LaserRowVM property in this.CircularWobbleLaserProperties)
                     {
-                        if (property.GetType().Equals(typeof(MKJ)) && ((MKJ)property).Name == MJJ.LaserProperties_WobblePeriod)
+                        if (property.GetType().Equals(typeof(FloatLaserRowVM)) && ((FloatLaserRowVM)property).Name == MJJ.LaserProperties_WobblePeriod)
                         {
-                            ((MKJ)property).WE(MJJ.LaserProperties_Overlap);
-                            foreach (JKJ circularProperty in this.CircularWobbleLaserProperties)
+                            ((FloatLaserRowVM)property).WE(MJJ.LaserProperties_Overlap);
+                            foreach (LaserRowVM circularProperty in this.CircularWobbleLaserProperties)
                             {
                                 circularProperty.BB();
                             }
@@ -1053,12 +1053,12 @@ namespace A
                     }
                     break;
                 case CircularWobbleSubType.ConstantPeriod:
-                    foreach (JKJ property in this.CircularWobbleLaserProperties)
+                    foreach (LaserRowVM property in this.CircularWobbleLaserProperties)
                     {
-                        if (property.GetType().Equals(typeof(MKJ)) && ((MKJ)property).Name == MJJ.LaserProperties_Overlap)
+                        if (property.GetType().Equals(typeof(FloatLaserRowVM)) && ((FloatLaserRowVM)property).Name == MJJ.LaserProperties_Overlap)
                         {
-                            ((MKJ)property).WE(MJJ.LaserProperties_WobblePeriod);
-                            foreach (JKJ circularProperty in this.CircularWobbleLaserProperties)
+                            ((FloatLaserRowVM)property).WE(MJJ.LaserProperties_WobblePeriod);
+                            foreach (LaserRowVM circularProperty in this.CircularWobbleLaserProperties)
                             {
                                 circularProperty.BB();
                             }
@@ -1606,9 +1606,9 @@ namespace A
             this.AddPulseWaveformProperty(MJJ.LaserProperties_PulseWaveform, item => item.LaserPropertiesUIConfig.PulseWaveform, this.SetPulseWaveform);
             // Images show the frequency as pixel frequency and other shapes as modulation
             // frequency; the same setter is used for both.
-            IKJ<string> frequencyNameSwitcher = new IKJ<string>(item => item.Shape is IxtadorImage, MJJ.LaserProperties_PixelFrequency, MJJ.LaserProperties_ModulationFrequency);
+            ConditionalValue<string> frequencyNameSwitcher = new ConditionalValue<string>(item => item.Shape is IxtadorImage, MJJ.LaserProperties_PixelFrequency, MJJ.LaserProperties_ModulationFrequency);
             this.AddGeneralSwitchableProperty(MJJ.LaserProperties_ModulationFrequency, item => item.LaserPropertiesUIConfig.Frequency, this.SetModulationFrequency, frequencyNameSwitcher);
-            IKJ<string> periodNameSwitcher = new IKJ<string>(item => item.Shape is IxtadorImage, MJJ.LaserProperties_PixelPeriod, MJJ.LaserProperties_PulsePeriod);
+            ConditionalValue<string> periodNameSwitcher = new ConditionalValue<string>(item => item.Shape is IxtadorImage, MJJ.LaserProperties_PixelPeriod, MJJ.LaserProperties_PulsePeriod);
             this.AddGeneralSwitchableProperty(MJJ.LaserProperties_PulsePeriod, item => item.LaserPropertiesUIConfig.PulsePeriod, this.SetPulsePeriod, periodNameSwitcher);
             this.AddGeneralFloatProperty(MJJ.LaserProperties_PulseWidth1, item => item.LaserPropertiesUIConfig.PulseWidth1, this.SetPulseWidth1);
             this.AddGeneralFloatProperty(MJJ.LaserProperties_PulseWidth2, item => item.LaserPropertiesUIConfig.PulseWidth2, this.SetPulseWidth2);
@@ -1894,35 +1894,35 @@ namespace A
         /// </summary>
         private void LoadPropertyValues(LaserPropertiesVM aggregate)
         {
-            foreach (JKJ property in this.GeneralLaserProperties)
+            foreach (LaserRowVM property in this.GeneralLaserProperties)
             {
                 property.EB(aggregate);
             }
-            foreach (JKJ property in this.DelayLaserProperties)
+            foreach (LaserRowVM property in this.DelayLaserProperties)
             {
                 property.EB(aggregate);
             }
-            foreach (JKJ property in this.VelocityCompensationLaserProperties)
+            foreach (LaserRowVM property in this.VelocityCompensationLaserProperties)
             {
                 property.EB(aggregate);
             }
-            foreach (JKJ property in this.AccuracyLaserProperties)
+            foreach (LaserRowVM property in this.AccuracyLaserProperties)
             {
                 property.EB(aggregate);
             }
-            foreach (JKJ property in this.LissajousWobbleLaserProperties)
+            foreach (LaserRowVM property in this.LissajousWobbleLaserProperties)
             {
                 property.EB(aggregate);
             }
-            foreach (JKJ property in this.CircularWobbleLaserProperties)
+            foreach (LaserRowVM property in this.CircularWobbleLaserProperties)
             {
                 property.EB(aggregate);
             }
-            foreach (JKJ property in this.TableWobbleLaserProperties)
+            foreach (LaserRowVM property in this.TableWobbleLaserProperties)
             {
                 property.EB(aggregate);
             }
-            foreach (JKJ property in this.WobbleSelectionLaserProperties)
+            foreach (LaserRowVM property in this.WobbleSelectionLaserProperties)
             {
                 property.EB(aggregate);
             }
@@ -1933,35 +1933,35 @@ namespace A
 
         private void ResetPropertyValues()
         {
-            foreach (JKJ property in this.GeneralLaserProperties)
+            foreach (LaserRowVM property in this.GeneralLaserProperties)
             {
                 property.CB();
             }
-            foreach (JKJ property in this.LissajousWobbleLaserProperties)
+            foreach (LaserRowVM property in this.LissajousWobbleLaserProperties)
             {
                 property.CB();
             }
-            foreach (JKJ property in this.CircularWobbleLaserProperties)
+            foreach (LaserRowVM property in this.CircularWobbleLaserProperties)
             {
                 property.CB();
             }
-            foreach (JKJ property in this.TableWobbleLaserProperties)
+            foreach (LaserRowVM property in this.TableWobbleLaserProperties)
             {
                 property.CB();
             }
-            foreach (JKJ property in this.WobbleSelectionLaserProperties)
+            foreach (LaserRowVM property in this.WobbleSelectionLaserProperties)
             {
                 property.CB();
             }
-            foreach (JKJ property in this.DelayLaserProperties)
+            foreach (LaserRowVM property in this.DelayLaserProperties)
             {
                 property.CB();
             }
-            foreach (JKJ property in this.VelocityCompensationLaserProperties)
+            foreach (LaserRowVM property in this.VelocityCompensationLaserProperties)
             {
                 property.CB();
             }
-            foreach (JKJ property in this.AccuracyLaserProperties)
+            foreach (LaserRowVM property in this.AccuracyLaserProperties)
             {
                 property.CB();
             }
@@ -1977,11 +1977,11 @@ namespace A
         private void ResetPropertyDefaults()
         {
             this.ResetPropertyValues();
-            foreach (JKJ property in this.GeneralLaserProperties)
+            foreach (LaserRowVM property in this.GeneralLaserProperties)
             {
                 property.DB();
             }
-            foreach (JKJ property in this.WobbleSelectionLaserProperties)
+            foreach (LaserRowVM property in this.WobbleSelectionLaserProperties)
             {
                 property.DB();
             }

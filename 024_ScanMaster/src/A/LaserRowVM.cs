@@ -13,9 +13,9 @@ namespace A
     /// Holds two alternative values and the test on the selection that picks between them.
     /// TrueValue is used when Condition returns true, FalseValue otherwise.
     /// </summary>
-    internal class IKJ<T0>
+    internal class ConditionalValue<T0>
     {
-        public IKJ(Func<LaserPropertiesVM, bool> condition, T0 trueValue, T0 falseValue)
+        public ConditionalValue(Func<LaserPropertiesVM, bool> condition, T0 trueValue, T0 falseValue)
         {
             Condition = condition;
             TrueValue = trueValue;
@@ -33,9 +33,9 @@ namespace A
     /// Base for one row of the laser settings panel. EB loads the row from the selection, CB calls
     /// B on the row's data, and BB raises change notifications so the view rereads the row.
     /// </summary>
-    internal abstract class JKJ : PropertyStoreViewModelBase
+    internal abstract class LaserRowVM : PropertyStoreViewModelBase
     {
-        protected JKJ()
+        protected LaserRowVM()
         {
         }
 
@@ -58,14 +58,14 @@ namespace A
         internal abstract void EB(LaserPropertiesVM source);
     }
 
-    internal abstract class KKJ<T0> : JKJ where T0 : struct
+    internal abstract class LaserValueRowVM<T0> : LaserRowVM where T0 : struct
     {
         /// <summary>
         /// Getter reads the row's config from the selection. Setter writes an edited value back to
         /// a shape's laser properties. DataProperty holds the loaded state that the bound
         /// properties read from.
         /// </summary>
-        public KKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<T0>> getter, Action<IxtadorShape, LaserProperties, T0> setter, LaserRowState<T0> dataProperty)
+        public LaserValueRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<T0>> getter, Action<IxtadorShape, LaserProperties, T0> setter, LaserRowState<T0> dataProperty)
         {
             LaserPropertiesVM = laserPropertiesVM;
             Name = name;
@@ -140,9 +140,9 @@ namespace A
     /// <summary>
     /// Yes/no row. An edited value is passed to the owning view model with the row's setter.
     /// </summary>
-    internal class LKJ : KKJ<bool>
+    internal class BoolLaserRowVM : LaserValueRowVM<bool>
     {
-        public LKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new BoolLaserRowState())
+        public BoolLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new BoolLaserRowState())
         {
             this.boolPropertyData = (DataProperty as BoolLaserRowState);
         }
@@ -172,9 +172,9 @@ namespace A
     /// Decimal row with limits. The subclasses cast DataProperty back to its concrete type once in
     /// the constructor, so the getters avoid repeated casts.
     /// </summary>
-    internal class MKJ : KKJ<float>
+    internal class FloatLaserRowVM : LaserValueRowVM<float>
     {
-        public MKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter) : base(laserPropertiesVM, name, getter, setter, new FloatLaserRowState())
+        public FloatLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter) : base(laserPropertiesVM, name, getter, setter, new FloatLaserRowState())
         {
             this.floatPropertyData = (DataProperty as FloatLaserRowState);
         }
@@ -248,9 +248,9 @@ namespace A
     /// <summary>
     /// Decimal row whose label depends on the selection.
     /// </summary>
-    internal class NKJ : MKJ
+    internal class SwitchedNameFloatLaserRowVM : FloatLaserRowVM
     {
-        public NKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter, IKJ<string> nameCondition) : base(laserPropertiesVM, name, getter, setter)
+        public SwitchedNameFloatLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter, ConditionalValue<string> nameCondition) : base(laserPropertiesVM, name, getter, setter)
         {
             this.nameCondition = nameCondition;
         }
@@ -276,12 +276,12 @@ namespace A
             base.RaisePropertyChanged<string>(() => this.Name);
         }
 
-        private IKJ<string> nameCondition;
+        private ConditionalValue<string> nameCondition;
     }
 
-    internal class OKJ : KKJ<int>
+    internal class IntLaserRowVM : LaserValueRowVM<int>
     {
-        public OKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IntLaserRowState())
+        public IntLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IntLaserRowState())
         {
             this.IntPropertyData = (DataProperty as IntLaserRowState);
         }
@@ -351,9 +351,9 @@ namespace A
     /// Pulse waveform row. It offers the waveform choices and reports a loaded value that matches
     /// none of them.
     /// </summary>
-    internal class PKJ : KKJ<int>
+    internal class PulseWaveformLaserRowVM : LaserValueRowVM<int>
     {
-        public PKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IntLaserRowState())
+        public PulseWaveformLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IntLaserRowState())
         {
             this.IntPropertyData = (DataProperty as IntLaserRowState);
         }
@@ -481,9 +481,9 @@ namespace A
     /// Velocity compensation mode row (its help command on the base). An edit is passed to the
     /// owning view model with the row's setter.
     /// </summary>
-    internal class RKJ : KKJ<VelocityCompensationMode>
+    internal class VelocityCompensationLaserRowVM : LaserValueRowVM<VelocityCompensationMode>
     {
-        public RKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<VelocityCompensationMode>> getter, Action<IxtadorShape, LaserProperties, VelocityCompensationMode> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<VelocityCompensationMode>())
+        public VelocityCompensationLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<VelocityCompensationMode>> getter, Action<IxtadorShape, LaserProperties, VelocityCompensationMode> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<VelocityCompensationMode>())
         {
         }
 
@@ -509,9 +509,9 @@ namespace A
     /// <summary>
     /// Wobble pattern type row (its edit command on the base).
     /// </summary>
-    internal class SKJ : KKJ<WobblePatternType>
+    internal class WobblePatternTypeLaserRowVM : LaserValueRowVM<WobblePatternType>
     {
-        public SKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<WobblePatternType>> getter, Action<IxtadorShape, LaserProperties, WobblePatternType> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<WobblePatternType>())
+        public WobblePatternTypeLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<WobblePatternType>> getter, Action<IxtadorShape, LaserProperties, WobblePatternType> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<WobblePatternType>())
         {
         }
 
@@ -535,11 +535,11 @@ namespace A
     }
 
     /// <summary>
-    /// Enable wobble row (its show patterns command on the base); unlike LKJ its value is edited.
+    /// Enable wobble row (its show patterns command on the base); unlike BoolLaserRowVM its value is edited.
     /// </summary>
-    internal class TKJ : KKJ<bool>
+    internal class EnableWobbleLaserRowVM : LaserValueRowVM<bool>
     {
-        public TKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new BoolLaserRowState())
+        public EnableWobbleLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new BoolLaserRowState())
         {
         }
 
@@ -565,9 +565,9 @@ namespace A
     /// <summary>
     /// Circular wobble sub-type row.
     /// </summary>
-    internal class UKJ : KKJ<CircularWobbleSubType>
+    internal class CircularWobbleSubTypeLaserRowVM : LaserValueRowVM<CircularWobbleSubType>
     {
-        public UKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<CircularWobbleSubType>> getter, Action<IxtadorShape, LaserProperties, CircularWobbleSubType> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<CircularWobbleSubType>())
+        public CircularWobbleSubTypeLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<CircularWobbleSubType>> getter, Action<IxtadorShape, LaserProperties, CircularWobbleSubType> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<CircularWobbleSubType>())
         {
         }
 
