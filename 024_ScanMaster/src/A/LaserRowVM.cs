@@ -30,8 +30,8 @@ namespace A
     }
 
     /// <summary>
-    /// Base for one row of the laser settings panel. EB loads the row from the selection, CB calls
-    /// B on the row's data, and BB raises change notifications so the view rereads the row.
+    /// Base for one row of the laser settings panel. AddValueFrom loads the row from the selection, ResetValue calls
+    /// Reset on the row's data, and RaiseRowChanged raises change notifications so the view rereads the row.
     /// </summary>
     internal abstract class LaserRowVM : PropertyStoreViewModelBase
     {
@@ -47,15 +47,15 @@ namespace A
         /// Does nothing by default. Rows whose choice list depends on the laser settings override
         /// it to rebuild that list.
         /// </summary>
-        internal virtual void DB()
+        internal virtual void RebuildChoices()
         {
         }
 
-        internal abstract void BB();
+        internal abstract void RaiseRowChanged();
 
-        internal abstract void CB();
+        internal abstract void ResetValue();
 
-        internal abstract void EB(LaserPropertiesVM source);
+        internal abstract void AddValueFrom(LaserPropertiesVM source);
     }
 
     internal abstract class LaserValueRowVM<T0> : LaserRowVM where T0 : struct
@@ -118,19 +118,19 @@ namespace A
         }
 
         /// <summary>
-        /// Only loads the data. The view sees the change once BB raises the notifications.
+        /// Only loads the data. The view sees the change once RaiseRowChanged raises the notifications.
         /// </summary>
-        internal override void EB(LaserPropertiesVM source)
+        internal override void AddValueFrom(LaserPropertiesVM source)
         {
             this.DataProperty.Add(this.Getter(source));
         }
 
-        internal override void CB()
+        internal override void ResetValue()
         {
             this.DataProperty.Reset();
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
             base.RaisePropertyChanged<bool>(() => this.IsVisible);
             base.RaisePropertyChanged<bool>(() => this.IsEnabled);
@@ -159,9 +159,9 @@ namespace A
             }
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<bool?>(() => this.Value);
         }
 
@@ -225,19 +225,19 @@ namespace A
             }
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<float?>(() => this.Value);
             base.RaisePropertyChanged<bool>(() => this.CanSetMaximum);
             base.RaisePropertyChanged<bool>(() => this.CanSetMinimum);
             base.RaisePropertyChanged<float>(() => this.Max);
             base.RaisePropertyChanged<float>(() => this.Min);
-            // Name is raised as well, because WE can rename the row.
+            // Name is raised as well, because SetName can rename the row.
             base.RaisePropertyChanged<string>(() => this.Name);
         }
 
-        public void WE(string name)
+        public void SetName(string name)
         {
             this.Name = name;
         }
@@ -255,7 +255,7 @@ namespace A
             this.nameCondition = nameCondition;
         }
 
-        internal override void EB(LaserPropertiesVM source)
+        internal override void AddValueFrom(LaserPropertiesVM source)
         {
             // The label is chosen before the base load, so the name and the data both come from
             // the same source.
@@ -267,12 +267,12 @@ namespace A
             {
                 base.Name = this.nameCondition.FalseValue;
             }
-            base.EB(source);
+            base.AddValueFrom(source);
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<string>(() => this.Name);
         }
 
@@ -336,9 +336,9 @@ namespace A
             }
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<int?>(() => this.Value);
             base.RaisePropertyChanged<bool>(() => this.CanSetMaximum);
             base.RaisePropertyChanged<bool>(() => this.CanSetMinimum);
@@ -416,28 +416,28 @@ namespace A
         /// Base load first, then Value is overwritten with the source's PulseWaveform. Reversing
         /// the order would let the base load replace the waveform value.
         /// </summary>
-        internal override void EB(LaserPropertiesVM source)
+        internal override void AddValueFrom(LaserPropertiesVM source)
         {
-            base.EB(source);
+            base.AddValueFrom(source);
             this.IntPropertyData.Value = new int?(source.LaserPropertiesUIConfig.PulseWaveform.Value);
             this.CWModeChecked = source.LaserPropertiesUIConfig.CWMode.Value;
-            // These are raised here rather than in BB, because BB only raises the base
+            // These are raised here rather than in RaiseRowChanged, because RaiseRowChanged only raises the base
             // notifications for this row.
             base.RaisePropertyChanged<int?>(() => this.Value);
             base.RaisePropertyChanged<string>(() => this.CWModePulseWaveform);
             base.RaisePropertyChanged<string>(() => this.IntChoiceValueError);
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
         }
 
         /// <summary>
         /// The existing list is passed in and the result replaces it. Choices, the value and the
         /// error are then raised, since all of them depend on the list.
         /// </summary>
-        internal override void DB()
+        internal override void RebuildChoices()
         {
             this.pulseWaveforms = LaserPropertyUtil.GetPulseWaveforms(this.pulseWaveforms, base.LaserPropertiesVM.LaserSettings, ROK.A(3208) != 0);
             base.RaisePropertyChanged<IEnumerable<KeyValuePair<int, string>>>(() => this.Choices);
@@ -499,9 +499,9 @@ namespace A
             }
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<VelocityCompensationMode?>(() => this.Value);
         }
     }
@@ -527,9 +527,9 @@ namespace A
             }
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<WobblePatternType?>(() => this.Value);
         }
     }
@@ -555,9 +555,9 @@ namespace A
             }
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<bool?>(() => this.Value);
         }
     }
@@ -583,9 +583,9 @@ namespace A
             }
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<CircularWobbleSubType?>(() => this.Value);
         }
     }

@@ -510,35 +510,35 @@ namespace A
         {
             foreach (LaserRowVM property in this.GeneralLaserProperties)
             {
-                property.BB();
+                property.RaiseRowChanged();
             }
             foreach (LaserRowVM property in this.LissajousWobbleLaserProperties)
             {
-                property.BB();
+                property.RaiseRowChanged();
             }
             foreach (LaserRowVM property in this.TableWobbleLaserProperties)
             {
-                property.BB();
+                property.RaiseRowChanged();
             }
             foreach (LaserRowVM property in this.CircularWobbleLaserProperties)
             {
-                property.BB();
+                property.RaiseRowChanged();
             }
             foreach (LaserRowVM property in this.WobbleSelectionLaserProperties)
             {
-                property.BB();
+                property.RaiseRowChanged();
             }
             foreach (LaserRowVM property in this.DelayLaserProperties)
             {
-                property.BB();
+                property.RaiseRowChanged();
             }
             foreach (LaserRowVM property in this.VelocityCompensationLaserProperties)
             {
-                property.BB();
+                property.RaiseRowChanged();
             }
             foreach (LaserRowVM property in this.AccuracyLaserProperties)
             {
-                property.BB();
+                property.RaiseRowChanged();
             }
         }
 
@@ -1044,10 +1044,10 @@ namespace A
                     {
                         if (property.GetType().Equals(typeof(FloatLaserRowVM)) && ((FloatLaserRowVM)property).Name == MJJ.LaserProperties_WobblePeriod)
                         {
-                            ((FloatLaserRowVM)property).WE(MJJ.LaserProperties_Overlap);
+                            ((FloatLaserRowVM)property).SetName(MJJ.LaserProperties_Overlap);
                             foreach (LaserRowVM circularProperty in this.CircularWobbleLaserProperties)
                             {
-                                circularProperty.BB();
+                                circularProperty.RaiseRowChanged();
                             }
                         }
                     }
@@ -1057,10 +1057,10 @@ namespace A
                     {
                         if (property.GetType().Equals(typeof(FloatLaserRowVM)) && ((FloatLaserRowVM)property).Name == MJJ.LaserProperties_Overlap)
                         {
-                            ((FloatLaserRowVM)property).WE(MJJ.LaserProperties_WobblePeriod);
+                            ((FloatLaserRowVM)property).SetName(MJJ.LaserProperties_WobblePeriod);
                             foreach (LaserRowVM circularProperty in this.CircularWobbleLaserProperties)
                             {
-                                circularProperty.BB();
+                                circularProperty.RaiseRowChanged();
                             }
                         }
                     }
@@ -1896,35 +1896,35 @@ namespace A
         {
             foreach (LaserRowVM property in this.GeneralLaserProperties)
             {
-                property.EB(aggregate);
+                property.AddValueFrom(aggregate);
             }
             foreach (LaserRowVM property in this.DelayLaserProperties)
             {
-                property.EB(aggregate);
+                property.AddValueFrom(aggregate);
             }
             foreach (LaserRowVM property in this.VelocityCompensationLaserProperties)
             {
-                property.EB(aggregate);
+                property.AddValueFrom(aggregate);
             }
             foreach (LaserRowVM property in this.AccuracyLaserProperties)
             {
-                property.EB(aggregate);
+                property.AddValueFrom(aggregate);
             }
             foreach (LaserRowVM property in this.LissajousWobbleLaserProperties)
             {
-                property.EB(aggregate);
+                property.AddValueFrom(aggregate);
             }
             foreach (LaserRowVM property in this.CircularWobbleLaserProperties)
             {
-                property.EB(aggregate);
+                property.AddValueFrom(aggregate);
             }
             foreach (LaserRowVM property in this.TableWobbleLaserProperties)
             {
-                property.EB(aggregate);
+                property.AddValueFrom(aggregate);
             }
             foreach (LaserRowVM property in this.WobbleSelectionLaserProperties)
             {
-                property.EB(aggregate);
+                property.AddValueFrom(aggregate);
             }
             this.useParentSettingsState.Add(aggregate.UseParentSettings);
             this.useVariableState.Add(!string.IsNullOrEmpty(aggregate.LaserVariable));
@@ -1935,35 +1935,35 @@ namespace A
         {
             foreach (LaserRowVM property in this.GeneralLaserProperties)
             {
-                property.CB();
+                property.ResetValue();
             }
             foreach (LaserRowVM property in this.LissajousWobbleLaserProperties)
             {
-                property.CB();
+                property.ResetValue();
             }
             foreach (LaserRowVM property in this.CircularWobbleLaserProperties)
             {
-                property.CB();
+                property.ResetValue();
             }
             foreach (LaserRowVM property in this.TableWobbleLaserProperties)
             {
-                property.CB();
+                property.ResetValue();
             }
             foreach (LaserRowVM property in this.WobbleSelectionLaserProperties)
             {
-                property.CB();
+                property.ResetValue();
             }
             foreach (LaserRowVM property in this.DelayLaserProperties)
             {
-                property.CB();
+                property.ResetValue();
             }
             foreach (LaserRowVM property in this.VelocityCompensationLaserProperties)
             {
-                property.CB();
+                property.ResetValue();
             }
             foreach (LaserRowVM property in this.AccuracyLaserProperties)
             {
-                property.CB();
+                property.ResetValue();
             }
             this.useParentSettingsState.Reset();
             this.useVariableState.Reset();
@@ -1979,11 +1979,11 @@ namespace A
             this.ResetPropertyValues();
             foreach (LaserRowVM property in this.GeneralLaserProperties)
             {
-                property.DB();
+                property.RebuildChoices();
             }
             foreach (LaserRowVM property in this.WobbleSelectionLaserProperties)
             {
-                property.DB();
+                property.RebuildChoices();
             }
         }
 
