@@ -82,8 +82,8 @@ namespace Tests.ScanMasterPart
             var binder = new IxtadorLaserPropertyBinder(null, null, null);
             binder.LaserPropertyChanged(stack);
             binder.ScanImagePropertyChanged(image);
-            YKJ panel = Panel(new Binder(binder), Path.GetTempPath());
-            typeof(YKJ).GetProperty("SelectedLayer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, layer);
+            LaserPropertiesPanelVM panel = Panel(new Binder(binder), Path.GetTempPath());
+            typeof(LaserPropertiesPanelVM).GetProperty("SelectedLayer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, layer);
             Assert.Null(LaserPropertiesUtilityFunctions.GetLayerLaserProperties(layer));
 
             StopsAtTheLibrarysHiddenNames(panel, () => panel.UseParentSettings = false);
@@ -126,7 +126,7 @@ namespace Tests.ScanMasterPart
                 binder.LaserPropertyChanged(stack);
                 binder.ScanImagePropertyChanged(image);
                 var service = new Binder(binder);
-                YKJ panel = Panel(service, library);
+                LaserPropertiesPanelVM panel = Panel(service, library);
 
                 MaterialLibrarySaveVM save = null;
                 service.Save = properties => save = new MaterialLibrarySaveVM(null, new ProjectSettings(), properties, image.ShapeDocument.Units);
@@ -160,7 +160,7 @@ namespace Tests.ScanMasterPart
 
                 // The continuous wave row as the panel makes its rows (its label is hidden).
                 Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> config = item => item.LaserPropertiesUIConfig.CWMode;
-                Delegate setCWMode = typeof(YKJ).GetMethod("SetCWMode", BindingFlags.NonPublic | BindingFlags.Instance).CreateDelegate(typeof(Action<IxtadorShape, LaserProperties, bool>), panel);
+                Delegate setCWMode = typeof(LaserPropertiesPanelVM).GetMethod("SetCWMode", BindingFlags.NonPublic | BindingFlags.Instance).CreateDelegate(typeof(Action<IxtadorShape, LaserProperties, bool>), panel);
                 Call(panel, "AddGeneralBoolProperty", "CW", config, setCWMode);
                 StopsAtTheLibrarysHiddenNames(panel, () => panel.WE(new[] { third }));
                 BoolLaserRowVM continuousWave = panel.GeneralLaserProperties.OfType<BoolLaserRowVM>().Single();
@@ -192,7 +192,7 @@ namespace Tests.ScanMasterPart
             binder.LaserPropertyChanged(new UndoRedoStack());
             binder.ScanImagePropertyChanged(image);
             var service = new Binder(binder);
-            YKJ panel = Panel(service, Path.GetTempPath());
+            LaserPropertiesPanelVM panel = Panel(service, Path.GetTempPath());
             LaserVariableEditorVM editor = null;
             service.VariableEditor = (unit, properties, name) => editor = new LaserVariableEditorVM(service.Service, properties, name);
 
@@ -213,7 +213,7 @@ namespace Tests.ScanMasterPart
             Assert.Contains(variable, panel.ActiveVariables);
             // The list's choice compares names with a hidden constant (ROK); the setter's step after it.
             Assert.Contains("ROK", Assert.ThrowsAny<Exception>(() => panel.LaserVariable = "Cut-1").StackTrace);
-            Delegate setLaserVariable = typeof(YKJ).GetMethod("SetLaserVariable", BindingFlags.NonPublic | BindingFlags.Instance).CreateDelegate(typeof(Action<IxtadorShape, LaserProperties, string>), panel);
+            Delegate setLaserVariable = typeof(LaserPropertiesPanelVM).GetMethod("SetLaserVariable", BindingFlags.NonPublic | BindingFlags.Instance).CreateDelegate(typeof(Action<IxtadorShape, LaserProperties, string>), panel);
             StopsAtTheLibrarysHiddenNames(panel, () => panel.WE((Action<IxtadorShape, LaserProperties, string>)setLaserVariable, "Cut-1"));
             LaserProperties chosen = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(second);
             Assert.Equal("Cut-1", chosen.VariableName);
@@ -277,11 +277,11 @@ namespace Tests.ScanMasterPart
 
         // The panel as its constructor leaves it, over the given binder and library folder (the
         // constructor reads the folder's hidden name; the rows' labels are hidden too).
-        private static YKJ Panel(Binder binder, string library)
+        private static LaserPropertiesPanelVM Panel(Binder binder, string library)
         {
-            var panel = Uninitialized<YKJ>();
+            var panel = Uninitialized<LaserPropertiesPanelVM>();
             Set(typeof(PropertyStoreViewModelBase), panel, "_store", new Dictionary<string, object>());
-            foreach (FieldInfo field in typeof(YKJ).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+            foreach (FieldInfo field in typeof(LaserPropertiesPanelVM).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
             {
                 if (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(ObservableCollection<>) || field.FieldType == typeof(SharedFlagState) || field.FieldType == typeof(SharedTextState))
                 {
@@ -290,18 +290,18 @@ namespace Tests.ScanMasterPart
             }
             panel.Items = new ObservableCollection<MaterialLibraryMenuItemVM>();
             panel.FolderItems = new ObservableCollection<MaterialLibraryFolderVM>();
-            Set(typeof(YKJ), panel, "materialLibraryPath", library);
-            typeof(YKJ).GetProperty("LaserPropertyBinderService").SetValue(panel, binder.Service);
+            Set(typeof(LaserPropertiesPanelVM), panel, "materialLibraryPath", library);
+            typeof(LaserPropertiesPanelVM).GetProperty("LaserPropertyBinderService").SetValue(panel, binder.Service);
             return panel;
         }
 
         // The panel's refresh ends by reading its library again, whose profile file pattern is a
         // hidden string; the refresh flag it clears after that is cleared here.
-        private static void StopsAtTheLibrarysHiddenNames(YKJ panel, Action action)
+        private static void StopsAtTheLibrarysHiddenNames(LaserPropertiesPanelVM panel, Action action)
         {
             var stop = Assert.Throws<NullReferenceException>(action);
             Assert.Contains("QOK", stop.StackTrace);
-            Set(typeof(YKJ), panel, "isRefreshing", false);
+            Set(typeof(LaserPropertiesPanelVM), panel, "isRefreshing", false);
         }
 
         private static IxtadorShape Line(ScanImage image)
@@ -312,11 +312,11 @@ namespace Tests.ScanMasterPart
             return line;
         }
 
-        private static void Call(YKJ panel, string method, params object[] args)
+        private static void Call(LaserPropertiesPanelVM panel, string method, params object[] args)
         {
             try
             {
-                typeof(YKJ).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, args);
+                typeof(LaserPropertiesPanelVM).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, args);
             }
             catch (TargetInvocationException e)
             {

@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests.ScanMasterDesignerFramework
 {
     /// <summary>
-    /// The laser panel's continuous wave switch (YKJ.SetCWMode): the waveform and frequency each
+    /// The laser panel's continuous wave switch (LaserPropertiesPanelVM.SetCWMode): the waveform and frequency each
     /// mode starts with, and the panel's CW check, which compares the waveform with the CW one.
     /// </summary>
     public class PulseWaveformTests

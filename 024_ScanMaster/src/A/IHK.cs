@@ -67,7 +67,7 @@ namespace A
 
          ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.PropertyPageTwoDViewModel PropertyPage { get; }
 
-         YKJ LaserPropertiesVM { get; }
+         LaserPropertiesPanelVM LaserPropertiesVM { get; }
 
          void RefreshShapeTree();
 

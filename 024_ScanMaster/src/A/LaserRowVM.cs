@@ -65,7 +65,7 @@ namespace A
         /// a shape's laser properties. DataProperty holds the loaded state that the bound
         /// properties read from.
         /// </summary>
-        public LaserValueRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<T0>> getter, Action<IxtadorShape, LaserProperties, T0> setter, LaserRowState<T0> dataProperty)
+        public LaserValueRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<T0>> getter, Action<IxtadorShape, LaserProperties, T0> setter, LaserRowState<T0> dataProperty)
         {
             LaserPropertiesVM = laserPropertiesVM;
             Name = name;
@@ -80,7 +80,7 @@ namespace A
 
         protected LaserRowState<T0> DataProperty { get; private set; }
 
-        protected YKJ LaserPropertiesVM { get; private set; }
+        protected LaserPropertiesPanelVM LaserPropertiesVM { get; private set; }
 
         public string Name { get; protected set; }
 
@@ -142,7 +142,7 @@ namespace A
     /// </summary>
     internal class BoolLaserRowVM : LaserValueRowVM<bool>
     {
-        public BoolLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new BoolLaserRowState())
+        public BoolLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new BoolLaserRowState())
         {
             this.boolPropertyData = (DataProperty as BoolLaserRowState);
         }
@@ -174,7 +174,7 @@ namespace A
     /// </summary>
     internal class FloatLaserRowVM : LaserValueRowVM<float>
     {
-        public FloatLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter) : base(laserPropertiesVM, name, getter, setter, new FloatLaserRowState())
+        public FloatLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter) : base(laserPropertiesVM, name, getter, setter, new FloatLaserRowState())
         {
             this.floatPropertyData = (DataProperty as FloatLaserRowState);
         }
@@ -250,7 +250,7 @@ namespace A
     /// </summary>
     internal class SwitchedNameFloatLaserRowVM : FloatLaserRowVM
     {
-        public SwitchedNameFloatLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter, ConditionalValue<string> nameCondition) : base(laserPropertiesVM, name, getter, setter)
+        public SwitchedNameFloatLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter, ConditionalValue<string> nameCondition) : base(laserPropertiesVM, name, getter, setter)
         {
             this.nameCondition = nameCondition;
         }
@@ -281,7 +281,7 @@ namespace A
 
     internal class IntLaserRowVM : LaserValueRowVM<int>
     {
-        public IntLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IntLaserRowState())
+        public IntLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IntLaserRowState())
         {
             this.IntPropertyData = (DataProperty as IntLaserRowState);
         }
@@ -353,7 +353,7 @@ namespace A
     /// </summary>
     internal class PulseWaveformLaserRowVM : LaserValueRowVM<int>
     {
-        public PulseWaveformLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IntLaserRowState())
+        public PulseWaveformLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IntLaserRowState())
         {
             this.IntPropertyData = (DataProperty as IntLaserRowState);
         }
@@ -483,7 +483,7 @@ namespace A
     /// </summary>
     internal class VelocityCompensationLaserRowVM : LaserValueRowVM<VelocityCompensationMode>
     {
-        public VelocityCompensationLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<VelocityCompensationMode>> getter, Action<IxtadorShape, LaserProperties, VelocityCompensationMode> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<VelocityCompensationMode>())
+        public VelocityCompensationLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<VelocityCompensationMode>> getter, Action<IxtadorShape, LaserProperties, VelocityCompensationMode> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<VelocityCompensationMode>())
         {
         }
 
@@ -511,7 +511,7 @@ namespace A
     /// </summary>
     internal class WobblePatternTypeLaserRowVM : LaserValueRowVM<WobblePatternType>
     {
-        public WobblePatternTypeLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<WobblePatternType>> getter, Action<IxtadorShape, LaserProperties, WobblePatternType> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<WobblePatternType>())
+        public WobblePatternTypeLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<WobblePatternType>> getter, Action<IxtadorShape, LaserProperties, WobblePatternType> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<WobblePatternType>())
         {
         }
 
@@ -539,7 +539,7 @@ namespace A
     /// </summary>
     internal class EnableWobbleLaserRowVM : LaserValueRowVM<bool>
     {
-        public EnableWobbleLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new BoolLaserRowState())
+        public EnableWobbleLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new BoolLaserRowState())
         {
         }
 
@@ -567,7 +567,7 @@ namespace A
     /// </summary>
     internal class CircularWobbleSubTypeLaserRowVM : LaserValueRowVM<CircularWobbleSubType>
     {
-        public CircularWobbleSubTypeLaserRowVM(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<CircularWobbleSubType>> getter, Action<IxtadorShape, LaserProperties, CircularWobbleSubType> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<CircularWobbleSubType>())
+        public CircularWobbleSubTypeLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<CircularWobbleSubType>> getter, Action<IxtadorShape, LaserProperties, CircularWobbleSubType> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<CircularWobbleSubType>())
         {
         }
 

@@ -1164,7 +1164,7 @@ namespace A
 
         public ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.PropertyPageTwoDViewModel PropertyPage => ScanImageVM.PropertyPage;
 
-        public YKJ LaserPropertiesVM => ScanImageVM.LaserPropertiesVM;
+        public LaserPropertiesPanelVM LaserPropertiesVM => ScanImageVM.LaserPropertiesVM;
 
         public void RefreshShapeTree()
         {

@@ -13,7 +13,7 @@ namespace A
 
    
     /// <summary>
-    /// What the laser panel (YKJ) asks of the image it edits: the image's document, laser settings
+    /// What the laser panel (LaserPropertiesPanelVM) asks of the image it edits: the image's document, laser settings
     /// and variables, and the undoable changes of shapes, layers and the image's own laser
     /// properties (the image's laser property binder implements it).
     /// </summary>

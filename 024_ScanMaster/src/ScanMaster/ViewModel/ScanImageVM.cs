@@ -33,7 +33,7 @@ using ScanMasterDesigner.Framework.Extensions;
 using ScanMasterDesigner.Framework.Wpf;
 using ScanMasterDesigner.Framework.Wpf.Controls;
 using ScanMasterDesigner.Framework.Wpf.Controls.Docking;
-using LaserPropertiesVM = A.YKJ;
+using LaserPropertiesVM = A.LaserPropertiesPanelVM;
 using ScanMasterDesigner.License;
 using ScanMasterDesigner.Framework.Wpf.Controls.Ribbon;
 using ScanMasterDesigner.Framework.UsersAndGroups;

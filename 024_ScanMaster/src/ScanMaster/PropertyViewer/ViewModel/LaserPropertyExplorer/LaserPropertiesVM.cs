@@ -16,7 +16,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
     {
         private LaserPropertiesUIConfig _laserPropertiesUIConfig;
         private readonly IEnumerable<int> _waveformValues = LaserPropertyUtil.GetPulseWaveforms();
-        private YKJ _laserMaterialVM;
+        private LaserPropertiesPanelVM _laserMaterialVM;
         private IxtadorShape _shape;
         private IxtadorLayer _layer;
         private bool _useParentSettings;
@@ -27,7 +27,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
         /// The material view model supplies the binder service, so it must be set before Bind is
         /// called.
         /// </summary>
-        public LaserPropertiesVM(YKJ laserMaterialVM)
+        public LaserPropertiesVM(LaserPropertiesPanelVM laserMaterialVM)
         {
             this._laserMaterialVM = laserMaterialVM;
             this._laserPropertiesUIConfig = new LaserPropertiesUIConfig();

@@ -24,9 +24,9 @@ using UnitType = Ixtador.Framework.UnitType;
 
 namespace A
 {
-    internal class YKJ : PropertyStoreViewModelBase, ILaserPropertyViewService, IMaterialLibraryViewService
+    internal class LaserPropertiesPanelVM : PropertyStoreViewModelBase, ILaserPropertyViewService, IMaterialLibraryViewService
     {
-        public YKJ(ZKJ A)
+        public LaserPropertiesPanelVM(ZKJ A)
         {
             // The library root is fixed at construction; the loaders below scan it immediately, so
             // the folder is read on creation.
@@ -330,7 +330,7 @@ namespace A
                 Action execute = new Action(this.ExecutePasteLaserProperties);
                 // CanExecute reads the clipboard each time it is queried, so paste enables as soon
                 // as a profile is copied anywhere in the process.
-                Func<bool> canExecute = () => YKJ.CanPasteLaserProperties();
+                Func<bool> canExecute = () => LaserPropertiesPanelVM.CanPasteLaserProperties();
                 return new DelegateCommand(execute, canExecute);
             }
         }
@@ -1634,8 +1634,8 @@ namespace A
                     }
                 }
             });
-            this.AddDelayFloatProperty(MJJ.LaserProperties_LaserPipelineDelay, item => item.LaserPropertiesUIConfig.PipelineDelay, (shape, properties, value) => properties.PipelineDelay = value, new DelegateCommand(() => YKJ.ShowPipelineDelayHelp()));
-            this.AddVelocityCompensationModeProperty(MJJ.LaserProperties_Mode, item => item.LaserPropertiesUIConfig.VelocityCompensationMode, (shape, properties, value) => properties.VelocityCompensationMode = value, new DelegateCommand(() => YKJ.ShowVelocityCompensationHelp()));
+            this.AddDelayFloatProperty(MJJ.LaserProperties_LaserPipelineDelay, item => item.LaserPropertiesUIConfig.PipelineDelay, (shape, properties, value) => properties.PipelineDelay = value, new DelegateCommand(() => LaserPropertiesPanelVM.ShowPipelineDelayHelp()));
+            this.AddVelocityCompensationModeProperty(MJJ.LaserProperties_Mode, item => item.LaserPropertiesUIConfig.VelocityCompensationMode, (shape, properties, value) => properties.VelocityCompensationMode = value, new DelegateCommand(() => LaserPropertiesPanelVM.ShowVelocityCompensationHelp()));
             this.AddVelocityCompensationProperty(MJJ.LaserProperties_Limit, item => item.LaserPropertiesUIConfig.VelocityCompensationLimit, (shape, properties, value) => properties.VelocityCompensationLimit = value);
             this.AddVelocityCompensationProperty(MJJ.LaserProperties_Aggressiveness, item => item.LaserPropertiesUIConfig.VelocityCompensationAggressiveness, (shape, properties, value) => properties.VelocityCompensationAggressiveness = value);
             this.AddAccuracyProperty(LaserPropertyUtil.GetMaxRadialErrorText(this.LaserPropertyBinderService.ShapeDocument.Units), item => item.LaserPropertiesUIConfig.MaxRadialError, (shape, properties, value) => properties.MaxRadialError = value);
