@@ -372,7 +372,7 @@ namespace A
     /// Handles a script command of the scan document the step runs; true when the step took it.
     /// A step that runs no script takes none.
     /// </summary>
-    internal virtual bool WC(WelveVex.ScanDevice.ScanDocument document, WelveVex.ScanDevice.Base.ScriptCommandEventArgs e)
+    internal virtual bool HandleScriptCommand(WelveVex.ScanDevice.ScanDocument document, WelveVex.ScanDevice.Base.ScriptCommandEventArgs e)
     {
       return false;
     }

@@ -353,7 +353,7 @@ namespace A
         /// <summary>
         /// Handles a script command received from the scan document.
         /// </summary>
-        internal override bool WC(ScanDocument document, ScriptCommandEventArgs e)
+        internal override bool HandleScriptCommand(ScanDocument document, ScriptCommandEventArgs e)
         {
             MessageBoxOptions messageBoxOptions = default(MessageBoxOptions);
             float num = default(float);
