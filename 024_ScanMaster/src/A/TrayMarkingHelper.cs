@@ -88,7 +88,7 @@ namespace A
 				string groupLines = string.Empty;
 				string cellLines = string.Empty;
 				string groupingMode = string.Empty;
-				TrayMarkingHelper.fgp(trayObject, project);
+				TrayMarkingHelper.ReadCellList(trayObject, project);
 				// The out strings come from the row/column grouping decision and land in slots 4
 				// and 35–38 of args.
 				TrayMarkingHelper.BuildImageGrouping(trayObject, project, variableName, out cellName, out imageAssignments, out groupingMode, out groupLines, out cellLines);
@@ -1325,7 +1325,7 @@ namespace A
 			}
 		}
 
-		private static void fgp(TrayMarkingAutomationObject trayObject, HKJ project)
+		private static void ReadCellList(TrayMarkingAutomationObject trayObject, HKJ project)
 		{
 			try
 			{
