@@ -253,7 +253,7 @@ namespace Tests.ScanMasterPart
             Assert.Empty(((Canvas)panel.Canvas).UndoRedoStack.UndoHistory);
         }
 
-        // The tiling's post-process view (A.PJK) passes a script path and the auto-generate
+        // The tiling's post-process view (A.PostProcessVM) passes a script path and the auto-generate
         // option set in it on to its tiling; the edit's signal after that reads a hidden constant
         // (ROK) and stops there.
         [Fact]
@@ -261,7 +261,7 @@ namespace Tests.ScanMasterPart
         {
             ProjectServices services;
             PartSizeTilingPanelVM panel = SettingsPanel(Grid(), Project(), out services);
-            var view = new PJK(panel);
+            var view = new PostProcessVM(panel);
 
             Assert.Contains("ROK", Assert.ThrowsAny<Exception>(() => view.PreCellScriptFilePath = "BeforeCell.py").StackTrace);
             Assert.Contains("ROK", Assert.ThrowsAny<Exception>(() => view.AutoGenerateTilingNCellFunctions = true).StackTrace);

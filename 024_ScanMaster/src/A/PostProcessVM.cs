@@ -13,12 +13,12 @@ using ScanMaster.Data.Automation.Tiling;
 namespace A
 {
     [DataTemplateView(typeof(PostProcessView))]
-    partial class PJK : PropertyStoreViewModelBase
+    partial class PostProcessVM : PropertyStoreViewModelBase
     {
         private PartSizeTilingPanelVM _modellingViewModel;
 
         /// <summary>
-        /// True while ZC copies model values into the store, so those assignments are not reported
+        /// True while RefreshFromModel copies model values into the store, so those assignments are not reported
         /// back as user edits.
         /// </summary>
         private bool _isRefreshingFromModel = false;
@@ -27,10 +27,10 @@ namespace A
         private string _preCellScriptFilePath;
         private string _postCellScriptFilePath;
 
-        public PJK(PartSizeTilingPanelVM modellingViewModel)
+        public PostProcessVM(PartSizeTilingPanelVM modellingViewModel)
         {
             _modellingViewModel = modellingViewModel;
-            this.ZC();
+            this.RefreshFromModel();
         }
 
         public bool ReApplyHatchForClosedShapes 
@@ -148,7 +148,7 @@ namespace A
                 _modellingViewModel.MarkProjectChanged(ROK.A(140078) != 0);
         }
 
-        public void ZC()
+        public void RefreshFromModel()
         {
             try
             {
