@@ -211,7 +211,7 @@ catch(Exception E){QPK.A(E, this);throw;}
             projectProperties.XF();
         }
         for(i0 = ROK.A(49031); i0 < projectProperties.Model3DVMCollection.Count; i0 += ROK.A(49035)) {
-            JSJ s3d = projectProperties.Model3DVMCollection[i0];
+            Model3DEditorVM s3d = projectProperties.Model3DVMCollection[i0];
             // ThreeDEditors must line up with Model3DVMCollection the same way the 2D editors line
             // up with the images.
             DynamicEditorInfo unit = ScanProjectEditorWithUnits.ThreeDEditors[i0];

@@ -31,7 +31,7 @@ namespace A
     /// </summary>
     internal interface ISurfaceMarkingProcessServices
     {
-        JSJ Associated3DModel { get; }
+        Model3DEditorVM Associated3DModel { get; }
 
         bool IsModel3DModified { get; }
 

@@ -16,7 +16,7 @@ namespace A
     internal interface ISurfaceMarkingContext
     {
 
-        ScanMaster.AutoBuild.JSJ Associated3DModel { get; }
+        ScanMaster.AutoBuild.Model3DEditorVM Associated3DModel { get; }
 
         bool IsModel3DModified { get; }
 

@@ -2392,7 +2392,7 @@ internal partial class Ribbon2DManager
     public void Update3DGroups()
     {
         EditorVMBase editor = mainViewModel.Workspace2DVM.ActiveScanProjectVM == null ? null : mainViewModel.Workspace2DVM.ActiveScanProjectVM.ActiveEditor;
-        modelingTabGroup.IsVisible = editor is ScanMaster.AutoBuild.JSJ;
+        modelingTabGroup.IsVisible = editor is ScanMaster.AutoBuild.Model3DEditorVM;
         surfaceMarkingTabGroup.IsVisible = editor is SurfaceMarkingEditorVM;
         engravingTabGroup.IsVisible = editor is ScanMaster.GUI.ScanProject.Engraving3DVM;
     }

@@ -253,7 +253,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   public bool HasModel3DObjects {
     get {
       try {
-        return projectVM.Model3DVMCollection.Any<JSJ>();
+        return projectVM.Model3DVMCollection.Any<Model3DEditorVM>();
       }
       catch (Exception e) {
         QPK.A(e, this);
@@ -396,7 +396,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
             break;
           }
         case EditorKind.I: {
-            index = projectVM.Model3DVMCollection.IndexOf(editor as JSJ);
+            index = projectVM.Model3DVMCollection.IndexOf(editor as Model3DEditorVM);
             count = projectVM.Model3DVMCollection.Count;
             targetIndex = (index < count - ROK.A(25251)) ? index + ROK.A(25259) : index - ROK.A(25255);
 

@@ -27,7 +27,7 @@ namespace A
     internal class SectioningOptionsPageVM : ScanMasterDesigner.Framework.Wizards.WizardPageVM
     {
         private readonly HKJ parent;
-        private JSJ associatedModel3DVM;
+        private Model3DEditorVM associatedModel3DVM;
         private double minimumZ;
         private double maximumZ;
         private double invertHatchOffset;     
@@ -172,7 +172,7 @@ namespace A
             }
         }
 
-        public JSJ AssociatedModel3DVM
+        public Model3DEditorVM AssociatedModel3DVM
         {
             get
             {
@@ -203,7 +203,7 @@ namespace A
             }
         }
 
-        public SyncedCollection<ScanMaster.Data.Image3D.Model3D, JSJ> Model3DCollection
+        public SyncedCollection<ScanMaster.Data.Image3D.Model3D, Model3DEditorVM> Model3DCollection
         {
             get
             {

@@ -49,7 +49,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 {
 	private string scriptInstanceId;
 
-	private JSJ associated3DModel;
+	private Model3DEditorVM associated3DModel;
 
 	private SurfaceMarkingViewType surfaceMarkingViewType;
 
@@ -155,7 +155,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		}
 	}
 
-	public SyncedCollection<Model3D, JSJ> Model3DCollection
+	public SyncedCollection<Model3D, Model3DEditorVM> Model3DCollection
 	{
 		get
 		{
@@ -175,7 +175,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		}
 	}
 
-	public JSJ Associated3DModel
+	public Model3DEditorVM Associated3DModel
 	{
 		get
 		{
@@ -196,7 +196,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 			{
 				// First throws when no model carries the process's model id, so the process must
 				// always point at a loaded model before the viewer is first read.
-				JSJ model3DVM = ScanProjectServices.S.Model3DVMCollection.First((JSJ iter) => iter.Model3D.Id == SurfaceMarkingProcess.IdModel3D);
+				Model3DEditorVM model3DVM = ScanProjectServices.S.Model3DVMCollection.First((Model3DEditorVM iter) => iter.Model3D.Id == SurfaceMarkingProcess.IdModel3D);
 				if (model3DVM != null)
 				{
 					// The viewer is built once and cached; clearing it through the setter makes
@@ -930,7 +930,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 
 	private void InitializeAssociatedModel()
 	{
-		JSJ model3DVM = ScanProjectServices.S.Model3DVMCollection.First((JSJ iter) => iter.Model3D.Id == SurfaceMarkingProcess.IdModel3D);
+		Model3DEditorVM model3DVM = ScanProjectServices.S.Model3DVMCollection.First((Model3DEditorVM iter) => iter.Model3D.Id == SurfaceMarkingProcess.IdModel3D);
 		// While set, changing the model does not ask about regenerating applied images or clear
 		// them, since they belong to the file being loaded.
 		IsFileOpening = true;

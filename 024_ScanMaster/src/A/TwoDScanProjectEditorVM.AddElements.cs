@@ -218,7 +218,7 @@ namespace A
         {
             try
             {
-                ScanMaster.AutoBuild.JSJ model = ActiveOrFirstModel3DVM();
+                ScanMaster.AutoBuild.Model3DEditorVM model = ActiveOrFirstModel3DVM();
                 if (model != null)
                 {
                     SectioningOptionsPageVM page = new SectioningOptionsPageVM(this);
@@ -241,7 +241,7 @@ namespace A
         {
             try
             {
-                ScanMaster.AutoBuild.JSJ model = ActiveOrFirstModel3DVM();
+                ScanMaster.AutoBuild.Model3DEditorVM model = ActiveOrFirstModel3DVM();
                 if (model != null)
                 {
                     SurfaceMarkingProcess process = new SurfaceMarkingProcess();
@@ -314,11 +314,11 @@ namespace A
         /// The active editor when it is a 3D model's, else the first 3D model's editor (null when
         /// the project has no model).
         /// </summary>
-        private ScanMaster.AutoBuild.JSJ ActiveOrFirstModel3DVM()
+        private ScanMaster.AutoBuild.Model3DEditorVM ActiveOrFirstModel3DVM()
         {
             try
             {
-                ScanMaster.AutoBuild.JSJ model = ActiveEditor as ScanMaster.AutoBuild.JSJ;
+                ScanMaster.AutoBuild.Model3DEditorVM model = ActiveEditor as ScanMaster.AutoBuild.Model3DEditorVM;
                 if (model == null && Model3DVMCollection.Count > 0)
                 {
                     model = Model3DVMCollection[0];

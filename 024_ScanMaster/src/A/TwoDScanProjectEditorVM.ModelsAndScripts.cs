@@ -15,12 +15,12 @@ namespace A
     using ScriptEditor.Intellisense;
 
     /// <summary>
-    /// The project's 3D models, scripts and marking processes with their editors (JSJ, SPJ and
+    /// The project's 3D models, scripts and marking processes with their editors (Model3DEditorVM, SPJ and
     /// the marking process editors MarkingProcessVM), each kept in step with the project's list.
     /// </summary>
     internal partial class TwoDScanProjectEditorVM
     {
-        public SyncedCollection<Model3D, JSJ> Model3DVMCollection { get; private set; }
+        public SyncedCollection<Model3D, Model3DEditorVM> Model3DVMCollection { get; private set; }
 
         public SyncedCollection<ScriptChunk, SPJ> ScriptEditorVMCollection { get; private set; }
 
@@ -50,7 +50,7 @@ namespace A
         {
             try
             {
-                Model3DVMCollection = new SyncedCollection<Model3D, JSJ>(ScanProject.Model3DList, model => new JSJ(model, this));
+                Model3DVMCollection = new SyncedCollection<Model3D, Model3DEditorVM>(ScanProject.Model3DList, model => new Model3DEditorVM(model, this));
                 Model3DEditorGroupVM = new Model3DFolderVM(this, Model3DVMCollection);
                 ScriptEditorVMCollection = new SyncedCollection<ScriptChunk, SPJ>(ScanProject.UserScripts, script => new SPJ(script, this));
                 ScriptEditorGroupVM = new ScriptEditorFolderVM(this, ScriptEditorVMCollection);
@@ -127,7 +127,7 @@ namespace A
                 List<EditorVMBase> editors = new List<EditorVMBase>();
                 if (Model3DVMCollection != null)
                 {
-                    foreach (JSJ editor in Model3DVMCollection)
+                    foreach (Model3DEditorVM editor in Model3DVMCollection)
                     {
                         editors.Add(editor);
                     }
@@ -236,7 +236,7 @@ namespace A
         {
             try
             {
-                foreach (JSJ editor in Model3DVMCollection)
+                foreach (Model3DEditorVM editor in Model3DVMCollection)
                 {
                     if (editor.Model3D == model)
                     {

@@ -420,10 +420,10 @@ namespace ScanMaster
                         this.vm.ScanProject.Model3DList.Add(this.model);
                     }
                 }
-                // Shapes load only when the model's entry is a JSJ; an S3M model, not yet in the
+                // Shapes load only when the model's entry is a Model3DEditorVM; an S3M model, not yet in the
                 // project, has none and is read and added by its own arm below. Otherwise the page
                 // still navigates without importing anything.
-                var db = vm.S.GetModelEditor(this.model) as AutoBuild.JSJ;
+                var db = vm.S.GetModelEditor(this.model) as AutoBuild.Model3DEditorVM;
                 if (db != null || this.fileType == FileType3D.SM3DMFile)
                 {
                     switch (this.fileType)

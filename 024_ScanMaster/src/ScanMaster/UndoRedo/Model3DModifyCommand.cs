@@ -48,9 +48,9 @@ namespace ScanMaster.UndoRedo
         {
             try
             {
-                // The cast yields null if the id resolves to something other than a 3D model editor (JSJ), and
+                // The cast yields null if the id resolves to something other than a 3D model editor (Model3DEditorVM), and
                 // the next call then throws, which is logged and rethrown.
-                ScanMaster.AutoBuild.JSJ model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.JSJ;
+                ScanMaster.AutoBuild.Model3DEditorVM model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.Model3DEditorVM;
                 // Redo asks the model to recompute its points; the model holds the state that is
                 // restored here.
                 model.CF();
@@ -66,7 +66,7 @@ namespace ScanMaster.UndoRedo
         {
             try
             {
-                ScanMaster.AutoBuild.JSJ model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.JSJ;
+                ScanMaster.AutoBuild.Model3DEditorVM model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.Model3DEditorVM;
                 // Undo steps the model back to its previous vertex state; repeated undo relies on
                 // the model keeping that history.
                 model.BF();
@@ -123,7 +123,7 @@ namespace ScanMaster.UndoRedo
         {
             try
             {
-                ScanMaster.AutoBuild.JSJ model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.JSJ;
+                ScanMaster.AutoBuild.Model3DEditorVM model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.Model3DEditorVM;
                 // Redo and Undo each set an absolute unit, so calling either twice gives the same
                 // result.
                 model.XE(unitAfter);
@@ -139,7 +139,7 @@ namespace ScanMaster.UndoRedo
         {
             try
             {
-                ScanMaster.AutoBuild.JSJ model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.JSJ;
+                ScanMaster.AutoBuild.Model3DEditorVM model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.Model3DEditorVM;
                 model.XE(unitBefore);
             }
             catch (Exception exception)

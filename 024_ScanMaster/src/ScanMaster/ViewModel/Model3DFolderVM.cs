@@ -11,7 +11,7 @@ namespace ScanMaster.ViewModel
     class Model3DFolderVM : TreeItemVMBase
     {
         public Model3DFolderVM(TwoDScanProjectEditorVM scanProjectVM,
-            SyncedCollection<Model3D, ScanMaster.AutoBuild.JSJ> model3DVMCollection) : base(scanProjectVM)
+            SyncedCollection<Model3D, ScanMaster.AutoBuild.Model3DEditorVM> model3DVMCollection) : base(scanProjectVM)
         {
             this.Model3DVMCollection = model3DVMCollection;
         }
@@ -21,6 +21,6 @@ namespace ScanMaster.ViewModel
         /// </summary>
         public override string Name => StringTable.Get(159674);
 
-        public SyncedCollection<Model3D, ScanMaster.AutoBuild.JSJ> Model3DVMCollection { get; private set; }
+        public SyncedCollection<Model3D, ScanMaster.AutoBuild.Model3DEditorVM> Model3DVMCollection { get; private set; }
     }
 }

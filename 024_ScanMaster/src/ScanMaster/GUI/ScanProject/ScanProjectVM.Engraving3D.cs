@@ -306,7 +306,7 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public JSJ Associated3DModel
+        public Model3DEditorVM Associated3DModel
         {
             get
             {
@@ -319,7 +319,7 @@ namespace ScanMaster.GUI.ScanProject
         {
             get
             {
-                JSJ model3DVM;
+                Model3DEditorVM model3DVM;
                 if( this._threeDViewer == null )
                 {
                     model3DVM = this.ScanProjectServices.S.Model3DVMCollection.First( this.ReturnModel3DVM );
@@ -1442,12 +1442,12 @@ namespace ScanMaster.GUI.ScanProject
         }
 
         #endregion
-        private bool MatchModel3D( JSJ modelVM )
+        private bool MatchModel3D( Model3DEditorVM modelVM )
         {
             return modelVM.Model3D.Id == this.EngravingProcess.IdModel3D;
         }
 
-        private bool ReturnModel3DVM( JSJ model3DVM )
+        private bool ReturnModel3DVM( Model3DEditorVM model3DVM )
         {
             return model3DVM.Model3D.Id == this.EngravingProcess.IdModel3D;
         }

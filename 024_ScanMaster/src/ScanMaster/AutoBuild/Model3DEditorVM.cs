@@ -35,7 +35,7 @@ namespace ScanMaster.AutoBuild
     /// then rethrows, so callers still see the original exception.
     /// </summary>
     [DataTemplateView(typeof(XMJ))]
-    internal class JSJ : EditorVMBase, IDisposable
+    internal class Model3DEditorVM : EditorVMBase, IDisposable
     {
         private double zoomFactor;
         private ViewerConfigurations viewerConfig;
@@ -53,7 +53,7 @@ namespace ScanMaster.AutoBuild
         private CanvasHelper3D canvasHelper;
         private IntPtr dataModel;
 
-        public JSJ(ScanMaster.Data.Image3D.Model3D model, HKJ services) : base(services)
+        public Model3DEditorVM(ScanMaster.Data.Image3D.Model3D model, HKJ services) : base(services)
         {
             // The editor starts at 100 percent until the viewer reports its own zoom on
             // activation.
