@@ -60,7 +60,7 @@ namespace A
                 this.projectVariableList = new Collection<OJJ>();
                 this.contextMenuItems = new List<ProjectContextMenuItem>();
                 ScanImageVMCollection = new ObservableCollection<ScanImageVM>();
-                ScanProjectTreeVM = new SOJ(this);
+                ScanProjectTreeVM = new ProjectTreeViewModel(this);
                 CompositeImageVM = new VNJ(ScanImageVMCollection, this);
                 if (isNewProject)
                 {
@@ -151,7 +151,7 @@ namespace A
 
         public VariableEditorVM VariableEditorVM { get; private set; }
 
-        public SOJ ScanProjectTreeVM { get; private set; }
+        public ProjectTreeViewModel ScanProjectTreeVM { get; private set; }
 
         /// <summary>
         /// Set while the project tree selects several editors at once.

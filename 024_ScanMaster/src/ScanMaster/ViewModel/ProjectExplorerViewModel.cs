@@ -7,7 +7,7 @@ namespace ScanMaster.ViewModel
     /// <summary>
     /// The project explorer tool window over the active project: its view shows the project's
     /// tree (ScanProjectTree) again whenever the project changes, and a node the user selects
-    /// there becomes the project's active editor (the project's tree view model SOJ).
+    /// there becomes the project's active editor (the project's tree view model ProjectTreeViewModel).
     /// </summary>
     [DataTemplateView(typeof(ProjectExplorerView))]
     internal sealed class ProjectExplorerViewModel : ToolWindowVM

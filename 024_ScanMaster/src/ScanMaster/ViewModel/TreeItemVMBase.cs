@@ -35,7 +35,7 @@ namespace ScanMaster.ViewModel
             get => this;
 		}
 
-        public SOJ ScanProjectTreeVM
+        public ProjectTreeViewModel ScanProjectTreeVM
         {
             get => this.scanProjectVM.ScanProjectTreeVM;
         }

@@ -10,11 +10,11 @@ using ScanMaster.PropertyViewer.ShapeTree;
 using WelveVex.ScanDevice;
 
 namespace A {
-internal partial class SOJ : PropertyStoreViewModelBase {
+internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
   private TwoDScanProjectEditorVM projectVM;
   private bool suppressParentPropertyUpdate;
 
-  public SOJ(TwoDScanProjectEditorVM projectVM) {
+  public ProjectTreeViewModel(TwoDScanProjectEditorVM projectVM) {
     this.projectVM = projectVM;
   }
 
