@@ -3,7 +3,7 @@ namespace A
     using System;
 
     /// <summary>
-    /// The project settings view model (WVJ) as its setting pages see it: they follow its KD
+    /// The project settings view model (ProjectSettingsViewModel) as its setting pages see it: they follow its KD
     /// event and read the marking area's scale factors.
     /// </summary>
     internal interface MVJ

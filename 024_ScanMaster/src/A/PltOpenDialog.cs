@@ -36,7 +36,7 @@ internal partial class PltOpenDialog : ZVJ
 
 	private float scaleFactor;
 
-	private List<YVJ> units;
+	private List<FileUnitItem> units;
 
 	private bool canChangeLocation;
 
@@ -370,7 +370,7 @@ internal partial class PltOpenDialog : ZVJ
 		fileOpenType = openType;
 		unit = customUnit;
 		scaleFactor = 39370.06f;
-		units = new List<YVJ>();
+		units = new List<FileUnitItem>();
 		fillCheckBox.Visible = true;
 		optionCheckBox.Visible = true;
 		optionLabel.Visible = true;
@@ -531,32 +531,32 @@ internal partial class PltOpenDialog : ZVJ
 	{
 		try
 		{
-			units.Add(new YVJ
+			units.Add(new FileUnitItem
 			{
 				UnitId = XVJ.A,
 				UnitName = "Inch"
 			});
-			units.Add(new YVJ
+			units.Add(new FileUnitItem
 			{
 				UnitId = XVJ.C,
 				UnitName = "Mil"
 			});
-			units.Add(new YVJ
+			units.Add(new FileUnitItem
 			{
 				UnitId = XVJ.D,
 				UnitName = "Micron"
 			});
-			units.Add(new YVJ
+			units.Add(new FileUnitItem
 			{
 				UnitId = XVJ.E,
 				UnitName = "Centimeter"
 			});
-			units.Add(new YVJ
+			units.Add(new FileUnitItem
 			{
 				UnitId = XVJ.F,
 				UnitName = "Millimeter"
 			});
-			units.Add(new YVJ
+			units.Add(new FileUnitItem
 			{
 				UnitId = XVJ.B,
 				UnitName = "Foot"
@@ -961,7 +961,7 @@ internal partial class PltOpenDialog : ZVJ
 			selectedIndex = 2;
 			for (i = 0; i < unitComboBox.Items.Count; i++)
 			{
-				if (((YVJ)unitComboBox.Items[i]).UnitId == fileUnit)
+				if (((FileUnitItem)unitComboBox.Items[i]).UnitId == fileUnit)
 				{
 					selectedIndex = i;
 					break;
@@ -983,17 +983,17 @@ internal partial class PltOpenDialog : ZVJ
 	/// </summary>
 	private void OnUnitChanged(object sender, EventArgs e)
 	{
-		YVJ yVJ = null;
+		FileUnitItem unitItem = null;
 		float num = 0f;
 		try
 		{
 			// This default applies when the combo box has no selection yet, as happens while the
 			// data source is being bound.
 			selectedUnit = XVJ.C;
-			yVJ = (YVJ)unitComboBox.SelectedItem;
-			if (yVJ != null)
+			unitItem = (FileUnitItem)unitComboBox.SelectedItem;
+			if (unitItem != null)
 			{
-				selectedUnit = yVJ.UnitId;
+				selectedUnit = unitItem.UnitId;
 				if (selectedUnit == 0)
 				{
 					scaleTextBox.Enabled = true;
@@ -1009,7 +1009,7 @@ internal partial class PltOpenDialog : ZVJ
 		}
 		catch (Exception ex)
 		{
-			QPK.C(ex, this, sender, e, yVJ, num);
+			QPK.C(ex, this, sender, e, unitItem, num);
 			throw;
 		}
 	}

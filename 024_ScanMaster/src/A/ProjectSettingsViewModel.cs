@@ -15,7 +15,7 @@ namespace A
     /// View model for the project settings dialog. It holds one child view model per settings page,
     /// stored through the property store.
     /// </summary>
-    internal class WVJ : PropertyStoreViewModelBase, MVJ
+    internal class ProjectSettingsViewModel : PropertyStoreViewModelBase, MVJ
     {
         public const string A = "ProjectUnit";
 
@@ -28,7 +28,7 @@ namespace A
         /// pages also get this view model so they can raise setting changes through LD. The order
         /// of construction here does not set the save order, which CommitSettings fixes.
         /// </summary>
-        public WVJ(TwoDScanProjectEditorVM projectContext, IApplicationService applicationService)
+        public ProjectSettingsViewModel(TwoDScanProjectEditorVM projectContext, IApplicationService applicationService)
         {
             ProjectSettings = projectContext.ScanProject.ProjectSettings;
             UpdateProjectSettingsCommand = new DelegateCommand(OnUpdateProjectSettings);
@@ -174,7 +174,7 @@ namespace A
             CommitSettings();
         }
     }
-    internal class YVJ
+    internal class FileUnitItem
     {
         private string unitName;
         private XVJ unitId;
