@@ -14,7 +14,7 @@ namespace A
     /// Keeps a working offset separate from currentOffset; jogs change only the working copy until
     /// CF commits it.
     /// </summary>
-    internal class IOJ : PropertyStoreViewModelBase
+    internal class StageManageViewModel : PropertyStoreViewModelBase
     {
         private float offsetX;
         private float offsetY;
@@ -29,7 +29,7 @@ namespace A
         private string commitOffsetCommand = "MVU 0";
         private string readOffsetCommand = "OFFSTZ1";
 
-        public IOJ(IScanningService service, ref OffsetVector currentOffset)
+        public StageManageViewModel(IScanningService service, ref OffsetVector currentOffset)
         {
             scanningService = service;
             this.currentOffset = currentOffset;
@@ -262,14 +262,14 @@ namespace A
     /// Modal yes/no/cancel save prompt whose answer is read back through ewu after the window
     /// closes.
     /// </summary>
-    internal class JOJ
+    internal class SaveConfirmVM
     {
         private string fileName;
         private SaveConfirmView view;
         private DialogResult result;
         private bool applyDecisionToAll;
 
-        public JOJ(string fileName)
+        public SaveConfirmVM(string fileName)
         {
             this.fileName = fileName;
             // result starts with this default, so closing the window without pressing a button

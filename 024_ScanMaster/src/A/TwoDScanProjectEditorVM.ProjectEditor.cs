@@ -1535,7 +1535,7 @@ namespace A
         }
 
         /// <summary>
-        /// A dirty project asks whether to save through the save confirmation (JOJ); its answer
+        /// A dirty project asks whether to save through the save confirmation (SaveConfirmVM); its answer
         /// is handed back to the caller for the next projects when it is to apply to all. A
         /// cancelled answer keeps the project open.
         /// </summary>
@@ -1548,7 +1548,7 @@ namespace A
                 {
                     if (option == ProjectClosingOption.UnSpecified)
                     {
-                        JOJ saveConfirm = new JOJ(ProjectName);
+                        SaveConfirmVM saveConfirm = new SaveConfirmVM(ProjectName);
                         System.Windows.Forms.DialogResult answer = saveConfirm.ewu();
                         option = answer == System.Windows.Forms.DialogResult.Yes ? ProjectClosingOption.SaveBeforeClosing : answer == System.Windows.Forms.DialogResult.No ? ProjectClosingOption.CloseWithOutSaving : ProjectClosingOption.Cancel;
                         if (saveConfirm.IsApplyDecisionToAll)

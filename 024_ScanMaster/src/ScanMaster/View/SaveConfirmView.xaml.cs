@@ -3,7 +3,7 @@ using System.Windows;
 namespace ScanMaster.View
 {
     /// <summary>
-    /// The save confirmation window of a modified file (A.JOJ is its DataContext).
+    /// The save confirmation window of a modified file (A.SaveConfirmVM is its DataContext).
     /// </summary>
     public partial class SaveConfirmView : Window
     {
