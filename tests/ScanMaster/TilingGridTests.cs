@@ -253,7 +253,7 @@ namespace Tests.ScanMasterPart
             Assert.Empty(((Canvas)panel.Canvas).UndoRedoStack.UndoHistory);
         }
 
-        // The tiling's post-process view (A.PJK) passes a script path and the auto-generate
+        // The tiling's post-process view (A.PostProcessVM) passes a script path and the auto-generate
         // option set in it on to its tiling; the edit's signal after that reads a hidden constant
         // (ROK) and stops there.
         [Fact]
@@ -261,7 +261,7 @@ namespace Tests.ScanMasterPart
         {
             ProjectServices services;
             PartSizeTilingPanelVM panel = SettingsPanel(Grid(), Project(), out services);
-            var view = new PJK(panel);
+            var view = new PostProcessVM(panel);
 
             Assert.Contains("ROK", Assert.ThrowsAny<Exception>(() => view.PreCellScriptFilePath = "BeforeCell.py").StackTrace);
             Assert.Contains("ROK", Assert.ThrowsAny<Exception>(() => view.AutoGenerateTilingNCellFunctions = true).StackTrace);
@@ -270,7 +270,7 @@ namespace Tests.ScanMasterPart
             Assert.True(panel.TilingAutomationObject.TilingPostProcessData.AutoGenerateTilingNCellFunctions);
         }
 
-        // The mosaic grid's scan settings in the tiling panel (A.OJK) read back as chosen; the
+        // The mosaic grid's scan settings in the tiling panel (A.MosaicGridVM) read back as chosen; the
         // scan order's rebuild after that reads a hidden constant (ROK) and stops there.
         [Fact]
         public void TheMosaicGridsChosenScanSettingsReadBack()
@@ -278,7 +278,7 @@ namespace Tests.ScanMasterPart
             var mosaic = new MosaicCellTilingGrid();
             mosaic.HalfEdgeStructure.GridInitialize(new[] { 0f, 10f, 20f }, new[] { 0f, 4f });
             ProjectServices services;
-            var grid = new OJK(SettingsPanel(mosaic, Project(), out services));
+            var grid = new MosaicGridVM(SettingsPanel(mosaic, Project(), out services));
 
             Assert.Contains("ROK", Assert.ThrowsAny<Exception>(() => grid.StartingCell = StartingCell.UpperRight).ToString());
             Assert.Contains("ROK", Assert.ThrowsAny<Exception>(() => grid.CellScanDirection = CellScanDirection.HorizontalSerpentine).ToString());
@@ -352,7 +352,7 @@ namespace Tests.ScanMasterPart
             Set(typeof(AutomationObjectVM), panel, "A", tiling);
             Set(typeof(PropertyStoreViewModelBase), panel, "_store", new Dictionary<string, object>());
             services = new ProjectServices(project);
-            Set(typeof(XNJ), panel, "scanProjectServices", services.GetTransparentProxy());
+            Set(typeof(EditorVMBase), panel, "scanProjectServices", services.GetTransparentProxy());
             Set(typeof(PartSizeTilingPanelVM), panel, "scanImageItems", new List<ImageTemplateColumnItem>());
             Canvas canvas = Canvas();
             Set(typeof(Canvas), canvas, "undoRedoStack", new UndoRedoStack());

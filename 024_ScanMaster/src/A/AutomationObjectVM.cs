@@ -4,7 +4,7 @@ namespace A
   /// Wraps one automation step; derived steps override the virtual hooks, which default to doing
   /// nothing.
   /// </summary>
-  internal abstract class AutomationObjectVM : XNJ
+  internal abstract class AutomationObjectVM : EditorVMBase
   {
     private ScanMaster.Data.Automation.AutomationBase A;
 
@@ -372,7 +372,7 @@ namespace A
     /// Handles a script command of the scan document the step runs; true when the step took it.
     /// A step that runs no script takes none.
     /// </summary>
-    internal virtual bool WC(WelveVex.ScanDevice.ScanDocument document, WelveVex.ScanDevice.Base.ScriptCommandEventArgs e)
+    internal virtual bool HandleScriptCommand(WelveVex.ScanDevice.ScanDocument document, WelveVex.ScanDevice.Base.ScriptCommandEventArgs e)
     {
       return false;
     }

@@ -63,10 +63,10 @@ namespace A
                 // only on request.
                 if (this.TilingAutomationObject.TilingGrid != null)
                 {
-                    this.GridVM.ZC();
+                    this.GridVM.RefreshFromGrid();
                     if (refreshFriendlyNames)
                     {
-                        this.TilingFrindlyNameData.ZC();
+                        this.TilingFrindlyNameData.ReloadNames();
                     }
                 }
             }
@@ -353,7 +353,7 @@ namespace A
         /// <summary>
         /// Handles a script command received from the scan document.
         /// </summary>
-        internal override bool WC(ScanDocument document, ScriptCommandEventArgs e)
+        internal override bool HandleScriptCommand(ScanDocument document, ScriptCommandEventArgs e)
         {
             MessageBoxOptions messageBoxOptions = default(MessageBoxOptions);
             float num = default(float);
@@ -745,7 +745,7 @@ namespace A
             {
                 // Any undo or redo marks the project as modified.
                 this.scanProjectEditor.ProjectEditorDirty = true;
-                this.TilingFrindlyNameData.AF();
+                this.TilingFrindlyNameData.OnUndoOrRedo();
                 this.RecalculateIfDueAndRedraw();
                 this.CellEditingVM.TilingCellEditorControl.WE();
             }

@@ -2391,8 +2391,8 @@ internal partial class Ribbon2DManager
     /// </summary>
     public void Update3DGroups()
     {
-        XNJ editor = mainViewModel.Workspace2DVM.ActiveScanProjectVM == null ? null : mainViewModel.Workspace2DVM.ActiveScanProjectVM.ActiveEditor;
-        modelingTabGroup.IsVisible = editor is ScanMaster.AutoBuild.JSJ;
+        EditorVMBase editor = mainViewModel.Workspace2DVM.ActiveScanProjectVM == null ? null : mainViewModel.Workspace2DVM.ActiveScanProjectVM.ActiveEditor;
+        modelingTabGroup.IsVisible = editor is ScanMaster.AutoBuild.Model3DEditorVM;
         surfaceMarkingTabGroup.IsVisible = editor is SurfaceMarkingEditorVM;
         engravingTabGroup.IsVisible = editor is ScanMaster.GUI.ScanProject.Engraving3DVM;
     }

@@ -60,7 +60,7 @@ namespace A
                 this.projectVariableList = new Collection<OJJ>();
                 this.contextMenuItems = new List<ProjectContextMenuItem>();
                 ScanImageVMCollection = new ObservableCollection<ScanImageVM>();
-                ScanProjectTreeVM = new SOJ(this);
+                ScanProjectTreeVM = new ProjectTreeViewModel(this);
                 CompositeImageVM = new VNJ(ScanImageVMCollection, this);
                 if (isNewProject)
                 {
@@ -151,7 +151,7 @@ namespace A
 
         public VariableEditorVM VariableEditorVM { get; private set; }
 
-        public SOJ ScanProjectTreeVM { get; private set; }
+        public ProjectTreeViewModel ScanProjectTreeVM { get; private set; }
 
         /// <summary>
         /// Set while the project tree selects several editors at once.
@@ -167,7 +167,7 @@ namespace A
         /// The editor the canvas, ribbon and commands act on. The new editor is told it became the
         /// active one (OnActivated), and the ribbon's tiling groups follow it.
         /// </summary>
-        public XNJ ActiveEditor
+        public EditorVMBase ActiveEditor
         {
             get
             {
@@ -208,11 +208,11 @@ namespace A
         /// <summary>
         /// Every editor of the project.
         /// </summary>
-        public IEnumerable<XNJ> AllEditors()
+        public IEnumerable<EditorVMBase> AllEditors()
         {
             try
             {
-                List<XNJ> editors = new List<XNJ>();
+                List<EditorVMBase> editors = new List<EditorVMBase>();
                 foreach (ScanImageVM editor in ScanImageVMCollection)
                 {
                     editors.Add(editor);
@@ -1535,7 +1535,7 @@ namespace A
         }
 
         /// <summary>
-        /// A dirty project asks whether to save through the save confirmation (JOJ); its answer
+        /// A dirty project asks whether to save through the save confirmation (SaveConfirmVM); its answer
         /// is handed back to the caller for the next projects when it is to apply to all. A
         /// cancelled answer keeps the project open.
         /// </summary>
@@ -1548,7 +1548,7 @@ namespace A
                 {
                     if (option == ProjectClosingOption.UnSpecified)
                     {
-                        JOJ saveConfirm = new JOJ(ProjectName);
+                        SaveConfirmVM saveConfirm = new SaveConfirmVM(ProjectName);
                         System.Windows.Forms.DialogResult answer = saveConfirm.ewu();
                         option = answer == System.Windows.Forms.DialogResult.Yes ? ProjectClosingOption.SaveBeforeClosing : answer == System.Windows.Forms.DialogResult.No ? ProjectClosingOption.CloseWithOutSaving : ProjectClosingOption.Cancel;
                         if (saveConfirm.IsApplyDecisionToAll)
@@ -1565,7 +1565,7 @@ namespace A
                         return false;
                     }
                 }
-                foreach (XNJ editor in AllEditors())
+                foreach (EditorVMBase editor in AllEditors())
                 {
                     editor.CloseEditor();
                 }

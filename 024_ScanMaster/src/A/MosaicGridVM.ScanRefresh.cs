@@ -14,7 +14,7 @@ using ScanMasterDesigner.Framework.Wpf.Controls;
 
 namespace A
 {
-    partial class OJK : WJK
+    partial class MosaicGridVM : TilingGridVM
 	{
         /// <summary>
         /// Re-raises the three scan properties so bindings re-read them from the grid; failures are
@@ -37,7 +37,7 @@ namespace A
         /// <summary>
         /// Same refresh as ME, raising all three scan properties so the view picks up grid changes.
         /// </summary>
-        public override void ZC()
+        public override void RefreshFromGrid()
 		{
             try
             {

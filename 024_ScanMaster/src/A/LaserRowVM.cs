@@ -13,9 +13,9 @@ namespace A
     /// Holds two alternative values and the test on the selection that picks between them.
     /// TrueValue is used when Condition returns true, FalseValue otherwise.
     /// </summary>
-    internal class IKJ<T0>
+    internal class ConditionalValue<T0>
     {
-        public IKJ(Func<LaserPropertiesVM, bool> condition, T0 trueValue, T0 falseValue)
+        public ConditionalValue(Func<LaserPropertiesVM, bool> condition, T0 trueValue, T0 falseValue)
         {
             Condition = condition;
             TrueValue = trueValue;
@@ -30,12 +30,12 @@ namespace A
     }
 
     /// <summary>
-    /// Base for one row of the laser settings panel. EB loads the row from the selection, CB calls
-    /// B on the row's data, and BB raises change notifications so the view rereads the row.
+    /// Base for one row of the laser settings panel. AddValueFrom loads the row from the selection, ResetValue calls
+    /// Reset on the row's data, and RaiseRowChanged raises change notifications so the view rereads the row.
     /// </summary>
-    internal abstract class JKJ : PropertyStoreViewModelBase
+    internal abstract class LaserRowVM : PropertyStoreViewModelBase
     {
-        protected JKJ()
+        protected LaserRowVM()
         {
         }
 
@@ -47,25 +47,25 @@ namespace A
         /// Does nothing by default. Rows whose choice list depends on the laser settings override
         /// it to rebuild that list.
         /// </summary>
-        internal virtual void DB()
+        internal virtual void RebuildChoices()
         {
         }
 
-        internal abstract void BB();
+        internal abstract void RaiseRowChanged();
 
-        internal abstract void CB();
+        internal abstract void ResetValue();
 
-        internal abstract void EB(LaserPropertiesVM source);
+        internal abstract void AddValueFrom(LaserPropertiesVM source);
     }
 
-    internal abstract class KKJ<T0> : JKJ where T0 : struct
+    internal abstract class LaserValueRowVM<T0> : LaserRowVM where T0 : struct
     {
         /// <summary>
         /// Getter reads the row's config from the selection. Setter writes an edited value back to
         /// a shape's laser properties. DataProperty holds the loaded state that the bound
         /// properties read from.
         /// </summary>
-        public KKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<T0>> getter, Action<IxtadorShape, LaserProperties, T0> setter, LaserRowState<T0> dataProperty)
+        public LaserValueRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<T0>> getter, Action<IxtadorShape, LaserProperties, T0> setter, LaserRowState<T0> dataProperty)
         {
             LaserPropertiesVM = laserPropertiesVM;
             Name = name;
@@ -80,7 +80,7 @@ namespace A
 
         protected LaserRowState<T0> DataProperty { get; private set; }
 
-        protected YKJ LaserPropertiesVM { get; private set; }
+        protected LaserPropertiesPanelVM LaserPropertiesVM { get; private set; }
 
         public string Name { get; protected set; }
 
@@ -118,19 +118,19 @@ namespace A
         }
 
         /// <summary>
-        /// Only loads the data. The view sees the change once BB raises the notifications.
+        /// Only loads the data. The view sees the change once RaiseRowChanged raises the notifications.
         /// </summary>
-        internal override void EB(LaserPropertiesVM source)
+        internal override void AddValueFrom(LaserPropertiesVM source)
         {
             this.DataProperty.Add(this.Getter(source));
         }
 
-        internal override void CB()
+        internal override void ResetValue()
         {
             this.DataProperty.Reset();
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
             base.RaisePropertyChanged<bool>(() => this.IsVisible);
             base.RaisePropertyChanged<bool>(() => this.IsEnabled);
@@ -140,9 +140,9 @@ namespace A
     /// <summary>
     /// Yes/no row. An edited value is passed to the owning view model with the row's setter.
     /// </summary>
-    internal class LKJ : KKJ<bool>
+    internal class BoolLaserRowVM : LaserValueRowVM<bool>
     {
-        public LKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new BoolLaserRowState())
+        public BoolLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new BoolLaserRowState())
         {
             this.boolPropertyData = (DataProperty as BoolLaserRowState);
         }
@@ -159,9 +159,9 @@ namespace A
             }
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<bool?>(() => this.Value);
         }
 
@@ -172,9 +172,9 @@ namespace A
     /// Decimal row with limits. The subclasses cast DataProperty back to its concrete type once in
     /// the constructor, so the getters avoid repeated casts.
     /// </summary>
-    internal class MKJ : KKJ<float>
+    internal class FloatLaserRowVM : LaserValueRowVM<float>
     {
-        public MKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter) : base(laserPropertiesVM, name, getter, setter, new FloatLaserRowState())
+        public FloatLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter) : base(laserPropertiesVM, name, getter, setter, new FloatLaserRowState())
         {
             this.floatPropertyData = (DataProperty as FloatLaserRowState);
         }
@@ -225,19 +225,19 @@ namespace A
             }
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<float?>(() => this.Value);
             base.RaisePropertyChanged<bool>(() => this.CanSetMaximum);
             base.RaisePropertyChanged<bool>(() => this.CanSetMinimum);
             base.RaisePropertyChanged<float>(() => this.Max);
             base.RaisePropertyChanged<float>(() => this.Min);
-            // Name is raised as well, because WE can rename the row.
+            // Name is raised as well, because SetName can rename the row.
             base.RaisePropertyChanged<string>(() => this.Name);
         }
 
-        public void WE(string name)
+        public void SetName(string name)
         {
             this.Name = name;
         }
@@ -248,14 +248,14 @@ namespace A
     /// <summary>
     /// Decimal row whose label depends on the selection.
     /// </summary>
-    internal class NKJ : MKJ
+    internal class SwitchedNameFloatLaserRowVM : FloatLaserRowVM
     {
-        public NKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter, IKJ<string> nameCondition) : base(laserPropertiesVM, name, getter, setter)
+        public SwitchedNameFloatLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<float>> getter, Action<IxtadorShape, LaserProperties, float> setter, ConditionalValue<string> nameCondition) : base(laserPropertiesVM, name, getter, setter)
         {
             this.nameCondition = nameCondition;
         }
 
-        internal override void EB(LaserPropertiesVM source)
+        internal override void AddValueFrom(LaserPropertiesVM source)
         {
             // The label is chosen before the base load, so the name and the data both come from
             // the same source.
@@ -267,21 +267,21 @@ namespace A
             {
                 base.Name = this.nameCondition.FalseValue;
             }
-            base.EB(source);
+            base.AddValueFrom(source);
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<string>(() => this.Name);
         }
 
-        private IKJ<string> nameCondition;
+        private ConditionalValue<string> nameCondition;
     }
 
-    internal class OKJ : KKJ<int>
+    internal class IntLaserRowVM : LaserValueRowVM<int>
     {
-        public OKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IntLaserRowState())
+        public IntLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IntLaserRowState())
         {
             this.IntPropertyData = (DataProperty as IntLaserRowState);
         }
@@ -336,9 +336,9 @@ namespace A
             }
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<int?>(() => this.Value);
             base.RaisePropertyChanged<bool>(() => this.CanSetMaximum);
             base.RaisePropertyChanged<bool>(() => this.CanSetMinimum);
@@ -351,9 +351,9 @@ namespace A
     /// Pulse waveform row. It offers the waveform choices and reports a loaded value that matches
     /// none of them.
     /// </summary>
-    internal class PKJ : KKJ<int>
+    internal class PulseWaveformLaserRowVM : LaserValueRowVM<int>
     {
-        public PKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IntLaserRowState())
+        public PulseWaveformLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<int>> getter, Action<IxtadorShape, LaserProperties, int> setter) : base(laserPropertiesVM, name, getter, setter, new IntLaserRowState())
         {
             this.IntPropertyData = (DataProperty as IntLaserRowState);
         }
@@ -416,28 +416,28 @@ namespace A
         /// Base load first, then Value is overwritten with the source's PulseWaveform. Reversing
         /// the order would let the base load replace the waveform value.
         /// </summary>
-        internal override void EB(LaserPropertiesVM source)
+        internal override void AddValueFrom(LaserPropertiesVM source)
         {
-            base.EB(source);
+            base.AddValueFrom(source);
             this.IntPropertyData.Value = new int?(source.LaserPropertiesUIConfig.PulseWaveform.Value);
             this.CWModeChecked = source.LaserPropertiesUIConfig.CWMode.Value;
-            // These are raised here rather than in BB, because BB only raises the base
+            // These are raised here rather than in RaiseRowChanged, because RaiseRowChanged only raises the base
             // notifications for this row.
             base.RaisePropertyChanged<int?>(() => this.Value);
             base.RaisePropertyChanged<string>(() => this.CWModePulseWaveform);
             base.RaisePropertyChanged<string>(() => this.IntChoiceValueError);
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
         }
 
         /// <summary>
         /// The existing list is passed in and the result replaces it. Choices, the value and the
         /// error are then raised, since all of them depend on the list.
         /// </summary>
-        internal override void DB()
+        internal override void RebuildChoices()
         {
             this.pulseWaveforms = LaserPropertyUtil.GetPulseWaveforms(this.pulseWaveforms, base.LaserPropertiesVM.LaserSettings, ROK.A(3208) != 0);
             base.RaisePropertyChanged<IEnumerable<KeyValuePair<int, string>>>(() => this.Choices);
@@ -481,9 +481,9 @@ namespace A
     /// Velocity compensation mode row (its help command on the base). An edit is passed to the
     /// owning view model with the row's setter.
     /// </summary>
-    internal class RKJ : KKJ<VelocityCompensationMode>
+    internal class VelocityCompensationLaserRowVM : LaserValueRowVM<VelocityCompensationMode>
     {
-        public RKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<VelocityCompensationMode>> getter, Action<IxtadorShape, LaserProperties, VelocityCompensationMode> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<VelocityCompensationMode>())
+        public VelocityCompensationLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<VelocityCompensationMode>> getter, Action<IxtadorShape, LaserProperties, VelocityCompensationMode> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<VelocityCompensationMode>())
         {
         }
 
@@ -499,9 +499,9 @@ namespace A
             }
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<VelocityCompensationMode?>(() => this.Value);
         }
     }
@@ -509,9 +509,9 @@ namespace A
     /// <summary>
     /// Wobble pattern type row (its edit command on the base).
     /// </summary>
-    internal class SKJ : KKJ<WobblePatternType>
+    internal class WobblePatternTypeLaserRowVM : LaserValueRowVM<WobblePatternType>
     {
-        public SKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<WobblePatternType>> getter, Action<IxtadorShape, LaserProperties, WobblePatternType> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<WobblePatternType>())
+        public WobblePatternTypeLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<WobblePatternType>> getter, Action<IxtadorShape, LaserProperties, WobblePatternType> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<WobblePatternType>())
         {
         }
 
@@ -527,19 +527,19 @@ namespace A
             }
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<WobblePatternType?>(() => this.Value);
         }
     }
 
     /// <summary>
-    /// Enable wobble row (its show patterns command on the base); unlike LKJ its value is edited.
+    /// Enable wobble row (its show patterns command on the base); unlike BoolLaserRowVM its value is edited.
     /// </summary>
-    internal class TKJ : KKJ<bool>
+    internal class EnableWobbleLaserRowVM : LaserValueRowVM<bool>
     {
-        public TKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new BoolLaserRowState())
+        public EnableWobbleLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> getter, Action<IxtadorShape, LaserProperties, bool> setter) : base(laserPropertiesVM, name, getter, setter, new BoolLaserRowState())
         {
         }
 
@@ -555,9 +555,9 @@ namespace A
             }
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<bool?>(() => this.Value);
         }
     }
@@ -565,9 +565,9 @@ namespace A
     /// <summary>
     /// Circular wobble sub-type row.
     /// </summary>
-    internal class UKJ : KKJ<CircularWobbleSubType>
+    internal class CircularWobbleSubTypeLaserRowVM : LaserValueRowVM<CircularWobbleSubType>
     {
-        public UKJ(YKJ laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<CircularWobbleSubType>> getter, Action<IxtadorShape, LaserProperties, CircularWobbleSubType> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<CircularWobbleSubType>())
+        public CircularWobbleSubTypeLaserRowVM(LaserPropertiesPanelVM laserPropertiesVM, string name, Func<LaserPropertiesVM, LaserPropertyUIConfig<CircularWobbleSubType>> getter, Action<IxtadorShape, LaserProperties, CircularWobbleSubType> setter) : base(laserPropertiesVM, name, getter, setter, new LaserRowState<CircularWobbleSubType>())
         {
         }
 
@@ -583,9 +583,9 @@ namespace A
             }
         }
 
-        internal override void BB()
+        internal override void RaiseRowChanged()
         {
-            base.BB();
+            base.RaiseRowChanged();
             base.RaisePropertyChanged<CircularWobbleSubType?>(() => this.Value);
         }
     }
