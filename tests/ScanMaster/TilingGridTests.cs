@@ -33,12 +33,12 @@ namespace Tests.ScanMasterPart
         public void AThreeByTwoGridGivesItsCellCentresInScanOrder()
         {
             var grid = new RectangularCellTilingGrid { CellScanInfo = new CellScanInfo(StartingCell.LowerLeft, CellScanDirection.HorizontalSerpentine) };
-            grid.A(new IxtadorPoint(10f, 20f), 3, 2, 5f, 4f);
-            grid.fhn();
+            grid.SetDefiningPoints(new IxtadorPoint(10f, 20f), 3, 2, 5f, 4f);
+            grid.UpdateScanningOrder();
 
             Assert.Equal(new[] { 10f, 15f, 20f, 25f }, grid.XPositions);
-            Assert.Equal(new[] { 12.5f, 17.5f, 22.5f, 22.5f, 17.5f, 12.5f }, RJK.C(grid));
-            Assert.Equal(new[] { 22f, 22f, 22f, 26f, 26f, 26f }, RJK.D(grid));
+            Assert.Equal(new[] { 12.5f, 17.5f, 22.5f, 22.5f, 17.5f, 12.5f }, RectangularCellTilingGridHelper.GetColumnCentersInScanOrder(grid));
+            Assert.Equal(new[] { 22f, 22f, 22f, 26f, 26f, 26f }, RectangularCellTilingGridHelper.GetRowCentersInScanOrder(grid));
         }
 
         // The tiling's marking order view joins the cells' centres in the order they are marked,
@@ -47,13 +47,13 @@ namespace Tests.ScanMasterPart
         public void TheMarkingOrderJoinsTheCellCentresInScanOrder()
         {
             var grid = new RectangularCellTilingGrid { CellScanInfo = new CellScanInfo(StartingCell.LowerLeft, CellScanDirection.HorizontalSerpentine) };
-            grid.A(new IxtadorPoint(10f, 20f), 3, 2, 5f, 4f);
+            grid.SetDefiningPoints(new IxtadorPoint(10f, 20f), 3, 2, 5f, 4f);
             Assert.Empty(TilingMarkingOrderOverlay.GetCellCentresInMarkingOrder(grid));
-            grid.fhn();
+            grid.UpdateScanningOrder();
 
             var centres = TilingMarkingOrderOverlay.GetCellCentresInMarkingOrder(grid);
-            Assert.Equal(RJK.C(grid), centres.Select(centre => centre.X));
-            Assert.Equal(RJK.D(grid), centres.Select(centre => centre.Y));
+            Assert.Equal(RectangularCellTilingGridHelper.GetColumnCentersInScanOrder(grid), centres.Select(centre => centre.X));
+            Assert.Equal(RectangularCellTilingGridHelper.GetRowCentersInScanOrder(grid), centres.Select(centre => centre.Y));
 
             var mosaic = new MosaicCellTilingGrid();
             mosaic.HalfEdgeStructure.GridInitialize(new[] { 0f, 10f, 20f }, new[] { 0f, 4f });
@@ -338,8 +338,8 @@ namespace Tests.ScanMasterPart
         private static RectangularCellTilingGrid Grid()
         {
             var grid = new RectangularCellTilingGrid { CellScanInfo = new CellScanInfo(StartingCell.LowerLeft, CellScanDirection.HorizontalSerpentine) };
-            grid.A(new IxtadorPoint(10f, 20f), 3, 2, 5f, 4f);
-            grid.fhn();
+            grid.SetDefiningPoints(new IxtadorPoint(10f, 20f), 3, 2, 5f, 4f);
+            grid.UpdateScanningOrder();
             return grid;
         }
 

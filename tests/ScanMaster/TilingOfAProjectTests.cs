@@ -53,7 +53,7 @@ namespace Tests.ScanMasterPart
             image.ShapeDocument.LayerList[0].AddShapes(new IxtadorShape[] { Line(12, 2, 18, 8), Line(21, 12, 29, 18), Line(23, 11, 27, 19), Line(100, 100, 110, 100) });
             project.ScanImageList.Add(image);
             var grid = new RectangularCellTilingGrid();
-            grid.A(new IxtadorPoint(0, 0), 3, 2, 10, 10);
+            grid.SetDefiningPoints(new IxtadorPoint(0, 0), 3, 2, 10, 10);
             var tiling = new TilingAutomationObject(project) { TilingGrid = grid };
             tiling.ScanImageIds.Add(image.Id);
 
@@ -132,8 +132,8 @@ namespace Tests.ScanMasterPart
             foreach (bool preserve in new[] { false, true })
             {
                 var grid = new RectangularCellTilingGrid { PreservePathOrderingNParamEdits = preserve };
-                grid.A(new IxtadorPoint(0, 0), 3, 5, 10, 10);
-                grid.fhn();
+                grid.SetDefiningPoints(new IxtadorPoint(0, 0), 3, 5, 10, 10);
+                grid.UpdateScanningOrder();
                 var tiling = new TilingAutomationObject(project) { TilingGrid = grid, VariableName = preserve ? "Kept" : "Plate" };
                 tiling.ScanImageIds.Add(image.Id);
                 grid.TilingGridCellList = TilingCellDocumentBuilder.CreateCellDocuments(TilingCellDocumentBuilder.SectionShapesIntoCells(tiling, project, null, false), project, null);
@@ -187,7 +187,7 @@ namespace Tests.ScanMasterPart
         {
             var project = new ScanProject();
             var grid = new RectangularCellTilingGrid();
-            grid.A(new IxtadorPoint(0, 0), 2, 1, 10, 10);
+            grid.SetDefiningPoints(new IxtadorPoint(0, 0), 2, 1, 10, 10);
             var tiling = new TilingAutomationObject(project) { TilingGrid = grid, VariableName = "Plate" };
             grid.TilingGridCellList.Add(new ShapeDocument());
             grid.TilingGridCellList.Add(new ShapeDocument());

@@ -225,9 +225,9 @@ namespace A
                 tilingGrid.CellScanInfo.StartingCell = startingCell;
                 tilingGrid.CellScanInfo.CellScanDirection = direction;
                 // The chosen direction is stored on the grid's CellScanInfo and then passed to
-                // RJK.fhn, which runs after all three fields are set.
+                // RectangularCellTilingGridHelper.UpdateScanningOrder, which runs after all three fields are set.
                 tilingGrid.CellScanInfo.IsCustomized = ROK.A(137882) != 0;
-                RJK.fhn(tilingGrid);
+                RectangularCellTilingGridHelper.UpdateScanningOrder(tilingGrid);
             }
             catch (Exception exception)
             {

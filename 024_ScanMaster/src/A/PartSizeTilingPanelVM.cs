@@ -710,7 +710,7 @@ namespace A
                 switch (this.TilingAutomationObject.TilingGrid.TilingGridType)
                 {
                     case TilingGridType.RectangularCell:
-                        return RJK.fhy(this.TilingAutomationObject.TilingGrid as RectangularCellTilingGrid);
+                        return RectangularCellTilingGridHelper.GetBottomLeft(this.TilingAutomationObject.TilingGrid as RectangularCellTilingGrid);
                 }
                 // Any other grid type is read as a mosaic grid through its half-edge structure.
                 return HalfEdgeTools.GetLowerLeftPoint((this.TilingAutomationObject.TilingGrid as MosaicCellTilingGrid).HalfEdgeStructure);
@@ -728,7 +728,7 @@ namespace A
                 switch (this.TilingAutomationObject.TilingGrid.TilingGridType)
                 {
                     case TilingGridType.RectangularCell:
-                        return RJK.fho(this.TilingAutomationObject.TilingGrid as RectangularCellTilingGrid);
+                        return RectangularCellTilingGridHelper.GetTopRight(this.TilingAutomationObject.TilingGrid as RectangularCellTilingGrid);
                 }
                 // Only rectangular (or None) grids give a point. Other grid types return null.
                 return null;

@@ -166,7 +166,7 @@ namespace A
             IList<ShapeDocument> cellDocuments = tiling.TilingGrid.TilingGridCellList;
             IList<IxtadorPolyline> cells = GetCellPolygons(tiling.TilingGrid);
             RectangularCellTilingGrid rectangularGrid = tiling.TilingGrid as RectangularCellTilingGrid;
-            IList<string> cellNames = rectangularGrid != null ? rectangularGrid.fht() : ((MosaicCellTilingGrid)tiling.TilingGrid).CellFriendlyNames;
+            IList<string> cellNames = rectangularGrid != null ? rectangularGrid.GetCellFriendlyNames() : ((MosaicCellTilingGrid)tiling.TilingGrid).CellFriendlyNames;
             string suffix = new Random().Next(1090000000, 1100000000).ToString(CultureInfo.InvariantCulture);
             DistanceUnit distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(project.ProjectSettings.DefaultUnit.UnitType);
             StringBuilder[] lists = Enumerable.Range(0, 9).Select(i => new StringBuilder()).ToArray();
@@ -296,12 +296,12 @@ namespace A
             }
             RectangularCellTilingGrid grid = initialGrid is LinearCellTilingGrid ? new LinearCellTilingGrid() : new RectangularCellTilingGrid();
             grid.CellGridInfo = info.Clone();
-            grid.A(new IxtadorPoint(-cellWidth * info.Columns / 2f, -cellHeight * info.Rows / 2f), info.Columns, info.Rows, cellWidth, cellHeight);
-            grid.fhn();
+            grid.SetDefiningPoints(new IxtadorPoint(-cellWidth * info.Columns / 2f, -cellHeight * info.Rows / 2f), info.Columns, info.Rows, cellWidth, cellHeight);
+            grid.UpdateScanningOrder();
             tiling.TilingGrid = grid;
             if (initialGrid is MosaicCellTilingGrid)
             {
-                tiling.TilingGrid = grid.fhr();
+                tiling.TilingGrid = grid.ConvertToMosaic();
                 tiling.TilingGrid.CellGridInfo = grid.CellGridInfo;
             }
             tiling.TilingGrid.TilingGridCellList = GetCellDocuments(tiling, context, null, false);

@@ -215,7 +215,7 @@ namespace A
             // written back, so the rest of this class can assume a MosaicCellTilingGrid.
             if (grid == null)
             {
-                grid = RJK.fhr(tilingAutomationObject.TilingGrid as ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid);
+                grid = RectangularCellTilingGridHelper.ConvertToMosaic(tilingAutomationObject.TilingGrid as ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid);
                 tilingAutomationObject.TilingGrid = grid;
             }
 

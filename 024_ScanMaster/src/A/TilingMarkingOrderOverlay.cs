@@ -36,7 +36,7 @@ namespace A
             MosaicCellTilingGrid mosaicGrid = grid as MosaicCellTilingGrid;
             if (rectangularGrid != null && rectangularGrid.GetTileScanningOrder() != null)
             {
-                scanningOrder = rectangularGrid.fhq();
+                scanningOrder = rectangularGrid.GetScanningOrder();
             }
             else if (mosaicGrid != null && mosaicGrid.ScanningOrder != null)
             {

@@ -1354,13 +1354,13 @@ internal partial class TilingScriptWriter
             RectangularCellTilingGrid rectangularGrid = automation.TilingGrid as RectangularCellTilingGrid;
             // xPositions and yPositions must have at least as many entries as there are cell
             // documents, because they are indexed by cell.
-            xPositions = RJK.C(rectangularGrid);
-            yPositions = RJK.D(rectangularGrid);
-            cellNames = RJK.fht(rectangularGrid);
+            xPositions = RectangularCellTilingGridHelper.GetColumnCentersInScanOrder(rectangularGrid);
+            yPositions = RectangularCellTilingGridHelper.GetRowCentersInScanOrder(rectangularGrid);
+            cellNames = RectangularCellTilingGridHelper.GetCellFriendlyNames(rectangularGrid);
 
             // cellNames starts as a second copy of the names. Name k is then written to the cell
             // at position k of the scanning order, so labels follow the scan sequence.
-            IList<string> orderedNames = RJK.fht(rectangularGrid);
+            IList<string> orderedNames = RectangularCellTilingGridHelper.GetCellFriendlyNames(rectangularGrid);
             List<int> scanningOrder = new List<int>(CellScanInfo.GetScanningOrderAsList(rectangularGrid.GetTileScanningOrder(), rectangularGrid.YPositions.Count - 1, rectangularGrid.XPositions.Count - 1));
 
             int nameIndex = 0;
@@ -1867,8 +1867,8 @@ internal partial class TilingScriptWriter
         if (automation.TilingGrid.TilingGridType == TilingGridType.RectangularCell || automation.TilingGrid.TilingGridType == TilingGridType.RectangularCellWithoutCut)
         {
             RectangularCellTilingGrid rectangularGrid = automation.TilingGrid as RectangularCellTilingGrid;
-            xPositions = RJK.C(rectangularGrid);
-            yPositions = RJK.D(rectangularGrid);
+            xPositions = RectangularCellTilingGridHelper.GetColumnCentersInScanOrder(rectangularGrid);
+            yPositions = RectangularCellTilingGridHelper.GetRowCentersInScanOrder(rectangularGrid);
         }
         else
         {

@@ -12,14 +12,14 @@ namespace A
 	/// grid lines; a grid of n lines has n-1 columns or rows. Every method logs its arguments
 	/// through QPK and rethrows, so failures still reach the caller.
 	/// </summary>
-	internal static class RJK
+	internal static class RectangularCellTilingGridHelper
 	{
 		/// <summary>
 		/// Checks that moving horizontal line rowIndex to position keeps it more than margin away
 		/// from each neighbouring line; the first and last lines are checked against their one
 		/// neighbour only. Needs at least two lines, otherwise the neighbour index is out of range.
 		/// </summary>
-		public static bool A(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int rowIndex, float position, float margin)
+		public static bool CanMoveRow(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int rowIndex, float position, float margin)
 		{
 			bool result = false;
 			try
@@ -55,7 +55,7 @@ namespace A
 		/// True only when the point lies inside the outer lines by more than margin on every side;
 		/// a point exactly margin from an edge is rejected.
 		/// </summary>
-		public static bool A(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, float x, float y, float margin)
+		public static bool ContainsPoint(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, float x, float y, float margin)
 		{
 			bool result = false;
 			try
@@ -77,7 +77,7 @@ namespace A
 		/// Column counterpart of the row check: vertical line columnIndex may move to position only
 		/// if it stays more than margin clear of its neighbours.
 		/// </summary>
-		public static bool B(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int columnIndex, float position, float margin)
+		public static bool CanMoveColumn(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int columnIndex, float position, float margin)
 		{
 			bool result = false;
 			try
@@ -133,7 +133,7 @@ namespace A
 		/// Splits a column in half by inserting a line at its midpoint, e.g. lines 10 and 30 get a
 		/// new line at 20.
 		/// </summary>
-		public static void A(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int columnIndex)
+		public static void InsertColumn(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int columnIndex)
 		{
 			float width = default(float);
 			try
@@ -148,7 +148,7 @@ namespace A
 				grid.XPositions.Insert(columnIndex + 1, grid.XPositions[columnIndex] + width * 0.5f);
 				// Adding a line changes the cell count, so the scanning order must be rebuilt or
 				// it would refer to the old cells.
-				grid.fhn();
+				grid.UpdateScanningOrder();
 			}
 			catch (Exception ex)
 			{
@@ -157,7 +157,7 @@ namespace A
 			}
 		}
 
-		public static void B(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int rowIndex)
+		public static void InsertRow(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int rowIndex)
 		{
 			float height = default(float);
 			try
@@ -168,7 +168,7 @@ namespace A
 				}
 				height = grid.YPositions[rowIndex + 1] - grid.YPositions[rowIndex];
 				grid.YPositions.Insert(rowIndex + 1, grid.YPositions[rowIndex] + height * 0.5f);
-				grid.fhn();
+				grid.UpdateScanningOrder();
 			}
 			catch (Exception ex)
 			{
@@ -181,14 +181,14 @@ namespace A
 		/// Removes vertical line columnIndex but never goes below two lines, so at least one column
 		/// always remains; with two lines the call does nothing.
 		/// </summary>
-		public static void C(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int columnIndex)
+		public static void DeleteColumn(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int columnIndex)
 		{
 			try
 			{
 				if (grid.XPositions.Count > 2)
 				{
 					grid.XPositions.RemoveAt(columnIndex);
-					grid.fhn();
+					grid.UpdateScanningOrder();
 				}
 			}
 			catch (Exception ex)
@@ -201,14 +201,14 @@ namespace A
 		/// <summary>
 		/// Same as the column removal for horizontal lines: at least one row is always kept.
 		/// </summary>
-		public static void D(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int rowIndex)
+		public static void DeleteRow(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int rowIndex)
 		{
 			try
 			{
 				if (grid.YPositions.Count > 2)
 				{
 					grid.YPositions.RemoveAt(rowIndex);
-					grid.fhn();
+					grid.UpdateScanningOrder();
 				}
 			}
 			catch (Exception ex)
@@ -222,13 +222,13 @@ namespace A
 		/// Moves horizontal line rowIndex by offset, and only when the new place stays 0.1 clear of
 		/// its neighbours; otherwise the grid is left unchanged.
 		/// </summary>
-		public static void A(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int rowIndex, float offset)
+		public static void MoveRow(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int rowIndex, float offset)
 		{
 			Collection<float> positions = default(Collection<float>);
 			int positionIndex = default(int);
 			try
 			{
-				if (grid.fhu(rowIndex, grid.YPositions[rowIndex] + offset))
+				if (grid.CanMoveRow(rowIndex, grid.YPositions[rowIndex] + offset))
 				{
 					positions = grid.YPositions;
 					positionIndex = rowIndex;
@@ -245,13 +245,13 @@ namespace A
 		/// <summary>
 		/// Moves vertical line columnIndex by offset under the same 0.1 clearance rule.
 		/// </summary>
-		public static void B(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int columnIndex, float offset)
+		public static void MoveColumn(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int columnIndex, float offset)
 		{
 			Collection<float> positions = default(Collection<float>);
 			int positionIndex = default(int);
 			try
 			{
-				if (grid.fhv(columnIndex, grid.XPositions[columnIndex] + offset))
+				if (grid.CanMoveColumn(columnIndex, grid.XPositions[columnIndex] + offset))
 				{
 					positions = grid.XPositions;
 					positionIndex = columnIndex;
@@ -270,7 +270,7 @@ namespace A
 		/// 1, any other line moves to height after the line before it. E.g. lines 0,10,20 with
 		/// rowIndex 2 and height 5 move the last line to 15.
 		/// </summary>
-		public static void C(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int rowIndex, float height)
+		public static void SetRowHeight(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int rowIndex, float height)
 		{
 			float position = default(float);
 			try
@@ -284,7 +284,7 @@ namespace A
 				{
 					position = grid.YPositions[rowIndex - 1] + height;
 				}
-				if (grid.fhu(rowIndex, position))
+				if (grid.CanMoveRow(rowIndex, position))
 				{
 					grid.YPositions[rowIndex] = position;
 				}
@@ -300,7 +300,7 @@ namespace A
 		/// Sets a column width the same way for vertical lines; the move is skipped when it would
 		/// come within 0.1 of a neighbour.
 		/// </summary>
-		public static void D(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int columnIndex, float width)
+		public static void SetColumnWidth(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int columnIndex, float width)
 		{
 			float position = default(float);
 			try
@@ -314,7 +314,7 @@ namespace A
 				{
 					position = grid.XPositions[columnIndex - 1] + width;
 				}
-				if (grid.fhv(columnIndex, position))
+				if (grid.CanMoveColumn(columnIndex, position))
 				{
 					grid.XPositions[columnIndex] = position;
 				}
@@ -329,7 +329,7 @@ namespace A
 		/// <summary>
 		/// Rebuilds the tile scanning order from the current line counts.
 		/// </summary>
-		public static void fhn(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
+		public static void UpdateScanningOrder(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
 		{
 			try
 			{
@@ -345,11 +345,11 @@ namespace A
 		/// <summary>
 		/// Row move check with the fixed clearance of 0.1.
 		/// </summary>
-		public static bool fhu(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int rowIndex, float position)
+		public static bool CanMoveRow(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int rowIndex, float position)
 		{
 			try
 			{
-				return grid.A(rowIndex, position, 0.1f);
+				return grid.CanMoveRow(rowIndex, position, 0.1f);
 			}
 			catch (Exception ex)
 			{
@@ -361,11 +361,11 @@ namespace A
 		/// <summary>
 		/// Column move check with the fixed clearance of 0.1.
 		/// </summary>
-		public static bool fhv(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int columnIndex, float position)
+		public static bool CanMoveColumn(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int columnIndex, float position)
 		{
 			try
 			{
-				return grid.B(columnIndex, position, 0.1f);
+				return grid.CanMoveColumn(columnIndex, position, 0.1f);
 			}
 			catch (Exception ex)
 			{
@@ -378,11 +378,11 @@ namespace A
 		/// Sets vertical line columnIndex to position when the clearance check passes and reports
 		/// whether it was set.
 		/// </summary>
-		public static bool fhw(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int columnIndex, float position)
+		public static bool SetColumnPosition(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int columnIndex, float position)
 		{
 			try
 			{
-				if (grid.fhv(columnIndex, position))
+				if (grid.CanMoveColumn(columnIndex, position))
 				{
 					grid.XPositions[columnIndex] = position;
 					return true;
@@ -400,11 +400,11 @@ namespace A
 		/// Sets horizontal line rowIndex to position when the clearance check passes and reports
 		/// whether it was set.
 		/// </summary>
-		public static bool fhx(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int rowIndex, float position)
+		public static bool SetRowPosition(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, int rowIndex, float position)
 		{
 			try
 			{
-				if (grid.fhu(rowIndex, position))
+				if (grid.CanMoveRow(rowIndex, position))
 				{
 					grid.YPositions[rowIndex] = position;
 					return true;
@@ -423,7 +423,7 @@ namespace A
 		/// spacing of 0 keeps the outer span, e.g. lines 0,3,10 become 0,5,10; any other spacing
 		/// moves the last line to first + spacing*(count-1).
 		/// </summary>
-		public static void A(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, float spacing)
+		public static void SpaceRowsEvenly(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, float spacing)
 		{
 			float first = default(float);
 			float count = default(float);
@@ -457,7 +457,7 @@ namespace A
 		/// Vertical line counterpart of even spacing, with the same 0 meaning "keep the outer
 		/// span".
 		/// </summary>
-		public static void B(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, float spacing)
+		public static void SpaceColumnsEvenly(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, float spacing)
 		{
 			float first = default(float);
 			float count = default(float);
@@ -486,7 +486,7 @@ namespace A
 		/// <summary>
 		/// Returns the corner of the last vertical and last horizontal lines.
 		/// </summary>
-		public static IxtadorPoint fho(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
+		public static IxtadorPoint GetTopRight(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
 		{
 			try
 			{
@@ -503,7 +503,7 @@ namespace A
 		/// Lists the cells' centre X values, one per cell, column by column (rows inner), the order
 		/// the scanning order list is read in.
 		/// </summary>
-		public static List<float> fhp(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
+		public static List<float> GetColumnCenters(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
 		{
 			List<float> centers = default(List<float>);
 			int column = default(int);
@@ -533,7 +533,7 @@ namespace A
 		/// Lists the cells' centre Y values in the same order as the X list, so the two lists pair
 		/// up by index.
 		/// </summary>
-		public static List<float> B(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
+		public static List<float> GetRowCenters(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
 		{
 			List<float> centers = default(List<float>);
 			int column = default(int);
@@ -564,7 +564,7 @@ namespace A
 		/// order. Assumes the order has at least as many entries as centres and each target is
 		/// inside the list.
 		/// </summary>
-		public static List<float> C(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
+		public static List<float> GetColumnCentersInScanOrder(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
 		{
 			List<int> scanningOrder = default(List<int>);
 			List<float> centers = default(List<float>);
@@ -573,8 +573,8 @@ namespace A
 			int target = default(int);
 			try
 			{
-				scanningOrder = grid.fhq();
-				centers = grid.fhp();
+				scanningOrder = grid.GetScanningOrder();
+				centers = grid.GetColumnCenters();
 				orderedCenters = new List<float>(centers);
 				for (i = 0; i < centers.Count; i++)
 				{
@@ -593,7 +593,7 @@ namespace A
 		/// <summary>
 		/// Same reordering applied to the Y centres.
 		/// </summary>
-		public static List<float> D(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
+		public static List<float> GetRowCentersInScanOrder(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
 		{
 			List<int> scanningOrder = default(List<int>);
 			List<float> centers = default(List<float>);
@@ -602,8 +602,8 @@ namespace A
 			int target = default(int);
 			try
 			{
-				scanningOrder = grid.fhq();
-				centers = grid.B();
+				scanningOrder = grid.GetScanningOrder();
+				centers = grid.GetRowCenters();
 				orderedCenters = new List<float>(centers);
 				for (i = 0; i < centers.Count; i++)
 				{
@@ -623,7 +623,7 @@ namespace A
 		/// The order is read with row count before column count, both taken as line count minus
 		/// one.
 		/// </summary>
-		public static List<int> fhq(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
+		public static List<int> GetScanningOrder(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
 		{
 			try
 			{
@@ -641,7 +641,7 @@ namespace A
 		/// lines, e.g. origin X 0, 2 columns of width 5 give lines 0,5,10. The scanning order is
 		/// not rebuilt here.
 		/// </summary>
-		public static void A(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, IxtadorPoint origin, int columnCount, int rowCount, float columnWidth, float rowHeight)
+		public static void SetDefiningPoints(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid, IxtadorPoint origin, int columnCount, int rowCount, float columnWidth, float rowHeight)
 		{
 			int row = default(int);
 			int column = default(int);
@@ -668,7 +668,7 @@ namespace A
 		/// <summary>
 		/// Returns the first line pair, or a default point when either list is empty.
 		/// </summary>
-		public static IxtadorPoint fhy(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
+		public static IxtadorPoint GetBottomLeft(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
 		{
 			try
 			{
@@ -689,7 +689,7 @@ namespace A
 		/// Copies the lines into a mosaic grid and resets its scan order instead of carrying over
 		/// this grid's order.
 		/// </summary>
-		public static MosaicCellTilingGrid fhr(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
+		public static MosaicCellTilingGrid ConvertToMosaic(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
 		{
 			MosaicCellTilingGrid mosaicGrid = default(MosaicCellTilingGrid);
 			float[] rowPositions = default(float[]);
@@ -721,7 +721,7 @@ namespace A
 			}
 		}
 
-		public static LinearCellTilingGrid fhs(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
+		public static LinearCellTilingGrid ConvertToLinear(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
 		{
 			try
 			{
@@ -739,7 +739,7 @@ namespace A
 		/// like the centre lists. Returns an empty list when there are no name rows; every row is
 		/// assumed to be as long as the first.
 		/// </summary>
-		public static IList<string> fht(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
+		public static IList<string> GetCellFriendlyNames(this ScanMaster.Data.Automation.Tiling.RectangularCellTilingGrid grid)
 		{
 			IList<string> names = default(IList<string>);
 			int nameRowCount = default(int);
