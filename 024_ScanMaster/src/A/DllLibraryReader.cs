@@ -68,7 +68,7 @@ namespace A
             ClassViewModel classItem = new ClassViewModel { ClassName = type.FullName };
             foreach (ConstructorInfo constructor in type.GetConstructors())
             {
-                MMK item = new MMK { Name = type.FullName, IsStatic = constructor.IsStatic };
+                ConstructorViewModel item = new ConstructorViewModel { Name = type.FullName, IsStatic = constructor.IsStatic };
                 AddParameters(item.ParameterTypes, constructor.GetParameters());
                 classItem.Constructors.Add(item);
             }

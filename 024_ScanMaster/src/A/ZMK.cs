@@ -672,7 +672,7 @@ namespace A
             ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> constructors = null;
             IEnumerator<ClassMember> enumerator = default;
             ClassMember member = null;
-            MMK constructorVM = null;
+            ConstructorViewModel constructorVM = null;
             IEnumerator<MemberParameterInfo> enumerator1 = default;
             MemberParameterInfo parameterInfo = null;
             ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ParameterDataTypeViewModel parameterVM = null;
@@ -688,7 +688,7 @@ namespace A
                     {
                         continue;
                     }
-                    constructorVM = new MMK();
+                    constructorVM = new ConstructorViewModel();
                     constructorVM.Name = dllClass.ClassName;
                     constructorVM.IsStatic = member.IsStatic;
                     enumerator1 = ((ClassConstructor)member).ParameterTypes.GetEnumerator();

@@ -365,9 +365,9 @@ namespace ScanMaster.ExtensionElementChooserLogic
                             while (enumerator1.MoveNext())
                             {
                                 classItem = enumerator1.Current;
-                                // The as cast yields null for a constructor that is not an MMK, so
+                                // The as cast yields null for a constructor that is not an ConstructorViewModel, so
                                 // such an item causes a NullReferenceException.
-                                classItem.Constructors.ForEach(constructor => (constructor as MMK).IsSelected = 0 == 0);
+                                classItem.Constructors.ForEach(constructor => (constructor as ConstructorViewModel).IsSelected = 0 == 0);
                                 enumerator2 = classItem.Methods.GetEnumerator();
                                 try
                                 {
@@ -485,7 +485,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
                                 enumerator2 = classItem.Constructors.GetEnumerator();
                                 try
                                 {
-                                    while (enumerator2.MoveNext()) ((MMK)enumerator2.Current).IsSelected = 0 != 0;
+                                    while (enumerator2.MoveNext()) ((ConstructorViewModel)enumerator2.Current).IsSelected = 0 != 0;
                                 }
                                 finally
                                 {
@@ -570,7 +570,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
             ScanMaster.Data.Automation.DllAutomation.DllClass dllClass = null;
             System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> enumerator2 = null;
             ScanMaster.Controls.ThreeDTab.Automation.ViewModel.MethodViewModel method = null;
-            MMK constructor = null;
+            ConstructorViewModel constructor = null;
             ScanMaster.Controls.ThreeDTab.Automation.ViewModel.PropertyViewModel property = null;
             try
             {
@@ -630,7 +630,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
                                 {
                                     while (enumerator2.MoveNext())
                                     {
-                                        constructor = (MMK)enumerator2.Current;
+                                        constructor = (ConstructorViewModel)enumerator2.Current;
                                         if (constructor.IsSelected)
                                         {
                                             dllClass.SelectedMembers.Add(constructor.CreateMemberObject());

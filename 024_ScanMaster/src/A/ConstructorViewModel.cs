@@ -10,9 +10,9 @@ namespace A
     /// A constructor of a library class in the DLL editor's member tree (ZMK): named after its
     /// class, with its parameter list.
     /// </summary>
-    internal class MMK : ClassMemberViewModel
+    internal class ConstructorViewModel : ClassMemberViewModel
     {
-        public MMK()
+        public ConstructorViewModel()
         {
             ParameterTypes = new ObservableCollection<ParameterDataTypeViewModel>();
         }
