@@ -18,10 +18,10 @@ using ScanMaster.ViewModel;
 internal class GeneralProjectSettingsVM : PropertyStoreViewModelBase {
 
     private ProjectSettings settings;
-    private MVJ scanProjectModel;
+    private IProjectSettingsOwner scanProjectModel;
     private IApplicationService applicationService;
     private TwoDScanProjectEditorVM projectProperties;
-    public GeneralProjectSettingsVM(TwoDScanProjectEditorVM ProjectProperties,ProjectSettings Properties, MVJ scanProject, IApplicationService appService) {
+    public GeneralProjectSettingsVM(TwoDScanProjectEditorVM ProjectProperties,ProjectSettings Properties, IProjectSettingsOwner scanProject, IApplicationService appService) {
         
        
         projectProperties = ProjectProperties;

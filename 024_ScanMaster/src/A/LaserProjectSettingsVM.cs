@@ -16,13 +16,13 @@ namespace A
 
 		private const float MinimumWidthMillimeters = 0.0001f;
 
-		private MVJ generalSettings;
+		private IProjectSettingsOwner generalSettings;
 
 		private ScanMaster.Data.Project.ProjectSettings projectSettings;
 
 		private ScanMasterDesigner.Framework.IApplicationService applicationService;
 
-		public LaserProjectSettingsVM(ScanMaster.Data.Project.ProjectSettings settings, MVJ owner, ScanMasterDesigner.Framework.IApplicationService services)
+		public LaserProjectSettingsVM(ScanMaster.Data.Project.ProjectSettings settings, IProjectSettingsOwner owner, ScanMasterDesigner.Framework.IApplicationService services)
 		{
 			projectSettings = settings;
 			ApplicationServices = services;

@@ -22,7 +22,7 @@ internal class PolygonScanningHeadSettingsVM : PropertyStoreViewModelBase
 {
 	private ProjectSettings projectSettings;
 
-	private MVJ settingsViewModel;
+	private IProjectSettingsOwner settingsViewModel;
 
 	private IApplicationService applicationService;
 
@@ -282,7 +282,7 @@ internal class PolygonScanningHeadSettingsVM : PropertyStoreViewModelBase
 		}
 	}
 
-	public PolygonScanningHeadSettingsVM(TwoDScanProjectEditorVM project, ProjectSettings settings, MVJ settingsViewModel, IApplicationService applicationService)
+	public PolygonScanningHeadSettingsVM(TwoDScanProjectEditorVM project, ProjectSettings settings, IProjectSettingsOwner settingsViewModel, IApplicationService applicationService)
 	{
 		projectViewModel = project;
 		projectSettings = settings;

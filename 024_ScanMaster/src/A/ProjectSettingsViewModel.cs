@@ -15,7 +15,7 @@ namespace A
     /// View model for the project settings dialog. It holds one child view model per settings page,
     /// stored through the property store.
     /// </summary>
-    internal class WVJ : PropertyStoreViewModelBase, MVJ
+    internal class WVJ : PropertyStoreViewModelBase, IProjectSettingsOwner
     {
         public const string A = "ProjectUnit";
 

@@ -12,13 +12,13 @@ namespace A
 	/// </summary>
 	internal class TraceAlignProjectSettingsVM : PropertyStoreViewModelBase
 	{
-		private MVJ scanTool;
+		private IProjectSettingsOwner scanTool;
 		private ScanMaster.Data.Project.ProjectSettings projectSettings;
 		private const float MillimetersPerInch = 25.4f;
 		private bool enableTextBoxes;
 		private IApplicationService applicationService;
 
-		public TraceAlignProjectSettingsVM(ScanMaster.Data.Project.ProjectSettings project, MVJ scanTool, IApplicationService a_appService)
+		public TraceAlignProjectSettingsVM(ScanMaster.Data.Project.ProjectSettings project, IProjectSettingsOwner scanTool, IApplicationService a_appService)
 		{
 			projectSettings = project;
 			ApplicationServices = a_appService;

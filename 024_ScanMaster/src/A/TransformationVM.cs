@@ -14,14 +14,14 @@ namespace A
     /// </summary>
     internal class TransformationVM : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase
     {
-        private MVJ _manageProjects;
+        private IProjectSettingsOwner _manageProjects;
 
         private ScanMaster.Data.Project.ProjectSettings _projectSettings;
 
         private Ixtador.Forms.Wpf.Controls.ErrorContainer _errorContainer;
 
         #region Constructor
-        public TransformationVM(ScanMaster.Data.Project.ProjectSettings settings, MVJ manageProjects)
+        public TransformationVM(ScanMaster.Data.Project.ProjectSettings settings, IProjectSettingsOwner manageProjects)
         {
             _projectSettings = settings;
             ErrorContainer = new Ixtador.Forms.Wpf.Controls.ErrorContainer();

@@ -6,7 +6,7 @@ namespace A
     /// The project settings view model (WVJ) as its setting pages see it: they follow its KD
     /// event and read the marking area's scale factors.
     /// </summary>
-    internal interface MVJ
+    internal interface IProjectSettingsOwner
     {
         event EventHandler<QVJ> KD;
 
