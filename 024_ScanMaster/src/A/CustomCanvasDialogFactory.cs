@@ -71,7 +71,7 @@ namespace A
         [MethodImpl(MethodImplOptions.NoInlining)]
         private ICanvasDialog CreateHatchDialog()
         {
-            return new MDK(this.controller);
+            return new HatchConfigurator(this.controller);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

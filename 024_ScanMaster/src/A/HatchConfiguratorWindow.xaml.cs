@@ -5,15 +5,15 @@ using System.Windows;
 namespace A
 {
     /// <summary>
-    /// The hatch configurator's window (MDK is its DataContext). Shown as a dialog, it closes
-    /// accepted when MDK's values are entered and refused when MDK is terminated; closing it runs
-    /// MDK's closing command.
+    /// The hatch configurator's window (HatchConfigurator is its DataContext). Shown as a dialog, it closes
+    /// accepted when HatchConfigurator's values are entered and refused when HatchConfigurator is terminated; closing it runs
+    /// HatchConfigurator's closing command.
     /// </summary>
     internal partial class HatchConfiguratorWindow : Window
     {
-        private readonly MDK configurator;
+        private readonly HatchConfigurator configurator;
 
-        public HatchConfiguratorWindow(MDK configurator)
+        public HatchConfiguratorWindow(HatchConfigurator configurator)
         {
             InitializeComponent();
             this.configurator = configurator;

@@ -2,12 +2,12 @@ namespace A
 {
     /// <summary>
     /// The hatch configurator's modeless window, which the canvas's hatching actions show, hide and
-    /// close through MDK while they listen to MDK's values and termination themselves: HatchConfiguratorWindow's view,
+    /// close through HatchConfigurator while they listen to HatchConfigurator's values and termination themselves: HatchConfiguratorWindow's view,
     /// not shown as a dialog.
     /// </summary>
     internal sealed class ModelessHatchConfiguratorWindow : HatchConfiguratorWindow
     {
-        public ModelessHatchConfiguratorWindow(MDK configurator)
+        public ModelessHatchConfiguratorWindow(HatchConfigurator configurator)
             : base(configurator)
         {
         }

@@ -197,7 +197,7 @@ namespace ScanMaster.NewStructure
                 this.applicationService = value;
                 this.applicationService.DrillConfigurationEditor = new ScanMaster.PropertyViewer.ViewModel.PropertyPages2D.DrillRecipeConfigurator(this.applicationService.GetLaserSettingOfLaserType(ApplicationPreference.Instance.PreferredLaserType), ApplicationPreference.Instance.ShowModulationAsFrequency);
                 this.applicationService.LaserConfigurationEditor = new MaterialLibraryLoadEditorVM(this.applicationService, ApplicationPreference.Instance.ApplicationDefaultUnit, ApplicationPreference.Instance.ShowModulationAsFrequency, ApplicationPreference.Instance.EnableReverseMappingFromFrequencyToWaveform);
-                this.applicationService.HatchConfigurationEditor = new MDK(this.applicationService);
+                this.applicationService.HatchConfigurationEditor = new HatchConfigurator(this.applicationService);
                 // The beam width from preferences is converted from points into the application's
                 // default unit before it is passed to the hatch profile editor.
                 float laserBeamWitdh = Unit.ConvertToUnits(ApplicationPreference.Instance.ApplicationDefaultUnit, new Unit(UnitType.Point), ApplicationPreference.Instance.LaserBeamWidth);

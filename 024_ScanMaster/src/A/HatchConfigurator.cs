@@ -36,7 +36,7 @@ using HatchPatternOffsetInOut = Ixtador.Framework.Hatch.HatchPatternOffsetInOut;
 
 namespace A
 {
-	internal class MDK : PropertyStoreViewModelBase, IHatchInsertingDialog, ICanvasDialog, IHatchEditingDialog, IHatchPatternHelper, IHatchConfigurationEditor
+	internal class HatchConfigurator : PropertyStoreViewModelBase, IHatchInsertingDialog, ICanvasDialog, IHatchEditingDialog, IHatchPatternHelper, IHatchConfigurationEditor
 	{
 		private ObservableCollection<HatchPattern> patterns;
 
@@ -80,7 +80,7 @@ namespace A
 		/// Builds the dialog from project settings: XFactor, beam width and the view-model factory
 		/// all come from the scan project rather than from application preferences.
 		/// </summary>
-		public MDK(HKJ projectContext)
+		public HatchConfigurator(HKJ projectContext)
 		{
 			applicationService = projectContext.TwoDScanProjectService.ApplicationService;
 			ShowHatchPatternControlButtons = (ROK.A(99499) != 0);
@@ -100,7 +100,7 @@ namespace A
 		/// Same setup as the project constructor, but every setting comes from application
 		/// preferences, for use when no project is open.
 		/// </summary>
-		public MDK(IApplicationService service)
+		public HatchConfigurator(IApplicationService service)
 		{
 			ShowHatchPatternControlButtons = (ROK.A(99511) != 0);
 			applicationService = service;
