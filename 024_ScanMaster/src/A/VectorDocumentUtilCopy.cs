@@ -29,7 +29,7 @@ using DrillPattern = ScanMaster.Data.Drill.DrillPattern;
 
 namespace A
 {
-    internal static class TWI
+    internal static class VectorDocumentUtilCopy
     {
         /// <summary>
         /// Recursively adds one designed shape to a device vector target. Returns false only when
@@ -39,7 +39,7 @@ namespace A
         /// outer target afterwards. Every other branch returns true, including unknown shape types,
         /// which add nothing.
         /// </summary>
-        public static bool A(IxtadorShape shape, LaserSettings laserSettings, LaserProperties laserProperties, SerialNumberVariableSettings serialNumberSettings, float zOffset, VectorBase target, ProjectSettings projectSettings, Unit unit, bool silent)
+        public static bool ProcessMarkingAShape(IxtadorShape shape, LaserSettings laserSettings, LaserProperties laserProperties, SerialNumberVariableSettings serialNumberSettings, float zOffset, VectorBase target, ProjectSettings projectSettings, Unit unit, bool silent)
         {
             // Starts true, so any branch that never sets it reports success even when nothing was
             // emitted.
@@ -189,7 +189,7 @@ namespace A
                             // The pieces are tried inside the group first. Any piece the group
                             // refuses is added directly to the outer target after the group, so
                             // those pieces are marked after the grouped ones.
-                            if (!TWI.A(explodedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
+                            if (!VectorDocumentUtilCopy.ProcessMarkingAShape(explodedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
                             {
                                 notAddedShapes.Add(explodedShape);
                             }
@@ -197,7 +197,7 @@ namespace A
                         target.AddGroup(groupShape);
                         foreach (IxtadorShape notAddedShape in notAddedShapes)
                         {
-                            TWI.A(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
+                            VectorDocumentUtilCopy.ProcessMarkingAShape(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
                         }
                         // Returns here so that static text never reaches the dynamic-text path
                         // below.
@@ -245,7 +245,7 @@ namespace A
                         foreach (IxtadorShape explodedShape in explodeResult.ResultShapes)
                         {
                             OIJ.B(explodedShape, 0f);
-                            if (!TWI.A(explodedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
+                            if (!VectorDocumentUtilCopy.ProcessMarkingAShape(explodedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
                             {
                                 notAddedShapes.Add(explodedShape);
                             }
@@ -253,7 +253,7 @@ namespace A
                         target.AddGroup(groupShape);
                         foreach (IxtadorShape notAddedShape in notAddedShapes)
                         {
-                            TWI.A(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
+                            VectorDocumentUtilCopy.ProcessMarkingAShape(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
                         }
                         return added;
                     }
@@ -295,7 +295,7 @@ namespace A
                 foreach (IxtadorShape explodedShape in explodeResult.ResultShapes)
                 {
                     OIJ.B(explodedShape, 0f);
-                    if (!TWI.A(explodedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
+                    if (!VectorDocumentUtilCopy.ProcessMarkingAShape(explodedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
                     {
                         notAddedShapes.Add(explodedShape);
                     }
@@ -303,7 +303,7 @@ namespace A
                 target.AddGroup(groupShape);
                 foreach (IxtadorShape notAddedShape in notAddedShapes)
                 {
-                    TWI.A(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
+                    VectorDocumentUtilCopy.ProcessMarkingAShape(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
                 }
             }
             else if (shape.ShapeType == IxtadorShapeType.BezierPath)
@@ -335,7 +335,7 @@ namespace A
                         // Each exploded piece is given the path's compensation settings, so the
                         // pieces are compensated one by one during recursion.
                         OIJ.A(explodedShape, cutterCompensationProperties);
-                        if (!TWI.A(explodedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
+                        if (!VectorDocumentUtilCopy.ProcessMarkingAShape(explodedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
                         {
                             notAddedShapes.Add(explodedShape);
                         }
@@ -343,7 +343,7 @@ namespace A
                     target.AddGroup(groupShape);
                     foreach (IxtadorShape notAddedShape in notAddedShapes)
                     {
-                        TWI.A(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
+                        VectorDocumentUtilCopy.ProcessMarkingAShape(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
                     }
                 }
                 else
@@ -362,7 +362,7 @@ namespace A
                             OIJ.A(explodedShape, explodeValue);
                         }
                         OIJ.B(explodedShape, 0f);
-                        if (!TWI.A(explodedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
+                        if (!VectorDocumentUtilCopy.ProcessMarkingAShape(explodedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
                         {
                             notAddedShapes.Add(explodedShape);
                         }
@@ -370,7 +370,7 @@ namespace A
                     target.AddGroup(groupShape);
                     foreach (IxtadorShape notAddedShape in notAddedShapes)
                     {
-                        TWI.A(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
+                        VectorDocumentUtilCopy.ProcessMarkingAShape(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
                     }
                 }
             }
@@ -391,7 +391,7 @@ namespace A
                     List<IxtadorShape> notAddedShapes = new List<IxtadorShape>();
                     foreach (IxtadorShape memberShape in ixtadorGroup.ShapeList)
                     {
-                        if (!TWI.A(memberShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
+                        if (!VectorDocumentUtilCopy.ProcessMarkingAShape(memberShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
                         {
                             notAddedShapes.Add(memberShape);
                         }
@@ -399,7 +399,7 @@ namespace A
                     target.AddGroup(groupShape);
                     foreach (IxtadorShape notAddedShape in notAddedShapes)
                     {
-                        TWI.A(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
+                        VectorDocumentUtilCopy.ProcessMarkingAShape(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
                     }
                 }
             }
@@ -417,7 +417,7 @@ namespace A
                 List<IxtadorShape> notAddedShapes = new List<IxtadorShape>();
                 foreach (IxtadorShape arrayItem in explodedArrayShapes)
                 {
-                    if (!TWI.A(arrayItem, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
+                    if (!VectorDocumentUtilCopy.ProcessMarkingAShape(arrayItem, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
                     {
                         notAddedShapes.Add(arrayItem);
                     }
@@ -425,7 +425,7 @@ namespace A
                 target.AddGroup(groupShape);
                 foreach (IxtadorShape notAddedShape in notAddedShapes)
                 {
-                    TWI.A(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
+                    VectorDocumentUtilCopy.ProcessMarkingAShape(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
                 }
             }
             else if (shape is IxtadorPolarArray polarArray)
@@ -436,7 +436,7 @@ namespace A
                 List<IxtadorShape> notAddedShapes = new List<IxtadorShape>();
                 foreach (IxtadorShape arrayItem in explodedArrayShapes)
                 {
-                    if (!TWI.A(arrayItem, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
+                    if (!VectorDocumentUtilCopy.ProcessMarkingAShape(arrayItem, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
                     {
                         notAddedShapes.Add(arrayItem);
                     }
@@ -444,7 +444,7 @@ namespace A
                 target.AddGroup(groupShape);
                 foreach (IxtadorShape notAddedShape in notAddedShapes)
                 {
-                    TWI.A(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
+                    VectorDocumentUtilCopy.ProcessMarkingAShape(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
                 }
             }
             else if (shape.ShapeType == IxtadorShapeType.Image)
@@ -486,7 +486,7 @@ namespace A
                 // ignored.
                 foreach (IxtadorShape cutterShape in (shape as CutterCompensatedShape).ResultedCutterShapeList)
                 {
-                    TWI.A(cutterShape, laserSettings, laserProperties, serialNumberSettings, zOffset, target, projectSettings, unit, silent);
+                    VectorDocumentUtilCopy.ProcessMarkingAShape(cutterShape, laserSettings, laserProperties, serialNumberSettings, zOffset, target, projectSettings, unit, silent);
                 }
             }
             else if (shape is LeadInLeadOutShape leadInLeadOutShape)
@@ -549,7 +549,7 @@ namespace A
                     // The group properties are passed down rather than the member's own. The
                     // member's settings take effect only through ApplyLaserProperties on the
                     // image.
-                    TWI.A(memberShape, laserSettings, groupLaserProperties, serialNumberSettings, zOffset, target, projectSettings, unit, silent);
+                    VectorDocumentUtilCopy.ProcessMarkingAShape(memberShape, laserSettings, groupLaserProperties, serialNumberSettings, zOffset, target, projectSettings, unit, silent);
                 }
                 return;
             }
@@ -571,7 +571,7 @@ namespace A
                         // is marked. A member without its own properties gets the cleared group
                         // value, 0.
                         target.SetRepeatCount(((LaserPropertyBase)memberLaserProperties).RepeatCount);
-                        TWI.A(memberShape, laserSettings, groupLaserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
+                        VectorDocumentUtilCopy.ProcessMarkingAShape(memberShape, laserSettings, groupLaserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
                     }
                 }
                 return;
@@ -580,7 +580,7 @@ namespace A
             List<IxtadorShape> notAddedShapes = new List<IxtadorShape>();
             foreach (IxtadorShape memberShape in group.ShapeList)
             {
-                if (!TWI.A(memberShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
+                if (!VectorDocumentUtilCopy.ProcessMarkingAShape(memberShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
                 {
                     notAddedShapes.Add(memberShape);
                 }
@@ -588,7 +588,7 @@ namespace A
             ((VectorBase)target).AddGroup(groupShape);
             foreach (IxtadorShape notAddedShape in notAddedShapes)
             {
-                TWI.A(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
+                VectorDocumentUtilCopy.ProcessMarkingAShape(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
             }
         }
 
@@ -800,7 +800,7 @@ namespace A
         {
             LaserParameters laserParameters = new LaserParameters();
             laserParameters.Name = variableProperties.VariableName;
-            laserParameters.SetDistanceUnit(TWI.A(unit.UnitType));
+            laserParameters.SetDistanceUnit(VectorDocumentUtilCopy.ConvertSourceUnitType(unit.UnitType));
             laserParameters.SetAngleUnit(AngleUnit.Degree);
             laserParameters.SetTimeUnit(TimeUnit.Microseconds);
             laserParameters.MarkingPowerPercentage = ((LaserPropertyBase)variableProperties).Power;
@@ -1118,7 +1118,7 @@ namespace A
             GroupShape groupShape = new GroupShape();
             foreach (IxtadorShape resultedShape in resultedShapes)
             {
-                if (!TWI.A(resultedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
+                if (!VectorDocumentUtilCopy.ProcessMarkingAShape(resultedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, groupShape, projectSettings, unit, silent))
                 {
                     notAddedShapes.Add(resultedShape);
                 }
@@ -1126,7 +1126,7 @@ namespace A
             target.AddGroup(groupShape);
             foreach (IxtadorShape notAddedShape in notAddedShapes)
             {
-                TWI.A(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
+                VectorDocumentUtilCopy.ProcessMarkingAShape(notAddedShape, laserSettings, laserProperties, serialNumberSettings, shapeZOffset + zOffset, target, projectSettings, unit, silent);
             }
         }
 
@@ -1184,7 +1184,7 @@ namespace A
         /// Builds the whole image: every layer and shape in document order, skipping shapes flagged
         /// Adjust. Laser properties and lead-in/out are refreshed per shape before it is added.
         /// </summary>
-        public static void A(ITwoDScanProjectService owner, ScanProject project, ScanImage scanImage, VectorImage vectorImage, bool silent)
+        public static void UpdateScanImageVectorDocument(ITwoDScanProjectService owner, ScanProject project, ScanImage scanImage, VectorImage vectorImage, bool silent)
         {
             LaserSettings laserSettings = owner.ApplicationService.GetLaserSettingOfLaserType(project.ProjectSettings.LaserType);
             List<ShapeOffsetHolder> offsetHolders = GetShapeOffsetHolders(scanImage);
@@ -1202,7 +1202,7 @@ namespace A
                         ApplyLaserProperties(laserSettings, laserProperties, vectorImage);
                         UpdateLeadInOut(ixtadorShape, offsetHolders);
                         SerialNumberVariableSettings serialNumberSettings = GetSerializationVariable(ixtadorShape, project);
-                        TWI.A(ixtadorShape, laserSettings, laserProperties, serialNumberSettings, 0f, vectorImage, project.ProjectSettings, scanImage.ShapeDocument.Units, silent);
+                        VectorDocumentUtilCopy.ProcessMarkingAShape(ixtadorShape, laserSettings, laserProperties, serialNumberSettings, 0f, vectorImage, project.ProjectSettings, scanImage.ShapeDocument.Units, silent);
                     }
                 }
             }
@@ -1213,7 +1213,7 @@ namespace A
         /// Same as the whole-image overload, but only for the given shapes. Each shape's layer is
         /// looked up so that layer-level laser properties resolve correctly.
         /// </summary>
-        public static void A(ITwoDScanProjectService owner, ScanProject project, ScanImage scanImage, IEnumerable<IxtadorShape> shapes, VectorImage vectorImage, bool silent)
+        public static void UpdateScanImageVectorDocument(ITwoDScanProjectService owner, ScanProject project, ScanImage scanImage, IEnumerable<IxtadorShape> shapes, VectorImage vectorImage, bool silent)
         {
             ShapeCompositeIndexSearcher shapeCompositeIndexSearcher = new ShapeCompositeIndexSearcher(scanImage.ShapeDocument);
             LaserSettings laserSettings = owner.ApplicationService.GetLaserSettingOfLaserType(project.ProjectSettings.LaserType);
@@ -1230,7 +1230,7 @@ namespace A
                     ApplyLaserProperties(laserSettings, laserProperties, vectorImage);
                     UpdateLeadInOut(ixtadorShape, offsetHolders);
                     SerialNumberVariableSettings serialNumberSettings = GetSerializationVariable(ixtadorShape, project);
-                    TWI.A(ixtadorShape, laserSettings, laserProperties, serialNumberSettings, 0f, vectorImage, project.ProjectSettings, scanImage.ShapeDocument.Units, silent);
+                    VectorDocumentUtilCopy.ProcessMarkingAShape(ixtadorShape, laserSettings, laserProperties, serialNumberSettings, 0f, vectorImage, project.ProjectSettings, scanImage.ShapeDocument.Units, silent);
                 }
             }
             AddRequiredLicenseKeys(scanImage, vectorImage);
@@ -1240,21 +1240,21 @@ namespace A
         /// Adds a single shape with explicit properties. A null laserProperties skips applying
         /// them, so the image keeps whatever was applied before.
         /// </summary>
-        public static void A(LaserSettings laserSettings, IxtadorShape shape, LaserProperties laserProperties, ScanProject project, VectorImage vectorImage, Unit unit, bool silent)
+        public static void UpdateScanImageVectorDocument(LaserSettings laserSettings, IxtadorShape shape, LaserProperties laserProperties, ScanProject project, VectorImage vectorImage, Unit unit, bool silent)
         {
             if (laserProperties != null)
             {
                 ApplyLaserProperties(laserSettings, laserProperties, vectorImage);
             }
             SerialNumberVariableSettings serialNumberSettings = GetSerializationVariable(shape, project);
-            TWI.A(shape, laserSettings, laserProperties, serialNumberSettings, 0f, vectorImage, project.ProjectSettings, unit, silent);
+            VectorDocumentUtilCopy.ProcessMarkingAShape(shape, laserSettings, laserProperties, serialNumberSettings, 0f, vectorImage, project.ProjectSettings, unit, silent);
         }
 
         /// <summary>
         /// Millimetre maps to micrometres and inch to thousandths of an inch. Any other unit type
         /// also falls back to micrometres.
         /// </summary>
-        public static DistanceUnit A(UnitType unitType)
+        public static DistanceUnit ConvertSourceUnitType(UnitType unitType)
         {
             DistanceUnit result = DistanceUnit.Micrometer;
             if (unitType != UnitType.Millimeter)
@@ -1276,7 +1276,7 @@ namespace A
         /// multiplied by 60 and a millimetre project divided by 60, so when both are millimetres
         /// the factors cancel. Example: 100 in, mm out gives 100/60 ≈ 1.67.
         /// </summary>
-        public static float A(ApplicationPreference preference, ScanProject project)
+        public static float GetPolygonHeadSpeed(ApplicationPreference preference, ScanProject project)
         {
             float speed = Unit.ConvertToUnits(preference.ApplicationDefaultUnit, project.ProjectSettings.DefaultUnit, preference.DryRunSpeed);
             Unit unit = preference.ApplicationDefaultUnit;
@@ -1292,7 +1292,7 @@ namespace A
             return speed;
         }
 
-        public static void A(IxtadorRectangle rectangle, Unit fromUnit, Unit toUnit)
+        public static void ScaleIxtadorRectangle(IxtadorRectangle rectangle, Unit fromUnit, Unit toUnit)
         {
             // Scales both corners by the unit factor, in place.
             float factor = Unit.ConvertToUnits(fromUnit, toUnit, 1f);
@@ -1303,7 +1303,7 @@ namespace A
         /// <summary>
         /// Sends every project laser variable to the document, in dictionary order.
         /// </summary>
-        public static void A(ITwoDScanProjectService owner, ScanDocument scanDocument, ScanProject project)
+        public static void UpdateVectorDocumentLaserVariables(ITwoDScanProjectService owner, ScanDocument scanDocument, ScanProject project)
         {
             LaserSettings laserSettings = owner.ApplicationService.GetLaserSettingOfLaserType(project.ProjectSettings.LaserType);
             Collection<LaserParameters> collection = new Collection<LaserParameters>();
@@ -1319,10 +1319,10 @@ namespace A
         /// Embeds all fonts the project needs. Returns true, meaning stop, after the first failure
         /// has been shown to the user. Returns false when every font embedded or the list is empty.
         /// </summary>
-        public static bool A(ScanDocument scanDocument, ScanProject project)
+        public static bool EmbedProjectFonts(ScanDocument scanDocument, ScanProject project)
         {
             List<EmbeddingFont> embeddingFonts = new List<EmbeddingFont>();
-            TWI.A(project, embeddingFonts);
+            VectorDocumentUtilCopy.UpdateEmbeddingFontsViaDynamicTextAndBarcode(project, embeddingFonts);
             foreach (EmbeddingFont embeddingFont in embeddingFonts)
             {
                 string fontPath = embeddingFont.FontName;
@@ -1378,7 +1378,7 @@ namespace A
         /// Sends every serial-number variable to the document in list order, along with the
         /// settings for saving serialization state.
         /// </summary>
-        public static void ehw(ScanDocument scanDocument, ScanProject project)
+        public static void UpdateVectorDocumentSerialNumbers(ScanDocument scanDocument, ScanProject project)
         {
             Collection<WelveVex.ScanDevice.Base.SerialNumber> collection = new Collection<WelveVex.ScanDevice.Base.SerialNumber>();
             foreach (Variable variable in project.VariableList)
@@ -1386,7 +1386,7 @@ namespace A
                 SerialNumberVariableSettings serialNumberVariableSettings = variable as SerialNumberVariableSettings;
                 if (serialNumberVariableSettings != null)
                 {
-                    WelveVex.ScanDevice.Base.SerialNumber serialNumber = TWI.A(serialNumberVariableSettings);
+                    WelveVex.ScanDevice.Base.SerialNumber serialNumber = VectorDocumentUtilCopy.CreateSerialNumber(serialNumberVariableSettings);
                     collection.Add(serialNumber);
                 }
             }
@@ -1395,7 +1395,7 @@ namespace A
             scanDocument.SerailizationStateSaveDataExpirationTime = project.ProjectSettings.SerailizationStateSaveDataExpirationTime;
         }
 
-        public static void A(ScanDocument scanDocument)
+        public static void UpdateVectorDocumentUserName(ScanDocument scanDocument)
         {
             if (UserManager.CurrentUser != null)
             {
@@ -1411,7 +1411,7 @@ namespace A
         /// The document name is the project id, then a separator, then the project name. It is set
         /// only when the name is not empty.
         /// </summary>
-        public static void B(ITwoDScanProjectService owner, ScanDocument scanDocument, ScanProject project)
+        public static void UpdateVectorDocumentName(ITwoDScanProjectService owner, ScanDocument scanDocument, ScanProject project)
         {
             string projectName = owner.Workspace2DVM.ActiveScanProjectVM.ProjectName;
             Guid projectId = project.ProjectId;
@@ -1434,7 +1434,7 @@ namespace A
         /// dynamic text found in every image. The method reads project.EmbeddedFonts before
         /// checking project for null.
         /// </summary>
-        public static void A(ScanProject project, List<EmbeddingFont> embeddingFonts)
+        public static void UpdateEmbeddingFontsViaDynamicTextAndBarcode(ScanProject project, List<EmbeddingFont> embeddingFonts)
         {
             foreach (EmbeddingFont embeddingFont in project.EmbeddedFonts)
             {
@@ -1452,7 +1452,7 @@ namespace A
                             for (int j = 0; j < ixtadorLayer.ShapeList.Count; j++)
                             {
                                 IxtadorShape ixtadorShape = ixtadorLayer.ShapeList[j];
-                                TWI.A(embeddingFonts, ixtadorShape);
+                                VectorDocumentUtilCopy.GetEmbeddingFontInformationFromShapeRecursively(embeddingFonts, ixtadorShape);
                             }
                         }
                     }
@@ -1463,17 +1463,17 @@ namespace A
         /// <summary>
         /// Recurses into groups, but array, path and logo children are not searched for fonts.
         /// </summary>
-        public static void A(List<EmbeddingFont> embeddingFonts, IxtadorShape shape)
+        public static void GetEmbeddingFontInformationFromShapeRecursively(List<EmbeddingFont> embeddingFonts, IxtadorShape shape)
         {
             if (shape.ShapeType == IxtadorShapeType.Text || shape.ShapeType == IxtadorShapeType.PathText || shape.ShapeType == IxtadorShapeType.Barcode)
             {
-                TWI.B(embeddingFonts, shape);
+                VectorDocumentUtilCopy.UpdateEmbeddingTargetFromShape(embeddingFonts, shape);
             }
             if (shape.ShapeType == IxtadorShapeType.Group)
             {
                 foreach (IxtadorShape memberShape in (shape as IxtadorGroup).ShapeList)
                 {
-                    TWI.A(embeddingFonts, memberShape);
+                    VectorDocumentUtilCopy.GetEmbeddingFontInformationFromShapeRecursively(embeddingFonts, memberShape);
                 }
             }
         }
@@ -1483,7 +1483,7 @@ namespace A
         /// already listed its selection is updated, otherwise a new entry is added. Non-dynamic
         /// shapes keep the empty defaults and add nothing.
         /// </summary>
-        public static void B(List<EmbeddingFont> embeddingFonts, IxtadorShape shape)
+        public static void UpdateEmbeddingTargetFromShape(List<EmbeddingFont> embeddingFonts, IxtadorShape shape)
         {
             bool isDynamic = false;
             TextProperties textProperties = new TextProperties();
@@ -1564,7 +1564,7 @@ namespace A
         /// <summary>
         /// Checks only Text shapes not flagged InUnUse. All other shapes return false.
         /// </summary>
-        public static bool ehu(IxtadorShape shape)
+        public static bool ValidateTextShape(IxtadorShape shape)
         {
             bool result = false;
             if ((shape.ShapeFlag & IxtadorShapeFlags.InUnUse) == IxtadorShapeFlags.None && shape.ShapeType == IxtadorShapeType.Text)
@@ -1580,7 +1580,7 @@ namespace A
         /// Converts the designer's serial-number settings into the device form, keeping item order.
         /// Unknown item types are skipped.
         /// </summary>
-        public static WelveVex.ScanDevice.Base.SerialNumber A(SerialNumberVariableSettings settings)
+        public static WelveVex.ScanDevice.Base.SerialNumber CreateSerialNumber(SerialNumberVariableSettings settings)
         {
             WelveVex.ScanDevice.Base.SerialNumber serialNumber = new WelveVex.ScanDevice.Base.SerialNumber(((Variable)settings).VariableName);
             for (int i = 0; i < settings.SerializationItemList.Count; i++)
