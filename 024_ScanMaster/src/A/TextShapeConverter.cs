@@ -32,7 +32,7 @@ namespace A
         /// <param name="A">IxtadorText.</param>        
         /// <param name="B">Z offset to add to IxtadorText Z location.</param>
         /// <returns>TextShape object.</returns>
-        public TextShape A(Ixtador.Framework.Shapes.IxtadorText A, Single B)
+        public TextShape Convert(Ixtador.Framework.Shapes.IxtadorText A, Single B)
         {
             // Any failure is passed to QPK.B with the arguments and then rethrown, so callers
             // still see the original exception.

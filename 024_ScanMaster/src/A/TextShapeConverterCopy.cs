@@ -10,7 +10,7 @@ namespace A
     /// <summary>
     /// rtf text 데이터를 scan device의 TextShape로 변환하는 temporal converting library
     /// </summary>
-    class YXI
+    class TextShapeConverterCopy
     {
         /// <summary>
         /// Holds the settings most recently reported by the parser, and every appended character
@@ -19,7 +19,7 @@ namespace A
         CharacterSetting _currentCharSetting;
         WelveVex.ScanDevice.TextShape _textShape;
 
-        public YXI()
+        public TextShapeConverterCopy()
         {
             
         }
