@@ -766,7 +766,7 @@ namespace A
                 {
                     // The path is built from the absolute radius and the centre found during
                     // loading. A centre that was never computed leaves this list null or empty.
-                    return new KRJ(new ScanMaster.ViewModel.WinMarkProConverter.ArcEntity(Math.Abs(this.sourceRadius), this.center, this.laserProperties));
+                    return new CircleWMShape(new ScanMaster.ViewModel.WinMarkProConverter.ArcEntity(Math.Abs(this.sourceRadius), this.center, this.laserProperties));
                 }
                 catch (Exception ex)
                 {

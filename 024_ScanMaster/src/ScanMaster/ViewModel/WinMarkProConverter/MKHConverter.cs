@@ -436,7 +436,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                         else if (shapeType == "rellipse")
                         {
                             // rellipse          RadialEllipse(Circle) of BMT
-                            global::A.KRJ radialEllipse = (global::A.KRJ)it_Shape;
+                            global::A.CircleWMShape radialEllipse = (global::A.CircleWMShape)it_Shape;
                             IxtadorEllipticalArc ixtadorEllipse = ConvertRadialEllipse(radialEllipse, presenter);
                             doc.LayerList[0].ShapeList.Add(ixtadorEllipse);
                         }
@@ -1012,7 +1012,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             return ixtadorEllipse;
         }
 
-        private IxtadorEllipticalArc ConvertRadialEllipse(global::A.KRJ radialEllipse, IScanProjectPresenter presenter)
+        private IxtadorEllipticalArc ConvertRadialEllipse(global::A.CircleWMShape radialEllipse, IScanProjectPresenter presenter)
         {
             IxtadorEllipticalArc ixtadorEllipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             ixtadorEllipse.StartAngle = 0f;

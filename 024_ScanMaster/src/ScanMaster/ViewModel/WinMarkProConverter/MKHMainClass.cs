@@ -271,7 +271,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                             }
                             else if (shapeName == "circle")
                             {
-                                IList<IxtadorShape> circleShapes = this.CreateSMDCircle((global::A.KRJ)iShape, localServices);
+                                IList<IxtadorShape> circleShapes = this.CreateSMDCircle((global::A.CircleWMShape)iShape, localServices);
                                 this.AddShapeToLayerList(circleShapes, shapeDocument);
                             }
                             else if (shapeName == "ellipticalarc")
@@ -967,7 +967,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             }
         }
 
-        private IList<IxtadorShape> CreateSMDCircle(global::A.KRJ smd1CircleShape, LocalServices localServices)
+        private IList<IxtadorShape> CreateSMDCircle(global::A.CircleWMShape smd1CircleShape, LocalServices localServices)
         {
             IList<IxtadorShape> shapes = null;
             IxtadorEllipticalArc ellipticalArc = null;
@@ -1192,7 +1192,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                         }
                         else if (iShape.Shape.ToLower() == "circle")
                         {
-                            global::A.KRJ smd1CircleShape = (global::A.KRJ)iShape;
+                            global::A.CircleWMShape smd1CircleShape = (global::A.CircleWMShape)iShape;
                             IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.Ellipse);
 
                             ellipticalArc.StartAngle = 0;

@@ -7,10 +7,10 @@ using ScanMaster.ViewModel.WinMarkProConverter.Variables;
 
 namespace A
 {
-    class KRJ : IShape
+    class CircleWMShape : IShape
     {
         private ScanMaster.ViewModel.WinMarkProConverter.ArcEntity circle;
-        public KRJ(ScanMaster.ViewModel.WinMarkProConverter.ArcEntity circle)
+        public CircleWMShape(ScanMaster.ViewModel.WinMarkProConverter.ArcEntity circle)
         {
             this.circle = circle;
         }
