@@ -443,7 +443,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                         else if (shapeType == "ellipse")
                         {
                             //  ellips             Ellipse of BMT
-                            global::A.MRJ ellipse = (global::A.MRJ)it_Shape;
+                            global::A.EllipseWMShape ellipse = (global::A.EllipseWMShape)it_Shape;
                             IxtadorEllipticalArc ixtadorEllipse = ConvertEllipse(ellipse, presenter);
                             doc.LayerList[0].ShapeList.Add(ixtadorEllipse);
                         }
@@ -956,7 +956,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             return ixtadorDot;
         }
 
-        private IxtadorEllipticalArc ConvertEllipse(global::A.MRJ ellipse, IScanProjectPresenter presenter)
+        private IxtadorEllipticalArc ConvertEllipse(global::A.EllipseWMShape ellipse, IScanProjectPresenter presenter)
         {
             IxtadorEllipticalArc ixtadorEllipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             ixtadorEllipse.StartAngle = 0f;

@@ -261,7 +261,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                             }
                             else if (shapeName == "ellipse")
                             {
-                                IList<IxtadorShape> ellipseShapes = this.CreateSMDEllipse((global::A.MRJ)iShape, localServices);
+                                IList<IxtadorShape> ellipseShapes = this.CreateSMDEllipse((global::A.EllipseWMShape)iShape, localServices);
                                 this.AddShapeToLayerList(ellipseShapes, shapeDocument);
                             }
                             else if (shapeName == "arc")
@@ -793,7 +793,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
         /// Converts an ellipse record into a full 360-degree elliptical arc in the document's
         /// units.
         /// </summary>
-        private IList<IxtadorShape> CreateSMDEllipse(global::A.MRJ smd1EllipseShapePort, LocalServices localServices)
+        private IList<IxtadorShape> CreateSMDEllipse(global::A.EllipseWMShape smd1EllipseShapePort, LocalServices localServices)
         {
             IList<IxtadorShape> shapes = null;
             IxtadorEllipticalArc ellipticalArc = null;
@@ -1160,7 +1160,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                         }
                         else if (iShape.Shape.ToLower() == "ellipse")
                         {
-                            global::A.MRJ smd1EllipseShapePort = (global::A.MRJ)iShape;
+                            global::A.EllipseWMShape smd1EllipseShapePort = (global::A.EllipseWMShape)iShape;
                             IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.Ellipse);
                             ellipticalArc.StartAngle = 0;
                             ellipticalArc.SweepAngle = 360;

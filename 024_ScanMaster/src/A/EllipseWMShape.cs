@@ -7,11 +7,11 @@ using ScanMaster.ViewModel.WinMarkProConverter.Variables;
 
 namespace A
 {
-    class MRJ : IShape
+    class EllipseWMShape : IShape
     {
         private ScanMaster.ViewModel.WinMarkProConverter.ArcEntity ellipse;
-        public MRJ(){}
-        public MRJ(ScanMaster.ViewModel.WinMarkProConverter.ArcEntity ellipse)
+        public EllipseWMShape(){}
+        public EllipseWMShape(ScanMaster.ViewModel.WinMarkProConverter.ArcEntity ellipse)
         {
             this.ellipse = ellipse;
         }
