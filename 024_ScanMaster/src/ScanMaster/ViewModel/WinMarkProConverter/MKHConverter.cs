@@ -429,7 +429,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                         else if (shapeType == "dot")
                         {
                             // dot                 dot of BMT
-                            global::A.LRJ dot = (global::A.LRJ)it_Shape;
+                            global::A.DotWMShape dot = (global::A.DotWMShape)it_Shape;
                             IxtadorDot ixtadorDot = ConvertDot(dot, presenter);
                             doc.LayerList[0].ShapeList.Add(ixtadorDot);
                         }
@@ -937,7 +937,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             return result;
         }
 
-        private IxtadorDot ConvertDot(global::A.LRJ dot, IScanProjectPresenter presenter)
+        private IxtadorDot ConvertDot(global::A.DotWMShape dot, IScanProjectPresenter presenter)
         {
             IxtadorDot ixtadorDot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
             float x = 0f;

@@ -314,7 +314,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                             }
                             else if (shapeName == "spot")
                             {
-                                IList<IxtadorShape> dotShapes = this.CreateSMDDot((global::A.LRJ)iShape, localServices);
+                                IList<IxtadorShape> dotShapes = this.CreateSMDDot((global::A.DotWMShape)iShape, localServices);
                                 this.AddShapeToLayerList(dotShapes, shapeDocument);
                             }
                             else if (shapeName == "tricolourpalette")
@@ -1262,7 +1262,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
         /// Converts a spot record into a dot carrying its dwell time in the "DotDuration" property;
         /// dots are never hatched.
         /// </summary>
-        private IList<IxtadorShape> CreateSMDDot(global::A.LRJ smd1DotShape, LocalServices localServices)
+        private IList<IxtadorShape> CreateSMDDot(global::A.DotWMShape smd1DotShape, LocalServices localServices)
         {
             IList<IxtadorShape> shapes = null;
             IxtadorDot dot = null;

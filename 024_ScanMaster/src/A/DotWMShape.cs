@@ -5,10 +5,10 @@ using ScanMaster.ViewModel.WinMarkProConverter;
 
 namespace A
 {
-    class LRJ : IShape
+    class DotWMShape : IShape
     {
         private ScanMaster.ViewModel.WinMarkProConverter.Classes.VertexShapeEntity line;
-        public LRJ(ScanMaster.ViewModel.WinMarkProConverter.Classes.VertexShapeEntity line)
+        public DotWMShape(ScanMaster.ViewModel.WinMarkProConverter.Classes.VertexShapeEntity line)
         {
             this.line = line;
         }
