@@ -14,7 +14,7 @@ namespace A
 	/// </summary>
 	internal class ConvertedPathText : IShape
 	{
-		private CCJ source;
+		private TextEntity source;
 
 		public string Shape
 		{
@@ -312,7 +312,7 @@ namespace A
 		/// The source is kept without a null check, so a null source fails on the first property
 		/// read, not here.
 		/// </summary>
-		public ConvertedPathText(CCJ source)
+		public ConvertedPathText(TextEntity source)
 		{
 			this.source = source;
 		}

@@ -14,7 +14,7 @@ namespace A
 	/// </summary>
 	internal class ConvertedText : IShape
 	{
-		private CCJ source;
+		private TextEntity source;
 
 		public string Shape
 		{
@@ -320,7 +320,7 @@ namespace A
 			}
 		}
 
-		public ConvertedText(CCJ source)
+		public ConvertedText(TextEntity source)
 		{
 			this.source = source;
 		}

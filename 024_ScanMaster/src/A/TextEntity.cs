@@ -14,7 +14,7 @@ namespace A
     /// This is a curved text entry. ReadEntity must run before Path_Shape, Start_Offset or A are
     /// used, because they depend on radius, center and lines.
     /// </summary>
-    internal class CCJ : BaseMarkEntity, ICommand
+    internal class TextEntity : BaseMarkEntity, ICommand
     {
         private int mirrored;
         private float matrixM11;
@@ -49,7 +49,7 @@ namespace A
         private List<string> lines;
         private LaserProperties laserProperties;
 
-        public CCJ()
+        public TextEntity()
         {
             this.points = new List<Point3D>();
             this.location = new List<float>();
@@ -922,15 +922,15 @@ namespace A
             }
         }
 
-        public IShape A(CCJ source, int lineNumber)
+        public IShape MultiText(TextEntity source, int lineNumber)
         {
             IShape result;
             try
             {
                 // This new instance is replaced on the next line by a clone of source, so only the
                 // clone carries over.
-                CCJ ccj = new CCJ();
-                ccj = source.emj();
+                TextEntity ccj = new TextEntity();
+                ccj = source.DeepCopy();
                 // lineNumber is one-based, so it must lie between 1 and lineCount. lines is only
                 // built when the text holds more than one line.
                 ccj.Text = this.lines[lineNumber - 1];
@@ -949,13 +949,13 @@ namespace A
             }
             return result;
         }
-        public CCJ emj()
+        public TextEntity DeepCopy()
         {
-            CCJ ccj = null;
-            CCJ result;
+            TextEntity ccj = null;
+            TextEntity result;
             try
             {
-                ccj = (CCJ)base.MemberwiseClone();
+                ccj = (TextEntity)base.MemberwiseClone();
                 // Location is copied into a temporary array built from the clone's list, so the
                 // clone's Location list is not changed by this call. MemberwiseClone leaves the
                 // clone sharing the same Location and CenterOfShape list objects as this instance.
