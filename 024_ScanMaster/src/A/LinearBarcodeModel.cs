@@ -11,7 +11,7 @@ namespace A
 	/// </summary>
 	internal class LinearBarcodeModel
 	{
-		private MQJ barcodeData;
+		private BarcodeEntity barcodeData;
 
 		public string Shape
 		{
@@ -211,7 +211,7 @@ namespace A
 			}
 		}
 
-		public LinearBarcodeModel(MQJ barcodeData)
+		public LinearBarcodeModel(BarcodeEntity barcodeData)
 		{
 			// The constructor only stores the record and changes nothing in it, including the
 			// hatch pattern.

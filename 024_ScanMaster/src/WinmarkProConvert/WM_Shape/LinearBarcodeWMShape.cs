@@ -14,8 +14,8 @@ namespace WinmarkProConvert.WM_Shape
     /// constructed.
     /// </summary>
     internal class LinearBarcodeWMShape : IShape, ScanMaster.ViewModel.WinMarkProConverter.Variables.IBarcodeShape {
-        private global::A.MQJ Barcode;
-        public LinearBarcodeWMShape(global::A.MQJ barcode) {
+        private global::A.BarcodeEntity Barcode;
+        public LinearBarcodeWMShape(global::A.BarcodeEntity barcode) {
             this.Barcode = barcode;
             // The casts assume BarcodeHatchPattern is a line pattern and is not null; any other
             // type throws at construction.

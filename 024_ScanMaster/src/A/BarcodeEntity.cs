@@ -7,7 +7,7 @@ using ScanMaster.ViewModel.WinMarkProConverter.Variables;
 
 namespace A
 {
-	internal class MQJ : BaseMarkEntity, ICommand
+	internal class BarcodeEntity : BaseMarkEntity, ICommand
 	{
 		private int rotation;
 
@@ -992,7 +992,7 @@ namespace A
 		/// The constructor sets the flip, quiet-zone and invert defaults, which later reads may
 		/// overwrite. The hatch pattern starts as an RasterLayerMarker instance distinct from textSettings.
 		/// </summary>
-		public MQJ()
+		public BarcodeEntity()
 		{
 			Is_Flip_Horizontally = (ROK.A(35335) != 0);
 			Is_Enable_Quiet_Zone = (ROK.A(35339) != 0);
@@ -1391,12 +1391,12 @@ namespace A
 		/// Shallow copy: only Location gets its own list, while points, the text objects, hatch
 		/// pattern and laser properties remain shared with the source.
 		/// </summary>
-		public MQJ eyk()
+		public BarcodeEntity DeepCopy()
 		{
-			MQJ clone = null;
+			BarcodeEntity clone = null;
 			try
 			{
-				clone = (MQJ)MemberwiseClone();
+				clone = (BarcodeEntity)MemberwiseClone();
 				if (Location != null)
 				{
 					clone.Location = new List<float>(Location);
