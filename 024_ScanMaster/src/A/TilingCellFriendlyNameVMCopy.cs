@@ -11,7 +11,7 @@ using System.Linq;
 namespace A
 {
     [DataTemplateView(typeof(TilingCellFriendlyNameView))]
-    internal partial class JLK : PropertyStoreViewModelBase
+    internal partial class TilingCellFriendlyNameVMCopy : PropertyStoreViewModelBase
     {
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace A
         private string commonFriendlyName;
 
 
-        public JLK(PartSizeTilingPanelVM viewModelObject)
+        public TilingCellFriendlyNameVMCopy(PartSizeTilingPanelVM viewModelObject)
         {
             this.ViewModelObject = viewModelObject;
             this.CellSelectionModes = new ObservableCollection<string>();
