@@ -5,7 +5,7 @@ namespace A
     /// <summary>
     /// Represents an user extended action.
     /// </summary>
-    class MAK : IAction
+    class CustomCutAction : IAction
     {
         #region Fields
 
@@ -31,9 +31,9 @@ namespace A
         #region Constructors and finalizer
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="MAK"/> class.
+        /// Initializes a new instance of the <see cref="CustomCutAction"/> class.
         /// </summary>
-        public MAK(LaserProperties laserProperties, HKJ controller)
+        public CustomCutAction(LaserProperties laserProperties, HKJ controller)
         {
             this.laserProperties = laserProperties;
             this.controller = controller;
