@@ -73,7 +73,7 @@ namespace A
                             if ((int)shape.ShapeType == ROK.A(81883))
                             {
                                 noEditing = ROK.A(81887) != 0;
-                                ABK ak = new ABK(this.controller);
+                                CustomTextEditingAction ak = new CustomTextEditingAction(this.controller);
                                 ak.A = shape as IxtadorText;
                                 return ak;
                             }

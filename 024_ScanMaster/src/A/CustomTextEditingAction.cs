@@ -19,7 +19,7 @@ namespace A
     /// <summary>
     /// 文字列編集オブジェクト
     /// </summary>
-    class ABK : ShapeEditingAction
+    class CustomTextEditingAction : ShapeEditingAction
     {
         #region "列挙型定義"
         private enum EditState
@@ -184,7 +184,7 @@ namespace A
         /// 文字列編集オブジェクト
         /// </summary>
         /// <param name="A">ホスト</param>
-        public ABK(HKJ A)
+        public CustomTextEditingAction(HKJ A)
         {
             _host = A;
         }
