@@ -7,7 +7,7 @@ namespace A;
 /// Saves a project to a file, clearing read-only and offline attributes first when allowed, and
 /// falls back to a save-as dialog when the path cannot be used.
 /// </summary>
-internal class EIJ
+internal class ProjectFileSaverCopy
 {
 	private bool offlineAttributeRemoved;
 
@@ -35,7 +35,7 @@ internal class EIJ
 		}
 	}
 
-	public EIJ(ScanMaster.Data.Project.ScanProject project, bool forceOverwrite, byte[] additionalData)
+	public ProjectFileSaverCopy(ScanMaster.Data.Project.ScanProject project, bool forceOverwrite, byte[] additionalData)
 	{
 		this.forceOverwrite = forceOverwrite;
 		this.additionalData = additionalData;
