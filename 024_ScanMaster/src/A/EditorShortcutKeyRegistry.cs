@@ -16,7 +16,7 @@ using System.Windows.Input;
 
 namespace A
 {
-	internal static class MWJ
+	internal static class EditorShortcutKeyRegistry
 	{
 		/// <summary>
 		/// Holds what a shortcut name triggers: a command and an optional sub-operation. Both are
@@ -111,9 +111,9 @@ namespace A
 		/// <summary>
 		/// The runtime runs this once, on first use of the class, before any caller can read
 		/// ShortcutKeys or call A or B. If any registration throws here, the type initializer fails
-		/// and every later access to MWJ throws TypeInitializationException.
+		/// and every later access to EditorShortcutKeyRegistry throws TypeInitializationException.
 		/// </summary>
-		static MWJ()
+		static EditorShortcutKeyRegistry()
 		{
 			// Both dictionaries must exist before RegisterDefaults runs, because Register adds to
 			// them directly.
