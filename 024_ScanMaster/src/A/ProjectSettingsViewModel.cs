@@ -15,7 +15,7 @@ namespace A
     /// View model for the project settings dialog. It holds one child view model per settings page,
     /// stored through the property store.
     /// </summary>
-    internal class ProjectSettingsViewModel : PropertyStoreViewModelBase, MVJ
+    internal class ProjectSettingsViewModel : PropertyStoreViewModelBase, IProjectSettingsOwner
     {
         public const string A = "ProjectUnit";
 

@@ -429,21 +429,21 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                         else if (shapeType == "dot")
                         {
                             // dot                 dot of BMT
-                            global::A.LRJ dot = (global::A.LRJ)it_Shape;
+                            global::A.DotWMShape dot = (global::A.DotWMShape)it_Shape;
                             IxtadorDot ixtadorDot = ConvertDot(dot, presenter);
                             doc.LayerList[0].ShapeList.Add(ixtadorDot);
                         }
                         else if (shapeType == "rellipse")
                         {
                             // rellipse          RadialEllipse(Circle) of BMT
-                            global::A.KRJ radialEllipse = (global::A.KRJ)it_Shape;
+                            global::A.CircleWMShape radialEllipse = (global::A.CircleWMShape)it_Shape;
                             IxtadorEllipticalArc ixtadorEllipse = ConvertRadialEllipse(radialEllipse, presenter);
                             doc.LayerList[0].ShapeList.Add(ixtadorEllipse);
                         }
                         else if (shapeType == "ellipse")
                         {
                             //  ellips             Ellipse of BMT
-                            global::A.MRJ ellipse = (global::A.MRJ)it_Shape;
+                            global::A.EllipseWMShape ellipse = (global::A.EllipseWMShape)it_Shape;
                             IxtadorEllipticalArc ixtadorEllipse = ConvertEllipse(ellipse, presenter);
                             doc.LayerList[0].ShapeList.Add(ixtadorEllipse);
                         }
@@ -937,7 +937,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             return result;
         }
 
-        private IxtadorDot ConvertDot(global::A.LRJ dot, IScanProjectPresenter presenter)
+        private IxtadorDot ConvertDot(global::A.DotWMShape dot, IScanProjectPresenter presenter)
         {
             IxtadorDot ixtadorDot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
             float x = 0f;
@@ -956,7 +956,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             return ixtadorDot;
         }
 
-        private IxtadorEllipticalArc ConvertEllipse(global::A.MRJ ellipse, IScanProjectPresenter presenter)
+        private IxtadorEllipticalArc ConvertEllipse(global::A.EllipseWMShape ellipse, IScanProjectPresenter presenter)
         {
             IxtadorEllipticalArc ixtadorEllipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             ixtadorEllipse.StartAngle = 0f;
@@ -1012,7 +1012,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             return ixtadorEllipse;
         }
 
-        private IxtadorEllipticalArc ConvertRadialEllipse(global::A.KRJ radialEllipse, IScanProjectPresenter presenter)
+        private IxtadorEllipticalArc ConvertRadialEllipse(global::A.CircleWMShape radialEllipse, IScanProjectPresenter presenter)
         {
             IxtadorEllipticalArc ixtadorEllipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             ixtadorEllipse.StartAngle = 0f;

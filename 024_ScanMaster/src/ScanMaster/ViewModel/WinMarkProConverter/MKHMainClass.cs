@@ -261,7 +261,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                             }
                             else if (shapeName == "ellipse")
                             {
-                                IList<IxtadorShape> ellipseShapes = this.CreateSMDEllipse((global::A.MRJ)iShape, localServices);
+                                IList<IxtadorShape> ellipseShapes = this.CreateSMDEllipse((global::A.EllipseWMShape)iShape, localServices);
                                 this.AddShapeToLayerList(ellipseShapes, shapeDocument);
                             }
                             else if (shapeName == "arc")
@@ -271,7 +271,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                             }
                             else if (shapeName == "circle")
                             {
-                                IList<IxtadorShape> circleShapes = this.CreateSMDCircle((global::A.KRJ)iShape, localServices);
+                                IList<IxtadorShape> circleShapes = this.CreateSMDCircle((global::A.CircleWMShape)iShape, localServices);
                                 this.AddShapeToLayerList(circleShapes, shapeDocument);
                             }
                             else if (shapeName == "ellipticalarc")
@@ -314,7 +314,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                             }
                             else if (shapeName == "spot")
                             {
-                                IList<IxtadorShape> dotShapes = this.CreateSMDDot((global::A.LRJ)iShape, localServices);
+                                IList<IxtadorShape> dotShapes = this.CreateSMDDot((global::A.DotWMShape)iShape, localServices);
                                 this.AddShapeToLayerList(dotShapes, shapeDocument);
                             }
                             else if (shapeName == "tricolourpalette")
@@ -793,7 +793,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
         /// Converts an ellipse record into a full 360-degree elliptical arc in the document's
         /// units.
         /// </summary>
-        private IList<IxtadorShape> CreateSMDEllipse(global::A.MRJ smd1EllipseShapePort, LocalServices localServices)
+        private IList<IxtadorShape> CreateSMDEllipse(global::A.EllipseWMShape smd1EllipseShapePort, LocalServices localServices)
         {
             IList<IxtadorShape> shapes = null;
             IxtadorEllipticalArc ellipticalArc = null;
@@ -967,7 +967,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             }
         }
 
-        private IList<IxtadorShape> CreateSMDCircle(global::A.KRJ smd1CircleShape, LocalServices localServices)
+        private IList<IxtadorShape> CreateSMDCircle(global::A.CircleWMShape smd1CircleShape, LocalServices localServices)
         {
             IList<IxtadorShape> shapes = null;
             IxtadorEllipticalArc ellipticalArc = null;
@@ -1160,7 +1160,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                         }
                         else if (iShape.Shape.ToLower() == "ellipse")
                         {
-                            global::A.MRJ smd1EllipseShapePort = (global::A.MRJ)iShape;
+                            global::A.EllipseWMShape smd1EllipseShapePort = (global::A.EllipseWMShape)iShape;
                             IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.Ellipse);
                             ellipticalArc.StartAngle = 0;
                             ellipticalArc.SweepAngle = 360;
@@ -1192,7 +1192,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                         }
                         else if (iShape.Shape.ToLower() == "circle")
                         {
-                            global::A.KRJ smd1CircleShape = (global::A.KRJ)iShape;
+                            global::A.CircleWMShape smd1CircleShape = (global::A.CircleWMShape)iShape;
                             IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.Ellipse);
 
                             ellipticalArc.StartAngle = 0;
@@ -1262,7 +1262,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
         /// Converts a spot record into a dot carrying its dwell time in the "DotDuration" property;
         /// dots are never hatched.
         /// </summary>
-        private IList<IxtadorShape> CreateSMDDot(global::A.LRJ smd1DotShape, LocalServices localServices)
+        private IList<IxtadorShape> CreateSMDDot(global::A.DotWMShape smd1DotShape, LocalServices localServices)
         {
             IList<IxtadorShape> shapes = null;
             IxtadorDot dot = null;
