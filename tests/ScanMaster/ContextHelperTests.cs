@@ -12,7 +12,7 @@ namespace Tests.ScanMasterPart
         {
             var barcode = new IxtadorBarcode { Extender = new PropertyExtender() };
             barcode.Extender.RegisterProperty(BarcodeProperties.PropertyName, new BarcodeProperties { IsDynamic = true, VariableName = "Lot" });
-            var variables = new Collection<A.OJJ>();
+            var variables = new Collection<A.ProjectVariable>();
 
             A.ContextHelper.AddDynamicProperty(barcode, variables);
 

@@ -184,14 +184,14 @@ namespace A
 		/// <summary>
 		/// Add the Dynamic Property of the shape to the list.
 		/// </summary>
-		internal static void AddDynamicProperty(IxtadorShape shape, Collection<OJJ> variables)
+		internal static void AddDynamicProperty(IxtadorShape shape, Collection<ProjectVariable> variables)
 		{
 			BarcodeProperties barcodeProperties = default;
 			ImageProperties imageProperties = default;
 			IxtadorText text = default;
-			OJJ textVariable = default;
+			ProjectVariable textVariable = default;
 			IxtadorPathText pathText = default;
-			OJJ pathTextVariable = default;
+			ProjectVariable pathTextVariable = default;
 			
 			try
 			{
@@ -204,7 +204,7 @@ namespace A
 					if (barcodeProperties.IsDynamic)
 					{
 						// Does not check for duplicates, so callers may get repeated names.
-						variables.Add(new OJJ(barcodeProperties.VariableName));
+						variables.Add(new ProjectVariable(barcodeProperties.VariableName));
 					}
 				}
 
@@ -214,7 +214,7 @@ namespace A
 					imageProperties = (shape as IxtadorImage).Extender.GetProperty<ImageProperties>(QOK.A(81792));
 					if (imageProperties.IsDynamic)
 					{
-						variables.Add(new OJJ(imageProperties.VariableName));
+						variables.Add(new ProjectVariable(imageProperties.VariableName));
 					}
 				}
 
@@ -227,7 +227,7 @@ namespace A
 					{
 						if (text.Extender.GetProperty<TextProperties>(TextProperties.PropertyName).IsDynamic)
 						{
-							textVariable = new OJJ(text.Extender.GetProperty<TextProperties>(TextProperties.PropertyName).VariableName);
+							textVariable = new ProjectVariable(text.Extender.GetProperty<TextProperties>(TextProperties.PropertyName).VariableName);
 							variables.Add(textVariable);
 						}
 					}
@@ -240,7 +240,7 @@ namespace A
 					{
 						if (pathText.Extender.GetProperty<TextProperties>(TextProperties.PropertyName).IsDynamic)
 						{
-							pathTextVariable = new OJJ(pathText.Extender.GetProperty<TextProperties>(TextProperties.PropertyName).VariableName);
+							pathTextVariable = new ProjectVariable(pathText.Extender.GetProperty<TextProperties>(TextProperties.PropertyName).VariableName);
 							variables.Add(pathTextVariable);
 						}
 					}

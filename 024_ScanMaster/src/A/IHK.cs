@@ -168,7 +168,7 @@ namespace A
 
          ICollection<string> VariableNames { get; }
 
-         Collection<OJJ> ProjectVariableList { get; }
+         Collection<ProjectVariable> ProjectVariableList { get; }
 
          ScanMaster.Data.Project.ScanProject ScanProject { get; }
 

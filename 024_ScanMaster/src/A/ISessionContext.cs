@@ -46,7 +46,7 @@ namespace A
         /// <summary>
         /// 프로젝트 변수 정보.
         /// </summary>
-        Collection<OJJ> ProjectVariableList { get; }
+        Collection<ProjectVariable> ProjectVariableList { get; }
 
         /// <summary>
         /// 현재 스캔 프로젝트.

@@ -43,7 +43,7 @@ namespace A
         private ThreeDCoreMain threeDCoreProject;
         private CorrectionContext correction;
         private Collection<ScanScriptFunction> userScriptFunctions;
-        private Collection<OJJ> projectVariableList;
+        private Collection<ProjectVariable> projectVariableList;
         private List<ProjectContextMenuItem> contextMenuItems;
         private bool editorsInitialized;
         private WelveVex.ScanDevice.ScanDocument scanningDocument;
@@ -57,7 +57,7 @@ namespace A
                 this.threeDCoreProject = new ThreeDCoreMain();
                 this.correction = new CorrectionContext();
                 this.userScriptFunctions = new Collection<ScanScriptFunction>();
-                this.projectVariableList = new Collection<OJJ>();
+                this.projectVariableList = new Collection<ProjectVariable>();
                 this.contextMenuItems = new List<ProjectContextMenuItem>();
                 ScanImageVMCollection = new ObservableCollection<ScanImageVM>();
                 ScanProjectTreeVM = new SOJ(this);
@@ -1123,7 +1123,7 @@ namespace A
             }
         }
 
-        public Collection<OJJ> ProjectVariableList
+        public Collection<ProjectVariable> ProjectVariableList
         {
             get
             {

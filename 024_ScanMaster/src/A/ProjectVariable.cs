@@ -3,9 +3,9 @@ namespace A
     /// <summary>
     /// A variable of the project, known by its name (the dynamic shapes' variables).
     /// </summary>
-    internal class OJJ
+    internal class ProjectVariable
     {
-        public OJJ(string name)
+        public ProjectVariable(string name)
         {
             A = name;
         }
