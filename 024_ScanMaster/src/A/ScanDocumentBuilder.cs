@@ -65,7 +65,7 @@ namespace A
 
         #region Methods
 
-        private void BuildDocument(MarkingModeKey markingMode, PLJ documentType, bool ignoreMarginCheck)
+        private void BuildDocument(MarkingModeKey markingMode, ScanDocumentKind documentType, bool ignoreMarginCheck)
         {
             MessageBoxOptions options = default;
             try
@@ -91,11 +91,11 @@ namespace A
                             // With user scripts excluded, type A gets only the default markscript
                             // and type C gets only the fixed user script chunk. Otherwise all
                             // scripts are assembled by AddScripts.
-                            if (ApplicationPreference.Instance.ExcludeUserScripts && documentType == PLJ.A)
+                            if (ApplicationPreference.Instance.ExcludeUserScripts && documentType == ScanDocumentKind.A)
                             {
                                 this.AddDefaultMarkScript(markingMode);
                             }
-                            else if (ApplicationPreference.Instance.ExcludeUserScripts && documentType == PLJ.C)
+                            else if (ApplicationPreference.Instance.ExcludeUserScripts && documentType == ScanDocumentKind.C)
                             {
                                 this.AddUserScriptChunk(markingMode);
                             }
@@ -229,14 +229,14 @@ namespace A
             }
         }
 
-        private bool AddPrescript(MarkingModeKey markingMode, PLJ documentType)
+        private bool AddPrescript(MarkingModeKey markingMode, ScanDocumentKind documentType)
         {
             bool result = default;
             try
             {
                 result = true;
                 // Add prescript
-                if (documentType == PLJ.A || !ApplicationPreference.Instance.ExcludeUserScripts)
+                if (documentType == ScanDocumentKind.A || !ApplicationPreference.Instance.ExcludeUserScripts)
                 {
                     switch (markingMode)
                     {
@@ -269,14 +269,14 @@ namespace A
             }
         }
 
-        private bool AddPostscript(MarkingModeKey markingMode, PLJ documentType)
+        private bool AddPostscript(MarkingModeKey markingMode, ScanDocumentKind documentType)
         {
             bool result = default;
             try
             {
                 result = true;
                 // Add postscript
-                if (documentType == PLJ.A || !ApplicationPreference.Instance.ExcludeUserScripts)
+                if (documentType == ScanDocumentKind.A || !ApplicationPreference.Instance.ExcludeUserScripts)
                 {
                     switch (markingMode)
                     {
@@ -309,7 +309,7 @@ namespace A
             }
         }
 
-        private bool CreateImages(MarkingModeKey markingMode, PLJ documentType, bool ignoreMarginCheck)
+        private bool CreateImages(MarkingModeKey markingMode, ScanDocumentKind documentType, bool ignoreMarginCheck)
         {
             bool result = default;
             try
@@ -320,7 +320,7 @@ namespace A
                     case MarkingModeKey.A:
                         // Type B builds an outline of the content. Other types build the full
                         // marking images.
-                        if (documentType == PLJ.B)
+                        if (documentType == ScanDocumentKind.B)
                         {
                             result = this.CreateVisibleAlignImage(ignoreMarginCheck);
                         }
@@ -331,7 +331,7 @@ namespace A
 
                         break;
                     case MarkingModeKey.B:
-                        if (documentType == PLJ.B)
+                        if (documentType == ScanDocumentKind.B)
                         {
                             result = this.CreateVisibleBatchAlignImage(ignoreMarginCheck);
                         }
@@ -342,7 +342,7 @@ namespace A
 
                         break;
                     case MarkingModeKey.C:
-                        if (documentType == PLJ.B)
+                        if (documentType == ScanDocumentKind.B)
                         {
                             result = this.CreateVisibleJobAlignImage(ignoreMarginCheck);
                         }
@@ -363,14 +363,14 @@ namespace A
             }
         }
 
-        private bool ValidateTexts(MarkingModeKey markingMode, PLJ documentType)
+        private bool ValidateTexts(MarkingModeKey markingMode, ScanDocumentKind documentType)
         {
             bool result = default;
             try
             {
                 // Visible-align documents (type B) hold only an outline, so text validation is
                 // skipped.
-                if (documentType == PLJ.B)
+                if (documentType == ScanDocumentKind.B)
                 {
                     return true;
                 }
@@ -1504,7 +1504,7 @@ namespace A
             }
         }
 
-        private void AddScripts(MarkingModeKey markingMode, PLJ documentType)
+        private void AddScripts(MarkingModeKey markingMode, ScanDocumentKind documentType)
         {
             LaserSettings laserSettings = default;
             string simmerFormat = default;
@@ -1543,7 +1543,7 @@ namespace A
 
                 switch (documentType)
                 {
-                    case PLJ.A:
+                    case ScanDocumentKind.A:
                         if (markingMode == MarkingModeKey.A)
                         {
                             userScripts = this.scanProject.UserScripts.GetEnumerator();
@@ -1570,7 +1570,7 @@ namespace A
                         }
 
                         break;
-                    case PLJ.B:
+                    case ScanDocumentKind.B:
 
                         // Create the myscript custom script
                         template = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream(Constants.TraceAlignScriptResource)).ReadToEnd();
@@ -1678,7 +1678,7 @@ namespace A
                         }
 
                         break;
-                    case PLJ.C:
+                    case ScanDocumentKind.C:
                         // Document type C adds only the fixed trace/align prescript under the user
                         // script chunk name.
                         this.scanDocument.Scripts.Add(new ScanningScriptChunk(Constants.UserScriptChunkName, Constants.TraceAlignPreScript));
@@ -1708,18 +1708,18 @@ namespace A
             }
         }
 
-        private void SetPreviewInfo(PLJ documentType)
+        private void SetPreviewInfo(ScanDocumentKind documentType)
         {
             float previewSpeed = default;
             try
             {
                 switch (documentType)
                 {
-                    case PLJ.A:
+                    case ScanDocumentKind.A:
                         // Enable preview info
                         this.scanDocument.PreviewInfo.Enabled = true;
                         break;
-                    case PLJ.B:
+                    case ScanDocumentKind.B:
                         // Enable preview info
                         this.scanDocument.PreviewInfo.Enabled = true;
 
@@ -1736,7 +1736,7 @@ namespace A
 
                         this.scanDocument.PreviewInfo.Speed = previewSpeed;
                         break;
-                    case PLJ.C:
+                    case ScanDocumentKind.C:
                         // Enable preview info
                         this.scanDocument.PreviewInfo.Enabled = true;
                         break;
@@ -1895,7 +1895,7 @@ namespace A
         /// Creates a new document in the project's default unit and builds it for the given mode
         /// and type. The document returned can be null if building stopped.
         /// </summary>
-        public ScanDocument BuildScanDocument(MarkingModeKey markingMode, PLJ documentType, bool ignoreMarginCheck, bool isSimulation)
+        public ScanDocument BuildScanDocument(MarkingModeKey markingMode, ScanDocumentKind documentType, bool ignoreMarginCheck, bool isSimulation)
         {
             Unit unit = default;
             try
@@ -1928,7 +1928,7 @@ namespace A
                 this.scanDocument = this.scanningHelper.CreateOfflineScanDocument(fileName, VectorDocumentUtil.ConvertSourceUnitType(unit.UnitType), isSimulation);
                 // Offline documents use fixed mode and type, so callers cannot request align or
                 // job output here.
-                this.BuildDocument(MarkingModeKey.B, PLJ.A, ignoreMarginCheck);
+                this.BuildDocument(MarkingModeKey.B, ScanDocumentKind.A, ignoreMarginCheck);
                 return this.scanDocument;
             }
             catch (Exception ex)

@@ -689,7 +689,7 @@ namespace A
                     case OpenEditorImageTypes.TraceAlignProject:
                         ScanMasterDesigner.Framework.ApplicationPreference preference = TwoDScanProjectService.ApplicationService.ApplicationPreference;
                         MarkingModeKey markingMode = imageType == OpenEditorImageTypes.ScanSelectedShapes ? MarkingModeKey.C : imageType == OpenEditorImageTypes.ScanProject || imageType == OpenEditorImageTypes.TraceAlignProject ? MarkingModeKey.A : MarkingModeKey.B;
-                        PLJ documentType = imageType == OpenEditorImageTypes.TraceAlignActiveImage || imageType == OpenEditorImageTypes.TraceAlignProject ? PLJ.B : PLJ.A;
+                        ScanDocumentKind documentType = imageType == OpenEditorImageTypes.TraceAlignActiveImage || imageType == OpenEditorImageTypes.TraceAlignProject ? ScanDocumentKind.B : ScanDocumentKind.A;
                         UpdateScriptChunks();
                         WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as IMarkableEditor, scanningHelper, this).BuildScanDocument(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                         if (scanDocument != null)
@@ -818,7 +818,7 @@ namespace A
                         try
                         {
                             UpdateScriptChunks();
-                            WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as IMarkableEditor, scanningHelper, this).BuildScanDocument(MarkingModeKey.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
+                            WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as IMarkableEditor, scanningHelper, this).BuildScanDocument(MarkingModeKey.A, ScanDocumentKind.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                             if (scanDocument != null)
                             {
                                 scanDocument.StoreScanDocument(new WelveVex.ScanDevice.Base.StoredScanDocumentEntry(dialog.UploadingFile, dialog.DestinationStorageLocation));

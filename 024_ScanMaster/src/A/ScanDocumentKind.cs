@@ -3,7 +3,7 @@ namespace A
     /// <summary>
     /// The kind of scan document the marking document builder (ScanDocumentBuilder) makes.
     /// </summary>
-    internal enum PLJ
+    internal enum ScanDocumentKind
     {
         A,
         B,
