@@ -32,7 +32,7 @@ internal class GeneralProjectSettingsVM : PropertyStoreViewModelBase {
        // Subscribes to the scan project model so a unit change made elsewhere is mirrored into
        // ProjectUnit; the handler is never detached in this class, so the model keeps this
        // instance reachable.
-       scanProjectModel.KD+= new EventHandler<QVJ>(OnScanProjectPropertyChanged);
+       scanProjectModel.KD+= new EventHandler<ProjectSettingChangedEventArgs>(OnScanProjectPropertyChanged);
         ApplicationService = appService;
         // Runs after the fields are assigned because InitializeSettings reads settings and
         // scanProjectModel.
@@ -152,7 +152,7 @@ catch(Exception E){QPK.D(E, this, value);throw;}
 catch(Exception E){QPK.D(E, this, ScanProject);throw;}
  }
 
-    private void OnScanProjectPropertyChanged(object sender, QVJ e) {
+    private void OnScanProjectPropertyChanged(object sender, ProjectSettingChangedEventArgs e) {
     Unit newValue = default(Unit);
         try {
         // Only one property name is acted on; every other change notification is ignored.

@@ -7,7 +7,7 @@ namespace A
     /// </summary>
     internal interface IScaledPropertySource
     {
-        event EventHandler<QVJ> PropertyValueChanged;
+        event EventHandler<ProjectSettingChangedEventArgs> PropertyValueChanged;
 
         /// <summary>
         /// Setting a value is expected to raise PropertyValueChanged.

@@ -314,7 +314,7 @@ namespace A
 		/// held in ProjectUnit to the new one. ProjectUnit must be assigned last, or the
 		/// conversions would run from the new unit to itself and leave the values unchanged.
 		/// </summary>
-		private void OnSettingChanged(object sender, QVJ e)
+		private void OnSettingChanged(object sender, ProjectSettingChangedEventArgs e)
 		{
 			if (string.Compare(e.ChangedPropertyName, "ProjectUnit", StringComparison.Ordinal) == 0)
 			{

@@ -8,7 +8,7 @@ namespace A
     /// </summary>
     internal interface MVJ
     {
-        event EventHandler<QVJ> KD;
+        event EventHandler<ProjectSettingChangedEventArgs> KD;
 
         float XFactor { get; }
 

@@ -312,7 +312,7 @@ internal class PolygonScanningHeadSettingsVM : PropertyStoreViewModelBase
 		}
 	}
 
-	private void OnSettingsPropertyChanged(object sender, QVJ e)
+	private void OnSettingsPropertyChanged(object sender, ProjectSettingChangedEventArgs e)
 	{
 		Unit unit = default(Unit);
 		try

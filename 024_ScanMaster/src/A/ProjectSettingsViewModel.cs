@@ -122,7 +122,7 @@ namespace A
         {
             get => ProjectSettings.DefaultUnit;
         }
-        public event EventHandler<QVJ> KD;
+        public event EventHandler<ProjectSettingChangedEventArgs> KD;
         /// <summary>
         /// Raises KD with the setting name and value for any listener. When no handler is attached
         /// the call does nothing.
@@ -131,7 +131,7 @@ namespace A
         {
             if (this.KD != null)
             {
-                this.KD(this, new QVJ(name, value));
+                this.KD(this, new ProjectSettingChangedEventArgs(name, value));
             }
         }
         private void CommitSettings()

@@ -292,7 +292,7 @@ namespace A
 			}
 		}
 
-		private void OnScanToolPropertyChanged(object sender, QVJ e)
+		private void OnScanToolPropertyChanged(object sender, ProjectSettingChangedEventArgs e)
 		{
 			Unit newUnit = null;
 			try

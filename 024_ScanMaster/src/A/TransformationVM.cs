@@ -28,7 +28,7 @@ namespace A
             _manageProjects = manageProjects;
             // Subscribes for the life of this view model to the project's property changes so unit
             // and factor edits reach this panel; the handler is never detached here.
-            _manageProjects.KD += new System.EventHandler<QVJ>(OnProjectPropertyChanged);
+            _manageProjects.KD += new System.EventHandler<ProjectSettingChangedEventArgs>(OnProjectPropertyChanged);
             LoadSettings();
         }
 
@@ -193,7 +193,7 @@ namespace A
 
         #region Events
 
-        private void OnProjectPropertyChanged(object sender, QVJ e)
+        private void OnProjectPropertyChanged(object sender, ProjectSettingChangedEventArgs e)
         {
             // When the project unit changes, values are converted from the old ProjectUnit to the
             // new one before ProjectUnit is replaced; reversing this order would convert with the

@@ -6,7 +6,7 @@ namespace A;
 /// Event data for a settings change: the property name and its new value, boxed; receivers cast it
 /// to the type they expect.
 /// </summary>
-internal class QVJ : EventArgs
+internal class ProjectSettingChangedEventArgs : EventArgs
 {
 	private string changedPropertyName;
 
@@ -44,7 +44,7 @@ internal class QVJ : EventArgs
 		}
 	}
 
-	public QVJ(string changedPropertyName, object changedProperty)
+	public ProjectSettingChangedEventArgs(string changedPropertyName, object changedProperty)
 	{
 		this.changedPropertyName = changedPropertyName;
 		this.changedProperty = changedProperty;
