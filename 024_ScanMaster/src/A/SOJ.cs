@@ -743,7 +743,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
   /// </summary>
   private void selectEditor(XNJ editor, bool toggle, bool multiSelect) {
     var selecting = false;
-    VNJ projectEditorVM = null;
+    CompositeImageVM projectEditorVM = null;
     ScanImageVM imageItem = null;
     ScanImageVM imageVM = null;
     try {
@@ -754,7 +754,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
 
       // when selecting a linked item (project or scan group)
       if ((int)editor.EditorType == ROK.A(25715)) {
-        projectEditorVM = (VNJ)editor;
+        projectEditorVM = (CompositeImageVM)editor;
 
         // project and scan group are handled differently when being clicked, so check if this is the
         // case and just execute normal code in here if it is not
@@ -911,7 +911,7 @@ internal partial class SOJ : PropertyStoreViewModelBase {
     var k = 0;
     XNJ xvm = null;
     TreeViewItem treeItem = null;
-    VNJ projectEditorVM = null;
+    CompositeImageVM projectEditorVM = null;
     ScriptEditorFolderVM scriptGroupVM = null;
     Model3DFolderVM model3dGroupVM = null;
     AutomationFolderVM automationGroupVM = null;
@@ -946,9 +946,9 @@ internal partial class SOJ : PropertyStoreViewModelBase {
 
           // if last element is an image
           if (treeItem.DataContext is XNJ) {
-            // The cast to VNJ succeeds only for the project editor. For that one, its scan images
+            // The cast to CompositeImageVM succeeds only for the project editor. For that one, its scan images
             // are updated too, before it becomes the edit target.
-            projectEditorVM = treeItem.DataContext as VNJ;
+            projectEditorVM = treeItem.DataContext as CompositeImageVM;
             if (projectEditorVM != null) {
               foreach (var item in projectEditorVM.ScanImageVMCollection) item.IsSelected = ROK.A(25827) != 0;
             }

@@ -61,7 +61,7 @@ namespace A
                 this.contextMenuItems = new List<ProjectContextMenuItem>();
                 ScanImageVMCollection = new ObservableCollection<ScanImageVM>();
                 ScanProjectTreeVM = new SOJ(this);
-                CompositeImageVM = new VNJ(ScanImageVMCollection, this);
+                CompositeImageVM = new CompositeImageVM(ScanImageVMCollection, this);
                 if (isNewProject)
                 {
                     InitializeEditorForNewlyCreatedProject();
@@ -147,7 +147,7 @@ namespace A
         /// <summary>
         /// The project's images seen as one composite image.
         /// </summary>
-        public VNJ CompositeImageVM { get; private set; }
+        public CompositeImageVM CompositeImageVM { get; private set; }
 
         public VariableEditorVM VariableEditorVM { get; private set; }
 
@@ -241,7 +241,7 @@ namespace A
             {
                 editorsInitialized = true;
                 ScanImageVMCollection = new SyncedCollection<ScanImage, ScanImageVM>(ScanProject.ScanImageList, scanImage => new ScanImageVM(scanImage, this));
-                CompositeImageVM = new VNJ(ScanImageVMCollection, this);
+                CompositeImageVM = new CompositeImageVM(ScanImageVMCollection, this);
                 HardwareProfileIdentityVMCollection = new SyncedCollection<HardwareProfileIdentity, HardwareProfileItemVM>(ScanProject.Hardware, identity => new HardwareProfileItemVM(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity), this));
                 HardwareProfileIdentityGroupVM = new ScannerHardwareFolderVM(this, HardwareProfileIdentityVMCollection);
                 VariableEditorVM = new VariableEditorVM(this);

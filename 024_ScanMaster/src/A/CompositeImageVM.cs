@@ -8,11 +8,11 @@ namespace A
     /// The project's images seen together (the composite image): the project tree's node of the
     /// project, selected when all of its images are.
     /// </summary>
-    internal class VNJ : XNJ
+    internal class CompositeImageVM : XNJ
     {
         private readonly ObservableCollection<ScanImageVM> scanImageVMCollection;
 
-        public VNJ(ObservableCollection<ScanImageVM> scanImageVMCollection, HKJ scanProjectServices)
+        public CompositeImageVM(ObservableCollection<ScanImageVM> scanImageVMCollection, HKJ scanProjectServices)
             : base(scanProjectServices)
         {
             this.scanImageVMCollection = scanImageVMCollection;
