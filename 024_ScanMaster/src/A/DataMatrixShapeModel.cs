@@ -223,7 +223,7 @@ namespace A
 			}
 		}
 
-		public YRJ BarcodeHatchPattern
+		public INamedBarcodeHatchPattern BarcodeHatchPattern
 		{
 			get
 			{

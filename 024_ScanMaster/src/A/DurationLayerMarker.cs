@@ -7,7 +7,7 @@ namespace A;
 /// <summary>
 /// Duration marker pattern whose integer duration can be changed after construction.
 /// </summary>
-internal class DurationLayerMarker : YRJ
+internal class DurationLayerMarker : INamedBarcodeHatchPattern
 {
     private string _pattern;
     private int _duration;

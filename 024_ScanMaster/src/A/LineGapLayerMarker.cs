@@ -7,7 +7,7 @@ namespace A;
 /// <summary>
 /// Line-gap marker pattern; both the pattern and the gap are fixed once the constructor has run.
 /// </summary>
-internal class LineGapLayerMarker : YRJ
+internal class LineGapLayerMarker : INamedBarcodeHatchPattern
 {
   private string _pattern;
     private float _lineGap;

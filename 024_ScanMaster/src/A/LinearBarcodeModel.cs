@@ -195,7 +195,7 @@ namespace A
 			}
 		}
 
-		public YRJ BarcodeHatchPattern
+		public INamedBarcodeHatchPattern BarcodeHatchPattern
 		{
 			get
 			{

@@ -21,7 +21,7 @@ namespace A
 
 		private RasterLayerMarker textSettings;
 
-		private YRJ hatchPattern;
+		private INamedBarcodeHatchPattern hatchPattern;
 
 		private int textPosition;
 
@@ -337,7 +337,7 @@ namespace A
 			}
 		}
 
-		public YRJ BarcodeHatchPattern
+		public INamedBarcodeHatchPattern BarcodeHatchPattern
 		{
 			get
 			{

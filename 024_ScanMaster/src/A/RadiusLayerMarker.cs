@@ -7,7 +7,7 @@ namespace A;
 /// <summary>
 /// Radius marker pattern; both the pattern and the radius are fixed once the constructor has run.
 /// </summary>
-internal class RadiusLayerMarker : YRJ
+internal class RadiusLayerMarker : INamedBarcodeHatchPattern
 {
   private string _pattern;
     private float _radius;

@@ -8,7 +8,7 @@ namespace A;
 /// Raster marker pattern with line gap, scan direction and serpentine settings, all initialised to
 /// defaults in the constructor.
 /// </summary>
-internal class RasterLayerMarker : YRJ
+internal class RasterLayerMarker : INamedBarcodeHatchPattern
 {
     private string _pattern;
     private float _lineGap;

@@ -52,7 +52,7 @@ namespace WinmarkProConvert.WM_Shape
         public bool Is_Invert => Barcode.Is_Invert;
         public bool Is_Enable_Quiet_Zone => Barcode.Is_Enable_Quiet_Zone;
         public MarkingOrder Marking_Order => Barcode.Marking_Order;
-        public global::A.YRJ BarcodeHatchPattern => Barcode.BarcodeHatchPattern;
+        public global::A.INamedBarcodeHatchPattern BarcodeHatchPattern => Barcode.BarcodeHatchPattern;
         public LaserProperties Laser_Properties => Barcode.Laser_Properties;
 
         public int RowCount => Barcode.ArrayRows;

@@ -4,7 +4,7 @@ namespace A
 	/// A barcode hatch pattern of the 2D output models, known by its pattern name (the layer
 	/// markers implement it).
 	/// </summary>
-	internal interface YRJ
+	internal interface INamedBarcodeHatchPattern
 	{
 		string Pattern { get; }
 	}
