@@ -28,11 +28,11 @@ internal partial class PltOpenDialog : ZVJ
 
 	private bool applyFill;
 
-	private XVJ fileUnit;
+	private PlotLengthUnit fileUnit;
 
 	private Unit unit;
 
-	private XVJ selectedUnit;
+	private PlotLengthUnit selectedUnit;
 
 	private float scaleFactor;
 
@@ -533,32 +533,32 @@ internal partial class PltOpenDialog : ZVJ
 		{
 			units.Add(new YVJ
 			{
-				UnitId = XVJ.A,
+				UnitId = PlotLengthUnit.A,
 				UnitName = "Inch"
 			});
 			units.Add(new YVJ
 			{
-				UnitId = XVJ.C,
+				UnitId = PlotLengthUnit.C,
 				UnitName = "Mil"
 			});
 			units.Add(new YVJ
 			{
-				UnitId = XVJ.D,
+				UnitId = PlotLengthUnit.D,
 				UnitName = "Micron"
 			});
 			units.Add(new YVJ
 			{
-				UnitId = XVJ.E,
+				UnitId = PlotLengthUnit.E,
 				UnitName = "Centimeter"
 			});
 			units.Add(new YVJ
 			{
-				UnitId = XVJ.F,
+				UnitId = PlotLengthUnit.F,
 				UnitName = "Millimeter"
 			});
 			units.Add(new YVJ
 			{
-				UnitId = XVJ.B,
+				UnitId = PlotLengthUnit.B,
 				UnitName = "Foot"
 			});
 			unitComboBox.DisplayMember = "UnitName";
@@ -684,8 +684,8 @@ internal partial class PltOpenDialog : ZVJ
 	{
 		bool flag = false;
 		GWJ generator = null;
-		XVJ xVJ = default(XVJ);
-		XVJ previousUnit = default(XVJ);
+		PlotLengthUnit xVJ = default(PlotLengthUnit);
+		PlotLengthUnit previousUnit = default(PlotLengthUnit);
 		float num = 0f;
 		float num2 = 0f;
 		Unit currentUnit = default(Unit);
@@ -705,7 +705,7 @@ internal partial class PltOpenDialog : ZVJ
 			generator = previewGenerator as GWJ;
 			// This is the fallback used when the generator has no result or the unit name matches
 			// none of the cases below.
-			xVJ = XVJ.F;
+			xVJ = PlotLengthUnit.F;
 			// The unit from before this file is kept so that UpdateFormatComboBoxes can tell
 			// whether the digit lists must be rebuilt.
 			previousUnit = fileUnit;
@@ -719,26 +719,26 @@ internal partial class PltOpenDialog : ZVJ
 				case UnitType.Inch:
 					if (string.Equals(currentUnit.UnitName, "Micron", StringComparison.OrdinalIgnoreCase))
 					{
-						xVJ = XVJ.A;
+						xVJ = PlotLengthUnit.A;
 					}
 					else if (string.Equals(currentUnit.UnitName, "Centimeter", StringComparison.OrdinalIgnoreCase))
 					{
-						xVJ = XVJ.C;
+						xVJ = PlotLengthUnit.C;
 					}
 					else if (string.Equals(currentUnit.UnitName, "Foot", StringComparison.OrdinalIgnoreCase))
 					{
-						xVJ = XVJ.F;
+						xVJ = PlotLengthUnit.F;
 					}
 					else if (string.Equals(currentUnit.UnitName, "Millimeter", StringComparison.OrdinalIgnoreCase))
 					{
-						xVJ = XVJ.D;
+						xVJ = PlotLengthUnit.D;
 					}
 					break;
 				case UnitType.Centimeter:
-					xVJ = XVJ.E;
+					xVJ = PlotLengthUnit.E;
 					break;
 				case UnitType.Foot:
-					xVJ = XVJ.B;
+					xVJ = PlotLengthUnit.B;
 					break;
 				case UnitType.Millimeter:
 					break;
@@ -748,14 +748,14 @@ internal partial class PltOpenDialog : ZVJ
 				fileUnit = xVJ;
 				switch (xVJ)
 				{
-				case XVJ.C:
-				case XVJ.D:
+				case PlotLengthUnit.C:
+				case PlotLengthUnit.D:
 					fileUnitTextBox.Text = "Centimeter";
 					break;
-				case XVJ.A:
+				case PlotLengthUnit.A:
 					fileUnitTextBox.Text = "Inch";
 					break;
-				case XVJ.F:
+				case PlotLengthUnit.F:
 				default:
 					fileUnitTextBox.Text = "Foot";
 					break;
@@ -788,7 +788,7 @@ internal partial class PltOpenDialog : ZVJ
 	/// enabled states set by FillIntegerPartComboBox. Only an unchanged unit applies the per-unit
 	/// enable rules below.
 	/// </summary>
-	private void UpdateFormatComboBoxes(bool hasFile, XVJ previousUnit)
+	private void UpdateFormatComboBoxes(bool hasFile, PlotLengthUnit previousUnit)
 	{
 		try
 		{
@@ -805,8 +805,8 @@ internal partial class PltOpenDialog : ZVJ
 			}
 			switch (fileUnit)
 			{
-			case XVJ.C:
-			case XVJ.D:
+			case PlotLengthUnit.C:
+			case PlotLengthUnit.D:
 				integerPartComboBox.Enabled = true;
 				if (integerPartComboBox.SelectedIndex == 2)
 				{
@@ -817,7 +817,7 @@ internal partial class PltOpenDialog : ZVJ
 					decimalPartComboBox.Enabled = true;
 				}
 				break;
-			case XVJ.A:
+			case PlotLengthUnit.A:
 				integerPartComboBox.Enabled = true;
 				if (integerPartComboBox.SelectedIndex == 2)
 				{
@@ -828,7 +828,7 @@ internal partial class PltOpenDialog : ZVJ
 					decimalPartComboBox.Enabled = false;
 				}
 				break;
-			case XVJ.F:
+			case PlotLengthUnit.F:
 			default:
 				integerPartComboBox.Enabled = false;
 				decimalPartComboBox.Enabled = false;
@@ -854,8 +854,8 @@ internal partial class PltOpenDialog : ZVJ
 			integerPartComboBox.Items.Clear();
 			switch (fileUnit)
 			{
-			case XVJ.C:
-			case XVJ.D:
+			case PlotLengthUnit.C:
+			case PlotLengthUnit.D:
 			{
 				integerPartComboBox.Items.Add("4");
 				integerPartComboBox.Items.Add("6");
@@ -863,7 +863,7 @@ internal partial class PltOpenDialog : ZVJ
 				integerPartComboBox.Enabled = false;
 				break;
 			}
-			case XVJ.A:
+			case PlotLengthUnit.A:
 			{
 				integerPartComboBox.Items.Add("3");
 				integerPartComboBox.Items.Add("4");
@@ -900,8 +900,8 @@ internal partial class PltOpenDialog : ZVJ
 			decimalPartComboBox.Items.Clear();
 			switch (fileUnit)
 			{
-			case XVJ.C:
-			case XVJ.D:
+			case PlotLengthUnit.C:
+			case PlotLengthUnit.D:
 				if (integerPartComboBox.SelectedIndex == 2)
 				{
 					decimalPartComboBox.Items.Add("3");
@@ -914,7 +914,7 @@ internal partial class PltOpenDialog : ZVJ
 				decimalPartComboBox.SelectedIndex = 1;
 				decimalPartComboBox.Enabled = false;
 				break;
-			case XVJ.A:
+			case PlotLengthUnit.A:
 				if (integerPartComboBox.SelectedIndex == 0)
 				{
 					decimalPartComboBox.Items.Add("6");
@@ -989,7 +989,7 @@ internal partial class PltOpenDialog : ZVJ
 		{
 			// This default applies when the combo box has no selection yet, as happens while the
 			// data source is being bound.
-			selectedUnit = XVJ.C;
+			selectedUnit = PlotLengthUnit.C;
 			yVJ = (YVJ)unitComboBox.SelectedItem;
 			if (yVJ != null)
 			{
@@ -1019,7 +1019,7 @@ internal partial class PltOpenDialog : ZVJ
 	/// Other values are matched by their integer value minus one. An id outside the cases also
 	/// falls back to the custom count.
 	/// </summary>
-	private float GetUnitsPerInch(XVJ unitId)
+	private float GetUnitsPerInch(PlotLengthUnit unitId)
 	{
 		float result = 39370.06f;
 		try

@@ -177,14 +177,14 @@ namespace A
     internal class YVJ
     {
         private string unitName;
-        private XVJ unitId;
+        private PlotLengthUnit unitId;
 
         public string UnitName
         {
             get => this.unitName;
             set => this.unitName = value;
         }
-        public XVJ UnitId
+        public PlotLengthUnit UnitId
         {
             get => this.unitId;
             set => this.unitId = value;

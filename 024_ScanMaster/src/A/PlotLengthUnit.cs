@@ -4,7 +4,7 @@ namespace A
     /// The length units the plot open dialog offers for a file (its unit list and the unit read
     /// from the file).
     /// </summary>
-    internal enum XVJ
+    internal enum PlotLengthUnit
     {
         A,
         B,
