@@ -23,14 +23,14 @@ namespace A
         private PointGettingAction pointGettingAction;
         private IxtadorPoint moveStartPoint;
         private IxtadorPoint lastMovePoint;
-        private QJJ editor;
+        private ICompositeImageEditor editor;
         private IxtadorRectangle boundary;
         private float currentScaleX;
         private float currentScaleY;
 
         internal EDK
         (
-            QJJ imageEditor
+            ICompositeImageEditor imageEditor
         )
         {
             editor = imageEditor;

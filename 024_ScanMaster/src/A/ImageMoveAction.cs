@@ -21,7 +21,7 @@ internal class ImageMoveAction : IAction
 {
 	private IActionReceiver actionReceiver;
 
-	private QJJ editor;
+	private ICompositeImageEditor editor;
 
 	private IxtadorRectangle boundary;
 
@@ -31,7 +31,7 @@ internal class ImageMoveAction : IAction
 
 	public event EventHandler<ActionResultEventArgs> ActionCompleted;
 
-	internal ImageMoveAction(QJJ imageEditor)
+	internal ImageMoveAction(ICompositeImageEditor imageEditor)
 	{
 		editor = imageEditor;
 		boundary = new IxtadorRectangle();

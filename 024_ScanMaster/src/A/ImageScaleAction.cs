@@ -31,7 +31,7 @@ internal class ImageScaleAction : IAction
 
 	private IActionReceiver actionReceiver;
 
-	private QJJ editor;
+	private ICompositeImageEditor editor;
 
 	private IxtadorRectangle boundary;
 
@@ -55,7 +55,7 @@ internal class ImageScaleAction : IAction
 
 	public event EventHandler<ActionResultEventArgs> ActionCompleted;
 
-	internal ImageScaleAction(QJJ imageEditor)
+	internal ImageScaleAction(ICompositeImageEditor imageEditor)
 	{
 		editor = imageEditor;
 		state = (ActionState)ROK.A(96131);

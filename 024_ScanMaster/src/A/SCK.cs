@@ -25,7 +25,7 @@ namespace A
         /// <summary>
         /// スキャン画像エディタ
         /// </summary>
-        private QJJ editor;
+        private ICompositeImageEditor editor;
 
         /// <summary>
         /// 制御シェイプ外接長方形
@@ -80,7 +80,7 @@ namespace A
         /// スケーリングアクションクラスを初期化する
         /// </summary>
         /// <param name="docId">スキャン画像エディタを取得</param>
-        internal SCK(QJJ docId)
+        internal SCK(ICompositeImageEditor docId)
         {
             editor = docId;
         }

@@ -10,9 +10,9 @@ namespace IO.Format
 {
     class HDK : EditingActionFactory
     {
-        private QJJ core;
+        private ICompositeImageEditor core;
 
-        public HDK(QJJ vpCore)
+        public HDK(ICompositeImageEditor vpCore)
         {
             core = vpCore;
         }

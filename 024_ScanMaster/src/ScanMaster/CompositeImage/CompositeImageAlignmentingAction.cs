@@ -32,7 +32,7 @@ public class CompositeImageAlignmentingAction : Ixtador.Forms.Cad.IAction {
 	#region Private Member
 	private Ixtador.Forms.Cad.IActionReceiver actionReceiver;
 
-	private A.QJJ imageDocument;
+	private A.ICompositeImageEditor imageDocument;
 
 	private List<Ixtador.Framework.Shapes.IxtadorShape> shapes;
 
@@ -50,7 +50,7 @@ public class CompositeImageAlignmentingAction : Ixtador.Forms.Cad.IAction {
 	#region Constructor/Destructor
 	// 하나의 Alignment Action 을 선택해 주어야 한다.
 
-	internal CompositeImageAlignmentingAction(Ixtador.Framework.Shapes.AlignStyle style, A.QJJ document) {
+	internal CompositeImageAlignmentingAction(Ixtador.Framework.Shapes.AlignStyle style, A.ICompositeImageEditor document) {
 		// Each constructor sets exactly one style and its arrange type. The other two style fields
 		// stay at their defaults and are never read.
 		arrangeType = ArrangeType.Align;
@@ -59,14 +59,14 @@ public class CompositeImageAlignmentingAction : Ixtador.Forms.Cad.IAction {
 		shapes = new List<Ixtador.Framework.Shapes.IxtadorShape>();
 	}
 
-	internal CompositeImageAlignmentingAction(Ixtador.Framework.Shapes.DistributeStyle style, A.QJJ document) {
+	internal CompositeImageAlignmentingAction(Ixtador.Framework.Shapes.DistributeStyle style, A.ICompositeImageEditor document) {
 		arrangeType = ArrangeType.Distribute;
 		distributeStyle = style;
 		imageDocument = document;
 		shapes = new List<Ixtador.Framework.Shapes.IxtadorShape>();
 	}
 
-	internal CompositeImageAlignmentingAction(Ixtador.Framework.Shapes.MakeSameSizeStyle style, A.QJJ document) {
+	internal CompositeImageAlignmentingAction(Ixtador.Framework.Shapes.MakeSameSizeStyle style, A.ICompositeImageEditor document) {
 		arrangeType = ArrangeType.MakeSameSize;
 		makeSameSizeStyle = style;
 		imageDocument = document;

@@ -6,7 +6,7 @@ namespace A
     /// The composite image editor as its image editing actions see it: the id of its undo/redo
     /// target document, and A, which takes the change made to one image.
     /// </summary>
-    internal interface QJJ
+    internal interface ICompositeImageEditor
     {
         int UndoRedoTargetDocumentId { get; }
 
