@@ -13,7 +13,7 @@ namespace A
     /// <summary>
     /// スケーリングアクション
     /// </summary>
-    internal class SCK : IAction
+    internal class CompositeImageScalingAction : IAction
     {
         #region フィールド
 
@@ -80,7 +80,7 @@ namespace A
         /// スケーリングアクションクラスを初期化する
         /// </summary>
         /// <param name="docId">スキャン画像エディタを取得</param>
-        internal SCK(ICompositeImageEditor docId)
+        internal CompositeImageScalingAction(ICompositeImageEditor docId)
         {
             editor = docId;
         }
@@ -224,7 +224,7 @@ namespace A
             {
                 // Recomputed on every click, so the hotspots are tested against where the shapes
                 // are now.
-                IxtadorRectangle rect = SCK.GetBoundary(this.targetShapes);
+                IxtadorRectangle rect = CompositeImageScalingAction.GetBoundary(this.targetShapes);
 
                 // A drag starts only if both sides are larger than 0.3 and neither side is 4 or
                 // more times the other. For example, a 10 x 30 box qualifies (ratio 3), while 10 x
@@ -278,7 +278,7 @@ namespace A
 
             // The boundary comes from the original shapes, which stay unscaled until commit. The
             // reference and fixed corners therefore stay put for the whole drag.
-            this.controlBoundary = SCK.GetBoundary(this.targetShapes);
+            this.controlBoundary = CompositeImageScalingAction.GetBoundary(this.targetShapes);
 
             if (this.state == ScalingState.WaitMouseOnControlPoint)
             {
@@ -433,7 +433,7 @@ namespace A
 
             // The dashed guide box is the union of the boundaries that could be computed. Shapes
             // whose Boundary call fails are neither drawn nor counted.
-            IxtadorRectangle rectShape = SCK.GetBoundary(rectangles);
+            IxtadorRectangle rectShape = CompositeImageScalingAction.GetBoundary(rectangles);
 
             graphics.SetDrawingColor(this.actionReceiver.Environment.ActionGuidesAndTextColor);
 
@@ -468,7 +468,7 @@ namespace A
                 }
             }
 
-            return SCK.GetBoundary(rectangles);
+            return CompositeImageScalingAction.GetBoundary(rectangles);
         }
 
         /// <summary>
@@ -548,7 +548,7 @@ namespace A
                 }
             }
 
-            IxtadorRectangle rectShape = SCK.GetBoundary(rectangles);
+            IxtadorRectangle rectShape = CompositeImageScalingAction.GetBoundary(rectangles);
 
             graphics.SetDrawingColor(this.actionReceiver.Environment.ActionGuidesAndTextColor);
 
