@@ -128,12 +128,12 @@ namespace Tests.ScanMasterPart
         public void TheImageScriptWritesASettingAgainOnlyWhenItChanged()
         {
             var builder = new ImageScriptBuilder();
-            MethodInfo addItem = typeof(ImageScriptBuilder).GetMethod("AddItem", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(XUJ) }, null);
+            MethodInfo addItem = typeof(ImageScriptBuilder).GetMethod("AddItem", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(ScriptItem) }, null);
             builder.SetPower(50);
-            addItem.Invoke(builder, new object[] { new JUJ("first") });
-            addItem.Invoke(builder, new object[] { new JUJ("second") });
+            addItem.Invoke(builder, new object[] { new ScriptText("first") });
+            addItem.Invoke(builder, new object[] { new ScriptText("second") });
             builder.SetPower(60);
-            addItem.Invoke(builder, new object[] { new JUJ("third") });
+            addItem.Invoke(builder, new object[] { new ScriptText("third") });
 
             var lines = builder.Script.Split('\n').Select(line => line.Trim()).ToList();
 

@@ -16,7 +16,7 @@ namespace A
     /// </summary>
     internal interface ISurfaceMarkingItemSource
     {
-        IList<YUJ> Items { get; }
+        IList<ScriptLine> Items { get; }
 
         void ReloadItems();
     }

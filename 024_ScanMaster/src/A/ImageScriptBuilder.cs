@@ -20,24 +20,6 @@ using ScanMaster.PropertyViewer;
 
 namespace A
 {
-  using ScriptItem = XUJ;
-  using ScriptLine = YUJ;
-  using ScriptText = JUJ;
-  using ScriptParameter = TUJ;
-  using ExplodedShapeItem = RUJ;
-  using DynamicPathTextItem = OUJ;
-  using PolylineItem = VUJ;
-  using SleepItem = FUJ;
-  using LineItem = UUJ;
-  using CircleItem = KUJ;
-  using DotItem = LUJ;
-  using WaitForIOItem = HUJ;
-  using WritePortItem = IUJ;
-  using DynamicLinearBarcodeItem = NUJ;
-  using DynamicQRCodeItem = PUJ;
-  using DynamicTextItem = QUJ;
-  using DynamicDataMatrixItem = MUJ;
-  using GroupItem = SUJ;
   using ScriptStrings = MJJ;
   using BarcodeType = Ixtador.Framework.Barcode.BarcodeType;
   using ManipulatorType = Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType;

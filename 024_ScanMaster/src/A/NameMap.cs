@@ -5,9 +5,9 @@ namespace A
 {
 	internal class NameMap
 	{
-		private Dictionary<MUJ, string> ht;
+		private Dictionary<DynamicDataMatrixItem, string> ht;
 
-		internal Dictionary<MUJ, string> Map
+		internal Dictionary<DynamicDataMatrixItem, string> Map
 		{
 			get
 			{
@@ -26,7 +26,7 @@ namespace A
 
 		public NameMap()
 		{
-			ht = new Dictionary<MUJ, string>();
+			ht = new Dictionary<DynamicDataMatrixItem, string>();
 		}
 	}
 }

@@ -9,18 +9,18 @@ namespace A
     /// <summary>
     /// Delay step that produces a single script line from one value.
     /// </summary>
-    internal class FUJ : XUJ
+    internal class SleepItem : ScriptItem
     {
-        private IList<YUJ> lines;
+        private IList<ScriptLine> lines;
         private float value;
-        internal FUJ(float value)
+        internal SleepItem(float value)
         {
             this.value = value;
             // Lines are built once when the object is made; A returns that same list after that.
             B();
         }
 
-        public override IList<YUJ> A
+        public override IList<ScriptLine> A
         {
             get
             {
@@ -40,11 +40,11 @@ namespace A
 
         public void B()
         {
-            YUJ item = default(YUJ);
+            ScriptLine item = default(ScriptLine);
             try
             {
-                lines = new List<YUJ>();
-                item = new YUJ();
+                lines = new List<ScriptLine>();
+                item = new ScriptLine();
                 // The value is formatted with float.ToString() and the invariant culture, so the
                 // decimal separator is always a dot.
                 item.A = string.Format(QOK.A(194475), value.ToString(CultureInfo.InvariantCulture));
@@ -112,14 +112,14 @@ namespace A
     /// <summary>
     /// Step that waits on an input pin with a trigger condition and two values.
     /// </summary>
-    internal class HUJ : XUJ
+    internal class WaitForIOItem : ScriptItem
     {
-        private IList<YUJ> lines;
+        private IList<ScriptLine> lines;
         private WaitForIOPin pin;
         private WaitForIOTrigger trigger;
         private float firstValue;
         private float secondValue;
-        internal HUJ(WaitForIOPin pin, WaitForIOTrigger trigger, float firstValue, float secondValue)
+        internal WaitForIOItem(WaitForIOPin pin, WaitForIOTrigger trigger, float firstValue, float secondValue)
         {
             this.pin = pin;
             this.trigger = trigger;
@@ -128,7 +128,7 @@ namespace A
             B();
         }
 
-        public override IList<YUJ> A
+        public override IList<ScriptLine> A
         {
             get
             {
@@ -146,11 +146,11 @@ namespace A
 
         public void B()
         {
-            YUJ item = default(YUJ);
+            ScriptLine item = default(ScriptLine);
             try
             {
-                lines = new List<YUJ>();
-                item = new YUJ();
+                lines = new List<ScriptLine>();
+                item = new ScriptLine();
                 // The pin and trigger are written by name, followed by the two values in this
                 // order.
                 item.A = string.Format(QOK.A(194508), pin.PinName, trigger.TriggerName, firstValue.ToString(CultureInfo.InvariantCulture), secondValue.ToString(CultureInfo.InvariantCulture));
@@ -167,19 +167,19 @@ namespace A
     /// Step that sets output pins, either one line per pin in one of two naming sets, or one packed
     /// value for the whole port.
     /// </summary>
-    internal class IUJ : XUJ
+    internal class WritePortItem : ScriptItem
     {
-        private IList<YUJ> lines;
+        private IList<ScriptLine> lines;
         private WritePortStyle portStyle;
         private IList<WritePinStatus> pinStates;
-        internal IUJ(WritePortStyle portStyle, IList<WritePinStatus> pinStates)
+        internal WritePortItem(WritePortStyle portStyle, IList<WritePinStatus> pinStates)
         {
             this.pinStates = pinStates;
             this.portStyle = portStyle;
             B();
         }
 
-        public override IList<YUJ> A
+        public override IList<ScriptLine> A
         {
             get
             {
@@ -208,7 +208,7 @@ namespace A
             int num4 = default(int);
             try
             {
-                lines = new List<YUJ>();
+                lines = new List<ScriptLine>();
                 text = string.Empty;
                 num = ROK.A(47351);
                 writePortStyle = portStyle;
@@ -395,10 +395,10 @@ namespace A
         /// </summary>
         private void AddLine(string name, int value)
         {
-            YUJ item = default(YUJ);
+            ScriptLine item = default(ScriptLine);
             try
             {
-                item = new YUJ();
+                item = new ScriptLine();
                 item.A = string.Format(QOK.A(195630), name, value.ToString());
                 lines.Add(item);
             }
@@ -412,17 +412,17 @@ namespace A
     /// <summary>
     /// Step that passes one raw text line through as is.
     /// </summary>
-    internal class JUJ : XUJ
+    internal class ScriptText : ScriptItem
     {
         private string text;
-        private IList<YUJ> lines;
-        internal JUJ(string text)
+        private IList<ScriptLine> lines;
+        internal ScriptText(string text)
         {
             this.text = text;
             B();
         }
 
-        public override IList<YUJ> A
+        public override IList<ScriptLine> A
         {
             get
             {
@@ -440,11 +440,11 @@ namespace A
 
         public void B()
         {
-            YUJ item = default(YUJ);
+            ScriptLine item = default(ScriptLine);
             try
             {
-                lines = new List<YUJ>();
-                item = new YUJ();
+                lines = new List<ScriptLine>();
+                item = new ScriptLine();
                 // The text goes into the script unchanged, with no formatting and no checks.
                 item.A = text;
                 lines.Add(item);
@@ -456,14 +456,14 @@ namespace A
             }
         }
     }
-    internal class KUJ : XUJ
+    internal class CircleItem : ScriptItem
     {
-        private IList<YUJ> lines;
+        private IList<ScriptLine> lines;
         private float firstValue;
         private float secondValue;
         private float thirdValue;
         private float fourthValue;
-        internal KUJ(float firstValue, float secondValue, float thirdValue, float fourthValue)
+        internal CircleItem(float firstValue, float secondValue, float thirdValue, float fourthValue)
         {
             this.firstValue = firstValue;
             this.secondValue = secondValue;
@@ -472,7 +472,7 @@ namespace A
             this.B();
         }
 
-        public override IList<YUJ> A
+        public override IList<ScriptLine> A
         {
             get
             {
@@ -493,11 +493,11 @@ namespace A
         /// </summary>
         public void B()
         {
-            YUJ item = default(YUJ);
+            ScriptLine item = default(ScriptLine);
             try
             {
-                lines = new List<YUJ>();
-                item = new YUJ();
+                lines = new List<ScriptLine>();
+                item = new ScriptLine();
                 // InvariantCulture keeps a dot as the decimal separator whatever the machine's
                 // regional settings are, for example 1.5 and not 1,5.
                 item.A = string.Format(CultureInfo.InvariantCulture, QOK.A(195679), QOK.A(91195), QOK.A(88722), firstValue, secondValue, thirdValue, fourthValue);
@@ -510,14 +510,14 @@ namespace A
             }
         }
     }
-    internal class LUJ : XUJ
+    internal class DotItem : ScriptItem
     {
         private float firstValue;
         private float secondValue;
         private int count;
         private float? optionalValue;
-        private IList<YUJ> lines;
-        internal LUJ(float firstValue, float secondValue, int count, float? optionalValue)
+        private IList<ScriptLine> lines;
+        internal DotItem(float firstValue, float secondValue, int count, float? optionalValue)
         {
             this.firstValue = firstValue;
             this.secondValue = secondValue;
@@ -526,7 +526,7 @@ namespace A
             this.B();
         }
 
-        public override IList<YUJ> A
+        public override IList<ScriptLine> A
         {
             get
             {
@@ -548,11 +548,11 @@ namespace A
         /// </summary>
         public void B()
         {
-            YUJ item = default(YUJ);
+            ScriptLine item = default(ScriptLine);
             try
             {
-                lines = new List<YUJ>();
-                item = new YUJ();
+                lines = new List<ScriptLine>();
+                item = new ScriptLine();
                 // Two format strings are used so that a missing optional value leaves no empty
                 // field in the line.
                 if (optionalValue.HasValue)
@@ -576,9 +576,9 @@ namespace A
     /// Step that declares a 2D barcode, sets its properties and fill pattern, and closes the block;
     /// the same name ties every line together.
     /// </summary>
-    internal class MUJ : XUJ
+    internal class DynamicDataMatrixItem : ScriptItem
     {
-        private List<YUJ> lines;
+        private List<ScriptLine> lines;
         private string header;
         private string name;
         private float sizeValue;
@@ -595,7 +595,7 @@ namespace A
         private float extraValue1;
         private float extraValue2;
         private bool isQrCode;
-        internal MUJ(string name, float sizeValue, bool flagValue, int countValue, float spacingValue, DataMatrixFormat format, BarcodeHatchPattern hatchPattern, float hatchValue, bool firstOption, DataMatrixSize matrixSize, bool secondOption, string textValue, bool isQrCode, float extraValue1, float extraValue2)
+        internal DynamicDataMatrixItem(string name, float sizeValue, bool flagValue, int countValue, float spacingValue, DataMatrixFormat format, BarcodeHatchPattern hatchPattern, float hatchValue, bool firstOption, DataMatrixSize matrixSize, bool secondOption, string textValue, bool isQrCode, float extraValue1, float extraValue2)
         {
             this.name = name;
             this.sizeValue = sizeValue;
@@ -633,7 +633,7 @@ namespace A
             }
         }
 
-        public override IList<YUJ> A
+        public override IList<ScriptLine> A
         {
             get
             {
@@ -655,13 +655,13 @@ namespace A
         /// </summary>
         public void B()
         {
-            YUJ item = default(YUJ);
+            ScriptLine item = default(ScriptLine);
             string text = default(string);
-            YUJ item2 = default(YUJ);
+            ScriptLine item2 = default(ScriptLine);
             try
             {
-                lines = new List<YUJ>();
-                item = new YUJ();
+                lines = new List<ScriptLine>();
+                item = new ScriptLine();
                 item.A = string.Format(CultureInfo.InvariantCulture, QOK.A(195779), QOK.A(195798), header);
                 lines.Add(item);
                 string codeType;
@@ -676,33 +676,33 @@ namespace A
                     codeType = QOK.A(161388);
                 }
                 text = codeType;
-                lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195815), QOK.A(195854), name, QOK.A(195865), text)));
-                lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(195909), sizeValue)));
-                lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(195920), countValue)));
-                lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(82505), spacingValue)));
+                lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195815), QOK.A(195854), name, QOK.A(195865), text)));
+                lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(195909), sizeValue)));
+                lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(195920), countValue)));
+                lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(82505), spacingValue)));
                 // bool.ToString gives a capitalised word here, while the next flag and the flag in
                 // the non-QR block are lowercased; each keeps its own casing in the output.
-                lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(195943), firstOption.ToString())));
-                lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(195956), secondOption.ToString().ToLowerInvariant())));
-                lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(96258), textValue)));
-                lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(195975), extraValue1)));
-                lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(82824), extraValue2)));
+                lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(195943), firstOption.ToString())));
+                lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(195956), secondOption.ToString().ToLowerInvariant())));
+                lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(96258), textValue)));
+                lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(195975), extraValue1)));
+                lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(82824), extraValue2)));
                 // These properties, including the fill pattern and matrix size, are written only
                 // for the non-QR code; for QR codes flagValue, format, hatchPattern, hatchValue
                 // and matrixSize are ignored.
                 if (!isQrCode)
                 {
-                    lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(195978), flagValue.ToString().ToLowerInvariant())));
-                    lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196034), QOK.A(196047), format)));
+                    lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(195978), flagValue.ToString().ToLowerInvariant())));
+                    lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196034), QOK.A(196047), format)));
                     // Fill lines go after the format line and before the fill value line, so they
                     // keep their place among the properties.
                     AddHatchPattern(hatchPattern);
-                    lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(196080), hatchValue)));
-                    lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196093), QOK.A(196114), matrixSize)));
+                    lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(196080), hatchValue)));
+                    lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196093), QOK.A(196114), matrixSize)));
                 }
                 // The closing lines come last so every property is set before they run.
-                lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(196143), QOK.A(91195), QOK.A(142406), name)));
-                item2 = new YUJ();
+                lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(196143), QOK.A(91195), QOK.A(142406), name)));
+                item2 = new ScriptLine();
                 item2.A = string.Format(CultureInfo.InvariantCulture, QOK.A(196168), QOK.A(110499));
                 lines.Add(item2);
             }
@@ -731,14 +731,14 @@ namespace A
                     default:
                         return;
                     case (BarcodeHatchPatternType)2:
-                        lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(142846))));
+                        lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(142846))));
                         return;
                     case (BarcodeHatchPatternType)1:
-                        lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(184270))));
+                        lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(184270))));
                         // The cast yields null when the pattern object is not the matching
                         // subclass, so the type reported by the pattern must agree with its real
                         // class or this line throws.
-                        lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(196198), (pattern as HelixBarcodeHatchPattern).Pitch)));
+                        lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(196198), (pattern as HelixBarcodeHatchPattern).Pitch)));
                         return;
                     case (BarcodeHatchPatternType)0:
                         // Same rule as the other cases: a pattern whose type says line but whose
@@ -750,27 +750,27 @@ namespace A
                         {
                             if (lineBarcodeHatchPattern.Serpentine)
                             {
-                                lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(196217))));
+                                lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(196217))));
                             }
                             else
                             {
-                                lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(196254))));
+                                lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(196254))));
                             }
                         }
                         else if (lineBarcodeHatchPattern.Serpentine)
                         {
-                            lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(196271))));
+                            lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(196271))));
                         }
                         else
                         {
-                            lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(196312))));
+                            lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(196312))));
                         }
-                        lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(196198), lineBarcodeHatchPattern.Spacing)));
+                        lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(196198), lineBarcodeHatchPattern.Spacing)));
                         return;
                     case (BarcodeHatchPatternType)3:
-                        lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(88722))));
+                        lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195999), name, QOK.A(196177), QOK.A(196177), QOK.A(88722))));
                         // Circle fill writes a radius instead of a line spacing.
-                        lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(196333), (pattern as CircleBarcodeHatchPattern).CircleRadius)));
+                        lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, QOK.A(195882), name, QOK.A(196333), (pattern as CircleBarcodeHatchPattern).CircleRadius)));
                         return;
                 }
             }

@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 
 namespace ScanMaster.Acquire.Definition.DistortionShader
 {
-    internal class ShaderValueDefinition : XUJ
+    internal class ShaderValueDefinition : ScriptItem
     {
         private string name;
         private string value;
@@ -66,7 +66,7 @@ namespace ScanMaster.Acquire.Definition.DistortionShader
             }
         }
     }
-    internal class ShaderCoefficientsDefinition : XUJ
+    internal class ShaderCoefficientsDefinition : ScriptItem
     {
         private IList<ShaderLine> lines;
         private float coefficient1;
@@ -121,7 +121,7 @@ namespace ScanMaster.Acquire.Definition.DistortionShader
             }
         }
     }
-    internal class ShaderPointsDefinition : XUJ
+    internal class ShaderPointsDefinition : ScriptItem
     {
         private IList<ShaderLine> lines;
         private IList<IxtadorPoint> points;

@@ -12,23 +12,23 @@ namespace A
     /// line "#name" calls; a command is written as one "$Command arguments" line, in the form of the
     /// builder's own setting lines. Numbers are written in the invariant culture.
     /// </summary>
-    internal abstract class XUJ
+    internal abstract class ScriptItem
     {
         private const int BlockIndent = 2;
 
-        private readonly List<YUJ> lines = new List<YUJ>();
+        private readonly List<ScriptLine> lines = new List<ScriptLine>();
 
         /// <summary>
         /// The item's lines, in order.
         /// </summary>
-        public virtual IList<YUJ> A
+        public virtual IList<ScriptLine> A
         {
             get { return lines; }
         }
 
         protected void AddLine(string text)
         {
-            lines.Add(new YUJ(text, 0));
+            lines.Add(new ScriptLine(text, 0));
         }
 
         /// <summary>
@@ -60,12 +60,12 @@ namespace A
         /// </summary>
         protected void BeginDefinition(string name)
         {
-            lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "function {0}()", name), BlockIndent));
+            lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "function {0}()", name), BlockIndent));
         }
 
         protected void EndDefinition()
         {
-            lines.Add(new YUJ("end", -BlockIndent));
+            lines.Add(new ScriptLine("end", -BlockIndent));
         }
 
         /// <summary>
@@ -83,13 +83,13 @@ namespace A
                 IxtadorPolyline polyline = part as IxtadorPolyline;
                 if (polyline != null)
                 {
-                    lines.AddRange(new VUJ(polyline.Vertices, polyline.Closed).A);
+                    lines.AddRange(new PolylineItem(polyline.Vertices, polyline.Closed).A);
                     continue;
                 }
                 IxtadorDot dot = part as IxtadorDot;
                 if (dot != null)
                 {
-                    lines.AddRange(new LUJ(dot.X, dot.Y, 0, null).A);
+                    lines.AddRange(new DotItem(dot.X, dot.Y, 0, null).A);
                 }
             }
         }
@@ -98,18 +98,18 @@ namespace A
     /// <summary>
     /// One line of a script item: its text (A) and the indent change after it (A()).
     /// </summary>
-    internal sealed class YUJ
+    internal sealed class ScriptLine
     {
-        public YUJ()
+        public ScriptLine()
         {
         }
 
-        public YUJ(string text)
+        public ScriptLine(string text)
         {
             A = text;
         }
 
-        public YUJ(string text, int indent)
+        public ScriptLine(string text, int indent)
         {
             A = text;
             Indent = indent;
@@ -124,9 +124,9 @@ namespace A
     /// The indent change of a script line: a positive value indents the lines after it, a negative
     /// one takes the indent back before the line itself.
     /// </summary>
-    internal static class YUJIndent
+    internal static class ScriptLineIndent
     {
-        public static int A(this YUJ line)
+        public static int A(this ScriptLine line)
         {
             return line.Indent;
         }
@@ -135,14 +135,14 @@ namespace A
     /// <summary>
     /// A laser setting: "$name value".
     /// </summary>
-    internal sealed class TUJ : XUJ
+    internal sealed class ScriptParameter : ScriptItem
     {
-        public TUJ(string name, float value)
+        public ScriptParameter(string name, float value)
         {
             AddCommand(name, value);
         }
 
-        public TUJ(string name, bool value)
+        public ScriptParameter(string name, bool value)
         {
             AddCommand(name, value);
         }

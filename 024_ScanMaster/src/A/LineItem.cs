@@ -7,9 +7,9 @@ namespace A
     /// <summary>
     /// A line from start to end: "$ScanLine x1 y1 z1 x2 y2 z2".
     /// </summary>
-    internal sealed class UUJ : XUJ
+    internal sealed class LineItem : ScriptItem
     {
-        public UUJ(float startX, float startY, float startZ, float endX, float endY, float endZ)
+        public LineItem(float startX, float startY, float startZ, float endX, float endY, float endZ)
         {
             AddCommand("ScanLine", startX, startY, startZ, endX, endY, endZ);
         }
@@ -18,9 +18,9 @@ namespace A
     /// <summary>
     /// A polyline: "$ScanPolyline closed count", then its vertices "x y z", one a line.
     /// </summary>
-    internal sealed class VUJ : XUJ
+    internal sealed class PolylineItem : ScriptItem
     {
-        public VUJ(List<IxtadorPoint> vertices, bool closed)
+        public PolylineItem(List<IxtadorPoint> vertices, bool closed)
         {
             AddCommand("ScanPolyline", closed, vertices.Count);
             foreach (IxtadorPoint vertex in vertices)

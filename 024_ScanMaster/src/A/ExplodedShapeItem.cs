@@ -15,9 +15,9 @@ namespace A
     /// An exploded shape's definition, named by its kind and its number among that kind (Arc0,
     /// Arc1, Text0 ...): its wobble thickness, then the polylines and dots it explodes into.
     /// </summary>
-    internal sealed class RUJ : XUJ
+    internal sealed class ExplodedShapeItem : ScriptItem
     {
-        public RUJ(IxtadorShape shape, float wobbleThickness, IxtadorShapeType shapeType, int index)
+        public ExplodedShapeItem(IxtadorShape shape, float wobbleThickness, IxtadorShapeType shapeType, int index)
         {
             C = string.Format(CultureInfo.InvariantCulture, "{0}{1}", shapeType, index);
             BeginDefinition(C);
@@ -36,9 +36,9 @@ namespace A
     /// A group's definition, named Group0, Group1 ...: the polylines and dots its shapes explode
     /// into.
     /// </summary>
-    internal sealed class SUJ : XUJ
+    internal sealed class GroupItem : ScriptItem
     {
-        public SUJ(IxtadorGroup group, int index)
+        public GroupItem(IxtadorGroup group, int index)
         {
             C = string.Format(CultureInfo.InvariantCulture, "Group{0}", index);
             BeginDefinition(C);
@@ -53,9 +53,9 @@ namespace A
     /// A dynamic text's definition, named by its variable: "$ScanDynamicText variable font height
     /// scaleX scaleY angle x y z".
     /// </summary>
-    internal sealed class QUJ : XUJ
+    internal sealed class DynamicTextItem : ScriptItem
     {
-        public QUJ(TextProperties properties, float scaleX, float scaleY, float angle, float x, float y, float z)
+        public DynamicTextItem(TextProperties properties, float scaleX, float scaleY, float angle, float x, float y, float z)
         {
             C = properties.VariableName;
             BeginDefinition(C);
@@ -70,9 +70,9 @@ namespace A
     /// A dynamic text on an arc, named by its variable: "$ScanDynamicPathText variable font height
     /// x y z radius startAngle reversed align".
     /// </summary>
-    internal sealed class OUJ : XUJ
+    internal sealed class DynamicPathTextItem : ScriptItem
     {
-        public OUJ(TextProperties properties, float centerX, float centerY, float centerZ, float majorLength, float startAngle, bool reversed, ArcTextAlign textAlign)
+        public DynamicPathTextItem(TextProperties properties, float centerX, float centerY, float centerZ, float majorLength, float startAngle, bool reversed, ArcTextAlign textAlign)
         {
             C = properties.VariableName;
             BeginDefinition(C);
@@ -87,9 +87,9 @@ namespace A
     /// A dynamic linear barcode, named by its variable: "$ScanDynamicLinearBarcode variable type
     /// angle x y z height width printRatio invert quietZone hatch" and its sample text.
     /// </summary>
-    internal sealed class NUJ : XUJ
+    internal sealed class DynamicLinearBarcodeItem : ScriptItem
     {
-        public NUJ(string variableName, BarcodeType barcodeType, float angle, float z, BarcodeHatchPattern hatchPattern, float height, bool invertImage, float printRatio, bool quietZone, string text, float width, float x, float y)
+        public DynamicLinearBarcodeItem(string variableName, BarcodeType barcodeType, float angle, float z, BarcodeHatchPattern hatchPattern, float height, bool invertImage, float printRatio, bool quietZone, string text, float width, float x, float y)
         {
             C = variableName;
             BeginDefinition(C);
@@ -111,13 +111,13 @@ namespace A
     /// size errorCorrection mode mask autoExpand dotDuration invert quietZone hatch" and its sample
     /// text.
     /// </summary>
-    internal sealed class PUJ : XUJ
+    internal sealed class DynamicQRCodeItem : ScriptItem
     {
-        public PUJ(string variableName, float angle, bool autoExpand, int dotDuration, float z, BarcodeHatchPattern hatchPattern, float height, bool invertImage, bool quietZone, string text, float x, float y, QRCodeErrorCorrectionLevel errorCorrectionLevel, QRCodeSize size, QRCodeEncodingMode encodingMode, QRCodeMaskPattern maskPattern)
+        public DynamicQRCodeItem(string variableName, float angle, bool autoExpand, int dotDuration, float z, BarcodeHatchPattern hatchPattern, float height, bool invertImage, bool quietZone, string text, float x, float y, QRCodeErrorCorrectionLevel errorCorrectionLevel, QRCodeSize size, QRCodeEncodingMode encodingMode, QRCodeMaskPattern maskPattern)
         {
             C = variableName;
             BeginDefinition(C);
-            AddCommand("ScanDynamicQRCode", variableName, angle, x, y, z, height, size, errorCorrectionLevel, encodingMode, maskPattern, autoExpand, dotDuration, invertImage, quietZone, NUJ.HatchName(hatchPattern));
+            AddCommand("ScanDynamicQRCode", variableName, angle, x, y, z, height, size, errorCorrectionLevel, encodingMode, maskPattern, autoExpand, dotDuration, invertImage, quietZone, DynamicLinearBarcodeItem.HatchName(hatchPattern));
             AddCommand("Text", text);
             EndDefinition();
         }

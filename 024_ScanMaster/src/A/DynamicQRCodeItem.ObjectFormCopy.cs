@@ -9,11 +9,11 @@ namespace A
     /// <summary>
     /// 
     /// </summary>
-    internal class PUJ : XUJ
+    internal class DynamicQRCodeItem : ScriptItem
     {
         #region Private Fields
 
-        private List<YUJ> m_Lines = null;
+        private List<ScriptLine> m_Lines = null;
         private string m_Variable = null;
         private string m_Name = null;
         private float m_Dimension;
@@ -53,7 +53,7 @@ namespace A
         /// <param name="size"></param>
         /// <param name="mode"></param>
         /// <param name="mask"></param>
-        internal PUJ(string name, float dimension, bool layered, int foregroundIndex, float lineWeight, BarcodeHatchPattern barcodeHatchPattern
+        internal DynamicQRCodeItem(string name, float dimension, bool layered, int foregroundIndex, float lineWeight, BarcodeHatchPattern barcodeHatchPattern
             , float outlineWeight, bool fillOutline, bool solidfill, string data, float width, float height, QRCodeErrorCorrectionLevel correctionLevel, QRCodeSize size, QRCodeEncodingMode mode, QRCodeMaskPattern mask)
         {
             this.m_Name = name;
@@ -104,7 +104,7 @@ namespace A
         /// <summary>
         /// 
         /// </summary>
-        public IList<YUJ> Lines
+        public IList<ScriptLine> Lines
         {
             get
             {
@@ -136,7 +136,7 @@ namespace A
             System.Collections.Generic.Dictionary<QRCodeMaskPattern, string> maskPatterns = default;
             System.Collections.Generic.Dictionary<QRCodeEncodingMode, string> encodingModes = default;
             System.Collections.Generic.Dictionary<QRCodeSize, string> sizeName = default;
-            YUJ variableLine = default, lastLine = default;
+            ScriptLine variableLine = default, lastLine = default;
             try
             {
                 ecLevels = new System.Collections.Generic.Dictionary<QRCodeErrorCorrectionLevel, string>();
@@ -149,46 +149,46 @@ namespace A
                 InitializeMaps(ecLevels, maskPatterns, encodingModes, sizeName);
                 // Replaced before anything is added so that WriteHatchPattern appends to this same
                 // list in place.
-                this.m_Lines = new List<YUJ>();
-                variableLine = new YUJ();
+                this.m_Lines = new List<ScriptLine>();
+                variableLine = new ScriptLine();
                 // The opening variable line and the closing line added at the end bracket the
                 // block. Statements between them refer to the object by m_Variable.
-                variableLine.Text = String.Format(CultureInfo.InvariantCulture, "{0} {1}", XUJ.VariableText, this.m_Variable);
+                variableLine.Text = String.Format(CultureInfo.InvariantCulture, "{0} {1}", ScriptItem.VariableText, this.m_Variable);
                 this.m_Lines.Add(variableLine);
                 // The tag names the barcode by m_Name and marks "Data" and "BarcodeHatchPattern"
                 // as the fields it covers.
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "Tags('{0}', '{1}', '{2}', '{3}')", BarcodeVariableInformation.BarcodeVariable, this.m_Name, "Data", "BarcodeHatchPattern")));
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "Tags('{0}', '{1}', '{2}', '{3}')", BarcodeVariableInformation.BarcodeVariable, this.m_Name, "Data", "BarcodeHatchPattern")));
                 // Floats are formatted with the invariant culture, so a dimension of 1.5 prints as
                 // "1.5" and never as "1,5" on a comma-decimal system.
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.Dimension = {1}", m_Variable, this.m_Dimension)));
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.Dimension = {1}", m_Variable, this.m_Dimension)));
                 // Boolean.ToString gives "True"/"False". The script expects lowercase, so the
                 // result is written as "true"/"false".
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.Layered = {1}", m_Variable, this.m_Layered.ToString().ToLowerInvariant())));
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.ForegroundIndex = {1}", m_Variable, this.m_ForegroundIndex)));
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.LineWeight = {1}", m_Variable, this.m_LineWeight)));
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.Layered = {1}", m_Variable, this.m_Layered.ToString().ToLowerInvariant())));
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.ForegroundIndex = {1}", m_Variable, this.m_ForegroundIndex)));
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.LineWeight = {1}", m_Variable, this.m_LineWeight)));
                 // The right-hand side joins three prefixes without separators: the barcode
                 // namespace text, the enum-type text and the mapped member name. The separators
-                // must therefore already be inside the XUJ constants.
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.ErrorCorrectionLevel = {1}", m_Variable, XUJ.UsingIxtadorFrameworkBarcodeText + XUJ.QRCodeErrorCorrectionLevelText + ecLevels[this.m_ErrorCorrectionLevel])));
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.EncodingMode = {1}", m_Variable, XUJ.UsingIxtadorFrameworkBarcodeText + XUJ.QRCodeEncodingModeText + encodingModes[this.m_EncodingMode])));
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.Size = {1}", m_Variable, XUJ.UsingIxtadorFrameworkBarcodeText + XUJ.sizeNameText + sizeName[this.m_QRCodeSize])));
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.MaskPattern = {1}", m_Variable, XUJ.UsingIxtadorFrameworkBarcodeText + XUJ.QRCodeMaskPatternText + maskPatterns[this.m_QRCodeMaskPattern])));
+                // must therefore already be inside the ScriptItem constants.
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.ErrorCorrectionLevel = {1}", m_Variable, ScriptItem.UsingIxtadorFrameworkBarcodeText + ScriptItem.QRCodeErrorCorrectionLevelText + ecLevels[this.m_ErrorCorrectionLevel])));
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.EncodingMode = {1}", m_Variable, ScriptItem.UsingIxtadorFrameworkBarcodeText + ScriptItem.QRCodeEncodingModeText + encodingModes[this.m_EncodingMode])));
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.Size = {1}", m_Variable, ScriptItem.UsingIxtadorFrameworkBarcodeText + ScriptItem.sizeNameText + sizeName[this.m_QRCodeSize])));
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.MaskPattern = {1}", m_Variable, ScriptItem.UsingIxtadorFrameworkBarcodeText + ScriptItem.QRCodeMaskPatternText + maskPatterns[this.m_QRCodeMaskPattern])));
                 // The hatch lines go in at this point so that they stay between MaskPattern and
                 // OutlineWeight in the output order.
                 this.WriteHatchPattern(m_BarcodeHatchPattern);
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.OutlineWeight = {1}" , m_Variable , this.m_OutlineWeight)));
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.FillOutline = {1}", m_Variable, this.m_FillOutline.ToString().ToLowerInvariant())));
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.SolidFill = {1}", m_Variable, this.m_Solidfill.ToString().ToLowerInvariant())));
-                // Unlike QUJ's Text line, m_Data is inserted without surrounding quotes.
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.Text = {1}", m_Variable, this.m_Data)));
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.Width = {1}", m_Variable, this.m_Width)));
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.Height = {1}", m_Variable, this.m_Height)));
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.OutlineWeight = {1}" , m_Variable , this.m_OutlineWeight)));
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.FillOutline = {1}", m_Variable, this.m_FillOutline.ToString().ToLowerInvariant())));
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.SolidFill = {1}", m_Variable, this.m_Solidfill.ToString().ToLowerInvariant())));
+                // Unlike DynamicTextItem's Text line, m_Data is inserted without surrounding quotes.
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.Text = {1}", m_Variable, this.m_Data)));
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.Width = {1}", m_Variable, this.m_Width)));
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.Height = {1}", m_Variable, this.m_Height)));
                 // Adding the barcode to the document is the last statement before the closing
                 // line, after every property has been set.
-                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "DocumentShapeData.BarcodeGroup.AddBarcode({0})", m_Variable)));
-                lastLine = new YUJ();
+                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "DocumentShapeData.BarcodeGroup.AddBarcode({0})", m_Variable)));
+                lastLine = new ScriptLine();
                 // The closing line is the variable keyword followed by a single quote.
-                lastLine.Text = String.Format(CultureInfo.InvariantCulture, "{0} '", XUJ.VariableText);
+                lastLine.Text = String.Format(CultureInfo.InvariantCulture, "{0} '", ScriptItem.VariableText);
                 this.m_Lines.Add(lastLine);
             }
             catch (Exception exc)
@@ -227,14 +227,14 @@ namespace A
                         return;
                     case BarcodeHatchPatternType.Perimeter:
                         // Perimeter has no spacing, so only the pattern line is written.
-                        this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.HatchPattern = {1}", m_Variable, XUJ.UsingIxtadorFrameworkBarcodeText + XUJ.PerimieterText)));
+                        this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.HatchPattern = {1}", m_Variable, ScriptItem.UsingIxtadorFrameworkBarcodeText + ScriptItem.PerimieterText)));
                         return;
                     case BarcodeHatchPatternType.Helix:
-                        this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.HatchPattern = {1}", m_Variable, XUJ.UsingIxtadorFrameworkBarcodeText + XUJ.HelixText)));
+                        this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.HatchPattern = {1}", m_Variable, ScriptItem.UsingIxtadorFrameworkBarcodeText + ScriptItem.HelixText)));
                         // The cast assumes a Helix type always comes with a
                         // HelixBarcodeHatchPattern. If it does not, 'as' yields null and reading
                         // LineSpace throws.
-                        this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.LineSpace  = {1}", m_Variable, (barcodeHatchPattern as HelixBarcodeHatchPattern).LineSpace)));
+                        this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.LineSpace  = {1}", m_Variable, (barcodeHatchPattern as HelixBarcodeHatchPattern).LineSpace)));
                         return;
                     case BarcodeHatchPatternType.Line:
                         lineBarcodeHatchPattern = barcodeHatchPattern as LineBarcodeHatchPattern;
@@ -244,25 +244,25 @@ namespace A
                         {
                             if (lineBarcodeHatchPattern.Serpentine)
                             {
-                                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.HatchPattern = {1}", m_Variable, XUJ.UsingIxtadorFrameworkBarcodeText + XUJ.VerticalLineSerpentineText)));
+                                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.HatchPattern = {1}", m_Variable, ScriptItem.UsingIxtadorFrameworkBarcodeText + ScriptItem.VerticalLineSerpentineText)));
                             }
                             else
                             {
-                                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.HatchPattern = {1}", m_Variable, XUJ.UsingIxtadorFrameworkBarcodeText + XUJ.VerticalLineText)));
+                                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.HatchPattern = {1}", m_Variable, ScriptItem.UsingIxtadorFrameworkBarcodeText + ScriptItem.VerticalLineText)));
                             }
                         }
                         else
                         {
                             if (lineBarcodeHatchPattern.Serpentine)
                             {
-                                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.HatchPattern = {1}", m_Variable, XUJ.UsingIxtadorFrameworkBarcodeText + XUJ.HorizonalLineSerpentineText)));
+                                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.HatchPattern = {1}", m_Variable, ScriptItem.UsingIxtadorFrameworkBarcodeText + ScriptItem.HorizonalLineSerpentineText)));
                             }
                             else
                             {
-                                this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.HatchPattern = {1}", m_Variable, XUJ.UsingIxtadorFrameworkBarcodeText + XUJ.HorizonalLineText)));
+                                this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.HatchPattern = {1}", m_Variable, ScriptItem.UsingIxtadorFrameworkBarcodeText + ScriptItem.HorizonalLineText)));
                             }
                         }
-                        this.m_Lines.Add(new YUJ(string.Format(CultureInfo.InvariantCulture, "{0}.LineSpace  = {1}", m_Variable, lineBarcodeHatchPattern.LineSpace)));
+                        this.m_Lines.Add(new ScriptLine(string.Format(CultureInfo.InvariantCulture, "{0}.LineSpace  = {1}", m_Variable, lineBarcodeHatchPattern.LineSpace)));
                         return;
                 }
             }
