@@ -38,7 +38,7 @@ namespace A
         /// <summary>
         /// The loaded library's namespaces that hold public classes, in name order.
         /// </summary>
-        public ObservableCollection<QMK> GetNamespaces()
+        public ObservableCollection<ClassNamespaceVM> GetNamespaces()
         {
             Type[] types;
             try
@@ -50,10 +50,10 @@ namespace A
                 MessageBoxUtil.ShowError(ex.Message);
                 return null;
             }
-            ObservableCollection<QMK> namespaces = new ObservableCollection<QMK>();
+            ObservableCollection<ClassNamespaceVM> namespaces = new ObservableCollection<ClassNamespaceVM>();
             foreach (IGrouping<string, Type> group in types.Where(type => type.IsClass && type.IsPublic).GroupBy(type => type.Namespace ?? string.Empty).OrderBy(group => group.Key))
             {
-                QMK namespaceItem = new QMK { Name = group.Key, ClassList = new Collection<ClassViewModel>() };
+                ClassNamespaceVM namespaceItem = new ClassNamespaceVM { Name = group.Key, ClassList = new Collection<ClassViewModel>() };
                 foreach (Type type in group.OrderBy(type => type.Name))
                 {
                     namespaceItem.ClassList.Add(CreateClass(type));

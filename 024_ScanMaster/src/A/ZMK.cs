@@ -23,15 +23,15 @@ namespace A
     {
         public ScriptEditorControlVM ScriptEditorControlVM { get; set; }
 
-        public ObservableCollection<QMK> ClassNamespaceVMListWithSelectedMembers
+        public ObservableCollection<ClassNamespaceVM> ClassNamespaceVMListWithSelectedMembers
         {
             get
             {
-                return base.GetFromStore<ObservableCollection<QMK>>(() => this.ClassNamespaceVMListWithSelectedMembers);
+                return base.GetFromStore<ObservableCollection<ClassNamespaceVM>>(() => this.ClassNamespaceVMListWithSelectedMembers);
             }
             set
             {
-                base.SetToStore<ObservableCollection<QMK>>(() => this.ClassNamespaceVMListWithSelectedMembers, value);
+                base.SetToStore<ObservableCollection<ClassNamespaceVM>>(() => this.ClassNamespaceVMListWithSelectedMembers, value);
             }
         }
         public Collection<ClassNamespace> NamespaceList
@@ -224,12 +224,12 @@ namespace A
         {
             IEnumerator<ClassNamespace> enumerator = default;
             ClassNamespace classNamespace = null;
-            QMK namespaceVM = null;
+            ClassNamespaceVM namespaceVM = null;
             ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> classVMs = null;
             IEnumerator<DllClass> enumerator1 = default;
             DllClass dllClass = null;
             ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classVM = null;
-            this.ClassNamespaceVMListWithSelectedMembers = new ObservableCollection<QMK>();
+            this.ClassNamespaceVMListWithSelectedMembers = new ObservableCollection<ClassNamespaceVM>();
             enumerator = this.NamespaceList.GetEnumerator();
             try
             {
@@ -242,7 +242,7 @@ namespace A
                     {
                         continue;
                     }
-                    namespaceVM = new QMK();
+                    namespaceVM = new ClassNamespaceVM();
                     namespaceVM.Name = classNamespace.Name;
                     classVMs = new ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel>();
                     enumerator1 = classNamespace.ClassList.GetEnumerator();
@@ -887,7 +887,7 @@ namespace A
             ScanScriptFunction loadFunction = null;
             ScanScriptFunctionOverload loadOverload = null;
             ScanScriptProperty filePathProperty = null;
-            IEnumerator<QMK> enumerator = default;
+            IEnumerator<ClassNamespaceVM> enumerator = default;
             IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> enumerator1 = default;
             ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classVM = null;
             dataBlock = new IntellisenseDataBlock();

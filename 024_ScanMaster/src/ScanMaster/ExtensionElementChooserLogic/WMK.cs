@@ -99,15 +99,15 @@ namespace ScanMaster.ExtensionElementChooserLogic
             }
         }
 
-        public System.Collections.ObjectModel.ObservableCollection<QMK> NamespaceList
+        public System.Collections.ObjectModel.ObservableCollection<ClassNamespaceVM> NamespaceList
         {
             get
             {
                 try
                 {
                     var expression = ((Expression<Func<System.Collections.ObjectModel
-                        .ObservableCollection<QMK>>>)(() => this.NamespaceList));
-                    return base.GetFromStore<System.Collections.ObjectModel.ObservableCollection<QMK>>(expression);
+                        .ObservableCollection<ClassNamespaceVM>>>)(() => this.NamespaceList));
+                    return base.GetFromStore<System.Collections.ObjectModel.ObservableCollection<ClassNamespaceVM>>(expression);
                 }
                 catch (Exception e)
                 {
@@ -121,9 +121,9 @@ namespace ScanMaster.ExtensionElementChooserLogic
                 try
                 {
                     var expression = ((Expression<Func<System.Collections.ObjectModel
-                        .ObservableCollection<QMK>>>)(() => this.NamespaceList));
+                        .ObservableCollection<ClassNamespaceVM>>>)(() => this.NamespaceList));
                     base.SetToStore<System.Collections.ObjectModel
-                        .ObservableCollection<QMK>>(expression, value);
+                        .ObservableCollection<ClassNamespaceVM>>(expression, value);
                 }
                 catch (Exception e)
                 {
@@ -160,8 +160,8 @@ namespace ScanMaster.ExtensionElementChooserLogic
         /// </summary>
         public bool SelectData()
         {
-            System.Collections.Generic.IEnumerator<QMK> enumerator0 = null;
-            QMK namespaceItem = null;
+            System.Collections.Generic.IEnumerator<ClassNamespaceVM> enumerator0 = null;
+            ClassNamespaceVM namespaceItem = null;
             System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> enumerator1 = null;
             ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classItem = null;
             try
@@ -238,7 +238,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
         /// whether an equal saved member exists. If no saved namespace or class matches, the
         /// members keep their current flags.
         /// </summary>
-        private void SetSelectedMembers(ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classItem, QMK namespaceItem)
+        private void SetSelectedMembers(ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classItem, ClassNamespaceVM namespaceItem)
         {
             ScanMaster.Data.Automation.DllAutomation.ClassNamespace matchingNamespace = null;
             ScanMaster.Data.Automation.DllAutomation.DllClass matchingClass = null;
@@ -344,7 +344,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
         /// </summary>
         public void SelectAll()
         {
-            System.Collections.Generic.IEnumerator<QMK> enumerator0 = null;
+            System.Collections.Generic.IEnumerator<ClassNamespaceVM> enumerator0 = null;
             System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> enumerator1 = null;
             ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classItem = null;
             System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> enumerator2 = null;
@@ -465,7 +465,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
         /// </summary>
         public void UnselectAll()
         {
-            System.Collections.Generic.IEnumerator<QMK> enumerator0 = null;
+            System.Collections.Generic.IEnumerator<ClassNamespaceVM> enumerator0 = null;
             System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> enumerator1 = null;
             ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classItem = null;
             System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> enumerator2 = null;
@@ -562,8 +562,8 @@ namespace ScanMaster.ExtensionElementChooserLogic
         {
             var result = default(System.Collections.ObjectModel.ObservableCollection<ScanMaster.Data.Automation
                 .DllAutomation.ClassNamespace>);
-            var enumerator0 = default(System.Collections.Generic.IEnumerator<QMK>);
-            var namespaceElement = default(QMK);
+            var enumerator0 = default(System.Collections.Generic.IEnumerator<ClassNamespaceVM>);
+            var namespaceElement = default(ClassNamespaceVM);
             ScanMaster.Data.Automation.DllAutomation.ClassNamespace classNamespace = null;
             System.Collections.Generic.IEnumerator<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel> enumerator1 = null;
             ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel classItem = null;

@@ -12,9 +12,9 @@ namespace ScanMaster.ExtensionElementChooserLogic
     /// View-model row for one namespace of the loaded library; its classes are held in ClassList
     /// and everything goes through the property store, so bindings see changes.
     /// </summary>
-    internal class QMK : PropertyStoreViewModelBase
+    internal class ClassNamespaceVM : PropertyStoreViewModelBase
     {
-        public QMK()
+        public ClassNamespaceVM()
         {
         }
 
