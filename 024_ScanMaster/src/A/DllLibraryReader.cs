@@ -10,7 +10,7 @@ namespace A
     using ScanMasterDesigner.Framework.Extensions;
 
     /// <summary>
-    /// Reads a library for the DLL editor's namespace chooser (WMK): A(path) loads it, A() lists
+    /// Reads a library for the DLL editor's namespace chooser (DllMemberChooserVM): A(path) loads it, A() lists
     /// its namespaces with their public classes and each class's public constructors, properties
     /// and methods.
     /// </summary>

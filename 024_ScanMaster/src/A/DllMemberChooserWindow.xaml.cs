@@ -3,7 +3,7 @@ namespace A
     using System.Windows;
 
     /// <summary>
-    /// The DLL editor's member chooser (its data context is the chooser WMK): the library's
+    /// The DLL editor's member chooser (its data context is the chooser DllMemberChooserVM): the library's
     /// namespaces, classes and members, ticked to be offered to scripts.
     /// </summary>
     internal partial class DllMemberChooserWindow : Window

@@ -190,10 +190,10 @@ namespace A
         private void ChangeNamespaces()
         {
             DllMemberChooserWindow window = null;
-            WMK namespaceSelection = null;
+            DllMemberChooserVM namespaceSelection = null;
             bool? result = null;
             window = new DllMemberChooserWindow();
-            namespaceSelection = new WMK(this.DllManipulationObject.FilePath, this);
+            namespaceSelection = new DllMemberChooserVM(this.DllManipulationObject.FilePath, this);
             if (namespaceSelection.SelectData())
             {
                 window.DataContext = namespaceSelection;

@@ -16,7 +16,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
     /// Chooser view model for one library file: loads its namespaces, restores earlier choices from
     /// the setup object, and turns the current ticks back into ClassNamespace and DllClass lists.
     /// </summary>
-    internal class WMK : PropertyStoreViewModelBase
+    internal class DllMemberChooserVM : PropertyStoreViewModelBase
     {
         private ZMK setup;
         private DllLibraryReader dllReader;
@@ -27,7 +27,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
         /// The title comes from setup.Name, so setup must not be null. The library is not read
         /// here; that happens later in SelectData.
         /// </summary>
-        public WMK(string reference, ZMK setup)
+        public DllMemberChooserVM(string reference, ZMK setup)
         {
             this.dllReader = new DllLibraryReader();
             this.setup = setup;
