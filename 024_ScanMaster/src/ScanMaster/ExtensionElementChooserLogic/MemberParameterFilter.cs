@@ -8,7 +8,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
     /// <summary>
     /// Pairs a data type with a reference name and tests whether a member parameter matches both.
     /// </summary>
-    internal class RMK
+    internal class MemberParameterFilter
     {
         private DotNetDataType dataType;
         private string reference;
@@ -16,13 +16,13 @@ namespace ScanMaster.ExtensionElementChooserLogic
         /// <summary>
         /// Neither argument is checked; null is stored as given and simply fails to match later.
         /// </summary>
-        public RMK(DotNetDataType dotNetDataType, string reference)
+        public MemberParameterFilter(DotNetDataType dotNetDataType, string reference)
         {
             this.dataType = dotNetDataType;
             this.reference = reference;
         }
 
-        public RMK()
+        public MemberParameterFilter()
         {
         }
 
