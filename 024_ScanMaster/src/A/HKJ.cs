@@ -54,7 +54,7 @@ namespace A
     /// the laser variables and the break length; ApplyImageChange runs an action against a model and tells
     /// whether it ran (the surface marking editor SurfaceMarkingEditorVM implements it).
     /// </summary>
-    internal interface YSJ
+    internal interface ISurfaceMarkingImageServices
     {
         bool IsModel3DModified { get; }
 
@@ -77,7 +77,7 @@ namespace A
     {
         ScanMaster.Data.Image3D.SurfaceMarking.SurfaceMarkingModelData SurfaceMarkingModelData { get; }
 
-        YSJ SurfaceMarkingProcessServices { get; }
+        ISurfaceMarkingImageServices SurfaceMarkingProcessServices { get; }
 
         HKJ ScanProjectServices { get; }
 

@@ -45,7 +45,7 @@ namespace A;
 /// alignment outlines.
 /// </summary>
 [DataTemplateView(typeof(FNJ))]
-internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, ILaserPropertyViewService, YSJ, ISurfaceMarkingModelGroup, ILaserVariableService
+internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, ILaserPropertyViewService, ISurfaceMarkingImageServices, ISurfaceMarkingModelGroup, ILaserVariableService
 {
 	private string scriptInstanceId;
 

@@ -52,7 +52,7 @@ namespace A
 
 		private HKJ scanProjectServices;
 
-		private YSJ surfaceMarkingProcessServices;
+		private ISurfaceMarkingImageServices surfaceMarkingProcessServices;
 
 		private Boolean aspectRatioMaintained;
 
@@ -446,7 +446,7 @@ namespace A
 			}
 		}
 
-		public YSJ SurfaceMarkingProcessServices
+		public ISurfaceMarkingImageServices SurfaceMarkingProcessServices
 		{
 			get
 			{
@@ -646,7 +646,7 @@ namespace A
 			}
 		}
 
-		public SurfaceMarkingImageVM(SurfaceMarkingModelData modelData, HKJ scanProjectServices, YSJ processServices)
+		public SurfaceMarkingImageVM(SurfaceMarkingModelData modelData, HKJ scanProjectServices, ISurfaceMarkingImageServices processServices)
 		{
 			this.undoRedoTargetId = ROK.A(41891);
 			this.SurfaceMarkingModelData = modelData;
@@ -1581,7 +1581,7 @@ namespace A
 		{
 			try
 			{
-				YSJ processServices = this.SurfaceMarkingProcessServices;
+				ISurfaceMarkingImageServices processServices = this.SurfaceMarkingProcessServices;
 				Action action = new Action(this.ApplyVerticalFlip);
 				Boolean flag = processServices.ApplyImageChange(action, this);
 			}
@@ -1597,7 +1597,7 @@ namespace A
 		{
 			try
 			{
-				YSJ processServices = this.SurfaceMarkingProcessServices;
+				ISurfaceMarkingImageServices processServices = this.SurfaceMarkingProcessServices;
 				Action action = new Action(this.ApplyHorizontalFlip);
 				Boolean flag = processServices.ApplyImageChange(action, this);
 			}
@@ -1613,7 +1613,7 @@ namespace A
 		{
 			try
 			{
-				YSJ processServices = this.SurfaceMarkingProcessServices;
+				ISurfaceMarkingImageServices processServices = this.SurfaceMarkingProcessServices;
 				Action action = new Action(this.ApplyScale);
 				Boolean flag = processServices.ApplyImageChange(action, this);
 			}
@@ -1629,7 +1629,7 @@ namespace A
 		{
 			try
 			{
-				YSJ processServices = this.SurfaceMarkingProcessServices;
+				ISurfaceMarkingImageServices processServices = this.SurfaceMarkingProcessServices;
 				Action action = new Action(this.ApplyMove);
 				Boolean flag = processServices.ApplyImageChange(action, this);
 			}
@@ -1645,7 +1645,7 @@ namespace A
 		{
 			try
 			{
-				YSJ processServices = this.SurfaceMarkingProcessServices;
+				ISurfaceMarkingImageServices processServices = this.SurfaceMarkingProcessServices;
 				Action action = new Action(this.ApplyRotation);
 				Boolean flag = processServices.ApplyImageChange(action, this);
 			}
@@ -1661,7 +1661,7 @@ namespace A
 		{
 			try
 			{
-				YSJ processServices = this.SurfaceMarkingProcessServices;
+				ISurfaceMarkingImageServices processServices = this.SurfaceMarkingProcessServices;
 				Action action = new Action(this.ApplyKeystone);
 				Boolean flag = processServices.ApplyImageChange(action, this);
 			}
