@@ -73,7 +73,7 @@ namespace A
     /// What a surface marking shape view model reads from the model that holds it (SurfaceMarkingImageVM): the
     /// model's data, the process and project services and the scan image it is associated with.
     /// </summary>
-    internal interface VSJ
+    internal interface ISurfaceMarkingModelDataServices
     {
         ScanMaster.Data.Image3D.SurfaceMarking.SurfaceMarkingModelData SurfaceMarkingModelData { get; }
 

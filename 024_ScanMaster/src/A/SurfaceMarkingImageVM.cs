@@ -32,7 +32,7 @@ namespace A
 	/// collection. It also forwards property-page edits to every shape, and undo and redo rebuild
 	/// the viewer state.
 	/// </summary>
-	internal class SurfaceMarkingImageVM : PropertyStoreViewModelBase, VSJ
+	internal class SurfaceMarkingImageVM : PropertyStoreViewModelBase, ISurfaceMarkingModelDataServices
 	{
 		private IxtadorRectangle boundary;
 

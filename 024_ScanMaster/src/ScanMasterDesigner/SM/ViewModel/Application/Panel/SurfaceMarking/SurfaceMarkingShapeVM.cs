@@ -29,11 +29,11 @@ namespace ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking
         private IxtadorShape shape2D;
         private IntPtr shapeDataHolder;
         private SurfaceMarkingShapeData surfaceMarkingShapeData;
-        private A.VSJ surfaceMarkingModelDataServices;
+        private A.ISurfaceMarkingModelDataServices surfaceMarkingModelDataServices;
 
         private LaserPropertyPageVM laserPropertyPageVM;
 
-        public SurfaceMarkingShapeVM(SurfaceMarkingShapeData shapeData, A.VSJ modelDataServices)
+        public SurfaceMarkingShapeVM(SurfaceMarkingShapeData shapeData, A.ISurfaceMarkingModelDataServices modelDataServices)
         {
             SurfaceMarkingShapeData = shapeData;
             SurfaceMarkingModelDataServices = modelDataServices;
@@ -86,7 +86,7 @@ namespace ScanMasterDesigner.SM.ViewModel.Application.Panel.SurfaceMarking
             }
         }
 
-        public A.VSJ SurfaceMarkingModelDataServices
+        public A.ISurfaceMarkingModelDataServices SurfaceMarkingModelDataServices
         {
             get
             {
