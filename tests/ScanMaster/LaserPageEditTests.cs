@@ -231,7 +231,7 @@ namespace Tests.ScanMasterPart
                 ["get_JB"] = new ProjectSettings().PolygonScanningHeadSupportData,
             };
 
-            public Binder(IxtadorLaserPropertyBinder binder) : base(typeof(ZKJ)) { this.binder = binder; }
+            public Binder(IxtadorLaserPropertyBinder binder) : base(typeof(ILaserPropertyBinder)) { this.binder = binder; }
 
             // The project's laser variables, kept as the binder's AddLaserVariable keeps them in
             // the project editor (which does not load here): a variable of the profile's
@@ -247,7 +247,7 @@ namespace Tests.ScanMasterPart
 
             public Action<Unit, LaserProperties, string> VariableEditor { get; set; }
 
-            public ZKJ Service => (ZKJ)GetTransparentProxy();
+            public ILaserPropertyBinder Service => (ILaserPropertyBinder)GetTransparentProxy();
 
             public override IMessage Invoke(IMessage msg)
             {

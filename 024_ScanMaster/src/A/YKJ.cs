@@ -26,7 +26,7 @@ namespace A
 {
     internal class YKJ : PropertyStoreViewModelBase, ILaserPropertyViewService, IMaterialLibraryViewService
     {
-        public YKJ(ZKJ A)
+        public YKJ(ILaserPropertyBinder A)
         {
             // The library root is fixed at construction; the loaders below scan it immediately, so
             // the folder is read on creation.
@@ -53,7 +53,7 @@ namespace A
             this.CreateLaserProperties();
         }
 
-        public ZKJ LaserPropertyBinderService { get; private set; }
+        public ILaserPropertyBinder LaserPropertyBinderService { get; private set; }
 
         public IApplicationService ApplicationServices { get; set; }
 

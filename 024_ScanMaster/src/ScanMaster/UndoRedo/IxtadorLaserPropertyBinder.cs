@@ -22,7 +22,7 @@ namespace ScanMaster.UndoRedo
     /// <summary>
     /// Implementation of ILaserPropertyBinder for IxtadorLaserPropertyChangedCmd.
     /// </summary>
-    internal class IxtadorLaserPropertyBinder : A.ZKJ
+    internal class IxtadorLaserPropertyBinder : A.ILaserPropertyBinder
     {
         private int cmdStackUniqueId;
         private ShapeDocument myShapeDocument;
@@ -378,46 +378,46 @@ namespace ScanMaster.UndoRedo
 
         public PolygonScanningHeadSettings PolygonScanningHeadSupportData => ProjectSettings.PolygonScanningHeadSupportData;
 
-        bool A.ZKJ.FB => ShowModulationAsFrequency;
+        bool A.ILaserPropertyBinder.FB => ShowModulationAsFrequency;
 
-        LaserSettings A.ZKJ.GB => LaserSettings;
+        LaserSettings A.ILaserPropertyBinder.GB => LaserSettings;
 
-        Unit A.ZKJ.HB => CurrentUnit;
+        Unit A.ILaserPropertyBinder.HB => CurrentUnit;
 
-        LaserProperties A.ZKJ.IB
+        LaserProperties A.ILaserPropertyBinder.IB
         {
             get { return IxtadorLaserProperties; }
             set { myScanImage.LaserProperties = value; }
         }
 
-        PolygonScanningHeadSettings A.ZKJ.JB => PolygonScanningHeadSupportData;
+        PolygonScanningHeadSettings A.ILaserPropertyBinder.JB => PolygonScanningHeadSupportData;
 
-        void A.ZKJ.KB() => LaserSettingChanged();
+        void A.ILaserPropertyBinder.KB() => LaserSettingChanged();
 
-        void A.ZKJ.LB(IxtadorShape shapeBefore, IxtadorShape shape, ShapeCompositeIndexSearcher searcher) => ShapePropertyChanged(shapeBefore, shape, searcher);
+        void A.ILaserPropertyBinder.LB(IxtadorShape shapeBefore, IxtadorShape shape, ShapeCompositeIndexSearcher searcher) => ShapePropertyChanged(shapeBefore, shape, searcher);
 
-        void A.ZKJ.MB(IxtadorLayer layerBefore, IxtadorLayer layer) => LayerPropertyChanged(layerBefore, layer);
+        void A.ILaserPropertyBinder.MB(IxtadorLayer layerBefore, IxtadorLayer layer) => LayerPropertyChanged(layerBefore, layer);
 
-        void A.ZKJ.NB(LaserProperties previousProperties) => LaserPowerChanged(previousProperties);
+        void A.ILaserPropertyBinder.NB(LaserProperties previousProperties) => LaserPowerChanged(previousProperties);
 
-        IEnumerable<LaserVariable> A.ZKJ.OB => LaserVariables;
+        IEnumerable<LaserVariable> A.ILaserPropertyBinder.OB => LaserVariables;
 
-        void A.ZKJ.PB(string commandDescription) => IssueNewToken(commandDescription);
+        void A.ILaserPropertyBinder.PB(string commandDescription) => IssueNewToken(commandDescription);
 
-        void A.ZKJ.QB() => ReturnToken();
+        void A.ILaserPropertyBinder.QB() => ReturnToken();
 
-        LaserVariable A.ZKJ.RB(LaserProfile laserProfile) => AddLaserVariable(laserProfile);
+        LaserVariable A.ILaserPropertyBinder.RB(LaserProfile laserProfile) => AddLaserVariable(laserProfile);
 
-        bool A.ZKJ.SB(LaserProfile laserProfile) => !CanAddLaserVariable(laserProfile);
+        bool A.ILaserPropertyBinder.SB(LaserProfile laserProfile) => !CanAddLaserVariable(laserProfile);
 
-        void A.ZKJ.TB(LaserProperties laserProperties) => SaveMaterialToLibraryEditor(laserProperties);
+        void A.ILaserPropertyBinder.TB(LaserProperties laserProperties) => SaveMaterialToLibraryEditor(laserProperties);
 
-        LaserProfile A.ZKJ.UB() => LoadMaterialLibraryEditor();
+        LaserProfile A.ILaserPropertyBinder.UB() => LoadMaterialLibraryEditor();
 
-        void A.ZKJ.W(Unit unit, LaserProperties laserProperties, string message) => UpdatePropertyPageUi(unit, laserProperties, message);
+        void A.ILaserPropertyBinder.W(Unit unit, LaserProperties laserProperties, string message) => UpdatePropertyPageUi(unit, laserProperties, message);
 
-        void A.ZKJ.WB() => OnCloseCommandsForImageMaterialLibraryEditor();
+        void A.ILaserPropertyBinder.WB() => OnCloseCommandsForImageMaterialLibraryEditor();
 
-        ILaserVariableService A.ZKJ.YB => LaserVariableService;
+        ILaserVariableService A.ILaserPropertyBinder.YB => LaserVariableService;
     }
 }

@@ -119,7 +119,7 @@ namespace ScanMaster.Utils
             string error = default(string);
             ScanMaster.ViewModel.ScanImageVM editor = default(ScanMaster.ViewModel.ScanImageVM);
             Unit profileUnit = default(Unit);
-            ZKJ binder = default(ZKJ);
+            ILaserPropertyBinder binder = default(ILaserPropertyBinder);
             LaserVariable variable = default(LaserVariable), existingVariable = default(LaserVariable);
             try
             {

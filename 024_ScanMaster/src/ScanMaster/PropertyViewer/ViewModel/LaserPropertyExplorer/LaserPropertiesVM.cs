@@ -39,7 +39,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
             private set { this._laserPropertiesUIConfig = value; }
         }
 
-        private ZKJ LaserPropertyBinderService
+        private ILaserPropertyBinder LaserPropertyBinderService
         {
             get { return this._laserMaterialVM.LaserPropertyBinderService; }
         }

@@ -12,11 +12,11 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
     /// </summary>
     internal class LaserVariableEditorVM : PropertyStoreViewModelBase
     {
-        private readonly ZKJ laserPropertyBinderService;
+        private readonly ILaserPropertyBinder laserPropertyBinderService;
 
         private readonly LaserProperties laserProperties;
 
-        public LaserVariableEditorVM(ZKJ laserPropertyBinderService, LaserProperties laserProperties, string variableName)
+        public LaserVariableEditorVM(ILaserPropertyBinder laserPropertyBinderService, LaserProperties laserProperties, string variableName)
         {
             this.laserPropertyBinderService = laserPropertyBinderService;
             this.laserProperties = laserProperties;

@@ -17,7 +17,7 @@ namespace A
     /// and variables, and the undoable changes of shapes, layers and the image's own laser
     /// properties (the image's laser property binder implements it).
     /// </summary>
-    internal interface ZKJ
+    internal interface ILaserPropertyBinder
     {
         ShapeDocument ShapeDocument { get; }
 
