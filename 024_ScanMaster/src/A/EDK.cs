@@ -180,14 +180,14 @@ namespace A
         }
 
         /// <summary>
-        /// Resizing is offered only when every part of the composite passes SNJ.B. An empty
+        /// Resizing is offered only when every part of the composite passes ShapeSelectionChecks.B. An empty
         /// composite counts as resizable.
         /// </summary>
         private static Boolean CanResize(BoxGroupShape composite)
         {
             foreach (IxtadorShape part in composite.Shapes)
             {
-                if (!SNJ.B(part))
+                if (!ShapeSelectionChecks.B(part))
                 {
                     return false;
                 }

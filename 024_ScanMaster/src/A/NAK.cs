@@ -65,7 +65,7 @@ namespace A
                             // The aspect-ratio lock is decided from the group's children at the
                             // moment editing starts, not updated afterwards.
                             editAct.AlwaysMaintainAspectRatio =
-                                SNJ.B(groupShape.ShapeList);
+                                ShapeSelectionChecks.B(groupShape.ShapeList);
                             return editAct;
                         }
                         else

@@ -792,8 +792,8 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     try
     {
       menuItem = sender as ContextMenuItemInfo;
-      // Nothing happens unless SNJ.E allows it for this canvas. Otherwise no undo token is issued.
-      if (SNJ.E(Canvas))
+      // Nothing happens unless ShapeSelectionChecks.E allows it for this canvas. Otherwise no undo token is issued.
+      if (ShapeSelectionChecks.E(Canvas))
       {
         changedShapes = new List<IxtadorShape>();
         // One undo token covers every image changed by this menu action, so a multi-image

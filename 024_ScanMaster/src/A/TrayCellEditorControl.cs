@@ -494,7 +494,7 @@ namespace A
 
         /// <summary>
         /// Returns early with the configured result on the first member of any selected image shape
-        /// that fails SNJ.B. Shapes that are not TrayCellImageShape are skipped. An empty selection falls through
+        /// that fails ShapeSelectionChecks.B. Shapes that are not TrayCellImageShape are skipped. An empty selection falls through
         /// to the final result.
         /// </summary>
         private bool CheckSelectedImageShapes()
@@ -518,7 +518,7 @@ namespace A
                             {
                                 while (memberEnumerator.MoveNext())
                                 {
-                                    if (!SNJ.B(memberEnumerator.Current))
+                                    if (!ShapeSelectionChecks.B(memberEnumerator.Current))
                                     {
                                         result = ROK.A(133702) != 0;
                                         return result;
@@ -611,9 +611,9 @@ namespace A
                         scaleMembers = ROK.A(133714) != 0;
                         if (shape is IxtadorGroup)
                         {
-                            // A group's members are scaled one by one only when SNJ.C accepts the
+                            // A group's members are scaled one by one only when ShapeSelectionChecks.C accepts the
                             // group. Otherwise the group is scaled as a single shape.
-                            scaleMembers = SNJ.C(shape);
+                            scaleMembers = ShapeSelectionChecks.C(shape);
                         }
                         if (scaleMembers)
                         {

@@ -8,9 +8,9 @@ using ScanMaster.ViewModel;
 
 namespace A
 {
-	internal sealed class SNJ
+	internal sealed class ShapeSelectionChecks
 	{
-		private SNJ()
+		private ShapeSelectionChecks()
 		{
 		}
 
@@ -195,7 +195,7 @@ namespace A
 		/// </summary>
 		public static bool D(ICanvas canvas)
 		{
-			return SNJ.C(canvas.SelectedShapes);
+			return ShapeSelectionChecks.C(canvas.SelectedShapes);
 		}
 
 		public static bool E(ICanvas canvas)
@@ -290,7 +290,7 @@ namespace A
 			}
 			else if (selectedShapes.Count > ROK.A(21511))
 			{
-				result = SNJ.D(selectedShapes);
+				result = ShapeSelectionChecks.D(selectedShapes);
 			}
 			return result;
 		}
@@ -448,7 +448,7 @@ namespace A
 				}
 				if (list != null)
 				{
-					result = SNJ.D(list);
+					result = ShapeSelectionChecks.D(list);
 					if (!result)
 					{
 						break;
@@ -486,7 +486,7 @@ namespace A
 				{
 					return ROK.A(21695) != 0;
 				}
-				if ((int)ixtadorShape.ShapeType == ROK.A(21699) && SNJ.B((IEnumerable<IxtadorShape>)(ixtadorShape as IxtadorGroup).ShapeList))
+				if ((int)ixtadorShape.ShapeType == ROK.A(21699) && ShapeSelectionChecks.B((IEnumerable<IxtadorShape>)(ixtadorShape as IxtadorGroup).ShapeList))
 				{
 					return ROK.A(21703) != 0;
 				}
@@ -507,7 +507,7 @@ namespace A
 				{
 					foreach (IxtadorShape innerShape in pixelShape.Shapes)
 					{
-						if (!SNJ.B(innerShape))
+						if (!ShapeSelectionChecks.B(innerShape))
 						{
 							return ROK.A(21711) != 0;
 						}
@@ -531,7 +531,7 @@ namespace A
 			{
 				foreach (IxtadorShape ixtadorShape in (shape as IxtadorGroup).ShapeList)
 				{
-					if (!SNJ.B(ixtadorShape))
+					if (!ShapeSelectionChecks.B(ixtadorShape))
 					{
 						return ROK.A(21735) != 0;
 					}
@@ -775,7 +775,7 @@ namespace A
 			{
 				// Grouping asks D(ICanvas), which delegates to C(IList), whether the selection may
 				// be grouped. The error is shown only when that check fails.
-				if (SNJ.D(canvas))
+				if (ShapeSelectionChecks.D(canvas))
 				{
 					return ROK.A(21979) != 0;
 				}
