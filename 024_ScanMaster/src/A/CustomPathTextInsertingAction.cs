@@ -115,7 +115,7 @@ namespace A
         /// The list containing all the candidate points and headings
         /// to lay the text.
         /// </summary>
-        private List<VAK> candidates;
+        private List<PathTextPlacement> candidates;
 
         /// <summary>
         /// The integer indicating the currently selected item from <see cref="candidates"/>.
@@ -131,7 +131,7 @@ namespace A
         /// Constructor.
         /// </summary>
         public CustomPathTextInsertingAction() =>
-            candidates = new List<VAK>();
+            candidates = new List<PathTextPlacement>();
 
         /// <summary>
         /// Acquires the point along the path that is closest to the given point.
@@ -741,11 +741,11 @@ namespace A
         /// <param name="point">The mouse position to acquire the proper headings.</param>
         /// <param name="gap">The minimal gap between the mouse point and the point
         /// where the shape might be laid.</param>
-        private static void AddLineCandidates(IxtadorLine line, List<VAK> list, IxtadorPoint point,
+        private static void AddLineCandidates(IxtadorLine line, List<PathTextPlacement> list, IxtadorPoint point,
                 float gap)
         {
             float angle = default;
-            VAK candidate = default;
+            PathTextPlacement candidate = default;
             float y = default;
 
             try
@@ -759,7 +759,7 @@ namespace A
                     // a start point of (0,0), an angle of 0 and a gap of 3 give an arrow at (3,0).
                     float startX = line.StartPoint.X + (float)(gap * Math.Cos(angle));
                     y = line.StartPoint.Y + (float)(gap * Math.Sin(angle));
-                    candidate = new VAK(startX, y, angle, (PathTextDirection)ROK.A(83959));
+                    candidate = new PathTextPlacement(startX, y, angle, (PathTextDirection)ROK.A(83959));
                     list.Add(candidate);
                     return;
                 }
@@ -769,7 +769,7 @@ namespace A
                     angle = line.EndPoint.DirectionAngleTo(line.StartPoint);
                     float endX = line.EndPoint.X + (float)(gap * Math.Cos(angle));
                     y = line.EndPoint.Y + (float)(gap * Math.Sin(angle));
-                    candidate = new VAK(endX, y, angle, (PathTextDirection)ROK.A(83963));
+                    candidate = new PathTextPlacement(endX, y, angle, (PathTextDirection)ROK.A(83963));
                     list.Add(candidate);
                     return;
                 }
@@ -780,7 +780,7 @@ namespace A
                 angle = point.DirectionAngleTo(line.StartPoint);
                 float towardStartX = point.X + (float)(gap * Math.Cos(angle));
                 y = point.Y + (float)(gap * Math.Sin(angle));
-                candidate = new VAK(towardStartX, y, angle, (PathTextDirection)ROK.A(83967));
+                candidate = new PathTextPlacement(towardStartX, y, angle, (PathTextDirection)ROK.A(83967));
                 list.Add(candidate);
 
                 // Text laid over the line picking with starting from
@@ -788,7 +788,7 @@ namespace A
                 angle = point.DirectionAngleTo(line.EndPoint);
                 float towardEndX = point.X + (float)(gap * Math.Cos(angle));
                 y = point.Y + (float)(gap * Math.Sin(angle));
-                candidate = new VAK(towardEndX, y, angle, (PathTextDirection)ROK.A(83971));
+                candidate = new PathTextPlacement(towardEndX, y, angle, (PathTextDirection)ROK.A(83971));
                 list.Add(candidate);
             }
             catch (Exception ex)
@@ -807,11 +807,11 @@ namespace A
         /// <param name="point">The mouse position to acquire the proper headings.</param>
         /// <param name="gap">The minimal gap between the mouse point and the point
         /// where the shape might be laid.</param>
-        private static void AddPolylineCandidates(IxtadorPolyline polyline, List<VAK> list, IxtadorPoint point,
+        private static void AddPolylineCandidates(IxtadorPolyline polyline, List<PathTextPlacement> list, IxtadorPoint point,
                 float gap)
         {
             float angle = default;
-            VAK candidate = default;
+            PathTextPlacement candidate = default;
             float y = default;
             bool found = default;
             IList<IxtadorPoint> vertices = default;
@@ -838,7 +838,7 @@ namespace A
                             angle = vertices[ROK.A(83987)].DirectionAngleTo(vertices[ROK.A(83991)]);
                             float firstX = point.X + (float)(gap * Math.Cos(angle));
                             y = point.Y + (float)(gap * Math.Sin(angle));
-                            candidate = new VAK(firstX, y, angle, (PathTextDirection)ROK.A(83995));
+                            candidate = new PathTextPlacement(firstX, y, angle, (PathTextDirection)ROK.A(83995));
                             list.Add(candidate);
                             found = ROK.A(83999) != 0;
                         }
@@ -849,7 +849,7 @@ namespace A
                             angle = vertices[vertices.Count - ROK.A(84007)].DirectionAngleTo(vertices[vertices.Count - ROK.A(84011)]);
                             float lastX = point.X + (float)(gap * Math.Cos(angle));
                             y = point.Y + (float)(gap * Math.Sin(angle));
-                            candidate = new VAK(lastX, y, angle, (PathTextDirection)ROK.A(84015));
+                            candidate = new PathTextPlacement(lastX, y, angle, (PathTextDirection)ROK.A(84015));
                             list.Add(candidate);
                             found = ROK.A(84019) != 0;
                         }
@@ -871,13 +871,13 @@ namespace A
                                 angle = point.DirectionAngleTo(vertices[(i - ROK.A(84031) + vertices.Count) % vertices.Count]);
                                 float backX = point.X + (float)(gap * Math.Cos(angle));
                                 y = point.Y + (float)(gap * Math.Sin(angle));
-                                candidate = new VAK(backX, y, angle, (PathTextDirection)ROK.A(84035));
+                                candidate = new PathTextPlacement(backX, y, angle, (PathTextDirection)ROK.A(84035));
                                 list.Add(candidate);
 
                                 angle = point.DirectionAngleTo(vertices[(i + ROK.A(84039)) % vertices.Count]);
                                 float forwardX = point.X + (float)(gap * Math.Cos(angle));
                                 y = point.Y + (float)(gap * Math.Sin(angle));
-                                candidate = new VAK(forwardX, y, angle, (PathTextDirection)ROK.A(84043));
+                                candidate = new PathTextPlacement(forwardX, y, angle, (PathTextDirection)ROK.A(84043));
                                 list.Add(candidate);
                                 // Only the first matching vertex is used, so duplicate vertices
                                 // cannot add extra candidates.
@@ -915,13 +915,13 @@ namespace A
                                 angle = point.DirectionAngleTo(vertices[nearestSegment % vertices.Count]);
                                 float segmentStartX = point.X + (float)(gap * Math.Cos(angle));
                                 y = point.Y + (float)(gap * Math.Sin(angle));
-                                candidate = new VAK(segmentStartX, y, angle, (PathTextDirection)ROK.A(84079));
+                                candidate = new PathTextPlacement(segmentStartX, y, angle, (PathTextDirection)ROK.A(84079));
                                 list.Add(candidate);
 
                                 angle = point.DirectionAngleTo(vertices[(nearestSegment + ROK.A(84083)) % vertices.Count]);
                                 float segmentEndX = point.X + (float)(gap * Math.Cos(angle));
                                 y = point.Y + (float)(gap * Math.Sin(angle));
-                                candidate = new VAK(segmentEndX, y, angle, (PathTextDirection)ROK.A(84087));
+                                candidate = new PathTextPlacement(segmentEndX, y, angle, (PathTextDirection)ROK.A(84087));
                                 list.Add(candidate);
                             }
                         }
@@ -945,7 +945,7 @@ namespace A
         /// <param name="point">The mouse position to acquire the proper headings.</param>
         /// <param name="gap">The minimal gap between the mouse point and the point
         /// where the shape might be laid.</param>
-        private static void AddEllipticalArcCandidates(IxtadorEllipticalArc arc, List<VAK> list, IxtadorPoint point,
+        private static void AddEllipticalArcCandidates(IxtadorEllipticalArc arc, List<PathTextPlacement> list, IxtadorPoint point,
                 float gap)
         {
             try
@@ -981,12 +981,12 @@ namespace A
         /// <param name="point">The mouse position to acquire the proper headings.</param>
         /// <param name="gap">The minimal gap between the mouse point and the point
         /// where the shape might be laid.</param>
-        private static void AddClockwiseArcCandidates(IxtadorEllipticalArc arc, List<VAK> list, IxtadorPoint point,
+        private static void AddClockwiseArcCandidates(IxtadorEllipticalArc arc, List<PathTextPlacement> list, IxtadorPoint point,
                 float gap)
         {
             float step = default;
             float heading = default;
-            VAK candidate = default;
+            PathTextPlacement candidate = default;
             float candidateY = default;
             float axisAngle = default;
             IxtadorPoint center = default;
@@ -1027,7 +1027,7 @@ namespace A
                         // parameter, so the arrow is placed one step before StartAngle.
                         float atStartX = EllipseX(arc, arc.StartAngle - step);
                         candidateY = EllipseY(arc, arc.StartAngle - step);
-                        candidate = new VAK(atStartX, candidateY, heading + axisAngle, (PathTextDirection)ROK.A(84179));
+                        candidate = new PathTextPlacement(atStartX, candidateY, heading + axisAngle, (PathTextDirection)ROK.A(84179));
                         list.Add(candidate);
                         return;
                     }
@@ -1045,7 +1045,7 @@ namespace A
                                 + arc.SweepAngle + step);
                         candidateY = EllipseY(arc, arc.StartAngle
                                 + arc.SweepAngle + step);
-                        candidate = new VAK(atEndX, candidateY,
+                        candidate = new PathTextPlacement(atEndX, candidateY,
                                 heading + axisAngle, (PathTextDirection)ROK.A(84183));
                         list.Add(candidate);
                         return;
@@ -1068,7 +1068,7 @@ namespace A
                                 -majorRadius * Math.Sin(parameter));
                         float forwardX = EllipseX(arc, parameter + step);
                         candidateY = EllipseY(arc, parameter + step);
-                        candidate = new VAK(forwardX, candidateY,
+                        candidate = new PathTextPlacement(forwardX, candidateY,
                                 heading + axisAngle, (PathTextDirection)ROK.A(84187));
                         list.Add(candidate);
                         // The second candidate points the opposite way to the first. It uses the
@@ -1080,7 +1080,7 @@ namespace A
                                 + ROK.esx(84191));
                         float backwardX = EllipseX(arc, parameter - step);
                         candidateY = EllipseY(arc, parameter - step);
-                        candidate = new VAK(backwardX, candidateY,
+                        candidate = new PathTextPlacement(backwardX, candidateY,
                                 heading + axisAngle, (PathTextDirection)ROK.A(84199));
                         list.Add(candidate);
                     }
@@ -1105,12 +1105,12 @@ namespace A
         /// <param name="point">The mouse position to acquire the proper headings.</param>
         /// <param name="gap">The minimal gap between the mouse point and the point
         /// where the shape might be laid.</param>
-        private static void AddCounterClockwiseArcCandidates(IxtadorEllipticalArc arc, List<VAK> list, IxtadorPoint point,
+        private static void AddCounterClockwiseArcCandidates(IxtadorEllipticalArc arc, List<PathTextPlacement> list, IxtadorPoint point,
                 float gap)
         {
             float step = default;
             float heading = default;
-            VAK candidate = default;
+            PathTextPlacement candidate = default;
             float candidateY = default;
             float axisAngle = default;
             IxtadorPoint center = default;
@@ -1144,7 +1144,7 @@ namespace A
                         // larger parameter. This is the mirror of the clockwise case.
                         float atStartX = EllipseX(arc, arc.StartAngle + step);
                         candidateY = EllipseY(arc, arc.StartAngle + step);
-                        candidate = new VAK(atStartX, candidateY,
+                        candidate = new PathTextPlacement(atStartX, candidateY,
                                 heading + axisAngle, (PathTextDirection)ROK.A(84287));
                         list.Add(candidate);
                         return;
@@ -1162,7 +1162,7 @@ namespace A
                                 + arc.SweepAngle - step);
                         candidateY = EllipseY(arc, arc.StartAngle
                                 + arc.SweepAngle - step);
-                        candidate = new VAK(atEndX, candidateY,
+                        candidate = new PathTextPlacement(atEndX, candidateY,
                                 heading + axisAngle, (PathTextDirection)ROK.A(84299));
                         list.Add(candidate);
                         return;
@@ -1184,7 +1184,7 @@ namespace A
                                 + ROK.esx(84303));
                         float backwardX = EllipseX(arc, parameter - step);
                         candidateY = EllipseY(arc, parameter - step);
-                        candidate = new VAK(backwardX, candidateY,
+                        candidate = new PathTextPlacement(backwardX, candidateY,
                                 heading + axisAngle, (PathTextDirection)ROK.A(84311));
                         list.Add(candidate);
 
@@ -1193,7 +1193,7 @@ namespace A
                                 -majorRadius * Math.Sin(parameter));
                         float forwardX = EllipseX(arc, parameter + step);
                         candidateY = EllipseY(arc, parameter + step);
-                        candidate = new VAK(forwardX, candidateY,
+                        candidate = new PathTextPlacement(forwardX, candidateY,
                                 heading + axisAngle, (PathTextDirection)ROK.A(84315));
                         list.Add(candidate);
                     }
@@ -1217,7 +1217,7 @@ namespace A
         /// <param name="point">The mouse position to acquire the proper headings.</param>
         /// <param name="gap">The minimal gap between the mouse point and
         /// the point where the shape might be laid.</param>
-        private static void AddBezierPathCandidates(IxtadorBezierPath bezier, List<VAK> list, IxtadorPoint point,
+        private static void AddBezierPathCandidates(IxtadorBezierPath bezier, List<PathTextPlacement> list, IxtadorPoint point,
                 float gap)
         {
             int segment = default;
@@ -1236,7 +1236,7 @@ namespace A
             float dy3 = default;
             float heading = default;
             float candidateY = default;
-            VAK candidate = default;
+            PathTextPlacement candidate = default;
             try
             {
                 segment = ROK.A(84399);
@@ -1297,7 +1297,7 @@ namespace A
                          * (ROK.esw(84579) - t) * p1.Y
                         + ROK.esw(84583) * t * t * (ROK.esw(84587) - t) * p2.Y
                         + t * t * t * p3.Y;
-                candidate = new VAK(leadingX, candidateY,
+                candidate = new PathTextPlacement(leadingX, candidateY,
                         heading, (PathTextDirection)ROK.A(84591));
                 list.Add(candidate);
 
@@ -1345,7 +1345,7 @@ namespace A
                          * (ROK.esw(84763) - t) * p1.Y
                         + ROK.esw(84767) * t * t * (ROK.esw(84771) - t) * p2.Y
                         + t * t * t * p3.Y;
-                candidate = new VAK(trailingX, candidateY,
+                candidate = new PathTextPlacement(trailingX, candidateY,
                         heading, (PathTextDirection)ROK.A(84775));
                 list.Add(candidate);
             }
@@ -1366,7 +1366,7 @@ namespace A
         /// <param name="point">The mouse position to acquire the proper headings.</param>
         /// <param name="gap">The minimal gap between the mouse point and the
         /// point where the shape might be laid.</param>
-        private static void AddPathCandidates(IxtadorPath path, List<VAK> list, IxtadorPoint point,
+        private static void AddPathCandidates(IxtadorPath path, List<PathTextPlacement> list, IxtadorPoint point,
                 float gap)
         {
             int index = default;
@@ -1981,7 +1981,7 @@ namespace A
             int color = default, selectedColor = default;
             float hotspotSize = default;
             float markSize = default;
-            VAK candidate = default;
+            PathTextPlacement candidate = default;
             int i = default;
             try
             {

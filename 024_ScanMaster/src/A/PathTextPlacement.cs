@@ -6,7 +6,7 @@ namespace A
     /// <summary>
     /// 文字的角度、尺寸和方向数据
     /// </summary>
-    class VAK
+    class PathTextPlacement
     {
         /// <summary>
         /// Only the constructor writes these fields and no property has a setter, so the values
@@ -21,7 +21,7 @@ namespace A
         /// <summary>
         /// 构造函数
         /// </summary>
-        public VAK() { }
+        public PathTextPlacement() { }
         /// <summary>
         /// 构造函数
         /// </summary>
@@ -29,7 +29,7 @@ namespace A
         /// <param name="height">高度</param>
         /// <param name="width">宽度</param>
         /// <param name="textDirection">文字方向</param>
-        public VAK(float angle, float height, float width, PathTextDirection textDirection)
+        public PathTextPlacement(float angle, float height, float width, PathTextDirection textDirection)
         {
             // The values are stored as given, with no range check, so zero, negative or NaN sizes
             // and angles are kept unchanged.
