@@ -16,7 +16,7 @@ namespace ScanMaster.CadForms
         private IActionReceiver actionReceiver;
         private IList<IxtadorShape> candidateShapes = new List<IxtadorShape>();
         private ShapeSelectionVM selectionViewModel;
-        private PCK shapeFilter;
+        private ShapeSelectionFilter shapeFilter;
         private List<IxtadorShape> previewShapes = new List<IxtadorShape>();
 
         #endregion Fields and Properties
@@ -101,7 +101,7 @@ namespace ScanMaster.CadForms
             foreach (IxtadorShape item in (IEnumerable<IxtadorShape>)actionReceiver.SelectedShapes)
                 list.Add(item);
 
-            shapeFilter = new PCK();
+            shapeFilter = new ShapeSelectionFilter();
             List<string> list2 = GetAvailableShapeTypes();
 
             // When the drawing holds no shape of any listed kind, no dialog is shown and the

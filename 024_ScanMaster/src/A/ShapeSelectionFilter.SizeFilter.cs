@@ -7,7 +7,7 @@ using ScanMaster.CadForms;
 
 namespace A
 {
-    partial class PCK
+    partial class ShapeSelectionFilter
     {
         #region Methods
 

@@ -8,9 +8,9 @@ using Ixtador.Framework;
 
 namespace A
 {
-	internal partial class PCK
+	internal partial class ShapeSelectionFilter
 	{
-		private sealed partial class CCK
+		private sealed partial class LinePredicates
 		{
 			/// <summary>
 			/// Matches a line of type eio whose length (end-to-start distance), turned into 1 or 0
@@ -539,7 +539,7 @@ namespace A
 		/// Filter predicates for dots of type eir. Each compares the dot's BasePoint X or Y with
 		/// eis, using eit.bpd as the tolerance for the equal and unequal tests.
 		/// </summary>
-		private sealed class DCK
+		private sealed class DotPositionPredicates
 		{
 			/// <summary>
 			/// The shape type a dot must report before any other field is read. Every other type
@@ -557,7 +557,7 @@ namespace A
 			/// The owner whose bpd supplies the tolerance. It must be set before E, J, O or T run,
 			/// or reading bpd throws.
 			/// </summary>
-			public PCK eit;
+			public ShapeSelectionFilter eit;
 
 			/// <summary>
 			/// Strictly greater on X. A BasePoint X equal to eis is rejected.
@@ -949,7 +949,7 @@ namespace A
 			}
 		}
 
-		private sealed partial class ECK
+		private sealed partial class BarcodePredicates
 		{
 			/// <summary>
 			/// The shape type a barcode must report. Every other type gives false before the cast.
@@ -965,7 +965,7 @@ namespace A
 			/// <summary>
 			/// The owner that supplies the tolerance bpd for E and J.
 			/// </summary>
-			public PCK eiw;
+			public ShapeSelectionFilter eiw;
 
 			/// <summary>
 			/// Strictly greater on Location X. The cast to IxtadorBarcode only happens after the type

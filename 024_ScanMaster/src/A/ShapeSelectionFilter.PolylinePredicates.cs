@@ -3,9 +3,9 @@ using Ixtador.Framework.Shapes;
 
 namespace A;
 
-internal partial class PCK
+internal partial class ShapeSelectionFilter
 {
-	private sealed partial class YBK
+	private sealed partial class PolylineClosedPredicates
 	{
 		/// <summary>
 		/// This predicate tests whether a polyline's Closed flag matches eih. Shapes failing the
@@ -47,7 +47,7 @@ internal partial class PCK
 	/// These vertex-count predicates share one threshold, eii. Set eii before any of them runs,
 	/// because the same instance is read on every call.
 	/// </summary>
-	private sealed class ZBK
+	private sealed class VertexCountPredicates
 	{
 		/// <summary>
 		/// This is the vertex-count threshold. The comparisons are strict except in E and J, so a
@@ -271,7 +271,7 @@ internal partial class PCK
 		/// eij must be set before any predicate runs. A null here throws NullReferenceException
 		/// inside the try, and that exception is logged and rethrown.
 		/// </summary>
-		public PCK eij;
+		public ShapeSelectionFilter eij;
 
 		/// <summary>
 		/// eik is the float threshold that every predicate in this class compares against. It is
@@ -1250,7 +1250,7 @@ internal partial class PCK
 		/// <summary>
 		/// BCK delegates to eil.B rather than A. eil must be set before use.
 		/// </summary>
-		public PCK eil;
+		public ShapeSelectionFilter eil;
 
 		/// <summary>
 		/// eim is the float threshold passed to eil.B on every call.

@@ -4,9 +4,9 @@ namespace ScanMaster.Project.Filters
     using System;
     using Ixtador.Framework.Shapes;
 
-    internal partial class PCK
+    internal partial class ShapeSelectionFilter
     {
-        private sealed partial class ECK
+        private sealed partial class BarcodePredicates
         {
             /// <summary>
             /// Every check in this class has the same shape. If the shape kind equals eiu, the
@@ -358,7 +358,7 @@ namespace ScanMaster.Project.Filters
             /// Supplies the shared tolerance and the MatchesText routine. It must be set before any
             /// check runs, because every text and equality check dereferences it.
             /// </summary>
-            public PCK filter;
+            public ShapeSelectionFilter filter;
             public string text;
             public IxtadorShapeType shapeType;
             /// <summary>
@@ -1043,13 +1043,13 @@ namespace ScanMaster.Project.Filters
             }
         }
 
-        private sealed partial class GCK
+        private sealed partial class TextPredicates
         {
             /// <summary>
             /// The same fields as TextCondition, without a numeric threshold. Only text checks live
             /// here.
             /// </summary>
-            public PCK filter;
+            public ShapeSelectionFilter filter;
             public string text;
             public IxtadorShapeType shapeType;
 

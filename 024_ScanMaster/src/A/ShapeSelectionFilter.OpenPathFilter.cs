@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 
 namespace A
 {
-    partial class PCK
+    partial class ShapeSelectionFilter
     {
         /// <summary>
         /// Returns a deferred query, or null when the property and operator pair matches none of

@@ -6,12 +6,12 @@ using Ixtador.Framework.Shapes;
 
 namespace A
 {
-    internal partial class PCK
+    internal partial class ShapeSelectionFilter
     {
         private readonly float bpd = ROK.esw(95251);
         private string bpe = string.Empty;
 
-        public PCK() { }
+        public ShapeSelectionFilter() { }
 
         /// <summary>
         /// Returns a lazy query over shapes, or null when the filter mode, shape type and selected

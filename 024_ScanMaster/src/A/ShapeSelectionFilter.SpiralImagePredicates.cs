@@ -4,9 +4,9 @@ using Ixtador.Framework.Shapes;
 
 namespace A
 {
-    internal partial class PCK
+    internal partial class ShapeSelectionFilter
     {
-        private sealed partial class NCK
+        private sealed partial class SpiralPredicates
         {
             /// <summary>
             /// Returns true only when the spiral centre's Y exceeds ejq by more than the ejr.bpd
@@ -599,11 +599,11 @@ namespace A
             }
         } // class end
 
-        private sealed partial class OCK
+        private sealed partial class ImagePredicates
         {
             public IxtadorShapeType ejs;
             public float ejt;
-            public PCK eju;
+            public ShapeSelectionFilter eju;
 
             internal bool A(IxtadorShape shape)
             {

@@ -8,7 +8,7 @@ using System.Diagnostics;
 
 namespace A
 {
-    internal partial class PCK
+    internal partial class ShapeSelectionFilter
     {
         /// <summary>
         /// ApplyVisibilityRule

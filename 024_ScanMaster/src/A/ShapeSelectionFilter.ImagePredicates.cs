@@ -2,8 +2,8 @@ using Ixtador.Framework.Shapes;
 using System;
 
 namespace A {
-internal partial class PCK {
-	private sealed partial class OCK {
+internal partial class ShapeSelectionFilter {
+	private sealed partial class ImagePredicates {
 		internal bool Y(IxtadorShape shape) {
 			try {
 				if (shape.ShapeType != ejs) {

@@ -5,7 +5,7 @@ using Ixtador.Framework.Shapes;
 using ScanMaster.CadForms;
 namespace A
 {
-  internal partial class PCK
+  internal partial class ShapeSelectionFilter
   {
     /// <summary>
     /// Maps the chosen property name and comparison name to one predicate and returns the shapes
@@ -21,7 +21,7 @@ namespace A
     {
       // One filter object serves every branch, so the entered value and this instance are stored
       // on it once, before any predicate is chosen.
-      PCK.ACK filter = new PCK.ACK();
+      ShapeSelectionFilter.ACK filter = new ShapeSelectionFilter.ACK();
       filter.eij = this;
       // Stays null unless a property and comparison pair below matches. That null is what gets
       // returned for an unknown property, an unknown comparison, or a null name.

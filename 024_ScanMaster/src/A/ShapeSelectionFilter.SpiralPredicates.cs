@@ -2,9 +2,9 @@ using System;
 
 namespace A
 {
-    internal partial class PCK
+    internal partial class ShapeSelectionFilter
     {
-        private sealed partial class MCK
+        private sealed partial class ArcSweepAnglePredicates
         {
             /// <summary>
             /// Passes the shape to WBK.F before casting, so the IxtadorEllipticalArc cast only runs on
@@ -268,7 +268,7 @@ namespace A
             }
         }
 
-        private sealed partial class NCK
+        private sealed partial class SpiralPredicates
         {
             /// <summary>
             /// The shape type a shape must have before it is cast to IxtadorSpiral. Every test in this
@@ -283,7 +283,7 @@ namespace A
             /// <summary>
             /// The owner whose bpd field is the tolerance used by the equality and margin tests.
             /// </summary>
-            public PCK ejr;
+            public ShapeSelectionFilter ejr;
 
             internal bool A(Ixtador.Framework.Shapes.IxtadorShape shape)
             {

@@ -3,9 +3,9 @@ using Ixtador.Framework.Shapes;
 
 namespace A
 {
-    internal partial class PCK
+    internal partial class ShapeSelectionFilter
     {
-        private sealed partial class KCK
+        private sealed partial class ArcSizePredicates
         {
             /// <summary>
             /// Each test in this class checks a shape only when WBK.E accepts it. Otherwise the
@@ -407,10 +407,10 @@ namespace A
             }
         }
 
-        private sealed partial class LCK
+        private sealed partial class ArcCenterAndAxisPredicates
         {
             /// <summary>
-            /// The value every test in LCK compares against. It is a float, so it is widened to
+            /// The value every test in ArcCenterAndAxisPredicates compares against. It is a float, so it is widened to
             /// double for each comparison.
             /// </summary>
             public float ejl;
@@ -418,7 +418,7 @@ namespace A
             /// The owner whose bpd field supplies the tolerance used by the "within" and "beyond"
             /// tests.
             /// </summary>
-            public PCK ejm;
+            public ShapeSelectionFilter ejm;
             /// <summary>
             /// The tests in this class check a shape only when WBK.G accepts it. Otherwise they
             /// return a fixed answer from ROK.A.
@@ -751,7 +751,7 @@ namespace A
                 }
             }
             /// <summary>
-            /// The AxisAngle tests convert ejl through WBK.A, just as KCK does for its angle
+            /// The AxisAngle tests convert ejl through WBK.A, just as ArcSizePredicates does for its angle
             /// limits.
             /// </summary>
             internal bool U(Ixtador.Framework.Shapes.IxtadorShape shape)

@@ -7,10 +7,10 @@ using ScanMaster.CadForms;
 #nullable disable
 namespace A;
 
-internal partial class PCK
+internal partial class ShapeSelectionFilter
 {
   /// <summary>
-  /// Picks one predicate on DCK by the selection's property key, operator key and the alternate
+  /// Picks one predicate on DotPositionPredicates by the selection's property key, operator key and the alternate
   /// flag, then filters the shapes with it. Only two property keys are handled here, each with the
   /// same five operator keys, in a plain and an alternate variant, giving the twenty predicates A
   /// to T. The first matching pair returns at once, so the order of the checks only matters if two
@@ -25,7 +25,7 @@ internal partial class PCK
     // The predicates are instance methods on this one object, and they read the shape type, the
     // entered value and this instance from its fields. All three are filled in before any filter
     // is built.
-    PCK.DCK predicates = new PCK.DCK();
+    ShapeSelectionFilter.DotPositionPredicates predicates = new ShapeSelectionFilter.DotPositionPredicates();
     predicates.eir = shapeType;
     predicates.eit = this;
 
@@ -162,7 +162,7 @@ internal partial class PCK
   }
 
   /// <summary>
-  /// This works like M, but with the predicates on ECK and a third property key. It handles fifteen
+  /// This works like M, but with the predicates on BarcodePredicates and a third property key. It handles fifteen
   /// plain pairs (A to O) and fifteen alternate pairs (P to Y, then Z and AB to DB). There is no
   /// predicate named AA, so the alternate third-key set starts at Z and continues with AB. When
   /// nothing matches, it returns null, as M does.
@@ -176,7 +176,7 @@ internal partial class PCK
     // As in M, the shape type, this instance and the entered value must be stored on the predicate
     // object before any filter is built. The predicates read them from fields when the result is
     // enumerated.
-    PCK.ECK predicates = new PCK.ECK();
+    ShapeSelectionFilter.BarcodePredicates predicates = new ShapeSelectionFilter.BarcodePredicates();
     predicates.eiu = shapeType;
     predicates.eiw = this;
 

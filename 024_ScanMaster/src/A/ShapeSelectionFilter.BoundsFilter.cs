@@ -6,7 +6,7 @@ using ScanMaster.CadForms;
 
 namespace A
 {
-    internal partial class PCK
+    internal partial class ShapeSelectionFilter
     {
         /// <summary>
         /// Returns a lazy sequence of the shapes whose chosen property meets the entered condition,

@@ -5,7 +5,7 @@ using ScanMaster.CadForms;
 
 namespace A;
 
-internal partial class PCK
+internal partial class ShapeSelectionFilter
 {
 	/// <summary>
 	/// Returns a lazy filter over source, or null when the property and operator match no branch,

@@ -3,7 +3,7 @@ using Ixtador.Framework.Shapes;
 
 namespace A
 {
-	internal partial class PCK
+	internal partial class ShapeSelectionFilter
 	{
 		private sealed partial class BCK
 		{
@@ -887,13 +887,13 @@ namespace A
 			}
 		}
 
-		private sealed partial class CCK
+		private sealed partial class LinePredicates
 		{
 			public IxtadorShapeType eio;
 
 			public float eip;
 
-			public PCK eiq;
+			public ShapeSelectionFilter eiq;
 
 			/// <summary>
 			/// Strict greater-than on StartPoint.X. Shapes whose type is not eio never reach the

@@ -12,7 +12,7 @@ namespace A
     /// operator from a ShapeSelectionVM, and filters either to one shape type or to every other
     /// type.
     /// </summary>
-    internal partial class PCK
+    internal partial class ShapeSelectionFilter
     {
         // This function defines the LINQ queries to for different shape types.
         public IEnumerable<IxtadorShape> F(ShapeSelectionVM selection,

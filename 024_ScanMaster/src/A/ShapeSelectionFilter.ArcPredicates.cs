@@ -2,9 +2,9 @@ using Ixtador.Framework.Shapes;
 using System;
 namespace A
 {
-    internal partial class PCK
+    internal partial class ShapeSelectionFilter
     {
-        private sealed partial class GCK
+        private sealed partial class TextPredicates
         {
             /// <summary>
             /// Matches a shape against the type held in ejd. The outcome is decided by comparing
@@ -46,7 +46,7 @@ namespace A
         /// Selects shapes by type, using the type stored in eje. eje is a public field, so it must
         /// be set before A or B is used as a filter.
         /// </summary>
-        private sealed class HCK
+        private sealed class ShapeTypePredicates
         {
             public IxtadorShapeType eje;
 
@@ -87,9 +87,9 @@ namespace A
         /// and C and F test for a substring. ejf and ejg are public fields and must be set before
         /// any predicate runs; A and D throw if ejf is null.
         /// </summary>
-        private sealed class ICK
+        private sealed class LayerNamePredicates
         {
-            public PCK ejf;
+            public ShapeSelectionFilter ejf;
 
             public string ejg;
 
@@ -190,7 +190,7 @@ namespace A
         /// cast to IxtadorEllipticalArc. Without it, a shape of another type throws
         /// InvalidCastException, which is logged and rethrown instead of filtering the shape out.
         /// </summary>
-        private sealed class JCK
+        private sealed class ArcLengthAndCenterPredicates
         {
             /// <summary>
             /// ejh is a float and is widened to double for every comparison. Widening is exact, but
@@ -199,7 +199,7 @@ namespace A
             /// </summary>
             public float ejh;
 
-            public PCK eji;
+            public ShapeSelectionFilter eji;
 
             internal bool A(IxtadorShape shape)
             {
@@ -803,22 +803,22 @@ namespace A
             }
         }
 
-        private sealed partial class KCK
+        private sealed partial class ArcSizePredicates
         {
             /// <summary>
-            /// Threshold for KCK. Length and centre tests use it as a plain float, while the angle
+            /// Threshold for ArcSizePredicates. Length and centre tests use it as a plain float, while the angle
             /// tests pass it through WBK.A first. Any change to that conversion moves every angle
             /// filter.
             /// </summary>
             public float ejj;
 
-            public PCK ejk;
+            public ShapeSelectionFilter ejk;
 
             internal bool A(IxtadorShape shape)
             {
                 try
                 {
-                    // KCK guards with WBK.E instead of WBK.A. The shape must still be castable to
+                    // ArcSizePredicates guards with WBK.E instead of WBK.A. The shape must still be castable to
                     // IxtadorEllipticalArc, or the cast throws and the exception is logged and
                     // rethrown.
                     if (WBK.E(shape))

@@ -6,7 +6,7 @@ using ScanMaster.CadForms;
 
 namespace A
 {
-    partial class PCK
+    partial class ShapeSelectionFilter
     {
         /// <summary>
         /// get Select List

@@ -5,7 +5,7 @@ namespace A {
 	using Ixtador.Framework.Shapes;
 	using ScanMaster.CadForms;
 
-	internal partial class PCK {
+	internal partial class ShapeSelectionFilter {
 		public IEnumerable<IxtadorShape> K(ShapeSelectionVM selection,IList<IxtadorShape> shapes,IxtadorShapeType shapeType,bool alternate) {
 			// The closure object carries the state the predicates share. It is created inside the
 			// try block so the catch can report it, even if it is still null.
