@@ -162,7 +162,7 @@ namespace A
 			for (int i = 0; i < shapes.Count; i = i + 1)
 			{
 				IxtadorShape shape1 = shapes[i];
-				ShapeExtenderExtensions.C(shape1, markingSpeed);
+				ShapeExtenderExtensions.ShiftZ(shape1, markingSpeed);
 			}
 		}
 
@@ -439,7 +439,7 @@ namespace A
 			ShapeExplodeResult explodeResult = null;
 			// The speed passed to ApplyMarkingSpeed is taken from the original shape before it is
 			// exploded.
-			float num = ShapeExtenderExtensions.B(shape);
+			float num = ShapeExtenderExtensions.GetZ(shape);
 
 			if (shape.ShapeType == IxtadorShapeType.Arc || shape.ShapeType == IxtadorShapeType.Ellipse)
 			{

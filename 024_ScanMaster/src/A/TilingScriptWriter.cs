@@ -261,10 +261,10 @@ internal partial class TilingScriptWriter
         {
             if (cellShape.ShapeType == IxtadorShapeType.Dot)
             {
-                ShapeExtenderExtensions.A(cellShape, "StartPointIndex", startPointIndex);
+                ShapeExtenderExtensions.SetExtenderProperty(cellShape, "StartPointIndex", startPointIndex);
             }
 
-            ShapeExtenderExtensions.A(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
+            ShapeExtenderExtensions.SetExtenderProperty(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
         }
 
         return result;
@@ -289,8 +289,8 @@ internal partial class TilingScriptWriter
         SectionResult result = this.sectionGenerator.Section(this.cellStructure, scaledShape, overlap);
         foreach (IxtadorShape cellShape in TilingScriptWriter.GetAllCellShapes(result))
         {
-            ShapeExtenderExtensions.A(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
-            ShapeExtenderExtensions.A(cellShape, "Diameter", diameter);
+            ShapeExtenderExtensions.SetExtenderProperty(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
+            ShapeExtenderExtensions.SetExtenderProperty(cellShape, "Diameter", diameter);
         }
 
         return result;
@@ -303,7 +303,7 @@ internal partial class TilingScriptWriter
         SectionResult result = this.sectionGenerator.Section(this.cellStructure, shape, overlap);
         foreach (IxtadorShape cellShape in TilingScriptWriter.GetAllCellShapes(result))
         {
-            ShapeExtenderExtensions.A(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
+            ShapeExtenderExtensions.SetExtenderProperty(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
         }
 
         return result;
@@ -316,7 +316,7 @@ internal partial class TilingScriptWriter
         SectionResult result = this.sectionGenerator.Section(this.cellStructure, shape, overlap);
         foreach (IxtadorShape cellShape in TilingScriptWriter.GetAllCellShapes(result))
         {
-            ShapeExtenderExtensions.A(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
+            ShapeExtenderExtensions.SetExtenderProperty(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
         }
 
         return result;
@@ -533,8 +533,8 @@ internal partial class TilingScriptWriter
                     cellShape.AddPoint(point.X, point.Y, point.Z, point.Radius);
                 }
 
-                ShapeExtenderExtensions.A(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
-                ShapeExtenderExtensions.A(cellShape, "Diameter", diameter);
+                ShapeExtenderExtensions.SetExtenderProperty(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
+                ShapeExtenderExtensions.SetExtenderProperty(cellShape, "Diameter", diameter);
 
                 cellShape.SetLocation(bounds.LowerLeftPoint.Clone());
                 cellShape.Width = bounds.Width;
@@ -893,7 +893,7 @@ internal partial class TilingScriptWriter
     private void AddWholeShapeToCell(IxtadorShape shape, List<SectionedCellContent> cells, int cellIndex, LaserProperties laserProperties)
     {
         IxtadorShape scaledShape = ScaleToProjectUnits(shape);
-        ShapeExtenderExtensions.A(scaledShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
+        ShapeExtenderExtensions.SetExtenderProperty(scaledShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
         cells[cellIndex].Shapes.Add(scaledShape);
     }
 
@@ -1142,7 +1142,7 @@ internal partial class TilingScriptWriter
         LaserProperties scaledProperties = laserProperties.Clone();
         ScanMasterDesigner.Framework.LaserPropertyUtil.ScaleLaserProperties(scaledProperties, this.unitScale);
 
-        ShapeExtenderExtensions.A(shape, scaledProperties);
+        ShapeExtenderExtensions.SetLaserProperties(shape, scaledProperties);
         scaledProperties.UpdateLaserVariableReference(this.laserVariableService);
 
         if (!string.IsNullOrEmpty(laserProperties.VariableName))
