@@ -8,7 +8,7 @@ namespace A
     /// <summary>
     /// Creates the application specific shape editing actions.
     /// </summary>
-    class NAK : EditingActionFactory
+    class CustomEditingActionFactory : EditingActionFactory
     {
         /// <summary>
         /// Application controller passed to the editing actions.
@@ -19,7 +19,7 @@ namespace A
         /// Constructor
         /// </summary>
         /// <param name="controller">Application controller.</param>
-        public NAK(HKJ controller)
+        public CustomEditingActionFactory(HKJ controller)
             : base()
         {
             // Kept for the editing actions created below; a null controller is passed on to them
