@@ -471,7 +471,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                         else if (shapeType == "ellipticalarc")
                         {
                             // Elliptical arc     Elliptical arc of BMT
-                            global::A.NRJ ellipticalArc = (global::A.NRJ)it_Shape;
+                            global::A.ArcEntityShape ellipticalArc = (global::A.ArcEntityShape)it_Shape;
                             IxtadorEllipticalArc ixtadorEllipticalArc = ConvertEllipticalArc(ellipticalArc, presenter);
                             doc.LayerList[0].ShapeList.Add(ixtadorEllipticalArc);
                         }
@@ -984,7 +984,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             return ixtadorEllipse;
         }
 
-        private IxtadorEllipticalArc ConvertEllipticalArc(global::A.NRJ ellipticalArc, IScanProjectPresenter presenter)
+        private IxtadorEllipticalArc ConvertEllipticalArc(global::A.ArcEntityShape ellipticalArc, IScanProjectPresenter presenter)
         {
             IxtadorEllipticalArc ixtadorEllipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
             ixtadorEllipse.StartAngle = 0f;

@@ -276,7 +276,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
                             }
                             else if (shapeName == "ellipticalarc")
                             {
-                                IList<IxtadorShape> ellipticalArcShapes = this.CreateSMDEllipticalArc((global::A.NRJ)iShape, localServices);
+                                IList<IxtadorShape> ellipticalArcShapes = this.CreateSMDEllipticalArc((global::A.ArcEntityShape)iShape, localServices);
                                 this.AddShapeToLayerList(ellipticalArcShapes, shapeDocument);
                             }
                             else if (shapeName == "group")
@@ -1034,7 +1034,7 @@ namespace ScanMaster.ViewModel.WinMarkProConverter
             }
         }
 
-        private IList<IxtadorShape> CreateSMDEllipticalArc(global::A.NRJ smd1EllipticalArcShape, LocalServices localServices)
+        private IList<IxtadorShape> CreateSMDEllipticalArc(global::A.ArcEntityShape smd1EllipticalArcShape, LocalServices localServices)
         {
             IList<IxtadorShape> shapes = null;
             IxtadorEllipticalArc ellipticalArc = null;

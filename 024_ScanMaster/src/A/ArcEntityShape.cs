@@ -7,10 +7,10 @@ using System.Collections.Generic;
 
 namespace A
 {
-    class NRJ : IShape
+    class ArcEntityShape : IShape
     {
         private ScanMaster.ViewModel.WinMarkProConverter.ArcEntity arc;
-        public NRJ(ScanMaster.ViewModel.WinMarkProConverter.ArcEntity arc)
+        public ArcEntityShape(ScanMaster.ViewModel.WinMarkProConverter.ArcEntity arc)
         {
             this.arc = arc;
         }
