@@ -10,7 +10,7 @@ using ScanMasterDesigner.Framework.Wpf;
 
 namespace A
 {
-    internal class PLK : PropertyStoreViewModelBase
+    internal class TilingGridSettingsVM : PropertyStoreViewModelBase
     {
         private ProjectSettings projectSettings = null;
 
@@ -19,7 +19,7 @@ namespace A
         /// the size limits use the same DefaultUnit check. A null projectSettings throws at that
         /// check.
         /// </summary>
-        public PLK(int columnCount, int rowCount, float cellWidth, float cellHeight, ProjectSettings projectSettings)
+        public TilingGridSettingsVM(int columnCount, int rowCount, float cellWidth, float cellHeight, ProjectSettings projectSettings)
         {
             this.projectSettings = projectSettings;
 
