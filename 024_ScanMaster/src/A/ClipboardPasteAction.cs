@@ -16,7 +16,7 @@ using ScanMaster.ViewModel;
 
 namespace A
 	{
-	internal class UAK : IAction
+	internal class ClipboardPasteAction : IAction
 		{
 		IActionReceiver                     actionReceiver;
 		List<IxtadorShape>                      pastedShapes;
@@ -27,7 +27,7 @@ namespace A
 		HKJ                                 owner;
 		ContextMenuItemInfo                 contextMenuItem;
 
-		public UAK
+		public ClipboardPasteAction
 			(
 			HKJ owner
 			)
