@@ -24,7 +24,7 @@ namespace A
 	/// <summary>
 	/// A class to handle the vector image inserting action.
 	/// </summary>
-	internal partial class UBK : IAction, IDisposable
+	internal partial class VectorLogoInsertingAction : IAction, IDisposable
 	{
 		#region Members.
 
@@ -76,7 +76,7 @@ namespace A
 		/// <summary>
 		/// The constructor.
 		/// </summary>
-		public UBK(bool setsLocation, HKJ scanMaster)
+		public VectorLogoInsertingAction(bool setsLocation, HKJ scanMaster)
 		{
 			this.setsLocation = setsLocation;
 			this.scanMaster = scanMaster;
@@ -96,7 +96,7 @@ namespace A
 			
 			if(!e.TerminationOccurred)
 			{
-				if (this.state == UBK.InsertionState.SpecifyingLocation)
+				if (this.state == VectorLogoInsertingAction.InsertionState.SpecifyingLocation)
 				{
 					this.insertionPoint = this.pointGettingAction.AcquiredPoint.Clone2D();
 					
@@ -108,11 +108,11 @@ namespace A
 					this.pointGettingAction.Tooltip = MJJ.VectorImageInsertingAction_SpecifySize;
 					this.actionReceiver.PushAction(this.pointGettingAction);
 					
-					this.state = UBK.InsertionState.SpecifyingSize;
+					this.state = VectorLogoInsertingAction.InsertionState.SpecifyingSize;
 					
 					return;
 				}
-				else if (this.state == UBK.InsertionState.SpecifyingSize)
+				else if (this.state == VectorLogoInsertingAction.InsertionState.SpecifyingSize)
 				{
 					#region Get the current mouse position.
 					IxtadorPoint point = this.GetConstrainedPoint();
@@ -261,7 +261,7 @@ namespace A
 		{
 			IxtadorPoint point = this.pointGettingAction.AcquiredPoint.Clone2D();
 
-			if (this.state == UBK.InsertionState.SpecifyingSize)
+			if (this.state == VectorLogoInsertingAction.InsertionState.SpecifyingSize)
 			{
 				#region Get the boundary of the inserting region.
 				IxtadorPoint minimum;
@@ -462,7 +462,7 @@ namespace A
 			this.actionReceiver.AddToSelectedShapes(shapes);
 			#endregion
 			
-			this.state = UBK.InsertionState.None;
+			this.state = VectorLogoInsertingAction.InsertionState.None;
 			
 			if(this.ActionCompleted != null)
 			{
@@ -734,7 +734,7 @@ namespace A
 		/// </summary>
 		public void Draw(IShapeDraw graphics)
 		{
-			if (this.state == UBK.InsertionState.SpecifyingSize)
+			if (this.state == VectorLogoInsertingAction.InsertionState.SpecifyingSize)
 			{
 				#region Get the boundary of the inserting region.
 				IxtadorPoint point = this.GetConstrainedPoint();
@@ -870,7 +870,7 @@ namespace A
 								this.pointGettingAction.Tooltip = MJJ.VectorImageInsertingAction_SpecifyLocation;
 								this.actionReceiver.PushAction(this.pointGettingAction);
 								
-								this.state = UBK.InsertionState.SpecifyingLocation;
+								this.state = VectorLogoInsertingAction.InsertionState.SpecifyingLocation;
 							}
 							#endregion
 						}
@@ -898,7 +898,7 @@ namespace A
 
 				this.actionReceiver.CanvasCursor = CanvasCursors.GetCursor(CanvasCursorType.Insertion);
 
-				if ((this.ActionCompleted != null) && (this.state == UBK.InsertionState.None))
+				if ((this.ActionCompleted != null) && (this.state == VectorLogoInsertingAction.InsertionState.None))
 				{
 					this.ActionCompleted(this, new ActionResultEventArgs(false, false));
 				}
@@ -977,11 +977,11 @@ namespace A
 		{
 			// The nested point action exists only in these two states, so it is terminated only
 			// then. The action reports termination with true.
-			if ((this.state == UBK.InsertionState.SpecifyingLocation) || (this.state == UBK.InsertionState.SpecifyingSize))
+			if ((this.state == VectorLogoInsertingAction.InsertionState.SpecifyingLocation) || (this.state == VectorLogoInsertingAction.InsertionState.SpecifyingSize))
 			{
 				this.pointGettingAction.Terminate();
 				
-				this.state = UBK.InsertionState.None;
+				this.state = VectorLogoInsertingAction.InsertionState.None;
 			}
 			
 			if (this.ActionCompleted != null)
