@@ -35,7 +35,7 @@ namespace A
 	/// <summary>
 	/// Custom shape that draws direction indications on the reference layout shapes in Connect HD Images style.
 	/// </summary>
-	class ULK : ICustomShape
+	class TilingViewOverlayShape : ICustomShape
 	{
 
 		PartSizeTilingPanelVM doc;
@@ -89,7 +89,7 @@ namespace A
 		}
 
 
-		public ULK(PartSizeTilingPanelVM document, HKJ service)
+		public TilingViewOverlayShape(PartSizeTilingPanelVM document, HKJ service)
         {
             doc = document;
             this.service = service;
