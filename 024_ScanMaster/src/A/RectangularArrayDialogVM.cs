@@ -14,7 +14,7 @@ namespace A;
 /// RectangularArrayPageVM child and exposed read-only here, and the edited values are read back through those getters
 /// once the dialog closes.
 /// </summary>
-internal class VFK : PropertyStoreViewModelBase, IRectangularArrayEditingDialog, ICanvasDialog, ICommittableArrayDialog
+internal class RectangularArrayDialogVM : PropertyStoreViewModelBase, IRectangularArrayEditingDialog, ICanvasDialog, ICommittableArrayDialog
 {
 	private FEK A;
 
@@ -117,7 +117,7 @@ internal class VFK : PropertyStoreViewModelBase, IRectangularArrayEditingDialog,
 		}
 	}
 
-	public VFK(HKJ A)
+	public RectangularArrayDialogVM(HKJ A)
 	{
 		// The RectangularArrayPageVM instance is created once per dialog and receives this view model as its owner.
 		RectangularArrayVM = new RectangularArrayPageVM(A, includeNonCompactCountTypes: true, this);
