@@ -20,7 +20,7 @@ using ScanMasterDesigner.License;
 
 namespace A
 {
-	internal class XEK : DevComponents.DotNetBar.Office2007Form, IHatchInsertingDialog, ICanvasDialog, IHatchEditingDialog
+	internal class HatchPropertiesDialog : DevComponents.DotNetBar.Office2007Form, IHatchInsertingDialog, ICanvasDialog, IHatchEditingDialog
 	{
 		#region Constructors/Destructors
 
@@ -29,7 +29,7 @@ namespace A
 		/// SelectItem calls and the ComboItem.Tag casts in UpdateValue find their entries. Each
 		/// pattern type's button is shown only if the license allows that hatch feature.
 		/// </summary>
-		public XEK(HKJ applicationForm)
+		public HatchPropertiesDialog(HKJ applicationForm)
 		{
 			PatternList = new List<HatchPattern>();
 
@@ -1020,7 +1020,7 @@ namespace A
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(XEK));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(HatchPropertiesDialog));
             this.imageList = new System.Windows.Forms.ImageList(this.components);
             this.btnCancel = new DevComponents.DotNetBar.ButtonX();
             this.btnOk = new DevComponents.DotNetBar.ButtonX();
@@ -2015,7 +2015,7 @@ namespace A
             this.mainPanel.Style.ForeColor.ColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.ItemText;
             this.mainPanel.Style.GradientAngle = 90;
             // 
-            // XEK
+            // HatchPropertiesDialog
             // 
             this.AcceptButton = this.btnOk;
             resources.ApplyResources(this, "$this");
@@ -2027,7 +2027,7 @@ namespace A
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "XEK";
+            this.Name = "HatchPropertiesDialog";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.linePanel.ResumeLayout(false);
