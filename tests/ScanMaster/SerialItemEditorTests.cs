@@ -47,7 +47,7 @@ namespace Tests.ScanMasterPart
         private class ProjectServices : RealProxy
         {
             private readonly ScanProject project;
-            public ProjectServices(ScanProject project) : base(typeof(HKJ)) { this.project = project; }
+            public ProjectServices(ScanProject project) : base(typeof(IScanProjectContext)) { this.project = project; }
             public override IMessage Invoke(IMessage msg)
             {
                 var call = (IMethodCallMessage)msg;
@@ -72,7 +72,7 @@ namespace Tests.ScanMasterPart
             Assert.Same(item, edited.GenerateSerializationItem());
             Assert.Equal("Fixed Text : BATCH-", item.ItemText);
 
-            var variable = new SerialVariableEditorViewModel(false, (HKJ)new ProjectServices(new ScanProject()).GetTransparentProxy());
+            var variable = new SerialVariableEditorViewModel(false, (IScanProjectContext)new ProjectServices(new ScanProject()).GetTransparentProxy());
             Assert.Equal("VARIABLE_2", variable.SerializationVariableName);
             variable.SerializationVariableName = "variable_1";
             Assert.Equal("VARIABLE_2", variable.SerializationVariableName);

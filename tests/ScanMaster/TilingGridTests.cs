@@ -310,7 +310,7 @@ namespace Tests.ScanMasterPart
         {
             private readonly ScanProject project;
             public bool Dirty;
-            public ProjectServices(ScanProject project) : base(typeof(HKJ)) { this.project = project; }
+            public ProjectServices(ScanProject project) : base(typeof(IScanProjectContext)) { this.project = project; }
             public override IMessage Invoke(IMessage msg)
             {
                 var call = (IMethodCallMessage)msg;

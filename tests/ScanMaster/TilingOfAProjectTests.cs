@@ -29,7 +29,7 @@ namespace Tests.ScanMasterPart
         private class ProjectServices : RealProxy
         {
             private readonly ScanProject project;
-            public ProjectServices(ScanProject project) : base(typeof(HKJ)) { this.project = project; }
+            public ProjectServices(ScanProject project) : base(typeof(IScanProjectContext)) { this.project = project; }
             public override IMessage Invoke(IMessage msg)
             {
                 var call = (IMethodCallMessage)msg;
@@ -83,7 +83,7 @@ namespace Tests.ScanMasterPart
             preference.TilingPreferences.TilingGrid = new RectangularCellTilingGrid();
             preference.TilingPreferences.TilingGrid.CellGridInfo.Columns = 4;
             preference.TilingPreferences.TilingGrid.CellGridInfo.Rows = 2;
-            var context = (HKJ)new ProjectServices(project).GetTransparentProxy();
+            var context = (IScanProjectContext)new ProjectServices(project).GetTransparentProxy();
             var tiling = (TilingAutomationObject)AutomationBase.CreateAutomationObject(AutomationObjectType.Tiling, project);
             tiling.VariableName = "Plate";
             var panel = (PartSizeTilingPanelVM)FormatterServices.GetUninitializedObject(typeof(PartSizeTilingPanelVM));
@@ -148,7 +148,7 @@ namespace Tests.ScanMasterPart
             {
                 opened.Deserialize(reader, null, null);
             }
-            var context = (HKJ)new ProjectServices(opened).GetTransparentProxy();
+            var context = (IScanProjectContext)new ProjectServices(opened).GetTransparentProxy();
 
             var counts = opened.AutomationObjects.OfType<TilingAutomationObject>().Select(tiling =>
             {
@@ -195,7 +195,7 @@ namespace Tests.ScanMasterPart
             var unit = VectorDocumentUtil.ConvertSourceUnitType(project.ProjectSettings.DefaultUnit.UnitType);
             ScanDocument scanDocument = new ScanDeviceManager().CreateScanDocumentOffline(unit, true);
 
-            TilingCellDocumentBuilder.WriteToScanDocument(tiling, (HKJ)new ProjectServices(project).GetTransparentProxy(), null, new LaserSettings(), scanDocument);
+            TilingCellDocumentBuilder.WriteToScanDocument(tiling, (IScanProjectContext)new ProjectServices(project).GetTransparentProxy(), null, new LaserSettings(), scanDocument);
 
             var images = scanDocument.GetVectorImages();
             Assert.Equal(2, images.Count);

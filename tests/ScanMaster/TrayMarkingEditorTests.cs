@@ -41,7 +41,7 @@ namespace Tests.ScanMasterPart
         {
             private readonly ScanProject project;
             public bool Dirty;
-            public ProjectServices(ScanProject project, Type type = null) : base(type ?? typeof(HKJ)) { this.project = project; }
+            public ProjectServices(ScanProject project, Type type = null) : base(type ?? typeof(IScanProjectContext)) { this.project = project; }
             public override IMessage Invoke(IMessage msg)
             {
                 var call = (IMethodCallMessage)msg;
@@ -107,7 +107,7 @@ namespace Tests.ScanMasterPart
         {
             var tray = Tray();
             tray.MarkingTray.CellList[4].Marking = false;
-            var editor = new TrayMarkingEditorVM(tray, (HKJ)new ProjectServices(new ScanProject()).GetTransparentProxy());
+            var editor = new TrayMarkingEditorVM(tray, (IScanProjectContext)new ProjectServices(new ScanProject()).GetTransparentProxy());
 
             Assert.Equal(6, editor.Cells.Count);
             Assert.Equal(new[] { "0,0", "0,1", "0,2", "1,0", "1,1", "1,2" }, editor.Cells.Select(cell => cell.Id.RowIndex + "," + cell.Id.ColumnIndex));
@@ -138,7 +138,7 @@ namespace Tests.ScanMasterPart
         {
             var tray = Tray();
             var services = new ProjectServices(new ScanProject());
-            var editor = new TrayMarkingEditorVM(tray, (HKJ)services.GetTransparentProxy());
+            var editor = new TrayMarkingEditorVM(tray, (IScanProjectContext)services.GetTransparentProxy());
             var before = (TrayMarkingAutomationObject)tray.Clone();
             tray.MarkingTray.CellList[0].OffsetX = 2;
             tray.MarkingTray.CellList[0].Marking = false;
@@ -240,11 +240,11 @@ namespace Tests.ScanMasterPart
             var tray = Tray();
             tray.ScanImageIds.Add(image.Id);
             var services = new ProjectServices(project);
-            var editor = new TrayMarkingEditorVM(tray, (HKJ)services.GetTransparentProxy());
-            var factory = new TrayMarkingOperationActionFactory(tray, (HKJ)services.GetTransparentProxy(), editor.TrayMarkingEditorUndoRedoStack, editor.UndoRedoStackTargetDocumentID, editor);
+            var editor = new TrayMarkingEditorVM(tray, (IScanProjectContext)services.GetTransparentProxy());
+            var factory = new TrayMarkingOperationActionFactory(tray, (IScanProjectContext)services.GetTransparentProxy(), editor.TrayMarkingEditorUndoRedoStack, editor.UndoRedoStackTargetDocumentID, editor);
             Assert.Contains("ConstantTable", Assert.ThrowsAny<Exception>(() => factory.CreateOperationAction(CanvasOperation.Move)).StackTrace);
 
-            var action = new TrayLayoutAction(tray, editor, (HKJ)services.GetTransparentProxy(), editor.TrayMarkingEditorUndoRedoStack, editor.UndoRedoStackTargetDocumentID);
+            var action = new TrayLayoutAction(tray, editor, (IScanProjectContext)services.GetTransparentProxy(), editor.TrayMarkingEditorUndoRedoStack, editor.UndoRedoStackTargetDocumentID);
             var receiver = new CanvasPart(typeof(IActionReceiver));
             action.Initialize((IActionReceiver)receiver.GetTransparentProxy());
             var drawing = new CanvasPart(typeof(IShapeDraw));

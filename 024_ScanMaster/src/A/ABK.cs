@@ -153,7 +153,7 @@ namespace A
         /// <summary>
         /// ホスト
         /// </summary>
-        HKJ _host;
+        IScanProjectContext _host;
 
         #region "コンテキストメニュー"
         ContextMenuItemInfo _adjustTextBoxMenu;
@@ -184,7 +184,7 @@ namespace A
         /// 文字列編集オブジェクト
         /// </summary>
         /// <param name="A">ホスト</param>
-        public ABK(HKJ A)
+        public ABK(IScanProjectContext A)
         {
             _host = A;
         }

@@ -8,7 +8,7 @@ namespace A
   {
     private ScanMaster.Data.Automation.AutomationBase A;
 
-    public AutomationObjectVM(ScanMaster.Data.Automation.AutomationBase A, HKJ B)
+    public AutomationObjectVM(ScanMaster.Data.Automation.AutomationBase A, IScanProjectContext B)
       : base(B)
     {
       this.AutomationBase = A;

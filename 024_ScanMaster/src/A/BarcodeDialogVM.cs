@@ -30,7 +30,7 @@ namespace A
         string m_variable;
         private bool m_invert;
         private string password;
-        private HKJ m_scanProjectServices;
+        private IScanProjectContext m_scanProjectServices;
         private Unit _unit;
         private BarcodeHumanReadableVM m_elementPropertiesModel;
 
@@ -52,7 +52,7 @@ namespace A
             InitCommands();
             PreviewWidth = ROK.esw(106911);
             PreviewHeight = ROK.esw(106915);
-            // This runs here with no ScanProjectServices yet. The HKJ constructor runs it again
+            // This runs here with no ScanProjectServices yet. The IScanProjectContext constructor runs it again
             // once the services are available.
             Init2DBarcodefieldInvert();
             initPasswordForWoWTPropertyName();
@@ -70,17 +70,17 @@ namespace A
         /// The parameterless constructor runs first. Its defaults are then adjusted for the given
         /// project services.
         /// </summary>
-        public BarcodeDialogVM(HKJ di) : this()
+        public BarcodeDialogVM(IScanProjectContext di) : this()
         {
             ScanProjectServices = di;
             Init2DBarcodefieldInvert();
         }
 
         /// <summary>
-        /// This is assigned only through the HKJ constructor. It stays null when the model is built
+        /// This is assigned only through the IScanProjectContext constructor. It stays null when the model is built
         /// without services.
         /// </summary>
-        public HKJ ScanProjectServices 
+        public IScanProjectContext ScanProjectServices 
         {
             get
             {
@@ -351,7 +351,7 @@ namespace A
                         {
                             HatchStyle = (BarcodeHatchPatternType)ROK.A(104927);
 
-                            // ScanProjectServices is only set by the HKJ constructor. With the
+                            // ScanProjectServices is only set by the IScanProjectContext constructor. With the
                             // parameterless constructor, choosing this subtype fails here. For
                             // units other than millimeters and inches, Height is left unchanged.
                             if (ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit == Unit.Millimeters)

@@ -24,12 +24,12 @@ namespace A
 		PointGettingAction                  pointGettingAction;
 		IxtadorRectangle                        boundary;
 		Unit                                sourceUnits;
-		HKJ                                 owner;
+		IScanProjectContext                                 owner;
 		ContextMenuItemInfo                 contextMenuItem;
 
 		public ClipboardPasteAction
 			(
-			HKJ owner
+			IScanProjectContext owner
 			)
 			{
 			boundary = new IxtadorRectangle() ;

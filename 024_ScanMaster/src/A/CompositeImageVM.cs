@@ -12,7 +12,7 @@ namespace A
     {
         private readonly ObservableCollection<ScanImageVM> scanImageVMCollection;
 
-        public CompositeImageVM(ObservableCollection<ScanImageVM> scanImageVMCollection, HKJ scanProjectServices)
+        public CompositeImageVM(ObservableCollection<ScanImageVM> scanImageVMCollection, IScanProjectContext scanProjectServices)
             : base(scanProjectServices)
         {
             this.scanImageVMCollection = scanImageVMCollection;

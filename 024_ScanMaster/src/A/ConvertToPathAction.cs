@@ -30,7 +30,7 @@ namespace A
   {
     private IActionReceiver ? _actionReceiver;
     private EventHandler<ActionResultEventArgs> ? m_ActionCompletedEvent = null;
-    public ConvertToPathAction ( HKJ owner )
+    public ConvertToPathAction ( IScanProjectContext owner )
       {
       }
     public event EventHandler<ActionResultEventArgs> ? ActionCompleted

@@ -11,8 +11,8 @@ namespace A
     [DataTemplateView(typeof(ScanMaster.View.CreateNewModelPageView))]
     internal class CreateNewModelPageVM : WizardPageVM
     {
-        private HKJ wizard;
-        public CreateNewModelPageVM(HKJ wizard)
+        private IScanProjectContext wizard;
+        public CreateNewModelPageVM(IScanProjectContext wizard)
         {
             this.wizard = wizard;
 

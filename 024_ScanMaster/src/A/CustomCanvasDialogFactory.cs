@@ -19,12 +19,12 @@ namespace A
         /// Public constant of this factory; nothing shown in this class reads it.
         /// </summary>
         public const int A = 1000;
-        HKJ controller;
+        IScanProjectContext controller;
         /// <summary>
         /// Initializes a new instance of the <see cref="CustomCanvasDialogFactory"/> class.
         /// </summary>
         /// <param name="controller">Application controller passed to the dialogs.</param>
-        public CustomCanvasDialogFactory(HKJ controller)
+        public CustomCanvasDialogFactory(IScanProjectContext controller)
             : base()
         {
             // Kept so the dialogs built below can reach the application controller; the base

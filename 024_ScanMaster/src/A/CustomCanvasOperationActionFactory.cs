@@ -8,7 +8,7 @@ internal class CustomCanvasOperationActionFactory : CanvasOperationActionFactory
 {
     private PartSizeTilingPanelVM owner;
 
-    private HKJ model;
+    private IScanProjectContext model;
 
     private ICanvas canvas;
 
@@ -17,7 +17,7 @@ internal class CustomCanvasOperationActionFactory : CanvasOperationActionFactory
     /// <summary>
     /// All four values are kept as given and passed to the actions unchanged.
     /// </summary>
-    internal CustomCanvasOperationActionFactory(PartSizeTilingPanelVM owner, HKJ model, ICanvas canvas, int option)
+    internal CustomCanvasOperationActionFactory(PartSizeTilingPanelVM owner, IScanProjectContext model, ICanvas canvas, int option)
     {
         this.owner = owner;
         this.canvas = canvas;

@@ -13,13 +13,13 @@ namespace A
         /// <summary>
         /// Application controller passed to the editing actions.
         /// </summary>
-        private HKJ controller;
+        private IScanProjectContext controller;
 
         /// <summary>
         /// Constructor
         /// </summary>
         /// <param name="controller">Application controller.</param>
-        public CustomEditingActionFactory(HKJ controller)
+        public CustomEditingActionFactory(IScanProjectContext controller)
             : base()
         {
             // Kept for the editing actions created below; a null controller is passed on to them

@@ -14,10 +14,10 @@ namespace A
     internal class CustomInsertingActionFactory : InsertingActionFactory
     {
         private object userSetting;
-        private HKJ context;
+        private IScanProjectContext context;
         private ScanImageVM owner;
 
-        public CustomInsertingActionFactory(ScanImageVM A, HKJ B)
+        public CustomInsertingActionFactory(ScanImageVM A, IScanProjectContext B)
         {
             this.context = B;
             this.owner = A;

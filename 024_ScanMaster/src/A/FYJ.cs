@@ -59,7 +59,7 @@ namespace A
     private List<IxtadorShape> existingCompensatedShapes;
     private ActionState actionState;
     private bool showCompensatedOutputOnly;
-    private HKJ documentUI;
+    private IScanProjectContext documentUI;
     private float defaultCutterCompensationWidth;
     /// <summary>
     /// True while the dialog is being filled in code, so the PreviewRequested events raised by
@@ -369,7 +369,7 @@ namespace A
     /// <summary>
     /// Constructor
     /// </summary>
-    public FYJ(HKJ documentUI)
+    public FYJ(IScanProjectContext documentUI)
     {
       this.documentUI = documentUI;
       existingCompensatedShapes = new List<IxtadorShape>();

@@ -8,7 +8,7 @@ namespace A
     /// </summary>
     internal class HardwareProfileItemVM : XNJ
     {
-        public HardwareProfileItemVM(HardwareProfileIdentity identity, HardwareProfile profile, HKJ scanProjectServices)
+        public HardwareProfileItemVM(HardwareProfileIdentity identity, HardwareProfile profile, IScanProjectContext scanProjectServices)
             : base(scanProjectServices)
         {
             HardwareProfileIdentity = identity;

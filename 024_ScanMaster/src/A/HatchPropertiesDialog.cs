@@ -29,7 +29,7 @@ namespace A
 		/// SelectItem calls and the ComboItem.Tag casts in UpdateValue find their entries. Each
 		/// pattern type's button is shown only if the license allows that hatch feature.
 		/// </summary>
-		public HatchPropertiesDialog(HKJ applicationForm)
+		public HatchPropertiesDialog(IScanProjectContext applicationForm)
 		{
 			PatternList = new List<HatchPattern>();
 
@@ -2132,7 +2132,7 @@ namespace A
 		private HatchPattern _previousHatchPattern;
         private Ixtador.Framework.Shapes.IxtadorHatch _hatch;
         private Ixtador.Forms.Cad.IActionReceiver _canvasDialogActionReceiver;
-        private HKJ _applicationForm;
+        private IScanProjectContext _applicationForm;
 		#endregion
 	}
 }

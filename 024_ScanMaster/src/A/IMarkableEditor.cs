@@ -18,35 +18,35 @@ namespace A
         /// <summary>
         /// The content can be marked in batch mode.
         /// </summary>
-        bool IsLaserMarkingExecutionModeTypeEnabled(ITwoDScanProjectService scanMode, HKJ services);
+        bool IsLaserMarkingExecutionModeTypeEnabled(ITwoDScanProjectService scanMode, IScanProjectContext services);
 
         /// <summary>
         /// The content can be marked in job mode (something is selected).
         /// </summary>
-        bool AreShapesSelectedForLaserMarkingExecutionType(ITwoDScanProjectService scanMode, HKJ services);
+        bool AreShapesSelectedForLaserMarkingExecutionType(ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, HKJ services);
+        IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+        IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags);
 
-        IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, HKJ services);
+        IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+        IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags);
 
-        Unit RetrieveShapeDocumentUnit(ITwoDScanProjectService scanMode, HKJ services);
+        Unit RetrieveShapeDocumentUnit(ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        Unit RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService scanMode, HKJ services);
+        Unit RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        void WriteMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+        void WriteMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+        void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+        void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags);
 
-        void WriteMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+        void WriteMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+        void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+        void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags);
     }
 }

@@ -24,7 +24,7 @@ namespace A;
 /// </summary>
 internal class Import3DModelVM : PropertyStoreViewModelBase
 {
-    private HKJ owner;
+    private IScanProjectContext owner;
 
     /// <summary>
     /// Re-entrancy guard for the proportional scaling setters. While true, a New* setter only
@@ -794,7 +794,7 @@ internal class Import3DModelVM : PropertyStoreViewModelBase
     /// container is created last, and IsEnableOkButton dereferences it, so that property must not
     /// be read before the constructor ends.
     /// </summary>
-    public Import3DModelVM(HKJ owner)
+    public Import3DModelVM(IScanProjectContext owner)
     {
         this.owner = owner;
         AddToExistingDocument = ROK.A(44827) != 0;

@@ -4,7 +4,7 @@ namespace A
     {
         private Ixtador.Framework.Shapes.IxtadorSpiral spiral;
         private Ixtador.Forms.Cad.IActionReceiver actionReceiver;
-        private HKJ owner;
+        private IScanProjectContext owner;
         private System.ComponentModel.IContainer components;
         private DevComponents.DotNetBar.Controls.CheckBoxX clockwiseCheckBox;
         private DevComponents.DotNetBar.Controls.CheckBoxX returnToStartCheckBox;
@@ -26,7 +26,7 @@ namespace A
         /// The owner supplies the scan project whose settings limit the pitch, so it must have a
         /// scan project before SetSpiral is called.
         /// </summary>
-        public LFK(HKJ owner)
+        public LFK(IScanProjectContext owner)
         {
             InitializeComponent();
             this.owner = owner;

@@ -22,7 +22,7 @@ namespace A
 
         public event EventHandler<ActionResultEventArgs> ActionCompleted;
 
-        public LYJ(HKJ owner)
+        public LYJ(IScanProjectContext owner)
         {
         }
 

@@ -11,7 +11,7 @@ namespace A
 
     internal static class LaserVariableColorHelper
     {
-        public static void ApplyVariableColors(HKJ context)
+        public static void ApplyVariableColors(IScanProjectContext context)
         {
             IEnumerator<ScanImage> enumerator1 = null;
             LaserProperties imageProperties = null;
@@ -38,7 +38,7 @@ namespace A
             }
         }
 
-        public static void ApplyVariableColors(ShapeDocument document, LaserProperties imageProperties, HKJ context)
+        public static void ApplyVariableColors(ShapeDocument document, LaserProperties imageProperties, IScanProjectContext context)
         {
             var layerIndex = default(int);
             var layerProperties = default(LaserProperties);

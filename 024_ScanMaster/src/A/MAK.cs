@@ -18,7 +18,7 @@ namespace A
         /// Laser properties passed to the cut operation.
         /// </summary>
         LaserProperties laserProperties;
-        HKJ controller;
+        IScanProjectContext controller;
 
         /// <summary>
         /// An event when the action has finished.
@@ -33,7 +33,7 @@ namespace A
         /// <summary>
         /// Initializes a new instance of the <see cref="MAK"/> class.
         /// </summary>
-        public MAK(LaserProperties laserProperties, HKJ controller)
+        public MAK(LaserProperties laserProperties, IScanProjectContext controller)
         {
             this.laserProperties = laserProperties;
             this.controller = controller;

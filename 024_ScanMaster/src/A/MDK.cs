@@ -80,7 +80,7 @@ namespace A
 		/// Builds the dialog from project settings: XFactor, beam width and the view-model factory
 		/// all come from the scan project rather than from application preferences.
 		/// </summary>
-		public MDK(HKJ projectContext)
+		public MDK(IScanProjectContext projectContext)
 		{
 			applicationService = projectContext.TwoDScanProjectService.ApplicationService;
 			ShowHatchPatternControlButtons = (ROK.A(99499) != 0);

@@ -23,7 +23,7 @@ namespace A
     {
         private readonly MarkingProcess markingProcess;
 
-        protected MarkingProcessVM(MarkingProcess markingProcess, HKJ services)
+        protected MarkingProcessVM(MarkingProcess markingProcess, IScanProjectContext services)
             : base(services)
         {
             this.markingProcess = markingProcess;
@@ -185,43 +185,43 @@ namespace A
         /// <summary>
         /// Writes the process's images and script into a document that marks the project.
         /// </summary>
-        public abstract void WriteProjectMarking(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+        public abstract void WriteProjectMarking(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services);
 
         /// <summary>
         /// A process has nothing to check before batch or job marking.
         /// </summary>
-        public virtual bool IsLaserMarkingExecutionModeTypeEnabled(ITwoDScanProjectService scanMode, HKJ services)
+        public virtual bool IsLaserMarkingExecutionModeTypeEnabled(ITwoDScanProjectService scanMode, IScanProjectContext services)
         {
             return true;
         }
 
-        public virtual bool AreShapesSelectedForLaserMarkingExecutionType(ITwoDScanProjectService scanMode, HKJ services)
+        public virtual bool AreShapesSelectedForLaserMarkingExecutionType(ITwoDScanProjectService scanMode, IScanProjectContext services)
         {
             return true;
         }
 
-        public abstract IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, HKJ services);
+        public abstract IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        public abstract IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+        public abstract IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags);
 
-        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, HKJ services);
+        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags);
 
-        public abstract Unit RetrieveShapeDocumentUnit(ITwoDScanProjectService scanMode, HKJ services);
+        public abstract Unit RetrieveShapeDocumentUnit(ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        public abstract Unit RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService scanMode, HKJ services);
+        public abstract Unit RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        public abstract void WriteMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+        public abstract void WriteMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        public abstract void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+        public abstract void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        public abstract void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+        public abstract void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags);
 
-        public abstract void WriteMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+        public abstract void WriteMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services);
+        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services);
 
-        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags);
+        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags);
     }
 }

@@ -18,11 +18,11 @@ using ScanMasterDesigner.Framework.Wpf;
 internal class MoveToImageAction : IAction
 {
   private IActionReceiver actionReceiver;
-  private HKJ projectHost;
+  private IScanProjectContext projectHost;
 
   public event EventHandler<ActionResultEventArgs> ActionCompleted;
 
-  public MoveToImageAction(HKJ host) => this.projectHost = host;
+  public MoveToImageAction(IScanProjectContext host) => this.projectHost = host;
 
   public void AppendToContextMenu(IList<ContextMenuItemInfo> menus)
   {

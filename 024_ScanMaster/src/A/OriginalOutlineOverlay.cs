@@ -48,7 +48,7 @@ namespace A
   /// </summary>
   internal class OriginalOutlineOverlay : ICustomShape
   {
-    public OriginalOutlineOverlay(PartSizeTilingPanelVM A, HKJ B)
+    public OriginalOutlineOverlay(PartSizeTilingPanelVM A, IScanProjectContext B)
     {
       tilingView = A;
       projectHost = B;
@@ -425,6 +425,6 @@ namespace A
 
     private List<IxtadorShape> originalShapes;
 
-    private HKJ projectHost;
+    private IScanProjectContext projectHost;
   }
 }

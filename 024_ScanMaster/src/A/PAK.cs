@@ -25,7 +25,7 @@ namespace A
 		/// Set in Initialize. GetShapeIndex and InsertExplodedShapes rely on it being set first.
 		/// </summary>
 		private IActionReceiver actionReceiver = null;
-		private HKJ indexCache;
+		private IScanProjectContext indexCache;
 		/// <summary>
 		/// Defaults to false with the single-argument constructor, which selects the Simple explode
 		/// path for most types.
@@ -34,11 +34,11 @@ namespace A
 		public event EventHandler<ActionResultEventArgs> ActionCompleted;
 
 		#region 생성자
-		public PAK(HKJ indexCache)
+		public PAK(IScanProjectContext indexCache)
 		{
 			this.indexCache = indexCache;
 		}
-		public PAK(HKJ indexCache, bool isRetainComposition)
+		public PAK(IScanProjectContext indexCache, bool isRetainComposition)
 		{
 			this.indexCache = indexCache;
 			this.retainComposition = isRetainComposition;
@@ -167,7 +167,7 @@ namespace A
 		}
 
 
-		void ExplodeShapes(IList<IxtadorShape> shapes, List<IxtadorShape> replacedShapes, List<IxtadorShape> explodedShapes, HKJ cache, IActionReceiver receiver)
+		void ExplodeShapes(IList<IxtadorShape> shapes, List<IxtadorShape> replacedShapes, List<IxtadorShape> explodedShapes, IScanProjectContext cache, IActionReceiver receiver)
 		{
 			// GetMarkingParameters resets the speed to 0 for every shape. The order is only
 			// overwritten when a shape registers LaserOrder, so a shape without one inherits the
@@ -434,7 +434,7 @@ namespace A
 			ApplyLaserOrderAndSpeed(result.ResultShapes, order, markingSpeed);
 		}
 
-		private ShapeExplodeResult ExplodeShape(IxtadorShape shape, int order, float markingSpeed, HKJ cache)
+		private ShapeExplodeResult ExplodeShape(IxtadorShape shape, int order, float markingSpeed, IScanProjectContext cache)
 		{
 			ShapeExplodeResult explodeResult = null;
 			// The speed passed to ApplyMarkingSpeed is taken from the original shape before it is

@@ -68,7 +68,7 @@ namespace A
 		private bool allowShowingTextHotspot;
 		private ITextEditingDialog textEditingDialog;
 		private float previousRotationAngle;
-		private HKJ host;
+		private IScanProjectContext host;
 		private IxtadorPoint firstMovingStartPoint;
 		/// <summary>
 		/// Hotspot arrow length in world units, equal to five hotspot pixel sizes. Draw recomputes
@@ -86,7 +86,7 @@ namespace A
 		private float mp22;
 		private float mdx;
 		private float mdy;
-		public PathTextEditAction(HKJ host)
+		public PathTextEditAction(IScanProjectContext host)
 		{
 			this.host = host;
 			this.allowShowingTextHotspot = Convert.ToBoolean(0);
@@ -97,7 +97,7 @@ namespace A
 			this.mdx = Convert.ToSingle(0);
 			this.mdy = Convert.ToSingle(0);
 		}
-		public PathTextEditAction(bool allowShowingTextHotspot, HKJ host) : this(host)
+		public PathTextEditAction(bool allowShowingTextHotspot, IScanProjectContext host) : this(host)
 		{
 			this.allowShowingTextHotspot = allowShowingTextHotspot;
 		}

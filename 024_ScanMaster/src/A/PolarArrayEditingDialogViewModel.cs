@@ -82,7 +82,7 @@ namespace A
 			}
 		}
 
-		public PolarArrayEditingDialogViewModel(HKJ owner)
+		public PolarArrayEditingDialogViewModel(IScanProjectContext owner)
 		{
 			// The store-backed view model is created first so every getter below has something to
 			// read.

@@ -28,13 +28,13 @@ namespace A
 	{
 		private IActionReceiver actionReceiver;
 
-		private HKJ owner;
+		private IScanProjectContext owner;
 
 		private ScanImage scanImage;
 
 		private EventHandler<ActionResultEventArgs> actionCompleted;
 
-		public RasterImageAction(HKJ owner, ScanImage scanImage)
+		public RasterImageAction(IScanProjectContext owner, ScanImage scanImage)
 		{
 			this.owner = owner;
 			this.scanImage = scanImage;

@@ -117,7 +117,7 @@ internal class RectangularArrayDialogVM : PropertyStoreViewModelBase, IRectangul
 		}
 	}
 
-	public RectangularArrayDialogVM(HKJ A)
+	public RectangularArrayDialogVM(IScanProjectContext A)
 	{
 		// The RectangularArrayPageVM instance is created once per dialog and receives this view model as its owner.
 		RectangularArrayVM = new RectangularArrayPageVM(A, includeNonCompactCountTypes: true, this);

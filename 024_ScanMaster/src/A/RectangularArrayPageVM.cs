@@ -15,14 +15,14 @@ namespace A
     class RectangularArrayPageVM : PropertyStoreViewModelBase
     {
         
-        private HKJ _kbase;
+        private IScanProjectContext _kbase;
         private ICommittableArrayDialog _ucsc;
 
         /// <summary>
         /// The error handler reads _ucsc. No error-container change should arrive before _ucsc is
         /// assigned below, or the handler fails on a null reference.
         /// </summary>
-        public RectangularArrayPageVM(HKJ p_kbase, bool p_isSourceRemovedTHKBarVisible, ICommittableArrayDialog p_ucsc)
+        public RectangularArrayPageVM(IScanProjectContext p_kbase, bool p_isSourceRemovedTHKBarVisible, ICommittableArrayDialog p_ucsc)
         {
             this._kbase = p_kbase;
 

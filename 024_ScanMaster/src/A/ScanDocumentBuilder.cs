@@ -45,13 +45,13 @@ namespace A
 
         private readonly IMarkableEditor alignViewModel;
 
-        private readonly HKJ markingViewModel;
+        private readonly IScanProjectContext markingViewModel;
 
         #endregion
 
         #region Constructors
 
-        public ScanDocumentBuilder(ITwoDScanProjectService mainViewModel, ScanProject scanProject, IMarkableEditor alignViewModel, ScanningHelper scanningHelper, HKJ markingViewModel)
+        public ScanDocumentBuilder(ITwoDScanProjectService mainViewModel, ScanProject scanProject, IMarkableEditor alignViewModel, ScanningHelper scanningHelper, IScanProjectContext markingViewModel)
         {
             this.mainViewModel = mainViewModel;
 

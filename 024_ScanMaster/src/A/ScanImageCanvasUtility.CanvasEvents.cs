@@ -593,7 +593,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// <param name="zoomText">The zoom text.</param>
   /// <param name="canvas">The canvas.</param>
   /// <param name="viewModel">The view model.</param>
-  internal static void ZoomTo(string zoomText, ICanvas canvas, HKJ viewModel)
+  internal static void ZoomTo(string zoomText, ICanvas canvas, IScanProjectContext viewModel)
   {
     float zoom = default(float);
     bool parsed = default(bool);

@@ -431,7 +431,7 @@ namespace A
         public Boolean ShowSerializationVaraibleEditDialog(Boolean addNewVaraible, ObservableCollection<SerialNumberVariableSettings> serializationVariableList, SerialNumberVariableSettings selectedSerializationVariable, Boolean isIgnoreNewLineInSerailizationText)
         {
             Boolean result = default(Boolean);
-            HKJ projectViewModel = default(HKJ);
+            IScanProjectContext projectViewModel = default(IScanProjectContext);
             SerialNumberVariableSettings variable = default(SerialNumberVariableSettings);
             try
             {
@@ -460,7 +460,7 @@ namespace A
         /// </summary>
         public SerialNumberVariableSettings DeleteSerializationVariableAndGetNextVariable(ObservableCollection<SerialNumberVariableSettings> serializationVariableList, SerialNumberVariableSettings selectedSerializationVariable)
         {
-            HKJ projectViewModel = default(HKJ);
+            IScanProjectContext projectViewModel = default(IScanProjectContext);
             try
             {
                 projectViewModel = editorPanels.ScanImageVM.ScanProjectVM;

@@ -784,7 +784,7 @@ namespace A
         /// preferences' events; the canvas takes the project's grid, colours, snapping and logo
         /// view.
         /// </summary>
-        public ScanImageCanvasUtility(HKJ services, ScanMaster.ViewModel.ScanImageVM scanImageVM, Ixtador.Forms.Canvas canvas)
+        public ScanImageCanvasUtility(IScanProjectContext services, ScanMaster.ViewModel.ScanImageVM scanImageVM, Ixtador.Forms.Canvas canvas)
         {
             try
             {
@@ -875,7 +875,7 @@ namespace A
         /// The canvas's zoom factor scaled as ZoomTo scales the typed zoom down, shown in the ribbon's
         /// zoom box with the precision chosen for its size.
         /// </summary>
-        internal static void UpdateRibbonZoom(HKJ viewModel, ICanvas canvas)
+        internal static void UpdateRibbonZoom(IScanProjectContext viewModel, ICanvas canvas)
         {
             float zoom = default(float);
             try
@@ -1088,7 +1088,7 @@ namespace A
         }
 
         private ONJ editorPanels;
-        private HKJ projectServices;
+        private IScanProjectContext projectServices;
         private Ixtador.Forms.Canvas hostCanvas;
         private ContextMenuItemInfo px;
         private ContextMenuItemInfo B;

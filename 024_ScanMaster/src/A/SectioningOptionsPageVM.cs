@@ -26,7 +26,7 @@ namespace A
     [DataTemplateView(typeof(ScanMaster.View.SectioningOptionsPageView))]
     internal class SectioningOptionsPageVM : ScanMasterDesigner.Framework.Wizards.WizardPageVM
     {
-        private readonly HKJ parent;
+        private readonly IScanProjectContext parent;
         private JSJ associatedModel3DVM;
         private double minimumZ;
         private double maximumZ;
@@ -35,7 +35,7 @@ namespace A
         private bool excludeLayerBoundaryWhenMarking;
         private string? noShapeError;
 
-        public SectioningOptionsPageVM(HKJ owner)
+        public SectioningOptionsPageVM(IScanProjectContext owner)
         {            
             parent = owner;
             // Units starts from the project default unit and changes only through OnUnitChange, so

@@ -19,7 +19,7 @@ internal class SerialVariableEditorViewModel : PropertyStoreViewModelBase
 {
 	private string originalVariableName;
 
-	private HKJ owner;
+	private IScanProjectContext owner;
 
 	private SerialNumberVariableSettings variableSettings;
 
@@ -144,7 +144,7 @@ internal class SerialVariableEditorViewModel : PropertyStoreViewModelBase
 
 	public DelegateCommand MoveItemDownCommand => new DelegateCommand(ExecuteMoveItemDown, CanMoveItemDown);
 
-	public SerialVariableEditorViewModel(bool previewFlag, HKJ owner)
+	public SerialVariableEditorViewModel(bool previewFlag, IScanProjectContext owner)
 	{
 		this.owner = owner;
 		this.previewFlag = previewFlag;

@@ -37,7 +37,7 @@ namespace A
         /// failure, and errorMessage then says why.
         /// </summary>
         public static System.Drawing.Bitmap GetBitmap(
-          HKJ project,
+          IScanProjectContext project,
           string blockName,
           float resolution,
           int lineWidth,
@@ -100,7 +100,7 @@ namespace A
         /// area.
         /// </summary>
         public static System.Drawing.Bitmap GetBitmap(
-          HKJ project,
+          IScanProjectContext project,
           string blockName,
           float resolution,
           int lineWidth,

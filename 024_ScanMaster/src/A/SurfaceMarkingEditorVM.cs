@@ -481,7 +481,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		}
 	}
 
-	public SurfaceMarkingEditorVM(SurfaceMarkingProcess process, HKJ services)
+	public SurfaceMarkingEditorVM(SurfaceMarkingProcess process, IScanProjectContext services)
 		: base(process, services)
 	{
 		SurfaceMarkingProcess = process;
@@ -1408,7 +1408,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 	/// <summary>
 	/// Union of all image bounds in X and Y; null when no image has bounds.
 	/// </summary>
-	public override IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, HKJ services)
+	public override IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, IScanProjectContext services)
 	{
 		IxtadorRectangle bounds = null;
 		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
@@ -1446,12 +1446,12 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		return bounds;
 	}
 
-	public override IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
+	public override IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags)
 	{
 		return RetrieveMarkingArea(scanMode, services);
 	}
 
-	public override IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, HKJ services)
+	public override IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, IScanProjectContext services)
 	{
 		if (SelectedViewModel is SurfaceMarkingImageVM)
 		{
@@ -1464,22 +1464,22 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		return null;
 	}
 
-	public override IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
+	public override IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags)
 	{
 		return RetrieveLaserMarkingBoundingBox(scanMode, services);
 	}
 
-	public override Unit RetrieveShapeDocumentUnit(ITwoDScanProjectService scanMode, HKJ services)
+	public override Unit RetrieveShapeDocumentUnit(ITwoDScanProjectService scanMode, IScanProjectContext services)
 	{
 		return Units;
 	}
 
-	public override Unit RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService scanMode, HKJ services)
+	public override Unit RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService scanMode, IScanProjectContext services)
 	{
 		return Units;
 	}
 
-	public override void WriteProjectMarking(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
+	public override void WriteProjectMarking(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services)
 	{
 		// Opens the process's script block, of type 1, through the scan document's non-public
 		// metadata write, as the engraving opens its own.
@@ -1501,7 +1501,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		document.Scripts.Add(new ScanningScriptChunk(Name + "_MSoS", script));
 	}
 
-	public override void WriteMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
+	public override void WriteMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services)
 	{
 		WriteProjectMarking(document, scanMode, services);
 		// Adds a chunk that runs the "<Name>_MOS" script through ImageControl.ExecuteScript.
@@ -1512,7 +1512,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 	/// Writes the alignment outline of all images as a closed rectangle using the project's dry-run
 	/// repeat count and mark speed.
 	/// </summary>
-	public override void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
+	public override void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services)
 	{
 		Unit unit = RetrieveShapeDocumentUnit(scanMode, services);
 		DistanceUnit distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(unit.UnitType);
@@ -1537,12 +1537,12 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		((VectorBase)alignImage).AddPolyline(list);
 	}
 
-	public override void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
+	public override void WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags)
 	{
 		WriteArrowMarkScripting(document, scanMode, services);
 	}
 
-	public override void WriteMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
+	public override void WriteMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services)
 	{
 		Unit units = Units;
 		DistanceUnit distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(units.UnitType);
@@ -1559,7 +1559,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		document.Scripts.Add(new ScanningScriptChunk("SurfaceMarkingTestImageCommands", script));
 	}
 
-	public override void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services)
+	public override void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services)
 	{
 		Unit unit = RetrieveShapeDocumentUnit(scanMode, services);
 		DistanceUnit distanceUnit = VectorDocumentUtil.ConvertSourceUnitType(unit.UnitType);
@@ -1579,7 +1579,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		((VectorBase)alignImage).AddPolyline(list);
 	}
 
-	public override void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags)
+	public override void WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags)
 	{
 		WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services);
 	}

@@ -15,9 +15,9 @@ namespace A
     {
         private readonly SurfaceMarkingImageVM surfaceMarkingDataVM;
 
-        private readonly HKJ scanProjectServices;
+        private readonly IScanProjectContext scanProjectServices;
 
-        public SurfaceMarkingImagePropertyPageVM(SurfaceMarkingImageVM surfaceMarkingDataVM, HKJ scanProjectServices)
+        public SurfaceMarkingImagePropertyPageVM(SurfaceMarkingImageVM surfaceMarkingDataVM, IScanProjectContext scanProjectServices)
         {
             this.surfaceMarkingDataVM = surfaceMarkingDataVM;
             this.scanProjectServices = scanProjectServices;
@@ -41,7 +41,7 @@ namespace A
 
         public event EventHandler KeystoneDataChanged;
 
-        public HKJ ScanProjectServices => scanProjectServices;
+        public IScanProjectContext ScanProjectServices => scanProjectServices;
 
         /// <summary>
         /// The scale step in X and Y, as factors of the image's present size.

@@ -50,7 +50,7 @@ namespace A
 
 		private SurfaceMarkingImagePropertyPageVM propertyPage;
 
-		private HKJ scanProjectServices;
+		private IScanProjectContext scanProjectServices;
 
 		private ISurfaceMarkingImageServices surfaceMarkingProcessServices;
 
@@ -415,7 +415,7 @@ namespace A
 			}
 		}
 
-		public HKJ ScanProjectServices
+		public IScanProjectContext ScanProjectServices
 		{
 			get
 			{
@@ -646,7 +646,7 @@ namespace A
 			}
 		}
 
-		public SurfaceMarkingImageVM(SurfaceMarkingModelData modelData, HKJ scanProjectServices, ISurfaceMarkingImageServices processServices)
+		public SurfaceMarkingImageVM(SurfaceMarkingModelData modelData, IScanProjectContext scanProjectServices, ISurfaceMarkingImageServices processServices)
 		{
 			this.undoRedoTargetId = ROK.A(41891);
 			this.SurfaceMarkingModelData = modelData;

@@ -18,7 +18,7 @@ namespace A
 		/// Construction sets the viewer to neutral first; the Method assignment at the end may then
 		/// switch it to face selection.
 		/// </summary>
-		internal SurfaceMarkingVM(HKJ scanProjectServices, SurfaceMarkingEditorVM scanObject, ThreeDViewer viewer, SyncedCollection<SurfaceMarkingModelData, SurfaceMarkingImageVM> surfaceMarkings)
+		internal SurfaceMarkingVM(IScanProjectContext scanProjectServices, SurfaceMarkingEditorVM scanObject, ThreeDViewer viewer, SyncedCollection<SurfaceMarkingModelData, SurfaceMarkingImageVM> surfaceMarkings)
 		{
 			viewer.SetSelectionModeNeutral();
 			ScanProjectServices = scanProjectServices;
@@ -36,7 +36,7 @@ namespace A
 			Method = (SurfaceMarkingMethod)ROK.A(41331);
 		}
 
-		public HKJ ScanProjectServices
+		public IScanProjectContext ScanProjectServices
 		{
 			get
 			{
@@ -215,7 +215,7 @@ namespace A
 
 		private bool canConfirm;
 
-		private HKJ scanProjectServices;
+		private IScanProjectContext scanProjectServices;
 
 		private Visibility faceSelectionTextVisibility;
 	}

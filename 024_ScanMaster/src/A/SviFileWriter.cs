@@ -25,7 +25,7 @@ namespace A
 		private Unit units;
 		private bool laserPropertiesWritten;
 		private long headerPosition;
-		private HKJ scanProjectServices;
+		private IScanProjectContext scanProjectServices;
 		private bool disposed;
 		public static int FormatVersion => 1000;
 
@@ -39,7 +39,7 @@ namespace A
 		/// afterwards and the body is scrambled before anything reaches the caller's stream. Laser
 		/// state is reset on each call, so the first shape always gets a full settings block.
 		/// </summary>
-		public unsafe void Write(Stream stream, ShapeDocument document, LaserProperties defaultLaserProperties, HKJ scanProjectServices)
+		public unsafe void Write(Stream stream, ShapeDocument document, LaserProperties defaultLaserProperties, IScanProjectContext scanProjectServices)
 		{
 			this.scanProjectServices = scanProjectServices;
 			units = document.Units;

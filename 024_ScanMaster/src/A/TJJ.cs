@@ -26,12 +26,12 @@ namespace A {
   /// </summary>
   internal class TJJ : CanvasOperationActionFactory {
     private ScanImageVM document;
-    private HKJ controller;
+    private IScanProjectContext controller;
     /// <summary>
     /// Created empty here and not used anywhere else in this class.
     /// </summary>
     private Dictionary<IxtadorPolyline, IxtadorPolyline> polylineMap;
-    public TJJ(ScanImageVM document, HKJ controller) {
+    public TJJ(ScanImageVM document, IScanProjectContext controller) {
       this.document = document;
       this.controller = controller;
       this.polylineMap = new Dictionary<IxtadorPolyline, IxtadorPolyline>();

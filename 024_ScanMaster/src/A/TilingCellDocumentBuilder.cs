@@ -30,7 +30,7 @@ namespace A
         /// Gives the grid its cells' documents from the panel's cache: only when the grid needs a
         /// recalculation, or when forced while the grid follows the scan images.
         /// </summary>
-        internal static void UpdateGridCells(PartSizeTilingPanelVM cache, HKJ context, ILaserVariableService laserVariableService, bool forceUpdate)
+        internal static void UpdateGridCells(PartSizeTilingPanelVM cache, IScanProjectContext context, ILaserVariableService laserVariableService, bool forceUpdate)
         {
             TilingAutomationObject tiling = cache.TilingAutomationObject;
             if (!(tiling.TilingGrid.IsSynchronizedWithScanImages && forceUpdate) && !tiling.RecalculateTilingGridNeed)
@@ -156,7 +156,7 @@ namespace A
         /// when the tiling drives one) filled with the cells' middles, bounds, names, estimated
         /// cycle times and the tiling's hooks. The script's comment on the cycle times is MJJ's text.
         /// </summary>
-        internal static void WriteToScanDocument(TilingAutomationObject tiling, HKJ context, ILaserVariableService laserVariableService, LaserSettings laserSettings, ScanDocument scanDocument)
+        internal static void WriteToScanDocument(TilingAutomationObject tiling, IScanProjectContext context, ILaserVariableService laserVariableService, LaserSettings laserSettings, ScanDocument scanDocument)
         {
             if (tiling.TilingGrid == null)
             {
@@ -262,7 +262,7 @@ namespace A
         /// The cells' documents of a tiling: the contents its scan images give its cells (SectionShapesIntoCells), one
         /// document each (CreateCellDocuments), in the project's unit.
         /// </summary>
-        internal static IList<ShapeDocument> GetCellDocuments(TilingAutomationObject tiling, HKJ context, ILaserVariableService laserVariableService, bool assignTrackingIds)
+        internal static IList<ShapeDocument> GetCellDocuments(TilingAutomationObject tiling, IScanProjectContext context, ILaserVariableService laserVariableService, bool assignTrackingIds)
         {
             return CreateCellDocuments(SectionShapesIntoCells(tiling, context.ScanProject, laserVariableService, assignTrackingIds), context.ScanProject, laserVariableService);
         }
@@ -275,7 +275,7 @@ namespace A
         /// the grid's mode, scanned in the default order; a mosaic takes that grid's lines. Each
         /// cell gets its document from the project, as a recalculation makes them.
         /// </summary>
-        internal static void TakeInitialGrid(TilingAutomationObject tiling, ScanMasterDesigner.Framework.ApplicationPreference preference, HKJ context)
+        internal static void TakeInitialGrid(TilingAutomationObject tiling, ScanMasterDesigner.Framework.ApplicationPreference preference, IScanProjectContext context)
         {
             TilingGridBase initialGrid = preference.TilingPreferences.TilingGrid;
             CellGridInfo info = initialGrid.CellGridInfo;

@@ -104,7 +104,7 @@ namespace A
         /// </summary>
         private IActionReceiver actionReceiver;
 
-        private HKJ projectEditor;
+        private IScanProjectContext projectEditor;
 
         private ContextMenuItemInfo breakLineMenu;
 
@@ -205,7 +205,7 @@ namespace A
         /// <param name="editor">The project editor</param>
         /// <param name="targetCanvas">The canvas</param>
         /// <param name="ownerLaserId">The laser id</param>
-        public TilingGridEditAction(PartSizeTilingPanelVM controller, HKJ editor, ICanvas targetCanvas, int ownerLaserId)
+        public TilingGridEditAction(PartSizeTilingPanelVM controller, IScanProjectContext editor, ICanvas targetCanvas, int ownerLaserId)
         {
             tilingAutomationObject = controller.TilingAutomationObject;
             tilingController = controller;

@@ -18,8 +18,8 @@ internal class TilingJumpsOverlay : ICustomShape
     private List<System.Drawing.PointF> pathPoints;
     private bool isPathDirty;
     private IActionReceiver actionReceiver;
-    private HKJ services;
-    public TilingJumpsOverlay(PartSizeTilingPanelVM tilingView, HKJ services)
+    private IScanProjectContext services;
+    public TilingJumpsOverlay(PartSizeTilingPanelVM tilingView, IScanProjectContext services)
     {
         this.tilingView = tilingView;
         this.services = services;

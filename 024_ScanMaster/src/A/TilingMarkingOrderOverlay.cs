@@ -15,9 +15,9 @@ namespace A
     {
         private readonly PartSizeTilingPanelVM tilingView;
 
-        private readonly HKJ services;
+        private readonly IScanProjectContext services;
 
-        public TilingMarkingOrderOverlay(PartSizeTilingPanelVM tilingView, HKJ services)
+        public TilingMarkingOrderOverlay(PartSizeTilingPanelVM tilingView, IScanProjectContext services)
         {
             this.tilingView = tilingView;
             this.services = services;

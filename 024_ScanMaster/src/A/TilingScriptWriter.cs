@@ -1802,7 +1802,7 @@ internal partial class TilingScriptWriter
     /// Returns an empty script when no grid is set. Otherwise it builds the cell documents, adds
     /// the script to document when one is given, and returns the same text.
     /// </summary>
-    public string A(TilingAutomationObject automation, HKJ projectContext, LaserSettings settings, ScanDocument document)
+    public string A(TilingAutomationObject automation, IScanProjectContext projectContext, LaserSettings settings, ScanDocument document)
     {
         string script;
 
@@ -1831,7 +1831,7 @@ internal partial class TilingScriptWriter
     /// <summary>
     /// document must be non-null here, because a second chunk is added to it directly.
     /// </summary>
-    public void fjf(TilingAutomationObject automation, HKJ projectContext, LaserSettings settings, ScanDocument document)
+    public void fjf(TilingAutomationObject automation, IScanProjectContext projectContext, LaserSettings settings, ScanDocument document)
     {
         string script = this.A(automation, projectContext, settings, document);
 
@@ -1856,7 +1856,7 @@ internal partial class TilingScriptWriter
     /// count. Shapes are moved as in the script builder and each is given its effective laser
     /// properties explicitly.
     /// </summary>
-    public ShapeDocument A(TilingAutomationObject automation, HKJ projectContext, int cellIndex)
+    public ShapeDocument A(TilingAutomationObject automation, IScanProjectContext projectContext, int cellIndex)
     {
         ShapeDocument cellDocument = TilingCellDocumentBuilder.GetCellDocuments(automation, projectContext, this.laserVariableService, true)[cellIndex];
         LaserProperties documentLaserProperties = this.GetDocumentLaserProperties(cellDocument);

@@ -47,7 +47,7 @@ namespace A
 		private IActionReceiver _actionReceiver;
 
 		// HDI scan and Connect HD Images project service
-		private HKJ service;
+		private IScanProjectContext service;
 
 
         // In Connect HD images style ,it will be true
@@ -89,7 +89,7 @@ namespace A
 		}
 
 
-		public TilingViewOverlayShape(PartSizeTilingPanelVM document, HKJ service)
+		public TilingViewOverlayShape(PartSizeTilingPanelVM document, IScanProjectContext service)
         {
             doc = document;
             this.service = service;

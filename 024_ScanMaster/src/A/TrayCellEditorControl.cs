@@ -26,7 +26,7 @@ namespace A
         /// locals to QPK, then rethrows with "throw;". That keeps the original stack trace, so
         /// callers still see every failure.
         /// </summary>
-        private HKJ projectContext;
+        private IScanProjectContext projectContext;
 
         private ContextMenuItemInfo rotateMenuItem;
 
@@ -92,7 +92,7 @@ namespace A
             }
         }
 
-        public TrayCellEditorControl(HKJ project, TrayMarkingAutomationObject trayMarkingObject, ITrayMarkingEditorServices editorHost)
+        public TrayCellEditorControl(IScanProjectContext project, TrayMarkingAutomationObject trayMarkingObject, ITrayMarkingEditorServices editorHost)
         {
             // Fields are assigned before InitializeComponent because the event handlers and
             // helpers called later in this constructor read projectContext, trayMarking and host.

@@ -13,7 +13,7 @@ namespace A
 {
 	internal class TrayCellEditorViewModel : PropertyStoreViewModelBase, ImageTemplateColumnResource
 	{
-		public TrayCellEditorViewModel(ITrayMarkingEditorServices editorServices, HKJ projectServices)
+		public TrayCellEditorViewModel(ITrayMarkingEditorServices editorServices, IScanProjectContext projectServices)
 		{
 			this.TrayMarkingEditorServices = editorServices;
 			this.projectServices = projectServices;
@@ -1524,7 +1524,7 @@ namespace A
 			}
 		}
 
-		private HKJ projectServices;
+		private IScanProjectContext projectServices;
 
 		private bool suspendViewUpdate;
 

@@ -18,7 +18,7 @@ internal static class TrayExtensions
 	/// Builds one item per cell plus the tray outline. The nested loops walk cells in the same
 	/// row-major order as CellList, which keeps cellIndex in step with row and column.
 	/// </summary>
-	internal static TrayMarkingLayout CreateMarkingLayout(this TrayMarkingAutomationObject automationObject, HKJ options)
+	internal static TrayMarkingLayout CreateMarkingLayout(this TrayMarkingAutomationObject automationObject, IScanProjectContext options)
 	{
 		TrayMarkingLayout result = null;
 		List<SentinelArguments> cellItems = null;

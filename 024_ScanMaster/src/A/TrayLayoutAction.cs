@@ -32,7 +32,7 @@ namespace A
         // 인덱스
         private int objectIndex;
         // 트레이 마킹 객체 속성 뷰 모델
-        private HKJ viewModel;
+        private IScanProjectContext viewModel;
         // 아이템 뷰모델
         private ITrayMarkingEditorServices itemViewModel;
         // 액션 리시버
@@ -58,7 +58,7 @@ namespace A
         /// <param name="viewModel">트레이 마킹 객체 속성 뷰 모델</param>
         /// <param name="undoStack">실행 취소/ 다시 실행 스택</param>
         /// <param name="index">인덱스</param>
-        public TrayLayoutAction(TrayMarkingAutomationObject automationObject, ITrayMarkingEditorServices itemViewModel, HKJ viewModel, UndoRedoStack undoStack, int index)
+        public TrayLayoutAction(TrayMarkingAutomationObject automationObject, ITrayMarkingEditorServices itemViewModel, IScanProjectContext viewModel, UndoRedoStack undoStack, int index)
         {
             this.automationObject = automationObject;
             this.viewModel = viewModel;

@@ -40,7 +40,7 @@ namespace A
 
         private IxtadorPoint referencePoint = new IxtadorPoint();
 
-        public TrayMarkingEditorVM(TrayMarkingAutomationObject trayMarkingObject, HKJ scanProjectServices)
+        public TrayMarkingEditorVM(TrayMarkingAutomationObject trayMarkingObject, IScanProjectContext scanProjectServices)
             : base(trayMarkingObject, scanProjectServices)
         {
             Name = trayMarkingObject.VariableName;

@@ -70,7 +70,7 @@ namespace A
 		/// match the placeholders in the 241599/241622 format exactly, and moving or removing an
 		/// entry shifts every later placeholder.
 		/// </summary>
-		public static string CreateTrayScript(TrayMarkingAutomationObject trayObject, HKJ project)
+		public static string CreateTrayScript(TrayMarkingAutomationObject trayObject, IScanProjectContext project)
 		{
 			try
 			{
@@ -158,7 +158,7 @@ namespace A
 		/// suffix, then calls a public instance method by name through reflection. GetMethod
 		/// returns null if no such method exists, and the Invoke call then throws.
 		/// </summary>
-		public static void AddTrayScript(TrayMarkingAutomationObject trayObject, HKJ project, ScanDocument document)
+		public static void AddTrayScript(TrayMarkingAutomationObject trayObject, IScanProjectContext project, ScanDocument document)
 		{
 			try
 			{
@@ -329,7 +329,7 @@ namespace A
 			}
 		}
 
-		public static TrayMarkingLayout CreateLayout(TrayMarkingAutomationObject trayObject, HKJ project)
+		public static TrayMarkingLayout CreateLayout(TrayMarkingAutomationObject trayObject, IScanProjectContext project)
 		{
 			try
 			{
@@ -434,7 +434,7 @@ namespace A
 			}
 		}
 
-		public static IList<IxtadorShape> GetImageShapes(TrayMarkingAutomationObject trayObject, HKJ project)
+		public static IList<IxtadorShape> GetImageShapes(TrayMarkingAutomationObject trayObject, IScanProjectContext project)
 		{
 			try
 			{
@@ -460,7 +460,7 @@ namespace A
 		/// initial corners as well as the shapes' bounds. Shapes whose corner query fails are
 		/// skipped.
 		/// </summary>
-		public static IxtadorRectangle GetBounds(TrayMarkingAutomationObject trayObject, HKJ project)
+		public static IxtadorRectangle GetBounds(TrayMarkingAutomationObject trayObject, IScanProjectContext project)
 		{
 			try
 			{
@@ -636,7 +636,7 @@ namespace A
 		/// counts from 1 to columnCount and wraps, so the list is treated as row-major. Only the
 		/// first TraySerialUpdateItem per serial variable per cell is kept.
 		/// </summary>
-		public static Dictionary<string, List<TraySerialUpdateItem>> CreateSerialUpdateCriteria(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
+		public static Dictionary<string, List<TraySerialUpdateItem>> CreateSerialUpdateCriteria(TrayMarkingAutomationObject trayObject, IScanProjectContext project, IList<SentinelArguments> cells)
 		{
 			try
 			{
@@ -738,7 +738,7 @@ namespace A
 		/// Starts with an empty list for every cell, then adds FirstCellOnRow for serial variables
 		/// set to UpdateOnEachCell on marked cells.
 		/// </summary>
-		public static Dictionary<string, List<TraySerialUpdateItem>> CreateCellSerialUpdateCriteria(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
+		public static Dictionary<string, List<TraySerialUpdateItem>> CreateCellSerialUpdateCriteria(TrayMarkingAutomationObject trayObject, IScanProjectContext project, IList<SentinelArguments> cells)
 		{
 			try
 			{
@@ -773,7 +773,7 @@ namespace A
 			}
 		}
 
-		private static void AddCellWiseCriteria(Dictionary<string, List<TraySerialUpdateItem>> lookup, HKJ project, IList<SentinelArguments> cells)
+		private static void AddCellWiseCriteria(Dictionary<string, List<TraySerialUpdateItem>> lookup, IScanProjectContext project, IList<SentinelArguments> cells)
 		{
 			try
 			{
@@ -818,7 +818,7 @@ namespace A
 			}
 		}
 
-		private static void AddScanOrderCriteria(Dictionary<string, List<TraySerialUpdateItem>> lookup, TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
+		private static void AddScanOrderCriteria(Dictionary<string, List<TraySerialUpdateItem>> lookup, TrayMarkingAutomationObject trayObject, IScanProjectContext project, IList<SentinelArguments> cells)
 		{
 			try
 			{
@@ -1105,7 +1105,7 @@ namespace A
 			}
 		}
 
-		private static Dictionary<string, List<TraySerialUpdateItem>> CreateColumnCriteria(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
+		private static Dictionary<string, List<TraySerialUpdateItem>> CreateColumnCriteria(TrayMarkingAutomationObject trayObject, IScanProjectContext project, IList<SentinelArguments> cells)
 		{
 			try
 			{
@@ -1179,7 +1179,7 @@ namespace A
 			}
 		}
 
-		private static Dictionary<string, List<TraySerialUpdateItem>> CreateRowCriteria(TrayMarkingAutomationObject trayObject, HKJ project, IList<SentinelArguments> cells)
+		private static Dictionary<string, List<TraySerialUpdateItem>> CreateRowCriteria(TrayMarkingAutomationObject trayObject, IScanProjectContext project, IList<SentinelArguments> cells)
 		{
 			try
 			{
@@ -1325,7 +1325,7 @@ namespace A
 			}
 		}
 
-		private static void fgp(TrayMarkingAutomationObject trayObject, HKJ project)
+		private static void fgp(TrayMarkingAutomationObject trayObject, IScanProjectContext project)
 		{
 			try
 			{
@@ -1474,7 +1474,7 @@ namespace A
 			}
 		}
 
-		private static void BuildImageGrouping(TrayMarkingAutomationObject trayObject, HKJ project, string variableName, out string cellName, out string imageAssignments, out string groupingMode, out string groupLines, out string cellLines)
+		private static void BuildImageGrouping(TrayMarkingAutomationObject trayObject, IScanProjectContext project, string variableName, out string cellName, out string imageAssignments, out string groupingMode, out string groupLines, out string cellLines)
 		{
 			try
 			{

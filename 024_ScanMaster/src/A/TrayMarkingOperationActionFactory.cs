@@ -13,7 +13,7 @@ namespace A
     {
         private TrayMarkingAutomationObject trayMarking;
 
-        private HKJ editor;
+        private IScanProjectContext editor;
 
         private UndoRedoStack undoRedoStack;
 
@@ -25,7 +25,7 @@ namespace A
         /// All arguments are stored as given without null checks and are handed unchanged to each
         /// TrayLayoutAction created.
         /// </summary>
-        public TrayMarkingOperationActionFactory(TrayMarkingAutomationObject trayMarking, HKJ editor, UndoRedoStack undoRedoStack, int index, ITrayMarkingEditorServices listener)
+        public TrayMarkingOperationActionFactory(TrayMarkingAutomationObject trayMarking, IScanProjectContext editor, UndoRedoStack undoRedoStack, int index, ITrayMarkingEditorServices listener)
         {
             this.trayMarking = trayMarking;
             this.editor = editor;

@@ -34,9 +34,9 @@ namespace A
     /// <summary>
     /// View model of one opened scan project: its editors (images, models, scripts, wizards,
     /// automation steps, marking processes) and the state the editors share. It is the project's
-    /// editor for the designer (IProjectEditor) and the session its editors work in (HKJ).
+    /// editor for the designer (IProjectEditor) and the session its editors work in (IScanProjectContext).
     /// </summary>
-    internal partial class TwoDScanProjectEditorVM : IProjectEditor, HKJ, ISerialNumberServices
+    internal partial class TwoDScanProjectEditorVM : IProjectEditor, IScanProjectContext, ISerialNumberServices
     {
         private ProjectSaveHelper scan2DProjectFileManager;
         private Scan2DHelper scan2DHelper;
@@ -79,7 +79,7 @@ namespace A
         /// </summary>
         public ITwoDScanProjectService TwoDScanProjectService { get; set; }
 
-        TwoDScanProjectEditorVM HKJ.S
+        TwoDScanProjectEditorVM IScanProjectContext.S
         {
             get
             {
@@ -915,7 +915,7 @@ namespace A
             {
                 if (Path.GetExtension(fileName).ToLower(System.Globalization.CultureInfo.CurrentCulture) == ".mkh")
                 {
-                    ((HKJ)this).Z(new ImportHelper().ReadDrawing(fileName), Path.GetFileNameWithoutExtension(fileName));
+                    ((IScanProjectContext)this).Z(new ImportHelper().ReadDrawing(fileName), Path.GetFileNameWithoutExtension(fileName));
                     return;
                 }
                 using (FileReaderHelper reader = new FileReaderHelper(fileName, true, false, false))
@@ -925,7 +925,7 @@ namespace A
                     ShapeDocument document = reader.ReadFile(ref laserProperties);
                     if (document != null)
                     {
-                        ((HKJ)this).Z(document, Path.GetFileNameWithoutExtension(fileName));
+                        ((IScanProjectContext)this).Z(document, Path.GetFileNameWithoutExtension(fileName));
                         ScanProject.ScanImageList[ScanProject.ScanImageList.Count - 1].LaserProperties.Copy(laserProperties);
                         UpdateLaserPropertiesOnUI();
                     }
@@ -1056,7 +1056,7 @@ namespace A
 
         #endregion
 
-        #region HKJ / ISessionContext
+        #region IScanProjectContext / ISessionContext
 
         /// <summary>
         /// The largest coordinate the active image's canvas takes.
@@ -1337,7 +1337,7 @@ namespace A
         {
             try
             {
-                ((HKJ)this).Z(designerRenderer, di, new List<DeviceLicenseKey>(values).ToArray());
+                ((IScanProjectContext)this).Z(designerRenderer, di, new List<DeviceLicenseKey>(values).ToArray());
             }
             catch (Exception ex)
             {
@@ -1373,7 +1373,7 @@ namespace A
         /// <summary>
         /// Hands an image change of the composite image to the project.
         /// </summary>
-        void HKJ.A(ImageExtensionParams request)
+        void IScanProjectContext.A(ImageExtensionParams request)
         {
             try
             {
@@ -1393,7 +1393,7 @@ namespace A
         /// <summary>
         /// Opens a document in the project under the given name for the given devices.
         /// </summary>
-        void HKJ.Z(ShapeDocument document, string name, params DeviceLicenseKey[] licenseKeys)
+        void IScanProjectContext.Z(ShapeDocument document, string name, params DeviceLicenseKey[] licenseKeys)
         {
             try
             {
@@ -1423,7 +1423,7 @@ namespace A
         /// <summary>
         /// The project tree and the active editor are refreshed.
         /// </summary>
-        void HKJ.AB()
+        void IScanProjectContext.AB()
         {
             try
             {
@@ -1440,7 +1440,7 @@ namespace A
         /// An image's canvas started an edit (its undo token) or committed an image change: the
         /// project holds changes not yet saved.
         /// </summary>
-        void HKJ.Y()
+        void IScanProjectContext.Y()
         {
             try
             {

@@ -44,7 +44,7 @@ namespace A
     private TextProperties textProperties;
     private IxtadorShape shape;
     private bool isLoading;
-    private HKJ helper;
+    private IScanProjectContext helper;
     private string originalText;
     private FontComboBox fontComboBox;
     private bool isSerialNumber;

@@ -22,7 +22,7 @@ internal partial class VariableEditorVM : XNJ
 {
 	private ObservableCollection<Variable> variables;
 
-	private HKJ projectEditor;
+	private IScanProjectContext projectEditor;
 
 	private bool disposed;
 
@@ -436,7 +436,7 @@ internal partial class VariableEditorVM : XNJ
 		}
 	}
 
-	public VariableEditorVM(HKJ editor)
+	public VariableEditorVM(IScanProjectContext editor)
 		: base(editor)
 	{
 		projectEditor = editor;
@@ -835,7 +835,7 @@ internal partial class VariableEditorVM : XNJ
 	/// The key joins the project id and name with a separator; it is empty when the project name is
 	/// null or empty.
 	/// </summary>
-	private static string GetProjectKey(HKJ editor)
+	private static string GetProjectKey(IScanProjectContext editor)
 	{
 		string result = default(string);
 		string projectName = default(string);

@@ -55,7 +55,7 @@ namespace A
 
 		private ShapeDocument imageDocument; //!< The temporary document.
 
-		private HKJ scanMaster;
+		private IScanProjectContext scanMaster;
 		
 		private string imageFileName;
 		
@@ -76,7 +76,7 @@ namespace A
 		/// <summary>
 		/// The constructor.
 		/// </summary>
-		public VectorLogoInsertingAction(bool setsLocation, HKJ scanMaster)
+		public VectorLogoInsertingAction(bool setsLocation, IScanProjectContext scanMaster)
 		{
 			this.setsLocation = setsLocation;
 			this.scanMaster = scanMaster;

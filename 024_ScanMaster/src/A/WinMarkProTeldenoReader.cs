@@ -507,7 +507,7 @@ namespace A
         /// returns data even when reading fails. The check is case-sensitive, so ".TELDENO" is
         /// rejected.
         /// </summary>
-        public TeldenoFileData      Load            (string path, HKJ settings)
+        public TeldenoFileData      Load            (string path, IScanProjectContext settings)
         {
             TeldenoFileData result                          = null;
             List<TeldenoShapeDocumentData> documents        = null;
@@ -594,7 +594,7 @@ namespace A
         /// <summary>
         /// Only checks the extension. The list it returns is always empty.
         /// </summary>
-        public IList<string>    GetFileNameList     (string path, HKJ settings)
+        public IList<string>    GetFileNameList     (string path, IScanProjectContext settings)
         {
             List<string> fileNames                  = null;
 
@@ -618,7 +618,7 @@ namespace A
         /// The name list is created empty here and never filled, so the loop never runs and the
         /// result is always an empty list.
         /// </summary>
-        public List<ShapeDocument> LoadShapeDocuments   (string path, HKJ settings)
+        public List<ShapeDocument> LoadShapeDocuments   (string path, IScanProjectContext settings)
         {
             List<ShapeDocument> documents           = null;
             List<string> fileNames                  = null;

@@ -36,7 +36,7 @@ namespace A
         /// Completion of the wizard closes this editor through CloseEditor, so a finished wizard tab removes
         /// itself.
         /// </summary>
-        public WizardEditorVM(string name, WizardPageVM page, HKJ owner)
+        public WizardEditorVM(string name, WizardPageVM page, IScanProjectContext owner)
             : base(owner)
         {
             base.Name = name;

@@ -12,7 +12,7 @@ namespace A
 {
     static class WrappedShapeCreator
     {
-        public static IList<IxtadorShape> A(TextShape textData, HKJ context)
+        public static IList<IxtadorShape> A(TextShape textData, IScanProjectContext context)
         {
             // A TextRadius above this threshold bends the text along an arc. Otherwise the text is
             // fitted into the rotated box given by the four corner points.
@@ -23,7 +23,7 @@ namespace A
             return CreateRectangleText(textData, context);
         }
 
-        private static IList<IxtadorShape> CreateRectangleText(TextShape textData, HKJ context)
+        private static IList<IxtadorShape> CreateRectangleText(TextShape textData, IScanProjectContext context)
         {
             IList<IxtadorShape> shapes = new List<IxtadorShape>();
             // Point3Dlist must hold at least the four corners indexed here, or the indexer throws.
@@ -302,7 +302,7 @@ namespace A
         /// <summary>
         /// The arc form is chosen by FontType. One FontType value goes to the scaled variant.
         /// </summary>
-        private static IList<IxtadorShape> CreateArcText(TextShape textData, HKJ context)
+        private static IList<IxtadorShape> CreateArcText(TextShape textData, IScanProjectContext context)
         {
             string text = textData.Text;
             if (textData.FontType == ROK.A(31903))
@@ -316,7 +316,7 @@ namespace A
         /// Lays the text along an elliptical arc. The arc is built near the box, then the whole
         /// text is moved and rotated onto the box like the rectangle form.
         /// </summary>
-        private static IList<IxtadorShape> CreateCurvedText(string text, TextShape textData, HKJ context)
+        private static IList<IxtadorShape> CreateCurvedText(string text, TextShape textData, IScanProjectContext context)
         {
             IList<IxtadorShape> shapes = new List<IxtadorShape>();
             IxtadorPathText ixtadorPathText = (IxtadorPathText) ShapeFactory.CreateShape((IxtadorShapeType) ROK.A(31907));
@@ -446,7 +446,7 @@ namespace A
         /// Arc text where glyph proportions follow TextWidth/TextHeight. Only the unfilled case
         /// produces shapes; any other TextFilled value returns an empty list.
         /// </summary>
-        private static IList<IxtadorShape> CreateScaledCurvedText(string text, TextShape textData, HKJ context)
+        private static IList<IxtadorShape> CreateScaledCurvedText(string text, TextShape textData, IScanProjectContext context)
         {
             IList<IxtadorShape> shapes = new List<IxtadorShape>();
             IxtadorPathText ixtadorPathText = (IxtadorPathText) ShapeFactory.CreateShape((IxtadorShapeType) ROK.A(32195));
@@ -555,7 +555,7 @@ namespace A
         /// Hatch fill for arc text. It mirrors the rectangle version, including the spacing written
         /// into textData's pattern.
         /// </summary>
-        private static IList<IxtadorShape> CreateFilledPathText(IxtadorPathText pathText, TextShape textData, HKJ context)
+        private static IList<IxtadorShape> CreateFilledPathText(IxtadorPathText pathText, TextShape textData, IScanProjectContext context)
         {
             IList<IxtadorShape> shapes = new List<IxtadorShape>();
             IxtadorHatch ixtadorHatch = (IxtadorHatch)ShapeFactory.CreateShape((IxtadorShapeType) ROK.A(32459));
@@ -604,7 +604,7 @@ namespace A
         /// Inverted fill for arc text. The frame is the text's bounds grown by the border on every
         /// side.
         /// </summary>
-        private static IList<IxtadorShape> CreateInvertedFilledPathText(IxtadorPathText pathText, TextShape textData, HKJ context)
+        private static IList<IxtadorShape> CreateInvertedFilledPathText(IxtadorPathText pathText, TextShape textData, IScanProjectContext context)
         {
             IList<IxtadorShape> shapes = new List<IxtadorShape>();
             float invertedTextBorder = textData.InvertedTextBorder;

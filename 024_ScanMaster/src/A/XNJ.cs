@@ -11,14 +11,14 @@ namespace A
     /// </summary>
     internal abstract class XNJ : ScanMasterDesigner.Framework.Wpf.Controls.Docking.DockAreaVM
     {
-        private readonly HKJ scanProjectServices;
+        private readonly IScanProjectContext scanProjectServices;
 
-        protected XNJ(HKJ scanProjectServices)
+        protected XNJ(IScanProjectContext scanProjectServices)
         {
             this.scanProjectServices = scanProjectServices;
         }
 
-        public HKJ ScanProjectServices => scanProjectServices;
+        public IScanProjectContext ScanProjectServices => scanProjectServices;
 
         public TwoDScanProjectEditorVM ScanProjectVM => scanProjectServices.S;
 

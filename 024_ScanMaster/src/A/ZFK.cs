@@ -18,7 +18,7 @@ namespace A
         /// (its {0} the name) after the comment line (its {0} the active editor's name). The name,
         /// empty when the user cancels.
         /// </summary>
-        public static string A(string templateResourceName, HKJ services, string comment)
+        public static string A(string templateResourceName, IScanProjectContext services, string comment)
         {
             string template;
             using (Stream stream = typeof(ZFK).Assembly.GetManifestResourceStream(templateResourceName))

@@ -62,7 +62,7 @@ namespace A
         /// NamespaceList is first set to an empty collection and then replaced by the object's own
         /// list. The tree is built last because it reads NamespaceList.
         /// </summary>
-        public ZMK(DllManipulationObject dllManipulationObject, HKJ owner) : base(dllManipulationObject, owner)
+        public ZMK(DllManipulationObject dllManipulationObject, IScanProjectContext owner) : base(dllManipulationObject, owner)
         {
             NamespaceList = new Collection<ClassNamespace>();
             DllManipulationObject = dllManipulationObject;
@@ -816,7 +816,7 @@ namespace A
         /// dots, made unique against the owner's VariableNames. For example, "My.Lib.dll" gives the
         /// base "MyLib".
         /// </summary>
-        public static ScanMaster.Data.Automation.AutomationBase WE(HKJ owner)
+        public static ScanMaster.Data.Automation.AutomationBase WE(IScanProjectContext owner)
         {
             OpenFileDialog openFileDialog = null;
             bool? nullable = null;

@@ -64,7 +64,7 @@ namespace A
 			Inverted
 		}
 
-		private HKJ host;
+		private IScanProjectContext host;
 
 		private IxtadorBarcode barcode;
 
@@ -159,7 +159,7 @@ namespace A
 			}
 		}
 
-		public ZZJ(IxtadorBarcode shape, HKJ owner)
+		public ZZJ(IxtadorBarcode shape, IScanProjectContext owner)
 		{
 			host = owner;
 			barcode = shape;

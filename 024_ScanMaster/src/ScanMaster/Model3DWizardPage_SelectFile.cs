@@ -22,7 +22,7 @@ namespace ScanMaster
     {
         #region fields
 
-        private HKJ vm;
+        private IScanProjectContext vm;
 
         private double lastScalingValue = 1;
 
@@ -36,7 +36,7 @@ namespace ScanMaster
 
         #region Constructors
 
-        public Model3DWizardPage_SelectFile(HKJ vm)
+        public Model3DWizardPage_SelectFile(IScanProjectContext vm)
         {
             this.vm = vm;
             Title = MJJ.Select3DFilePage_SelectFile;

@@ -16,9 +16,9 @@ namespace ScanMaster
  
         private IActionReceiver receiver;
         private bool allowZeroOuterRadius;
-        private HKJ mainViewModel;
+        private IScanProjectContext mainViewModel;
  
-        public SpiralEditorViewModel(HKJ mainViewModel)
+        public SpiralEditorViewModel(IScanProjectContext mainViewModel)
         {
             this.mainViewModel = mainViewModel;
         }

@@ -7,7 +7,7 @@ namespace ScanMaster
 {
     public static class VariableNameSupportiveFunctions
     {
-        internal static bool IsValidNewVariableName(string variableName, string originalName, HKJ document
+        internal static bool IsValidNewVariableName(string variableName, string originalName, IScanProjectContext document
                                                 , ref string errorMessage)
         {
             errorMessage = string.Empty;
@@ -36,7 +36,7 @@ namespace ScanMaster
         }
 
 
-        internal static bool IsVariableNameUsed(string variableName, HKJ document)
+        internal static bool IsVariableNameUsed(string variableName, IScanProjectContext document)
         {
             // With no document, no name counts as used.
             if (document != null)

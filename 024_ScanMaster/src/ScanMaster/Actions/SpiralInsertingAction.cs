@@ -53,9 +53,9 @@ namespace ScanMaster.Actions
         private EventHandler<ActionResultEventArgs> actionCompleted;
 
         // the project, whose settings the spiral dialog reads
-        private HKJ context;
+        private IScanProjectContext context;
         #region [ Constructor ]
-        public SpiralInsertingAction(HKJ context)
+        public SpiralInsertingAction(IScanProjectContext context)
         {
             this.context = context;
         }

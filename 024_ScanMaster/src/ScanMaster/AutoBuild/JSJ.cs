@@ -53,7 +53,7 @@ namespace ScanMaster.AutoBuild
         private CanvasHelper3D canvasHelper;
         private IntPtr dataModel;
 
-        public JSJ(ScanMaster.Data.Image3D.Model3D model, HKJ services) : base(services)
+        public JSJ(ScanMaster.Data.Image3D.Model3D model, IScanProjectContext services) : base(services)
         {
             // The editor starts at 100 percent until the viewer reports its own zoom on
             // activation.

@@ -37,7 +37,7 @@ namespace ScanMaster.Automation
         /// <summary>
         /// The template is a format string; its {0} placeholder receives the name in the preview.
         /// </summary>
-        public TimerMwDialog(string functionName, HKJ manager, string scriptTemplate)
+        public TimerMwDialog(string functionName, IScanProjectContext manager, string scriptTemplate)
         {
 
             InitializeComponent();

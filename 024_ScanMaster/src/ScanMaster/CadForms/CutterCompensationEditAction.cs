@@ -92,14 +92,14 @@ namespace ScanMaster.CadForms
         private float laserBeamWidth;
         /// <summary>	The document data. </summary>
         /// <remarks>	2018-04-16. </remarks>
-        private HKJ documentData;
+        private IScanProjectContext documentData;
         #endregion
 
         #region Constructors
         /// <summary>	Constructor. </summary>
         /// <remarks>	2018-04-16. </remarks>
         /// <param name="documentData">	The document data. </param>
-        public CutterCompensationEditAction(HKJ documentData)
+        public CutterCompensationEditAction(IScanProjectContext documentData)
         {
             movingPoint = new IxtadorPoint();
             editingStep = EditingStep.None;

@@ -18,13 +18,13 @@ namespace ScanMaster.CadForms
     {
         private EventHandler<ActionResultEventArgs> actionCompleted;
         private IActionReceiver actionReceiver;
-        private A.HKJ vm;
+        private A.IScanProjectContext vm;
 
         /// <summary>
         /// コンストラクタです。
         /// </summary>
         /// <param name="vm"></param>
-        public MoveToLayerAction(A.HKJ vm)
+        public MoveToLayerAction(A.IScanProjectContext vm)
         {
             this.vm = vm;
         }

@@ -42,7 +42,7 @@ namespace ScanMaster.Customize
             UpperLeftDirection = 11,
         }
 
-		internal CustomGroupEditingAction(A.HKJ writeFieldForm)
+		internal CustomGroupEditingAction(A.IScanProjectContext writeFieldForm)
 		{
             // The action starts idle. Until MouseDown picks a handle, the body or rotation, Draw
             // shows the real group with its handles.
@@ -93,7 +93,7 @@ namespace ScanMaster.Customize
         /// the difference from it.
         /// </summary>
         float angle = 0.0f;
-        A.HKJ writeFieldForm = null;
+        A.IScanProjectContext writeFieldForm = null;
 
         /// <summary>
         /// A clone is returned so callers cannot shift the group's base point through the returned

@@ -26,7 +26,7 @@ namespace ScanMaster.Customize
         /// <summary>
         /// The scan project view model.
         /// </summary>
-        private A.HKJ scanProjectVM;
+        private A.IScanProjectContext scanProjectVM;
 
         /// <summary>
         /// The PreProcessing Optimizer  View Model.
@@ -47,7 +47,7 @@ namespace ScanMaster.Customize
         /// Initializes a new instance of the <see cref="NickOptimizeAction"/> class.
         /// </summary>
         /// <param name="scanProjectVM">The scan project view model.</param>
-        internal NickOptimizeAction(A.HKJ scanProjectVM)
+        internal NickOptimizeAction(A.IScanProjectContext scanProjectVM)
         {
             this.scanProjectVM = scanProjectVM;
             this.selectedShapes = new List<Ixtador.Framework.Shapes.IxtadorShape>();

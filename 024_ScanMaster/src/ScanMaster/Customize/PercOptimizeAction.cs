@@ -36,9 +36,9 @@ namespace ScanMaster.Customize
 	{
 		private IActionReceiver actionReceiver;
 		private IList<IxtadorShape> selectedCircularShapes;
-		private A.HKJ createScanImageVM;
+		private A.IScanProjectContext createScanImageVM;
 
-		internal PercOptimizeAction(A.HKJ createScanImageVM)
+		internal PercOptimizeAction(A.IScanProjectContext createScanImageVM)
 		{
 			this.createScanImageVM = createScanImageVM;
 

@@ -24,7 +24,7 @@ namespace ScanMaster.PropertyViewer
         /// Both sub-view-models get this instance as their owner, so they exist before Initialize
         /// runs and keep their identity for the life of the dialog.
         /// </summary>
-        public ArrayCreatingDlgVM(HKJ host)
+        public ArrayCreatingDlgVM(IScanProjectContext host)
         {
             PolarArrayVM = new CEK(host, ROK.A(98955) != 0, this);
             RectangularArrayVM = new RectangularArrayPageVM(host, ROK.A(98959) != 0, this);

@@ -138,7 +138,7 @@ namespace ScanMaster.UndoRedo
         /// Refreshes serial numbering state when the change toggled the dynamic flag or when either
         /// state uses serialization support. A null project skips the refresh.
         /// </summary>
-        private void RefreshGeneratorLocalExportPaths(A.HKJ scanProject)
+        private void RefreshGeneratorLocalExportPaths(A.IScanProjectContext scanProject)
         {
             IxtadorBarcode prevBarcode = null;
             IxtadorBarcode newBarcode = null;
@@ -181,7 +181,7 @@ namespace ScanMaster.UndoRedo
         /// <param name="undoRedoInfoProvider">The carrier of undoRedo information that might be particular to the application</param>
         public void Undo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            A.HKJ scanProject = null;
+            A.IScanProjectContext scanProject = null;
             IxtadorLayer layer = null;
             try
             {
@@ -191,7 +191,7 @@ namespace ScanMaster.UndoRedo
                 if (referenceMappingInvalid)
                 {
                     referenceMappingInvalid = false;
-                    scanProject = (A.HKJ)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
+                    scanProject = (A.IScanProjectContext)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
                     // The layer and shape indices must still point at the same shape in the
                     // reloaded document; a removed or reordered shape gives the wrong shape or an
                     // index exception.
@@ -221,7 +221,7 @@ namespace ScanMaster.UndoRedo
         /// <param name="undoRedoInfoProvider">The carrier of undoRedo information that might be particular to the application</param>
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            A.HKJ scanProject = null;
+            A.IScanProjectContext scanProject = null;
             IxtadorLayer layer = null;
             try
             {
@@ -229,7 +229,7 @@ namespace ScanMaster.UndoRedo
                 if (referenceMappingInvalid)
                 {
                     referenceMappingInvalid = false;
-                    scanProject = (A.HKJ)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
+                    scanProject = (A.IScanProjectContext)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
                     layer = ((ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).LayerList[layerIndex];
                     this.changedShape = layer.ShapeList[shapeIndex];
 

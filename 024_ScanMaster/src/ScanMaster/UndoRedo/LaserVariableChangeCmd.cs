@@ -53,7 +53,7 @@ namespace ScanMaster.UndoRedo
         {
             // The target is looked up before the state check; a missing or wrongly typed target
             // throws here.
-            HKJ scanProject = (HKJ)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
+            IScanProjectContext scanProject = (IScanProjectContext)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
 
             if (isFirstDone)
                 return;
@@ -106,7 +106,7 @@ namespace ScanMaster.UndoRedo
 
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            HKJ scanProject = (HKJ)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
+            IScanProjectContext scanProject = (IScanProjectContext)undoRedoInfoProvider.GetTargetById(undoRedoTargetId);
 
             if (!isFirstDone)
                 return;

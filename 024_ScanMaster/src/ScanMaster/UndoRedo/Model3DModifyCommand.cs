@@ -287,7 +287,7 @@ namespace ScanMaster.UndoRedo
         public void Undo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
             // get the document from the target id to find the fitting shape
-            A.HKJ project = null; // TP-DNA015668
+            A.IScanProjectContext project = null; // TP-DNA015668
 
             // object needs to be resetted after usage for serialization, but it is needed after deserialization for the
             // associative path text options
@@ -309,7 +309,7 @@ namespace ScanMaster.UndoRedo
                     // The project is only resolved on this remapping path, so on a command that
                     // was never stored project stays null and the serial number state update below
                     // does nothing.
-                    project = (A.HKJ)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
+                    project = (A.IScanProjectContext)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
 
                     // get layer first.          
                     layer =
@@ -360,7 +360,7 @@ namespace ScanMaster.UndoRedo
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
             // get the document from the target id to find the fitting shape
-            A.HKJ project = null; // TP-DNA015668
+            A.IScanProjectContext project = null; // TP-DNA015668
 
             IxtadorLayer layer = null;
             Boolean associativity = false;
@@ -375,7 +375,7 @@ namespace ScanMaster.UndoRedo
                     //obtaining target type is document.
                     referenceMappingInvalid = false;
 
-                    project = (A.HKJ)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
+                    project = (A.IScanProjectContext)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
 
                     // get layer first.          
                     layer =
@@ -453,7 +453,7 @@ namespace ScanMaster.UndoRedo
         /// Updates SMX global serialization state.
         /// </summary>
         /// <param name="project">Scan project instance owning the document.</param>
-        private void UpdateSMXGlobalSerializationState(A.HKJ project)
+        private void UpdateSMXGlobalSerializationState(A.IScanProjectContext project)
         {
             IxtadorPathText beforeShape = null;
             IxtadorPathText afterShape = null;
@@ -672,7 +672,7 @@ namespace ScanMaster.UndoRedo
         /// Updates SMX global serialization state.
         /// </summary>
         /// <param name="project">Scan project instance owning the document.</param>
-        private void UpdateSMXGlobalSerializationState(A.HKJ project)
+        private void UpdateSMXGlobalSerializationState(A.IScanProjectContext project)
         {
             IxtadorText beforeText = null;
             IxtadorText afterText = null;
@@ -714,7 +714,7 @@ namespace ScanMaster.UndoRedo
         /// <param name="undoRedoInfoProvider">Reference to IUndoRedoInfoProvider implemented object.</param>
         public void Undo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            A.HKJ project = null;
+            A.IScanProjectContext project = null;
 
             IxtadorLayer layer=null;
 
@@ -727,7 +727,7 @@ namespace ScanMaster.UndoRedo
                     //obtaining target type is document.
                     referenceMappingInvalid = false;
 
-                    project = (A.HKJ)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
+                    project = (A.IScanProjectContext)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
 
                     // get layer first.          
                     layer =
@@ -765,7 +765,7 @@ namespace ScanMaster.UndoRedo
         /// <param name="undoRedoInfoProvider">Reference to IUndoRedoInfoProvider implemented object.</param>
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            A.HKJ project=null;
+            A.IScanProjectContext project=null;
 
             IxtadorLayer layer=null;
 
@@ -776,7 +776,7 @@ namespace ScanMaster.UndoRedo
                     //obtaining target type is document.
                     referenceMappingInvalid = false;
 
-                    project = (A.HKJ)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
+                    project = (A.IScanProjectContext)undoRedoInfoProvider.GetTargetById(undoRedoScanProjectId);
 
                     // get layer first.          
                     layer =

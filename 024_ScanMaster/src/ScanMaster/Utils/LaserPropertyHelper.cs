@@ -39,7 +39,7 @@ namespace ScanMaster.Utils
 			}
 		}
 
-		private static LaserProperties GetLayerLaserProperties(string key, bool useMapping, Dictionary<string, LaserToolMapDetails> mapping, IList<LaserVariable> variables, Unit unit, HKJ context)
+		private static LaserProperties GetLayerLaserProperties(string key, bool useMapping, Dictionary<string, LaserToolMapDetails> mapping, IList<LaserVariable> variables, Unit unit, IScanProjectContext context)
 		{
 			LaserProperties properties = default(LaserProperties);
 			string recipeName = default(string), mappedRecipe = default(string), defaultKey = default(string), defaultRecipe = default(string);
@@ -111,7 +111,7 @@ namespace ScanMaster.Utils
             }
         }
 
-		private static LaserProperties LoadLaserRecipe(string recipeName, IList<LaserVariable> variables, Unit unit, HKJ context)
+		private static LaserProperties LoadLaserRecipe(string recipeName, IList<LaserVariable> variables, Unit unit, IScanProjectContext context)
 		{
             LaserProperties properties = default(LaserProperties);
             string fileName = default(string), filePath = default(string);
@@ -407,7 +407,7 @@ namespace ScanMaster.Utils
             }
         }
 
-		private static HatchProfile GetLayerHatchProfile(string key, bool useMapping, Dictionary<string, LaserToolMapDetails> mapping, IList<LaserVariable> variables, Unit unit, HKJ context)
+		private static HatchProfile GetLayerHatchProfile(string key, bool useMapping, Dictionary<string, LaserToolMapDetails> mapping, IList<LaserVariable> variables, Unit unit, IScanProjectContext context)
 		{
             HatchProfile result = default(HatchProfile);
             string recipeName = default(string), mappedRecipe = default(string), defaultKey = default(string), defaultRecipe = default(string);
@@ -503,7 +503,7 @@ namespace ScanMaster.Utils
 		/// laser variable. A layer whose recipe cannot be resolved is still passed to
 		/// SetLaserProperties, with null properties.
 		/// </summary>
-		public static void ApplyLaserRecipes(ShapeDocument document, string mappingName, Dictionary<string, LaserToolMapDetails> mapping, LaserToolMapMode mapMode, Unit unit, HKJ context)
+		public static void ApplyLaserRecipes(ShapeDocument document, string mappingName, Dictionary<string, LaserToolMapDetails> mapping, LaserToolMapMode mapMode, Unit unit, IScanProjectContext context)
 		{
             bool useMapping = default(bool);
             List<LaserVariable> variables = default(List<LaserVariable>);
@@ -612,7 +612,7 @@ namespace ScanMaster.Utils
 		/// Each hatch created is added both to its layer's shape list and to the returned list.
 		/// Running this twice on one document therefore adds a second hatch to the same layers.
 		/// </summary>
-		public static IList<IxtadorHatch> CreateHatches(ShapeDocument document, string mappingName, Dictionary<string, LaserToolMapDetails> mapping, LaserToolMapMode mapMode, Unit unit, HKJ context)
+		public static IList<IxtadorHatch> CreateHatches(ShapeDocument document, string mappingName, Dictionary<string, LaserToolMapDetails> mapping, LaserToolMapMode mapMode, Unit unit, IScanProjectContext context)
 		{
             List<IxtadorHatch> hatches = default(List<IxtadorHatch>);
             bool useMapping = default(bool);

@@ -1708,7 +1708,7 @@ namespace ScanMaster.ViewModel
         /// Returns false as soon as any shape on a visible layer fails the dynamic-variable check.
         /// No image, or no visible shapes, gives true.
         /// </summary>
-        public override bool IsLaserMarkingExecutionModeTypeEnabled(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
+        public override bool IsLaserMarkingExecutionModeTypeEnabled(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection)
         {
             bool isAllShapeDynamic = true;
             if (ScanImage != null)
@@ -1734,7 +1734,7 @@ namespace ScanMaster.ViewModel
         /// <summary>
         /// Same check over the selected shapes. An empty selection gives true.
         /// </summary>
-        public override bool AreShapesSelectedForLaserMarkingExecutionType(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
+        public override bool AreShapesSelectedForLaserMarkingExecutionType(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection)
         {
             bool isAllShapeDynamic = true;
             if (Canvas.SelectedShapes != null)
@@ -1750,12 +1750,12 @@ namespace ScanMaster.ViewModel
             }
             return isAllShapeDynamic;
         }
-        public override IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
+        public override IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection)
         {
             return ScanImage.ShapeDocument.DocumentBoundingBox;
         }
 
-        public override IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag)
+        public override IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag)
         {
             return ScanImage.ShapeDocument.GetDocumentBoundingBoxWithoutShapeFlags(IxtadorShapeFlags.None);
         }
@@ -1765,7 +1765,7 @@ namespace ScanMaster.ViewModel
         /// when nothing is selected. For example, boxes from 0,0 to 5,5 and from 3,2 to 9,4 give
         /// 0,0 to 9,5.
         /// </summary>
-        public override IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
+        public override IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection)
         {
             if (Canvas.SelectedShapes.Count > 0)
             {
@@ -1811,7 +1811,7 @@ namespace ScanMaster.ViewModel
         /// Same union, but shapes with any of the given flags do not widen it. The seed still comes
         /// from the first selected shape.
         /// </summary>
-        public override IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlags)
+        public override IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlags)
         {
             
             if (Canvas.SelectedShapes.Count > 0)
@@ -1857,12 +1857,12 @@ namespace ScanMaster.ViewModel
             }
         }
 
-        public override Unit RetrieveShapeDocumentUnit(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
+        public override Unit RetrieveShapeDocumentUnit(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection)
         {
             return Canvas.Document.Units;
         }
 
-        public override Unit RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
+        public override Unit RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection)
         {
             return Canvas.Document.Units;
         }
@@ -1871,7 +1871,7 @@ namespace ScanMaster.ViewModel
         /// Adds this image as a vector image to the scan document plus a script chunk for it. When
         /// marking is disabled, it only informs the user.
         /// </summary>
-        public override void WriteMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
+        public override void WriteMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection)
         {
             ScanImage scanImage = ScanImage;
 
@@ -1895,7 +1895,7 @@ namespace ScanMaster.ViewModel
         /// Builds the vector image from the selected canvas shapes only, with the same project
         /// settings as the whole-image path.
         /// </summary>
-        public override void WriteMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
+        public override void WriteMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection)
         {
             Unit unit = Canvas.Document.Units;
             DistanceUnit distanceUnit = ScanMaster.PropertyViewer.ShapePropertyUtil.GetDistanceUnit(unit.UnitType);
@@ -1917,7 +1917,7 @@ namespace ScanMaster.ViewModel
         /// to 50,50 in the project default unit, widened to take in the image bounds. For example,
         /// an image spanning 10,10 to 80,30 gives a rectangle from 0,0 to 80,50.
         /// </summary>
-        public override void WriteArrowMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
+        public override void WriteArrowMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection)
         {
             const float dotSize = 10;
             const float outlineThickness = 4;
@@ -1966,7 +1966,7 @@ namespace ScanMaster.ViewModel
         /// Same alignment outline as the overload above, but the image bounds leave out shapes that
         /// carry any of the given flags.
         /// </summary>
-        public override void WriteArrowMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag)
+        public override void WriteArrowMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag)
         {
             const float dotSize = 10;
             const float outlineThickness = 4;
@@ -2010,7 +2010,7 @@ namespace ScanMaster.ViewModel
         /// Alignment outline for the selected shapes only. Shape bounds come back in document
         /// units, so the merged box is scaled into the project default unit afterwards.
         /// </summary>
-        public override void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection)
+        public override void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection)
         {
             const float dotSize = 10;
             const float outlineThickness = 4;
@@ -2065,7 +2065,7 @@ namespace ScanMaster.ViewModel
         /// <summary>
         /// Same as the overload above, but skips selected shapes that carry any of the given flags.
         /// </summary>
-        public override void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag)
+        public override void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag)
         {
             const float dotSize = 10;
             const float outlineThickness = 4;
@@ -2196,33 +2196,33 @@ namespace ScanMaster.ViewModel
 
         public abstract LaserMarkExecutionModeCapable GetLaserMarkingExecutionModeTypeCapability();
 
-        public abstract bool IsLaserMarkingExecutionModeTypeEnabled(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
+        public abstract bool IsLaserMarkingExecutionModeTypeEnabled(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection);
 
-        public abstract bool AreShapesSelectedForLaserMarkingExecutionType(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
+        public abstract bool AreShapesSelectedForLaserMarkingExecutionType(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection);
 
-        public abstract IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
+        public abstract IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection);
 
-        public abstract IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag);
+        public abstract IxtadorRectangle RetrieveMarkingArea(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag);
 
-        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
+        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection);
 
-        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlags);
+        public abstract IxtadorRectangle RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlags);
 
-        public abstract Unit RetrieveShapeDocumentUnit(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
+        public abstract Unit RetrieveShapeDocumentUnit(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection);
 
-        public abstract Unit RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
+        public abstract Unit RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection);
 
-        public abstract void WriteMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
+        public abstract void WriteMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection);
 
-        public abstract void WriteMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
+        public abstract void WriteMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection);
 
-        public abstract void WriteArrowMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
+        public abstract void WriteArrowMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection);
 
-        public abstract void WriteArrowMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag);
+        public abstract void WriteArrowMarkScripting(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag);
 
-        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection);
+        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection);
 
-        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, HKJ currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag);
+        public abstract void WriteArrowMarkScriptingForSelectedShapes(ScanDocument scanDoc, ITwoDScanProjectService boundaryInfoType, IScanProjectContext currentLaserMarkingModeTypeSelection, IxtadorShapeFlags shapeFlag);
 
         /// <summary>
         /// The editor became the active one: it reads the settings that may have changed meanwhile.
@@ -2275,33 +2275,33 @@ namespace ScanMaster.ViewModel
 
         // The scan document builder (ScanDocumentBuilder) marks the active image in batch mode (the whole image)
         // and job mode (its selected shapes) through IMarkableEditor.
-        bool IMarkableEditor.IsLaserMarkingExecutionModeTypeEnabled(ITwoDScanProjectService scanMode, HKJ services) => IsLaserMarkingExecutionModeTypeEnabled(scanMode, services);
+        bool IMarkableEditor.IsLaserMarkingExecutionModeTypeEnabled(ITwoDScanProjectService scanMode, IScanProjectContext services) => IsLaserMarkingExecutionModeTypeEnabled(scanMode, services);
 
-        bool IMarkableEditor.AreShapesSelectedForLaserMarkingExecutionType(ITwoDScanProjectService scanMode, HKJ services) => AreShapesSelectedForLaserMarkingExecutionType(scanMode, services);
+        bool IMarkableEditor.AreShapesSelectedForLaserMarkingExecutionType(ITwoDScanProjectService scanMode, IScanProjectContext services) => AreShapesSelectedForLaserMarkingExecutionType(scanMode, services);
 
-        IxtadorRectangle IMarkableEditor.RetrieveMarkingArea(ITwoDScanProjectService scanMode, HKJ services) => RetrieveMarkingArea(scanMode, services);
+        IxtadorRectangle IMarkableEditor.RetrieveMarkingArea(ITwoDScanProjectService scanMode, IScanProjectContext services) => RetrieveMarkingArea(scanMode, services);
 
-        IxtadorRectangle IMarkableEditor.RetrieveMarkingArea(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => RetrieveMarkingArea(scanMode, services, flags);
+        IxtadorRectangle IMarkableEditor.RetrieveMarkingArea(ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags) => RetrieveMarkingArea(scanMode, services, flags);
 
-        IxtadorRectangle IMarkableEditor.RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, HKJ services) => RetrieveLaserMarkingBoundingBox(scanMode, services);
+        IxtadorRectangle IMarkableEditor.RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, IScanProjectContext services) => RetrieveLaserMarkingBoundingBox(scanMode, services);
 
-        IxtadorRectangle IMarkableEditor.RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => RetrieveLaserMarkingBoundingBox(scanMode, services, flags);
+        IxtadorRectangle IMarkableEditor.RetrieveLaserMarkingBoundingBox(ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags) => RetrieveLaserMarkingBoundingBox(scanMode, services, flags);
 
-        Unit IMarkableEditor.RetrieveShapeDocumentUnit(ITwoDScanProjectService scanMode, HKJ services) => RetrieveShapeDocumentUnit(scanMode, services);
+        Unit IMarkableEditor.RetrieveShapeDocumentUnit(ITwoDScanProjectService scanMode, IScanProjectContext services) => RetrieveShapeDocumentUnit(scanMode, services);
 
-        Unit IMarkableEditor.RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService scanMode, HKJ services) => RetrieveLaserMarkingBoundingBoxUnit(scanMode, services);
+        Unit IMarkableEditor.RetrieveLaserMarkingBoundingBoxUnit(ITwoDScanProjectService scanMode, IScanProjectContext services) => RetrieveLaserMarkingBoundingBoxUnit(scanMode, services);
 
-        void IMarkableEditor.WriteMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteMarkScripting(document, scanMode, services);
+        void IMarkableEditor.WriteMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services) => WriteMarkScripting(document, scanMode, services);
 
-        void IMarkableEditor.WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteArrowMarkScripting(document, scanMode, services);
+        void IMarkableEditor.WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services) => WriteArrowMarkScripting(document, scanMode, services);
 
-        void IMarkableEditor.WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => WriteArrowMarkScripting(document, scanMode, services, flags);
+        void IMarkableEditor.WriteArrowMarkScripting(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags) => WriteArrowMarkScripting(document, scanMode, services, flags);
 
-        void IMarkableEditor.WriteMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteMarkScriptingForSelectedShapes(document, scanMode, services);
+        void IMarkableEditor.WriteMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services) => WriteMarkScriptingForSelectedShapes(document, scanMode, services);
 
-        void IMarkableEditor.WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services) => WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services);
+        void IMarkableEditor.WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services) => WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services);
 
-        void IMarkableEditor.WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, HKJ services, IxtadorShapeFlags flags) => WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services, flags);
+        void IMarkableEditor.WriteArrowMarkScriptingForSelectedShapes(ScanDocument document, ITwoDScanProjectService scanMode, IScanProjectContext services, IxtadorShapeFlags flags) => WriteArrowMarkScriptingForSelectedShapes(document, scanMode, services, flags);
     }
 
     /// <summary>

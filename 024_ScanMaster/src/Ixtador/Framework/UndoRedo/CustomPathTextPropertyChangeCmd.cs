@@ -114,7 +114,7 @@ namespace Ixtador.Framework.UndoRedo
         /// Refreshes the serial number variable states when IsDynamic differs between the two
         /// states or either state supports serialization. Does nothing when scanProject is null.
         /// </summary>
-        private void UpdateTextStates(A.HKJ scanProject)
+        private void UpdateTextStates(A.IScanProjectContext scanProject)
         {
             IxtadorPathText stateBeforeChange, stateAfterChange;
             TextProperties textPropertiesBefore, textPropertiesAfter;
@@ -143,7 +143,7 @@ namespace Ixtador.Framework.UndoRedo
 
         public void Undo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            A.HKJ scanProject = null;
+            A.IScanProjectContext scanProject = null;
             IxtadorLayer layer = null;
 
             bool associativityState = false;
@@ -153,7 +153,7 @@ namespace Ixtador.Framework.UndoRedo
             {
                 referenceMappingInvalid = false;
 
-                scanProject = (A.HKJ)undoRedoInfoProvider.GetTargetById(this.undoRedoScanProjectId);
+                scanProject = (A.IScanProjectContext)undoRedoInfoProvider.GetTargetById(this.undoRedoScanProjectId);
                 layer = ((ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).LayerList[layerIndex];
                 changedShape = (IxtadorPathText)layer.ShapeList[shapeIndex];
 
@@ -180,7 +180,7 @@ namespace Ixtador.Framework.UndoRedo
 
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            A.HKJ scanProject = null;
+            A.IScanProjectContext scanProject = null;
             IxtadorLayer layer = null;
 
             bool associativityState = false;
@@ -191,7 +191,7 @@ namespace Ixtador.Framework.UndoRedo
             {
                 referenceMappingInvalid = false;
 
-                scanProject = (A.HKJ)undoRedoInfoProvider.GetTargetById(this.undoRedoScanProjectId);
+                scanProject = (A.IScanProjectContext)undoRedoInfoProvider.GetTargetById(this.undoRedoScanProjectId);
                 layer = ((ShapeDocument)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).LayerList[layerIndex];
                 changedShape = (IxtadorPathText)layer.ShapeList[shapeIndex];
 

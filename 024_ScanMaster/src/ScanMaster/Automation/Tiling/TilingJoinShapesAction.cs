@@ -14,7 +14,7 @@ using ScanMaster.Data.Util;
 
 using ScanMaster.PropertyViewer;
 using TilingControlManager = global::A.PartSizeTilingPanelVM;
-using TilingAutomationViewModel = global::A.HKJ;
+using TilingAutomationViewModel = global::A.IScanProjectContext;
 
 namespace ScanMaster.Automation.Tiling
 {

@@ -20,7 +20,7 @@ using ErrorReporter = global::A.QPK;
 using ShapePathHelper = global::A.ShapeGeometryUtil;
 using TilingCellDocumentBuilder = global::A.TilingCellDocumentBuilder;
 using TilingEditContext = global::A.PartSizeTilingPanelVM;
-using TilingCellSettings = global::A.HKJ;
+using TilingCellSettings = global::A.IScanProjectContext;
 
 namespace ScanMaster.Automation.Tiling
 {

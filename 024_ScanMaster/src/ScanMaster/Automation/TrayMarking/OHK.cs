@@ -103,7 +103,7 @@ namespace ScanMaster.Automation.TrayMarking
         /// matching project image are ignored, and each shape is created in the project's default
         /// unit.
         /// </summary>
-        public static IList<IxtadorShape> GetAssignedScanImageShapes(this CellBase cell, global::A.HKJ data, TrayMarkingAutomationObject settings)
+        public static IList<IxtadorShape> GetAssignedScanImageShapes(this CellBase cell, global::A.IScanProjectContext data, TrayMarkingAutomationObject settings)
         {
             var shapes = new List<IxtadorShape>();
 
@@ -132,7 +132,7 @@ namespace ScanMaster.Automation.TrayMarking
         /// <param name="trayColumn"></param>
         /// <param name="addSequenceNumber"></param>
         /// <returns></returns>
-        public static SentinelArguments GetMarkingAlgorithmShape(this CellBase cell, global::A.HKJ automationProcessor,
+        public static SentinelArguments GetMarkingAlgorithmShape(this CellBase cell, global::A.IScanProjectContext automationProcessor,
                                                                  TrayMarkingAutomationObject settings, float cellDepth, TrayRow trayRow, TrayColumn trayColumn, bool addSequenceNumber)
         {
             // Any type other than Rectangular is treated as circular. A cell whose runtime type
@@ -145,7 +145,7 @@ namespace ScanMaster.Automation.TrayMarking
                                                                          trayRow, trayColumn, addSequenceNumber);
         }
 
-        private static SentinelArguments GetCircularMarkingAlgorithmShape(this CircularCell cell, global::A.HKJ automationProcessor,
+        private static SentinelArguments GetCircularMarkingAlgorithmShape(this CircularCell cell, global::A.IScanProjectContext automationProcessor,
                                                                   TrayMarkingAutomationObject settings, float cellDepth, TrayRow trayRow, TrayColumn trayColumn, bool addSequenceNumber)
         {
             // Cell rotation is its own Angle plus the tray-level cellDepth; the artwork, the cross
@@ -288,14 +288,14 @@ namespace ScanMaster.Automation.TrayMarking
         /// arguments associated with the corresponding cell
         /// </summary>
         /// <param name="cell">Cell to find properties for</param>
-        /// <param name="automationProcessor"><see cref="global::A.HKJ"/></param>
+        /// <param name="automationProcessor"><see cref="global::A.IScanProjectContext"/></param>
         /// <param name="settings"><see cref="TrayMarkingAutomationObject"/></param>
         /// <param name="cellDepth"></param>
         /// <param name="trayRow"><see cref="TrayRow"/> (Repeat entry)</param>
         /// <param name="trayColumn"><see cref="TrayColumn"/> (Repeat entry)</param>
         /// <param name="addSequenceNumber">True if it should find sequence number, false otherwise</param>
         /// <returns></returns>
-        private static SentinelArguments GetRectangleMarkingAlgorithmShape(this RectangularCell cell, global::A.HKJ automationProcessor,
+        private static SentinelArguments GetRectangleMarkingAlgorithmShape(this RectangularCell cell, global::A.IScanProjectContext automationProcessor,
                                                                         TrayMarkingAutomationObject settings, float cellDepth, TrayRow trayRow, TrayColumn trayColumn, bool addSequenceNumber)
         {
             // The rectangle corners are built axis-aligned around centerPoint and then rotated by

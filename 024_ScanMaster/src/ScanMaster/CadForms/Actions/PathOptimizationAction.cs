@@ -55,7 +55,7 @@ namespace ScanMaster.CadForms.Actions
     private IList<IxtadorShape> _SelectedList;
 
     /// <summary>Main form hosting the active editor</summary>
-    private HKJ _MainForm;
+    private IScanProjectContext _MainForm;
 
     /// <summary>Laser properties of the active scan image</summary>
     private LaserProperties _LaserProperties;
@@ -72,7 +72,7 @@ namespace ScanMaster.CadForms.Actions
 
     /// <summary>Create the path optimization action</summary>
     /// <param name="mainForm">Main form hosting the active editor</param>
-    public PathOptimizationAction(HKJ mainForm)
+    public PathOptimizationAction(IScanProjectContext mainForm)
     {
       // Local Declarations
       ScanImageVM editor;

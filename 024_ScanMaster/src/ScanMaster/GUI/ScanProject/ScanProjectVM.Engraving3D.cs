@@ -1682,12 +1682,12 @@ namespace ScanMaster.GUI.ScanProject
         #endregion
         #region Command stuff
 
-        public override Unit RetrieveShapeDocumentUnit( ITwoDScanProjectService classificationType, HKJ items )
+        public override Unit RetrieveShapeDocumentUnit( ITwoDScanProjectService classificationType, IScanProjectContext items )
         {
             return this.ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
         }
 
-        public override Ixtador.Framework.Shapes.IxtadorRectangle RetrieveMarkingArea( ITwoDScanProjectService classificationType, HKJ items )
+        public override Ixtador.Framework.Shapes.IxtadorRectangle RetrieveMarkingArea( ITwoDScanProjectService classificationType, IScanProjectContext items )
         {
             IxtadorRectangle retRect = null;
 
@@ -1728,12 +1728,12 @@ namespace ScanMaster.GUI.ScanProject
             return retRect;
         }
 
-        public override IxtadorRectangle RetrieveMarkingArea( ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
+        public override IxtadorRectangle RetrieveMarkingArea( ITwoDScanProjectService classificationType, IScanProjectContext items, IxtadorShapeFlags flags )
         {
             return this.RetrieveMarkingArea( classificationType, items );
         }
 
-        public override Ixtador.Framework.Shapes.IxtadorRectangle RetrieveLaserMarkingBoundingBox( ITwoDScanProjectService classificationType, HKJ items )
+        public override Ixtador.Framework.Shapes.IxtadorRectangle RetrieveLaserMarkingBoundingBox( ITwoDScanProjectService classificationType, IScanProjectContext items )
         {
             IxtadorRectangle retRect = null;
             if( this.PropertyPage is EngravingSectionVM )
@@ -1758,17 +1758,17 @@ namespace ScanMaster.GUI.ScanProject
             return retRect;
         }
 
-        public override IxtadorRectangle RetrieveLaserMarkingBoundingBox( ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
+        public override IxtadorRectangle RetrieveLaserMarkingBoundingBox( ITwoDScanProjectService classificationType, IScanProjectContext items, IxtadorShapeFlags flags )
         {
             return this.RetrieveLaserMarkingBoundingBox( classificationType, items );
         }
 
-        public override Unit RetrieveLaserMarkingBoundingBoxUnit( ITwoDScanProjectService classificationType, HKJ items )
+        public override Unit RetrieveLaserMarkingBoundingBoxUnit( ITwoDScanProjectService classificationType, IScanProjectContext items )
         {
             return this.ScanProjectServices.ScanProject.ProjectSettings.DefaultUnit;
         }
 
-        public override void WriteProjectMarking( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
+        public override void WriteProjectMarking( ScanDocument scanDocument, ITwoDScanProjectService classificationType, IScanProjectContext items )
         {
             DistanceUnit distanceUnit;
             string script;
@@ -1800,14 +1800,14 @@ namespace ScanMaster.GUI.ScanProject
             script = GenerateScript();
             scanDocument.Scripts.Add( new ScanningScriptChunk( this.Name + Resources.Strings_Script.ScriptFileExtension, script ) );
         }
-        public override void WriteMarkScripting( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
+        public override void WriteMarkScripting( ScanDocument scanDocument, ITwoDScanProjectService classificationType, IScanProjectContext items )
         {
             this.WriteProjectMarking( scanDocument, classificationType, items );
             scanDocument.Scripts.Add( new ScanningScriptChunk( Resources.Strings_Script.Main,
                     string.Format( System.Globalization.CultureInfo.InvariantCulture, Resources.Strings_Script.RunInvokationFormat, this.Name ) ) );
         }
 
-        public override void WriteArrowMarkScripting( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
+        public override void WriteArrowMarkScripting( ScanDocument scanDocument, ITwoDScanProjectService classificationType, IScanProjectContext items )
         {
             DistanceUnit distanceUnit;
             Unit currentUnit = this.RetrieveShapeDocumentUnit( classificationType, items );
@@ -1831,12 +1831,12 @@ namespace ScanMaster.GUI.ScanProject
             alignV.AddPolyline( pl );
         }
 
-        public override void WriteArrowMarkScripting( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
+        public override void WriteArrowMarkScripting( ScanDocument scanDocument, ITwoDScanProjectService classificationType, IScanProjectContext items, IxtadorShapeFlags flags )
         {
             this.WriteArrowMarkScripting( scanDocument, classificationType, items );
         }
 
-        public override void WriteMarkScriptingForSelectedShapes( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
+        public override void WriteMarkScriptingForSelectedShapes( ScanDocument scanDocument, ITwoDScanProjectService classificationType, IScanProjectContext items )
         {
             DistanceUnit distanceUnit;
             string script;
@@ -1918,7 +1918,7 @@ namespace ScanMaster.GUI.ScanProject
             }
         }
 
-        public override void WriteArrowMarkScriptingForSelectedShapes( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items )
+        public override void WriteArrowMarkScriptingForSelectedShapes( ScanDocument scanDocument, ITwoDScanProjectService classificationType, IScanProjectContext items )
         {
             DistanceUnit distanceUnit;
             Unit currentUnit = this.RetrieveShapeDocumentUnit( classificationType, items );
@@ -1939,7 +1939,7 @@ namespace ScanMaster.GUI.ScanProject
             pl.Add( new Point3D( rectBExtents.LowerLeftPoint.X, rectBExtents.LowerLeftPoint.Y, rectBExtents.LowerLeftPoint.Z ) );
             alignV.AddPolyline( pl );
         }
-        public override void WriteArrowMarkScriptingForSelectedShapes( ScanDocument scanDocument, ITwoDScanProjectService classificationType, HKJ items, IxtadorShapeFlags flags )
+        public override void WriteArrowMarkScriptingForSelectedShapes( ScanDocument scanDocument, ITwoDScanProjectService classificationType, IScanProjectContext items, IxtadorShapeFlags flags )
         {
             WriteArrowMarkScriptingForSelectedShapes( scanDocument, classificationType, items );
         }

@@ -28,7 +28,7 @@ namespace ScanMaster.Plugin.Action
         //dialog 
         BarcodeDialogVM m_barcodeInsertDialog;
         // the project, whose settings and variables the barcode dialog reads
-        HKJ m_context;
+        IScanProjectContext m_context;
 
         /// <summary>
         /// NONE is the state before or after a cancelled dialog. INSERT_POINT_GETTING is the state
@@ -44,7 +44,7 @@ namespace ScanMaster.Plugin.Action
         event EventHandler<ActionResultEventArgs> m_ActionCompleted;
         #endregion
 
-        public BarcodeInsertAction(HKJ context)
+        public BarcodeInsertAction(IScanProjectContext context)
         {
             this.m_context = context;
         }

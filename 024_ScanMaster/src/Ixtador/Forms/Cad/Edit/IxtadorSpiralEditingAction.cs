@@ -50,7 +50,7 @@ namespace Ixtador.Forms.Cad.Edit
         
         private float m_rotationAngle;
 
-        private A.HKJ mViewInfo;
+        private A.IScanProjectContext mViewInfo;
 
         private IxtadorPoint[] m_hotspots;
 
@@ -80,7 +80,7 @@ namespace Ixtador.Forms.Cad.Edit
         /// </summary>
         /// <param name="shape">Spiral shape.</param>
         /// <param name="info">Spiral information</param>
-        public IxtadorSpiralEditingAction(IxtadorSpiral shape, A.HKJ info)
+        public IxtadorSpiralEditingAction(IxtadorSpiral shape, A.IScanProjectContext info)
         {
             m_spiral = shape;
             m_newSpiral = (IxtadorSpiral)m_spiral.Clone();

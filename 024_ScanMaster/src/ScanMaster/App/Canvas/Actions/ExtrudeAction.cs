@@ -22,10 +22,10 @@ namespace ScanMaster.App.Canvas.Actions
     {
         #region fields
         IActionReceiver _actReceiver;
-        HKJ _scanOperationViewModelToUpdate;
+        IScanProjectContext _scanOperationViewModelToUpdate;
         #endregion
         #region constructors
-        public ExtrudeAction(HKJ scanOperationViewModelToUpdate)
+        public ExtrudeAction(IScanProjectContext scanOperationViewModelToUpdate)
         {
             _scanOperationViewModelToUpdate = scanOperationViewModelToUpdate;
         }

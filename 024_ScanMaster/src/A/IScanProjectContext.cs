@@ -7,7 +7,7 @@ namespace A
     /// The services a scan project gives its editors and actions: the session (ISessionContext)
     /// and the project's view model, with the requests the editors send to it.
     /// </summary>
-    internal interface HKJ : ISessionContext
+    internal interface IScanProjectContext : ISessionContext
     {
         /// <summary>
         /// The project's view model (editors, images, models, marking processes).

@@ -79,7 +79,7 @@ namespace A
 
         ISurfaceMarkingImageServices SurfaceMarkingProcessServices { get; }
 
-        HKJ ScanProjectServices { get; }
+        IScanProjectContext ScanProjectServices { get; }
 
         ScanMaster.ViewModel.ScanImageVM AssociatedScanImageVM { get; }
     }
