@@ -227,8 +227,8 @@ namespace Tests.ScanMasterPart
             private readonly IxtadorLaserPropertyBinder binder;
             private readonly Dictionary<string, object> project = new Dictionary<string, object>
             {
-                ["get_FB"] = false, ["get_GB"] = new LaserSettings(), ["get_HB"] = Unit.Millimeters,
-                ["get_JB"] = new ProjectSettings().PolygonScanningHeadSupportData,
+                ["get_ShowModulationAsFrequency"] = false, ["get_LaserSettings"] = new LaserSettings(), ["get_CurrentUnit"] = Unit.Millimeters,
+                ["get_PolygonScanningHeadSupportData"] = new ProjectSettings().PolygonScanningHeadSupportData,
             };
 
             public Binder(IxtadorLaserPropertyBinder binder) : base(typeof(ILaserPropertyBinder)) { this.binder = binder; }
@@ -255,12 +255,12 @@ namespace Tests.ScanMasterPart
                 object result;
                 switch (call.MethodName)
                 {
-                    case "get_OB": result = Variables; break;
-                    case "SB": result = true; break;
-                    case "RB": result = AddVariable((LaserProfile)call.Args[0]); break;
-                    case "UB": result = Library(); break;
-                    case "TB": Save((LaserProperties)call.Args[0]); result = null; break;
-                    case "W": VariableEditor((Unit)call.Args[0], (LaserProperties)call.Args[1], (string)call.Args[2]); result = null; break;
+                    case "get_LaserVariables": result = Variables; break;
+                    case "CanBind": result = true; break;
+                    case "AddLaserVariable": result = AddVariable((LaserProfile)call.Args[0]); break;
+                    case "LoadMaterialLibraryEditor": result = Library(); break;
+                    case "SaveMaterialToLibraryEditor": Save((LaserProperties)call.Args[0]); result = null; break;
+                    case "UpdatePropertyPageUi": VariableEditor((Unit)call.Args[0], (LaserProperties)call.Args[1], (string)call.Args[2]); result = null; break;
                     default: result = project.TryGetValue(call.MethodName, out object value) ? value : call.MethodBase.Invoke(binder, call.Args); break;
                 }
                 return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);

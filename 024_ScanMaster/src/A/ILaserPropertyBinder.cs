@@ -24,54 +24,54 @@ namespace A
         /// <summary>
         /// Frequencies are shown instead of pulse periods.
         /// </summary>
-        bool FB { get; }
+        bool ShowModulationAsFrequency { get; }
 
-        LaserSettings GB { get; }
+        LaserSettings LaserSettings { get; }
 
-        Unit HB { get; }
+        Unit CurrentUnit { get; }
 
         /// <summary>
         /// The image's own laser properties (what shapes and layers without theirs use).
         /// </summary>
-        LaserProperties IB { get; set; }
+        LaserProperties ImageLaserProperties { get; set; }
 
-        PolygonScanningHeadSettings JB { get; }
+        PolygonScanningHeadSettings PolygonScanningHeadSupportData { get; }
 
         /// <summary>
         /// The laser variable of the selection changed.
         /// </summary>
-        void KB();
+        void LaserSettingChanged();
 
-        void LB(IxtadorShape shapeBefore, IxtadorShape shape, ShapeCompositeIndexSearcher searcher);
+        void ShapePropertyChanged(IxtadorShape shapeBefore, IxtadorShape shape, ShapeCompositeIndexSearcher searcher);
 
-        void MB(IxtadorLayer layerBefore, IxtadorLayer layer);
+        void LayerPropertyChanged(IxtadorLayer layerBefore, IxtadorLayer layer);
 
         /// <summary>
         /// The image's own laser properties changed from the given ones.
         /// </summary>
-        void NB(LaserProperties previousProperties);
+        void ImageLaserPropertiesChanged(LaserProperties previousProperties);
 
-        IEnumerable<LaserVariable> OB { get; }
+        IEnumerable<LaserVariable> LaserVariables { get; }
 
-        void PB(string commandDescription);
+        void IssueNewToken(string commandDescription);
 
-        void QB();
+        void ReturnToken();
 
-        LaserVariable RB(LaserProfile laserProfile);
+        LaserVariable AddLaserVariable(LaserProfile laserProfile);
 
-        bool SB(LaserProfile laserProfile);
+        bool CanBind(LaserProfile laserProfile);
 
-        void TB(LaserProperties laserProperties);
+        void SaveMaterialToLibraryEditor(LaserProperties laserProperties);
 
-        LaserProfile UB();
+        LaserProfile LoadMaterialLibraryEditor();
 
-        void W(Unit unit, LaserProperties laserProperties, string message);
+        void UpdatePropertyPageUi(Unit unit, LaserProperties laserProperties, string message);
 
         /// <summary>
         /// An image's raster settings changed with its laser properties.
         /// </summary>
-        void WB();
+        void ImageRasterSettingsChanged();
 
-        ILaserVariableService YB { get; }
+        ILaserVariableService LaserVariableService { get; }
     }
 }

@@ -65,7 +65,7 @@ namespace A
         {
             get
             {
-                return this.LaserPropertyBinderService.OB;
+                return this.LaserPropertyBinderService.LaserVariables;
             }
         }
 
@@ -262,7 +262,7 @@ namespace A
                         this.WE(action, value);
                         // The binder service is notified after the write, matching the order used
                         // by the other apply paths.
-                        this.LaserPropertyBinderService.KB();
+                        this.LaserPropertyBinderService.LaserSettingChanged();
                     }
                 }
             }
@@ -773,7 +773,7 @@ namespace A
         /// </summary>
         private void SetPulseWaveform(IxtadorShape shape, LaserProperties properties, int value)
         {
-            float updatedModulationFrequency = LaserPropertyUtil.GetModulationFrequencyFromPulseWaveform(value, this.LaserPropertyBinderService.GB);
+            float updatedModulationFrequency = LaserPropertyUtil.GetModulationFrequencyFromPulseWaveform(value, this.LaserPropertyBinderService.LaserSettings);
             properties.PulseWaveform = value;
             properties.ModulationFrequency = updatedModulationFrequency;
         }
@@ -784,8 +784,8 @@ namespace A
         /// </summary>
         private void SetCWMode(IxtadorShape shape, LaserProperties properties, bool value)
         {
-            int? defaultPulseWaveform = LaserPropertyUtil.GetDefaultPulseWaveform(value, this.LaserPropertyBinderService.GB);
-            float updatedModulationFrequency = LaserPropertyUtil.GetModulationFrequencyFromPulseWaveform(defaultPulseWaveform.Value, this.LaserPropertyBinderService.GB);
+            int? defaultPulseWaveform = LaserPropertyUtil.GetDefaultPulseWaveform(value, this.LaserPropertyBinderService.LaserSettings);
+            float updatedModulationFrequency = LaserPropertyUtil.GetModulationFrequencyFromPulseWaveform(defaultPulseWaveform.Value, this.LaserPropertyBinderService.LaserSettings);
             properties.PulseWaveform = defaultPulseWaveform.Value;
             properties.ModulationFrequency = updatedModulationFrequency;
         }
@@ -796,7 +796,7 @@ namespace A
         /// </summary>
         private void SetPower(IxtadorShape shape, LaserProperties properties, float value)
         {
-            if (this.LaserPropertyBinderService.GB.Config.PowerDependsOnDutyCycle)
+            if (this.LaserPropertyBinderService.LaserSettings.Config.PowerDependsOnDutyCycle)
             {
                 properties.DutyCycleOne = value;
             }
@@ -1077,7 +1077,7 @@ namespace A
         private void SetPulsePeriod(IxtadorShape shape, LaserProperties properties, float value)
         {
             properties.ModulationFrequency = ROK.esw(3764) / value;
-            ShapePropertyUtil.UpdateModulationFrequencyRelatedLaserPoperties(shape, properties, this.LaserPropertyBinderService.JB, this.LaserPropertyBinderService.ShapeDocument.Units);
+            ShapePropertyUtil.UpdateModulationFrequencyRelatedLaserPoperties(shape, properties, this.LaserPropertyBinderService.PolygonScanningHeadSupportData, this.LaserPropertyBinderService.ShapeDocument.Units);
         }
 
         /// <summary>
@@ -1088,12 +1088,12 @@ namespace A
         private void SetModulationFrequency(IxtadorShape shape, LaserProperties properties, float value)
         {
             properties.ModulationFrequency = value;
-            ShapePropertyUtil.UpdateModulationFrequencyRelatedLaserPoperties(shape, properties, this.LaserPropertyBinderService.JB, this.LaserPropertyBinderService.ShapeDocument.Units);
-            if (this.LaserPropertyBinderService.GB.Config.Display.PulseWaveformVisibility)
+            ShapePropertyUtil.UpdateModulationFrequencyRelatedLaserPoperties(shape, properties, this.LaserPropertyBinderService.PolygonScanningHeadSupportData, this.LaserPropertyBinderService.ShapeDocument.Units);
+            if (this.LaserPropertyBinderService.LaserSettings.Config.Display.PulseWaveformVisibility)
             {
                 if (ApplicationPreference.Instance.EnableReverseMappingFromFrequencyToWaveform)
                 {
-                    int updatedPulseWaveform = LaserPropertyUtil.GetUpdatedPulseWaveform(properties.PulseWaveform == ROK.A(3768), properties.ModulationFrequency, this.LaserPropertyBinderService.GB);
+                    int updatedPulseWaveform = LaserPropertyUtil.GetUpdatedPulseWaveform(properties.PulseWaveform == ROK.A(3768), properties.ModulationFrequency, this.LaserPropertyBinderService.LaserSettings);
                     if (updatedPulseWaveform >= ROK.A(3772))
                     {
                         properties.PulseWaveform = updatedPulseWaveform;
@@ -1108,8 +1108,8 @@ namespace A
         /// </summary>
         private void SetPulseWidth1(IxtadorShape shape, LaserProperties properties, float value)
         {
-            float period = ROK.esw(3776) / LaserPropertiesUtilityFunctions.CalculateModulationFrequency(shape, properties, this.LaserPropertyBinderService.JB, this.LaserPropertyBinderService.ShapeDocument.Units);
-            if (this.LaserPropertyBinderService.GB.Config.PowerDependsOnDutyCycle)
+            float period = ROK.esw(3776) / LaserPropertiesUtilityFunctions.CalculateModulationFrequency(shape, properties, this.LaserPropertyBinderService.PolygonScanningHeadSupportData, this.LaserPropertyBinderService.ShapeDocument.Units);
+            if (this.LaserPropertyBinderService.LaserSettings.Config.PowerDependsOnDutyCycle)
             {
                 properties.Power = value / period * ROK.esw(3780);
             }
@@ -1118,7 +1118,7 @@ namespace A
 
         private void SetPulseWidth2(IxtadorShape shape, LaserProperties properties, float value)
         {
-            float period = ROK.esw(3788) / LaserPropertiesUtilityFunctions.CalculateModulationFrequency(shape, properties, this.LaserPropertyBinderService.JB, this.LaserPropertyBinderService.ShapeDocument.Units);
+            float period = ROK.esw(3788) / LaserPropertiesUtilityFunctions.CalculateModulationFrequency(shape, properties, this.LaserPropertyBinderService.PolygonScanningHeadSupportData, this.LaserPropertyBinderService.ShapeDocument.Units);
             properties.DutyCycleTwo = value / period * ROK.esw(3792);
         }
 
@@ -1128,7 +1128,7 @@ namespace A
         private void SetDutyCycle1(IxtadorShape shape, LaserProperties properties, float value)
         {
             properties.DutyCycleOne = value;
-            if (this.LaserPropertyBinderService.GB.Config.PowerDependsOnDutyCycle)
+            if (this.LaserPropertyBinderService.LaserSettings.Config.PowerDependsOnDutyCycle)
             {
                 properties.Power = value;
             }
@@ -1141,13 +1141,13 @@ namespace A
 
         private void OnAfterUndo(object sender, UndoRedoEventArgs e)
         {
-            this.LaserPropertyBinderService.KB();
+            this.LaserPropertyBinderService.LaserSettingChanged();
             this.LF();
         }
 
         private void OnAfterRedo(object sender, UndoRedoEventArgs e)
         {
-            this.LaserPropertyBinderService.KB();
+            this.LaserPropertyBinderService.LaserSettingChanged();
             this.LF();
         }
 
@@ -1160,7 +1160,7 @@ namespace A
             if (this.SelectedShapes != null)
             {
                 ShapeCompositeIndexSearcher shapeCompositeIndexSearcher = new ShapeCompositeIndexSearcher(this.LaserPropertyBinderService.ShapeDocument);
-                this.LaserPropertyBinderService.PB(EMJ.UndoRedoToken_LaserPropertyExplorer_ShapeParentProretiesCheck);
+                this.LaserPropertyBinderService.IssueNewToken(EMJ.UndoRedoToken_LaserPropertyExplorer_ShapeParentProretiesCheck);
                 foreach (IxtadorShape ixtadorShape in this.SelectedShapes)
                 {
                     // The clone is taken before ApplyUseParentSettings so the undo record holds
@@ -1168,21 +1168,21 @@ namespace A
                     IxtadorShape originalShape = ixtadorShape.Clone();
                     if (this.ApplyUseParentSettings(ixtadorShape, useParentSettings, shapeCompositeIndexSearcher))
                     {
-                        this.LaserPropertyBinderService.LB(originalShape, ixtadorShape, shapeCompositeIndexSearcher);
+                        this.LaserPropertyBinderService.ShapePropertyChanged(originalShape, ixtadorShape, shapeCompositeIndexSearcher);
                     }
                 }
-                this.LaserPropertyBinderService.QB();
+                this.LaserPropertyBinderService.ReturnToken();
             }
             else if (this.SelectedLayer != null)
             {
                 // The layer copy is the undo snapshot; it must be taken before the change.
                 IxtadorLayer copyLayer = new IxtadorLayer();
                 copyLayer.Copy(this.SelectedLayer);
-                this.LaserPropertyBinderService.PB(EMJ.UndoRedoToken_LaserPropertyExplorer_LayerParentProretiesUnCheck);
+                this.LaserPropertyBinderService.IssueNewToken(EMJ.UndoRedoToken_LaserPropertyExplorer_LayerParentProretiesUnCheck);
                 bool flag = this.ApplyUseParentSettings(this.SelectedLayer, useParentSettings);
-                this.LaserPropertyBinderService.MB(copyLayer, this.SelectedLayer);
+                this.LaserPropertyBinderService.LayerPropertyChanged(copyLayer, this.SelectedLayer);
             }
-            this.LaserPropertyBinderService.KB();
+            this.LaserPropertyBinderService.LaserSettingChanged();
             this.LF();
         }
 
@@ -1203,7 +1203,7 @@ namespace A
                 else
                 {
                     CompositeIndex index = searcher.FindShapeIndex(shape);
-                    LaserProperties property = LaserPropertiesUtilityFunctions.GetLayerLaserProperties(this.LaserPropertyBinderService.ShapeDocument.LayerList[index.LayerIndex], this.LaserPropertyBinderService.IB);
+                    LaserProperties property = LaserPropertiesUtilityFunctions.GetLayerLaserProperties(this.LaserPropertyBinderService.ShapeDocument.LayerList[index.LayerIndex], this.LaserPropertyBinderService.ImageLaserProperties);
                     // A clone is stored so later edits to the shape do not change the layer's
                     // properties.
                     LaserPropertiesUtilityFunctions.SetShapeLaserProperties(shape, property.Clone());
@@ -1232,7 +1232,7 @@ namespace A
                 }
                 else
                 {
-                    LaserProperties property = LaserPropertiesUtilityFunctions.GetLayerLaserProperties(layer, this.LaserPropertyBinderService.IB);
+                    LaserProperties property = LaserPropertiesUtilityFunctions.GetLayerLaserProperties(layer, this.LaserPropertyBinderService.ImageLaserProperties);
                     LaserPropertiesUtilityFunctions.SetLayerLaserProperties(layer, property.Clone());
                 }
                 result = true;
@@ -1255,15 +1255,15 @@ namespace A
             if (this.SelectedShapes != null)
             {
                 ShapeCompositeIndexSearcher shapeCompositeIndexSearcher = new ShapeCompositeIndexSearcher(this.LaserPropertyBinderService.ShapeDocument);
-                result = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(this.SelectedShapes.First<IxtadorShape>(), shapeCompositeIndexSearcher, this.LaserPropertyBinderService.IB, this.LaserPropertyBinderService.ShapeDocument);
+                result = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(this.SelectedShapes.First<IxtadorShape>(), shapeCompositeIndexSearcher, this.LaserPropertyBinderService.ImageLaserProperties, this.LaserPropertyBinderService.ShapeDocument);
             }
             else if (this.SelectedLayer != null)
             {
-                result = LaserPropertiesUtilityFunctions.GetLayerLaserProperties(this.SelectedLayer, this.LaserPropertyBinderService.IB);
+                result = LaserPropertiesUtilityFunctions.GetLayerLaserProperties(this.SelectedLayer, this.LaserPropertyBinderService.ImageLaserProperties);
             }
             else
             {
-                result = this.LaserPropertyBinderService.IB;
+                result = this.LaserPropertyBinderService.ImageLaserProperties;
             }
             return result.Clone();
         }
@@ -1274,7 +1274,7 @@ namespace A
         /// </summary>
         private bool EnsureLaserVariables()
         {
-            if (!this.LaserPropertyBinderService.OB.Any<LaserVariable>())
+            if (!this.LaserPropertyBinderService.LaserVariables.Any<LaserVariable>())
             {
                 string variableName;
                 if (this.SelectedLaserVariable != null)
@@ -1286,10 +1286,10 @@ namespace A
                     variableName = string.Empty;
                 }
                 string selectedVariableName = variableName;
-                this.LaserPropertyBinderService.W(this.LaserPropertyBinderService.ShapeDocument.Units, this.GetCurrentLaserProperties(), selectedVariableName);
+                this.LaserPropertyBinderService.UpdatePropertyPageUi(this.LaserPropertyBinderService.ShapeDocument.Units, this.GetCurrentLaserProperties(), selectedVariableName);
                 this.RaisePropertyChanged(() => this.ActiveVariables);
             }
-            return this.LaserPropertyBinderService.OB.Any<LaserVariable>();
+            return this.LaserPropertyBinderService.LaserVariables.Any<LaserVariable>();
         }
 
         /// <summary>
@@ -1305,12 +1305,12 @@ namespace A
             Unit unit = this.LaserPropertyBinderService.ShapeDocument.Units;
             laserProfile.DistanceUnit = unit.UnitType;
             laserProfile.AngleUnit = AngleUnitType.Degrees;
-            laserProfile.Laser = this.LaserPropertyBinderService.GB.Laser.Name;
+            laserProfile.Laser = this.LaserPropertyBinderService.LaserSettings.Laser.Name;
             laserProfile.LaserProperties = laserProperties;
             laserProfile.ProfileName = laserProperties.VariableName;
             if (!string.IsNullOrEmpty(laserProperties.VariableName))
             {
-                LaserVariable laserVariable = this.LaserPropertyBinderService.OB.FirstOrDefault(variable => variable.LaserProperties.VariableName.IsEqual(laserProperties.VariableName, ROK.A(165957) != 0));
+                LaserVariable laserVariable = this.LaserPropertyBinderService.LaserVariables.FirstOrDefault(variable => variable.LaserProperties.VariableName.IsEqual(laserProperties.VariableName, ROK.A(165957) != 0));
                 if (laserVariable != null)
                 {
                     laserProfile.Color = laserVariable.Color;
@@ -1355,7 +1355,7 @@ namespace A
                     LaserPropertyUtil.ConvertTimeUnits(laserProfile.LaserProperties, laserProfile.TimeUnit, TimeUnitType.Microseconds);
                 }
                 // RB is called even for unnamed profiles; only the named branch uses its result.
-                LaserVariable laserVariable = this.LaserPropertyBinderService.RB(laserProfile);
+                LaserVariable laserVariable = this.LaserPropertyBinderService.AddLaserVariable(laserProfile);
                 if (!string.IsNullOrEmpty(laserProfile.ProfileName))
                 {
                     this.ApplyLaserVariable(laserVariable);
@@ -1381,17 +1381,17 @@ namespace A
         private void SaveLaserProperties()
         {
             LaserProperties laserPropertiesToSave = this.GetCurrentLaserProperties();
-            this.LaserPropertyBinderService.TB(laserPropertiesToSave);
+            this.LaserPropertyBinderService.SaveMaterialToLibraryEditor(laserPropertiesToSave);
             this.RaisePropertyChanged(() => this.MaterialLibraryFolderVM);
             this.LF();
         }
 
         private void AssignFromMaterialLibrary()
         {
-            LaserProfile laserProfile = this.LaserPropertyBinderService.UB();
+            LaserProfile laserProfile = this.LaserPropertyBinderService.LoadMaterialLibraryEditor();
             if (laserProfile != null)
             {
-                LaserVariable laserVariable = this.LaserPropertyBinderService.RB(laserProfile);
+                LaserVariable laserVariable = this.LaserPropertyBinderService.AddLaserVariable(laserProfile);
                 this.ApplyLaserVariable(laserVariable);
             }
             this.LF();
@@ -1410,11 +1410,11 @@ namespace A
                 if (laserProfile.LoadLaserProfile(laserProfileVM.FilePath, out string text))
                 {
                     // Converts against HB here, while paste uses ShapeDocument.Units.
-                    Unit unit = this.LaserPropertyBinderService.HB;
+                    Unit unit = this.LaserPropertyBinderService.CurrentUnit;
                     if (laserProfile.DistanceUnit != unit.UnitType)
                     {
                         Unit destinationUnit = UnitHelper.CreateUnit(laserProfile.DistanceUnit);
-                        LaserPropertyUtil.ScaleLaserProperties(laserProfile.LaserProperties, destinationUnit, this.LaserPropertyBinderService.HB);
+                        LaserPropertyUtil.ScaleLaserProperties(laserProfile.LaserProperties, destinationUnit, this.LaserPropertyBinderService.CurrentUnit);
                     }
                     if (laserProfile.AngleUnit != AngleUnitType.Degrees)
                     {
@@ -1424,9 +1424,9 @@ namespace A
                     {
                         LaserPropertyUtil.ConvertTimeUnits(laserProfile.LaserProperties, laserProfile.TimeUnit, TimeUnitType.Microseconds);
                     }
-                    if (this.LaserPropertyBinderService.SB(laserProfile))
+                    if (this.LaserPropertyBinderService.CanBind(laserProfile))
                     {
-                        LaserVariable laserVariable = this.LaserPropertyBinderService.RB(laserProfile);
+                        LaserVariable laserVariable = this.LaserPropertyBinderService.AddLaserVariable(laserProfile);
                         this.ApplyLaserVariable(laserVariable);
                         this.LF();
                     }
@@ -1455,33 +1455,33 @@ namespace A
         {
             if (this.SelectedShapes != null)
             {
-                this.LaserPropertyBinderService.PB(EMJ.UndoRedoToken_LaserPropertyExplorer_ShapeLaserPropertiesChange);
+                this.LaserPropertyBinderService.IssueNewToken(EMJ.UndoRedoToken_LaserPropertyExplorer_ShapeLaserPropertiesChange);
                 ShapeCompositeIndexSearcher shapeCompositeIndexSearcher = new ShapeCompositeIndexSearcher(this.LaserPropertyBinderService.ShapeDocument);
                 foreach (IxtadorShape ixtadorShape in this.SelectedShapes)
                 {
                     IxtadorShape originalShape = ixtadorShape.Clone();
                     LaserPropertiesUtilityFunctions.SetShapeLaserProperties(ixtadorShape, laserProperties.Clone());
-                    this.LaserPropertyBinderService.LB(originalShape, ixtadorShape, shapeCompositeIndexSearcher);
+                    this.LaserPropertyBinderService.ShapePropertyChanged(originalShape, ixtadorShape, shapeCompositeIndexSearcher);
                 }
-                this.LaserPropertyBinderService.QB();
+                this.LaserPropertyBinderService.ReturnToken();
             }
             else if (this.SelectedLayer != null)
             {
-                this.LaserPropertyBinderService.PB(EMJ.UndoRedoToken_LaserPropertyExplorer_LayerLaserPropertyChange);
+                this.LaserPropertyBinderService.IssueNewToken(EMJ.UndoRedoToken_LaserPropertyExplorer_LayerLaserPropertyChange);
                 IxtadorLayer layer = new IxtadorLayer();
                 layer.Copy(this.SelectedLayer);
                 LaserPropertiesUtilityFunctions.SetLayerLaserProperties(this.SelectedLayer, laserProperties);
-                this.LaserPropertyBinderService.MB(layer, this.SelectedLayer);
+                this.LaserPropertyBinderService.LayerPropertyChanged(layer, this.SelectedLayer);
             }
             else
             {
-                this.LaserPropertyBinderService.PB(EMJ.UndoRedoToken_LaserPrropertyExplorer_ProjectLaserPropertyChange);
+                this.LaserPropertyBinderService.IssueNewToken(EMJ.UndoRedoToken_LaserPrropertyExplorer_ProjectLaserPropertyChange);
                 // Snapshot before the assignment, since IB is replaced by the argument.
-                LaserProperties previousProperties = this.LaserPropertyBinderService.IB.Clone();
-                this.LaserPropertyBinderService.IB = laserProperties;
-                this.LaserPropertyBinderService.NB(previousProperties);
+                LaserProperties previousProperties = this.LaserPropertyBinderService.ImageLaserProperties.Clone();
+                this.LaserPropertyBinderService.ImageLaserProperties = laserProperties;
+                this.LaserPropertyBinderService.ImageLaserPropertiesChanged(previousProperties);
             }
-            this.LaserPropertyBinderService.KB();
+            this.LaserPropertyBinderService.LaserSettingChanged();
         }
 
         /// <summary>
@@ -1493,7 +1493,7 @@ namespace A
         {
             if (this.SelectedShapes != null)
             {
-                this.LaserPropertyBinderService.PB(EMJ.UndoRedoToken_LaserPropertyExplorer_ShapeLaserPropertiesChange);
+                this.LaserPropertyBinderService.IssueNewToken(EMJ.UndoRedoToken_LaserPropertyExplorer_ShapeLaserPropertiesChange);
                 ShapeCompositeIndexSearcher shapeIndexSearcher = new ShapeCompositeIndexSearcher(this.LaserPropertyBinderService.ShapeDocument);
                 foreach (IxtadorShape ixtadorShape in this.SelectedShapes)
                 {
@@ -1501,33 +1501,33 @@ namespace A
                     LaserProperties laserProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(ixtadorShape);
                     if (laserProperties == null)
                     {
-                        laserProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(ixtadorShape, shapeIndexSearcher, this.LaserPropertyBinderService.IB, this.LaserPropertyBinderService.ShapeDocument).Clone();
+                        laserProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(ixtadorShape, shapeIndexSearcher, this.LaserPropertyBinderService.ImageLaserProperties, this.LaserPropertyBinderService.ShapeDocument).Clone();
                         LaserPropertiesUtilityFunctions.SetShapeLaserProperties(ixtadorShape, laserProperties);
                     }
-                    laserProperties.SetLaserVariable(laserVariable, this.LaserPropertyBinderService.YB);
-                    this.LaserPropertyBinderService.LB(originalShape, ixtadorShape, shapeIndexSearcher);
+                    laserProperties.SetLaserVariable(laserVariable, this.LaserPropertyBinderService.LaserVariableService);
+                    this.LaserPropertyBinderService.ShapePropertyChanged(originalShape, ixtadorShape, shapeIndexSearcher);
                 }
-                this.LaserPropertyBinderService.QB();
+                this.LaserPropertyBinderService.ReturnToken();
             }
             else if (this.SelectedLayer != null)
             {
-                this.LaserPropertyBinderService.PB(EMJ.UndoRedoToken_LaserPropertyExplorer_ShapeLaserPropertiesChange);
+                this.LaserPropertyBinderService.IssueNewToken(EMJ.UndoRedoToken_LaserPropertyExplorer_ShapeLaserPropertiesChange);
                 IxtadorLayer layer = new IxtadorLayer();
                 layer.Copy(this.SelectedLayer);
                 // Inheritance is turned off first so the layer has its own properties object to
                 // bind the variable to.
                 bool flag = this.ApplyUseParentSettings(this.SelectedLayer, false);
-                LaserPropertiesUtilityFunctions.GetLayerLaserProperties(this.SelectedLayer).SetLaserVariable(laserVariable, this.LaserPropertyBinderService.YB);
-                this.LaserPropertyBinderService.MB(layer, this.SelectedLayer);
+                LaserPropertiesUtilityFunctions.GetLayerLaserProperties(this.SelectedLayer).SetLaserVariable(laserVariable, this.LaserPropertyBinderService.LaserVariableService);
+                this.LaserPropertyBinderService.LayerPropertyChanged(layer, this.SelectedLayer);
             }
             else
             {
-                this.LaserPropertyBinderService.PB(EMJ.UndoRedoToken_LaserPropertyExplorer_LaserVariableSet);
-                LaserProperties previousProperties = this.LaserPropertyBinderService.IB.Clone();
-                this.LaserPropertyBinderService.IB.SetLaserVariable(laserVariable, this.LaserPropertyBinderService.YB);
-                this.LaserPropertyBinderService.NB(previousProperties);
+                this.LaserPropertyBinderService.IssueNewToken(EMJ.UndoRedoToken_LaserPropertyExplorer_LaserVariableSet);
+                LaserProperties previousProperties = this.LaserPropertyBinderService.ImageLaserProperties.Clone();
+                this.LaserPropertyBinderService.ImageLaserProperties.SetLaserVariable(laserVariable, this.LaserPropertyBinderService.LaserVariableService);
+                this.LaserPropertyBinderService.ImageLaserPropertiesChanged(previousProperties);
             }
-            this.LaserPropertyBinderService.KB();
+            this.LaserPropertyBinderService.LaserSettingChanged();
         }
 
         /// <summary>
@@ -1847,7 +1847,7 @@ namespace A
         {
             if (this.SelectedShapes != null)
             {
-                this.LaserPropertyBinderService.PB(EMJ.UndoRedoToken_LaserPropertyExplorer_ShapeLaserPropertiesChange);
+                this.LaserPropertyBinderService.IssueNewToken(EMJ.UndoRedoToken_LaserPropertyExplorer_ShapeLaserPropertiesChange);
                 ShapeCompositeIndexSearcher shapeIndexSearcher = new ShapeCompositeIndexSearcher(this.LaserPropertyBinderService.ShapeDocument);
                 foreach (IxtadorShape ixtadorShape in this.SelectedShapes)
                 {
@@ -1859,29 +1859,29 @@ namespace A
                     // assume it is present.
                     LaserProperties shapeLaserProperties = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(ixtadorShape);
                     apply(ixtadorShape, shapeLaserProperties, value);
-                    this.LaserPropertyBinderService.LB(originalShape, ixtadorShape, shapeIndexSearcher);
+                    this.LaserPropertyBinderService.ShapePropertyChanged(originalShape, ixtadorShape, shapeIndexSearcher);
                 }
                 // Closes the undo group opened above; every shape changed in this loop undoes as a
                 // single step.
-                this.LaserPropertyBinderService.QB();
+                this.LaserPropertyBinderService.ReturnToken();
             }
             else if (this.SelectedLayer != null)
             {
-                this.LaserPropertyBinderService.PB(EMJ.UndoRedoToken_LaserPropertyExplorer_LayerLaserPropertyChange);
+                this.LaserPropertyBinderService.IssueNewToken(EMJ.UndoRedoToken_LaserPropertyExplorer_LayerLaserPropertyChange);
                 IxtadorLayer copyLayer = new IxtadorLayer();
                 copyLayer.Copy(this.SelectedLayer);
                 LaserProperties layerLaserProperties = LaserPropertiesUtilityFunctions.GetLayerLaserProperties(this.SelectedLayer);
                 apply(null, layerLaserProperties, value);
-                this.LaserPropertyBinderService.MB(copyLayer, this.SelectedLayer);
+                this.LaserPropertyBinderService.LayerPropertyChanged(copyLayer, this.SelectedLayer);
             }
             else
             {
-                this.LaserPropertyBinderService.PB(EMJ.UndoRedoToken_LaserPrropertyExplorer_ProjectLaserPropertyChange);
+                this.LaserPropertyBinderService.IssueNewToken(EMJ.UndoRedoToken_LaserPrropertyExplorer_ProjectLaserPropertyChange);
                 // Clone before mutating so the undo record holds the old project defaults rather
                 // than the same object that apply changes in place.
-                LaserProperties previousProperties = this.LaserPropertyBinderService.IB.Clone();
-                apply(null, this.LaserPropertyBinderService.IB, value);
-                this.LaserPropertyBinderService.NB(previousProperties);
+                LaserProperties previousProperties = this.LaserPropertyBinderService.ImageLaserProperties.Clone();
+                apply(null, this.LaserPropertyBinderService.ImageLaserProperties, value);
+                this.LaserPropertyBinderService.ImageLaserPropertiesChanged(previousProperties);
             }
             // Reload so the panel shows the stored values after the edit, including values derived
             // by the setter.
@@ -1999,7 +1999,7 @@ namespace A
             if (this.SelectedShapes != null)
             {
                 ShapeCompositeIndexSearcher shapeCompositeIndexSearcher = new ShapeCompositeIndexSearcher(this.LaserPropertyBinderService.ShapeDocument);
-                LaserSettings laserSettings = this.LaserPropertyBinderService.GB;
+                LaserSettings laserSettings = this.LaserPropertyBinderService.LaserSettings;
                 foreach (IxtadorShape shape in this.SelectedShapes)
                 {
                     // The aggregate is reused across shapes; LoadPropertyValues runs after each
@@ -2012,13 +2012,13 @@ namespace A
             else if (this.SelectedLayer != null)
             {
                 aggregate.Layer = this.SelectedLayer;
-                LaserSettings laserSettings = this.LaserPropertyBinderService.GB;
+                LaserSettings laserSettings = this.LaserPropertyBinderService.LaserSettings;
                 aggregate.Bind(null, laserSettings);
                 this.LoadPropertyValues(aggregate);
             }
             else
             {
-                LaserSettings laserSettings = this.LaserPropertyBinderService.GB;
+                LaserSettings laserSettings = this.LaserPropertyBinderService.LaserSettings;
                 aggregate.Bind(null, laserSettings);
                 this.LoadPropertyValues(aggregate);
             }
@@ -2065,7 +2065,7 @@ namespace A
         {
             get
             {
-                return this.LaserPropertyBinderService.GB;
+                return this.LaserPropertyBinderService.LaserSettings;
             }
         }
 
@@ -2089,7 +2089,7 @@ namespace A
         {
             get
             {
-                return this.LaserPropertyBinderService.FB;
+                return this.LaserPropertyBinderService.ShowModulationAsFrequency;
             }
         }
 
@@ -2105,7 +2105,7 @@ namespace A
         {
             get
             {
-                return this.LaserPropertyBinderService.HB;
+                return this.LaserPropertyBinderService.CurrentUnit;
             }
         }
 
@@ -2138,7 +2138,7 @@ namespace A
         {
             if (string.IsNullOrEmpty(properties.VariableName) ^ string.IsNullOrEmpty(variableName))
             {
-                properties.SetLaserVariable(this.LaserPropertyBinderService.OB.Where(variable => variable.LaserProperties.VariableName == variableName).FirstOrDefault<LaserVariable>(), this.LaserPropertyBinderService.YB);
+                properties.SetLaserVariable(this.LaserPropertyBinderService.LaserVariables.Where(variable => variable.LaserProperties.VariableName == variableName).FirstOrDefault<LaserVariable>(), this.LaserPropertyBinderService.LaserVariableService);
             }
         }
 
@@ -2147,7 +2147,7 @@ namespace A
         /// </summary>
         private void SetLaserVariable(IxtadorShape shape, LaserProperties properties, string variableName)
         {
-            properties.SetLaserVariable(this.LaserPropertyBinderService.OB.Where(variable => variable.LaserProperties.VariableName == variableName).FirstOrDefault<LaserVariable>(), this.LaserPropertyBinderService.YB);
+            properties.SetLaserVariable(this.LaserPropertyBinderService.LaserVariables.Where(variable => variable.LaserProperties.VariableName == variableName).FirstOrDefault<LaserVariable>(), this.LaserPropertyBinderService.LaserVariableService);
         }
 
         private bool MatchesLaserVariable(LaserVariable variable)
@@ -2158,7 +2158,7 @@ namespace A
         private void ShowVariableEditor()
         {
             string variableName = (this.SelectedLaserVariable != null) ? ((this.SelectedLaserVariable.LaserProperties != null) ? this.SelectedLaserVariable.LaserProperties.VariableName : string.Empty) : string.Empty;
-            this.LaserPropertyBinderService.W(this.LaserPropertyBinderService.ShapeDocument.Units, this.GetCurrentLaserProperties(), variableName);
+            this.LaserPropertyBinderService.UpdatePropertyPageUi(this.LaserPropertyBinderService.ShapeDocument.Units, this.GetCurrentLaserProperties(), variableName);
             this.LF();
         }
 
@@ -2201,7 +2201,7 @@ namespace A
                 if ((int)imageProperties.PixelModulation == ROK.A(4068))
                 {
                     imageProperties.SettlingTime = (float)value;
-                    this.LaserPropertyBinderService.WB();
+                    this.LaserPropertyBinderService.ImageRasterSettingsChanged();
                 }
             }
         }

@@ -378,46 +378,46 @@ namespace ScanMaster.UndoRedo
 
         public PolygonScanningHeadSettings PolygonScanningHeadSupportData => ProjectSettings.PolygonScanningHeadSupportData;
 
-        bool A.ILaserPropertyBinder.FB => ShowModulationAsFrequency;
+        bool A.ILaserPropertyBinder.ShowModulationAsFrequency => ShowModulationAsFrequency;
 
-        LaserSettings A.ILaserPropertyBinder.GB => LaserSettings;
+        LaserSettings A.ILaserPropertyBinder.LaserSettings => LaserSettings;
 
-        Unit A.ILaserPropertyBinder.HB => CurrentUnit;
+        Unit A.ILaserPropertyBinder.CurrentUnit => CurrentUnit;
 
-        LaserProperties A.ILaserPropertyBinder.IB
+        LaserProperties A.ILaserPropertyBinder.ImageLaserProperties
         {
             get { return IxtadorLaserProperties; }
             set { myScanImage.LaserProperties = value; }
         }
 
-        PolygonScanningHeadSettings A.ILaserPropertyBinder.JB => PolygonScanningHeadSupportData;
+        PolygonScanningHeadSettings A.ILaserPropertyBinder.PolygonScanningHeadSupportData => PolygonScanningHeadSupportData;
 
-        void A.ILaserPropertyBinder.KB() => LaserSettingChanged();
+        void A.ILaserPropertyBinder.LaserSettingChanged() => LaserSettingChanged();
 
-        void A.ILaserPropertyBinder.LB(IxtadorShape shapeBefore, IxtadorShape shape, ShapeCompositeIndexSearcher searcher) => ShapePropertyChanged(shapeBefore, shape, searcher);
+        void A.ILaserPropertyBinder.ShapePropertyChanged(IxtadorShape shapeBefore, IxtadorShape shape, ShapeCompositeIndexSearcher searcher) => ShapePropertyChanged(shapeBefore, shape, searcher);
 
-        void A.ILaserPropertyBinder.MB(IxtadorLayer layerBefore, IxtadorLayer layer) => LayerPropertyChanged(layerBefore, layer);
+        void A.ILaserPropertyBinder.LayerPropertyChanged(IxtadorLayer layerBefore, IxtadorLayer layer) => LayerPropertyChanged(layerBefore, layer);
 
-        void A.ILaserPropertyBinder.NB(LaserProperties previousProperties) => LaserPowerChanged(previousProperties);
+        void A.ILaserPropertyBinder.ImageLaserPropertiesChanged(LaserProperties previousProperties) => LaserPowerChanged(previousProperties);
 
-        IEnumerable<LaserVariable> A.ILaserPropertyBinder.OB => LaserVariables;
+        IEnumerable<LaserVariable> A.ILaserPropertyBinder.LaserVariables => LaserVariables;
 
-        void A.ILaserPropertyBinder.PB(string commandDescription) => IssueNewToken(commandDescription);
+        void A.ILaserPropertyBinder.IssueNewToken(string commandDescription) => IssueNewToken(commandDescription);
 
-        void A.ILaserPropertyBinder.QB() => ReturnToken();
+        void A.ILaserPropertyBinder.ReturnToken() => ReturnToken();
 
-        LaserVariable A.ILaserPropertyBinder.RB(LaserProfile laserProfile) => AddLaserVariable(laserProfile);
+        LaserVariable A.ILaserPropertyBinder.AddLaserVariable(LaserProfile laserProfile) => AddLaserVariable(laserProfile);
 
-        bool A.ILaserPropertyBinder.SB(LaserProfile laserProfile) => !CanAddLaserVariable(laserProfile);
+        bool A.ILaserPropertyBinder.CanBind(LaserProfile laserProfile) => !CanAddLaserVariable(laserProfile);
 
-        void A.ILaserPropertyBinder.TB(LaserProperties laserProperties) => SaveMaterialToLibraryEditor(laserProperties);
+        void A.ILaserPropertyBinder.SaveMaterialToLibraryEditor(LaserProperties laserProperties) => SaveMaterialToLibraryEditor(laserProperties);
 
-        LaserProfile A.ILaserPropertyBinder.UB() => LoadMaterialLibraryEditor();
+        LaserProfile A.ILaserPropertyBinder.LoadMaterialLibraryEditor() => LoadMaterialLibraryEditor();
 
-        void A.ILaserPropertyBinder.W(Unit unit, LaserProperties laserProperties, string message) => UpdatePropertyPageUi(unit, laserProperties, message);
+        void A.ILaserPropertyBinder.UpdatePropertyPageUi(Unit unit, LaserProperties laserProperties, string message) => UpdatePropertyPageUi(unit, laserProperties, message);
 
-        void A.ILaserPropertyBinder.WB() => OnCloseCommandsForImageMaterialLibraryEditor();
+        void A.ILaserPropertyBinder.ImageRasterSettingsChanged() => OnCloseCommandsForImageMaterialLibraryEditor();
 
-        ILaserVariableService A.ILaserPropertyBinder.YB => LaserVariableService;
+        ILaserVariableService A.ILaserPropertyBinder.LaserVariableService => LaserVariableService;
     }
 }

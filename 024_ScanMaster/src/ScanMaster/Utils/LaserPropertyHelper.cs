@@ -160,7 +160,7 @@ namespace ScanMaster.Utils
                                 // The properties are linked to a variable only when an editor is
                                 // active and the binder accepts the profile. Otherwise the cloned
                                 // properties are returned without a variable.
-                                if (binder.SB(profile))
+                                if (binder.CanBind(profile))
                                 {
                                     variable = null;
                                     // An existing variable is reused when its variable name equals
@@ -174,13 +174,13 @@ namespace ScanMaster.Utils
                                     }
                                     else
                                     {
-                                        variable = binder.RB(profile);
+                                        variable = binder.AddLaserVariable(profile);
                                         // A new variable is added to the shared list, so a later
                                         // layer with the same recipe finds it at the lookup above
                                         // instead of creating a second one.
                                         variables.Add(variable);
                                     }
-                                    properties.SetLaserVariable(variable, binder.YB);
+                                    properties.SetLaserVariable(variable, binder.LaserVariableService);
                                 }
                             }
                         }

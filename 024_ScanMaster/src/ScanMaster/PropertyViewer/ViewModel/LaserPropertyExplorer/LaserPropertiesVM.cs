@@ -103,7 +103,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
                     {
                         // Last resort, so laserProperties is never null when the bind steps below
                         // run.
-                        laserProperties = this.LaserPropertyBinderService.IB;
+                        laserProperties = this.LaserPropertyBinderService.ImageLaserProperties;
                     }
                 }
             }
@@ -113,12 +113,12 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
                 if (laserProperties == null)
                 {
                     this.UseParentSettings = true;
-                    laserProperties = this.LaserPropertyBinderService.IB;
+                    laserProperties = this.LaserPropertyBinderService.ImageLaserProperties;
                 }
             }
             else
             {
-                laserProperties = this.LaserPropertyBinderService.IB;
+                laserProperties = this.LaserPropertyBinderService.ImageLaserProperties;
             }
 
             // Laser Lib Variable Bind
@@ -170,9 +170,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
         /// </summary>
         private void BindPowerProperties(LaserProperties laserProperties, LaserSettings laserSettings)
         {
-            bool showFrequency = this.LaserPropertyBinderService.FB;
+            bool showFrequency = this.LaserPropertyBinderService.ShowModulationAsFrequency;
             LaserSettings.DisplayOptions display = laserSettings.Config.Display;
-            float frequency = LaserPropertiesUtilityFunctions.CalculateModulationFrequency(Shape, laserProperties, this.LaserPropertyBinderService.JB, this.LaserPropertyBinderService.ShapeDocument.Units);
+            float frequency = LaserPropertiesUtilityFunctions.CalculateModulationFrequency(Shape, laserProperties, this.LaserPropertyBinderService.PolygonScanningHeadSupportData, this.LaserPropertyBinderService.ShapeDocument.Units);
             float period = frequency == 0 ? 0 : 1 / frequency;
             this.BindValue(this.LaserPropertiesUIConfig.Power, laserProperties.Power, true);
             this.BindValue(this.LaserPropertiesUIConfig.Frequency, frequency, showFrequency);
@@ -190,8 +190,8 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
         private void BindMarkingProperties(LaserProperties laserProperties, LaserSettings laserSettings)
         {
             Unit units = this.LaserPropertyBinderService.ShapeDocument.Units;
-            this.BindValue(this.LaserPropertiesUIConfig.MarkSpeed, LaserPropertiesUtilityFunctions.CalculateMarkingSpeeed(Shape, laserProperties, this.LaserPropertyBinderService.JB, units), true);
-            this.BindValue(this.LaserPropertiesUIConfig.JumpSpeed, LaserPropertiesUtilityFunctions.CalculateJumpSpeed(Shape, laserProperties, this.LaserPropertyBinderService.JB, units), true);
+            this.BindValue(this.LaserPropertiesUIConfig.MarkSpeed, LaserPropertiesUtilityFunctions.CalculateMarkingSpeeed(Shape, laserProperties, this.LaserPropertyBinderService.PolygonScanningHeadSupportData, units), true);
+            this.BindValue(this.LaserPropertiesUIConfig.JumpSpeed, LaserPropertiesUtilityFunctions.CalculateJumpSpeed(Shape, laserProperties, this.LaserPropertyBinderService.PolygonScanningHeadSupportData, units), true);
             this.BindValue(this.LaserPropertiesUIConfig.RepeatCount, laserProperties.RepeatCount, true);
             this.BindValue(this.LaserPropertiesUIConfig.MarkDelay, laserProperties.MarkDelay, true);
             this.BindValue(this.LaserPropertiesUIConfig.JumpDelay, laserProperties.JumpDelay, true);

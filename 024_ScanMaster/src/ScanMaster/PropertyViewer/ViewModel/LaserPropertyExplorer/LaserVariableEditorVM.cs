@@ -25,7 +25,7 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
 
         public IEnumerable<LaserVariable> Variables
         {
-            get { return this.laserPropertyBinderService.OB.ToList(); }
+            get { return this.laserPropertyBinderService.LaserVariables.ToList(); }
         }
 
         public LaserVariable SelectedVariable
@@ -52,9 +52,9 @@ namespace ScanMaster.PropertyViewer.ViewModel.LaserPropertyExplorer
         private void Add()
         {
             var laserProfile = new LaserProfile { ProfileName = this.Name, LaserProperties = this.laserProperties };
-            if (this.laserPropertyBinderService.SB(laserProfile))
+            if (this.laserPropertyBinderService.CanBind(laserProfile))
             {
-                LaserVariable laserVariable = this.laserPropertyBinderService.RB(laserProfile);
+                LaserVariable laserVariable = this.laserPropertyBinderService.AddLaserVariable(laserProfile);
                 RaisePropertyChanged(() => this.Variables);
                 this.SelectedVariable = laserVariable;
             }
