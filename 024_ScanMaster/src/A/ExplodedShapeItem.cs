@@ -19,8 +19,8 @@ namespace A
     {
         public ExplodedShapeItem(IxtadorShape shape, float wobbleThickness, IxtadorShapeType shapeType, int index)
         {
-            C = string.Format(CultureInfo.InvariantCulture, "{0}{1}", shapeType, index);
-            BeginDefinition(C);
+            FunctionName = string.Format(CultureInfo.InvariantCulture, "{0}{1}", shapeType, index);
+            BeginDefinition(FunctionName);
             AddCommand("WobbleThickness", wobbleThickness);
             AddExplodedGeometry(shape);
             EndDefinition();
@@ -29,7 +29,7 @@ namespace A
         /// <summary>
         /// The name the run line calls.
         /// </summary>
-        public string C { get; private set; }
+        public string FunctionName { get; private set; }
     }
 
     /// <summary>
@@ -40,13 +40,13 @@ namespace A
     {
         public GroupItem(IxtadorGroup group, int index)
         {
-            C = string.Format(CultureInfo.InvariantCulture, "Group{0}", index);
-            BeginDefinition(C);
+            FunctionName = string.Format(CultureInfo.InvariantCulture, "Group{0}", index);
+            BeginDefinition(FunctionName);
             AddExplodedGeometry(group);
             EndDefinition();
         }
 
-        public string C { get; private set; }
+        public string FunctionName { get; private set; }
     }
 
     /// <summary>
@@ -57,13 +57,13 @@ namespace A
     {
         public DynamicTextItem(TextProperties properties, float scaleX, float scaleY, float angle, float x, float y, float z)
         {
-            C = properties.VariableName;
-            BeginDefinition(C);
+            FunctionName = properties.VariableName;
+            BeginDefinition(FunctionName);
             AddCommand("ScanDynamicText", properties.VariableName, properties.FontName, properties.TextHeight, scaleX, scaleY, angle, x, y, z);
             EndDefinition();
         }
 
-        public string C { get; private set; }
+        public string FunctionName { get; private set; }
     }
 
     /// <summary>
@@ -74,13 +74,13 @@ namespace A
     {
         public DynamicPathTextItem(TextProperties properties, float centerX, float centerY, float centerZ, float majorLength, float startAngle, bool reversed, ArcTextAlign textAlign)
         {
-            C = properties.VariableName;
-            BeginDefinition(C);
+            FunctionName = properties.VariableName;
+            BeginDefinition(FunctionName);
             AddCommand("ScanDynamicPathText", properties.VariableName, properties.FontName, properties.TextHeight, centerX, centerY, centerZ, majorLength, startAngle, reversed, textAlign);
             EndDefinition();
         }
 
-        public string C { get; private set; }
+        public string FunctionName { get; private set; }
     }
 
     /// <summary>
@@ -91,14 +91,14 @@ namespace A
     {
         public DynamicLinearBarcodeItem(string variableName, BarcodeType barcodeType, float angle, float z, BarcodeHatchPattern hatchPattern, float height, bool invertImage, float printRatio, bool quietZone, string text, float width, float x, float y)
         {
-            C = variableName;
-            BeginDefinition(C);
+            FunctionName = variableName;
+            BeginDefinition(FunctionName);
             AddCommand("ScanDynamicLinearBarcode", variableName, barcodeType, angle, x, y, z, height, width, printRatio, invertImage, quietZone, HatchName(hatchPattern));
             AddCommand("Text", text);
             EndDefinition();
         }
 
-        public string C { get; private set; }
+        public string FunctionName { get; private set; }
 
         internal static object HatchName(BarcodeHatchPattern hatchPattern)
         {
@@ -115,13 +115,13 @@ namespace A
     {
         public DynamicQRCodeItem(string variableName, float angle, bool autoExpand, int dotDuration, float z, BarcodeHatchPattern hatchPattern, float height, bool invertImage, bool quietZone, string text, float x, float y, QRCodeErrorCorrectionLevel errorCorrectionLevel, QRCodeSize size, QRCodeEncodingMode encodingMode, QRCodeMaskPattern maskPattern)
         {
-            C = variableName;
-            BeginDefinition(C);
+            FunctionName = variableName;
+            BeginDefinition(FunctionName);
             AddCommand("ScanDynamicQRCode", variableName, angle, x, y, z, height, size, errorCorrectionLevel, encodingMode, maskPattern, autoExpand, dotDuration, invertImage, quietZone, DynamicLinearBarcodeItem.HatchName(hatchPattern));
             AddCommand("Text", text);
             EndDefinition();
         }
 
-        public string C { get; private set; }
+        public string FunctionName { get; private set; }
     }
 }

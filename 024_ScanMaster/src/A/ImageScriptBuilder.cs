@@ -191,24 +191,24 @@ namespace A
               {
                 while (itemEnumerator.MoveNext())
                 {
-                  lineEnumerator = itemEnumerator.Current.A.GetEnumerator();
+                  lineEnumerator = itemEnumerator.Current.ScriptLines.GetEnumerator();
                   try
                   {
                     while (lineEnumerator.MoveNext())
                     {
                       line = lineEnumerator.Current;
-                      if (line.A() >= 0)
+                      if (line.IndentChange() >= 0)
                       {
                         padding = new string(' ', indent);
                         // Uses the invariant culture so numbers are formatted the same way on any
                         // machine.
                         text = string.Format(CultureInfo.InvariantCulture, "{0}{1}{2}", (object)padding, (object)line.A, (object)Environment.NewLine);
-                        indent += line.A();
+                        indent += line.IndentChange();
                         stringBuilder.Append(text);
                       }
                       else
                       {
-                        indent += line.A();
+                        indent += line.IndentChange();
                         // Clamping keeps an unmatched closing line from producing a negative
                         // width, which new string(' ', n) rejects.
                         if (indent < 0)
@@ -923,11 +923,11 @@ namespace A
             location = TextLocation.eoz(text);
             // The text angle is scaled by 360/180, so it is doubled. For example, 45 becomes 90.
             item = new DynamicTextItem(property, text.ScaleX, text.ScaleY, text.TextAngle * 360f / 180f, location.X, location.Y, location.Z);
-            // The definition goes in at _insertIndex. The line that runs it, "#" plus item.C, is
+            // The definition goes in at _insertIndex. The line that runs it, "#" plus item.FunctionName, is
             // appended through AddItem so it follows any pending settings and repeat block.
             _items.Insert(_insertIndex, item);
             comment = new ScriptText(ScriptStrings.DynamicUIData_Comment_ScanDynamicText);
-            commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.C));
+            commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.FunctionName));
             AddItem(commandLine, comment);
             _insertIndex++;
           }
@@ -1007,7 +1007,7 @@ namespace A
               item = new DynamicPathTextItem(textProperties, arc.CenterPoint.X, arc.CenterPoint.Y, arc.CenterPoint.Z, arc.MajorLength, startAngle * 360f / 180f, reversed, textAlign);
               _items.Insert(_insertIndex, item);
               comment = new ScriptText(ScriptStrings.DynamicUIData_Comment_ScanDynamicPathText);
-              commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.C));
+              commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.FunctionName));
               AddItem(commandLine, comment);
               _insertIndex++;
             }
@@ -1039,7 +1039,7 @@ namespace A
           item = new DynamicDataMatrixItem(barcodeProperties.VariableName, barcode.Angle * 360f / 180f, dataMatrixSettings.AutoExpand, barcodeProperties.DotDuration, barcode.Location.Z, (WelveVex.ScanDevice.Base.DataMatrixFormat)dataMatrixSettings.DataFormat, dataMatrixSettings.HatchPattern, dataMatrixSettings.Height, dataMatrixSettings.InvertImage, (WelveVex.ScanDevice.Base.DataMatrixSize)dataMatrixSettings.Size, dataMatrixSettings.QuietZone, dataMatrixSettings.Text, true, barcode.Location.X, barcode.Location.Y);
           _items.Insert(_insertIndex, item);
           comment = new ScriptText(ScriptStrings.DynamicUIData_Comment_ScanDynamicDatamatrixBarcode);
-          commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.C));
+          commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.FunctionName));
           AddItem(commandLine, comment);
           _insertIndex++;
         }
@@ -1069,7 +1069,7 @@ namespace A
             item = new DynamicDataMatrixItem(barcodeProperties.VariableName, barcode.Angle * 360f / 180f, dataMatrixSettings.AutoExpand, barcodeProperties.DotDuration, barcode.Location.Z, (WelveVex.ScanDevice.Base.DataMatrixFormat)dataMatrixSettings.DataFormat, dataMatrixSettings.HatchPattern, dataMatrixSettings.Height, dataMatrixSettings.InvertImage, (WelveVex.ScanDevice.Base.DataMatrixSize)dataMatrixSettings.Size, dataMatrixSettings.QuietZone, dataMatrixSettings.Text, false, barcode.Location.X, barcode.Location.Y);
             _items.Insert(_insertIndex, item);
             comment = new ScriptText(ScriptStrings.DynamicUIData_Comment_ScanDynamicDatamatrixBarcode);
-            commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.C));
+            commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.FunctionName));
             AddItem(commandLine, comment);
             _insertIndex++;
           }
@@ -1099,7 +1099,7 @@ namespace A
             item = new DynamicLinearBarcodeItem(property.VariableName, linearBarcodeSettings.BarcodeType, barcode.Angle * 360f / 180f, barcode.Location.Z, linearBarcodeSettings.HatchPattern, linearBarcodeSettings.Height, linearBarcodeSettings.InvertImage, linearBarcodeSettings.PrintRatio, linearBarcodeSettings.QuietZone, linearBarcodeSettings.Text, linearBarcodeSettings.Width, barcode.Location.X, barcode.Location.Y);
             _items.Insert(_insertIndex, item);
             comment = new ScriptText(ScriptStrings.DynamicUIData_Comment_ScanDynamicLinearBarcode);
-            commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.C));
+            commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.FunctionName));
             AddItem(commandLine, comment);
             _insertIndex++;
           }
@@ -1131,7 +1131,7 @@ namespace A
             _items.Insert(_insertIndex, item);
             // The QR code reuses the Datamatrix comment text.
             comment = new ScriptText(ScriptStrings.DynamicUIData_Comment_ScanDynamicDatamatrixBarcode);
-            commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.C));
+            commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.FunctionName));
             AddItem(commandLine, comment);
             _insertIndex++;
           }
@@ -1186,7 +1186,7 @@ namespace A
       {
         item = new GroupItem(group, _groupCount);
         _items.Insert(_insertIndex, item);
-        commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.C));
+        commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.FunctionName));
         AddItem(commandLine);
         _groupCount++;
         _insertIndex++;
@@ -1559,7 +1559,7 @@ namespace A
         item = new ExplodedShapeItem(shape, wobbleThickness, shape.ShapeType, index);
         _items.Insert(_insertIndex, item);
         comment = new ScriptText(string.Format(CultureInfo.InvariantCulture, ScriptStrings.DynamicUIData_Comment_ScanExplodedShape, (object)shape.ShapeType));
-        commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.C));
+        commandLine = new ScriptText(string.Format(CultureInfo.InvariantCulture, "#{0}", (object)item.FunctionName));
         AddItem(commandLine, comment);
       }
       catch (Exception paramException)

@@ -16,11 +16,11 @@ namespace A
         internal SleepItem(float value)
         {
             this.value = value;
-            // Lines are built once when the object is made; A returns that same list after that.
-            B();
+            // Lines are built once when the object is made; ScriptLines returns that same list after that.
+            BuildLines();
         }
 
-        public override IList<ScriptLine> A
+        public override IList<ScriptLine> ScriptLines
         {
             get
             {
@@ -38,7 +38,7 @@ namespace A
             }
         }
 
-        public void B()
+        public void BuildLines()
         {
             ScriptLine item = default(ScriptLine);
             try
@@ -125,10 +125,10 @@ namespace A
             this.trigger = trigger;
             this.firstValue = firstValue;
             this.secondValue = secondValue;
-            B();
+            BuildLines();
         }
 
-        public override IList<ScriptLine> A
+        public override IList<ScriptLine> ScriptLines
         {
             get
             {
@@ -144,7 +144,7 @@ namespace A
             }
         }
 
-        public void B()
+        public void BuildLines()
         {
             ScriptLine item = default(ScriptLine);
             try
@@ -176,10 +176,10 @@ namespace A
         {
             this.pinStates = pinStates;
             this.portStyle = portStyle;
-            B();
+            BuildLines();
         }
 
-        public override IList<ScriptLine> A
+        public override IList<ScriptLine> ScriptLines
         {
             get
             {
@@ -198,7 +198,7 @@ namespace A
         /// <summary>
         /// Rebuilds the line list from scratch, so calling it again never duplicates lines.
         /// </summary>
-        public void B()
+        public void BuildLines()
         {
             string text = default(string);
             int num = default(int);
@@ -419,10 +419,10 @@ namespace A
         internal ScriptText(string text)
         {
             this.text = text;
-            B();
+            BuildLines();
         }
 
-        public override IList<ScriptLine> A
+        public override IList<ScriptLine> ScriptLines
         {
             get
             {
@@ -438,7 +438,7 @@ namespace A
             }
         }
 
-        public void B()
+        public void BuildLines()
         {
             ScriptLine item = default(ScriptLine);
             try
@@ -469,10 +469,10 @@ namespace A
             this.secondValue = secondValue;
             this.thirdValue = thirdValue;
             this.fourthValue = fourthValue;
-            this.B();
+            this.BuildLines();
         }
 
-        public override IList<ScriptLine> A
+        public override IList<ScriptLine> ScriptLines
         {
             get
             {
@@ -491,7 +491,7 @@ namespace A
         /// <summary>
         /// Writes a single motion line from the four values in the order given.
         /// </summary>
-        public void B()
+        public void BuildLines()
         {
             ScriptLine item = default(ScriptLine);
             try
@@ -523,10 +523,10 @@ namespace A
             this.secondValue = secondValue;
             this.count = count;
             this.optionalValue = optionalValue;
-            this.B();
+            this.BuildLines();
         }
 
-        public override IList<ScriptLine> A
+        public override IList<ScriptLine> ScriptLines
         {
             get
             {
@@ -546,7 +546,7 @@ namespace A
         /// Writes a single motion line; its form depends on whether the optional fourth value is
         /// given.
         /// </summary>
-        public void B()
+        public void BuildLines()
         {
             ScriptLine item = default(ScriptLine);
             try
@@ -612,12 +612,12 @@ namespace A
             this.extraValue1 = extraValue1;
             this.extraValue2 = extraValue2;
             this.isQrCode = isQrCode;
-            // The header is built before B runs because B writes it as the first line.
+            // The header is built before BuildLines runs because BuildLines writes it as the first line.
             header = string.Format(CultureInfo.InvariantCulture, QOK.A(196358), name);
-            B();
+            BuildLines();
         }
 
-        public string C
+        public string FunctionName
         {
             get
             {
@@ -633,7 +633,7 @@ namespace A
             }
         }
 
-        public override IList<ScriptLine> A
+        public override IList<ScriptLine> ScriptLines
         {
             get
             {
@@ -653,7 +653,7 @@ namespace A
         /// Always writes the header line, the type line, eight shared property lines and two
         /// closing lines; the non-QR branch adds four more lines plus the fill lines.
         /// </summary>
-        public void B()
+        public void BuildLines()
         {
             ScriptLine item = default(ScriptLine);
             string text = default(string);

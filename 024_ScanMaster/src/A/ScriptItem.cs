@@ -21,7 +21,7 @@ namespace A
         /// <summary>
         /// The item's lines, in order.
         /// </summary>
-        public virtual IList<ScriptLine> A
+        public virtual IList<ScriptLine> ScriptLines
         {
             get { return lines; }
         }
@@ -83,20 +83,20 @@ namespace A
                 IxtadorPolyline polyline = part as IxtadorPolyline;
                 if (polyline != null)
                 {
-                    lines.AddRange(new PolylineItem(polyline.Vertices, polyline.Closed).A);
+                    lines.AddRange(new PolylineItem(polyline.Vertices, polyline.Closed).ScriptLines);
                     continue;
                 }
                 IxtadorDot dot = part as IxtadorDot;
                 if (dot != null)
                 {
-                    lines.AddRange(new DotItem(dot.X, dot.Y, 0, null).A);
+                    lines.AddRange(new DotItem(dot.X, dot.Y, 0, null).ScriptLines);
                 }
             }
         }
     }
 
     /// <summary>
-    /// One line of a script item: its text (A) and the indent change after it (A()).
+    /// One line of a script item: its text (A) and the indent change after it (IndentChange()).
     /// </summary>
     internal sealed class ScriptLine
     {
@@ -126,7 +126,7 @@ namespace A
     /// </summary>
     internal static class ScriptLineIndent
     {
-        public static int A(this ScriptLine line)
+        public static int IndentChange(this ScriptLine line)
         {
             return line.Indent;
         }
