@@ -16,7 +16,7 @@ namespace Tests.ScanMasterPart
 
             A.ContextHelper.AddDynamicProperty(barcode, variables);
 
-            Assert.Equal("Lot", Assert.Single(variables).A);
+            Assert.Equal("Lot", Assert.Single(variables).Name);
         }
     }
 }

@@ -7,12 +7,12 @@ namespace A
     {
         public ProjectVariable(string name)
         {
-            A = name;
+            Name = name;
         }
 
         /// <summary>
         /// The variable's name.
         /// </summary>
-        public string A { get; }
+        public string Name { get; }
     }
 }

@@ -318,7 +318,7 @@ namespace A
 
             for (int i = 0; i < variables.Count; i++)
             {
-                if (string.Compare(variables[i].A, variableName, StringComparison.OrdinalIgnoreCase) == 0)
+                if (string.Compare(variables[i].Name, variableName, StringComparison.OrdinalIgnoreCase) == 0)
                 {
                     matchCount++;
                 }
