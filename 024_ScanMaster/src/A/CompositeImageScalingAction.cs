@@ -1076,7 +1076,7 @@ namespace A
                 ShapeChangedArgs.BoundaryRectangle = rectBefore;
 
                 //各シェイプに変更を知らせる
-                this.editor.A(ShapeChangedArgs);
+                this.editor.ApplyImageChange(ShapeChangedArgs);
 
                 //再描画
                 this.actionReceiver.InvalidateView(InvalidateViewLevels.All);

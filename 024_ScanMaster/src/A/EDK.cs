@@ -118,7 +118,7 @@ namespace A
                 // The undo command is built before editor.A applies the change and before the
                 // shape is scaled. It is added to the token only after the action has completed.
                 undoCommand = new CompositeImageShapeChangedCmd(editor.UndoRedoTargetDocumentId, imageIndex);
-                editor.A(change);
+                editor.ApplyImageChange(change);
 
                 // currentScale must go back to 1 before the committed shape is scaled. Otherwise
                 // ScaleShape would divide by the preview's accumulated factor, and the real shape,
@@ -490,7 +490,7 @@ namespace A
                     // caller owns grouping the commands for undo.
                     undoCommand = new CompositeImageShapeChangedCmd(editor.UndoRedoTargetDocumentId, imageIndex);
                     undoCommands.Add(undoCommand);
-                    editor.A(change);
+                    editor.ApplyImageChange(change);
 
                     currentScaleX = 1.0f;
                     currentScaleY = 1.0f;
@@ -838,7 +838,7 @@ namespace A
                 // caller's list.
                 shape.Move(dx, dy);
                 undoCommands.Add(undoCommand);
-                editor.A(change);
+                editor.ApplyImageChange(change);
             }
         }
 
@@ -1005,7 +1005,7 @@ namespace A
             // The shape is moved before editor.A records the offset, and the whole nudge is one
             // undo step under its own token.
             shape.Move(dx, dy);
-            editor.A(change);
+            editor.ApplyImageChange(change);
 
             state = EditState.Completed;
             base.IActionReceiver.InvalidateView(InvalidateViewLevels.CanvasGraphics);
@@ -1235,7 +1235,7 @@ namespace A
                 shape.Move(mouseEventArgs.X - moveStartPoint.X, mouseEventArgs.Y - moveStartPoint.Y);
                 boundary = new IxtadorRectangle();
                 shape.Boundary(boundary);
-                editor.A(change);
+                editor.ApplyImageChange(change);
 
                 state = EditState.Completed;
                 base.IActionReceiver.InvalidateView(InvalidateViewLevels.CanvasGraphics);

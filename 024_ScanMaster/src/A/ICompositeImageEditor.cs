@@ -4,12 +4,12 @@ namespace A
 
     /// <summary>
     /// The composite image editor as its image editing actions see it: the id of its undo/redo
-    /// target document, and A, which takes the change made to one image.
+    /// target document, and ApplyImageChange, which takes the change made to one image.
     /// </summary>
     internal interface ICompositeImageEditor
     {
         int UndoRedoTargetDocumentId { get; }
 
-        void A(ImageExtensionParams change);
+        void ApplyImageChange(ImageExtensionParams change);
     }
 }

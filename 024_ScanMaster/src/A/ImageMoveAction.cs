@@ -213,7 +213,7 @@ internal class ImageMoveAction : IAction
 				image.Move(offsetX, offsetY);
 				// Every record carries the same pre-move box, not each image's own bounds.
 				changeInfo.BoundaryRectangle = boundaryRectangle;
-				editor.A(changeInfo);
+				editor.ApplyImageChange(changeInfo);
 				actionReceiver.InvalidateView((InvalidateViewLevels)ROK.A(95907));
 				actionToken.AddCommand(compositeImageShapeChangedCmd);
 			}

@@ -190,7 +190,7 @@ internal class ImageScaleAction : IAction
 				// layout rather than each image scaling about itself.
 				image.Scale(scaleX, scaleY, boundaryRectangle, referenceLocation);
 				changeInfo.BoundaryRectangle = boundaryRectangle;
-				editor.A(changeInfo);
+				editor.ApplyImageChange(changeInfo);
 				actionReceiver.InvalidateView((InvalidateViewLevels)ROK.A(96039));
 				actionToken.AddCommand(compositeImageShapeChangedCmd);
 			}

@@ -187,7 +187,7 @@ public class CompositeImageAlignmentingAction : Ixtador.Forms.Cad.IAction {
 			// The change goes to the document and the command goes to the token only together.
 			// This keeps the document state and the undo history in step.
 			if (changed) {
-				imageDocument.A(imageChange);
+				imageDocument.ApplyImageChange(imageChange);
 				token.AddCommand(cmd);
 			}
 		} catch (System.Exception ex) {
