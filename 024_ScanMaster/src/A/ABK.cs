@@ -2869,7 +2869,7 @@ namespace A
                                             base.IActionReceiver.InvalidateView((InvalidateViewLevels)ROK.A(87935));
                                             base.IActionReceiver.ShapePropertyChanged(_text);
                                             base.PerformActionCompleted();
-                                            editor = _host.S.ActiveEditor as ScanImageVM;
+                                            editor = _host.ProjectEditorVM.ActiveEditor as ScanImageVM;
                                             if (editor != null)
                                             {
                                                 editor.CanvasHelper.SerialNumberServices.UpdateSerializationVariableStates();

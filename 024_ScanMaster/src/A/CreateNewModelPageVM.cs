@@ -144,7 +144,7 @@ namespace A
                     // Picks the last view model in Model3DVMCollection on the assumption that
                     // adding to Model3DList has just appended a matching view model; if the
                     // collection is empty, ActiveEditor becomes null.
-                    this.wizard.S.ActiveEditor = this.wizard.S.Model3DVMCollection.LastOrDefault();
+                    this.wizard.ProjectEditorVM.ActiveEditor = this.wizard.ProjectEditorVM.Model3DVMCollection.LastOrDefault();
                 }
             }
             return true;
@@ -158,7 +158,7 @@ namespace A
                 // Runs only when the name passes the entity-name rules, so a format error is never
                 // replaced by the duplicate message. The comparison passes true to IsEqual, so
                 // names differing only in letter case also count as duplicates.
-                if (this.wizard.S.ScanProject.Model3DList.Any(new Func<Model3D, bool>(delegate (Model3D m__)
+                if (this.wizard.ProjectEditorVM.ScanProject.Model3DList.Any(new Func<Model3D, bool>(delegate (Model3D m__)
                 {
                     return m__.Name.IsEqual(name, true);
                 }))) {

@@ -12,21 +12,21 @@ namespace A
         /// <summary>
         /// The project's view model (editors, images, models, marking processes).
         /// </summary>
-        TwoDScanProjectEditorVM S { get; }
+        TwoDScanProjectEditorVM ProjectEditorVM { get; }
 
         /// <summary>
         /// Hands an image change of the composite image to the project.
         /// </summary>
-        void A(ScanMaster.Service.ImageExtensionParams request);
+        void ApplyImageChange(ScanMaster.Service.ImageExtensionParams request);
 
         /// <summary>
         /// Opens a document in the project under the given name for the given devices.
         /// </summary>
-        void Z(ShapeDocument document, string name, params DeviceLicenseKey[] licenseKeys);
+        void AddImageDocument(ShapeDocument document, string name, params DeviceLicenseKey[] licenseKeys);
 
-        void AB();
+        void RefreshDesign();
 
-        void Y();
+        void MarkProjectDirty();
 
         void UpdateLaserPropertiesOnUI();
     }

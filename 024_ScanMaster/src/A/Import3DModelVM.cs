@@ -922,7 +922,7 @@ internal class Import3DModelVM : PropertyStoreViewModelBase
                 // The duplicate message is used only when the name itself passes the entity-name
                 // rules. Otherwise the validator's own message stays. The comparison flag is
                 // passed to IsEqual unchanged.
-                if (ScanMasterDesigner.Framework.UserTextInputValidator.IsValidShapeOrLayerEntityName(modelName, MJJ.Entity_Model, out modelNameError) && owner.S.ScanProject.Model3DList.Any(existing => existing.Name.IsEqual(modelName, ROK.A(166173) != 0)))
+                if (ScanMasterDesigner.Framework.UserTextInputValidator.IsValidShapeOrLayerEntityName(modelName, MJJ.Entity_Model, out modelNameError) && owner.ProjectEditorVM.ScanProject.Model3DList.Any(existing => existing.Name.IsEqual(modelName, ROK.A(166173) != 0)))
                 {
                     modelNameError = MJJ.ErrorMsg_ScanProjectExplorer_Model3DNameDuplicated;
                 }

@@ -512,7 +512,7 @@ namespace A
 			{
 				throw new ArgumentException("$StringTable|InvalidType", "$StringTable|TargetShapeDoesNotNeedUpdateYet1text");
 			}
-			editor = (this.host.S.ActiveEditor as ScanImageVM);
+			editor = (this.host.ProjectEditorVM.ActiveEditor as ScanImageVM);
 			if (editor != null)
 			{
 				editor.CanvasHelper.SerialNumberServices.UpdateSerializationVariableStates();

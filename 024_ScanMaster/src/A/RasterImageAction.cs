@@ -310,7 +310,7 @@ namespace A
 										documentUnits = actionReceiver.Document.Units;
 										document.Units = new Unit(documentUnits.UnitType);
 										document.LayerList[ROK.A(7240)].ShapeList.Add(image);
-										owner.Z(document, QOK.A(83734), new DeviceLicenseKey[ROK.A(7244)]);
+										owner.AddImageDocument(document, QOK.A(83734), new DeviceLicenseKey[ROK.A(7244)]);
 										if (!resolutionDialog.KeepShapes)
 										{
 											deleteToken = actionReceiver.UndoRedoStack.IssueNewToken(actionReceiver.CanvasId, EMJ.UndoRedoToken_ConvertToRaster);

@@ -118,7 +118,7 @@ namespace A
                             // command state can refresh.
                             scanDocument = null;
                             scanningHelper.ReleaseDevice();
-                            markingViewModel.S.IsMarkingStarted = false;
+                            markingViewModel.ProjectEditorVM.IsMarkingStarted = false;
 
                             mainViewModel.Ribbon2DManager.RibbonCommand.RaiseCanExecuteChanged();
                         }
@@ -642,9 +642,9 @@ namespace A
                     processIndex = 0;
                     // Marking processes are created after all vector images exist, in collection
                     // order.
-                    while (processIndex < this.markingViewModel.S.MarkingProcessVMCollection.Count)
+                    while (processIndex < this.markingViewModel.ProjectEditorVM.MarkingProcessVMCollection.Count)
                     {
-                        this.markingViewModel.S.MarkingProcessVMCollection[processIndex].WriteProjectMarking(this.scanDocument, this.mainViewModel, this.markingViewModel);
+                        this.markingViewModel.ProjectEditorVM.MarkingProcessVMCollection[processIndex].WriteProjectMarking(this.scanDocument, this.mainViewModel, this.markingViewModel);
                         processIndex++;
                     }
 
@@ -1761,7 +1761,7 @@ namespace A
             AutomationObjectType automationType = default;
             try
             {
-                editors = this.markingViewModel.S.AutomationObjectEditorVMCollection.GetEnumerator();
+                editors = this.markingViewModel.ProjectEditorVM.AutomationObjectEditorVMCollection.GetEnumerator();
                 try
                 {
                     while (editors.MoveNext())

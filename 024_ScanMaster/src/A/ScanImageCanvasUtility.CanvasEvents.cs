@@ -1014,7 +1014,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
           Canvas.UpdateDrawing();
           SyncPanelsWithSelection(Canvas.SelectedShapes, ROK.A(19527) != 0);
           Canvas.UndoRedoStack.ReturnToken(actionToken);
-          editorPanels.ScanImageVM.ScanProjectServices.Y();
+          editorPanels.ScanImageVM.ScanProjectServices.MarkProjectDirty();
         }
         else
         {

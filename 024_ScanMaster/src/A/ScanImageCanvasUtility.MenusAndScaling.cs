@@ -63,7 +63,7 @@ namespace A
         {
             int numOfM;
 
-            this.projectServices.Y();
+            this.projectServices.MarkProjectDirty();
             this.editorPanels.GC();
 
             this.UpdateUndoRedoHistory();

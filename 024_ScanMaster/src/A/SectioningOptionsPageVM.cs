@@ -209,7 +209,7 @@ namespace A
             {
                 try
                 {
-                    return parent.S.Model3DVMCollection;
+                    return parent.ProjectEditorVM.Model3DVMCollection;
                 }
                 catch (Exception ex)
                 {
@@ -894,12 +894,12 @@ namespace A
                 // The cast uses "as", so if the last entry is not an engraving editor the result is null and
                 // the next line throws. GenerateHatchData and ShowFirstLayerOfEngraveView are not
                 // stored on the process; they go to the editor view model instead.
-                autoGenerateMarkingBeamMovement2DEditorVM = parent.S.MarkingProcessVMCollection.LastOrDefault() as ScanMaster.GUI.ScanProject.Engraving3DVM;
+                autoGenerateMarkingBeamMovement2DEditorVM = parent.ProjectEditorVM.MarkingProcessVMCollection.LastOrDefault() as ScanMaster.GUI.ScanProject.Engraving3DVM;
                 autoGenerateMarkingBeamMovement2DEditorVM.GenerateHatchData = GenerateHatchData;
                 autoGenerateMarkingBeamMovement2DEditorVM.ShowFirstLayerOfEngraveView = ShowFirstLayerOfEngraveView;
                 // Setting ActiveEditor last opens the new process only after its hatch and
                 // first-layer options are in place.
-                parent.S.ActiveEditor = autoGenerateMarkingBeamMovement2DEditorVM;
+                parent.ProjectEditorVM.ActiveEditor = autoGenerateMarkingBeamMovement2DEditorVM;
             }
             catch (Exception ex)
             {

@@ -159,7 +159,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 	{
 		get
 		{
-			return ScanProjectServices.S.Model3DVMCollection;
+			return ScanProjectServices.ProjectEditorVM.Model3DVMCollection;
 		}
 	}
 
@@ -196,7 +196,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 			{
 				// First throws when no model carries the process's model id, so the process must
 				// always point at a loaded model before the viewer is first read.
-				JSJ model3DVM = ScanProjectServices.S.Model3DVMCollection.First((JSJ iter) => iter.Model3D.Id == SurfaceMarkingProcess.IdModel3D);
+				JSJ model3DVM = ScanProjectServices.ProjectEditorVM.Model3DVMCollection.First((JSJ iter) => iter.Model3D.Id == SurfaceMarkingProcess.IdModel3D);
 				if (model3DVM != null)
 				{
 					// The viewer is built once and cached; clearing it through the setter makes
@@ -930,7 +930,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 
 	private void InitializeAssociatedModel()
 	{
-		JSJ model3DVM = ScanProjectServices.S.Model3DVMCollection.First((JSJ iter) => iter.Model3D.Id == SurfaceMarkingProcess.IdModel3D);
+		JSJ model3DVM = ScanProjectServices.ProjectEditorVM.Model3DVMCollection.First((JSJ iter) => iter.Model3D.Id == SurfaceMarkingProcess.IdModel3D);
 		// While set, changing the model does not ask about regenerating applied images or clear
 		// them, since they belong to the file being loaded.
 		IsFileOpening = true;
@@ -1713,7 +1713,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		{
 			item.YC(oldUnit, newUnit);
 		}
-		if (ScanProjectServices.S.ActiveEditor.Equals(this))
+		if (ScanProjectServices.ProjectEditorVM.ActiveEditor.Equals(this))
 		{
 			threeDViewer.RedrawGrid();
 		}

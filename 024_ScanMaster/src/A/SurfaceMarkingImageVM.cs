@@ -275,7 +275,7 @@ namespace A
 				{
 					if (this.associatedScanImageVM == null)
 					{
-						enumerator = this.ScanProjectServices.S.ScanImageVMCollection.GetEnumerator();
+						enumerator = this.ScanProjectServices.ProjectEditorVM.ScanImageVMCollection.GetEnumerator();
 						try
 						{
 							while (enumerator.MoveNext())

@@ -24,9 +24,9 @@ namespace A
 			ScanProjectServices = scanProjectServices;
 			// The first scan image is preselected only when the collection's count passes the
 			// guard, so an empty collection leaves the selection null.
-			if (scanProjectServices.S.ScanImageVMCollection.Count > ROK.A(41323))
+			if (scanProjectServices.ProjectEditorVM.ScanImageVMCollection.Count > ROK.A(41323))
 			{
-				this.selectedScanImageVM = scanProjectServices.S.ScanImageVMCollection[ROK.A(41327)];
+				this.selectedScanImageVM = scanProjectServices.ProjectEditorVM.ScanImageVMCollection[ROK.A(41327)];
 			}
 			this.threeDViewer = viewer;
 			this.surfaceMarkings = surfaceMarkings;
@@ -52,7 +52,7 @@ namespace A
 		{
 			get
 			{
-				return ScanProjectServices.S.ScanImageVMCollection;
+				return ScanProjectServices.ProjectEditorVM.ScanImageVMCollection;
 			}
 		}
 

@@ -783,7 +783,7 @@ namespace A
             // The trigger script names the automation variable and the cell's friendly name, for
             // example Automation.Tiling.{name}.Trig({cell}).
             string script = format.FormatInvariant(arguments);
-            projectEditor.Z(document, script, DeviceLicenseKey.Tiling);
+            projectEditor.AddImageDocument(document, script, DeviceLicenseKey.Tiling);
         }
 
         /// <summary>

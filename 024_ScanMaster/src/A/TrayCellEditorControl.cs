@@ -1281,7 +1281,7 @@ namespace A
         {
             try
             {
-                projectContext.A(request);
+                projectContext.ApplyImageChange(request);
             }
             catch (Exception ex)
             {
@@ -1315,7 +1315,7 @@ namespace A
                 request = new ImageExtensionParams();
                 request.Action = (ImageExtensionAction)ROK.A(133870);
                 request.ImageIndex = imageIndex;
-                projectContext.A(request);
+                projectContext.ApplyImageChange(request);
             }
             catch (Exception ex)
             {
@@ -1332,7 +1332,7 @@ namespace A
                 request = new ImageExtensionParams();
                 request.Action = (ImageExtensionAction)ROK.A(133874);
                 request.ImageIndex = imageIndex;
-                projectContext.A(request);
+                projectContext.ApplyImageChange(request);
             }
             catch (Exception ex)
             {

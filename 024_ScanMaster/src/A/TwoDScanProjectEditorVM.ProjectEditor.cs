@@ -79,7 +79,7 @@ namespace A
         /// </summary>
         public ITwoDScanProjectService TwoDScanProjectService { get; set; }
 
-        TwoDScanProjectEditorVM IScanProjectContext.S
+        TwoDScanProjectEditorVM IScanProjectContext.ProjectEditorVM
         {
             get
             {
@@ -915,7 +915,7 @@ namespace A
             {
                 if (Path.GetExtension(fileName).ToLower(System.Globalization.CultureInfo.CurrentCulture) == ".mkh")
                 {
-                    ((IScanProjectContext)this).Z(new ImportHelper().ReadDrawing(fileName), Path.GetFileNameWithoutExtension(fileName));
+                    ((IScanProjectContext)this).AddImageDocument(new ImportHelper().ReadDrawing(fileName), Path.GetFileNameWithoutExtension(fileName));
                     return;
                 }
                 using (FileReaderHelper reader = new FileReaderHelper(fileName, true, false, false))
@@ -925,7 +925,7 @@ namespace A
                     ShapeDocument document = reader.ReadFile(ref laserProperties);
                     if (document != null)
                     {
-                        ((IScanProjectContext)this).Z(document, Path.GetFileNameWithoutExtension(fileName));
+                        ((IScanProjectContext)this).AddImageDocument(document, Path.GetFileNameWithoutExtension(fileName));
                         ScanProject.ScanImageList[ScanProject.ScanImageList.Count - 1].LaserProperties.Copy(laserProperties);
                         UpdateLaserPropertiesOnUI();
                     }
@@ -1337,7 +1337,7 @@ namespace A
         {
             try
             {
-                ((IScanProjectContext)this).Z(designerRenderer, di, new List<DeviceLicenseKey>(values).ToArray());
+                ((IScanProjectContext)this).AddImageDocument(designerRenderer, di, new List<DeviceLicenseKey>(values).ToArray());
             }
             catch (Exception ex)
             {
@@ -1373,7 +1373,7 @@ namespace A
         /// <summary>
         /// Hands an image change of the composite image to the project.
         /// </summary>
-        void IScanProjectContext.A(ImageExtensionParams request)
+        void IScanProjectContext.ApplyImageChange(ImageExtensionParams request)
         {
             try
             {
@@ -1393,7 +1393,7 @@ namespace A
         /// <summary>
         /// Opens a document in the project under the given name for the given devices.
         /// </summary>
-        void IScanProjectContext.Z(ShapeDocument document, string name, params DeviceLicenseKey[] licenseKeys)
+        void IScanProjectContext.AddImageDocument(ShapeDocument document, string name, params DeviceLicenseKey[] licenseKeys)
         {
             try
             {
@@ -1423,7 +1423,7 @@ namespace A
         /// <summary>
         /// The project tree and the active editor are refreshed.
         /// </summary>
-        void IScanProjectContext.AB()
+        void IScanProjectContext.RefreshDesign()
         {
             try
             {
@@ -1440,7 +1440,7 @@ namespace A
         /// An image's canvas started an edit (its undo token) or committed an image change: the
         /// project holds changes not yet saved.
         /// </summary>
-        void IScanProjectContext.Y()
+        void IScanProjectContext.MarkProjectDirty()
         {
             try
             {

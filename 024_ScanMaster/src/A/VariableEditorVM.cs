@@ -606,7 +606,7 @@ internal partial class VariableEditorVM : XNJ
 				{
 					SelectedVariable = variables[num];
 				}
-				projectEditor.AB();
+				projectEditor.RefreshDesign();
 			}
 		}
 		catch (global::System.Exception or)
@@ -844,8 +844,8 @@ internal partial class VariableEditorVM : XNJ
 		try
 		{
 			result = string.Empty;
-			projectName = editor.S.ProjectName;
-			projectId = editor.S.ScanProject.ProjectId;
+			projectName = editor.ProjectEditorVM.ProjectName;
+			projectId = editor.ProjectEditorVM.ScanProject.ProjectId;
 			text = projectId.ToString();
 			if (!string.IsNullOrEmpty(projectName) && !string.IsNullOrEmpty(text))
 			{

@@ -20,7 +20,7 @@ namespace A
 
         public IScanProjectContext ScanProjectServices => scanProjectServices;
 
-        public TwoDScanProjectEditorVM ScanProjectVM => scanProjectServices.S;
+        public TwoDScanProjectEditorVM ScanProjectVM => scanProjectServices.ProjectEditorVM;
 
         public abstract EditorKind EditorType { get; }
 

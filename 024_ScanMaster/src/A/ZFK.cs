@@ -36,9 +36,9 @@ namespace A
                 return string.Empty;
             }
             string functionName = nameItem.Value;
-            string editorName = services.S.ActiveEditor == null ? string.Empty : services.S.ActiveEditor.Name;
-            services.S.ScriptEditorVMCollection.First().AppendText(string.Format(CultureInfo.InvariantCulture, comment, editorName) + string.Format(CultureInfo.InvariantCulture, template, functionName));
-            services.S.ProjectEditorDirty = true;
+            string editorName = services.ProjectEditorVM.ActiveEditor == null ? string.Empty : services.ProjectEditorVM.ActiveEditor.Name;
+            services.ProjectEditorVM.ScriptEditorVMCollection.First().AppendText(string.Format(CultureInfo.InvariantCulture, comment, editorName) + string.Format(CultureInfo.InvariantCulture, template, functionName));
+            services.ProjectEditorVM.ProjectEditorDirty = true;
             return functionName;
         }
 

@@ -2825,7 +2825,7 @@ namespace A
 										PerformActionCompleted();
 										// The undo command is added only when the active editor is
 										// a ScanImageVM. The token is returned in either case.
-										editor = host.S.ActiveEditor as ScanImageVM;
+										editor = host.ProjectEditorVM.ActiveEditor as ScanImageVM;
 										if (editor != null)
 										{
 											editor.CanvasHelper.SerialNumberServices.UpdateSerializationVariableStates();

@@ -376,7 +376,7 @@ namespace ScanMaster
             // The duplicate check runs only when the name passes the entity-name rules. It
             // compares names ignoring case.
             if (UserTextInputValidator.IsValidShapeOrLayerEntityName(newName, MJJ.Entity_Model,out string error))
-                if (this.vm.S.ScanProject.Model3DList.Any(m => m.Name.IsEqual(newName, true)))
+                if (this.vm.ProjectEditorVM.ScanProject.Model3DList.Any(m => m.Name.IsEqual(newName, true)))
                             error = MJJ.ErrorMsg_ScanProjectExplorer_Model3DNameDuplicated;
             this.ModelNameError = error;
             // This raises the change again after the store setter, so bindings refresh even when
@@ -423,7 +423,7 @@ namespace ScanMaster
                 // Shapes load only when the model's entry is a JSJ; an S3M model, not yet in the
                 // project, has none and is read and added by its own arm below. Otherwise the page
                 // still navigates without importing anything.
-                var db = vm.S.GetModelEditor(this.model) as AutoBuild.JSJ;
+                var db = vm.ProjectEditorVM.GetModelEditor(this.model) as AutoBuild.JSJ;
                 if (db != null || this.fileType == FileType3D.SM3DMFile)
                 {
                     switch (this.fileType)
@@ -452,7 +452,7 @@ namespace ScanMaster
                                 model.Deserialize(reader, this.vm.ThreeDCoreProject);
                             }
                             model.Unit = unit;
-                            this.vm.S.ScanProject.Model3DList.Add(model);
+                            this.vm.ProjectEditorVM.ScanProject.Model3DList.Add(model);
                             break;
                     }
                 }

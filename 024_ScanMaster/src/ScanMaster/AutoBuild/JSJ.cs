@@ -1062,7 +1062,7 @@ namespace ScanMaster.AutoBuild
             int index = default(int);
             try
             {
-                if (base.ScanProjectServices.S.MarkingProcessVMCollection.Any(IsUsedByMarkingProcess))
+                if (base.ScanProjectServices.ProjectEditorVM.MarkingProcessVMCollection.Any(IsUsedByMarkingProcess))
                 {
                     DialogResult ignored = MessageBoxUtil.ShowError(MJJ.Model3D_AssociatedMarkingProcesses);
                     return;
@@ -1114,7 +1114,7 @@ namespace ScanMaster.AutoBuild
                 if (nullable.Value)
                 {
                     Name = nameItem.Value;
-                    base.ScanProjectServices.S.ProjectEditorDirty = true;
+                    base.ScanProjectServices.ProjectEditorVM.ProjectEditorDirty = true;
                 }
             }
             catch (Exception ex)
@@ -1405,7 +1405,7 @@ namespace ScanMaster.AutoBuild
                     XE();
                     // Redraws only when this editor is the active one. An inactive editor redraws
                     // when OnActivated activates it.
-                    if (base.ScanProjectServices.S.ActiveEditor.Equals(this))
+                    if (base.ScanProjectServices.ProjectEditorVM.ActiveEditor.Equals(this))
                     {
                         ThreeDViewerControl.RedrawGrid();
                         ThreeDViewerControl.RedrawModel();

@@ -967,9 +967,9 @@ namespace ScanMaster.Customize
 
                 // The last view model in the collection is taken as the editor for the image just
                 // added.
-                var scanImageVM = this.scanProjectVM.S.ScanImageVMCollection.LastOrDefault();
-                this.scanProjectVM.S.ActiveEditor = scanImageVM;
-                this.scanProjectVM.S.ProjectEditorDirty = true;
+                var scanImageVM = this.scanProjectVM.ProjectEditorVM.ScanImageVMCollection.LastOrDefault();
+                this.scanProjectVM.ProjectEditorVM.ActiveEditor = scanImageVM;
+                this.scanProjectVM.ProjectEditorVM.ProjectEditorDirty = true;
             }
             else
             {

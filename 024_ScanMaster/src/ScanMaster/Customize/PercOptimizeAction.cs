@@ -239,9 +239,9 @@ namespace ScanMaster.Customize
 				outputImage.ShapeDocument.LayerList.Add(hLayer);
 				outputImage.ShapeDocument.LayerList.Add(vLayer);
 				outputImage.ShapeDocument.LayerList.Add(aLayer);
-				ScanMaster.ViewModel.ScanImageVM newActiveEditor = Enumerable.LastOrDefault<ScanMaster.ViewModel.ScanImageVM>(this.createScanImageVM.S.ScanImageVMCollection);
-				this.createScanImageVM.S.ActiveEditor = newActiveEditor;
-				this.createScanImageVM.S.ProjectEditorDirty = true;
+				ScanMaster.ViewModel.ScanImageVM newActiveEditor = Enumerable.LastOrDefault<ScanMaster.ViewModel.ScanImageVM>(this.createScanImageVM.ProjectEditorVM.ScanImageVMCollection);
+				this.createScanImageVM.ProjectEditorVM.ActiveEditor = newActiveEditor;
+				this.createScanImageVM.ProjectEditorVM.ProjectEditorDirty = true;
 			}
 			else
 			{

@@ -153,7 +153,7 @@ namespace ScanMaster.Utils
                             {
                                 LaserPropertyUtil.ConvertTimeUnits(profile.LaserProperties, profile.TimeUnit, (TimeUnitType)ValueTable.Get(58131));
                             }
-                            editor = context.S.ActiveEditor as ScanMaster.ViewModel.ScanImageVM;
+                            editor = context.ProjectEditorVM.ActiveEditor as ScanMaster.ViewModel.ScanImageVM;
                             if (editor != null)
                             {
                                 binder = editor.LaserPropertiesVM.LaserPropertyBinderService;

@@ -87,7 +87,7 @@ namespace ScanMaster.CadForms.Actions
       _SelectedList = new List<IxtadorShape>();
 
       // Retrieve the laser properties and the current layer from the active editor
-      editor = mainForm.S.ActiveEditor as ScanImageVM;
+      editor = mainForm.ProjectEditorVM.ActiveEditor as ScanImageVM;
       // Default laser properties are replaced only when the active editor is a ScanImageEditor.
       // Otherwise _CurrentLayer stays null and ReplaceShapesAfterPathOptimizer does nothing.
       _LaserProperties = new LaserProperties();

@@ -311,7 +311,7 @@ namespace ScanMaster.GUI.ScanProject
             get
             {
                 // First throws when no model matches IdModel3D.
-                return this.ScanProjectServices.S.Model3DVMCollection.First( this.MatchModel3D );
+                return this.ScanProjectServices.ProjectEditorVM.Model3DVMCollection.First( this.MatchModel3D );
             }
         }
 
@@ -322,7 +322,7 @@ namespace ScanMaster.GUI.ScanProject
                 JSJ model3DVM;
                 if( this._threeDViewer == null )
                 {
-                    model3DVM = this.ScanProjectServices.S.Model3DVMCollection.First( this.ReturnModel3DVM );
+                    model3DVM = this.ScanProjectServices.ProjectEditorVM.Model3DVMCollection.First( this.ReturnModel3DVM );
                     if( model3DVM != null )
                     {
                         // The viewer is created only once, from the associated model's viewer, and
@@ -2114,7 +2114,7 @@ namespace ScanMaster.GUI.ScanProject
                 }
 
                 // Redrawing only applies when this editor is the active one in the 3D service.
-                if( ScanProjectServices.S.ActiveEditor.Equals( this ) )
+                if( ScanProjectServices.ProjectEditorVM.ActiveEditor.Equals( this ) )
                 {
                     this._threeDViewer.RedrawGrid();
                     this.ShowAllLayerAndSetToActive( false );

@@ -156,11 +156,11 @@ namespace ScanMaster.App.Canvas.Actions
                             var height = extrudeVM.ExtrudeHeight;
                             // First throws when no editor matches the selected model id, so the
                             // null check below never catches a missing match.
-                            var activeEditor = _scanOperationViewModelToUpdate.S.Model3DVMCollection.First(x => x.Model3D.Id == extrudeVM.SelectedModel.Id);
+                            var activeEditor = _scanOperationViewModelToUpdate.ProjectEditorVM.Model3DVMCollection.First(x => x.Model3D.Id == extrudeVM.SelectedModel.Id);
                             if (activeEditor != null)
                             {
                                 activeEditor.WE(allClosedPolylines, height);
-                                _scanOperationViewModelToUpdate.S.ActiveEditor = activeEditor;
+                                _scanOperationViewModelToUpdate.ProjectEditorVM.ActiveEditor = activeEditor;
                             }
                         }
                     }
