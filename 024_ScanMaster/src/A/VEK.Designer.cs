@@ -462,7 +462,7 @@ namespace A
                 // 
                 this.chr.AccessibleRole = (System.Windows.Forms.AccessibleRole)ROK.A(110838);
                 this.chr.ColorTable = (DevComponents.DotNetBar.eButtonColor)ROK.A(110842);
-                this.chr.Image = ((System.Drawing.Image)(PFK.AlignTextTopMiddle));
+                this.chr.Image = ((System.Drawing.Image)(ToolbarImageResources.AlignTextTopMiddle));
                 resources.ApplyResources(this.chr, QOK.A(222651));
                 this.chr.Name = QOK.A(222651);
                 this.cjz.SetToolTip(this.chr, resources.GetString(QOK.A(222686)));
@@ -472,7 +472,7 @@ namespace A
                 // 
                 this.cht.AccessibleRole = (System.Windows.Forms.AccessibleRole)ROK.A(110846);
                 this.cht.ColorTable = (DevComponents.DotNetBar.eButtonColor)ROK.A(110850);
-                this.cht.Image = ((System.Drawing.Image)(PFK.AlignTextMiddleLeft));
+                this.cht.Image = ((System.Drawing.Image)(ToolbarImageResources.AlignTextMiddleLeft));
                 resources.ApplyResources(this.cht, QOK.A(222737));
                 this.cht.Name = QOK.A(222737);
                 this.cjz.SetToolTip(this.cht, resources.GetString(QOK.A(222774)));
@@ -482,7 +482,7 @@ namespace A
                 // 
                 this.chu.AccessibleRole = (System.Windows.Forms.AccessibleRole)ROK.A(110854);
                 this.chu.ColorTable = (DevComponents.DotNetBar.eButtonColor)ROK.A(110858);
-                this.chu.Image = ((System.Drawing.Image)(PFK.AlignTextBottomRight));
+                this.chu.Image = ((System.Drawing.Image)(ToolbarImageResources.AlignTextBottomRight));
                 resources.ApplyResources(this.chu, QOK.A(222827));
                 this.chu.Name = QOK.A(222827);
                 this.cjz.SetToolTip(this.chu, resources.GetString(QOK.A(222866)));
@@ -492,7 +492,7 @@ namespace A
                 // 
                 this.chq.AccessibleRole = (System.Windows.Forms.AccessibleRole)ROK.A(110862);
                 this.chq.ColorTable = (DevComponents.DotNetBar.eButtonColor)ROK.A(110866);
-                this.chq.Image = ((System.Drawing.Image)(PFK.AlignTextMiddleRight));
+                this.chq.Image = ((System.Drawing.Image)(ToolbarImageResources.AlignTextMiddleRight));
                 resources.ApplyResources(this.chq, QOK.A(222921));
                 this.chq.Name = QOK.A(222921);
                 this.cjz.SetToolTip(this.chq, resources.GetString(QOK.A(222960)));
@@ -502,7 +502,7 @@ namespace A
                 // 
                 this.chv.AccessibleRole = (System.Windows.Forms.AccessibleRole)ROK.A(110870);
                 this.chv.ColorTable = (DevComponents.DotNetBar.eButtonColor)ROK.A(110874);
-                this.chv.Image = ((System.Drawing.Image)(PFK.AlignTexBottomLeft));
+                this.chv.Image = ((System.Drawing.Image)(ToolbarImageResources.AlignTexBottomLeft));
                 resources.ApplyResources(this.chv, QOK.A(223015));
                 this.chv.Name = QOK.A(223015);
                 this.cjz.SetToolTip(this.chv, resources.GetString(QOK.A(223052)));
@@ -512,7 +512,7 @@ namespace A
                 // 
                 this.chw.AccessibleRole = (System.Windows.Forms.AccessibleRole)ROK.A(110878);
                 this.chw.ColorTable = (DevComponents.DotNetBar.eButtonColor)ROK.A(110882);
-                this.chw.Image = ((System.Drawing.Image)(PFK.AlignTextCenter));
+                this.chw.Image = ((System.Drawing.Image)(ToolbarImageResources.AlignTextCenter));
                 resources.ApplyResources(this.chw, QOK.A(223105));
                 this.chw.Name = QOK.A(223105);
                 this.cjz.SetToolTip(this.chw, resources.GetString(QOK.A(223134)));
@@ -522,7 +522,7 @@ namespace A
                 // 
                 this.chx.AccessibleRole = (System.Windows.Forms.AccessibleRole)ROK.A(110886);
                 this.chx.ColorTable = (DevComponents.DotNetBar.eButtonColor)ROK.A(110890);
-                this.chx.Image = ((System.Drawing.Image)(PFK.AlignTextTopRight));
+                this.chx.Image = ((System.Drawing.Image)(ToolbarImageResources.AlignTextTopRight));
                 resources.ApplyResources(this.chx, QOK.A(223179));
                 this.chx.Name = QOK.A(223179);
                 this.cjz.SetToolTip(this.chx, resources.GetString(QOK.A(223212)));
@@ -532,7 +532,7 @@ namespace A
                 // 
                 this.chy.AccessibleRole = (System.Windows.Forms.AccessibleRole)ROK.A(110894);
                 this.chy.ColorTable = (DevComponents.DotNetBar.eButtonColor)ROK.A(110898);
-                this.chy.Image = ((System.Drawing.Image)(PFK.AlignTextTopLeft));
+                this.chy.Image = ((System.Drawing.Image)(ToolbarImageResources.AlignTextTopLeft));
                 resources.ApplyResources(this.chy, QOK.A(223261));
                 this.chy.Name = QOK.A(223261);
                 this.cjz.SetToolTip(this.chy, resources.GetString(QOK.A(223292)));
@@ -542,7 +542,7 @@ namespace A
                 // 
                 this.chs.AccessibleRole = (System.Windows.Forms.AccessibleRole)ROK.A(110902);
                 this.chs.ColorTable = (DevComponents.DotNetBar.eButtonColor)ROK.A(110906);
-                this.chs.Image = ((System.Drawing.Image)(PFK.AlignTextBottomMiddle));
+                this.chs.Image = ((System.Drawing.Image)(ToolbarImageResources.AlignTextBottomMiddle));
                 resources.ApplyResources(this.chs, QOK.A(223339));
                 this.chs.Name = QOK.A(223339);
                 this.cjz.SetToolTip(this.chs, resources.GetString(QOK.A(223380)));
@@ -552,7 +552,7 @@ namespace A
                 // 
                 this.cnh.AccessibleRole = (System.Windows.Forms.AccessibleRole)ROK.A(110910);
                 this.cnh.ColorTable = (DevComponents.DotNetBar.eButtonColor)ROK.A(110914);
-                this.cnh.Image = ((System.Drawing.Image)(PFK.AlignTextMiddleLeft));
+                this.cnh.Image = ((System.Drawing.Image)(ToolbarImageResources.AlignTextMiddleLeft));
                 resources.ApplyResources(this.cnh, QOK.A(223437));
                 this.cnh.Name = QOK.A(223437);
                 this.cjz.SetToolTip(this.cnh, resources.GetString(QOK.A(223478)));
@@ -562,7 +562,7 @@ namespace A
                 // 
                 this.cni.AccessibleRole = (System.Windows.Forms.AccessibleRole)ROK.A(110918);
                 this.cni.ColorTable = (DevComponents.DotNetBar.eButtonColor)ROK.A(110922);
-                this.cni.Image = ((System.Drawing.Image)(PFK.AlignTextMiddleRight));
+                this.cni.Image = ((System.Drawing.Image)(ToolbarImageResources.AlignTextMiddleRight));
                 resources.ApplyResources(this.cni, QOK.A(223535));
                 this.cni.Name = QOK.A(223535);
                 this.cjz.SetToolTip(this.cni, resources.GetString(QOK.A(223578)));
@@ -572,7 +572,7 @@ namespace A
                 // 
                 this.cnj.AccessibleRole = (System.Windows.Forms.AccessibleRole)ROK.A(110926);
                 this.cnj.ColorTable = (DevComponents.DotNetBar.eButtonColor)ROK.A(110930);
-                this.cnj.Image = ((System.Drawing.Image)(PFK.AlignTextCenter));
+                this.cnj.Image = ((System.Drawing.Image)(ToolbarImageResources.AlignTextCenter));
                 resources.ApplyResources(this.cnj, QOK.A(223637));
                 this.cnj.Name = QOK.A(223637);
                 this.cjz.SetToolTip(this.cnj, resources.GetString(QOK.A(223682)));
@@ -775,7 +775,7 @@ namespace A
                 // 
                 // cdy
                 // 
-                this.cdy.Image = ((System.Drawing.Image)(PFK.@remove));
+                this.cdy.Image = ((System.Drawing.Image)(ToolbarImageResources.@remove));
                 this.cdy.ImagePaddingHorizontal = ROK.A(111282);
                 this.cdy.Name = QOK.A(224067);
                 resources.ApplyResources(this.cdy, QOK.A(224067));
@@ -2042,14 +2042,14 @@ namespace A
                 // 
                 // cjl
                 // 
-                this.cjl.Image = ((System.Drawing.Image)(PFK.ScaleV));
+                this.cjl.Image = ((System.Drawing.Image)(ToolbarImageResources.ScaleV));
                 resources.ApplyResources(this.cjl, QOK.A(227576));
                 this.cjl.Name = QOK.A(227576);
                 this.cjl.TabStop = ROK.A(113402) != 0;
                 // 
                 // cjk
                 // 
-                this.cjk.Image = ((System.Drawing.Image)(PFK.ScaleH));
+                this.cjk.Image = ((System.Drawing.Image)(ToolbarImageResources.ScaleH));
                 resources.ApplyResources(this.cjk, QOK.A(227599));
                 this.cjk.Name = QOK.A(227599);
                 this.cjk.TabStop = ROK.A(113406) != 0;
@@ -2062,7 +2062,7 @@ namespace A
                 // 
                 // cjj
                 // 
-                this.cjj.Image = ((System.Drawing.Image)(PFK.Oblique));
+                this.cjj.Image = ((System.Drawing.Image)(ToolbarImageResources.Oblique));
                 resources.ApplyResources(this.cjj, QOK.A(227637));
                 this.cjj.Name = QOK.A(227637);
                 this.cjj.TabStop = ROK.A(113410) != 0;
@@ -2075,7 +2075,7 @@ namespace A
                 // 
                 // cji
                 // 
-                this.cji.Image = ((System.Drawing.Image)(PFK.Rotation2));
+                this.cji.Image = ((System.Drawing.Image)(ToolbarImageResources.Rotation2));
                 resources.ApplyResources(this.cji, QOK.A(227675));
                 this.cji.Name = QOK.A(227675);
                 this.cji.TabStop = ROK.A(113414) != 0;
@@ -2623,7 +2623,7 @@ namespace A
                 this.cfg.FocusCuesEnabled = ROK.A(114346) != 0;
                 this.cfg.ForeColor = System.Drawing.Color.Transparent;
                 this.cfg.HatchStyle = (System.Drawing.Drawing2D.HatchStyle)ROK.A(114350);
-                this.cfg.Image = ((System.Drawing.Image)(PFK.Redo));
+                this.cfg.Image = ((System.Drawing.Image)(ToolbarImageResources.Redo));
                 this.cfg.Name = QOK.A(229326);
                 this.cfg.Shape = new DevComponents.DotNetBar.RoundRectangleShapeDescriptor();
                 this.cfg.Click += new System.EventHandler(this.P);
@@ -2639,7 +2639,7 @@ namespace A
                 this.cfh.FocusCuesEnabled = ROK.A(114370) != 0;
                 this.cfh.ForeColor = System.Drawing.Color.Transparent;
                 this.cfh.HatchStyle = (System.Drawing.Drawing2D.HatchStyle)ROK.A(114374);
-                this.cfh.Image = ((System.Drawing.Image)(PFK.Undo));
+                this.cfh.Image = ((System.Drawing.Image)(ToolbarImageResources.Undo));
                 this.cfh.Name = QOK.A(229341);
                 this.cfh.Shape = new DevComponents.DotNetBar.RoundRectangleShapeDescriptor();
                 this.cfh.Click += new System.EventHandler(this.O);
@@ -2655,7 +2655,7 @@ namespace A
                 this.cfi.FocusCuesEnabled = ROK.A(114394) != 0;
                 this.cfi.ForeColor = System.Drawing.Color.Transparent;
                 this.cfi.HatchStyle = (System.Drawing.Drawing2D.HatchStyle)ROK.A(114398);
-                this.cfi.Image = ((System.Drawing.Image)(PFK.Paste));
+                this.cfi.Image = ((System.Drawing.Image)(ToolbarImageResources.Paste));
                 this.cfi.Name = QOK.A(229356);
                 this.cfi.Shape = new DevComponents.DotNetBar.RoundRectangleShapeDescriptor();
                 this.cfi.Click += new System.EventHandler(this.I);
@@ -2671,7 +2671,7 @@ namespace A
                 this.cfj.FocusCuesEnabled = ROK.A(114418) != 0;
                 this.cfj.ForeColor = System.Drawing.Color.Transparent;
                 this.cfj.HatchStyle = (System.Drawing.Drawing2D.HatchStyle)ROK.A(114422);
-                this.cfj.Image = ((System.Drawing.Image)(PFK.Copy));
+                this.cfj.Image = ((System.Drawing.Image)(ToolbarImageResources.Copy));
                 this.cfj.Name = QOK.A(229373);
                 this.cfj.Shape = new DevComponents.DotNetBar.RoundRectangleShapeDescriptor();
                 this.cfj.Click += new System.EventHandler(this.H);
@@ -2693,7 +2693,7 @@ namespace A
                 this.cfk.FocusCuesEnabled = ROK.A(114442) != 0;
                 this.cfk.ForeColor = System.Drawing.Color.Transparent;
                 this.cfk.HatchStyle = (System.Drawing.Drawing2D.HatchStyle)ROK.A(114446);
-                this.cfk.Image = ((System.Drawing.Image)(PFK.Cut));
+                this.cfk.Image = ((System.Drawing.Image)(ToolbarImageResources.Cut));
                 this.cfk.Name = QOK.A(229401);
                 this.cfk.Shape = new DevComponents.DotNetBar.RoundRectangleShapeDescriptor();
                 this.cfk.Click += new System.EventHandler(this.G);
@@ -2866,7 +2866,7 @@ namespace A
                 this.cgc.FocusCuesEnabled = ROK.A(114650) != 0;
                 this.cgc.ForeColor = System.Drawing.Color.Transparent;
                 this.cgc.HatchStyle = (System.Drawing.Drawing2D.HatchStyle)ROK.A(114654);
-                this.cgc.Image = ((System.Drawing.Image)(PFK.Italic));
+                this.cgc.Image = ((System.Drawing.Image)(ToolbarImageResources.Italic));
                 this.cgc.Name = QOK.A(230041);
                 this.cgc.Shape = new DevComponents.DotNetBar.RoundRectangleShapeDescriptor();
                 this.cgc.Click += new System.EventHandler(this.B);
@@ -2883,7 +2883,7 @@ namespace A
                 this.cgd.FocusCuesEnabled = ROK.A(114678) != 0;
                 this.cgd.ForeColor = System.Drawing.Color.Transparent;
                 this.cgd.HatchStyle = (System.Drawing.Drawing2D.HatchStyle)ROK.A(114682);
-                this.cgd.Image = ((System.Drawing.Image)(PFK.Bold));
+                this.cgd.Image = ((System.Drawing.Image)(ToolbarImageResources.Bold));
                 this.cgd.Name = QOK.A(230060);
                 this.cgd.Shape = new DevComponents.DotNetBar.RoundRectangleShapeDescriptor();
                 this.cgd.Click += new System.EventHandler(this.A);
@@ -2899,7 +2899,7 @@ namespace A
                 this.cfu.FocusCuesEnabled = ROK.A(114702) != 0;
                 this.cfu.ForeColor = System.Drawing.Color.Transparent;
                 this.cfu.HatchStyle = (System.Drawing.Drawing2D.HatchStyle)ROK.A(114706);
-                this.cfu.Image = ((System.Drawing.Image)(PFK.Spacing));
+                this.cfu.Image = ((System.Drawing.Image)(ToolbarImageResources.Spacing));
                 this.cfu.Name = QOK.A(230075);
                 this.cfu.Shape = new DevComponents.DotNetBar.RoundRectangleShapeDescriptor();
                 this.cfu.Click += new System.EventHandler(this.Q);
@@ -2924,7 +2924,7 @@ namespace A
                 this.cgf.FocusCuesEnabled = ROK.A(114726) != 0;
                 this.cgf.ForeColor = System.Drawing.Color.Transparent;
                 this.cgf.HatchStyle = (System.Drawing.Drawing2D.HatchStyle)ROK.A(114730);
-                this.cgf.Image = ((System.Drawing.Image)(PFK.superscript_subscript_property));
+                this.cgf.Image = ((System.Drawing.Image)(ToolbarImageResources.superscript_subscript_property));
                 this.cgf.Name = QOK.A(230129);
                 this.cgf.Shape = new DevComponents.DotNetBar.RoundRectangleShapeDescriptor();
                 this.cgf.Click += new System.EventHandler(this.R);
@@ -2941,7 +2941,7 @@ namespace A
                 this.cge.FocusCuesEnabled = ROK.A(114754) != 0;
                 this.cge.ForeColor = System.Drawing.Color.Transparent;
                 this.cge.HatchStyle = (System.Drawing.Drawing2D.HatchStyle)ROK.A(114758);
-                this.cge.Image = ((System.Drawing.Image)(PFK.Subscript));
+                this.cge.Image = ((System.Drawing.Image)(ToolbarImageResources.Subscript));
                 this.cge.Name = QOK.A(230186);
                 this.cge.Shape = new DevComponents.DotNetBar.RoundRectangleShapeDescriptor();
                 this.cge.Click += new System.EventHandler(this.K);
@@ -2958,7 +2958,7 @@ namespace A
                 this.cgb.FocusCuesEnabled = ROK.A(114782) != 0;
                 this.cgb.ForeColor = System.Drawing.Color.Transparent;
                 this.cgb.HatchStyle = (System.Drawing.Drawing2D.HatchStyle)ROK.A(114786);
-                this.cgb.Image = ((System.Drawing.Image)(PFK.Superscript));
+                this.cgb.Image = ((System.Drawing.Image)(ToolbarImageResources.Superscript));
                 this.cgb.Name = QOK.A(230211);
                 this.cgb.Shape = new DevComponents.DotNetBar.RoundRectangleShapeDescriptor();
                 this.cgb.Click += new System.EventHandler(this.J);
@@ -2985,7 +2985,7 @@ namespace A
                 this.cfy.FocusCuesEnabled = ROK.A(114810) != 0;
                 this.cfy.ForeColor = System.Drawing.Color.Transparent;
                 this.cfy.HatchStyle = (System.Drawing.Drawing2D.HatchStyle)ROK.A(114814);
-                this.cfy.Image = ((System.Drawing.Image)(PFK.word_wrapping_enable_disable));
+                this.cfy.Image = ((System.Drawing.Image)(ToolbarImageResources.word_wrapping_enable_disable));
                 this.cfy.Name = QOK.A(230253);
                 this.cfy.Shape = new DevComponents.DotNetBar.RoundRectangleShapeDescriptor();
                 this.cfy.Click += new System.EventHandler(this.F);
@@ -3002,7 +3002,7 @@ namespace A
                 this.cfw.FocusCuesEnabled = ROK.A(114838) != 0;
                 this.cfw.ForeColor = System.Drawing.Color.Transparent;
                 this.cfw.HatchStyle = (System.Drawing.Drawing2D.HatchStyle)ROK.A(114842);
-                this.cfw.Image = ((System.Drawing.Image)(PFK.BackwordCharacter));
+                this.cfw.Image = ((System.Drawing.Image)(ToolbarImageResources.BackwordCharacter));
                 this.cfw.Name = QOK.A(230276);
                 this.cfw.Shape = new DevComponents.DotNetBar.RoundRectangleShapeDescriptor();
                 this.cfw.Click += new System.EventHandler(this.M);
@@ -3019,7 +3019,7 @@ namespace A
                 this.cfx.FocusCuesEnabled = ROK.A(114866) != 0;
                 this.cfx.ForeColor = System.Drawing.Color.Transparent;
                 this.cfx.HatchStyle = (System.Drawing.Drawing2D.HatchStyle)ROK.A(114870);
-                this.cfx.Image = ((System.Drawing.Image)(PFK.Upsidedowncharacter));
+                this.cfx.Image = ((System.Drawing.Image)(ToolbarImageResources.Upsidedowncharacter));
                 this.cfx.Name = QOK.A(230299);
                 this.cfx.Shape = new DevComponents.DotNetBar.RoundRectangleShapeDescriptor();
                 this.cfx.Click += new System.EventHandler(this.L);
@@ -3036,7 +3036,7 @@ namespace A
                 this.cfv.FocusCuesEnabled = ROK.A(114894) != 0;
                 this.cfv.ForeColor = System.Drawing.Color.Transparent;
                 this.cfv.HatchStyle = (System.Drawing.Drawing2D.HatchStyle)ROK.A(114898);
-                this.cfv.Image = ((System.Drawing.Image)(PFK.Kerning));
+                this.cfv.Image = ((System.Drawing.Image)(ToolbarImageResources.Kerning));
                 this.cfv.Name = QOK.A(230326);
                 this.cfv.Shape = new DevComponents.DotNetBar.RoundRectangleShapeDescriptor();
                 this.cfv.Click += new System.EventHandler(this.N);
@@ -3340,14 +3340,14 @@ namespace A
                 // 
                 // cgk
                 // 
-                this.cgk.Image = ((System.Drawing.Image)(PFK.Cut));
+                this.cgk.Image = ((System.Drawing.Image)(ToolbarImageResources.Cut));
                 this.cgk.ImagePaddingHorizontal = ROK.A(115242);
                 this.cgk.Name = QOK.A(231858);
                 resources.ApplyResources(this.cgk, QOK.A(231858));
                 // 
                 // cgh
                 // 
-                this.cgh.Image = ((System.Drawing.Image)(PFK.Cut));
+                this.cgh.Image = ((System.Drawing.Image)(ToolbarImageResources.Cut));
                 this.cgh.ImagePaddingHorizontal = ROK.A(115246);
                 this.cgh.Name = QOK.A(231881);
                 resources.ApplyResources(this.cgh, QOK.A(231881));

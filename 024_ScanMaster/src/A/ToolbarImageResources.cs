@@ -15,13 +15,13 @@ namespace A
 	// To add or remove a member, edit your .ResX file then rerun ResGen
 	// with the /str option, or rebuild your VS project.
 	[GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0"), DebuggerNonUserCode]
-	internal class PFK
+	internal class ToolbarImageResources
 	{
 		private static ResourceManager resourceMan;
 
 		private static CultureInfo resourceCulture;
 
-		internal PFK()
+		internal ToolbarImageResources()
 		{
 		}
 
@@ -37,7 +37,7 @@ namespace A
 				{
 					if (resourceMan == null)
 					{
-						resourceMan = new ResourceManager(QOK.A(235892), typeof(PFK).Assembly);
+						resourceMan = new ResourceManager(QOK.A(235892), typeof(ToolbarImageResources).Assembly);
 					}
 					return resourceMan;
 				}
