@@ -153,7 +153,7 @@ namespace A
         /// <summary>
         /// ホスト
         /// </summary>
-        HKJ _host;
+        IScanProjectContext _host;
 
         #region "コンテキストメニュー"
         ContextMenuItemInfo _adjustTextBoxMenu;
@@ -184,7 +184,7 @@ namespace A
         /// 文字列編集オブジェクト
         /// </summary>
         /// <param name="A">ホスト</param>
-        public CustomTextEditingAction(HKJ A)
+        public CustomTextEditingAction(IScanProjectContext A)
         {
             _host = A;
         }
@@ -2869,7 +2869,7 @@ namespace A
                                             base.IActionReceiver.InvalidateView((InvalidateViewLevels)ROK.A(87935));
                                             base.IActionReceiver.ShapePropertyChanged(_text);
                                             base.PerformActionCompleted();
-                                            editor = _host.S.ActiveEditor as ScanImageVM;
+                                            editor = _host.ProjectEditorVM.ActiveEditor as ScanImageVM;
                                             if (editor != null)
                                             {
                                                 editor.CanvasHelper.SerialNumberServices.UpdateSerializationVariableStates();

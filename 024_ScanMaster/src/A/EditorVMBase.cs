@@ -11,16 +11,16 @@ namespace A
     /// </summary>
     internal abstract class EditorVMBase : ScanMasterDesigner.Framework.Wpf.Controls.Docking.DockAreaVM
     {
-        private readonly HKJ scanProjectServices;
+        private readonly IScanProjectContext scanProjectServices;
 
-        protected EditorVMBase(HKJ scanProjectServices)
+        protected EditorVMBase(IScanProjectContext scanProjectServices)
         {
             this.scanProjectServices = scanProjectServices;
         }
 
-        public HKJ ScanProjectServices => scanProjectServices;
+        public IScanProjectContext ScanProjectServices => scanProjectServices;
 
-        public TwoDScanProjectEditorVM ScanProjectVM => scanProjectServices.S;
+        public TwoDScanProjectEditorVM ScanProjectVM => scanProjectServices.ProjectEditorVM;
 
         public abstract EditorKind EditorType { get; }
 

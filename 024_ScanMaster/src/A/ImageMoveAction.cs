@@ -21,7 +21,7 @@ internal class ImageMoveAction : IAction
 {
 	private IActionReceiver actionReceiver;
 
-	private QJJ editor;
+	private ICompositeImageEditor editor;
 
 	private IxtadorRectangle boundary;
 
@@ -31,7 +31,7 @@ internal class ImageMoveAction : IAction
 
 	public event EventHandler<ActionResultEventArgs> ActionCompleted;
 
-	internal ImageMoveAction(QJJ imageEditor)
+	internal ImageMoveAction(ICompositeImageEditor imageEditor)
 	{
 		editor = imageEditor;
 		boundary = new IxtadorRectangle();
@@ -213,7 +213,7 @@ internal class ImageMoveAction : IAction
 				image.Move(offsetX, offsetY);
 				// Every record carries the same pre-move box, not each image's own bounds.
 				changeInfo.BoundaryRectangle = boundaryRectangle;
-				editor.A(changeInfo);
+				editor.ApplyImageChange(changeInfo);
 				actionReceiver.InvalidateView((InvalidateViewLevels)ROK.A(95907));
 				actionToken.AddCommand(compositeImageShapeChangedCmd);
 			}

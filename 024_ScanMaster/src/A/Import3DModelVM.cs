@@ -24,7 +24,7 @@ namespace A;
 /// </summary>
 internal class Import3DModelVM : PropertyStoreViewModelBase
 {
-    private HKJ owner;
+    private IScanProjectContext owner;
 
     /// <summary>
     /// Re-entrancy guard for the proportional scaling setters. While true, a New* setter only
@@ -794,7 +794,7 @@ internal class Import3DModelVM : PropertyStoreViewModelBase
     /// container is created last, and IsEnableOkButton dereferences it, so that property must not
     /// be read before the constructor ends.
     /// </summary>
-    public Import3DModelVM(HKJ owner)
+    public Import3DModelVM(IScanProjectContext owner)
     {
         this.owner = owner;
         AddToExistingDocument = ROK.A(44827) != 0;
@@ -922,7 +922,7 @@ internal class Import3DModelVM : PropertyStoreViewModelBase
                 // The duplicate message is used only when the name itself passes the entity-name
                 // rules. Otherwise the validator's own message stays. The comparison flag is
                 // passed to IsEqual unchanged.
-                if (ScanMasterDesigner.Framework.UserTextInputValidator.IsValidShapeOrLayerEntityName(modelName, MJJ.Entity_Model, out modelNameError) && owner.S.ScanProject.Model3DList.Any(existing => existing.Name.IsEqual(modelName, ROK.A(166173) != 0)))
+                if (ScanMasterDesigner.Framework.UserTextInputValidator.IsValidShapeOrLayerEntityName(modelName, MJJ.Entity_Model, out modelNameError) && owner.ProjectEditorVM.ScanProject.Model3DList.Any(existing => existing.Name.IsEqual(modelName, ROK.A(166173) != 0)))
                 {
                     modelNameError = MJJ.ErrorMsg_ScanProjectExplorer_Model3DNameDuplicated;
                 }

@@ -593,7 +593,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// <param name="zoomText">The zoom text.</param>
   /// <param name="canvas">The canvas.</param>
   /// <param name="viewModel">The view model.</param>
-  internal static void ZoomTo(string zoomText, ICanvas canvas, HKJ viewModel)
+  internal static void ZoomTo(string zoomText, ICanvas canvas, IScanProjectContext viewModel)
   {
     float zoom = default(float);
     bool parsed = default(bool);
@@ -792,8 +792,8 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
     try
     {
       menuItem = sender as ContextMenuItemInfo;
-      // Nothing happens unless SNJ.E allows it for this canvas. Otherwise no undo token is issued.
-      if (SNJ.E(Canvas))
+      // Nothing happens unless ShapeSelectionChecks.E allows it for this canvas. Otherwise no undo token is issued.
+      if (ShapeSelectionChecks.E(Canvas))
       {
         changedShapes = new List<IxtadorShape>();
         // One undo token covers every image changed by this menu action, so a multi-image
@@ -1014,7 +1014,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
           Canvas.UpdateDrawing();
           SyncPanelsWithSelection(Canvas.SelectedShapes, ROK.A(19527) != 0);
           Canvas.UndoRedoStack.ReturnToken(actionToken);
-          editorPanels.ScanImageVM.ScanProjectServices.Y();
+          editorPanels.ScanImageVM.ScanProjectServices.MarkProjectDirty();
         }
         else
         {

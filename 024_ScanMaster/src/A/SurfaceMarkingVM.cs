@@ -18,15 +18,15 @@ namespace A
 		/// Construction sets the viewer to neutral first; the Method assignment at the end may then
 		/// switch it to face selection.
 		/// </summary>
-		internal SurfaceMarkingVM(HKJ scanProjectServices, SurfaceMarkingEditorVM scanObject, ThreeDViewer viewer, SyncedCollection<SurfaceMarkingModelData, SurfaceMarkingImageVM> surfaceMarkings)
+		internal SurfaceMarkingVM(IScanProjectContext scanProjectServices, SurfaceMarkingEditorVM scanObject, ThreeDViewer viewer, SyncedCollection<SurfaceMarkingModelData, SurfaceMarkingImageVM> surfaceMarkings)
 		{
 			viewer.SetSelectionModeNeutral();
 			ScanProjectServices = scanProjectServices;
 			// The first scan image is preselected only when the collection's count passes the
 			// guard, so an empty collection leaves the selection null.
-			if (scanProjectServices.S.ScanImageVMCollection.Count > ROK.A(41323))
+			if (scanProjectServices.ProjectEditorVM.ScanImageVMCollection.Count > ROK.A(41323))
 			{
-				this.selectedScanImageVM = scanProjectServices.S.ScanImageVMCollection[ROK.A(41327)];
+				this.selectedScanImageVM = scanProjectServices.ProjectEditorVM.ScanImageVMCollection[ROK.A(41327)];
 			}
 			this.threeDViewer = viewer;
 			this.surfaceMarkings = surfaceMarkings;
@@ -36,7 +36,7 @@ namespace A
 			Method = (SurfaceMarkingMethod)ROK.A(41331);
 		}
 
-		public HKJ ScanProjectServices
+		public IScanProjectContext ScanProjectServices
 		{
 			get
 			{
@@ -52,7 +52,7 @@ namespace A
 		{
 			get
 			{
-				return ScanProjectServices.S.ScanImageVMCollection;
+				return ScanProjectServices.ProjectEditorVM.ScanImageVMCollection;
 			}
 		}
 
@@ -215,7 +215,7 @@ namespace A
 
 		private bool canConfirm;
 
-		private HKJ scanProjectServices;
+		private IScanProjectContext scanProjectServices;
 
 		private Visibility faceSelectionTextVisibility;
 	}

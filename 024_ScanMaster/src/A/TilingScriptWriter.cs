@@ -261,10 +261,10 @@ internal partial class TilingScriptWriter
         {
             if (cellShape.ShapeType == IxtadorShapeType.Dot)
             {
-                ShapeExtenderExtensions.A(cellShape, "StartPointIndex", startPointIndex);
+                ShapeExtenderExtensions.SetExtenderProperty(cellShape, "StartPointIndex", startPointIndex);
             }
 
-            ShapeExtenderExtensions.A(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
+            ShapeExtenderExtensions.SetExtenderProperty(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
         }
 
         return result;
@@ -289,8 +289,8 @@ internal partial class TilingScriptWriter
         SectionResult result = this.sectionGenerator.Section(this.cellStructure, scaledShape, overlap);
         foreach (IxtadorShape cellShape in TilingScriptWriter.GetAllCellShapes(result))
         {
-            ShapeExtenderExtensions.A(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
-            ShapeExtenderExtensions.A(cellShape, "Diameter", diameter);
+            ShapeExtenderExtensions.SetExtenderProperty(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
+            ShapeExtenderExtensions.SetExtenderProperty(cellShape, "Diameter", diameter);
         }
 
         return result;
@@ -303,7 +303,7 @@ internal partial class TilingScriptWriter
         SectionResult result = this.sectionGenerator.Section(this.cellStructure, shape, overlap);
         foreach (IxtadorShape cellShape in TilingScriptWriter.GetAllCellShapes(result))
         {
-            ShapeExtenderExtensions.A(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
+            ShapeExtenderExtensions.SetExtenderProperty(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
         }
 
         return result;
@@ -316,7 +316,7 @@ internal partial class TilingScriptWriter
         SectionResult result = this.sectionGenerator.Section(this.cellStructure, shape, overlap);
         foreach (IxtadorShape cellShape in TilingScriptWriter.GetAllCellShapes(result))
         {
-            ShapeExtenderExtensions.A(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
+            ShapeExtenderExtensions.SetExtenderProperty(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
         }
 
         return result;
@@ -533,8 +533,8 @@ internal partial class TilingScriptWriter
                     cellShape.AddPoint(point.X, point.Y, point.Z, point.Radius);
                 }
 
-                ShapeExtenderExtensions.A(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
-                ShapeExtenderExtensions.A(cellShape, "Diameter", diameter);
+                ShapeExtenderExtensions.SetExtenderProperty(cellShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
+                ShapeExtenderExtensions.SetExtenderProperty(cellShape, "Diameter", diameter);
 
                 cellShape.SetLocation(bounds.LowerLeftPoint.Clone());
                 cellShape.Width = bounds.Width;
@@ -893,7 +893,7 @@ internal partial class TilingScriptWriter
     private void AddWholeShapeToCell(IxtadorShape shape, List<SectionedCellContent> cells, int cellIndex, LaserProperties laserProperties)
     {
         IxtadorShape scaledShape = ScaleToProjectUnits(shape);
-        ShapeExtenderExtensions.A(scaledShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
+        ShapeExtenderExtensions.SetExtenderProperty(scaledShape, LaserProperties.LaserPropertiesPropertyName, laserProperties.Clone());
         cells[cellIndex].Shapes.Add(scaledShape);
     }
 
@@ -1142,7 +1142,7 @@ internal partial class TilingScriptWriter
         LaserProperties scaledProperties = laserProperties.Clone();
         ScanMasterDesigner.Framework.LaserPropertyUtil.ScaleLaserProperties(scaledProperties, this.unitScale);
 
-        ShapeExtenderExtensions.A(shape, scaledProperties);
+        ShapeExtenderExtensions.SetLaserProperties(shape, scaledProperties);
         scaledProperties.UpdateLaserVariableReference(this.laserVariableService);
 
         if (!string.IsNullOrEmpty(laserProperties.VariableName))
@@ -1802,7 +1802,7 @@ internal partial class TilingScriptWriter
     /// Returns an empty script when no grid is set. Otherwise it builds the cell documents, adds
     /// the script to document when one is given, and returns the same text.
     /// </summary>
-    public string A(TilingAutomationObject automation, HKJ projectContext, LaserSettings settings, ScanDocument document)
+    public string A(TilingAutomationObject automation, IScanProjectContext projectContext, LaserSettings settings, ScanDocument document)
     {
         string script;
 
@@ -1831,7 +1831,7 @@ internal partial class TilingScriptWriter
     /// <summary>
     /// document must be non-null here, because a second chunk is added to it directly.
     /// </summary>
-    public void fjf(TilingAutomationObject automation, HKJ projectContext, LaserSettings settings, ScanDocument document)
+    public void fjf(TilingAutomationObject automation, IScanProjectContext projectContext, LaserSettings settings, ScanDocument document)
     {
         string script = this.A(automation, projectContext, settings, document);
 
@@ -1856,7 +1856,7 @@ internal partial class TilingScriptWriter
     /// count. Shapes are moved as in the script builder and each is given its effective laser
     /// properties explicitly.
     /// </summary>
-    public ShapeDocument A(TilingAutomationObject automation, HKJ projectContext, int cellIndex)
+    public ShapeDocument A(TilingAutomationObject automation, IScanProjectContext projectContext, int cellIndex)
     {
         ShapeDocument cellDocument = TilingCellDocumentBuilder.GetCellDocuments(automation, projectContext, this.laserVariableService, true)[cellIndex];
         LaserProperties documentLaserProperties = this.GetDocumentLaserProperties(cellDocument);

@@ -26,7 +26,7 @@ namespace A
         /// locals to QPK, then rethrows with "throw;". That keeps the original stack trace, so
         /// callers still see every failure.
         /// </summary>
-        private HKJ projectContext;
+        private IScanProjectContext projectContext;
 
         private ContextMenuItemInfo rotateMenuItem;
 
@@ -92,7 +92,7 @@ namespace A
             }
         }
 
-        public TrayCellEditorControl(HKJ project, TrayMarkingAutomationObject trayMarkingObject, ITrayMarkingEditorServices editorHost)
+        public TrayCellEditorControl(IScanProjectContext project, TrayMarkingAutomationObject trayMarkingObject, ITrayMarkingEditorServices editorHost)
         {
             // Fields are assigned before InitializeComponent because the event handlers and
             // helpers called later in this constructor read projectContext, trayMarking and host.
@@ -494,7 +494,7 @@ namespace A
 
         /// <summary>
         /// Returns early with the configured result on the first member of any selected image shape
-        /// that fails SNJ.B. Shapes that are not TrayCellImageShape are skipped. An empty selection falls through
+        /// that fails ShapeSelectionChecks.B. Shapes that are not TrayCellImageShape are skipped. An empty selection falls through
         /// to the final result.
         /// </summary>
         private bool CheckSelectedImageShapes()
@@ -518,7 +518,7 @@ namespace A
                             {
                                 while (memberEnumerator.MoveNext())
                                 {
-                                    if (!SNJ.B(memberEnumerator.Current))
+                                    if (!ShapeSelectionChecks.B(memberEnumerator.Current))
                                     {
                                         result = ROK.A(133702) != 0;
                                         return result;
@@ -611,9 +611,9 @@ namespace A
                         scaleMembers = ROK.A(133714) != 0;
                         if (shape is IxtadorGroup)
                         {
-                            // A group's members are scaled one by one only when SNJ.C accepts the
+                            // A group's members are scaled one by one only when ShapeSelectionChecks.C accepts the
                             // group. Otherwise the group is scaled as a single shape.
-                            scaleMembers = SNJ.C(shape);
+                            scaleMembers = ShapeSelectionChecks.C(shape);
                         }
                         if (scaleMembers)
                         {
@@ -1281,7 +1281,7 @@ namespace A
         {
             try
             {
-                projectContext.A(request);
+                projectContext.ApplyImageChange(request);
             }
             catch (Exception ex)
             {
@@ -1315,7 +1315,7 @@ namespace A
                 request = new ImageExtensionParams();
                 request.Action = (ImageExtensionAction)ROK.A(133870);
                 request.ImageIndex = imageIndex;
-                projectContext.A(request);
+                projectContext.ApplyImageChange(request);
             }
             catch (Exception ex)
             {
@@ -1332,7 +1332,7 @@ namespace A
                 request = new ImageExtensionParams();
                 request.Action = (ImageExtensionAction)ROK.A(133874);
                 request.ImageIndex = imageIndex;
-                projectContext.A(request);
+                projectContext.ApplyImageChange(request);
             }
             catch (Exception ex)
             {

@@ -34,16 +34,16 @@ namespace A
     /// <summary>
     /// View model of one opened scan project: its editors (images, models, scripts, wizards,
     /// automation steps, marking processes) and the state the editors share. It is the project's
-    /// editor for the designer (IProjectEditor) and the session its editors work in (HKJ).
+    /// editor for the designer (IProjectEditor) and the session its editors work in (IScanProjectContext).
     /// </summary>
-    internal partial class TwoDScanProjectEditorVM : IProjectEditor, HKJ, ISerialNumberServices
+    internal partial class TwoDScanProjectEditorVM : IProjectEditor, IScanProjectContext, ISerialNumberServices
     {
         private ProjectSaveHelper scan2DProjectFileManager;
         private Scan2DHelper scan2DHelper;
         private ThreeDCoreMain threeDCoreProject;
         private CorrectionContext correction;
         private Collection<ScanScriptFunction> userScriptFunctions;
-        private Collection<OJJ> projectVariableList;
+        private Collection<ProjectVariable> projectVariableList;
         private List<ProjectContextMenuItem> contextMenuItems;
         private bool editorsInitialized;
         private WelveVex.ScanDevice.ScanDocument scanningDocument;
@@ -57,11 +57,11 @@ namespace A
                 this.threeDCoreProject = new ThreeDCoreMain();
                 this.correction = new CorrectionContext();
                 this.userScriptFunctions = new Collection<ScanScriptFunction>();
-                this.projectVariableList = new Collection<OJJ>();
+                this.projectVariableList = new Collection<ProjectVariable>();
                 this.contextMenuItems = new List<ProjectContextMenuItem>();
                 ScanImageVMCollection = new ObservableCollection<ScanImageVM>();
                 ScanProjectTreeVM = new ProjectTreeViewModel(this);
-                CompositeImageVM = new VNJ(ScanImageVMCollection, this);
+                CompositeImageVM = new CompositeImageVM(ScanImageVMCollection, this);
                 if (isNewProject)
                 {
                     InitializeEditorForNewlyCreatedProject();
@@ -79,7 +79,7 @@ namespace A
         /// </summary>
         public ITwoDScanProjectService TwoDScanProjectService { get; set; }
 
-        TwoDScanProjectEditorVM HKJ.S
+        TwoDScanProjectEditorVM IScanProjectContext.ProjectEditorVM
         {
             get
             {
@@ -147,7 +147,7 @@ namespace A
         /// <summary>
         /// The project's images seen as one composite image.
         /// </summary>
-        public VNJ CompositeImageVM { get; private set; }
+        public CompositeImageVM CompositeImageVM { get; private set; }
 
         public VariableEditorVM VariableEditorVM { get; private set; }
 
@@ -241,7 +241,7 @@ namespace A
             {
                 editorsInitialized = true;
                 ScanImageVMCollection = new SyncedCollection<ScanImage, ScanImageVM>(ScanProject.ScanImageList, scanImage => new ScanImageVM(scanImage, this));
-                CompositeImageVM = new VNJ(ScanImageVMCollection, this);
+                CompositeImageVM = new CompositeImageVM(ScanImageVMCollection, this);
                 HardwareProfileIdentityVMCollection = new SyncedCollection<HardwareProfileIdentity, HardwareProfileItemVM>(ScanProject.Hardware, identity => new HardwareProfileItemVM(identity, ProjectTypeManager.ApplicationService.GetHardwareProfile(identity), this));
                 HardwareProfileIdentityGroupVM = new ScannerHardwareFolderVM(this, HardwareProfileIdentityVMCollection);
                 VariableEditorVM = new VariableEditorVM(this);
@@ -689,7 +689,7 @@ namespace A
                     case OpenEditorImageTypes.TraceAlignProject:
                         ScanMasterDesigner.Framework.ApplicationPreference preference = TwoDScanProjectService.ApplicationService.ApplicationPreference;
                         MarkingModeKey markingMode = imageType == OpenEditorImageTypes.ScanSelectedShapes ? MarkingModeKey.C : imageType == OpenEditorImageTypes.ScanProject || imageType == OpenEditorImageTypes.TraceAlignProject ? MarkingModeKey.A : MarkingModeKey.B;
-                        PLJ documentType = imageType == OpenEditorImageTypes.TraceAlignActiveImage || imageType == OpenEditorImageTypes.TraceAlignProject ? PLJ.B : PLJ.A;
+                        ScanDocumentKind documentType = imageType == OpenEditorImageTypes.TraceAlignActiveImage || imageType == OpenEditorImageTypes.TraceAlignProject ? ScanDocumentKind.B : ScanDocumentKind.A;
                         UpdateScriptChunks();
                         WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as IMarkableEditor, scanningHelper, this).BuildScanDocument(markingMode, documentType, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                         if (scanDocument != null)
@@ -818,7 +818,7 @@ namespace A
                         try
                         {
                             UpdateScriptChunks();
-                            WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as IMarkableEditor, scanningHelper, this).BuildScanDocument(MarkingModeKey.A, PLJ.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
+                            WelveVex.ScanDevice.ScanDocument scanDocument = new ScanDocumentBuilder(TwoDScanProjectService, ScanProject, ActiveEditor as IMarkableEditor, scanningHelper, this).BuildScanDocument(MarkingModeKey.A, ScanDocumentKind.A, !preference.WarnWhenShapesOutsideMarkingField, preference.KeepScanShapesWithLsjFile);
                             if (scanDocument != null)
                             {
                                 scanDocument.StoreScanDocument(new WelveVex.ScanDevice.Base.StoredScanDocumentEntry(dialog.UploadingFile, dialog.DestinationStorageLocation));
@@ -915,7 +915,7 @@ namespace A
             {
                 if (Path.GetExtension(fileName).ToLower(System.Globalization.CultureInfo.CurrentCulture) == ".mkh")
                 {
-                    ((HKJ)this).Z(new ImportHelper().ReadDrawing(fileName), Path.GetFileNameWithoutExtension(fileName));
+                    ((IScanProjectContext)this).AddImageDocument(new ImportHelper().ReadDrawing(fileName), Path.GetFileNameWithoutExtension(fileName));
                     return;
                 }
                 using (FileReaderHelper reader = new FileReaderHelper(fileName, true, false, false))
@@ -925,7 +925,7 @@ namespace A
                     ShapeDocument document = reader.ReadFile(ref laserProperties);
                     if (document != null)
                     {
-                        ((HKJ)this).Z(document, Path.GetFileNameWithoutExtension(fileName));
+                        ((IScanProjectContext)this).AddImageDocument(document, Path.GetFileNameWithoutExtension(fileName));
                         ScanProject.ScanImageList[ScanProject.ScanImageList.Count - 1].LaserProperties.Copy(laserProperties);
                         UpdateLaserPropertiesOnUI();
                     }
@@ -1056,7 +1056,7 @@ namespace A
 
         #endregion
 
-        #region HKJ / ISessionContext
+        #region IScanProjectContext / ISessionContext
 
         /// <summary>
         /// The largest coordinate the active image's canvas takes.
@@ -1123,7 +1123,7 @@ namespace A
             }
         }
 
-        public Collection<OJJ> ProjectVariableList
+        public Collection<ProjectVariable> ProjectVariableList
         {
             get
             {
@@ -1337,7 +1337,7 @@ namespace A
         {
             try
             {
-                ((HKJ)this).Z(designerRenderer, di, new List<DeviceLicenseKey>(values).ToArray());
+                ((IScanProjectContext)this).AddImageDocument(designerRenderer, di, new List<DeviceLicenseKey>(values).ToArray());
             }
             catch (Exception ex)
             {
@@ -1373,7 +1373,7 @@ namespace A
         /// <summary>
         /// Hands an image change of the composite image to the project.
         /// </summary>
-        void HKJ.A(ImageExtensionParams request)
+        void IScanProjectContext.ApplyImageChange(ImageExtensionParams request)
         {
             try
             {
@@ -1393,7 +1393,7 @@ namespace A
         /// <summary>
         /// Opens a document in the project under the given name for the given devices.
         /// </summary>
-        void HKJ.Z(ShapeDocument document, string name, params DeviceLicenseKey[] licenseKeys)
+        void IScanProjectContext.AddImageDocument(ShapeDocument document, string name, params DeviceLicenseKey[] licenseKeys)
         {
             try
             {
@@ -1423,7 +1423,7 @@ namespace A
         /// <summary>
         /// The project tree and the active editor are refreshed.
         /// </summary>
-        void HKJ.AB()
+        void IScanProjectContext.RefreshDesign()
         {
             try
             {
@@ -1440,7 +1440,7 @@ namespace A
         /// An image's canvas started an edit (its undo token) or committed an image change: the
         /// project holds changes not yet saved.
         /// </summary>
-        void HKJ.Y()
+        void IScanProjectContext.MarkProjectDirty()
         {
             try
             {

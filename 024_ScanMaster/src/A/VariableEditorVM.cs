@@ -22,7 +22,7 @@ internal partial class VariableEditorVM : EditorVMBase
 {
 	private ObservableCollection<Variable> variables;
 
-	private HKJ projectEditor;
+	private IScanProjectContext projectEditor;
 
 	private bool disposed;
 
@@ -436,7 +436,7 @@ internal partial class VariableEditorVM : EditorVMBase
 		}
 	}
 
-	public VariableEditorVM(HKJ editor)
+	public VariableEditorVM(IScanProjectContext editor)
 		: base(editor)
 	{
 		projectEditor = editor;
@@ -606,7 +606,7 @@ internal partial class VariableEditorVM : EditorVMBase
 				{
 					SelectedVariable = variables[num];
 				}
-				projectEditor.AB();
+				projectEditor.RefreshDesign();
 			}
 		}
 		catch (global::System.Exception or)
@@ -835,7 +835,7 @@ internal partial class VariableEditorVM : EditorVMBase
 	/// The key joins the project id and name with a separator; it is empty when the project name is
 	/// null or empty.
 	/// </summary>
-	private static string GetProjectKey(HKJ editor)
+	private static string GetProjectKey(IScanProjectContext editor)
 	{
 		string result = default(string);
 		string projectName = default(string);
@@ -844,8 +844,8 @@ internal partial class VariableEditorVM : EditorVMBase
 		try
 		{
 			result = string.Empty;
-			projectName = editor.S.ProjectName;
-			projectId = editor.S.ScanProject.ProjectId;
+			projectName = editor.ProjectEditorVM.ProjectName;
+			projectId = editor.ProjectEditorVM.ScanProject.ProjectId;
 			text = projectId.ToString();
 			if (!string.IsNullOrEmpty(projectName) && !string.IsNullOrEmpty(text))
 			{

@@ -18,7 +18,7 @@ namespace A
         /// (its {0} the name) after the comment line (its {0} the active editor's name). The name,
         /// empty when the user cancels.
         /// </summary>
-        public static string A(string templateResourceName, HKJ services, string comment)
+        public static string A(string templateResourceName, IScanProjectContext services, string comment)
         {
             string template;
             using (Stream stream = typeof(ZFK).Assembly.GetManifestResourceStream(templateResourceName))
@@ -36,9 +36,9 @@ namespace A
                 return string.Empty;
             }
             string functionName = nameItem.Value;
-            string editorName = services.S.ActiveEditor == null ? string.Empty : services.S.ActiveEditor.Name;
-            services.S.ScriptEditorVMCollection.First().AppendText(string.Format(CultureInfo.InvariantCulture, comment, editorName) + string.Format(CultureInfo.InvariantCulture, template, functionName));
-            services.S.ProjectEditorDirty = true;
+            string editorName = services.ProjectEditorVM.ActiveEditor == null ? string.Empty : services.ProjectEditorVM.ActiveEditor.Name;
+            services.ProjectEditorVM.ScriptEditorVMCollection.First().AppendText(string.Format(CultureInfo.InvariantCulture, comment, editorName) + string.Format(CultureInfo.InvariantCulture, template, functionName));
+            services.ProjectEditorVM.ProjectEditorDirty = true;
             return functionName;
         }
 

@@ -64,7 +64,7 @@ namespace A
 			Inverted
 		}
 
-		private HKJ host;
+		private IScanProjectContext host;
 
 		private IxtadorBarcode barcode;
 
@@ -159,7 +159,7 @@ namespace A
 			}
 		}
 
-		public ZZJ(IxtadorBarcode shape, HKJ owner)
+		public ZZJ(IxtadorBarcode shape, IScanProjectContext owner)
 		{
 			host = owner;
 			barcode = shape;
@@ -2825,7 +2825,7 @@ namespace A
 										PerformActionCompleted();
 										// The undo command is added only when the active editor is
 										// a ScanImageVM. The token is returned in either case.
-										editor = host.S.ActiveEditor as ScanImageVM;
+										editor = host.ProjectEditorVM.ActiveEditor as ScanImageVM;
 										if (editor != null)
 										{
 											editor.CanvasHelper.SerialNumberServices.UpdateSerializationVariableStates();

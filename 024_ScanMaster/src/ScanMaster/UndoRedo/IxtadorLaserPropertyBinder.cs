@@ -22,7 +22,7 @@ namespace ScanMaster.UndoRedo
     /// <summary>
     /// Implementation of ILaserPropertyBinder for IxtadorLaserPropertyChangedCmd.
     /// </summary>
-    internal class IxtadorLaserPropertyBinder : A.ZKJ
+    internal class IxtadorLaserPropertyBinder : A.ILaserPropertyBinder
     {
         private int cmdStackUniqueId;
         private ShapeDocument myShapeDocument;
@@ -378,46 +378,46 @@ namespace ScanMaster.UndoRedo
 
         public PolygonScanningHeadSettings PolygonScanningHeadSupportData => ProjectSettings.PolygonScanningHeadSupportData;
 
-        bool A.ZKJ.FB => ShowModulationAsFrequency;
+        bool A.ILaserPropertyBinder.ShowModulationAsFrequency => ShowModulationAsFrequency;
 
-        LaserSettings A.ZKJ.GB => LaserSettings;
+        LaserSettings A.ILaserPropertyBinder.LaserSettings => LaserSettings;
 
-        Unit A.ZKJ.HB => CurrentUnit;
+        Unit A.ILaserPropertyBinder.CurrentUnit => CurrentUnit;
 
-        LaserProperties A.ZKJ.IB
+        LaserProperties A.ILaserPropertyBinder.ImageLaserProperties
         {
             get { return IxtadorLaserProperties; }
             set { myScanImage.LaserProperties = value; }
         }
 
-        PolygonScanningHeadSettings A.ZKJ.JB => PolygonScanningHeadSupportData;
+        PolygonScanningHeadSettings A.ILaserPropertyBinder.PolygonScanningHeadSupportData => PolygonScanningHeadSupportData;
 
-        void A.ZKJ.KB() => LaserSettingChanged();
+        void A.ILaserPropertyBinder.LaserSettingChanged() => LaserSettingChanged();
 
-        void A.ZKJ.LB(IxtadorShape shapeBefore, IxtadorShape shape, ShapeCompositeIndexSearcher searcher) => ShapePropertyChanged(shapeBefore, shape, searcher);
+        void A.ILaserPropertyBinder.ShapePropertyChanged(IxtadorShape shapeBefore, IxtadorShape shape, ShapeCompositeIndexSearcher searcher) => ShapePropertyChanged(shapeBefore, shape, searcher);
 
-        void A.ZKJ.MB(IxtadorLayer layerBefore, IxtadorLayer layer) => LayerPropertyChanged(layerBefore, layer);
+        void A.ILaserPropertyBinder.LayerPropertyChanged(IxtadorLayer layerBefore, IxtadorLayer layer) => LayerPropertyChanged(layerBefore, layer);
 
-        void A.ZKJ.NB(LaserProperties previousProperties) => LaserPowerChanged(previousProperties);
+        void A.ILaserPropertyBinder.ImageLaserPropertiesChanged(LaserProperties previousProperties) => LaserPowerChanged(previousProperties);
 
-        IEnumerable<LaserVariable> A.ZKJ.OB => LaserVariables;
+        IEnumerable<LaserVariable> A.ILaserPropertyBinder.LaserVariables => LaserVariables;
 
-        void A.ZKJ.PB(string commandDescription) => IssueNewToken(commandDescription);
+        void A.ILaserPropertyBinder.IssueNewToken(string commandDescription) => IssueNewToken(commandDescription);
 
-        void A.ZKJ.QB() => ReturnToken();
+        void A.ILaserPropertyBinder.ReturnToken() => ReturnToken();
 
-        LaserVariable A.ZKJ.RB(LaserProfile laserProfile) => AddLaserVariable(laserProfile);
+        LaserVariable A.ILaserPropertyBinder.AddLaserVariable(LaserProfile laserProfile) => AddLaserVariable(laserProfile);
 
-        bool A.ZKJ.SB(LaserProfile laserProfile) => !CanAddLaserVariable(laserProfile);
+        bool A.ILaserPropertyBinder.CanBind(LaserProfile laserProfile) => !CanAddLaserVariable(laserProfile);
 
-        void A.ZKJ.TB(LaserProperties laserProperties) => SaveMaterialToLibraryEditor(laserProperties);
+        void A.ILaserPropertyBinder.SaveMaterialToLibraryEditor(LaserProperties laserProperties) => SaveMaterialToLibraryEditor(laserProperties);
 
-        LaserProfile A.ZKJ.UB() => LoadMaterialLibraryEditor();
+        LaserProfile A.ILaserPropertyBinder.LoadMaterialLibraryEditor() => LoadMaterialLibraryEditor();
 
-        void A.ZKJ.W(Unit unit, LaserProperties laserProperties, string message) => UpdatePropertyPageUi(unit, laserProperties, message);
+        void A.ILaserPropertyBinder.UpdatePropertyPageUi(Unit unit, LaserProperties laserProperties, string message) => UpdatePropertyPageUi(unit, laserProperties, message);
 
-        void A.ZKJ.WB() => OnCloseCommandsForImageMaterialLibraryEditor();
+        void A.ILaserPropertyBinder.ImageRasterSettingsChanged() => OnCloseCommandsForImageMaterialLibraryEditor();
 
-        ILaserVariableService A.ZKJ.YB => LaserVariableService;
+        ILaserVariableService A.ILaserPropertyBinder.LaserVariableService => LaserVariableService;
     }
 }

@@ -39,7 +39,7 @@ namespace ScanMaster.Utils
 			}
 		}
 
-		private static LaserProperties GetLayerLaserProperties(string key, bool useMapping, Dictionary<string, LaserToolMapDetails> mapping, IList<LaserVariable> variables, Unit unit, HKJ context)
+		private static LaserProperties GetLayerLaserProperties(string key, bool useMapping, Dictionary<string, LaserToolMapDetails> mapping, IList<LaserVariable> variables, Unit unit, IScanProjectContext context)
 		{
 			LaserProperties properties = default(LaserProperties);
 			string recipeName = default(string), mappedRecipe = default(string), defaultKey = default(string), defaultRecipe = default(string);
@@ -111,7 +111,7 @@ namespace ScanMaster.Utils
             }
         }
 
-		private static LaserProperties LoadLaserRecipe(string recipeName, IList<LaserVariable> variables, Unit unit, HKJ context)
+		private static LaserProperties LoadLaserRecipe(string recipeName, IList<LaserVariable> variables, Unit unit, IScanProjectContext context)
 		{
             LaserProperties properties = default(LaserProperties);
             string fileName = default(string), filePath = default(string);
@@ -119,7 +119,7 @@ namespace ScanMaster.Utils
             string error = default(string);
             ScanMaster.ViewModel.ScanImageVM editor = default(ScanMaster.ViewModel.ScanImageVM);
             Unit profileUnit = default(Unit);
-            ZKJ binder = default(ZKJ);
+            ILaserPropertyBinder binder = default(ILaserPropertyBinder);
             LaserVariable variable = default(LaserVariable), existingVariable = default(LaserVariable);
             try
             {
@@ -153,14 +153,14 @@ namespace ScanMaster.Utils
                             {
                                 LaserPropertyUtil.ConvertTimeUnits(profile.LaserProperties, profile.TimeUnit, (TimeUnitType)ValueTable.Get(58131));
                             }
-                            editor = context.S.ActiveEditor as ScanMaster.ViewModel.ScanImageVM;
+                            editor = context.ProjectEditorVM.ActiveEditor as ScanMaster.ViewModel.ScanImageVM;
                             if (editor != null)
                             {
                                 binder = editor.LaserPropertiesVM.LaserPropertyBinderService;
                                 // The properties are linked to a variable only when an editor is
                                 // active and the binder accepts the profile. Otherwise the cloned
                                 // properties are returned without a variable.
-                                if (binder.SB(profile))
+                                if (binder.CanBind(profile))
                                 {
                                     variable = null;
                                     // An existing variable is reused when its variable name equals
@@ -174,13 +174,13 @@ namespace ScanMaster.Utils
                                     }
                                     else
                                     {
-                                        variable = binder.RB(profile);
+                                        variable = binder.AddLaserVariable(profile);
                                         // A new variable is added to the shared list, so a later
                                         // layer with the same recipe finds it at the lookup above
                                         // instead of creating a second one.
                                         variables.Add(variable);
                                     }
-                                    properties.SetLaserVariable(variable, binder.YB);
+                                    properties.SetLaserVariable(variable, binder.LaserVariableService);
                                 }
                             }
                         }
@@ -407,7 +407,7 @@ namespace ScanMaster.Utils
             }
         }
 
-		private static HatchProfile GetLayerHatchProfile(string key, bool useMapping, Dictionary<string, LaserToolMapDetails> mapping, IList<LaserVariable> variables, Unit unit, HKJ context)
+		private static HatchProfile GetLayerHatchProfile(string key, bool useMapping, Dictionary<string, LaserToolMapDetails> mapping, IList<LaserVariable> variables, Unit unit, IScanProjectContext context)
 		{
             HatchProfile result = default(HatchProfile);
             string recipeName = default(string), mappedRecipe = default(string), defaultKey = default(string), defaultRecipe = default(string);
@@ -503,7 +503,7 @@ namespace ScanMaster.Utils
 		/// laser variable. A layer whose recipe cannot be resolved is still passed to
 		/// SetLaserProperties, with null properties.
 		/// </summary>
-		public static void ApplyLaserRecipes(ShapeDocument document, string mappingName, Dictionary<string, LaserToolMapDetails> mapping, LaserToolMapMode mapMode, Unit unit, HKJ context)
+		public static void ApplyLaserRecipes(ShapeDocument document, string mappingName, Dictionary<string, LaserToolMapDetails> mapping, LaserToolMapMode mapMode, Unit unit, IScanProjectContext context)
 		{
             bool useMapping = default(bool);
             List<LaserVariable> variables = default(List<LaserVariable>);
@@ -612,7 +612,7 @@ namespace ScanMaster.Utils
 		/// Each hatch created is added both to its layer's shape list and to the returned list.
 		/// Running this twice on one document therefore adds a second hatch to the same layers.
 		/// </summary>
-		public static IList<IxtadorHatch> CreateHatches(ShapeDocument document, string mappingName, Dictionary<string, LaserToolMapDetails> mapping, LaserToolMapMode mapMode, Unit unit, HKJ context)
+		public static IList<IxtadorHatch> CreateHatches(ShapeDocument document, string mappingName, Dictionary<string, LaserToolMapDetails> mapping, LaserToolMapMode mapMode, Unit unit, IScanProjectContext context)
 		{
             List<IxtadorHatch> hatches = default(List<IxtadorHatch>);
             bool useMapping = default(bool);
