@@ -7,7 +7,7 @@ using Ixtador.Framework.Util;
 namespace IO.Format
 {
     /// <summary>
-    /// Manipulator for FDK groups; each method casts the shape to FDK and applies the operation to
+    /// Manipulator for IxtadorShapeGroup; each method casts the shape to IxtadorShapeGroup and applies the operation to
     /// every child in list order.
     /// </summary>
     class GDK : IShapeManipulator
@@ -22,7 +22,7 @@ namespace IO.Format
         public IxtadorShape Clone(IxtadorShape shape)
         {
             // The clone is built through the factory by type code and then filled by Copy, so the
-            // created shape must be one whose CopyShape accepts an FDK.
+            // created shape must be one whose CopyShape accepts an IxtadorShapeGroup.
             IxtadorShape clone = (Ixtador.Framework.Factory.ShapeFactory.CreateShape((IxtadorShapeType)1243));
             clone.Copy(shape);
             return clone;
@@ -31,7 +31,7 @@ namespace IO.Format
         public void Move(IxtadorShape shape, float dx, float dy)
         {
             int i = 0;
-            FDK sg = (FDK)shape;
+            IxtadorShapeGroup sg = (IxtadorShapeGroup)shape;
             for (i = 0; i < sg.ShapeList.Count; i++)
             {
                 sg.ShapeList[i].Move(dx, dy);
@@ -41,7 +41,7 @@ namespace IO.Format
         public void Rotate(IxtadorShape shape, float angle)
         {
             int i = 0;
-            FDK s = (FDK)shape;
+            IxtadorShapeGroup s = (IxtadorShapeGroup)shape;
             for (i = 0; i < s.ShapeList.Count; i++)
             {
                 IxtadorShape shp = s.ShapeList[i];
@@ -63,7 +63,7 @@ namespace IO.Format
         public void Rotate(IxtadorShape shape, float angle, IxtadorPoint refPoint)
         {
             int i = 0;
-            FDK sg = (FDK)shape;
+            IxtadorShapeGroup sg = (IxtadorShapeGroup)shape;
             for (i = 0; i < sg.ShapeList.Count; i++)
             {
                 IxtadorShape shp = sg.ShapeList[i];
@@ -81,7 +81,7 @@ namespace IO.Format
         public void Scale(IxtadorShape shape, float scaleFactor)
         {
             int i = 0;
-            FDK s = (FDK)shape;
+            IxtadorShapeGroup s = (IxtadorShapeGroup)shape;
             for (i = 0; i < s.ShapeList.Count; i++)
             {
                 s.ShapeList[i].Scale(scaleFactor);
@@ -95,7 +95,7 @@ namespace IO.Format
             // scales, while (2, 3) returns without changing anything.
             if (Math.Abs(scaleX) != Math.Abs(scaleY))
                 return;
-            FDK sg = (FDK)shape;
+            IxtadorShapeGroup sg = (IxtadorShapeGroup)shape;
             for (i = 0; i < sg.ShapeList.Count; i++)
             {
                 sg.ShapeList[i].Scale(scaleX, scaleY);
@@ -107,7 +107,7 @@ namespace IO.Format
             int i = 0;
             if (Math.Abs(scaleX) != Math.Abs(scaleY))
                 return;
-            FDK sg = (FDK)shape;
+            IxtadorShapeGroup sg = (IxtadorShapeGroup)shape;
             for (i = 0; i < sg.ShapeList.Count; i++)
             {
                 sg.ShapeList[i].Scale(scaleX, scaleY, refPoint);
@@ -119,7 +119,7 @@ namespace IO.Format
             int i = 0;
             if (Math.Abs(scaleX) != Math.Abs(scaleY))
                 return;
-            FDK sg = (FDK)shape;
+            IxtadorShapeGroup sg = (IxtadorShapeGroup)shape;
             for (i = 0; i < sg.ShapeList.Count; i++)
             {
                 sg.ShapeList[i].Scale(scaleX, scaleY, shapeBoundary, refPoint);
@@ -129,8 +129,8 @@ namespace IO.Format
         public IxtadorShape Transform(IxtadorShape shape, float a, float b, float c, float d, float xShift, float yShift)
         {
             int i = 0;
-            FDK fromShape = (FDK)shape;
-            FDK toShape = (FDK)Ixtador.Framework.Factory.ShapeFactory.CreateShape((IxtadorShapeType)1243);
+            IxtadorShapeGroup fromShape = (IxtadorShapeGroup)shape;
+            IxtadorShapeGroup toShape = (IxtadorShapeGroup)Ixtador.Framework.Factory.ShapeFactory.CreateShape((IxtadorShapeType)1243);
             for (i = 0; i < fromShape.ShapeList.Count; i++)
             {
                 // Each child is cloned before transforming, so the source group is left unchanged
@@ -144,7 +144,7 @@ namespace IO.Format
         {
             int i = 0;
             bool isPointOn = false;
-            FDK sg = (FDK)shape;
+            IxtadorShapeGroup sg = (IxtadorShapeGroup)shape;
             for (i = 0; i < sg.ShapeList.Count; i++)
             {
                 if (sg.ShapeList[i].IsPointOnTheShape(point))
@@ -166,7 +166,7 @@ namespace IO.Format
         {
             int i = 0;
             bool crosses = false;
-            FDK sg = (FDK)shape;
+            IxtadorShapeGroup sg = (IxtadorShapeGroup)shape;
             for (i = 0; i < sg.ShapeList.Count; i++)
             {
                 if (sg.ShapeList[i].CrossesRectangle(rect))
@@ -185,7 +185,7 @@ namespace IO.Format
         {
             int i = 0;
             bool inside = false;
-            FDK sg = (FDK)shape;
+            IxtadorShapeGroup sg = (IxtadorShapeGroup)shape;
             for (i = 0; i < sg.ShapeList.Count; i++)
             {
                 if (sg.ShapeList[i].InsideRectangle(rect))
@@ -201,7 +201,7 @@ namespace IO.Format
         {
             int i = 0;
             bool crosses = false;
-            FDK sg = (FDK)shape;
+            IxtadorShapeGroup sg = (IxtadorShapeGroup)shape;
             for (i = 0; i < sg.ShapeList.Count; i++)
             {
                 if (sg.ShapeList[i].CrossesOrInsideRectangle(rect))
@@ -216,7 +216,7 @@ namespace IO.Format
         public float ShortestDistanceFromPoint(IxtadorShape shape, IxtadorPoint point)
         {
             int i = 0;
-            FDK sg = (FDK)shape;
+            IxtadorShapeGroup sg = (IxtadorShapeGroup)shape;
             if (sg.ShapeList.Count > 0)
             {
                 float dist = 0.0f;
@@ -247,7 +247,7 @@ namespace IO.Format
         public IxtadorPoint ClosestPointTo(IxtadorShape shape, IxtadorPoint point)
         {
             int i = 0;
-            FDK sg = (FDK)shape;
+            IxtadorShapeGroup sg = (IxtadorShapeGroup)shape;
             if (sg.ShapeList.Count > 0)
             {
                 // Children returning null are skipped; the result is null if every child does or
@@ -278,49 +278,49 @@ namespace IO.Format
 
         public bool BoundaryMinimumX(IxtadorShape shape, ref float minimumX)
         {
-            FDK fGr = (FDK)shape;
+            IxtadorShapeGroup fGr = (IxtadorShapeGroup)shape;
             return ShapeUtil.BoundaryMinimumX(fGr.ShapeList, ref minimumX);
         }
 
         public bool BoundaryMinimumY(IxtadorShape shape, ref float minimumY)
         {
-            FDK fGr = (FDK)shape;
+            IxtadorShapeGroup fGr = (IxtadorShapeGroup)shape;
             return ShapeUtil.BoundaryMinimumY(fGr.ShapeList, ref minimumY);
         }
 
         public bool BoundaryMaximumX(IxtadorShape shape, ref float maximumX)
         {
-            FDK fGr = (FDK)shape;
+            IxtadorShapeGroup fGr = (IxtadorShapeGroup)shape;
             return ShapeUtil.BoundaryMaximumX(fGr.ShapeList, ref maximumX);
         }
 
         public bool BoundaryMaximumY(IxtadorShape shape, ref float maximumY)
         {
-            FDK fGr = (FDK)shape;
+            IxtadorShapeGroup fGr = (IxtadorShapeGroup)shape;
             return ShapeUtil.BoundaryMaximumY(fGr.ShapeList, ref maximumY);
         }
 
         public bool BoundaryHeight(IxtadorShape shape, ref float height)
         {
-            FDK fGr = (FDK)shape;
+            IxtadorShapeGroup fGr = (IxtadorShapeGroup)shape;
             return ShapeUtil.BoundaryHeight(fGr.ShapeList, ref height);
         }
 
         public bool BoundaryWidth(IxtadorShape shape, ref float width)
         {
-            FDK fGr = (FDK)shape;
+            IxtadorShapeGroup fGr = (IxtadorShapeGroup)shape;
             return ShapeUtil.BoundaryWidth(fGr.ShapeList, ref width);
         }
 
         public bool BoundaryLowerLeftCorner(IxtadorShape shape, IxtadorPoint lowerLeftCorner)
         {
-            FDK fGr = (FDK)shape;
+            IxtadorShapeGroup fGr = (IxtadorShapeGroup)shape;
             return ShapeUtil.BoundaryLowerLeftCorner(fGr.ShapeList, lowerLeftCorner);
         }
 
         public bool BoundaryUpperRightCorner(IxtadorShape shape, IxtadorPoint upperRightCorner)
         {
-            FDK fGr = (FDK)shape;
+            IxtadorShapeGroup fGr = (IxtadorShapeGroup)shape;
             return ShapeUtil.BoundaryUpperRightCorner(fGr.ShapeList, upperRightCorner);
         }
 
@@ -331,7 +331,7 @@ namespace IO.Format
         /// </summary>
         public bool Boundary(IxtadorShape shape, IxtadorRectangle shapeBoundary)
         {
-            FDK g = (FDK)shape;
+            IxtadorShapeGroup g = (IxtadorShapeGroup)shape;
             if (g.ShapeList.Count > 0)
             {
                 IxtadorPoint tempPoint = new IxtadorPoint(0.0f, 0.0f);

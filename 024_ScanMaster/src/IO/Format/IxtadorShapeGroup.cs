@@ -14,14 +14,14 @@ namespace IO.Format
     /// Composite shape holding child shapes; every transform and query on it is applied to or
     /// gathered from the children.
     /// </summary>
-    class FDK : IxtadorShape, Ixtador.Framework.Serialize.IBinarySerializable
+    class IxtadorShapeGroup : IxtadorShape, Ixtador.Framework.Serialize.IBinarySerializable
     {
         public const IxtadorShapeType ShapeGroupType = (IxtadorShapeType)1245;
 
         List<IxtadorShape> shapes;
         public IList<IxtadorShape> ShapeList { get { return shapes; } }
 
-        public FDK()
+        public IxtadorShapeGroup()
         {
             shapes = new List<IxtadorShape>();
         }
@@ -40,7 +40,7 @@ namespace IO.Format
 
         protected override void CopyShape(IxtadorShape sourceShape)
         {
-            FDK ixtadorShapeGroup = (FDK)sourceShape;
+            IxtadorShapeGroup ixtadorShapeGroup = (IxtadorShapeGroup)sourceShape;
 
             this.ShapeList.Clear();
             for (int i = 0; i < ixtadorShapeGroup.ShapeList.Count; i++)
