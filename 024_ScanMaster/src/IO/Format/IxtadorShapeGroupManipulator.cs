@@ -10,7 +10,7 @@ namespace IO.Format
     /// Manipulator for IxtadorShapeGroup; each method casts the shape to IxtadorShapeGroup and applies the operation to
     /// every child in list order.
     /// </summary>
-    class GDK : IShapeManipulator
+    class IxtadorShapeGroupManipulator : IShapeManipulator
     {
         public const IxtadorManipulatorType ShapeGroupManipulatorType = (IxtadorManipulatorType)1255;
 
