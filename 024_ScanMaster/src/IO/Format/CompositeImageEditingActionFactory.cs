@@ -8,11 +8,11 @@ using Ixtador.Forms.Cad.Edit;
 
 namespace IO.Format
 {
-    class HDK : EditingActionFactory
+    class CompositeImageEditingActionFactory : EditingActionFactory
     {
         private ICompositeImageEditor core;
 
-        public HDK(ICompositeImageEditor vpCore)
+        public CompositeImageEditingActionFactory(ICompositeImageEditor vpCore)
         {
             core = vpCore;
         }
@@ -26,7 +26,7 @@ namespace IO.Format
             if (shape.ShapeType == (IxtadorShapeType)1206)
             {
                 noEditing = false;
-                return new EDK(core) { A = shape as FDK };
+                return new EDK(core) { A = shape as BoxGroupShape };
             }
 
             noEditing = true;
@@ -44,10 +44,10 @@ namespace IO.Format
                 {
                     noEditing = false;
                     XCK cmls = new XCK(core);
-                    List<FDK> lcl = new List<FDK>();
+                    List<BoxGroupShape> lcl = new List<BoxGroupShape>();
                     foreach (IxtadorShape sh in shapeList)
                     {
-                        FDK f = sh as FDK;
+                        BoxGroupShape f = sh as BoxGroupShape;
                         if (f == null)
                         {
                             return null;
