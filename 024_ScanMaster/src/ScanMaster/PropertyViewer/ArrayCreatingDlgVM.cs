@@ -17,7 +17,7 @@ namespace ScanMaster.PropertyViewer
     /// </summary>
     class ArrayCreatingDlgVM : PropertyStoreViewModelBase, IArrayCreatingDialog, ICanvasDialog, ICommittableArrayDialog
     {
-        private IDK _dialog;
+        private ArrayCreatingDlgView _dialog;
         private IxtadorRectangle _boundary;
 
         /// <summary>
@@ -612,7 +612,7 @@ namespace ScanMaster.PropertyViewer
             {
                 // Each call creates a new window. Close and hide then act only on the most recent
                 // one.
-                _dialog = new IDK(this);
+                _dialog = new ArrayCreatingDlgView(this);
                 WindowHelper.Show(_dialog);
             }
             catch (Exception ex)
