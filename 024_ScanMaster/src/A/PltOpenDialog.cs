@@ -22,7 +22,7 @@ internal partial class PltOpenDialog : ZVJ
 
 	private string fileName;
 
-	private BWJ previewGenerator;
+	private IPreviewGenerator previewGenerator;
 
 	private ScanMaster.MyFileOpenType fileOpenType;
 
@@ -454,14 +454,14 @@ internal partial class PltOpenDialog : ZVJ
 	/// call returns at once after posting, and the image and error label are set on the re-entered
 	/// call.
 	/// </summary>
-	private void ShowPreview(BWJ generator)
+	private void ShowPreview(IPreviewGenerator generator)
 	{
 		try
 		{
 			if (InvokeRequired)
 			{
 				object[] args = new object[1] { generator };
-				IAsyncResult asyncResult = BeginInvoke(new Action<BWJ>(ShowPreview), args);
+				IAsyncResult asyncResult = BeginInvoke(new Action<IPreviewGenerator>(ShowPreview), args);
 				return;
 			}
 			previewPictureBox.Image = generator.A;

@@ -7,7 +7,7 @@ namespace Ixtador.Framework.BYD {
     /// the preview image A for the device size, B tells that it changed, D stops it and
     /// ErrorMessage holds the last failure.
     /// </summary>
-    internal interface BWJ : IDisposable {
+    internal interface IPreviewGenerator : IDisposable {
         event EventHandler B;
 
         String ErrorMessage { get; }
