@@ -410,7 +410,7 @@ internal partial class PltOpenDialog : ZVJ
 		{
 		case ScanMaster.MyFileOpenType.Vector:
 		{
-			previewGenerator = new GWJ();
+			previewGenerator = new VectorPreviewGenerator();
 			base.D = "Open 2D Gravy file";
 			optionsPanel.Visible = false;
 			fillCheckBox.Checked = ApplicationPreference.Instance.ApplyDefaultFillToTextWhenImportingFiles;
@@ -426,7 +426,7 @@ internal partial class PltOpenDialog : ZVJ
 		}
 		case ScanMaster.MyFileOpenType.Drill:
 		{
-			previewGenerator = new GWJ();
+			previewGenerator = new VectorPreviewGenerator();
 			base.D = "Open Drill file";
 			drillPanel.Visible = true;
 			fillCheckBox.Checked = true;
@@ -683,7 +683,7 @@ internal partial class PltOpenDialog : ZVJ
 	private void UpdateFileInfo()
 	{
 		bool flag = false;
-		GWJ generator = null;
+		VectorPreviewGenerator generator = null;
 		PlotLengthUnit xVJ = default(PlotLengthUnit);
 		PlotLengthUnit previousUnit = default(PlotLengthUnit);
 		float num = 0f;
@@ -702,7 +702,7 @@ internal partial class PltOpenDialog : ZVJ
 				return;
 			}
 			flag = false;
-			generator = previewGenerator as GWJ;
+			generator = previewGenerator as VectorPreviewGenerator;
 			// This is the fallback used when the generator has no result or the unit name matches
 			// none of the cases below.
 			xVJ = PlotLengthUnit.F;

@@ -16,7 +16,7 @@ namespace Ixtador.Framework.BYD {
     /// Builds a preview bitmap from a vector document that GBK reads in the background. C starts a
     /// read, and OnReadCompleted publishes the result through A.
     /// </summary>
-    internal sealed class GWJ : IPreviewGenerator, IDisposable {
+    internal sealed class VectorPreviewGenerator : IPreviewGenerator, IDisposable {
         private GBK _fileReaderAsync;
         private Image _image;
         private Int32 _width;
@@ -27,7 +27,7 @@ namespace Ixtador.Framework.BYD {
         private Unit _currentFileUnit;
         private Single _currentFileWidth;
         private Single _currentFileHeight;
-        public GWJ() {
+        public VectorPreviewGenerator() {
         }
 #region Public Methods
         /// <summary>
