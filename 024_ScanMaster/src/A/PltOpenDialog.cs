@@ -419,7 +419,7 @@ internal partial class PltOpenDialog : ZVJ
 		}
 		case ScanMaster.MyFileOpenType.Section:
 		{
-			previewGenerator = new HWJ();
+			previewGenerator = new ImagePreviewGenerator();
 			base.D = "Open Gravy Section Definition file";
 			fillCheckBox.Checked = false;
 			break;

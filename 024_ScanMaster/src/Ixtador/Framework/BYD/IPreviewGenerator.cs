@@ -3,7 +3,7 @@ using System.Drawing;
 
 namespace Ixtador.Framework.BYD {
     /// <summary>
-    /// A preview generator of a plot file for the open dialog (VectorPreviewGenerator and HWJ implement it): C makes
+    /// A preview generator of a plot file for the open dialog (VectorPreviewGenerator and ImagePreviewGenerator implement it): C makes
     /// the preview image A for the device size, B tells that it changed, D stops it and
     /// ErrorMessage holds the last failure.
     /// </summary>

@@ -18,7 +18,7 @@ namespace Ixtador.Framework.BYD {
     /// Preview that loads an image file directly through ShapeGeometryUtil. The device width, height and reverse
     /// arguments are not used for the image.
     /// </summary>
-    internal class HWJ : IPreviewGenerator {
+    internal class ImagePreviewGenerator : IPreviewGenerator {
         private Image _image;
         private Int32 _width;
         private Int32 _height;
@@ -26,7 +26,7 @@ namespace Ixtador.Framework.BYD {
         private EventHandler _imageChanged;
         private String _errorMessage;
 
-        public HWJ() {
+        public ImagePreviewGenerator() {
         }
         #region Public Methods
         public event EventHandler B {
