@@ -126,7 +126,7 @@ internal partial class PltOpenDialog : ZVJ
 				// Changing fill regenerates the preview only once a file has been chosen.
 				if (previewGenerator != null && !string.IsNullOrEmpty(fileName))
 				{
-					previewGenerator.C(fileName, previewPictureBox.Width, previewPictureBox.Height, applyFill);
+					previewGenerator.Generate(fileName, previewPictureBox.Width, previewPictureBox.Height, applyFill);
 				}
 			}
 			catch (Exception ex)
@@ -438,7 +438,7 @@ internal partial class PltOpenDialog : ZVJ
 		}
 		// The subscription comes after the switch, so the handler is attached to whichever
 		// generator was created.
-		previewGenerator.B += OnPreviewGenerated;
+		previewGenerator.PreviewImageChanged += OnPreviewGenerated;
 		emptyPreviewBitmap = new System.Drawing.Bitmap(previewPictureBox.Width, previewPictureBox.Height);
 		generatingPreviewBitmap = new System.Drawing.Bitmap(previewPictureBox.Width, previewPictureBox.Height);
 		Graphics graphics = Graphics.FromImage(generatingPreviewBitmap);
@@ -464,7 +464,7 @@ internal partial class PltOpenDialog : ZVJ
 				IAsyncResult asyncResult = BeginInvoke(new Action<IPreviewGenerator>(ShowPreview), args);
 				return;
 			}
-			previewPictureBox.Image = generator.A;
+			previewPictureBox.Image = generator.PreviewImage;
 			errorLabel.Text = generator.ErrorMessage;
 			errorLabel.Visible = !string.IsNullOrEmpty(generator.ErrorMessage);
 		}
@@ -483,7 +483,7 @@ internal partial class PltOpenDialog : ZVJ
 	{
 		try
 		{
-			previewGenerator.D();
+			previewGenerator.Stop();
 			if (previewPictureBox.Image != null)
 			{
 				previewPictureBox.Image.Dispose();
@@ -709,7 +709,7 @@ internal partial class PltOpenDialog : ZVJ
 			// The unit from before this file is kept so that UpdateFormatComboBoxes can tell
 			// whether the digit lists must be rebuilt.
 			previousUnit = fileUnit;
-			if (generator != null && generator.A != null)
+			if (generator != null && generator.PreviewImage != null)
 			{
 				flag = true;
 				currentUnit = generator.CurrentFileUnit;

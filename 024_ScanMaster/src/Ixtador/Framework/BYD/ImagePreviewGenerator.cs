@@ -29,7 +29,7 @@ namespace Ixtador.Framework.BYD {
         public ImagePreviewGenerator() {
         }
         #region Public Methods
-        public event EventHandler B {
+        public event EventHandler PreviewImageChanged {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add { _imageChanged = (EventHandler)Delegate.Combine(_imageChanged, value); }
             [MethodImpl(MethodImplOptions.Synchronized)]
@@ -42,7 +42,7 @@ namespace Ixtador.Framework.BYD {
         /// <summary>
         /// プレビューイメージ
         /// </summary>
-        public Image A {
+        public Image PreviewImage {
             get { return _image; }
             set {
                 _image = value;
@@ -57,8 +57,8 @@ namespace Ixtador.Framework.BYD {
         /// 指定されたファイルのプレビュー画像作成
         /// </summary>
         /// <param name="filePath"></param>
-        public void C(String filePath, Int32 DeviceFixelWidth, Int32 DeviceFixelHeight, Boolean DeviceReverse) {
-            D();
+        public void Generate(String filePath, Int32 DeviceFixelWidth, Int32 DeviceFixelHeight, Boolean DeviceReverse) {
+            Stop();
             this._width = DeviceFixelWidth;
             this._height = DeviceFixelHeight;
             String message;
@@ -66,12 +66,12 @@ namespace Ixtador.Framework.BYD {
             message = String.Empty;
             // The message from ShapeGeometryUtil.LoadBitmap goes into a local variable only. ErrorMessage is never
             // updated here.
-            A = ShapeGeometryUtil.LoadBitmap(filePath, out message);
+            PreviewImage = ShapeGeometryUtil.LoadBitmap(filePath, out message);
         }
-        public void D() {
+        public void Stop() {
         }
         /// <summary>
-        /// The current image is disposed here, so any holder of A must not use it after disposal.
+        /// The current image is disposed here, so any holder of PreviewImage must not use it after disposal.
         /// </summary>
         public void Dispose() {
             if(_disposed != true) {

@@ -13,8 +13,8 @@ using Ixtador.Conversion.Files.Readers;
 
 namespace Ixtador.Framework.BYD {
     /// <summary>
-    /// Builds a preview bitmap from a vector document that GBK reads in the background. C starts a
-    /// read, and OnReadCompleted publishes the result through A.
+    /// Builds a preview bitmap from a vector document that GBK reads in the background. Generate starts a
+    /// read, and OnReadCompleted publishes the result through PreviewImage.
     /// </summary>
     internal sealed class VectorPreviewGenerator : IPreviewGenerator, IDisposable {
         private GBK _fileReaderAsync;
@@ -34,7 +34,7 @@ namespace Ixtador.Framework.BYD {
         /// The add and remove accessors are synchronized, so subscribers can attach from any
         /// thread. The handler itself runs on whatever thread raises it.
         /// </summary>
-        public event EventHandler B {
+        public event EventHandler PreviewImageChanged {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add { _imageChanged = (EventHandler)Delegate.Combine(_imageChanged, value); }
             [MethodImpl(MethodImplOptions.Synchronized)]
@@ -45,10 +45,10 @@ namespace Ixtador.Framework.BYD {
             set { _errorMessage = value; }
         }
         /// <summary>
-        /// Every assignment raises B, including assignments of null on failure, so listeners must
+        /// Every assignment raises PreviewImageChanged, including assignments of null on failure, so listeners must
         /// handle a null image.
         /// </summary>
-        public Image A {
+        public Image PreviewImage {
             get { return _image; }
             set {
                 _image = value;
@@ -88,18 +88,18 @@ namespace Ixtador.Framework.BYD {
                         // error.
                         if(reader.FileReaderAsyncContext.Error is FileReadingException) {
                             ErrorMessage = (reader.FileReaderAsyncContext.Error as FileReadingException).Message;
-                            A = null;
+                            PreviewImage = null;
                         } else {
                             succeeded = false;
                             ErrorMessage = reader.FileReaderAsyncContext.Error.Message;
-                            A = null;
+                            PreviewImage = null;
                         }
                     } else if(reader.FileReaderAsyncContext.IsCanceled == false) {
                         if(reader.Document != null) {
                             CreatePreview(reader);
                         } else {
                             ErrorMessage = MJJ.PreviewCreator_CouldNotCreatePreview;
-                            A = null;
+                            PreviewImage = null;
                         }
                     }
                 } else {
@@ -107,20 +107,20 @@ namespace Ixtador.Framework.BYD {
                         CreatePreview(reader);
                     } else {
                         ErrorMessage = MJJ.PreviewCreator_CouldNotCreatePreview;
-                        A = null;
+                        PreviewImage = null;
                     }
                 }
                 if(succeeded != true) {
                     ErrorMessage = MJJ.PreviewCreator_CouldNotCreatePreview;
-                    A = null;
+                    PreviewImage = null;
                 }
             } catch(Exception Ex) {
                 // The inner exception's message is preferred when there is one, so the cause is
                 // shown rather than a wrapper.
                 ErrorMessage = (Ex.InnerException ?? Ex).Message;
-                A = null;
+                PreviewImage = null;
             }
-            // The reader reference is dropped here, so a later D() has nothing to stop.
+            // The reader reference is dropped here, so a later Stop() has nothing to stop.
             _fileReaderAsync = null;
         }
         /// <summary>
@@ -153,10 +153,10 @@ namespace Ixtador.Framework.BYD {
             CurrentFileWidth = (Single)scaledBounds.Width;
             CurrentFileHeight = (Single)scaledBounds.Height;
 
-            A = CreateImage(reader.Document, _width, _height);
+            PreviewImage = CreateImage(reader.Document, _width, _height);
         }
         /// <summary>
-        /// The bitmap size comes from the width and height passed to C. The caller owns the
+        /// The bitmap size comes from the width and height passed to Generate. The caller owns the
         /// returned image.
         /// </summary>
         private Image CreateImage(ShapeDocument document, Int32 width, Int32 height) {
@@ -279,13 +279,13 @@ namespace Ixtador.Framework.BYD {
         /// <summary>
         /// Stops a read that is still running, so its completion cannot overwrite a newer preview.
         /// </summary>
-        public void D() {
+        public void Stop() {
             if(_fileReaderAsync != null) {
                 _fileReaderAsync.E();
             }
         }
-        public void C(String filePath, Int32 width, Int32 height, Boolean reverse) {
-            D();
+        public void Generate(String filePath, Int32 width, Int32 height, Boolean reverse) {
+            Stop();
             this._width = width;
             this._height = height;
             _fileReaderAsync = new GBK(filePath, true, true, reverse);
