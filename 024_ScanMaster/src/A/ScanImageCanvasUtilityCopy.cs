@@ -1,22 +1,22 @@
 namespace A
 {
-	internal sealed partial class DZI : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase, System.IDisposable, ScanMaster.PropertyViewer.ViewModel.IShape2DPropertyPageService, ScanMaster.PropertyViewer.ShapeTree.IMultiSelectShapeTreeService, ScanMaster.PropertyViewer.ShapeTree.IMultiSelectShapeTreeSupportive
+	internal sealed partial class ScanImageCanvasUtilityCopy : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase, System.IDisposable, ScanMaster.PropertyViewer.ViewModel.IShape2DPropertyPageService, ScanMaster.PropertyViewer.ShapeTree.IMultiSelectShapeTreeService, ScanMaster.PropertyViewer.ShapeTree.IMultiSelectShapeTreeSupportive
 	{
 		/// <summary>
 		/// The shape's index is looked up on the changed hatch, which must already be in the
 		/// document; otherwise an ArgumentException is thrown.
 		/// </summary>
-		public Ixtador.Framework.UndoRedo.ICommand RE(Ixtador.Framework.Shapes.IxtadorHatch originalHatch, Ixtador.Framework.Shapes.IxtadorHatch changedHatch)
+		public Ixtador.Framework.UndoRedo.ICommand CreateHatchShapePropertyChangeCommand(Ixtador.Framework.Shapes.IxtadorHatch originalHatch, Ixtador.Framework.Shapes.IxtadorHatch changedHatch)
 		{
 			Ixtador.Framework.Shapes.CompositeIndex compositeIndex = default(Ixtador.Framework.Shapes.CompositeIndex);
 			try
 			{
-				compositeIndex = qg.FindShapeIndex(changedHatch);
+				compositeIndex = shapeIndexSearcher.FindShapeIndex(changedHatch);
 				if (compositeIndex == null)
 				{
 					throw new System.ArgumentException(AXI.ErrorMsg_ScanImageEditor_ChangedShapeDoesNotExist, AXI.ExceptionParam_ScanImageEditor_InternalExpChangedShape);
 				}
-				return new ScanMaster.UndoRedo.HatchShapePropertyChangeCmd(pu, changedHatch, originalHatch, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
+				return new ScanMaster.UndoRedo.HatchShapePropertyChangeCmd(documentTargetId, changedHatch, originalHatch, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
 			}
 			catch (System.Exception ex)
 			{
@@ -29,13 +29,13 @@ namespace A
 		/// Picks the command type by the original shape's type; barcode, text and path text need
 		/// their own commands. Throws when the changed shape is not in the document.
 		/// </summary>
-		public Ixtador.Framework.UndoRedo.ICommand SE(Ixtador.Framework.Shapes.IxtadorShape originalShape, Ixtador.Framework.Shapes.IxtadorShape changedShape)
+		public Ixtador.Framework.UndoRedo.ICommand CreateShapePropertyChangeCommand(Ixtador.Framework.Shapes.IxtadorShape originalShape, Ixtador.Framework.Shapes.IxtadorShape changedShape)
 		{
 			Ixtador.Framework.Shapes.CompositeIndex compositeIndex = default(Ixtador.Framework.Shapes.CompositeIndex);
 			Ixtador.Framework.UndoRedo.ICommand command = default(Ixtador.Framework.UndoRedo.ICommand);
 			try
 			{
-				compositeIndex = qg.FindShapeIndex(changedShape);
+				compositeIndex = shapeIndexSearcher.FindShapeIndex(changedShape);
 				if (compositeIndex == null)
 				{
 					throw new System.ArgumentException(AXI.ErrorMsg_ScanImageEditor_ChangedShapeDoesNotExist, AXI.ExceptionParam_ScanImageEditor_InternalExpChangedShape);
@@ -43,21 +43,21 @@ namespace A
 				command = null;
 				if (originalShape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.PageBarcode)
 				{
-					command = new ScanMaster.UndoRedo.BarcodeShapePropertyChangeCmd(pw, pu, changedShape, originalShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
+					command = new ScanMaster.UndoRedo.BarcodeShapePropertyChangeCmd(projectTargetId, documentTargetId, changedShape, originalShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
 				}
 				else if (originalShape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Text)
 				{
-					command = new ScanMaster.UndoRedo.TextShapePropertyChangeCmd(pw, pu, changedShape, originalShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
+					command = new ScanMaster.UndoRedo.TextShapePropertyChangeCmd(projectTargetId, documentTargetId, changedShape, originalShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
 				}
 				else if (originalShape.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.PathText)
 				{
 					// Path text casts assume both shapes are IxtadorPathText, because the type was
 					// taken from the original shape.
-					command = new Ixtador.Framework.UndoRedo.CustomPathTextPropertyChangeCmd(pw, pu, (Ixtador.Framework.Shapes.IxtadorPathText)changedShape, (Ixtador.Framework.Shapes.IxtadorPathText)originalShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
+					command = new Ixtador.Framework.UndoRedo.CustomPathTextPropertyChangeCmd(projectTargetId, documentTargetId, (Ixtador.Framework.Shapes.IxtadorPathText)changedShape, (Ixtador.Framework.Shapes.IxtadorPathText)originalShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
 				}
 				else
 				{
-					command = new Ixtador.Framework.UndoRedo.ShapePropertyChangeCmd(pu, changedShape, originalShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
+					command = new Ixtador.Framework.UndoRedo.ShapePropertyChangeCmd(documentTargetId, changedShape, originalShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
 				}
 				return command;
 			}
@@ -68,17 +68,17 @@ namespace A
 			}
 		}
 
-		private Ixtador.Framework.UndoRedo.ICommand RE(Ixtador.Framework.Shapes.IxtadorImage imageShape)
+		private Ixtador.Framework.UndoRedo.ICommand CreateImageWithRasterChangeCommand(Ixtador.Framework.Shapes.IxtadorImage imageShape)
 		{
 			Ixtador.Framework.Shapes.CompositeIndex compositeIndex = default(Ixtador.Framework.Shapes.CompositeIndex);
 			try
 			{
-				compositeIndex = qg.FindShapeIndex(imageShape);
+				compositeIndex = shapeIndexSearcher.FindShapeIndex(imageShape);
 				if (compositeIndex == null)
 				{
 					throw new System.ArgumentException(AXI.ErrorMsg_CanvasHelper_CreateImageWithRasterImageChanged, "imgShape");
 				}
-				return new Ixtador.Framework.UndoRedo.ImageWithRasterPropertyChangeCmd(pu, imageShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
+				return new Ixtador.Framework.UndoRedo.ImageWithRasterPropertyChangeCmd(documentTargetId, imageShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
 			}
 			catch (System.Exception ex)
 			{
@@ -87,17 +87,17 @@ namespace A
 			}
 		}
 
-		private Ixtador.Framework.UndoRedo.ICommand SE(Ixtador.Framework.Shapes.IxtadorImage imageShape)
+		private Ixtador.Framework.UndoRedo.ICommand CreateImageWithoutRasterChangeCommand(Ixtador.Framework.Shapes.IxtadorImage imageShape)
 		{
 			Ixtador.Framework.Shapes.CompositeIndex compositeIndex = default(Ixtador.Framework.Shapes.CompositeIndex);
 			try
 			{
-				compositeIndex = qg.FindShapeIndex(imageShape);
+				compositeIndex = shapeIndexSearcher.FindShapeIndex(imageShape);
 				if (compositeIndex == null)
 				{
 					throw new System.ArgumentException(AXI.ErrorMsg_CanvasHelper_CreateImageWithRasterImageChanged, "imgShape");
 				}
-				return new Ixtador.Framework.UndoRedo.ImageWithoutRasterPropertyChangeCmd(pu, imageShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
+				return new Ixtador.Framework.UndoRedo.ImageWithoutRasterPropertyChangeCmd(documentTargetId, imageShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
 			}
 			catch (System.Exception ex)
 			{
@@ -106,17 +106,17 @@ namespace A
 			}
 		}
 
-		private Ixtador.Framework.UndoRedo.ICommand RE(ScanMaster.Data.Shapes.DrillShape drillShape)
+		private Ixtador.Framework.UndoRedo.ICommand CreateDrillShapeChangeCommand(ScanMaster.Data.Shapes.DrillShape drillShape)
 		{
 			Ixtador.Framework.Shapes.CompositeIndex compositeIndex = default(Ixtador.Framework.Shapes.CompositeIndex);
 			try
 			{
-				compositeIndex = qg.FindShapeIndex(drillShape);
+				compositeIndex = shapeIndexSearcher.FindShapeIndex(drillShape);
 				if (compositeIndex == null)
 				{
 					throw new System.ArgumentException(AXI.ErrorMsg_CanvasHelper_CreateImageWithRasterImageChanged, "drillShape");
 				}
-				return new ScanMaster.UndoRedo.DrillShapeWithoutDrillPointsChangeCmd(pu, drillShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
+				return new ScanMaster.UndoRedo.DrillShapeWithoutDrillPointsChangeCmd(documentTargetId, drillShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
 			}
 			catch (System.Exception ex)
 			{
@@ -129,7 +129,7 @@ namespace A
 		/// Refreshes a raster image command after the image changes; any other command type is left
 		/// unchanged.
 		/// </summary>
-		private static void RE(Ixtador.Framework.Shapes.IxtadorImage imageShape, Ixtador.Framework.UndoRedo.ICommand command)
+		private static void UpdateImageWithRasterCommand(Ixtador.Framework.Shapes.IxtadorImage imageShape, Ixtador.Framework.UndoRedo.ICommand command)
 		{
 			Ixtador.Framework.UndoRedo.ImageWithRasterPropertyChangeCmd imageWithRasterPropertyChangeCmd = default(Ixtador.Framework.UndoRedo.ImageWithRasterPropertyChangeCmd);
 			try
@@ -147,7 +147,7 @@ namespace A
 			}
 		}
 
-		private static void SE(Ixtador.Framework.Shapes.IxtadorImage imageShape, Ixtador.Framework.UndoRedo.ICommand command)
+		private static void UpdateImageWithoutRasterCommand(Ixtador.Framework.Shapes.IxtadorImage imageShape, Ixtador.Framework.UndoRedo.ICommand command)
 		{
 			Ixtador.Framework.UndoRedo.ImageWithoutRasterPropertyChangeCmd imageWithoutRasterPropertyChangeCmd = default(Ixtador.Framework.UndoRedo.ImageWithoutRasterPropertyChangeCmd);
 			try
@@ -169,7 +169,7 @@ namespace A
 		/// Only acts when the command is a drill command without drill points; other commands are
 		/// ignored.
 		/// </summary>
-		private static void RE(ScanMaster.Data.Shapes.DrillShape drillShape, Ixtador.Framework.UndoRedo.ICommand command)
+		private static void UpdateDrillShapeCommand(ScanMaster.Data.Shapes.DrillShape drillShape, Ixtador.Framework.UndoRedo.ICommand command)
 		{
 			ScanMaster.UndoRedo.DrillShapeWithoutDrillPointsChangeCmd drillShapeWithoutDrillPointsChangeCmd = default(ScanMaster.UndoRedo.DrillShapeWithoutDrillPointsChangeCmd);
 			try
@@ -192,7 +192,7 @@ namespace A
 		/// unregistering plus association removal, with no property change command. Otherwise a
 		/// single property change is recorded.
 		/// </summary>
-		private System.Collections.Generic.IList<Ixtador.Framework.UndoRedo.ICommand> ekn(Ixtador.Framework.Shapes.IxtadorHatch originalHatch, Ixtador.Framework.Shapes.IxtadorHatch changedHatch)
+		private System.Collections.Generic.IList<Ixtador.Framework.UndoRedo.ICommand> CreateHatchPropertyChangeCommands(Ixtador.Framework.Shapes.IxtadorHatch originalHatch, Ixtador.Framework.Shapes.IxtadorHatch changedHatch)
 		{
 			System.Collections.Generic.List<Ixtador.Framework.UndoRedo.ICommand> list = default(System.Collections.Generic.List<Ixtador.Framework.UndoRedo.ICommand>);
 			Ixtador.Framework.Shapes.CompositeIndex compositeIndex = default(Ixtador.Framework.Shapes.CompositeIndex);
@@ -202,7 +202,7 @@ namespace A
 			try
 			{
 				list = new System.Collections.Generic.List<Ixtador.Framework.UndoRedo.ICommand>();
-				compositeIndex = qg.FindShapeIndex(changedHatch);
+				compositeIndex = shapeIndexSearcher.FindShapeIndex(changedHatch);
 				if (compositeIndex == null)
 				{
 					throw new System.ArgumentException(AXI.ErrorMsg_ScanImageEditor_ChangedShapeDoesNotExist, AXI.ExceptionParam_ScanImageEditor_InternalExpChangedShape);
@@ -213,14 +213,14 @@ namespace A
 					{
 						// Unregistering returns its own undo commands; these go before the removal
 						// command so they replay in the same order.
-						list2 = Canvas.Document.ShapeAssociations.UnregisterAssociatedShape(changedHatch, pu);
-						command = new Ixtador.Framework.UndoRedo.HatchAssociationRemoveCmd(pu, Canvas.Document, changedHatch, qc, changedHatch.BoundaryShapeList);
+						list2 = Canvas.Document.ShapeAssociations.UnregisterAssociatedShape(changedHatch, documentTargetId);
+						command = new Ixtador.Framework.UndoRedo.HatchAssociationRemoveCmd(documentTargetId, Canvas.Document, changedHatch, hatchBoundaryShapes, changedHatch.BoundaryShapeList);
 						list.AddRange(list2);
 						list.Add(command);
 						return list;
 					}
 				}
-				hatchPropertyChangeCmd = new Ixtador.Framework.UndoRedo.HatchPropertyChangeCmd(pu, changedHatch, originalHatch, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
+				hatchPropertyChangeCmd = new Ixtador.Framework.UndoRedo.HatchPropertyChangeCmd(documentTargetId, changedHatch, originalHatch, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
 				list.Add(hatchPropertyChangeCmd);
 				return list;
 			}
@@ -235,7 +235,7 @@ namespace A
 		/// Same rule as for hatches: losing associativity gives an unregister plus removal
 		/// sequence, and anything else gives one property change.
 		/// </summary>
-		public System.Collections.Generic.IEnumerable<Ixtador.Framework.UndoRedo.ICommand> RE(Ixtador.Framework.Shapes.IxtadorPathText originalPathText, Ixtador.Framework.Shapes.IxtadorPathText changedPathText)
+		public System.Collections.Generic.IEnumerable<Ixtador.Framework.UndoRedo.ICommand> CreatePathTextPropertyChangeCommands(Ixtador.Framework.Shapes.IxtadorPathText originalPathText, Ixtador.Framework.Shapes.IxtadorPathText changedPathText)
 		{
 			Ixtador.Framework.Shapes.CompositeIndex compositeIndex = default(Ixtador.Framework.Shapes.CompositeIndex);
 			System.Collections.Generic.List<Ixtador.Framework.UndoRedo.ICommand> list = default(System.Collections.Generic.List<Ixtador.Framework.UndoRedo.ICommand>);
@@ -244,7 +244,7 @@ namespace A
 			Ixtador.Framework.UndoRedo.CustomPathTextPropertyChangeCmd customPathTextPropertyChangeCmd = default(Ixtador.Framework.UndoRedo.CustomPathTextPropertyChangeCmd);
 			try
 			{
-				compositeIndex = qg.FindShapeIndex(changedPathText);
+				compositeIndex = shapeIndexSearcher.FindShapeIndex(changedPathText);
 				list = new System.Collections.Generic.List<Ixtador.Framework.UndoRedo.ICommand>();
 				if (compositeIndex == null)
 				{
@@ -254,17 +254,17 @@ namespace A
 				{
 					if (!changedPathText.Associativity)
 					{
-						list2 = Canvas.Document.ShapeAssociations.UnregisterAssociatedShape(changedPathText, pu);
-						command = new Ixtador.Framework.UndoRedo.PathTextAssociationRemoveCmd(pu, Canvas.Document, changedPathText, qb, changedPathText.Path);
+						list2 = Canvas.Document.ShapeAssociations.UnregisterAssociatedShape(changedPathText, documentTargetId);
+						command = new Ixtador.Framework.UndoRedo.PathTextAssociationRemoveCmd(documentTargetId, Canvas.Document, changedPathText, pathTextPath, changedPathText.Path);
 						list.AddRange(list2);
 						list.Add(command);
 						// The stored association source is cleared after it has been handed to the
 						// removal command, so a later removal does not reuse it.
-						qb = null;
+						pathTextPath = null;
 						return list;
 					}
 				}
-				customPathTextPropertyChangeCmd = new Ixtador.Framework.UndoRedo.CustomPathTextPropertyChangeCmd(pw, pu, changedPathText, originalPathText, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
+				customPathTextPropertyChangeCmd = new Ixtador.Framework.UndoRedo.CustomPathTextPropertyChangeCmd(projectTargetId, documentTargetId, changedPathText, originalPathText, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
 				list.Add(customPathTextPropertyChangeCmd);
 				return list;
 			}
@@ -275,11 +275,11 @@ namespace A
 			}
 		}
 
-		private System.Collections.Generic.IList<Ixtador.Framework.UndoRedo.ICommand> ekl(System.Collections.Generic.IEnumerable<Ixtador.Framework.Shapes.IxtadorShape> shapes)
+		private System.Collections.Generic.IList<Ixtador.Framework.UndoRedo.ICommand> NotifyShapePropertiesChanged(System.Collections.Generic.IEnumerable<Ixtador.Framework.Shapes.IxtadorShape> shapes)
 		{
 			try
 			{
-				return Canvas.Document.ShapeAssociations.ShapePropertyChanged(shapes, pu);
+				return Canvas.Document.ShapeAssociations.ShapePropertyChanged(shapes, documentTargetId);
 			}
 			catch (System.Exception ex)
 			{
@@ -288,11 +288,11 @@ namespace A
 			}
 		}
 
-		public Ixtador.Framework.UndoRedo.ICommand RE(Ixtador.Framework.Shapes.IxtadorLayer originalLayer, Ixtador.Framework.Shapes.IxtadorLayer changedLayer, int layerIndex)
+		public Ixtador.Framework.UndoRedo.ICommand CreateLayerPropertyChangeCommand(Ixtador.Framework.Shapes.IxtadorLayer originalLayer, Ixtador.Framework.Shapes.IxtadorLayer changedLayer, int layerIndex)
 		{
 			try
 			{
-				return new Ixtador.Framework.UndoRedo.LayerPropertyChangeCmd(pu, changedLayer, originalLayer, layerIndex);
+				return new Ixtador.Framework.UndoRedo.LayerPropertyChangeCmd(documentTargetId, changedLayer, originalLayer, layerIndex);
 			}
 			catch (System.Exception ex)
 			{
@@ -306,7 +306,7 @@ namespace A
 		/// rotates each pattern's base point along with it. A command is recorded only when at
 		/// least one pattern changed.
 		/// </summary>
-		public void RE(Ixtador.Framework.Shapes.IxtadorHatch hatch, Ixtador.Framework.UndoRedo.ActionToken token, float angle, Ixtador.Framework.Shapes.IxtadorPoint center)
+		public void RotateHatchPatterns(Ixtador.Framework.Shapes.IxtadorHatch hatch, Ixtador.Framework.UndoRedo.ActionToken token, float angle, Ixtador.Framework.Shapes.IxtadorPoint center)
 		{
 			Ixtador.Framework.Shapes.IxtadorShape ixtadorShape = default(Ixtador.Framework.Shapes.IxtadorShape);
 			bool flag = default(bool);
@@ -372,11 +372,11 @@ namespace A
 					// Cached hatch data is cleared so the rotated patterns are regenerated.
 					hatch.InvalidateLoadedData();
 					compositeIndex = new Ixtador.Framework.Shapes.ShapeCompositeIndexSearcher(Canvas.Document).FindShapeIndex(hatch);
-					hatchPropertyChangeCmd = new Ixtador.Framework.UndoRedo.HatchPropertyChangeCmd(pu, hatch, (Ixtador.Framework.Shapes.IxtadorHatch)ixtadorShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
+					hatchPropertyChangeCmd = new Ixtador.Framework.UndoRedo.HatchPropertyChangeCmd(documentTargetId, hatch, (Ixtador.Framework.Shapes.IxtadorHatch)ixtadorShape, compositeIndex.ShapeIndex, compositeIndex.LayerIndex);
 					token.AddCommand(hatchPropertyChangeCmd);
 					// Association updates follow the hatch command so they replay after the hatch
 					// change.
-					token.AddCommand(Canvas.Document.ShapeAssociations.ShapePropertyChanged(hatch, pu));
+					token.AddCommand(Canvas.Document.ShapeAssociations.ShapePropertyChanged(hatch, documentTargetId));
 					ixtadorShape = ((Ixtador.Framework.Shapes.IxtadorShape)hatch).Clone();
 				}
 			}
@@ -410,7 +410,7 @@ namespace A
 		/// Scales one hatch's "B" extender property and its pattern data. When addCommand is false,
 		/// the caller must record the change some other way.
 		/// </summary>
-		public void RE(float scale, Ixtador.Framework.Shapes.IxtadorHatch hatch, Ixtador.Framework.UndoRedo.ActionToken token, bool addCommand)
+		public void ScaleHatch(float scale, Ixtador.Framework.Shapes.IxtadorHatch hatch, Ixtador.Framework.UndoRedo.ActionToken token, bool addCommand)
 		{
 			Ixtador.Framework.UndoRedo.ICommand command = default(Ixtador.Framework.UndoRedo.ICommand);
 			Ixtador.Framework.Shapes.IxtadorHatch ixtadorHatch = default(Ixtador.Framework.Shapes.IxtadorHatch);
@@ -422,7 +422,7 @@ namespace A
 				YIJ.A(hatch, scale);
 				if (addCommand)
 				{
-					command = RE(ixtadorHatch, hatch);
+					command = CreateHatchShapePropertyChangeCommand(ixtadorHatch, hatch);
 					token.AddCommand(command);
 				}
 			}
@@ -436,11 +436,11 @@ namespace A
 		/// <summary>
 		/// Detaches the viewport handler so the canvas no longer holds a reference to this object.
 		/// </summary>
-		internal void IF()
+		internal void DetachViewportChangedHandler()
 		{
 			try
 			{
-				Canvas.ViewportChanged -= RE;
+				Canvas.ViewportChanged -= OnCanvasViewportChanged;
 			}
 			catch (System.Exception ex)
 			{
@@ -454,7 +454,7 @@ namespace A
 		/// so the change undoes as one action. Returns early with no token issued when no document
 		/// is open.
 		/// </summary>
-		public void RE(float scale, float secondaryScale, Ixtador.Framework.Unit newUnit)
+		public void ChangeUnits(float scale, float secondaryScale, Ixtador.Framework.Unit newUnit)
 		{
 			Ixtador.Framework.Unit units = default(Ixtador.Framework.Unit);
 			Ixtador.Framework.UndoRedo.ActionToken actionToken = default(Ixtador.Framework.UndoRedo.ActionToken);
@@ -496,9 +496,9 @@ namespace A
 				// which keeps later layers' values tied to their position in the list.
 				num = 1000;
 				Canvas.Document.Units = newUnit;
-				BF();
-				RE(scale, units, newUnit, actionToken);
-				SE(scale, actionToken);
+				ApplyGridStyleAndSpacing();
+				ScaleImageLaserProperties(scale, units, newUnit, actionToken);
+				ScaleShapes(scale, actionToken);
 				enumerator = Canvas.Document.LayerList.GetEnumerator();
 				try
 				{
@@ -507,7 +507,7 @@ namespace A
 						ixtadorLayer = enumerator.Current;
 						if (ixtadorLayer != null)
 						{
-							RE(ixtadorLayer, scale, actionToken, num);
+							ScaleLayerLaserProperties(ixtadorLayer, scale, actionToken, num);
 							// Shapes are copied into a separate list while lines and hatches are
 							// rescaled, so the association filter and the second pass work on a
 							// snapshot, not on the live shape list.
@@ -522,14 +522,14 @@ namespace A
 									shapeType = ixtadorShape2.ShapeType;
 									if (shapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Line)
 									{
-										RE((Ixtador.Framework.Shapes.IxtadorLine)ixtadorShape2, scale, actionToken);
+										ScaleLine((Ixtador.Framework.Shapes.IxtadorLine)ixtadorShape2, scale, actionToken);
 									}
 									else if (shapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Hatch)
 									{
 										// Hatches are scaled here without their own command
 										// (addCommand is false); their undo entries come from the
 										// association update at the end of the layer.
-										RE(scale, (Ixtador.Framework.Shapes.IxtadorHatch)ixtadorShape2, actionToken, false);
+										ScaleHatch(scale, (Ixtador.Framework.Shapes.IxtadorHatch)ixtadorShape2, actionToken, false);
 									}
 								}
 							}
@@ -552,7 +552,7 @@ namespace A
 									ixtadorShape3 = enumerator2.Current;
 									if (YIJ.A(ixtadorShape3))
 									{
-										RE(ixtadorShape3, scale, actionToken);
+										ScaleCompositeShape(ixtadorShape3, scale, actionToken);
 										continue;
 									}
 									// The clone is taken before any scaling so it holds the
@@ -581,7 +581,7 @@ namespace A
 										// and the scaled live shape. The argument order is changed
 										// here, so if the association flag differs this may add an
 										// association removal rather than a plain property change.
-										enumerable = RE(ixtadorPathText, ixtadorPathText2);
+										enumerable = CreatePathTextPropertyChangeCommands(ixtadorPathText, ixtadorPathText2);
 										actionToken.AddCommand(enumerable);
 									}
 									else if (ixtadorShape3.ShapeType == Ixtador.Framework.Shapes.IxtadorShapeType.Drill)
@@ -590,12 +590,12 @@ namespace A
 										// Drill shapes need their extra drill data scaled beyond
 										// the plain geometry scale before the command captures the
 										// new state.
-										SE(ixtadorShape3 as ScanMaster.Data.Shapes.DrillShape, scale);
-										RE(ixtadorShape3 as ScanMaster.Data.Shapes.DrillShape, scale);
+										ScaleDrillPattern(ixtadorShape3 as ScanMaster.Data.Shapes.DrillShape, scale);
+										ScaleDrillPointRadii(ixtadorShape3 as ScanMaster.Data.Shapes.DrillShape, scale);
 										YIJ.B(ixtadorShape3, scale);
 										YIJ.A(ixtadorShape3, secondaryScale);
 										YIJ.C(ixtadorShape3, scale);
-										command2 = SE(ixtadorShape, ixtadorShape3);
+										command2 = CreateShapePropertyChangeCommand(ixtadorShape, ixtadorShape3);
 										actionToken.AddCommand(command2);
 									}
 									else
@@ -604,7 +604,7 @@ namespace A
 										YIJ.B(ixtadorShape3, scale);
 										YIJ.A(ixtadorShape3, secondaryScale);
 										YIJ.C(ixtadorShape3, scale);
-										command3 = SE(ixtadorShape, ixtadorShape3);
+										command3 = CreateShapePropertyChangeCommand(ixtadorShape, ixtadorShape3);
 										actionToken.AddCommand(command3);
 									}
 								}
@@ -619,7 +619,7 @@ namespace A
 							// Run once per layer after all shapes are scaled, so associated shapes
 							// such as hatches rebuild against final geometry, and their commands
 							// join the same token.
-							list = Canvas.Document.ShapeAssociations.ShapePropertyChanged(list2, pu);
+							list = Canvas.Document.ShapeAssociations.ShapePropertyChanged(list2, documentTargetId);
 							actionToken.AddCommand(list);
 						}
 						num += 1000;
@@ -640,17 +640,17 @@ namespace A
 				Canvas.Environment.GridInfo.GridBox.LowerLeftPoint.Scale(scale);
 				Canvas.Environment.GridInfo.GridBox.UpperRightPoint.Scale(scale);
 				Canvas.UpdateViewport(viewOriginX, viewOriginY, Canvas.ZoomFactor);
-				HF();
+				RefreshProperties();
 				Canvas.UpdateDrawing();
 				// Viewport change is recorded last so undo restores the viewport before the
 				// shapes.
-				command = new ScanMaster.UndoRedo.ViewPortChangedCmd(px, scale);
+				command = new ScanMaster.UndoRedo.ViewPortChangedCmd(canvasTargetId, scale);
 				actionToken.AddCommand(command);
 				// The token is returned only on success. If an exception is thrown earlier, it is
 				// never returned here.
 				Canvas.UndoRedoStack.ReturnToken(actionToken);
-				ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(Canvas, pm.ScanProject.ProjectSettings.XFactor, pm.ScanProject.ProjectSettings.YFactor, Canvas.Document.Units);
-				YE();
+				ScanMasterDesigner.Framework.CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(Canvas, projectServices.ScanProject.ProjectSettings.XFactor, projectServices.ScanProject.ProjectSettings.YFactor, Canvas.Document.Units);
+				RaiseCursorPositionChanged();
 				A.LaserPropertiesVM.BF();
 			}
 			catch (System.Exception ex)
@@ -685,7 +685,7 @@ namespace A
 			}
 		}
 
-		public void JF()
+		public void ClearUndoRedoStack()
 		{
 			try
 			{
@@ -698,7 +698,7 @@ namespace A
 			}
 		}
 
-		public void KF()
+		public void StartSearch()
 		{
 			try
 			{
@@ -717,7 +717,7 @@ namespace A
 			}
 		}
 
-		public void LF()
+		public void ApplyLaserPropertiesToSelectedShapes()
 		{
 			try
 			{
@@ -725,7 +725,7 @@ namespace A
 				{
 					// Laser properties are applied only when shapes are selected; with nothing
 					// selected, nothing happens.
-					MVI.A(Canvas.SelectedShapes, Canvas.Document, A.ScanImageVM.ScanImage.LaserProperties, pm.ScanProject.LaserVariables);
+					MVI.A(Canvas.SelectedShapes, Canvas.Document, A.ScanImageVM.ScanImage.LaserProperties, projectServices.ScanProject.LaserVariables);
 				}
 			}
 			catch (System.Exception ex)
@@ -735,7 +735,7 @@ namespace A
 			}
 		}
 
-		public void MF()
+		public void StartAutoProfile()
 		{
 			try
 			{
