@@ -22,7 +22,7 @@ internal partial class PltOpenDialog : ZVJ
 
 	private string fileName;
 
-	private BWJ previewGenerator;
+	private IPreviewGenerator previewGenerator;
 
 	private ScanMaster.MyFileOpenType fileOpenType;
 
@@ -126,7 +126,7 @@ internal partial class PltOpenDialog : ZVJ
 				// Changing fill regenerates the preview only once a file has been chosen.
 				if (previewGenerator != null && !string.IsNullOrEmpty(fileName))
 				{
-					previewGenerator.C(fileName, previewPictureBox.Width, previewPictureBox.Height, applyFill);
+					previewGenerator.Generate(fileName, previewPictureBox.Width, previewPictureBox.Height, applyFill);
 				}
 			}
 			catch (Exception ex)
@@ -410,7 +410,7 @@ internal partial class PltOpenDialog : ZVJ
 		{
 		case ScanMaster.MyFileOpenType.Vector:
 		{
-			previewGenerator = new GWJ();
+			previewGenerator = new VectorPreviewGenerator();
 			base.D = "Open 2D Gravy file";
 			optionsPanel.Visible = false;
 			fillCheckBox.Checked = ApplicationPreference.Instance.ApplyDefaultFillToTextWhenImportingFiles;
@@ -419,14 +419,14 @@ internal partial class PltOpenDialog : ZVJ
 		}
 		case ScanMaster.MyFileOpenType.Section:
 		{
-			previewGenerator = new HWJ();
+			previewGenerator = new ImagePreviewGenerator();
 			base.D = "Open Gravy Section Definition file";
 			fillCheckBox.Checked = false;
 			break;
 		}
 		case ScanMaster.MyFileOpenType.Drill:
 		{
-			previewGenerator = new GWJ();
+			previewGenerator = new VectorPreviewGenerator();
 			base.D = "Open Drill file";
 			drillPanel.Visible = true;
 			fillCheckBox.Checked = true;
@@ -438,7 +438,7 @@ internal partial class PltOpenDialog : ZVJ
 		}
 		// The subscription comes after the switch, so the handler is attached to whichever
 		// generator was created.
-		previewGenerator.B += OnPreviewGenerated;
+		previewGenerator.PreviewImageChanged += OnPreviewGenerated;
 		emptyPreviewBitmap = new System.Drawing.Bitmap(previewPictureBox.Width, previewPictureBox.Height);
 		generatingPreviewBitmap = new System.Drawing.Bitmap(previewPictureBox.Width, previewPictureBox.Height);
 		Graphics graphics = Graphics.FromImage(generatingPreviewBitmap);
@@ -454,17 +454,17 @@ internal partial class PltOpenDialog : ZVJ
 	/// call returns at once after posting, and the image and error label are set on the re-entered
 	/// call.
 	/// </summary>
-	private void ShowPreview(BWJ generator)
+	private void ShowPreview(IPreviewGenerator generator)
 	{
 		try
 		{
 			if (InvokeRequired)
 			{
 				object[] args = new object[1] { generator };
-				IAsyncResult asyncResult = BeginInvoke(new Action<BWJ>(ShowPreview), args);
+				IAsyncResult asyncResult = BeginInvoke(new Action<IPreviewGenerator>(ShowPreview), args);
 				return;
 			}
-			previewPictureBox.Image = generator.A;
+			previewPictureBox.Image = generator.PreviewImage;
 			errorLabel.Text = generator.ErrorMessage;
 			errorLabel.Visible = !string.IsNullOrEmpty(generator.ErrorMessage);
 		}
@@ -483,7 +483,7 @@ internal partial class PltOpenDialog : ZVJ
 	{
 		try
 		{
-			previewGenerator.D();
+			previewGenerator.Stop();
 			if (previewPictureBox.Image != null)
 			{
 				previewPictureBox.Image.Dispose();
@@ -683,7 +683,7 @@ internal partial class PltOpenDialog : ZVJ
 	private void UpdateFileInfo()
 	{
 		bool flag = false;
-		GWJ generator = null;
+		VectorPreviewGenerator generator = null;
 		PlotLengthUnit xVJ = default(PlotLengthUnit);
 		PlotLengthUnit previousUnit = default(PlotLengthUnit);
 		float num = 0f;
@@ -702,14 +702,14 @@ internal partial class PltOpenDialog : ZVJ
 				return;
 			}
 			flag = false;
-			generator = previewGenerator as GWJ;
+			generator = previewGenerator as VectorPreviewGenerator;
 			// This is the fallback used when the generator has no result or the unit name matches
 			// none of the cases below.
 			xVJ = PlotLengthUnit.F;
 			// The unit from before this file is kept so that UpdateFormatComboBoxes can tell
 			// whether the digit lists must be rebuilt.
 			previousUnit = fileUnit;
-			if (generator != null && generator.A != null)
+			if (generator != null && generator.PreviewImage != null)
 			{
 				flag = true;
 				currentUnit = generator.CurrentFileUnit;
