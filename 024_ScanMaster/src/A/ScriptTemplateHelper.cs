@@ -10,7 +10,7 @@ namespace A
     /// <summary>
     /// Makes the project's script functions that an editor asks for.
     /// </summary>
-    internal static class ZFK
+    internal static class ScriptTemplateHelper
     {
         /// <summary>
         /// Makes a new function at the end of the project's first script (its editor's text), as a marking process's before or
@@ -21,7 +21,7 @@ namespace A
         public static string A(string templateResourceName, IScanProjectContext services, string comment)
         {
             string template;
-            using (Stream stream = typeof(ZFK).Assembly.GetManifestResourceStream(templateResourceName))
+            using (Stream stream = typeof(ScriptTemplateHelper).Assembly.GetManifestResourceStream(templateResourceName))
             using (StreamReader reader = new StreamReader(stream))
             {
                 template = reader.ReadToEnd();
@@ -47,7 +47,7 @@ namespace A
         /// </summary>
         public static string A(string resourceFolder, string resourceName)
         {
-            using (Stream stream = typeof(ZFK).Assembly.GetManifestResourceStream(resourceFolder + "." + resourceName))
+            using (Stream stream = typeof(ScriptTemplateHelper).Assembly.GetManifestResourceStream(resourceFolder + "." + resourceName))
             using (StreamReader reader = new StreamReader(stream))
             {
                 return reader.ReadToEnd();
