@@ -90,7 +90,7 @@ namespace Tests.ScanMasterPart
             var metaData = (Dictionary<string, string>)typeof(ScanDocument).GetField("metaData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(document);
             Assert.Equal("1", metaData["ScriptBlock"]);
             var values = Values(13);
-            var script = string.Format(CultureInfo.InvariantCulture, ScriptTemplateHelper.A("ScanMaster.Scan3D.Resources", "MarkingProcessTemplate_FreeStyle.txt"), values);
+            var script = string.Format(CultureInfo.InvariantCulture, ScriptTemplateHelper.ReadTemplate("ScanMaster.Scan3D.Resources", "MarkingProcessTemplate_FreeStyle.txt"), values);
             Assert.All(values, value => Assert.Contains((string)value, script));
 
             var engraving = new EngravingProcess { Name = "Relief", BeforeLayerFunctionName = "Focus" };
@@ -117,7 +117,7 @@ namespace Tests.ScanMasterPart
             foreach (var template in new[] { "BeforeMarkingFunction_MakeNew:image3D", "AfterMarkingFunction_MakeNew:image3D", "BeforeLayerFunction_MakeNew:layer3D", "AfterLayerFunction_MakeNew:layer3D" })
             {
                 string[] parts = template.Split(':');
-                Assert.StartsWith("function Polish(" + parts[1] + ")", string.Format(CultureInfo.InvariantCulture, ScriptTemplateHelper.A("ScanMaster.Scan3D.Resources", parts[0] + ".txt"), "Polish"));
+                Assert.StartsWith("function Polish(" + parts[1] + ")", string.Format(CultureInfo.InvariantCulture, ScriptTemplateHelper.ReadTemplate("ScanMaster.Scan3D.Resources", parts[0] + ".txt"), "Polish"));
             }
         }
 

@@ -45,7 +45,7 @@ namespace A
             string scriptName = null;
             try
             {
-                scriptName = string.Concat(QOK.A(257548), ScriptTemplateHelper.A(ROK.A(159994)));
+                scriptName = string.Concat(QOK.A(257548), ScriptTemplateHelper.RandomNameSuffix(ROK.A(159994)));
                 document.Scripts.Add(new ScanningScriptChunk(scriptName, GenerateScript(databaseConnection)));
             }
             catch (Exception ex)
@@ -103,7 +103,7 @@ namespace A
                             parameter = string.Format(CultureInfo.InvariantCulture, QOK.A(257626), parameterPrefix, argument);
                             parameters = string.Concat(parameters, parameter, QOK.A(84111));
                         }
-                        string queryFormat = ScriptTemplateHelper.A(QOK.A(257709), QOK.A(257750));
+                        string queryFormat = ScriptTemplateHelper.ReadTemplate(QOK.A(257709), QOK.A(257750));
                         object[] queryValues = new object[ROK.A(160010)];
                         queryValues[ROK.A(160014)] = variableName;
                         queryValues[ROK.A(160018)] = query.QueryName;
@@ -124,7 +124,7 @@ namespace A
                         enumerator.Dispose();
                     }
                 }
-                string scriptFormat = ScriptTemplateHelper.A(QOK.A(257709), QOK.A(257799));
+                string scriptFormat = ScriptTemplateHelper.ReadTemplate(QOK.A(257709), QOK.A(257799));
                 object[] scriptValues = new object[ROK.A(160038)];
                 scriptValues[ROK.A(160042)] = variableName;
                 scriptValues[ROK.A(160046)] = connectionVariableName;

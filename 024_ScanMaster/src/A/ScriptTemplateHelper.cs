@@ -18,7 +18,7 @@ namespace A
         /// (its {0} the name) after the comment line (its {0} the active editor's name). The name,
         /// empty when the user cancels.
         /// </summary>
-        public static string A(string templateResourceName, IScanProjectContext services, string comment)
+        public static string AddScriptFunction(string templateResourceName, IScanProjectContext services, string comment)
         {
             string template;
             using (Stream stream = typeof(ScriptTemplateHelper).Assembly.GetManifestResourceStream(templateResourceName))
@@ -45,7 +45,7 @@ namespace A
         /// <summary>
         /// A script template: the embedded resource of the name in the folder.
         /// </summary>
-        public static string A(string resourceFolder, string resourceName)
+        public static string ReadTemplate(string resourceFolder, string resourceName)
         {
             using (Stream stream = typeof(ScriptTemplateHelper).Assembly.GetManifestResourceStream(resourceFolder + "." + resourceName))
             using (StreamReader reader = new StreamReader(stream))
@@ -58,7 +58,7 @@ namespace A
         /// A suffix that keeps a script chunk's name apart from the others: a random number below
         /// the bound.
         /// </summary>
-        public static string A(int bound)
+        public static string RandomNameSuffix(int bound)
         {
             return new System.Random().Next(bound).ToString(CultureInfo.InvariantCulture);
         }

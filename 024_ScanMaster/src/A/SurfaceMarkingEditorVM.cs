@@ -967,7 +967,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		string resourceName = ((!before) ? "ScanMaster.Scan3D.Resources.AfterMarkingFunction_MakeNew.txt" : "ScanMaster.Scan3D.Resources.BeforeMarkingFunction_MakeNew.txt");
 		string comment = string.Empty;
 		comment = (before ? "// BeforeImageFunction created in Image {0}\r\n" : "// AfterImageFunction created in Image {0}\r\n");
-		string functionName = ScriptTemplateHelper.A(resourceName, ScanProjectServices, comment);
+		string functionName = ScriptTemplateHelper.AddScriptFunction(resourceName, ScanProjectServices, comment);
 		if (!string.IsNullOrWhiteSpace(functionName))
 		{
 			if (before)

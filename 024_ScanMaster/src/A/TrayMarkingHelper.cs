@@ -132,7 +132,7 @@ namespace A
 				// Only the StepAll entries of the criteria returned by CreateCellSerialUpdateCriteria are rendered into the
 				// script.
 				string updateCriteriaText = TrayMarkingHelper.FormatStepAllVariables(TrayMarkingHelper.CreateCellSerialUpdateCriteria(trayObject, project, layout.Cells));
-				string format = ScriptTemplateHelper.A(QOK.A(241599), QOK.A(241622));
+				string format = ScriptTemplateHelper.ReadTemplate(QOK.A(241599), QOK.A(241622));
 				object[] args = new object[50]
 				{
 					variableName, markOnLine, prefixText, suffixText, imageAssignments, trayObject.MarkingTray.RowCount, trayObject.MarkingTray.ColumnCount, trayObject.MarkingTray.Angle * 360f / 6.28, trayObject.MarkingTray.Location.X, trayObject.MarkingTray.Location.Y,

@@ -1492,7 +1492,7 @@ namespace ScanMaster.GUI.ScanProject
             {
                 defaultLayerFunctionName = Resources.Strings_Intellisense.Default_AfterLayerFunctionName;
             }
-            functionName = ScriptTemplateHelper.A( defaultLayerFunctionName, this.ScanProjectServices, viewFunctionTypeInfo );
+            functionName = ScriptTemplateHelper.AddScriptFunction( defaultLayerFunctionName, this.ScanProjectServices, viewFunctionTypeInfo );
 
             //assign seleced operation
             if( !string.IsNullOrWhiteSpace( functionName ) )
