@@ -7,7 +7,7 @@ namespace A
     using ScanMaster.Data.Automation.DllAutomation;
 
     /// <summary>
-    /// A constructor of a library class in the DLL editor's member tree (ZMK): named after its
+    /// A constructor of a library class in the DLL editor's member tree (DllAutomationEditorVM): named after its
     /// class, with its parameter list.
     /// </summary>
     internal class ConstructorViewModel : ClassMemberViewModel

@@ -29,7 +29,7 @@ namespace A
         /// <summary>
         /// The editors of the project's automation objects: a tiling's is the tiling panel (PartSizeTilingPanelVM), a
         /// tray's TrayMarkingEditorVM, a database connection's DatabaseConnectivityEditorVM, a DLL's
-        /// ZMK.
+        /// DllAutomationEditorVM.
         /// </summary>
         public SyncedCollection<AutomationBase, AutomationObjectVM> AutomationObjectEditorVMCollection { get; private set; }
 
@@ -86,7 +86,7 @@ namespace A
                     return new DatabaseConnectivityEditorVM(database, this);
                 }
                 ScanMaster.Data.Automation.DllAutomation.DllManipulationObject dll = automation as ScanMaster.Data.Automation.DllAutomation.DllManipulationObject;
-                return dll == null ? null : new ZMK(dll, this);
+                return dll == null ? null : new DllAutomationEditorVM(dll, this);
             }
             catch (Exception ex)
             {

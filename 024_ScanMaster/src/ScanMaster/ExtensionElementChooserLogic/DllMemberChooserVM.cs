@@ -18,7 +18,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
     /// </summary>
     internal class DllMemberChooserVM : PropertyStoreViewModelBase
     {
-        private ZMK setup;
+        private DllAutomationEditorVM setup;
         private DllLibraryReader dllReader;
         private string reference;
         private string dllName;
@@ -27,7 +27,7 @@ namespace ScanMaster.ExtensionElementChooserLogic
         /// The title comes from setup.Name, so setup must not be null. The library is not read
         /// here; that happens later in SelectData.
         /// </summary>
-        public DllMemberChooserVM(string reference, ZMK setup)
+        public DllMemberChooserVM(string reference, DllAutomationEditorVM setup)
         {
             this.dllReader = new DllLibraryReader();
             this.setup = setup;

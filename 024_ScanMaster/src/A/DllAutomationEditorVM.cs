@@ -19,7 +19,7 @@ using ScanMaster.ExtensionElementChooserLogic;
 namespace A
 {
     [DataTemplateView(typeof(DllAutomationEditorView))]
-    internal class ZMK : AutomationObjectVM
+    internal class DllAutomationEditorVM : AutomationObjectVM
     {
         public ScriptEditorControlVM ScriptEditorControlVM { get; set; }
 
@@ -62,7 +62,7 @@ namespace A
         /// NamespaceList is first set to an empty collection and then replaced by the object's own
         /// list. The tree is built last because it reads NamespaceList.
         /// </summary>
-        public ZMK(DllManipulationObject dllManipulationObject, IScanProjectContext owner) : base(dllManipulationObject, owner)
+        public DllAutomationEditorVM(DllManipulationObject dllManipulationObject, IScanProjectContext owner) : base(dllManipulationObject, owner)
         {
             NamespaceList = new Collection<ClassNamespace>();
             DllManipulationObject = dllManipulationObject;
@@ -820,7 +820,7 @@ namespace A
         {
             OpenFileDialog openFileDialog = null;
             bool? nullable = null;
-            ZMK.UniqueNameCheck nameCheck = null;
+            DllAutomationEditorVM.UniqueNameCheck nameCheck = null;
             string str = null;
             openFileDialog = new OpenFileDialog();
             openFileDialog.CheckFileExists = true;
@@ -836,8 +836,8 @@ namespace A
                     FilePath = Path.GetFullPath(openFileDialog.FileName)
                 };
 
-                str = ZMK.RemoveDots(Path.GetFileNameWithoutExtension(openFileDialog.FileName));
-                nameCheck = new ZMK.UniqueNameCheck()
+                str = DllAutomationEditorVM.RemoveDots(Path.GetFileNameWithoutExtension(openFileDialog.FileName));
+                nameCheck = new DllAutomationEditorVM.UniqueNameCheck()
                 {
                     existingNames = owner.VariableNames
                 };
@@ -1005,8 +1005,8 @@ namespace A
             /// </summary>
             internal bool IsUnique(string name)
             {
-                ZMK.NameMatch nameMatch = null;
-                nameMatch = new ZMK.NameMatch();
+                DllAutomationEditorVM.NameMatch nameMatch = null;
+                nameMatch = new DllAutomationEditorVM.NameMatch();
                 nameMatch.name = name;
                 return this.existingNames.Any<string>(new Func<string, bool>(nameMatch.Matches)) != true;
             }
