@@ -54,7 +54,7 @@ namespace A
 
 		private PanelEx panelTableColumnTree;
 
-		private XNK tableColumnTree;
+		private SqlQueryTableDataControl tableColumnTree;
 
 		private LabelX labelResult;
 
@@ -553,7 +553,7 @@ namespace A
 				buttonExecute = new ButtonX();
 				panelMain = new PanelEx();
 				errorProviderQuery = new ErrorProvider(components);
-				tableColumnTree = new XNK();
+				tableColumnTree = new SqlQueryTableDataControl();
 				((System.ComponentModel.ISupportInitialize)errorProviderName).BeginInit();
 				panelTableColumnTree.SuspendLayout();
 				((System.ComponentModel.ISupportInitialize)dataGridViewResult).BeginInit();

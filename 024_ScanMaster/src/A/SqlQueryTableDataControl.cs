@@ -9,7 +9,7 @@ using ScanMaster.Data.Automation.Database;
 
 namespace A
 {
-    internal partial class XNK : UserControl
+    internal partial class SqlQueryTableDataControl : UserControl
     {
         private SqlQueryTableData m_queryTableData;
         private bool bSelect;
@@ -19,7 +19,7 @@ namespace A
         private bool m_bHasUpdateBeenSelected;
         private bool m_bHasDeleteBeenSelected;
 
-        public XNK()
+        public SqlQueryTableDataControl()
         {
             InitializeComponent();
 
@@ -1219,7 +1219,7 @@ namespace A
             this.m_tabPageControlHost.Style.GradientAngle = ROK.A(163917);
             this.m_tabPageControlHost.TabIndex = ROK.A(163921);
             // 
-            // XNK
+            // SqlQueryTableDataControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(ROK.esw(163925), ROK.esw(163929));
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
