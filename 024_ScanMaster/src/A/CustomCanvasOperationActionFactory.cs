@@ -72,7 +72,7 @@ internal class CustomCanvasOperationActionFactory : CanvasOperationActionFactory
             }
             if ((int)operationType == ROK.A(148582))
             {
-                return new LYJ(model);
+                return new ConvertToDrillShapeAction(model);
             }
             // Any other operation value gets null rather than an exception.
             return null;

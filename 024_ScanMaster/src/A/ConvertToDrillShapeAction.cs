@@ -16,13 +16,13 @@ namespace A
     using ScanMaster.Data.Drill;
     using ScanMaster.Data.Shapes;
 
-    internal class LYJ : IAction
+    internal class ConvertToDrillShapeAction : IAction
     {
         private IActionReceiver actionReceiver;
 
         public event EventHandler<ActionResultEventArgs> ActionCompleted;
 
-        public LYJ(IScanProjectContext owner)
+        public ConvertToDrillShapeAction(IScanProjectContext owner)
         {
         }
 
