@@ -15,7 +15,7 @@ namespace A
     using ScanMaster.Service;
     using ScanMaster.Service.ControllersAndCommands;
 
-    internal class EDK : ShapeEditingAction
+    internal class CompositeImageEditingAction : ShapeEditingAction
     {
         private BoxGroupShape shape;
         private BoxGroupShape previewShape;
@@ -28,7 +28,7 @@ namespace A
         private float currentScaleX;
         private float currentScaleY;
 
-        internal EDK
+        internal CompositeImageEditingAction
         (
             ICompositeImageEditor imageEditor
         )
