@@ -40,7 +40,7 @@ namespace A
             currentScaleY = 1.0f;
         }
 
-        public BoxGroupShape  A
+        public BoxGroupShape  CompositeShape
         {
             get
             {
@@ -869,7 +869,7 @@ namespace A
             // If the boundary cannot be computed, the action ends straight away with a completion
             // result built from (false, true). The boundary field is filled here and is then used
             // for the hotspot tests.
-            if (shape == null || !this.A.Boundary(boundary))
+            if (shape == null || !this.CompositeShape.Boundary(boundary))
             {
                 //-----------------
                 // This shape is selected, but scrolled off of the canvas.

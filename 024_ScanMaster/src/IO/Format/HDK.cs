@@ -26,7 +26,7 @@ namespace IO.Format
             if (shape.ShapeType == (IxtadorShapeType)1206)
             {
                 noEditing = false;
-                return new CompositeImageEditingAction(core) { A = shape as FDK };
+                return new CompositeImageEditingAction(core) { CompositeShape = shape as FDK };
             }
 
             noEditing = true;
