@@ -19,7 +19,7 @@ internal class ProjectFileSaverCopy
 
 	private ScanMaster.Data.Project.ScanProject project;
 
-	public string A
+	public string SavedFilePath
 	{
 		get
 		{
@@ -140,7 +140,7 @@ internal class ProjectFileSaverCopy
 	/// Asks the user for a target path and saves there. Returns false on cancel or when the chosen
 	/// name fails the checks below.
 	/// </summary>
-	public bool epc(string filePath)
+	public bool SaveAs(string filePath)
 	{
 		System.Windows.Forms.SaveFileDialog saveFileDialog = null;
 		string lastOpenProjectFileDirectory = null;
@@ -191,7 +191,7 @@ internal class ProjectFileSaverCopy
 				path = EnsureProjectExtension(saveFileDialog.FileName);
 				// The project gets a new id before it is written under the new name.
 				project.RenewProjectId();
-				return C(path);
+				return Save(path);
 			}
 			return false;
 		}
@@ -223,11 +223,11 @@ internal class ProjectFileSaverCopy
 		}
 	}
 
-	public bool C(string filePath)
+	public bool Save(string filePath)
 	{
 		try
 		{
-			return B(filePath, false);
+			return Save(filePath, false);
 		}
 		catch (Exception ex)
 		{
@@ -241,7 +241,7 @@ internal class ProjectFileSaverCopy
 	/// other case ends in the save-as dialog, except a failed attribute check under forceOverwrite,
 	/// which returns false without a dialog.
 	/// </summary>
-	public bool B(string filePath, bool serializeFlag)
+	public bool Save(string filePath, bool serializeFlag)
 	{
 		System.Windows.Forms.MessageBoxOptions messageBoxOptions = 0;
 		System.IO.BinaryWriter writer = null;
@@ -283,7 +283,7 @@ internal class ProjectFileSaverCopy
 			}
 			// An empty, relative or unusable path always leads to the dialog. The dialog then
 			// calls C, which can reach here again.
-			return epc(filePath);
+			return SaveAs(filePath);
 		}
 		catch (Exception ex)
 		{
@@ -296,7 +296,7 @@ internal class ProjectFileSaverCopy
 	/// Appends "(n" to the base name until no file with that name exists. For example, a.ext
 	/// becomes a(1.ext, then a(2.ext. An unused path is returned as it is.
 	/// </summary>
-	public static string epd(string path)
+	public static string GetUniqueFileName(string path)
 	{
 		int num = 0;
 		string fileNameWithoutExtension = null;
