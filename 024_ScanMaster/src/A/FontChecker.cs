@@ -39,7 +39,7 @@ namespace A
         /// true: if all the true type fonts are available
         /// false: if one or more fonts are not available
         /// </returns>
-        public Boolean A(Ixtador.Framework.Shapes.IxtadorText A)
+        public Boolean AreFontsAvailable(Ixtador.Framework.Shapes.IxtadorText A)
         {
             Boolean isEverythingValid = default(Boolean);
             try
@@ -74,7 +74,7 @@ namespace A
         /// <param name="A">Original RTF.</param>
         /// <param name="B">Replacement dictionary.</param>
         /// <returns>Transformed RTF string.</returns>
-        public String A(string A, Dictionary<string, string> B)
+        public String ReplaceFontFiles(string A, Dictionary<string, string> B)
         {
             try
             {
@@ -104,7 +104,7 @@ namespace A
         /// </summary>
         /// <param name="A">RTF text to be checked.</param>
         /// <returns>IEnumerable(Of String) containing the names of the missing fonts.</returns>
-        public IEnumerable<string> A(string A)
+        public IEnumerable<string> GetMissingFonts(string A)
         {
             try
             {
