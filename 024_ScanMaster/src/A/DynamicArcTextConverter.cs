@@ -16,7 +16,7 @@ internal static class DynamicArcTextConverter
 	/// The path text is cloned so its properties are read from a copy. Without an Extender the
 	/// result is a blank shape.
 	/// </summary>
-	public static DynamicArcTextShape A(IxtadorPathText pathText, float elevationOffset)
+	public static DynamicArcTextShape ToDynamicArcTextShape(IxtadorPathText pathText, float elevationOffset)
 	{
 		IxtadorPathText ixtadorPathText = null;
 		DynamicArcTextShape dynamicArcTextShape = null;

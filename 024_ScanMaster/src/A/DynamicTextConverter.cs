@@ -39,7 +39,7 @@ internal static class DynamicTextConverter
 		}
 	}
 
-	public static DynamicTextShape A(IxtadorText text, float elevationOffset)
+	public static DynamicTextShape ToDynamicTextShape(IxtadorText text, float elevationOffset)
 	{
 		DynamicTextShape dynamicTextShape = null;
 		IxtadorText ixtadorText = null;
@@ -54,7 +54,7 @@ internal static class DynamicTextConverter
 				property = ((IxtadorShape)ixtadorText).Extender.GetProperty<TextProperties>(TextProperties.PropertyName);
 				// The reference point already carries the text transform. Only Z gets the
 				// elevation offset.
-				referencePoint = eoz(ixtadorText);
+				referencePoint = GetReferencePoint(ixtadorText);
 				dynamicTextShape.Height = property.TextHeight;
 				dynamicTextShape.Location.Copy(referencePoint.X, referencePoint.Y, referencePoint.Z + elevationOffset);
 				dynamicTextShape.VariableName = property.VariableName;
@@ -88,7 +88,7 @@ internal static class DynamicTextConverter
 	/// bounds, or the style is not listed, the point stays at (0, 0, Location.Z) before the
 	/// transform.
 	/// </summary>
-	public static IxtadorPoint eoz(IxtadorText text)
+	public static IxtadorPoint GetReferencePoint(IxtadorText text)
 	{
 		IxtadorPoint[] array = null;
 		float num = 0f;
@@ -176,7 +176,7 @@ internal static class DynamicTextConverter
 	/// <summary>
 	/// When both flip flags are set the result is HorizontalAndVertical. With neither flag set it stays None.
 	/// </summary>
-	public static FlipType A(FlipStyleFlags flipStyle)
+	public static FlipType ToFlipType(FlipStyleFlags flipStyle)
 	{
 		FlipType result = FlipType.None;
 		try

@@ -920,7 +920,7 @@ namespace A
           if (text.Extender.IsPropertyRegistered(TextProperties.PropertyName) && text.Extender.GetProperty<TextProperties>(TextProperties.PropertyName) != null && text.Extender.GetProperty<TextProperties>(TextProperties.PropertyName).IsDynamic)
           {
             TextProperties property = text.Extender.GetProperty<TextProperties>(TextProperties.PropertyName);
-            location = TextLocation.eoz(text);
+            location = TextLocation.GetReferencePoint(text);
             // The text angle is scaled by 360/180, so it is doubled. For example, 45 becomes 90.
             item = new DynamicTextItem(property, text.ScaleX, text.ScaleY, text.TextAngle * 360f / 180f, location.X, location.Y, location.Z);
             // The definition goes in at _insertIndex. The line that runs it, "#" plus item.FunctionName, is

@@ -163,7 +163,7 @@ namespace ScanMaster.AppObject {
 								sNumber.IgnoreNewLineCharacter = textProperties.IsIgnoreNewLineInSerailizationText;
 							}
 
-							vectorDocument.AddDynamicText(DynamicTextConverter.A(ixtadorText, drawingZ), sNumber);
+							vectorDocument.AddDynamicText(DynamicTextConverter.ToDynamicTextShape(ixtadorText, drawingZ), sNumber);
 						}
 						else
 							ProcessMarkingAnExplodedShape(shape, laserSettings, laserProperties, serialNumberVariableSettings, drawingZ, vectorDocument,
@@ -180,7 +180,7 @@ namespace ScanMaster.AppObject {
 								sNumber.IgnoreNewLineCharacter = properties.IsIgnoreNewLineInSerailizationText;
 							}
 
-							vectorDocument.AddDynamicArcText(DynamicArcTextConverter.A(gpt, drawingZ), sNumber);
+							vectorDocument.AddDynamicArcText(DynamicArcTextConverter.ToDynamicArcTextShape(gpt, drawingZ), sNumber);
 						} else
 							ProcessMarkingAnExplodedShape(shape, laserSettings, laserProperties, serialNumberVariableSettings, drawingZ, vectorDocument,
 														  projectSettings, stageViewUnit, isDryRun);
