@@ -12,7 +12,7 @@ namespace A
 {
     static class WrappedShapeCreator
     {
-        public static IList<IxtadorShape> A(TextShape textData, IScanProjectContext context)
+        public static IList<IxtadorShape> CreateShapes(TextShape textData, IScanProjectContext context)
         {
             // A TextRadius above this threshold bends the text along an arc. Otherwise the text is
             // fitted into the rotated box given by the four corner points.
@@ -207,7 +207,7 @@ namespace A
                 float textOutlinePower = textData.TextOutlinePower;
                 // This changes power only where the text already carries laser properties.
                 // Otherwise it does nothing.
-                A((IxtadorShape) text, textOutlinePower);
+                SetLaserPower((IxtadorShape) text, textOutlinePower);
             }
             SetCurveDetail((IxtadorShape) text, textData.TextCurveDetail);
             // If the array cannot be built, the unrepeated text and hatch are returned instead.
@@ -261,7 +261,7 @@ namespace A
             else
             {
                 float textOutlinePower = textData.TextOutlinePower;
-                A((IxtadorShape) text, textOutlinePower);
+                SetLaserPower((IxtadorShape) text, textOutlinePower);
             }
             SetCurveDetail((IxtadorShape) text, textData.TextCurveDetail);
             IxtadorHatch ixtadorHatch = (IxtadorHatch) ShapeFactory.CreateShape((IxtadorShapeType) ROK.A(31835));
@@ -574,7 +574,7 @@ namespace A
             else
             {
                 float textOutlinePower = textData.TextOutlinePower;
-                A((IxtadorShape) pathText, textOutlinePower);
+                SetLaserPower((IxtadorShape) pathText, textOutlinePower);
             }
             SetCurveDetail((IxtadorShape) pathText, textData.TextCurveDetail);
             if (textData.RowCount > ROK.A(32475) || textData.ColumnCount > ROK.A(32479))
@@ -624,7 +624,7 @@ namespace A
             else
             {
                 float textOutlinePower = textData.TextOutlinePower;
-                A((IxtadorShape) pathText, textOutlinePower);
+                SetLaserPower((IxtadorShape) pathText, textOutlinePower);
             }
             SetCurveDetail((IxtadorShape) pathText, textData.TextCurveDetail);
             IxtadorHatch ixtadorHatch = (IxtadorHatch) ShapeFactory.CreateShape((IxtadorShapeType) ROK.A(32503));
@@ -749,7 +749,7 @@ namespace A
         /// Sets the laser power on a shape. It does nothing when the shape has no extender or no
         /// laser properties.
         /// </summary>
-        public static void A(IxtadorShape shape, float power)
+        public static void SetLaserPower(IxtadorShape shape, float power)
         {
             if (shape.Extender != null)
             {
