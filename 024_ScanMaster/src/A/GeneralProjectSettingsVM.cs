@@ -32,7 +32,7 @@ internal class GeneralProjectSettingsVM : PropertyStoreViewModelBase {
        // Subscribes to the scan project model so a unit change made elsewhere is mirrored into
        // ProjectUnit; the handler is never detached in this class, so the model keeps this
        // instance reachable.
-       scanProjectModel.KD+= new EventHandler<ProjectSettingChangedEventArgs>(OnScanProjectPropertyChanged);
+       scanProjectModel.ProjectSettingChanged+= new EventHandler<ProjectSettingChangedEventArgs>(OnScanProjectPropertyChanged);
         ApplicationService = appService;
         // Runs after the fields are assigned because InitializeSettings reads settings and
         // scanProjectModel.

@@ -27,7 +27,7 @@ namespace A
 			projectSettings = settings;
 			ApplicationServices = services;
 			generalSettings = owner;
-			generalSettings.KD += OnSettingChanged;
+			generalSettings.ProjectSettingChanged += OnSettingChanged;
 			LoadSettings();
 		}
 

@@ -289,7 +289,7 @@ internal class PolygonScanningHeadSettingsVM : PropertyStoreViewModelBase
 		this.settingsViewModel = settingsViewModel;
 		// Subscribed so a DefaultUnit change in the general settings converts the marking speed
 		// held here.
-		this.settingsViewModel.KD += OnSettingsPropertyChanged;
+		this.settingsViewModel.ProjectSettingChanged += OnSettingsPropertyChanged;
 		ApplicationService = applicationService;
 		GetFromDeviceCommand = new DelegateCommand(GetFromDevice, CanGetFromDevice);
 		// Must run after projectSettings is set, since Initialize reads its DefaultUnit.

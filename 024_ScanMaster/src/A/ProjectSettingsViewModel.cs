@@ -25,7 +25,7 @@ namespace A
 
         /// <summary>
         /// All pages share the ProjectSettings instance taken from the project context. Several
-        /// pages also get this view model so they can raise setting changes through LD. The order
+        /// pages also get this view model so they can raise setting changes through RaiseProjectSettingChanged. The order
         /// of construction here does not set the save order, which CommitSettings fixes.
         /// </summary>
         public ProjectSettingsViewModel(TwoDScanProjectEditorVM projectContext, IApplicationService applicationService)
@@ -122,16 +122,16 @@ namespace A
         {
             get => ProjectSettings.DefaultUnit;
         }
-        public event EventHandler<ProjectSettingChangedEventArgs> KD;
+        public event EventHandler<ProjectSettingChangedEventArgs> ProjectSettingChanged;
         /// <summary>
-        /// Raises KD with the setting name and value for any listener. When no handler is attached
+        /// Raises ProjectSettingChanged with the setting name and value for any listener. When no handler is attached
         /// the call does nothing.
         /// </summary>
-        public void LD(string name, object value)
+        public void RaiseProjectSettingChanged(string name, object value)
         {
-            if (this.KD != null)
+            if (this.ProjectSettingChanged != null)
             {
-                this.KD(this, new ProjectSettingChangedEventArgs(name, value));
+                this.ProjectSettingChanged(this, new ProjectSettingChangedEventArgs(name, value));
             }
         }
         private void CommitSettings()

@@ -25,7 +25,7 @@ namespace A
 			this.scanTool = scanTool;
 			// This subscription is made before Initialize runs, so a unit change raised during
 			// loading is handled too.
-			this.scanTool.KD += OnScanToolPropertyChanged;
+			this.scanTool.ProjectSettingChanged += OnScanToolPropertyChanged;
 			Initialize();
 		}
 

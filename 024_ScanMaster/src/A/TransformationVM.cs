@@ -28,7 +28,7 @@ namespace A
             _manageProjects = manageProjects;
             // Subscribes for the life of this view model to the project's property changes so unit
             // and factor edits reach this panel; the handler is never detached here.
-            _manageProjects.KD += new System.EventHandler<ProjectSettingChangedEventArgs>(OnProjectPropertyChanged);
+            _manageProjects.ProjectSettingChanged += new System.EventHandler<ProjectSettingChangedEventArgs>(OnProjectPropertyChanged);
             LoadSettings();
         }
 
