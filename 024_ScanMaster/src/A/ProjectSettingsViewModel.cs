@@ -143,7 +143,7 @@ namespace A
                 // CommitDone is set before any page saves, so observers of this flag see it raised
                 // before the pages have written their values.
                 CommitDone = ROK.A(49999) != 0;
-                TransformationProjectSettingsVM.fah();
+                TransformationProjectSettingsVM.SaveSettings();
                 MarkingAreaProjectSettingsVM.ZE();
                 LaserProjectSettingsVM.SaveSettings();
                 ScriptingProjectSettingsVM.SaveSettings();

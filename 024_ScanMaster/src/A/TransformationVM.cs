@@ -10,7 +10,7 @@ namespace A
 {
     /// <summary>
     /// View model for the transformation settings panel; it edits a copy of the values in its
-    /// property store and writes them back to the project settings only when fah is called.
+    /// property store and writes them back to the project settings only when SaveSettings is called.
     /// </summary>
     internal class TransformationVM : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase
     {
@@ -258,7 +258,7 @@ namespace A
         /// Writes the edited values back to the project settings; the unit and offset limits are
         /// not written because they come from the project itself.
         /// </summary>
-        public void fah()
+        public void SaveSettings()
         {
             _projectSettings.TransformEnabled = TransformEnabled;
             _projectSettings.OffsetX = OffsetX;
