@@ -17,7 +17,7 @@ namespace A
     /// </summary>
     internal class ProjectSettingsViewModel : PropertyStoreViewModelBase, IProjectSettingsOwner
     {
-        public const string A = "ProjectUnit";
+        public const string ProjectUnitPropertyName = "ProjectUnit";
 
         private DelegateCommand updateProjectSettingsCommand;
 
@@ -138,7 +138,7 @@ namespace A
         {
             // Settings are saved only when the transformation page validates; otherwise nothing is
             // written and the transformation page is selected so the error can be seen there.
-            if (faj())
+            if (AreSettingsValid())
             {
                 // CommitDone is set before any page saves, so observers of this flag see it raised
                 // before the pages have written their values.
@@ -165,7 +165,7 @@ namespace A
         /// Checking depends only on the transformation page; the other pages are saved without any
         /// check.
         /// </summary>
-        public bool faj()
+        public bool AreSettingsValid()
         {
             return TransformationProjectSettingsVM.fai();
         }
