@@ -169,7 +169,7 @@ catch(Exception E){QPK.E(E, this, sender, e,newValue);throw;}
     
 
 
-    public void WE() {
+    public void SaveSettings() {
         try {
         // ZF is handed the stored default unit before it is overwritten on the next line, so it
         // receives both the old and the new unit.
@@ -186,7 +186,7 @@ catch(Exception E){QPK.A(E, this);throw;}
     /// Pushes the units chosen in the editor to every 2D scan image, every 3D model and the
     /// composite view.
     /// </summary>
-    public void XE() {
+    public void ApplyEditorUnits() {
     int i = default(int);
     Unit Selectedunit = default(Unit);
     KeyValuePair<Unit, string> selectedUnit = default(KeyValuePair<Unit, string>);

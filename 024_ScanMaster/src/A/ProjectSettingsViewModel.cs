@@ -147,13 +147,13 @@ namespace A
                 MarkingAreaProjectSettingsVM.ZE();
                 LaserProjectSettingsVM.SaveSettings();
                 ScriptingProjectSettingsVM.SaveSettings();
-                GeneralProjectSettingsVM.WE();
+                GeneralProjectSettingsVM.SaveSettings();
                 TextEmbedProjectSettingsVM.WE();
                 TraceAlignProjectSettingsVM.SaveSettings();
-                // GeneralProjectSettingsVM is saved twice, WE above and XE here, and XE runs after
+                // GeneralProjectSettingsVM is saved twice, SaveSettings above and ApplyEditorUnits here, and ApplyEditorUnits runs after
                 // the polygon head page. Keep this order when adding or moving page saves.
                 PolygonScanningHeadSettingsVM.SaveSettings();
-                GeneralProjectSettingsVM.XE();
+                GeneralProjectSettingsVM.ApplyEditorUnits();
                 return;
             }
             // Selecting the transformation page happens before the error box is shown, so the page
