@@ -382,7 +382,7 @@ namespace A
 		/// an unknown name, and also for a shortcut registered with a null command, so a null
 		/// result cannot tell these cases apart.
 		/// </summary>
-		public static object A(string name)
+		public static object GetCommand(string name)
 		{
 			try
 			{
@@ -406,11 +406,11 @@ namespace A
 		/// Returns the boxed sub-operation registered under the name. It returns null for a null
 		/// name, an unknown name, or a shortcut that has no sub-operation.
 		/// </summary>
-		public static object B(string name)
+		public static object GetArgument(string name)
 		{
 			try
 			{
-				// The same null guard as in A, so a null name returns null and does not throw.
+				// The same null guard as in GetCommand, so a null name returns null and does not throw.
 				if(name != null && shortcutTargets.ContainsKey(name))
 				{
 					return shortcutTargets[name].Argument;
