@@ -728,10 +728,10 @@ namespace A
         {
             bool proceed = true;
             // Face 0 is not a cell, so this tests more than 255 cells; the user then confirms
-            // through TilingScriptWriter.D and nothing is added when it returns false.
+            // through TilingScriptWriter.ConfirmAddAllCells and nothing is added when it returns false.
             if (editingGrid.HalfEdgeStructure.FaceList.Count - 1 > 255)
             {
-                proceed = TilingScriptWriter.D();
+                proceed = TilingScriptWriter.ConfirmAddAllCells();
             }
 
             // generate booleans

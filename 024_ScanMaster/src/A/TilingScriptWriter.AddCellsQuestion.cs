@@ -11,7 +11,7 @@ internal partial class TilingScriptWriter
     /// <summary>
     /// Returns true only on Yes. Right-to-left options are added for right-to-left UI cultures.
     /// </summary>
-    public static bool D()
+    public static bool ConfirmAddAllCells()
     {
         // Zero means no options, which gives left-aligned, left-to-right text.
         MessageBoxOptions options = 0;

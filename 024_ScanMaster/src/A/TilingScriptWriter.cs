@@ -897,7 +897,7 @@ internal partial class TilingScriptWriter
         cells[cellIndex].Shapes.Add(scaledShape);
     }
 
-    public static List<ScanImage> A(TilingAutomationObject automation, ScanProject project)
+    public static List<ScanImage> GetTilingScanImages(TilingAutomationObject automation, ScanProject project)
     {
         return project.ScanImageList.Where(image => automation.ScanImageIds.Contains(image.Id)).ToList();
     }
@@ -991,7 +991,7 @@ internal partial class TilingScriptWriter
     /// </summary>
     private List<SectionedCellContent> SectionScanImages(float overlap)
     {
-        List<ScanImage> scanImages = TilingScriptWriter.A(this.tilingAutomation, this.project);
+        List<ScanImage> scanImages = TilingScriptWriter.GetTilingScanImages(this.tilingAutomation, this.project);
         this.cellStructure = TilingScriptWriter.BuildCellStructure(this.tilingAutomation);
 
         List<SectionedCellContent> cells = new List<SectionedCellContent>();
@@ -1802,7 +1802,7 @@ internal partial class TilingScriptWriter
     /// Returns an empty script when no grid is set. Otherwise it builds the cell documents, adds
     /// the script to document when one is given, and returns the same text.
     /// </summary>
-    public string A(TilingAutomationObject automation, IScanProjectContext projectContext, LaserSettings settings, ScanDocument document)
+    public string WriteTilingScript(TilingAutomationObject automation, IScanProjectContext projectContext, LaserSettings settings, ScanDocument document)
     {
         string script;
 
@@ -1833,7 +1833,7 @@ internal partial class TilingScriptWriter
     /// </summary>
     public void fjf(TilingAutomationObject automation, IScanProjectContext projectContext, LaserSettings settings, ScanDocument document)
     {
-        string script = this.A(automation, projectContext, settings, document);
+        string script = this.WriteTilingScript(automation, projectContext, settings, document);
 
         document.Scripts.Add(new ScanningScriptChunk("hostJobProperties.script{0}{1}".FormatInvariant(automation.VariableName, this.scriptSuffix), script));
 
@@ -1856,7 +1856,7 @@ internal partial class TilingScriptWriter
     /// count. Shapes are moved as in the script builder and each is given its effective laser
     /// properties explicitly.
     /// </summary>
-    public ShapeDocument A(TilingAutomationObject automation, IScanProjectContext projectContext, int cellIndex)
+    public ShapeDocument GetCellDocument(TilingAutomationObject automation, IScanProjectContext projectContext, int cellIndex)
     {
         ShapeDocument cellDocument = TilingCellDocumentBuilder.GetCellDocuments(automation, projectContext, this.laserVariableService, true)[cellIndex];
         LaserProperties documentLaserProperties = this.GetDocumentLaserProperties(cellDocument);
@@ -1912,7 +1912,7 @@ internal partial class TilingScriptWriter
     /// minus 1 once, or cells are left empty or an index is out of range. A null order keeps face
     /// order.
     /// </summary>
-    public List<SectionedCellContent> A()
+    public List<SectionedCellContent> GetScanOrderedCells()
     {
         List<SectionedCellContent> cells = this.SectionScanImages(this.tilingAutomation.OverlappingLength);
         if (this.tilingAutomation.TilingGrid.TilingGridType == TilingGridType.RectangularCell || this.tilingAutomation.TilingGrid.TilingGridType == TilingGridType.RectangularCellWithoutCut)
@@ -1995,7 +1995,7 @@ internal partial class TilingScriptWriter
     /// <summary>
     /// Returns one document per optimized cell, in the order produced by GetOptimizedCells.
     /// </summary>
-    public List<ShapeDocument> fjg()
+    public List<ShapeDocument> GetOptimizedCellDocuments()
     {
         List<SectionedCellContent> cells = this.GetOptimizedCells();
 
@@ -2010,13 +2010,13 @@ internal partial class TilingScriptWriter
 
     /// <summary>
     /// Widths and heights come from a separate, scan-ordered sectioning pass, while cells come from
-    /// C().
+    /// GetFaceOrderedCells().
     /// </summary>
     private List<SectionedCellContent> GetOptimizedCells()
     {
-        List<SectionedCellContent> cells = this.C();
+        List<SectionedCellContent> cells = this.GetFaceOrderedCells();
 
-        List<ShapeDocument> cellDocuments = this.fjh();
+        List<ShapeDocument> cellDocuments = this.GetScanOrderedCellDocuments();
         List<float> widths = TilingScriptWriter.GetWidths(cellDocuments);
         List<float> heights = TilingScriptWriter.GetHeights(cellDocuments);
 
@@ -2036,14 +2036,14 @@ internal partial class TilingScriptWriter
         return cells;
     }
 
-    internal List<SectionedCellContent> C()
+    internal List<SectionedCellContent> GetFaceOrderedCells()
     {
         return this.SectionScanImages(this.tilingAutomation.OverlappingLength);
     }
 
-    public List<ShapeDocument> fjh()
+    public List<ShapeDocument> GetScanOrderedCellDocuments()
     {
-        List<SectionedCellContent> cells = this.A();
+        List<SectionedCellContent> cells = this.GetScanOrderedCells();
 
         List<ShapeDocument> documents = new List<ShapeDocument>();
         foreach (SectionedCellContent cell in cells)
@@ -2059,7 +2059,7 @@ internal partial class TilingScriptWriter
     /// released when scanning completes or when starting fails. An unavailable or disconnected
     /// device gets an error message instead.
     /// </summary>
-    public static void A(IScanningService scanningService, TwoDScanProjectEditorVM projectEditor, XYTableProfile profile, ScanningScriptChunk tilingScript)
+    public static void RunTilingScript(IScanningService scanningService, TwoDScanProjectEditorVM projectEditor, XYTableProfile profile, ScanningScriptChunk tilingScript)
     {
         ScanningDevice device = scanningService.SelectedDevice;
 
