@@ -501,7 +501,7 @@ namespace A
         /// </summary>
         internal void RecalculateIfDueAndRefresh(bool refreshFriendlyNames)
         {
-            JF();
+            RecalculateTilingIfDue();
             RefreshPanel(refreshFriendlyNames);
         }
 

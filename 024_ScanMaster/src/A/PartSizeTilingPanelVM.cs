@@ -132,7 +132,7 @@ namespace A
 
         /// <summary>
         /// Called after undo, redo or a new action token. It refreshes the history lists and bumps
-        /// the change counter changeCount, so the next RecalculateIfDue or JF knows a recalculation is due.
+        /// the change counter changeCount, so the next RecalculateIfDue or RecalculateTilingIfDue knows a recalculation is due.
         /// </summary>
         private void OnUndoRedoStackChanged()
         {
@@ -172,7 +172,7 @@ namespace A
             }
         }
 
-        private void JF()
+        private void RecalculateTilingIfDue()
         {
             try
             {
@@ -721,7 +721,7 @@ namespace A
             }
         }
 
-        private IxtadorPoint fim()
+        private IxtadorPoint GetGridTopRightPoint()
         {
             try
             {
