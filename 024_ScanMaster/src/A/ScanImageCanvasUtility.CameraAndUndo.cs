@@ -778,7 +778,7 @@ namespace A {
         /// Video is shown directly without changing the stored visibility flag, so a later reapply
         /// may override it.
         /// </summary>
-        public void QC() {
+        public void ShowVideo() {
             try {
                 this.Canvas.ShowAllActionDialogs(false);
                 this.ApplyVideoVisibility(true);
@@ -788,7 +788,7 @@ namespace A {
                 throw;
             }
         }
-        public void RC() {
+        public void RefreshCameraView() {
             try {
                 this.Canvas.ShowAllActionDialogs(false);
                 this.RefreshCamera();
@@ -801,7 +801,7 @@ namespace A {
         /// <summary>
         /// Video is hidden without changing the stored flag, so a later reapply can restore it.
         /// </summary>
-        public void SC() {
+        public void HideVideo() {
             try {
                 this.Canvas.ShowAllActionDialogs(false);
                 this.ApplyVideoVisibility(false);

@@ -674,7 +674,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="sender">The sender.</param>
   /// <param name="evnt">The evnt.</param>
-  private void WE(object sender, EventArgs evnt)
+  private void OnContextMenuItemSelected(object sender, EventArgs evnt)
   {
     ContextMenuItemInfo menuItem = default(ContextMenuItemInfo);
     ScanImageEditorCommand jumpsAction = default(ScanImageEditorCommand);

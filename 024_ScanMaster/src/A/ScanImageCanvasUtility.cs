@@ -798,7 +798,7 @@ namespace A
                 redoHistoryVM = new UndoRedoHistoryVM { UndoRedoHistoryClickCommand = RedoHistoryClickCommand };
                 jumpPathOverlay = new JumpPathOverlay(scanImageVM, projectServices.TwoDScanProjectService);
                 Canvas.AddCustomShape(jumpPathOverlay);
-                jumpsMenuItem = new ContextMenuItemInfo(string.Empty, string.Empty, new EventHandler(WE));
+                jumpsMenuItem = new ContextMenuItemInfo(string.Empty, string.Empty, new EventHandler(OnContextMenuItemSelected));
                 jumpsMenuItem.Tag = (ScanImageEditorCommand)ROK.A(19479);
                 canvas.MouseMove += OnCanvasMouseMove;
                 canvas.KeyDown += OnCanvasKeyDown;
