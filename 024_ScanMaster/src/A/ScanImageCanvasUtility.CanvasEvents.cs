@@ -141,7 +141,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
       editorPanels.Shape2DTreeVM.SetShapePropertyChange(evnt.Shapes);
       editorPanels.Shape2DTreeVM.SetSelectedShapes(Canvas.SelectedShapes);
       jumpPathOverlay.RequestRebuild();
-      editorPanels.GC();
+      editorPanels.InvalidateCommands();
       isHandlingCanvasEvent = ROK.A(19291) != 0;
     }
     catch (Exception ex)

@@ -64,7 +64,7 @@ namespace A
             int numOfM;
 
             this.projectServices.MarkProjectDirty();
-            this.editorPanels.GC();
+            this.editorPanels.InvalidateCommands();
 
             this.UpdateUndoRedoHistory();
 
@@ -94,7 +94,7 @@ namespace A
 
             this.UpdateAllPathTextElevations();
 
-            this.editorPanels.GC();
+            this.editorPanels.InvalidateCommands();
 
             this.ApplyGridStyleAndSpacing();
 
@@ -128,7 +128,7 @@ namespace A
 
             this.UpdateAllPathTextElevations();
 
-            this.editorPanels.GC();
+            this.editorPanels.InvalidateCommands();
 
             this.ApplyGridStyleAndSpacing();
 

@@ -827,7 +827,7 @@ namespace A
                         Canvas.SelectLayer(layer);
                         editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
                         editorPanels.LaserPropertiesVM.WE(layer);
-                        editorPanels.GC();
+                        editorPanels.InvalidateCommands();
                         isHandlingCanvasEvent = false;
                     }
                 }
@@ -856,7 +856,7 @@ namespace A
                         editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
                         editorPanels.LaserPropertiesVM.WE(new[] { shape });
                         editorPanels.PropertyPage.SetShapeList(new List<IxtadorShape> { shape });
-                        editorPanels.GC();
+                        editorPanels.InvalidateCommands();
                     }
                     else
                     {
@@ -864,7 +864,7 @@ namespace A
                         editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
                         editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
                         editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
-                        editorPanels.GC();
+                        editorPanels.InvalidateCommands();
                     }
                     isHandlingCanvasEvent = false;
                 }
@@ -896,7 +896,7 @@ namespace A
                     editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
                     editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
                     editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
-                    editorPanels.GC();
+                    editorPanels.InvalidateCommands();
                     jumpPathOverlay.RequestRebuild();
                     isHandlingCanvasEvent = false;
                 }
@@ -924,7 +924,7 @@ namespace A
                         editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
                         editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
                         editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
-                        editorPanels.GC();
+                        editorPanels.InvalidateCommands();
                     }
                     else
                     {
@@ -954,7 +954,7 @@ namespace A
                         editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
                         editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
                         editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
-                        editorPanels.GC();
+                        editorPanels.InvalidateCommands();
                     }
                     else
                     {
@@ -1007,7 +1007,7 @@ namespace A
                     editorPanels.LaserPropertiesVM.IF();
                     editorPanels.Shape2DTreeVM.SelectScanImage();
                     jumpPathOverlay.RequestRebuild();
-                    editorPanels.GC();
+                    editorPanels.InvalidateCommands();
                     isHandlingCanvasEvent = false;
                 }
             }

@@ -970,7 +970,7 @@ namespace A
                     editorPanels.LaserPropertiesVM.WE(Canvas.CurrentLayer);
                 }
                 editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
-                editorPanels.GC();
+                editorPanels.InvalidateCommands();
                 isHandlingCanvasEvent = false;
             }
             catch (Exception ex)
@@ -1148,7 +1148,7 @@ namespace A
 
     /// <summary>
     /// The panels beside an image's canvas, as the canvas host reaches them: the image's view
-    /// model, its shape tree, property page and laser panel. GC runs after every change the host
+    /// model, its shape tree, property page and laser panel. InvalidateCommands runs after every change the host
     /// hands on: the commands of the ribbon and toolbars are asked again whether they can run.
     /// </summary>
     internal sealed class ONJ : IShapeEditorPanels
@@ -1176,7 +1176,7 @@ namespace A
             PropertyPage.SetShapeList(ScanImageVM.Canvas.SelectedShapes);
         }
 
-        public void GC()
+        public void InvalidateCommands()
         {
             System.Windows.Input.CommandManager.InvalidateRequerySuggested();
         }
