@@ -162,7 +162,7 @@ namespace A
                 if(this.DllManipulationObject.VariableName != value)
                 {
                     // ews decides whether a proposed name is acceptable.
-                    if (this.ews(value))
+                    if (this.IsValidName(value))
                     {
                         this.DllManipulationObject.VariableName = value;
                         base.RaisePropertyChanged(() => this.Name);
@@ -174,7 +174,7 @@ namespace A
         /// <summary>
         /// A name the editors' naming rules accept (they give no message for it).
         /// </summary>
-        private bool ews(string name)
+        private bool IsValidName(string name)
         {
             return string.IsNullOrEmpty(NameValidationRules(name));
         }
@@ -253,7 +253,7 @@ namespace A
                             dllClass = enumerator1.Current;
                             classVM = new ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassViewModel();
                             classVM.ClassName = dllClass.ClassName;
-                            classVM.SelectedConstructors = YE(dllClass);
+                            classVM.SelectedConstructors = CopyConstructors(dllClass);
                             classVM.SelectedMethods = GetSelectedMethods(dllClass);
                             classVM.SelectedProperties = GetSelectedProperties(dllClass);
                             // These group names are shown as labels, and the group order here is
@@ -667,7 +667,7 @@ namespace A
         /// Each constructor entry takes the class name as its name, because constructors have no
         /// member name of their own.
         /// </summary>
-        public static ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> YE(DllClass dllClass)
+        public static ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> CopyConstructors(DllClass dllClass)
         {
             ObservableCollection<ScanMaster.Controls.ThreeDTab.Automation.ViewModel.ClassMemberViewModel> constructors = null;
             IEnumerator<ClassMember> enumerator = default;
@@ -816,7 +816,7 @@ namespace A
         /// dots, made unique against the owner's VariableNames. For example, "My.Lib.dll" gives the
         /// base "MyLib".
         /// </summary>
-        public static ScanMaster.Data.Automation.AutomationBase WE(IScanProjectContext owner)
+        public static ScanMaster.Data.Automation.AutomationBase CreateAutomationObject(IScanProjectContext owner)
         {
             OpenFileDialog openFileDialog = null;
             bool? nullable = null;
@@ -863,7 +863,7 @@ namespace A
         /// The menu header and the property name are set to empty strings, and the scanning mode is
         /// fixed to scan-project mode.
         /// </summary>
-        public ItemNameMap D()
+        public ItemNameMap GetScanningModeNames()
         {
             return new ItemNameMap()
             {
