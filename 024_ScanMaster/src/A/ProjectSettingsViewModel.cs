@@ -17,7 +17,7 @@ namespace A
     /// </summary>
     internal class ProjectSettingsViewModel : PropertyStoreViewModelBase, IProjectSettingsOwner
     {
-        public const string A = "ProjectUnit";
+        public const string ProjectUnitPropertyName = "ProjectUnit";
 
         private DelegateCommand updateProjectSettingsCommand;
 
@@ -25,7 +25,7 @@ namespace A
 
         /// <summary>
         /// All pages share the ProjectSettings instance taken from the project context. Several
-        /// pages also get this view model so they can raise setting changes through LD. The order
+        /// pages also get this view model so they can raise setting changes through RaiseProjectSettingChanged. The order
         /// of construction here does not set the save order, which CommitSettings fixes.
         /// </summary>
         public ProjectSettingsViewModel(TwoDScanProjectEditorVM projectContext, IApplicationService applicationService)
@@ -122,38 +122,38 @@ namespace A
         {
             get => ProjectSettings.DefaultUnit;
         }
-        public event EventHandler<ProjectSettingChangedEventArgs> KD;
+        public event EventHandler<ProjectSettingChangedEventArgs> ProjectSettingChanged;
         /// <summary>
-        /// Raises KD with the setting name and value for any listener. When no handler is attached
+        /// Raises ProjectSettingChanged with the setting name and value for any listener. When no handler is attached
         /// the call does nothing.
         /// </summary>
-        public void LD(string name, object value)
+        public void RaiseProjectSettingChanged(string name, object value)
         {
-            if (this.KD != null)
+            if (this.ProjectSettingChanged != null)
             {
-                this.KD(this, new ProjectSettingChangedEventArgs(name, value));
+                this.ProjectSettingChanged(this, new ProjectSettingChangedEventArgs(name, value));
             }
         }
         private void CommitSettings()
         {
             // Settings are saved only when the transformation page validates; otherwise nothing is
             // written and the transformation page is selected so the error can be seen there.
-            if (faj())
+            if (AreSettingsValid())
             {
                 // CommitDone is set before any page saves, so observers of this flag see it raised
                 // before the pages have written their values.
                 CommitDone = ROK.A(49999) != 0;
-                TransformationProjectSettingsVM.fah();
+                TransformationProjectSettingsVM.SaveSettings();
                 MarkingAreaProjectSettingsVM.ZE();
                 LaserProjectSettingsVM.SaveSettings();
                 ScriptingProjectSettingsVM.SaveSettings();
-                GeneralProjectSettingsVM.WE();
+                GeneralProjectSettingsVM.SaveSettings();
                 TextEmbedProjectSettingsVM.WE();
                 TraceAlignProjectSettingsVM.SaveSettings();
-                // GeneralProjectSettingsVM is saved twice, WE above and XE here, and XE runs after
+                // GeneralProjectSettingsVM is saved twice, SaveSettings above and ApplyEditorUnits here, and ApplyEditorUnits runs after
                 // the polygon head page. Keep this order when adding or moving page saves.
                 PolygonScanningHeadSettingsVM.SaveSettings();
-                GeneralProjectSettingsVM.XE();
+                GeneralProjectSettingsVM.ApplyEditorUnits();
                 return;
             }
             // Selecting the transformation page happens before the error box is shown, so the page
@@ -165,7 +165,7 @@ namespace A
         /// Checking depends only on the transformation page; the other pages are saved without any
         /// check.
         /// </summary>
-        public bool faj()
+        public bool AreSettingsValid()
         {
             return TransformationProjectSettingsVM.fai();
         }

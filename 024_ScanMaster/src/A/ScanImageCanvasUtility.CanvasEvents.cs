@@ -141,7 +141,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
       editorPanels.Shape2DTreeVM.SetShapePropertyChange(evnt.Shapes);
       editorPanels.Shape2DTreeVM.SetSelectedShapes(Canvas.SelectedShapes);
       jumpPathOverlay.RequestRebuild();
-      editorPanels.GC();
+      editorPanels.InvalidateCommands();
       isHandlingCanvasEvent = ROK.A(19291) != 0;
     }
     catch (Exception ex)
@@ -674,7 +674,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
   /// </summary>
   /// <param name="sender">The sender.</param>
   /// <param name="evnt">The evnt.</param>
-  private void WE(object sender, EventArgs evnt)
+  private void OnContextMenuItemSelected(object sender, EventArgs evnt)
   {
     ContextMenuItemInfo menuItem = default(ContextMenuItemInfo);
     ScanImageEditorCommand jumpsAction = default(ScanImageEditorCommand);

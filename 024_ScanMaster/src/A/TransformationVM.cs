@@ -10,7 +10,7 @@ namespace A
 {
     /// <summary>
     /// View model for the transformation settings panel; it edits a copy of the values in its
-    /// property store and writes them back to the project settings only when fah is called.
+    /// property store and writes them back to the project settings only when SaveSettings is called.
     /// </summary>
     internal class TransformationVM : ScanMasterDesigner.Framework.Wpf.PropertyStoreViewModelBase
     {
@@ -28,7 +28,7 @@ namespace A
             _manageProjects = manageProjects;
             // Subscribes for the life of this view model to the project's property changes so unit
             // and factor edits reach this panel; the handler is never detached here.
-            _manageProjects.KD += new System.EventHandler<ProjectSettingChangedEventArgs>(OnProjectPropertyChanged);
+            _manageProjects.ProjectSettingChanged += new System.EventHandler<ProjectSettingChangedEventArgs>(OnProjectPropertyChanged);
             LoadSettings();
         }
 
@@ -258,7 +258,7 @@ namespace A
         /// Writes the edited values back to the project settings; the unit and offset limits are
         /// not written because they come from the project itself.
         /// </summary>
-        public void fah()
+        public void SaveSettings()
         {
             _projectSettings.TransformEnabled = TransformEnabled;
             _projectSettings.OffsetX = OffsetX;

@@ -26,7 +26,7 @@ namespace IO.Format
             if (shape.ShapeType == (IxtadorShapeType)1206)
             {
                 noEditing = false;
-                return new EDK(core) { A = shape as BoxGroupShape };
+                return new CompositeImageEditingAction(core) { CompositeShape = shape as BoxGroupShape };
             }
 
             noEditing = true;

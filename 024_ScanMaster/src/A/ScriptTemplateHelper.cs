@@ -10,7 +10,7 @@ namespace A
     /// <summary>
     /// Makes the project's script functions that an editor asks for.
     /// </summary>
-    internal static class ZFK
+    internal static class ScriptTemplateHelper
     {
         /// <summary>
         /// Makes a new function at the end of the project's first script (its editor's text), as a marking process's before or
@@ -18,10 +18,10 @@ namespace A
         /// (its {0} the name) after the comment line (its {0} the active editor's name). The name,
         /// empty when the user cancels.
         /// </summary>
-        public static string A(string templateResourceName, IScanProjectContext services, string comment)
+        public static string AddScriptFunction(string templateResourceName, IScanProjectContext services, string comment)
         {
             string template;
-            using (Stream stream = typeof(ZFK).Assembly.GetManifestResourceStream(templateResourceName))
+            using (Stream stream = typeof(ScriptTemplateHelper).Assembly.GetManifestResourceStream(templateResourceName))
             using (StreamReader reader = new StreamReader(stream))
             {
                 template = reader.ReadToEnd();
@@ -45,9 +45,9 @@ namespace A
         /// <summary>
         /// A script template: the embedded resource of the name in the folder.
         /// </summary>
-        public static string A(string resourceFolder, string resourceName)
+        public static string ReadTemplate(string resourceFolder, string resourceName)
         {
-            using (Stream stream = typeof(ZFK).Assembly.GetManifestResourceStream(resourceFolder + "." + resourceName))
+            using (Stream stream = typeof(ScriptTemplateHelper).Assembly.GetManifestResourceStream(resourceFolder + "." + resourceName))
             using (StreamReader reader = new StreamReader(stream))
             {
                 return reader.ReadToEnd();
@@ -58,7 +58,7 @@ namespace A
         /// A suffix that keeps a script chunk's name apart from the others: a random number below
         /// the bound.
         /// </summary>
-        public static string A(int bound)
+        public static string RandomNameSuffix(int bound)
         {
             return new System.Random().Next(bound).ToString(CultureInfo.InvariantCulture);
         }
