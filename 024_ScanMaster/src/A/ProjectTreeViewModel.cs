@@ -407,7 +407,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
             break;
           }
         case EditorKind.C: {
-            index = projectVM.ScriptEditorVMCollection.IndexOf(editor as SPJ);
+            index = projectVM.ScriptEditorVMCollection.IndexOf(editor as ScriptEditorVM);
             count = projectVM.ScriptEditorVMCollection.Count;
             targetIndex = (index < count - ROK.A(25271)) ? index + ROK.A(25279) : index - ROK.A(25275);
 
@@ -513,7 +513,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
     ScanMaster.Data.Project.ScanProject scanProject = null;
     ScanImageVM ivm = null;
     var imageIndex = 0;
-    SPJ svm = null;
+    ScriptEditorVM svm = null;
     var scriptIndex = 0;
     AutomationObjectVM avm = null;
     var automationIndex = 0;
@@ -539,8 +539,8 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
       }
 
       // script
-      else if (xvm is SPJ) {
-        svm = xvm as SPJ;
+      else if (xvm is ScriptEditorVM) {
+        svm = xvm as ScriptEditorVM;
         scriptIndex = scanProject.UserScripts.IndexOf((svm).ScriptChunk);
         projectVM.ScanProject.UserScripts.Move(scriptIndex, scriptIndex - ROK.A(25415));
         projectVM.ProjectEditorDirty = ROK.A(25419) != 0;
@@ -579,7 +579,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
     ScanMaster.Data.Project.ScanProject scanProject = null;
     ScanImageVM ivm = null;
     var imageIndex = 0;
-    SPJ svm = null;
+    ScriptEditorVM svm = null;
     var scriptIndex = 0;
     AutomationObjectVM avm = null;
     var automationIndex = 0;
@@ -600,8 +600,8 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
       }
 
       // script
-      else if (xvm is SPJ) {
-        svm = xvm as SPJ;
+      else if (xvm is ScriptEditorVM) {
+        svm = xvm as ScriptEditorVM;
         scriptIndex = scanProject.UserScripts.IndexOf((svm).ScriptChunk);
         projectVM.ScanProject.UserScripts.Move(scriptIndex, scriptIndex + ROK.A(25495));
         projectVM.ProjectEditorDirty = ROK.A(25499) != 0;
@@ -1090,7 +1090,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
           // objects. 3D models and marking processes fall to the default below, so they can never
           // be moved.
           case EditorKind.A: return projectVM.ScanImageVMCollection.IndexOf(projectVM.ActiveEditor as ScanImageVM) > ROK.A(25983);
-          case EditorKind.C: return projectVM.ScriptEditorVMCollection.IndexOf(projectVM.ActiveEditor as SPJ) > ROK.A(25987);
+          case EditorKind.C: return projectVM.ScriptEditorVMCollection.IndexOf(projectVM.ActiveEditor as ScriptEditorVM) > ROK.A(25987);
           case EditorKind.D: return projectVM.HardwareProfileIdentityVMCollection.IndexOf(projectVM.ActiveEditor as HardwareProfileItemVM) > ROK.A(25991);
           case EditorKind.E:
           case EditorKind.F:
@@ -1116,7 +1116,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
           // Each case compares the position with the collection count minus a configured value. An
           // editor that is not found returns IndexOf -1.
           case EditorKind.A: return projectVM.ScanImageVMCollection.IndexOf(projectVM.ActiveEditor as ScanImageVM) < projectVM.ScanImageVMCollection.Count - ROK.A(26003);
-          case EditorKind.C: return projectVM.ScriptEditorVMCollection.IndexOf(projectVM.ActiveEditor as SPJ) < projectVM.ScriptEditorVMCollection.Count - ROK.A(26007);
+          case EditorKind.C: return projectVM.ScriptEditorVMCollection.IndexOf(projectVM.ActiveEditor as ScriptEditorVM) < projectVM.ScriptEditorVMCollection.Count - ROK.A(26007);
           case EditorKind.D: return projectVM.HardwareProfileIdentityVMCollection.IndexOf(projectVM.ActiveEditor as HardwareProfileItemVM) < projectVM.HardwareProfileIdentityVMCollection.Count - ROK.A(26011);
           case EditorKind.E:
           case EditorKind.F:

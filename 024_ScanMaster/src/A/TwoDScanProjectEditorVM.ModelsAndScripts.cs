@@ -15,14 +15,14 @@ namespace A
     using ScriptEditor.Intellisense;
 
     /// <summary>
-    /// The project's 3D models, scripts and marking processes with their editors (Model3DEditorVM, SPJ and
+    /// The project's 3D models, scripts and marking processes with their editors (Model3DEditorVM, ScriptEditorVM and
     /// the marking process editors MarkingProcessVM), each kept in step with the project's list.
     /// </summary>
     internal partial class TwoDScanProjectEditorVM
     {
         public SyncedCollection<Model3D, Model3DEditorVM> Model3DVMCollection { get; private set; }
 
-        public SyncedCollection<ScriptChunk, SPJ> ScriptEditorVMCollection { get; private set; }
+        public SyncedCollection<ScriptChunk, ScriptEditorVM> ScriptEditorVMCollection { get; private set; }
 
         public SyncedCollection<MarkingProcess, MarkingProcessVM> MarkingProcessVMCollection { get; private set; }
 
@@ -52,7 +52,7 @@ namespace A
             {
                 Model3DVMCollection = new SyncedCollection<Model3D, Model3DEditorVM>(ScanProject.Model3DList, model => new Model3DEditorVM(model, this));
                 Model3DEditorGroupVM = new Model3DFolderVM(this, Model3DVMCollection);
-                ScriptEditorVMCollection = new SyncedCollection<ScriptChunk, SPJ>(ScanProject.UserScripts, script => new SPJ(script, this));
+                ScriptEditorVMCollection = new SyncedCollection<ScriptChunk, ScriptEditorVM>(ScanProject.UserScripts, script => new ScriptEditorVM(script, this));
                 ScriptEditorGroupVM = new ScriptEditorFolderVM(this, ScriptEditorVMCollection);
                 MarkingProcessVMCollection = new SyncedCollection<MarkingProcess, MarkingProcessVM>(ScanProject.MarkingProcessList, CreateMarkingProcessEditor);
                 MarkingProcessEditorGroupVM = new MarkingProcessFolderVM(this, MarkingProcessVMCollection);
@@ -134,7 +134,7 @@ namespace A
                 }
                 if (ScriptEditorVMCollection != null)
                 {
-                    foreach (SPJ editor in ScriptEditorVMCollection)
+                    foreach (ScriptEditorVM editor in ScriptEditorVMCollection)
                     {
                         editors.Add(editor);
                     }
@@ -188,12 +188,12 @@ namespace A
         /// The user functions of every script, as the script editors and the marking processes'
         /// function lists offer them; a script editor asks for them when it is shown.
         /// </summary>
-        public void SubscrInitializeSVIElements(SPJ scriptEditor)
+        public void SubscrInitializeSVIElements(ScriptEditorVM scriptEditor)
         {
             try
             {
                 UserScriptFunctions.Clear();
-                foreach (SPJ editor in ScriptEditorVMCollection)
+                foreach (ScriptEditorVM editor in ScriptEditorVMCollection)
                 {
                     foreach (ScanScriptFunction function in editor.ScriptEditorControlVM.GetUserFunctionList())
                     {

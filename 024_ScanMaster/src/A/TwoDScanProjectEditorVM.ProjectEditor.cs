@@ -1028,7 +1028,7 @@ namespace A
             {
                 if (ScriptEditorVMCollection != null)
                 {
-                    foreach (SPJ editor in ScriptEditorVMCollection)
+                    foreach (ScriptEditorVM editor in ScriptEditorVMCollection)
                     {
                         editor.UpdateScriptChunk();
                     }
@@ -1654,7 +1654,7 @@ namespace A
                         break;
                     case "ExportCommand":
                         ScanImageVM imageVM = ActiveEditor as ScanImageVM;
-                        SPJ scriptVM = ActiveEditor as SPJ;
+                        ScriptEditorVM scriptVM = ActiveEditor as ScriptEditorVM;
                         if (imageVM != null)
                         {
                             imageVM.ExportCommand.Execute(null);
@@ -1690,7 +1690,7 @@ namespace A
                         return ScanMasterDesigner.License.FeatureManager.Allows(ScanMasterDesigner.License.FeatureMatrix.Marking.Standard.SaveScanProject) && ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectManagementRule.SaveProject);
                     case "ExportCommand":
                         ScanImageVM imageVM = ActiveEditor as ScanImageVM;
-                        SPJ scriptVM = ActiveEditor as SPJ;
+                        ScriptEditorVM scriptVM = ActiveEditor as ScriptEditorVM;
                         return imageVM != null ? imageVM.CanExecuteExport : scriptVM != null && scriptVM.CanExecuteExport;
                     case "OpenCommand":
                     case "CloseCommand":
@@ -1766,7 +1766,7 @@ namespace A
         {
             try
             {
-                foreach (SPJ scriptEditor in ScriptEditorVMCollection)
+                foreach (ScriptEditorVM scriptEditor in ScriptEditorVMCollection)
                 {
                     if (scriptEditor.Name == chunkName)
                     {
@@ -1790,7 +1790,7 @@ namespace A
         {
             try
             {
-                foreach (SPJ scriptEditor in ScriptEditorVMCollection)
+                foreach (ScriptEditorVM scriptEditor in ScriptEditorVMCollection)
                 {
                     if (scriptEditor.Name == scriptName)
                     {

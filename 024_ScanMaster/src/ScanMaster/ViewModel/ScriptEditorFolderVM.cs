@@ -11,7 +11,7 @@ namespace ScanMaster.ViewModel
     class ScriptEditorFolderVM : TreeItemVMBase
     {
         public ScriptEditorFolderVM(TwoDScanProjectEditorVM scanProjectVM,
-            SyncedCollection<ScriptChunk, SPJ> scriptEditorVMCollection) : base(scanProjectVM)
+            SyncedCollection<ScriptChunk, ScriptEditorVM> scriptEditorVMCollection) : base(scanProjectVM)
         {
             this.ScriptEditorVMCollection = scriptEditorVMCollection;
         }
@@ -21,6 +21,6 @@ namespace ScanMaster.ViewModel
         /// </summary>
         public override string Name => StringTable.Get(159693);
 
-        public SyncedCollection<ScriptChunk, SPJ> ScriptEditorVMCollection { get; private set; }
+        public SyncedCollection<ScriptChunk, ScriptEditorVM> ScriptEditorVMCollection { get; private set; }
     }
 }

@@ -25,7 +25,7 @@ namespace A
     /// script editor control, its undo/redo history lists and the tree commands.
     /// </summary>
     [DataTemplateView(typeof(ScriptEditorView))]
-    internal sealed class SPJ : EditorVMBase
+    internal sealed class ScriptEditorVM : EditorVMBase
     {
         #region Fields
         private UndoRedoHistoryVM undoHistoryData;
@@ -35,7 +35,7 @@ namespace A
         /// The editor control must exist and hold the script before the history view models are
         /// built, because UpdateHistoryData reads its undo and redo counts.
         /// </summary>
-        public SPJ(ScanMaster.Data.Script.ScriptChunk scriptChunk, TwoDScanProjectEditorVM scanProjectVM) : base(scanProjectVM)
+        public ScriptEditorVM(ScanMaster.Data.Script.ScriptChunk scriptChunk, TwoDScanProjectEditorVM scanProjectVM) : base(scanProjectVM)
         {
             this.ScriptChunk = scriptChunk;
 
