@@ -17,9 +17,9 @@ namespace A;
 /// </summary>
 internal class TextShape : ScanMaster.ViewModel.WinMarkProConverter.IShape
 {
-    private SQJ _text;
+    private TextObjectEntity _text;
 
-    public TextShape(SQJ text) 
+    public TextShape(TextObjectEntity text) 
     {
       this._text = text;
     }

@@ -9,7 +9,7 @@ using System.Drawing;
 
 namespace A
 {
-    internal class SQJ : BaseMarkEntity, ICommand
+    internal class TextObjectEntity : BaseMarkEntity, ICommand
     {
         #region param
         private int mirroredValue;
@@ -157,7 +157,7 @@ namespace A
 
         #endregion
 
-        public SQJ()
+        public TextObjectEntity()
         {
             // Only VertexList is created here. The lists used in text loading wait for
             // SetEntityProperties.
@@ -1207,14 +1207,14 @@ namespace A
                 throw;
             }
         }
-        public IShape Create_Shape_From_String(SQJ shape, int index)
+        public IShape Create_Shape_From_String(TextObjectEntity shape, int index)
         {
             try
             {
                 // This copy is shallow, so Text_Box is shared with this object, and so are the
                 // points, centre and hatch lists. Changing one of those lists on a line copy
                 // changes it everywhere.
-                SQJ adjustableRectangle = shape.Clone();
+                TextObjectEntity adjustableRectangle = shape.Clone();
                 // The line index is offset by a constant before it indexes lines, so index must
                 // stay within lineCount after that offset.
                 adjustableRectangle.Text = this.lines[index - ROK.A(36667)];
@@ -1232,13 +1232,13 @@ namespace A
             }
         }
 
-        public SQJ Clone()
+        public TextObjectEntity Clone()
         {
             try
             {
                 // MemberwiseClone copies the field values only. Every list and the laser
                 // properties object are shared between the original and the clone.
-                return (SQJ)this.MemberwiseClone();
+                return (TextObjectEntity)this.MemberwiseClone();
             }
             catch (Exception ex)
             {
