@@ -45,7 +45,7 @@ namespace A
                     noEditing = ROK.A(81863) != 0;
                     // Each branch casts with 'as', so a shape whose type code does not match its
                     // class reaches the action as null.
-                    return new ZZJ(shape as IxtadorBarcode, this.controller);
+                    return new BarcodeEditingAction(shape as IxtadorBarcode, this.controller);
                 }
                 else
                 {

@@ -22,7 +22,7 @@ namespace A
 	/// undo command. All geometry uses the outline from GetOutline. Vertex 0 is at Location, 1 is
 	/// +width, 2 is +width/+height and 3 is +height, all rotated by Angle.
 	/// </summary>
-	internal class ZZJ : ShapeEditingAction
+	internal class BarcodeEditingAction : ShapeEditingAction
 	{
 		/// <summary>
 		/// The numeric values of these members are stored as hotspot ids through AddHotspot and
@@ -159,7 +159,7 @@ namespace A
 			}
 		}
 
-		public ZZJ(IxtadorBarcode shape, IScanProjectContext owner)
+		public BarcodeEditingAction(IxtadorBarcode shape, IScanProjectContext owner)
 		{
 			host = owner;
 			barcode = shape;
