@@ -5,14 +5,14 @@ using ScanMasterDesigner.Framework.Wpf;
 
 namespace A
 {
-    class XJK : PropertyStoreViewModelBase
+    class TilingGridLineVM : PropertyStoreViewModelBase
     {
         string name;
         bool isVertical;
         int index;
         DKK rectangularGridVM;
 
-        public XJK(DKK rectangularGridVM, string name, bool isVertical, int index, float value) : base()
+        public TilingGridLineVM(DKK rectangularGridVM, string name, bool isVertical, int index, float value) : base()
         {
 
             // The grid is assigned first because the Value setter below reads the canvas limits
