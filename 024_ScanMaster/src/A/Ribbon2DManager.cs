@@ -1551,14 +1551,14 @@ internal partial class Ribbon2DManager
     }
 
     /// <summary>
-    /// Uses the same transformed key as ApplyLabel. The title comes from TMJ and the description
+    /// Uses the same transformed key as ApplyLabel. The title comes from ToolTipTitles and the description
     /// from UIStrings, and each is set only if its property exists. A name with only a title gets no
     /// description, and the reverse.
     /// </summary>
     private static void ApplyToolTip(RibbonItemData item)
     {
         string s = item.CommandName.Replace((char)ROK.A(16530), (char)ROK.A(16534));
-        PropertyInfo pi = typeof(TMJ).GetProperty(s, (BindingFlags)ROK.A(16538));
+        PropertyInfo pi = typeof(ToolTipTitles).GetProperty(s, (BindingFlags)ROK.A(16538));
 
         if (pi != null)
         {

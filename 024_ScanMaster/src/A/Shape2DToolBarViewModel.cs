@@ -71,7 +71,7 @@ namespace A
 		#endregion
 
 		/// <summary>
-		/// Looks up a static string property of TMJ (the tool tip titles) by name, public or not. Returns
+		/// Looks up a static string property of ToolTipTitles (the tool tip titles) by name, public or not. Returns
 		/// string.Empty if no property has that name. Returns null if the property exists but is
 		/// not a string. The key is matched exactly and case-sensitively.
 		/// </summary>
@@ -79,7 +79,7 @@ namespace A
 		{
 			string result = string.Empty;
 
-			Type resType = typeof(TMJ);
+			Type resType = typeof(ToolTipTitles);
 			PropertyInfo resProperty = resType.GetProperty(key, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
 			if (resProperty != null)
 			{

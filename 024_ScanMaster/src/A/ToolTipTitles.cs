@@ -11,7 +11,7 @@ namespace A {
     // with the /str option, or rebuild your VS project.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal class TMJ {
+    internal class ToolTipTitles {
         
         /// <summary>
         /// Created on the first read of ResourceManager and reused for every lookup after that.
@@ -28,7 +28,7 @@ namespace A {
         private static global::System.Globalization.CultureInfo resourceCulture;
         
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification="Advanced Usage")]
-        internal TMJ() {
+        internal ToolTipTitles() {
         }
 
         /// <summary>
@@ -43,11 +43,11 @@ namespace A {
             get {
                 try {
                     if (object.ReferenceEquals(resourceMan, null)) {
-                        // The base name is taken from QOK.A(141726), and typeof(TMJ).Assembly is
+                        // The base name is taken from QOK.A(141726), and typeof(ToolTipTitles).Assembly is
                         // the assembly searched for the neutral resources. Renaming the embedded
                         // resource without keeping what QOK.A(141726) returns in step would break
                         // every property in this class at its first lookup.
-                        global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(QOK.A(141726), typeof(TMJ).Assembly);
+                        global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(QOK.A(141726), typeof(ToolTipTitles).Assembly);
                         // The instance is built in a local first, and the field is assigned only
                         // once construction has returned. A constructor that throws therefore
                         // leaves the field null, and the next read tries again.
