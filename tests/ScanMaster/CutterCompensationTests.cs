@@ -14,7 +14,7 @@ namespace Tests.ScanMasterPart
     /// <summary>
     /// Optimise shapes, cutter compensation: the 2D ribbon's Optimize.CutterCompensation
     /// reaches the cutter compensation of the selected shapes (A.FYJ) through the image canvas's
-    /// factory (A.TJJ), and the action asks the canvas's dialog factory for its dialog. The dialog is a WPF window and the
+    /// factory (A.ScanImageOperationActionFactory), and the action asks the canvas's dialog factory for its dialog. The dialog is a WPF window and the
     /// action reads its property's name as a hidden string, so the test runs its offset and commit
     /// steps on shapes of its own, with the 2D project's shape factory registered as the type
     /// manager registers it.

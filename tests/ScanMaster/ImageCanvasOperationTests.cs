@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests.ScanMasterPart
 {
     /// <summary>
-    /// The image canvas's operation factory (A.TJJ, set on each image's canvas): the operations the
+    /// The image canvas's operation factory (A.ScanImageOperationActionFactory, set on each image's canvas): the operations the
     /// 2D ribbon starts by value reach the editor's own actions, the others the base factory's; the
     /// same for its insert factory.
     /// The directional, path and nick optimisation and marking quality actions hold WPF windows,
@@ -26,7 +26,7 @@ namespace Tests.ScanMasterPart
         [InlineData(CanvasOperation.ExplodeToPrimitives, typeof(ExplodingAction))]
         public void EachOperationReachesItsAction(CanvasOperation operation, Type action)
         {
-            Assert.IsType(action, new A.TJJ(null, null).CreateOperationAction(operation));
+            Assert.IsType(action, new A.ScanImageOperationActionFactory(null, null).CreateOperationAction(operation));
         }
 
         // The image canvas's insert factory (A.CustomInsertingActionFactory) makes the spiral,

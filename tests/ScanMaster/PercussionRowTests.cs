@@ -13,7 +13,7 @@ namespace Tests.ScanMasterPart
 {
     /// <summary>
     /// Optimise shapes, percussion: the 2D ribbon's Optimize.PercSupport reaches
-    /// PercOptimizeAction through the image canvas's factory (A.TJJ). The action groups the
+    /// PercOptimizeAction through the image canvas's factory (A.ScanImageOperationActionFactory). The action groups the
     /// selection's lines into rows, orders the rows from the dialog's start corner and draws each
     /// row into a one-pixel-high image at the dialog's DPI. Its dialog is a WPF window, and its sorting
     /// of the slanted lines (021's PathOptimizer) and naming of the output layers read hidden

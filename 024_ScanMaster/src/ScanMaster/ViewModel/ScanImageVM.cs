@@ -463,7 +463,7 @@ namespace ScanMaster.ViewModel
             {
                 m_canvasControl = new Ixtador.Forms.Canvas();
                 m_canvasControl.Dock = DockStyle.Fill;
-                m_canvasControl.SetCanvasOperationActionFactory(new TJJ(this, ScanProjectServices));
+                m_canvasControl.SetCanvasOperationActionFactory(new ScanImageOperationActionFactory(this, ScanProjectServices));
                 m_canvasControl.SetInsertingActionFactory(new CustomInsertingActionFactory(this, ScanProjectServices));
                 m_canvasControl.SetDialogFactory(new CustomCanvasDialogFactory(ScanProjectServices));
 

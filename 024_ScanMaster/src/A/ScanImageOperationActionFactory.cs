@@ -24,14 +24,14 @@ namespace A {
   /// to another layer or image, path, percussion and nick optimisation and marking quality.
   /// Returning null leaves creation to the base factory.
   /// </summary>
-  internal class TJJ : CanvasOperationActionFactory {
+  internal class ScanImageOperationActionFactory : CanvasOperationActionFactory {
     private ScanImageVM document;
     private IScanProjectContext controller;
     /// <summary>
     /// Created empty here and not used anywhere else in this class.
     /// </summary>
     private Dictionary<IxtadorPolyline, IxtadorPolyline> polylineMap;
-    public TJJ(ScanImageVM document, IScanProjectContext controller) {
+    public ScanImageOperationActionFactory(ScanImageVM document, IScanProjectContext controller) {
       this.document = document;
       this.controller = controller;
       this.polylineMap = new Dictionary<IxtadorPolyline, IxtadorPolyline>();
