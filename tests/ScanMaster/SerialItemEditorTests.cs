@@ -58,7 +58,7 @@ namespace Tests.ScanMasterPart
 
         // What the serial dialogs hand on once their OK gives a true result (the dialogs are WPF,
         // which does not load here): the item dialog's text typed into the fixed text editor, the
-        // same item edited in a new dialog, and the variable dialog's settings, which ZTJ adds to
+        // same item edited in a new dialog, and the variable dialog's settings, which SerialVariableDialogHelper adds to
         // the project's variables, under a name no variable has; a taken name is refused.
         [Fact]
         public void ATextItemTypedAndEditedGoesIntoTheVariableTheDialogMakes()

@@ -812,7 +812,7 @@ namespace A
         {
             try
             {
-                if (ZTJ.A(this.SerializationVariableList, this.IsIgnoreNewLineInSerailizationText, this.ScanProjectServices))
+                if (SerialVariableDialogHelper.AddVariable(this.SerializationVariableList, this.IsIgnoreNewLineInSerailizationText, this.ScanProjectServices))
                 {
                     SerializationUtil.UpdateSerializationNameList(this.SerializationVariableList, this.ScanProjectServices.SerialNumberServices);
                     if (this.SerializationVariableList.Count > 0)
@@ -834,7 +834,7 @@ namespace A
             try
             {
                 variable = this.SelectedSerializationVariable;
-                if (ZTJ.A(this.SerializationVariableList, variable, this.IsIgnoreNewLineInSerailizationText, this.ScanProjectServices))
+                if (SerialVariableDialogHelper.EditVariable(this.SerializationVariableList, variable, this.IsIgnoreNewLineInSerailizationText, this.ScanProjectServices))
                 {
                     this.UpdateSerializedText();
                 }
@@ -867,7 +867,7 @@ namespace A
         {
             try
             {
-                this.SelectedSerializationVariable = ZTJ.B(this.SerializationVariableList, this.SelectedSerializationVariable, this.ScanProjectServices);
+                this.SelectedSerializationVariable = SerialVariableDialogHelper.RemoveVariable(this.SerializationVariableList, this.SelectedSerializationVariable, this.ScanProjectServices);
             }
             catch (Exception ex)
             {

@@ -439,12 +439,12 @@ namespace A
                 projectViewModel = editorPanels.ScanImageVM.ScanProjectVM;
                 if (addNewVaraible)
                 {
-                    result = ZTJ.A(serializationVariableList, isIgnoreNewLineInSerailizationText, projectViewModel);
+                    result = SerialVariableDialogHelper.AddVariable(serializationVariableList, isIgnoreNewLineInSerailizationText, projectViewModel);
                 }
                 else if (selectedSerializationVariable != null)
                 {
                     variable = selectedSerializationVariable;
-                    result = ZTJ.A(serializationVariableList, variable, isIgnoreNewLineInSerailizationText, projectViewModel);
+                    result = SerialVariableDialogHelper.EditVariable(serializationVariableList, variable, isIgnoreNewLineInSerailizationText, projectViewModel);
                 }
                 return result;
             }
@@ -455,7 +455,7 @@ namespace A
             }
         }
         /// <summary>
-        /// Deletes the variable through ZTJ.B and returns the variable that should be selected
+        /// Deletes the variable through SerialVariableDialogHelper.RemoveVariable and returns the variable that should be selected
         /// next.
         /// </summary>
         public SerialNumberVariableSettings DeleteSerializationVariableAndGetNextVariable(ObservableCollection<SerialNumberVariableSettings> serializationVariableList, SerialNumberVariableSettings selectedSerializationVariable)
@@ -464,7 +464,7 @@ namespace A
             try
             {
                 projectViewModel = editorPanels.ScanImageVM.ScanProjectVM;
-                return ZTJ.B(serializationVariableList, selectedSerializationVariable, projectViewModel);
+                return SerialVariableDialogHelper.RemoveVariable(serializationVariableList, selectedSerializationVariable, projectViewModel);
             }
             catch (Exception ex)
             {

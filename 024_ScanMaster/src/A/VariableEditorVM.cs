@@ -527,7 +527,7 @@ internal partial class VariableEditorVM : EditorVMBase
 			}
 			flag = ROK.A(28591) != 0;
 			// When the add dialog reports no change, the list and selection stay as they are.
-			if (!ZTJ.A(GetSerialNumberVariables(variables), flag, projectEditor))
+			if (!SerialVariableDialogHelper.AddVariable(GetSerialNumberVariables(variables), flag, projectEditor))
 			{
 				return;
 			}
@@ -631,7 +631,7 @@ internal partial class VariableEditorVM : EditorVMBase
 			}
 			flag = ROK.A(28643) != 0;
 			serialNumberVariableSettings = SelectedVariable as SerialNumberVariableSettings;
-			if (serialNumberVariableSettings != null && ZTJ.A(GetSerialNumberVariables(variables), serialNumberVariableSettings, flag, ScanProjectServices))
+			if (serialNumberVariableSettings != null && SerialVariableDialogHelper.EditVariable(GetSerialNumberVariables(variables), serialNumberVariableSettings, flag, ScanProjectServices))
 			{
 				// Reassigning the same object makes the setter run again, which regenerates the
 				// script after the edit.

@@ -11,13 +11,13 @@ namespace A
     /// it: a new variable, an edit of one, and the removal of one. The list passed in is the one the
     /// caller shows; the project's variables change with it.
     /// </summary>
-    internal static class ZTJ
+    internal static class SerialVariableDialogHelper
     {
         /// <summary>
         /// Adds the variable the user confirms in the dialog to the project and to the list; false
         /// when the dialog is cancelled or names no variable.
         /// </summary>
-        public static bool A(ObservableCollection<SerialNumberVariableSettings> variables, bool ignoreNewLine, IScanProjectContext project)
+        public static bool AddVariable(ObservableCollection<SerialNumberVariableSettings> variables, bool ignoreNewLine, IScanProjectContext project)
         {
             SerialVariableEditorViewModel editor = new SerialVariableEditorViewModel(ignoreNewLine, project);
             SerialNumberVariableSettings settings = ShowDialog(editor);
@@ -34,7 +34,7 @@ namespace A
         /// <summary>
         /// Edits the variable in the dialog; on confirmation it takes the new name and items.
         /// </summary>
-        public static bool A(ObservableCollection<SerialNumberVariableSettings> variables, SerialNumberVariableSettings variable, bool ignoreNewLine, IScanProjectContext project)
+        public static bool EditVariable(ObservableCollection<SerialNumberVariableSettings> variables, SerialNumberVariableSettings variable, bool ignoreNewLine, IScanProjectContext project)
         {
             SerialVariableEditorViewModel editor = new SerialVariableEditorViewModel(ignoreNewLine, project);
             editor.LoadVariable(variable);
@@ -53,7 +53,7 @@ namespace A
         /// Removes the variable from the project and the list and returns the one to select next:
         /// the one that took its place, else the last, else null.
         /// </summary>
-        public static SerialNumberVariableSettings B(ObservableCollection<SerialNumberVariableSettings> variables, SerialNumberVariableSettings variable, IScanProjectContext project)
+        public static SerialNumberVariableSettings RemoveVariable(ObservableCollection<SerialNumberVariableSettings> variables, SerialNumberVariableSettings variable, IScanProjectContext project)
         {
             int index = variables.IndexOf(variable);
             project.ScanProject.VariableList.Remove(variable);
