@@ -532,7 +532,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
         // processes and 3D models have no branch here, so for them only
         // UpdateSerializationVariableStates runs.
         imageIndex = scanProject.ScanImageList.IndexOf(ivm.ScanImage);
-        // The target index is not range-checked here. canMoveActiveEditorUp, through exa(), is
+        // The target index is not range-checked here. canMoveActiveEditorUp, through CanActiveEditorGoUp(), is
         // what keeps it inside the list.
         projectVM.ScanProject.ScanImageList.Move(imageIndex, imageIndex - ROK.A(25407));
         projectVM.ProjectEditorDirty = ROK.A(25411) != 0;
@@ -594,7 +594,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
       if (xvm is ScanImageVM) {
         ivm = xvm as ScanImageVM;
         imageIndex = projectVM.ScanProject.ScanImageList.IndexOf(ivm.ScanImage);
-        // The bounds check for this target is done in canMoveActiveEditorDown, through exb().
+        // The bounds check for this target is done in canMoveActiveEditorDown, through CanActiveEditorGoDown().
         projectVM.ScanProject.ScanImageList.Move(imageIndex, imageIndex + ROK.A(25487));
         projectVM.ProjectEditorDirty = ROK.A(25491) != 0;
       }
@@ -1080,7 +1080,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
     }
   }
 
-  internal bool exa() {
+  internal bool CanActiveEditorGoUp() {
     var p = default(EditorKind);
     try {
       if (projectVM.ActiveEditor != null) {
@@ -1107,7 +1107,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
     }
   }
 
-  internal bool exb() {
+  internal bool CanActiveEditorGoDown() {
     var p = default(EditorKind);
     try {
       if (projectVM.ActiveEditor != null) {
@@ -1133,7 +1133,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
     }
   }
 
-  internal bool exc() {
+  internal bool CanRemoveActiveEditor() {
     var p = default(EditorKind);
     try {
       if (projectVM.ActiveEditor != null) {
@@ -1182,7 +1182,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
     }
   }
 
-  internal void BF() {
+  internal void RaiseHasHardwareChanged() {
     try {
       // The Has* properties are calculated on each read. These raisers must be called whenever the
       // matching collection changes, or bindings show stale values.
@@ -1194,7 +1194,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
     }
   }
 
-  internal void CF() {
+  internal void RaiseHasAutomationObjectsChanged() {
     try {
       RaisePropertyChanged(() => HasAutomationObjects);
     }
@@ -1204,7 +1204,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
     }
   }
 
-  internal void DF() {
+  internal void RaiseHasMarkingProcessesChanged() {
     try {
       RaisePropertyChanged(() => HasMarkingProcesses);
     }
@@ -1214,7 +1214,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
     }
   }
 
-  internal void EF() {
+  internal void RaiseHasModel3DObjectsChanged() {
     try {
       RaisePropertyChanged(() => HasModel3DObjects);
     }
@@ -1227,7 +1227,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
   /// <summary>
   /// Sets the selected state of the project.
   /// </summary>
-  public void WE(bool isSelected) {
+  public void SetProjectSelected(bool isSelected) {
     try {
       IsProjectSelected = isSelected;
     }
@@ -1240,7 +1240,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
   /// <summary>
   /// Sets the initial selected editor of the project.
   /// </summary>
-  public void YE(EditorVMBase editor) {
+  public void SetInitialSelectedEditor(EditorVMBase editor) {
     try {
       // A null editor is ignored, so the previous initial selection is kept.
       if (editor != null) {
@@ -1256,7 +1256,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
   /// <summary>
   /// Clears the selection state of all editors in the tree.
   /// </summary>
-  public void FF() {
+  public void ClearEditorSelection() {
     try {
       clearSelection();
     }
@@ -1268,8 +1268,7 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
 
   void deleteSelectedEditor() {
     try {
-      // Delete forwards to the project VM's parameterless WE. This is a different method from this
-      // class's WE(bool).
+      // Delete forwards to the project VM's DeleteActiveEditor.
       projectVM.DeleteActiveEditor();
     }
     catch (Exception e) {
@@ -1303,10 +1302,10 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
       if (projectVM.ActiveEditor != null) {
         // Moving up is offered only when the active editor's type is not the one excluded here, a
         // group or the project is selected through CanExecuteDeleteOrMoveUpOrMoveDownOperation,
-        // exa() reports the item can go up, and no other editor is selected. The permission check
+        // CanActiveEditorGoUp() reports the item can go up, and no other editor is selected. The permission check
         // runs only after all of these pass, so a failing structural test never reaches
         // UserManager.
-        if ((int)projectVM.ActiveEditor.EditorType != ROK.A(26123) && CanExecuteDeleteOrMoveUpOrMoveDownOperation && exa() && !isOtherEditorSelected()) return ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectManagementRule.ModifyProjectElements.ElementOrderChange);
+        if ((int)projectVM.ActiveEditor.EditorType != ROK.A(26123) && CanExecuteDeleteOrMoveUpOrMoveDownOperation && CanActiveEditorGoUp() && !isOtherEditorSelected()) return ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectManagementRule.ModifyProjectElements.ElementOrderChange);
       }
       return ROK.A(26127) != 0;
     }
@@ -1329,9 +1328,9 @@ internal partial class ProjectTreeViewModel : PropertyStoreViewModelBase {
   bool canMoveActiveEditorDown() {
     try {
       if (projectVM.ActiveEditor != null) {
-        // This mirrors canMoveActiveEditorUp, with exb() as the boundary test. Keep the two guards
+        // This mirrors canMoveActiveEditorUp, with CanActiveEditorGoDown() as the boundary test. Keep the two guards
         // in step, or up and down will be offered under different conditions.
-        if ((int)projectVM.ActiveEditor.EditorType != ROK.A(26131) && CanExecuteDeleteOrMoveUpOrMoveDownOperation && exb() && !isOtherEditorSelected()) return ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectManagementRule.ModifyProjectElements.ElementOrderChange);
+        if ((int)projectVM.ActiveEditor.EditorType != ROK.A(26131) && CanExecuteDeleteOrMoveUpOrMoveDownOperation && CanActiveEditorGoDown() && !isOtherEditorSelected()) return ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectManagementRule.ModifyProjectElements.ElementOrderChange);
       }
       return ROK.A(26135) != 0;
     }

@@ -259,7 +259,7 @@ namespace A
         /// </summary>
         private void ExecuteSave()
         {
-            this.ScanProjectVM.ScanProjectTreeVM.FF();
+            this.ScanProjectVM.ScanProjectTreeVM.ClearEditorSelection();
             this.IsSelected = true;
             this.ScriptEditorControlVM.Save(this.Name);
         }
@@ -275,14 +275,14 @@ namespace A
         /// </summary>
         private void ExecuteDeleteCommand()
         {
-            this.ScanProjectVM.ScanProjectTreeVM.FF();
+            this.ScanProjectVM.ScanProjectTreeVM.ClearEditorSelection();
             this.IsSelected = true;
             this.DeleteEditor();
         }
 
         private void ExecuteRenameCommand()
         {
-            this.ScanProjectVM.ScanProjectTreeVM.FF();
+            this.ScanProjectVM.ScanProjectTreeVM.ClearEditorSelection();
             this.IsSelected = true;
             this.RenameEditor();
         }

@@ -185,7 +185,7 @@ namespace ScanMaster.ViewModel
             // the change.
             set
             {
-                ScanProjectVM.ScanProjectTreeVM.FF();
+                ScanProjectVM.ScanProjectTreeVM.ClearEditorSelection();
                 IsSelected = true;
                 ScanImage.IsStreamed = value;
                 RaisePropertyChanged(() => IsStreamed);
@@ -610,7 +610,7 @@ namespace ScanMaster.ViewModel
                 {
                     // Selecting only this image first makes the project tree show which image is
                     // being exported.
-                    ScanProjectVM.ScanProjectTreeVM.FF();
+                    ScanProjectVM.ScanProjectTreeVM.ClearEditorSelection();
                     IsSelected = true;
                     saveFileDialog = new SaveFileDialog
                     {
