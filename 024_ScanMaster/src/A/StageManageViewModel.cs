@@ -12,7 +12,7 @@ namespace A
 {
     /// <summary>
     /// Keeps a working offset separate from currentOffset; jogs change only the working copy until
-    /// CF commits it.
+    /// CommitOffset commits it.
     /// </summary>
     internal class StageManageViewModel : PropertyStoreViewModelBase
     {
@@ -121,7 +121,7 @@ namespace A
         /// so without this seeding the first step would be measured from zero rather than from the
         /// stored offset.
         /// </summary>
-        public void WE()
+        public void LoadCurrentOffset()
         {
             try
             {
@@ -216,7 +216,7 @@ namespace A
             }
         }
 
-        public void CF()
+        public void CommitOffset()
         {
             string message = default(string);
             try
@@ -259,7 +259,7 @@ namespace A
     }
 
     /// <summary>
-    /// Modal yes/no/cancel save prompt whose answer is read back through ewu after the window
+    /// Modal yes/no/cancel save prompt whose answer is read back through ShowDialog after the window
     /// closes.
     /// </summary>
     internal class SaveConfirmVM
@@ -273,7 +273,7 @@ namespace A
         {
             this.fileName = fileName;
             // result starts with this default, so closing the window without pressing a button
-            // makes ewu return it.
+            // makes ShowDialog return it.
             result = (DialogResult)ROK.A(23047);
             // The view binds to this instance, so the commands and properties below are what its
             // buttons and text use.
@@ -403,7 +403,7 @@ namespace A
 
         /// <summary>
         /// The result is set before the window is closed, so it is already in place when ShowDialog
-        /// returns in ewu.
+        /// returns in ShowDialog.
         /// </summary>
         private void SetYesResult()
         {
@@ -464,7 +464,7 @@ namespace A
         /// ShowDialog blocks until the window closes; result is read only afterwards, by which time
         /// a button handler has set it.
         /// </summary>
-        public DialogResult ewu()
+        public DialogResult ShowDialog()
         {
             try
             {

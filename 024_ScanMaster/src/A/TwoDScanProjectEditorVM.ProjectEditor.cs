@@ -1549,7 +1549,7 @@ namespace A
                     if (option == ProjectClosingOption.UnSpecified)
                     {
                         SaveConfirmVM saveConfirm = new SaveConfirmVM(ProjectName);
-                        System.Windows.Forms.DialogResult answer = saveConfirm.ewu();
+                        System.Windows.Forms.DialogResult answer = saveConfirm.ShowDialog();
                         option = answer == System.Windows.Forms.DialogResult.Yes ? ProjectClosingOption.SaveBeforeClosing : answer == System.Windows.Forms.DialogResult.No ? ProjectClosingOption.CloseWithOutSaving : ProjectClosingOption.Cancel;
                         if (saveConfirm.IsApplyDecisionToAll)
                         {
