@@ -93,7 +93,7 @@ namespace Tests.ScanMasterPart
             Assert.False(panel.UseParentSettings);
             panel.UseParentSettings = false;
             Action<IxtadorShape, LaserProperties, float> setPower = (shape, properties, value) => properties.Power = value;
-            StopsAtTheLibrarysHiddenNames(panel, () => panel.WE(setPower, 45f));
+            StopsAtTheLibrarysHiddenNames(panel, () => panel.ApplyPropertyValue(setPower, 45f));
             Assert.Equal(45f, LaserPropertiesUtilityFunctions.GetLayerLaserProperties(layer).Power);
             Assert.Equal(30f, image.LaserProperties.Power);
 
@@ -130,7 +130,7 @@ namespace Tests.ScanMasterPart
 
                 MaterialLibrarySaveVM save = null;
                 service.Save = properties => save = new MaterialLibrarySaveVM(null, new ProjectSettings(), properties, image.ShapeDocument.Units);
-                StopsAtTheLibrarysHiddenNames(panel, () => panel.WE(new[] { first }));
+                StopsAtTheLibrarysHiddenNames(panel, () => panel.SelectShapes(new[] { first }));
                 StopsAtTheLibrarysHiddenNames(panel, () => Call(panel, "SaveLaserProperties"));
                 var name = new MaterialLibrarySaveViewModel(save) { ProfileName = "Steel-A" };
                 Assert.Equal(Path.Combine(library, "Steel-A.profile"), name.FilePath);
@@ -142,7 +142,7 @@ namespace Tests.ScanMasterPart
                 Assert.Equal("Steel-A", listed.Name);
                 listed.SelectionCommand.Execute(listed);
                 service.Library = () => ((LaserProfileVM)editor.SelectedItem).LaserProfile;
-                StopsAtTheLibrarysHiddenNames(panel, () => panel.WE(new[] { second }));
+                StopsAtTheLibrarysHiddenNames(panel, () => panel.SelectShapes(new[] { second }));
                 StopsAtTheLibrarysHiddenNames(panel, () => Call(panel, "AssignFromMaterialLibrary"));
                 LaserProperties loaded = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(second);
                 Assert.Equal(42f, loaded.Power);
@@ -150,11 +150,11 @@ namespace Tests.ScanMasterPart
                 Assert.Equal(0.5f, loaded.BreakAngle);
                 Assert.Equal("Steel-A", loaded.VariableName);
 
-                StopsAtTheLibrarysHiddenNames(panel, () => panel.WE(new[] { second, third }));
+                StopsAtTheLibrarysHiddenNames(panel, () => panel.SelectShapes(new[] { second, third }));
                 Call(panel, "ApplyLaserProperties", new LaserProperties { Power = 30f });
-                StopsAtTheLibrarysHiddenNames(panel, () => panel.WE(new[] { second }));
+                StopsAtTheLibrarysHiddenNames(panel, () => panel.SelectShapes(new[] { second }));
                 Action<IxtadorShape, LaserProperties, float> setPower = (shape, properties, value) => properties.Power = value;
-                StopsAtTheLibrarysHiddenNames(panel, () => panel.WE(setPower, 55f));
+                StopsAtTheLibrarysHiddenNames(panel, () => panel.ApplyPropertyValue(setPower, 55f));
                 Assert.Equal(55f, LaserPropertiesUtilityFunctions.GetShapeLaserProperties(second).Power);
                 Assert.Equal(30f, LaserPropertiesUtilityFunctions.GetShapeLaserProperties(third).Power);
 
@@ -162,7 +162,7 @@ namespace Tests.ScanMasterPart
                 Func<LaserPropertiesVM, LaserPropertyUIConfig<bool>> config = item => item.LaserPropertiesUIConfig.CWMode;
                 Delegate setCWMode = typeof(LaserPropertiesPanelVM).GetMethod("SetCWMode", BindingFlags.NonPublic | BindingFlags.Instance).CreateDelegate(typeof(Action<IxtadorShape, LaserProperties, bool>), panel);
                 Call(panel, "AddGeneralBoolProperty", "CW", config, setCWMode);
-                StopsAtTheLibrarysHiddenNames(panel, () => panel.WE(new[] { third }));
+                StopsAtTheLibrarysHiddenNames(panel, () => panel.SelectShapes(new[] { third }));
                 BoolLaserRowVM continuousWave = panel.GeneralLaserProperties.OfType<BoolLaserRowVM>().Single();
                 Assert.False(continuousWave.Value);
                 StopsAtTheLibrarysHiddenNames(panel, () => continuousWave.Value = true);
@@ -196,7 +196,7 @@ namespace Tests.ScanMasterPart
             LaserVariableEditorVM editor = null;
             service.VariableEditor = (unit, properties, name) => editor = new LaserVariableEditorVM(service.Service, properties, name);
 
-            StopsAtTheLibrarysHiddenNames(panel, () => panel.WE(new[] { first }));
+            StopsAtTheLibrarysHiddenNames(panel, () => panel.SelectShapes(new[] { first }));
             Assert.True(panel.CanAssignUseVariable);
             Assert.False(panel.CanAssignVariable);
             StopsAtTheLibrarysHiddenNames(panel, () => panel.ShowVariableEditorCommand.Execute(null));
@@ -208,13 +208,13 @@ namespace Tests.ScanMasterPart
             Assert.Equal("Cut-1", variable.LaserProperties.VariableName);
             Assert.Equal(42f, variable.LaserProperties.Power);
 
-            StopsAtTheLibrarysHiddenNames(panel, () => panel.WE(new[] { second }));
+            StopsAtTheLibrarysHiddenNames(panel, () => panel.SelectShapes(new[] { second }));
             StopsAtTheLibrarysHiddenNames(panel, () => panel.UseParentSettings = false);
             Assert.Contains(variable, panel.ActiveVariables);
             // The list's choice compares names with a hidden constant (ROK); the setter's step after it.
             Assert.Contains("ROK", Assert.ThrowsAny<Exception>(() => panel.LaserVariable = "Cut-1").StackTrace);
             Delegate setLaserVariable = typeof(LaserPropertiesPanelVM).GetMethod("SetLaserVariable", BindingFlags.NonPublic | BindingFlags.Instance).CreateDelegate(typeof(Action<IxtadorShape, LaserProperties, string>), panel);
-            StopsAtTheLibrarysHiddenNames(panel, () => panel.WE((Action<IxtadorShape, LaserProperties, string>)setLaserVariable, "Cut-1"));
+            StopsAtTheLibrarysHiddenNames(panel, () => panel.ApplyPropertyValue((Action<IxtadorShape, LaserProperties, string>)setLaserVariable, "Cut-1"));
             LaserProperties chosen = LaserPropertiesUtilityFunctions.GetShapeLaserProperties(second);
             Assert.Equal("Cut-1", chosen.VariableName);
             Assert.Equal(42f, chosen.Power);

@@ -242,7 +242,7 @@ namespace A
         }
 
         /// <summary>
-        /// Writes go through WE, so choosing a variable is undoable like any other setting, and are
+        /// Writes go through ApplyPropertyValue, so choosing a variable is undoable like any other setting, and are
         /// skipped during refresh and when the name is unchanged.
         /// </summary>
         public string LaserVariable
@@ -259,7 +259,7 @@ namespace A
                     if (!this.LaserVariable.IsEqual(value, ROK.A(3312) != 0))
                     {
                         action = this.SetLaserVariable;
-                        this.WE(action, value);
+                        this.ApplyPropertyValue(action, value);
                         // The binder service is notified after the write, matching the order used
                         // by the other apply paths.
                         this.LaserPropertyBinderService.LaserSettingChanged();
@@ -554,7 +554,7 @@ namespace A
         /// <summary>
         /// Opens the pattern dialog and applies the result to the selection, or to the layer when
         /// no shape is selected. Shapes with no wobble pattern are left unchanged; each target gets
-        /// its own clone. The undo machinery used by WE is not used here.
+        /// its own clone. The undo machinery used by ApplyPropertyValue is not used here.
         /// </summary>
         private void ShowWobblePatterns()
         {
@@ -1561,7 +1561,7 @@ namespace A
         /// Recursively fills a folder item with its subfolders, then its profile files. Subfolders
         /// come first in each folder's list.
         /// </summary>
-        public void WE(string path, MaterialLibraryFolderVM folder)
+        public void FillMaterialLibraryFolder(string path, MaterialLibraryFolderVM folder)
         {
             string[] directories = Directory.GetDirectories(path);
             string[] files = Directory.GetFiles(path, QOK.A(83632) + ScanMasterDesignerMessage.MaterialLibray_ProfileFileExtension);
@@ -1569,7 +1569,7 @@ namespace A
             {
                 MaterialLibraryFolderVM materialLibraryFolderVM = new MaterialLibraryFolderVM(directory, this);
                 folder.AddMaterialLibraryMenuItems(materialLibraryFolderVM);
-                this.WE(directory, materialLibraryFolderVM);
+                this.FillMaterialLibraryFolder(directory, materialLibraryFolderVM);
             }
             foreach (string file in files)
             {
@@ -1662,7 +1662,7 @@ namespace A
             Directory.CreateDirectory(this.materialLibraryPath);
             this.Items.Clear();
             MaterialLibraryFolderVM materialLibraryFolderVM = new MaterialLibraryFolderVM(this.materialLibraryPath, this);
-            this.WE(this.materialLibraryPath, materialLibraryFolderVM);
+            this.FillMaterialLibraryFolder(this.materialLibraryPath, materialLibraryFolderVM);
             bool hasContent = this.HasContent(materialLibraryFolderVM);
             this.Items.AddRange(materialLibraryFolderVM.Items);
         }
@@ -1798,7 +1798,7 @@ namespace A
         /// An empty selection means the project scope. The argument is enumerated twice, here and
         /// during refresh.
         /// </summary>
-        public void WE(IEnumerable<IxtadorShape> A)
+        public void SelectShapes(IEnumerable<IxtadorShape> A)
         {
             if (A.Count<IxtadorShape>() == 0)
             {
@@ -1812,7 +1812,7 @@ namespace A
             }
         }
 
-        public void WE(IxtadorLayer A)
+        public void SelectLayer(IxtadorLayer A)
         {
             this.SelectedShapes = null;
             this.SelectedLayer = A;
@@ -1830,7 +1830,7 @@ namespace A
         /// Undo and redo change the data behind the panel, so both handlers notify the binder and
         /// refresh.
         /// </summary>
-        public void WE(UndoRedoStack A)
+        public void AttachUndoRedoStack(UndoRedoStack A)
         {
             A.AfterUndoAction += this.OnAfterUndo;
             A.AfterRedoAction += this.OnAfterRedo;
@@ -1843,7 +1843,7 @@ namespace A
         /// setter receives a null shape for layer and project scope, so setters that read the shape
         /// must tolerate null.
         /// </summary>
-        public void WE<T>(Action<IxtadorShape, LaserProperties, T> apply, T value)
+        public void ApplyPropertyValue<T>(Action<IxtadorShape, LaserProperties, T> apply, T value)
         {
             if (this.SelectedShapes != null)
             {

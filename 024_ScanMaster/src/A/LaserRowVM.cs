@@ -155,7 +155,7 @@ namespace A
             }
             set
             {
-                base.LaserPropertiesVM.WE(base.Setter, value.Value);
+                base.LaserPropertiesVM.ApplyPropertyValue(base.Setter, value.Value);
             }
         }
 
@@ -221,7 +221,7 @@ namespace A
             // A null value throws when read through Value, so a binding must never push null.
             set
             {
-                base.LaserPropertiesVM.WE(base.Setter, value.Value);
+                base.LaserPropertiesVM.ApplyPropertyValue(base.Setter, value.Value);
             }
         }
 
@@ -332,7 +332,7 @@ namespace A
             }
             set
             {
-                base.LaserPropertiesVM.WE(base.Setter, value.Value);
+                base.LaserPropertiesVM.ApplyPropertyValue(base.Setter, value.Value);
             }
         }
 
@@ -385,7 +385,7 @@ namespace A
             }
             set
             {
-                base.LaserPropertiesVM.WE(base.Setter, value.Value);
+                base.LaserPropertiesVM.ApplyPropertyValue(base.Setter, value.Value);
             }
         }
 
@@ -495,7 +495,7 @@ namespace A
             }
             set
             {
-                base.LaserPropertiesVM.WE(base.Setter, value.Value);
+                base.LaserPropertiesVM.ApplyPropertyValue(base.Setter, value.Value);
             }
         }
 
@@ -523,7 +523,7 @@ namespace A
             }
             set
             {
-                base.LaserPropertiesVM.WE(base.Setter, value.Value);
+                base.LaserPropertiesVM.ApplyPropertyValue(base.Setter, value.Value);
             }
         }
 
@@ -551,7 +551,7 @@ namespace A
             }
             set
             {
-                base.LaserPropertiesVM.WE(base.Setter, value.Value);
+                base.LaserPropertiesVM.ApplyPropertyValue(base.Setter, value.Value);
             }
         }
 
@@ -579,7 +579,7 @@ namespace A
             }
             set
             {
-                base.LaserPropertiesVM.WE(base.Setter, value.Value);
+                base.LaserPropertiesVM.ApplyPropertyValue(base.Setter, value.Value);
             }
         }
 

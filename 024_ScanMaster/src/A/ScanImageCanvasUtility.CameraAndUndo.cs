@@ -169,7 +169,7 @@ namespace A {
                     }
                     this.Canvas.CurrentLayer = this.Canvas.Document.LayerList[0];
                 }
-                this.editorPanels.LaserPropertiesVM.WE(this.Canvas.CurrentLayer);
+                this.editorPanels.LaserPropertiesVM.SelectLayer(this.Canvas.CurrentLayer);
                 SelectTreeLayer(this.Canvas.CurrentLayer);
             }
             catch (Exception ex) {

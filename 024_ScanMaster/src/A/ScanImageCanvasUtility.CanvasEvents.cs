@@ -69,7 +69,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
       editorPanels.Shape2DTreeVM.OnDeleteShapes(evnt.Shapes);
       UpdatePastedShapeVariables(evnt);
       jumpPathOverlay.RequestRebuild();
-      editorPanels.LaserPropertiesVM.WE(Canvas.CurrentLayer);
+      editorPanels.LaserPropertiesVM.SelectLayer(Canvas.CurrentLayer);
       // The guard must be cleared on the normal path. If a step throws, the flag is not reset
       // here, and later guarded handlers keep returning early.
       isHandlingCanvasEvent = ROK.A(19283) != 0;
@@ -135,7 +135,7 @@ internal sealed partial class ScanImageCanvasUtility : PropertyStoreViewModelBas
       // The property page is refreshed from the canvas selection first. The laser panel and the
       // tree are then synced to the same selection.
       UpdateShapePropertyPage();
-      editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+      editorPanels.LaserPropertiesVM.SelectShapes(Canvas.SelectedShapes);
       // The tree takes the shapes named in the event for property refresh, but its selection comes
       // from the canvas, which may hold more shapes than the event does.
       editorPanels.Shape2DTreeVM.SetShapePropertyChange(evnt.Shapes);

@@ -43,7 +43,7 @@ namespace A
                     // Selecting the already selected shapes again makes the canvas redraw their
                     // handles and bounds after the property change.
                     Canvas.SelectShapes(Canvas.SelectedShapes);
-                    editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                    editorPanels.LaserPropertiesVM.SelectShapes(Canvas.SelectedShapes);
                     // Clearing the token makes the next OnEachShapePropertyChanging open a fresh
                     // one.
                     propertyChangeToken = null;
@@ -52,7 +52,7 @@ namespace A
                 {
                     editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                     Canvas.SelectShapes(Canvas.SelectedShapes);
-                    editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                    editorPanels.LaserPropertiesVM.SelectShapes(Canvas.SelectedShapes);
                 }
             }
             catch (Exception ex)
@@ -826,7 +826,7 @@ namespace A
                         editorPanels.PropertyPage.SetShapeList(new List<IxtadorShape>());
                         Canvas.SelectLayer(layer);
                         editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
-                        editorPanels.LaserPropertiesVM.WE(layer);
+                        editorPanels.LaserPropertiesVM.SelectLayer(layer);
                         editorPanels.GC();
                         isHandlingCanvasEvent = false;
                     }
@@ -854,7 +854,7 @@ namespace A
                     {
                         Canvas.SelectShapes(new[] { shape });
                         editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
-                        editorPanels.LaserPropertiesVM.WE(new[] { shape });
+                        editorPanels.LaserPropertiesVM.SelectShapes(new[] { shape });
                         editorPanels.PropertyPage.SetShapeList(new List<IxtadorShape> { shape });
                         editorPanels.GC();
                     }
@@ -862,7 +862,7 @@ namespace A
                     {
                         Canvas.AddToSelectedShapes(shape);
                         editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
-                        editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                        editorPanels.LaserPropertiesVM.SelectShapes(Canvas.SelectedShapes);
                         editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                         editorPanels.GC();
                     }
@@ -894,7 +894,7 @@ namespace A
                         Canvas.AddToSelectedShapes(shapeList);
                     }
                     editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
-                    editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                    editorPanels.LaserPropertiesVM.SelectShapes(Canvas.SelectedShapes);
                     editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                     editorPanels.GC();
                     jumpPathOverlay.RequestRebuild();
@@ -922,7 +922,7 @@ namespace A
                     {
                         Canvas.RemoveFromSelectedShapes(shape);
                         editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
-                        editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                        editorPanels.LaserPropertiesVM.SelectShapes(Canvas.SelectedShapes);
                         editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                         editorPanels.GC();
                     }
@@ -952,7 +952,7 @@ namespace A
                     {
                         Canvas.RemoveFromSelectedShapes(shapeList);
                         editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
-                        editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                        editorPanels.LaserPropertiesVM.SelectShapes(Canvas.SelectedShapes);
                         editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                         editorPanels.GC();
                     }

@@ -962,12 +962,12 @@ namespace A
                     {
                         editorPanels.Shape2DTreeVM.SetShapeDocumentFullySelect();
                     }
-                    editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                    editorPanels.LaserPropertiesVM.SelectShapes(Canvas.SelectedShapes);
                 }
                 else
                 {
                     editorPanels.Shape2DTreeVM.SetSelectedLayer(Canvas.CurrentLayer);
-                    editorPanels.LaserPropertiesVM.WE(Canvas.CurrentLayer);
+                    editorPanels.LaserPropertiesVM.SelectLayer(Canvas.CurrentLayer);
                 }
                 editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                 editorPanels.GC();

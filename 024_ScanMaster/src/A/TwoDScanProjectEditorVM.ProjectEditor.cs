@@ -1460,7 +1460,7 @@ namespace A
                 ScanImageVM imageVM = ActiveEditor as ScanImageVM;
                 if (imageVM != null)
                 {
-                    imageVM.LaserPropertiesVM.WE(imageVM.Canvas.SelectedShapes);
+                    imageVM.LaserPropertiesVM.SelectShapes(imageVM.Canvas.SelectedShapes);
                 }
             }
             catch (Exception ex)

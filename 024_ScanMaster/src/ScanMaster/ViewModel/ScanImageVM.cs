@@ -569,7 +569,7 @@ namespace ScanMaster.ViewModel
                     }
                 }
 
-                m_laserPropertiesVM.WE(e.Shapes);
+                m_laserPropertiesVM.SelectShapes(e.Shapes);
             }
             catch (Exception exc)
             {
