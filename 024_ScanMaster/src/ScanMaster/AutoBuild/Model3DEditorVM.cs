@@ -95,8 +95,8 @@ namespace ScanMaster.AutoBuild
             undoHistoryData = new UndoRedoHistoryVM { UndoRedoHistoryClickCommand = UndoHistoryClickCommand };
             redoHistoryData = new UndoRedoHistoryVM { UndoRedoHistoryClickCommand = RedoHistoryClickCommand };
             // Lights are applied first, then the shape view models are built from the native list.
-            ZE();
-            XE();
+            ApplyLighting();
+            RebuildShapeList();
             // Building the editor raises change events that set the dirty flag. Clearing it here
             // keeps opening a model from marking the project as modified.
             ScanProjectVM.ProjectEditorDirty = false;
@@ -611,7 +611,7 @@ namespace ScanMaster.AutoBuild
         /// <summary>
         /// Makes a second viewer on the same project, for example for another view of this model.
         /// </summary>
-        public ThreeDViewer WE()
+        public ThreeDViewer CreateViewer()
         {
             try
             {
@@ -698,10 +698,10 @@ namespace ScanMaster.AutoBuild
                         switch (command)
                         {
                             case EditorCommandType.Import3DModel:
-                                DF();
+                                ImportModel();
                                 break;
                             case EditorCommandType.Shape3DExport:
-                                bool exported = eyr();
+                                bool exported = ExportModel();
                                 break;
                             case EditorCommandType.Cut:
                                 CutShapes();
@@ -780,11 +780,11 @@ namespace ScanMaster.AutoBuild
                                         item = new Model3DLightChangeCommand(stackId, Model3D.LightList, tempData, Model3D.KeepDefaultLighting, vm.IsDefaultLightOn);
                                         token.AddCommand(item);
                                         // The token is returned before the lights are applied. The
-                                        // history updates first, then WE rewrites the model's
+                                        // history updates first, then SetLights rewrites the model's
                                         // lights and redraws.
                                         undoRedoStack.ReturnToken(token);
                                         ScanProjectVM.ProjectEditorDirty = true;
-                                        this.WE(tempData, vm.IsDefaultLightOn);
+                                        this.SetLights(tempData, vm.IsDefaultLightOn);
                                     }
                                 }
                                 break;
@@ -831,7 +831,7 @@ namespace ScanMaster.AutoBuild
                 // shows the restored value.
                 ZoomFactor = ThreeDViewerControl.ZoomPercentage;
                 CanvasHelper.ThreeDViewerControl = ThreeDViewerControl;
-                eyp();
+                SyncSelectionMode();
                 UpdateZoomStatus();
             }
             catch (Exception ex)
@@ -845,7 +845,7 @@ namespace ScanMaster.AutoBuild
         /// Pushes the helper's selection mode to the viewer only when they differ. The helper holds
         /// the mode across editor switches.
         /// </summary>
-        public void eyp()
+        public void SyncSelectionMode()
         {
             try
             {
@@ -867,7 +867,7 @@ namespace ScanMaster.AutoBuild
         /// handlers stay attached once. New ones get handlers added. Skipped entirely while
         /// isRebuilding is set.
         /// </summary>
-        public void XE()
+        public void RebuildShapeList()
         {
             Collection<ThreeDCore.Shape3D> list = default(Collection<ThreeDCore.Shape3D>);
             ObservableCollection<Shape3DViewModel> VMList = default(ObservableCollection<Shape3DViewModel>);
@@ -964,7 +964,7 @@ namespace ScanMaster.AutoBuild
         /// Brings each view model's IsSelected in line with the viewer after the user selects in
         /// the 3D view.
         /// </summary>
-        public void YE()
+        public void SyncSelectionFromViewer()
         {
             Collection<string> val = default(Collection<string>);
             IEnumerator<Shape3DViewModel> enumerator = default(IEnumerator<Shape3DViewModel>);
@@ -991,7 +991,7 @@ namespace ScanMaster.AutoBuild
         /// Rebuilds viewer lighting from the model. All lights are cleared first, so calling it
         /// twice does not stack lights. The defaults are added before the user lights.
         /// </summary>
-        public void ZE()
+        public void ApplyLighting()
         {
             IEnumerator<LightBase> enumerator = default(IEnumerator<LightBase>);
             LightBase lightBase = default(LightBase);
@@ -1082,7 +1082,7 @@ namespace ScanMaster.AutoBuild
                     // throws.
                     ScanProjectVM.ScanProject.Model3DList.RemoveAt(index);
                     CloseEditor();
-                    AF();
+                    UnbindEvents();
                     ThreeDViewerControl = null;
                     ScanProjectVM.ProjectEditorDirty = true;
                 }
@@ -1199,7 +1199,7 @@ namespace ScanMaster.AutoBuild
         /// Unhooks everything BindEvents hooked, except BindDataModelEvents. It must run while
         /// ThreeDViewerControl is still set.
         /// </summary>
-        public void AF()
+        public void UnbindEvents()
         {
             try
             {
@@ -1238,7 +1238,7 @@ namespace ScanMaster.AutoBuild
         /// Axis-aligned box that encloses all shapes. The first shape seeds it so no sentinel
         /// values are needed. With no shapes it stays a default BoundingBox.
         /// </summary>
-        public ThreeDCore.BoundingBox eyq()
+        public ThreeDCore.BoundingBox GetBoundingBox()
         {
             ThreeDCore.BoundingBox boundingBox = default(ThreeDCore.BoundingBox);
             bool flag = default(bool);
@@ -1303,7 +1303,7 @@ namespace ScanMaster.AutoBuild
         /// The viewer's own undo runs with the selection mode set to None and then restores the
         /// mode, so the undo does not trigger selection handling.
         /// </summary>
-        public void BF()
+        public void UndoInViewer()
         {
             ObjectSelectionMode objectSelectionMode = default(ObjectSelectionMode);
             try
@@ -1330,9 +1330,9 @@ namespace ScanMaster.AutoBuild
         }
 
         /// <summary>
-        /// Same as BF but for the viewer's redo.
+        /// Same as UndoInViewer but for the viewer's redo.
         /// </summary>
-        public void CF()
+        public void RedoInViewer()
         {
             ObjectSelectionMode objectSelectionMode = default(ObjectSelectionMode);
             try
@@ -1362,7 +1362,7 @@ namespace ScanMaster.AutoBuild
         /// Changes the unit and records it as one undoable step. Nothing is recorded when the unit
         /// is already the same.
         /// </summary>
-        internal void WE(ThreeDCore.Unit newUnit)
+        internal void ChangeUnit(ThreeDCore.Unit newUnit)
         {
             ThreeDCore.Unit unit = default(ThreeDCore.Unit);
             ActionToken token = default(ActionToken);
@@ -1372,7 +1372,7 @@ namespace ScanMaster.AutoBuild
                 unit = Model3D.Unit;
                 if (unit != newUnit)
                 {
-                    XE(newUnit);
+                    ApplyUnit(newUnit);
                     token = undoRedoStack.IssueNewToken(stackId, EMJ.UndoRedoToken_Model3D_UnitChange);
                     item = new Model3DUnitChangeCommand(stackId, unit, newUnit);
                     token.AddCommand(item);
@@ -1391,7 +1391,7 @@ namespace ScanMaster.AutoBuild
         /// push new entries. Lights are converted from the old unit, and the shape view models are
         /// rebuilt to show the new unit.
         /// </summary>
-        internal void XE(ThreeDCore.Unit newUnit)
+        internal void ApplyUnit(ThreeDCore.Unit newUnit)
         {
             ThreeDCore.Unit unit = default(ThreeDCore.Unit);
             try
@@ -1402,7 +1402,7 @@ namespace ScanMaster.AutoBuild
                     Model3D.Unit = newUnit;
                     ThreeDCore.ThreeDCoreMain.SetModel3DUnit(DataModel, newUnit);
                     ConvertLightUnits(unit, newUnit);
-                    XE();
+                    RebuildShapeList();
                     // Redraws only when this editor is the active one. An inactive editor redraws
                     // when OnActivated activates it.
                     if (base.ScanProjectServices.ProjectEditorVM.ActiveEditor.Equals(this))
@@ -1423,7 +1423,7 @@ namespace ScanMaster.AutoBuild
         /// Replaces the model's lights with the given list and reapplies them. The lighting dialog
         /// and the light undo command both go through here.
         /// </summary>
-        internal void WE(ObservableCollection<LightBase> lights, bool keepDefaultLighting)
+        internal void SetLights(ObservableCollection<LightBase> lights, bool keepDefaultLighting)
         {
             IEnumerator<LightBase> enumerator = default(IEnumerator<LightBase>);
             LightBase item = default(LightBase);
@@ -1437,7 +1437,7 @@ namespace ScanMaster.AutoBuild
                     Model3D.LightList.Add(item);
                 }
                 Model3D.KeepDefaultLighting = keepDefaultLighting;
-                ZE();
+                ApplyLighting();
             }
             catch (Exception ex)
             {
@@ -1451,7 +1451,7 @@ namespace ScanMaster.AutoBuild
         /// also leaves the project marked modified. An undo entry is added only when the file
         /// produced at least one shape.
         /// </summary>
-        public void DF()
+        public void ImportModel()
         {
             Import3DModelVM vm = default(Import3DModelVM);
             Import3DModelDialog view = default(Import3DModelDialog);
@@ -1514,7 +1514,7 @@ namespace ScanMaster.AutoBuild
         /// Exports the model. LastSavedModelName changes only after a successful export, so the
         /// next export proposes the last name actually saved.
         /// </summary>
-        public bool eyr()
+        public bool ExportModel()
         {
             ThreeDModelExportHelper export = default(ThreeDModelExportHelper);
             try
@@ -1538,7 +1538,7 @@ namespace ScanMaster.AutoBuild
         /// Extrudes each glyph group by depth, all under one undo token. The token takes one modify
         /// command for each glyph that has outlines. Each glyph runs in its own native command.
         /// </summary>
-        public void WE(IList<ExtrusionGlyph> glyphs, double depth)
+        public void ExtrudeGlyphs(IList<ExtrusionGlyph> glyphs, double depth)
         {
             string tokenString = default(string);
             ActionToken token = default(ActionToken);
@@ -1810,7 +1810,7 @@ namespace ScanMaster.AutoBuild
                 {
                     if (ThreeDViewerControl != null)
                     {
-                        XE();
+                        RebuildShapeList();
                     }
                     ScanProjectVM.OnModelChanged(Model3D);
                     // Set by operations whose result arrives through this event, such as rotate
@@ -1913,7 +1913,7 @@ namespace ScanMaster.AutoBuild
         {
             try
             {
-                YE();
+                SyncSelectionFromViewer();
             }
             catch (Exception ex)
             {
@@ -2509,8 +2509,8 @@ namespace ScanMaster.AutoBuild
         }
 
         /// <summary>
-        /// Rebuilds every stored shape into the native model. isRebuilding blocks XE so the shape
-        /// list events raised here do not rebuild Shapes before the constructor calls XE.
+        /// Rebuilds every stored shape into the native model. isRebuilding blocks RebuildShapeList so the shape
+        /// list events raised here do not rebuild Shapes before the constructor calls RebuildShapeList.
         /// </summary>
         private void BuildShapes()
         {
@@ -2602,7 +2602,7 @@ namespace ScanMaster.AutoBuild
                 {
                     ids = new Collection<string>();
                     // isRebuilding stops the per-shape list events from rebuilding Shapes halfway.
-                    // XE runs once afterwards.
+                    // RebuildShapeList runs once afterwards.
                     isRebuilding = true;
                     ThreeDCore.ThreeDCoreMain.NewCommand(DataModel);
                     enumerator = shapes.GetEnumerator();
@@ -2615,7 +2615,7 @@ namespace ScanMaster.AutoBuild
                     }
                     ThreeDCore.ThreeDCoreMain.CommitCommand(DataModel);
                     isRebuilding = false;
-                    XE();
+                    RebuildShapeList();
                     ThreeDViewerControl.SelectObjects(ids, true);
                     RecordModification(EMJ.UndoRedoToken_Model3D_PasteShapes);
                     recordCanvasOperation = true;
@@ -2727,7 +2727,7 @@ namespace ScanMaster.AutoBuild
                     }
                     if (ThreeDViewerControl != null)
                     {
-                        AF();
+                        UnbindEvents();
                         ThreeDViewerControl.Destroy(DataModel);
                         ThreeDViewerControl = null;
                     }
@@ -2758,7 +2758,7 @@ namespace ScanMaster.AutoBuild
         {
             try
             {
-                DF();
+                ImportModel();
             }
             catch (Exception ex)
             {

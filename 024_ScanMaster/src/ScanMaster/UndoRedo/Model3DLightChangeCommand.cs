@@ -80,12 +80,12 @@ namespace ScanMaster.UndoRedo
 
         public void Redo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            ((ScanMaster.AutoBuild.Model3DEditorVM)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).WE(lightListAfter, isDefautLightOnAfter);
+            ((ScanMaster.AutoBuild.Model3DEditorVM)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).SetLights(lightListAfter, isDefautLightOnAfter);
         }
 
         public void Undo(IUndoRedoInfoProvider undoRedoInfoProvider)
         {
-            ((ScanMaster.AutoBuild.Model3DEditorVM)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).WE(lightListBefore, isDefautLightOnBefore);
+            ((ScanMaster.AutoBuild.Model3DEditorVM)undoRedoInfoProvider.GetTargetById(undoRedoTargetId)).SetLights(lightListBefore, isDefautLightOnBefore);
         }
 
         /// <summary>

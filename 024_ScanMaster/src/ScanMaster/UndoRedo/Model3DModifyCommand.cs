@@ -53,7 +53,7 @@ namespace ScanMaster.UndoRedo
                 ScanMaster.AutoBuild.Model3DEditorVM model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.Model3DEditorVM;
                 // Redo asks the model to recompute its points; the model holds the state that is
                 // restored here.
-                model.CF();
+                model.RedoInViewer();
             }
             catch (Exception exception)
             {
@@ -69,7 +69,7 @@ namespace ScanMaster.UndoRedo
                 ScanMaster.AutoBuild.Model3DEditorVM model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.Model3DEditorVM;
                 // Undo steps the model back to its previous vertex state; repeated undo relies on
                 // the model keeping that history.
-                model.BF();
+                model.UndoInViewer();
             }
             catch (Exception exception)
             {
@@ -126,7 +126,7 @@ namespace ScanMaster.UndoRedo
                 ScanMaster.AutoBuild.Model3DEditorVM model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.Model3DEditorVM;
                 // Redo and Undo each set an absolute unit, so calling either twice gives the same
                 // result.
-                model.XE(unitAfter);
+                model.ApplyUnit(unitAfter);
             }
             catch (Exception exception)
             {
@@ -140,7 +140,7 @@ namespace ScanMaster.UndoRedo
             try
             {
                 ScanMaster.AutoBuild.Model3DEditorVM model = undoRedoInfoProvider.GetTargetById(undoRedoTargetId) as ScanMaster.AutoBuild.Model3DEditorVM;
-                model.XE(unitBefore);
+                model.ApplyUnit(unitBefore);
             }
             catch (Exception exception)
             {

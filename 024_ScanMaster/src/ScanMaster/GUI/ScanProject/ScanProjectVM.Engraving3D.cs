@@ -1400,7 +1400,7 @@ namespace ScanMaster.GUI.ScanProject
 
         void CalculateBoundingBox3D()
         {
-            var boundingBox = this.Associated3DModel.eyq();
+            var boundingBox = this.Associated3DModel.GetBoundingBox();
             var measureUnit = Associated3DModel.Model3D.Unit;
             var currentUnit = this.Units;
             var factor = ScanMaster.Scan3D.Util.UnitHelper3D.Convert( measureUnit, currentUnit, 1.0f );
