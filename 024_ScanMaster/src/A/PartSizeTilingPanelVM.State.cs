@@ -350,7 +350,7 @@ namespace A
                 originalShapesOverlay.RequestRefresh();
             }
             RedrawCanvas();
-            CellEditingVM.TilingCellEditorControl.WE();
+            CellEditingVM.TilingCellEditorControl.Redraw();
             UpdateTilingToggles();
         }
 

@@ -139,7 +139,7 @@ namespace A
             try
             {
                 UpdateUndoRedoHistory();
-                CellEditingVM.TilingCellEditorControl.JF();
+                CellEditingVM.TilingCellEditorControl.UpdateHistoryData();
                 // Incrementing changeCount marks the cached tiling as stale relative to recalculatedChangeCount.
                 changeCount++;
                 TilingCellDocumentBuilder.UpdateGridCells(this, this.scanProjectEditor, this, true);
@@ -747,7 +747,7 @@ namespace A
                 this.scanProjectEditor.ProjectEditorDirty = true;
                 this.TilingFrindlyNameData.OnUndoOrRedo();
                 this.RecalculateIfDueAndRedraw();
-                this.CellEditingVM.TilingCellEditorControl.WE();
+                this.CellEditingVM.TilingCellEditorControl.Redraw();
             }
             catch
             {

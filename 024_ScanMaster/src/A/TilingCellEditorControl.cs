@@ -25,7 +25,7 @@ namespace A
         /// <summary>
         /// Rebuilds the history lists from the canvas's undo stack.
         /// </summary>
-        public void JF()
+        public void UpdateHistoryData()
         {
             UndoHistoryData.UpdateHistory(Canvas.UndoRedoStack.UndoHistory);
             RedoHistoryData.UpdateHistory(Canvas.UndoRedoStack.RedoHistory);
@@ -34,7 +34,7 @@ namespace A
         /// <summary>
         /// Redraws the cell after the panel's undo or redo changed the grid.
         /// </summary>
-        public void WE()
+        public void Redraw()
         {
             Canvas.InvalidateView(InvalidateViewLevels.All);
         }
