@@ -2,17 +2,17 @@ namespace A
 {
     /// <summary>
     /// The tray cell editor's canvas (TrayCellEditorControl) as the tray editor drives it: its canvas (H), the tray
-    /// fitted into view (D), the zoom typed into the status bar (I) and the ribbon's zoom following
-    /// the canvas's (J).
+    /// fitted into view (FitTraySizeInView), the zoom typed into the status bar (ZoomTo) and the ribbon's zoom following
+    /// the canvas's (UpdateRibbonZoom).
     /// </summary>
     internal interface ITrayCellEditorCanvasHost
     {
         Ixtador.Forms.Cad.ICanvas H { get; }
 
-        void D();
+        void FitTraySizeInView();
 
-        void I(string value);
+        void ZoomTo(string value);
 
-        void J();
+        void UpdateRibbonZoom();
     }
 }

@@ -11,7 +11,7 @@ namespace A
         /// starting its canvas operation) and the field size item join the request's items, and the
         /// menu is shown where it was asked for.
         /// </summary>
-        private void P(object sender, ContextMenuRequestedEventArgs e)
+        private void OnCanvasContextMenuRequested(object sender, ContextMenuRequestedEventArgs e)
         {
             ContextMenuStrip menu = default(ContextMenuStrip);
             try

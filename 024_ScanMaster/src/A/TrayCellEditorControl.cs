@@ -118,7 +118,7 @@ namespace A
             H.ShapesDeleted += new EventHandler<ShapeEventArgs>(OnShapesDeleted);
             H.ShapesSelected += new EventHandler<ShapeEventArgs>(OnShapesSelected);
             H.ShapePropertyChanged += new EventHandler<ShapeEventArgs>(OnShapePropertyChanged);
-            H.ContextMenuRequested += P;
+            H.ContextMenuRequested += OnCanvasContextMenuRequested;
             H.ViewportChanged += OnViewportChanged;
             H.SetEditingActionFactory(new TrayCellEditingActionFactory(this));
             H.SetDrawHandler(new TrayCellImageDrawHandler());
@@ -426,14 +426,14 @@ namespace A
         }
 
         /// <summary>
-        /// Every viewport change, whether zoom or pan, goes through J(), so whatever ScanImageCanvasUtility.UpdateRibbonZoom derives
+        /// Every viewport change, whether zoom or pan, goes through UpdateRibbonZoom(), so whatever ScanImageCanvasUtility.UpdateRibbonZoom derives
         /// from the view is refreshed each time.
         /// </summary>
         private void OnViewportChanged(object sender, ViewportChangeEventArgs e)
         {
             try
             {
-                J();
+                UpdateRibbonZoom();
             }
             catch (Exception ex)
             {
@@ -1159,7 +1159,7 @@ namespace A
             }
         }
 
-        internal void P(EditorCommandType command)
+        internal void ExecuteViewCommand(EditorCommandType command)
         {
             try
             {
@@ -1385,7 +1385,7 @@ namespace A
         /// Fits the view to the marking tray, taken as a rectangle centred on the origin with the
         /// tray's size. Unlike FitTrayInView, it does not use the placed tray bounds.
         /// </summary>
-        public void D()
+        public void FitTraySizeInView()
         {
             SizeF traySize = default(SizeF);
             IxtadorRectangle trayBounds = default(IxtadorRectangle);
@@ -1450,7 +1450,7 @@ namespace A
             }
         }
 
-        public void I(string value)
+        public void ZoomTo(string value)
         {
             try
             {
@@ -1463,7 +1463,7 @@ namespace A
             }
         }
 
-        public void J()
+        public void UpdateRibbonZoom()
         {
             try
             {

@@ -500,7 +500,7 @@ namespace A
             {
                 if (trayCanvas != null)
                 {
-                    ((ITrayCellEditorCanvasHost)trayCanvas).D();
+                    ((ITrayCellEditorCanvasHost)trayCanvas).FitTraySizeInView();
                 }
             }
             catch (Exception ex)
@@ -564,7 +564,7 @@ namespace A
                 if (trayCanvas != null)
                 {
                     trayCanvas.FitViewIfPending();
-                    ((ITrayCellEditorCanvasHost)trayCanvas).J();
+                    ((ITrayCellEditorCanvasHost)trayCanvas).UpdateRibbonZoom();
                 }
             }
             catch (Exception ex)
@@ -631,7 +631,7 @@ namespace A
             {
                 if (trayCanvas != null)
                 {
-                    ((ITrayCellEditorCanvasHost)trayCanvas).I(zoomText);
+                    ((ITrayCellEditorCanvasHost)trayCanvas).ZoomTo(zoomText);
                 }
             }
             catch (Exception ex)
@@ -680,7 +680,7 @@ namespace A
                     default:
                         if (CanExecuteEditorCommand(command, parameter))
                         {
-                            trayCanvas.P(command);
+                            trayCanvas.ExecuteViewCommand(command);
                         }
                         break;
                 }
