@@ -311,7 +311,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 			SetToStore(() => CodeViewSelected, value);
 			if (value)
 			{
-				eze();
+				UpdateScriptText();
 			}
 			ScanProjectVM.TwoDScanProjectService.RefreshRibbon();
 		}
@@ -618,7 +618,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		return result;
 	}
 
-	public void eze()
+	public void UpdateScriptText()
 	{
 		ScriptEditorControlVM.Script = BuildScript();
 	}
@@ -1592,12 +1592,12 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		return intellisenseDataBlock;
 	}
 
-	public void GF()
+	public void ShowDesignTab()
 	{
 		SelectedTab = 0;
 	}
 
-	public void HF()
+	public void ShowScriptTab()
 	{
 		SelectedTab = 1;
 	}
