@@ -1413,7 +1413,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		IxtadorRectangle bounds = null;
 		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 		{
-			IxtadorRectangle itemBounds = item.ezc();
+			IxtadorRectangle itemBounds = item.GetShapesBoundary();
 			if (itemBounds == null)
 			{
 				continue;
@@ -1455,7 +1455,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 	{
 		if (SelectedViewModel is SurfaceMarkingImageVM)
 		{
-			return (SelectedViewModel as SurfaceMarkingImageVM).ezc();
+			return (SelectedViewModel as SurfaceMarkingImageVM).GetShapesBoundary();
 		}
 		if (SelectedViewModel is SurfaceMarkingShapeVM)
 		{

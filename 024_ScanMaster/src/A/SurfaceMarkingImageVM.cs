@@ -1779,7 +1779,7 @@ namespace A
 		/// no shape has a rectangle. The first one is cloned so that the shape's own rectangle is
 		/// not changed.
 		/// </summary>
-		public Ixtador.Framework.Shapes.IxtadorRectangle ezc()
+		public Ixtador.Framework.Shapes.IxtadorRectangle GetShapesBoundary()
 		{
 			Ixtador.Framework.Shapes.IxtadorRectangle ixtadorRectangle;
 			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
@@ -1913,7 +1913,7 @@ namespace A
 		/// A selected image pushes its whole selection to the viewer. Otherwise each shape's own
 		/// selection state is sent.
 		/// </summary>
-		public void ezb()
+		public void PushSelectionToViewer()
 		{
 			IEnumerator<SurfaceMarkingShapeVM> enumerator = null;
 			SurfaceMarkingShapeVM current = null;
