@@ -1798,24 +1798,24 @@ namespace A
         /// An empty selection means the project scope. The argument is enumerated twice, here and
         /// during refresh.
         /// </summary>
-        public void SelectShapes(IEnumerable<IxtadorShape> A)
+        public void SelectShapes(IEnumerable<IxtadorShape> shapes)
         {
-            if (A.Count<IxtadorShape>() == 0)
+            if (shapes.Count<IxtadorShape>() == 0)
             {
                 this.IF();
             }
             else
             {
                 this.SelectedLayer = null;
-                this.SelectedShapes = A;
+                this.SelectedShapes = shapes;
                 this.LF();
             }
         }
 
-        public void SelectLayer(IxtadorLayer A)
+        public void SelectLayer(IxtadorLayer layer)
         {
             this.SelectedShapes = null;
-            this.SelectedLayer = A;
+            this.SelectedLayer = layer;
             this.LF();
         }
 
@@ -1830,10 +1830,10 @@ namespace A
         /// Undo and redo change the data behind the panel, so both handlers notify the binder and
         /// refresh.
         /// </summary>
-        public void AttachUndoRedoStack(UndoRedoStack A)
+        public void AttachUndoRedoStack(UndoRedoStack undoRedoStack)
         {
-            A.AfterUndoAction += this.OnAfterUndo;
-            A.AfterRedoAction += this.OnAfterRedo;
+            undoRedoStack.AfterUndoAction += this.OnAfterUndo;
+            undoRedoStack.AfterRedoAction += this.OnAfterRedo;
         }
 
         /// <summary>
