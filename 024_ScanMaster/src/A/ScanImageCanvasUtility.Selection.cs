@@ -43,7 +43,7 @@ namespace A
                     // Selecting the already selected shapes again makes the canvas redraw their
                     // handles and bounds after the property change.
                     Canvas.SelectShapes(Canvas.SelectedShapes);
-                    editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                    editorPanels.LaserPropertiesVM.SelectShapes(Canvas.SelectedShapes);
                     // Clearing the token makes the next OnEachShapePropertyChanging open a fresh
                     // one.
                     propertyChangeToken = null;
@@ -52,7 +52,7 @@ namespace A
                 {
                     editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                     Canvas.SelectShapes(Canvas.SelectedShapes);
-                    editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                    editorPanels.LaserPropertiesVM.SelectShapes(Canvas.SelectedShapes);
                 }
             }
             catch (Exception ex)
@@ -439,12 +439,12 @@ namespace A
                 projectViewModel = editorPanels.ScanImageVM.ScanProjectVM;
                 if (addNewVaraible)
                 {
-                    result = ZTJ.A(serializationVariableList, isIgnoreNewLineInSerailizationText, projectViewModel);
+                    result = SerialVariableDialogHelper.AddVariable(serializationVariableList, isIgnoreNewLineInSerailizationText, projectViewModel);
                 }
                 else if (selectedSerializationVariable != null)
                 {
                     variable = selectedSerializationVariable;
-                    result = ZTJ.A(serializationVariableList, variable, isIgnoreNewLineInSerailizationText, projectViewModel);
+                    result = SerialVariableDialogHelper.EditVariable(serializationVariableList, variable, isIgnoreNewLineInSerailizationText, projectViewModel);
                 }
                 return result;
             }
@@ -455,7 +455,7 @@ namespace A
             }
         }
         /// <summary>
-        /// Deletes the variable through ZTJ.B and returns the variable that should be selected
+        /// Deletes the variable through SerialVariableDialogHelper.RemoveVariable and returns the variable that should be selected
         /// next.
         /// </summary>
         public SerialNumberVariableSettings DeleteSerializationVariableAndGetNextVariable(ObservableCollection<SerialNumberVariableSettings> serializationVariableList, SerialNumberVariableSettings selectedSerializationVariable)
@@ -464,7 +464,7 @@ namespace A
             try
             {
                 projectViewModel = editorPanels.ScanImageVM.ScanProjectVM;
-                return ZTJ.B(serializationVariableList, selectedSerializationVariable, projectViewModel);
+                return SerialVariableDialogHelper.RemoveVariable(serializationVariableList, selectedSerializationVariable, projectViewModel);
             }
             catch (Exception ex)
             {
@@ -826,7 +826,7 @@ namespace A
                         editorPanels.PropertyPage.SetShapeList(new List<IxtadorShape>());
                         Canvas.SelectLayer(layer);
                         editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
-                        editorPanels.LaserPropertiesVM.WE(layer);
+                        editorPanels.LaserPropertiesVM.SelectLayer(layer);
                         editorPanels.InvalidateCommands();
                         isHandlingCanvasEvent = false;
                     }
@@ -854,7 +854,7 @@ namespace A
                     {
                         Canvas.SelectShapes(new[] { shape });
                         editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
-                        editorPanels.LaserPropertiesVM.WE(new[] { shape });
+                        editorPanels.LaserPropertiesVM.SelectShapes(new[] { shape });
                         editorPanels.PropertyPage.SetShapeList(new List<IxtadorShape> { shape });
                         editorPanels.InvalidateCommands();
                     }
@@ -862,7 +862,7 @@ namespace A
                     {
                         Canvas.AddToSelectedShapes(shape);
                         editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
-                        editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                        editorPanels.LaserPropertiesVM.SelectShapes(Canvas.SelectedShapes);
                         editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                         editorPanels.InvalidateCommands();
                     }
@@ -894,7 +894,7 @@ namespace A
                         Canvas.AddToSelectedShapes(shapeList);
                     }
                     editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
-                    editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                    editorPanels.LaserPropertiesVM.SelectShapes(Canvas.SelectedShapes);
                     editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                     editorPanels.InvalidateCommands();
                     jumpPathOverlay.RequestRebuild();
@@ -922,7 +922,7 @@ namespace A
                     {
                         Canvas.RemoveFromSelectedShapes(shape);
                         editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
-                        editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                        editorPanels.LaserPropertiesVM.SelectShapes(Canvas.SelectedShapes);
                         editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                         editorPanels.InvalidateCommands();
                     }
@@ -952,7 +952,7 @@ namespace A
                     {
                         Canvas.RemoveFromSelectedShapes(shapeList);
                         editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
-                        editorPanels.LaserPropertiesVM.WE(Canvas.SelectedShapes);
+                        editorPanels.LaserPropertiesVM.SelectShapes(Canvas.SelectedShapes);
                         editorPanels.PropertyPage.SetShapeList(Canvas.SelectedShapes);
                         editorPanels.InvalidateCommands();
                     }

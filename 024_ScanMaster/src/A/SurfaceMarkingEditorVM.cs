@@ -311,7 +311,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 			SetToStore(() => CodeViewSelected, value);
 			if (value)
 			{
-				eze();
+				UpdateScriptText();
 			}
 			ScanProjectVM.TwoDScanProjectService.RefreshRibbon();
 		}
@@ -618,7 +618,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		return result;
 	}
 
-	public void eze()
+	public void UpdateScriptText()
 	{
 		ScriptEditorControlVM.Script = BuildScript();
 	}
@@ -1413,7 +1413,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		IxtadorRectangle bounds = null;
 		foreach (SurfaceMarkingImageVM item in SurfaceMarkingModelDataCollection)
 		{
-			IxtadorRectangle itemBounds = item.ezc();
+			IxtadorRectangle itemBounds = item.GetShapesBoundary();
 			if (itemBounds == null)
 			{
 				continue;
@@ -1455,7 +1455,7 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 	{
 		if (SelectedViewModel is SurfaceMarkingImageVM)
 		{
-			return (SelectedViewModel as SurfaceMarkingImageVM).ezc();
+			return (SelectedViewModel as SurfaceMarkingImageVM).GetShapesBoundary();
 		}
 		if (SelectedViewModel is SurfaceMarkingShapeVM)
 		{
@@ -1592,12 +1592,12 @@ internal sealed class SurfaceMarkingEditorVM : MarkingProcessVM, IDisposable, IL
 		return intellisenseDataBlock;
 	}
 
-	public void GF()
+	public void ShowDesignTab()
 	{
 		SelectedTab = 0;
 	}
 
-	public void HF()
+	public void ShowScriptTab()
 	{
 		SelectedTab = 1;
 	}

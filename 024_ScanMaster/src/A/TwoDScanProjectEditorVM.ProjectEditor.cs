@@ -1028,7 +1028,7 @@ namespace A
             {
                 if (ScriptEditorVMCollection != null)
                 {
-                    foreach (SPJ editor in ScriptEditorVMCollection)
+                    foreach (ScriptEditorVM editor in ScriptEditorVMCollection)
                     {
                         editor.UpdateScriptChunk();
                     }
@@ -1460,7 +1460,7 @@ namespace A
                 ScanImageVM imageVM = ActiveEditor as ScanImageVM;
                 if (imageVM != null)
                 {
-                    imageVM.LaserPropertiesVM.WE(imageVM.Canvas.SelectedShapes);
+                    imageVM.LaserPropertiesVM.SelectShapes(imageVM.Canvas.SelectedShapes);
                 }
             }
             catch (Exception ex)
@@ -1549,7 +1549,7 @@ namespace A
                     if (option == ProjectClosingOption.UnSpecified)
                     {
                         SaveConfirmVM saveConfirm = new SaveConfirmVM(ProjectName);
-                        System.Windows.Forms.DialogResult answer = saveConfirm.ewu();
+                        System.Windows.Forms.DialogResult answer = saveConfirm.ShowDialog();
                         option = answer == System.Windows.Forms.DialogResult.Yes ? ProjectClosingOption.SaveBeforeClosing : answer == System.Windows.Forms.DialogResult.No ? ProjectClosingOption.CloseWithOutSaving : ProjectClosingOption.Cancel;
                         if (saveConfirm.IsApplyDecisionToAll)
                         {
@@ -1654,7 +1654,7 @@ namespace A
                         break;
                     case "ExportCommand":
                         ScanImageVM imageVM = ActiveEditor as ScanImageVM;
-                        SPJ scriptVM = ActiveEditor as SPJ;
+                        ScriptEditorVM scriptVM = ActiveEditor as ScriptEditorVM;
                         if (imageVM != null)
                         {
                             imageVM.ExportCommand.Execute(null);
@@ -1690,7 +1690,7 @@ namespace A
                         return ScanMasterDesigner.License.FeatureManager.Allows(ScanMasterDesigner.License.FeatureMatrix.Marking.Standard.SaveScanProject) && ScanMasterDesigner.Framework.UsersAndGroups.UserManager.IsFeatureAllowed(ScanMasterDesigner.Framework.UsersAndGroups.RuleMatrix.ProjectManagementRule.SaveProject);
                     case "ExportCommand":
                         ScanImageVM imageVM = ActiveEditor as ScanImageVM;
-                        SPJ scriptVM = ActiveEditor as SPJ;
+                        ScriptEditorVM scriptVM = ActiveEditor as ScriptEditorVM;
                         return imageVM != null ? imageVM.CanExecuteExport : scriptVM != null && scriptVM.CanExecuteExport;
                     case "OpenCommand":
                     case "CloseCommand":
@@ -1766,7 +1766,7 @@ namespace A
         {
             try
             {
-                foreach (SPJ scriptEditor in ScriptEditorVMCollection)
+                foreach (ScriptEditorVM scriptEditor in ScriptEditorVMCollection)
                 {
                     if (scriptEditor.Name == chunkName)
                     {
@@ -1790,7 +1790,7 @@ namespace A
         {
             try
             {
-                foreach (SPJ scriptEditor in ScriptEditorVMCollection)
+                foreach (ScriptEditorVM scriptEditor in ScriptEditorVMCollection)
                 {
                     if (scriptEditor.Name == scriptName)
                     {

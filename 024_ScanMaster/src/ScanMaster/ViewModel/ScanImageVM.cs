@@ -185,7 +185,7 @@ namespace ScanMaster.ViewModel
             // the change.
             set
             {
-                ScanProjectVM.ScanProjectTreeVM.FF();
+                ScanProjectVM.ScanProjectTreeVM.ClearEditorSelection();
                 IsSelected = true;
                 ScanImage.IsStreamed = value;
                 RaisePropertyChanged(() => IsStreamed);
@@ -463,7 +463,7 @@ namespace ScanMaster.ViewModel
             {
                 m_canvasControl = new Ixtador.Forms.Canvas();
                 m_canvasControl.Dock = DockStyle.Fill;
-                m_canvasControl.SetCanvasOperationActionFactory(new TJJ(this, ScanProjectServices));
+                m_canvasControl.SetCanvasOperationActionFactory(new ScanImageOperationActionFactory(this, ScanProjectServices));
                 m_canvasControl.SetInsertingActionFactory(new CustomInsertingActionFactory(this, ScanProjectServices));
                 m_canvasControl.SetDialogFactory(new CustomCanvasDialogFactory(ScanProjectServices));
 
@@ -569,7 +569,7 @@ namespace ScanMaster.ViewModel
                     }
                 }
 
-                m_laserPropertiesVM.WE(e.Shapes);
+                m_laserPropertiesVM.SelectShapes(e.Shapes);
             }
             catch (Exception exc)
             {
@@ -610,7 +610,7 @@ namespace ScanMaster.ViewModel
                 {
                     // Selecting only this image first makes the project tree show which image is
                     // being exported.
-                    ScanProjectVM.ScanProjectTreeVM.FF();
+                    ScanProjectVM.ScanProjectTreeVM.ClearEditorSelection();
                     IsSelected = true;
                     saveFileDialog = new SaveFileDialog
                     {
