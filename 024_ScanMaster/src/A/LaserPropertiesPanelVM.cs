@@ -616,7 +616,7 @@ namespace A
                                     shapeLaserProperties.WobblePatternType = wobblePattern.WobblePatternType;
                                 }
                             }
-                            this.LF();
+                            this.RefreshValues();
                         }
                         else if (this.SelectedLayer != null)
                         {
@@ -626,7 +626,7 @@ namespace A
                                 layerLaserProperties.WobblePattern = (WobblePattern)wobblePattern.Clone();
                                 layerLaserProperties.WobblePatternType = wobblePattern.WobblePatternType;
                             }
-                            this.LF();
+                            this.RefreshValues();
                         }
                     }
                 }
@@ -670,7 +670,7 @@ namespace A
                                 }
                             }
                         }
-                        this.LF();
+                        this.RefreshValues();
                         this.UpdateWobbleLabels(wobblepattern2);
                     }
                 }
@@ -687,7 +687,7 @@ namespace A
                         if (wobblepattern3 != null)
                         {
                             layerLaserProperties.WobblePattern = (WobblePattern)wobblepattern3.Clone();
-                            this.LF();
+                            this.RefreshValues();
                             this.UpdateWobbleLabels(wobblepattern3);
                         }
                     }
@@ -1142,13 +1142,13 @@ namespace A
         private void OnAfterUndo(object sender, UndoRedoEventArgs e)
         {
             this.LaserPropertyBinderService.LaserSettingChanged();
-            this.LF();
+            this.RefreshValues();
         }
 
         private void OnAfterRedo(object sender, UndoRedoEventArgs e)
         {
             this.LaserPropertyBinderService.LaserSettingChanged();
-            this.LF();
+            this.RefreshValues();
         }
 
         /// <summary>
@@ -1183,7 +1183,7 @@ namespace A
                 this.LaserPropertyBinderService.LayerPropertyChanged(copyLayer, this.SelectedLayer);
             }
             this.LaserPropertyBinderService.LaserSettingChanged();
-            this.LF();
+            this.RefreshValues();
         }
 
         /// <summary>
@@ -1364,7 +1364,7 @@ namespace A
                 {
                     this.ApplyLaserProperties(laserProfile.LaserProperties);
                 }
-                this.LF();
+                this.RefreshValues();
             }
         }
 
@@ -1383,7 +1383,7 @@ namespace A
             LaserProperties laserPropertiesToSave = this.GetCurrentLaserProperties();
             this.LaserPropertyBinderService.SaveMaterialToLibraryEditor(laserPropertiesToSave);
             this.RaisePropertyChanged(() => this.MaterialLibraryFolderVM);
-            this.LF();
+            this.RefreshValues();
         }
 
         private void AssignFromMaterialLibrary()
@@ -1394,7 +1394,7 @@ namespace A
                 LaserVariable laserVariable = this.LaserPropertyBinderService.AddLaserVariable(laserProfile);
                 this.ApplyLaserVariable(laserVariable);
             }
-            this.LF();
+            this.RefreshValues();
         }
 
         /// <summary>
@@ -1428,7 +1428,7 @@ namespace A
                     {
                         LaserVariable laserVariable = this.LaserPropertyBinderService.AddLaserVariable(laserProfile);
                         this.ApplyLaserVariable(laserVariable);
-                        this.LF();
+                        this.RefreshValues();
                     }
                 }
                 else
@@ -1585,7 +1585,7 @@ namespace A
         /// <summary>
         /// Rebuilds every property row. The order of the calls is the display order within each
         /// group. Labels depending on units are read here, so a unit change needs this run again
-        /// (see MF).
+        /// (see RebuildRows).
         /// </summary>
         private void CreateLaserProperties()
         {
@@ -1802,13 +1802,13 @@ namespace A
         {
             if (shapes.Count<IxtadorShape>() == 0)
             {
-                this.IF();
+                this.DeselectAll();
             }
             else
             {
                 this.SelectedLayer = null;
                 this.SelectedShapes = shapes;
-                this.LF();
+                this.RefreshValues();
             }
         }
 
@@ -1816,14 +1816,14 @@ namespace A
         {
             this.SelectedShapes = null;
             this.SelectedLayer = layer;
-            this.LF();
+            this.RefreshValues();
         }
 
-        public void IF()
+        public void DeselectAll()
         {
             this.SelectedShapes = null;
             this.SelectedLayer = null;
-            this.LF();
+            this.RefreshValues();
         }
 
         /// <summary>
@@ -1885,7 +1885,7 @@ namespace A
             }
             // Reload so the panel shows the stored values after the edit, including values derived
             // by the setter.
-            this.LF();
+            this.RefreshValues();
         }
 
         /// <summary>
@@ -1992,7 +1992,7 @@ namespace A
         /// selected shape is folded into one aggregate, so fields that differ across shapes can
         /// show as mixed.
         /// </summary>
-        public void LF()
+        public void RefreshValues()
         {
             this.ResetPropertyValues();
             LaserPropertiesVM aggregate = new LaserPropertiesVM(this);
@@ -2049,16 +2049,16 @@ namespace A
         /// <summary>
         /// Rebuilds the rows, for example after the units change their labels.
         /// </summary>
-        internal void MF()
+        internal void RebuildRows()
         {
             this.CreateLaserProperties();
             this.RefreshAllProperties();
         }
 
-        public void NF()
+        public void ResetDefaults()
         {
             this.ResetPropertyDefaults();
-            this.LF();
+            this.RefreshValues();
         }
 
         public LaserSettings LaserSettings
@@ -2159,7 +2159,7 @@ namespace A
         {
             string variableName = (this.SelectedLaserVariable != null) ? ((this.SelectedLaserVariable.LaserProperties != null) ? this.SelectedLaserVariable.LaserProperties.VariableName : string.Empty) : string.Empty;
             this.LaserPropertyBinderService.UpdatePropertyPageUi(this.LaserPropertyBinderService.ShapeDocument.Units, this.GetCurrentLaserProperties(), variableName);
-            this.LF();
+            this.RefreshValues();
         }
 
         private void ExecuteCopyLaserProperties()

@@ -728,7 +728,7 @@ namespace A
                 // This runs after the token is returned and uses the document's new Units.
                 CanvasConfigurationUtility.UpdateCanvasOnscreenMaximumValue(this.Canvas, this.projectServices.ScanProject.ProjectSettings.XFactor, this.projectServices.ScanProject.ProjectSettings.YFactor, this.Canvas.Document.Units);
                 this.RaiseCursorPositionChanged();
-                this.editorPanels.LaserPropertiesVM.IF();
+                this.editorPanels.LaserPropertiesVM.DeselectAll();
             }
             catch (Exception ex)
             {

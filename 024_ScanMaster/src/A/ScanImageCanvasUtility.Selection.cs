@@ -1004,7 +1004,7 @@ namespace A
                     Canvas.SelectShapes(new IxtadorShape[0]);
                     editorPanels.PropertyPage.SetShapeList(new List<IxtadorShape>());
                     editorPanels.LaserPropertiesVM.CanShowLaserProperties = true;
-                    editorPanels.LaserPropertiesVM.IF();
+                    editorPanels.LaserPropertiesVM.DeselectAll();
                     editorPanels.Shape2DTreeVM.SelectScanImage();
                     jumpPathOverlay.RequestRebuild();
                     editorPanels.InvalidateCommands();

@@ -445,7 +445,7 @@ namespace ScanMaster.ViewModel
                 laserPropertiesModel.LaserPropertyChanged(Canvas.UndoRedoStack);
                 laserPropertiesModel.ScanImagePropertyChanged(ScanImage);
                 m_laserPropertiesVM = new LaserPropertiesVM(laserPropertiesModel);
-                m_laserPropertiesVM.NF();
+                m_laserPropertiesVM.ResetDefaults();
             }
             catch (Exception exc)
             {
@@ -1339,7 +1339,7 @@ namespace ScanMaster.ViewModel
                     m_scanImageCanvasUtilityClass.ChangeUnits(measurementScale, measurmentAlignScale, newUnit);
                 }
 
-                m_laserPropertiesVM.MF();
+                m_laserPropertiesVM.RebuildRows();
                 m_scanImageCanvasUtilityClass.SelectImage();
                 UnitType = newUnit.UnitType;
             }
@@ -1629,7 +1629,7 @@ namespace ScanMaster.ViewModel
                         }
                     }
                 }
-                m_laserPropertiesVM.LF();
+                m_laserPropertiesVM.RefreshValues();
             }
         }
         /// <summary>
