@@ -20,7 +20,7 @@ namespace A
                 {
                     return;
                 }
-                if (H.SelectedShapes.Count > 0)
+                if (CellCanvas.SelectedShapes.Count > 0)
                 {
                     rotateMenuItem.Tag = CanvasOperation.Rotate;
                     scaleMenuItem.Tag = CanvasOperation.Scale;

@@ -48,7 +48,7 @@ namespace A
 
         private Ixtador.Forms.Canvas canvas;
 
-        public Ixtador.Forms.Cad.ICanvas H
+        public Ixtador.Forms.Cad.ICanvas CellCanvas
         {
             get
             {
@@ -102,26 +102,26 @@ namespace A
             host = editorHost;
             InitializeComponent();
             // The document must exist before Units is set and before any handler that reads
-            // H.Document can fire.
-            H.Document = new ShapeDocument();
+            // CellCanvas.Document can fire.
+            CellCanvas.Document = new ShapeDocument();
             // The undo/redo stack belongs to the host and is shared with it, not owned by this
             // control. U() clears that shared stack.
-            H.UndoRedoStack = editorHost.TrayMarkingEditorUndoRedoStack;
-            H.Document.Units = project.ScanProject.ProjectSettings.DefaultUnit;
+            CellCanvas.UndoRedoStack = editorHost.TrayMarkingEditorUndoRedoStack;
+            CellCanvas.Document.Units = project.ScanProject.ProjectSettings.DefaultUnit;
             // The id returned here is kept for the life of the control and exposed through UndoRedoTargetId, so
             // recorded edits can be routed back to this target.
-            undoRedoTargetId = H.UndoRedoStack.RegisterTarget(this);
+            undoRedoTargetId = CellCanvas.UndoRedoStack.RegisterTarget(this);
             // This runs after InitializeComponent, so it overrides the AllowDeletion value the
             // designer code set.
             canvas.Environment.AllowDeletion = ROK.A(134206) != 0;
-            H.ShapesAdded += new EventHandler<ShapeEventArgs>(OnShapesAdded);
-            H.ShapesDeleted += new EventHandler<ShapeEventArgs>(OnShapesDeleted);
-            H.ShapesSelected += new EventHandler<ShapeEventArgs>(OnShapesSelected);
-            H.ShapePropertyChanged += new EventHandler<ShapeEventArgs>(OnShapePropertyChanged);
-            H.ContextMenuRequested += OnCanvasContextMenuRequested;
-            H.ViewportChanged += OnViewportChanged;
-            H.SetEditingActionFactory(new TrayCellEditingActionFactory(this));
-            H.SetDrawHandler(new TrayCellImageDrawHandler());
+            CellCanvas.ShapesAdded += new EventHandler<ShapeEventArgs>(OnShapesAdded);
+            CellCanvas.ShapesDeleted += new EventHandler<ShapeEventArgs>(OnShapesDeleted);
+            CellCanvas.ShapesSelected += new EventHandler<ShapeEventArgs>(OnShapesSelected);
+            CellCanvas.ShapePropertyChanged += new EventHandler<ShapeEventArgs>(OnShapePropertyChanged);
+            CellCanvas.ContextMenuRequested += OnCanvasContextMenuRequested;
+            CellCanvas.ViewportChanged += OnViewportChanged;
+            CellCanvas.SetEditingActionFactory(new TrayCellEditingActionFactory(this));
+            CellCanvas.SetDrawHandler(new TrayCellImageDrawHandler());
             Dock = (DockStyle)ROK.A(134210);
             rotateMenuItem = new ContextMenuItemInfo(string.Empty, MJJ.DynamicUIData_ScanImageEditor_MnuItemRotate, OnOperationMenuItemClick);
             scaleMenuItem = new ContextMenuItemInfo(string.Empty, MJJ.DynamicUIData_ScanImageEditor_MnuItemScale, OnOperationMenuItemClick);
@@ -143,7 +143,7 @@ namespace A
         {
             try
             {
-                H.SelectShapes(e.Shapes);
+                CellCanvas.SelectShapes(e.Shapes);
             }
             catch (Exception ex)
             {
@@ -156,7 +156,7 @@ namespace A
         {
             try
             {
-                H.SelectShapes(e.Shapes);
+                CellCanvas.SelectShapes(e.Shapes);
             }
             catch (Exception ex)
             {
@@ -175,12 +175,12 @@ namespace A
             int index = default(int);
             try
             {
-                H.SelectShapes(new List<IxtadorShape>());
+                CellCanvas.SelectShapes(new List<IxtadorShape>());
                 // Nothing is done unless the document has more layers than the configured count,
                 // so an empty document is left untouched.
-                if (H.Document.LayerList.Count > ROK.A(133510))
+                if (CellCanvas.Document.LayerList.Count > ROK.A(133510))
                 {
-                    layer = H.Document.LayerList[ROK.A(133514)];
+                    layer = CellCanvas.Document.LayerList[ROK.A(133514)];
                     index = ROK.A(133518);
                     // Each image shape is paired with the scan image at the position stored in the
                     // shape. Shapes that are not image shapes are skipped.
@@ -205,7 +205,7 @@ namespace A
                         index += ROK.A(133538);
                     }
                 }
-                H.UpdateDrawing();
+                CellCanvas.UpdateDrawing();
             }
             catch (Exception ex)
             {
@@ -218,7 +218,7 @@ namespace A
         {
             try
             {
-                H.UpdateDrawing();
+                CellCanvas.UpdateDrawing();
             }
             catch (Exception ex)
             {
@@ -231,9 +231,9 @@ namespace A
         {
             try
             {
-                H.TerminateCurrentActions();
-                H.UpdateDrawing();
-                H.SelectShapes(new List<IxtadorShape>());
+                CellCanvas.TerminateCurrentActions();
+                CellCanvas.UpdateDrawing();
+                CellCanvas.SelectShapes(new List<IxtadorShape>());
             }
             catch (Exception ex)
             {
@@ -263,20 +263,20 @@ namespace A
             int layerIndex = default(int);
             try
             {
-                if (H.SelectedShapes.Count > ROK.A(133542))
+                if (CellCanvas.SelectedShapes.Count > ROK.A(133542))
                 {
-                    layerIndex = H.Document.FindShapeIndex(H.SelectedShapes[ROK.A(133546)]).LayerIndex;
-                    H.CurrentLayer = H.Document.LayerList[layerIndex];
+                    layerIndex = CellCanvas.Document.FindShapeIndex(CellCanvas.SelectedShapes[ROK.A(133546)]).LayerIndex;
+                    CellCanvas.CurrentLayer = CellCanvas.Document.LayerList[layerIndex];
                 }
-                else if (H.CurrentLayer == null)
+                else if (CellCanvas.CurrentLayer == null)
                 {
                     // On an empty document a layer is created first, so the index lookup below
                     // cannot fail.
-                    if (H.Document.LayerList.Count == 0)
+                    if (CellCanvas.Document.LayerList.Count == 0)
                     {
-                        H.Document.LayerList.Add(new IxtadorLayer());
+                        CellCanvas.Document.LayerList.Add(new IxtadorLayer());
                     }
-                    H.CurrentLayer = H.Document.LayerList[ROK.A(133550)];
+                    CellCanvas.CurrentLayer = CellCanvas.Document.LayerList[ROK.A(133550)];
                 }
             }
             catch (Exception ex)
@@ -375,21 +375,21 @@ namespace A
                 {
                     if (UWJ.far((CanvasOperation)menuItem.Tag))
                     {
-                        H.StartOperation((CanvasOperation)menuItem.Tag);
+                        CellCanvas.StartOperation((CanvasOperation)menuItem.Tag);
                         return;
                     }
                 }
                 if ((int)(CanvasOperation)menuItem.Tag == ROK.A(133586))
                 {
-                    H.StartOperation((CanvasOperation)menuItem.Tag);
+                    CellCanvas.StartOperation((CanvasOperation)menuItem.Tag);
                 }
                 else if ((int)(CanvasOperation)menuItem.Tag == ROK.A(133590))
                 {
-                    H.StartOperation((CanvasOperation)menuItem.Tag);
+                    CellCanvas.StartOperation((CanvasOperation)menuItem.Tag);
                 }
                 else if ((int)(CanvasOperation)menuItem.Tag == ROK.A(133594))
                 {
-                    H.StartOperation((CanvasOperation)menuItem.Tag);
+                    CellCanvas.StartOperation((CanvasOperation)menuItem.Tag);
                 }
             }
             catch (Exception ex)
@@ -409,7 +409,7 @@ namespace A
             try
             {
                 boundary = new IxtadorRectangle();
-                if (ShapeUtil.Boundary(H.SelectedShapes, boundary))
+                if (ShapeUtil.Boundary(CellCanvas.SelectedShapes, boundary))
                 {
                     // On each axis the larger of |lower-left| and the upper-right value is used as
                     // the half-extent. For example, X from -30 to 20 gives max(30, 20) = 30, which
@@ -505,7 +505,7 @@ namespace A
             bool result = default(bool);
             try
             {
-                shapeEnumerator = H.SelectedShapes.GetEnumerator();
+                shapeEnumerator = CellCanvas.SelectedShapes.GetEnumerator();
                 try
                 {
                     while (shapeEnumerator.MoveNext())
@@ -924,8 +924,8 @@ namespace A
                 trayBounds = TrayMarkingHelper.GetBounds(trayMarking, projectContext);
                 // The current visible size in world units is the clipping rectangle times the zoom
                 // factor. Both dimensions use the same zoom.
-                float viewHeight = H.ClippingRectangle.Height * H.ZoomFactor;
-                float viewWidth = H.ClippingRectangle.Width * H.ZoomFactor;
+                float viewHeight = CellCanvas.ClippingRectangle.Height * CellCanvas.ZoomFactor;
+                float viewWidth = CellCanvas.ClippingRectangle.Width * CellCanvas.ZoomFactor;
                 height = trayBounds.Height * (float)ROK.esw(133794);
                 width = trayBounds.Width * (float)ROK.esw(133798);
                 centerX = (trayBounds.LowerLeftPoint.X + trayBounds.UpperRightPoint.X) / (float)ROK.esw(133802);
@@ -937,7 +937,7 @@ namespace A
                 // becomes 0.5. A zero tray width or height makes the float division infinite
                 // rather than throwing.
                 zoom = ((!(widthZoom <= heightZoom)) ? heightZoom : widthZoom);
-                H.UpdateViewport(centerX, centerY, zoom);
+                CellCanvas.UpdateViewport(centerX, centerY, zoom);
             }
             catch (Exception ex)
             {
@@ -983,10 +983,10 @@ namespace A
             {
                 // The canvas is redrawn only when the grid style actually differs, which avoids
                 // repaints on repeated notifications.
-                if (H.Environment.GridInfo.GridStyle != projectContext.TwoDScanProjectService.ProjectTypePreference.GridStyle)
+                if (CellCanvas.Environment.GridInfo.GridStyle != projectContext.TwoDScanProjectService.ProjectTypePreference.GridStyle)
                 {
-                    H.Environment.GridInfo.GridStyle = projectContext.TwoDScanProjectService.ProjectTypePreference.GridStyle;
-                    H.UpdateDrawing();
+                    CellCanvas.Environment.GridInfo.GridStyle = projectContext.TwoDScanProjectService.ProjectTypePreference.GridStyle;
+                    CellCanvas.UpdateDrawing();
                 }
             }
             catch (Exception ex)
@@ -1000,7 +1000,7 @@ namespace A
         {
             try
             {
-                CanvasConfigurationUtility.UpdateCanvasProperties(H);
+                CanvasConfigurationUtility.UpdateCanvasProperties(CellCanvas);
             }
             catch (Exception ex)
             {
@@ -1023,8 +1023,8 @@ namespace A
             {
                 // The document and the selection are cleared before rebuilding, so no selected
                 // shape can refer to a removed shape.
-                H.Document.ClearDocument();
-                H.SelectShapes(new List<IxtadorShape>());
+                CellCanvas.Document.ClearDocument();
+                CellCanvas.SelectShapes(new List<IxtadorShape>());
                 index = ROK.A(133810);
                 while (index < projectContext.ScanProject.ScanImageList.Count)
                 {
@@ -1049,7 +1049,7 @@ namespace A
                         }
                         // A fixed layer index is used, so a layer at that index must still exist
                         // after ClearDocument.
-                        H.Document.LayerList[ROK.A(133834)].ShapeList.Add(imageShape);
+                        CellCanvas.Document.LayerList[ROK.A(133834)].ShapeList.Add(imageShape);
                     }
                     index += ROK.A(133838);
                 }
@@ -1065,7 +1065,7 @@ namespace A
         {
             try
             {
-                H.AddCustomShape(customShape);
+                CellCanvas.AddCustomShape(customShape);
             }
             catch (Exception ex)
             {
@@ -1078,7 +1078,7 @@ namespace A
         {
             try
             {
-                H.TerminateCurrentActions();
+                CellCanvas.TerminateCurrentActions();
             }
             catch (Exception ex)
             {
@@ -1101,19 +1101,19 @@ namespace A
                 currentUnit = ((Ixtador.Forms.Cad.ICanvas)canvas).Document.Units;
                 // The conversion factor, from the document's current units to the new unit, is
                 // computed before the rebuild so that it reflects the old units.
-                conversion = Ixtador.Framework.Unit.ConvertToUnits(H.Document.Units, unit, ROK.esw(133842));
+                conversion = Ixtador.Framework.Unit.ConvertToUnits(CellCanvas.Document.Units, unit, ROK.esw(133842));
                 if (unit.UnitType != currentUnit.UnitType)
                 {
                     // The shapes are regenerated, the view origin and grid box are scaled by the
                     // same factor, and the grid limits are then reapplied for the new unit. Undo
                     // history is cleared last, because recorded edits are in the old units.
                     RebuildImageShapes(imageIds);
-                    originX = H.ViewOriginX * conversion;
-                    originY = H.ViewOriginY * conversion;
-                    H.Environment.GridInfo.GridBox.LowerLeftPoint.Scale(conversion);
-                    H.Environment.GridInfo.GridBox.UpperRightPoint.Scale(conversion);
-                    H.UpdateViewport(originX, originY, H.ZoomFactor);
-                    CanvasConfigurationUtility.UpdateGridBoxLimits(H, unit, xFactor, yFactor);
+                    originX = CellCanvas.ViewOriginX * conversion;
+                    originY = CellCanvas.ViewOriginY * conversion;
+                    CellCanvas.Environment.GridInfo.GridBox.LowerLeftPoint.Scale(conversion);
+                    CellCanvas.Environment.GridInfo.GridBox.UpperRightPoint.Scale(conversion);
+                    CellCanvas.UpdateViewport(originX, originY, CellCanvas.ZoomFactor);
+                    CanvasConfigurationUtility.UpdateGridBoxLimits(CellCanvas, unit, xFactor, yFactor);
                     ClearUndoRedoStack();
                 }
             }
@@ -1136,8 +1136,8 @@ namespace A
                 yFactor = projectContext.ScanProject.ProjectSettings.YFactor;
                 // ApplyGridSettings() forces the configured grid style and recomputes the grid box limits from the
                 // project settings.
-                H.Environment.GridInfo.GridStyle = (GridStyle)ROK.A(133846);
-                CanvasConfigurationUtility.UpdateGridBoxLimits(H, defaultUnit, xFactor, yFactor);
+                CellCanvas.Environment.GridInfo.GridStyle = (GridStyle)ROK.A(133846);
+                CanvasConfigurationUtility.UpdateGridBoxLimits(CellCanvas, defaultUnit, xFactor, yFactor);
             }
             catch (Exception ex)
             {
@@ -1150,7 +1150,7 @@ namespace A
         {
             try
             {
-                H.UndoRedoStack.ClearUndoRedoStack();
+                CellCanvas.UndoRedoStack.ClearUndoRedoStack();
             }
             catch (Exception ex)
             {
@@ -1172,37 +1172,37 @@ namespace A
                         // PopupLicense returns false, the command is dropped.
                         if ((int)command == ROK.A(133854) && ScanMasterDesigner.License.FeatureManager.PopupLicense(ScanMasterDesigner.License.FeatureMatrix.Marking.View.Pan))
                         {
-                            CanvasConfigurationUtility.ShowField(H, ROK.esw(133858), ROK.esw(133862));
+                            CanvasConfigurationUtility.ShowField(CellCanvas, ROK.esw(133858), ROK.esw(133862));
                         }
                         break;
                     case 4:
                         if (ScanMasterDesigner.License.FeatureManager.PopupLicense(ScanMasterDesigner.License.FeatureMatrix.Marking.View.Pan))
                         {
-                            H.Pan();
+                            CellCanvas.Pan();
                         }
                         break;
                     case 3:
                         if (ScanMasterDesigner.License.FeatureManager.PopupLicense(ScanMasterDesigner.License.FeatureMatrix.Marking.View.ZoomAll))
                         {
-                            H.ZoomAll();
+                            CellCanvas.ZoomAll();
                         }
                         break;
                     case 0:
                         if (ScanMasterDesigner.License.FeatureManager.PopupLicense(ScanMasterDesigner.License.FeatureMatrix.Marking.View.ZoomInOut))
                         {
-                            H.ZoomIn();
+                            CellCanvas.ZoomIn();
                         }
                         break;
                     case 1:
                         if (ScanMasterDesigner.License.FeatureManager.PopupLicense(ScanMasterDesigner.License.FeatureMatrix.Marking.View.ZoomInOut))
                         {
-                            H.ZoomOut();
+                            CellCanvas.ZoomOut();
                         }
                         break;
                     case 2:
                         if (ScanMasterDesigner.License.FeatureManager.PopupLicense(ScanMasterDesigner.License.FeatureMatrix.Marking.View.ZoomWindow))
                         {
-                            H.ZoomWindow();
+                            CellCanvas.ZoomWindow();
                         }
                         break;
                 }
@@ -1345,8 +1345,8 @@ namespace A
         {
             try
             {
-                H.Environment.GridInfo.GridStyle = gridStyle;
-                H.UpdateDrawing();
+                CellCanvas.Environment.GridInfo.GridStyle = gridStyle;
+                CellCanvas.UpdateDrawing();
             }
             catch (Exception ex)
             {
@@ -1359,7 +1359,7 @@ namespace A
         {
             try
             {
-                H.Pan();
+                CellCanvas.Pan();
             }
             catch (Exception ex)
             {
@@ -1372,7 +1372,7 @@ namespace A
         {
             try
             {
-                CanvasConfigurationUtility.ShowField(H, ROK.esw(133878), ROK.esw(133882));
+                CanvasConfigurationUtility.ShowField(CellCanvas, ROK.esw(133878), ROK.esw(133882));
             }
             catch (Exception ex)
             {
@@ -1396,13 +1396,13 @@ namespace A
             {
                 traySize = TrayExtensions.GetFirstCellSize(trayMarking.MarkingTray);
                 trayBounds = new IxtadorRectangle(new IxtadorPoint(-traySize.Width / (float)ROK.esw(133886), -traySize.Height / (float)ROK.esw(133890)), new IxtadorPoint(traySize.Width / (float)ROK.esw(133894), traySize.Height / (float)ROK.esw(133898)));
-                float viewHeight = H.ClippingRectangle.Height * H.ZoomFactor;
-                widthZoom = H.ClippingRectangle.Width * H.ZoomFactor / (trayBounds.Width * (float)ROK.esw(133902));
+                float viewHeight = CellCanvas.ClippingRectangle.Height * CellCanvas.ZoomFactor;
+                widthZoom = CellCanvas.ClippingRectangle.Width * CellCanvas.ZoomFactor / (trayBounds.Width * (float)ROK.esw(133902));
                 heightZoom = viewHeight / (trayBounds.Height * (float)ROK.esw(133906));
                 // As in FitTrayInView, the smaller of the two zooms is used so that the whole tray
                 // stays visible.
                 zoom = ((!(widthZoom <= heightZoom)) ? heightZoom : widthZoom);
-                H.UpdateViewport(trayBounds.Center.X, trayBounds.Center.Y, zoom);
+                CellCanvas.UpdateViewport(trayBounds.Center.X, trayBounds.Center.Y, zoom);
             }
             catch (Exception ex)
             {
@@ -1415,7 +1415,7 @@ namespace A
         {
             try
             {
-                H.ZoomIn();
+                CellCanvas.ZoomIn();
             }
             catch (Exception ex)
             {
@@ -1428,7 +1428,7 @@ namespace A
         {
             try
             {
-                H.ZoomOut();
+                CellCanvas.ZoomOut();
             }
             catch (Exception ex)
             {
@@ -1441,7 +1441,7 @@ namespace A
         {
             try
             {
-                H.ZoomWindow();
+                CellCanvas.ZoomWindow();
             }
             catch (Exception ex)
             {
@@ -1454,7 +1454,7 @@ namespace A
         {
             try
             {
-                ScanImageCanvasUtility.ZoomTo(value, H, projectContext);
+                ScanImageCanvasUtility.ZoomTo(value, CellCanvas, projectContext);
             }
             catch (Exception ex)
             {
@@ -1467,7 +1467,7 @@ namespace A
         {
             try
             {
-                ScanImageCanvasUtility.UpdateRibbonZoom(projectContext, H);
+                ScanImageCanvasUtility.UpdateRibbonZoom(projectContext, CellCanvas);
             }
             catch (Exception ex)
             {

@@ -200,7 +200,7 @@ namespace A
 
         public override Ixtador.Forms.Cad.ICanvas Canvas
         {
-            get { return trayCanvas == null ? null : ((ITrayCellEditorCanvasHost)trayCanvas).H; }
+            get { return trayCanvas == null ? null : ((ITrayCellEditorCanvasHost)trayCanvas).CellCanvas; }
         }
 
         /// <summary>
@@ -463,7 +463,7 @@ namespace A
                 RedrawRequired = true;
                 if (trayCanvas != null)
                 {
-                    ((ITrayCellEditorCanvasHost)trayCanvas).H.UpdateDrawing();
+                    ((ITrayCellEditorCanvasHost)trayCanvas).CellCanvas.UpdateDrawing();
                 }
                 if (trayLayoutCanvas != null)
                 {
