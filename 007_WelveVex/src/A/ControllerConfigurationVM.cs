@@ -586,7 +586,7 @@ using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
         /// Saves the edits into a fresh ControllerConfiguration. Fields that ApplyTo does not set
         /// keep that type's defaults, not the values of the loaded configuration.
         /// </summary>
-        internal override void A(String fileName)
+        internal override void SaveCopyToDisk(String fileName)
         {
             ControllerConfiguration regeneratedConfiguration = new ControllerConfiguration();
             this.ApplyTo(regeneratedConfiguration);
@@ -597,7 +597,7 @@ using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
         /// Saves the held configuration as it stands. Edits not yet applied with UpdateData are not
         /// included.
         /// </summary>
-        internal override void B(String fileName)
+        internal override void SaveToDisk(String fileName)
         {
             this.SaveConfiguration(fileName, this.configuration);
         }
@@ -606,7 +606,7 @@ using WelveVex.ScanDevice.EC1000.DevicePropertyPages.ViewModel;
         /// The copy shares the same configuration, editor services and pin list instance with this
         /// one. Applying either copy writes to the same configuration object.
         /// </summary>
-        internal override DeviceConfigurationVM C()
+        internal override DeviceConfigurationVM Clone()
         {
             ControllerConfigurationVM copy = new ControllerConfigurationVM(this.configuration, this.editorServices);
             copy.ActiveCorrectionFile1 = this.ActiveCorrectionFile1;

@@ -1753,7 +1753,7 @@ namespace A
         /// <param name="filePath">
         /// The file path.
         /// </param>
-        internal override void A(string filePath)
+        internal override void SaveCopyToDisk(string filePath)
         {
             // This writes the current view-model values into a new configuration object, so saving
             // here leaves the live device configuration untouched.
@@ -1773,7 +1773,7 @@ namespace A
         /// <param name="filePath">
         /// The file path.
         /// </param>
-        internal override void B(string filePath)
+        internal override void SaveToDisk(string filePath)
         {
             // This saves the live configuration exactly as it stands. Edits that have not yet been
             // pushed through UpdateData are not in the file.
@@ -1786,7 +1786,7 @@ namespace A
         /// <returns>
         /// Clone ServoConfiguration for the Xml data to lay on.
         /// </returns>
-        internal override DeviceConfigurationVM C()
+        internal override DeviceConfigurationVM Clone()
         {
             // The copy is built on the same ServoConfiguration instance as this one, not a
             // separate copy. Calling UpdateData on either object therefore writes into the same

@@ -577,7 +577,7 @@ namespace A
         /// Saves the current edits without touching the stored configuration: the fields go into a
         /// fresh QIJ, which is then serialised.
         /// </summary>
-        internal override void A(string path)
+        internal override void SaveCopyToDisk(string path)
         {
             // A fresh QIJ holds only what CopyTo writes; any of its members that CopyTo does not
             // set keep their defaults in the saved file.
@@ -589,7 +589,7 @@ namespace A
         /// Saves the stored configuration as it is, so edits made since the last UpdateData are
         /// left out.
         /// </summary>
-        internal override void B(string path)
+        internal override void SaveToDisk(string path)
         {
             Save(path, _configuration);
         }
@@ -597,7 +597,7 @@ namespace A
         /// Copy of the editor state that shares _configuration and _editorServices with this
         /// instance, so UpdateData on either one writes into the same object.
         /// </summary>
-        internal override DeviceConfigurationVM C()
+        internal override DeviceConfigurationVM Clone()
         {
             // Every editable field, including both home offsets, is copied by this initialiser.
             return new SyncMasterSettingsVM(_configuration, _editorServices)

@@ -223,7 +223,7 @@ namespace A
         /// Saves the current edits without applying them: CopyTo fills a new UserConfiguration, and
         /// the shared one is left unchanged.
         /// </summary>
-        internal override void A(string path)
+        internal override void SaveCopyToDisk(string path)
         {
             UserConfiguration configuration = new UserConfiguration();
             CopyTo(configuration);
@@ -232,7 +232,7 @@ namespace A
         /// <summary>
         /// Saves the stored configuration only, without any unapplied edits.
         /// </summary>
-        internal override void B(string path)
+        internal override void SaveToDisk(string path)
         {
             Save(path, _configuration);
         }
@@ -240,7 +240,7 @@ namespace A
         /// Every field is copied, but the copy shares _configuration, so UpdateData on either
         /// instance writes into the same object.
         /// </summary>
-        internal override DeviceConfigurationVM C()
+        internal override DeviceConfigurationVM Clone()
         {
             return new UserSettingsVM(_configuration)
             {
