@@ -268,7 +268,7 @@ public class Layer : IBinarySerializable
             for (num2 = 0; num2 < num; num2++)
             {
                 ShapeType shapeType = (ShapeType)reader.ReadInt32();
-                val = ShapeCreator.A(shapeType);
+                val = ShapeCreator.CreateShape(shapeType);
                 val.Deserialize(reader, deserializeVersion);
                 // Shapes are appended to the existing list, which is not cleared, so deserializing
                 // into a layer that already has shapes keeps them.

@@ -312,7 +312,7 @@ namespace WelveVex.Extension.Shapes
           text = ShapeUtil.A(reader);
           // ShapeCreator returns null while no ExtenderPropertyFactory is set, so that factory
           // must be assigned before reading shapes with custom properties.
-          extender = ShapeCreator.A(text);
+          extender = ShapeCreator.CreateExtender(text);
           extender.Deserialize(reader, deserializeVersion);
           this.CustomizedProperties.Add(text, extender);
         }

@@ -6,7 +6,7 @@ namespace WelveVex.Extension.Shapes
 {
   /// <summary>
   /// Process-wide factories shared by all deserialization. While either one is unset, the matching
-  /// A overload returns null instead of throwing.
+  /// Create method returns null instead of throwing.
   /// </summary>
   public static class ShapeCreator
   {
@@ -73,7 +73,7 @@ namespace WelveVex.Extension.Shapes
     /// Returns null for unknown or None types as well as when no factory is set, so callers must
     /// check the result.
     /// </summary>
-    internal static ShapeBase A(ShapeType shapeType)
+    internal static ShapeBase CreateShape(ShapeType shapeType)
     {
       try
       {
@@ -90,7 +90,7 @@ namespace WelveVex.Extension.Shapes
     /// Creates an empty extender for a stored property name. Its data is filled in afterwards by
     /// Deserialize.
     /// </summary>
-    internal static IExtender A(string propertyName)
+    internal static IExtender CreateExtender(string propertyName)
     {
       try
       {
