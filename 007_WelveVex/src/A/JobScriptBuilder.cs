@@ -17,7 +17,7 @@ namespace A {
 		/// script chunk. The position of each image in A is its script index, and the same index is
 		/// reused in every later per-image section, so A must not be reordered while this runs.
 		/// </summary>
-		public KRI A(IList<ScanningImage> A, IEnumerable<WelveVex.ScanDevice.Base.ScanningScriptChunk> B, DocumentTransformMatrix C, WelveVex.ScanDevice.Base.ScanningCompletionState D, WelveVex.ScanDevice.Base.ScanningStartingState E, IEnumerable<Lorderia.Hardware.ScanDevice.ScanInterface.EmbeddedFont> F, Dictionary<int, GRI> G, IEnumerable<LaserVariable> H, IEnumerable<WelveVex.ScanDevice.Base.SerialNumber> I, int J, string K, string L, bool M, float N, WelveVex.ScanDevice.Base.LaserParameters O) {
+		public KRI Create(IList<ScanningImage> A, IEnumerable<WelveVex.ScanDevice.Base.ScanningScriptChunk> B, DocumentTransformMatrix C, WelveVex.ScanDevice.Base.ScanningCompletionState D, WelveVex.ScanDevice.Base.ScanningStartingState E, IEnumerable<Lorderia.Hardware.ScanDevice.ScanInterface.EmbeddedFont> F, Dictionary<int, GRI> G, IEnumerable<LaserVariable> H, IEnumerable<WelveVex.ScanDevice.Base.SerialNumber> I, int J, string K, string L, bool M, float N, WelveVex.ScanDevice.Base.LaserParameters O) {
 			KRI result = new KRI();
 			result.A.A = this.bqj;
 			result.A.A = this.bqi;

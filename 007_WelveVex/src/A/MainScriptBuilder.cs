@@ -17,7 +17,7 @@ namespace A
         /// the chunks passed in. The script text is built in a single StringBuilder. Per-image
         /// marking calls are gathered in a second builder and spliced in near the end.
         /// </summary>
-        public UFJ A(IList<ScanningImage> images, IEnumerable<ScanningScriptChunk> scriptChunks, DocumentTransformMatrix transform, ScanningCompletionState
+        public UFJ Create(IList<ScanningImage> images, IEnumerable<ScanningScriptChunk> scriptChunks, DocumentTransformMatrix transform, ScanningCompletionState
             completionState, ScanningStartingState startingState, IEnumerable<EmbeddedFont> fonts, Dictionary<Int32, QFJ> objects, IEnumerable<LaserVariable> 
             laserVariables, IEnumerable<SerialNumber> serialNumbers, Int32 number, String label, String serialData, Boolean useUserData, Single lineSpacing, LaserParameters laserParameters)
         {

@@ -32,7 +32,7 @@ namespace A
         /// its chunk. A is read by index several times, so the image order fixes every generated
         /// index.
         /// </summary>
-        public WDJ A(
+        public WDJ Create(
           IList<ScanningImage> A,
           IEnumerable<ScanningScriptChunk> B,
           DocumentTransformMatrix C,
