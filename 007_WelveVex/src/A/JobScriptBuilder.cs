@@ -19,8 +19,8 @@ namespace A {
 		/// </summary>
 		public KRI Create(IList<ScanningImage> A, IEnumerable<WelveVex.ScanDevice.Base.ScanningScriptChunk> B, DocumentTransformMatrix C, WelveVex.ScanDevice.Base.ScanningCompletionState D, WelveVex.ScanDevice.Base.ScanningStartingState E, IEnumerable<Lorderia.Hardware.ScanDevice.ScanInterface.EmbeddedFont> F, Dictionary<int, GRI> G, IEnumerable<LaserVariable> H, IEnumerable<WelveVex.ScanDevice.Base.SerialNumber> I, int J, string K, string L, bool M, float N, WelveVex.ScanDevice.Base.LaserParameters O) {
 			KRI result = new KRI();
-			result.A.A = this.bqj;
-			result.A.A = this.bqi;
+			result.A.A = this.distanceUnitType;
+			result.A.A = this.previewInfo;
 			result.A.A = E;
 			result.A.A = D;
 			result.A.A = J;
