@@ -12,7 +12,7 @@ namespace A
     {
         /// <summary>
         /// Shared configuration object that InitializeVM reads from and UpdateData writes to;
-        /// copies made by C share this same instance.
+        /// copies made by Clone share this same instance.
         /// </summary>
         private QIJ _configuration;
         private IDevicePropertyPageEditorServices _editorServices;
@@ -566,7 +566,7 @@ namespace A
             RollOverSizeInMB = _configuration.A.A;
         }
         /// <summary>
-        /// Writes the edited fields back into the shared configuration, which XmlData and B then
+        /// Writes the edited fields back into the shared configuration, which XmlData and SaveToDisk then
         /// reflect.
         /// </summary>
         public override void UpdateData()

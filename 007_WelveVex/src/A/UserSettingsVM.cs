@@ -11,7 +11,7 @@ namespace A
     {
         /// <summary>
         /// Shared configuration that InitializeVM reads from and UpdateData writes to; copies made
-        /// by C share this instance.
+        /// by Clone share this instance.
         /// </summary>
         private UserConfiguration _configuration;
         private float _xOffset;
@@ -197,7 +197,7 @@ namespace A
         }
         /// <summary>
         /// Replaces all fields with the stored values, so unapplied edits are lost. Keep the field
-        /// list in step with CopyTo and C.
+        /// list in step with CopyTo and Clone.
         /// </summary>
         public override void InitializeVM()
         {
