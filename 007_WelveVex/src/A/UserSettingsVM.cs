@@ -11,7 +11,7 @@ namespace A
     {
         /// <summary>
         /// Shared configuration that InitializeVM reads from and UpdateData writes to; copies made
-        /// by C share this instance.
+        /// by Clone share this instance.
         /// </summary>
         private UserConfiguration _configuration;
         private float _xOffset;
@@ -197,7 +197,7 @@ namespace A
         }
         /// <summary>
         /// Replaces all fields with the stored values, so unapplied edits are lost. Keep the field
-        /// list in step with CopyTo and C.
+        /// list in step with CopyTo and Clone.
         /// </summary>
         public override void InitializeVM()
         {
@@ -223,7 +223,7 @@ namespace A
         /// Saves the current edits without applying them: CopyTo fills a new UserConfiguration, and
         /// the shared one is left unchanged.
         /// </summary>
-        internal override void A(string path)
+        internal override void SaveCopyToDisk(string path)
         {
             UserConfiguration configuration = new UserConfiguration();
             CopyTo(configuration);
@@ -232,7 +232,7 @@ namespace A
         /// <summary>
         /// Saves the stored configuration only, without any unapplied edits.
         /// </summary>
-        internal override void B(string path)
+        internal override void SaveToDisk(string path)
         {
             Save(path, _configuration);
         }
@@ -240,7 +240,7 @@ namespace A
         /// Every field is copied, but the copy shares _configuration, so UpdateData on either
         /// instance writes into the same object.
         /// </summary>
-        internal override DeviceConfigurationVM C()
+        internal override DeviceConfigurationVM Clone()
         {
             return new UserSettingsVM(_configuration)
             {
