@@ -73,12 +73,12 @@ internal unsafe partial class Module1
     internal static void DestroyCharacter(RenbetixSMAPICpp.RenbetixCharacter* e)
     {
         // A zero slot, left by a failed allocation, is skipped, so destroying an empty wrapper
-        // does nothing. The middle is torn down by fdl before its 8 bytes are freed, and that
+        // does nothing. The middle is torn down by ReleaseCharacterMiddle before its 8 bytes are freed, and that
         // order must hold.
         RenbetixSMAPICpp.RenbetixCharacterMiddle* middle = (RenbetixSMAPICpp.RenbetixCharacterMiddle*)(*(long*)e);
         if (middle != null)
         {
-            fdl(middle);
+            ReleaseCharacterMiddle(middle);
             delete(middle, 8);
         }
     }
@@ -292,12 +292,12 @@ internal unsafe partial class Module1
     }
     internal static void DestroyDeviceStatusSnapshot(RenbetixSMAPICpp.RenbetixDeviceStatusSnapshot* e)
     {
-        // The order matches DestroyCharacter: fft runs on the middle first, then its 8 bytes are
+        // The order matches DestroyCharacter: ReleaseDeviceStatusSnapshotMiddle runs on the middle first, then its 8 bytes are
         // freed. A zero slot is skipped.
         RenbetixSMAPICpp.RenbetixDeviceStatusSnapshotMiddle* middle = (RenbetixSMAPICpp.RenbetixDeviceStatusSnapshotMiddle*)(*(long*)e);
         if (middle != null)
         {
-            fft(middle);
+            ReleaseDeviceStatusSnapshotMiddle(middle);
             delete(middle, 8);
         }
     }
@@ -384,7 +384,7 @@ internal unsafe partial class Module1
         return e;
     }
     /// <summary>
-    /// This adopts an existing middle and allocates nothing. DestroyDrillPulse on e will run feb on
+    /// This adopts an existing middle and allocates nothing. DestroyDrillPulse on e will run ReleaseDrillPulseMiddle on
     /// it and delete it, so the caller must not free it separately. A null middle leaves e empty,
     /// and destroying it then does nothing.
     /// </summary>
@@ -395,12 +395,12 @@ internal unsafe partial class Module1
     }
     internal static void DestroyDrillPulse(RenbetixSMAPICpp.RenbetixDrillPulse* e)
     {
-        // The same order applies here. feb runs first, then delete frees 8 bytes, matching the
+        // The same order applies here. ReleaseDrillPulseMiddle runs first, then delete frees 8 bytes, matching the
         // @new(8) in the constructors.
         RenbetixSMAPICpp.RenbetixDrillPulseMiddle* middle = (RenbetixSMAPICpp.RenbetixDrillPulseMiddle*)(*(long*)e);
         if (middle != null)
         {
-            feb(middle);
+            ReleaseDrillPulseMiddle(middle);
             delete(middle, 8);
         }
     }

@@ -350,15 +350,15 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// A wrapper whose middle is null is left alone. ffa runs on the middle before its 8-byte block
-    /// is deleted; reversing the two would pass freed memory to ffa.
+    /// A wrapper whose middle is null is left alone. ReleaseGroupShapeMiddle runs on the middle before its 8-byte block
+    /// is deleted; reversing the two would pass freed memory to ReleaseGroupShapeMiddle.
     /// </summary>
     internal static unsafe void DestroyRenbetixGroupShape(RenbetixGroupShape* ptr_)
     {
         RenbetixGroupShapeMiddle* middle = *(RenbetixGroupShapeMiddle**)ptr_;
         if (middle != null)
         {
-            ffa(middle);
+            ReleaseGroupShapeMiddle(middle);
             delete(middle, 8ul);
         }
     }
@@ -561,14 +561,14 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// A null middle is skipped. ffq must run before the 8-byte block is deleted.
+    /// A null middle is skipped. ReleaseMMToActuatorSpaceTransformMiddle must run before the 8-byte block is deleted.
     /// </summary>
     internal static unsafe void DestroyRenbetixMMToActuatorSpaceTransform(RenbetixMMToActuatorSpaceTransform* ptr_)
     {
         RenbetixMMToActuatorSpaceTransformMiddle* middle = *(RenbetixMMToActuatorSpaceTransformMiddle**)ptr_;
         if (middle != null)
         {
-            ffq(middle);
+            ReleaseMMToActuatorSpaceTransformMiddle(middle);
             delete(middle, 8ul);
         }
     }
@@ -952,14 +952,14 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// A null middle is skipped. ffr must run before the 8-byte block is deleted.
+    /// A null middle is skipped. ReleaseHeadParametersMiddle must run before the 8-byte block is deleted.
     /// </summary>
     internal static unsafe void DestroyRenbetixHeadParameters(RenbetixHeadParameters* ptr_)
     {
         RenbetixHeadParametersMiddle* middle = *(RenbetixHeadParametersMiddle**)ptr_;
         if (middle != null)
         {
-            ffr(middle);
+            ReleaseHeadParametersMiddle(middle);
             delete(middle, 8ul);
         }
     }

@@ -8,89 +8,89 @@ using RenbetixSMAPICpp;
 
 internal unsafe partial class Module1 {
     /// <summary>
-    /// Each method from here to fft reinterprets the pointer as the matching msclr type and passes
+    /// Each method from here to ReleaseDeviceStatusSnapshotMiddle reinterprets the pointer as the matching msclr type and passes
     /// it on. The cast changes no bits, so both types must describe the same memory. The pointer is
     /// forwarded unchecked, so null is forwarded too.
     /// </summary>
-    internal static unsafe void fdd(RenbetixSMAPICpp.WelveVexModel2DMiddle* e) { fis((msclr.gx*)e); }
-    internal static unsafe void fde(RenbetixSMAPICpp.WelveVexOperationMiddle* e) { fit((msclr.gy*)e); }
-    internal static unsafe void fdf(RenbetixSMAPICpp.RenbetixLaserToolMapModeMiddle* e) { fiu((msclr.gl*)e); }
-    internal static unsafe void fdg(RenbetixSMAPICpp.WelveVexSurfaceMarkingMiddle* e) { fii((msclr.jr*)e); }
-    internal static unsafe void fdi(RenbetixSMAPICpp.WelveVexScanDeviceMiddle* e) { fih((msclr.fk*)e); }
-    internal static unsafe void fdj(RenbetixSMAPICpp.RenbetixScanDocumentMiddle* e) { fig((msclr.fj*)e); }
-    internal static unsafe void fdl(RenbetixSMAPICpp.RenbetixCharacterMiddle* e) { fif((msclr.bn*)e); }
-    internal static unsafe void fdm(RenbetixSMAPICpp.RenbetixTextShapeMiddle* e) { fie((msclr.jz*)e); }
-    internal static unsafe void fdn(RenbetixSMAPICpp.RenbetixArcTextShapeMiddle* e) { fid((msclr.bm*)e); }
-    internal static unsafe void fdo(RenbetixSMAPICpp.RenbetixArcShapeMiddle* e) { fic((msclr.u*)e); }
-    internal static unsafe void fdp(RenbetixSMAPICpp.RenbetixWritePortShapeMiddle* e) { fia((msclr.ki*)e); }
-    internal static unsafe void fdq(RenbetixSMAPICpp.RenbetixDelayShapeMiddle* e) { fib((msclr.jl*)e); }
-    internal static unsafe void fdr(RenbetixSMAPICpp.RenbetixWaitForIOShapeMiddle* e) { fhz((msclr.kh*)e); }
-    internal static unsafe void fds(RenbetixSMAPICpp.RenbetixCircleShapeMiddle* e) { fhy((msclr.cc*)e); }
-    internal static unsafe void fdt(RenbetixSMAPICpp.RenbetixPolylineShapeMiddle* e) { fhx((msclr.hr*)e); }
-    internal static unsafe void fdu(RenbetixSMAPICpp.RenbetixDataMatrixBarcodeShapeMiddle* e) { fhw((msclr.ck*)e); }
+    internal static unsafe void ReleaseModel2DMiddle(RenbetixSMAPICpp.WelveVexModel2DMiddle* e) { fis((msclr.gx*)e); }
+    internal static unsafe void ReleaseOperationMiddle(RenbetixSMAPICpp.WelveVexOperationMiddle* e) { fit((msclr.gy*)e); }
+    internal static unsafe void ReleaseLaserToolMapModeMiddle(RenbetixSMAPICpp.RenbetixLaserToolMapModeMiddle* e) { fiu((msclr.gl*)e); }
+    internal static unsafe void ReleaseSurfaceMarkingMiddle(RenbetixSMAPICpp.WelveVexSurfaceMarkingMiddle* e) { fii((msclr.jr*)e); }
+    internal static unsafe void ReleaseScanDeviceMiddle(RenbetixSMAPICpp.WelveVexScanDeviceMiddle* e) { fih((msclr.fk*)e); }
+    internal static unsafe void ReleaseScanDocumentMiddle(RenbetixSMAPICpp.RenbetixScanDocumentMiddle* e) { fig((msclr.fj*)e); }
+    internal static unsafe void ReleaseCharacterMiddle(RenbetixSMAPICpp.RenbetixCharacterMiddle* e) { fif((msclr.bn*)e); }
+    internal static unsafe void ReleaseTextShapeMiddle(RenbetixSMAPICpp.RenbetixTextShapeMiddle* e) { fie((msclr.jz*)e); }
+    internal static unsafe void ReleaseArcTextShapeMiddle(RenbetixSMAPICpp.RenbetixArcTextShapeMiddle* e) { fid((msclr.bm*)e); }
+    internal static unsafe void ReleaseArcShapeMiddle(RenbetixSMAPICpp.RenbetixArcShapeMiddle* e) { fic((msclr.u*)e); }
+    internal static unsafe void ReleaseWritePortShapeMiddle(RenbetixSMAPICpp.RenbetixWritePortShapeMiddle* e) { fia((msclr.ki*)e); }
+    internal static unsafe void ReleaseDelayShapeMiddle(RenbetixSMAPICpp.RenbetixDelayShapeMiddle* e) { fib((msclr.jl*)e); }
+    internal static unsafe void ReleaseWaitForIOShapeMiddle(RenbetixSMAPICpp.RenbetixWaitForIOShapeMiddle* e) { fhz((msclr.kh*)e); }
+    internal static unsafe void ReleaseCircleShapeMiddle(RenbetixSMAPICpp.RenbetixCircleShapeMiddle* e) { fhy((msclr.cc*)e); }
+    internal static unsafe void ReleasePolylineShapeMiddle(RenbetixSMAPICpp.RenbetixPolylineShapeMiddle* e) { fhx((msclr.hr*)e); }
+    internal static unsafe void ReleaseDataMatrixBarcodeShapeMiddle(RenbetixSMAPICpp.RenbetixDataMatrixBarcodeShapeMiddle* e) { fhw((msclr.ck*)e); }
     /// <summary>
-    /// The pairing follows the types, not the name order. fdv goes to fhu and fdw goes to fhv.
+    /// The pairing follows the types, not the name order. ReleaseBarcodeHumanReadableDataMiddle goes to fhu and ReleaseLinearBarcodeShapeMiddle goes to fhv.
     /// Match the types when adding or moving entries.
     /// </summary>
-    internal static unsafe void fdv(RenbetixSMAPICpp.RenbetixBarcodeHumanReadableDataMiddle* e) { fhu((msclr.bt*)e); }
-    internal static unsafe void fdw(RenbetixSMAPICpp.RenbetixLinearBarcodeShapeMiddle* e) { fhv((msclr.gp*)e); }
-    internal static unsafe void fdx(RenbetixSMAPICpp.RenbetixMacroPdfBarcodeShapeMiddle* e) { fht((msclr.gt*)e); }
-    internal static unsafe void fdy(RenbetixSMAPICpp.RenbetixMicroQRCodeBarcodeShapeMiddle* e) { fhr((msclr.gv*)e); }
-    internal static unsafe void fdz(RenbetixSMAPICpp.RenbetixPdfBarcodeShapeMiddle* e) { fhs((msclr.hu*)e); }
-    internal static unsafe void fea(RenbetixSMAPICpp.RenbetixQRCodeBarcodeShapeMiddle* e) { fhq((msclr.ic*)e); }
-    internal static unsafe void feb(RenbetixSMAPICpp.RenbetixDrillPulseMiddle* e) { fhp((msclr.cx*)e); }
-    internal static unsafe void fec(RenbetixSMAPICpp.RenbetixDrillShapeMiddle* e) { fho((msclr.dd*)e); }
-    internal static unsafe void fed(RenbetixSMAPICpp.RenbetixPointAndShootDrillShapePatternMiddle* e) { fhn((msclr.dc*)e); }
-    internal static unsafe void fee(RenbetixSMAPICpp.RenbetixJumpAndFireDrillShapePatternMiddle* e) { fhm((msclr.db*)e); }
-    internal static unsafe void fef(RenbetixSMAPICpp.RenbetixJumpAndDrillShapePatternMiddle* e) { fhl((msclr.da*)e); }
+    internal static unsafe void ReleaseBarcodeHumanReadableDataMiddle(RenbetixSMAPICpp.RenbetixBarcodeHumanReadableDataMiddle* e) { fhu((msclr.bt*)e); }
+    internal static unsafe void ReleaseLinearBarcodeShapeMiddle(RenbetixSMAPICpp.RenbetixLinearBarcodeShapeMiddle* e) { fhv((msclr.gp*)e); }
+    internal static unsafe void ReleaseMacroPdfBarcodeShapeMiddle(RenbetixSMAPICpp.RenbetixMacroPdfBarcodeShapeMiddle* e) { fht((msclr.gt*)e); }
+    internal static unsafe void ReleaseMicroQRCodeBarcodeShapeMiddle(RenbetixSMAPICpp.RenbetixMicroQRCodeBarcodeShapeMiddle* e) { fhr((msclr.gv*)e); }
+    internal static unsafe void ReleasePdfBarcodeShapeMiddle(RenbetixSMAPICpp.RenbetixPdfBarcodeShapeMiddle* e) { fhs((msclr.hu*)e); }
+    internal static unsafe void ReleaseQRCodeBarcodeShapeMiddle(RenbetixSMAPICpp.RenbetixQRCodeBarcodeShapeMiddle* e) { fhq((msclr.ic*)e); }
+    internal static unsafe void ReleaseDrillPulseMiddle(RenbetixSMAPICpp.RenbetixDrillPulseMiddle* e) { fhp((msclr.cx*)e); }
+    internal static unsafe void ReleaseDrillShapeMiddle(RenbetixSMAPICpp.RenbetixDrillShapeMiddle* e) { fho((msclr.dd*)e); }
+    internal static unsafe void ReleasePointAndShootDrillShapePatternMiddle(RenbetixSMAPICpp.RenbetixPointAndShootDrillShapePatternMiddle* e) { fhn((msclr.dc*)e); }
+    internal static unsafe void ReleaseJumpAndFireDrillShapePatternMiddle(RenbetixSMAPICpp.RenbetixJumpAndFireDrillShapePatternMiddle* e) { fhm((msclr.db*)e); }
+    internal static unsafe void ReleaseJumpAndDrillShapePatternMiddle(RenbetixSMAPICpp.RenbetixJumpAndDrillShapePatternMiddle* e) { fhl((msclr.da*)e); }
     /// <summary>
-    /// feg goes to fhj and feh goes to fhk, again out of name order. Keep each pointer type with
+    /// ReleaseSpiralDrillShapePatternMiddle goes to fhj and ReleaseCircleDrillShapePatternMiddle goes to fhk, again out of name order. Keep each pointer type with
     /// its own routine.
     /// </summary>
-    internal static unsafe void feg(RenbetixSMAPICpp.RenbetixSpiralDrillShapePatternMiddle* e) { fhj((msclr.cz*)e); }
-    internal static unsafe void feh(RenbetixSMAPICpp.RenbetixCircleDrillShapePatternMiddle* e) { fhk((msclr.bz*)e); }
-    internal static unsafe void fei(RenbetixSMAPICpp.RenbetixLaserParametersMiddle* e) { fhi((msclr.bx*)e); }
-    internal static unsafe void fej(RenbetixSMAPICpp.RenbetixLaserProfileSettingsMiddle* e) { fhh((msclr.gj*)e); }
-    internal static unsafe void fek(RenbetixSMAPICpp.RenbetixEllipseShapeMiddle* e) { fhg((msclr.dn*)e); }
-    internal static unsafe void fel(RenbetixSMAPICpp.RenbetixEllipticalArcShapeMiddle* e) { fhf((msclr.dq*)e); }
-    internal static unsafe void fem(RenbetixSMAPICpp.RenbetixHatchShapeMiddle* e) { fhe((msclr.gb*)e); }
-    internal static unsafe void fen(RenbetixSMAPICpp.RenbetixRasterImageShapeMiddle* e) { fhd((msclr.hq*)e); }
-    internal static unsafe void feo(RenbetixSMAPICpp.RenbetixSpiralShapeMiddle* e) { fhc((msclr.es*)e); }
-    internal static unsafe void fep(RenbetixSMAPICpp.RenbetixDegree3BezierShapeMiddle* e) { fhb((msclr.cq*)e); }
-    internal static unsafe void feq(RenbetixSMAPICpp.RenbetixDynamicArcTextShapeMiddle* e) { fha((msclr.dj*)e); }
-    internal static unsafe void fer(RenbetixSMAPICpp.RenbetixDynamicTextShapeMiddle* e) { fgz((msclr.dl*)e); }
-    internal static unsafe void fes(RenbetixSMAPICpp.RenbetixTransformMatrix2DMiddle* e) { fgy((msclr.ja*)e); }
-    internal static unsafe void fet(RenbetixSMAPICpp.RenbetixSystemMatrixMiddle* e) { fgx((msclr.bl*)e); }
-    internal static unsafe void feu(RenbetixSMAPICpp.RenbetixScanningCompletionStateMiddle* e) { fgw((msclr.iz*)e); }
-    internal static unsafe void fev(RenbetixSMAPICpp.RenbetixScanningStartingStateMiddle* e) { fgv((msclr.iy*)e); }
-    internal static unsafe void few(RenbetixSMAPICpp.RenbetixIScannableMiddle* e) { fgu((msclr.ea*)e); }
-    internal static unsafe void fex(RenbetixSMAPICpp.RenbetixFileDocumentMiddle* e) { fgt((msclr.dw*)e); }
-    internal static unsafe void fey(RenbetixSMAPICpp.RenbetixFileReaderMiddle* e) { fgs((msclr.el*)e); }
-    internal static unsafe void fez(RenbetixSMAPICpp.RenbetixUnicodeRangeMiddle* e) { fgr((msclr.kd*)e); }
-    internal static unsafe void ffa(RenbetixSMAPICpp.RenbetixGroupShapeMiddle* e) { fgq((msclr.er*)e); }
-    internal static unsafe void ffb(RenbetixSMAPICpp.RenbetixNickMarkingMiddle* e) { fgp((msclr.hj*)e); }
-    internal static unsafe void ffc(RenbetixSMAPICpp.RenbetixLineShapeMiddle* e) { fgo((msclr.gr*)e); }
-    internal static unsafe void ffd(RenbetixSMAPICpp.RenbetixDashLineShapeMiddle* e) { fgn((msclr.kl*)e); }
-    internal static unsafe void ffe(RenbetixSMAPICpp.RenbetixDotShapeMiddle* e) { fgm((msclr.cv*)e); }
+    internal static unsafe void ReleaseSpiralDrillShapePatternMiddle(RenbetixSMAPICpp.RenbetixSpiralDrillShapePatternMiddle* e) { fhj((msclr.cz*)e); }
+    internal static unsafe void ReleaseCircleDrillShapePatternMiddle(RenbetixSMAPICpp.RenbetixCircleDrillShapePatternMiddle* e) { fhk((msclr.bz*)e); }
+    internal static unsafe void ReleaseLaserParametersMiddle(RenbetixSMAPICpp.RenbetixLaserParametersMiddle* e) { fhi((msclr.bx*)e); }
+    internal static unsafe void ReleaseLaserProfileSettingsMiddle(RenbetixSMAPICpp.RenbetixLaserProfileSettingsMiddle* e) { fhh((msclr.gj*)e); }
+    internal static unsafe void ReleaseEllipseShapeMiddle(RenbetixSMAPICpp.RenbetixEllipseShapeMiddle* e) { fhg((msclr.dn*)e); }
+    internal static unsafe void ReleaseEllipticalArcShapeMiddle(RenbetixSMAPICpp.RenbetixEllipticalArcShapeMiddle* e) { fhf((msclr.dq*)e); }
+    internal static unsafe void ReleaseHatchShapeMiddle(RenbetixSMAPICpp.RenbetixHatchShapeMiddle* e) { fhe((msclr.gb*)e); }
+    internal static unsafe void ReleaseRasterImageShapeMiddle(RenbetixSMAPICpp.RenbetixRasterImageShapeMiddle* e) { fhd((msclr.hq*)e); }
+    internal static unsafe void ReleaseSpiralShapeMiddle(RenbetixSMAPICpp.RenbetixSpiralShapeMiddle* e) { fhc((msclr.es*)e); }
+    internal static unsafe void ReleaseDegree3BezierShapeMiddle(RenbetixSMAPICpp.RenbetixDegree3BezierShapeMiddle* e) { fhb((msclr.cq*)e); }
+    internal static unsafe void ReleaseDynamicArcTextShapeMiddle(RenbetixSMAPICpp.RenbetixDynamicArcTextShapeMiddle* e) { fha((msclr.dj*)e); }
+    internal static unsafe void ReleaseDynamicTextShapeMiddle(RenbetixSMAPICpp.RenbetixDynamicTextShapeMiddle* e) { fgz((msclr.dl*)e); }
+    internal static unsafe void ReleaseTransformMatrix2DMiddle(RenbetixSMAPICpp.RenbetixTransformMatrix2DMiddle* e) { fgy((msclr.ja*)e); }
+    internal static unsafe void ReleaseSystemMatrixMiddle(RenbetixSMAPICpp.RenbetixSystemMatrixMiddle* e) { fgx((msclr.bl*)e); }
+    internal static unsafe void ReleaseScanningCompletionStateMiddle(RenbetixSMAPICpp.RenbetixScanningCompletionStateMiddle* e) { fgw((msclr.iz*)e); }
+    internal static unsafe void ReleaseScanningStartingStateMiddle(RenbetixSMAPICpp.RenbetixScanningStartingStateMiddle* e) { fgv((msclr.iy*)e); }
+    internal static unsafe void ReleaseIScannableMiddle(RenbetixSMAPICpp.RenbetixIScannableMiddle* e) { fgu((msclr.ea*)e); }
+    internal static unsafe void ReleaseFileDocumentMiddle(RenbetixSMAPICpp.RenbetixFileDocumentMiddle* e) { fgt((msclr.dw*)e); }
+    internal static unsafe void ReleaseFileReaderMiddle(RenbetixSMAPICpp.RenbetixFileReaderMiddle* e) { fgs((msclr.el*)e); }
+    internal static unsafe void ReleaseUnicodeRangeMiddle(RenbetixSMAPICpp.RenbetixUnicodeRangeMiddle* e) { fgr((msclr.kd*)e); }
+    internal static unsafe void ReleaseGroupShapeMiddle(RenbetixSMAPICpp.RenbetixGroupShapeMiddle* e) { fgq((msclr.er*)e); }
+    internal static unsafe void ReleaseNickMarkingMiddle(RenbetixSMAPICpp.RenbetixNickMarkingMiddle* e) { fgp((msclr.hj*)e); }
+    internal static unsafe void ReleaseLineShapeMiddle(RenbetixSMAPICpp.RenbetixLineShapeMiddle* e) { fgo((msclr.gr*)e); }
+    internal static unsafe void ReleaseDashLineShapeMiddle(RenbetixSMAPICpp.RenbetixDashLineShapeMiddle* e) { fgn((msclr.kl*)e); }
+    internal static unsafe void ReleaseDotShapeMiddle(RenbetixSMAPICpp.RenbetixDotShapeMiddle* e) { fgm((msclr.cv*)e); }
     /// <summary>
-    /// Here too the targets are out of name order. fff goes to fgf, ffg goes to fge, and ffh goes
+    /// Here too the targets are out of name order. ReleaseTimeSerialItemMiddle goes to fgf, ReleaseUserSerialItemMiddle goes to fge, and ReleaseTextSerialItemMiddle goes
     /// to fgg.
     /// </summary>
-    internal static unsafe void fff(RenbetixSMAPICpp.RenbetixTimeSerialItemMiddle* e) { fgf((msclr.kb*)e); }
-    internal static unsafe void ffg(RenbetixSMAPICpp.RenbetixUserSerialItemMiddle* e) { fge((msclr.kf*)e); }
-    internal static unsafe void ffh(RenbetixSMAPICpp.RenbetixTextSerialItemMiddle* e) { fgg((msclr.jx*)e); }
-    internal static unsafe void ffi(RenbetixSMAPICpp.RenbetixNumberSerialItemMiddle* e) { fgh((msclr.hl*)e); }
-    internal static unsafe void ffj(RenbetixSMAPICpp.RenbetixNewLineSerialItemMiddle* e) { fgj((msclr.hh*)e); }
-    internal static unsafe void ffk(RenbetixSMAPICpp.RenbetixDateSerialItemMiddle* e) { fgk((msclr.cm*)e); }
-    internal static unsafe void ffl(RenbetixSMAPICpp.RenbetixSerialItemMiddle* e) { fgl((msclr.cn*)e); }
-    internal static unsafe void ffm(RenbetixSMAPICpp.RenbetixResetNumberAtMiddle* e) { fgi((msclr.hm*)e); }
-    internal static unsafe void ffn(RenbetixSMAPICpp.RenbetixSerialNumberExMiddle* e) { fgd((msclr.jn*)e); }
-    internal static unsafe void ffo(RenbetixSMAPICpp.RenbetixSerialNumberMiddle* e) { fgc((msclr.ix*)e); }
-    internal static unsafe void ffp(RenbetixSMAPICpp.RenbetixDeviceConfigurationDataMiddle* e) { fgb((msclr.fi*)e); }
-    internal static unsafe void ffq(RenbetixSMAPICpp.RenbetixMMToActuatorSpaceTransformMiddle* e) { ffy((msclr.ff*)e); }
-    internal static unsafe void ffr(RenbetixSMAPICpp.RenbetixHeadParametersMiddle* e) { ffz((msclr.fg*)e); }
-    internal static unsafe void ffs(RenbetixSMAPICpp.RenbetixPolygonScanningHeadConfigurationDataMiddle* e) { fga((msclr.fh*)e); }
-    internal static unsafe void fft(RenbetixSMAPICpp.RenbetixDeviceStatusSnapshotMiddle* e) { ffx((msclr.ct*)e); }
+    internal static unsafe void ReleaseTimeSerialItemMiddle(RenbetixSMAPICpp.RenbetixTimeSerialItemMiddle* e) { fgf((msclr.kb*)e); }
+    internal static unsafe void ReleaseUserSerialItemMiddle(RenbetixSMAPICpp.RenbetixUserSerialItemMiddle* e) { fge((msclr.kf*)e); }
+    internal static unsafe void ReleaseTextSerialItemMiddle(RenbetixSMAPICpp.RenbetixTextSerialItemMiddle* e) { fgg((msclr.jx*)e); }
+    internal static unsafe void ReleaseNumberSerialItemMiddle(RenbetixSMAPICpp.RenbetixNumberSerialItemMiddle* e) { fgh((msclr.hl*)e); }
+    internal static unsafe void ReleaseNewLineSerialItemMiddle(RenbetixSMAPICpp.RenbetixNewLineSerialItemMiddle* e) { fgj((msclr.hh*)e); }
+    internal static unsafe void ReleaseDateSerialItemMiddle(RenbetixSMAPICpp.RenbetixDateSerialItemMiddle* e) { fgk((msclr.cm*)e); }
+    internal static unsafe void ReleaseSerialItemMiddle(RenbetixSMAPICpp.RenbetixSerialItemMiddle* e) { fgl((msclr.cn*)e); }
+    internal static unsafe void ReleaseResetNumberAtMiddle(RenbetixSMAPICpp.RenbetixResetNumberAtMiddle* e) { fgi((msclr.hm*)e); }
+    internal static unsafe void ReleaseSerialNumberExMiddle(RenbetixSMAPICpp.RenbetixSerialNumberExMiddle* e) { fgd((msclr.jn*)e); }
+    internal static unsafe void ReleaseSerialNumberMiddle(RenbetixSMAPICpp.RenbetixSerialNumberMiddle* e) { fgc((msclr.ix*)e); }
+    internal static unsafe void ReleaseDeviceConfigurationDataMiddle(RenbetixSMAPICpp.RenbetixDeviceConfigurationDataMiddle* e) { fgb((msclr.fi*)e); }
+    internal static unsafe void ReleaseMMToActuatorSpaceTransformMiddle(RenbetixSMAPICpp.RenbetixMMToActuatorSpaceTransformMiddle* e) { ffy((msclr.ff*)e); }
+    internal static unsafe void ReleaseHeadParametersMiddle(RenbetixSMAPICpp.RenbetixHeadParametersMiddle* e) { ffz((msclr.fg*)e); }
+    internal static unsafe void ReleasePolygonScanningHeadConfigurationDataMiddle(RenbetixSMAPICpp.RenbetixPolygonScanningHeadConfigurationDataMiddle* e) { fga((msclr.fh*)e); }
+    internal static unsafe void ReleaseDeviceStatusSnapshotMiddle(RenbetixSMAPICpp.RenbetixDeviceStatusSnapshotMiddle* e) { ffx((msclr.ct*)e); }
     /// <summary>
     /// There is no cast here. The std.kn pointer reaches fjh as it is.
     /// </summary>

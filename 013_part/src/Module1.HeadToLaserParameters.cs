@@ -532,11 +532,11 @@ internal partial class Module1 {
     }
     internal static unsafe void DestroyScannable(RenbetixSMAPICpp.RenbetixIScannable* scannable)
     {
-        // A null middle is skipped; otherwise few runs before the 8-byte block is deleted.
+        // A null middle is skipped; otherwise ReleaseIScannableMiddle runs before the 8-byte block is deleted.
         RenbetixSMAPICpp.RenbetixIScannableMiddle* ptr = (RenbetixSMAPICpp.RenbetixIScannableMiddle*)*(long*)scannable;
         if (ptr != null)
         {
-            few(ptr);
+            ReleaseIScannableMiddle(ptr);
             delete((void*)ptr, (ulong)8);
         }
     }
@@ -818,11 +818,11 @@ internal partial class Module1 {
     internal static unsafe void DestroyLaserParameters(RenbetixSMAPICpp.RenbetixLaserParameters* laser)
     {
         // The middle comes from the wrapper's first 8 bytes, and a null middle is skipped.
-        // Otherwise fei runs before the 8-byte block is freed.
+        // Otherwise ReleaseLaserParametersMiddle runs before the 8-byte block is freed.
         RenbetixSMAPICpp.RenbetixLaserParametersMiddle* ptr = (RenbetixSMAPICpp.RenbetixLaserParametersMiddle*)*(long*)laser;
         if (ptr != null)
         {
-            fei(ptr);
+            ReleaseLaserParametersMiddle(ptr);
             delete((void*)ptr, (ulong)8);
         }
     }

@@ -179,7 +179,7 @@ internal partial class Module1
         RenbetixLaserProfileSettingsMiddle* _pin = (RenbetixLaserProfileSettingsMiddle*)*(long*)laserProfileSettings;
         if (_pin != null)
         {
-            fej(_pin);
+            ReleaseLaserProfileSettingsMiddle(_pin);
             delete(_pin, 8uL);
         }
     }
@@ -303,7 +303,7 @@ internal partial class Module1
         RenbetixLaserToolMapModeMiddle* _pin = (RenbetixLaserToolMapModeMiddle*)*(long*)laserToolMapping;
         if (_pin != null)
         {
-            fdf(_pin);
+            ReleaseLaserToolMapModeMiddle(_pin);
             delete(_pin, 8uL);
         }
     }
@@ -888,7 +888,7 @@ internal partial class Module1
         RenbetixNickMarkingMiddle* _pin = (RenbetixNickMarkingMiddle*)*(long*)nickMarking;
         if (_pin != null)
         {
-            ffb(_pin);
+            ReleaseNickMarkingMiddle(_pin);
             delete(_pin, 8uL);
         }
     }

@@ -293,7 +293,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Acts as the destructor. It runs ffm before freeing the 8 bytes, and a null middle pointer is
+	/// Acts as the destructor. It runs ReleaseResetNumberAtMiddle before freeing the 8 bytes, and a null middle pointer is
 	/// skipped.
 	/// </summary>
 	internal unsafe static void DestroyResetNumberAt(RenbetixResetNumberAt* e)
@@ -301,7 +301,7 @@ internal partial class Module1
 		RenbetixResetNumberAtMiddle* ptr = *(RenbetixResetNumberAtMiddle**)e;
 		if (ptr != null)
 		{
-			ffm(ptr);
+			ReleaseResetNumberAtMiddle(ptr);
 			delete(ptr, 8uL);
 		}
 	}
@@ -599,14 +599,14 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Acts as the destructor. feu runs before the 8 bytes are freed, and a null middle is skipped.
+	/// Acts as the destructor. ReleaseScanningCompletionStateMiddle runs before the 8 bytes are freed, and a null middle is skipped.
 	/// </summary>
 	internal unsafe static void DestroyScanningCompletionState(RenbetixScanningCompletionState* e)
 	{
 		RenbetixScanningCompletionStateMiddle* ptr = *(RenbetixScanningCompletionStateMiddle**)e;
 		if (ptr != null)
 		{
-			feu(ptr);
+			ReleaseScanningCompletionStateMiddle(ptr);
 			delete(ptr, 8uL);
 		}
 	}
@@ -688,14 +688,14 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Acts as the destructor. fev runs before the 8 bytes are freed, and a null middle is skipped.
+	/// Acts as the destructor. ReleaseScanningStartingStateMiddle runs before the 8 bytes are freed, and a null middle is skipped.
 	/// </summary>
 	internal unsafe static void DestroyScanningStartingState(RenbetixScanningStartingState* e)
 	{
 		RenbetixScanningStartingStateMiddle* ptr = *(RenbetixScanningStartingStateMiddle**)e;
 		if (ptr != null)
 		{
-			fev(ptr);
+			ReleaseScanningStartingStateMiddle(ptr);
 			delete(ptr, 8uL);
 		}
 	}
@@ -832,7 +832,7 @@ internal partial class Module1
 		RenbetixSerialNumberMiddle* ptr = *(RenbetixSerialNumberMiddle**)e;
 		if (ptr != null)
 		{
-			ffo(ptr);
+			ReleaseSerialNumberMiddle(ptr);
 			delete(ptr, 8uL);
 		}
 	}
@@ -925,7 +925,7 @@ internal partial class Module1
 		RenbetixSerialNumberExMiddle* ptr = *(RenbetixSerialNumberExMiddle**)e;
 		if (ptr != null)
 		{
-			ffn(ptr);
+			ReleaseSerialNumberExMiddle(ptr);
 			delete(ptr, 8uL);
 		}
 	}

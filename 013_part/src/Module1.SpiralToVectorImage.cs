@@ -232,12 +232,12 @@ internal partial class Module1
 
 	internal static unsafe void DestroySystemMatrix(RenbetixSystemMatrix* e)
 	{
-		// fet releases the Middle's own contents before its 8 bytes are freed. A null Middle is
+		// ReleaseSystemMatrixMiddle releases the Middle's own contents before its 8 bytes are freed. A null Middle is
 		// skipped.
 		RenbetixSystemMatrixMiddle* ptr = *(RenbetixSystemMatrixMiddle**)e;
 		if (ptr != null)
 		{
-			fet(ptr);
+			ReleaseSystemMatrixMiddle(ptr);
 			delete(ptr, 8uL);
 		}
 	}
@@ -462,7 +462,7 @@ internal partial class Module1
 		RenbetixTransformMatrix2DMiddle* ptr = *(RenbetixTransformMatrix2DMiddle**)e;
 		if (ptr != null)
 		{
-			fes(ptr);
+			ReleaseTransformMatrix2DMiddle(ptr);
 			delete(ptr, 8uL);
 		}
 	}
@@ -563,7 +563,7 @@ internal partial class Module1
 		RenbetixUnicodeRangeMiddle* ptr = *(RenbetixUnicodeRangeMiddle**)e;
 		if (ptr != null)
 		{
-			fez(ptr);
+			ReleaseUnicodeRangeMiddle(ptr);
 			delete(ptr, 8uL);
 		}
 	}

@@ -561,7 +561,7 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// A null middle pointer is skipped, so destroying a wrapper whose construction stored null is
-    /// harmless. fdv runs before delete so the middle object's handle is released while its memory
+    /// harmless. ReleaseBarcodeHumanReadableDataMiddle runs before delete so the middle object's handle is released while its memory
     /// is still valid.
     /// </summary>
     internal static void DestroyHumanReadableData(RenbetixBarcodeHumanReadableData* e)
@@ -569,7 +569,7 @@ internal unsafe partial class Module1
         RenbetixBarcodeHumanReadableDataMiddle* middle = *(RenbetixBarcodeHumanReadableDataMiddle**)e;
         if (middle != null)
         {
-            fdv(middle);
+            ReleaseBarcodeHumanReadableDataMiddle(middle);
             delete(middle, 8ul);
         }
     }
