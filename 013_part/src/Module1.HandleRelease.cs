@@ -106,163 +106,163 @@ internal unsafe partial class Module1 {
     /// slot holds a value from GCHandle.ToIntPtr that has not been freed yet.
     /// </summary>
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fji(cu* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeDeviceStatusSnapshotMiddleHandle(cu* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     /// <summary>
     /// The slot is set to 0 only after Free returns. If Free throws, the value stays in place. If
     /// the slot is already 0, GCHandle.FromIntPtr throws InvalidOperationException, so a second
     /// call on the same slot fails instead of freeing a handle that may have been reused.
     /// </summary>
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjj(fp* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeMMToActuatorSpaceTransformMiddleHandle(fp* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     /// <summary>
     /// The slot is read and written as a 64-bit long. In a 32-bit process, new IntPtr(long) throws
     /// OverflowException for values outside the int range, and the write still covers 8 bytes.
     /// </summary>
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjk(fq* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeHeadParametersMiddleHandle(fq* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     /// <summary>
-    /// This follows the same pattern as fji, differing only in the pointer type. Every method from
-    /// fji to flq repeats it, so any change to the free-then-clear order has to be made in all of
+    /// This follows the same pattern as FreeDeviceStatusSnapshotMiddleHandle, differing only in the pointer type. Every method from
+    /// FreeDeviceStatusSnapshotMiddleHandle to FreeCharacterMiddleHandle repeats it, so any change to the free-then-clear order has to be made in all of
     /// them.
     /// </summary>
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjl(fr* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreePolygonScanningHeadConfigurationDataMiddleHandle(fr* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     /// <summary>
     /// Free must come before clearing. Clearing first would lose the only copy of the handle value
     /// and leave the object rooted for the life of the process.
     /// </summary>
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjm(fs* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeDeviceConfigurationDataMiddleHandle(fs* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     /// <summary>
     /// Nothing here checks the handle type or target. Any value that FromIntPtr accepts is freed,
     /// whatever object it refers to.
     /// </summary>
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjn(je* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeSerialNumberMiddleHandle(je* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     /// <summary>
     /// The struct's other bytes are not touched. Only the first 8 bytes are read and set to 0.
     /// </summary>
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjo(jo* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeSerialNumberExMiddleHandle(jo* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjp(kg* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeUserSerialItemMiddleHandle(kg* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     /// <summary>
     /// These methods are marked DebuggerStepThrough, so a debugger steps over them. To break inside
     /// one, set a breakpoint in its body.
     /// </summary>
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjq(kc* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeTimeSerialItemMiddleHandle(kc* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjr(jy* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeTextSerialItemMiddleHandle(jy* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjs(hn* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeNumberSerialItemMiddleHandle(hn* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjt(ho* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeResetNumberAtMiddleHandle(ho* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fju(hi* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeNewLineSerialItemMiddleHandle(hi* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjv(co* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeDateSerialItemMiddleHandle(co* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjw(cp* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeSerialItemMiddleHandle(cp* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjx(cw* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeDotShapeMiddleHandle(cw* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjy(km* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeDashLineShapeMiddleHandle(km* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fjz(gs* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeLineShapeMiddleHandle(gs* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fka(hk* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeNickMarkingMiddleHandle(hk* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkb(et* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeGroupShapeMiddleHandle(et* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkc(ke* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeUnicodeRangeMiddleHandle(ke* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkd(eo* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeFileReaderMiddleHandle(eo* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fke(ed* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeFileDocumentMiddleHandle(ed* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkf(ee* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeIScannableMiddleHandle(ee* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkg(jf* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeScanningStartingStateMiddleHandle(jf* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkh(jg* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeScanningCompletionStateMiddleHandle(jg* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fki(bo* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeSystemMatrixMiddleHandle(bo* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkj(jh* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeTransformMatrix2DMiddleHandle(jh* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkk(dm* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeDynamicTextShapeMiddleHandle(dm* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkl(dk* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeDynamicArcTextShapeMiddleHandle(dk* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkm(cr* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeDegree3BezierShapeMiddleHandle(cr* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkn(eu* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeSpiralShapeMiddleHandle(eu* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     /// <summary>
     /// Two objects sharing one handle value must not both be released here. After the first
     /// release, the second one still holds the old value, which may already belong to a new handle.
     /// </summary>
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fko(hs* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeRasterImageShapeMiddleHandle(hs* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkp(gc* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeHatchShapeMiddleHandle(gc* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkq(dr* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeEllipticalArcShapeMiddleHandle(dr* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkr(dp* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeEllipseShapeMiddleHandle(dp* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fks(gk* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeLaserProfileSettingsMiddleHandle(gk* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkt(ca* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeLaserParametersMiddleHandle(ca* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fku(de* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeSpiralDrillShapePatternMiddleHandle(de* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkv(cb* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeCircleDrillShapePatternMiddleHandle(cb* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkw(df* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeJumpAndDrillShapePatternMiddleHandle(df* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkx(dg* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeJumpAndFireDrillShapePatternMiddleHandle(dg* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fky(dh* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreePointAndShootDrillShapePatternMiddleHandle(dh* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fkz(di* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeDrillShapeMiddleHandle(di* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fla(cy* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeDrillPulseMiddleHandle(cy* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void flb(ie* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeQRCodeBarcodeShapeMiddleHandle(ie* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void flc(gw* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeMicroQRCodeBarcodeShapeMiddleHandle(gw* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fld(hv* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreePdfBarcodeShapeMiddleHandle(hv* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fle(gu* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeMacroPdfBarcodeShapeMiddleHandle(gu* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void flf(bu* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeBarcodeHumanReadableDataMiddleHandle(bu* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void flg(gq* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeLinearBarcodeShapeMiddleHandle(gq* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void flh(cl* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeDataMatrixBarcodeShapeMiddleHandle(cl* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fli(ht* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreePolylineShapeMiddleHandle(ht* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void flj(cd* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeCircleShapeMiddleHandle(cd* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void flk(kj* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeWaitForIOShapeMiddleHandle(kj* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fll(kk* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeWritePortShapeMiddleHandle(kk* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void flm(jm* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeDelayShapeMiddleHandle(jm* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fln(ae* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeArcShapeMiddleHandle(ae* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void flo(bp* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeArcTextShapeMiddleHandle(bp* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void flp(ka* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeTextShapeMiddleHandle(ka* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
     /// <summary>
     /// This is the last method in the run. Any new wrapper that stores a handle in its first 8
     /// bytes can follow the same pattern. A wrapper that stores it at a different offset needs its
     /// own reading and clearing code.
     /// </summary>
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void flq(bq* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
+    internal static unsafe void FreeCharacterMiddleHandle(bq* e) { GCHandle.FromIntPtr(new IntPtr(*(long*)e)).Free(); *(long*)e = 0L; }
 }
