@@ -501,7 +501,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static WelveVex.ScanDevice.VectorImage enn(ji* e)
+	internal unsafe static WelveVex.ScanDevice.VectorImage GetVectorImage(ji* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -541,9 +541,9 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void ReplaceVectorImage(msclr.jb* e, WelveVex.ScanDevice.VectorImage _new_ptr)
 	{
-		if (enn((ji*)e) != _new_ptr)
+		if (GetVectorImage((ji*)e) != _new_ptr)
 		{
-			enn((ji*)e);
+			GetVectorImage((ji*)e);
 			AssignVectorImage((ji*)e, _new_ptr);
 		}
 	}

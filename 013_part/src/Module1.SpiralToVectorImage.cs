@@ -687,67 +687,67 @@ internal partial class Module1
 	{
 		// Every setter here reaches the image through the Middle stored in e. Each call changes
 		// the single image that wrapper holds.
-		enn(*(RenbetixVectorImageMiddle**)e).SetJumpSpeed(speed);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetJumpSpeed(speed);
 	}
 
 	internal static unsafe void SetMarkSpeed(RenbetixVectorImage* e, float speed)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetMarkSpeed(speed);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetMarkSpeed(speed);
 	}
 
 	internal static unsafe void SetMarkDelay(RenbetixVectorImage* e, int time)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetMarkDelay(time);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetMarkDelay(time);
 	}
 
 	internal static unsafe void SetRepeatCount(RenbetixVectorImage* e, int count)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetRepeatCount(count);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetRepeatCount(count);
 	}
 
 	internal static unsafe void SetChannelOneDutyCycle(RenbetixVectorImage* e, float dutyCycle)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetChannelOneDutyCycle(dutyCycle);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetChannelOneDutyCycle(dutyCycle);
 	}
 
 	internal static unsafe void SetChannelTwoDutyCycle(RenbetixVectorImage* e, float dutyCycle)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetChannelTwoDutyCycle(dutyCycle);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetChannelTwoDutyCycle(dutyCycle);
 	}
 
 	internal static unsafe void SetJumpDelay(RenbetixVectorImage* e, int time)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetJumpDelay(time);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetJumpDelay(time);
 	}
 
 	internal static unsafe void SetLaserOffDelay(RenbetixVectorImage* e, int time)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetLaserOffDelay(time);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetLaserOffDelay(time);
 	}
 
 	internal static unsafe void SetLaserOnDelay(RenbetixVectorImage* e, int time)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetLaserOnDelay(time);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetLaserOnDelay(time);
 	}
 
 	internal static unsafe void SetLaserPowerPercentage(RenbetixVectorImage* e, float laserPowerPercentage)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetLaserPowerPercentage(laserPowerPercentage);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetLaserPowerPercentage(laserPowerPercentage);
 	}
 
 	internal static unsafe void SetModulationFrequency(RenbetixVectorImage* e, float frequency)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetModulationFrequency(frequency);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetModulationFrequency(frequency);
 	}
 
 	internal static unsafe void SetPolyDelay(RenbetixVectorImage* e, int time)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetPolyDelay(time);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetPolyDelay(time);
 	}
 
 	internal static unsafe float GetEstimatedCycleTime(RenbetixVectorImage* e)
 	{
-		float estimatedCycleTime = enn(*(RenbetixVectorImageMiddle**)e).GetEstimatedCycleTime();
+		float estimatedCycleTime = GetVectorImage(*(RenbetixVectorImageMiddle**)e).GetEstimatedCycleTime();
 		return estimatedCycleTime;
 	}
 
@@ -756,32 +756,32 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void SetVariablePolyDelayEnabled(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool variablePolyDelayEnabled)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).VariablePolyDelayEnabled = variablePolyDelayEnabled;
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).VariablePolyDelayEnabled = variablePolyDelayEnabled;
 	}
 
 	internal static unsafe void SetIsStreamed(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool isStreamed)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).IsStreamed = isStreamed;
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).IsStreamed = isStreamed;
 	}
 
 	internal static unsafe void SetPulseWaveform(RenbetixVectorImage* e, int pulseWaveform)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetPulseWaveform(pulseWaveform);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetPulseWaveform(pulseWaveform);
 	}
 
 	internal static unsafe void SetVelocityCompensationMode(RenbetixVectorImage* e, ScanDeviceEnums.VelocityCompensationMode velocityCompensationMode, float limit, float aggressiveness)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetVelocityCompensationMode(velocityCompensationMode, limit, aggressiveness);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetVelocityCompensationMode(velocityCompensationMode, limit, aggressiveness);
 	}
 
 	internal static unsafe void SetMaxRadialError(RenbetixVectorImage* e, float maxRadialError)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetMaxRadialError(maxRadialError);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetMaxRadialError(maxRadialError);
 	}
 
 	internal static unsafe void SetBreakAngle(RenbetixVectorImage* e, float breakAngle)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetBreakAngle(breakAngle);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetBreakAngle(breakAngle);
 	}
 
 	internal static unsafe void SetLaserPropertyVariable(RenbetixVectorImage* e, sbyte* laserPropertyVariable)
@@ -789,58 +789,58 @@ internal partial class Module1
 		// new string(sbyte*) reads bytes up to the first zero and decodes them with the system
 		// default ANSI code page. A null pointer yields an empty string.
 		string laserPropertyVariable2 = new string(laserPropertyVariable);
-		enn(*(RenbetixVectorImageMiddle**)e).SetLaserPropertyVariable(laserPropertyVariable2);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetLaserPropertyVariable(laserPropertyVariable2);
 	}
 
 	internal static unsafe void SetPipelineDelay(RenbetixVectorImage* e, int pipelineDelay)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SetPipelineDelay(pipelineDelay);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SetPipelineDelay(pipelineDelay);
 	}
 
 	internal static unsafe void EnableWobble(RenbetixVectorImage* e, float wobbleOverlapPercentage, float wobbleThickness)
 	{
 		// Wobble is switched on with both values in one call; DisableWobble switches it off again.
-		enn(*(RenbetixVectorImageMiddle**)e).EnableWobble(wobbleOverlapPercentage, wobbleThickness);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).EnableWobble(wobbleOverlapPercentage, wobbleThickness);
 	}
 
 	internal static unsafe void DisableWobble(RenbetixVectorImage* e)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).DisableWobble();
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).DisableWobble();
 	}
 
 	internal static unsafe ScanDeviceEnums.DistanceUnit GetDistanceUnit(RenbetixVectorImage* e)
 	{
-		return enn(*(RenbetixVectorImageMiddle**)e).DistanceUnit;
+		return GetVectorImage(*(RenbetixVectorImageMiddle**)e).DistanceUnit;
 	}
 
 	internal static unsafe void AddDot(RenbetixVectorImage* e, float x, float y, float z, int durationOfStay)
 	{
-		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddDot(x, y, z, durationOfStay);
+		((VectorBase)GetVectorImage(*(RenbetixVectorImageMiddle**)e)).AddDot(x, y, z, durationOfStay);
 	}
 
 	internal static unsafe void AddLine(RenbetixVectorImage* e, float startX, float startY, float startZ, float endX, float endY, float endZ)
 	{
-		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddLine(startX, startY, startZ, endX, endY, endZ);
+		((VectorBase)GetVectorImage(*(RenbetixVectorImageMiddle**)e)).AddLine(startX, startY, startZ, endX, endY, endZ);
 	}
 
 	internal static unsafe void AddCircle(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius)
 	{
-		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddCircle(centerX, centerY, centerZ, radius);
+		((VectorBase)GetVectorImage(*(RenbetixVectorImageMiddle**)e)).AddCircle(centerX, centerY, centerZ, radius);
 	}
 
 	internal static unsafe void AddArc(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius, float startAngle, float sweepAngle)
 	{
-		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddArc(centerX, centerY, centerZ, radius, startAngle, sweepAngle);
+		((VectorBase)GetVectorImage(*(RenbetixVectorImageMiddle**)e)).AddArc(centerX, centerY, centerZ, radius, startAngle, sweepAngle);
 	}
 
 	internal static unsafe void AddEllipse(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor)
 	{
-		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddEllipse(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor);
+		((VectorBase)GetVectorImage(*(RenbetixVectorImageMiddle**)e)).AddEllipse(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor);
 	}
 
 	internal static unsafe void AddEllipticalArc(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor, float startAngle, float sweepAngle)
 	{
-		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddEllipticalArc(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor, startAngle, sweepAngle);
+		((VectorBase)GetVectorImage(*(RenbetixVectorImageMiddle**)e)).AddEllipticalArc(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor, startAngle, sweepAngle);
 	}
 
 	/// <summary>
@@ -849,7 +849,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void AddEllipticalArc(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float majorAxisLength, float majorAxisAngle, float ratioMinorMajor, float startAngle, float sweepAngle, float maxSegmentationError)
 	{
-		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddEllipticalArc(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor, startAngle, sweepAngle, maxSegmentationError);
+		((VectorBase)GetVectorImage(*(RenbetixVectorImageMiddle**)e)).AddEllipticalArc(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor, startAngle, sweepAngle, maxSegmentationError);
 	}
 
 	/// <summary>
@@ -857,12 +857,12 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void AddPrecisionCircle(RenbetixVectorImage* e, float centerX, float centerY, float centerZ, float radius, float maximumSegmentationError)
 	{
-		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddPrecisionCircle(centerX, centerY, centerZ, radius, maximumSegmentationError);
+		((VectorBase)GetVectorImage(*(RenbetixVectorImageMiddle**)e)).AddPrecisionCircle(centerX, centerY, centerZ, radius, maximumSegmentationError);
 	}
 
 	internal static unsafe void AddRectangle(RenbetixVectorImage* e, float x, float y, float width, float height, float angle, float elevation)
 	{
-		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddRectangle(x, y, width, height, angle, elevation);
+		((VectorBase)GetVectorImage(*(RenbetixVectorImageMiddle**)e)).AddRectangle(x, y, width, height, angle, elevation);
 	}
 
 	internal static unsafe void AddScannableObject(RenbetixVectorImage* e, RenbetixIScannable* scannableObject)
@@ -870,35 +870,35 @@ internal partial class Module1
 		// The scannable wrapper's first eight bytes are taken as the handle value that dgt
 		// resolves.
 		IScannable scannableObject2 = dgt(*(long*)scannableObject);
-		enn(*(RenbetixVectorImageMiddle**)e).AddScannableObject(scannableObject2);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).AddScannableObject(scannableObject2);
 	}
 
 	internal static unsafe void AddGroupShape(RenbetixVectorImage* e, RenbetixGroupShape* groupShape)
 	{
 		// The group wrapper's first eight bytes are taken as the handle value that dhz resolves.
 		GroupShape groupShape2 = dhz(*(long*)groupShape);
-		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddGroupShape(groupShape2);
+		((VectorBase)GetVectorImage(*(RenbetixVectorImageMiddle**)e)).AddGroupShape(groupShape2);
 	}
 
 	internal static unsafe void exm(RenbetixVectorImage* e, int delayTime)
 	{
-		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddDelay(delayTime);
+		((VectorBase)GetVectorImage(*(RenbetixVectorImageMiddle**)e)).AddDelay(delayTime);
 	}
 
 	internal static unsafe void AddGroup(RenbetixVectorImage* e, RenbetixGroupShape* groupShape)
 	{
 		GroupShape group = dhz(*(long*)groupShape);
-		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddGroup(group);
+		((VectorBase)GetVectorImage(*(RenbetixVectorImageMiddle**)e)).AddGroup(group);
 	}
 
 	internal static unsafe void exo(RenbetixVectorImage* e, int delayTime)
 	{
-		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddDelay(delayTime);
+		((VectorBase)GetVectorImage(*(RenbetixVectorImageMiddle**)e)).AddDelay(delayTime);
 	}
 
 	internal static unsafe void AddWritePort(RenbetixVectorImage* e, ScanDeviceEnums.WritePort port, int value)
 	{
-		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddWritePort(port, value);
+		((VectorBase)GetVectorImage(*(RenbetixVectorImageMiddle**)e)).AddWritePort(port, value);
 	}
 
 	/// <summary>
@@ -907,12 +907,12 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void AddWaitForIO(RenbetixVectorImage* e, ScanDeviceEnums.WaitForIOPort port, ScanDeviceEnums.WaitForIOTriggerPolarity triggerPolarity, int waitTime, int debounceTime)
 	{
-		((VectorBase)enn(*(RenbetixVectorImageMiddle**)e)).AddWaitForIO(port, triggerPolarity, waitTime, debounceTime);
+		((VectorBase)GetVectorImage(*(RenbetixVectorImageMiddle**)e)).AddWaitForIO(port, triggerPolarity, waitTime, debounceTime);
 	}
 
 	internal static unsafe void SetSkyWritingEnabled(RenbetixVectorImage* e, [MarshalAs(UnmanagedType.U1)] bool enableSkyWriting)
 	{
-		enn(*(RenbetixVectorImageMiddle**)e).SkyWritingEnabled = enableSkyWriting;
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).SkyWritingEnabled = enableSkyWriting;
 	}
 
 	internal static unsafe void Export(RenbetixVectorImage* e, char* path)
@@ -920,6 +920,6 @@ internal partial class Module1
 		// new string(char*) reads UTF-16 characters up to the first zero. A null pointer yields an
 		// empty string.
 		string path2 = new string(path);
-		enn(*(RenbetixVectorImageMiddle**)e).Export(path2);
+		GetVectorImage(*(RenbetixVectorImageMiddle**)e).Export(path2);
 	}
 }

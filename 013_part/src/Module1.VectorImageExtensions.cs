@@ -17,7 +17,7 @@ internal partial class Module1
         // EndX, EndY - coordinates of the between-dotted line end point
         // Dash length - a length of a dot in the dotted line
         // Space length - a length of a gap between the dots in the dotted line (distance between the neigbour dots)
-        ((WelveVex.ScanDevice.VectorBase)Module1.enn(*(long*)e)).AddDashLine(startX, startY, startZ, endX, endY, endZ, dashLength, spaceLength);
+        ((WelveVex.ScanDevice.VectorBase)Module1.GetVectorImage(*(long*)e)).AddDashLine(startX, startY, startZ, endX, endY, endZ, dashLength, spaceLength);
     }
     /// <summary>
     /// Adds a dashed line shape to the vector image.
@@ -29,7 +29,7 @@ internal partial class Module1
         // EndX, EndY - coordinates of the between-dotted line end point
         // Dash length - a length of a dot in the dotted line
         // Space length - a length of a gap between the dots in the dotted line (distance between the neigbour dots)
-        ((WelveVex.ScanDevice.VectorBase)Module1.enn(*(long*)e)).AddDashLineShape(startX, startY, startZ, endX, endY, endZ, dashLength, spaceLength);
+        ((WelveVex.ScanDevice.VectorBase)Module1.GetVectorImage(*(long*)e)).AddDashLineShape(startX, startY, startZ, endX, endY, endZ, dashLength, spaceLength);
     }
     /// <summary>
     /// Applies the given laser parameters to the vector image.
@@ -40,7 +40,7 @@ internal partial class Module1
         // read.
         WelveVex.ScanDevice.Base.LaserParameters t_8latent = Module1.cwn(*(long*)laserParameters);
 
-        Module1.enn(*(long*)e).SetLaserProperties(t_8latent);
+        Module1.GetVectorImage(*(long*)e).SetLaserProperties(t_8latent);
     }
     /// <summary>
     /// Applies the laser parameters stored in the given file to the vector image.
@@ -52,7 +52,7 @@ internal partial class Module1
         string t_8latent_2 = new string(fileName);
 
         // Uses the overload that takes a file name, not a parameters object.
-        Module1.enn(*(long*)e).SetLaserProperties(t_8latent_2);
+        Module1.GetVectorImage(*(long*)e).SetLaserProperties(t_8latent_2);
     }
     /// <summary>
     /// Adds an arc to the vector image.
@@ -67,7 +67,7 @@ internal partial class Module1
         // startAngle - Start angle of the arc relative to the positive x axis.
         // numberOfTurns - Number of turns of the arc. This value can be fractional.
         // isClockwise - Direction of the arc. true for clockwise arcs and false for counter - clockwise arcs.
-        ((WelveVex.ScanDevice.VectorBase)Module1.enn(*(long*)e)).AddArc(centerX, centerY, centerZ, radius, startAngle, numberOfTurns, isClockwise);
+        ((WelveVex.ScanDevice.VectorBase)Module1.GetVectorImage(*(long*)e)).AddArc(centerX, centerY, centerZ, radius, startAngle, numberOfTurns, isClockwise);
     }
     /// <summary>
     /// Adds an elliptical arc to the vector image.
@@ -88,7 +88,7 @@ internal partial class Module1
         // cutterCompensationDirection - Specifies where the beam is with respect to the nominal line (Left, Right, On).
         // cutterCompensationWidth - A distance between top and bottom edges of the cut.
         // extensionStyle - Specifies how the elliptical arc shape extensions will be drawn.
-        ((WelveVex.ScanDevice.VectorBase)Module1.enn(*(long*)e)).AddEllipticalArc(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor, startAngle, sweepAngle, maxSegmentationError, cutterCompensationDirection, cutterCompensationWidth, extensionStyle);
+        ((WelveVex.ScanDevice.VectorBase)Module1.GetVectorImage(*(long*)e)).AddEllipticalArc(centerX, centerY, centerZ, majorAxisLength, majorAxisAngle, ratioMinorMajor, startAngle, sweepAngle, maxSegmentationError, cutterCompensationDirection, cutterCompensationWidth, extensionStyle);
     }
     /// <summary>
     /// Returns the managed wait-for-IO shape held by the native handle.
