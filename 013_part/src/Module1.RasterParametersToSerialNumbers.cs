@@ -621,7 +621,7 @@ internal partial class Module1
 		GetScanningCompletionState(*(jg**)e).DisableLaser = disableLaser;
 	}
 
-	internal unsafe static void eom(RenbetixScanningCompletionState* e, [MarshalAs(UnmanagedType.U1)] bool setLaserOn)
+	internal unsafe static void SetSetLaserOn(RenbetixScanningCompletionState* e, [MarshalAs(UnmanagedType.U1)] bool setLaserOn)
 	{
 		GetScanningCompletionState(*(jg**)e).SetLaserOn = setLaserOn;
 	}
