@@ -293,7 +293,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Acts as the destructor. It runs ffm before freeing the 8 bytes, and a null middle pointer is
+	/// Acts as the destructor. It runs ReleaseResetNumberAtMiddle before freeing the 8 bytes, and a null middle pointer is
 	/// skipped.
 	/// </summary>
 	internal unsafe static void DestroyResetNumberAt(RenbetixResetNumberAt* e)
@@ -301,7 +301,7 @@ internal partial class Module1
 		RenbetixResetNumberAtMiddle* ptr = *(RenbetixResetNumberAtMiddle**)e;
 		if (ptr != null)
 		{
-			ffm(ptr);
+			ReleaseResetNumberAtMiddle(ptr);
 			delete(ptr, 8uL);
 		}
 	}
@@ -501,7 +501,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static WelveVex.ScanDevice.VectorImage enn(ji* e)
+	internal unsafe static WelveVex.ScanDevice.VectorImage GetVectorImage(ji* e)
 	{
 		IntPtr intPtr = new IntPtr(*(long*)e);
 		System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)intPtr;
@@ -541,9 +541,9 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void ReplaceVectorImage(msclr.jb* e, WelveVex.ScanDevice.VectorImage _new_ptr)
 	{
-		if (enn((ji*)e) != _new_ptr)
+		if (GetVectorImage((ji*)e) != _new_ptr)
 		{
-			enn((ji*)e);
+			GetVectorImage((ji*)e);
 			AssignVectorImage((ji*)e, _new_ptr);
 		}
 	}
@@ -599,14 +599,14 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Acts as the destructor. feu runs before the 8 bytes are freed, and a null middle is skipped.
+	/// Acts as the destructor. ReleaseScanningCompletionStateMiddle runs before the 8 bytes are freed, and a null middle is skipped.
 	/// </summary>
 	internal unsafe static void DestroyScanningCompletionState(RenbetixScanningCompletionState* e)
 	{
 		RenbetixScanningCompletionStateMiddle* ptr = *(RenbetixScanningCompletionStateMiddle**)e;
 		if (ptr != null)
 		{
-			feu(ptr);
+			ReleaseScanningCompletionStateMiddle(ptr);
 			delete(ptr, 8uL);
 		}
 	}
@@ -621,7 +621,7 @@ internal partial class Module1
 		GetScanningCompletionState(*(jg**)e).DisableLaser = disableLaser;
 	}
 
-	internal unsafe static void eom(RenbetixScanningCompletionState* e, [MarshalAs(UnmanagedType.U1)] bool setLaserOn)
+	internal unsafe static void SetSetLaserOn(RenbetixScanningCompletionState* e, [MarshalAs(UnmanagedType.U1)] bool setLaserOn)
 	{
 		GetScanningCompletionState(*(jg**)e).SetLaserOn = setLaserOn;
 	}
@@ -688,14 +688,14 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Acts as the destructor. fev runs before the 8 bytes are freed, and a null middle is skipped.
+	/// Acts as the destructor. ReleaseScanningStartingStateMiddle runs before the 8 bytes are freed, and a null middle is skipped.
 	/// </summary>
 	internal unsafe static void DestroyScanningStartingState(RenbetixScanningStartingState* e)
 	{
 		RenbetixScanningStartingStateMiddle* ptr = *(RenbetixScanningStartingStateMiddle**)e;
 		if (ptr != null)
 		{
-			fev(ptr);
+			ReleaseScanningStartingStateMiddle(ptr);
 			delete(ptr, 8uL);
 		}
 	}
@@ -832,7 +832,7 @@ internal partial class Module1
 		RenbetixSerialNumberMiddle* ptr = *(RenbetixSerialNumberMiddle**)e;
 		if (ptr != null)
 		{
-			ffo(ptr);
+			ReleaseSerialNumberMiddle(ptr);
 			delete(ptr, 8uL);
 		}
 	}
@@ -925,7 +925,7 @@ internal partial class Module1
 		RenbetixSerialNumberExMiddle* ptr = *(RenbetixSerialNumberExMiddle**)e;
 		if (ptr != null)
 		{
-			ffn(ptr);
+			ReleaseSerialNumberExMiddle(ptr);
 			delete(ptr, 8uL);
 		}
 	}
