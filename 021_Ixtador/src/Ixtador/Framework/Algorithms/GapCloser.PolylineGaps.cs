@@ -14,7 +14,7 @@ namespace Ixtador.Framework.Algorithms {
         /// has fewer than 4 control points, the polyline has 2 or fewer points, or the option is
         /// none of the three handled ones. elevationInfo is not read here.
         /// </summary>
-        private static IxtadorShape A(IxtadorPolyline polyline, IxtadorBezierPath bezierPath, ClosureKind connection, ClosingOption option, GapCloserElevationInfo elevationInfo)
+        private static IxtadorShape JoinPolylineWithBezierPath(IxtadorPolyline polyline, IxtadorBezierPath bezierPath, ClosureKind connection, ClosingOption option, GapCloserElevationInfo elevationInfo)
         {
             IxtadorPath path = null;
             IList<IxtadorPoint> ctrlPoints = bezierPath.CtrlPoints;
@@ -250,7 +250,7 @@ namespace Ixtador.Framework.Algorithms {
         /// of 2 or fewer points, for polylines whose points all coincide, or for unhandled options.
         /// elevationInfo is not read here.
         /// </summary>
-        private static IxtadorShape A(IxtadorPolyline polyline, IxtadorEllipticalArc arc, ClosureKind connection, float tolerance, ClosingOption option, GapCloserElevationInfo elevationInfo)
+        private static IxtadorShape JoinPolylineWithEllipticalArc(IxtadorPolyline polyline, IxtadorEllipticalArc arc, ClosureKind connection, float tolerance, ClosingOption option, GapCloserElevationInfo elevationInfo)
         {
             IxtadorPath path = null;
             List<Subpath> subpaths = new List<Subpath>();
@@ -432,7 +432,7 @@ namespace Ixtador.Framework.Algorithms {
         /// Routes a line and another shape to the overload for that shape's type. Types other than
         /// those listed return null. The Bezier overload takes no tolerance.
         /// </summary>
-        private static IxtadorShape A(IxtadorLine line, IxtadorShape shape, ClosureKind connection, float tolerance, ClosingOption option, GapCloserElevationInfo elevationInfo)
+        private static IxtadorShape JoinLineWithShape(IxtadorLine line, IxtadorShape shape, ClosureKind connection, float tolerance, ClosingOption option, GapCloserElevationInfo elevationInfo)
         {
             IxtadorShapeType type = shape.ShapeType;
             switch (type)
