@@ -11,7 +11,7 @@ namespace A
          /// point from direction. Returns null when either point list is too short or when
          /// direction and closingOption match none of the branches below.
          /// </summary>
-         private static gsy.IxtadorShape A(gsy.IxtadorBezierPath first, gsy.IxtadorBezierPath second, ShapesClosestType direction, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
+         private static gsy.IxtadorShape JoinBezierPathWithBezierpath(gsy.IxtadorBezierPath first, gsy.IxtadorBezierPath second, ShapesClosestType direction, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
         {
             gsy.IxtadorPath path = default(gsy.IxtadorPath);
             IList<ixtador::IxtadorPoint> firstPoints = default(IList<ixtador::IxtadorPoint>);
@@ -246,7 +246,7 @@ namespace A
          /// Dispatches on the type of shape, offset by a constant. Any type not listed returns
          /// null.
          /// </summary>
-         private static gsy.IxtadorShape A(gsy.IxtadorEllipticalArc arc, gsy.IxtadorShape shape, ShapesClosestType direction, float tolerance, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
+         private static gsy.IxtadorShape JoinEllipticalArcWithShape(gsy.IxtadorEllipticalArc arc, gsy.IxtadorShape shape, ShapesClosestType direction, float tolerance, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
         {
             ixtador::IxtadorShapeType shapeType = default(ixtador::IxtadorShapeType);
             try
@@ -257,17 +257,17 @@ namespace A
                     case 2:
                         // For lines and polylines the other shape goes first and the arc second,
                         // so direction is passed through ShapeGapCloser.E and not used as it is.
-                        return ShapeGapCloser.A((ixtador::IxtadorLine)shape, arc, ShapeGapCloser.E(direction), tolerance, closingOption, context);
+                        return ShapeGapCloser.JoinLineWithEllipticalArc((ixtador::IxtadorLine)shape, arc, ShapeGapCloser.E(direction), tolerance, closingOption, context);
                     case 0:
-                        return ShapeGapCloser.A((ixtador::IxtadorPolyline)shape, arc, ShapeGapCloser.E(direction), tolerance, closingOption, context);
+                        return ShapeGapCloser.JoinPolylineWithEllipticalArc((ixtador::IxtadorPolyline)shape, arc, ShapeGapCloser.E(direction), tolerance, closingOption, context);
                     case 1:
-                        return ShapeGapCloser.D(arc, (ixtador::IxtadorEllipticalArc)shape, direction, tolerance, closingOption, context);
+                        return ShapeGapCloser.JoinEllipticalArcWithEllipticalArc(arc, (ixtador::IxtadorEllipticalArc)shape, direction, tolerance, closingOption, context);
                     case 5:
                         // The Bezier overload takes no tolerance, so tolerance is dropped for this
                         // case.
-                        return ShapeGapCloser.A(arc, (ixtador::IxtadorBezierPath)shape, direction, closingOption, context);
+                        return ShapeGapCloser.JoinEllipticalArcWithBezierPath(arc, (ixtador::IxtadorBezierPath)shape, direction, closingOption, context);
                     case 4:
-                        return ShapeGapCloser.A(arc, (ixtador::IxtadorPath)shape, direction, tolerance, closingOption, context);
+                        return ShapeGapCloser.JoinEllipticalArcWithPath(arc, (ixtador::IxtadorPath)shape, direction, tolerance, closingOption, context);
                 }
                 return null;
             }
@@ -284,7 +284,7 @@ namespace A
          /// by inserting a straight join. Returns null when the path has too few subpaths or when
          /// no branch matches.
          /// </summary>
-         private static gsy.IxtadorShape A(gsy.IxtadorEllipticalArc arc, gsy.IxtadorPath sourcePath, ShapesClosestType direction, float tolerance, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
+         private static gsy.IxtadorShape JoinEllipticalArcWithPath(gsy.IxtadorEllipticalArc arc, gsy.IxtadorPath sourcePath, ShapesClosestType direction, float tolerance, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
         {
             ixtador::IxtadorPoint arcStart = default(ixtador::IxtadorPoint);
             ixtador::IxtadorPoint arcEnd = default(ixtador::IxtadorPoint);
@@ -498,7 +498,7 @@ namespace A
          /// straight join. All three accepted closing options build the same outline here, and
          /// there is no join-free variant.
          /// </summary>
-         private static gsy.IxtadorShape A(gsy.IxtadorEllipticalArc arc, gsy.IxtadorBezierPath bezierPath, ShapesClosestType direction, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
+         private static gsy.IxtadorShape JoinEllipticalArcWithBezierPath(gsy.IxtadorEllipticalArc arc, gsy.IxtadorBezierPath bezierPath, ShapesClosestType direction, Ixtador.Framework.Algorithms.ClosingOption closingOption, QC context)
         {
             ixtador::IxtadorPath path = default(ixtador::IxtadorPath);
             IList<ixtador::IxtadorPoint> bezierPoints = default(IList<ixtador::IxtadorPoint>);

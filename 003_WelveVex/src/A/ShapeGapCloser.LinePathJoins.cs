@@ -14,7 +14,7 @@ namespace A
 		/// too few subpaths or when no branch matches side and closingOption. distance and options
 		/// are used only by the B offset join.
 		/// </summary>
-		private static IxtadorShape A(IxtadorLine line, IxtadorPath path, ShapesClosestType side, float distance, ClosingOption closingOption, QC options)
+		private static IxtadorShape JoinLineWithPath(IxtadorLine line, IxtadorPath path, ShapesClosestType side, float distance, ClosingOption closingOption, QC options)
 		{
 			// Every working value is declared before the try so the catch block can report how far
 			// the build got; a branch that was never reached leaves its values null or default.
@@ -336,7 +336,7 @@ namespace A
 		/// the given side. Returns null when there are too few points or when nothing matches side
 		/// and closingOption.
 		/// </summary>
-		private static IxtadorShape A(IxtadorLine line, IxtadorBezierPath bezierPath, ShapesClosestType side, ClosingOption closingOption, QC options)
+		private static IxtadorShape JoinLineWithBezierPath(IxtadorLine line, IxtadorBezierPath bezierPath, ShapesClosestType side, ClosingOption closingOption, QC options)
 		{
 			IxtadorPath ixtadorPath = null;
 			IList<IxtadorPoint> list = null;

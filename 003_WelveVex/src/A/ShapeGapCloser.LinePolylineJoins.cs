@@ -12,7 +12,7 @@ namespace A
         /// piece are added as subpaths in the order the connection value selects. The result is
         /// null when no branch builds a path.
         /// </summary>
-        private static IxtadorShape A(IxtadorPolyline polyline, IxtadorEllipticalArc arc, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape JoinPolylineWithEllipticalArc(IxtadorPolyline polyline, IxtadorEllipticalArc arc, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             // Every local is declared before the try block so the catch block can pass its current
             // value to QJ.A. Anything not reached yet is still null or default when an exception
@@ -291,7 +291,7 @@ namespace A
         /// Chooses the join overload by the type of the neighbouring shape. Shape types outside the
         /// listed cases return null instead of throwing.
         /// </summary>
-        private static IxtadorShape A(IxtadorLine line, IxtadorShape shape, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape JoinLineWithShape(IxtadorLine line, IxtadorShape shape, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             // Declared before the try block so the catch block can report it. It keeps its default
             // value if XAB.A throws.
@@ -305,16 +305,16 @@ namespace A
                 switch ((int)shapeType - RI.A(19664))
                 {
                     case 2:
-                        return ShapeGapCloser.B(line, (IxtadorLine)shape, connection, distance, closingOption, options);
+                        return ShapeGapCloser.JoinLineWithLine(line, (IxtadorLine)shape, connection, distance, closingOption, options);
                     case 0:
-                        return ShapeGapCloser.A(line, (IxtadorPolyline)shape, connection, distance, closingOption, options);
+                        return ShapeGapCloser.JoinLineWithPolyline(line, (IxtadorPolyline)shape, connection, distance, closingOption, options);
                     case 1:
-                        return ShapeGapCloser.A(line, (IxtadorEllipticalArc)shape, connection, distance, closingOption, options);
+                        return ShapeGapCloser.JoinLineWithEllipticalArc(line, (IxtadorEllipticalArc)shape, connection, distance, closingOption, options);
                     case 5:
                         // The Bezier path overload takes no distance argument.
-                        return ShapeGapCloser.A(line, (IxtadorBezierPath)shape, connection, closingOption, options);
+                        return ShapeGapCloser.JoinLineWithBezierPath(line, (IxtadorBezierPath)shape, connection, closingOption, options);
                     case 4:
-                        return ShapeGapCloser.A(line, (IxtadorPath)shape, connection, distance, closingOption, options);
+                        return ShapeGapCloser.JoinLineWithPath(line, (IxtadorPath)shape, connection, distance, closingOption, options);
                     default:
                         return null;
                 }
@@ -330,7 +330,7 @@ namespace A
         /// Joins a line and a polyline into one IxtadorPolyline, or returns null when the polyline
         /// fails the count or HZ.A test, or when no connection branch matches.
         /// </summary>
-        private static IxtadorShape A(IxtadorLine line, IxtadorPolyline polyline, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape JoinLineWithPolyline(IxtadorLine line, IxtadorPolyline polyline, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             IxtadorPolyline result = null;
             float gap1 = 0f;
@@ -601,7 +601,7 @@ namespace A
         /// Joins two lines into one IxtadorPolyline. Unlike the other overloads, the result is never
         /// null.
         /// </summary>
-        private static IxtadorShape B(IxtadorLine line, IxtadorLine other, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape JoinLineWithLine(IxtadorLine line, IxtadorLine other, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             float firstToFirst = 0f;
             float firstToSecond = 0f;

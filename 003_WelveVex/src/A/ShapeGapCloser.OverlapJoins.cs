@@ -18,7 +18,7 @@ namespace A
         /// and Rectangle build a path of arc, straight connector and arc. Any other style, or a
         /// helper that finds nothing, returns null.
         /// </summary>
-        static IxtadorShape D(IxtadorEllipticalArc firstArc, IxtadorEllipticalArc secondArc, ShapesClosestType position, float tolerance, ClosingOption closingOption, QC context)
+        static IxtadorShape JoinEllipticalArcWithEllipticalArc(IxtadorEllipticalArc firstArc, IxtadorEllipticalArc secondArc, ShapesClosestType position, float tolerance, ClosingOption closingOption, QC context)
         {
             IxtadorShape result = null;
             IxtadorPath path = null;

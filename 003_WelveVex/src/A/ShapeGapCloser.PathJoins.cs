@@ -12,7 +12,7 @@ namespace A
         /// null when side or closingOption matches no branch. If a step throws, every input and
         /// working value is reported and the exception is rethrown.
         /// </summary>
-        private static IxtadorShape A(IxtadorLine line, IxtadorEllipticalArc arc, ShapeGapCloser.ShapesClosestType side, float distance, ClosingOption closingOption, QC context)
+        private static IxtadorShape JoinLineWithEllipticalArc(IxtadorLine line, IxtadorEllipticalArc arc, ShapeGapCloser.ShapesClosestType side, float distance, ClosingOption closingOption, QC context)
         {
             // All working values are declared before the try so the catch block can report them.
             // Any value a failing step never reached is still null or default there.
@@ -246,7 +246,7 @@ namespace A
         /// <summary>
         /// Joins a path with a shape of any supported type by picking the overload for that type.
         /// </summary>
-        private static IxtadorShape A(IxtadorPath path, IxtadorShape shape, ShapeGapCloser.ShapesClosestType side, float distance, ClosingOption closingOption, QC context)
+        private static IxtadorShape JoinPathWithShape(IxtadorPath path, IxtadorShape shape, ShapeGapCloser.ShapesClosestType side, float distance, ClosingOption closingOption, QC context)
         {
             IxtadorShapeType shapeType = default(IxtadorShapeType);
 
@@ -261,16 +261,16 @@ namespace A
                         // For a line, polyline, arc or Bezier shape, the shape is passed first and
                         // this path second, and side goes through ShapeGapCloser.E. The Bezier overload takes
                         // no distance.
-                        return ShapeGapCloser.A((IxtadorLine)shape, path, ShapeGapCloser.E(side), distance, closingOption, context);
+                        return ShapeGapCloser.JoinLineWithPath((IxtadorLine)shape, path, ShapeGapCloser.E(side), distance, closingOption, context);
                     case 0:
-                        return ShapeGapCloser.A((IxtadorPolyline)shape, path, ShapeGapCloser.E(side), distance, closingOption, context);
+                        return ShapeGapCloser.JoinPolylineWithPath((IxtadorPolyline)shape, path, ShapeGapCloser.E(side), distance, closingOption, context);
                     case 1:
-                        return ShapeGapCloser.A((IxtadorEllipticalArc)shape, path, ShapeGapCloser.E(side), distance, closingOption, context);
+                        return ShapeGapCloser.JoinEllipticalArcWithPath((IxtadorEllipticalArc)shape, path, ShapeGapCloser.E(side), distance, closingOption, context);
                     case 5:
-                        return ShapeGapCloser.A((IxtadorBezierPath)shape, path, ShapeGapCloser.E(side), closingOption, context);
+                        return ShapeGapCloser.JoinBezierPathWithPath((IxtadorBezierPath)shape, path, ShapeGapCloser.E(side), closingOption, context);
                     case 4:
                         // When both are paths, they keep their order and side is passed as given.
-                        return ShapeGapCloser.C(path, (IxtadorPath)shape, side, distance, closingOption, context);
+                        return ShapeGapCloser.JoinPathWithPath(path, (IxtadorPath)shape, side, distance, closingOption, context);
                     default:
                         return null;
                 }
@@ -287,7 +287,7 @@ namespace A
         /// Joins two paths. It returns null unless both have more subpaths than their RI.A
         /// thresholds, or when side or closingOption matches no branch.
         /// </summary>
-        private static IxtadorShape C(IxtadorPath sourcePath, IxtadorPath targetPath, ShapeGapCloser.ShapesClosestType side, float distance, ClosingOption closingOption, QC context)
+        private static IxtadorShape JoinPathWithPath(IxtadorPath sourcePath, IxtadorPath targetPath, ShapeGapCloser.ShapesClosestType side, float distance, ClosingOption closingOption, QC context)
         {
             IxtadorPath result = null;
             IList<Subpath> targetSubpaths = null;
@@ -381,7 +381,7 @@ namespace A
         /// <summary>
         /// Joins a Bezier path with a shape of any supported type. Unsupported types return null.
         /// </summary>
-        private static IxtadorShape A(IxtadorBezierPath bezierPath, IxtadorShape shape, ShapeGapCloser.ShapesClosestType side, ClosingOption closingOption, QC context)
+        private static IxtadorShape JoinBezierpathWithShape(IxtadorBezierPath bezierPath, IxtadorShape shape, ShapeGapCloser.ShapesClosestType side, ClosingOption closingOption, QC context)
         {
             IxtadorShapeType shapeType = default(IxtadorShapeType);
 
@@ -393,17 +393,17 @@ namespace A
                     case 2:
                         // For a line, polyline or arc shape, the shape is passed first and side
                         // goes through ShapeGapCloser.E.
-                        return ShapeGapCloser.A((IxtadorLine)shape, bezierPath, ShapeGapCloser.E(side), closingOption, context);
+                        return ShapeGapCloser.JoinLineWithBezierPath((IxtadorLine)shape, bezierPath, ShapeGapCloser.E(side), closingOption, context);
                     case 0:
-                        return ShapeGapCloser.A((IxtadorPolyline)shape, bezierPath, ShapeGapCloser.E(side), closingOption, context);
+                        return ShapeGapCloser.JoinPolylineWithBezierPath((IxtadorPolyline)shape, bezierPath, ShapeGapCloser.E(side), closingOption, context);
                     case 1:
-                        return ShapeGapCloser.A((IxtadorEllipticalArc)shape, bezierPath, ShapeGapCloser.E(side), closingOption, context);
+                        return ShapeGapCloser.JoinEllipticalArcWithBezierPath((IxtadorEllipticalArc)shape, bezierPath, ShapeGapCloser.E(side), closingOption, context);
                     case 4:
                         // For path and Bezier shapes, bezierPath stays first and side is passed as
                         // given.
-                        return ShapeGapCloser.A(bezierPath, (IxtadorPath)shape, side, closingOption, context);
+                        return ShapeGapCloser.JoinBezierPathWithPath(bezierPath, (IxtadorPath)shape, side, closingOption, context);
                     case 5:
-                        return ShapeGapCloser.A(bezierPath, (IxtadorBezierPath)shape, side, closingOption, context);
+                        return ShapeGapCloser.JoinBezierPathWithBezierpath(bezierPath, (IxtadorBezierPath)shape, side, closingOption, context);
                     default:
                         return null;
                 }
@@ -419,7 +419,7 @@ namespace A
         /// Joins a Bezier path's points to a path. It returns null unless the path has more
         /// subpaths than RI.A(21356) and the Bezier has more points than RI.A(21360).
         /// </summary>
-        private static IxtadorShape A(IxtadorBezierPath bezierPath, IxtadorPath path, ShapeGapCloser.ShapesClosestType side, ClosingOption closingOption, QC context)
+        private static IxtadorShape JoinBezierPathWithPath(IxtadorBezierPath bezierPath, IxtadorPath path, ShapeGapCloser.ShapesClosestType side, ClosingOption closingOption, QC context)
         {
             IList<IxtadorPoint> points = null;
             IxtadorPath result = null;

@@ -14,7 +14,7 @@ namespace A
 		/// name. Returns null when either guard below fails or when side and closing match no
 		/// branch.
 		/// </summary>
-		private static IxtadorShape A(IxtadorPolyline polyline, IxtadorPath path, ShapeGapCloser.ShapesClosestType side, float distance, ClosingOption closing, QC context)
+		private static IxtadorShape JoinPolylineWithPath(IxtadorPolyline polyline, IxtadorPath path, ShapeGapCloser.ShapesClosestType side, float distance, ClosingOption closing, QC context)
 		{
 			List<IxtadorPoint> points = default(List<IxtadorPoint>);
 			List<IxtadorPoint> extension = default(List<IxtadorPoint>);
@@ -321,7 +321,7 @@ namespace A
 		/// start side, the polyline subpath is added before the curves; on the end side, it is
 		/// added after them. Returns null when either guard fails or no branch matches.
 		/// </summary>
-		private static IxtadorShape A(IxtadorPolyline polyline, IxtadorBezierPath bezierPath, ShapeGapCloser.ShapesClosestType side, ClosingOption closing, QC context)
+		private static IxtadorShape JoinPolylineWithBezierPath(IxtadorPolyline polyline, IxtadorBezierPath bezierPath, ShapeGapCloser.ShapesClosestType side, ClosingOption closing, QC context)
 		{
 			IxtadorPath result = default(IxtadorPath);
 			IList<IxtadorPoint> bezierPoints = default(IList<IxtadorPoint>);

@@ -522,7 +522,7 @@ namespace A
                             pairedShape = RPD.A(ref closestToStart);
                             MarkPairAdded(UPD.A(ref closestToStart));
                             connectionType = TPD.A(ref closestToStart);
-                            nextShape = ShapeGapCloser.A(SPD.A(ref closestToStart), RPD.A(ref closestToStart), isChainStart, ref connectionType, maxDistance, closingOption, state);
+                            nextShape = ShapeGapCloser.JoinTwoShapes(SPD.A(ref closestToStart), RPD.A(ref closestToStart), isChainStart, ref connectionType, maxDistance, closingOption, state);
                         }
                         else if ((int)direction == RI.A(27160))
                         {
@@ -530,7 +530,7 @@ namespace A
                             pairedShape = RPD.A(ref closestToEnd);
                             MarkPairAdded(UPD.A(ref closestToEnd));
                             connectionType = TPD.A(ref closestToEnd);
-                            nextShape = ShapeGapCloser.A(SPD.A(ref closestToEnd), RPD.A(ref closestToEnd), isChainStart, ref connectionType, maxDistance, closingOption, state);
+                            nextShape = ShapeGapCloser.JoinTwoShapes(SPD.A(ref closestToEnd), RPD.A(ref closestToEnd), isChainStart, ref connectionType, maxDistance, closingOption, state);
                         }
                         // A non-null nextShape means the run goes on from the joined shape. The
                         // first shape of a run is appended once, before its partner, so result.A

@@ -233,7 +233,7 @@ namespace A
       /// Both null gives null; when one is null, MMD.A of the other is returned. A first shape of
       /// an unlisted type gives null. The BezierPath overloads take no distance.
       /// </summary>
-      private static IxtadorShape A(IxtadorShape first, IxtadorShape second, bool flag, ref ShapesClosestType joinType, float distance, ClosingOption closingOption, QC item)
+      private static IxtadorShape JoinTwoShapes(IxtadorShape first, IxtadorShape second, bool flag, ref ShapesClosestType joinType, float distance, ClosingOption closingOption, QC item)
       {
          IxtadorShape result = default(IxtadorShape);
          IxtadorShapeType shapeType = default(IxtadorShapeType);
@@ -257,19 +257,19 @@ namespace A
             switch (shapeType)
             {
                case IxtadorShapeType.Line:
-                  result = ShapeGapCloser.A((IxtadorLine)first, second, joinType, distance, closingOption, item);
+                  result = ShapeGapCloser.JoinLineWithShape((IxtadorLine)first, second, joinType, distance, closingOption, item);
                   break;
                case IxtadorShapeType.Polyline:
-                  result = ShapeGapCloser.A((IxtadorPolyline)first, second, ref joinType, distance, closingOption, item);
+                  result = ShapeGapCloser.JoinPolylineWithShape((IxtadorPolyline)first, second, ref joinType, distance, closingOption, item);
                   break;
                case IxtadorShapeType.EllipticalArc:
-                  result = ShapeGapCloser.A((IxtadorEllipticalArc)first, second, joinType, distance, closingOption, item);
+                  result = ShapeGapCloser.JoinEllipticalArcWithShape((IxtadorEllipticalArc)first, second, joinType, distance, closingOption, item);
                   break;
                case IxtadorShapeType.BezierPath:
-                  result = ShapeGapCloser.A((IxtadorBezierPath)first, second, joinType, closingOption, item);
+                  result = ShapeGapCloser.JoinBezierpathWithShape((IxtadorBezierPath)first, second, joinType, closingOption, item);
                   break;
                case IxtadorShapeType.Path:
-                  result = ShapeGapCloser.A((IxtadorPath)first, second, joinType, distance, closingOption, item);
+                  result = ShapeGapCloser.JoinPathWithShape((IxtadorPath)first, second, joinType, distance, closingOption, item);
                   break;
             }
 
@@ -482,7 +482,7 @@ namespace A
          }
       }
 
-      private static IxtadorShape A(IxtadorPolyline polyline, IxtadorShape other, ref ShapesClosestType joinType, float distance, ClosingOption closingOption, QC item)
+      private static IxtadorShape JoinPolylineWithShape(IxtadorPolyline polyline, IxtadorShape other, ref ShapesClosestType joinType, float distance, ClosingOption closingOption, QC item)
       {
          IxtadorShapeType ixtadorShapeType = default(IxtadorShapeType);
          try
@@ -496,15 +496,15 @@ namespace A
                   // slots are swapped and joinType is remapped by ShapeGapCloser.E to match that reversed
                   // order. joinType is ref, so the caller sees the remapped value.
                   joinType = ShapeGapCloser.E(joinType);
-                  return ShapeGapCloser.A((IxtadorLine)other, polyline, joinType, distance, closingOption, item);
+                  return ShapeGapCloser.JoinLineWithPolyline((IxtadorLine)other, polyline, joinType, distance, closingOption, item);
                case IxtadorShapeType.Polyline:
-                  return ShapeGapCloser.A(polyline, (IxtadorPolyline)other, joinType, distance, closingOption, item);
+                  return ShapeGapCloser.JoinPolylineWithPolyline(polyline, (IxtadorPolyline)other, joinType, distance, closingOption, item);
                case IxtadorShapeType.EllipticalArc:
-                  return ShapeGapCloser.A(polyline, (IxtadorEllipticalArc)other, joinType, distance, closingOption, item);
+                  return ShapeGapCloser.JoinPolylineWithEllipticalArc(polyline, (IxtadorEllipticalArc)other, joinType, distance, closingOption, item);
                case IxtadorShapeType.BezierPath:
-                  return ShapeGapCloser.A(polyline, (IxtadorBezierPath)other, joinType, closingOption, item);
+                  return ShapeGapCloser.JoinPolylineWithBezierPath(polyline, (IxtadorBezierPath)other, joinType, closingOption, item);
                case IxtadorShapeType.Path:
-                  return ShapeGapCloser.A(polyline, (IxtadorPath)other, joinType, distance, closingOption, item);
+                  return ShapeGapCloser.JoinPolylineWithPath(polyline, (IxtadorPath)other, joinType, distance, closingOption, item);
                default:
                   return null;
             }
@@ -516,7 +516,7 @@ namespace A
          }
       }
 
-      private static IxtadorShape A(IxtadorPolyline first, IxtadorPolyline second, ShapesClosestType joinType, float distance, ClosingOption closingOption, QC item)
+      private static IxtadorShape JoinPolylineWithPolyline(IxtadorPolyline first, IxtadorPolyline second, ShapesClosestType joinType, float distance, ClosingOption closingOption, QC item)
       {
          IxtadorPoint firstEnd = default(IxtadorPoint);
          IxtadorPoint secondStart = default(IxtadorPoint);
