@@ -305,10 +305,10 @@ namespace A
             ixtador::PolylineSubpath connector3 = default(ixtador::PolylineSubpath);
             try
             {
-                arcStart = ShapeGapCloser.A(arc, ZZ.A(arc));
+                arcStart = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc));
                 // The end point is taken at the sum of the two arc values. For example, 30 and 90
                 // put the end at 120.
-                arcEnd = ShapeGapCloser.A(arc, ZZ.A(arc) + XZ.A(arc));
+                arcEnd = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc) + XZ.A(arc));
                 path = null;
                 connectorPoints = HND.A();
                 // Only a path whose subpath count passes this check is processed. Otherwise path
@@ -530,8 +530,8 @@ namespace A
                 path = null;
                 bezierPoints = OO.A(bezierPath);
 
-                arcStart = ShapeGapCloser.A(arc, ZZ.A(arc));
-                arcEnd = ShapeGapCloser.A(arc, ZZ.A(arc) + XZ.A(arc));
+                arcStart = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc));
+                arcEnd = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc) + XZ.A(arc));
                 // A Bezier point list that fails this count check gives null.
                 if (YBB.A(bezierPoints) > RI.A(22224))
                 {

@@ -80,14 +80,14 @@ namespace A
 					while (index < KAD.A(parameters))
 					{
 						parameter = JAD.A(parameters, index);
-						intersection = ShapeGapCloser.A(arc, parameter);
+						intersection = ShapeGapCloser.GetPointOfEllipticalArc(arc, parameter);
 						ZLD.A(candidatePoints);
 						// candidatePoints is reassigned from TMD.A(points) on every pass, before
 						// any of this pass's edits, so each parameter starts again from points.
 						candidatePoints = TMD.A(points);
 						if (corner == 0)
 						{
-							arcPoint = ShapeGapCloser.A(arc, ZZ.A(arc));
+							arcPoint = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc));
 							arcDistance = ACB.A(intersection, arcPoint);
 							// Both distances must be strictly below tolerance, so a meeting point
 							// exactly at the limit is rejected. This branch tests the line's MZ
@@ -122,7 +122,7 @@ namespace A
 						{
 							// Same test as corner 0 but against the line's KZ end. The polyline
 							// cut here is counted back from IX.A and has no VMD.A call.
-							arcPoint = ShapeGapCloser.A(arc, ZZ.A(arc));
+							arcPoint = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc));
 							arcDistance = ACB.A(intersection, arcPoint);
 							if (ACB.A(intersection, KZ.A(line)) < tolerance && arcDistance < tolerance)
 							{
@@ -148,7 +148,7 @@ namespace A
 						{
 							// Corners RI.A(23328) and RI.A(23352) test the arc at ZZ.A + XZ.A
 							// instead of at ZZ.A alone.
-							arcPoint = ShapeGapCloser.A(arc, ZZ.A(arc) + XZ.A(arc));
+							arcPoint = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc) + XZ.A(arc));
 							arcDistance = ACB.A(intersection, arcPoint);
 							if (ACB.A(intersection, MZ.A(line)) < tolerance && arcDistance < tolerance)
 							{
@@ -173,7 +173,7 @@ namespace A
 							}
 						} else if ((int)corner == RI.A(23352))
 						{
-							arcPoint = ShapeGapCloser.A(arc, ZZ.A(arc) + XZ.A(arc));
+							arcPoint = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc) + XZ.A(arc));
 							arcDistance = ACB.A(intersection, arcPoint);
 							if (ACB.A(intersection, KZ.A(line)) < tolerance && arcDistance < tolerance)
 							{
@@ -287,15 +287,15 @@ namespace A
 				while (index < KAD.A(parameters))
 				{
 					parameter = JAD.A(parameters, index);
-					intersection = ShapeGapCloser.A(firstArc, parameter);
+					intersection = ShapeGapCloser.GetPointOfEllipticalArc(firstArc, parameter);
 					secondParameter = ShapeGapCloser.B(secondArc, intersection);
 					// Corner codes pick the arc ends. Corner 0 tests both arcs at ZZ.A.
 					// RI.A(23536) tests firstArc at ZZ.A + XZ.A. RI.A(23552) tests secondArc at
 					// ZZ.A + XZ.A. RI.A(23568) tests both at ZZ.A + XZ.A.
 					if (corner == 0)
 					{
-						firstPoint = ShapeGapCloser.A(firstArc, ZZ.A(firstArc));
-						secondPoint = ShapeGapCloser.A(secondArc, ZZ.A(secondArc));
+						firstPoint = ShapeGapCloser.GetPointOfEllipticalArc(firstArc, ZZ.A(firstArc));
+						secondPoint = ShapeGapCloser.GetPointOfEllipticalArc(secondArc, ZZ.A(secondArc));
 						firstDistance = ACB.A(intersection, firstPoint);
 						if (ACB.A(intersection, secondPoint) < tolerance && firstDistance < tolerance)
 						{
@@ -307,7 +307,7 @@ namespace A
 							// come from trimmedFirst: ZZ 30 and XZ 60 give 90 here and -60 below.
 							COB.A(reversedFirst, ZZ.A(trimmedFirst) + XZ.A(trimmedFirst));
 							BPB.A(reversedFirst, -XZ.A(trimmedFirst));
-							DND.A(path, WBB.A(ShapeGapCloser.A(reversedFirst, ZZ.A(reversedFirst))));
+							DND.A(path, WBB.A(ShapeGapCloser.GetPointOfEllipticalArc(reversedFirst, ZZ.A(reversedFirst))));
 							firstSubpath1 = LND.A(reversedFirst);
 							WMD.A(XMD.A(path), firstSubpath1);
 							trimmedSecond = ShapeGapCloser.A(secondArc, secondParameter, RI.A(23532) != 0);
@@ -327,8 +327,8 @@ namespace A
 						}
 					} else if ((int)corner == RI.A(23536))
 					{
-						firstPoint = ShapeGapCloser.A(firstArc, ZZ.A(firstArc) + XZ.A(firstArc));
-						secondPoint = ShapeGapCloser.A(secondArc, ZZ.A(secondArc));
+						firstPoint = ShapeGapCloser.GetPointOfEllipticalArc(firstArc, ZZ.A(firstArc) + XZ.A(firstArc));
+						secondPoint = ShapeGapCloser.GetPointOfEllipticalArc(secondArc, ZZ.A(secondArc));
 						firstDistance = ACB.A(intersection, firstPoint);
 						if (ACB.A(intersection, secondPoint) < tolerance && firstDistance < tolerance)
 						{
@@ -337,7 +337,7 @@ namespace A
 							reversedFirst = (IxtadorEllipticalArc)MMD.A(trimmedFirst);
 							COB.A(reversedFirst, ZZ.A(trimmedFirst) + XZ.A(trimmedFirst));
 							BPB.A(reversedFirst, -XZ.A(trimmedFirst));
-							DND.A(path, WBB.A(ShapeGapCloser.A(reversedFirst, ZZ.A(reversedFirst))));
+							DND.A(path, WBB.A(ShapeGapCloser.GetPointOfEllipticalArc(reversedFirst, ZZ.A(reversedFirst))));
 							firstSubpath2 = LND.A(reversedFirst);
 							WMD.A(XMD.A(path), firstSubpath2);
 							trimmedSecond = ShapeGapCloser.A(secondArc, secondParameter, RI.A(23548) != 0);
@@ -355,8 +355,8 @@ namespace A
 						}
 					} else if ((int)corner == RI.A(23552))
 					{
-						firstPoint = ShapeGapCloser.A(firstArc, ZZ.A(firstArc));
-						secondPoint = ShapeGapCloser.A(secondArc, ZZ.A(secondArc) + XZ.A(secondArc));
+						firstPoint = ShapeGapCloser.GetPointOfEllipticalArc(firstArc, ZZ.A(firstArc));
+						secondPoint = ShapeGapCloser.GetPointOfEllipticalArc(secondArc, ZZ.A(secondArc) + XZ.A(secondArc));
 						firstDistance = ACB.A(intersection, firstPoint);
 						if (ACB.A(intersection, secondPoint) < tolerance && firstDistance < tolerance)
 						{
@@ -365,7 +365,7 @@ namespace A
 							reversedFirst = (IxtadorEllipticalArc)MMD.A(trimmedFirst);
 							COB.A(reversedFirst, ZZ.A(trimmedFirst) + XZ.A(trimmedFirst));
 							BPB.A(reversedFirst, -XZ.A(trimmedFirst));
-							DND.A(path, WBB.A(ShapeGapCloser.A(reversedFirst, ZZ.A(reversedFirst))));
+							DND.A(path, WBB.A(ShapeGapCloser.GetPointOfEllipticalArc(reversedFirst, ZZ.A(reversedFirst))));
 							firstSubpath3 = LND.A(reversedFirst);
 							WMD.A(XMD.A(path), firstSubpath3);
 							trimmedSecond = ShapeGapCloser.A(secondArc, secondParameter, RI.A(23564) != 0);
@@ -382,8 +382,8 @@ namespace A
 						}
 					} else if ((int)corner == RI.A(23568))
 					{
-						firstPoint = ShapeGapCloser.A(firstArc, ZZ.A(firstArc) + XZ.A(firstArc));
-						secondPoint = ShapeGapCloser.A(secondArc, ZZ.A(secondArc) + XZ.A(secondArc));
+						firstPoint = ShapeGapCloser.GetPointOfEllipticalArc(firstArc, ZZ.A(firstArc) + XZ.A(firstArc));
+						secondPoint = ShapeGapCloser.GetPointOfEllipticalArc(secondArc, ZZ.A(secondArc) + XZ.A(secondArc));
 						firstDistance = ACB.A(intersection, firstPoint);
 						if (ACB.A(intersection, secondPoint) < tolerance && firstDistance < tolerance)
 						{
@@ -392,7 +392,7 @@ namespace A
 							reversedFirst = (IxtadorEllipticalArc)MMD.A(trimmedFirst);
 							COB.A(reversedFirst, ZZ.A(trimmedFirst) + XZ.A(trimmedFirst));
 							BPB.A(reversedFirst, -XZ.A(trimmedFirst));
-							DND.A(path, WBB.A(ShapeGapCloser.A(reversedFirst, ZZ.A(reversedFirst))));
+							DND.A(path, WBB.A(ShapeGapCloser.GetPointOfEllipticalArc(reversedFirst, ZZ.A(reversedFirst))));
 							firstSubpath4 = LND.A(reversedFirst);
 							WMD.A(XMD.A(path), firstSubpath4);
 							trimmedSecond = ShapeGapCloser.A(secondArc, secondParameter, RI.A(23580) != 0);

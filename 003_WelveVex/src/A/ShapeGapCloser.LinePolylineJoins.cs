@@ -54,8 +54,8 @@ namespace A
                 {
                     if (!HZ.A(polyline))
                     {
-                        arcStart = ShapeGapCloser.A(arc, ZZ.A(arc));
-                        arcEnd = ShapeGapCloser.A(arc, ZZ.A(arc) + XZ.A(arc));
+                        arcStart = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc));
+                        arcEnd = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc) + XZ.A(arc));
 
                         if (connection == 0)
                         {

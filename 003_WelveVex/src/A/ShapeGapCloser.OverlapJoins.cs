@@ -37,10 +37,10 @@ namespace A
 
             try
             {
-                firstStart = ShapeGapCloser.A(firstArc, firstArc.StartAngle);
-                firstEnd = ShapeGapCloser.A(firstArc, firstArc.StartAngle + firstArc.SweepAngle);
-                secondStart = ShapeGapCloser.A(secondArc, secondArc.StartAngle);
-                secondEnd = ShapeGapCloser.A(secondArc, secondArc.StartAngle + secondArc.SweepAngle);
+                firstStart = ShapeGapCloser.GetPointOfEllipticalArc(firstArc, firstArc.StartAngle);
+                firstEnd = ShapeGapCloser.GetPointOfEllipticalArc(firstArc, firstArc.StartAngle + firstArc.SweepAngle);
+                secondStart = ShapeGapCloser.GetPointOfEllipticalArc(secondArc, secondArc.StartAngle);
+                secondEnd = ShapeGapCloser.GetPointOfEllipticalArc(secondArc, secondArc.StartAngle + secondArc.SweepAngle);
 
                 points = new List<IxtadorPoint>();
                 subpaths = new List<Subpath>();
@@ -236,7 +236,7 @@ namespace A
         /// Direction, and the other axis has length AxisRatio * Radius. Example: center (0, 0),
         /// Radius 10, AxisRatio 0.5, Direction 0 and angle π/2 give (0, 5).
         /// </summary>
-        static IxtadorPoint A(IxtadorEllipticalArc arc, float angle)
+        static IxtadorPoint GetPointOfEllipticalArc(IxtadorEllipticalArc arc, float angle)
         {
             float radius = 0;
             float minorRadius = 0;
@@ -538,7 +538,7 @@ namespace A
                 for (index = 0; index < angles.Count; index++)
                 {
                     angle = angles[index];
-                    intersection = ShapeGapCloser.A(arc, angle);
+                    intersection = ShapeGapCloser.GetPointOfEllipticalArc(arc, angle);
                     // Cleared for each angle so every candidate begins with just its own two
                     // points.
                     points.Clear();
@@ -551,7 +551,7 @@ namespace A
                     {
                         #region Area
 
-                        arcPoint = ShapeGapCloser.A(arc, arc.StartAngle);
+                        arcPoint = ShapeGapCloser.GetPointOfEllipticalArc(arc, arc.StartAngle);
                         arcPointDistance = intersection.DistanceTo(arcPoint);
 
                         // Both comparisons are strict, so the crossing must lie closer than
@@ -590,7 +590,7 @@ namespace A
                     {
                         #region Area
 
-                        arcPoint = ShapeGapCloser.A(arc, arc.StartAngle);
+                        arcPoint = ShapeGapCloser.GetPointOfEllipticalArc(arc, arc.StartAngle);
                         arcPointDistance = intersection.DistanceTo(arcPoint);
 
                         if ((intersection.DistanceTo(line.LineStart) < tolerance) && (arcPointDistance < tolerance))
@@ -620,7 +620,7 @@ namespace A
                     else if (area == GapClosingTypeOfLineArc.C)
                     {
                         #region Area
-                        arcPoint = ShapeGapCloser.A(arc, arc.StartAngle + arc.SweepAngle);
+                        arcPoint = ShapeGapCloser.GetPointOfEllipticalArc(arc, arc.StartAngle + arc.SweepAngle);
                         arcPointDistance = intersection.DistanceTo(arcPoint);
 
                         if ((intersection.DistanceTo(line.LineEnd) < tolerance) && (arcPointDistance < tolerance))
@@ -650,7 +650,7 @@ namespace A
                     else if (area == GapClosingTypeOfLineArc.D)
                     {
                         #region Area
-                        arcPoint = ShapeGapCloser.A(arc, arc.StartAngle + arc.SweepAngle);
+                        arcPoint = ShapeGapCloser.GetPointOfEllipticalArc(arc, arc.StartAngle + arc.SweepAngle);
                         arcPointDistance = intersection.DistanceTo(arcPoint);
 
                         if ((intersection.DistanceTo(line.LineStart) < tolerance) && (arcPointDistance < tolerance))

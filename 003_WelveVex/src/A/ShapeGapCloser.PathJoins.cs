@@ -44,8 +44,8 @@ namespace A
             {
                 // Both arc points are worked out before branching because every branch needs at
                 // least one of them. arcEnd is taken at ZZ.A(arc) plus XZ.A(arc).
-                arcStart = ShapeGapCloser.A(arc, ZZ.A(arc));
-                arcEnd = ShapeGapCloser.A(arc, ZZ.A(arc) + XZ.A(arc));
+                arcStart = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc));
+                arcEnd = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc) + XZ.A(arc));
                 result = null;
                 points = HND.A();
                 subpaths = MND.A();

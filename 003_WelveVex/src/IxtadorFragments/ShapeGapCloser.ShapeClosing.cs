@@ -371,8 +371,8 @@ namespace IxtadorFragments
                                 for (i = RI.A(26368); i < KAD.A(startParameters); i += RI.A(26408))
                                 {
                                     startParameter = JAD.A(startParameters, i);
-                                    startCrossing = ShapeGapCloser.A(lastArc, startParameter);
-                                    lastArcEnd = ShapeGapCloser.A(lastArc, ZZ.A(lastArc) + XZ.A(lastArc));
+                                    startCrossing = ShapeGapCloser.GetPointOfEllipticalArc(lastArc, startParameter);
+                                    lastArcEnd = ShapeGapCloser.GetPointOfEllipticalArc(lastArc, ZZ.A(lastArc) + XZ.A(lastArc));
                                     startGap = ACB.A(startCrossing, lastArcEnd);
                                     // A crossing is used only if it lies within tolerance of both
                                     // the polyline start and the arc end.
@@ -432,8 +432,8 @@ namespace IxtadorFragments
                                 for (j = RI.A(26452); j < KAD.A(endParameters); j += RI.A(26488))
                                 {
                                     endParameter = JAD.A(endParameters, j);
-                                    endCrossing = ShapeGapCloser.A(firstArc, endParameter);
-                                    firstArcStart = ShapeGapCloser.A(firstArc, ZZ.A(firstArc));
+                                    endCrossing = ShapeGapCloser.GetPointOfEllipticalArc(firstArc, endParameter);
+                                    firstArcStart = ShapeGapCloser.GetPointOfEllipticalArc(firstArc, ZZ.A(firstArc));
                                     endGap = ACB.A(endCrossing, firstArcStart);
                                     // Mirror of the case above: the polyline's last segment
                                     // against the first arc, with the crossing tested against the
@@ -475,12 +475,12 @@ namespace IxtadorFragments
                         for (k = RI.A(26508); k < KAD.A(arcParameters); k += RI.A(26552))
                         {
                             headParameter = JAD.A(arcParameters, k);
-                            arcCrossing = ShapeGapCloser.A(headArc, headParameter);
+                            arcCrossing = ShapeGapCloser.GetPointOfEllipticalArc(headArc, headParameter);
                             // The tail arc's own parameter is derived from the crossing point,
                             // since arcParameters holds head-arc values only.
                             tailParameter = ShapeGapCloser.B(tailArc, arcCrossing);
-                            headArcStart = ShapeGapCloser.A(headArc, ZZ.A(headArc));
-                            tailArcEnd = ShapeGapCloser.A(tailArc, ZZ.A(tailArc) + XZ.A(tailArc));
+                            headArcStart = ShapeGapCloser.GetPointOfEllipticalArc(headArc, ZZ.A(headArc));
+                            tailArcEnd = ShapeGapCloser.GetPointOfEllipticalArc(tailArc, ZZ.A(tailArc) + XZ.A(tailArc));
                             arcGap = ACB.A(arcCrossing, headArcStart);
                             if (ACB.A(arcCrossing, tailArcEnd) < tolerance && arcGap < tolerance)
                             {
@@ -615,8 +615,8 @@ namespace IxtadorFragments
             EllipticalArcSubpath ellipticalArcSubpath = null;
             try
             {
-                startPoint = ShapeGapCloser.A(arc, ZZ.A(arc));
-                endPoint = ShapeGapCloser.A(arc, ZZ.A(arc) + XZ.A(arc));
+                startPoint = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc));
+                endPoint = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc) + XZ.A(arc));
                 // Only arcs with ZN.A of the sweep above a fixed bound are handled.
                 if (ZN.A(XZ.A(arc)) > RI.eiu(26764))
                 {
@@ -645,7 +645,7 @@ namespace IxtadorFragments
                         }
                         else if ((int)option == RI.A(26808))
                         {
-                            startPoint = ShapeGapCloser.A(arc, ZZ.A(arc));
+                            startPoint = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc));
                             IxtadorPath ixtadorPath = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(26812));
                             ellipticalArcSubpath = LND.A((IxtadorEllipticalArc)MMD.A(arc));
                             WMD.A(XMD.A(ixtadorPath), ellipticalArcSubpath);
