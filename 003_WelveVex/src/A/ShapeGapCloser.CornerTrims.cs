@@ -12,7 +12,7 @@ namespace A
 		/// no intersection parameter passes the tolerance and sweep checks. Each corner code picks
 		/// which end of the polyline and which end of the arc must lie near the meeting point.
 		/// </summary>
-		private static IxtadorPath A(IxtadorPolyline polyline, IxtadorEllipticalArc arc, float tolerance, GapClosingTypeOfLineArc corner)
+		private static IxtadorPath FindPathShapeOfPolylineEllipticalArcExtendTrimOption(IxtadorPolyline polyline, IxtadorEllipticalArc arc, float tolerance, GapClosingTypeOfLineArc corner)
 		{
 			// Every local is declared ahead of the try so the catch block can hand its current
 			// value to QJ.A. A local moved inside the try would drop out of that list.
@@ -109,10 +109,10 @@ namespace A
 								trimmedArc = ShapeGapCloser.A(arc, parameter, RI.A(23300) != 0);
 								arcSubpath1 = LND.A(trimmedArc);
 								WMD.A(XMD.A(path), arcSubpath1);
-								score1 = ShapeGapCloser.A(polyline, arc, trimmedPolyline1, trimmedArc);
+								score1 = ShapeGapCloser.ChangedLengthOfShapes(polyline, arc, trimmedPolyline1, trimmedArc);
 								// A candidate whose trimmed arc fails the sweep check is dropped
 								// even when its score is the lowest.
-								if (ShapeGapCloser.A(arc, trimmedArc) && score1 < bestScore)
+								if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(arc, trimmedArc) && score1 < bestScore)
 								{
 									bestScore = score1;
 									bestPath = (IxtadorPath)MMD.A(path);
@@ -137,8 +137,8 @@ namespace A
 								trimmedArc = ShapeGapCloser.A(arc, parameter, RI.A(23324) != 0);
 								arcSubpath2 = LND.A(trimmedArc);
 								WMD.A(XMD.A(path), arcSubpath2);
-								score2 = ShapeGapCloser.A(polyline, arc, trimmedPolyline2, trimmedArc);
-								if (ShapeGapCloser.A(arc, trimmedArc) && score2 < bestScore)
+								score2 = ShapeGapCloser.ChangedLengthOfShapes(polyline, arc, trimmedPolyline2, trimmedArc);
+								if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(arc, trimmedArc) && score2 < bestScore)
 								{
 									bestScore = score2;
 									bestPath = (IxtadorPath)MMD.A(path);
@@ -164,8 +164,8 @@ namespace A
 								trimmedArc = ShapeGapCloser.A(arc, parameter, RI.A(23348) != 0);
 								arcSubpath3 = LND.A(trimmedArc);
 								WMD.A(XMD.A(path), arcSubpath3);
-								score3 = ShapeGapCloser.A(polyline, arc, trimmedPolyline3, trimmedArc);
-								if (ShapeGapCloser.A(arc, trimmedArc) && score3 < bestScore)
+								score3 = ShapeGapCloser.ChangedLengthOfShapes(polyline, arc, trimmedPolyline3, trimmedArc);
+								if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(arc, trimmedArc) && score3 < bestScore)
 								{
 									bestScore = score3;
 									bestPath = (IxtadorPath)MMD.A(path);
@@ -188,8 +188,8 @@ namespace A
 								trimmedArc = ShapeGapCloser.A(arc, parameter, RI.A(23372) != 0);
 								arcSubpath4 = LND.A(trimmedArc);
 								WMD.A(XMD.A(path), arcSubpath4);
-								score4 = ShapeGapCloser.A(polyline, arc, trimmedPolyline4, trimmedArc);
-								if (ShapeGapCloser.A(arc, trimmedArc) && score4 < bestScore)
+								score4 = ShapeGapCloser.ChangedLengthOfShapes(polyline, arc, trimmedPolyline4, trimmedArc);
+								if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(arc, trimmedArc) && score4 < bestScore)
 								{
 									bestScore = score4;
 									bestPath = (IxtadorPath)MMD.A(path);
@@ -249,7 +249,7 @@ namespace A
 		/// parameter on secondArc through ShapeGapCloser.B, trims both arcs, and keeps the lowest-scoring path
 		/// whose arcs both pass the sweep check. Returns null if none qualifies.
 		/// </summary>
-		private static IxtadorPath A(IxtadorEllipticalArc firstArc, IxtadorEllipticalArc secondArc, float tolerance, GapClosingTypeOfLineArc corner)
+		private static IxtadorPath FindPathShapeOfEllipticalArcEllipticalArcExtendTrimOption(IxtadorEllipticalArc firstArc, IxtadorEllipticalArc secondArc, float tolerance, GapClosingTypeOfLineArc corner)
 		{
 			List<float> parameters = null;
 			float firstDistance = 0f;
@@ -313,12 +313,12 @@ namespace A
 							trimmedSecond = ShapeGapCloser.A(secondArc, secondParameter, RI.A(23532) != 0);
 							secondSubpath1 = LND.A(trimmedSecond);
 							WMD.A(XMD.A(path), secondSubpath1);
-							score1 = ShapeGapCloser.A(firstArc, secondArc, reversedFirst, trimmedSecond);
+							score1 = ShapeGapCloser.ChangedLengthOfShapes(firstArc, secondArc, reversedFirst, trimmedSecond);
 							// Both sweep checks must pass. firstArc is compared with
 							// reversedFirst, not with trimmedFirst.
-							if (ShapeGapCloser.A(firstArc, reversedFirst))
+							if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(firstArc, reversedFirst))
 							{
-								if (ShapeGapCloser.A(secondArc, trimmedSecond) && score1 < bestScore)
+								if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(secondArc, trimmedSecond) && score1 < bestScore)
 								{
 									bestScore = score1;
 									bestPath = (IxtadorPath)MMD.A(path);
@@ -343,10 +343,10 @@ namespace A
 							trimmedSecond = ShapeGapCloser.A(secondArc, secondParameter, RI.A(23548) != 0);
 							secondSubpath2 = LND.A(trimmedSecond);
 							WMD.A(XMD.A(path), secondSubpath2);
-							score2 = ShapeGapCloser.A(firstArc, secondArc, reversedFirst, trimmedSecond);
-							if (ShapeGapCloser.A(firstArc, reversedFirst))
+							score2 = ShapeGapCloser.ChangedLengthOfShapes(firstArc, secondArc, reversedFirst, trimmedSecond);
+							if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(firstArc, reversedFirst))
 							{
-								if (ShapeGapCloser.A(secondArc, trimmedSecond) && score2 < bestScore)
+								if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(secondArc, trimmedSecond) && score2 < bestScore)
 								{
 									bestScore = score2;
 									bestPath = (IxtadorPath)MMD.A(path);
@@ -371,10 +371,10 @@ namespace A
 							trimmedSecond = ShapeGapCloser.A(secondArc, secondParameter, RI.A(23564) != 0);
 							secondSubpath3 = LND.A(trimmedSecond);
 							WMD.A(XMD.A(path), secondSubpath3);
-							score3 = ShapeGapCloser.A(firstArc, secondArc, reversedFirst, trimmedSecond);
+							score3 = ShapeGapCloser.ChangedLengthOfShapes(firstArc, secondArc, reversedFirst, trimmedSecond);
 							// This single condition short-circuits, so it behaves like the nested
 							// checks in the other branches.
-							if (ShapeGapCloser.A(firstArc, reversedFirst) && ShapeGapCloser.A(secondArc, trimmedSecond) && score3 < bestScore)
+							if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(firstArc, reversedFirst) && ShapeGapCloser.EllipticalArcModificationCanBeAccepted(secondArc, trimmedSecond) && score3 < bestScore)
 							{
 								bestScore = score3;
 								bestPath = (IxtadorPath)MMD.A(path);
@@ -398,10 +398,10 @@ namespace A
 							trimmedSecond = ShapeGapCloser.A(secondArc, secondParameter, RI.A(23580) != 0);
 							secondSubpath4 = LND.A(trimmedSecond);
 							WMD.A(XMD.A(path), secondSubpath4);
-							score4 = ShapeGapCloser.A(firstArc, secondArc, reversedFirst, trimmedSecond);
-							if (ShapeGapCloser.A(firstArc, reversedFirst))
+							score4 = ShapeGapCloser.ChangedLengthOfShapes(firstArc, secondArc, reversedFirst, trimmedSecond);
+							if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(firstArc, reversedFirst))
 							{
-								if (ShapeGapCloser.A(secondArc, trimmedSecond) && score4 < bestScore)
+								if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(secondArc, trimmedSecond) && score4 < bestScore)
 								{
 									bestScore = score4;
 									bestPath = (IxtadorPath)MMD.A(path);
@@ -455,7 +455,7 @@ namespace A
 		/// Score for a trimmed pair, where lower wins. It sums ZN.A of the change in XND.A for each
 		/// piece. For example, XND.A going 10 to 7 and 5 to 5 gives ZN.A(3) + ZN.A(0).
 		/// </summary>
-		private static float A(IxtadorShape original1, IxtadorShape original2, IxtadorShape trimmed1, IxtadorShape trimmed2)
+		private static float ChangedLengthOfShapes(IxtadorShape original1, IxtadorShape original2, IxtadorShape trimmed1, IxtadorShape trimmed2)
 		{
 			float trimmedSize1 = 0f;
 			float originalSize2 = 0f;
@@ -479,7 +479,7 @@ namespace A
 		/// Sweep check that a trimmed arc must pass before its path is kept. The default result
 		/// holds unless ZN.A of the sweep change goes over the RI.eiv(23732) limit.
 		/// </summary>
-		private static bool A(IxtadorEllipticalArc original, IxtadorEllipticalArc trimmed)
+		private static bool EllipticalArcModificationCanBeAccepted(IxtadorEllipticalArc original, IxtadorEllipticalArc trimmed)
 		{
 			bool result = false;
 			float sweepDelta = 0f;
@@ -517,7 +517,7 @@ namespace A
 		/// through the arc join. Returns null in several cases: path has too few subpaths, the code
 		/// matches neither, the join returns null, or the joined polyline has too few points.
 		/// </summary>
-		private static IxtadorPath B(IxtadorLine line, IxtadorPath path, float tolerance, QC mode, GapClosingTypeOfLineArc corner)
+		private static IxtadorPath FindPathShapeOfLinePathExtendTrimOption(IxtadorLine line, IxtadorPath path, float tolerance, QC mode, GapClosingTypeOfLineArc corner)
 		{
 			IxtadorPath result = null;
 			IList<Subpath> subpaths = null;
@@ -550,7 +550,7 @@ namespace A
 						if (CND.A(AND.A(subpaths, RI.A(23748))) == 0)
 						{
 							sourcePolyline1 = (IxtadorPolyline)emm(path, RI.A(23752));
-							joinedPolyline1 = ShapeGapCloser.A(line, sourcePolyline1, tolerance, mode, (GapClosingTypeOfLineArc)RI.A(23756));
+							joinedPolyline1 = ShapeGapCloser.FindPolylineShapeOfLinePolylineExtendTrimOption(line, sourcePolyline1, tolerance, mode, (GapClosingTypeOfLineArc)RI.A(23756));
 							if (joinedPolyline1 != null)
 							{
 								// A joined polyline at or below this point count leaves result
@@ -565,7 +565,7 @@ namespace A
 						} else if ((int)CND.A(AND.A(subpaths, RI.A(23772))) == RI.A(23776))
 						{
 							sourceArc1 = (IxtadorEllipticalArc)emm(path, RI.A(23780));
-							joinedPath1 = ShapeGapCloser.A(line, sourceArc1, tolerance, (GapClosingTypeOfLineArc)RI.A(23784));
+							joinedPath1 = ShapeGapCloser.FindPathShapeOfLineEllipticalArcExtendTrimOption(line, sourceArc1, tolerance, (GapClosingTypeOfLineArc)RI.A(23784));
 							if (joinedPath1 != null)
 							{
 								result = (IxtadorPath)MMD.A(path);
@@ -582,7 +582,7 @@ namespace A
 						if (CND.A(AND.A(subpaths, BND.A(subpaths) - RI.A(23800))) == 0)
 						{
 							sourcePolyline2 = (IxtadorPolyline)emm(path, BND.A(subpaths) - RI.A(23804));
-							joinedPolyline2 = ShapeGapCloser.A(line, sourcePolyline2, tolerance, mode, (GapClosingTypeOfLineArc)RI.A(23808));
+							joinedPolyline2 = ShapeGapCloser.FindPolylineShapeOfLinePolylineExtendTrimOption(line, sourcePolyline2, tolerance, mode, (GapClosingTypeOfLineArc)RI.A(23808));
 							if (joinedPolyline2 != null)
 							{
 								if (IX.A(LW.A(joinedPolyline2)) > RI.A(23812))
@@ -595,7 +595,7 @@ namespace A
 						} else if ((int)CND.A(AND.A(subpaths, BND.A(subpaths) - RI.A(23824))) == RI.A(23828))
 						{
 							sourceArc2 = (IxtadorEllipticalArc)emm(path, BND.A(subpaths) - RI.A(23832));
-							joinedPath2 = ShapeGapCloser.A(line, sourceArc2, tolerance, (GapClosingTypeOfLineArc)RI.A(23836));
+							joinedPath2 = ShapeGapCloser.FindPathShapeOfLineEllipticalArcExtendTrimOption(line, sourceArc2, tolerance, (GapClosingTypeOfLineArc)RI.A(23836));
 							if (joinedPath2 != null)
 							{
 								result = ShapeGapCloser.D(path);
@@ -609,7 +609,7 @@ namespace A
 						if (CND.A(AND.A(subpaths, RI.A(23852))) == 0)
 						{
 							sourcePolyline3 = (IxtadorPolyline)emm(path, RI.A(23856));
-							joinedPolyline3 = ShapeGapCloser.A(line, sourcePolyline3, tolerance, mode, (GapClosingTypeOfLineArc)RI.A(23860));
+							joinedPolyline3 = ShapeGapCloser.FindPolylineShapeOfLinePolylineExtendTrimOption(line, sourcePolyline3, tolerance, mode, (GapClosingTypeOfLineArc)RI.A(23860));
 							if (joinedPolyline3 != null)
 							{
 								if (IX.A(LW.A(joinedPolyline3)) > RI.A(23864))
@@ -622,7 +622,7 @@ namespace A
 						} else if ((int)CND.A(AND.A(subpaths, RI.A(23876))) == RI.A(23880))
 						{
 							sourceArc3 = (IxtadorEllipticalArc)emm(path, RI.A(23884));
-							joinedPath3 = ShapeGapCloser.A(line, sourceArc3, tolerance, (GapClosingTypeOfLineArc)RI.A(23888));
+							joinedPath3 = ShapeGapCloser.FindPathShapeOfLineEllipticalArcExtendTrimOption(line, sourceArc3, tolerance, (GapClosingTypeOfLineArc)RI.A(23888));
 							if (joinedPath3 != null)
 							{
 								result = (IxtadorPath)MMD.A(path);
@@ -636,7 +636,7 @@ namespace A
 						if (CND.A(AND.A(subpaths, BND.A(subpaths) - RI.A(23904))) == 0)
 						{
 							sourcePolyline4 = (IxtadorPolyline)emm(path, BND.A(subpaths) - RI.A(23908));
-							joinedPolyline4 = ShapeGapCloser.A(line, sourcePolyline4, tolerance, mode, (GapClosingTypeOfLineArc)RI.A(23912));
+							joinedPolyline4 = ShapeGapCloser.FindPolylineShapeOfLinePolylineExtendTrimOption(line, sourcePolyline4, tolerance, mode, (GapClosingTypeOfLineArc)RI.A(23912));
 							if (joinedPolyline4 != null)
 							{
 								if (IX.A(LW.A(joinedPolyline4)) > RI.A(23916))
@@ -649,7 +649,7 @@ namespace A
 						} else if ((int)CND.A(AND.A(subpaths, BND.A(subpaths) - RI.A(23928))) == RI.A(23932))
 						{
 							sourceArc4 = (IxtadorEllipticalArc)emm(path, BND.A(subpaths) - RI.A(23936));
-							joinedPath4 = ShapeGapCloser.A(line, sourceArc4, tolerance, (GapClosingTypeOfLineArc)RI.A(23940));
+							joinedPath4 = ShapeGapCloser.FindPathShapeOfLineEllipticalArcExtendTrimOption(line, sourceArc4, tolerance, (GapClosingTypeOfLineArc)RI.A(23940));
 							if (joinedPath4 != null)
 							{
 								result = ShapeGapCloser.D(path);

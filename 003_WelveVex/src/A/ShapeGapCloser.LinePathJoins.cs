@@ -57,7 +57,7 @@ namespace A
 						if (closingOption == (ClosingOption)RI.A(20132))
 						{
 							// Offset join; B may return null, which the next test relies on.
-							ixtadorPath = B(line, path, distance, options, (GapClosingTypeOfLineArc)RI.A(20136));
+							ixtadorPath = FindPathShapeOfLinePathExtendTrimOption(line, path, distance, options, (GapClosingTypeOfLineArc)RI.A(20136));
 						}
 						// The null test lets this branch also run, for the second option value,
 						// after B produced no path. Keep the B call above it, or that fallback
@@ -134,7 +134,7 @@ namespace A
 					{
 						if (closingOption == (ClosingOption)RI.A(20220))
 						{
-							ixtadorPath = B(line, path, distance, options, (GapClosingTypeOfLineArc)RI.A(20224));
+							ixtadorPath = FindPathShapeOfLinePathExtendTrimOption(line, path, distance, options, (GapClosingTypeOfLineArc)RI.A(20224));
 						}
 						if (closingOption == (ClosingOption)RI.A(20228) || (ixtadorPath == null && closingOption == (ClosingOption)RI.A(20232)))
 						{
@@ -192,7 +192,7 @@ namespace A
 						// Mirror of the default side with KZ and MZ swapped.
 						if (closingOption == (ClosingOption)RI.A(20272))
 						{
-							ixtadorPath = B(line, path, distance, options, (GapClosingTypeOfLineArc)RI.A(20276));
+							ixtadorPath = FindPathShapeOfLinePathExtendTrimOption(line, path, distance, options, (GapClosingTypeOfLineArc)RI.A(20276));
 						}
 						if (closingOption == (ClosingOption)RI.A(20280) || (ixtadorPath == null && closingOption == (ClosingOption)RI.A(20284)))
 						{
@@ -245,7 +245,7 @@ namespace A
 					{
 						if (closingOption == (ClosingOption)RI.A(20360))
 						{
-							ixtadorPath = B(line, path, distance, options, (GapClosingTypeOfLineArc)RI.A(20364));
+							ixtadorPath = FindPathShapeOfLinePathExtendTrimOption(line, path, distance, options, (GapClosingTypeOfLineArc)RI.A(20364));
 						}
 						if (closingOption == (ClosingOption)RI.A(20368) || (ixtadorPath == null && closingOption == (ClosingOption)RI.A(20372)))
 						{

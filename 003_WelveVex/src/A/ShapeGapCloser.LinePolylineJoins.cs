@@ -61,11 +61,11 @@ namespace A
                         {
                             if (closingOption == (ClosingOption)RI.A(19384))
                             {
-                                path = ShapeGapCloser.A(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19388));
+                                path = ShapeGapCloser.FindPathShapeOfPolylineEllipticalArcExtendTrimOption(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19388));
                             }
 
                             // The second test is a fallback. When the closing option is
-                            // RI.A(19396) and path is still null, whether or not ShapeGapCloser.A ran above,
+                            // RI.A(19396) and path is still null, whether or not FindPathShapeOfPolylineEllipticalArcExtendTrimOption ran above,
                             // the joined path is built here.
                             if (closingOption == (ClosingOption)RI.A(19392) || (path is null && closingOption == (ClosingOption)RI.A(19396)))
                             {
@@ -122,7 +122,7 @@ namespace A
                         {
                             if (closingOption == (ClosingOption)RI.A(19428))
                             {
-                                path = ShapeGapCloser.A(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19432));
+                                path = ShapeGapCloser.FindPathShapeOfPolylineEllipticalArcExtendTrimOption(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19432));
                             }
 
                             if (closingOption == (ClosingOption)RI.A(19436) || (path is null && closingOption == (ClosingOption)RI.A(19440)))
@@ -174,7 +174,7 @@ namespace A
                         {
                             if (closingOption == (ClosingOption)RI.A(19464))
                             {
-                                path = ShapeGapCloser.A(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19468));
+                                path = ShapeGapCloser.FindPathShapeOfPolylineEllipticalArcExtendTrimOption(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19468));
                             }
 
                             if (closingOption == (ClosingOption)RI.A(19472) || (path is null && closingOption == (ClosingOption)RI.A(19476)))
@@ -225,7 +225,7 @@ namespace A
                         {
                             if (closingOption == (ClosingOption)RI.A(19500))
                             {
-                                path = ShapeGapCloser.A(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19504));
+                                path = ShapeGapCloser.FindPathShapeOfPolylineEllipticalArcExtendTrimOption(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19504));
                             }
 
                             if (closingOption == (ClosingOption)RI.A(19508) || (path is null && closingOption == (ClosingOption)RI.A(19512)))
@@ -377,7 +377,7 @@ namespace A
                             {
                                 if (closingOption == (ClosingOption)RI.A(19692))
                                 {
-                                    result = ShapeGapCloser.A(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19696));
+                                    result = ShapeGapCloser.FindPolylineShapeOfLinePolylineExtendTrimOption(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19696));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19700) || (result is null && closingOption == (ClosingOption)RI.A(19704)))
@@ -432,7 +432,7 @@ namespace A
                             {
                                 if (closingOption == (ClosingOption)RI.A(19744))
                                 {
-                                    result = ShapeGapCloser.A(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19748));
+                                    result = ShapeGapCloser.FindPolylineShapeOfLinePolylineExtendTrimOption(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19748));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19752) || (result is null && closingOption == (ClosingOption)RI.A(19756)))
@@ -485,7 +485,7 @@ namespace A
                             {
                                 if (closingOption == (ClosingOption)RI.A(19796))
                                 {
-                                    result = ShapeGapCloser.A(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19800));
+                                    result = ShapeGapCloser.FindPolylineShapeOfLinePolylineExtendTrimOption(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19800));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19804) || (result is null && closingOption == (ClosingOption)RI.A(19808)))
@@ -535,7 +535,7 @@ namespace A
                             {
                                 if (closingOption == (ClosingOption)RI.A(19848))
                                 {
-                                    result = ShapeGapCloser.A(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19852));
+                                    result = ShapeGapCloser.FindPolylineShapeOfLinePolylineExtendTrimOption(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19852));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19856) || (result is null && closingOption == (ClosingOption)RI.A(19860)))

@@ -58,7 +58,7 @@ namespace A
                     {
                         if (result == null)
                         {
-                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.C);
+                            result = ShapeGapCloser.FindPathShapeOfEllipticalArcEllipticalArcExtendTrimOption(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.C);
                         }
                     }
                     if (((closingOption == ClosingOption.ClosingOptionBracket) || (closingOption == ClosingOption.ClosingOptionPolygon) || (closingOption == ClosingOption.ClosingOptionRectangle)) && (result == null))
@@ -102,7 +102,7 @@ namespace A
                     {
                         if (result == null)
                         {
-                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.E);
+                            result = ShapeGapCloser.FindPathShapeOfEllipticalArcEllipticalArcExtendTrimOption(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.E);
                         }
                     }
                     if (((closingOption == ClosingOption.ClosingOptionBracket) || (closingOption == ClosingOption.ClosingOptionPolygon) || (closingOption == ClosingOption.ClosingOptionRectangle)) && (result == null))
@@ -138,7 +138,7 @@ namespace A
                     {
                         if (result == null)
                         {
-                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.B);
+                            result = ShapeGapCloser.FindPathShapeOfEllipticalArcEllipticalArcExtendTrimOption(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.B);
                         }
                     }
                     if (((closingOption == ClosingOption.ClosingOptionBracket) || (closingOption == ClosingOption.ClosingOptionPolygon) || (closingOption == ClosingOption.ClosingOptionRectangle)) && (result == null))
@@ -174,7 +174,7 @@ namespace A
                     {
                         if (result == null)
                         {
-                            result = ShapeGapCloser.A(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.E);
+                            result = ShapeGapCloser.FindPathShapeOfEllipticalArcEllipticalArcExtendTrimOption(firstArc, secondArc, tolerance, GapClosingTypeOfLineArc.E);
                         }
                     }
                     if (((closingOption == ClosingOption.ClosingOptionBracket) || (closingOption == ClosingOption.ClosingOptionPolygon) || (closingOption == ClosingOption.ClosingOptionRectangle)) && (result == null))
@@ -273,7 +273,7 @@ namespace A
             }
 
         }
-        static IxtadorPolyline A(IxtadorLine line, IxtadorPolyline polyline, float tolerance, QC context, GapClosingTypeOfLineArc area)
+        static IxtadorPolyline FindPolylineShapeOfLinePolylineExtendTrimOption(IxtadorLine line, IxtadorPolyline polyline, float tolerance, QC context, GapClosingTypeOfLineArc area)
         {
             IxtadorPolyline result = null;
             List<IxtadorPoint> startForward = null, startReversed = null, endForward = null, endReversed = null;
@@ -354,7 +354,7 @@ namespace A
             }
 
         }
-        static IxtadorPolyline A(IxtadorPolyline first, IxtadorPolyline second, float tolerance, QC context, GapClosingTypeOfLineArc area)
+        static IxtadorPolyline FindPolylineShapeOfPolylinePolylineExtendTrimOption(IxtadorPolyline first, IxtadorPolyline second, float tolerance, QC context, GapClosingTypeOfLineArc area)
         {
             IxtadorLine line = null;
             IxtadorPolyline result = null;
@@ -383,7 +383,7 @@ namespace A
                             line.LineEnd = points[1];
                             line.LineStart = points[0];
 
-                            result = A(line, second, tolerance, context, GapClosingTypeOfLineArc.A);
+                            result = FindPolylineShapeOfLinePolylineExtendTrimOption(line, second, tolerance, context, GapClosingTypeOfLineArc.A);
 
                             if (result != null)
                             {
@@ -406,7 +406,7 @@ namespace A
                             #region Area
                             line.LineEnd = points[1];
                             line.LineStart = points[0];
-                            result = A(line, second, tolerance, context, GapClosingTypeOfLineArc.B);
+                            result = FindPolylineShapeOfLinePolylineExtendTrimOption(line, second, tolerance, context, GapClosingTypeOfLineArc.B);
 
                             if (result != null)
                             {
@@ -427,7 +427,7 @@ namespace A
                             // result at its end point, points[Count - 1].
                             line.LineEnd = points[points.Count - 1];
                             line.LineStart = points[points.Count - 2];
-                            result = A(line, second, tolerance, context, GapClosingTypeOfLineArc.C);
+                            result = FindPolylineShapeOfLinePolylineExtendTrimOption(line, second, tolerance, context, GapClosingTypeOfLineArc.C);
 
                             if (result != null)
                             {
@@ -449,7 +449,7 @@ namespace A
                             #region Area
                             line.LineEnd = points[points.Count - 1];
                             line.LineStart = points[points.Count - 2];
-                            result = A(line, second, tolerance, context, GapClosingTypeOfLineArc.D);
+                            result = FindPolylineShapeOfLinePolylineExtendTrimOption(line, second, tolerance, context, GapClosingTypeOfLineArc.D);
 
                             if (result != null)
                             {
@@ -492,7 +492,7 @@ namespace A
         /// <param name="line">IxtadorLine</param>
         /// <param name="arc">IxtadorEllipticalArc</param>
         /// <returns>IxtadorPath</returns>
-        static IxtadorPath A(IxtadorLine line, IxtadorEllipticalArc arc, float tolerance, GapClosingTypeOfLineArc area)
+        static IxtadorPath FindPathShapeOfLineEllipticalArcExtendTrimOption(IxtadorLine line, IxtadorEllipticalArc arc, float tolerance, GapClosingTypeOfLineArc area)
         {
             List<float> angles = null;
             float arcPointDistance = 0;
@@ -573,12 +573,12 @@ namespace A
                             trimmedArc = ShapeGapCloser.A(arc, angle, true);
                             firstArcSubpath = new EllipticalArcSubpath(trimmedArc);
                             path.Subpaths.Add(firstArcSubpath);
-                            firstOverlap = ShapeGapCloser.A(line, arc, firstPolyline, trimmedArc);
+                            firstOverlap = ShapeGapCloser.ChangedLengthOfShapes(line, arc, firstPolyline, trimmedArc);
 
-                            // A candidate counts only when ShapeGapCloser.A(arc, trimmedArc) holds. Among
+                            // A candidate counts only when ShapeGapCloser.EllipticalArcModificationCanBeAccepted(arc, trimmedArc) holds. Among
                             // those the smallest overlap wins, and a later candidate with an equal
                             // overlap does not replace it.
-                            if (ShapeGapCloser.A(arc, trimmedArc) && firstOverlap < bestOverlap)
+                            if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(arc, trimmedArc) && firstOverlap < bestOverlap)
                             {
                                 bestOverlap = firstOverlap;
                                 bestPath = (IxtadorPath)(path.Clone());
@@ -607,9 +607,9 @@ namespace A
                             trimmedArc = ShapeGapCloser.A(arc, angle, true);
                             secondArcSubpath = new EllipticalArcSubpath(trimmedArc);
                             path.Subpaths.Add(secondArcSubpath);
-                            secondOverlap = ShapeGapCloser.A(line, arc, secondPolyline, trimmedArc);
+                            secondOverlap = ShapeGapCloser.ChangedLengthOfShapes(line, arc, secondPolyline, trimmedArc);
 
-                            if (ShapeGapCloser.A(arc, trimmedArc) && secondOverlap < bestOverlap)
+                            if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(arc, trimmedArc) && secondOverlap < bestOverlap)
                             {
                                 bestOverlap = secondOverlap;
                                 bestPath = (IxtadorPath)(path.Clone());
@@ -637,9 +637,9 @@ namespace A
                             trimmedArc = ShapeGapCloser.A(arc, angle, true);
                             thirdArcSubpath = new EllipticalArcSubpath(trimmedArc);
                             path.Subpaths.Add(thirdArcSubpath);
-                            thirdOverlap = ShapeGapCloser.A(line, arc, thirdPolyline, trimmedArc);
+                            thirdOverlap = ShapeGapCloser.ChangedLengthOfShapes(line, arc, thirdPolyline, trimmedArc);
 
-                            if (ShapeGapCloser.A(arc, trimmedArc) && thirdOverlap < bestOverlap)
+                            if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(arc, trimmedArc) && thirdOverlap < bestOverlap)
                             {
                                 bestOverlap = thirdOverlap;
                                 bestPath = (IxtadorPath)(path.Clone());
@@ -667,9 +667,9 @@ namespace A
                             trimmedArc = ShapeGapCloser.A(arc, angle, true);
                             fourthArcSubpath = new EllipticalArcSubpath(trimmedArc);
                             path.Subpaths.Add(fourthArcSubpath);
-                            fourthOverlap = ShapeGapCloser.A(line, arc, fourthPolyline, trimmedArc);
+                            fourthOverlap = ShapeGapCloser.ChangedLengthOfShapes(line, arc, fourthPolyline, trimmedArc);
 
-                            if (ShapeGapCloser.A(arc, trimmedArc) && fourthOverlap < bestOverlap)
+                            if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(arc, trimmedArc) && fourthOverlap < bestOverlap)
                             {
                                 bestOverlap = fourthOverlap;
                                 bestPath = (IxtadorPath)(path.Clone());

@@ -57,7 +57,7 @@ namespace A
                     // ShapeGapCloser.GapClosingTypeOfLineArc, and that call may return null.
                     if ((int)closingOption == RI.A(21012))
                     {
-                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21016));
+                        result = ShapeGapCloser.FindPathShapeOfLineEllipticalArcExtendTrimOption(line, arc, distance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21016));
                     }
                     // result is still null here unless the call above ran and returned a shape. So
                     // the option tested second only falls back to the hand-built outline when no
@@ -98,7 +98,7 @@ namespace A
                 {
                     if ((int)closingOption == RI.A(21044))
                     {
-                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21048));
+                        result = ShapeGapCloser.FindPathShapeOfLineEllipticalArcExtendTrimOption(line, arc, distance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21048));
                     }
                     if ((int)closingOption == RI.A(21052) || (result == null && (int)closingOption == RI.A(21056)))
                     {
@@ -135,7 +135,7 @@ namespace A
                 {
                     if ((int)closingOption == RI.A(21076))
                     {
-                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21080));
+                        result = ShapeGapCloser.FindPathShapeOfLineEllipticalArcExtendTrimOption(line, arc, distance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21080));
                     }
                     if ((int)closingOption == RI.A(21084) || (result == null && (int)closingOption == RI.A(21088)))
                     {
@@ -170,7 +170,7 @@ namespace A
                 {
                     if ((int)closingOption == RI.A(21108))
                     {
-                        result = ShapeGapCloser.A(line, arc, distance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21112));
+                        result = ShapeGapCloser.FindPathShapeOfLineEllipticalArcExtendTrimOption(line, arc, distance, (ShapeGapCloser.GapClosingTypeOfLineArc)RI.A(21112));
                     }
                     if ((int)closingOption == RI.A(21116) || (result == null && (int)closingOption == RI.A(21120)))
                     {

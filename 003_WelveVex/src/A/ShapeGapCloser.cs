@@ -552,12 +552,12 @@ namespace A
                      // 0f, so a gap of 0.0001 keeps both joint points.
                      if (joinType == ShapesClosestType.A)
                      {
-                        // Option A keeps whatever ShapeGapCloser.A builds, null included. Options B and D
+                        // Option A keeps whatever FindPolylineShapeOfPolylinePolylineExtendTrimOption builds, null included. Options B and D
                         // concatenate and drop the joint point only when the ends touch exactly.
                         // Option C always drops it. Any other option returns null.
                         if (closingOption == ClosingOption.A)
                         {
-                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, GapClosingTypeOfLineArc.A);
+                           ixtadorPolyline = ShapeGapCloser.FindPolylineShapeOfPolylinePolylineExtendTrimOption(first, second, distance, item, GapClosingTypeOfLineArc.A);
                         }
 
                         if (closingOption == ClosingOption.B || (ixtadorPolyline == null && closingOption == ClosingOption.D))
@@ -589,7 +589,7 @@ namespace A
                      {
                         if (closingOption == ClosingOption.A)
                         {
-                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, GapClosingTypeOfLineArc.B);
+                           ixtadorPolyline = ShapeGapCloser.FindPolylineShapeOfPolylinePolylineExtendTrimOption(first, second, distance, item, GapClosingTypeOfLineArc.B);
                         }
 
                         if (closingOption == ClosingOption.B || (ixtadorPolyline == null && closingOption == ClosingOption.D))
@@ -623,7 +623,7 @@ namespace A
                      {
                         if (closingOption == ClosingOption.A)
                         {
-                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, GapClosingTypeOfLineArc.C);
+                           ixtadorPolyline = ShapeGapCloser.FindPolylineShapeOfPolylinePolylineExtendTrimOption(first, second, distance, item, GapClosingTypeOfLineArc.C);
                         }
 
                         if (closingOption == ClosingOption.B || (ixtadorPolyline == null && closingOption == ClosingOption.D))
@@ -651,7 +651,7 @@ namespace A
                      {
                         if (closingOption == ClosingOption.A)
                         {
-                           ixtadorPolyline = ShapeGapCloser.A(first, second, distance, item, GapClosingTypeOfLineArc.D);
+                           ixtadorPolyline = ShapeGapCloser.FindPolylineShapeOfPolylinePolylineExtendTrimOption(first, second, distance, item, GapClosingTypeOfLineArc.D);
                         }
 
                         if (closingOption == ClosingOption.B || (ixtadorPolyline == null && closingOption == ClosingOption.D))

@@ -83,7 +83,7 @@ namespace IxtadorFragments
                                 VND.A(LW.A(ixtadorPolyline), IX.A(LW.A(ixtadorPolyline)) - RI.A(25988), RI.A(25992));
                                 // ShapeGapCloser.A returns null when it cannot extend; the null check below is
                                 // what lets the fallback step in.
-                                extendedPolyline = ShapeGapCloser.A(ixtadorLine, ixtadorPolyline, tolerance, context, (GapClosingTypeOfLineArc)RI.A(25996));
+                                extendedPolyline = ShapeGapCloser.FindPolylineShapeOfLinePolylineExtendTrimOption(ixtadorLine, ixtadorPolyline, tolerance, context, (GapClosingTypeOfLineArc)RI.A(25996));
                                 if ((object)extendedPolyline != null)
                                 {
                                     if (IX.A(LW.A(extendedPolyline)) > RI.A(26000))
@@ -398,10 +398,10 @@ namespace IxtadorFragments
                                             // Distance computed from the original and trimmed
                                             // shapes; candidates are compared by it against
                                             // bestDistance.
-                                            startDistance = ShapeGapCloser.A((IxtadorShape)startPolyline, (IxtadorShape)lastArc, (IxtadorShape)trimmedStartPolyline, (IxtadorShape)trimmedLastArc);
+                                            startDistance = ShapeGapCloser.ChangedLengthOfShapes((IxtadorShape)startPolyline, (IxtadorShape)lastArc, (IxtadorShape)trimmedStartPolyline, (IxtadorShape)trimmedLastArc);
                                             // Besides a smaller distance, ShapeGapCloser.A must accept the
                                             // trimmed arc against the original.
-                                            if (ShapeGapCloser.A(lastArc, trimmedLastArc) && startDistance < bestDistance)
+                                            if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(lastArc, trimmedLastArc) && startDistance < bestDistance)
                                             {
                                                 bestDistance = startDistance;
                                                 ixtadorPath = (IxtadorPath)MMD.A(candidate);
@@ -451,9 +451,9 @@ namespace IxtadorFragments
                                             ShapeGapCloser.A(candidate, subpaths);
                                             DND.A(candidate, WBB.A(endCrossing));
                                             XOD.A(candidate, RI.A(26484) != 0);
-                                            endDistance = ShapeGapCloser.A((IxtadorShape)endPolyline, (IxtadorShape)firstArc, (IxtadorShape)trimmedEndPolyline, (IxtadorShape)trimmedFirstArc);
+                                            endDistance = ShapeGapCloser.ChangedLengthOfShapes((IxtadorShape)endPolyline, (IxtadorShape)firstArc, (IxtadorShape)trimmedEndPolyline, (IxtadorShape)trimmedFirstArc);
                                             // Same acceptance rule as for the last arc.
-                                            if (ShapeGapCloser.A(firstArc, trimmedFirstArc) && endDistance < bestDistance)
+                                            if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(firstArc, trimmedFirstArc) && endDistance < bestDistance)
                                             {
                                                 bestDistance = endDistance;
                                                 ixtadorPath = (IxtadorPath)MMD.A(candidate);
@@ -510,12 +510,12 @@ namespace IxtadorFragments
                                 ShapeGapCloser.A(candidate, subpaths);
                                 DND.A(candidate, WBB.A(arcCrossing));
                                 XOD.A(candidate, RI.A(26548) != 0);
-                                arcDistance = ShapeGapCloser.A((IxtadorShape)headArc, (IxtadorShape)tailArc, (IxtadorShape)trimmedHeadArc, (IxtadorShape)trimmedTailArc);
+                                arcDistance = ShapeGapCloser.ChangedLengthOfShapes((IxtadorShape)headArc, (IxtadorShape)tailArc, (IxtadorShape)trimmedHeadArc, (IxtadorShape)trimmedTailArc);
                                 // A candidate counts only when ShapeGapCloser.A accepts both trimmed arcs
                                 // against their originals and its distance beats the best so far.
-                                if (ShapeGapCloser.A(headArc, trimmedHeadArc))
+                                if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(headArc, trimmedHeadArc))
                                 {
-                                    if (ShapeGapCloser.A(tailArc, trimmedTailArc) && arcDistance < bestDistance)
+                                    if (ShapeGapCloser.EllipticalArcModificationCanBeAccepted(tailArc, trimmedTailArc) && arcDistance < bestDistance)
                                     {
                                         bestDistance = arcDistance;
                                         ixtadorPath = (IxtadorPath)MMD.A(candidate);
