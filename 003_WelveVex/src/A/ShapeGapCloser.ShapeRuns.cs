@@ -300,7 +300,7 @@ namespace A
                             index = OMD.A(PMD.A(QMD.A(HLD.A(context))), shape);
                             if (index != null)
                             {
-                                parameters = ShapeGapCloser.A(EY.A(SNC.A(QMD.A(HLD.A(context))), NMD.A(index)), HLD.A(context));
+                                parameters = ShapeGapCloser.GetLayerLaserProperties(EY.A(SNC.A(QMD.A(HLD.A(context))), NMD.A(index)), HLD.A(context));
                             }
                         }
                     }
@@ -317,7 +317,7 @@ namespace A
         /// Uses the layer's own parameters, and falls back to the value built from defaults when
         /// the layer has none.
         /// </summary>
-        public static LaserParameters A(IxtadorLayer layer, NC defaults)
+        public static LaserParameters GetLayerLaserProperties(IxtadorLayer layer, NC defaults)
         {
             LaserParameters parameters = default;
             try
@@ -402,7 +402,7 @@ namespace A
         /// result.A in travel order. maxDistance bounds both the neighbour search and the closing
         /// step.
         /// </summary>
-        public static RC A(IEnumerable<IxtadorShape> shapes, float maxDistance, ClosingOption closingOption, QC options)
+        public static RC JoinShapes(IEnumerable<IxtadorShape> shapes, float maxDistance, ClosingOption closingOption, QC options)
         {
             RC result = default;
             IxtadorPoint startPoint = default, endPoint = default;
@@ -473,14 +473,14 @@ namespace A
                 firstFlag = RI.A(27120) != 0;
                 secondFlag = RI.A(27124) != 0;
                 state = new QC();
-                ShapeGapCloser.A(state, options);
-                applyParameters = ShapeGapCloser.A(treeShapes, ILD.A(state));
+                ShapeGapCloser.UpdateCurrentShapeElevationAndLaserInfo(state, options);
+                applyParameters = ShapeGapCloser.IsNeedToConsiderLaserProperties(treeShapes, ILD.A(state));
                 while (nextStart != null)
                 {
                     nextShape = null;
                     pairedShape = null;
                     shape = nextStart;
-                    ShapeGapCloser.A(state);
+                    ShapeGapCloser.ResetCurrentConflictDataInfo(state);
                     if (IPD.A(shape, startPoint, endPoint))
                     {
                         closestToStart = FindClosestShape(tree, shape, startPoint, (PointType)RI.A(27128), maxDistance);
@@ -549,10 +549,10 @@ namespace A
                             nextStart = nextShape;
                             if (applyParameters)
                             {
-                                ShapeGapCloser.A(shape, pairedShape, isChainStart, state);
-                                ShapeGapCloser.A(nextShape, state, connectionType, applyParameters);
+                                ShapeGapCloser.UpdateCurrentJoiningInfo(shape, pairedShape, isChainStart, state);
+                                ShapeGapCloser.UpdateConflictedLaserInfo(nextShape, state, connectionType, applyParameters);
                             }
-                            ShapeGapCloser.B(state, ref firstFlag, ref secondFlag, options);
+                            ShapeGapCloser.UpdateResultedData(state, ref firstFlag, ref secondFlag, options);
                         }
                         else
                         {
@@ -568,11 +568,11 @@ namespace A
                                 }
                                 if (applyParameters)
                                 {
-                                    ShapeGapCloser.A(shape, isChainStart, closingOption, state);
-                                    ShapeGapCloser.A(nextShape, state, (ShapesClosestType)RI.A(27172), applyParameters);
+                                    ShapeGapCloser.UpdateCurrentJoiningInfoForSelfJoin(shape, isChainStart, closingOption, state);
+                                    ShapeGapCloser.UpdateConflictedLaserInfo(nextShape, state, (ShapesClosestType)RI.A(27172), applyParameters);
                                 }
-                                ShapeGapCloser.B(state, ref firstFlag, ref secondFlag, options);
-                                ShapeGapCloser.A(nextShape, ref firstFlag, ref secondFlag, result.A);
+                                ShapeGapCloser.UpdateResultedData(state, ref firstFlag, ref secondFlag, options);
+                                ShapeGapCloser.AddResultedData(nextShape, ref firstFlag, ref secondFlag, result.A);
                             }
                             else if (isChainStart)
                             {
@@ -580,7 +580,7 @@ namespace A
                             }
                             else
                             {
-                                ShapeGapCloser.A(shape, ref firstFlag, ref secondFlag, result.A);
+                                ShapeGapCloser.AddResultedData(shape, ref firstFlag, ref secondFlag, result.A);
                             }
                             // A partner that was found but not followed becomes the next start.
                             // Only when there is none does the search move on to the next tree
@@ -596,7 +596,7 @@ namespace A
                             // Every path that ends a run reassigns the chain flag and resets the
                             // two run flags before the next start is handled.
                             isChainStart = RI.A(27176) != 0;
-                            ShapeGapCloser.B(state, ref firstFlag, ref secondFlag);
+                            ShapeGapCloser.ResetResultJoiningInfo(state, ref firstFlag, ref secondFlag);
                         }
                     }
                     else
@@ -609,11 +609,11 @@ namespace A
                         }
                         else
                         {
-                            ShapeGapCloser.A(shape, ref firstFlag, ref secondFlag, result.A);
+                            ShapeGapCloser.AddResultedData(shape, ref firstFlag, ref secondFlag, result.A);
                         }
                         nextStart = ShapeGapCloser.A(treeEnumerator);
                         isChainStart = RI.A(27180) != 0;
-                        ShapeGapCloser.B(state, ref firstFlag, ref secondFlag);
+                        ShapeGapCloser.ResetResultJoiningInfo(state, ref firstFlag, ref secondFlag);
                     }
                 }
                 return result;

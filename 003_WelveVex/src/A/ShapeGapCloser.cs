@@ -19,7 +19,7 @@ namespace A
       /// Copies source's state into target; each line reads one part of source and writes the
       /// matching part of target.
       /// </summary>
-      private static void A(QC target, QC source)
+      private static void UpdateCurrentShapeElevationAndLaserInfo(QC target, QC source)
       {
          try
          {
@@ -39,7 +39,7 @@ namespace A
          }
       }
 
-      private static void A(QC item)
+      private static void ResetCurrentConflictDataInfo(QC item)
       {
          try
          {
@@ -59,7 +59,7 @@ namespace A
       /// The flags describe the SC just created and are reset only after it is added, so the next
       /// SC starts from false. If anything before the reset throws, the flags keep their values.
       /// </summary>
-      private static void A(IxtadorShape shape, ref bool firstFlag, ref bool secondFlag, IList<SC> results)
+      private static void AddResultedData(IxtadorShape shape, ref bool firstFlag, ref bool secondFlag, IList<SC> results)
       {
          SC value = default(SC);
          try
@@ -69,7 +69,7 @@ namespace A
             CMD.A(created, secondFlag);
             value = created;
             BMD.A(results, value);
-            ShapeGapCloser.C(ref firstFlag, ref secondFlag);
+            ShapeGapCloser.ResetResultedData(ref firstFlag, ref secondFlag);
          }
          catch (Exception ex)
          {
@@ -83,7 +83,7 @@ namespace A
       /// its own is still zero, so the first shape with a nonzero value decides it. EMD and RFD run
       /// when either of current's values is positive.
       /// </summary>
-      private static void B(QC current, ref bool firstFlag, ref bool secondFlag, QC merged)
+      private static void UpdateResultedData(QC current, ref bool firstFlag, ref bool secondFlag, QC merged)
       {
          try
          {
@@ -119,7 +119,7 @@ namespace A
       }
 
 
-      private static void C(ref bool firstFlag, ref bool secondFlag)
+      private static void ResetResultedData(ref bool firstFlag, ref bool secondFlag)
       {
          try
          {
@@ -137,12 +137,12 @@ namespace A
       /// Clears the KMD flag and both ref flags together, so no stale state carries over to the
       /// next item.
       /// </summary>
-      private static void B(QC item, ref bool firstFlag, ref bool secondFlag)
+      private static void ResetResultJoiningInfo(QC item, ref bool firstFlag, ref bool secondFlag)
       {
          try
          {
             JMD.A(KMD.A(item), false);
-            ShapeGapCloser.C(ref firstFlag, ref secondFlag);
+            ShapeGapCloser.ResetResultedData(ref firstFlag, ref secondFlag);
          }
          catch (Exception ex)
          {
@@ -154,9 +154,9 @@ namespace A
       /// <summary>
       /// Copies the two joint ends into KMD according to the join type and reads laser parameters
       /// from the other end of each side. An unlisted join type leaves KMD untouched and both
-      /// parameters null, and ShapeGapCloser.A still runs with a null selection.
+      /// parameters null, and SetShapeLaserParameters still runs with a null selection.
       /// </summary>
-      private static void A(IxtadorShape shape, QC item, ShapesClosestType joinType, bool enabled)
+      private static void UpdateConflictedLaserInfo(IxtadorShape shape, QC item, ShapesClosestType joinType, bool enabled)
       {
          LaserParameters firstParameters = default(LaserParameters);
          LaserParameters secondParameters = default(LaserParameters);
@@ -219,7 +219,7 @@ namespace A
                   }
                }
 
-               ShapeGapCloser.A(shape, selected, enabled);
+               ShapeGapCloser.SetShapeLaserParameters(shape, selected, enabled);
             }
          }
          catch (Exception ex)
@@ -283,11 +283,11 @@ namespace A
       }
 
       /// <summary>
-      /// Returns true when the first or any later shape passes the ShapeGapCloser.A test, or when two shapes
+      /// Returns true when the first or any later shape passes the IsShapeSpecificLaserExist test, or when two shapes
       /// resolve to different composite indices. Zero or one shape gives false, as does a first
       /// shape with no composite index.
       /// </summary>
-      private static bool A(IList<IxtadorShape> shapes, OC settings)
+      private static bool IsNeedToConsiderLaserProperties(IList<IxtadorShape> shapes, OC settings)
       {
          bool result = default(bool);
          IxtadorShape first = default(IxtadorShape);
@@ -302,7 +302,7 @@ namespace A
             if (shapes.Count > 1)
             {
                first = shapes[0];
-               if (!ShapeGapCloser.A(first))
+               if (!ShapeGapCloser.IsShapeSpecificLaserExist(first))
                {
                   value = PMD.A(QMD.A(HLD.A(settings)));
                   compositeIndex = OMD.A(value, first);
@@ -315,7 +315,7 @@ namespace A
                         while (enumerator.MoveNext())
                         {
                            IxtadorShape current = enumerator.Current;
-                           if (!ShapeGapCloser.A(current))
+                           if (!ShapeGapCloser.IsShapeSpecificLaserExist(current))
                            {
                               CompositeIndex currentComposite = OMD.A(value, current);
                               if (currentComposite == null)
@@ -367,7 +367,7 @@ namespace A
       /// <summary>
       /// True only when KX.A returns non-null and MX.A matches it against E.bs.
       /// </summary>
-      private static bool A(IxtadorShape shape)
+      private static bool IsShapeSpecificLaserExist(IxtadorShape shape)
       {
          try
          {
@@ -392,7 +392,7 @@ namespace A
       /// When flag is false and RMD.A holds for KMD, BLD's end reuses KMD instead of parameters
       /// read from first. ALD's ends always come from second.
       /// </summary>
-      private static void A(IxtadorShape first, IxtadorShape second, bool flag, QC item)
+      private static void UpdateCurrentJoiningInfo(IxtadorShape first, IxtadorShape second, bool flag, QC item)
       {
          LaserParameters secondParameters = default(LaserParameters);
          LaserParameters firstParameters = default(LaserParameters);
@@ -404,12 +404,12 @@ namespace A
             }
             else
             {
-               firstParameters = RX.A(ShapeGapCloser.A(first, ILD.A(item)));
+               firstParameters = RX.A(ShapeGapCloser.GetLaserParameters(first, ILD.A(item)));
                UKD.B(FLD.A(BLD.A(LMD.A(item))), firstParameters);
                UKD.B(ELD.A(BLD.A(LMD.A(item))), firstParameters);
             }
 
-            secondParameters = RX.A(ShapeGapCloser.A(second, ILD.A(item)));
+            secondParameters = RX.A(ShapeGapCloser.GetLaserParameters(second, ILD.A(item)));
             UKD.B(FLD.A(ALD.A(LMD.A(item))), secondParameters);
             UKD.B(ELD.A(ALD.A(LMD.A(item))), secondParameters);
          }
@@ -425,7 +425,7 @@ namespace A
       /// Option A fills all four end parameters, from KMD or from the shape. Any other option
       /// clears all four to null.
       /// </summary>
-      private static void A(IxtadorShape shape, bool flag, ClosingOption closingOption, QC item)
+      private static void UpdateCurrentJoiningInfoForSelfJoin(IxtadorShape shape, bool flag, ClosingOption closingOption, QC item)
       {
          LaserParameters laserParameters = default(LaserParameters);
          try
@@ -439,7 +439,7 @@ namespace A
                }
                else
                {
-                  laserParameters = RX.A(ShapeGapCloser.A(shape, ILD.A(item)));
+                  laserParameters = RX.A(ShapeGapCloser.GetLaserParameters(shape, ILD.A(item)));
                   UKD.B(FLD.A(BLD.A(LMD.A(item))), laserParameters);
                   UKD.B(ELD.A(BLD.A(LMD.A(item))), laserParameters);
                   UKD.B(FLD.A(ALD.A(LMD.A(item))), laserParameters);
@@ -465,7 +465,7 @@ namespace A
       /// Swaps the BLD and ALD end slots. The copy into value must come first, or both slots would
       /// end up holding ALD's data.
       /// </summary>
-      private static void C(QC item)
+      private static void ReverseCurrentJoiningInfo(QC item)
       {
          VC value = default(VC);
          try
@@ -491,7 +491,7 @@ namespace A
             switch (ixtadorShapeType)
             {
                case IxtadorShapeType.Line:
-                  ShapeGapCloser.C(item);
+                  ShapeGapCloser.ReverseCurrentJoiningInfo(item);
                   // The line overload receives the line first and the polyline second. The end
                   // slots are swapped and joinType is remapped by ShapeGapCloser.E to match that reversed
                   // order. joinType is ref, so the caller sees the remapped value.
