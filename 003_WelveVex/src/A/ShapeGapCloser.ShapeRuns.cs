@@ -591,7 +591,7 @@ namespace A
                             }
                             else
                             {
-                                nextStart = ShapeGapCloser.A(treeEnumerator);
+                                nextStart = ShapeGapCloser.ExtractNonAddedShape(treeEnumerator);
                             }
                             // Every path that ends a run reassigns the chain flag and resets the
                             // two run flags before the next start is handled.
@@ -611,7 +611,7 @@ namespace A
                         {
                             ShapeGapCloser.AddResultedData(shape, ref firstFlag, ref secondFlag, result.A);
                         }
-                        nextStart = ShapeGapCloser.A(treeEnumerator);
+                        nextStart = ShapeGapCloser.ExtractNonAddedShape(treeEnumerator);
                         isChainStart = RI.A(27180) != 0;
                         ShapeGapCloser.ResetResultJoiningInfo(state, ref firstFlag, ref secondFlag);
                     }

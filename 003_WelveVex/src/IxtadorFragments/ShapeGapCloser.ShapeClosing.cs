@@ -12,12 +12,12 @@ namespace IxtadorFragments
     {
         /// <summary>
         /// Closes a path whose start point and the end of a subpath counted back from its end lie
-        /// closer than tolerance. A multi-subpath path first tries B (trim at an intersection) or F
-        /// (extend), depending on option. A path with exactly the other subpath count tries ShapeGapCloser.A's
+        /// closer than tolerance. A multi-subpath path first tries ExtendOrTrimOfPathClosing (trim at an intersection) or ShiftOneEndOfPathClosing
+        /// (extend), depending on option. A path with exactly the other subpath count tries FindPolylineShapeOfLinePolylineExtendTrimOption's
         /// extension of its first polyline. Both can fall back to a plain copy that is only marked
         /// closed. Returns null when no rule applies.
         /// </summary>
-        private static IxtadorShape A(IxtadorPath path, float tolerance, ClosingOption option, QC context)
+        private static IxtadorShape ClosePath(IxtadorPath path, float tolerance, ClosingOption option, QC context)
         {
             IList<Subpath> subpaths = null;
             IxtadorPath ixtadorPath = null;
@@ -42,14 +42,14 @@ namespace IxtadorFragments
                     {
                         if ((int)option == RI.A(25928))
                         {
-                            ixtadorPath = B(path, tolerance);
+                            ixtadorPath = ExtendOrTrimOfPathClosing(path, tolerance);
                         }
                         else if ((int)option == RI.A(25932))
                         {
-                            ixtadorPath = F(path);
+                            ixtadorPath = ShiftOneEndOfPathClosing(path);
                         }
                         // Fallback: for the option tested first it always runs, and for the two
-                        // others only when B or F returned null. The ends are then checked again
+                        // others only when ExtendOrTrimOfPathClosing or ShiftOneEndOfPathClosing returned null. The ends are then checked again
                         // and the path is copied unchanged apart from the closed flag.
                         if ((int)option == RI.A(25936) || (object)ixtadorPath == null && ((int)option == RI.A(25940) || (int)option == RI.A(25944)))
                         {
@@ -81,7 +81,7 @@ namespace IxtadorFragments
                                 PND.A(MZ.A(ixtadorLine), KW.A(LW.A(ixtadorPolyline), IX.A(LW.A(ixtadorPolyline)) - RI.A(25980)));
                                 PND.A(KZ.A(ixtadorLine), KW.A(LW.A(ixtadorPolyline), IX.A(LW.A(ixtadorPolyline)) - RI.A(25984)));
                                 VND.A(LW.A(ixtadorPolyline), IX.A(LW.A(ixtadorPolyline)) - RI.A(25988), RI.A(25992));
-                                // ShapeGapCloser.A returns null when it cannot extend; the null check below is
+                                // FindPolylineShapeOfLinePolylineExtendTrimOption returns null when it cannot extend; the null check below is
                                 // what lets the fallback step in.
                                 extendedPolyline = ShapeGapCloser.FindPolylineShapeOfLinePolylineExtendTrimOption(ixtadorLine, ixtadorPolyline, tolerance, context, (GapClosingTypeOfLineArc)RI.A(25996));
                                 if ((object)extendedPolyline != null)
@@ -152,7 +152,7 @@ namespace IxtadorFragments
         /// as polyline, then as Bézier, and uses the first case that matches. Returns null when
         /// none matches or the Bézier has too few control points.
         /// </summary>
-        private static IxtadorPath F(IxtadorPath path)
+        private static IxtadorPath ShiftOneEndOfPathClosing(IxtadorPath path)
         {
             IxtadorPath ixtadorPath = null;
             IList<Subpath> subpaths = null;
@@ -250,7 +250,7 @@ namespace IxtadorFragments
         /// with an arc at the start, and arc–arc. Returns null when no crossing passes all the
         /// checks.
         /// </summary>
-        private static IxtadorPath B(IxtadorPath path, float tolerance)
+        private static IxtadorPath ExtendOrTrimOfPathClosing(IxtadorPath path, float tolerance)
         {
             IxtadorPath ixtadorPath = null;
             IList<Subpath> subpaths = null;
@@ -341,7 +341,7 @@ namespace IxtadorFragments
                                             QW.A(LW.A(lastPolyline), intersection);
                                             ZMD.A(AND.A(subpaths, BND.A(subpaths) - RI.A(26320)), lastPolyline);
                                             ixtadorPath = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(26324));
-                                            ShapeGapCloser.A(ixtadorPath, subpaths);
+                                            ShapeGapCloser.AddSubpathListToGivenPAath(ixtadorPath, subpaths);
                                             DND.A(ixtadorPath, WBB.A(intersection));
                                             XOD.A(ixtadorPath, RI.A(26328) != 0);
                                         }
@@ -392,7 +392,7 @@ namespace IxtadorFragments
                                             reversedLastArc = ShapeGapCloser.A(trimmedLastArc);
                                             ZMD.A(AND.A(subpaths, BND.A(subpaths) - RI.A(26396)), reversedLastArc);
                                             candidate = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(26400));
-                                            ShapeGapCloser.A(candidate, subpaths);
+                                            ShapeGapCloser.AddSubpathListToGivenPAath(candidate, subpaths);
                                             DND.A(candidate, WBB.A(startCrossing));
                                             XOD.A(candidate, RI.A(26404) != 0);
                                             // Distance computed from the original and trimmed
@@ -448,7 +448,7 @@ namespace IxtadorFragments
                                             trimmedFirstArc = ShapeGapCloser.A(firstArc, endParameter, RI.A(26472) != 0);
                                             ZMD.A(AND.A(subpaths, RI.A(26476)), trimmedFirstArc);
                                             candidate = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(26480));
-                                            ShapeGapCloser.A(candidate, subpaths);
+                                            ShapeGapCloser.AddSubpathListToGivenPAath(candidate, subpaths);
                                             DND.A(candidate, WBB.A(endCrossing));
                                             XOD.A(candidate, RI.A(26484) != 0);
                                             endDistance = ShapeGapCloser.ChangedLengthOfShapes((IxtadorShape)endPolyline, (IxtadorShape)firstArc, (IxtadorShape)trimmedEndPolyline, (IxtadorShape)trimmedFirstArc);
@@ -507,7 +507,7 @@ namespace IxtadorFragments
                                 reversedTailArc = ShapeGapCloser.A(trimmedTailArc);
                                 ZMD.A(AND.A(subpaths, BND.A(subpaths) - RI.A(26540)), reversedTailArc);
                                 candidate = (IxtadorPath)SW.A((IxtadorShapeType)RI.A(26544));
-                                ShapeGapCloser.A(candidate, subpaths);
+                                ShapeGapCloser.AddSubpathListToGivenPAath(candidate, subpaths);
                                 DND.A(candidate, WBB.A(arcCrossing));
                                 XOD.A(candidate, RI.A(26548) != 0);
                                 arcDistance = ShapeGapCloser.ChangedLengthOfShapes((IxtadorShape)headArc, (IxtadorShape)tailArc, (IxtadorShape)trimmedHeadArc, (IxtadorShape)trimmedTailArc);
@@ -588,7 +588,7 @@ namespace IxtadorFragments
         /// Appends the subpaths to the path in list order, so the first and last subpaths keep
         /// their positions.
         /// </summary>
-        private static void A(IxtadorPath path, IList<Subpath> subpaths)
+        private static void AddSubpathListToGivenPAath(IxtadorPath path, IList<Subpath> subpaths)
         {
             int i = 0;
             try
@@ -609,7 +609,7 @@ namespace IxtadorFragments
         /// Closes an arc whose end points lie within tolerance, either by changing the arc with a
         /// manipulator or by wrapping a copy in a closed path. Returns null otherwise.
         /// </summary>
-        private static IxtadorShape A(IxtadorEllipticalArc arc, float tolerance, ClosingOption option, QC context)
+        private static IxtadorShape CloseEllipticalArc(IxtadorEllipticalArc arc, float tolerance, ClosingOption option, QC context)
         {
             IxtadorPoint startPoint = default(IxtadorPoint), endPoint = default(IxtadorPoint);
             EllipticalArcSubpath ellipticalArcSubpath = null;
@@ -670,7 +670,7 @@ namespace IxtadorFragments
         /// point onto the first. Returns null when there are too few control points or the gap is
         /// too wide.
         /// </summary>
-        private static IxtadorShape A(IxtadorBezierPath bezierPath, float tolerance, ClosingOption option, QC context)
+        private static IxtadorShape CloseBezierPath(IxtadorBezierPath bezierPath, float tolerance, ClosingOption option, QC context)
         {
             IxtadorPoint lastPoint = default(IxtadorPoint);
             List<Subpath> subpaths = null;
@@ -720,7 +720,7 @@ namespace IxtadorFragments
         /// out while restarted is true; in between, ZOD.A restarts the enumeration, so elements
         /// passed over before the current position are searched again.
         /// </summary>
-        private static IxtadorShape A(IEnumerator<ITwoDTreeElement> elements)
+        private static IxtadorShape ExtractNonAddedShape(IEnumerator<ITwoDTreeElement> elements)
         {
             bool restarted = false;
             IxtadorShape ixtadorShape = null;
