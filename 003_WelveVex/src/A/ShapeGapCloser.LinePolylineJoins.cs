@@ -12,7 +12,7 @@ namespace A
         /// piece are added as subpaths in the order the connection value selects. The result is
         /// null when no branch builds a path.
         /// </summary>
-        private static IxtadorShape A(IxtadorPolyline polyline, IxtadorEllipticalArc arc, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape JoinPolylineWithEllipticalArc(IxtadorPolyline polyline, IxtadorEllipticalArc arc, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             // Every local is declared before the try block so the catch block can pass its current
             // value to QJ.A. Anything not reached yet is still null or default when an exception
@@ -54,18 +54,18 @@ namespace A
                 {
                     if (!HZ.A(polyline))
                     {
-                        arcStart = ShapeGapCloser.A(arc, ZZ.A(arc));
-                        arcEnd = ShapeGapCloser.A(arc, ZZ.A(arc) + XZ.A(arc));
+                        arcStart = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc));
+                        arcEnd = ShapeGapCloser.GetPointOfEllipticalArc(arc, ZZ.A(arc) + XZ.A(arc));
 
                         if (connection == 0)
                         {
                             if (closingOption == (ClosingOption)RI.A(19384))
                             {
-                                path = ShapeGapCloser.A(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19388));
+                                path = ShapeGapCloser.FindPathShapeOfPolylineEllipticalArcExtendTrimOption(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19388));
                             }
 
                             // The second test is a fallback. When the closing option is
-                            // RI.A(19396) and path is still null, whether or not ShapeGapCloser.A ran above,
+                            // RI.A(19396) and path is still null, whether or not FindPathShapeOfPolylineEllipticalArcExtendTrimOption ran above,
                             // the joined path is built here.
                             if (closingOption == (ClosingOption)RI.A(19392) || (path is null && closingOption == (ClosingOption)RI.A(19396)))
                             {
@@ -122,7 +122,7 @@ namespace A
                         {
                             if (closingOption == (ClosingOption)RI.A(19428))
                             {
-                                path = ShapeGapCloser.A(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19432));
+                                path = ShapeGapCloser.FindPathShapeOfPolylineEllipticalArcExtendTrimOption(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19432));
                             }
 
                             if (closingOption == (ClosingOption)RI.A(19436) || (path is null && closingOption == (ClosingOption)RI.A(19440)))
@@ -174,7 +174,7 @@ namespace A
                         {
                             if (closingOption == (ClosingOption)RI.A(19464))
                             {
-                                path = ShapeGapCloser.A(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19468));
+                                path = ShapeGapCloser.FindPathShapeOfPolylineEllipticalArcExtendTrimOption(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19468));
                             }
 
                             if (closingOption == (ClosingOption)RI.A(19472) || (path is null && closingOption == (ClosingOption)RI.A(19476)))
@@ -225,7 +225,7 @@ namespace A
                         {
                             if (closingOption == (ClosingOption)RI.A(19500))
                             {
-                                path = ShapeGapCloser.A(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19504));
+                                path = ShapeGapCloser.FindPathShapeOfPolylineEllipticalArcExtendTrimOption(polyline, arc, distance, (GapClosingTypeOfLineArc)RI.A(19504));
                             }
 
                             if (closingOption == (ClosingOption)RI.A(19508) || (path is null && closingOption == (ClosingOption)RI.A(19512)))
@@ -291,7 +291,7 @@ namespace A
         /// Chooses the join overload by the type of the neighbouring shape. Shape types outside the
         /// listed cases return null instead of throwing.
         /// </summary>
-        private static IxtadorShape A(IxtadorLine line, IxtadorShape shape, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape JoinLineWithShape(IxtadorLine line, IxtadorShape shape, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             // Declared before the try block so the catch block can report it. It keeps its default
             // value if XAB.A throws.
@@ -305,16 +305,16 @@ namespace A
                 switch ((int)shapeType - RI.A(19664))
                 {
                     case 2:
-                        return ShapeGapCloser.B(line, (IxtadorLine)shape, connection, distance, closingOption, options);
+                        return ShapeGapCloser.JoinLineWithLine(line, (IxtadorLine)shape, connection, distance, closingOption, options);
                     case 0:
-                        return ShapeGapCloser.A(line, (IxtadorPolyline)shape, connection, distance, closingOption, options);
+                        return ShapeGapCloser.JoinLineWithPolyline(line, (IxtadorPolyline)shape, connection, distance, closingOption, options);
                     case 1:
-                        return ShapeGapCloser.A(line, (IxtadorEllipticalArc)shape, connection, distance, closingOption, options);
+                        return ShapeGapCloser.JoinLineWithEllipticalArc(line, (IxtadorEllipticalArc)shape, connection, distance, closingOption, options);
                     case 5:
                         // The Bezier path overload takes no distance argument.
-                        return ShapeGapCloser.A(line, (IxtadorBezierPath)shape, connection, closingOption, options);
+                        return ShapeGapCloser.JoinLineWithBezierPath(line, (IxtadorBezierPath)shape, connection, closingOption, options);
                     case 4:
-                        return ShapeGapCloser.A(line, (IxtadorPath)shape, connection, distance, closingOption, options);
+                        return ShapeGapCloser.JoinLineWithPath(line, (IxtadorPath)shape, connection, distance, closingOption, options);
                     default:
                         return null;
                 }
@@ -330,7 +330,7 @@ namespace A
         /// Joins a line and a polyline into one IxtadorPolyline, or returns null when the polyline
         /// fails the count or HZ.A test, or when no connection branch matches.
         /// </summary>
-        private static IxtadorShape A(IxtadorLine line, IxtadorPolyline polyline, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape JoinLineWithPolyline(IxtadorLine line, IxtadorPolyline polyline, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             IxtadorPolyline result = null;
             float gap1 = 0f;
@@ -377,7 +377,7 @@ namespace A
                             {
                                 if (closingOption == (ClosingOption)RI.A(19692))
                                 {
-                                    result = ShapeGapCloser.A(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19696));
+                                    result = ShapeGapCloser.FindPolylineShapeOfLinePolylineExtendTrimOption(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19696));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19700) || (result is null && closingOption == (ClosingOption)RI.A(19704)))
@@ -432,7 +432,7 @@ namespace A
                             {
                                 if (closingOption == (ClosingOption)RI.A(19744))
                                 {
-                                    result = ShapeGapCloser.A(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19748));
+                                    result = ShapeGapCloser.FindPolylineShapeOfLinePolylineExtendTrimOption(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19748));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19752) || (result is null && closingOption == (ClosingOption)RI.A(19756)))
@@ -485,7 +485,7 @@ namespace A
                             {
                                 if (closingOption == (ClosingOption)RI.A(19796))
                                 {
-                                    result = ShapeGapCloser.A(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19800));
+                                    result = ShapeGapCloser.FindPolylineShapeOfLinePolylineExtendTrimOption(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19800));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19804) || (result is null && closingOption == (ClosingOption)RI.A(19808)))
@@ -535,7 +535,7 @@ namespace A
                             {
                                 if (closingOption == (ClosingOption)RI.A(19848))
                                 {
-                                    result = ShapeGapCloser.A(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19852));
+                                    result = ShapeGapCloser.FindPolylineShapeOfLinePolylineExtendTrimOption(line, polyline, distance, options, (GapClosingTypeOfLineArc)RI.A(19852));
                                 }
 
                                 if (closingOption == (ClosingOption)RI.A(19856) || (result is null && closingOption == (ClosingOption)RI.A(19860)))
@@ -601,7 +601,7 @@ namespace A
         /// Joins two lines into one IxtadorPolyline. Unlike the other overloads, the result is never
         /// null.
         /// </summary>
-        private static IxtadorShape B(IxtadorLine line, IxtadorLine other, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
+        private static IxtadorShape JoinLineWithLine(IxtadorLine line, IxtadorLine other, ShapesClosestType connection, float distance, ClosingOption closingOption, QC options)
         {
             float firstToFirst = 0f;
             float firstToSecond = 0f;
