@@ -28,7 +28,7 @@ namespace App.Fonts
             internal const string c_WMF_Read_equal_True = "The metafile could not be read.";
         }
 
-        internal static class MwmReader
+        internal static class MetafileReader
         {
             internal const string c_Put_Emf_Shapes_InLayer = "EMF";
             internal const string c_Put_Wmf_Shapes_InLayer = "WMF";

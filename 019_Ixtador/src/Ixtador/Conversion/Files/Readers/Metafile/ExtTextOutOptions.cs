@@ -1,4 +1,4 @@
-namespace Ixtador.Conversion.Files.Readers.Mwm
+namespace Ixtador.Conversion.Files.Readers.Metafile
 {
 
     /// <summary>

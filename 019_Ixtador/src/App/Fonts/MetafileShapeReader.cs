@@ -5,7 +5,7 @@ using System.IO;
 using Ixtador.Conversion.Files.Algorithms;
 using Ixtador.Conversion.Files.EventArguments;
 using Ixtador.Conversion.Files.Readers;
-using Ixtador.Conversion.Files.Readers.Mwm;
+using Ixtador.Conversion.Files.Readers.Metafile;
 using Ixtador.Conversion.Files.Misc;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Native;
@@ -17,9 +17,9 @@ using Ixtador.Framework.Util;
 namespace App.Fonts
 {    
     /// <summary>
-    /// MwmShapeReader Class.  This class reads a mwm input file.
+    /// MetafileShapeReader Class.  This class reads a metafile input file.
     /// </summary>
-    internal sealed class MwmShapeReader : MwmReader
+    internal sealed class MetafileShapeReader : MetafileReader
     {        
         private const float PI = (float)Math.PI;                                 //!< PI
 
@@ -69,45 +69,45 @@ namespace App.Fonts
         private const int ExtTextOutClipped = 4;
         private const int ExtTextOutOpaque = 2;
 
-        private ShapeDocument mvarTargetShapeDocument = null;                    //!< Class member variable - document where we place the graphics inside mwm file.
+        private ShapeDocument mvarTargetShapeDocument = null;                    //!< Class member variable - document where we place the graphics inside metafile.
         private IxtadorPoint mvarCurPos = new IxtadorPoint();                            //!< Class member variable - current point used to remember the coordinate of current point.
         private IxtadorPoint mvarWindowOrigin = null;                                //!< Class member variable - window origin in coordinates of original file
         private IxtadorPoint mvarMoveToPos = new IxtadorPoint();                         //!< Class member variable - the point of the last move.
         private float[] mvarViewPortExt = null;                                  //!< Class member variable - viewport extent
         private float[] mvarWindowExt = null;                                    //!< Class member variable - window extent
         private IxtadorPoint mvarViewPortOrigin = null;                              //!< Class member variable - viewport origin
-        private MwmReader.CreateFontIndirect mvarFontDetails;                    //!< Class member variable - current font to be used for text.
+        private MetafileReader.CreateFontIndirect mvarFontDetails;                    //!< Class member variable - current font to be used for text.
         private bool mvarIsVerticalText = false;                                 //!< Class member boolean variable - whether the current font is rotated by 90 degrees.
         private bool mvarTextAlignmentFlagBottom = false;                        //!< Class member boolean variable - whether the text alignment does not update the current position.
         private bool mvarTextAlignmentUpdated = false;                           //!< Class member boolean variable - to check whether the alignment flag of text is updated or not.
         private bool mvarIsFileFrame = false;                                    //!< Class member boolean variable - whether the current pen is drawn as a frame only.
         private bool mvarIsHollowBrush = false;                                  //!< Class member boolean variable - whether the current brush is hollow.
-        private bool mvarFilledPolygon = false;                                  //!< Class member boolean variable - to check whether polygon is filled in mwm file.
-        private IList<string> mvarProcessedFaceList = null;                      //!< Class member variable - list of supported fonts on destination installation where this mwm file is converted to emf.
-        private IList<string> mvarNotAvailableFaceList = null;                   //!< Class member variable - list of unsupported fonts on the destination installation where this mwm file is converted to emf.
-        private IList<UnprocessedText> mvarMappedText = null;                    //!< Class member variable - list of texts in mwm file that need to be udpated with new unsupported font since we cannot find them on destination where file is converted to emf.
-        private List<State> mvarStateList = null;                                //!< Class member variable - graphic state list of mwm file
-        private List<GraphicObject> mvarTargetGraphicObjectList = null;          //!< Class member variable - graphic object list of mwm file.
+        private bool mvarFilledPolygon = false;                                  //!< Class member boolean variable - to check whether polygon is filled in metafile.
+        private IList<string> mvarProcessedFaceList = null;                      //!< Class member variable - list of supported fonts on destination installation where this metafile is converted to emf.
+        private IList<string> mvarNotAvailableFaceList = null;                   //!< Class member variable - list of unsupported fonts on the destination installation where this metafile is converted to emf.
+        private IList<UnprocessedText> mvarMappedText = null;                    //!< Class member variable - list of texts in metafile that need to be udpated with new unsupported font since we cannot find them on destination where file is converted to emf.
+        private List<State> mvarStateList = null;                                //!< Class member variable - graphic state list of metafile
+        private List<GraphicObject> mvarTargetGraphicObjectList = null;          //!< Class member variable - graphic object list of metafile.
         private List<int> mvarObjectIndextobedeleted = null;                     //!< Class member variable - the indicies of the graphic objects to be deleted.
         private TextVerticalAlign mvarTextVerticalAlign = TextVerticalAlign.Top; //!< Class member variable - temp variable to temporarily hold the current text vertical alignment flag.
         private TextHorizontalAlign mvarTextHorizontalAlign = TextHorizontalAlign.Left;//!< Class member variable - temp variable to temporarily hold the current text horzontal alignment flag.
         private float mvarPenWidth = 0f;                                         //!< Class member variable - the stored pen width.
         private int mvarPenColor;                                                //!< Class member variable - the stored pen color.
         private int mvarExtraCharSpace = 0;                                      //!< Class member variable - the extra character space between characters.
-        private int mvarGraphicStateCounter = 0;                                 //!< Class member variable - the number of graphic state in graphic state list of mwm file.
+        private int mvarGraphicStateCounter = 0;                                 //!< Class member variable - the number of graphic state in graphic state list of metafile.
         private float mvarXScale;                                                //!< Class member variable - the x scale of the mapping mode.
         private float mvarYScale;                                                //!< Class member variable - the y scale of the mapping mode.
-        private float mvarRelativeXMove = 0f;                                    //!< Class member variable - the x distance to move the graphics in mwm file relative to the target window origin.
-        private float mvarRelativeYMove = 0f;                                    //!< Class member variable - the y distance to move the graphics in mwm file relative to the target window origin.
+        private float mvarRelativeXMove = 0f;                                    //!< Class member variable - the x distance to move the graphics in metafile relative to the target window origin.
+        private float mvarRelativeYMove = 0f;                                    //!< Class member variable - the y distance to move the graphics in metafile relative to the target window origin.
 
         /// <summary>
         /// The constructor.
         /// </summary>
-        /// <param name="reader">binary reader of the mwm file to be converted</param>
+        /// <param name="reader">binary reader of the metafile to be converted</param>
         /// <param name="targetShapeDocument">the shape document where the graphics will be read into</param>
-        ///<param name="viewPortHeight">the height of the viewport in destination where mwm file is converted to emf</param>
-        /// <param name="viewPortWidth">the width of the viewport in destination where mwm file is converted to emf</param>
-        public MwmShapeReader(BinaryReader reader, ShapeDocument targetShapeDocument, float viewPortHeight, float viewPortWidth)
+        ///<param name="viewPortHeight">the height of the viewport in destination where metafile is converted to emf</param>
+        /// <param name="viewPortWidth">the width of the viewport in destination where metafile is converted to emf</param>
+        public MetafileShapeReader(BinaryReader reader, ShapeDocument targetShapeDocument, float viewPortHeight, float viewPortWidth)
         {
             MapModeOfFile = MapMode.MMText;
             YAxisOrientation = YAxisOrientation.TopToBottom;
@@ -142,7 +142,7 @@ namespace App.Fonts
         }
 
         /// <summary>
-        /// This method reads all the graphics in mwm file and put them into shape document.
+        /// This method reads all the graphics in metafile and put them into shape document.
         /// </summary>
         public void ReadDocument()
         {
@@ -159,7 +159,7 @@ namespace App.Fonts
             byte[] aRecordLength = new byte[4];
             int aLength;
             bool aIsFound = false;
-            int aTotalObjectsinMWMFile = 0;
+            int aTotalObjectsinMetafile = 0;
             do
             {
                 // Test whether the user has cancelled the reading on the background worker.
@@ -189,7 +189,7 @@ namespace App.Fonts
                 // even if it is unknown.
                 if (ConvertByteValueToInt(aGraphicObject, 0, 2) != 0)
                 {
-                    IxtadorShape aGraphicObject1 = this.InterpretMWMFunctions(aGraphicObject);
+                    IxtadorShape aGraphicObject1 = this.InterpretMetafileFunctions(aGraphicObject);
                     if (aGraphicObject1 != null)
                     {
                         if (this.mvarXScale != 1 || this.mvarYScale != 1)
@@ -206,7 +206,7 @@ namespace App.Fonts
                         // width the record handler assigned.
                         aGraphicObject1.Thickness = 0;
                         this.mvarTargetShapeDocument.LayerList[0].ShapeList.Add(aGraphicObject1);
-                        aTotalObjectsinMWMFile++;
+                        aTotalObjectsinMetafile++;
                         // When the current brush fills, the stroke flags are cleared. A frame pen
                         // then gives the shape a black color in place of the pen color.
                         if (this.mvarFilledPolygon)
@@ -221,7 +221,7 @@ namespace App.Fonts
                 }
                 else
                 {
-                    aIsFound = true;            // Mwm file ends of record 0.
+                    aIsFound = true;            // Metafile ends of record 0.
                 }
             } while (!aIsFound);
             // Text whose font is missing on this machine is collected while reading. One
@@ -238,7 +238,7 @@ namespace App.Fonts
         /// </summary>
         /// <param name="src">contents in one graphic object.  each graphic object correspnds to an e/emf record.</param>
         /// <returns>shapes in one graphic object</returns>
-        private IxtadorShape InterpretMWMFunctions(byte[] src)
+        private IxtadorShape InterpretMetafileFunctions(byte[] src)
         {
             IxtadorShape aGraphicObject1 = null;
             // The first two bytes of a record body are the function number. Each handler then
@@ -369,7 +369,7 @@ namespace App.Fonts
             return aGraphicObject1;
         }
         /// <summary>
-        /// This method interprets the MWM record function of CreatePenIndirect to a pen graphic object.
+        /// This method interprets the metafile record function of CreatePenIndirect to a pen graphic object.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of CreatePenIndirect.</param>
         private void CreatePenIndirect(byte[] src)
@@ -491,7 +491,7 @@ namespace App.Fonts
             this.InsertIntoGraphicObjectList(aGraphicObject);
         }
         /// <summary>
-        /// This method interprets the MWM record function of CreateBrushIndirect to a brush graphic object.
+        /// This method interprets the metafile record function of CreateBrushIndirect to a brush graphic object.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of CreateBrushIndirect.</param>
         private void CreateBrushIndirect(byte[] src)
@@ -526,7 +526,7 @@ namespace App.Fonts
             this.InsertIntoGraphicObjectList(aGraphicObject);
         }
         /// <summary>
-        /// This method interprets the MWM record function of MoveTo to source data in shape.
+        /// This method interprets the metafile record function of MoveTo to source data in shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of MoveTo.</param>
         private void MoveTo(byte[] src)
@@ -539,7 +539,7 @@ namespace App.Fonts
             this.mvarMoveToPos.X = this.mvarCurPos.X;
         }
         /// <summary>
-        /// This method interprets the MWM record function of Line to a Line shape.
+        /// This method interprets the metafile record function of Line to a Line shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of LineTo.</param>
         /// <returns>a IXTADORLine shape</returns>
@@ -565,7 +565,7 @@ namespace App.Fonts
             return aLine;
         }
         /// <summary>
-        /// This method interprets the MWM record function of Polyline to an open Polyline shape.
+        /// This method interprets the metafile record function of Polyline to an open Polyline shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of Polyline.</param>
         /// <returns>a IXTADORPolyline shape</returns>
@@ -595,7 +595,7 @@ namespace App.Fonts
             return aPolyLine;
         }
         /// <summary>
-        /// This method interprets the MWM record function of Rectangle to a Rectangle shape
+        /// This method interprets the metafile record function of Rectangle to a Rectangle shape
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of Rectangle.</param>
         /// <returns>a IXTADORPolyline shape</returns>
@@ -626,7 +626,7 @@ namespace App.Fonts
             return aPoly;
         }
         /// <summary>
-        /// This method interprets the MWM record function of RoundRect to a Path shape
+        /// This method interprets the metafile record function of RoundRect to a Path shape
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of RoundRect.</param>
         /// <returns>a IXTADORPath shape</returns>
@@ -707,7 +707,7 @@ namespace App.Fonts
             return aPath;
         }
         /// <summary>
-        /// This method interprets the MWM record function of Polygon to a closed Polyline shape.
+        /// This method interprets the metafile record function of Polygon to a closed Polyline shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of Polygon.</param>
         /// <returns>a IXTADORPolyline shape</returns>
@@ -734,7 +734,7 @@ namespace App.Fonts
             return aPolyLine;
         }
         /// <summary>
-        /// This method interprets the MWM record function of Polypolygon to a Polyline shape or a group of Polyline shapes.
+        /// This method interprets the metafile record function of Polypolygon to a Polyline shape or a group of Polyline shapes.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of Polypolygon.</param>
         /// <returns>a IXTADORPolyline or IXTADORGroup shape</returns>
@@ -788,7 +788,7 @@ namespace App.Fonts
             return aGroup;
         }
         /// <summary>
-        /// This method interprets the MWM record function of Arc to an EllipicalArc.
+        /// This method interprets the metafile record function of Arc to an EllipicalArc.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of Arc.</param>
         /// <returns>a IXTADOREllipiticalArc shape</returns>
@@ -877,7 +877,7 @@ namespace App.Fonts
             return aArc;
         }
         /// <summary>
-        /// This method interprets the MWM record function of Ellipse to an EllipticalArc.
+        /// This method interprets the metafile record function of Ellipse to an EllipticalArc.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of Ellipse.</param>
         /// <returns>a IXTADOREllipiticalArc shape</returns>
@@ -932,7 +932,7 @@ namespace App.Fonts
             return aArc;
         }
         /// <summary>
-        /// This method interprets the MWM record function of Pie to a Path shape.
+        /// This method interprets the metafile record function of Pie to a Path shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of Pie.</param>
         /// <returns>a IXTADORPath shape</returns>
@@ -972,7 +972,7 @@ namespace App.Fonts
             return aPath;
         }
         /// <summary>
-        /// This method interprets the MWM record function of Chord to a Path shape.
+        /// This method interprets the metafile record function of Chord to a Path shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of Chord.</param>
         /// <returns>a IXTADORPath shape</returns>
@@ -1004,7 +1004,7 @@ namespace App.Fonts
             return aPath;
         }
         /// <summary>
-        /// This method interprets the MWM record function of CreateFontIndirect to a font graphic object.
+        /// This method interprets the metafile record function of CreateFontIndirect to a font graphic object.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of CreateFontIndirect.</param>
         private void CreateFont(byte[] src)
@@ -1012,7 +1012,7 @@ namespace App.Fonts
             char[] aFaceName = new char[32];
             int aPosition = 20;
             int aCount = 0;
-            this.mvarFontDetails = new MwmReader.CreateFontIndirect();
+            this.mvarFontDetails = new MetafileReader.CreateFontIndirect();
             this.mvarFontDetails.Height = ConvertByteValueToInt(src, 2, 2);
             this.mvarFontDetails.Width = ConvertByteValueToInt(src, 4, 2);
             // Escapement and orientation are stored in tenths of a degree. They are converted to
@@ -1085,7 +1085,7 @@ namespace App.Fonts
         }
 
         /// <summary>
-        /// This method interprets the MWM record function of TextOut to a IXTADOR Text shape.
+        /// This method interprets the metafile record function of TextOut to a IXTADOR Text shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of TextOut.</param>
         /// <returns>a IXTADORText shape</returns>
@@ -1148,7 +1148,7 @@ namespace App.Fonts
             return aText;
         }
         /// <summary>
-        /// This method interprets the MWM record function of ExtTextOut (which is a String) to a IXTADOR Text shape.
+        /// This method interprets the metafile record function of ExtTextOut (which is a String) to a IXTADOR Text shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of ExtTextOut.</param>
         /// <returns>a IXTADORText shape</returns>
@@ -1205,7 +1205,7 @@ namespace App.Fonts
             return aText;
         }
         /// <summary>
-        /// This method interprets the MWM record function of SelectObject to source data in shape.
+        /// This method interprets the metafile record function of SelectObject to source data in shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of SelectObject.</param>
         private void SelectObject(byte[] src)
@@ -1235,7 +1235,7 @@ namespace App.Fonts
             }
         }  
         /// <summary>
-        /// This method interprets the MWM record function of DeleteObject to using objectr index to delete the graphic object.
+        /// This method interprets the metafile record function of DeleteObject to using objectr index to delete the graphic object.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of DeleteObject.</param>
         private void DeleteObject(byte[] src)
@@ -1247,7 +1247,7 @@ namespace App.Fonts
             this.mvarObjectIndextobedeleted.Sort();            
         }  
         /// <summary>
-        /// This method interprets the MWM record function of SetMapMode to understand the mapping mode
+        /// This method interprets the metafile record function of SetMapMode to understand the mapping mode
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of SetMapMode.</param>
         private void SetMapMode(byte[] src)
@@ -1308,7 +1308,7 @@ namespace App.Fonts
             }
         }    
         /// <summary>
-        /// This method interprets the MWM record function of SetTextAlign to source data in shape.
+        /// This method interprets the metafile record function of SetTextAlign to source data in shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of SetTextAlign.</param>
         private void SetTextAlign(byte[] src)
@@ -1442,7 +1442,7 @@ namespace App.Fonts
             }
         }        
         /// <summary>
-        /// This method interprets the MWM record function of SetTextCharExtra to source data in shape.
+        /// This method interprets the metafile record function of SetTextCharExtra to source data in shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of SetTextCharExtra.</param>
         private void SetTextAntCharExtra(byte[] src)
@@ -1450,7 +1450,7 @@ namespace App.Fonts
             this.mvarExtraCharSpace = ConvertByteValueToInt(src, 2, 2);                                  
         }
         /// <summary>
-        /// This method interprets the MWM record function of SetWindowExt to source data in shape.
+        /// This method interprets the metafile record function of SetWindowExt to source data in shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of SetWindowExt.</param>
         private void SetWindowExt(byte[] src)
@@ -1460,7 +1460,7 @@ namespace App.Fonts
             this.UpdateMapModeOfFileList();
         }
         /// <summary>
-        /// This method interprets the MWM record function of SetViewportExt to source data in shape.
+        /// This method interprets the metafile record function of SetViewportExt to source data in shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of SetViewportExt.</param>
         private void SetViewPortScalingField(byte[] src)
@@ -1470,7 +1470,7 @@ namespace App.Fonts
             this.UpdateMapModeOfFileList();
         }
         /// <summary>
-        /// This method interprets the MWM record function of ScaleViewPortExt to source data in shape.
+        /// This method interprets the metafile record function of ScaleViewPortExt to source data in shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of ScaleViewPortExt.</param>
         private void ScaleViewPortExt(byte[] src)
@@ -1492,7 +1492,7 @@ namespace App.Fonts
             this.UpdateMapModeOfFileList();
         }
         /// <summary>
-        /// This method interprets the MWM record function of ScaleWindowExt to source data in shape.
+        /// This method interprets the metafile record function of ScaleWindowExt to source data in shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of ScaleWindowExt.</param>
         private void ScaleWindowExt(byte[] src)
@@ -1512,7 +1512,7 @@ namespace App.Fonts
             this.UpdateMapModeOfFileList();
         }        
         /// <summary>
-        /// This method interprets the MWM record function of SetWindowOrg to source data in shape.
+        /// This method interprets the metafile record function of SetWindowOrg to source data in shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of SetWindowOrg.</param>
         private void SetWindowOrg(byte[] src)
@@ -1521,19 +1521,19 @@ namespace App.Fonts
             this.mvarWindowOrigin.Y = ConvertByteValueToInt(src, 2, 2);
             // The window origin is scaled into target units. The viewport origin is in device
             // pixels and is divided by 96.
-            this.mvarRelativeXMove = -1 * this.mvarWindowOrigin.X * this.mvarXScale + this.mvarViewPortOrigin.X / 96.0f; //!< Update the relative X distance to move the graphics in mwm file.
-            this.mvarRelativeYMove = -1 * this.mvarWindowOrigin.Y * this.mvarYScale + this.mvarViewPortOrigin.Y / 96.0f;    //!< Update the relative Y distance to move the graphics in mwm file.
+            this.mvarRelativeXMove = -1 * this.mvarWindowOrigin.X * this.mvarXScale + this.mvarViewPortOrigin.X / 96.0f; //!< Update the relative X distance to move the graphics in metafile.
+            this.mvarRelativeYMove = -1 * this.mvarWindowOrigin.Y * this.mvarYScale + this.mvarViewPortOrigin.Y / 96.0f;    //!< Update the relative Y distance to move the graphics in metafile.
         }        
         /// <summary>
-        /// This method interprets the MWM record function of SetViewportOrg to source data in shape.
+        /// This method interprets the metafile record function of SetViewportOrg to source data in shape.
         /// </summary>
         /// <param name="src">binary contents of one graphic object that contains the record function of SetViewportOrg.</param>
         private void SetViewPortOrg(byte[] src)
         {
             this.mvarViewPortOrigin.X = ConvertByteValueToInt(src, 4, 2);
             this.mvarViewPortOrigin.Y = ConvertByteValueToInt(src, 2, 2);
-            this.mvarRelativeXMove = -1 * this.mvarWindowOrigin.X * this.mvarXScale + this.mvarViewPortOrigin.X / 96.0f;  //!< Update the relative X distance to move the graphics in mwm file.
-            this.mvarRelativeYMove = -1 * this.mvarWindowOrigin.Y * this.mvarYScale + this.mvarViewPortOrigin.Y / 96.0f;    //!< Update the relative Y distance to move the graphics in mwm file.
+            this.mvarRelativeXMove = -1 * this.mvarWindowOrigin.X * this.mvarXScale + this.mvarViewPortOrigin.X / 96.0f;  //!< Update the relative X distance to move the graphics in metafile.
+            this.mvarRelativeYMove = -1 * this.mvarWindowOrigin.Y * this.mvarYScale + this.mvarViewPortOrigin.Y / 96.0f;    //!< Update the relative Y distance to move the graphics in metafile.
         }
         /// <summary>
         /// This method saves the current graphic state.

@@ -1,4 +1,4 @@
-namespace Ixtador.Conversion.Files.Readers.Mwm
+namespace Ixtador.Conversion.Files.Readers.Metafile
 {
     /// <summary>
     /// Mapping mode of a metafile (SetMapMode record), with the values the records store.

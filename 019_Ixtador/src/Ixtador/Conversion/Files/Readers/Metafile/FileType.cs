@@ -1,4 +1,4 @@
-namespace Ixtador.Conversion.Files.Readers.Mwm
+namespace Ixtador.Conversion.Files.Readers.Metafile
 {
 
     /// <summary>
@@ -7,7 +7,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
     internal enum FileType
     {
         /// <summary>
-        /// standard mwm file format
+        /// standard metafile format
         /// </summary>
         Standard,
 
@@ -22,7 +22,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         Clipboard,
 
         /// <summary>
-        /// enhanced mwm file format
+        /// enhanced metafile format
         /// </summary>
         Enhanced,
 

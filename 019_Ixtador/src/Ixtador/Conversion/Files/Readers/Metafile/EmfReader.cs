@@ -10,9 +10,9 @@ using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.Text;
 using Ixtador.Framework.Util;
 
-namespace Ixtador.Conversion.Files.Readers.Mwm
+namespace Ixtador.Conversion.Files.Readers.Metafile
 {
-    internal sealed class EmfReader : MwmReader
+    internal sealed class EmfReader : MetafileReader
     {
         private ShapeDocument document = null;
         private IxtadorPoint currentPosition = new IxtadorPoint(0.0f, 0.0f);
@@ -96,8 +96,8 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                     break;
                 if (this.Reader.Read(bufferCountArray, 0, 8) == 0)
                     break;
-                typeFunction = MwmReader.ConvertByteValueToInt(bufferCountArray, 0, 4);
-                length = MwmReader.ConvertByteValueToInt(bufferCountArray, 4, 4);
+                typeFunction = MetafileReader.ConvertByteValueToInt(bufferCountArray, 0, 4);
+                length = MetafileReader.ConvertByteValueToInt(bufferCountArray, 4, 4);
                 if (length < 8)
                     break;
                 if (this.Reader.BaseStream.CanSeek &&
@@ -345,24 +345,24 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private void ReadSetWindowExtEx(byte[] buffer)
         {
-            windowExt[0] = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            windowExt[1] = MwmReader.ConvertByteValueToInt(buffer, 4, 4);
+            windowExt[0] = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
+            windowExt[1] = MetafileReader.ConvertByteValueToInt(buffer, 4, 4);
 
             SetUnitConversionFactors();
         }
         private void ReadSetViewportExtEx(byte[] buffer)
         {
-            viewportExt[0] = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            viewportExt[1] = MwmReader.ConvertByteValueToInt(buffer, 4, 4);
+            viewportExt[0] = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
+            viewportExt[1] = MetafileReader.ConvertByteValueToInt(buffer, 4, 4);
             SetUnitConversionFactors();
         }
 
         private void ReadScaleViewportExtEx(byte[] buffer)
         {
-            int xNum = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            int xDenom = MwmReader.ConvertByteValueToInt(buffer, 4, 4);
-            int yNum = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
-            int yDenom = MwmReader.ConvertByteValueToInt(buffer, 12, 4);
+            int xNum = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
+            int xDenom = MetafileReader.ConvertByteValueToInt(buffer, 4, 4);
+            int yNum = MetafileReader.ConvertByteValueToInt(buffer, 8, 4);
+            int yDenom = MetafileReader.ConvertByteValueToInt(buffer, 12, 4);
 
             if (xDenom != 0)
                 viewportExt[0] = (viewportExt[0] * xNum) / xDenom;
@@ -373,10 +373,10 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
         private void ReadScaleWindowExtEx(byte[] buffer)
         {
-            int xNum = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            int xDenom = MwmReader.ConvertByteValueToInt(buffer, 4, 4);
-            int yNum = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
-            int yDenom = MwmReader.ConvertByteValueToInt(buffer, 12, 4);
+            int xNum = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
+            int xDenom = MetafileReader.ConvertByteValueToInt(buffer, 4, 4);
+            int yNum = MetafileReader.ConvertByteValueToInt(buffer, 8, 4);
+            int yDenom = MetafileReader.ConvertByteValueToInt(buffer, 12, 4);
 
             if (xDenom != 0)
                 windowExt[0] = (windowExt[0] * xNum) / xDenom;
@@ -387,16 +387,16 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
         private void ReadSetViewportOrgEx(byte[] buffer)
         {
-            viewportOrg.X = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            viewportOrg.Y = MwmReader.ConvertByteValueToInt(buffer, 4, 4);
+            viewportOrg.X = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
+            viewportOrg.Y = MetafileReader.ConvertByteValueToInt(buffer, 4, 4);
             this.xMove = (-1.0f) * windowOrg.X * this.xScale + viewportOrg.X / 96;
             this.yMove = (-1.0f) * windowOrg.Y * this.yScale + viewportOrg.Y / 96;
         }
 
         private void ReadSetWindowOrgEx(byte[] buffer)
         {
-            windowOrg.X = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            windowOrg.Y = MwmReader.ConvertByteValueToInt(buffer, 4, 4);
+            windowOrg.X = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
+            windowOrg.Y = MetafileReader.ConvertByteValueToInt(buffer, 4, 4);
             this.xMove = (-1.0f) * windowOrg.X * this.xScale + viewportOrg.X / 96;
             this.yMove = (-1.0f) * windowOrg.Y * this.yScale + viewportOrg.Y / 96;
         }
@@ -448,16 +448,16 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private void ReadCreatePen(byte[] buffer)
         {
-            PenStyle penStyle = (PenStyle)MwmReader.ConvertByteValueToInt(buffer, 4, 4);
+            PenStyle penStyle = (PenStyle)MetafileReader.ConvertByteValueToInt(buffer, 4, 4);
             int red, green, blue;
             Color clr;
             GraphicObject graphicObject = new GraphicObject();
 
-            penWidth = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
+            penWidth = MetafileReader.ConvertByteValueToInt(buffer, 8, 4);
             this.ProcessPenStyle(penStyle);
-            red = MwmReader.ConvertByteValueToInt(buffer, 16, 1);
-            green = MwmReader.ConvertByteValueToInt(buffer, 17, 1);
-            blue = MwmReader.ConvertByteValueToInt(buffer, 18, 1);
+            red = MetafileReader.ConvertByteValueToInt(buffer, 16, 1);
+            green = MetafileReader.ConvertByteValueToInt(buffer, 17, 1);
+            blue = MetafileReader.ConvertByteValueToInt(buffer, 18, 1);
             clr = Color.FromArgb(red, green, blue);
             this.penColor = clr.ToArgb();
             if (red == Color.White.R &&
@@ -466,7 +466,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             {
                 invisiblePen = true;
             }
-            int index = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
+            int index = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
             graphicObject.TypeOfObject = ObjectType.Pen;
             graphicObject.PenColor = this.penColor;
             graphicObject.InvisiblePen = invisiblePen;
@@ -475,18 +475,18 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private void ReadExtCreatePen(byte[] buffer)
         {
-            PenStyle penStyle = (PenStyle)MwmReader.ConvertByteValueToInt(buffer, 20, 4);
+            PenStyle penStyle = (PenStyle)MetafileReader.ConvertByteValueToInt(buffer, 20, 4);
             int red = 0, green = 0, blue = 0;
             Color color;
             GraphicObject graphicObject = new GraphicObject();
-            penWidth = MwmReader.ConvertByteValueToInt(buffer, 24, 4);
+            penWidth = MetafileReader.ConvertByteValueToInt(buffer, 24, 4);
             this.ProcessPenStyle(penStyle);
 
-            if (MwmReader.ConvertByteValueToInt(buffer, 28, 4) == 0)
+            if (MetafileReader.ConvertByteValueToInt(buffer, 28, 4) == 0)
             {
-                red = MwmReader.ConvertByteValueToInt(buffer, 32, 1);
-                green = MwmReader.ConvertByteValueToInt(buffer, 33, 1);
-                blue = MwmReader.ConvertByteValueToInt(buffer, 34, 1);
+                red = MetafileReader.ConvertByteValueToInt(buffer, 32, 1);
+                green = MetafileReader.ConvertByteValueToInt(buffer, 33, 1);
+                blue = MetafileReader.ConvertByteValueToInt(buffer, 34, 1);
                 color = Color.FromArgb(red, green, blue);
                 penColor = color.ToArgb();
             }
@@ -496,7 +496,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             {
                 invisiblePen = true;
             }
-            int index = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
+            int index = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
             graphicObject.TypeOfObject = ObjectType.Pen;
             graphicObject.PenColor = this.penColor;
             graphicObject.InvisiblePen = invisiblePen;
@@ -507,16 +507,16 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         {
             int red, green, blue;
             GraphicObject graphicObject = new GraphicObject();
-            int index = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            int bs = MwmReader.ConvertByteValueToInt(buffer, 4, 4);
+            int index = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
+            int bs = MetafileReader.ConvertByteValueToInt(buffer, 4, 4);
             if ((bs & 1) == 1)
                 this.invisibleBrush = true;
             else
                 this.invisibleBrush = false;
 
-            red = MwmReader.ConvertByteValueToInt(buffer, 8, 1);
-            green = MwmReader.ConvertByteValueToInt(buffer, 9, 1);
-            blue = MwmReader.ConvertByteValueToInt(buffer, 10, 1);
+            red = MetafileReader.ConvertByteValueToInt(buffer, 8, 1);
+            green = MetafileReader.ConvertByteValueToInt(buffer, 9, 1);
+            blue = MetafileReader.ConvertByteValueToInt(buffer, 10, 1);
             if (red == Color.White.R &&
                   green == Color.White.G &&
                   blue == Color.White.B)
@@ -533,15 +533,15 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         private void ReadTextColor(byte[] buffer)
         {
             int red, green, blue;
-            red = MwmReader.ConvertByteValueToInt(buffer, 0, 1);
-            green = MwmReader.ConvertByteValueToInt(buffer, 1, 1);
-            blue = MwmReader.ConvertByteValueToInt(buffer, 2, 1);
+            red = MetafileReader.ConvertByteValueToInt(buffer, 0, 1);
+            green = MetafileReader.ConvertByteValueToInt(buffer, 1, 1);
+            blue = MetafileReader.ConvertByteValueToInt(buffer, 2, 1);
             Color clr = Color.FromArgb(red, green, blue);
             textColor = clr.ToArgb();
         }
         private void ReadSetMapMode(byte[] buffer)
         {
-            this.MapModeOfFile = (MapMode)(MwmReader.ConvertByteValueToInt(buffer,0,4));
+            this.MapModeOfFile = (MapMode)(MetafileReader.ConvertByteValueToInt(buffer,0,4));
             this.YAxisOrientation = YAxisOrientation.BottomToTop;
             if (this.MapModeOfFile == MapMode.MMAnisoTropic)
                 this.YAxisOrientation = YAxisOrientation.TopToBottom;
@@ -597,7 +597,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private void ReadRestoreDC(byte[] buffer)
         {
-            int value = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
+            int value = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
             int lastIndex = stackCount;
             long targetIndex = (long)stackCount + value;
             if (targetIndex < 0 || targetIndex >= stateStack.Count || Math.Abs((long)value) > lastIndex)
@@ -642,7 +642,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             xForm0.EM22 = BitConverter.ToSingle(buffer, 12);
             xForm0.EDx = BitConverter.ToSingle(buffer, 16);
             xForm0.EDy = BitConverter.ToSingle(buffer, 20);
-            i = MwmReader.ConvertByteValueToInt(buffer, 24, 4);
+            i = MetafileReader.ConvertByteValueToInt(buffer, 24, 4);
             if (i == (int)(ModeXForm.MWLoadIdentity))
             {
                 xForm.EM11 = 1.0f;
@@ -700,8 +700,8 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private void ReadMoveToEx(byte[] buffer)
         {
-            currentPosition.X = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            currentPosition.Y =YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 4, 4));
+            currentPosition.X = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
+            currentPosition.Y =YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 4, 4));
             if (connectedPathStarted)
             {
                 if (connectedShapes.Count > 0)
@@ -719,8 +719,8 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             connectedPathStarted = true;
             lineTo.StartPoint.X = currentPosition.X;
             lineTo.StartPoint.Y = currentPosition.Y;
-            lineTo.EndPoint.X = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            lineTo.EndPoint.Y =YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 4, 4));
+            lineTo.EndPoint.X = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
+            lineTo.EndPoint.Y =YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 4, 4));
             currentPosition.X = lineTo.EndPoint.X;
             currentPosition.Y = lineTo.EndPoint.Y;
             if (invisiblePen)
@@ -734,14 +734,14 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             float left, top, right, bottom, sX, sY, eX, eY, angle, majorAxis, minorAxis;
             IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)(ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc));
             ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
-            left = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            top = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 4, 4));
-            right = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
-            bottom = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 12, 4));
-            sX = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
-            sY = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 20, 4));
-            eX = MwmReader.ConvertByteValueToInt(buffer, 24, 4);
-            eY = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 28, 4));
+            left = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
+            top = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 4, 4));
+            right = MetafileReader.ConvertByteValueToInt(buffer, 8, 4);
+            bottom = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 12, 4));
+            sX = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
+            sY = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 20, 4));
+            eX = MetafileReader.ConvertByteValueToInt(buffer, 24, 4);
+            eY = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 28, 4));
             if ((right - left) == Math.Abs(bottom - top))
             {
                 ellipticalArc.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.EllipticalArc);
@@ -801,14 +801,14 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             float left, top, right, bottom, sX, sY, eX, eY, angle;
             IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)(ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc));
             connectedPathStarted = true;
-            left = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            top = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 4, 4));
-            right = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
-            bottom = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 12, 4));
-            sX = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
-            sY = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 20, 4));
-            eX = MwmReader.ConvertByteValueToInt(buffer, 24, 4);
-            eY = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 28, 4));
+            left = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
+            top = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 4, 4));
+            right = MetafileReader.ConvertByteValueToInt(buffer, 8, 4);
+            bottom = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 12, 4));
+            sX = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
+            sY = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 20, 4));
+            eX = MetafileReader.ConvertByteValueToInt(buffer, 24, 4);
+            eY = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 28, 4));
             float majorAxis, minorAxis;
 
             if ((right - left) == Math.Abs(bottom - top))
@@ -865,10 +865,10 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         {
             float left, top, right, bottom;
             IxtadorEllipticalArc ellipticalArc = (IxtadorEllipticalArc)(ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc));
-            left = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            top = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 4, 4));
-            right = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
-            bottom = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 12, 4));
+            left = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
+            top = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 4, 4));
+            right = MetafileReader.ConvertByteValueToInt(buffer, 8, 4);
+            bottom = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 12, 4));
 
             if ((right - left) == top - bottom)
             {
@@ -926,10 +926,10 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             IxtadorEllipticalArc elArc = null;
 
             elArc = this.ReadShapeArc(buffer);
-            lineStartPoint.X = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
-            lineStartPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 20, 4));
-            lineEndPoint.X = MwmReader.ConvertByteValueToInt(buffer, 24, 4);
-            lineEndPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 28, 4));
+            lineStartPoint.X = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
+            lineStartPoint.Y = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 20, 4));
+            lineEndPoint.X = MetafileReader.ConvertByteValueToInt(buffer, 24, 4);
+            lineEndPoint.Y = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 28, 4));
             IxtadorPolyline linesec = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             linesec.Vertices.Add(new IxtadorPoint(lineStartPoint.X, lineStartPoint.Y));
             linesec.Vertices.Add(new IxtadorPoint(lineEndPoint.X, lineEndPoint.Y));
@@ -958,14 +958,14 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             IxtadorEllipticalArc elArc = null;
 
             elArc = this.ReadShapeArc(buffer);
-            left = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            top =YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 4, 4));
-            right = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
-            bottom = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 12, 4));
-            lineStartPoint.X = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
-            lineStartPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 20, 4));
-            lineEndPoint.X = MwmReader.ConvertByteValueToInt(buffer, 24, 4);
-            lineEndPoint.Y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 28, 4));
+            left = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
+            top =YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 4, 4));
+            right = MetafileReader.ConvertByteValueToInt(buffer, 8, 4);
+            bottom = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 12, 4));
+            lineStartPoint.X = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
+            lineStartPoint.Y = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 20, 4));
+            lineEndPoint.X = MetafileReader.ConvertByteValueToInt(buffer, 24, 4);
+            lineEndPoint.Y = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 28, 4));
             IxtadorPolyline lineSection = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             lineSection.Vertices.Add(new IxtadorPoint(lineStartPoint.X, lineStartPoint.Y));
             lineSection.Vertices.Add(new IxtadorPoint(((right + left) / 2), ((top + bottom) / 2)));
@@ -994,7 +994,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             IxtadorBezierPath bezierCurve = null;
             IxtadorPoint[] points = new IxtadorPoint[3];
 
-            count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            count = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
             b = count / 3;
 
             if (b != 0)
@@ -1002,8 +1002,8 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 bezierCurve = (IxtadorBezierPath)(ShapeFactory.CreateShape(IxtadorShapeType.BezierPath));
                 for (int j = 20; j < (count * 8 + 20); j = j + 8)
                 {
-                    x = MwmReader.ConvertByteValueToInt(buffer, j, 4);
-                    y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, (j + 4), 4));
+                    x = MetafileReader.ConvertByteValueToInt(buffer, j, 4);
+                    y = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, (j + 4), 4));
                     if (j == 20)
                     {
                         bezierCurve.ControlPoints.Add(new IxtadorPoint(x, y));
@@ -1053,7 +1053,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             IxtadorPoint[] points = new IxtadorPoint[3];
             IxtadorBezierPath bezierCurve = null;
             connectedPathStarted = true;
-            count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            count = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
             j = count / 3;
             if (j != 0)
             {
@@ -1062,8 +1062,8 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 bezierCurve.ConnectionModes.Add(BezierConnectionMode.Cusp);
                 for (int i = 20; i < (count * 8 + 20); i = i + 8)
                 {
-                    x = MwmReader.ConvertByteValueToInt(buffer, i, 4);
-                    y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, (i + 4), 4));
+                    x = MetafileReader.ConvertByteValueToInt(buffer, i, 4);
+                    y = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, (i + 4), 4));
                     points[point] = new IxtadorPoint(x, y);
                     if (point == 2)
                     {
@@ -1104,15 +1104,15 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             IxtadorPoint[] points = new IxtadorPoint[3];
             IxtadorBezierPath bezierCurve = null;
 
-            count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            count = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
             j = count / 3;
             if (j != 0)
             {
                 bezierCurve = (IxtadorBezierPath)(ShapeFactory.CreateShape(IxtadorShapeType.BezierPath));
                 for (int i = 20; i < (count * 4 + 20); i = i + 4)
                 {
-                    x = MwmReader.ConvertByteValueToInt(buffer, i, 2);
-                    y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, (i + 2), 2));
+                    x = MetafileReader.ConvertByteValueToInt(buffer, i, 2);
+                    y = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, (i + 2), 2));
                     if (i == 20)
                     {
                         bezierCurve.ControlPoints.Add(new IxtadorPoint(x, y));
@@ -1162,7 +1162,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             IxtadorBezierPath bezierCurve = null;
             IxtadorPoint[] points = new IxtadorPoint[3];
             connectedPathStarted = true;
-            count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            count = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
             if (count != 0)
             {
                 j = count / 3;
@@ -1171,8 +1171,8 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 bezierCurve.ControlPoints.Add(new IxtadorPoint(currentPosition.X, currentPosition.Y));
                 for (int i = 20; i < count * 4 + 20; i = i + 4)
                 {
-                    x = MwmReader.ConvertByteValueToInt(buffer, i, 2);
-                    y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, (i + 2), 2));
+                    x = MetafileReader.ConvertByteValueToInt(buffer, i, 2);
+                    y = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, (i + 2), 2));
                     points[point] = new IxtadorPoint(x, y);
                     if (point == 2)
                     {
@@ -1207,11 +1207,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             float x = 0, y = 0;
             int count;
 
-            count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            count = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
             for (int i = 20; i < (count * 8 + 20); i = i + 8)
             {
-                x = MwmReader.ConvertByteValueToInt(buffer, i, 4);
-                y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, i + 4, 4));
+                x = MetafileReader.ConvertByteValueToInt(buffer, i, 4);
+                y = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, i + 4, 4));
                 polygon.Vertices.Add(new IxtadorPoint(x, y));
             }
             if (polygon.Vertices.Count > 2)
@@ -1234,11 +1234,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             float x = 0, y = 0;
             int count;
 
-            count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            count = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
             for (int i = 20; i < (count * 4 + 20); i = i + 4)
             {
-                x = MwmReader.ConvertByteValueToInt(buffer, i, 2);
-                y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, i + 2, 2));
+                x = MetafileReader.ConvertByteValueToInt(buffer, i, 2);
+                y = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, i + 2, 2));
                 polygon.Vertices.Add(new IxtadorPoint(x, y));
             }
             if (polygon.Vertices.Count > 2)
@@ -1261,18 +1261,18 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             int count, b, baseIndex;
             float x, y;
 
-            count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            count = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
             if (count > 1)
                 group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.Group));
             baseIndex = 24 + ((count) * 4);
             for (int k = 24; k < (count * 4 + 24); k = k + 4)
             {
                 IxtadorPolyline polygon = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
-                b = MwmReader.ConvertByteValueToInt(buffer, k, 4);
+                b = MetafileReader.ConvertByteValueToInt(buffer, k, 4);
                 for (int i = baseIndex; i < (b * 8 + baseIndex); i = i + 8)
                 {
-                    x = MwmReader.ConvertByteValueToInt(buffer, i, 4);
-                    y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, i + 4, 4));
+                    x = MetafileReader.ConvertByteValueToInt(buffer, i, 4);
+                    y = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, i + 4, 4));
                     polygon.Vertices.Add(new IxtadorPoint(x, y));
                 }
                 if (polygon.Vertices.Count > 2)
@@ -1306,18 +1306,18 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             int count, b, baseIndex;
             float x, y;
 
-            count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            count = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
             if (count > 1)
                 group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.Group));
             baseIndex = 24 + ((count) * 4);
             for (int k = 24; k < (count * 4 + 24); k = k + 4)
             {
                 IxtadorPolyline polygon = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
-                b = MwmReader.ConvertByteValueToInt(buffer, k, 4);
+                b = MetafileReader.ConvertByteValueToInt(buffer, k, 4);
                 for (int i = baseIndex; i < ((b) * 4 + baseIndex); i = i + 4)
                 {
-                    x = MwmReader.ConvertByteValueToInt(buffer, i, 2);
-                    y =YCoordinate( MwmReader.ConvertByteValueToInt(buffer, i + 2, 2));
+                    x = MetafileReader.ConvertByteValueToInt(buffer, i, 2);
+                    y =YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, i + 2, 2));
                     polygon.Vertices.Add(new IxtadorPoint(x, y));
                 }
                 polygon.Closed = true;
@@ -1350,11 +1350,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             float x = 0, y = 0;
             int count;
 
-            count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            count = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
             for (int i = 20; i < (count * 8 + 20); i = i + 8)
             {
-                x = MwmReader.ConvertByteValueToInt(buffer, i, 4);
-                y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, i + 4, 4));
+                x = MetafileReader.ConvertByteValueToInt(buffer, i, 4);
+                y = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, i + 4, 4));
                 polyline.Vertices.Add(new IxtadorPoint(x, y));
             }
             if (invisiblePen)
@@ -1374,13 +1374,13 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             IxtadorPolyline polyline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             float x = 0, y = 0;
             int count;
-            count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            count = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
             connectedPathStarted = true;
             polyline.Vertices.Add(new IxtadorPoint(currentPosition.X, currentPosition.Y));
             for (int i = 20; i < (count * 8 + 20); i = i + 8)
             {
-                x = MwmReader.ConvertByteValueToInt(buffer, i, 4);
-                y =YCoordinate( MwmReader.ConvertByteValueToInt(buffer, i + 4, 4));
+                x = MetafileReader.ConvertByteValueToInt(buffer, i, 4);
+                y =YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, i + 4, 4));
                 polyline.Vertices.Add(new IxtadorPoint(x, y));
             }
             currentPosition.X = x;
@@ -1397,11 +1397,11 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             float x = 0, y = 0;
             int count;
 
-            count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            count = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
             for (int i = 20; i < (count * 4 + 20); i = i + 4)
             {
-                x = MwmReader.ConvertByteValueToInt(buffer, i, 2);
-                y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, i + 2, 2));
+                x = MetafileReader.ConvertByteValueToInt(buffer, i, 2);
+                y = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, i + 2, 2));
                 polyline.Vertices.Add(new IxtadorPoint(x, y));
             }
             if (invisiblePen)
@@ -1421,13 +1421,13 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             IxtadorPolyline polyline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             float x = 0, y = 0;
             int count;
-            count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            count = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
             connectedPathStarted = true;
             polyline.Vertices.Add(new IxtadorPoint(currentPosition.X, currentPosition.Y));
             for (int i = 20; i < (count * 4 + 20); i = i + 4)
             {
-                x = MwmReader.ConvertByteValueToInt(buffer, i, 2);
-                y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, i + 2, 2));
+                x = MetafileReader.ConvertByteValueToInt(buffer, i, 2);
+                y = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, i + 2, 2));
                 polyline.Vertices.Add(new IxtadorPoint(x, y));
             }
             currentPosition.X = x;
@@ -1444,18 +1444,18 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             float x, y;
             IxtadorPolyline line;
             IxtadorGroup group = null;
-            count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            count = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
             if (count > 1)
                 group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.Group));
             baseIndex = 24 + ((count) * 4);
             for (int k = 24; k < (count * 4 + 24); k = k + 4)
             {
                 line = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
-                b = MwmReader.ConvertByteValueToInt(buffer, k, 4);
+                b = MetafileReader.ConvertByteValueToInt(buffer, k, 4);
                 for (int i = baseIndex; i < (b * 8 + baseIndex); i = i + 8)
                 {
-                    x = MwmReader.ConvertByteValueToInt(buffer, i, 4);
-                    y = YCoordinate( MwmReader.ConvertByteValueToInt(buffer, i + 4, 4));
+                    x = MetafileReader.ConvertByteValueToInt(buffer, i, 4);
+                    y = YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, i + 4, 4));
                     line.Vertices.Add(new IxtadorPoint(x, y));
                 }
                 baseIndex = b * 8 + baseIndex;
@@ -1486,18 +1486,18 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             int count, b, baseIndex = 0;
             float x, y;
 
-            count = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
+            count = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
             if (count > 1)
                 group = (IxtadorGroup)(ShapeFactory.CreateShape(IxtadorShapeType.Group));
             baseIndex = 24 + ((count) * 4);
             for (int k = 24; k < (count * 4 + 24); k = k + 4)
             {
                 IxtadorPolyline line = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
-                b = MwmReader.ConvertByteValueToInt(buffer, k, 4);
+                b = MetafileReader.ConvertByteValueToInt(buffer, k, 4);
                 for (int i = baseIndex; i < (b * 4 + baseIndex); i = i + 4)
                 {
-                    x = MwmReader.ConvertByteValueToInt(buffer, i, 2);
-                    y = YCoordinate(MwmReader.ConvertByteValueToInt(buffer, i + 2, 2));
+                    x = MetafileReader.ConvertByteValueToInt(buffer, i, 2);
+                    y = YCoordinate(MetafileReader.ConvertByteValueToInt(buffer, i + 2, 2));
                     line.Vertices.Add(new IxtadorPoint(x, y));
                 }
                 baseIndex = b * 4 + baseIndex;
@@ -1526,10 +1526,10 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         {
             IxtadorPolyline rectangle = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             float left, top, right, bottom;
-            left = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            top =YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 4, 4));
-            right = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
-            bottom =YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 12, 4));
+            left = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
+            top =YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 4, 4));
+            right = MetafileReader.ConvertByteValueToInt(buffer, 8, 4);
+            bottom =YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 12, 4));
             rectangle.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Polyline);
             rectangle.Vertices.Add(new IxtadorPoint(left, top));
             rectangle.Vertices.Add(new IxtadorPoint(right, top));
@@ -1553,12 +1553,12 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             float left, top, right, bottom;
             float width, height;
             IxtadorPath roundRectangle = (IxtadorPath)(ShapeFactory.CreateShape(IxtadorShapeType.Path));
-            left = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
-            top = YCoordinate(MwmReader.ConvertByteValueToInt(buffer, 4, 4));
-            right = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
-            bottom = YCoordinate(MwmReader.ConvertByteValueToInt(buffer, 12, 4));
-            width = MwmReader.ConvertByteValueToInt(buffer, 16, 4) / 2f;
-            height = MwmReader.ConvertByteValueToInt(buffer, 20, 4) / 2f;
+            left = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
+            top = YCoordinate(MetafileReader.ConvertByteValueToInt(buffer, 4, 4));
+            right = MetafileReader.ConvertByteValueToInt(buffer, 8, 4);
+            bottom = YCoordinate(MetafileReader.ConvertByteValueToInt(buffer, 12, 4));
+            width = MetafileReader.ConvertByteValueToInt(buffer, 16, 4) / 2f;
+            height = MetafileReader.ConvertByteValueToInt(buffer, 20, 4) / 2f;
             IxtadorEllipticalArc elArc;
             IxtadorPolyline pline = (IxtadorPolyline)(ShapeFactory.CreateShape(IxtadorShapeType.Polyline));
             pline.Vertices.Add(new IxtadorPoint(right, (bottom + height)));
@@ -1636,7 +1636,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         {
             IxtadorText text = (IxtadorText)(ShapeFactory.CreateShape(IxtadorShapeType.Text));
             IList<CharacterSetting> chSettings = new List<CharacterSetting>();
-            int count = Math.Abs(MwmReader.ConvertByteValueToInt(buffer, 36, 4));
+            int count = Math.Abs(MetafileReader.ConvertByteValueToInt(buffer, 36, 4));
             char[] cBuff = new char[count];
             IxtadorPoint pt = new IxtadorPoint();
             RtfGenerator rtfGen = new RtfGenerator();
@@ -1654,9 +1654,9 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             float Decent = (float)(cInfos[0].Decent / Ixtador.Framework.Native.TextNativeMethods.IntegerScale) * (-1);
             lineHeight = Ascent;
             text.TextAngle = createFontIndirect.Escapement;
-            int textOption = MwmReader.ConvertByteValueToInt(buffer, 16, 4);
-            pt.X = MwmReader.ConvertByteValueToInt(buffer, 28, 4);
-            pt.Y = YCoordinate(MwmReader.ConvertByteValueToInt(buffer, 32, 4)) + lineHeight;
+            int textOption = MetafileReader.ConvertByteValueToInt(buffer, 16, 4);
+            pt.X = MetafileReader.ConvertByteValueToInt(buffer, 28, 4);
+            pt.Y = YCoordinate(MetafileReader.ConvertByteValueToInt(buffer, 32, 4)) + lineHeight;
             if ((this.alignedTextFound) ||(this.considerAlignment))
             {
                 if (verticalAlign == TextVerticalAlign.Top)
@@ -1692,7 +1692,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             IxtadorText text = (IxtadorText)(ShapeFactory.CreateShape(IxtadorShapeType.Text));
             int posIdx = 68, i = 0;
             IList<CharacterSetting> chSettings = new List<CharacterSetting>();
-            int count = Math.Abs(MwmReader.ConvertByteValueToInt(buffer, 36, 4));
+            int count = Math.Abs(MetafileReader.ConvertByteValueToInt(buffer, 36, 4));
             IxtadorPoint pt = new IxtadorPoint();
             RtfGenerator rtfGen = new RtfGenerator();
             IntPtr textHandle= Ixtador.Framework.Native.TextNativeMethods.CreateAndInitializeTextHandle();
@@ -1709,8 +1709,8 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             float Decent = (float)(cInfos[0].Decent / Ixtador.Framework.Native.TextNativeMethods.IntegerScale) * (-1);
             lineHeight =Ascent;
             text.TextAngle = createFontIndirect.Escapement;
-            pt.X = MwmReader.ConvertByteValueToInt(buffer, 28, 4);
-            pt.Y =YCoordinate( MwmReader.ConvertByteValueToInt(buffer, 32, 4)) +lineHeight;
+            pt.X = MetafileReader.ConvertByteValueToInt(buffer, 28, 4);
+            pt.Y =YCoordinate( MetafileReader.ConvertByteValueToInt(buffer, 32, 4)) +lineHeight;
             if ((this.alignedTextFound) || (this.considerAlignment))
             {
                 if (verticalAlign == TextVerticalAlign.Top)
@@ -1744,7 +1744,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             List<byte> horizontalSettings = new List<byte>();
             List<byte> verticalSettings = new List<byte>();
             alignedTextFound = true;
-            alignValue = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
+            alignValue = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
             if (verticalText)
             {
                 if ((alignValue & 2) == 2)
@@ -1860,15 +1860,15 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             GraphicObject graphicObject = new GraphicObject();
 
             createFontIndirect = new CreateFontIndirect();
-            createFontIndirect.Height = MwmReader.ConvertByteValueToInt(buffer, 4, 4);
-            createFontIndirect.Width = MwmReader.ConvertByteValueToInt(buffer, 8, 4);
-            createFontIndirect.Escapement = (Math.Abs(MwmReader.ConvertByteValueToInt(buffer, 12, 4)) / 10f) * ((float)Math.PI / 180);
-            createFontIndirect.Orientation = (Math.Abs(MwmReader.ConvertByteValueToInt(buffer, 16, 4)) / 10f) * ((float)Math.PI / 180);
+            createFontIndirect.Height = MetafileReader.ConvertByteValueToInt(buffer, 4, 4);
+            createFontIndirect.Width = MetafileReader.ConvertByteValueToInt(buffer, 8, 4);
+            createFontIndirect.Escapement = (Math.Abs(MetafileReader.ConvertByteValueToInt(buffer, 12, 4)) / 10f) * ((float)Math.PI / 180);
+            createFontIndirect.Orientation = (Math.Abs(MetafileReader.ConvertByteValueToInt(buffer, 16, 4)) / 10f) * ((float)Math.PI / 180);
             if (createFontIndirect.Orientation == 0)
                 verticalText = false;
             else if (createFontIndirect.Orientation == ((float)Math.PI / 2))
                 verticalText = true;
-            createFontIndirect.Weight = MwmReader.ConvertByteValueToInt(buffer, 20, 4);
+            createFontIndirect.Weight = MetafileReader.ConvertByteValueToInt(buffer, 20, 4);
             createFontIndirect.Italic = buffer[24];
             createFontIndirect.Underline = buffer[25];
             createFontIndirect.StrikeOut = buffer[26];
@@ -1899,21 +1899,21 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                 fs = fs | FontStyle.Strikeout;
             createFontIndirect.TextFontStyle = fs;
             createFontIndirect.Height = FileConversionUtil.MapAndGetTextHeight(FontFaceName, createFontIndirect.Height);
-            j = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
+            j = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
             graphicObject.TypeOfObject = ObjectType.Font;
             graphicObject.FontDetatils = createFontIndirect;
             this.AddGraphicObjectToList(graphicObject, j);
         }
         private void ReadCreateColorSpace(byte[] buffer)
         {
-            int index = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
+            int index = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
             GraphicObject graphicObject = new GraphicObject();
             graphicObject.TypeOfObject = ObjectType.ColorSpace;
             this.AddGraphicObjectToList(graphicObject, index);
         }
         private void ReadCreateBrush(byte[] buffer)
         {
-            int index = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
+            int index = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
             GraphicObject graphicObject = new GraphicObject();
             graphicObject.TypeOfObject = ObjectType.Brush;
             graphicObject.FilledPolygon = true;
@@ -1921,7 +1921,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private void ReadCreatePalette(byte[] buffer)
         {
-            int index = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
+            int index = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
             GraphicObject graphicObject = new GraphicObject();
             graphicObject.TypeOfObject = ObjectType.Palette;
             this.AddGraphicObjectToList(graphicObject, index);
@@ -1930,7 +1930,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         {
             GraphicObject graphicObject;
             uint lowIndex = 0;
-            selectedObjectIndex = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
+            selectedObjectIndex = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
             if (selectedObjectIndex < 0)
             {
                 lowIndex = (uint)(selectedObjectIndex);
@@ -1969,7 +1969,7 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
         }
         private void ReadDeleteObject(Byte[] buffer)
         {
-            var index = MwmReader.ConvertByteValueToInt(buffer, 0, 4);
+            var index = MetafileReader.ConvertByteValueToInt(buffer, 0, 4);
             if (index == selectedObjectIndex && index >= 0 && index < objectTable.Count)
             {
                 switch (objectTable[index].TypeOfObject)

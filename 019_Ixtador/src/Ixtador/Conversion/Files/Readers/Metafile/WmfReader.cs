@@ -14,9 +14,9 @@ using Ixtador.Framework.Shapes.Manipulator;
 using Ixtador.Framework.Text;
 using Ixtador.Framework.Util;
 
-namespace Ixtador.Conversion.Files.Readers.Mwm
+namespace Ixtador.Conversion.Files.Readers.Metafile
 {
-    internal sealed class WmfReader : MwmReader
+    internal sealed class WmfReader : MetafileReader
     {
         private ShapeDocument document = null;
         private IxtadorPoint currentPosition;
@@ -165,19 +165,19 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
             switch (ConvertByteValueToInt(buffer, 0, 2))
             {
 
-                case RecordMwm.SaveDC:
+                case RecordMetafile.SaveDC:
                     ReadSaveDC();
                     break;
 
-                case RecordMwm.CreatePalette:
+                case RecordMetafile.CreatePalette:
                     ReadCreatePalette();
                     break;
 
-                case RecordMwm.SetMapMode:
+                case RecordMetafile.SetMapMode:
                     ReadSetMapMode(buffer);
                     break;
 
-                case RecordMwm.FillRegion:
+                case RecordMetafile.FillRegion:
                     if (invisibleBrush == false)
                     {
                         this.filledPolygon = true;
@@ -188,127 +188,127 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
                     }
                     break;
 
-                case RecordMwm.SetTextCharExtra:
+                case RecordMetafile.SetTextCharExtra:
                     ReadSetTextCharExtra(buffer);
                     break;
 
-                case RecordMwm.RestoreDC:
+                case RecordMetafile.RestoreDC:
                     ReadRestoreDC(buffer);
                     break;
 
-                case RecordMwm.CreateRegion:
+                case RecordMetafile.CreateRegion:
                     ReadCreateRegion();
                     break;
 
-                case RecordMwm.SelectObject:
+                case RecordMetafile.SelectObject:
                     ReadSelectObject(buffer);
                     break;
 
-                case RecordMwm.SetTextAlign:
+                case RecordMetafile.SetTextAlign:
                     ReadSetTextAlign(buffer);
                     break;
 
-                case RecordMwm.CreatePatternBrush16:
+                case RecordMetafile.CreatePatternBrush16:
                     ReadCreatePatternBrush();
                     break;
 
-                case RecordMwm.DeleteObject:
+                case RecordMetafile.DeleteObject:
                     ReadDeleteObject(buffer);
                     break;
 
-                case RecordMwm.CreatePatternBrush:
+                case RecordMetafile.CreatePatternBrush:
                     ReadCreatePatternBrush();
                     break;
 
-                case RecordMwm.SetWindowOrg:
+                case RecordMetafile.SetWindowOrg:
                     ReadSetWindowOrg(buffer);
                     break;
 
-                case RecordMwm.SetWindowExt:
+                case RecordMetafile.SetWindowExt:
                     ReadSetWindowEXT(buffer);
                     break;
 
-                case RecordMwm.SetViewportOrg:
+                case RecordMetafile.SetViewportOrg:
                     ReadSetViewportOrg(buffer);
                     break;
 
-                case RecordMwm.SetViewportEXT:
+                case RecordMetafile.SetViewportEXT:
                     ReadSetViewportEXT(buffer);
                     break;
 
-                case RecordMwm.LineTo:
+                case RecordMetafile.LineTo:
                     shape = ReadLineTo(buffer);
                     break;
 
-                case RecordMwm.MoveTo:
+                case RecordMetafile.MoveTo:
                     ReadMoveTo(buffer);
                     break;
 
-                case RecordMwm.CreatePenIndirect:
+                case RecordMetafile.CreatePenIndirect:
                     ReadCreatePenIndirect(buffer);
                     break;
 
-                case RecordMwm.CreateFontIndirect:
+                case RecordMetafile.CreateFontIndirect:
                     ReadCreateFontIndirect(buffer);
                     break;
 
-                case RecordMwm.CreateBrushIndirect:
+                case RecordMetafile.CreateBrushIndirect:
                     ReadCreateBrushIndirect(buffer);
                     break;
 
-                case RecordMwm.Polygon16:
+                case RecordMetafile.Polygon16:
                     shape = ReadShapePolygon(buffer);
                     break;
 
-                case RecordMwm.Polyline16:
+                case RecordMetafile.Polyline16:
                     shape = ReadShapePolyline(buffer);
                     break;
 
-                case RecordMwm.ScaleWindowExt:
+                case RecordMetafile.ScaleWindowExt:
                     ReadScaleWindowExt(buffer);
                     break;
 
-                case RecordMwm.ScaleViewportExt:
+                case RecordMetafile.ScaleViewportExt:
                     ReadScaleViewportExt(buffer);
                     break;
 
-                case RecordMwm.Ellipse:
+                case RecordMetafile.Ellipse:
                     shape = ReadShapeEllipse(buffer);
                     break;
 
-                case RecordMwm.Rectangle:
+                case RecordMetafile.Rectangle:
                     shape = ReadWmfShapeRectangle(buffer);
                     break;
 
-                case RecordMwm.Textout:
+                case RecordMetafile.Textout:
                     shape = ReadTextout(buffer);
                     break;
 
-                case RecordMwm.PolyPolygon16:
+                case RecordMetafile.PolyPolygon16:
                     shape = ReadShapePolyPolygon(buffer);
                     break;
 
-                case RecordMwm.RoundRect:
+                case RecordMetafile.RoundRect:
                     shape = ReadShapeRoundRect(buffer);
                     break;
 
-                case RecordMwm.CreateRegion16:
+                case RecordMetafile.CreateRegion16:
                     ReadCreateRegion();
                     break;
 
-                case RecordMwm.Arc:
+                case RecordMetafile.Arc:
                     shape = ReadShapeArc(buffer);
                     break;
 
-                case RecordMwm.Pie:
+                case RecordMetafile.Pie:
                     shape = ReadShapePie(buffer);
                     break;
 
-                case RecordMwm.Chord:
+                case RecordMetafile.Chord:
                     shape = ReadShapeChord(buffer);
                     break;
 
-                case RecordMwm.ExtTextOut:
+                case RecordMetafile.ExtTextOut:
                     shape = ReadExtTextOut(buffer);
                     break;
             }

@@ -9,7 +9,7 @@ using Ixtador.Framework.Native;
 using Ixtador.Framework.Factory;
 using Ixtador.Conversion.Files.Misc;
 using Ixtador.Conversion.Files.Readers;
-using Ixtador.Conversion.Files.Readers.Mwm;
+using Ixtador.Conversion.Files.Readers.Metafile;
 using Ixtador.Framework.Algorithms;
 
 namespace App.Fonts
@@ -17,7 +17,7 @@ namespace App.Fonts
     /// <summary>
     /// Converts the records of an enhanced metafile into shapes of a shape document.
     /// </summary>
-    internal sealed class MwmRecordConverter : Ixtador.Conversion.Files.Readers.MwmReader
+    internal sealed class MetafileRecordConverter : Ixtador.Conversion.Files.Readers.MetafileReader
     {
         #region Private Constants
 
@@ -164,13 +164,13 @@ namespace App.Fonts
         #region Constructor
 
         /// <summary>
-        /// Constructs an instance of MwmRecordConverter.
+        /// Constructs an instance of MetafileRecordConverter.
         /// </summary>
         /// <param name="binaryReader">Reader for reading the preprocessed data.</param>
         /// <param name="wmfDocument">The document to store the parsing result.</param>
         /// <param name="globalVerticalHeightOfDrawing">The height of the metafile drawing</param>
         /// <param name="globalWidthOfDrawing">The width of the metafile drawing</param>
-        public MwmRecordConverter(System.IO.BinaryReader binaryReader, ShapeDocument wmfDocument, float globalVerticalHeightOfDrawing, float globalWidthOfDrawing)
+        public MetafileRecordConverter(System.IO.BinaryReader binaryReader, ShapeDocument wmfDocument, float globalVerticalHeightOfDrawing, float globalWidthOfDrawing)
         {
             this.currentPointForDrawing = new IxtadorPoint(0, 0);
             this.currentPointForMM = new IxtadorPoint(0, 0);
@@ -232,12 +232,12 @@ namespace App.Fonts
         {
             if (wmfDocument != null)
             {
-                this.ProcessMwm();
+                this.ProcessMetafile();
             }
         }
 
         // Method used to process the metafile records until the end record
-        private void ProcessMwm()
+        private void ProcessMetafile()
         {
             int bytesRead;
             int size;
@@ -261,8 +261,8 @@ namespace App.Fonts
                 }
 
                 // Getting the function record and its size
-                int functionRecord = MwmReader.ConvertByteValueToInt(sizeContainer, 0, 4);
-                size = MwmReader.ConvertByteValueToInt(sizeContainer, 4, 4);
+                int functionRecord = MetafileReader.ConvertByteValueToInt(sizeContainer, 0, 4);
+                size = MetafileReader.ConvertByteValueToInt(sizeContainer, 4, 4);
 
                 if (size < 8 ||
                     (Reader.BaseStream.CanSeek &&
@@ -283,7 +283,7 @@ namespace App.Fonts
                 else
                 {
                     // Processes the function records
-                    IxtadorShape createdShape = ProcessMwmRecords(functionRecord, readBuffer);
+                    IxtadorShape createdShape = ProcessMetafileRecords(functionRecord, readBuffer);
                     if (createdShape != null)
                     {
                         ProcessCreatedShape(createdShape, true);
@@ -298,7 +298,7 @@ namespace App.Fonts
         }
 
         // Method used to process the metafile records
-        private IxtadorShape ProcessMwmRecords(int functionRecord, byte[] readBuffer)
+        private IxtadorShape ProcessMetafileRecords(int functionRecord, byte[] readBuffer)
         {
             IxtadorShape createdShape = null;
 
@@ -478,8 +478,8 @@ namespace App.Fonts
         // Method used to read the window extent record
         private void ReadWindowExtent(byte[] readBuffer)
         {
-            lunit[0] = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
-            lunit[1] = MwmReader.ConvertByteValueToInt(readBuffer, 4, 4);
+            lunit[0] = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            lunit[1] = MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4);
 
             CalculateXandYScale();
         }
@@ -487,8 +487,8 @@ namespace App.Fonts
         // Method used to read the viewport extent record
         private void ReadViewPortExtent(byte[] readBuffer)
         {
-            pixelsPerUnit[0] = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
-            pixelsPerUnit[1] = MwmReader.ConvertByteValueToInt(readBuffer, 4, 4);
+            pixelsPerUnit[0] = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            pixelsPerUnit[1] = MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4);
 
             CalculateXandYScale();
         }
@@ -496,10 +496,10 @@ namespace App.Fonts
         // Method used to read the scale viewport extent record
         private void ScaleViewPortExtent(byte[] readBuffer)
         {
-            int n = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
-            int d = MwmReader.ConvertByteValueToInt(readBuffer, 4, 4);
-            int p = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
-            int u = MwmReader.ConvertByteValueToInt(readBuffer, 12, 4);
+            int n = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            int d = MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4);
+            int p = MetafileReader.ConvertByteValueToInt(readBuffer, 8, 4);
+            int u = MetafileReader.ConvertByteValueToInt(readBuffer, 12, 4);
 
             if (d != 0)
             {
@@ -517,10 +517,10 @@ namespace App.Fonts
         // Method used to read the scale window extent record
         private void ScaleWindowExtent(byte[] readBuffer)
         {
-            int n = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
-            int d = MwmReader.ConvertByteValueToInt(readBuffer, 4, 4);
-            int p = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
-            int u = MwmReader.ConvertByteValueToInt(readBuffer, 12, 4);
+            int n = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            int d = MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4);
+            int p = MetafileReader.ConvertByteValueToInt(readBuffer, 8, 4);
+            int u = MetafileReader.ConvertByteValueToInt(readBuffer, 12, 4);
 
             if (d != 0)
             {
@@ -538,8 +538,8 @@ namespace App.Fonts
         // Method used to read the viewport origin record
         private void ReadViewPortOrg(byte[] readBuffer)
         {
-            scalePoint.X = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
-            scalePoint.Y = MwmReader.ConvertByteValueToInt(readBuffer, 4, 4);
+            scalePoint.X = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            scalePoint.Y = MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4);
 
             xMove =  - 1 * movePoint.X * xScale + scalePoint.X / 96f;
             yMove =  - 1 * movePoint.Y * yScale + scalePoint.Y / 96f;
@@ -548,8 +548,8 @@ namespace App.Fonts
         // Method used to read the window origin record
         private void ReadWindowOrg(byte[] readBuffer)
         {
-            movePoint.X = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
-            movePoint.Y = MwmReader.ConvertByteValueToInt(readBuffer, 4, 4);
+            movePoint.X = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            movePoint.Y = MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4);
 
             xMove = -1 * movePoint.X * xScale + scalePoint.X / 96f;
             yMove = -1 * movePoint.Y * yScale + scalePoint.Y / 96f;
@@ -609,13 +609,13 @@ namespace App.Fonts
         // Method used to process the create pen record
         private void CreatePen(byte[] readBuffer)
         {
-            ObjectFlags penStyle = (ObjectFlags)MwmReader.ConvertByteValueToInt(readBuffer, 4, 4);
-            currentPenWidth = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
+            ObjectFlags penStyle = (ObjectFlags)MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4);
+            currentPenWidth = MetafileReader.ConvertByteValueToInt(readBuffer, 8, 4);
             ApplyPenStyle(penStyle);
 
-            int red = MwmReader.ConvertByteValueToInt(readBuffer, 16, 1);
-            int green = MwmReader.ConvertByteValueToInt(readBuffer, 17, 1);
-            int blue = MwmReader.ConvertByteValueToInt(readBuffer, 18, 1);
+            int red = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 1);
+            int green = MetafileReader.ConvertByteValueToInt(readBuffer, 17, 1);
+            int blue = MetafileReader.ConvertByteValueToInt(readBuffer, 18, 1);
             Color penColor = Color.FromArgb(red, green, blue);
             currentPenColor = penColor.ToArgb();
 
@@ -624,7 +624,7 @@ namespace App.Fonts
                 isInvisiblePen = true;
             }
 
-            int index = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            int index = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
 
             GraphicObject penObject = new GraphicObject();
             penObject.graphicHandle = TextAlignment.Center;
@@ -637,20 +637,20 @@ namespace App.Fonts
         // Method used to process the extended create pen record
         private void ExtCreatePen(byte[] readBuffer)
         {
-            ObjectFlags penStyle = (ObjectFlags)MwmReader.ConvertByteValueToInt(readBuffer, 20, 4);
+            ObjectFlags penStyle = (ObjectFlags)MetafileReader.ConvertByteValueToInt(readBuffer, 20, 4);
             int red = 0;
             int green = 0;
             int blue = 0;
 
-            currentPenWidth = MwmReader.ConvertByteValueToInt(readBuffer, 24, 4);
+            currentPenWidth = MetafileReader.ConvertByteValueToInt(readBuffer, 24, 4);
             ApplyPenStyle(penStyle);
 
-            int brushStyle = MwmReader.ConvertByteValueToInt(readBuffer, 28, 4);
+            int brushStyle = MetafileReader.ConvertByteValueToInt(readBuffer, 28, 4);
             if (brushStyle == 0)
             {
-                red = MwmReader.ConvertByteValueToInt(readBuffer, 32, 1);
-                green = MwmReader.ConvertByteValueToInt(readBuffer, 33, 1);
-                blue = MwmReader.ConvertByteValueToInt(readBuffer, 34, 1);
+                red = MetafileReader.ConvertByteValueToInt(readBuffer, 32, 1);
+                green = MetafileReader.ConvertByteValueToInt(readBuffer, 33, 1);
+                blue = MetafileReader.ConvertByteValueToInt(readBuffer, 34, 1);
                 Color penColor = Color.FromArgb(red, green, blue);
                 currentPenColor = penColor.ToArgb();
             }
@@ -660,7 +660,7 @@ namespace App.Fonts
                 isInvisiblePen = true;
             }
 
-            int index = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            int index = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
 
             GraphicObject penObject = new GraphicObject();
             penObject.graphicHandle = TextAlignment.Center;
@@ -673,8 +673,8 @@ namespace App.Fonts
         // Method used to process the create brush record
         private void CreateBrushIndirect(byte[] readBuffer)
         {
-            int index = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
-            int brushStyle = MwmReader.ConvertByteValueToInt(readBuffer, 4, 4);
+            int index = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            int brushStyle = MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4);
 
             if ((brushStyle & 1) == 1)
             {
@@ -685,9 +685,9 @@ namespace App.Fonts
                 isInvisibleFill = false;
             }
 
-            int red = MwmReader.ConvertByteValueToInt(readBuffer, 8, 1);
-            int green = MwmReader.ConvertByteValueToInt(readBuffer, 9, 1);
-            int blue = MwmReader.ConvertByteValueToInt(readBuffer, 10, 1);
+            int red = MetafileReader.ConvertByteValueToInt(readBuffer, 8, 1);
+            int green = MetafileReader.ConvertByteValueToInt(readBuffer, 9, 1);
+            int blue = MetafileReader.ConvertByteValueToInt(readBuffer, 10, 1);
 
             if (red == 255 && green == 255 && blue == 255)
             {
@@ -709,9 +709,9 @@ namespace App.Fonts
         // Method used to read the text color record
         private void SetTextColor(byte[] readBuffer)
         {
-            int red = MwmReader.ConvertByteValueToInt(readBuffer, 0, 1);
-            int green = MwmReader.ConvertByteValueToInt(readBuffer, 1, 1);
-            int blue = MwmReader.ConvertByteValueToInt(readBuffer, 2, 1);
+            int red = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 1);
+            int green = MetafileReader.ConvertByteValueToInt(readBuffer, 1, 1);
+            int blue = MetafileReader.ConvertByteValueToInt(readBuffer, 2, 1);
             Color textColor = Color.FromArgb(red, green, blue);
             currentFillColor = textColor.ToArgb();
         }
@@ -719,7 +719,7 @@ namespace App.Fonts
         // Method used to read the map mode record
         private void SetMapMode(byte[] readBuffer)
         {
-            MapModeOfFile = (MapMode)MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            MapModeOfFile = (MapMode)MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
             YAxisOrientation = YAxisOrientation.BottomToTop;
 
             if (MapModeOfFile == MapMode.MMAnisoTropic)
@@ -786,7 +786,7 @@ namespace App.Fonts
         // Method used to process the restore record
         private void RestoreDC(byte[] readBuffer)
         {
-            int savedStateToRestore = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            int savedStateToRestore = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
 
             int savedStateIndex = this.stateIndex;
             int targetStateIndex = savedStateIndex + savedStateToRestore;
@@ -845,7 +845,7 @@ namespace App.Fonts
             intermediateMatrix.EDx = BitConverter.ToSingle(readBuffer, 16);
             intermediateMatrix.EDy = BitConverter.ToSingle(readBuffer, 20);
 
-            int nMode = MwmReader.ConvertByteValueToInt(readBuffer, 24, 4);
+            int nMode = MetafileReader.ConvertByteValueToInt(readBuffer, 24, 4);
 
             if (nMode == 1)
             {
@@ -920,8 +920,8 @@ namespace App.Fonts
         // Method used to read the move to record
         private void ReadMoveToRecord(byte[] readBuffer)
         {
-            currentPointForDrawing.X = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
-            currentPointForDrawing.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 4, 4));
+            currentPointForDrawing.X = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            currentPointForDrawing.Y = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4));
 
             if (isFirstSegment)
             {
@@ -951,8 +951,8 @@ namespace App.Fonts
             createdShape.StartPoint.X = currentPointForDrawing.X;
             createdShape.StartPoint.Y = currentPointForDrawing.Y;
 
-            createdShape.EndPoint.X = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
-            createdShape.EndPoint.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 4, 4));
+            createdShape.EndPoint.X = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            createdShape.EndPoint.Y = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4));
 
             currentPointForDrawing.X = createdShape.EndPoint.X;
             currentPointForDrawing.Y = createdShape.EndPoint.Y;
@@ -986,14 +986,14 @@ namespace App.Fonts
 
             createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.CircularArc);
 
-            arcEllipseLeftInPixel = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
-            arcEllipseTopInPixel = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 4, 4));
-            arcEllipseRightInPixel = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
-            arcEllipseBottomInPixel = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 12, 4));
-            arcStartXPosition = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
-            arcStartYPosition = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 20, 4));
-            arcEndXPosition = MwmReader.ConvertByteValueToInt(readBuffer, 24, 4);
-            arcEndYPosition = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 28, 4));
+            arcEllipseLeftInPixel = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            arcEllipseTopInPixel = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4));
+            arcEllipseRightInPixel = MetafileReader.ConvertByteValueToInt(readBuffer, 8, 4);
+            arcEllipseBottomInPixel = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 12, 4));
+            arcStartXPosition = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            arcStartYPosition = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 20, 4));
+            arcEndXPosition = MetafileReader.ConvertByteValueToInt(readBuffer, 24, 4);
+            arcEndYPosition = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 28, 4));
 
             if ((arcEllipseRightInPixel - arcEllipseLeftInPixel) == Math.Abs(arcEllipseBottomInPixel - arcEllipseTopInPixel))
             {
@@ -1060,14 +1060,14 @@ namespace App.Fonts
 
             isFirstSegment = true;
 
-            float arcEllipseLeftInPixel = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
-            float arcEllipseTopInPixel = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 4, 4));
-            float arcEllipseRightInPixel = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
-            float arcEllipseBottomInPixel = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 12, 4));
-            float arcStartXPosition = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
-            float arcStartYPosition = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 20, 4));
-            float arcEndXPosition = MwmReader.ConvertByteValueToInt(readBuffer, 24, 4);
-            float arcEndYPosition = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 28, 4));
+            float arcEllipseLeftInPixel = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            float arcEllipseTopInPixel = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4));
+            float arcEllipseRightInPixel = MetafileReader.ConvertByteValueToInt(readBuffer, 8, 4);
+            float arcEllipseBottomInPixel = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 12, 4));
+            float arcStartXPosition = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            float arcStartYPosition = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 20, 4));
+            float arcEndXPosition = MetafileReader.ConvertByteValueToInt(readBuffer, 24, 4);
+            float arcEndYPosition = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 28, 4));
 
             float angle;
             if ((arcEllipseRightInPixel - arcEllipseLeftInPixel) == Math.Abs(arcEllipseBottomInPixel - arcEllipseTopInPixel))
@@ -1133,10 +1133,10 @@ namespace App.Fonts
         {
             IxtadorEllipticalArc createdShape = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
 
-            float ellipseLeftInPixel = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
-            float ellipseTopInPixel = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 4, 4));
-            float ellipseRightInPixel = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
-            float ellipseBottomInPixel = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 12, 4));
+            float ellipseLeftInPixel = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            float ellipseTopInPixel = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4));
+            float ellipseRightInPixel = MetafileReader.ConvertByteValueToInt(readBuffer, 8, 4);
+            float ellipseBottomInPixel = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 12, 4));
 
             if ((ellipseRightInPixel - ellipseLeftInPixel) == (ellipseTopInPixel - ellipseBottomInPixel))
             {
@@ -1199,10 +1199,10 @@ namespace App.Fonts
             IxtadorEllipticalArc ellipseArcSegment = null;
 
             ellipseArcSegment = ReadArcRecord(readBuffer);
-            segmentStartPoint.X = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
-            segmentStartPoint.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 20, 4));
-            segmentEndPoint.X = MwmReader.ConvertByteValueToInt(readBuffer, 24, 4);
-            segmentEndPoint.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 28, 4));
+            segmentStartPoint.X = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            segmentStartPoint.Y = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 20, 4));
+            segmentEndPoint.X = MetafileReader.ConvertByteValueToInt(readBuffer, 24, 4);
+            segmentEndPoint.Y = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 28, 4));
 
             IxtadorPolyline lineSegment = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             lineSegment.Vertices.Add(new IxtadorPoint(segmentStartPoint.X, segmentStartPoint.Y));
@@ -1241,14 +1241,14 @@ namespace App.Fonts
             IxtadorEllipticalArc ellipseArcSegment = null;
 
             ellipseArcSegment = ReadArcRecord(readBuffer);
-            segmentStartX = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
-            segmentStartY =  YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 4, 4));
-            segmentEndX = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
-            segmentEndY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 12, 4));
-            segmentStartPoint.X = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
-            segmentStartPoint.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 20, 4));
-            segmentEndPoint.X= MwmReader.ConvertByteValueToInt(readBuffer, 24, 4);
-            segmentEndPoint.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 28, 4));
+            segmentStartX = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            segmentStartY =  YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4));
+            segmentEndX = MetafileReader.ConvertByteValueToInt(readBuffer, 8, 4);
+            segmentEndY = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 12, 4));
+            segmentStartPoint.X = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            segmentStartPoint.Y = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 20, 4));
+            segmentEndPoint.X= MetafileReader.ConvertByteValueToInt(readBuffer, 24, 4);
+            segmentEndPoint.Y = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 28, 4));
 
             IxtadorPolyline lineSegment = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
             lineSegment.Vertices.Add(new IxtadorPoint(segmentStartPoint.X, segmentStartPoint.Y));
@@ -1284,7 +1284,7 @@ namespace App.Fonts
             int segmentsCounter = 0;
 
             int segmentsCount = 0;
-            int numberOfPoints = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            int numberOfPoints = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
             segmentsCount = numberOfPoints / 3;
 
             IxtadorBezierPath createdShape = null;
@@ -1295,8 +1295,8 @@ namespace App.Fonts
                 createdShape = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
                 for (int i = 20; i < (numberOfPoints * 8) + 20; i += 8)
                 {
-                    vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, i, 4);
-                    vertexPointY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, i + 4, 4));
+                    vertexPointX = MetafileReader.ConvertByteValueToInt(readBuffer, i, 4);
+                    vertexPointY = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, i + 4, 4));
 
                     if (i == 20)
                     {
@@ -1359,7 +1359,7 @@ namespace App.Fonts
 
             isFirstSegment = true;
 
-            int numberOfPoints = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            int numberOfPoints = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
             segmentsCount = numberOfPoints / 3;
             
             if (segmentsCount != 0)
@@ -1371,8 +1371,8 @@ namespace App.Fonts
 
                 for (int i = 20; i < (numberOfPoints * 8) + 20; i += 8)
                 {
-                    vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, i, 4);
-                    vertexPointY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, i + 4, 4));
+                    vertexPointX = MetafileReader.ConvertByteValueToInt(readBuffer, i, 4);
+                    vertexPointY = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, i + 4, 4));
 
                     segmentsTemporaryContainer[controlPointsStep] = new IxtadorPoint(vertexPointX, vertexPointY);
 
@@ -1425,7 +1425,7 @@ namespace App.Fonts
             IxtadorPoint[] segmentsTemporaryContainer = new IxtadorPoint[3];
             IxtadorBezierPath createdShape = null;
 
-            int numberOfPoints = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            int numberOfPoints = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
             segmentsCount = numberOfPoints / 3;
 
             if (segmentsCount != 0)
@@ -1433,8 +1433,8 @@ namespace App.Fonts
                 createdShape = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
                 for (int i = 20; i < (numberOfPoints * 4) + 20; i += 4)
                 {
-                    vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, i, 2);
-                    vertexPointY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, i + 2, 2));
+                    vertexPointX = MetafileReader.ConvertByteValueToInt(readBuffer, i, 2);
+                    vertexPointY = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, i + 2, 2));
 
                     if (i == 20)
                     {
@@ -1496,7 +1496,7 @@ namespace App.Fonts
 
             isFirstSegment = true;
 
-            int numberOfPoints = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            int numberOfPoints = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
 
             if (numberOfPoints != 0)
             {
@@ -1509,8 +1509,8 @@ namespace App.Fonts
 
                 for (int i = 20; i < (numberOfPoints * 4) + 20; i += 4)
                 {
-                    vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, i, 2);
-                    vertexPointY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, i + 2, 2));
+                    vertexPointX = MetafileReader.ConvertByteValueToInt(readBuffer, i, 2);
+                    vertexPointY = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, i + 2, 2));
 
                     segmentsTemporaryContainer[controlPointsStep] = new IxtadorPoint(vertexPointX, vertexPointY);
 
@@ -1558,12 +1558,12 @@ namespace App.Fonts
             
             float vertexPointX = 0;
             float vertexPointY = 0;
-            int numberOfPoints = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            int numberOfPoints = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
            
             for (int i = 20; i < (numberOfPoints * 8) + 20; i += 8)
             {
-                vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, i, 4);
-                vertexPointY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, i + 4, 4));
+                vertexPointX = MetafileReader.ConvertByteValueToInt(readBuffer, i, 4);
+                vertexPointY = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, i + 4, 4));
 
                 createdShape.Vertices.Add(new IxtadorPoint(vertexPointX, vertexPointY));
             }
@@ -1596,12 +1596,12 @@ namespace App.Fonts
             float vertexPointX = 0;
             float vertexPointY = 0;
 
-            int numberOfPoints = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            int numberOfPoints = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
            
             for (int i = 20; i < (numberOfPoints * 4) + 20; i += 4)
             {
-                vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, i, 2);
-                vertexPointY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, i + 2, 2));
+                vertexPointX = MetafileReader.ConvertByteValueToInt(readBuffer, i, 2);
+                vertexPointY = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, i + 2, 2));
 
                 createdShape.Vertices.Add(new IxtadorPoint(vertexPointX, vertexPointY));
             }
@@ -1635,12 +1635,12 @@ namespace App.Fonts
             float vertexPointX = 0;
             float vertexPointY = 0;
 
-            int numberOfPoints = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            int numberOfPoints = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
             
             for (int i = 20; i < (numberOfPoints * 8) + 20; i += 8)
             {
-                vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, i, 4);
-                vertexPointY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, i + 4, 4));
+                vertexPointX = MetafileReader.ConvertByteValueToInt(readBuffer, i, 4);
+                vertexPointY = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, i + 4, 4));
 
                 createdShape.Vertices.Add(new IxtadorPoint(vertexPointX, vertexPointY));
             }
@@ -1668,7 +1668,7 @@ namespace App.Fonts
             float vertexPointX = 0;
             float vertexPointY = 0;
 
-            int numberOfPoints = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            int numberOfPoints = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
 
             isFirstSegment = true;
 
@@ -1676,8 +1676,8 @@ namespace App.Fonts
 
             for (int i = 20; i < (numberOfPoints * 8) + 20; i += 8)
             {
-                vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, i, 4);
-                vertexPointY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, i + 4, 4));
+                vertexPointX = MetafileReader.ConvertByteValueToInt(readBuffer, i, 4);
+                vertexPointY = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, i + 4, 4));
 
                 createdShape.Vertices.Add(new IxtadorPoint(vertexPointX, vertexPointY));
             }
@@ -1705,12 +1705,12 @@ namespace App.Fonts
             float vertexPointX = 0;
             float vertexPointY = 0;
 
-            int numberOfPoints = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            int numberOfPoints = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
             
             for (int i = 20; i < (numberOfPoints * 4) + 20; i += 4)
             {
-                vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, i, 2);
-                vertexPointY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, i + 2, 2));
+                vertexPointX = MetafileReader.ConvertByteValueToInt(readBuffer, i, 2);
+                vertexPointY = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, i + 2, 2));
 
                 createdShape.Vertices.Add(new IxtadorPoint(vertexPointX, vertexPointY));
             }
@@ -1738,7 +1738,7 @@ namespace App.Fonts
             float vertexPointX = 0;
             float vertexPointY = 0;
 
-            int numberOfPoints = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            int numberOfPoints = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
 
             isFirstSegment = true;
 
@@ -1746,8 +1746,8 @@ namespace App.Fonts
 
             for (int i = 20; i < (numberOfPoints * 4) + 20; i += 4)
             {
-                vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, i, 2);
-                vertexPointY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, i + 2, 2));
+                vertexPointX = MetafileReader.ConvertByteValueToInt(readBuffer, i, 2);
+                vertexPointY = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, i + 2, 2));
 
 
                 createdShape.Vertices.Add(new IxtadorPoint(vertexPointX, vertexPointY));
@@ -1773,7 +1773,7 @@ namespace App.Fonts
         {
             IxtadorGroup groupedShape = null;
 
-            int numberOfPolygon = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            int numberOfPolygon = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
             if (numberOfPolygon > 1)
             {
                 groupedShape = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
@@ -1787,12 +1787,12 @@ namespace App.Fonts
             {
                 createdShape = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 
-                numberOfPoints = MwmReader.ConvertByteValueToInt(readBuffer, i, 4);
+                numberOfPoints = MetafileReader.ConvertByteValueToInt(readBuffer, i, 4);
 
                 for (int j = pointsStartingPoint; j < (numberOfPoints * 8) + pointsStartingPoint; j += 8)
                 {
-                    vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, j, 4);
-                    vertexPointY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, j + 4, 4));
+                    vertexPointX = MetafileReader.ConvertByteValueToInt(readBuffer, j, 4);
+                    vertexPointY = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, j + 4, 4));
                     createdShape.Vertices.Add(new IxtadorPoint(vertexPointX, vertexPointY));
                 }
 
@@ -1839,7 +1839,7 @@ namespace App.Fonts
         {
             IxtadorGroup groupedShape = null;
 
-            int numberOfPolygon = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            int numberOfPolygon = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
             if (numberOfPolygon > 1)
             {
                 groupedShape = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
@@ -1853,12 +1853,12 @@ namespace App.Fonts
             {
                 createdShape = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 
-                numberOfPoints = MwmReader.ConvertByteValueToInt(readBuffer, i, 4);
+                numberOfPoints = MetafileReader.ConvertByteValueToInt(readBuffer, i, 4);
 
                 for (int j = pointsStartingPoint; j < (numberOfPoints * 4) + pointsStartingPoint; j += 4)
                 {
-                    vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, j, 2);
-                    vertexPointY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, j + 2, 2));
+                    vertexPointX = MetafileReader.ConvertByteValueToInt(readBuffer, j, 2);
+                    vertexPointY = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, j + 2, 2));
                     createdShape.Vertices.Add(new IxtadorPoint(vertexPointX, vertexPointY));
                 }
 
@@ -1903,7 +1903,7 @@ namespace App.Fonts
         {
             IxtadorGroup groupedShape = null;
 
-            int numberOfPolyline = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            int numberOfPolyline = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
             if (numberOfPolyline > 1)
             {
                 groupedShape = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
@@ -1917,12 +1917,12 @@ namespace App.Fonts
             {
                 createdShape = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 
-                numberOfPoints = MwmReader.ConvertByteValueToInt(readBuffer, i, 4);
+                numberOfPoints = MetafileReader.ConvertByteValueToInt(readBuffer, i, 4);
 
                 for (int j = pointsStartingPoint; j < (numberOfPoints * 8) + pointsStartingPoint; j += 8)
                 {
-                    vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, j, 4);
-                    vertexPointY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, j + 4, 4));
+                    vertexPointX = MetafileReader.ConvertByteValueToInt(readBuffer, j, 4);
+                    vertexPointY = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, j + 4, 4));
                     createdShape.Vertices.Add(new IxtadorPoint(vertexPointX, vertexPointY));
                 }
 
@@ -1965,7 +1965,7 @@ namespace App.Fonts
         {
             IxtadorGroup groupedShape = null;
 
-            int numberOfPolyline = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            int numberOfPolyline = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
             if (numberOfPolyline > 1)
             {
                 groupedShape = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
@@ -1978,12 +1978,12 @@ namespace App.Fonts
             {
                 IxtadorPolyline createdShape = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
 
-                numberOfPoints = MwmReader.ConvertByteValueToInt(readBuffer, i, 4);
+                numberOfPoints = MetafileReader.ConvertByteValueToInt(readBuffer, i, 4);
 
                 for (int j = pointsStartingPoint; j < (numberOfPoints * 4) + pointsStartingPoint; j += 4)
                 {
-                    vertexPointX = MwmReader.ConvertByteValueToInt(readBuffer, j, 2);
-                    vertexPointY = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, j + 2, 2));
+                    vertexPointX = MetafileReader.ConvertByteValueToInt(readBuffer, j, 2);
+                    vertexPointY = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, j + 2, 2));
                     createdShape.Vertices.Add(new IxtadorPoint(vertexPointX, vertexPointY));
                 }
 
@@ -2025,10 +2025,10 @@ namespace App.Fonts
         private IxtadorShape ReadRectangleRecord(byte[] readBuffer)
         {
             IxtadorPolyline createdShape = (IxtadorPolyline)ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
-            float x1 = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
-            float y1 = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 4, 4));
-            float x2 = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
-            float y2 = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 12, 4));
+            float x1 = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            float y1 = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4));
+            float x2 = MetafileReader.ConvertByteValueToInt(readBuffer, 8, 4);
+            float y2 = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 12, 4));
             createdShape.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Rectangle);
             createdShape.Vertices.Add(new IxtadorPoint(x1,y1));
             createdShape.Vertices.Add(new IxtadorPoint(x2,y1));
@@ -2056,15 +2056,15 @@ namespace App.Fonts
         // Method used to read the round rectangle record
         private IxtadorShape ReadRoundRect(byte[] readBuffer)
         {
-            float x1 = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
-            float y1 = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 4, 4));
-            float x2 = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
-            float y2 = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 12, 4));
+            float x1 = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            float y1 = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4));
+            float x2 = MetafileReader.ConvertByteValueToInt(readBuffer, 8, 4);
+            float y2 = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 12, 4));
             float heightOfEllipse;
             float widthOfEllipse;
 
-            widthOfEllipse = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4) / 2f;
-            heightOfEllipse = MwmReader.ConvertByteValueToInt(readBuffer, 20, 4) / 2f;
+            widthOfEllipse = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4) / 2f;
+            heightOfEllipse = MetafileReader.ConvertByteValueToInt(readBuffer, 20, 4) / 2f;
 
             IxtadorEllipticalArc createdShape;
 
@@ -2159,7 +2159,7 @@ namespace App.Fonts
             int numberOfChar;
             IList<CharacterSetting> records = new List<CharacterSetting>();
 
-            int stringLength = MwmReader.ConvertByteValueToInt(readBuffer, 36, 4);
+            int stringLength = MetafileReader.ConvertByteValueToInt(readBuffer, 36, 4);
             float characterHeight;
             float rectangleTextCoordinateY;
             int cnt = Math.Abs(stringLength);
@@ -2197,9 +2197,9 @@ namespace App.Fonts
             currentVerticalHeight = characterHeight;
 
             createdShape.TextAngle = currentFont.Escapement;
-            numberOfChar = MwmReader.ConvertByteValueToInt(readBuffer, 16, 4);
-            pointIntext.X = MwmReader.ConvertByteValueToInt(readBuffer, 28, 4);
-            pointIntext.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 32, 4)) + currentVerticalHeight;
+            numberOfChar = MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4);
+            pointIntext.X = MetafileReader.ConvertByteValueToInt(readBuffer, 28, 4);
+            pointIntext.Y = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 32, 4)) + currentVerticalHeight;
             if (isTextAlignPending || isFixedTextPosition)
             {
                 if (this.verticalAlign == TextVerticalAlign.Bottom)
@@ -2219,8 +2219,8 @@ namespace App.Fonts
 
             if (numberOfChar == 1)
             {
-                createdShape.ScaleX = MwmReader.ConvertByteValueToInt(readBuffer, 20, 4);
-                createdShape.ScaleY = MwmReader.ConvertByteValueToInt(readBuffer, 24, 4);
+                createdShape.ScaleX = MetafileReader.ConvertByteValueToInt(readBuffer, 20, 4);
+                createdShape.ScaleY = MetafileReader.ConvertByteValueToInt(readBuffer, 24, 4);
             }
 
             createdShape.TextBoxHeight = currentFont.Height;
@@ -2254,7 +2254,7 @@ namespace App.Fonts
 
             IList<CharacterSetting> records = new List<CharacterSetting>();
 
-            int stringLength = MwmReader.ConvertByteValueToInt(readBuffer, 36, 4);
+            int stringLength = MetafileReader.ConvertByteValueToInt(readBuffer, 36, 4);
             int cnt = Math.Abs(stringLength);
 
             float characterHeight;
@@ -2289,8 +2289,8 @@ namespace App.Fonts
             currentVerticalHeight = characterHeight;
 
             createdShape.TextAngle = currentFont.Escapement;
-            pointIntext.X = MwmReader.ConvertByteValueToInt(readBuffer, 28, 4);
-            pointIntext.Y = YCoordinate(MwmReader.ConvertByteValueToInt(readBuffer, 32, 4)) + currentVerticalHeight;
+            pointIntext.X = MetafileReader.ConvertByteValueToInt(readBuffer, 28, 4);
+            pointIntext.Y = YCoordinate(MetafileReader.ConvertByteValueToInt(readBuffer, 32, 4)) + currentVerticalHeight;
 
             if (isTextAlignPending || isFixedTextPosition)
             {
@@ -2348,7 +2348,7 @@ namespace App.Fonts
 
             isTextAlignPending = true;
 
-            textAlignInfor = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            textAlignInfor = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
 
             if (isVerticalText)
             {
@@ -2490,11 +2490,11 @@ namespace App.Fonts
             GraphicObject newObject = new GraphicObject();
 
             currentFont = new CreateFontIndirect();
-            currentFont.Height = MwmReader.ConvertByteValueToInt(readBuffer, 4, 4);
-            currentFont.Width = MwmReader.ConvertByteValueToInt(readBuffer, 8, 4);
-            currentFont.Escapement = Math.Abs(MwmReader.ConvertByteValueToInt(readBuffer, 12, 4)) / 10f * 0.017453292f;
+            currentFont.Height = MetafileReader.ConvertByteValueToInt(readBuffer, 4, 4);
+            currentFont.Width = MetafileReader.ConvertByteValueToInt(readBuffer, 8, 4);
+            currentFont.Escapement = Math.Abs(MetafileReader.ConvertByteValueToInt(readBuffer, 12, 4)) / 10f * 0.017453292f;
 
-            currentFont.Orientation = Math.Abs(MwmReader.ConvertByteValueToInt(readBuffer, 16, 4)) / 10f * 0.017453292f;
+            currentFont.Orientation = Math.Abs(MetafileReader.ConvertByteValueToInt(readBuffer, 16, 4)) / 10f * 0.017453292f;
 
             if (currentFont.Orientation == 0)
             {
@@ -2505,7 +2505,7 @@ namespace App.Fonts
                 isVerticalText = true;
             }
 
-            currentFont.Weight = MwmReader.ConvertByteValueToInt(readBuffer, 20, 4);
+            currentFont.Weight = MetafileReader.ConvertByteValueToInt(readBuffer, 20, 4);
             currentFont.Italic = readBuffer[24];
             currentFont.Underline = readBuffer[25];
             currentFont.StrikeOut = readBuffer[26];
@@ -2557,7 +2557,7 @@ namespace App.Fonts
 
             currentFont.Height = FileConversionUtil.MapAndGetTextHeight(str, currentFont.Height);
 
-            int index = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            int index = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
 
             newObject.graphicHandle = TextAlignment.Right;
             newObject.fontInfo = currentFont;
@@ -2567,7 +2567,7 @@ namespace App.Fonts
         // Method used to read the create color space record
         private void CreateColorSpace(byte[] readBuffer)
         {
-            int indexOfGraphicObject = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            int indexOfGraphicObject = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
             GraphicObject newObject = new GraphicObject();
             newObject.graphicHandle = TextAlignment.Baseline;
 
@@ -2577,7 +2577,7 @@ namespace App.Fonts
         // Method used to read the pattern brush records
         private void CreateBrush(byte[] readBuffer)
         {
-            int indexOfGraphicObject = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            int indexOfGraphicObject = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
             GraphicObject newObject = new GraphicObject();
             newObject.graphicHandle = TextAlignment.Top;
             newObject.isFilled = true;
@@ -2588,7 +2588,7 @@ namespace App.Fonts
         // Method used to read the create palette record
         private void CreatePalette(byte[] readBuffer)
         {
-            int indexOfGraphicObject = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            int indexOfGraphicObject = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
             GraphicObject newObject = new GraphicObject();
             newObject.graphicHandle = TextAlignment.Middle;
 
@@ -2599,7 +2599,7 @@ namespace App.Fonts
         private void SelectObject(byte[] readBuffer)
         {
             uint specialIndex = 0;
-            currentGraphicObjectIndex = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            currentGraphicObjectIndex = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
             if (currentGraphicObjectIndex < 0)
             {
                 specialIndex = (uint)currentGraphicObjectIndex;
@@ -2646,7 +2646,7 @@ namespace App.Fonts
         // Method used to read the delete object record
         private void DeleteObject(byte[] readBuffer)
         {
-            int specialIndex = MwmReader.ConvertByteValueToInt(readBuffer, 0, 4);
+            int specialIndex = MetafileReader.ConvertByteValueToInt(readBuffer, 0, 4);
 
             if (specialIndex == currentGraphicObjectIndex &&
                 specialIndex >= 0 &&

@@ -11,16 +11,16 @@ namespace Ixtador.Conversion.Files.Readers {
     using Ixtador.Conversion.Files.Algorithms;
     using Ixtador.Conversion.Files.EventArguments;
     using Ixtador.Conversion.Files.Misc;
-    using Ixtador.Conversion.Files.Readers.Mwm;
+    using Ixtador.Conversion.Files.Readers.Metafile;
     using Ixtador.Framework.Shapes;
 
     /// <summary>
-    /// MwmReader class.
+    /// MetafileReader class.
     /// </summary>
-    [FileConversionComponent(ConversionType.Read, typeof(MwmReader), "CLP")]
-    [FileConversionComponent(ConversionType.Read, typeof(MwmReader), "WMF")]
-    [FileConversionComponent(ConversionType.Read, typeof(MwmReader), "EMF")]
-    public class MwmReader : FileReader, IDisposable {
+    [FileConversionComponent(ConversionType.Read, typeof(MetafileReader), "CLP")]
+    [FileConversionComponent(ConversionType.Read, typeof(MetafileReader), "WMF")]
+    [FileConversionComponent(ConversionType.Read, typeof(MetafileReader), "EMF")]
+    public class MetafileReader : FileReader, IDisposable {
         #region Private Variables
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Ixtador.Conversion.Files.Readers {
         /// <summary>
         /// _fileReaderImplementation variable.
         /// </summary>
-        private MwmReader _fileReaderImplementation;
+        private MetafileReader _fileReaderImplementation;
         #endregion
 
         #region Protected Variables
@@ -85,9 +85,9 @@ namespace Ixtador.Conversion.Files.Readers {
         #region Constructor
 
         /// <summary>
-        /// Initializes a new instance of the MwmReader class.
+        /// Initializes a new instance of the MetafileReader class.
         /// </summary>
-        public MwmReader()
+        public MetafileReader()
         {
             // The lists are created here so the font and text properties are never null.
             _unavailableFonts = new List<string>();
@@ -673,7 +673,7 @@ namespace Ixtador.Conversion.Files.Readers {
             /// TextAlignment values carry the ObjectType numbers (Center = Pen, Right = Font, Top =
             /// Brush, Middle = Palette, Bottom = Region, Baseline = ColorSpace).
             /// </summary>
-            internal Mwm.ObjectType TypeOfObject { get => (Mwm.ObjectType)(int)graphicHandle; set => graphicHandle = (TextAlignment)(int)value; }
+            internal Metafile.ObjectType TypeOfObject { get => (Metafile.ObjectType)(int)graphicHandle; set => graphicHandle = (TextAlignment)(int)value; }
 
             /// <summary>
             /// Gets or sets the font of a font object.
@@ -964,48 +964,48 @@ namespace Ixtador.Conversion.Files.Readers {
             IxtadorLayer layer = new IxtadorLayer();
             this.DocumentOfShapes.LayerList.Add(layer);
 
-            StepKind formatOfMwm = this.generatorFormat();
+            StepKind formatOfMetafile = this.generatorFormat();
 
             // An unrecognised signature sets _terminate_reading and throws instead of returning
             // false.
-            if (formatOfMwm == StepKind.Final)
+            if (formatOfMetafile == StepKind.Final)
             {
                 this._terminate_reading = true;
                 throw new FileReadingException(MessageStrings.ExceptionString.c_Input_file_is_not_a_format_that_the_transformation_supports);
             }
 
-            // This kind is handed to MwmRecordConverter and returns at once; all other kinds share
-            // MwmShapeReader and differ only in layer name.
-            if(formatOfMwm == StepKind.Last)
+            // This kind is handed to MetafileRecordConverter and returns at once; all other kinds share
+            // MetafileShapeReader and differ only in layer name.
+            if(formatOfMetafile == StepKind.Last)
             {
-                layer.LayerName = MessageStrings.MwmReader.c_Put_Emf_Shapes_InLayer;
+                layer.LayerName = MessageStrings.MetafileReader.c_Put_Emf_Shapes_InLayer;
                 // Both readers take the width and height worked out during detection, so detection
                 // must finish first.
-                this._fileReaderImplementation = new MwmRecordConverter(this._binary_reader, this.DocumentOfShapes, this._heightOfDrawing, this._widthOfDrawing);
-                ((MwmRecordConverter)this._fileReaderImplementation).Convert();
+                this._fileReaderImplementation = new MetafileRecordConverter(this._binary_reader, this.DocumentOfShapes, this._heightOfDrawing, this._widthOfDrawing);
+                ((MetafileRecordConverter)this._fileReaderImplementation).Convert();
                 return;
             }
-            else if (formatOfMwm == StepKind.Middle)
+            else if (formatOfMetafile == StepKind.Middle)
             {
-                layer.LayerName = MessageStrings.MwmReader.c_Put_Wmf_Shapes_InLayer;
+                layer.LayerName = MessageStrings.MetafileReader.c_Put_Wmf_Shapes_InLayer;
             }
             else
             {
-                layer.LayerName = MessageStrings.MwmReader.c_Put_Clp_Shapes_InLayer;
+                layer.LayerName = MessageStrings.MetafileReader.c_Put_Clp_Shapes_InLayer;
             }
             // All kinds that reach here already have _terminate_reading false, since the paths
             // that set it throw first.
             if (!this._terminate_reading)
             {
-                this._fileReaderImplementation = new MwmShapeReader(this._binary_reader, this.DocumentOfShapes, this._heightOfDrawing, this._widthOfDrawing);
-                ((MwmShapeReader)this._fileReaderImplementation).ReadDocument();
+                this._fileReaderImplementation = new MetafileShapeReader(this._binary_reader, this.DocumentOfShapes, this._heightOfDrawing, this._widthOfDrawing);
+                ((MetafileShapeReader)this._fileReaderImplementation).ReadDocument();
             }
         }
 
         /// <summary>
         /// generatorFormat.
         /// </summary>
-        /// <returns>Format of Mwm file.</returns>
+        /// <returns>Format of Metafile.</returns>
         private StepKind generatorFormat()
         {
             int firstStepJudgeLength = 4;
@@ -1313,9 +1313,9 @@ namespace Ixtador.Conversion.Files.Readers {
         }
 
         /// <summary>
-        /// Finalizes an instance of the MwmReader class.
+        /// Finalizes an instance of the MetafileReader class.
         /// </summary>
-        ~MwmReader()
+        ~MetafileReader()
         {
             // Runs only when Dispose was not called, and touches no managed objects.
             this.dispose(false);

@@ -1,4 +1,4 @@
-namespace Ixtador.Conversion.Files.Readers.Mwm
+namespace Ixtador.Conversion.Files.Readers.Metafile
 {
   /// <summary>
   /// Values combine as bit flags, so a mode can hold a horizontal, a vertical and an update part at

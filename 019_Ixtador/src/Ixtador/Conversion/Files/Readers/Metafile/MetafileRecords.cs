@@ -1,4 +1,4 @@
-namespace Ixtador.Conversion.Files.Readers.Mwm
+namespace Ixtador.Conversion.Files.Readers.Metafile
 {
     /// <summary>
     /// Record types of an enhanced metafile (EMR_* of the EMF format). EmfReader switches on the
@@ -113,13 +113,13 @@ namespace Ixtador.Conversion.Files.Readers.Mwm
 
     /// <summary>
     /// Function numbers of the Windows metafile records WmfReader handles (META_* of the WMF
-    /// format), as the record's function word holds them. The numbers are those MwmShapeReader
+    /// format), as the record's function word holds them. The numbers are those MetafileShapeReader
     /// switches on; three names stand for the record that shares their slot there: FillRegion is
     /// META_SETPOLYFILLMODE (the reader only switches filling on or off), CreateRegion is
     /// META_SELECTCLIPREGION (it only fills a slot in the object table) and CreatePatternBrush16 is
     /// META_DIBCREATEPATTERNBRUSH.
     /// </summary>
-    internal static class RecordMwm
+    internal static class RecordMetafile
     {
         public const int SaveDC = 0x001E;
         public const int CreatePalette = 0x00F7;
