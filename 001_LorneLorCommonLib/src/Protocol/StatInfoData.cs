@@ -202,9 +202,10 @@ namespace LorneLor.CommonLib.Protocol
 
 				Int32 iIndex = 0;
 
-				// Copies the version text into the start of the 20-byte slot and leaves the rest
-				// as zero padding. Text longer than 20 bytes would overrun into the next field.
-				Array.Copy(m_byteStreamVersion, 0, packet, iIndex, m_byteStreamVersion.Length);
+				// The fields below are always in the version 5 layout, so the slot carries that
+				// version's text, whatever StreamVersion holds, and the rest is zero padding.
+				byte[] tempStreamVersion = new System.Text.ASCIIEncoding().GetBytes("StreamVersion=5");
+				Array.Copy(tempStreamVersion, 0, packet, iIndex, tempStreamVersion.Length);
 
 				// Advances by the fixed slot size, not by the version length, so the field offsets
 				// match the constructor's.
