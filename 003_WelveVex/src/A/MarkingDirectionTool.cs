@@ -391,7 +391,6 @@ namespace A
             try
             {
                 Point3D position = global::A.C.A(arc, touchPoint);
-                position.Offset(0f - arc.CenterPoint.X, 0f - arc.CenterPoint.Y, 0f);
                 Point3D offsetPosition = position.Clone();
                 offsetPosition.Offset(0f - arc.CenterPoint.X, 0f - arc.CenterPoint.Y, 0f);
                 startAngle = global::A.C.A(offsetPosition);
