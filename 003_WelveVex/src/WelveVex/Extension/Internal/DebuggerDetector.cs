@@ -138,7 +138,7 @@ namespace WelveVex.Extension.Internal
                     return true;
                 }
                 IntPtr kernel32 = LoadLibrary("Kernel32.dll");
-                DebuggerPresentCheck debuggerPresent = GetDebuggerPresentCheck(kernel32, "CheckRemoteDebuggerPresent");
+                DebuggerPresentCheck debuggerPresent = GetDebuggerPresentCheck(kernel32, "IsDebuggerPresent");
                 if (debuggerPresent != null && debuggerPresent() != 0)
                 {
                     return true;
@@ -151,7 +151,7 @@ namespace WelveVex.Extension.Internal
                 {
                     try
                     {
-                        RemoteDebuggerPresentCheck remoteDebuggerPresent = GetRemoteDebuggerPresentCheck(kernel32, "DebugActiveProcess");
+                        RemoteDebuggerPresentCheck remoteDebuggerPresent = GetRemoteDebuggerPresentCheck(kernel32, "CheckRemoteDebuggerPresent");
                         if (remoteDebuggerPresent != null)
                         {
                             int isPresent = 0;
