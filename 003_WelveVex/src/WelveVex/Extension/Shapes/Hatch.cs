@@ -262,11 +262,11 @@ public class Hatch : ShapeBase
 	/// </summary>
 	protected override void CopyShape(ShapeBase sourceShape)
 	{
-		// The new lists hold the same pattern and shape objects as the source, so a clone shares
-		// them. Moving, scaling or editing one also changes the other.
+		// Each pattern and boundary shape is cloned, so moving, scaling or editing the copy
+		// leaves the source as it is.
 		Hatch hatch = (Hatch)sourceShape;
-		_listHatchPattern = new List<WelveVex.ScanDevice.Base.HatchPattern>(hatch.HatchPatternList);
-		_listShape = hatch.BoundaryShapeList.ToList();
+		_listHatchPattern = hatch.HatchPatternList.Select(pattern => pattern.Clone()).ToList();
+		_listShape = hatch.BoundaryShapeList.Select(shape => shape.Clone()).ToList();
 	}
 
 	/// <summary>
