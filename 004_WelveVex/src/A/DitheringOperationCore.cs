@@ -58,15 +58,15 @@ internal class DitheringOperationCore : BaseOperation, IOperation, IOperationInt
                         // An image with nothing held in memory is skipped.
                         if (ixtadorImage.ImageMagickImageData != null)
                         {
-                            magickImage = ixtadorImage.ImageMagickImageData;
+                            magickImage = (ImageMagick.MagickImage)ixtadorImage.ImageMagickImageData.Clone();
                         }
                         if (magickImage != null)
                         {
                             // Bilevel reduces the image to pure black and white with no dither
                             // settings chosen here.
                             magickImage.ColorType = ColorType.Bilevel;
-                            // The image receives the object it came from, so the original shape
-                            // also ends up changed.
+                            // The shape receives the changed copy; the image it held, which the
+                            // caller's raster image shape shares, is left as it was.
                             ixtadorImage.ImageMagickImageData = magickImage;
                             ixtadorLayer.AddAware(ixtadorImage);
                         }
