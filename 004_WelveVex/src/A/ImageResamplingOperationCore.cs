@@ -73,15 +73,15 @@ internal class ImageResamplingOperationCore : BaseOperation, IOperation, IOperat
                         ImageMagick.MagickImage magickImage = null;
                         if (ixtadorImage.ImageMagickImageData != null)
                         {
-                            magickImage = ixtadorImage.ImageMagickImageData;
+                            magickImage = (ImageMagick.MagickImage)ixtadorImage.ImageMagickImageData.Clone();
                         }
                         if (magickImage != null)
                         {
                             // Resizes to exactly width by height with no aspect-ratio lock. Zero
                             // or negative sizes are not checked here.
                             magickImage.InterpolativeResize((uint)width, (uint)height, interpolateMethod);
-                            // The image is changed in place, so the shape in the input layer also
-                            // ends up resized.
+                            // The shape receives the resized copy; the image it held, which the
+                            // caller's raster image shape shares, is left as it was.
                             ixtadorImage.ImageMagickImageData = magickImage;
                             ixtadorLayer.AddAware(ixtadorImage);
                         }
