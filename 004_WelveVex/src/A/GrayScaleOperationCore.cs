@@ -69,7 +69,7 @@ internal class GrayScaleOperationCore : BaseOperation, IOperation, IOperationInt
                         // An image with nothing held in memory is skipped unchanged.
                         if (ixtadorImage.ImageMagickImageData != null)
                         {
-                            magickImage = ixtadorImage.ImageMagickImageData;
+                            magickImage = (ImageMagick.MagickImage)ixtadorImage.ImageMagickImageData.Clone();
                         }
                         if (magickImage != null)
                         {
@@ -83,8 +83,8 @@ internal class GrayScaleOperationCore : BaseOperation, IOperation, IOperationInt
                             // Alpha is dropped after quantizing, so transparent areas keep their
                             // underlying colour.
                             magickImage.HasAlpha = false;
-                            // The same image object is changed in place, so the shape in the
-                            // source layer is also affected.
+                            // The shape receives the changed copy; the image it held, which the
+                            // caller's raster image shape shares, is left as it was.
                             ixtadorImage.ImageMagickImageData = magickImage;
                             ixtadorLayer.AddAware(ixtadorImage);
                         }
