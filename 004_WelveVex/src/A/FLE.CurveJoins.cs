@@ -445,11 +445,10 @@ internal sealed partial class FLE
             {
                 ixtadorPath = (IxtadorPath)XAF.A((IxtadorShapeType)JNE.A(13656));
                 IxtadorBezierPath ixtadorBezierPath = (IxtadorBezierPath)LHF.A(bezierPath);
-                List<Subpath> subpatsFromBezierPath = A(ixtadorBezierPath);
-                // The last control point of the Bezier is moved onto the path start. The Bezier is
-                // already converted to subpaths at this point, so that conversion uses the points
-                // as they were before the move.
+                // The last control point of the Bezier is moved onto the path start before the
+                // Bezier is converted to subpaths, so the two touch directly.
                 KJH.A(YJF.A(TSE.A(ixtadorBezierPath), ZJF.A(TSE.A(ixtadorBezierPath)) - JNE.A(13660)), ixtadorPoint3);
+                List<Subpath> subpatsFromBezierPath = A(ixtadorBezierPath);
                 NJH.A(subpaths, JNE.A(13664), subpatsFromBezierPath);
                 AJH.A(ixtadorPath, VJF.A(ixtadorPoint));
                 EJH.A(ixtadorPath, subpaths);
