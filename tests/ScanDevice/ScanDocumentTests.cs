@@ -154,6 +154,28 @@ namespace Tests.ScanDevice
             Assert.Equal(stream.Length, stream.Position);
         }
 
+        private static DrillShapeScanCommand ReadBack(DrillShapeScanCommand command, out MemoryStream stream)
+        {
+            stream = new MemoryStream();
+            command.Serialize(new BinaryWriter(stream));
+            stream.Position = 0;
+            var read = new DrillShapeScanCommand();
+            read.Deserialize(new BinaryReader(stream), 40.04f);
+            return read;
+        }
+
+        [Fact]
+        public void ADrillCommandReadsThePatternAfterAShotWithoutBursts()
+        {
+            var shot = new PointAndShootDrillShapePattern(0.5f, new LaserParameters());
+            var spiral = new SpiralDrillShapePattern(0.1f, 0.4f, 0.05f, 2, 3, true, true, false, 0, new LaserParameters());
+            var command = new DrillShapeScanCommand(new List<DrillPoint> { new DrillPoint { X = 1, Y = 2, Radius = 0.3f } }, new DrillPattern[] { shot, spiral });
+
+            DrillShapeScanCommand read = ReadBack(command, out MemoryStream stream);
+            Assert.Equal(0.4f, Assert.IsType<SpiralDrillShapePattern>(read.Patterns[1]).OuterRadius);
+            Assert.Equal(stream.Length, stream.Position);
+        }
+
         [Fact]
         public void DynamicTextCommandWithNoMatrixSavesTheIdentity()
         {

@@ -106,22 +106,20 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                         pointAndShootDrillShapePattern.LaserOnTime = reader.ReadSingle();
                         pointAndShootDrillShapePattern.LaserParameters = new LaserParameters();
                         pointAndShootDrillShapePattern.LaserParameters = CommnadSerializationHelper.DeserializeLaserParameters(reader, version);
-                        // Here the burst count is stored only when burst mode is on. This differs
-                        // from the JumpAndDrill layout, where the count is always present.
+                        // Burst data exists only from version 40.01. As in the JumpAndDrill layout,
+                        // the count is always present, because the writer emits 0 when burst mode
+                        // is off.
                         if (version >= 40.01f)
                         {
                             pointAndShootDrillShapePattern.UsePulseBurstMode = reader.ReadBoolean();
-                            if (pointAndShootDrillShapePattern.UsePulseBurstMode)
+                            int burstCount = reader.ReadInt32();
+                            for (int j = 0; j < burstCount; ++j)
                             {
-                                int burstCount = reader.ReadInt32();
-                                for (int j = 0; j < burstCount; ++j)
-                                {
-                                    var drillPulse = new DrillPulse();
-                                    drillPulse.PulseOnTime = reader.ReadSingle();
-                                    drillPulse.PulseOffTime = reader.ReadSingle();
-                                    drillPulse.PulseIterations = reader.ReadInt32();
-                                    pointAndShootDrillShapePattern.AddDrillPulse(drillPulse);
-                                }
+                                var drillPulse = new DrillPulse();
+                                drillPulse.PulseOnTime = reader.ReadSingle();
+                                drillPulse.PulseOffTime = reader.ReadSingle();
+                                drillPulse.PulseIterations = reader.ReadInt32();
+                                pointAndShootDrillShapePattern.AddDrillPulse(drillPulse);
                             }
                         }
 
@@ -238,8 +236,8 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                         writer.Write(pointAndShootDrillShapePattern.LaserOnTime);
                         CommnadSerializationHelper.SerializeLaserParameters(pointAndShootDrillShapePattern.LaserParameters, writer);
                         writer.Write(pointAndShootDrillShapePattern.UsePulseBurstMode);
-                        // Still writes 0 when burst mode is on but the list is null. The reader
-                        // then expects a count and finds one.
+                        // Writes a count of 0 when burst mode is off or the list is null, so the
+                        // reader's always-present count stays aligned.
                         if (pointAndShootDrillShapePattern.UsePulseBurstMode && pointAndShootDrillShapePattern.DrillPulseList != null)
                         {
                             writer.Write(pointAndShootDrillShapePattern.DrillPulseList.Count);
