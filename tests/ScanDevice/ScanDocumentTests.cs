@@ -177,6 +177,17 @@ namespace Tests.ScanDevice
         }
 
         [Fact]
+        public void ADrillCommandKeepsItsSpiralRotations()
+        {
+            var spiral = new SpiralDrillShapePattern(0.1f, 0.4f, 0.05f, 2, 3, true, true, false, 0, new LaserParameters());
+            var command = new DrillShapeScanCommand(new List<DrillPoint> { new DrillPoint { X = 1, Y = 2 } }, new DrillPattern[] { spiral });
+
+            var read = Assert.IsType<SpiralDrillShapePattern>(Assert.Single(ReadBack(command, out _).Patterns));
+            Assert.Equal(2f, read.InnerRotations);
+            Assert.Equal(3f, read.OuterRotations);
+        }
+
+        [Fact]
         public void DynamicTextCommandWithNoMatrixSavesTheIdentity()
         {
             // A newly built command has no matrix.

@@ -171,8 +171,8 @@ namespace WelveVex.ScanDevice.ScanInterface.Command
                         spiralDrillShapePattern.Pitch = reader.ReadSingle();
                         spiralDrillShapePattern.InnerRadius = reader.ReadSingle();
                         spiralDrillShapePattern.OuterRadius = reader.ReadSingle();
-                        spiralDrillShapePattern.InnerRotations = reader.ReadInt32();
-                        spiralDrillShapePattern.OuterRotations = reader.ReadInt32();
+                        spiralDrillShapePattern.InnerRotations = reader.ReadSingle();
+                        spiralDrillShapePattern.OuterRotations = reader.ReadSingle();
                         spiralDrillShapePattern.Clockwise = reader.ReadBoolean();
                         spiralDrillShapePattern.Outwards = reader.ReadBoolean();
                         spiralDrillShapePattern.ReturnToStart = reader.ReadBoolean();
