@@ -345,18 +345,20 @@ namespace WelveVex.ScanDevice.Base
 		}
 
 		/// <summary>
-		/// Reads radius as a float and then dots per circle as an int, matching Serialize.
+		/// Reads radius as a float and then dots per circle and dot duration as ints, matching Serialize.
 		/// </summary>
 		public override void Deserialize(BinaryReader reader)
 		{
 			circleRadius = reader.ReadSingle();
 			dotsPerCircle = reader.ReadInt32();
+			dotDuration = reader.ReadInt32();
 		}
 
 		public override void Serialize(BinaryWriter writer)
 		{
 			writer.Write(circleRadius);
 			writer.Write(dotsPerCircle);
+			writer.Write(dotDuration);
 		}
 
 		/// <summary>

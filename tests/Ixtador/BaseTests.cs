@@ -128,6 +128,18 @@ namespace Tests.Ixtador
         }
 
         [Fact]
+        public void DotCircleBarcodeHatchPatternKeepsItsDotDuration()
+        {
+            var stream = new MemoryStream();
+            BarcodeHatchPattern.CreateDotCircleHatchPattern(0.2f, 12, 40).Serialize(new BinaryWriter(stream));
+            stream.Position = 0;
+
+            var read = new DotCircleBarcodeHatchPattern();
+            read.Deserialize(new BinaryReader(stream));
+            Assert.Equal(40, read.DotDuration);
+        }
+
+        [Fact]
         public void WobblePatternInARecipeReadsBackInItsUnit()
         {
             var wobble = new ConstantOverlapCircularWobblePattern(0.02f, 30f);
