@@ -42,10 +42,10 @@ namespace WelveVex.ScanDevice
                     fromVariable = true;
                     laserProperties.Copy(laserParametersFromVar);
                     // Parameters from a variable are converted to the working distance unit,
-                    // radians and seconds, so the formulas below can use them directly.
+                    // radians and microseconds, so the formulas below can use them directly.
                     laserProperties.SetDistanceUnit(distanceUnit);
                     laserProperties.SetAngleUnit(AngleUnit.Radians);
-                    laserProperties.SetTimeUnit(TimeUnit.Seconds);
+                    laserProperties.SetTimeUnit(TimeUnit.Microseconds);
                 }
             }
             if (!fromVariable)

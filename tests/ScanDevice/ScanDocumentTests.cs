@@ -92,6 +92,20 @@ namespace Tests.ScanDevice
             Assert.Equal(0.22f, document.GetEstimatedCycleTime(), 4);
         }
 
+        [Fact]
+        public void CycleTimeCountsTheDelaysOfALaserVariable()
+        {
+            var cut = new LaserParameters { Name = "Cut", MarkingSpeed = 100, JumpSpeed = 1000, MarkDelay = 100000, JumpDelay = 0, RepeatCount = 1 };
+            var layer = new ScanLayer { LaserParameters = cut };
+            layer.AddToShapeList(new LineShape { StartPoint = new Point3D(10, 0, 0), EndPoint = new Point3D(20, 0, 0) });
+            ScanDocument document = new ScanDeviceManager().CreateScanDocumentOffline(DistanceUnit.Millimeters, true);
+            document.AddLaserPropertyVariable(cut);
+            document.CreateVectorImage("Line", new List<ScanLayer> { layer }, DistanceUnit.Millimeters);
+
+            // A 10 mm jump at 1000 mm/s, a 10 mm mark at 100 mm/s and the variable's 0.1 s mark delay.
+            Assert.Equal(0.21f, document.GetEstimatedCycleTime(), 4);
+        }
+
         private static float CycleTime(params ScanLayer[] layers)
         {
             ScanDocument document = new ScanDeviceManager().CreateScanDocumentOffline(DistanceUnit.Millimeters, true);
