@@ -92,6 +92,20 @@ namespace Tests.ScanDevice
             Assert.Equal(0.22f, document.GetEstimatedCycleTime(), 4);
         }
 
+        [Fact]
+        public void CycleTimeCountsTheDelaysOfALaserVariable()
+        {
+            var cut = new LaserParameters { Name = "Cut", MarkingSpeed = 100, JumpSpeed = 1000, MarkDelay = 100000, JumpDelay = 0, RepeatCount = 1 };
+            var layer = new ScanLayer { LaserParameters = cut };
+            layer.AddToShapeList(new LineShape { StartPoint = new Point3D(10, 0, 0), EndPoint = new Point3D(20, 0, 0) });
+            ScanDocument document = new ScanDeviceManager().CreateScanDocumentOffline(DistanceUnit.Millimeters, true);
+            document.AddLaserPropertyVariable(cut);
+            document.CreateVectorImage("Line", new List<ScanLayer> { layer }, DistanceUnit.Millimeters);
+
+            // A 10 mm jump at 1000 mm/s, a 10 mm mark at 100 mm/s and the variable's 0.1 s mark delay.
+            Assert.Equal(0.21f, document.GetEstimatedCycleTime(), 4);
+        }
+
         private static float CycleTime(params ScanLayer[] layers)
         {
             ScanDocument document = new ScanDeviceManager().CreateScanDocumentOffline(DistanceUnit.Millimeters, true);
@@ -152,6 +166,39 @@ namespace Tests.ScanDevice
             Assert.Equal(TimeUnit.Seconds, read.TimeUnit);
             Assert.Equal(4f, read.MarkingSpeed);
             Assert.Equal(stream.Length, stream.Position);
+        }
+
+        private static DrillShapeScanCommand ReadBack(DrillShapeScanCommand command, out MemoryStream stream)
+        {
+            stream = new MemoryStream();
+            command.Serialize(new BinaryWriter(stream));
+            stream.Position = 0;
+            var read = new DrillShapeScanCommand();
+            read.Deserialize(new BinaryReader(stream), 40.04f);
+            return read;
+        }
+
+        [Fact]
+        public void ADrillCommandReadsThePatternAfterAShotWithoutBursts()
+        {
+            var shot = new PointAndShootDrillShapePattern(0.5f, new LaserParameters());
+            var spiral = new SpiralDrillShapePattern(0.1f, 0.4f, 0.05f, 2, 3, true, true, false, 0, new LaserParameters());
+            var command = new DrillShapeScanCommand(new List<DrillPoint> { new DrillPoint { X = 1, Y = 2, Radius = 0.3f } }, new DrillPattern[] { shot, spiral });
+
+            DrillShapeScanCommand read = ReadBack(command, out MemoryStream stream);
+            Assert.Equal(0.4f, Assert.IsType<SpiralDrillShapePattern>(read.Patterns[1]).OuterRadius);
+            Assert.Equal(stream.Length, stream.Position);
+        }
+
+        [Fact]
+        public void ADrillCommandKeepsItsSpiralRotations()
+        {
+            var spiral = new SpiralDrillShapePattern(0.1f, 0.4f, 0.05f, 2, 3, true, true, false, 0, new LaserParameters());
+            var command = new DrillShapeScanCommand(new List<DrillPoint> { new DrillPoint { X = 1, Y = 2 } }, new DrillPattern[] { spiral });
+
+            var read = Assert.IsType<SpiralDrillShapePattern>(Assert.Single(ReadBack(command, out _).Patterns));
+            Assert.Equal(2f, read.InnerRotations);
+            Assert.Equal(3f, read.OuterRotations);
         }
 
         [Fact]
