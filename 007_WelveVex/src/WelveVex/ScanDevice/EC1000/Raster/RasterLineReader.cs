@@ -149,14 +149,14 @@ namespace WelveVex.ScanDevice.EC1000.Raster {
 
         public void Reset() {
             switch (command.RasterScanningDirection) {
-                case RasterScanningDirection.RightToLeft:
+                case RasterScanningDirection.LeftToRight:
                 case RasterScanningDirection.TopToBottom:
                     lineIndex = 0;
                     lineStep = 1;
                     break;
                 case RasterScanningDirection.BottomToTop:
-                case RasterScanningDirection.LeftToRight:
-                    // Bottom-to-top and left-to-right scans start from the last line and step
+                case RasterScanningDirection.RightToLeft:
+                    // Bottom-to-top and right-to-left scans start from the last line and step
                     // toward 0.
                     lineIndex = lineCount - 1;
                     lineStep = -1;
