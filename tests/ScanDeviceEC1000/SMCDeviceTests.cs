@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Threading;
 using LorneLor.BroadcastMain;
 using Tests.LorneLorSession;
@@ -55,6 +56,31 @@ namespace Tests.ScanDeviceEC1000
             {
                 broadcast.clientDetachBroadcast(client);
             }
+        }
+
+        // A controller whose firmware is updated to a version other than its application's
+        // shows the new firmware version at the gateway's next advert refresh.
+        [Fact]
+        public void TheAdvertRefreshTakesTheControllersNewFirmwareVersion()
+        {
+            const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+            string mac = "00-1B-2C-3D-4E-5F";
+            NetDevice netDevice = new NetDevice
+            {
+                LecDevice = new LEC { MAC = mac },
+                BroadcastSystemInfo = new BroadcastSystemInfo { MAC = mac, Aver = "2.1", FpgaFirmwareVersion = "2.1" },
+                BroadcastStatusInfo = new BroadcastStatusInfo()
+            };
+            NetDeviceMgr manager = new NetDeviceMgr();
+            manager.ConnectedNetDeviceList.Add(netDevice);
+            SMCDeviceGateway gateway = new SMCDeviceGateway();
+            typeof(SMCDeviceGateway).GetField("mDeviceManager", Private).SetValue(gateway, manager);
+            SMCDevice device = (SMCDevice)gateway.GetDevice(mac);
+            Assert.Equal("2.1", device.Ver);
+
+            netDevice.BroadcastSystemInfo = new BroadcastSystemInfo { MAC = mac, Aver = "2.1", FpgaFirmwareVersion = "2.2" };
+            typeof(SMCDeviceGateway).GetMethod("OnNetDeviceBroadcastPingRefreshed", Private).Invoke(gateway, new object[] { manager, System.EventArgs.Empty });
+            Assert.Equal("2.2", device.Ver);
         }
 
         // A restart from another session ends this one: the device reports the lost connection

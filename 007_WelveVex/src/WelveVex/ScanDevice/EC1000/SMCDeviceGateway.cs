@@ -399,8 +399,7 @@ namespace WelveVex.ScanDevice.EC1000
 
                     // The head interface type is copied on every refresh, without a change check.
                     ecDevice.PortType = (EC1000.Architectures.NetDevice.PortType)curNetDevice.BroadcastStatusInfo.HeadInterfaceType;
-                    // Compares against Aver but assigns FpgaFirmwareVersion.
-                    if (ecDevice.Ver != curNetDevice.BroadcastSystemInfo.Aver)
+                    if (ecDevice.Ver != curNetDevice.BroadcastSystemInfo.FpgaFirmwareVersion)
                     {
                         ecDevice.Ver = curNetDevice.BroadcastSystemInfo.FpgaFirmwareVersion;
                     }
