@@ -44,7 +44,7 @@ internal class DynamicRasterCommandFrameData
 		// The tag comes first so a reader can identify the frame type before the payload.
 		writer.Write((Int32) CommandFrameSerializationTags.v1_44_0_DynamicRasterImageScanCommand);
 
-		var image = (Bitmap) null;
+		var image = Ixtador.Framework.Util.ImageUtil.GetBitmap(command.MagickImageData);
 
 		int width;
 		int height;
