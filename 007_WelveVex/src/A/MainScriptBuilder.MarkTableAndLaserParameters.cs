@@ -602,9 +602,12 @@ namespace A
 			}
 		}
 
-		private void AppendOutputPortSetup(StringBuilder markScriptBuilder)
+		private void AppendOutputPortSetup(StringBuilder markScriptBuilder, string outputPort)
 		{
-			markScriptBuilder.Append(string.Format(CultureInfo.InvariantCulture, "Call SetOutputPort(\"{0}\")\n", new object[0]));
+			markScriptBuilder.Append(string.Format(CultureInfo.InvariantCulture, "Call SetOutputPort(\"{0}\")\n", new object[]
+			{
+				outputPort
+			}));
 			markScriptBuilder.Append("Call LaserOnDelay()\n");
 			markScriptBuilder.Append("'Pipeline Delay = 0\n");
 			// This closes an If block, so it must follow a line that opened one.
