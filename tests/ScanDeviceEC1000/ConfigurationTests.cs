@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using LorneLor.CommonLib.Protocol;
 using WelveVex.ScanDevice.EC1000;
 using WelveVex.ScanDevice.EC1000.DeviceConfigClasses;
@@ -112,6 +113,17 @@ namespace Tests.ScanDeviceEC1000
             Assert.True(state.Success);
             Assert.Equal("Table", saved.MotionConfigs[0].FriendlyName);
             Assert.Null(saved.MotionConfigs[0].MotionType);
+        }
+
+        [Fact]
+        public void AClonedMotionPageKeepsEachAxis()
+        {
+            string xml = "<?xml version=\"1.0\" encoding=\"utf-8\"?><Data type=\"MotionConfigData\" rev=\"1.0\">"
+                + "<MotionAxis Channel=\"0\"><FriendlyName>Table</FriendlyName></MotionAxis><MotionAxis Channel=\"1\"><FriendlyName>Lift</FriendlyName></MotionAxis></Data>";
+            DeviceConfigurationVM page = ConfigurationPageFactory.CreateViewModel(xml, "Motion.xml", ConfigurationCategory.MotionConfiguration, new SMCConfigurationEditor(null));
+
+            var clone = (A.MotionConfigVM)page.Clone();
+            Assert.Equal(new[] { "Table", "Lift" }, clone.MotionConfigs.Select(axis => axis.FriendlyName));
         }
 
         [Fact]

@@ -173,20 +173,21 @@ namespace A
         internal override DeviceConfigurationVM Clone() 
         {
             MotionConfigVM returnConfig = new MotionConfigVM(motionConfig, editorServices);
+            returnConfig.InitializeVM();
 
             foreach (MotionConfigVM galilMotionVM in returnConfig.MotionConfigs)
             {
-                galilMotionVM.Channel = motionConfig.MotionConfigs[motionConfig.Channel].Channel;
-                galilMotionVM.FriendlyName = motionConfig.MotionConfigs[motionConfig.Channel].FriendlyName;
-                galilMotionVM.MotionType = motionConfig.MotionConfigs[motionConfig.Channel].MotionType;
-                galilMotionVM.HomeOffSetPos = motionConfig.MotionConfigs[motionConfig.Channel].HomeOffSetPos;
-                galilMotionVM.StepResolution = motionConfig.MotionConfigs[motionConfig.Channel].StepResolution;
-                galilMotionVM.MaxMotionLimit = motionConfig.MotionConfigs[motionConfig.Channel].MaxMotionLimit;
-                galilMotionVM.MinMotionLimit = motionConfig.MotionConfigs[motionConfig.Channel].MinMotionLimit;
-                galilMotionVM.AccelIntervals = motionConfig.MotionConfigs[motionConfig.Channel].AccelIntervals;
-                galilMotionVM.DefaultVelInMmPerSec = motionConfig.MotionConfigs[motionConfig.Channel].DefaultVelInMmPerSec;
-                galilMotionVM.DefaultAccelDistInMmPerSecPerSec = motionConfig.MotionConfigs[motionConfig.Channel].DefaultAccelDistInMmPerSecPerSec;
-                galilMotionVM.DefaultDecelDistInMmPerSecPerSec = motionConfig.MotionConfigs[motionConfig.Channel].DefaultDecelDistInMmPerSecPerSec;
+                galilMotionVM.Channel = motionConfig.MotionConfigs[galilMotionVM.Channel].Channel;
+                galilMotionVM.FriendlyName = motionConfig.MotionConfigs[galilMotionVM.Channel].FriendlyName;
+                galilMotionVM.MotionType = motionConfig.MotionConfigs[galilMotionVM.Channel].MotionType;
+                galilMotionVM.HomeOffSetPos = motionConfig.MotionConfigs[galilMotionVM.Channel].HomeOffSetPos;
+                galilMotionVM.StepResolution = motionConfig.MotionConfigs[galilMotionVM.Channel].StepResolution;
+                galilMotionVM.MaxMotionLimit = motionConfig.MotionConfigs[galilMotionVM.Channel].MaxMotionLimit;
+                galilMotionVM.MinMotionLimit = motionConfig.MotionConfigs[galilMotionVM.Channel].MinMotionLimit;
+                galilMotionVM.AccelIntervals = motionConfig.MotionConfigs[galilMotionVM.Channel].AccelIntervals;
+                galilMotionVM.DefaultVelInMmPerSec = motionConfig.MotionConfigs[galilMotionVM.Channel].DefaultVelInMmPerSec;
+                galilMotionVM.DefaultAccelDistInMmPerSecPerSec = motionConfig.MotionConfigs[galilMotionVM.Channel].DefaultAccelDistInMmPerSecPerSec;
+                galilMotionVM.DefaultDecelDistInMmPerSecPerSec = motionConfig.MotionConfigs[galilMotionVM.Channel].DefaultDecelDistInMmPerSecPerSec;
             }
             return returnConfig;
         }
