@@ -67,7 +67,7 @@ namespace WelveVex.ScanDevice.LightningII.Job
         {
             writer.Write(0xD005);
 
-            Bitmap bitmap = null;
+            Bitmap bitmap = Ixtador.Framework.Util.ImageUtil.GetBitmap(rasterScanCommand.MagickImageData);
             int stride;
             int width;
             int height;
