@@ -818,6 +818,11 @@ namespace WelveVex.ScanDevice.LightningII.Job
 
             ImageAttributes imaageAttributes = new ImageAttributes();
             imaageAttributes.SetColorMatrix(grayscaleMatrix);
+            using (var sourceBitmap = ImageUtil.GetBitmap(rasterScanCommand.MagickImageData) ?? new Bitmap(rasterScanCommand.RasterImagePath))
+            {
+                graphics.DrawImage(sourceBitmap, new Rectangle(0, 0, interpolateBitmap.Width, interpolateBitmap.Height),
+                    0, 0, sourceBitmap.Width, sourceBitmap.Height, GraphicsUnit.Pixel, imaageAttributes);
+            }
             graphics.Dispose();
 
             // The bitmap stays locked until Cleanup, because the line providers read through
