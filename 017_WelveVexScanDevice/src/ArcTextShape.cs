@@ -1037,10 +1037,14 @@ namespace WelveVex.ScanDevice
 		/// <param name="deserializeVersion">The version number of the file read by binary reader</param>
 		public override void Deserialize(System.IO.BinaryReader reader, float deserializeVersion)
 		{
-			// The record holds only the radius and the dot count, in that order. DotDuration is
-			// neither written nor read, so after a read it keeps its current value.
+			// The record holds the radius and the dot count, in that order, then from version 32.05
+			// the dot duration; an older record keeps the current DotDuration.
 			this.circleRadius = reader.ReadSingle();
 			this.dotsPerCircle = reader.ReadInt32();
+			if (deserializeVersion >= 32.05f)
+			{
+				this.dotDuration = reader.ReadInt32();
+			}
 		}
 
 		/// <summary>
@@ -1051,11 +1055,12 @@ namespace WelveVex.ScanDevice
 		{
 			writer.Write(this.circleRadius);
 			writer.Write(this.dotsPerCircle);
+			writer.Write(this.dotDuration);
 		}
 
 		public override BarcodeHatchPattern Clone()
 		{
-			// Unlike the serialized form, the clone carries DotDuration as well.
+			// Like the serialized form, the clone carries DotDuration as well.
 			return new DotCircleBarcodeHatchPattern { CircleRadius = CircleRadius, DotsPerCircle = DotsPerCircle, DotDuration = DotDuration };
 		}
 	}

@@ -38,13 +38,14 @@ namespace WelveVex.ScanDevice
         public const float Version3202 = 32.02f;
         public const float Version3203 = 32.03f;
         public const float Version3204 = 32.04f;
+        public const float Version3205 = 32.05f;
 
         public static float LatestVersion
         {
             get
             {
                 // Must name the newest constant whenever a version is added.
-                return Version3204;
+                return Version3205;
             }
         }
     }

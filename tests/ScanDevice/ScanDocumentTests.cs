@@ -230,6 +230,21 @@ namespace Tests.ScanDevice
         }
 
         [Fact]
+        public void AStoredLayerKeepsItsDotCircleBarcodeDotDuration()
+        {
+            var layer = new ScanLayer();
+            layer.AddToShapeList(new DataMatrixBarcodeShape { Text = "A", HatchPattern = WelveVex.ScanDevice.BarcodeHatchPattern.CreateDotCircleHatchPattern(0.2f, 12, 40) });
+            var stream = new MemoryStream();
+            layer.Serialize(new BinaryWriter(stream));
+            stream.Position = 0;
+
+            var read = new ScanLayer();
+            read.Deserialize(new BinaryReader(stream));
+            var pattern = (WelveVex.ScanDevice.DotCircleBarcodeHatchPattern)((DataMatrixBarcodeShape)Assert.Single(read.ShapeList)).HatchPattern;
+            Assert.Equal(40, pattern.DotDuration);
+        }
+
+        [Fact]
         public void LaserVariablePipelineDelayKeepsItsFractionInSeconds()
         {
             var variable = new LaserVariable(new LaserParameters { PipelineDelay = 250 });
