@@ -84,6 +84,7 @@ namespace WelveVex.ScanDevice.ScanInterface
     public const float Version4002 = 40.02f;
     public const float Version4003 = 40.03f;
     public const float Version4004 = 40.04f;
+    public const float Version4005 = 40.05f;
 
     private static void ScanMasterDesignerPresence()
     {
@@ -168,7 +169,7 @@ namespace WelveVex.ScanDevice.ScanInterface
     /// <summary>
     /// Get the version format for this ScanningInformation
     /// </summary>
-    public static float LatestVersion { get { return Version4004; } }
+    public static float LatestVersion { get { return Version4005; } }
 
     private Dictionary<string, string> metaData;
     private Dictionary<string, string> MetaData

@@ -249,18 +249,24 @@ namespace WelveVex.ScanDevice.ScanInterface
         }
 
         /// <summary>
-        /// Reads radius then dots per circle, the same order Serialize writes them.
+        /// Reads radius, dots per circle and, from version 40.05, dot duration, the same order
+        /// Serialize writes them.
         /// </summary>
         public override void Deserialize(BinaryReader reader, float deserializeVersion)
         {
             circleRadius = reader.ReadSingle();
             dotsPerCircle = reader.ReadInt32();
+            if (deserializeVersion >= 40.05f)
+            {
+                dotDuration = reader.ReadInt32();
+            }
         }
 
         public override void Serialize(BinaryWriter writer)
         {
             writer.Write(circleRadius);
             writer.Write(dotsPerCircle);
+            writer.Write(dotDuration);
         }
 
         /// <summary>

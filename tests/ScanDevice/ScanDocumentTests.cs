@@ -245,6 +245,18 @@ namespace Tests.ScanDevice
         }
 
         [Fact]
+        public void ADotCircleScanHatchPatternKeepsItsDotDuration()
+        {
+            var stream = new MemoryStream();
+            SciBarcodeHatchPattern.CreateDotCircleHatchPattern(0.2f, 12, 40).Serialize(new BinaryWriter(stream));
+            stream.Position = 0;
+
+            var read = new SciDotCircleBarcodeHatchPattern();
+            read.Deserialize(new BinaryReader(stream), ScanningInformation.LatestVersion);
+            Assert.Equal(40, read.DotDuration);
+        }
+
+        [Fact]
         public void LaserVariablePipelineDelayKeepsItsFractionInSeconds()
         {
             var variable = new LaserVariable(new LaserParameters { PipelineDelay = 250 });
