@@ -187,6 +187,9 @@ namespace WelveVex.ScanDevice
             // are already straight.
             ShapeExplodeResult result = ShapeExploder.ExplodeShapes(shape, ExplodeOption.DotsAndPolylines, true, minimumSegmentSize);
             CycleTimeInfoCollectorInternal cycleTimeInfoCollector = new CycleTimeInfoCollectorInternal();
+            // The pieces are timed for one pass, as the caller scales the sums by RepeatCount.
+            LaserParameters onePassProperties = laserProperties.Clone();
+            onePassProperties.RepeatCount = 1;
             if (result != null)
             {
                 foreach (IxtadorShape resultShape in result.ResultShapes)
@@ -200,7 +203,7 @@ namespace WelveVex.ScanDevice
                             polyCommand.Vertices.Add(new Point3D(ixtadorPoint.X, ixtadorPoint.Y, 0f));
                         }
                         polyCommand.Closed = ixtadorPoly.Closed;                    
-                        CycleTimeInfo polyTime = CalculateTimeForPolyline(ref previousEndPoint, polyCommand, laserProperties, variablePolyDelayEnable);
+                        CycleTimeInfo polyTime = CalculateTimeForPolyline(ref previousEndPoint, polyCommand, onePassProperties, variablePolyDelayEnable);
                         cycleTimeInfoCollector.AddCycleTimeInfo(polyTime);
                     }
                     else if (resultShape.ShapeType == IxtadorShapeType.Dot)
@@ -211,7 +214,7 @@ namespace WelveVex.ScanDevice
                         dotCommand.Y = ixtadorDot.Y;
                         // Exploded dots get a fixed 1000 µs mark time, which is 1 ms.
                         dotCommand.DotDurationMicroseconds = 1000;
-                        CycleTimeInfo dotTime = CalculateTimeForDot(ref previousEndPoint, dotCommand, laserProperties);
+                        CycleTimeInfo dotTime = CalculateTimeForDot(ref previousEndPoint, dotCommand, onePassProperties);
                         cycleTimeInfoCollector.AddCycleTimeInfo(dotTime);
                     }                
                 }

@@ -114,6 +114,14 @@ namespace Tests.ScanDevice
         }
 
         [Fact]
+        public void CycleTimeRepeatsAnArcItsRepeatCountTimes()
+        {
+            var layers = new[] { 1, 3 }.Select(repeat => new ScanLayer { LaserParameters = new LaserParameters { MarkingSpeed = 100, JumpSpeed = 1000, RepeatCount = repeat } }).ToList();
+            layers.ForEach(layer => layer.AddToShapeList(new ArcShape { CenterPoint = new Point3D(5, 5, 0), Radius = 2, SweepAngle = (float)Math.PI }));
+            Assert.Equal(3 * CycleTime(layers[0]), CycleTime(layers[1]), 4);
+        }
+
+        [Fact]
         public void CycleTimeMarksAnArcOpenAndJumpsOnFromItsEnd()
         {
             var fast = new ScanLayer { LaserParameters = new LaserParameters { MarkingSpeed = 800, JumpSpeed = 2500 } };
