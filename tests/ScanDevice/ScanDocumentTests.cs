@@ -114,6 +114,14 @@ namespace Tests.ScanDevice
         }
 
         [Fact]
+        public void CycleTimeRepeatsAnArcItsRepeatCountTimes()
+        {
+            var layers = new[] { 1, 3 }.Select(repeat => new ScanLayer { LaserParameters = new LaserParameters { MarkingSpeed = 100, JumpSpeed = 1000, RepeatCount = repeat } }).ToList();
+            layers.ForEach(layer => layer.AddToShapeList(new ArcShape { CenterPoint = new Point3D(5, 5, 0), Radius = 2, SweepAngle = (float)Math.PI }));
+            Assert.Equal(3 * CycleTime(layers[0]), CycleTime(layers[1]), 4);
+        }
+
+        [Fact]
         public void CycleTimeMarksAnArcOpenAndJumpsOnFromItsEnd()
         {
             var fast = new ScanLayer { LaserParameters = new LaserParameters { MarkingSpeed = 800, JumpSpeed = 2500 } };
@@ -227,6 +235,33 @@ namespace Tests.ScanDevice
             var read = new DynamicArcTextScanCommand();
             read.Deserialize(new BinaryReader(stream), 40.04f);
             Assert.True(read.TransformationMatrix.IsIdentity);
+        }
+
+        [Fact]
+        public void AStoredLayerKeepsItsDotCircleBarcodeDotDuration()
+        {
+            var layer = new ScanLayer();
+            layer.AddToShapeList(new DataMatrixBarcodeShape { Text = "A", HatchPattern = WelveVex.ScanDevice.BarcodeHatchPattern.CreateDotCircleHatchPattern(0.2f, 12, 40) });
+            var stream = new MemoryStream();
+            layer.Serialize(new BinaryWriter(stream));
+            stream.Position = 0;
+
+            var read = new ScanLayer();
+            read.Deserialize(new BinaryReader(stream));
+            var pattern = (WelveVex.ScanDevice.DotCircleBarcodeHatchPattern)((DataMatrixBarcodeShape)Assert.Single(read.ShapeList)).HatchPattern;
+            Assert.Equal(40, pattern.DotDuration);
+        }
+
+        [Fact]
+        public void ADotCircleScanHatchPatternKeepsItsDotDuration()
+        {
+            var stream = new MemoryStream();
+            SciBarcodeHatchPattern.CreateDotCircleHatchPattern(0.2f, 12, 40).Serialize(new BinaryWriter(stream));
+            stream.Position = 0;
+
+            var read = new SciDotCircleBarcodeHatchPattern();
+            read.Deserialize(new BinaryReader(stream), ScanningInformation.LatestVersion);
+            Assert.Equal(40, read.DotDuration);
         }
 
         [Fact]
