@@ -160,8 +160,12 @@ namespace Ixtador.Conversion.Files.Readers
                 }
 
                 // An Excellon reader is always created here regardless of content, and it receives
-                // no document, reader, error sink or context before ReadFile is called.
+                // the document, reader, error sink and context before ReadFile is called.
                 m_readerObject = new ExcellonReader(this.DrillFileDataFormat);
+                m_readerObject.SetDocument(this.DocumentOfShapes);
+                m_readerObject.SetReader(m_reader);
+                m_readerObject.SetErrorInformation(this.ErrorInformationInstance);
+                m_readerObject.SetReaderAsyncContext(this.FileReaderContext);
                 m_readerObject.ReadFile();
 
                 if (FileReaderContext != null)
