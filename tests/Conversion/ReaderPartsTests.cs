@@ -1,8 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using Ixtador.Conversion.Files.Misc;
 using Ixtador.Conversion.Files.Readers.PS.Pdf;
 using Ixtador.Conversion.Files.Readers.Svg;
 using Ixtador.Framework.Factory;
@@ -126,6 +128,28 @@ namespace Tests.Conversion
             var classes = (IList<CssClass>)Get(sheet, "CssClasses");
             CssClass rule = Assert.Single(classes);
             Assert.Equal(new[] { "fill", "stroke" }, rule.Properties.Select(p => p.Name));
+        }
+
+        [Fact]
+        public void ATrueTypeFontFileNameGivesItsFamilyName()
+        {
+            // The DXF text readers name a font file as a text style does; it is found, as
+            // IsFontExist finds it, in the Windows font folder.
+            string windir = Environment.GetEnvironmentVariable("WINDIR");
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "Fonts"));
+            Environment.SetEnvironmentVariable("WINDIR", folder);
+            try
+            {
+                File.Copy("/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf", folder + @"\Fonts\" + "DEJAVUSANS.TTF");
+                Assert.True(FileConversionUtil.IsFontExist("DEJAVUSANS.TTF"));
+                Assert.Equal("DejaVu Sans", FileConversionUtil.GetFontFaceNameFromFileName("DEJAVUSANS.TTF"));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+                Environment.SetEnvironmentVariable("WINDIR", windir);
+            }
         }
 
         // The dictionaries and numbers of a PDF as PdfReader parses them.

@@ -38,9 +38,9 @@ namespace Ixtador.Conversion.Files.Misc
         #endregion
 
         /// <summary>
-        /// Returns the family name of the first family in a TTF file. Otherwise it returns the
-        /// argument unchanged. The extension check looks at fontFaceName, which is still empty at
-        /// that point, so the else branch always runs. Exceptions are rethrown.
+        /// Returns the family name of the first family in a TTF file, found by its name in the
+        /// Windows font folder as IsFontExist finds it. Otherwise it returns the argument
+        /// unchanged. Exceptions are rethrown.
         /// </summary>
         public static string GetFontFaceNameFromFileName(string fontFileName)
         {
@@ -48,11 +48,11 @@ namespace Ixtador.Conversion.Files.Misc
 
             try
             {
-                if (Path.GetExtension(fontFaceName).ToUpperInvariant() == ".TTF")
+                if (Path.GetExtension(fontFileName).ToUpperInvariant() == ".TTF")
                 {
                     using (PrivateFontCollection fonts = new PrivateFontCollection())
                     {
-                        fonts.AddFontFile(fontFileName);
+                        fonts.AddFontFile(Environment.GetEnvironmentVariable("WINDIR") + @"\Fonts\" + fontFileName);
                         var ffn = fonts.Families[0];
                         fontFaceName = ffn.Name;
                     }
