@@ -152,6 +152,17 @@ namespace Tests.Conversion
             }
         }
 
+        [Fact]
+        public void TtfTableDirectoriesWithTheSameTagAreEqual()
+        {
+            var first = new TtfTableDirectory(4, 10, 0, 20) { SZTag = "name".ToCharArray() };
+            var second = new TtfTableDirectory(4, 10, 0, 20) { SZTag = "name".ToCharArray() };
+
+            Assert.True(first == second);
+            Assert.False(first == new TtfTableDirectory(4, 10, 0, 20) { SZTag = "glyf".ToCharArray() });
+            Assert.True(default(TtfTableDirectory) == default(TtfTableDirectory));
+        }
+
         // The dictionaries and numbers of a PDF as PdfReader parses them.
         private static string[] Keys(string dictionaryBody)
         {

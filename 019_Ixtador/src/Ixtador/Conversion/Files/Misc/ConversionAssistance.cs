@@ -733,9 +733,8 @@ namespace Ixtador.Conversion.Files.Misc
         /// </returns>
         public Boolean Equals(TtfTableDirectory other)
         {
-            // For arrays, Equals compares references, not contents. Two directories whose tags
-            // hold the same characters in different arrays are unequal.
-            if (!_szTag.Equals(other.SZTag))
+            // The tags are compared by their characters; a tag that was never set reads as empty.
+            if (new string(_szTag) != new string(other.SZTag))
             {
                 return false;
             }
@@ -767,8 +766,7 @@ namespace Ixtador.Conversion.Files.Misc
         public override int GetHashCode()
         {
             // The XOR is taken over the full 64 bits and then truncated to the low 32 bits. The
-            // tag takes no part in the hash, which is consistent with Equals because equal records
-            // share the same tag array.
+            // tag takes no part in the hash, which stays consistent with Equals.
             return (int)(_checksum ^ _offset ^ _length);
         }
 
