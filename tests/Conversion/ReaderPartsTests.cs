@@ -163,5 +163,28 @@ namespace Tests.Conversion
             Assert.NotNull(number);
             Assert.Equal("-200", number.ToString());
         }
+
+        [Theory]
+        [InlineData("App.Fonts.InsertShape", "Rotation", "Location", "SetBlockGroup", "SetBlockOrigin", "ApplyTransform")]
+        [InlineData("Ixtador.Conversion.Files.Readers.Dxf.DxfInsert", "RotationAngle", "InsertionPoint", "SetInsertingGroup", "SetBlockReferecePoint", "ProcessInsert")]
+        public void DxfInsertTurnsItsBlockAboutTheBasePoint(string type, string rotation, string location, string setGroup, string setBase, string apply)
+        {
+            object insert = New(type);
+            var dot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
+            dot.X = 12f;
+            var group = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
+            group.ShapeList.Add(dot);
+            Set(insert, rotation, (float)(Math.PI / 2));
+            var at = (IxtadorPoint)Get(insert, location);
+            at.X = 50f;
+            at.Y = 20f;
+
+            Call(insert, setGroup, group);
+            Call(insert, setBase, new IxtadorPoint(10f, 0f));
+            Call(insert, apply);
+
+            Assert.Equal(50f, dot.X, 3);
+            Assert.Equal(22f, dot.Y, 3);
+        }
     }
 }

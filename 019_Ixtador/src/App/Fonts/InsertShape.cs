@@ -157,8 +157,8 @@ namespace App.Fonts
                     blockDefinitionShape.Scale(ScalingX, ScalingY);
                     // Move the blockDefinition away from origin
                     blockDefinitionShape.Move(blockBasePoint.X, blockBasePoint.Y);
-                    // Rotate the blockDefinition
-                    blockDefinitionShape.Rotate(Rotation);
+                    // Rotate the blockDefinition about its base point
+                    blockDefinitionShape.Rotate(Rotation, blockBasePoint);
                     // Move the block definition to insertion point
                     blockDefinitionShape.Move(point.X - blockBasePoint.X, point.Y - blockBasePoint.Y);
                 }

@@ -124,13 +124,13 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
                 insertingGroup.Scale(this.XScaleFactor, this.YScaleFactor);
                 // Moving to the base point, scaling and moving back makes the scale act about the
                 // base point. Example: base (10, 0), point (12, 0), scale 2 gives (2, 0), then (4,
-                // 0), then (14, 0). Rotation then works on the scaled group. The final shift is
+                // 0), then (14, 0). Rotation then turns it about the base point. The final shift is
                 // InsertionPoint minus the base point, so base (10, 0) and insertion (50, 20)
                 // shift by (40, 20).
                 insertingGroup.Move(blockBasePoint.X, blockBasePoint.Y);
               
                 // Step 3: Rotate the group
-                insertingGroup.Rotate(this.RotationAngle);
+                insertingGroup.Rotate(this.RotationAngle, blockBasePoint);
 
                 // Step 4: Move the group
                 insertingGroup.Move(this.InsertionPoint.X - blockBasePoint.X, this.InsertionPoint.Y - blockBasePoint.Y);                
