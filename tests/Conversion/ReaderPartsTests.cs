@@ -186,5 +186,21 @@ namespace Tests.Conversion
             Assert.Equal(50f, dot.X, 3);
             Assert.Equal(22f, dot.Y, 3);
         }
+
+        [Fact]
+        public void DxfInsertWithoutARotationLeavesItsBlockUnturned()
+        {
+            object insert = New("App.Fonts.InsertShape");
+            var dot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
+            dot.X = 1f;
+            var group = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
+            group.ShapeList.Add(dot);
+
+            Call(insert, "SetBlockGroup", group);
+            Call(insert, "ApplyTransform");
+
+            Assert.Equal(1f, dot.X, 3);
+            Assert.Equal(0f, dot.Y, 3);
+        }
     }
 }

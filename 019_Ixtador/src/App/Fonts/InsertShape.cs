@@ -38,7 +38,7 @@ namespace App.Fonts
 			// set defaults
 			scalingX = 1.0f;
 			scalingY = 1.0f;
-			rotation = 1.0f;
+			rotation = 0.0f;
 		}
 
         /// <summary>
