@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Ixtador.Conversion.Files.Readers.PS.Pdf;
@@ -201,6 +202,27 @@ namespace Tests.Conversion
 
             Assert.Equal(1f, dot.X, 3);
             Assert.Equal(0f, dot.Y, 3);
+        }
+
+        [Fact]
+        public void PdfTokensCarriedPastBTReachTheNextLineOnce()
+        {
+            Type type = Conversion.GetType("Ixtador.Conversion.Files.Readers.PS.Pdf.GraphicsRenderer", true);
+            // Its constructor loads the native font engine; the line reader needs only the two fields.
+            object renderer = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            FieldInfo operators = type.GetField("operatorStack", flags);
+            operators.SetValue(renderer, Activator.CreateInstance(operators.FieldType));
+            byte[] content = System.Text.Encoding.ASCII.GetBytes("BT [(Hel) 10\n(lo)] TJ\n");
+            type.GetField("contentStream", flags).SetValue(renderer, new StreamReader(new MemoryStream(content)));
+            MethodInfo convert = type.GetMethod("ConvertLineToOperatorList", flags);
+            var residual = new Stack<string>();
+
+            convert.Invoke(renderer, new object[] { residual });
+            convert.Invoke(renderer, new object[] { residual });
+
+            object tj = ((IEnumerable)operators.GetValue(renderer)).Cast<object>().Single(o => Get(o, "TypeOfOperator").ToString() == "TJ");
+            Assert.Equal("[(Hel) 10 (lo)]", ((IList<string>)Get(tj, "OperandsList"))[0]);
         }
     }
 }

@@ -882,6 +882,7 @@ namespace App.Fonts
                     case "BT":
                     case "bt":
                         int length1 = valueList.Count - 1;
+                        operands.Clear();
                         for (int j = length1; j > operatorCount; j--)
                         {
                             operands.Push(valueList[j]);

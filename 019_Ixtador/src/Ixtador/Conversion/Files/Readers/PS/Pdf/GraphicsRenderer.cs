@@ -821,6 +821,8 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf
                     // following name with no space between.
                     case "BT/IceniObject":
 // ReSharper restore RedundantCaseLabel
+                        // Every token after BT is carried below, so those already carried by the scan are dropped.
+                        residualOparandsFromLastLine.Clear();
                         for (int j = tempOpWithoutBracketList.Count - 1; j > i; j-- )
                         {
                             residualOparandsFromLastLine.Push(tempOpWithoutBracketList[j]);
