@@ -2,9 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using Ixtador.Conversion.Files.Readers.PS.Pdf;
+using Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts;
 using Ixtador.Conversion.Files.Readers.Svg;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
@@ -202,6 +204,21 @@ namespace Tests.Conversion
 
             Assert.Equal(1f, dot.X, 3);
             Assert.Equal(0f, dot.Y, 3);
+        }
+
+        [Fact]
+        public void Type3GlyphImageFlateDataGoesToTheFlateDecoder()
+        {
+            byte[] pixels = { 0xF0, 0x0F, 0xAA };
+            var packed = new MemoryStream();
+            packed.Write(new byte[] { 0x78, 0x9C }, 0, 2);
+            using (var deflate = new DeflateStream(packed, CompressionMode.Compress, true))
+                deflate.Write(pixels, 0, pixels.Length);
+            MethodInfo filter = typeof(PdfTypeThreeFonts).GetMethod("FilterMethod", BindingFlags.NonPublic | BindingFlags.Static);
+
+            var decoded = (MemoryStream)filter.Invoke(null, new object[] { packed.ToArray(), "/FlateDecode" });
+
+            Assert.Equal(pixels, decoded.ToArray());
         }
 
         [Fact]

@@ -213,15 +213,15 @@ namespace Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts
                     filterDecoder = new UnsupportedFilter();
                     break;
 
-                case "/FlateDecode":
+                case "/ASCII85Decode":
                     filterDecoder = new Ascii85Decoder();
                     break;
 
-                case "/PackBit":
+                case "/LZWDecode":
                     filterDecoder = new LzwDecoder();
                     break;
 
-                case "/LZWDecode":
+                case "/FlateDecode":
                     filterDecoder = new FlateDecoder();
                     break;
 
