@@ -167,6 +167,30 @@ namespace Tests.Conversion
             Assert.Equal("-200", number.ToString());
         }
 
+        [Fact]
+        public void DxfHatchPolylineEdgeStaysMirroredOnceWhenItsShapesAreReadAgain()
+        {
+            object boundary = New("Ixtador.Conversion.Files.Readers.Dxf.DxfHatchBoundary");
+            Set(boundary, "NoOfEdges", 1);
+            Call(boundary, "AllocateEdges");
+            Call(boundary, "CreateEdge", 0, 5);
+            object edge = Call(boundary, "GetEdge", 0);
+            Call(edge, "SetZExtrusion", -1f);
+            var vertices = (IList)Get(edge, "Vertices");
+            foreach (float x in new[] { 10f, 20f })
+            {
+                object vertex = New("Ixtador.Conversion.Files.Readers.Dxf.DxfGroupValue");
+                ((IxtadorPoint)Get(vertex, "Location")).X = x;
+                vertices.Add(vertex);
+            }
+
+            var sides = (IxtadorPolyline)((IList<IxtadorShape>)Get(boundary, "ShapeList"))[0];
+            Get(boundary, "ShapeList");
+
+            Assert.Equal(new[] { -10f, -20f }, sides.Vertices.Select(p => p.X));
+            Assert.Equal(-10f, ((IxtadorPoint)Get(vertices[0], "Location")).X);
+        }
+
         [Theory]
         [InlineData("App.Fonts.InsertShape", "Rotation", "Location", "SetBlockGroup", "SetBlockOrigin", "ApplyTransform")]
         [InlineData("Ixtador.Conversion.Files.Readers.Dxf.DxfInsert", "RotationAngle", "InsertionPoint", "SetInsertingGroup", "SetBlockReferecePoint", "ProcessInsert")]

@@ -390,9 +390,9 @@ namespace Ixtador.Conversion.Files.Readers.Dxf
       edgeVertices.AddRange(polyline.Vertices);
       List<IxtadorShape> ixtadorShapeList = new List<IxtadorShape>();
       IxtadorPolyline shape = (IxtadorPolyline) ShapeFactory.CreateShape(IxtadorShapeType.Polyline);
-      DxfHatchBoundary.applyOCStoEdgePoints(edgeVertices, polyline);
       if (!this.shapeListConstructed)
       {
+        DxfHatchBoundary.applyOCStoEdgePoints(edgeVertices, polyline);
         for (int index = 0; index < edgeVertices.Count - 1; ++index)
         {
           DxfGroupValue v1 = edgeVertices[index];
