@@ -2,10 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using Ixtador.Conversion.Files.Misc;
 using Ixtador.Conversion.Files.Readers.PS.Pdf;
+using Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts;
 using Ixtador.Conversion.Files.Readers.Svg;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
@@ -197,6 +199,105 @@ namespace Tests.Conversion
             PdfObject number = PdfObject.CreateObject("-200 /Ascent".ToCharArray(), 0, out length);
             Assert.NotNull(number);
             Assert.Equal("-200", number.ToString());
+        }
+
+        [Fact]
+        public void DxfHatchPolylineEdgeStaysMirroredOnceWhenItsShapesAreReadAgain()
+        {
+            object boundary = New("Ixtador.Conversion.Files.Readers.Dxf.DxfHatchBoundary");
+            Set(boundary, "NoOfEdges", 1);
+            Call(boundary, "AllocateEdges");
+            Call(boundary, "CreateEdge", 0, 5);
+            object edge = Call(boundary, "GetEdge", 0);
+            Call(edge, "SetZExtrusion", -1f);
+            var vertices = (IList)Get(edge, "Vertices");
+            foreach (float x in new[] { 10f, 20f })
+            {
+                object vertex = New("Ixtador.Conversion.Files.Readers.Dxf.DxfGroupValue");
+                ((IxtadorPoint)Get(vertex, "Location")).X = x;
+                vertices.Add(vertex);
+            }
+
+            var sides = (IxtadorPolyline)((IList<IxtadorShape>)Get(boundary, "ShapeList"))[0];
+            Get(boundary, "ShapeList");
+
+            Assert.Equal(new[] { -10f, -20f }, sides.Vertices.Select(p => p.X));
+            Assert.Equal(-10f, ((IxtadorPoint)Get(vertices[0], "Location")).X);
+        }
+
+        [Theory]
+        [InlineData("App.Fonts.InsertShape", "Rotation", "Location", "SetBlockGroup", "SetBlockOrigin", "ApplyTransform")]
+        [InlineData("Ixtador.Conversion.Files.Readers.Dxf.DxfInsert", "RotationAngle", "InsertionPoint", "SetInsertingGroup", "SetBlockReferecePoint", "ProcessInsert")]
+        public void DxfInsertTurnsItsBlockAboutTheBasePoint(string type, string rotation, string location, string setGroup, string setBase, string apply)
+        {
+            object insert = New(type);
+            var dot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
+            dot.X = 12f;
+            var group = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
+            group.ShapeList.Add(dot);
+            Set(insert, rotation, (float)(Math.PI / 2));
+            var at = (IxtadorPoint)Get(insert, location);
+            at.X = 50f;
+            at.Y = 20f;
+
+            Call(insert, setGroup, group);
+            Call(insert, setBase, new IxtadorPoint(10f, 0f));
+            Call(insert, apply);
+
+            Assert.Equal(50f, dot.X, 3);
+            Assert.Equal(22f, dot.Y, 3);
+        }
+
+        [Fact]
+        public void DxfInsertWithoutARotationLeavesItsBlockUnturned()
+        {
+            object insert = New("App.Fonts.InsertShape");
+            var dot = (IxtadorDot)ShapeFactory.CreateShape(IxtadorShapeType.Dot);
+            dot.X = 1f;
+            var group = (IxtadorGroup)ShapeFactory.CreateShape(IxtadorShapeType.Group);
+            group.ShapeList.Add(dot);
+
+            Call(insert, "SetBlockGroup", group);
+            Call(insert, "ApplyTransform");
+
+            Assert.Equal(1f, dot.X, 3);
+            Assert.Equal(0f, dot.Y, 3);
+        }
+
+        [Fact]
+        public void Type3GlyphImageFlateDataGoesToTheFlateDecoder()
+        {
+            byte[] pixels = { 0xF0, 0x0F, 0xAA };
+            var packed = new MemoryStream();
+            packed.Write(new byte[] { 0x78, 0x9C }, 0, 2);
+            using (var deflate = new DeflateStream(packed, CompressionMode.Compress, true))
+                deflate.Write(pixels, 0, pixels.Length);
+            MethodInfo filter = typeof(PdfTypeThreeFonts).GetMethod("FilterMethod", BindingFlags.NonPublic | BindingFlags.Static);
+
+            var decoded = (MemoryStream)filter.Invoke(null, new object[] { packed.ToArray(), "/FlateDecode" });
+
+            Assert.Equal(pixels, decoded.ToArray());
+        }
+
+        [Fact]
+        public void PdfTokensCarriedPastBTReachTheNextLineOnce()
+        {
+            Type type = Conversion.GetType("Ixtador.Conversion.Files.Readers.PS.Pdf.GraphicsRenderer", true);
+            // Its constructor loads the native font engine; the line reader needs only the two fields.
+            object renderer = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            FieldInfo operators = type.GetField("operatorStack", flags);
+            operators.SetValue(renderer, Activator.CreateInstance(operators.FieldType));
+            byte[] content = System.Text.Encoding.ASCII.GetBytes("BT [(Hel) 10\n(lo)] TJ\n");
+            type.GetField("contentStream", flags).SetValue(renderer, new StreamReader(new MemoryStream(content)));
+            MethodInfo convert = type.GetMethod("ConvertLineToOperatorList", flags);
+            var residual = new Stack<string>();
+
+            convert.Invoke(renderer, new object[] { residual });
+            convert.Invoke(renderer, new object[] { residual });
+
+            object tj = ((IEnumerable)operators.GetValue(renderer)).Cast<object>().Single(o => Get(o, "TypeOfOperator").ToString() == "TJ");
+            Assert.Equal("[(Hel) 10 (lo)]", ((IList<string>)Get(tj, "OperandsList"))[0]);
         }
     }
 }
