@@ -3,8 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Ixtador.Conversion.Files.Readers;
 using Ixtador.Conversion.Files.Readers.PS.Pdf;
 using Ixtador.Conversion.Files.Readers.Svg;
+using Ixtador.Conversion.Files.Writers.Svg;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
@@ -126,6 +128,18 @@ namespace Tests.Conversion
             var classes = (IList<CssClass>)Get(sheet, "CssClasses");
             CssClass rule = Assert.Single(classes);
             Assert.Equal(new[] { "fill", "stroke" }, rule.Properties.Select(p => p.Name));
+        }
+
+        // A number in exponent form keeps its exponent, and its unit.
+        [Fact]
+        public void SvgAttributeNumberInExponentFormKeepsItsValue()
+        {
+            var attribute = new SvgAttribute("width");
+            typeof(SvgReader).GetMethod("ParseAttributeValues", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { attribute, "1e2px 2.5E-1" });
+
+            Assert.Equal(new[] { 100f, 0.25f }, attribute.Values.Select(v => float.Parse(v.AttributeValue, System.Globalization.CultureInfo.InvariantCulture)));
+            Assert.Equal("px", attribute.Values[0].Unit);
         }
 
         // The dictionaries and numbers of a PDF as PdfReader parses them.

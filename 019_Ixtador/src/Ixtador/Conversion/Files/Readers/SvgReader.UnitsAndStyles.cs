@@ -365,7 +365,7 @@ namespace Ixtador.Conversion.Files.Readers
 				}
 				else if (currentValuehasE)
 				{
-					currentString += "-";
+					currentString += "e";
 					currentString += tempCharacter;
 					currentValuehasE = false;
 					if (!string.IsNullOrEmpty(combinedString)) 
