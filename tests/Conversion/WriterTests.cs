@@ -121,6 +121,23 @@ namespace Tests.Conversion
             Assert.Equal(100f, draws.Sum(step => step[1]), 2);
         }
 
+        private sealed class CommandlessSviWriter : SviWriter
+        {
+            protected override void WriteDotCommand(IxtadorDot dot) { }
+            protected override void WriteLineCommand(IxtadorLine line) { }
+            protected override void WritePolylineCommand(IxtadorPolyline polyline) { }
+            protected override void WriteArcCommand(IxtadorEllipticalArc arc) { }
+            protected override void WriteEllipticalArcCommand(IxtadorEllipticalArc ellipticalArc) { }
+            protected override void WriteBezierCurveCommand(IxtadorBezierPath bezierCurve) { }
+        }
+
+        // An empty drawing has no bounding box; its header is still written.
+        [Fact]
+        public void SviWriterWritesTheHeaderOfAnEmptyDrawing()
+        {
+            Assert.NotEmpty(Write(new CommandlessSviWriter(), new IxtadorShape[0]));
+        }
+
         [Fact]
         public void SvgWriterWritesALineElement()
         {

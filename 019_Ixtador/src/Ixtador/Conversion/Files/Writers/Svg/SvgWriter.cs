@@ -687,9 +687,9 @@ namespace Ixtador.Conversion.Files.Writers
                 }
 
                 // DrawingHeight 
-                _writer.Write(rect.Height * _scale);
+                _writer.Write(rect != null ? rect.Height * _scale : 0f);
                 // DrawingWidth 
-                _writer.Write(rect.Width * _scale);
+                _writer.Write(rect != null ? rect.Width * _scale : 0f);
                 // WrittenLevel 
                 _writer.Write((int)_writingLevel);
 
