@@ -117,7 +117,10 @@ namespace Ixtador.Conversion.Files.Readers
 												ref lastPorintOfPrevShape, ref isFirstCommand, l);
 				if (!success)
 				{
-					pathsList[pathsList.Count - 1] = null;
+					// As in the loop, the failed command drops the last path, with its pending
+					// points.
+					pathsList.RemoveAt(pathsList.Count - 1);
+					return pathsList;
 				}
 			}
 
