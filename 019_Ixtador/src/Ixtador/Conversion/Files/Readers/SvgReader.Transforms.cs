@@ -949,7 +949,7 @@ namespace Ixtador.Conversion.Files.Readers
                     }
                     else if (lShapeUnit == StringTable.A(6898))
                     {
-                        factor = 1f;
+                        factor = 0.011111111f;
                     }
                     else if (lShapeUnit == StringTable.A(15728))
                     {
@@ -1005,7 +1005,7 @@ namespace Ixtador.Conversion.Files.Readers
                     }
                     else if (lShapeUnit == StringTable.A(6898))
                     {
-                        factor = 1f;
+                        factor = 0.013888889f;
                     }
                     else if (lShapeUnit == StringTable.A(14265))
                     {
