@@ -6,9 +6,11 @@ using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using Ixtador.Conversion.Files.Misc;
+using Ixtador.Conversion.Files.Readers;
 using Ixtador.Conversion.Files.Readers.PS.Pdf;
 using Ixtador.Conversion.Files.Readers.PS.Pdf.Fonts;
 using Ixtador.Conversion.Files.Readers.Svg;
+using Ixtador.Conversion.Files.Writers.Svg;
 using Ixtador.Framework.Factory;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Manipulator;
@@ -163,6 +165,18 @@ namespace Tests.Conversion
             Assert.True(first == second);
             Assert.False(first == new TtfTableDirectory(4, 10, 0, 20) { SZTag = "glyf".ToCharArray() });
             Assert.True(default(TtfTableDirectory) == default(TtfTableDirectory));
+        }
+
+        // A number in exponent form keeps its exponent, and its unit.
+        [Fact]
+        public void SvgAttributeNumberInExponentFormKeepsItsValue()
+        {
+            var attribute = new SvgAttribute("width");
+            typeof(SvgReader).GetMethod("ParseAttributeValues", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { attribute, "1e2px 2.5E-1" });
+
+            Assert.Equal(new[] { 100f, 0.25f }, attribute.Values.Select(v => float.Parse(v.AttributeValue, System.Globalization.CultureInfo.InvariantCulture)));
+            Assert.Equal("px", attribute.Values[0].Unit);
         }
 
         // The dictionaries and numbers of a PDF as PdfReader parses them.
