@@ -253,6 +253,17 @@ namespace Tests.ScanMasterDesigner
             }
         }
 
+        // Curve fitting: the dialog opens on the error it is given, written in its box.
+        [Fact]
+        public void TheCurveFittingDialogOpensOnItsError()
+        {
+            using (var dialog = new CurveFittingDialog())
+            {
+                dialog.Initialize(null, 0.05f, 10, 5, null);
+                Assert.Equal("0.05", Find<NumericTextBox>(dialog, "_errorValueTextBox").Text);
+            }
+        }
+
         // The password change: the dialog closes with OK only for the signed-in user's
         // password and a new one typed the same twice, and hands on the new one's hash.
         [Fact]

@@ -107,7 +107,7 @@ namespace Ixtador.Forms.Cad.Dialog
             this._errorValueTextBox.Name = "_errorValueTextBox";
             this._errorValueTextBox.ValidBackColor = System.Drawing.SystemColors.Window;
             this._errorValueTextBox.Value = 0.01F;
-            this._errorValueTextBox.ValueFormat = "FORMAT";
+            this._errorValueTextBox.ValueFormat = "G";
             this._errorValueTextBox.ShowErrorMessageAtTextChange = true;
             this._errorValueTextBox.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.OnMouseDoubleClick);
             // 
