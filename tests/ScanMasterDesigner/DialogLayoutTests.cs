@@ -264,6 +264,27 @@ namespace Tests.ScanMasterDesigner
             }
         }
 
+        // Curve fitting: a slider move or a double click while the error box is empty or holds a
+        // decimal comma keeps the last error, and the slider moves on from it (0.01 a tick).
+        [Fact]
+        public void TheCurveFittingSliderKeepsTheLastErrorWhenTheBoxHoldsNoNumber()
+        {
+            using (var dialog = new CurveFittingDialog())
+            {
+                dialog.ErrorValueChanged += delegate { };
+                dialog.Initialize(null, 0.5f, 10, 5, null);
+                foreach (string text in new[] { "", "0,4" })
+                {
+                    Find<NumericTextBox>(dialog, "_errorValueTextBox").Text = text;
+                    Find<TrackBar>(dialog, "_errorValueTrackBar").Value++;
+                    Invoke(dialog, "IndividualErrorChanged");
+                }
+                Find<NumericTextBox>(dialog, "_errorValueTextBox").Text = "";
+                typeof(CurveFittingDialog).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object), typeof(MouseEventArgs) }, null).Invoke(dialog, new object[] { null, null });
+                Assert.Equal(0.52f, dialog.CurrentError, 4);
+            }
+        }
+
         // The password change: the dialog closes with OK only for the signed-in user's
         // password and a new one typed the same twice, and hands on the new one's hash.
         [Fact]

@@ -235,9 +235,13 @@ namespace Ixtador.Forms.Cad.Dialog
         /// </summary>
         private void IndividualErrorChanged(object sender, EventArgs e)
         {
-            // Parses with InvariantCulture even though the text box can be culture-formatted. Text
-            // that does not parse throws here.
-            _internalError = (float)double.Parse(_errorValueTextBox.Text, CultureInfo.InvariantCulture);
+            // Parses with InvariantCulture, as the dialog writes the box. Text that does not parse
+            // (empty, a decimal comma) keeps the last error, and the slider moves on from it.
+            double typedError;
+            if (double.TryParse(_errorValueTextBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out typedError))
+            {
+                _internalError = (float)typedError;
+            }
 
             float trackBarValue =
                 _errorValueTrackBar.Value * _step;
@@ -295,13 +299,16 @@ namespace Ixtador.Forms.Cad.Dialog
         }
         /// <summary>
         /// A double-click commits the typed value as the new base and rescales the slider step to
-        /// its magnitude.
+        /// its magnitude. Text that does not parse commits nothing.
         /// </summary>
         private void OnMouseDoubleClick(object sender, MouseEventArgs e)
         {
-            CurrentError =
-                (float)double.Parse(_errorValueTextBox.Text, CultureInfo.InvariantCulture);
-            SetStep(CurrentError);
+            double typedError;
+            if (double.TryParse(_errorValueTextBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out typedError))
+            {
+                CurrentError = (float)typedError;
+                SetStep(CurrentError);
+            }
         }
         private void SetCommunication(IActionReceiver actReceiver)
         {
