@@ -285,6 +285,22 @@ namespace Tests.ScanMasterDesigner
             }
         }
 
+        // Spiral editing: the final amplitude is checked against the initial amplitude typed in
+        // its box, so a final 5 under an initial amplitude lowered from 10 to 4 is refused.
+        [Fact]
+        public void TheSpiralDialogRefusesAFinalAmplitudeAboveTheTypedInitialOne()
+        {
+            var settings = new global::Ixtador.Framework.Shapes.SpiralSettings { AmplitudeInner = 10, AmplitudeOuter = 5, BankingMax = 1, NodesPerLap = 8, ControlStepsBetweenPoints = 4 };
+            using (var dialog = new SpiralEditingDialog())
+            {
+                dialog.InitializeDialog(settings, Tests.IxtadorForms.CanvasEditingTests.NewCanvas(), true);
+                Find<NumericTextBox>(dialog, "Amplitude_Start_Numeric_TextBox").Text = "4";
+                object[] error = { null };
+                Assert.True((bool)typeof(SpiralEditingDialog).GetMethod("CheckData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, error));
+                Assert.Equal("Invalid final amplitude.", error[0]);
+            }
+        }
+
         // The password change: the dialog closes with OK only for the signed-in user's
         // password and a new one typed the same twice, and hands on the new one's hash.
         [Fact]

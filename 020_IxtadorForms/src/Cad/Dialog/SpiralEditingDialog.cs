@@ -81,10 +81,10 @@ namespace Ixtador.Forms.Cad.Dialog
             string errorString = string.Empty;
 
 
-            // The final amplitude must be above zero and strictly below the stored AmplitudeInner.
-            // It is compared with m_tmpConfigs, not with the initial amplitude box, so an
-            // unapplied edit of that box does not count here.
-            if (string.IsNullOrEmpty(Amplitude_End_Numeric_TextBox.Text) || (Amplitude_End_Numeric_TextBox.Value <= 0 || Amplitude_End_Numeric_TextBox.Value >= m_tmpConfigs.AmplitudeInner))
+            // The final amplitude must be above zero and strictly below the initial amplitude: in
+            // editing mode the initial amplitude box's current value, which Apply saves with it,
+            // otherwise the stored AmplitudeInner.
+            if (string.IsNullOrEmpty(Amplitude_End_Numeric_TextBox.Text) || (Amplitude_End_Numeric_TextBox.Value <= 0 || Amplitude_End_Numeric_TextBox.Value >= (m_isEditingDialog ? Amplitude_Start_Numeric_TextBox.Value : m_tmpConfigs.AmplitudeInner)))
             {
                 failedConditions = true;
                 errorString = "Invalid final amplitude.";
