@@ -185,6 +185,32 @@ namespace Tests.IxtadorForms
             Assert.Equal("EditingXSpacing", typeof(RectangularArrayEditingAction).GetField("state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editing).ToString());
         }
 
+        // An ellipse being edited, major radius 20 along X: its major handle pressed and 30 typed
+        // in the canvas's length box sets the radius; the handle, pressed again, starts the next
+        // edit.
+        [Fact]
+        public void AnEllipsesHandleStartsAnotherEditAfterAnEdit()
+        {
+            Canvas canvas = NewCanvas();
+            canvas.Environment.HotspotPixelSize = 2;
+            var ellipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+            ellipse.Manipulator = ShapeFactory.GetManipulator(global::Ixtador.Framework.Shapes.Manipulator.IxtadorManipulatorType.Ellipse);
+            ellipse.MajorRadius = 20;
+            ellipse.MinorRadius = 0.5f;
+            ellipse.SweepAngle = (float)(2 * Math.PI);
+            canvas.AddNewShapes(ellipse);
+            var editing = new EllipseEditingAction(ellipse);
+            typeof(Canvas).GetMethod("StartRootAction", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(canvas, new object[] { editing });
+            Mouse(canvas, "Down", MouseButtons.Left, 20, 0);
+            object length = typeof(EllipseEditingAction).GetField("_lengthGettingAction", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editing);
+            var box = (NumericTextBox)typeof(LengthGettingAction).GetField("m_textBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(length);
+            box.Text = "30";
+            typeof(Control).GetMethod("OnValidating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new System.ComponentModel.CancelEventArgs() });
+            Mouse(canvas, "Down", MouseButtons.Left, 30, 0);
+            Assert.Equal(30f, ellipse.MajorRadius, 3);
+            Assert.Equal("MajorRadiusPositive", typeof(EllipseEditingAction).GetField("_radiumEditingState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editing).ToString());
+        }
+
         // Three clicks of a polyline end as an open polyline by Enter, by Escape and by its end
         // menu (the keys reach it past its vertex pick), and as a closed one by its close menu;
         // Escape after one vertex makes none.

@@ -160,8 +160,8 @@ namespace Ixtador.Forms.Cad.Edit
                     
                     this.IActionReceiver.UndoRedoStack.ReturnToken(actionToken);
 
-                    // Moved makes Draw show the plain shape with all hotspots. The next mouse
-                    // click outside the hotspots turns it back to Idle.
+                    // Moved makes Draw show the plain shape with all hotspots. The next left
+                    // click starts a new edit as from Idle; any other click turns it back to Idle.
                     this._radiumEditingState = RadiusEditingState.Moved;
 
                     this.IActionReceiver.InvalidateView(
@@ -944,7 +944,7 @@ namespace Ixtador.Forms.Cad.Edit
 
         /// <summary>
         /// Rotation is always about the ellipse centre, because RotationRefPoint returns a clone of
-        /// it. The Moved state makes the next click outside the hotspots return to Idle.
+        /// it. From the Moved state the next left click starts a new edit as from Idle.
         /// </summary>
         protected override void RotationCompleted(float rotationAngle)
         {
@@ -1244,12 +1244,13 @@ namespace Ixtador.Forms.Cad.Edit
                 throw new ArgumentNullException(Strings.mouseEventArgs_IsNull);
             }
 
-            // A new edit can start only with the left button, visible hotspots and the Idle state.
-            // A click while Moved only returns to Idle.
+            // A new edit can start only with the left button, visible hotspots and the Idle or
+            // Moved state. Any other click while Moved only returns to Idle.
             if (this.IsShapeEditable(this._editingEllipse) &&
                 mouseEventArgs.Button == System.Windows.Forms.MouseButtons.Left)
             {
-                if (this._radiumEditingState == RadiusEditingState.Idle)
+                if (this._radiumEditingState == RadiusEditingState.Idle ||
+                    this._radiumEditingState == RadiusEditingState.Moved)
                 {
                     float rotAngle = this._editingEllipse.RotationAngle;
                     IxtadorPoint cent = this._editingEllipse.CenterPoint;
