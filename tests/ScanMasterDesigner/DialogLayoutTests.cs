@@ -301,6 +301,29 @@ namespace Tests.ScanMasterDesigner
             }
         }
 
+        // Array editing: beside each caption, the box holds the array's value of that name.
+        [Fact]
+        public void TheArrayEditingDialogShowsEachValueBesideItsCaption()
+        {
+            var array = (global::Ixtador.Framework.Shapes.IxtadorRectangularArray)global::Ixtador.Framework.Factory.ShapeFactory.CreateShape(global::Ixtador.Framework.Shapes.IxtadorShapeType.RectangularArray);
+            array.RowCount = 2;
+            array.ColumnCount = 3;
+            array.RowOffset = 10;
+            array.ColumnOffset = 5;
+            array.ArrayAngle = (float)(Math.PI / 6);
+            using (var dialog = new RectangularArrayEditingDialog())
+            {
+                dialog.Initialize(array, Tests.IxtadorForms.CanvasEditingTests.NewCanvas());
+                Control group = Find<GroupBox>(dialog, "groupBox");
+                Func<string, string> beside = caption =>
+                {
+                    Label label = group.Controls.OfType<Label>().Single(l => l.Text == caption);
+                    return group.Controls.OfType<NumericTextBox>().Where(b => Math.Abs(b.Top - label.Top) < 5 && b.Left > label.Left).OrderBy(b => b.Left).First().Text;
+                };
+                Assert.Equal(new[] { "2", "3", "10", "5", "30" }, new[] { "Rows Count:", "Columns Count:", "X-Offset (%):", "Y-Offset:", "Angle:" }.Select(beside));
+            }
+        }
+
         // The password change: the dialog closes with OK only for the signed-in user's
         // password and a new one typed the same twice, and hands on the new one's hash.
         [Fact]

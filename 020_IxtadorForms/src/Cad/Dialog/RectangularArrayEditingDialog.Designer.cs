@@ -70,7 +70,7 @@ public partial class RectangularArrayEditingDialog
         // angleLabel
         // 
         this.angleLabel.AutoSize = true;
-        this.angleLabel.Location = new System.Drawing.Point(204, 29);
+        this.angleLabel.Location = new System.Drawing.Point(204, 55);
         this.angleLabel.Name = "angleLabel";
         this.angleLabel.Size = new System.Drawing.Size(50, 13);
         this.angleLabel.TabIndex = 1;
@@ -79,7 +79,7 @@ public partial class RectangularArrayEditingDialog
         // yOffsetLabel
         // 
         this.yOffsetLabel.AutoSize = true;
-        this.yOffsetLabel.Location = new System.Drawing.Point(204, 55);
+        this.yOffsetLabel.Location = new System.Drawing.Point(204, 29);
         this.yOffsetLabel.Name = "yOffsetLabel";
         this.yOffsetLabel.Size = new System.Drawing.Size(76, 13);
         this.yOffsetLabel.TabIndex = 1;
@@ -88,7 +88,7 @@ public partial class RectangularArrayEditingDialog
         // xOffsetLabel
         // 
         this.xOffsetLabel.AutoSize = true;
-        this.xOffsetLabel.Location = new System.Drawing.Point(13, 81);
+        this.xOffsetLabel.Location = new System.Drawing.Point(12, 29);
         this.xOffsetLabel.Name = "xOffsetLabel";
         this.xOffsetLabel.Size = new System.Drawing.Size(64, 13);
         this.xOffsetLabel.TabIndex = 1;
@@ -106,7 +106,7 @@ public partial class RectangularArrayEditingDialog
         // columnCountLabel
         // 
         this.columnCountLabel.AutoSize = true;
-        this.columnCountLabel.Location = new System.Drawing.Point(12, 29);
+        this.columnCountLabel.Location = new System.Drawing.Point(13, 81);
         this.columnCountLabel.Name = "columnCountLabel";
         this.columnCountLabel.Size = new System.Drawing.Size(37, 13);
         this.columnCountLabel.TabIndex = 1;
