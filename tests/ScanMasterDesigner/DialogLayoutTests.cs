@@ -324,6 +324,22 @@ namespace Tests.ScanMasterDesigner
             }
         }
 
+        // Array editing: offsets of 2.5 and 1.5 and a turn of 22.5 degrees come back from the
+        // dialog as they went in.
+        [Fact]
+        public void TheArrayEditingDialogKeepsFractionalOffsetsAndAngle()
+        {
+            var array = (global::Ixtador.Framework.Shapes.IxtadorRectangularArray)global::Ixtador.Framework.Factory.ShapeFactory.CreateShape(global::Ixtador.Framework.Shapes.IxtadorShapeType.RectangularArray);
+            array.RowOffset = 2.5f;
+            array.ColumnOffset = 1.5f;
+            array.ArrayAngle = (float)(Math.PI / 8);
+            using (var dialog = new RectangularArrayEditingDialog())
+            {
+                dialog.Initialize(array, Tests.IxtadorForms.CanvasEditingTests.NewCanvas());
+                Assert.Equal(new[] { 2.5, 1.5, 22.5 }, new[] { dialog.RowOffset, dialog.ColumnOffset, Math.Round(dialog.ArrayAngle * 180 / Math.PI, 3) });
+            }
+        }
+
         // The password change: the dialog closes with OK only for the signed-in user's
         // password and a new one typed the same twice, and hands on the new one's hash.
         [Fact]

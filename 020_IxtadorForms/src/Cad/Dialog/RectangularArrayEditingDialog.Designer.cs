@@ -114,7 +114,7 @@ public partial class RectangularArrayEditingDialog
         // 
         // angleTextBox
         // 
-        this.angleTextBox.AllowIntegersOnly = true;
+        this.angleTextBox.AllowIntegersOnly = false;
         this.angleTextBox.BackColor = System.Drawing.SystemColors.Window;
         this.angleTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
         this.angleTextBox.ErrorMessageShowingDelay = 1000;
@@ -132,7 +132,7 @@ public partial class RectangularArrayEditingDialog
         // 
         // columnCountTextBox
         // 
-        this.columnCountTextBox.AllowIntegersOnly = true;
+        this.columnCountTextBox.AllowIntegersOnly = false;
         this.columnCountTextBox.BackColor = System.Drawing.SystemColors.Window;
         this.columnCountTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
         this.columnCountTextBox.ErrorMessageShowingDelay = 1000;
@@ -150,7 +150,7 @@ public partial class RectangularArrayEditingDialog
         // 
         // yOffsetTextBox
         // 
-        this.yOffsetTextBox.AllowIntegersOnly = true;
+        this.yOffsetTextBox.AllowIntegersOnly = false;
         this.yOffsetTextBox.BackColor = System.Drawing.SystemColors.Window;
         this.yOffsetTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
         this.yOffsetTextBox.ErrorMessageShowingDelay = 1000;
