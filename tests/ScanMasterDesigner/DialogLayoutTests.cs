@@ -253,6 +253,93 @@ namespace Tests.ScanMasterDesigner
             }
         }
 
+        // Curve fitting: the dialog opens on the error it is given, written in its box.
+        [Fact]
+        public void TheCurveFittingDialogOpensOnItsError()
+        {
+            using (var dialog = new CurveFittingDialog())
+            {
+                dialog.Initialize(null, 0.05f, 10, 5, null);
+                Assert.Equal("0.05", Find<NumericTextBox>(dialog, "_errorValueTextBox").Text);
+            }
+        }
+
+        // Curve fitting: a slider move or a double click while the error box is empty or holds a
+        // decimal comma keeps the last error, and the slider moves on from it (0.01 a tick).
+        [Fact]
+        public void TheCurveFittingSliderKeepsTheLastErrorWhenTheBoxHoldsNoNumber()
+        {
+            using (var dialog = new CurveFittingDialog())
+            {
+                dialog.ErrorValueChanged += delegate { };
+                dialog.Initialize(null, 0.5f, 10, 5, null);
+                foreach (string text in new[] { "", "0,4" })
+                {
+                    Find<NumericTextBox>(dialog, "_errorValueTextBox").Text = text;
+                    Find<TrackBar>(dialog, "_errorValueTrackBar").Value++;
+                    Invoke(dialog, "IndividualErrorChanged");
+                }
+                Find<NumericTextBox>(dialog, "_errorValueTextBox").Text = "";
+                typeof(CurveFittingDialog).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object), typeof(MouseEventArgs) }, null).Invoke(dialog, new object[] { null, null });
+                Assert.Equal(0.52f, dialog.CurrentError, 4);
+            }
+        }
+
+        // Spiral editing: the final amplitude is checked against the initial amplitude typed in
+        // its box, so a final 5 under an initial amplitude lowered from 10 to 4 is refused.
+        [Fact]
+        public void TheSpiralDialogRefusesAFinalAmplitudeAboveTheTypedInitialOne()
+        {
+            var settings = new global::Ixtador.Framework.Shapes.SpiralSettings { AmplitudeInner = 10, AmplitudeOuter = 5, BankingMax = 1, NodesPerLap = 8, ControlStepsBetweenPoints = 4 };
+            using (var dialog = new SpiralEditingDialog())
+            {
+                dialog.InitializeDialog(settings, Tests.IxtadorForms.CanvasEditingTests.NewCanvas(), true);
+                Find<NumericTextBox>(dialog, "Amplitude_Start_Numeric_TextBox").Text = "4";
+                object[] error = { null };
+                Assert.True((bool)typeof(SpiralEditingDialog).GetMethod("CheckData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, error));
+                Assert.Equal("Invalid final amplitude.", error[0]);
+            }
+        }
+
+        // Array editing: beside each caption, the box holds the array's value of that name.
+        [Fact]
+        public void TheArrayEditingDialogShowsEachValueBesideItsCaption()
+        {
+            var array = (global::Ixtador.Framework.Shapes.IxtadorRectangularArray)global::Ixtador.Framework.Factory.ShapeFactory.CreateShape(global::Ixtador.Framework.Shapes.IxtadorShapeType.RectangularArray);
+            array.RowCount = 2;
+            array.ColumnCount = 3;
+            array.RowOffset = 10;
+            array.ColumnOffset = 5;
+            array.ArrayAngle = (float)(Math.PI / 6);
+            using (var dialog = new RectangularArrayEditingDialog())
+            {
+                dialog.Initialize(array, Tests.IxtadorForms.CanvasEditingTests.NewCanvas());
+                Control group = Find<GroupBox>(dialog, "groupBox");
+                Func<string, string> beside = caption =>
+                {
+                    Label label = group.Controls.OfType<Label>().Single(l => l.Text == caption);
+                    return group.Controls.OfType<NumericTextBox>().Where(b => Math.Abs(b.Top - label.Top) < 5 && b.Left > label.Left).OrderBy(b => b.Left).First().Text;
+                };
+                Assert.Equal(new[] { "2", "3", "10", "5", "30" }, new[] { "Rows Count:", "Columns Count:", "X-Offset (%):", "Y-Offset:", "Angle:" }.Select(beside));
+            }
+        }
+
+        // Array editing: offsets of 2.5 and 1.5 and a turn of 22.5 degrees come back from the
+        // dialog as they went in.
+        [Fact]
+        public void TheArrayEditingDialogKeepsFractionalOffsetsAndAngle()
+        {
+            var array = (global::Ixtador.Framework.Shapes.IxtadorRectangularArray)global::Ixtador.Framework.Factory.ShapeFactory.CreateShape(global::Ixtador.Framework.Shapes.IxtadorShapeType.RectangularArray);
+            array.RowOffset = 2.5f;
+            array.ColumnOffset = 1.5f;
+            array.ArrayAngle = (float)(Math.PI / 8);
+            using (var dialog = new RectangularArrayEditingDialog())
+            {
+                dialog.Initialize(array, Tests.IxtadorForms.CanvasEditingTests.NewCanvas());
+                Assert.Equal(new[] { 2.5, 1.5, 22.5 }, new[] { dialog.RowOffset, dialog.ColumnOffset, Math.Round(dialog.ArrayAngle * 180 / Math.PI, 3) });
+            }
+        }
+
         // The password change: the dialog closes with OK only for the signed-in user's
         // password and a new one typed the same twice, and hands on the new one's hash.
         [Fact]

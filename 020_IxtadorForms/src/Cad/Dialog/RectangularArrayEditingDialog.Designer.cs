@@ -70,7 +70,7 @@ public partial class RectangularArrayEditingDialog
         // angleLabel
         // 
         this.angleLabel.AutoSize = true;
-        this.angleLabel.Location = new System.Drawing.Point(204, 29);
+        this.angleLabel.Location = new System.Drawing.Point(204, 55);
         this.angleLabel.Name = "angleLabel";
         this.angleLabel.Size = new System.Drawing.Size(50, 13);
         this.angleLabel.TabIndex = 1;
@@ -79,7 +79,7 @@ public partial class RectangularArrayEditingDialog
         // yOffsetLabel
         // 
         this.yOffsetLabel.AutoSize = true;
-        this.yOffsetLabel.Location = new System.Drawing.Point(204, 55);
+        this.yOffsetLabel.Location = new System.Drawing.Point(204, 29);
         this.yOffsetLabel.Name = "yOffsetLabel";
         this.yOffsetLabel.Size = new System.Drawing.Size(76, 13);
         this.yOffsetLabel.TabIndex = 1;
@@ -88,7 +88,7 @@ public partial class RectangularArrayEditingDialog
         // xOffsetLabel
         // 
         this.xOffsetLabel.AutoSize = true;
-        this.xOffsetLabel.Location = new System.Drawing.Point(13, 81);
+        this.xOffsetLabel.Location = new System.Drawing.Point(12, 29);
         this.xOffsetLabel.Name = "xOffsetLabel";
         this.xOffsetLabel.Size = new System.Drawing.Size(64, 13);
         this.xOffsetLabel.TabIndex = 1;
@@ -106,7 +106,7 @@ public partial class RectangularArrayEditingDialog
         // columnCountLabel
         // 
         this.columnCountLabel.AutoSize = true;
-        this.columnCountLabel.Location = new System.Drawing.Point(12, 29);
+        this.columnCountLabel.Location = new System.Drawing.Point(13, 81);
         this.columnCountLabel.Name = "columnCountLabel";
         this.columnCountLabel.Size = new System.Drawing.Size(37, 13);
         this.columnCountLabel.TabIndex = 1;
@@ -114,7 +114,7 @@ public partial class RectangularArrayEditingDialog
         // 
         // angleTextBox
         // 
-        this.angleTextBox.AllowIntegersOnly = true;
+        this.angleTextBox.AllowIntegersOnly = false;
         this.angleTextBox.BackColor = System.Drawing.SystemColors.Window;
         this.angleTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
         this.angleTextBox.ErrorMessageShowingDelay = 1000;
@@ -132,7 +132,7 @@ public partial class RectangularArrayEditingDialog
         // 
         // columnCountTextBox
         // 
-        this.columnCountTextBox.AllowIntegersOnly = true;
+        this.columnCountTextBox.AllowIntegersOnly = false;
         this.columnCountTextBox.BackColor = System.Drawing.SystemColors.Window;
         this.columnCountTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
         this.columnCountTextBox.ErrorMessageShowingDelay = 1000;
@@ -150,7 +150,7 @@ public partial class RectangularArrayEditingDialog
         // 
         // yOffsetTextBox
         // 
-        this.yOffsetTextBox.AllowIntegersOnly = true;
+        this.yOffsetTextBox.AllowIntegersOnly = false;
         this.yOffsetTextBox.BackColor = System.Drawing.SystemColors.Window;
         this.yOffsetTextBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
         this.yOffsetTextBox.ErrorMessageShowingDelay = 1000;
