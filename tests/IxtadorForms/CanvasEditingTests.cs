@@ -211,6 +211,26 @@ namespace Tests.IxtadorForms
             Assert.Equal("MajorRadiusPositive", typeof(EllipseEditingAction).GetField("_radiumEditingState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editing).ToString());
         }
 
+        // A length picked from (0, 0), as a circle's radius is, with the value boxes shown, the
+        // mouse moved to (25, 0), then (30, 0): the end point and the length follow each move,
+        // not only the first. The canvas hands a move to its top action, the length's end point
+        // pick; the length pick is handed it here.
+        [Fact]
+        public void ALengthPickFollowsEachMouseMove()
+        {
+            Canvas canvas = NewCanvas();
+            canvas.Environment.ShowOnscreenValueBoxes = true;
+            LengthGettingAction length = canvas.CreateLengthGettingAction();
+            canvas.PushAction(length);
+            length.Initialize(canvas, new IxtadorPoint(0, 0));
+            foreach (int x in new[] { 25, 30 })
+            {
+                Mouse(canvas, "Move", MouseButtons.None, x, 0);
+                length.MouseMove(new CanvasMouseEventArgs(MouseButtons.None, 0, 0, new IxtadorPoint(x, 0), Keys.None));
+            }
+            Assert.Equal(30f, length.Length, 3);
+        }
+
         // Three clicks of a polyline end as an open polyline by Enter, by Escape and by its end
         // menu (the keys reach it past its vertex pick), and as a closed one by its close menu;
         // Escape after one vertex makes none.

@@ -205,8 +205,8 @@ namespace Ixtador.Forms.Cad
 
         private void m_textBox_TextChanged(object sender, EventArgs e)
         {
-            // Any edit, including the programmatic one from MouseMove, marks the value as being
-            // typed.
+            // Any edit marks the value as being typed; MouseMove clears the mark after writing the
+            // box itself.
             m_enterState = LengthEnterState.OnPosition;
         }
 
@@ -804,9 +804,10 @@ namespace Ixtador.Forms.Cad
                     }
                 }
 
-                // The box value comes from the mouse. This also fires TextChanged, which sets
-                // OnPosition until the box loses focus.
+                // The box value comes from the mouse. The TextChanged this fires is no typing, so
+                // the state goes back to WaitPosition and the next move updates the value again.
                 m_textBox.TextBoxValue = m_tmpAcquiredLength;
+                m_enterState = LengthEnterState.WaitPosition;
                 UpdateEditBoxPosition();
             }
 

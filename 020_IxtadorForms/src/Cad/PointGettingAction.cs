@@ -817,6 +817,11 @@ namespace Ixtador.Forms.Cad
           this.PointValidating(this, points);
         }
 
+        // Writing the boxes here raises their TextChanged, which is no typing, so each coordinate
+        // keeps the source it had before and the next move updates it again.
+        AcquiredXType xType = this.acquiredXType;
+        AcquiredYType yType = this.acquiredYType;
+
         // A rejected point leaves the acquired point at its last accepted value.
         if (this.validatePoint == false || this.PointValidating == null || points.PointIsValid)
         {
@@ -829,6 +834,9 @@ namespace Ixtador.Forms.Cad
         {
           this.textBoxY.TextBoxValue = points.YValueOfPoint;
         }
+
+        this.acquiredXType = xType;
+        this.acquiredYType = yType;
 
         this.PositionTextBoxes();
       }
