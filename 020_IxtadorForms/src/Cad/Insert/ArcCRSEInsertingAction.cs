@@ -169,10 +169,17 @@ namespace Ixtador.Forms.Cad.Insert
                 IxtadorPoint center = this.centerAction.Point;
 
                 float start = this.startAngleAction.AcquiredAngle;
+                float end = this.endAngleAction.AcquiredAngle;
+
+                // Both angles are mapped into [0, 2π) as the preview maps them, so the arc saved is
+                // the arc shown: a start of 3.0 and an end of -3.0 give a sweep of about 0.28.
+                start = (start < 0) ? (float)(2 * Math.PI + start) : start;
+                end = (end < 0) ? (float)(2 * Math.PI + end) : end;
+
                 // The sweep is the signed difference between the end and start angles. For
                 // example, a start of 0.5 and an end of 2.0 give a sweep of 1.5, counter-clockwise
                 // in math orientation.
-                float sweep = this.endAngleAction.AcquiredAngle - start;
+                float sweep = end - start;
 
                 // Holding Ctrl gives the complementary arc in the other direction, with the same
                 // endpoints: a sweep of 1.5 becomes 1.5 - 2π ≈ -4.78, and a sweep of -1.0 becomes
@@ -265,9 +272,8 @@ namespace Ixtador.Forms.Cad.Insert
                 float start = this.startAngleAction.AcquiredAngle;
                 float end = this.endAngleAction.AcquiredAngle;
 
-                // Both angles are mapped into [0, 2π) for the preview only. This can give a
-                // different sweep from the one committed: a start of 3.0 and an end of -3.0 give a
-                // preview sweep of about 0.28 but a committed sweep of -6.0.
+                // Both angles are mapped into [0, 2π), as on commit, so the preview shows the
+                // sweep that is saved.
                 start = (start < 0) ? (float)(2 * Math.PI + start) : start;
                 end = (end < 0) ? (float)(2 * Math.PI + end) : end;
 
