@@ -261,6 +261,7 @@ namespace Tests.IxtadorForms
 
             Assert.Equal(new[] { false, false, false, true }, new object[] { Keys.Enter, Keys.Escape, "PolylineEnd", "PolylineUndo" }.Select(end => draw(end).Closed));
             Assert.Equal(new[] { 3, 3, 3, 3 }, Shapes(canvas).Cast<IxtadorPolyline>().Select(polyline => polyline.Vertices.Count));
+            Assert.StartsWith("闭合折线", menu.Single(item => item.Key == "PolylineUndo").Text);
             canvas.StartInsertingNewShape(InsertingAction.PolylinePoints);
             Click(canvas, 0, 0);
             key(Keys.Escape);

@@ -193,7 +193,7 @@ namespace Ixtador.Forms.Cad.Insert
             // Menu items are built once and reused.
             if (m_UndoMenu == null)
             {
-                m_UndoMenu = new ContextMenuItemInfo("PolylineUndo", "取消上一点 ltUndo", OnUndoMenuClick);
+                m_UndoMenu = new ContextMenuItemInfo("PolylineUndo", "闭合折线 ltPolylineClose", OnUndoMenuClick);
             }
 
             if (m_EndMenu == null)
