@@ -291,8 +291,10 @@ namespace Ixtador.Forms.Cad.Operation
 					this.dialog.Terminated += new EventHandler(this.OnHelpClick);
 					this.dialog.Abort += new EventHandler(this.OnDialogLoad);
 					this.dialog.DialogClosed += new EventHandler(this.OnStartClick);
-					this.dialog.ShowForm();
+					// The calculation starts before the dialog is shown, as showing it waits for OK
+					// or Cancel; OK then commits the result once the calculation has ended.
 					this.StartCalculation();
+					this.dialog.ShowForm();
 				}
 			}
 			else
