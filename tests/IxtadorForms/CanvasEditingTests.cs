@@ -9,6 +9,7 @@ using Ixtador.Forms.Cad;
 using Ixtador.Forms.Cad.Dialog;
 using Ixtador.Forms.Cad.Edit;
 using Ixtador.Forms.Cad.Factory;
+using Ixtador.Forms.Cad.Operation;
 using Ixtador.Forms.Cad.Rulers;
 using Ixtador.Forms.Cad.Snap;
 using Ixtador.Framework;
@@ -245,6 +246,26 @@ namespace Tests.IxtadorForms
             Click(canvas, 0, 0);
             key(Keys.Escape);
             Assert.Equal(4, Shapes(canvas).Count());
+        }
+
+        // A line reversed twice in the sequence editor (its first layer and shape picked as it
+        // opens) and accepted runs as it did; one undo leaves it so.
+        [Fact]
+        public void AShapeReversedTwiceInTheSequenceEditorIsUndoneToItsOwnDirection()
+        {
+            Canvas canvas = NewCanvas();
+            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            line.EndPoint = new IxtadorPoint(10, 0);
+            canvas.AddNewShapes(line);
+            typeof(Canvas).GetMethod("StartRootAction", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(canvas, new object[] { new SequenceEditingAction() });
+            var dialog = Application.OpenForms.OfType<SequenceEditorDialog>().Single();
+            Func<string, Button> button = text => dialog.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == text);
+            button("Reverse").PerformClick();
+            button("Reverse").PerformClick();
+            button("OK").PerformClick();
+            canvas.UndoRedoStack.Undo();
+            var shape = (IxtadorLine)Shapes(canvas).Single();
+            Assert.Equal("0,0 10,0", shape.StartPoint.X + "," + shape.StartPoint.Y + " " + shape.EndPoint.X + "," + shape.EndPoint.Y);
         }
 
         // The pattern dialog as the program's hatch dialog hands back: its patterns entered as soon

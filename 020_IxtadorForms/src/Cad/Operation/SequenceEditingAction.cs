@@ -384,21 +384,19 @@ namespace Ixtador.Forms.Cad.Operation
         {
             int layerIndex = detail.LayerIndex;
             int shapeIndex = detail.ShapeIndex;
-            Ixtador.Framework.Shapes.IxtadorShape target = detail.ShapeAfterReverse;
-            // The geometry is computed from the shape that is still in the document, before that
-            // slot is overwritten. It is passed to the command as the original shape and the shape
-            // from the detail as the reversed one.
-            Ixtador.Framework.Shapes.IxtadorShape ixtadorShape = document.Layers[layerIndex].Shapes[shapeIndex].Clone();
-            document.Layers[layerIndex].Shapes.RemoveAt(shapeIndex);
-            document.Layers[layerIndex].Shapes.Insert(shapeIndex, target);
+            Ixtador.Framework.Shapes.IxtadorShape target = document.Layers[layerIndex].Shapes[shapeIndex];
+            // The shape in the document keeps its place and takes the reversed geometry from the
+            // detail, so each command of the session undoes into the shape that is still there. A
+            // copy taken before that is passed to the command as the original shape.
+            Ixtador.Framework.Shapes.IxtadorShape ixtadorShape = target.Clone();
+            target.Copy(detail.ShapeAfterReverse);
             Ixtador.Framework.UndoRedo.ICommand command = this.CreateReverseCommand(ixtadorShape, target);
             commands.Add(command);
         }
         private Ixtador.Framework.UndoRedo.ICommand CreateReverseCommand(Ixtador.Framework.Shapes.IxtadorShape originalShape, Ixtador.Framework.Shapes.IxtadorShape reversedShape)
         {
-            // This lookup has to run after the reversed shape has been inserted into its layer,
-            // because the index is searched for that shape. Moving it before the Insert would find
-            // nothing and throw.
+            // The index is searched for the reversed shape, which has to be the one in its layer;
+            // a shape that is not in the document is found nowhere and throws.
             CompositeIndex compositeIndex = this.receiver.FindShapeIndex(reversedShape);
             if (compositeIndex == null)
             {
