@@ -461,7 +461,7 @@ namespace Ixtador.Forms.Cad.Operation
 
                     if (needLeftMove)
                     {
-                        // For the kept head the start point is recorded; for the kept tail the end
+                        // For the kept head the start point is recorded; for the kept tail the cut
                         // point is recorded. Only the tail case passes this value on as a new
                         // start.
                         thirdPointOnSubpath1.Allocate(subpathAsIxtadorLine.StartPoint);
@@ -471,7 +471,7 @@ namespace Ixtador.Forms.Cad.Operation
                     }
                     else
                     {
-                        thirdPointOnSubpath1.Allocate(subpathAsIxtadorLine.EndPoint);
+                        thirdPointOnSubpath1.Allocate(pointIntersect);
 
                         intersection.Add(pointIntersect);
                         intersection.Add(subpathAsIxtadorLine.EndPoint);
