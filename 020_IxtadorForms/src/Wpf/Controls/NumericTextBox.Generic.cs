@@ -660,7 +660,7 @@ namespace Ixtador.Forms.Wpf.Controls
         }
 
         /// <summary>
-        /// Clears the error text when result is false. The control is shown only when result is
+        /// Clears the error text when result is false. The error is shown only when result is
         /// true and collapsed otherwise.
         /// </summary>
         private void ValidationCheck(bool result)
@@ -669,7 +669,7 @@ namespace Ixtador.Forms.Wpf.Controls
             {
                 SetError(null);
             }
-            Visibility = result ? Visibility.Visible : Visibility.Collapsed;
+            ErrorVisibility = result ? Visibility.Visible : Visibility.Collapsed;
         }
 
         /// <summary>
@@ -909,7 +909,7 @@ namespace Ixtador.Forms.Wpf.Controls
         }
 
         /// <summary>
-        /// Same checks as IsTextValid, but it leaves the control's visibility unchanged.
+        /// Same checks as IsTextValid, but without the ValidationCheck at its end.
         /// </summary>
         protected override bool IsValidValue()
         {
