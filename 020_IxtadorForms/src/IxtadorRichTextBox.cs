@@ -478,10 +478,10 @@ namespace Ixtador.Forms
             }
             // The old stops are copied before the change so that mouse up can record an undoable
             // change from the old list to the new one.
+            previousTabStops = new List<float>();
+            previousTabStops.AddRange(editor.TabPositions);
             if (e.Button == MouseButtons.Right && isDraggingTab)
             {
-                previousTabStops = new List<float>();
-                previousTabStops.AddRange(editor.TabPositions);
                 editor.TabPositions.RemoveAt(draggedTabIndex);
                 isDraggingTab = false;
                 editor.RefreshLayout();
@@ -490,8 +490,6 @@ namespace Ixtador.Forms
             }
             else if (e.Button == MouseButtons.Left && !isDraggingTab)
             {
-                previousTabStops = new List<float>();
-                previousTabStops.AddRange(editor.TabPositions);
                 // The new tab is added at the raw click position, with no snapping to ruler ticks.
                 editor.TabPositions.Add(position);
                 editor.TabPositions.Sort();
