@@ -2849,8 +2849,7 @@ namespace Ixtador.Forms.Cad
             IList<BezierParameter> parametricList)
         {
             // Every trim segment is run against every boundary segment. eachBezierParametricList
-            // is cleared only once per trim segment, so entries from earlier boundary segments
-            // remain in it. The copy loop below runs after each boundary segment.
+            // is cleared before each boundary segment, so the copy loop below adds each hit once.
             IList<IxtadorPoint> trimBezierPointsList = trimBezier.Points;
             IList<IxtadorPoint> boundaryBezierPointsList = boundaryBezierPath.Points;
 
@@ -2860,13 +2859,13 @@ namespace Ixtador.Forms.Cad
             {
                 for (int count = 0; count < trimBezierPointsList.Count - 3; count += 3)
                 {
-                    // 처음 초기화해줌
-                    eachBezierParametricList.Clear();
-
                     for (int count1 = 0;
                         count1 < boundaryBezierPointsList.Count - 3;
                         count1 += 3)
                     {
+                        // 처음 초기화해줌
+                        eachBezierParametricList.Clear();
+
                         FindPointOfIntersection(
                             trimBezierPointsList[count],
                             trimBezierPointsList[count + 1],
