@@ -2884,11 +2884,10 @@ namespace Ixtador.Forms.Cad
                             BezierParameter inputParamterToList
                                 = eachBezierParametricList[innerCount];
 
-                            // SegmentIndex is set to count, the index of the segment's first
-                            // control point (0, 3, 6, ...), not count / 3. BezierParameter is
-                            // copied in and out of the list here, since it is set on a local
-                            // before Add.
-                            inputParamterToList.Segment = count;
+                            // SegmentIndex is set to count / 3, the index of the trim segment
+                            // (0, 1, 2, ...). BezierParameter is copied in and out of the list
+                            // here, since it is set on a local before Add.
+                            inputParamterToList.Segment = count / 3;
                             parametricList.Add(inputParamterToList);
                         }
                     }
