@@ -229,7 +229,7 @@ namespace Ixtador.Forms
         #endregion
 
         #region Fields
-        private Int32 _color;
+        private Int32 _color = System.Drawing.Color.White.ToArgb();
         private Boolean _showTransparencyControl;
 
         private IContainer _components;
