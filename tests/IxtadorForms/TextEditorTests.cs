@@ -2,7 +2,9 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using Ixtador.Forms;
+using Ixtador.Forms.Cad.TextEditor;
 using Ixtador.Forms.Editors;
+using Ixtador.Framework.Shapes;
 using Xunit;
 
 namespace Tests.IxtadorForms
@@ -23,6 +25,20 @@ namespace Tests.IxtadorForms
         {
             var ruler = (PictureBox)typeof(IxtadorRichTextBox).GetField("ruler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
             Quietly(() => typeof(Control).GetMethod("OnMouse" + what, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ruler, new object[] { new MouseEventArgs(button, 1, x, 10, 0) }));
+        }
+
+        [Fact]
+        public void Selection_KeepsTheExtenderOfEachCharacterThatDiffers()
+        {
+            var first = new PropertyExtender();
+            first.RegisterProperty("Power", 10);
+            var second = new PropertyExtender();
+            second.RegisterProperty("Power", 80);
+            var extended = new CursorExtendedProperty(first);
+            extended.CheckPropertyForCommon(second);
+
+            Assert.True(extended.NotCommon);
+            Assert.Equal(new[] { 10, 80 }, extended.PropertyExtenderList.ConvertAll(e => e.GetProperty<int>("Power")));
         }
 
         [Fact]

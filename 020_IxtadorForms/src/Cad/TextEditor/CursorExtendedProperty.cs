@@ -47,7 +47,7 @@ namespace Ixtador.Forms.Cad.TextEditor
 
 		/// <summary>
 		/// Needs the constructor taking an extender; with the empty constructor the common extender
-		/// is null. Each call appends a clone of the common extender, not of the checked one.
+		/// is null. Each call appends a clone of the checked extender.
 		/// </summary>
 		public void CheckPropertyForCommon(IPropertyExtender propertyExtenderToCheck)
 		{
@@ -55,7 +55,7 @@ namespace Ixtador.Forms.Cad.TextEditor
 			{
 				_notCommon = true;
 			}
-            _propertyExtenderList.Add( _commonPropertyExtender.Clone());
+            _propertyExtenderList.Add( propertyExtenderToCheck.Clone());
 		}
     }
 }
