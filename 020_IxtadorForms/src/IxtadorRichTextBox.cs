@@ -463,12 +463,11 @@ namespace Ixtador.Forms
                     isDraggingTab = true;
                     draggedTabIndex = index - 1;
                 }
-                // Only index + 1 is tested, although the stop just right of the click is at the
-                // insertion index itself. The check also needs index < Count - 1.
-                if (index < editor.TabPositions.Count - 1 && Math.Abs((float)(editor.TabPositions[index + 1] - position)) < tolerance)
+                // The stop just right of the click is at the insertion index itself.
+                if (index < editor.TabPositions.Count && Math.Abs((float)(editor.TabPositions[index] - position)) < tolerance)
                 {
                     isDraggingTab = true;
-                    draggedTabIndex = index + 1;
+                    draggedTabIndex = index;
                 }
             }
             else

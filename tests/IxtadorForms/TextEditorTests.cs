@@ -60,5 +60,20 @@ namespace Tests.IxtadorForms
                 Assert.Equal(new[] { stop }, editor.TabPositions);
             }
         }
+
+        [Fact]
+        public void Ruler_ClickJustLeftOfATabStopPicksItUp()
+        {
+            using (var box = new IxtadorRichTextBox())
+            {
+                var editor = (TextEditorEngine)typeof(IxtadorRichTextBox).GetField("editor", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                float stop = (float)typeof(IxtadorRichTextBox).GetMethod("PixelsToUnits", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { 40 });
+                editor.TabPositions.Add(stop);
+
+                Ruler(box, "Down", MouseButtons.Left, 38);
+                Ruler(box, "Up", MouseButtons.Left, 38);
+                Assert.Equal(new[] { stop }, editor.TabPositions);
+            }
+        }
     }
 }
