@@ -463,12 +463,11 @@ namespace Ixtador.Forms
                     isDraggingTab = true;
                     draggedTabIndex = index - 1;
                 }
-                // Only index + 1 is tested, although the stop just right of the click is at the
-                // insertion index itself. The check also needs index < Count - 1.
-                if (index < editor.TabPositions.Count - 1 && Math.Abs((float)(editor.TabPositions[index + 1] - position)) < tolerance)
+                // The stop just right of the click is at the insertion index itself.
+                if (index < editor.TabPositions.Count && Math.Abs((float)(editor.TabPositions[index] - position)) < tolerance)
                 {
                     isDraggingTab = true;
-                    draggedTabIndex = index + 1;
+                    draggedTabIndex = index;
                 }
             }
             else
@@ -478,10 +477,10 @@ namespace Ixtador.Forms
             }
             // The old stops are copied before the change so that mouse up can record an undoable
             // change from the old list to the new one.
+            previousTabStops = new List<float>();
+            previousTabStops.AddRange(editor.TabPositions);
             if (e.Button == MouseButtons.Right && isDraggingTab)
             {
-                previousTabStops = new List<float>();
-                previousTabStops.AddRange(editor.TabPositions);
                 editor.TabPositions.RemoveAt(draggedTabIndex);
                 isDraggingTab = false;
                 editor.RefreshLayout();
@@ -490,8 +489,6 @@ namespace Ixtador.Forms
             }
             else if (e.Button == MouseButtons.Left && !isDraggingTab)
             {
-                previousTabStops = new List<float>();
-                previousTabStops.AddRange(editor.TabPositions);
                 // The new tab is added at the raw click position, with no snapping to ruler ticks.
                 editor.TabPositions.Add(position);
                 editor.TabPositions.Sort();
