@@ -210,6 +210,27 @@ namespace Tests.Ixtador
             Assert.Equal(5.05, overlaps.Cast<IxtadorLine>().Single().StartPoint.Distance(((IxtadorLine)overlaps[0]).EndPoint), 2);
             Assert.Equal(new[] { "0,0 10,0", "5,-5 5,5" }, crossing.Select(Text).OrderBy(s => s));
         }
+
+        // A line's beam covers a quarter arc's end (the line's ends lie half a beam from it, which
+        // keeps the root finding to a cubic): the arc gives up the stretch up to its end.
+        [Fact]
+        public void RemoveIntersectionCutsAnArcUpToItsEnd()
+        {
+            var arc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+            arc.CenterPoint = new IxtadorPoint(0, 0);
+            arc.MajorLength = 10;
+            arc.RatioMinorMajor = 1;
+            arc.StartAngle = (float)(Math.PI / 2);
+            arc.SweepAngle = (float)(Math.PI / 2);
+            var overlaps = new List<IxtadorShape>();
+
+            List<IxtadorShape> result = ShapeIntersectionRemoving.RemoveIntersection(new List<IxtadorShape> { arc, Line(-10, -2.5f, -8, 1.5f) }, 5f, 0.001f, overlaps, false);
+
+            var kept = (IxtadorEllipticalArc)result.Single(shape => shape is IxtadorEllipticalArc);
+            var cut = (IxtadorEllipticalArc)overlaps.Single();
+            Assert.Equal(kept.StartAngle + kept.SweepAngle, cut.StartAngle, 3);
+            Assert.Equal(Math.PI, cut.StartAngle + cut.SweepAngle, 3);
+        }
     }
 
     public class PagedContainerTests

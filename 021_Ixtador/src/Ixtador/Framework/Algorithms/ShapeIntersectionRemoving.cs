@@ -2773,7 +2773,6 @@ namespace Ixtador.Framework.Algorithms
             {
                 float startAngle = arc.StartAngle;
                 float angleSpan = arc.SweepAngle;
-                float endAngle = startAngle + angleSpan;
                 bool fromInside = MathUtil.AngleOnOrInsideRange(fromAngle, startAngle, angleSpan);
                 bool toInside = MathUtil.AngleOnOrInsideRange(toAngle, startAngle, angleSpan);
                 if (fromInside | toInside)
@@ -2781,7 +2780,7 @@ namespace Ixtador.Framework.Algorithms
                     float halfWidth = beamWidth / 2f;
                     if (IsNearShape(GetPointOnArc((double)((toAngle + fromAngle) / 2f), arc), other, segmentIndex, halfWidth))
                     {
-                        AddClippedInterval(fromAngle, toAngle, fromInside, toInside, startAngle, endAngle, intervals);
+                        AddClippedInterval(fromAngle, toAngle, fromInside, toInside, startAngle, angleSpan, intervals);
                         return;
                     }
                     float oppositeAngle;
@@ -2795,7 +2794,7 @@ namespace Ixtador.Framework.Algorithms
                     }
                     if (IsNearShape(GetPointOnArc((double)oppositeAngle, arc), other, segmentIndex, halfWidth))
                     {
-                        AddClippedInterval(toAngle, fromAngle, toInside, fromInside, startAngle, endAngle, intervals);
+                        AddClippedInterval(toAngle, fromAngle, toInside, fromInside, startAngle, angleSpan, intervals);
                     }
                 }
             }
