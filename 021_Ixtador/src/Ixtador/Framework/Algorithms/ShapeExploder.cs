@@ -239,7 +239,7 @@ namespace Ixtador.Framework.Algorithms
                     // Rotation and the rotation offset are appended after the mirrors, so
                     // mirroring happens in the unrotated frame and the offset moves the final
                     // result.
-                    barcodeMatrix.Rotate(barcode.Angle * (float)Math.PI / 180f, MatrixOrder.Append);
+                    barcodeMatrix.Rotate(barcode.Angle * 180f / (float)Math.PI, MatrixOrder.Append);
                     barcodeMatrix.Translate(barcode.Location.X, barcode.Location.Y, MatrixOrder.Append);
                 }
             }
