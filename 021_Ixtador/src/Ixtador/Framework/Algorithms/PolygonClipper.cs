@@ -111,7 +111,7 @@ namespace Ixtador.Framework.Algorithms
                 if (polygonB != null)
                     polylineClip = polygonA.Clip(polygonB, clippingType);
             }
-            else
+            else if (clippingType == ClipOperation.DifferenceBA)
             {   
                 if (polygonB != null)
                 {
