@@ -115,6 +115,16 @@ namespace Tests.Ixtador
             Assert.Equal("0,0 0,10 10,0 10,5 5,10 5,5", string.Join(" ", rest.Single().Vertices.Select(Text).OrderBy(s => s)));
         }
 
+        // The first two outlines lie apart, which gives no union (as for two squares apart); a
+        // third outline after them does not fail on it.
+        [Fact]
+        public void PolygonClipperGivesNoUnionWhenTheFirstOutlinesLieApart()
+        {
+            var apart = new List<IxtadorPolyline> { Polyline(true, 0, 0, 10, 0, 10, 10, 0, 10), Polyline(true, 20, 0, 30, 0, 30, 10, 20, 10), Polyline(true, 5, 5, 25, 5, 25, 25, 5, 25) };
+
+            Assert.Empty(PolygonClipper.PolygonClip(apart, ClipOperation.Union));
+        }
+
         [Fact]
         public void ExplodeGivesTheLinesOfAGroup()
         {

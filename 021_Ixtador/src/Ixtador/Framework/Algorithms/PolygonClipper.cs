@@ -87,9 +87,10 @@ namespace Ixtador.Framework.Algorithms
                 while (count < polylineList.Count)
                 {
                     Polygon tempClip = _CreatePolygonFromPolyline(polylineList[count]);
-                    // In the union branch a null result is not checked and the next Clip call
-                    // would fail.
+                    // A null result (outlines that do not cross) gives no union.
                     polylineClip = polylineClip.Clip(tempClip, clippingType);
+                    if (polylineClip == null)
+                        break;
                     count += 1;
 
                 }
