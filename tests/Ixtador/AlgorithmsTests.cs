@@ -206,6 +206,24 @@ namespace Tests.Ixtador
             Assert.Equal("0,0 3,0", Text(output.Single()));
         }
 
+        // The sequence editor's reverse turns a Bezier path around with all its points and modes.
+        [Fact]
+        public void ReversedBezierPathKeepsEachPointAndMode()
+        {
+            var bezier = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
+            foreach (float x in new[] { 0f, 1f, 2f, 3f })
+            {
+                bezier.ControlPoints.Add(new IxtadorPoint(x, x * x));
+            }
+            bezier.ConnectionModes.Add(BezierConnectionMode.Cusp);
+            bezier.ConnectionModes.Add(BezierConnectionMode.Smooth);
+
+            var reversed = (IxtadorBezierPath)new EmptyShapeOperator().ReverseShape(bezier);
+
+            Assert.Equal(new[] { "3,9", "2,4", "1,1", "0,0" }, reversed.ControlPoints.Select(Text));
+            Assert.Equal(new[] { BezierConnectionMode.Smooth, BezierConnectionMode.Cusp }, reversed.ConnectionModes);
+        }
+
         [Fact]
         public void RemoveIntersectionCutsOverlapsAndKeepsCrossings()
         {

@@ -68,8 +68,7 @@ namespace Ixtador.Framework.Algorithms
             return reverse;
         }
         /// <summary>
-        /// Vertices are reversed, and then only the even indexes of the reversed list are kept.
-        /// With 7 vertices, reversed indexes 0, 2, 4 and 6 survive, so 4 vertices are written back.
+        /// Vertices are reversed, and every one of the reversed list is written back.
         /// </summary>
         private static IxtadorShape ReverseIxtadorBezierPath(IxtadorBezierPath shape)
         {
@@ -78,17 +77,16 @@ namespace Ixtador.Framework.Algorithms
             List<IxtadorPoint> vertices = IxtadorPointCollection.Clone(shape.ControlPoints);
             vertices.Reverse();
             reverse.ControlPoints.Clear();
-            for (int i = 0; i < vertices.Count; i += 2)
+            for (int i = 0; i < vertices.Count; i += 1)
             {
                 reverse.ControlPoints.Add(vertices[i]);
             }
 
-            // Connection modes are reversed the same way, but the odd indexes are kept. With 6
-            // modes, reversed indexes 1, 3 and 5 are written back.
+            // Connection modes are reversed the same way, so each stays with its point.
             List<BezierConnectionMode> connections = new List<BezierConnectionMode>(shape.ConnectionModes);
             connections.Reverse();
             reverse.ConnectionModes.Clear();
-            for (int i = 1; i < connections.Count; i += 2)
+            for (int i = 0; i < connections.Count; i += 1)
             {
                 reverse.ConnectionModes.Add(connections[i]);
             }
