@@ -115,6 +115,16 @@ namespace Tests.Ixtador
             Assert.Equal("0,0 0,10 10,0 10,5 5,10 5,5", string.Join(" ", rest.Single().Vertices.Select(Text).OrderBy(s => s)));
         }
 
+        // The first two outlines lie apart, which gives no union (as for two squares apart); a
+        // third outline after them does not fail on it.
+        [Fact]
+        public void PolygonClipperGivesNoUnionWhenTheFirstOutlinesLieApart()
+        {
+            var apart = new List<IxtadorPolyline> { Polyline(true, 0, 0, 10, 0, 10, 10, 0, 10), Polyline(true, 20, 0, 30, 0, 30, 10, 20, 10), Polyline(true, 5, 5, 25, 5, 25, 25, 5, 25) };
+
+            Assert.Empty(PolygonClipper.PolygonClip(apart, ClipOperation.Union));
+        }
+
         [Fact]
         public void ExplodeGivesTheLinesOfAGroup()
         {
@@ -196,6 +206,24 @@ namespace Tests.Ixtador
             Assert.Equal("0,0 3,0", Text(output.Single()));
         }
 
+        // The sequence editor's reverse turns a Bezier path around with all its points and modes.
+        [Fact]
+        public void ReversedBezierPathKeepsEachPointAndMode()
+        {
+            var bezier = (IxtadorBezierPath)ShapeFactory.CreateShape(IxtadorShapeType.BezierPath);
+            foreach (float x in new[] { 0f, 1f, 2f, 3f })
+            {
+                bezier.ControlPoints.Add(new IxtadorPoint(x, x * x));
+            }
+            bezier.ConnectionModes.Add(BezierConnectionMode.Cusp);
+            bezier.ConnectionModes.Add(BezierConnectionMode.Smooth);
+
+            var reversed = (IxtadorBezierPath)new EmptyShapeOperator().ReverseShape(bezier);
+
+            Assert.Equal(new[] { "3,9", "2,4", "1,1", "0,0" }, reversed.ControlPoints.Select(Text));
+            Assert.Equal(new[] { BezierConnectionMode.Smooth, BezierConnectionMode.Cusp }, reversed.ConnectionModes);
+        }
+
         [Fact]
         public void RemoveIntersectionCutsOverlapsAndKeepsCrossings()
         {
@@ -209,6 +237,27 @@ namespace Tests.Ixtador
             Assert.Equal(14.95, overlapping.Cast<IxtadorLine>().Sum(line => line.StartPoint.Distance(line.EndPoint)), 2);
             Assert.Equal(5.05, overlaps.Cast<IxtadorLine>().Single().StartPoint.Distance(((IxtadorLine)overlaps[0]).EndPoint), 2);
             Assert.Equal(new[] { "0,0 10,0", "5,-5 5,5" }, crossing.Select(Text).OrderBy(s => s));
+        }
+
+        // A line's beam covers a quarter arc's end (the line's ends lie half a beam from it, which
+        // keeps the root finding to a cubic): the arc gives up the stretch up to its end.
+        [Fact]
+        public void RemoveIntersectionCutsAnArcUpToItsEnd()
+        {
+            var arc = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+            arc.CenterPoint = new IxtadorPoint(0, 0);
+            arc.MajorLength = 10;
+            arc.RatioMinorMajor = 1;
+            arc.StartAngle = (float)(Math.PI / 2);
+            arc.SweepAngle = (float)(Math.PI / 2);
+            var overlaps = new List<IxtadorShape>();
+
+            List<IxtadorShape> result = ShapeIntersectionRemoving.RemoveIntersection(new List<IxtadorShape> { arc, Line(-10, -2.5f, -8, 1.5f) }, 5f, 0.001f, overlaps, false);
+
+            var kept = (IxtadorEllipticalArc)result.Single(shape => shape is IxtadorEllipticalArc);
+            var cut = (IxtadorEllipticalArc)overlaps.Single();
+            Assert.Equal(kept.StartAngle + kept.SweepAngle, cut.StartAngle, 3);
+            Assert.Equal(Math.PI, cut.StartAngle + cut.SweepAngle, 3);
         }
     }
 
