@@ -298,6 +298,22 @@ namespace Tests.IxtadorForms
             Assert.Equal(new IxtadorShape[] { rectangle }, hatch.BoundaryShapeList);
         }
 
+        // A picked line's boundary box edit, ended by Escape, leaves the canvas picking with
+        // nothing selected.
+        [Fact]
+        public void ABoundaryBoxEditEndsByEscape()
+        {
+            Canvas canvas = NewCanvas();
+            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            line.EndPoint = new IxtadorPoint(40, 0);
+            canvas.AddNewShapes(line);
+            Click(canvas, 20, 0);
+            canvas.StartOperation(CanvasOperation.ShapeBoundaryBoxEdit);
+            typeof(Canvas).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(canvas, new object[] { new KeyEventArgs(Keys.Escape) });
+            Assert.Empty(canvas.SelectedShapes);
+            Assert.IsType<ShapeGettingAction>(typeof(Canvas).GetProperty("TopAction", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(canvas));
+        }
+
         [Fact]
         public void ARectanglesRotationPreviewLeavesItsCornersWhereTheyAre()
         {

@@ -933,7 +933,7 @@ namespace Ixtador.Forms.Cad.Edit
 
         private void PerformActionCompleted(ActionResultEventArgs args)
         {
-            PerformActionCompleted(args);
+            base.PerformActionCompleted(args);
         }
 
         /// <summary>
