@@ -1281,9 +1281,10 @@ namespace Ixtador.Forms.Cad.Edit
                 throw new ArgumentNullException(Strings.EventArgsShouldNotBeNull);
             }
 
-            // m_EditingState is not reset here, so the state stays Moving after release.
+            // The release ends the drag, so the state goes back to Selecting.
             if (this.m_EditingState == EditingState.Moving)
             {
+                this.m_EditingState = EditingState.Selecting;
                 IxtadorShape oldShape = this.m_EditingGroup.Clone();
                 ActionToken token = this.IActionReceiver.UndoRedoStack.IssueNewToken(this.IActionReceiver.CanvasId, Strings.OperationMove);
                 // One move by the full offset from the press point gives one undo command, however
