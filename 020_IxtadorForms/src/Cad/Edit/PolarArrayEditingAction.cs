@@ -368,7 +368,7 @@ namespace Ixtador.Forms.Cad.Edit
             {
                 throw new ArgumentNullException(StringTable.Get(14097));
             }
-            if(mouseEventArgs.Button == MouseButtons.Left && this.IsShapeEditable(_editingArray))
+            if(mouseEventArgs.Button == MouseButtons.Left && this.IsShapeEditable(_editingArray) && _editingMode != EditingMode.Completed)
             {
                 if(_editingMode == EditingMode.Normal)
                 {
