@@ -630,7 +630,9 @@ namespace Ixtador.Forms.Cad.Edit
                 rightBottom.Rotate(angle);
                 rightBottom.Offset(rightTop.X, rightTop.Y);
                 IxtadorPoint.Assign(this.angles[2], rightBottom);
-                IxtadorPoint.Assign(this.angles[0], leftTop);
+                curFixLocation.Rotate(angle);
+                curFixLocation.Offset(rightTop.X, rightTop.Y);
+                IxtadorPoint.Assign(this.angles[1], curFixLocation);
             }
 
             return result;
