@@ -2163,7 +2163,7 @@ namespace Ixtador.Forms.Cad.Edit
         public override bool OnShape(float x, float y)
         {
             float num = editingText.ShortestDistanceFromPoint(new IxtadorPoint(x, y));
-            if (num > 0f)
+            if (num >= 0f)
             {
                 if (num <= IActionReceiver.DistanceToReal(IActionReceiver.Environment.SelectionPixelDistance) / 2f)
                 {
