@@ -1151,6 +1151,9 @@ namespace Ixtador.Forms.Cad.Edit
                         if (CanRotate(mouseEventArgs))
                         {
                             _eventAction = EventAction.ShapeRotating;
+                            // Each rotation previews a fresh copy of the shape from angle 0.
+                            _startingShape = _editingShape.Clone();
+                            _baseAngle = 0;
                             mouseEventArgs.Handled = true;
                         }
                         if (OnHotspots(mouseEventArgs.X, mouseEventArgs.Y))
