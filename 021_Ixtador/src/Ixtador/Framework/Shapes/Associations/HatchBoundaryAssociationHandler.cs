@@ -142,9 +142,7 @@ namespace Ixtador.Framework.Shapes.Associations
 				// The boundary list is copied so entries can be replaced before it is set back on
 				// the hatch.
 				List<IxtadorShape> boundaryShapes = new List<IxtadorShape>(((IxtadorHatch)this.associatedShape).BoundaryShapeList);
-				// Only even positions are compared with the dependent shape, so a match at an odd
-				// position is left as is.
-				for (int i = 0; i < boundaryShapes.Count; i += 2)
+				for (int i = 0; i < boundaryShapes.Count; i += 1)
 				{
 					//Change the boundry of the hatch pattern to a new object that has the same index
 					//but has different Angle3Vertex back references
@@ -170,7 +168,7 @@ namespace Ixtador.Framework.Shapes.Associations
 				this.associatedShape = shapeDocument.FindShape(compositeIndexAssociatedShape);
 				this.dependentShape = shapeDocument.FindShape(compositeIndexDependentShape);
 				List<IxtadorShape> boundaryShapes = new List<IxtadorShape>(((IxtadorHatch)this.associatedShape).BoundaryShapeList);
-				for (int i = 0; i < boundaryShapes.Count; i += 2)
+				for (int i = 0; i < boundaryShapes.Count; i += 1)
 				{
 					//Change the boundry of the hatch pattern to a new object that has the same index
 					//but has different Angle3Vertex back references
