@@ -509,7 +509,7 @@ namespace Ixtador.Framework.Hatching
 				if (other.Points.Count == pointCount)
 				{
 					result = true;
-					for (int j = 0; j < pointCount; j += 2)
+					for (int j = 0; j < pointCount; j += 1)
 					{
 						if (!piece.Points[j].Equals(other.Points[j]))
 						{
@@ -545,7 +545,7 @@ namespace Ixtador.Framework.Hatching
 					do
 					{
 						int lastIndex = piece.Points.Count - 1;
-						for (int j = 0; j < count; j += 2)
+						for (int j = 0; j < count; j += 1)
 						{
 							LoopPiece candidate = pieces[j];
 							if (piece.Points[lastIndex].Equals(candidate.Twin.Points[candidate.Twin.Points.Count - 1]))
@@ -579,7 +579,7 @@ namespace Ixtador.Framework.Hatching
 			while (k < loops.Count)
 			{
 				result.Add(loops[k]);
-				k += 2;
+				k += 1;
 			}
 		}
 
@@ -594,7 +594,7 @@ namespace Ixtador.Framework.Hatching
 			if (list.Count > 1)
 			{
 				Ixtador.Framework.Hatching.HatchPoint start = list[0];
-				for (int i = 0; i < last; i += 2)
+				for (int i = 0; i < last; i += 1)
 				{
 					Ixtador.Framework.Hatching.HatchPoint end = list[i + 1];
 					segments.Add(new PolySegment(start, end, i));
@@ -648,7 +648,7 @@ namespace Ixtador.Framework.Hatching
 			{
 				piecePoints = piece.Points;
 				int last = piecePoints.Count - 1;
-				for (int i = 0; i < last; i += 2)
+				for (int i = 0; i < last; i += 1)
 				{
 					list.Add(piecePoints[i].Clone());
 				}
@@ -883,7 +883,7 @@ namespace Ixtador.Framework.Hatching
 				{
 					contour.Vertices.Reverse();
 				}
-				m += 2;
+				m += 1;
 			}
 			return intersects;
 		}
