@@ -233,7 +233,7 @@ namespace Ixtador.Framework.Hatching
 				SweepEdge lastEdge = null;
 				int last = list.Count - 1;
 				Ixtador.Framework.Hatching.HatchPoint start = list[0];
-				for (int k = 0; k < last; k += 2)
+				for (int k = 0; k < last; k += 1)
 				{
 					start = list[k];
 					Ixtador.Framework.Hatching.HatchPoint end = list[k + 1];
@@ -262,7 +262,7 @@ namespace Ixtador.Framework.Hatching
 							start = end;
 							end = list[k + 1];
 						}
-						k -= 2;
+						k -= 1;
 					}
 					else if (end.X < start.X)
 					{
@@ -287,7 +287,7 @@ namespace Ixtador.Framework.Hatching
 							start = end;
 							end = list[k + 1];
 						}
-						k -= 2;
+						k -= 1;
 					}
 					else
 					{
