@@ -966,7 +966,7 @@ namespace Ixtador.Framework.Hatching
 			double minY = 1E+300;
 			Ixtador.Framework.Hatching.HatchPoint min = new Ixtador.Framework.Hatching.HatchPoint();
 			Ixtador.Framework.Hatching.HatchPoint max = new Ixtador.Framework.Hatching.HatchPoint();
-			for (int i = 0; i < contours.Count; i += 2)
+			for (int i = 0; i < contours.Count; i += 1)
 			{
 				CurveStrategy.GetBounds(contours[i], min, max);
 				if (max.X > maxX)
