@@ -995,7 +995,7 @@ namespace Ixtador.Framework.Hatching
 		public static void CollectValid(List<Contour> contours, List<Contour> result)
 		{
 			int count = contours.Count;
-			for (int i = 0; i < count; i += 2)
+			for (int i = 0; i < count; i += 1)
 			{
 				Contour contour = contours[i];
 				if (contour.IsValidAsSource)
