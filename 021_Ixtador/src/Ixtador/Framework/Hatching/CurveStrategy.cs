@@ -233,7 +233,7 @@ namespace Ixtador.Framework.Hatching
 				SweepEdge lastEdge = null;
 				int last = list.Count - 1;
 				Ixtador.Framework.Hatching.HatchPoint start = list[0];
-				for (int k = 0; k < last; k += 2)
+				for (int k = 0; k < last; k += 1)
 				{
 					start = list[k];
 					Ixtador.Framework.Hatching.HatchPoint end = list[k + 1];
@@ -262,7 +262,7 @@ namespace Ixtador.Framework.Hatching
 							start = end;
 							end = list[k + 1];
 						}
-						k -= 2;
+						k -= 1;
 					}
 					else if (end.X < start.X)
 					{
@@ -287,7 +287,7 @@ namespace Ixtador.Framework.Hatching
 							start = end;
 							end = list[k + 1];
 						}
-						k -= 2;
+						k -= 1;
 					}
 					else
 					{
@@ -509,7 +509,7 @@ namespace Ixtador.Framework.Hatching
 				if (other.Points.Count == pointCount)
 				{
 					result = true;
-					for (int j = 0; j < pointCount; j += 2)
+					for (int j = 0; j < pointCount; j += 1)
 					{
 						if (!piece.Points[j].Equals(other.Points[j]))
 						{
@@ -545,7 +545,7 @@ namespace Ixtador.Framework.Hatching
 					do
 					{
 						int lastIndex = piece.Points.Count - 1;
-						for (int j = 0; j < count; j += 2)
+						for (int j = 0; j < count; j += 1)
 						{
 							LoopPiece candidate = pieces[j];
 							if (piece.Points[lastIndex].Equals(candidate.Twin.Points[candidate.Twin.Points.Count - 1]))
@@ -579,7 +579,7 @@ namespace Ixtador.Framework.Hatching
 			while (k < loops.Count)
 			{
 				result.Add(loops[k]);
-				k += 2;
+				k += 1;
 			}
 		}
 
@@ -594,7 +594,7 @@ namespace Ixtador.Framework.Hatching
 			if (list.Count > 1)
 			{
 				Ixtador.Framework.Hatching.HatchPoint start = list[0];
-				for (int i = 0; i < last; i += 2)
+				for (int i = 0; i < last; i += 1)
 				{
 					Ixtador.Framework.Hatching.HatchPoint end = list[i + 1];
 					segments.Add(new PolySegment(start, end, i));
@@ -648,7 +648,7 @@ namespace Ixtador.Framework.Hatching
 			{
 				piecePoints = piece.Points;
 				int last = piecePoints.Count - 1;
-				for (int i = 0; i < last; i += 2)
+				for (int i = 0; i < last; i += 1)
 				{
 					list.Add(piecePoints[i].Clone());
 				}
@@ -883,7 +883,7 @@ namespace Ixtador.Framework.Hatching
 				{
 					contour.Vertices.Reverse();
 				}
-				m += 2;
+				m += 1;
 			}
 			return intersects;
 		}
@@ -966,7 +966,7 @@ namespace Ixtador.Framework.Hatching
 			double minY = 1E+300;
 			Ixtador.Framework.Hatching.HatchPoint min = new Ixtador.Framework.Hatching.HatchPoint();
 			Ixtador.Framework.Hatching.HatchPoint max = new Ixtador.Framework.Hatching.HatchPoint();
-			for (int i = 0; i < contours.Count; i += 2)
+			for (int i = 0; i < contours.Count; i += 1)
 			{
 				CurveStrategy.GetBounds(contours[i], min, max);
 				if (max.X > maxX)
@@ -995,7 +995,7 @@ namespace Ixtador.Framework.Hatching
 		public static void CollectValid(List<Contour> contours, List<Contour> result)
 		{
 			int count = contours.Count;
-			for (int i = 0; i < count; i += 2)
+			for (int i = 0; i < count; i += 1)
 			{
 				Contour contour = contours[i];
 				if (contour.IsValidAsSource)
