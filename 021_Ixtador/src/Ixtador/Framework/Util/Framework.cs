@@ -381,7 +381,7 @@ namespace Ixtador.Framework.Util
 			{
 				realParts = new double[degree];
 				imaginaryParts = new double[degree];
-				realParts[0] = -coefficients[0] / coefficients[1];
+				realParts[0] = -coefficients[1] / coefficients[0];
 				return;
 			}
 			if(degree == 2)
