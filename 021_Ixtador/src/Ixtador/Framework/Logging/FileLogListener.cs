@@ -187,6 +187,10 @@ namespace Ixtador.Framework.Logging
             // 14:05:09.123 MyApp.Orders", with no date part; the time stamp is UTC.
             writer.WriteLine("--- {0} {1}", logEntry.TimeStamp.ToString("HH':'mm':'ss'.'fff", ClientCultureInfo.Culture), logEntry.LoggerName);
             writer.WriteLine(logEntry.LogMessage);
+            if (logEntry.Exception != null)
+            {
+                writer.WriteLine(logEntry.Exception);
+            }
 
             // These flags must match the ones LogManager checks when it fills ThreadName and
             // StackTrace, otherwise the written values are null.
