@@ -38,6 +38,14 @@ namespace Tests.Ixtador
         }
 
         [Fact]
+        public void AnEntryTwoFiltersAcceptIsWrittenOnce()
+        {
+            string text = LogWith(null, new MatchFilter { MatchLevel = true, StringToMatch = "Error", AcceptOnMatch = true }, new AcceptAllFilter());
+
+            Assert.Single(Regex.Matches(text, "marking stopped"));
+        }
+
+        [Fact]
         public void ALinearPolynomialHasItsRoot()
         {
             ComplexNumber[] roots = MathUtil.FindRoot(new double[] { 0, 2, -6 });

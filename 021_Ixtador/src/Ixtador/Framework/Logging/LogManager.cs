@@ -78,16 +78,16 @@ namespace Ixtador.Framework.Logging
               LogEntry entry = new LogEntry(loggerName, level, exception, message, args);
               foreach (ILogListener log in listeners)
               {
-                // Filters run in order: Accept writes and moves on to the next filter, Reject stops
-                // this listener, and any other decision defers. A listener with no filters, or
-                // where no filter accepts, never writes, and several Accepts write the same entry
-                // more than once.
+                // Filters run in order: Accept writes and stops this listener, Reject stops it
+                // without writing, and any other decision defers. A listener with no filters, or
+                // where no filter accepts, never writes.
                 foreach (ILogFilter filter in log.Filters)
                 {
                   FilterDecision decision = filter.Decide(entry);
                   if (decision == FilterDecision.Accept)
                   {
                     Log(log, entry);
+                    break;
                   }
                   else if (decision == FilterDecision.Reject)
                   {
