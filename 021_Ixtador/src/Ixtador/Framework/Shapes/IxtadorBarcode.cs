@@ -237,6 +237,8 @@ namespace Ixtador.Framework.Shapes
                     BarcodeType barcodeType = (BarcodeType)reader.ReadInt32();
                     if (barcodeType == BarcodeType.BarModule2D)
                         this._barcodeSettings = new BarModule2DSettings();
+                    else if (barcodeType == BarcodeType.DataMatrix)
+                        this._barcodeSettings = new DataMatrixSettings();
                     else if (barcodeType == BarcodeType.QRCode)
                         this._barcodeSettings = new QRCodeSettings();
                     else if (barcodeType == BarcodeType.Code2D)

@@ -1,0 +1,35 @@
+using System.IO;
+using Ixtador.Framework;
+using Ixtador.Framework.Barcode;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Shapes;
+using Xunit;
+
+namespace Tests.Ixtador
+{
+    /// <summary>
+    /// Shapes written at a document version read back at that version, as a document's reader
+    /// hands its stored version down to its shapes.
+    /// </summary>
+    public class ShapeSerializationTests
+    {
+        private static T Reopened<T>(T shape, float version) where T : IxtadorShape
+        {
+            var stream = new MemoryStream();
+            shape.Serialize(new BinaryWriter(stream), version);
+            var reopened = (T)ShapeFactory.CreateShape(shape.ShapeType);
+            reopened.Deserialize(new BinaryReader(new MemoryStream(stream.ToArray())), version);
+            return reopened;
+        }
+
+        [Fact]
+        public void DataMatrixBarcodeOfAVersionBefore3ReadsBackAsDataMatrix()
+        {
+            var barcode = (IxtadorBarcode)ShapeFactory.CreateShape(IxtadorShapeType.Barcode);
+            barcode.BarcodeSettings = new DataMatrixSettings { Text = "AB12", Size = 12, DataFormat = 2 };
+
+            var settings = Assert.IsType<DataMatrixSettings>(Reopened(barcode, 2.5f).BarcodeSettings);
+            Assert.Equal(new[] { 12, 2 }, new[] { settings.Size, settings.DataFormat });
+        }
+    }
+}
