@@ -31,5 +31,15 @@ namespace Tests.Ixtador
             var settings = Assert.IsType<DataMatrixSettings>(Reopened(barcode, 2.5f).BarcodeSettings);
             Assert.Equal(new[] { 12, 2 }, new[] { settings.Size, settings.DataFormat });
         }
+
+        [Fact]
+        public void LineOfAVersionBefore2Point3ReadsBackItsEnds()
+        {
+            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            line.EndPoint = new IxtadorPoint(3f, 4f);
+
+            var reopened = Reopened(line, 2.0f);
+            Assert.Equal(new[] { 0f, 0f, 3f, 4f }, new[] { reopened.StartPoint.X, reopened.StartPoint.Y, reopened.EndPoint.X, reopened.EndPoint.Y });
+        }
     }
 }

@@ -393,9 +393,9 @@ namespace Ixtador.Framework.Shapes
 				shapeExtender.Serialize (writer, serializeVersion);
 			}
 
-			writer.Write ((int) ReferencePosition);
 			if (serializeVersion >= 2.3f)
 			{
+				writer.Write ((int) ReferencePosition);
 				if (serializeVersion < 3.2f)
 				{
 					writer.Write ((int) Ixtador.Framework.Shapes.Compatibility.FormFactorType.IxtadorNoShape);
