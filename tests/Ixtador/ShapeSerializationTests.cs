@@ -41,5 +41,19 @@ namespace Tests.Ixtador
             var reopened = Reopened(line, 2.0f);
             Assert.Equal(new[] { 0f, 0f, 3f, 4f }, new[] { reopened.StartPoint.X, reopened.StartPoint.Y, reopened.EndPoint.X, reopened.EndPoint.Y });
         }
+
+        [Fact]
+        public void PathTextOfAVersionBefore15Point4ReadsBackItsLayout()
+        {
+            var text = (IxtadorPathText)ShapeFactory.CreateShape(IxtadorShapeType.PathText);
+            text.Text = "AB";
+            text.PathTextDeform = true;
+            text.PathTextSpace = 0.5f;
+            text.StartOffset = 0.25f;
+
+            var reopened = Reopened(text, IxtadorVersion.Version1000);
+            Assert.True(reopened.PathTextDeform);
+            Assert.Equal(new[] { 0.5f, 0.25f }, new[] { reopened.PathTextSpace, reopened.StartOffset });
+        }
     }
 }

@@ -965,6 +965,10 @@ namespace Ixtador.Framework.Shapes
                 writer.Write(this.scaleY);
 
                 writer.Write((int)this.textAlign);
+                if (serializeVersion < 15.4f)
+                {
+                    writer.Write(false);
+                }
                 writer.Write(this.pathTextDeform);
                 writer.Write(this.pathTextSpace);
                 writer.Write((int)this.textDirection);
