@@ -33,6 +33,20 @@ namespace Tests.Ixtador
         }
 
         [Fact]
+        public void SemiAndMacroPdf417BarcodesKeepTheirKindWhenReopenedOrDuplicated()
+        {
+            var semi = (IxtadorBarcode)ShapeFactory.CreateShape(IxtadorShapeType.Barcode);
+            semi.BarcodeSettings = new SEMI_T7_0516Settings { Text = "AB12", Size = 12 };
+            var macro = (IxtadorBarcode)ShapeFactory.CreateShape(IxtadorShapeType.Barcode);
+            macro.BarcodeSettings = new MacroPDF417BarcodeSetting { Text = "AB12", FileName = "plate" };
+
+            Assert.Equal(12, Assert.IsType<SEMI_T7_0516Settings>(Reopened(semi, FileHeader.Version).BarcodeSettings).Size);
+            Assert.Equal("plate", Assert.IsType<MacroPDF417BarcodeSetting>(Reopened(macro, FileHeader.Version).BarcodeSettings).FileName);
+            Assert.IsType<SEMI_T7_0516Settings>(((IxtadorBarcode)semi.Clone()).BarcodeSettings);
+            Assert.IsType<MacroPDF417BarcodeSetting>(((IxtadorBarcode)macro.Clone()).BarcodeSettings);
+        }
+
+        [Fact]
         public void LineOfAVersionBefore2Point3ReadsBackItsEnds()
         {
             var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);

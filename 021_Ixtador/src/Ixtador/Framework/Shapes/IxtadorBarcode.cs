@@ -122,6 +122,8 @@ namespace Ixtador.Framework.Shapes
                 this.BarcodeSettings = new BarModule2DSettings();
             else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.DataMatrix)
                 this.BarcodeSettings = new DataMatrixSettings();
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.SEMI_T7_0516)
+                this.BarcodeSettings = new SEMI_T7_0516Settings();
             else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.QRCode)
                 this.BarcodeSettings = new QRCodeSettings();
             else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.Code2D)
@@ -130,6 +132,8 @@ namespace Ixtador.Framework.Shapes
                 this.BarcodeSettings = new MicroQRCodeSettings();
             else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.PDF417)
                 this.BarcodeSettings = new PDF417BarcodeSetting();
+            else if (barcode.BarcodeSettings.BarcodeType == BarcodeType.MacroPDF417)
+                this.BarcodeSettings = new MacroPDF417BarcodeSetting();
             else
                 this.BarcodeSettings = new LinearBarcodeSettings();
 
@@ -239,6 +243,8 @@ namespace Ixtador.Framework.Shapes
                         this._barcodeSettings = new BarModule2DSettings();
                     else if (barcodeType == BarcodeType.DataMatrix)
                         this._barcodeSettings = new DataMatrixSettings();
+                    else if (barcodeType == BarcodeType.SEMI_T7_0516)
+                        this._barcodeSettings = new SEMI_T7_0516Settings();
                     else if (barcodeType == BarcodeType.QRCode)
                         this._barcodeSettings = new QRCodeSettings();
                     else if (barcodeType == BarcodeType.Code2D)
@@ -247,6 +253,8 @@ namespace Ixtador.Framework.Shapes
                         this._barcodeSettings = new MicroQRCodeSettings();
                     else if (barcodeType == BarcodeType.PDF417)
                         this._barcodeSettings = new PDF417BarcodeSetting();
+                    else if (barcodeType == BarcodeType.MacroPDF417)
+                        this._barcodeSettings = new MacroPDF417BarcodeSetting();
                     else
                         this._barcodeSettings = new LinearBarcodeSettings();
                     this._barcodeSettings.Deserialize(reader, deserializeVersion);
@@ -282,6 +290,8 @@ namespace Ixtador.Framework.Shapes
                         this._barcodeSettings = new BarModule2DSettings();
                     else if (barcodeType == BarcodeType.DataMatrix)
                         this._barcodeSettings = new DataMatrixSettings();
+                    else if (barcodeType == BarcodeType.SEMI_T7_0516)
+                        this._barcodeSettings = new SEMI_T7_0516Settings();
                     else if (barcodeType == BarcodeType.QRCode)
                         this._barcodeSettings = new QRCodeSettings();
                     else if (barcodeType == BarcodeType.Code2D)
@@ -290,6 +300,8 @@ namespace Ixtador.Framework.Shapes
                         this._barcodeSettings = new MicroQRCodeSettings();
                     else if (barcodeType == BarcodeType.PDF417)
                         this._barcodeSettings = new PDF417BarcodeSetting();
+                    else if (barcodeType == BarcodeType.MacroPDF417)
+                        this._barcodeSettings = new MacroPDF417BarcodeSetting();
                     else
                         this._barcodeSettings = new LinearBarcodeSettings();
                     this._barcodeSettings.Deserialize(reader, deserializeVersion);
