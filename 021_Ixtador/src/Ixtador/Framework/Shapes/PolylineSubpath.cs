@@ -71,8 +71,8 @@ public class PolylineSubpath : Subpath
 	private void SetPolyline(IxtadorLine line)
 	{
 		pointList = new List<IxtadorPoint>();
-		// Only the line's start point is stored, not its end.
-		pointList.Add(line.StartPoint.Clone());
+		// The line's start is the segment start, so only its end point is stored.
+		pointList.Add(line.EndPoint.Clone());
 	}
 
 	public override IxtadorShape GetShape(IxtadorPoint startPoint)

@@ -1,0 +1,25 @@
+using System;
+using Ixtador.Framework.Factory;
+using Ixtador.Framework.Shapes;
+using Xunit;
+
+namespace Tests.Ixtador
+{
+    public class SubpathTests
+    {
+        // As the metafile reader builds a rounded rectangle's straight edges.
+        [Fact]
+        public void LineSetIntoAPolylineSubpathEndsAtTheLineEnd()
+        {
+            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+            line.StartPoint.Set(1, 0);
+            line.EndPoint.Set(5, 0);
+            var subpath = new PolylineSubpath();
+
+            subpath.SetShape(line);
+
+            var polyline = (IxtadorPolyline)subpath.GetShape(line.StartPoint);
+            Assert.Equal(5, polyline.Vertices[polyline.Vertices.Count - 1].X);
+        }
+    }
+}
