@@ -7,6 +7,14 @@ namespace Tests.Ixtador
 {
     public class SubpathTests
     {
+        [Fact]
+        public void HalfCircleArcGetsAHalfTurnSweep()
+        {
+            var arc = (IxtadorEllipticalArc)new EllipticalArcSubpath(0, (float)Math.PI, new IxtadorPoint(), 0, 15, 1).GetShape(new IxtadorPoint(15, 0));
+
+            Assert.Equal(Math.PI, arc.SweepAngle, 3);
+        }
+
         // As the metafile reader builds a rounded rectangle's straight edges.
         [Fact]
         public void LineSetIntoAPolylineSubpathEndsAtTheLineEnd()

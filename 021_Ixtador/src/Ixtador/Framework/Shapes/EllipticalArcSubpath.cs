@@ -209,11 +209,11 @@ namespace Ixtador.Framework.Shapes
             double crossProduct = (rotatedX - offsetX) / radiusX * ((-rotatedY - offsetY) / radiusY) - (rotatedY - offsetY) / radiusY * ((-rotatedX - offsetX) / radiusX);
             double cosine = dotProduct / (endVectorLength * startVectorLength);
             // Rounding can push the cosine just past ±1, where Acos returns NaN.
-            if (cosine > 1.0000000000099999)
+            if (cosine > 1)
             {
                 cosine = 1;
             }
-            else if (cosine < -1.00000999999)
+            else if (cosine < -1)
             {
                 cosine = -1;
             }
