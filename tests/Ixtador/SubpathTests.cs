@@ -15,6 +15,19 @@ namespace Tests.Ixtador
             Assert.Equal(Math.PI, arc.SweepAngle, 3);
         }
 
+        [Fact]
+        public void CopyingADashedLineIntoASolidOneMakesItDashed()
+        {
+            var dashed = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.ConstructionLine);
+            ((DashStrokeSettings)dashed.LineStrokeSettings).DashDistance = 2;
+            var line = (IxtadorLine)ShapeFactory.CreateShape(IxtadorShapeType.Line);
+
+            line.Copy(dashed);
+
+            Assert.Equal(StrokePatternType.Dash, line.PatternType);
+            Assert.Equal(2, ((DashStrokeSettings)line.LineStrokeSettings).DashDistance);
+        }
+
         // As the metafile reader builds a rounded rectangle's straight edges.
         [Fact]
         public void LineSetIntoAPolylineSubpathEndsAtTheLineEnd()

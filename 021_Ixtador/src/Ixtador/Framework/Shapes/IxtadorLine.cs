@@ -102,11 +102,12 @@ namespace Ixtador.Framework.Shapes
 
             if ((LineStrokeSettings != null) && (m_Shape.LineStrokeSettings != null))
             {
-                if (LineStrokeSettings.PatternType ==
+                if (LineStrokeSettings.PatternType !=
                             m_Shape.LineStrokeSettings.PatternType)
                 {
-                    LineStrokeSettings.CopyStrokeSettings(m_Shape.LineStrokeSettings);
+                    LineStrokeSettings = (StrokeSettings)Activator.CreateInstance(m_Shape.LineStrokeSettings.GetType());
                 }
+                LineStrokeSettings.CopyStrokeSettings(m_Shape.LineStrokeSettings);
             }
         }
 
