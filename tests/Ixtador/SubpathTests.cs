@@ -7,6 +7,19 @@ namespace Tests.Ixtador
 {
     public class SubpathTests
     {
+        // As a path in the 1.0 format is read: its Bézier comes as a shape, set into a new subpath.
+        [Fact]
+        public void BezierSubpathTakesTheEndConnectionModeOfItsShape()
+        {
+            var saved = new BezierSubpath(new IxtadorPoint(0, 0), new IxtadorPoint(1, 2), new IxtadorPoint(3, 2), new IxtadorPoint(4, 0));
+            saved.EndConnectionMode = BezierConnectionMode.Smooth;
+            var loaded = new BezierSubpath();
+
+            loaded.SetShape(saved.GetShape(new IxtadorPoint(0, 0)));
+
+            Assert.Equal(BezierConnectionMode.Smooth, loaded.EndConnectionMode);
+        }
+
         [Fact]
         public void HalfCircleArcGetsAHalfTurnSweep()
         {

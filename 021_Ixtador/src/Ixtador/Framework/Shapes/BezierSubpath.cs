@@ -120,10 +120,11 @@ namespace Ixtador.Framework.Shapes
                 this.p2 = bezierPath.Points[2].Clone();
                 this.p3 = bezierPath.Points[3].Clone();
             }
-            if (bezierPath.ConnectionModes.Count > 2)
+            if (bezierPath.ConnectionModes.Count > 1)
             {
-                // Only the third connection mode is taken, which GetShape writes as the end mode.
-                this.EndConnectionMode = bezierPath.ConnectionModes[2];
+                // Only the second connection mode, that of point 3, is taken; GetShape writes the
+                // end mode there.
+                this.EndConnectionMode = bezierPath.ConnectionModes[1];
             }
         }
 
