@@ -28,6 +28,17 @@ namespace Tests.Ixtador
             Assert.Equal(Math.PI, arc.SweepAngle, 3);
         }
 
+        // A quarter of a 20 x 10 ellipse from its top to its left end, as a rounded corner
+        // becomes when its path is stretched.
+        [Fact]
+        public void QuarterEllipseArcKeepsItsCenterAndAxis()
+        {
+            var arc = (IxtadorEllipticalArc)new EllipticalArcSubpath((float)(Math.PI / 2), (float)(Math.PI / 2), new IxtadorPoint(), 0, 10, 0.5f).GetShape(new IxtadorPoint(0, 5));
+
+            Assert.Equal(0, arc.CenterPoint.X, 3);
+            Assert.Equal(0, arc.AxisAngle, 3);
+        }
+
         [Fact]
         public void CopyingADashedLineIntoASolidOneMakesItDashed()
         {

@@ -88,9 +88,9 @@ namespace Ixtador.Framework.Shapes
             {
                 this.largeArc = false;
             }
-            // For sweeps of at least π/2 the start angle is folded into axisAngle. Any later
-            // center reconstruction uses this adjusted axis.
-            if ((double)Math.Abs(sweepAngle) >= 1.5707963267948966)
+            // For circular sweeps of at least π/2 the start angle is folded into axisAngle. Any
+            // later center reconstruction uses this adjusted axis, so an ellipse keeps its own.
+            if ((double)Math.Abs(sweepAngle) >= 1.5707963267948966 && this.a == this.b)
             {
                 this.axisAngle = this.axisAngle + startAngle;
             }
@@ -307,7 +307,7 @@ namespace Ixtador.Framework.Shapes
             {
                 this.largeArc = false;
             }
-            if ((double)Math.Abs(arc.SweepAngle) >= 1.5707963267948966)
+            if ((double)Math.Abs(arc.SweepAngle) >= 1.5707963267948966 && this.a == this.b)
             {
                 this.axisAngle = this.axisAngle + arc.StartAngle;
             }
