@@ -88,9 +88,9 @@ namespace Ixtador.Framework.Shapes
             {
                 this.largeArc = false;
             }
-            // For sweeps of at least π/2 the start angle is folded into axisAngle. Any later
-            // center reconstruction uses this adjusted axis.
-            if ((double)Math.Abs(sweepAngle) >= 1.5707963267948966)
+            // For circular sweeps of at least π/2 the start angle is folded into axisAngle. Any
+            // later center reconstruction uses this adjusted axis, so an ellipse keeps its own.
+            if ((double)Math.Abs(sweepAngle) >= 1.5707963267948966 && this.a == this.b)
             {
                 this.axisAngle = this.axisAngle + startAngle;
             }
@@ -209,11 +209,11 @@ namespace Ixtador.Framework.Shapes
             double crossProduct = (rotatedX - offsetX) / radiusX * ((-rotatedY - offsetY) / radiusY) - (rotatedY - offsetY) / radiusY * ((-rotatedX - offsetX) / radiusX);
             double cosine = dotProduct / (endVectorLength * startVectorLength);
             // Rounding can push the cosine just past ±1, where Acos returns NaN.
-            if (cosine > 1.0000000000099999)
+            if (cosine > 1)
             {
                 cosine = 1;
             }
-            else if (cosine < -1.00000999999)
+            else if (cosine < -1)
             {
                 cosine = -1;
             }
@@ -307,7 +307,7 @@ namespace Ixtador.Framework.Shapes
             {
                 this.largeArc = false;
             }
-            if ((double)Math.Abs(arc.SweepAngle) >= 1.5707963267948966)
+            if ((double)Math.Abs(arc.SweepAngle) >= 1.5707963267948966 && this.a == this.b)
             {
                 this.axisAngle = this.axisAngle + arc.StartAngle;
             }
