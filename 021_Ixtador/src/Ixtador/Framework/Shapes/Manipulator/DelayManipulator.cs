@@ -215,8 +215,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// <param name="point">The point to locate.</param>
         public PointLocation WhereThePointIs(IxtadorShape shape, IxtadorPoint point)
         {
-            // Always reports on edge, whatever the point, because a delay has no inside.
-            return PointLocation.OnTheShape;
+            // A delay has no inside: a point is on it where it stands and outside elsewhere.
+            return IsPointOnTheShape(shape, point) ? PointLocation.OnTheShape : PointLocation.Outside;
         }
 
         /// <summary>

@@ -197,8 +197,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IxtadorPoint point
             )
         {
-            // This always reports the point as on the shape, whatever point is given.
-            return PointLocation.OnTheShape;
+            // A dot has no inside: a point is on it where it stands and outside elsewhere.
+            return IsPointOnTheShape(shape, point) ? PointLocation.OnTheShape : PointLocation.Outside;
         }
         /// <summary>
         /// Shape Manipulator shall check if a shape crosses over a given rectangle.
