@@ -634,10 +634,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // Coefficients of the quartic in x, highest power first. They are passed to
             // FindRoot in the order leading, B, A, C, D.
             double leading = (aMajor - aMinor) * (aMajor - aMinor);
-            B = 4.0 * aMajor * pomPoint.X * (aMajor - aMinor);
+            B = -2.0 * aMajor * pomPoint.X * (aMajor - aMinor);
             A = aMajor * (aMajor * pomPoint.X * pomPoint.X + aMinor *
                 pomPoint.Y * pomPoint.Y - (aMajor - aMinor) * (aMajor - aMinor));
-            C = 4.0 * aMajor * aMajor * pomPoint.X * (aMajor - aMinor);
+            C = 2.0 * aMajor * aMajor * pomPoint.X * (aMajor - aMinor);
             D = -aMajor * aMajor * aMajor * pomPoint.X * pomPoint.X;
             float[] X = new float[5];
             int n = 0;
@@ -794,10 +794,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             double aMinor = aMajor * ellipArc.RatioMinorMajor * ellipArc.RatioMinorMajor;
             double A, B, C, D;
             double leading = (aMajor - aMinor) * (aMajor - aMinor);
-            B = 4.0 * aMajor * pomPoint.X * (aMajor - aMinor);
+            B = -2.0 * aMajor * pomPoint.X * (aMajor - aMinor);
             A = aMajor * (aMajor * pomPoint.X * pomPoint.X + aMinor *
                 pomPoint.Y * pomPoint.Y - (aMajor - aMinor) * (aMajor - aMinor));
-            C = 4 * aMajor * aMajor * pomPoint.X * (aMajor - aMinor);
+            C = 2 * aMajor * aMajor * pomPoint.X * (aMajor - aMinor);
             D = -aMajor * aMajor * aMajor * pomPoint.X * pomPoint.X;
             List<double> X = new List<double>();
 
