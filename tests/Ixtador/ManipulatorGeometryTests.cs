@@ -23,5 +23,24 @@ namespace Tests.Ixtador
             Assert.Equal(PointLocation.Outside, delay.WhereThePointIs(new IxtadorPoint(50, 50)));
             Assert.Equal(PointLocation.Outside, dot.WhereThePointIs(new IxtadorPoint(50, 50)));
         }
+
+        private static IxtadorEllipticalArc Ellipse()
+        {
+            var ellipse = (IxtadorEllipticalArc)ShapeFactory.CreateShape(IxtadorShapeType.EllipticalArc);
+            ellipse.Manipulator = ShapeFactory.GetManipulator(IxtadorManipulatorType.Ellipse);
+            ellipse.MajorLength = 2;
+            ellipse.RatioMinorMajor = 0.5f;
+            ellipse.SweepAngle = (float)(2 * Math.PI);
+            return ellipse;
+        }
+
+        [Fact]
+        public void EllipsesClosestPointIsTheFootOfTheNormalThroughThePoint()
+        {
+            IxtadorPoint closest = Ellipse().ClosestPointTo(new IxtadorPoint(3, 1));
+
+            Assert.Equal(1.9058, closest.X, 3);
+            Assert.Equal(0.3033, closest.Y, 3);
+        }
     }
 }

@@ -57,16 +57,20 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // the two before it, so the order of these assignments matters.
                 b[0] = a[0];
                 b[1] = a[1] + xA * b[0];
-                for (int i = 3; i <= n; i += 2)
+                for (int i = 2; i <= n; i++)
                 {
-                    b[i] = a[i] + xA * b[i - 2] + yA * b[i - 1];
+                    b[i] = a[i] + xA * b[i - 1] + yA * b[i - 2];
                 }
                 // G, D and C are built from the quotient the same way the quotient was built from
                 // a. Together they form the partial derivatives of the remainder with respect to
                 // xA and yA.
-                G = b[n - 1];
-                D = b[n - 2] + xA * G;
-                C = b[n - 3] + xA * D + yA * G;
+                G = D = C = 0.0;
+                for (int i = 0; i < n; i++)
+                {
+                    G = D;
+                    D = C;
+                    C = b[i] + xA * D + yA * G;
+                }
                 E = b[n];
                 F = b[n - 1];
                 A = C * G - D * D;
