@@ -42,5 +42,14 @@ namespace Tests.Ixtador
             Assert.Equal(1.9058, closest.X, 3);
             Assert.Equal(0.3033, closest.Y, 3);
         }
+
+        [Fact]
+        public void EllipsesClosestPointMayBeAFootOfTheLastQuadraticFactor()
+        {
+            IxtadorPoint closest = Ellipse().ClosestPointTo(new IxtadorPoint(1, 0.2f));
+
+            Assert.Equal(1.2294, closest.X, 3);
+            Assert.Equal(0.7888, closest.Y, 3);
+        }
     }
 }

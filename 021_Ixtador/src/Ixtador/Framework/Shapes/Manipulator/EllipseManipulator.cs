@@ -100,7 +100,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             }
             else if (n == 2)
             {
-                r = b[0] * b[1] - 4.0 * b[2] * b[3];
+                r = b[1] * b[1] - 4.0 * b[0] * b[2];
                 if (r >= 0.0)
                 {
                     r = Math.Sqrt(r);
