@@ -51,5 +51,25 @@ namespace Tests.Ixtador
             Assert.Equal(1.2294, closest.X, 3);
             Assert.Equal(0.7888, closest.Y, 3);
         }
+
+        // The logo's displayed size and place equal its found bounds, so its path is drawn as is.
+        private static IxtadorLogo Logo(params float[] cbn)
+        {
+            var logo = (IxtadorLogo)ShapeFactory.CreateShape(IxtadorShapeType.Logo);
+            logo.SetCbnData(cbn);
+            logo.SetLocation(logo.MinimumFoundBounds);
+            logo.DisplayedHeight = logo.MaximumFoundBounds.X - logo.MinimumFoundBounds.X;
+            logo.DisplayedWidth = logo.MaximumFoundBounds.Y - logo.MinimumFoundBounds.Y;
+            return logo;
+        }
+
+        [Fact]
+        public void LogoDrawsOnFromTheEndOfAnArc()
+        {
+            // An arc to (1, 1) about (1, 0), then a line on to (4, 3).
+            var logo = Logo(LogoUtil.LogoArc, 1, 1, 1, 0, LogoUtil.LogoDraw, 3, 2);
+
+            Assert.Equal(0, logo.ShortestDistanceFromPoint(new IxtadorPoint(4, 3)), 3);
+        }
     }
 }

@@ -220,8 +220,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
             }
             // After the arc, the pen moves to its end point, the (xc, yc) offset. The cursor then
             // skips the four operands.
-            moveX += path[i + 3];
-            moveY += path[i + 4];
+            moveX += path[i + 1];
+            moveY += path[i + 2];
             i += 4;
           }
           else if (path[i] == LogoUtil.LogoPoint)
