@@ -71,5 +71,13 @@ namespace Tests.Ixtador
 
             Assert.Equal(0, logo.ShortestDistanceFromPoint(new IxtadorPoint(4, 3)), 3);
         }
+
+        [Fact]
+        public void LogoLineFortyUnitsAcrossIsReadAsALine()
+        {
+            var logo = Logo(LogoUtil.LogoDraw, 40, 30);
+
+            Assert.Equal(0, logo.ShortestDistanceFromPoint(new IxtadorPoint(40, 30)), 3);
+        }
     }
 }

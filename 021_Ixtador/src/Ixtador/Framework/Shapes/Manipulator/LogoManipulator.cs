@@ -147,7 +147,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         float lastX = dx;
         float lastY = dy;
         float newX, newY;
-        for (int i = 0; i < path.Length; i++)
+        for (int i = 0; i < path.Length; i += 3)
         {
           if (path[i] == LogoUtil.LogoDraw)
           {
@@ -218,11 +218,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 lastY = newY;
               }
             }
-            // After the arc, the pen moves to its end point, the (xc, yc) offset. The cursor then
-            // skips the four operands.
+            // After the arc, the pen moves to its end point, the (xc, yc) offset. Together with the
+            // loop's step of three, the cursor then skips the four operands.
             moveX += path[i + 1];
             moveY += path[i + 2];
-            i += 4;
+            i += 2;
           }
           else if (path[i] == LogoUtil.LogoPoint)
           {
