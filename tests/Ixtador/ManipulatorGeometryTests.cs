@@ -79,5 +79,13 @@ namespace Tests.Ixtador
 
             Assert.Equal(0, logo.ShortestDistanceFromPoint(new IxtadorPoint(40, 30)), 3);
         }
+
+        [Fact]
+        public void LogosDistanceFromAPointIsNotItsSquareRoot()
+        {
+            var logo = Logo(LogoUtil.LogoDraw, 4, 3);
+
+            Assert.Equal(4, logo.ShortestDistanceFromPoint(new IxtadorPoint(4, 7)), 3);
+        }
     }
 }

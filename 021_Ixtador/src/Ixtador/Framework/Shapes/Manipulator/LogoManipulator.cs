@@ -772,7 +772,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         InsideDelegate i = new InsideDelegate(delegate(float x0, float y0, float x1, float y1)
         {
           float distanceNew =
-            IxtadorMath.ShortestDistanceFromPointToSegment(x, y, x0, y0, x1, y1);
+            PointUtil.ShortestDistanceSquared(x, y, x0, y0, x1, y1);
           if (distanceNew < distance)
             distance = distanceNew;
           return false;
@@ -780,14 +780,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
         CrossDelegate c = new CrossDelegate(delegate(float x0, float y0)
         {
           float distanceNew =
-            IxtadorMath.PointDistance(x, y, x0, y0);
+            PointUtil.DistanceSquared(x, y, x0, y0);
           if (distanceNew < distance)
             distance = distanceNew;
           return false;
         });
         calculateData(s, i, c);
       }
-      // The result is the square root of the smallest value the callbacks collected.
+      // The result is the square root of the smallest squared distance the callbacks collected.
       return (float)System.Math.Sqrt(distance);
     }
 
