@@ -87,5 +87,19 @@ namespace Tests.Ixtador
 
             Assert.Equal(4, logo.ShortestDistanceFromPoint(new IxtadorPoint(4, 7)), 3);
         }
+
+        [Fact]
+        public void ScaledSimpleTextKeepsItsHeightAndSlant()
+        {
+            var text = (IxtadorSimpleText)ShapeFactory.CreateShape(IxtadorShapeType.SimpleText);
+            text.Pivot = new IxtadorPoint(10, 5);
+
+            text.Scale(2f);
+
+            Assert.Equal(20, text.Pivot.X, 3);
+            Assert.Equal(2, text.Width, 3);
+            Assert.Equal(2, text.Height, 3);
+            Assert.Equal(0, text.Slant, 3);
+        }
     }
 }

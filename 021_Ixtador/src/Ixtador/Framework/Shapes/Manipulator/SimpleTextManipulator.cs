@@ -87,16 +87,17 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
         /// <summary>
         /// Scaling can shear a rotated or slanted box, so the method does not multiply Width and
-        /// Height directly. It maps two local corners into the drawing, scales those points and the
-        /// pivot, and then reads orientation, slant, width and height back from where they land.
+        /// Height directly. It maps two local points, half a unit along each axis, into the
+        /// drawing, scales those points and the pivot, and then reads orientation, slant, width and
+        /// height back from where they land.
         /// </summary>
         public void Scale(IxtadorShape shape, float scaleFactor)
         {
             IxtadorSimpleText text = (IxtadorSimpleText)shape;
 
-            IxtadorPoint upperRightCorner = new IxtadorPoint(1.0f, 1.0f);
+            IxtadorPoint upperRightCorner = new IxtadorPoint(0.5f, 0.0f);
 
-            IxtadorPoint lowerLeftCorner = new IxtadorPoint(0.0f, 0.0f);
+            IxtadorPoint lowerLeftCorner = new IxtadorPoint(0.0f, 0.5f);
 
             // The matrix scales a local point by Width/UnitSize and Height/UnitSize, shears it by
             // tan(Slant), rotates it, and then translates it to the pivot. Because Scale is
@@ -132,11 +133,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             float lowerLeftCornerOrientation = pivot.GetDirection(lowerLeftCorner);
 
             // Slant is the amount by which the pivot-to-lower-left direction departs from being
-            // perpendicular to the orientation. It is rounded to a whole number. For example, an
-            // orientation of 0 with the lower-left direction at 80 gives a slant of 0 + 90 - 80 =
-            // 10.
-            text.Slant = (float)Math.Round((float)(text.Orientation + 90.0
-                - lowerLeftCornerOrientation));
+            // perpendicular to the orientation, in radians. For example, an orientation of 0 with
+            // the lower-left direction at 4π/9 (80 degrees) gives a slant of π/2 - 4π/9 = π/18.
+            text.Slant = (float)(text.Orientation + Math.PI / 2
+                - lowerLeftCornerOrientation);
 
             // Width is twice the pivot-to-corner distance, times UnitSize. A distance of 3 gives 6
             // * UnitSize.
@@ -158,9 +158,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorSimpleText text = (IxtadorSimpleText)shape;
 
-            IxtadorPoint upperRightCorner = new IxtadorPoint(1.0f, 1.0f);
+            IxtadorPoint upperRightCorner = new IxtadorPoint(0.5f, 0.0f);
 
-            IxtadorPoint lowerLeftCorner = new IxtadorPoint(0.0f, 0.0f);
+            IxtadorPoint lowerLeftCorner = new IxtadorPoint(0.0f, 0.5f);
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
@@ -184,8 +184,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             float lowerLeftCornerOrientation = pivot.GetDirection(lowerLeftCorner);
 
-            text.Slant = (float)Math.Round((float)(text.Orientation + 90.0
-                - lowerLeftCornerOrientation));
+            text.Slant = (float)(text.Orientation + Math.PI / 2
+                - lowerLeftCornerOrientation);
 
             text.Width = pivot.GetDistance(upperRightCorner) / 0.5f * IxtadorSimpleText.UnitSize;
 
@@ -201,9 +201,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             IxtadorSimpleText text = (IxtadorSimpleText)shape;
 
-            IxtadorPoint upperRightCorner = new IxtadorPoint(1.0f, 1.0f);
+            IxtadorPoint upperRightCorner = new IxtadorPoint(0.5f, 0.0f);
 
-            IxtadorPoint lowerLeftCorner = new IxtadorPoint(0.0f, 0.0f);
+            IxtadorPoint lowerLeftCorner = new IxtadorPoint(0.0f, 0.5f);
 
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
@@ -227,8 +227,8 @@ namespace Ixtador.Framework.Shapes.Manipulator
 
             float lowerLeftCornerOrientation = pivot.GetDirection(lowerLeftCorner);
 
-            text.Slant = (float)Math.Round((float)(text.Orientation + 90.0
-                - lowerLeftCornerOrientation));
+            text.Slant = (float)(text.Orientation + Math.PI / 2
+                - lowerLeftCornerOrientation);
 
             text.Width = pivot.GetDistance(upperRightCorner) / 0.5f * IxtadorSimpleText.UnitSize;
 
