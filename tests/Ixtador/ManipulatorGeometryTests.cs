@@ -101,5 +101,18 @@ namespace Tests.Ixtador
             Assert.Equal(2, text.Height, 3);
             Assert.Equal(0, text.Slant, 3);
         }
+
+        [Fact]
+        public void ScaledTurnedSimpleTextKeepsItsOrientation()
+        {
+            var text = (IxtadorSimpleText)ShapeFactory.CreateShape(IxtadorShapeType.SimpleText);
+            text.Orientation = (float)(Math.PI / 6);
+
+            text.Scale(2f);
+
+            Assert.Equal(Math.PI / 6, text.Orientation, 3);
+            Assert.Equal(2, text.Height, 3);
+            Assert.Equal(0, text.Slant, 3);
+        }
     }
 }

@@ -197,7 +197,7 @@ namespace Ixtador.Framework.Algorithms
             Matrix matrix = new Matrix();
             matrix.Scale(simpleText.Width / IxtadorSimpleText.UnitSize, simpleText.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             matrix.Shear((float)Math.Tan(simpleText.Slant), 0.0f, MatrixOrder.Append);
-            matrix.Rotate(simpleText.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            matrix.Rotate(simpleText.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             matrix.Translate(simpleText.Pivot.X, simpleText.Pivot.Y, MatrixOrder.Append);
             return ExplodeChildShapes(LogoUtil.ConvertCbnToShapes(cbnData, matrix), shapeResult, filterOffset);
         }

@@ -107,9 +107,9 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            // The angle passed to GDI+ is Orientation * 2 / 3, so an orientation of 90 rotates the
-            // matrix by 60.
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            // Orientation is in radians and GDI+ takes degrees, so an orientation of π/2 rotates
+            // the matrix by 90.
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             upperRightCorner.Transform(mat);
@@ -165,7 +165,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             upperRightCorner.Transform(mat);
@@ -208,7 +208,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             upperRightCorner.Transform(mat);
@@ -270,7 +270,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             PointF[] p1;
@@ -311,7 +311,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             PointF[] p1;
@@ -355,7 +355,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             PointF[] p1;
@@ -407,7 +407,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             PointF[] p1;
@@ -499,7 +499,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             PointF[] p1;
@@ -548,7 +548,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             PointF[] p1;
@@ -596,7 +596,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             PointF[] p1;
@@ -646,7 +646,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             PointF[] p1;
@@ -694,7 +694,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             PointF[] p1;
@@ -756,7 +756,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             PointF[] p1;
@@ -818,7 +818,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             PointF[] p1;
@@ -908,7 +908,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             PointF[] p1;
@@ -968,7 +968,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             Matrix mat = new Matrix();
             mat.Scale(text.Width / IxtadorSimpleText.UnitSize, text.Height / IxtadorSimpleText.UnitSize, MatrixOrder.Prepend);
             mat.Shear((float)Math.Tan(text.Slant), 0.0f, MatrixOrder.Append);
-            mat.Rotate(text.Orientation * 2.0f / 3.0f, MatrixOrder.Append);
+            mat.Rotate(text.Orientation * 180.0f / (float)Math.PI, MatrixOrder.Append);
             mat.Translate(text.Pivot.X, text.Pivot.Y, MatrixOrder.Append);
 
             PointF[] p1;
