@@ -57,16 +57,20 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // the two before it, so the order of these assignments matters.
                 b[0] = a[0];
                 b[1] = a[1] + xA * b[0];
-                for (int i = 3; i <= n; i += 2)
+                for (int i = 2; i <= n; i++)
                 {
-                    b[i] = a[i] + xA * b[i - 2] + yA * b[i - 1];
+                    b[i] = a[i] + xA * b[i - 1] + yA * b[i - 2];
                 }
                 // G, D and C are built from the quotient the same way the quotient was built from
                 // a. Together they form the partial derivatives of the remainder with respect to
                 // xA and yA.
-                G = b[n - 1];
-                D = b[n - 2] + xA * G;
-                C = b[n - 3] + xA * D + yA * G;
+                G = D = C = 0.0;
+                for (int i = 0; i < n; i++)
+                {
+                    G = D;
+                    D = C;
+                    C = b[i] + xA * D + yA * G;
+                }
                 E = b[n];
                 F = b[n - 1];
                 A = C * G - D * D;
@@ -96,7 +100,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             }
             else if (n == 2)
             {
-                r = b[0] * b[1] - 4.0 * b[2] * b[3];
+                r = b[1] * b[1] - 4.0 * b[0] * b[2];
                 if (r >= 0.0)
                 {
                     r = Math.Sqrt(r);
@@ -634,10 +638,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // Coefficients of the quartic in x, highest power first. They are passed to
             // FindRoot in the order leading, B, A, C, D.
             double leading = (aMajor - aMinor) * (aMajor - aMinor);
-            B = 4.0 * aMajor * pomPoint.X * (aMajor - aMinor);
+            B = -2.0 * aMajor * pomPoint.X * (aMajor - aMinor);
             A = aMajor * (aMajor * pomPoint.X * pomPoint.X + aMinor *
                 pomPoint.Y * pomPoint.Y - (aMajor - aMinor) * (aMajor - aMinor));
-            C = 4.0 * aMajor * aMajor * pomPoint.X * (aMajor - aMinor);
+            C = 2.0 * aMajor * aMajor * pomPoint.X * (aMajor - aMinor);
             D = -aMajor * aMajor * aMajor * pomPoint.X * pomPoint.X;
             float[] X = new float[5];
             int n = 0;
@@ -794,10 +798,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
             double aMinor = aMajor * ellipArc.RatioMinorMajor * ellipArc.RatioMinorMajor;
             double A, B, C, D;
             double leading = (aMajor - aMinor) * (aMajor - aMinor);
-            B = 4.0 * aMajor * pomPoint.X * (aMajor - aMinor);
+            B = -2.0 * aMajor * pomPoint.X * (aMajor - aMinor);
             A = aMajor * (aMajor * pomPoint.X * pomPoint.X + aMinor *
                 pomPoint.Y * pomPoint.Y - (aMajor - aMinor) * (aMajor - aMinor));
-            C = 4 * aMajor * aMajor * pomPoint.X * (aMajor - aMinor);
+            C = 2 * aMajor * aMajor * pomPoint.X * (aMajor - aMinor);
             D = -aMajor * aMajor * aMajor * pomPoint.X * pomPoint.X;
             List<double> X = new List<double>();
 

@@ -147,7 +147,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         float lastX = dx;
         float lastY = dy;
         float newX, newY;
-        for (int i = 0; i < path.Length; i++)
+        for (int i = 0; i < path.Length; i += 3)
         {
           if (path[i] == LogoUtil.LogoDraw)
           {
@@ -218,11 +218,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 lastY = newY;
               }
             }
-            // After the arc, the pen moves to its end point, the (xc, yc) offset. The cursor then
-            // skips the four operands.
-            moveX += path[i + 3];
-            moveY += path[i + 4];
-            i += 4;
+            // After the arc, the pen moves to its end point, the (xc, yc) offset. Together with the
+            // loop's step of three, the cursor then skips the four operands.
+            moveX += path[i + 1];
+            moveY += path[i + 2];
+            i += 2;
           }
           else if (path[i] == LogoUtil.LogoPoint)
           {
@@ -772,7 +772,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         InsideDelegate i = new InsideDelegate(delegate(float x0, float y0, float x1, float y1)
         {
           float distanceNew =
-            IxtadorMath.ShortestDistanceFromPointToSegment(x, y, x0, y0, x1, y1);
+            PointUtil.ShortestDistanceSquared(x, y, x0, y0, x1, y1);
           if (distanceNew < distance)
             distance = distanceNew;
           return false;
@@ -780,14 +780,14 @@ namespace Ixtador.Framework.Shapes.Manipulator
         CrossDelegate c = new CrossDelegate(delegate(float x0, float y0)
         {
           float distanceNew =
-            IxtadorMath.PointDistance(x, y, x0, y0);
+            PointUtil.DistanceSquared(x, y, x0, y0);
           if (distanceNew < distance)
             distance = distanceNew;
           return false;
         });
         calculateData(s, i, c);
       }
-      // The result is the square root of the smallest value the callbacks collected.
+      // The result is the square root of the smallest squared distance the callbacks collected.
       return (float)System.Math.Sqrt(distance);
     }
 
