@@ -44,6 +44,7 @@ namespace Tests.ScanMasterPart
 
         static CommandShapeTests()
         {
+            PropertyFactory.AddCustomPropertyFactoryInstance(new ExtendedPropertyFactory());
             ShapeFactory.IgnoreDefaultFactory = true;
             ShapeFactory.AddCustomShapeFactoryInstance(new ExtendedCustomShapeFactory());
             // WPF registers the pack: scheme of the pin status images when it loads; it does not run here.
